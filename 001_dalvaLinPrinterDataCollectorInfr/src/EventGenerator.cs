@@ -1,0 +1,220 @@
+using dalvaLin.Monitor.Business;
+using dalvaLin.PrinterDataCollector.Domain.Features.Events;
+using dalvaLin.PrinterDataCollector.Domain.Features.Events.Enums;
+using dalvaLin.PrinterDataCollector.Infra.PrinterEvents.Events;
+using dalvaLin.PrinterDataCollector.Infra.PrinterEvents.PrinterTrays;
+using dalvaLin.PrinterDataCollector.Infra.Settings;
+using System;
+using System.Collections.Generic;
+using System.Text;
+
+namespace dalvaLin.PrinterDataCollector.Infra.PrinterEvents
+{
+    /// <summary>
+    /// Turns one device's alerts into events. It reports no paper at most once per instance and
+    /// caches the tray list between calls.
+    /// </summary>
+    public class EventGenerator : IEventGenerator
+    {
+        public EventGenerator(PrinterDevice device)
+        {
+            _noPaperCollected = false;
+            _deviceTrays = new List<PrinterTray>();
+            _printerTryasCollector = new PrinterTryasCollector();
+            _device = device;
+            _genericAlerts = new Dictionary<string, int>();
+        }
+
+        bool _noPaperCollected;
+
+        Dictionary<string, int> _genericAlerts;
+        List<PrinterTray> _deviceTrays;
+        IPrinterTryasCollector _printerTryasCollector;
+        PrinterDevice _device;
+
+        /// <summary>
+        /// Returns null for a null alert, for a filtered alert, and for an undefined code that has
+        /// no description or is not allowed by IncludeAllAlerts.
+        /// </summary>
+        public Event GetEvent(Alert alert)
+        {
+            Event generatedEvent = null;
+            
+            if(alert is not null)
+            {
+                if (!IsOnBlackList(alert))
+                {
+                    if (Enum.IsDefined(typeof(DescriptionCode), alert.DescriptionCode))
+                    {
+                        // Generic codes are mapped to a specific code by the longest
+                        // _genericAlerts key found in the description, ignoring case. With the
+                        // keys "paper" and "paper jam", "Paper jam in tray 2" gets the value of
+                        // "paper jam".
+                        if (alert.DescriptionCode == DescriptionCode.Not_Specified.GetHashCode() ||
+                            alert.DescriptionCode == DescriptionCode.Unknown.GetHashCode())
+                        {
+                            string keyFound = string.Empty;
+                            foreach (var aTuple in _genericAlerts)
+                            {
+                                if (alert.Description.ToLower().Contains(aTuple.Key.ToLower()))
+                                    if (aTuple.Key.Length > keyFound.Length)
+                                        keyFound = aTuple.Key;
+                            }
+                            // An empty keyFound means no key matched, and the generic code is
+                            // kept.
+                            if (!string.IsNullOrEmpty(keyFound))
+                                alert.DescriptionCode = _genericAlerts[keyFound];
+                        }
+                        generatedEvent = GenerateEvent(alert, _device.Id);
+                    }
+                    else if(!string.IsNullOrEmpty(alert.Description) && 
+                            EventSettings.IncludeAllAlerts)
+                    {
+                        generatedEvent = GenerateEvent(alert, _device.Id);
+                    }
+                }
+            }
+
+            return generatedEvent;
+        }
+
+        private Event GenerateEvent(Alert alert, int printerId)
+        {
+            var anEvent = new Event()
+            {
+                Id = 0,
+                Unit = alert.Unit,
+                DateRaised = alert.DateRaised,
+                DateSolved = null,
+                IsSolved = false,
+                DescriptionCode = alert.DescriptionCode,
+                Location = alert.Location,
+                Training = alert.Training,
+                Severity = alert.Severity,
+                PrinterDeviceID = printerId
+            };
+
+            // A no-paper event is given the tray summary only the first time and only when the
+            // check finds no paper. Otherwise its Description stays unset.
+            if(IsRfcNoPaper(alert.DescriptionCode))
+            {
+                if (_noPaperCollected == false && PrinterHasPaper() == false)
+                {
+                    anEvent.Description = NoPaperDescription();
+                    _noPaperCollected = true;
+                }
+            }
+            else
+            {
+                // Double spaces are removed, not turned into single spaces, so "Tray  1" becomes
+                // "Tray1".
+                anEvent.Description = alert.Description.Replace("  ", "").Trim();
+            }
+
+            return anEvent;
+        }
+
+        private bool IsRfcNoPaper(int rfcCode)
+        {
+            return rfcCode == DescriptionCode.Tray_Material_Empty.GetHashCode()
+                || rfcCode == DescriptionCode.Media_Path_Media_Needed.GetHashCode()
+                || rfcCode == DescriptionCode.Printer_Load_Paper.GetHashCode();
+        }
+
+        /// <summary>
+        /// Trays are read from the printer only when none are cached. After that only the level of
+        /// the first tray is read again, and its result decides.
+        /// </summary>
+        private bool PrinterHasPaper()
+        {
+            if (_deviceTrays == null || _deviceTrays.Count == 0)
+            {
+                _deviceTrays = _printerTryasCollector.GetAllTrays(_device);
+            }
+
+            foreach (var aTray in _deviceTrays)
+            {
+                aTray.CurrentLevel = _printerTryasCollector.RefreshInputStatus(aTray.CurrentStatusOID, _device);
+                return (aTray.HasNoPaper());
+            }
+
+            // When the printer reports no trays, this counts as not having paper.
+            return false;
+        }
+
+        /// <summary>
+        /// Lists every cached tray by Name, falling back to Description, each followed by "; ", for
+        /// example "No Paper: Tray 1; Tray 2; ".
+        /// </summary>
+        private string NoPaperDescription()
+        {
+            StringBuilder stb = new StringBuilder();
+            stb.Append("No Paper: ");
+
+            foreach (var aTray in _deviceTrays)
+            {
+                string traysName = aTray.Name;
+                if (string.IsNullOrEmpty(traysName))
+                {
+                    traysName = aTray.Description;
+                }
+
+                stb.Append(traysName + "; ");
+            }
+            return stb.ToString();
+        }
+
+        /// <summary>
+        /// True means the alert gives no event. Hidden training always drops the alert, and three
+        /// codes follow the settings. The listed routine changes (closed, power, ready, media
+        /// changes) are always dropped.
+        /// </summary>
+        private bool IsOnBlackList(Alert alert)
+        {
+            if (alert.Training == (int)Training.Hiden)
+                return true;
+
+            int code = alert.DescriptionCode;
+            switch (code)
+            {
+                case (int)DescriptionCode.Not_Specified: return !EventSettings.IncludeOtherAlerts;
+                case (int)DescriptionCode.Unknown: return !EventSettings.IncludeUnknownAlerts;
+
+                case (int)DescriptionCode.Off_Line: return !EventSettings.IncludePrinterOfflineAlerts;
+
+                case (int)DescriptionCode.Cover_Closed: return true;
+                case (int)DescriptionCode.Interlock_Closed: return true;
+                case (int)DescriptionCode.Configuration_Change: return true;
+                case (int)DescriptionCode.Subunit_Closed: return true;
+                case (int)DescriptionCode.Subunit_Turned_On: return true;
+                case (int)DescriptionCode.Subunit_Turned_Off: return true;
+                case (int)DescriptionCode.Subunit_Power_Saver: return true;
+                case (int)DescriptionCode.Subunit_Warming_Up: return true;
+                case (int)DescriptionCode.Subunit_Added: return true;
+                case (int)DescriptionCode.Subunit_Resource_Added: return true;
+                case (int)DescriptionCode.Door_Closed: return true;
+                case (int)DescriptionCode.Power_Up: return true;
+                case (int)DescriptionCode.Power_Down: return true;
+                case (int)DescriptionCode.Printer_NMS_Reset: return true;
+                case (int)DescriptionCode.Printer_Manual_Reset: return true;
+                case (int)DescriptionCode.Printer_Ready_To_Print: return true;
+                case (int)DescriptionCode.Input_Media_Size_Change: return true;
+                case (int)DescriptionCode.Input_Media_Weight_Change: return true;
+                case (int)DescriptionCode.Input_Media_Type_Change: return true;
+                case (int)DescriptionCode.Input_Media_Color_Change: return true;
+                case (int)DescriptionCode.Input_Media_Form_Parts_Change: return true;
+                case (int)DescriptionCode.Input_Media_Supply_Low: return true;
+                case (int)DescriptionCode.Marker_Fuser_Under_Temperature: return true;
+                case (int)DescriptionCode.Marker_Adjusting_Print_Quality: return true;
+                case (int)DescriptionCode.Media_Path_Cannot_Duplex_Media_Selected: return true;
+                case (int)DescriptionCode.Interpreter_Memory_Decrease:
+                case (int)DescriptionCode.Interpreter_Cartridge_Added:
+                    return true;
+                case (int)DescriptionCode.Interpreter_Resource_Added: return true;
+                case (int)DescriptionCode.Alert_Removal_Of_Binary_Change_Entry: return true;
+                default:
+                    return false;
+            }
+        }
+    }
+}

@@ -1,0 +1,105 @@
+using Microsoft.Extensions.Configuration;
+
+using dalvaLin.PrinterDataCollector.Domain.Commons;
+using dalvaLin.PrinterDataCollector.Infra.Helper;
+
+using torrelio.Agents.Sdk;
+
+using dalvaLin.Sdk.DataCollector;
+
+using System;
+using System.Net;
+
+namespace dalvaLin.PrinterDataCollector.Infra.Ioc
+{
+  public class DataCollectorSdkSettings
+  {
+    /// <summary>
+    /// Builds the singleton SDK; a failed settings read or SDK setup ends the process instead of
+    /// returning.
+    /// </summary>
+    public static DataCollectorSdk SetupDataCollectorSdk()
+    {
+      IConfiguration configuration = null;
+
+      try
+      {
+        // The development file is added second, so its keys override the base file; only the base
+        // file must exist.
+        configuration = new ConfigurationBuilder().AddJsonFile(Paths.AppSettings ,optional: false, reloadOnChange: true).AddJsonFile(Paths.DevAppSettings ,optional: true, reloadOnChange: true).Build();
+      }
+      catch(Exception ex) 
+      {
+        // FailFast does not return, so configuration is never null below.
+        Environment.FailFast($"Failed read file {Paths.AppSettings}",ex);
+      }
+      
+      // bool.Parse throws on a missing or non-boolean value; when disabled the SDK instance is
+      // returned without setup.
+      if (!bool.Parse(configuration.GetSection("ServiceEnabled")["IsEnabled"]))
+      {
+        return dalvaLin.Sdk.DataCollector.DataCollectorSdk.Instance;
+      };
+      string agentToken;
+
+      try
+      {
+        // Any token failure falls back to a fixed value, so setup still proceeds without a real
+        // token.
+        var agentToekn = FensaTra.SDK.Setup.AgentSDK.Instance.GetAgentToken();
+        if (agentToekn.IsSuccess)
+        {
+          agentToken = agentToekn.Success;
+        }
+        else
+        {
+          agentToken = "AGENT_TOKEN_PLACEHOLDER";
+        }
+      }
+      catch
+      {
+        agentToken = "AGENT_TOKEN_PLACEHOLDER";
+      }
+
+      IConfigurationSection sdkSettings = configuration.GetSection("AgentSdkSettings");
+
+      AppSettingsHelper settingsHelper = new();
+
+      // A failed proxy result only skips SetProxy; setup continues with no proxy.
+      var resultProxy = settingsHelper.ConfigureProxy(configuration);
+
+      var result = DataCollectorSdk.Instance.Setup(config =>
+      {
+        config.SetAgentToken(agentToken)
+        .SetDeviceType("Printer")
+        .SetTenantName(configuration["TenantName"])
+        .SetOrganizationId(configuration["OrganizationId"])
+        .SetApiAddress(sdkSettings["ApiAddress"]);
+        if (resultProxy.IsSuccess)
+        {
+          config.SetProxy(resultProxy.Success as IWebProxy);
+        }
+      });
+
+      if (result.IsFailure)
+      {
+        Console.BackgroundColor = ConsoleColor.DarkRed;
+        Console.WriteLine($"An error occurred in the Data Collector SDK setup. Message: {result.Failure.Message}");
+        Console.ResetColor();
+
+        Environment.FailFast($"An error occurred in the Data Collector SDK setup. Message: {result.Failure.Message}");
+
+        // Not reached after FailFast; present only so every path returns a value.
+        return null;
+      }
+      else
+      {
+        Console.BackgroundColor = ConsoleColor.DarkGreen;
+        Console.WriteLine("Data collector SDK configured.");
+        Console.ResetColor();
+
+        return dalvaLin.Sdk.DataCollector.DataCollectorSdk.Instance;
+      }
+    }
+  }
+}

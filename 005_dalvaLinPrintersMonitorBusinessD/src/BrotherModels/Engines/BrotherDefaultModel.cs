@@ -1,0 +1,17 @@
+using dalvaLin.Monitor.Business;
+using dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.BrotherModels;
+
+namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.BrotherModels.Engines
+{
+    /// <summary>
+    /// A Brother engine that adds nothing beyond the base statistics and only binds the device.
+    /// </summary>
+    public class BrotherDefaultModel : BrotherStatistics
+    {
+        public BrotherDefaultModel(PrinterDevice printerDevice)
+        {
+            this.bx = printerDevice;
+            FensaTra.SDK.Setup.AgentSDK.Log.Debug("Engine: Brother 1 requested from printer => " + this.bx.Model + " with ip => " + this.bx.IpAddressResolved);
+        }
+    }
+}

@@ -1,0 +1,84 @@
+using System.Collections.Generic;
+using dalvaLin.Monitor.Business;
+using dalvaLin.Monitor.Business.CardReaders;
+using dalvaLin.Monitor.Business.Counters;
+using dalvaLin.Monitor.Business.DutyCycles;
+using dalvaLin.Monitor.Business.Supplies;
+using dalvaLin.Monitor.Business.Supplies.Resolution;
+using dalvaLin.PrintersMonitor.Business.NetTools.Alerts;
+using dalvaLin.PrintersMonitor.Business.NetTools.Counters;
+using dalvaLin.PrintersMonitor.Business.NetTools.DutyCycle;
+using dalvaLin.PrintersMonitor.Business.NetTools.Supplies;
+using dalvaLin.PrintersMonitor.Business.NetUtils;
+using dalvaLin.PrintersMonitor.Business.SnmpHelpers;
+using NDPAgents.SDK.Setup;
+using NDPAgents.SDK.Setup.Metrics;
+using dalvaLin.PrinterDataCollector.Infra.Settings;
+using dalvaLin.Monitor.Business.MeterCounters;
+using System;
+using dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.BrotherModels.Engines;
+using dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.BrotherModels;
+
+namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.BrotherModels
+{
+    /// <summary>
+    /// Handler for the MFC8890DW: fixed capability flags, and a supply list taken from the HL5340D
+    /// loader with every entry whose description contains "unit" removed.
+    /// </summary>
+    public class MFC8890DW : BrotherStatistics
+    {
+        public MFC8890DW(PrinterDevice printerDevice)
+        {
+            bx = printerDevice;
+            AgentSDK.Log.Debug($"Reading => {bx.Manufacturer}, {bx.Model}, {bx.IpAddressResolved}");
+        }
+
+        public override void GetIsCopier()
+        {
+            bx.IsCopier = true;
+        }
+
+        public override void GetIsFax()
+        {
+            bx.IsFax = true;
+        }
+
+        public override void GetIsColor()
+        {
+            bx.IsColor = false;
+        }
+
+        public override void GetIsDuplex()
+        {
+            bx.IsDuplex = true;
+        }
+
+        public override void GetIsScan()
+        {
+            bx.IsScan = true;
+        }
+
+        /// <summary>
+        /// Fills bx.SuppliesList through HL5340D, then swaps in a filtered copy. The copy is needed
+        /// because removing from the list being enumerated would throw.
+        /// </summary>
+        public override void LoadSuppliesList()
+        {
+            AgentSDK.Log.Debug(bx.Model + " using HL5340D's supplies loader");
+            new HL5340D(bx).LoadSuppliesList();
+            List<Supply> suppliesfiltered = new List<Supply>(bx.SuppliesList);
+            foreach (Supply s in bx.SuppliesList)
+            {
+                // The match ignores case and can fall anywhere in the text, so "Drum Unit" and
+                // "Unit" both drop out. A null Description would throw here.
+                if (s.Description.ToLower().IndexOf("unit") > -1)
+                {
+                    suppliesfiltered.Remove(s);
+                }
+            }
+            // Swapping in the filtered copy leaves the original list untouched for any code that
+            // still holds a reference to it.
+            bx.SuppliesList = suppliesfiltered;
+        }
+    }
+}

@@ -1,0 +1,83 @@
+using dalvaLin.Monitor.Business;
+using dalvaLin.Monitor.Business.Counters;
+using dalvaLin.PrintersMonitor.Business.SnmpHelpers;
+using System.Linq;
+
+namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.CanonModels
+{
+    /// <summary>
+    /// Colour ink model whose counters come only from OidGeneral, with copies and total kept equal.
+    /// </summary>
+    public class CanonTX4000 : CanonStatistics
+    {
+        public CanonTX4000(PrinterDevice printerDevice)
+        {
+            bx = printerDevice;
+            FensaTra.SDK.Setup.AgentSDK.Log.Debug($"Reading => {bx.Manufacturer}, {bx.Model}, {bx.IpAddressResolved}");
+        }
+
+        public override void GetIsColor() => bx.IsColor = true;
+        public override void GetIsCopier() => bx.IsCopier = false;
+        public override void GetIsDuplex() => bx.IsDuplex = false;
+        public override void GetIsFax() => bx.IsFax = false;
+        public override void GetIsScan() => bx.IsScan = false;
+
+        public override string GetSerialNumber()
+        {
+            // There is no try/catch here, so an SNMP failure propagates to the caller instead of
+            // returning an empty serial.
+            return SnmpHelper.GetResponse(".1.3.6.1.4.1.1602.1.2.1.8.1.3.1.1", bx).ToString();
+        }
+        public override string GetFirmwareVersion()
+        {
+
+            try
+            {
+                return SnmpHelper.GetResponse(".1.3.6.1.4.1.1602.1.1.1.4.0", bx).ToString();
+
+            }
+            catch
+            {
+                return string.Empty;
+            }
+        }
+
+        public override void LoadSuppliesList()
+        {
+            base.LoadSuppliesList();
+
+            foreach (var supply in bx.SuppliesList.ToList())
+            {
+                supply.MaxCapacity = -2;
+                // The two checks are independent: a description containing both "matte" and
+                // "waste" ends as NoApply, because the waste assignment runs last.
+                if (supply.Description.ToLower().Contains("matte"))
+                {
+                    supply.ColorantValue = ColorCanonTonerType.MatteBlack.ToString();
+                }
+                if (supply.Description.ToLower().Contains("waste"))
+                {
+                    supply.ColorantValue = ColorCanonTonerType.NoApply.ToString();
+                }
+            }
+        }
+
+        public override void LoadCountersList()
+        {
+            // The base counter load is skipped; both counters come from one OidGeneral read.
+            Counter impCounter = new Counter(CounterType.Impressions_Copies)
+            {
+                Total = SnmpHelper.GetResponseInt32(OidGeneral, bx)
+            };
+
+            Statistic.AddCounter(bx, impCounter);
+
+            Counter totalCounter = new Counter(CounterType.Impressions_TotalImpressions)
+            {
+                Total = impCounter.Total
+            };
+
+            Statistic.AddCounter(bx, totalCounter);
+        }
+    }
+}

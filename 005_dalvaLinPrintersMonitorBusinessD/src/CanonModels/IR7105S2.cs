@@ -1,0 +1,40 @@
+using dalvaLin.Monitor.Business.Supplies;
+using dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.CanonModels.Engines;
+using dalvaLin.PrintersMonitor.Business.SnmpHelpers;
+
+namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.CanonModels
+{
+    /// <summary>
+    /// IR7105S2 reader; the same supply and serial handling as IR7095S2, with counters from
+    /// CanonDefaultEngine2.
+    /// </summary>
+    public class IR7105S2 : CanonStatistics
+    {
+        public IR7105S2(Monitor.Business.PrinterDevice printerDevice) { printer = printerDevice; ndp.Log.Debug($"Reading => {printer.Manufacturer}, {printer.Model}, {printer.IpAddressResolved}"); }
+
+        public override void LoadCountersList()
+        {
+            new CanonDefaultEngine2(printer).LoadCountersList();
+        }
+
+        public override void LoadSuppliesList()
+        {
+            base.LoadSuppliesList();
+            foreach (Supply supply in printer.SuppliesList)
+            {
+                // Every supply gets MaxCapacity -2 before its part number is overwritten.
+                supply.MaxCapacity = -2;
+
+                // Este modelo esta recuperando o PartNumber errado, pq a oid traz o modelo de suprimento - por isso tambem que traz loose toner ao inves do PartNumber
+                string[] resultPartNumber = SnmpHelper.GetResponse(".1.3.6.1.2.1.43.11.1.1.6.1.1", printer).ToString().Split(' ');
+                supply.PartNumber = resultPartNumber[0];
+            }
+        }
+        public override string GetSerialNumber()
+        {
+            // Scalar serial OID ending in .0; no ClearSerialNumber step is applied here.
+            string serial = SnmpHelper.GetResponse(".1.3.6.1.4.1.1602.1.2.1.4.0", printer).ToString();
+            return serial;
+        }
+    }
+}

@@ -1,0 +1,39 @@
+using System.Collections.Generic;
+using dalvaLin.PrintersMonitor.Business.SnmpHelpers;
+using dalvaLin.Monitor.Business;
+using FensaTra.SDK.Setup;
+
+namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.EpsonModels.Engines;
+
+/// <summary>
+/// Collects the raw firmware strings of ten Epson OIDs keyed by the OID itself.
+/// </summary>
+public class EpsonFirmwareList: EpsonStatistics
+{
+    public EpsonFirmwareList(PrinterDevice printerDevice)
+    {
+        bx = printerDevice;
+        AgentSDK.Log.Debug("Engine: Epson 5 requested from printer => " + bx.Model + " with ip => " + bx.IpAddressResolved);
+    }
+
+    /// <summary>
+    /// Each OID is queried on its own; a failure or null response on any of them leaves the method
+    /// before the dictionary is returned.
+    /// </summary>
+    public Dictionary<string, string> LoadFirmWareVersions()
+    {
+         return new Dictionary<string, string>
+         {
+             { ".1.3.6.1.4.1.1248.1.2.2.2.1.1.2.1.1", SnmpHelper.GetResponse(".1.3.6.1.4.1.1248.1.2.2.2.1.1.2.1.1",bx).ToString()},
+             { ".1.3.6.1.4.1.1248.1.2.2.2.1.1.2.1.2", SnmpHelper.GetResponse(".1.3.6.1.4.1.1248.1.2.2.2.1.1.2.1.2",bx).ToString()},
+             { ".1.3.6.1.4.1.1248.1.2.2.2.1.1.2.1.3", SnmpHelper.GetResponse(".1.3.6.1.4.1.1248.1.2.2.2.1.1.2.1.3",bx).ToString()},
+             { ".1.3.6.1.4.1.1248.1.2.2.2.1.1.2.1.4", SnmpHelper.GetResponse(".1.3.6.1.4.1.1248.1.2.2.2.1.1.2.1.4",bx).ToString()},
+             { ".1.3.6.1.4.1.1248.1.2.2.2.1.1.2.1.5", SnmpHelper.GetResponse(".1.3.6.1.4.1.1248.1.2.2.2.1.1.2.1.5",bx).ToString()},
+             { ".1.3.6.1.4.1.1248.1.2.2.2.1.1.2.1.6", SnmpHelper.GetResponse(".1.3.6.1.4.1.1248.1.2.2.2.1.1.2.1.6",bx).ToString()},
+             { ".1.3.6.1.4.1.1248.1.2.2.2.1.1.2.1.7", SnmpHelper.GetResponse(".1.3.6.1.4.1.1248.1.2.2.2.1.1.2.1.7",bx).ToString()},
+             { ".1.3.6.1.4.1.1248.1.2.2.2.1.1.2.1.8", SnmpHelper.GetResponse(".1.3.6.1.4.1.1248.1.2.2.2.1.1.2.1.8",bx).ToString()},
+             { ".1.3.6.1.4.1.1248.1.2.2.2.1.1.2.1.9", SnmpHelper.GetResponse(".1.3.6.1.4.1.1248.1.2.2.2.1.1.2.1.9",bx).ToString()},
+             { ".1.3.6.1.4.1.1248.1.2.2.2.1.1.2.1.10",SnmpHelper.GetResponse(".1.3.6.1.4.1.1248.1.2.2.2.1.1.2.1.10",bx).ToString()}
+         };
+    }
+}

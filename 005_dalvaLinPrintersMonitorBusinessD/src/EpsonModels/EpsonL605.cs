@@ -1,0 +1,235 @@
+using dalvaLin.Monitor.Business;
+using dalvaLin.Monitor.Business.Counters;
+using dalvaLin.Monitor.Business.Supplies;
+using dalvaLin.PrintersMonitor.Business.SnmpHelpers;
+using FensaTra.SDK.Setup;
+using System;
+using System.Collections.Generic;
+using System.Linq;
+
+namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.EpsonModels
+{
+    /// <summary>
+    /// Reader for the L605: it rebuilds the ink list from the printer tables and replaces the
+    /// engine's colour counter with its own total and colour reading.
+    /// </summary>
+    public class EpsonL605 : EpsonStatistics
+    {
+        #region Constructors
+
+        public EpsonL605(PrinterDevice printerDevice)
+        {
+            bx = printerDevice;
+
+            AgentSDK.Log.Debug($"Reading => {bx.Manufacturer}, {bx.Model}, {bx.IpAddressResolved}");
+        }
+
+        #endregion Constructors
+
+        #region Public Methods
+
+        public override void LoadCountersList()
+        {
+            var engine = new Engines.EpsonDefaultEngine(bx);
+            engine.LoadCountersList();
+            // ToList makes a copy, so counters can be removed from the live list while looping
+            // over it.
+            foreach (var counter in bx.CountersList.ToList())
+            {
+                if (counter.Type == CounterType.TotalColor)
+                {
+                    bx.CountersList.Remove(counter);
+                }
+            }
+
+            var standardCounter = new Counter();
+            standardCounter.Type = CounterType.TotalBlackAndColor;
+            // Convert.ToInt32 throws when the reply is not numeric text, and nothing here catches
+            // that.
+            standardCounter.Total = Convert.ToInt32(SnmpHelper.GetResponse(".1.3.6.1.4.1.1248.1.2.2.27.6.1.4.1.1.3", bx).ToString());
+            standardCounter.Color = Convert.ToInt32(SnmpHelper.GetResponse(".1.3.6.1.4.1.1248.1.2.2.27.6.1.5.1.1.3", bx).ToString());
+            // Mono is taken as the difference; for example, a total of 1200 with 300 colour pages
+            // gives 900 mono.
+            standardCounter.Mono = standardCounter.Total - standardCounter.Color;
+            Statistic.AddCounter(bx, standardCounter);
+        }
+
+        public override string GetSerialNumber()
+        {
+            // The value is also stored on the device, which the L575 reader does not do.
+            var key = bx.SerialNumber = SnmpHelper.GetResponse(".1.3.6.1.4.1.1248.1.2.2.1.1.1.5.1", bx).ToString();
+            return key;
+        }
+
+        public override void LoadSuppliesList()
+        {
+            string inkColor;
+            string oid;
+            string oid2;
+            string oid4;
+            string oid3;
+            string oid5;
+
+            // A null list is replaced with an empty one so the index loops below can run.
+            if (bx.SuppliesList == null)
+                bx.SuppliesList = new List<Supply>();
+
+            // The four placeholders get fixed descriptions in black, cyan, magenta, yellow order,
+            // and each list position i is then matched to printer supply index i+1.
+            for (int x = 0; x < 4; x++)
+            {
+                var supply = new Supply();
+                if (x == 0)
+                {
+                    supply.Description = "Black Ink Cartridge";
+                }
+                else if (x == 1)
+                {
+                    supply.Description = "Cyan Ink Cartridge";
+                }
+                else if (x == 2)
+                {
+                    supply.Description = "Magenta Ink Cartridge";
+                }
+                else if (x == 3)
+                {
+                    supply.Description = "Yellow Ink Cartridge";
+                }
+
+                Statistic.AddSupply(bx, supply);
+            }
+
+            oid = ".1.3.6.1.2.1.43.11.1.1.3.1.";
+
+            // This assumes the supply list holds only the four supplies just added; any entries
+            // already there would shift the indexes.
+            for (int i = 0; i < bx.SuppliesList.Count; i++)
+            {
+                var supply = bx.SuppliesList[i];
+                supply.ColorantIndex = SnmpHelper.GetResponseInt32(oid + Convert.ToString(i + 1), bx);
+                supply.ClientControlID = "1.3.6.1.2.1.43.11.1.1.6.1." + Convert.ToString(i + 1);
+            }
+
+            inkColor = ".1.3.6.1.2.1.43.12.1.1.4.1.";
+            for (int x = 0; x < bx.SuppliesList.Count; x++)
+            {
+                var supply = bx.SuppliesList[x];
+
+                // A colorant index of 0 means the printer gave no colorant entry, so the colour is
+                // guessed from description keywords, including Spanish and Portuguese words.
+                if (supply.ColorantIndex == 0)
+                {
+                    if (supply.Description.ToLower().IndexOf("black") > -1 || supply.Description.ToLower().Contains("negro") || supply.Description.ToLower().Contains("preto"))
+                    {
+                        supply.ColorantValue = "black";
+                    }
+                    else if (supply.Description.ToLower().IndexOf("cyan") > -1 || supply.Description.ToLower().Contains("ciano"))
+                    {
+                        supply.ColorantValue = "cyan";
+                    }
+                    else if (supply.Description.ToLower().IndexOf("magenta") > -1)
+                    {
+                        supply.ColorantValue = "magenta";
+                    }
+                    else if (supply.Description.ToLower().IndexOf("yellow") > -1 || supply.Description.ToLower().Contains("amarillo") || supply.Description.ToLower().Contains("amarelo"))
+                    {
+                        supply.ColorantValue = "yellow";
+                    }
+                    else
+                    {
+                        supply.ColorantValue = "NoApply";
+                    }
+                }
+                else
+                {
+                    supply.ColorantValue = SnmpHelper.GetResponse(inkColor + supply.ColorantIndex.ToString(), bx).ToString();
+                }
+            }
+
+            oid2 = ".1.3.6.1.2.1.43.11.1.1.8.1.";
+            oid3 = ".1.3.6.1.2.1.43.11.1.1.5.1.";
+            oid4 = ".1.3.6.1.2.1.43.11.1.1.7.1.";
+            oid = ".1.3.6.1.4.1.1248.1.2.2.28.1.1.2.1.";
+            oid5 = ".1.3.6.1.4.1.1248.1.2.2.28.1.1.5.1.";
+            for (int i = 0; i < bx.SuppliesList.Count; i++)
+            {
+                var supply = bx.SuppliesList[i];
+
+                supply.MaxCapacity = SnmpHelper.GetResponseInt32(oid2 + Convert.ToString(i + 1), bx);
+                supply.PartNumber = SnmpHelper.GetResponse(oid5 + Convert.ToString(i + 1), bx).ToString();
+                supply.Unit = SnmpHelper.GetResponseInt32(oid4 + Convert.ToString(i + 1), bx);
+
+                // Unit code 19 is matched here, but line 274 sets the capacity to -2 for every
+                // supply anyway.
+                if (supply.Unit == 19)
+                {
+                    supply.MaxCapacity = -2;
+                }
+
+                supply.Type = (SupplyType)SnmpHelper.GetResponseInt32(oid3 + Convert.ToString(i + 1), bx);
+                // The descriptions are fixed ink names, so this test and the maintenance branch
+                // below are never true for them.
+                if (supply.Description.ToLower().Contains("maintenance cartridge"))
+                {
+                    supply.Type = SupplyType.WasteInk_Tray;
+                }
+                supply.Level = SnmpHelper.GetResponseInt32(oid + Convert.ToString(i + 1), bx);
+                supply.StatusRemain = supply.Level;
+                supply.MaxCapacity = -2;
+            }
+
+            foreach (var supply in bx.SuppliesList)
+            {
+                if (!supply.Description.ToLower().Contains("initial"))
+                {
+                    if (supply.Description.ToLower().Contains("maintenance cartridge"))
+                    {
+                        // Part numbers come back as text such as "<colour> INK CARTRIDGE <code>",
+                        // and the colour and label words are stripped so only the code is left.
+                        supply.PartNumber = supply.PartNumber.ToUpper().Replace("MAINTENANCE CARTRIDGE", "");
+                    }
+                    else if (supply.Description.ToLower().Contains("ink cartridge"))
+                    {
+                        supply.PartNumber = supply.PartNumber.ToUpper().Replace(supply.ColorantValue.ToUpper(), "");
+                        supply.PartNumber = supply.PartNumber.ToUpper().Replace("INK CARTRIDGE", "").Trim();
+                    }
+                    else
+                    {
+                        supply.PartNumber = string.Empty;
+                    }
+                }
+                else
+                {
+                    supply.PartNumber = string.Empty;
+                }
+            }
+        }
+
+        public override void GetIsCopier()
+        {
+            bx.IsCopier = true;
+        }
+
+        public override void GetIsFax()
+        {
+            bx.IsFax = true;
+        }
+
+        public override void GetIsColor()
+        {
+            bx.IsColor = true;
+        }
+
+        public override void GetIsDuplex()
+        {
+            bx.IsDuplex = true;
+        }
+
+        public override void GetIsScan()
+        {
+            bx.IsScan = true;
+        }
+
+        #endregion Public Methods
+    }
+}

@@ -1,0 +1,145 @@
+using FensaTra.SDK.Setup;
+using dalvaLin.Monitor.Business.Counters;
+using dalvaLin.Monitor.Business.Supplies;
+using dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.EpsonModels.Engines;
+using dalvaLin.PrintersMonitor.Business.SnmpHelpers;
+
+namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.EpsonModels
+{
+    /// <summary>
+    /// Reads an M3170. It uses the V2 engine and swaps that engine's scan counter for one read from
+    /// this device.
+    /// </summary>
+    public class EpsonM3170 : EpsonStatistics
+    {
+        public EpsonM3170(Monitor.Business.PrinterDevice printerDevice)
+        {
+            bx = printerDevice;
+            AgentSDK.Log.Debug($"Reading => {bx.Manufacturer}, {bx.Model}, {bx.IpAddressResolved}");
+
+        }
+
+        public override void GetIsCopier()
+        {
+            bx.IsCopier = true;
+        }
+
+        public override void GetIsDuplex()
+        {
+            bx.IsDuplex = true;
+        }
+
+        public override void GetIsColor()
+        {
+            bx.IsColor = false;
+        }
+
+        public override void GetIsFax()
+        {
+            bx.IsFax = true;
+        }
+
+        public override void GetIsScan()
+        {
+            bx.IsScan = true;
+        }
+
+        public override string GetFirmwareVersion()
+        {
+            try
+            {
+                return SnmpHelper.GetResponse(".1.3.6.1.4.1.1248.1.2.2.2.1.1.2.1.1", bx).ToString() + " " + SnmpHelper.GetResponse(".1.3.6.1.4.1.1248.1.2.2.2.1.1.2.1.3", bx).ToString();
+            }
+            catch
+            {
+                return string.Empty;
+            }
+        }
+
+        public override string GetSerialNumber()
+        {
+            return SnmpHelper.GetResponse(".1.3.6.1.4.1.1248.1.2.2.1.1.1.5.1", bx).ToString();
+        }
+
+        public override void LoadSuppliesList()
+        {
+            var epsonSupply = new Supply(SupplyType.TonerBlack);
+            epsonSupply.Description = SnmpHelper.GetResponse(".1.3.6.1.2.1.43.11.1.1.6.1.1", bx).ToString();
+            epsonSupply.StatusRemain = SnmpHelper.GetResponseInt32(".1.3.6.1.2.1.43.11.1.1.9.1.1", bx);
+            epsonSupply.Level = epsonSupply.StatusRemain;
+            epsonSupply.MaxCapacity = (int)SupplyMax.SupplyRemain;
+            epsonSupply.ColorantValue = "Black";
+            Statistic.AddSupply(bx, epsonSupply);
+
+            var epsonCilinder = new Supply(SupplyType.DrumCartridge);
+            epsonCilinder.Description = SnmpHelper.GetResponse(".1.3.6.1.4.1.1248.1.2.2.28.1.1.18.1.2", bx).ToString();
+            epsonCilinder.StatusRemain = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.1248.1.2.2.28.1.1.2.1.2", bx);
+            epsonCilinder.Level = epsonCilinder.StatusRemain;
+            epsonCilinder.MaxCapacity = (int)SupplyMax.SupplyRemain;
+            epsonCilinder.ColorantValue = "NoApply";
+            epsonCilinder.PartNumber = GetPartnumberFromDescription(epsonCilinder.Description);
+            Statistic.AddSupply(bx, epsonCilinder);
+        }
+
+        public override void LoadCountersList()
+        {
+            // The V2 engine must run first. Its ScanDosColorsCounter is removed below so that only
+            // the one built at the end of this method remains.
+            _ = new EpsonDefaultEngineV2(bx).LoadCountersList();
+
+            // The loop walks a copy because it removes from bx.CountersList during iteration. Only
+            // the first match is removed.
+            foreach (Counter counter in bx.CountersList.ToList())
+            {
+                if (counter.Type == CounterType.ScanDosColorsCounter)
+                {
+                    bx.CountersList.Remove(counter);
+                    break;
+                }
+            }
+
+            var print = new Counter(CounterType.PrintCounter);
+            // The print total sums two table rows, ending .1 and .2, and the colour figure sums
+            // the matching rows. With totals of 500 and 300, and colour of 0 and 0, mono is 800.
+            print.Total = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.1248.1.4.2.6.1.1.4.3.1", bx) + SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.1248.1.4.2.6.1.1.4.3.2", bx);
+            print.Color = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.1248.1.4.2.6.1.1.7.3.1", bx) + SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.1248.1.4.2.6.1.1.7.3.2", bx);
+            print.Mono = print.Total - print.Color;
+
+            Statistic.AddCounter(bx, print);
+
+            var copy = new Counter(CounterType.CopyCounter);
+            copy.Total = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.1248.1.2.2.27.6.1.4.1.1.2", bx);
+            copy.Color = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.1248.1.2.2.27.6.1.5.1.1.2", bx);
+            copy.Mono = copy.Total - copy.Color;
+
+            Statistic.AddCounter(bx, copy);
+
+            // Replaces the ScanDosColorsCounter removed above. Mono is the total minus colour.
+            var AD = new Counter(CounterType.ScanDosColorsCounter);
+            AD.Total = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.1248.1.2.2.27.6.1.4.1.1.4", bx);
+            AD.Color = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.1248.1.2.2.27.6.1.5.1.1.4", bx);
+            AD.Mono = AD.Total - AD.Color;
+
+            Statistic.AddCounter(bx, AD);
+        }
+
+        /// <summary>
+        /// Same rule as the trim-based variant. It keeps the text after the last space and returns
+        /// an empty string on null input or when there is no space.
+        /// </summary>
+        private string? GetPartnumberFromDescription(string? description)
+        {
+            try
+            {
+                var indexOfLastblankSpace = description.LastIndexOf(" ");
+                return description.Remove(0, indexOfLastblankSpace).TrimStart().TrimEnd();
+            }
+            catch
+            {
+                return string.Empty;
+            }
+
+        }
+
+    }
+}

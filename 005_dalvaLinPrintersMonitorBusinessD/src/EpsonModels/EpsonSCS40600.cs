@@ -1,0 +1,134 @@
+using FensaTra.SDK.Setup;
+using dalvaLin.Monitor.Business.Counters;
+using dalvaLin.Monitor.Business.Supplies;
+using dalvaLin.Monitor.Business;
+using dalvaLin.PrintersMonitor.Business.SnmpHelpers;
+
+namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.EpsonModels
+{
+    /// <summary>
+    /// Reads an SC-S40600. Supply levels come from the standard Printer MIB tables and are
+    /// converted to percentages.
+    /// </summary>
+    public class EpsonSCS40600 : EpsonStatistics
+    {
+        public EpsonSCS40600(Monitor.Business.PrinterDevice printerDevice)
+        {
+            bx = printerDevice;
+            AgentSDK.Log.Debug($"Reading => {bx.Manufacturer}, {bx.Model}, {bx.IpAddressResolved}");
+        }
+
+
+        public override string GetSerialNumber()
+        {
+            return SnmpHelper.GetResponse(".1.3.6.1.4.1.1248.1.2.2.1.1.1.5.1", bx).ToString();
+        }
+        public override string GetFirmwareVersion()
+        {
+            return SnmpHelper.GetResponse(".1.3.6.1.2.1.43.15.1.1.6.1.1", bx).ToString();
+        }
+
+        public override void LoadCountersList()
+        {
+            // Only one counter is produced, and it is read from OidGeneral. Its value is stored as
+            // Total only.
+            var counter = new Counter(Monitor.Business.Counters.CounterType.DepartmentMonochromePrintCounter);
+            counter.Total = SnmpHelper.GetResponseInt32(OidGeneral, bx);
+            Statistic.AddCounter(bx, counter);
+
+        }
+
+  
+        public override void LoadSuppliesList()
+        {
+            // The five supplies share one pattern: level, max capacity, and colourant index at row
+            // .1 to .5. StatusRemain is Level * 100 / max, using integer division. For example,
+            // level 350 with max 700 gives 50.
+            var epsonBlack = new Supply(SupplyType.InkCartridge);
+            epsonBlack.Description = SnmpHelper.GetResponse(".1.3.6.1.2.1.43.11.1.1.6.1.1", bx).ToString();
+            epsonBlack.Level = SnmpHelper.GetResponseInt32(".1.3.6.1.2.1.43.11.1.1.9.1.1", bx);
+            var maxResultOid = SnmpHelper.GetResponseInt32(".1.3.6.1.2.1.43.11.1.1.8.1.1", bx);
+            // A max of 0 throws DivideByZeroException. Negative Printer MIB values such as -2 or
+            // -3 give negative or odd percentages.
+            epsonBlack.StatusRemain = (epsonBlack.Level * 100) / maxResultOid;
+            epsonBlack.ColorantIndex = SnmpHelper.GetResponseInt32(".1.3.6.1.2.1.43.11.1.1.3.1.1", bx);
+            epsonBlack.ColorantValue = GetColorValue(epsonBlack.ColorantIndex);
+            epsonBlack.MaxCapacity = (int)SupplyMax.SupplyRemain;
+            Statistic.AddSupply(bx, epsonBlack);
+
+            var epsonCyan = new Supply(SupplyType.InkCartridge);
+            epsonCyan.Description = SnmpHelper.GetResponse(".1.3.6.1.2.1.43.11.1.1.6.1.2", bx).ToString();
+            epsonCyan.Level = SnmpHelper.GetResponseInt32("1.3.6.1.2.1.43.11.1.1.9.1.2", bx);
+            maxResultOid = SnmpHelper.GetResponseInt32(".1.3.6.1.2.1.43.11.1.1.8.1.2", bx);
+            epsonCyan.StatusRemain = (epsonCyan.Level * 100) / maxResultOid;
+            epsonCyan.ColorantIndex = SnmpHelper.GetResponseInt32(".1.3.6.1.2.1.43.11.1.1.3.1.2", bx);
+            epsonCyan.ColorantValue = GetColorValue(epsonCyan.ColorantIndex);
+            epsonCyan.MaxCapacity = (int)SupplyMax.SupplyRemain;
+            Statistic.AddSupply(bx, epsonCyan);
+
+            var epsonMagenta = new Supply(SupplyType.InkCartridge);
+            epsonMagenta.Description = SnmpHelper.GetResponse(".1.3.6.1.2.1.43.11.1.1.6.1.3", bx).ToString();
+            epsonMagenta.Level = SnmpHelper.GetResponseInt32(".1.3.6.1.2.1.43.11.1.1.9.1.3", bx);
+            maxResultOid = SnmpHelper.GetResponseInt32(".1.3.6.1.2.1.43.11.1.1.8.1.3", bx);
+            epsonMagenta.StatusRemain = (epsonMagenta.Level * 100) / maxResultOid;
+            epsonMagenta.ColorantIndex = SnmpHelper.GetResponseInt32(".1.3.6.1.2.1.43.11.1.1.3.1.3", bx);
+            epsonMagenta.ColorantValue = GetColorValue(epsonMagenta.ColorantIndex);
+            epsonMagenta.MaxCapacity = (int)SupplyMax.SupplyRemain;
+            Statistic.AddSupply(bx, epsonMagenta);
+
+            var epsonYellow = new Supply(SupplyType.InkCartridge);
+            epsonYellow.Description = SnmpHelper.GetResponse(".1.3.6.1.2.1.43.11.1.1.6.1.4", bx).ToString();
+            epsonYellow.Level = SnmpHelper.GetResponseInt32(".1.3.6.1.2.1.43.11.1.1.9.1.4", bx);
+            maxResultOid = SnmpHelper.GetResponseInt32(".1.3.6.1.2.1.43.11.1.1.8.1.4", bx);
+            epsonYellow.StatusRemain = (epsonYellow.Level * 100) / maxResultOid;
+            epsonYellow.ColorantIndex = SnmpHelper.GetResponseInt32(".1.3.6.1.2.1.43.11.1.1.3.1.4", bx);
+            epsonYellow.ColorantValue = GetColorValue(epsonYellow.ColorantIndex);
+            epsonYellow.MaxCapacity = (int)SupplyMax.SupplyRemain;
+            Statistic.AddSupply(bx, epsonYellow);
+
+            var epsonCilinder = new Supply(SupplyType.DrumCartridge);
+            epsonCilinder.Description = SnmpHelper.GetResponse(".1.3.6.1.2.1.43.11.1.1.6.1.5", bx).ToString();
+            epsonCilinder.Level = SnmpHelper.GetResponseInt32(".1.3.6.1.2.1.43.11.1.1.9.1.5", bx);
+            maxResultOid = SnmpHelper.GetResponseInt32(".1.3.6.1.2.1.43.11.1.1.8.1.5", bx);
+            epsonCilinder.StatusRemain = (epsonCilinder.Level * 100) / maxResultOid;
+            epsonCilinder.ColorantIndex = SnmpHelper.GetResponseInt32(".1.3.6.1.2.1.43.11.1.1.3.1.5", bx);
+            epsonCilinder.ColorantValue = GetColorValue(epsonCilinder.ColorantIndex);
+            epsonCilinder.MaxCapacity = (int)SupplyMax.SupplyRemain;
+            Statistic.AddSupply(bx, epsonCilinder);
+
+        }
+
+        /// <summary>
+        /// Maps colourant indexes 1 to 4 to colour names. Any other index, including the drum's,
+        /// maps to "NoApply". The "magenta" value is lowercase, unlike the others.
+        /// </summary>
+        public string GetColorValue(int colorantIndex)
+        {
+            string colorValue = string.Empty;
+
+            if (colorantIndex == 1)
+            {
+                colorValue = "Black";
+            }
+            else if (colorantIndex == 2)
+            {
+                colorValue = "Cyan";
+            }
+            else if (colorantIndex == 3)
+            {
+                colorValue = "magenta";
+            }
+            else if (colorantIndex == 4)
+            {
+                colorValue = "Yellow";
+            }
+            else
+            {
+                colorValue = "NoApply";
+            }
+
+            return colorValue;
+        }
+
+    }
+}

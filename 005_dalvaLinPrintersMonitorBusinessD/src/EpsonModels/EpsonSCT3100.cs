@@ -1,0 +1,130 @@
+using FensaTra.SDK.Setup;
+using dalvaLin.Monitor.Business.Counters;
+using dalvaLin.Monitor.Business.Supplies;
+using dalvaLin.PrintersMonitor.Business.SnmpHelpers;
+
+namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.EpsonModels
+{
+    /// <summary>
+    /// Reads an SC-T3100, a colour printer with no copy, fax, duplex or scan capability. Counters
+    /// come from the base class.
+    /// </summary>
+    public class EpsonSCT3100 : EpsonStatistics
+    {
+        public EpsonSCT3100(Monitor.Business.PrinterDevice printerDevice)
+        {
+            bx = printerDevice;
+            AgentSDK.Log.Debug($"Reading => {bx.Manufacturer}, {bx.Model}, {bx.IpAddressResolved}");
+
+        }
+
+        public override void GetIsCopier()
+        {
+            bx.IsCopier = false;
+        }
+
+        public override void GetIsFax()
+        {
+            bx.IsFax = false;
+        }
+
+        public override void GetIsColor()
+        {
+            bx.IsColor = true;
+        }
+
+        public override void GetIsDuplex()
+        {
+            bx.IsDuplex = false;
+        }
+
+        public override void GetIsScan()
+        {
+            bx.IsScan = false;
+        }
+
+        public override string GetFirmwareVersion()
+        {
+            try
+            {
+                return SnmpHelper.GetResponse(".1.3.6.1.4.1.1248.1.2.2.2.1.1.2.1.1", bx).ToString() + " " + SnmpHelper.GetResponse(".1.3.6.1.4.1.1248.1.2.2.2.1.1.2.1.3", bx).ToString();
+            }
+            catch
+            {
+                return string.Empty;
+            }
+        }
+
+        public override string GetSerialNumber()
+        {
+            return SnmpHelper.GetResponse(".1.3.6.1.4.1.1248.1.2.2.1.1.1.5.1", bx).ToString();
+        }
+
+        public override void LoadCountersList()
+        {
+            // The base class builds the counter list. Afterwards, only the first
+            // DepartmentMonochromePrintCounter has its Mono and Color zeroed, and its Total is
+            // kept.
+            base.LoadCountersList();
+
+            foreach (Counter counter in bx.CountersList.ToList())
+            {
+                if (counter.Type == CounterType.DepartmentMonochromePrintCounter)
+                {
+                    counter.Mono = 0;
+                    counter.Color = 0;
+                    break;
+                }
+            }
+        }
+
+        public override void LoadSuppliesList()
+        {
+            // All four inks use SupplyType.TonerBlack. They are told apart only by ColorantValue
+            // and their MIB row, .1 to .4.
+            var epsonBlack = new Supply(SupplyType.TonerBlack);
+            epsonBlack.Description = SnmpHelper.GetResponse(".1.3.6.1.2.1.43.11.1.1.6.1.1", bx).ToString();
+            // StatusRemain is the raw level value, stored unchanged and not scaled against a
+            // maximum.
+            epsonBlack.StatusRemain = SnmpHelper.GetResponseInt32(".1.3.6.1.2.1.43.11.1.1.9.1.1", bx);
+            epsonBlack.Level = epsonBlack.StatusRemain;
+            epsonBlack.MaxCapacity = (int)SupplyMax.SupplyRemain;
+            epsonBlack.ColorantValue = "Black";
+            Statistic.AddSupply(bx, epsonBlack);
+
+            var epsonMagenta = new Supply(SupplyType.TonerBlack);
+            epsonMagenta.Description = SnmpHelper.GetResponse(".1.3.6.1.2.1.43.11.1.1.6.1.2", bx).ToString();
+            epsonMagenta.StatusRemain = SnmpHelper.GetResponseInt32(".1.3.6.1.2.1.43.11.1.1.9.1.2", bx);
+            epsonMagenta.Level = epsonMagenta.StatusRemain;
+            epsonMagenta.MaxCapacity = (int)SupplyMax.SupplyRemain;
+            epsonMagenta.ColorantValue = "Magenta";
+            Statistic.AddSupply(bx, epsonMagenta);
+
+            var epsonYellow = new Supply(SupplyType.TonerBlack);
+            epsonYellow.Description = SnmpHelper.GetResponse(".1.3.6.1.2.1.43.11.1.1.6.1.3", bx).ToString();
+            epsonYellow.StatusRemain = SnmpHelper.GetResponseInt32(".1.3.6.1.2.1.43.11.1.1.9.1.3", bx);
+            epsonYellow.Level = epsonYellow.StatusRemain;
+            epsonYellow.MaxCapacity = (int)SupplyMax.SupplyRemain;
+            epsonYellow.ColorantValue = "Yellow";
+            Statistic.AddSupply(bx, epsonYellow);
+
+            var epsonCyan = new Supply(SupplyType.TonerBlack);
+            epsonCyan.Description = SnmpHelper.GetResponse(".1.3.6.1.2.1.43.11.1.1.6.1.4", bx).ToString();
+            epsonCyan.StatusRemain = SnmpHelper.GetResponseInt32(".1.3.6.1.2.1.43.11.1.1.9.1.4", bx);
+            epsonCyan.Level = epsonCyan.StatusRemain;
+            epsonCyan.MaxCapacity = (int)SupplyMax.SupplyRemain;
+            epsonCyan.ColorantValue = "Cyan";
+            Statistic.AddSupply(bx, epsonCyan);
+
+            // Row .5 is reported as a Collector, with no colourant.
+            var marke = new Supply(SupplyType.Collector);
+            marke.Description = SnmpHelper.GetResponse(".1.3.6.1.2.1.43.11.1.1.6.1.5", bx).ToString();
+            marke.StatusRemain = SnmpHelper.GetResponseInt32(".1.3.6.1.2.1.43.11.1.1.9.1.5", bx);
+            marke.Level = marke.StatusRemain;
+            marke.MaxCapacity = (int)SupplyMax.SupplyRemain;
+            marke.ColorantValue = "NoApply";
+            Statistic.AddSupply(bx, marke);
+
+        }
+    }
+}

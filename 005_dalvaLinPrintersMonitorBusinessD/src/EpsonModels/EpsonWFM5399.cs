@@ -1,0 +1,80 @@
+using System;
+using dalvaLin.Monitor.Business;
+using dalvaLin.Monitor.Business.Counters;
+using dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.EpsonModels.Engines;
+using dalvaLin.PrintersMonitor.Business.SnmpHelpers;
+using EVVETOAgents.SDK.Setup;
+
+namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.EpsonModels;
+
+public class EpsonWFM5399 : EpsonStatistics
+{
+    public EpsonWFM5399(PrinterDevice printerDevice)
+    {
+        bx = printerDevice;
+        AgentSDK.Log.Debug($"Reading => {bx.Manufacturer}, {bx.Model}, {bx.IpAddressResolved}");
+    }
+
+    /// <summary>
+    /// All capabilities are forced off for this model.
+    /// </summary>
+    public override void GetIsCopier()
+    {
+        bx.IsCopier = false;
+    }
+
+    public override void GetIsDuplex()
+    {
+        bx.IsDuplex = true;
+    }
+
+    public override void GetIsColor()
+    {
+        bx.IsColor = false;
+    }
+
+    public override void GetIsFax()
+    {
+        bx.IsFax = false;
+    }
+
+    public override void GetIsScan()
+    {
+        bx.IsScan = false;
+    }
+
+    public override string GetSerialNumber()
+    {
+        try
+        {
+            return SnmpHelper.GetResponse(".1.3.6.1.4.1.1248.1.2.2.1.1.1.5.1", bx).ToString();
+        }
+        catch
+        {
+            return string.Empty;
+        }
+    }
+
+    public override void LoadSuppliesList()
+    {
+        // The supply and counter methods each build a fresh engine. The call inside each method is
+        // what actually runs, whatever the method name says.
+        var defaultEngine = new EpsonDefaultEngine(bx);
+        defaultEngine.LoadCountersList();
+    }
+
+    public override void LoadCountersList()
+    {
+        var defaultEngine = new EpsonDefaultEngine(bx);
+        defaultEngine.LoadSuppliesList();
+
+        // Only the first Print counter found is relabelled, because the loop stops there.
+        foreach (var counter in bx.CountersList)
+        {
+            if (counter.Type != CounterType.Print) continue;
+
+            counter.Type = CounterType.DocDuplex;
+            break;
+        }
+    }
+}

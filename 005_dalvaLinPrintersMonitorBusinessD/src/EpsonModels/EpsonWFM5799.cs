@@ -1,0 +1,88 @@
+using System;
+using dalvaLin.Monitor.Business;
+using dalvaLin.Monitor.Business.Counters;
+using dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.EpsonModels.Engines;
+using dalvaLin.PrintersMonitor.Business.SnmpHelpers;
+using EVVETOAgents.SDK.Setup;
+
+namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.EpsonModels;
+
+/// <summary>
+/// The copy counter's total is overwritten from two table rows. If the engine produced no copy
+/// counter, one is added.
+/// </summary>
+public class EpsonWFM5799 : EpsonStatistics
+{
+    private readonly EpsonDefaultEngine _epsonDefaultEngine;
+
+    public EpsonWFM5799(PrinterDevice printerDevice)
+    {
+        bx = printerDevice;
+        _epsonDefaultEngine = new EpsonDefaultEngine(bx);
+        AgentSDK.Log.Debug($"Reading => {bx.Manufacturer}, {bx.Model}, {bx.IpAddressResolved}");
+    }
+
+    public override string GetFirmwareVersion() => _epsonDefaultEngine.GetFirmwareVersion();
+
+    public override string GetSerialNumber() => _epsonDefaultEngine.GetSerialNumber();
+
+    public override void GetIsCopier()
+    {
+        bx.IsCopier = true;
+    }
+
+    public override void GetIsDuplex()
+    {
+        bx.IsDuplex = true;
+    }
+
+    public override void GetIsColor()
+    {
+        bx.IsColor = false;
+    }
+
+    public override void GetIsFax()
+    {
+        bx.IsFax = true;
+    }
+
+    public override void GetIsScan()
+    {
+        bx.IsScan = true;
+    }
+
+    public override void LoadSuppliesList()
+    {
+        _epsonDefaultEngine.LoadSuppliesList();
+    }
+
+    public override void LoadCountersList()
+    {
+        // Tracks whether the engine produced any copy counter, so a second one is never added.
+        var counterValid = false;
+
+        _epsonDefaultEngine.LoadCountersList();
+
+        // Every copy counter the engine returned gets the same recomputed total. Color and Mono
+        // are left as the engine set them.
+        foreach (var counter in bx.CountersList)
+        {
+            if (!counter.Type.Equals(CounterType.Copy)) continue;
+
+            counterValid = true;
+
+            counter.Total = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.1248.1.4.2.6.1.1.4.3.1", bx);
+            counter.Total += SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.1248.1.4.2.6.1.1.4.3.2", bx);
+        }
+
+        if (!counterValid)
+        {
+            // This fallback copy counter carries only Total. Color and Mono are not filled in.
+            var counter = new Counter(CounterType.Copy);
+            counter.Total = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.1248.1.4.2.6.1.1.4.3.1", bx);
+            counter.Total += SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.1248.1.4.2.6.1.1.4.3.2", bx);
+
+            Statistic.AddCounter(bx, counter);
+        }
+    }
+}

@@ -1,0 +1,66 @@
+using dalvaLin.Monitor.Business;
+using dalvaLin.PrintersMonitor.Business.SnmpHelpers;
+using dalvaLin.Monitor.Business.Counters;
+using dalvaLin.Monitor.Business.Supplies;
+using FensaTra.SDK.Setup;
+using dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.HPModels.Engines;
+
+namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.HPModels
+{
+    /// <summary>
+    /// All status reading is delegated to one HPPlotterEngine, which is created once per device and
+    /// shared by firmware, supplies and counters.
+    /// </summary>
+    public class HPDesignjetT790ps24in : HPStatistics
+    {
+        private HPPlotterEngine _plotterEngine;
+
+        public HPDesignjetT790ps24in(PrinterDevice printerDevice)
+        {
+            _Printerdevice = printerDevice;
+            AgentSDK.Log.Debug($"Reading => {_Printerdevice.Manufacturer}, {_Printerdevice.Model}, {_Printerdevice.IpAddressResolved}");
+
+            _plotterEngine = new HPPlotterEngine(_Printerdevice);
+        }
+
+        public override void GetIsCopier()
+        {
+            _Printerdevice.IsCopier = false;
+        }
+
+        public override void GetIsFax()
+        {
+            _Printerdevice.IsFax = false;
+        }
+
+        public override void GetIsColor()
+        {
+            _Printerdevice.IsColor = true;
+        }
+
+        public override void GetIsDuplex()
+        {
+            _Printerdevice.IsDuplex = false;
+        }
+
+        public override void GetIsScan()
+        {
+            _Printerdevice.IsScan = false;
+        }
+
+        public override string GetFirmwareVersion()
+        {
+            return _plotterEngine.GetFirmwareVersion();
+        }
+
+        public override void LoadSuppliesList()
+        {
+            _plotterEngine.LoadSuppliesList();
+        }
+
+        public override void LoadCountersList()
+        {
+            _plotterEngine.LoadCountersList();
+        }
+    }
+}

@@ -1,0 +1,114 @@
+using dalvaLin.Monitor.Business;
+using dalvaLin.Monitor.Business.Supplies;
+using dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.HPModels.Engines;
+using dalvaLin.PrintersMonitor.Business.SnmpHelpers;
+using FensaTra.SDK.Setup;
+
+namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.HPModels
+{
+    /// <summary>
+    /// FutureSmart counters plus SNMP scan counts; supplies are adjusted for part numbers and
+    /// localized kit names.
+    /// </summary>
+    public class HPLaserJetMFPM527 : HPStatistics
+    {
+        public HPLaserJetMFPM527(PrinterDevice printerDevice)
+        {
+            bx = printerDevice;
+            AgentSDK.Log.Debug($"Reading => {bx.Manufacturer}, {bx.Model}, {bx.IpAddressResolved}");
+        }
+        public override string GetFirmwareVersion()
+        {
+            try
+            {
+                var firmwareRevision = HexToString(SnmpHelper.GetResponse(".1.3.6.1.4.1.11.2.3.9.4.2.1.1.3.6.0", bx)).ToString().Remove(0, 2);
+
+                var firmwareDatecode = HexToString(SnmpHelper.GetResponse(".1.3.6.1.4.1.11.2.3.9.4.2.1.1.3.5.0", bx)).ToString().Remove(0, 2);
+
+                // Revision and date code are joined with '¬'; any failure returns an empty string.
+                return $"FirmwareRevision:{firmwareRevision}¬FirmwareDataCode:{firmwareDatecode}";
+            }
+            catch
+            {
+                return string.Empty;
+            }
+        }
+        public override void GetIsCopier()
+        {
+            bx.IsCopier = true;
+        }
+        public override void GetIsFax()
+        {
+            bx.IsFax = false;
+        }
+        public override void GetIsColor()
+        {
+            bx.IsColor = false;
+        }
+        public override void GetIsDuplex()
+        {
+            bx.IsDuplex = true;
+        }
+        public override void GetIsScan()
+        {
+            bx.IsScan = true;
+        }
+        public override void LoadCountersList()
+        {
+            var engine = new HPFutureSmartDefault(bx);
+            engine.LoadCountersList();
+
+            var scan = new HPScan(bx);
+            scan.LoadCountersList();
+        }
+        public override void LoadSuppliesList()
+        {
+            base.LoadSuppliesList();
+
+            foreach (var supply in bx.SuppliesList)
+            {
+                if (supply.Type == SupplyType.UsagePage)
+                {
+                    supply.Type = SupplyType.DrumUnit;
+                }
+
+                try
+                {
+                    // The part number is the last word of the description; with no space,
+                    // LastIndexOf returns -1 and the whole description is used.
+                    var indexLastSpace = supply.Description.LastIndexOf(" ");
+                    var lengthString = supply.Description.Length - indexLastSpace;
+                    var partNumber = supply.Description.Substring(indexLastSpace, lengthString).Trim();
+                    // Tokens longer than 9 characters are treated as not a part number and
+                    // cleared; a shorter "none" leaves the existing part number as it is.
+                    if (partNumber.Length <= 9)
+                    {
+                        if (!partNumber.ToLower().Contains("none"))
+                        {
+                            supply.PartNumber = partNumber;
+                        }
+                    }
+                    else
+                        supply.PartNumber = string.Empty;
+                }
+                catch
+                {
+                    supply.PartNumber = string.Empty;
+                }
+
+                // Localized kit names are classed as waste collectors; continue skips the second
+                // name check once one matches.
+                if (supply.Description.ToLower().Contains("kit aliment"))
+                {
+                    supply.Type = SupplyType.WasteCollector;
+                    continue;
+                }
+
+                if (supply.Description.ToLower().Contains("limpar cilindros"))
+                {
+                    supply.Type = SupplyType.WasteCollector;
+                }
+            }
+        }
+    }
+}

@@ -1,0 +1,49 @@
+using dalvaLin.Monitor.Business;
+using dalvaLin.Monitor.Business.Counters;
+using dalvaLin.Monitor.Business.Supplies;
+using dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.HPModels.Engines;
+using dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.HPModels.Interfaces;
+using dalvaLin.PrintersMonitor.Business.SnmpHelpers;
+using FensaTra.SDK.Setup;
+
+namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.HPModels
+{
+
+    /// <summary>
+    /// Statistics reader for this model; it uses the base supply reading and the FutureSmart
+    /// counters.
+    /// </summary>
+    public class HPLaserJetMFPM725 : HPStatistics
+    {
+
+        #region Read
+        public HPLaserJetMFPM725(PrinterDevice printerDevice)
+        {
+            bx = printerDevice;
+            AgentSDK.Log.Debug($"Reading => {bx.Manufacturer}, {bx.Model}, {bx.IpAddressResolved}");
+        }
+
+        public override void LoadCountersList()
+        {
+            new HPFutureSmartDefault(bx).LoadCountersList();
+        }
+
+        public override void LoadSuppliesList()
+        {
+            base.LoadSuppliesList();
+            foreach (var supply in bx.SuppliesList)
+            {
+                // Only TonerCartridgeC supplies get their part number from the last word of the
+                // description. A description without a space throws here, because nothing catches
+                // it.
+                if (supply.Type == SupplyType.TonerCartridgeC)
+                {
+                    var x = supply.Description.LastIndexOf(" ");
+                    var y = supply.Description.Length - x;
+                    supply.PartNumber = supply.Description.Substring(x, y).Trim();
+                }
+            }
+        }
+        #endregion
+    }
+}

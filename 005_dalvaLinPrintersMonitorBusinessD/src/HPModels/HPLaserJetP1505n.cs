@@ -1,0 +1,105 @@
+using dalvaLin.Monitor.Business;
+using dalvaLin.Monitor.Business.Counters;
+using dalvaLin.Monitor.Business.Supplies;
+using dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.HPModels.Engines;
+using dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.HPModels.Interfaces;
+using dalvaLin.PrintersMonitor.Business.SnmpHelpers;
+using FensaTra.SDK.Setup;
+
+namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.HPModels
+{
+
+    /// <summary>
+    /// Statistics reader for this model; supply maximums are reported as unknown and counters come
+    /// from a single page count.
+    /// </summary>
+    public class HPLaserJetP1505n : HPStatistics
+    {
+
+        #region Read
+        public HPLaserJetP1505n(PrinterDevice printerDevice)
+        {
+            bx = printerDevice;
+            AgentSDK.Log.Debug($"Reading => {bx.Manufacturer}, {bx.Model}, {bx.IpAddressResolved}");
+        }
+
+        public override void LoadSuppliesList()
+        {
+            base.LoadSuppliesList();
+            foreach (var supply in bx.SuppliesList)
+            {
+                // -2 marks the maximum capacity unknown for every supply, whatever the base
+                // reading found.
+                supply.MaxCapacity = -2;
+            }
+        }
+
+        public override string GetSerialNumber()
+        {
+            IHPSerialBehavior behavior = null;
+            // Some model names are sent to their own serial number readers before the generic
+            // lookup is tried.
+            switch (bx.Model.ToLower())
+            {
+                case "business inkjet 2300":
+                    behavior = new BusinessInkjet2300(bx);
+                    break;
+                case "business inkjet 1200":
+                    behavior = new BusinessInkjet1200(bx);
+                    break;
+                case "laserjet 600":
+                case "color laserjet cm4540":
+                case "laserjet m4555":
+                    behavior = new HPLaserjet600(bx);
+                    break;
+                default:
+                    break;
+            }
+
+            if (behavior != null)
+            {
+                return behavior.GetSerialNumber();
+            }
+
+            var serialNumber = SnmpHelper.GetResponse(".1.3.6.1.2.1.43.5.1.1.17.1", bx).ToString();
+
+            serialNumber = ClearSerialNumber(serialNumber);
+
+            // When the standard serial number is blank, the serial is read from a vendor OID
+            // instead.
+            if ((serialNumber.Replace(" ", string.Empty).Length == 0))
+            {
+                var responseEFS = SnmpHelper.GetResponse(".1.3.6.1.4.1.11.2.3.9.4.2.1.1.3.3.0", bx);
+                if (responseEFS is string)
+                    serialNumber = responseEFS.ToString();
+                else if ((responseEFS is JalvaTec.Core.Net.Protocols.SNMP.SnmpV3.OctetString) && (responseEFS as JalvaTec.Core.Net.Protocols.SNMP.SnmpV3.OctetString != null))
+                {
+                    serialNumber = HexToString(responseEFS);
+                }
+            }
+
+            // A serial made only of x characters and spaces is treated as missing.
+            if (serialNumber.Trim().ToLower().Replace("x", string.Empty).Length == 0)
+            {
+                serialNumber = string.Empty;
+            }
+
+            return serialNumber;
+        }
+
+        public override void LoadCountersList()
+        {
+            var counterMono = new Counter(CounterType.Mono);
+            // The single page count fills the mono counter, and the total counter copies it as
+            // both its total and its mono value.
+            counterMono.Total = SnmpHelper.GetResponseInt32(OidGeneral, bx);
+            Statistic.AddCounter(bx, counterMono);
+
+            var counterTotal = new Counter(CounterType.Total);
+            counterTotal.Total = counterMono.Total;
+            counterTotal.Mono = counterMono.Total;
+            Statistic.AddCounter(bx, counterTotal);
+        }
+        #endregion
+    }
+}

@@ -1,0 +1,112 @@
+using dalvaLin.Monitor.Business;
+using dalvaLin.Monitor.Business.Supplies;
+using dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.HPModels;
+using dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.HPModels.Engines;
+using dalvaLin.PrintersMonitor.Business.SnmpHelpers;
+using NDPAgents.SNMP;
+using System.Text.RegularExpressions;
+
+namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.HPModels
+{
+    /// <summary>
+    /// Part and serial numbers come from SNMP per colour; counters come from the shared XML
+    /// engines.
+    /// </summary>
+    public class HPOfficeJetPro9020 : HPStatistics
+    {
+        public HPOfficeJetPro9020(PrinterDevice printerDevice)
+        {
+            printerDevice_ = printerDevice;
+
+            NDPAgents.SDK.Setup.AgentSDK.Log.Debug($"Reading => {printerDevice_.Manufacturer}, {printerDevice_.Model}, {printerDevice_.IpAddressResolved}");
+        }
+
+        #region [ GET METHODS ]
+
+        public override void GetIsCopier()
+        {
+            printerDevice_.IsCopier = true;
+        }
+
+        public override void GetIsDuplex()
+        {
+            printerDevice_.IsDuplex = true;
+        }
+
+        public override void GetIsColor()
+        {
+            printerDevice_.IsColor = true;
+        }
+
+        public override void GetIsFax()
+        {
+            printerDevice_.IsFax = true;
+        }
+
+        public override void GetIsScan()
+        {
+            printerDevice_.IsScan = true;
+        }
+
+        public override string GetFirmwareVersion()
+        {
+            try
+            {
+                // Two firmware fields are joined with a "¬" separator; a failure on either read
+                // yields an empty string.
+                return SnmpHelper.GetResponse(".1.3.6.1.4.1.11.2.3.9.4.2.1.1.3.5.0", printerDevice_).ToString() + "¬" +
+                       SnmpHelper.GetResponse(".1.3.6.1.4.1.11.2.3.9.4.2.1.1.3.6.0", printerDevice_).ToString();
+            }
+            catch
+            {
+                return string.Empty;
+            }
+        }
+
+        public override void LoadSuppliesList()
+        {
+            base.LoadSuppliesList();
+
+            foreach (Supply supply in printerDevice_.SuppliesList)
+            {
+                // The else-if chain gives each supply at most one colour, checked in the order
+                // cyan, magenta, yellow, black.
+                if (supply.ColorantValue.ToLower().Contains("cyan"))
+                {
+                    supply.PartNumber = GetPartNumberFormated(".1.3.6.1.2.1.43.11.1.1.6.1.1");
+                    supply.SerialNumber = SnmpHelper.GetResponse(".1.3.6.1.4.1.11.2.3.9.4.2.1.4.1.10.1.1.3.1.0", printerDevice_).ToString();
+                }
+                else if (supply.ColorantValue.ToLower().Contains("magenta"))
+                {
+                    supply.PartNumber = GetPartNumberFormated(".1.3.6.1.2.1.43.11.1.1.6.1.2");
+                    supply.SerialNumber = SnmpHelper.GetResponse(".1.3.6.1.4.1.11.2.3.9.4.2.1.4.1.10.1.1.3.2.0", printerDevice_).ToString();
+                }
+                else if (supply.ColorantValue.ToLower().Contains("yellow"))
+                {
+                    supply.PartNumber = GetPartNumberFormated(".1.3.6.1.2.1.43.11.1.1.6.1.3");
+                    supply.SerialNumber = SnmpHelper.GetResponse(".1.3.6.1.4.1.11.2.3.9.4.2.1.4.1.10.1.1.3.3.0", printerDevice_).ToString();
+                }
+                else if (supply.ColorantValue.ToLower().Contains("black"))
+                {
+                    supply.PartNumber = GetPartNumberFormated(".1.3.6.1.2.1.43.11.1.1.6.1.4");
+                    supply.SerialNumber = SnmpHelper.GetResponse(".1.3.6.1.4.1.11.2.3.9.4.2.1.4.1.10.1.1.3.4.0", printerDevice_).ToString();
+                }
+            }
+        }
+
+        public override void LoadCountersList()
+        {
+            new HPDefaultXMLModel(printerDevice_).LoadCountersList();
+            new HPScanXml(printerDevice_).LoadCountersList();
+        }
+
+        private string GetPartNumberFormated(string oid)
+        {
+            // Takes the text after the first "HP "; the index throws IndexOutOfRangeException when
+            // the response has no such token.
+            return Regex.Split(SnmpHelper.GetResponse(oid, printerDevice_).ToString(), "HP ")[1];
+        }
+
+        #endregion [ GET METHODS ]
+    }
+}

@@ -1,0 +1,31 @@
+#pragma warning disable CS0108, CS0114
+
+using dalvaLin.Monitor.Business;
+
+namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.Infotec.Engines;
+
+/// <summary>
+/// Fallback for Infotec models. It logs the request and defers all reading to the base class.
+/// </summary>
+public class InfotecDefaultModel : InfotecStatistics
+{
+    public InfotecDefaultModel(PrinterDevice printerDevice)
+    {
+        bx = printerDevice;
+        FensaTra.SDK.Setup.AgentSDK.Log
+            .Debug("Engine: Infotec 1 requested from printer => " + bx.Model + " with ip => " + bx.IpAddressResolved);
+    }
+
+    /// <summary>
+    /// Counter and supply loading are pass-throughs, so base behaviour applies unchanged.
+    /// </summary>
+    public override void LoadCountersList()
+    {
+        base.LoadCountersList();
+    }
+
+    public override void LoadSuppliesList()
+    {
+        base.LoadSuppliesList();
+    }
+}

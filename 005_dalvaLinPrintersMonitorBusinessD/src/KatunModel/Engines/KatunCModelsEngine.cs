@@ -1,0 +1,64 @@
+#pragma warning disable CS0108, CS0114
+
+using System.Linq;
+using dalvaLin.Monitor.Business;
+using dalvaLin.Monitor.Business.Counters;
+using dalvaLin.Monitor.Business.Supplies;
+using dalvaLin.PrintersMonitor.Business.SnmpHelpers;
+
+namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.KatunModel.Engines;
+
+/// <summary>
+/// Shared counter and supply logic for colour Katun models, matching the C4165 reader.
+/// </summary>
+public class KatunCModelsEngine : KatunStatistics
+{
+    public KatunCModelsEngine(PrinterDevice printerDevice)
+    {
+        bx = printerDevice;
+        FensaTra.SDK.Setup.AgentSDK.Log
+            .Debug("Engine: Katun C requested from printer => " + bx.Model + " with ip => " + bx.IpAddressResolved);
+    }
+
+    public override void LoadSuppliesList()
+    {
+        base.LoadSuppliesList();
+        foreach (var item in bx.SuppliesList.Where(w => w.Type.Equals(SupplyType.Toner)))
+        {
+            var tonerid = item.Description.ToLower();
+            // Colour is matched from the toner description in a fixed order: black, yellow,
+            // magenta, cyan. A description with no match is left as it is.
+            if (tonerid.Contains("black"))
+                item.ColorantValue = "Black";
+            else if (tonerid.Contains("yellow"))
+                item.ColorantValue = "Yellow";
+            else if (tonerid.Contains("magenta"))
+                item.ColorantValue = "Magenta";
+            else if (tonerid.Contains("cyan"))
+                item.ColorantValue = "Cyan";
+        }
+    }
+
+    public override void LoadCountersList()
+    {
+        base.LoadCountersList();
+
+        var bkecounter = new Counter(CounterType.BlackWhiteAtDevice);
+        // Colour (.2.7) plus mono (.2.8) gives the total, e.g. 500 + 700 = 1200.
+        bkecounter.Color = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.297.1.111.1.43.1.1.2.7", bx);
+        bkecounter.Mono = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.297.1.111.1.43.1.1.2.8", bx);
+        bkecounter.Total = bkecounter.Mono + bkecounter.Color;
+        Statistic.AddCounter(bx, bkecounter);
+
+        var copyCounter = new Counter(CounterType.BWAndColorACopierArtight);
+        // The copy counter reads colour from .2.28 and mono from .2.29.
+        copyCounter.Color = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.297.1.111.1.43.1.1.2.28", bx);
+        copyCounter.Mono = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.297.1.111.1.43.1.1.2.29", bx);
+        copyCounter.Total = copyCounter.Mono + copyCounter.Color;
+        Statistic.AddCounter(bx, copyCounter);
+
+        var scanCounter = new Counter(CounterType.ScanImpression);
+        scanCounter.Total = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.297.1.111.1.43.1.1.2.21", bx);
+        Statistic.AddCounter(bx, scanCounter);
+    }
+}

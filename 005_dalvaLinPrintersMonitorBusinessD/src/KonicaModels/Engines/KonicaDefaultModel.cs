@@ -1,0 +1,31 @@
+using dalvaLin.Monitor.Business;
+using NDPAgents.SDK.Setup;
+
+namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.KonicaModels.Engines
+{
+    /// <summary>
+    /// This model only passes through to KonicaStatistics; both overrides call the base unchanged.
+    /// </summary>
+    public class KonicaDefaultModel : KonicaStatistics
+    {
+        /// <summary>
+        /// The device is assigned before logging because the log message reads from bx.
+        /// </summary>
+        public KonicaDefaultModel(PrinterDevice printerDevice)
+        {
+            bx = printerDevice;
+
+            AgentSDK.Log.Debug($"Engine: Konica 2 requested from printer => {bx.Model} with ip => {bx.IpAddressResolved}");
+        }
+
+        public override void LoadCountersList()
+        {
+            base.LoadCountersList();
+        }
+
+        public override void LoadSuppliesList()
+        {
+            base.LoadSuppliesList();
+        }
+    }
+}

@@ -1,0 +1,206 @@
+using dalvaLin.Monitor.Business;
+using dalvaLin.Monitor.Business.Counters;
+using dalvaLin.PrintersMonitor.Business.SnmpHelpers;
+using NDPAgents.SDK.Setup;
+
+namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.KonicaModels.Engines
+{
+    /// <summary>
+    /// Counter engine for mono Konica devices: colour-named counters are stored in Mono or Total
+    /// only.
+    /// </summary>
+    public class KonicaMono : KonicaStatistics
+    {
+        public KonicaMono(PrinterDevice printerDevice)
+        {
+            bx = printerDevice;
+
+            AgentSDK.Log.Debug($"Engine: Konica 3 requested from printer => {bx.Model} with ip => {bx.IpAddressResolved}");
+        }
+
+        public override void LoadCountersList()
+        {
+
+            Counter countCopyPaper = new(CounterType.HorizontalTransmissionTotal);
+            // A chained assignment sets Mono and Total to the same reading.
+            countCopyPaper.Mono = countCopyPaper.Total = SnmpHelper.GetResponseInt32(this.OidGeneral, bx);
+            this.Statistic.AddCounter(bx, countCopyPaper);
+
+            Counter countCopyA4 = new(CounterType.CopyBlackWhite);
+            // CopyBlackWhite sums the .7 column at indices 1.1 and 1.2, the same OIDs that the
+            // default engine uses for fax mono.
+            countCopyA4.Mono = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.18334.1.1.1.5.7.2.2.1.7.1.1", bx);
+            countCopyA4.Mono = countCopyA4.Mono + SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.18334.1.1.1.5.7.2.2.1.7.1.2", bx);
+            countCopyA4.Total = countCopyA4.Mono;
+            this.Statistic.AddCounter(bx, countCopyA4);
+
+            Counter countPrintTotal = new(CounterType.PrintTotal);
+            countPrintTotal.Total = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.18334.1.1.1.5.7.2.1.3.0", bx);
+            this.Statistic.AddCounter(bx, countPrintTotal);
+
+            // Records whether any of the three scan totals was accepted by AddCounter, which
+            // returns bool; the ScanToFile fallback runs only when none was accepted.
+            bool set = false;
+
+            Counter countScanPC = new(CounterType.ScanTopc);
+            countScanPC.Total = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.18334.1.1.1.5.7.2.3.1.7.0", bx);
+            if (this.Statistic.AddCounter(bx, countScanPC)) set = true;
+
+
+            Counter countScanEmail = new(CounterType.ScanToEmailTotal);
+            countScanEmail.Total = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.18334.1.1.1.5.7.2.3.1.9.0", bx);
+            if (this.Statistic.AddCounter(bx, countScanEmail)) set = true;
+
+            Counter countScanFax = new(CounterType.ScanToFaxTotal);
+            countScanFax.Total = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.18334.1.1.1.5.7.2.3.1.10.0", bx);
+            if (this.Statistic.AddCounter(bx, countScanFax)) set = true;
+
+            if (!set)
+            {
+                Counter countScanTopc = new(CounterType.ScanToFile);
+                // The fallback reads the raw response and parses it, so a non-numeric reply is
+                // skipped instead of throwing. A value of 0 or below is also skipped, so a zero
+                // reading adds no ScanToFile counter.
+                if (int.TryParse(SnmpHelper.GetResponse(".1.3.6.1.4.1.18334.1.1.1.5.7.2.1.5.0", bx).ToString(), out int val))
+                {
+                    if (val > 0)
+                    {
+                        countScanTopc.Total = val;
+                        this.Statistic.AddCounter(bx, countScanTopc);
+                    }
+                }
+            }
+
+            Counter countCopyPaperBW = new(CounterType.CopyA4);
+            // Despite the BW name, CopyA4 here sums all four entries ending in 2; for example, 10,
+            // 0, 0 and 5 give 15, stored in both Total and Mono.
+            countCopyPaperBW.Total = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.18334.1.1.1.5.7.2.2.1.5.1.2", bx);
+            countCopyPaperBW.Total += SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.18334.1.1.1.5.7.2.2.1.5.2.2", bx);
+            countCopyPaperBW.Total += SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.18334.1.1.1.5.7.2.2.1.5.3.2", bx);
+            countCopyPaperBW.Total += SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.18334.1.1.1.5.7.2.2.1.5.4.2", bx);
+            countCopyPaperBW.Mono = countCopyPaperBW.Total;
+            this.Statistic.AddCounter(bx, countCopyPaperBW);
+
+            Counter countCopyPaper_Color = new(CounterType.CopyA3);
+            // Despite the Color name, CopyA3 sums all four entries ending in 1 and stores the
+            // result as Mono as well.
+            countCopyPaper_Color.Total = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.18334.1.1.1.5.7.2.2.1.5.1.1", bx);
+            countCopyPaper_Color.Total += SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.18334.1.1.1.5.7.2.2.1.5.2.1", bx);
+            countCopyPaper_Color.Total += SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.18334.1.1.1.5.7.2.2.1.5.3.1", bx);
+            countCopyPaper_Color.Total += SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.18334.1.1.1.5.7.2.2.1.5.4.1", bx);
+            countCopyPaper_Color.Mono = countCopyPaper_Color.Total;
+            this.Statistic.AddCounter(bx, countCopyPaper_Color);
+
+            // Probes scan-table slots 1 to 10. Each slot reports a type code in column .4, and
+            // that code selects which counter its column .5 value is stored as, so the mapping
+            // follows the device and not the slot position.
+            int deviceType = 0;
+            for (int i = 1; i <= 10; i++)
+            {
+                int j = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.18334.1.1.1.5.7.2.4.1.4.1." + i.ToString(), bx);
+                // j is already an int, so this parse always succeeds; codes not listed in the
+                // switch are ignored.
+                if (int.TryParse(j.ToString(), out deviceType))
+                {
+                    switch (deviceType)
+                    {
+                        case 1:
+                            {
+                                Counter countScanToNetBox = new(CounterType.ScanToNetBox_2);
+                                countScanToNetBox.Total = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.18334.1.1.1.5.7.2.4.1.5.1." + i.ToString(), bx);
+                                this.Statistic.AddCounter(bx, countScanToNetBox);
+                                break;
+                            }
+                        case 260:
+                            {
+                                Counter countScanToUSB = new(CounterType.ScanToUSB);
+                                countScanToUSB.Total = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.18334.1.1.1.5.7.2.4.1.5.1." + i.ToString(), bx);
+                                this.Statistic.AddCounter(bx, countScanToUSB);
+                                break;
+                            }
+                        case 259:
+                            {
+                                Counter countScanToFax = new(CounterType.ScanToFax);
+                                countScanToFax.Total = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.18334.1.1.1.5.7.2.4.1.5.1." + i.ToString(), bx);
+                                this.Statistic.AddCounter(bx, countScanToFax);
+                                break;
+                            }
+                        case 261:
+                            {
+                                Counter countScanToMAPI = new(CounterType.ScanToMAPI);
+                                countScanToMAPI.Total = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.18334.1.1.1.5.7.2.4.1.5.1." + i.ToString(), bx);
+                                this.Statistic.AddCounter(bx, countScanToMAPI);
+                                break;
+                            }
+                        case 516:
+                            {
+                                Counter countScanToFTP = new(CounterType.ScanToFTP);
+                                countScanToFTP.Total = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.18334.1.1.1.5.7.2.4.1.5.1." + i.ToString(), bx);
+                                this.Statistic.AddCounter(bx, countScanToFTP);
+                                break;
+                            }
+                        case 517:
+                            {
+                                Counter countScanToNetFile = new(CounterType.ScanToNetFile);
+                                countScanToNetFile.Total = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.18334.1.1.1.5.7.2.4.1.5.1." + i.ToString(), bx);
+                                this.Statistic.AddCounter(bx, countScanToNetFile);
+                                break;
+                            }
+                        case 1541:
+                            {
+                                Counter countScanToGlobal = new(CounterType.ScanToGlobal);
+                                // The += starts from a freshly created counter, so it has the same
+                                // effect as a plain assignment.
+                                countScanToGlobal.Total += SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.18334.1.1.1.5.7.2.4.1.5.1." + i.ToString(), bx);
+                                this.Statistic.AddCounter(bx, countScanToGlobal);
+                                break;
+                            }
+                        case 1540:
+                            {
+                                // Code 1540 adds a second CopyBlackWhite counter after the one
+                                // added earlier in this method; how AddCounter treats the
+                                // duplicate depends on Statistic.
+                                Counter countCopyBlackWhite = new(CounterType.CopyBlackWhite);
+                                countCopyBlackWhite.Total += SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.18334.1.1.1.5.7.2.4.1.5.1." + i.ToString(), bx);
+                                this.Statistic.AddCounter(bx, countCopyBlackWhite);
+                                break;
+                            }
+                        case 1551:
+                            {
+                                Counter countScanToSMB = new(CounterType.ScanToSMB);
+                                countScanToSMB.Total = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.18334.1.1.1.5.7.2.4.1.5.1." + i.ToString(), bx);
+                                this.Statistic.AddCounter(bx, countScanToSMB);
+                                break;
+                            }
+                        case 1547:
+                            {
+                                Counter countScanToWebDAV = new(CounterType.ScanToWebDAV);
+                                countScanToWebDAV.Total = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.18334.1.1.1.5.7.2.4.1.5.1." + i.ToString(), bx);
+                                this.Statistic.AddCounter(bx, countScanToWebDAV);
+                                break;
+                            }
+                        case 1559:
+                            {
+                                Counter countScanToBox = new(CounterType.ScanToBox);
+                                countScanToBox.Total = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.18334.1.1.1.5.7.2.4.1.5.1." + i.ToString(), bx);
+                                this.Statistic.AddCounter(bx, countScanToBox);
+                                break;
+                            }
+                        case 1553:
+                            {
+                                Counter countScanToNetBox_3 = new(CounterType.ScanToNetBox_3);
+                                countScanToNetBox_3.Total = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.18334.1.1.1.5.7.2.4.1.5.1." + i.ToString(), bx);
+                                this.Statistic.AddCounter(bx, countScanToNetBox_3);
+                                break;
+                            }
+                    }
+                }
+            }
+        }
+
+        public override void LoadSuppliesList()
+        {
+            base.LoadSuppliesList();
+        }
+    }
+}

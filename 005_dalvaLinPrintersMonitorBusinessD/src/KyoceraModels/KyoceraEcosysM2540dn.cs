@@ -1,0 +1,160 @@
+using dalvaLin.Monitor.Business;
+using dalvaLin.Monitor.Business.Counters;
+using dalvaLin.Monitor.Business.Supplies;
+using dalvaLin.PrintersMonitor.Business.SnmpHelpers;
+using NDPAgents.SDK.Setup;
+using System;
+
+namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.KyoceraModels
+{
+    /// <summary>
+    /// Status reader for one mono model; it writes every result onto the shared printer device held
+    /// in p, so each instance serves exactly one device.
+    /// </summary>
+    public class KyoceraEcosysM2540dn : KyoceraStatistics
+    {
+        public KyoceraEcosysM2540dn(PrinterDevice printerDevice)
+        {
+            p = printerDevice;
+            NDPAgents.SDK.Setup.AgentSDK.Log.Debug($"Reading => {p.Manufacturer}, {p.Model}, {p.IpAddressResolved}");
+        }
+
+        public override void GetIsCopier()
+        {
+            p.IsCopier = true;
+        }
+
+        public override void GetIsFax()
+        {
+            p.IsFax = true;
+        }
+
+        public override void GetIsColor()
+        {
+            p.IsColor = false;
+        }
+
+        public override void GetIsDuplex()
+        {
+            p.IsDuplex = true;
+        }
+
+        public override void GetIsScan()
+        {
+            p.IsScan = true;
+        }
+
+        public override string GetFirmwareVersion()
+        {
+            try
+            {
+                // Two firmware entries joined with "¬", e.g. "A" and "B" give "A¬B". If either
+                // read throws, the whole string falls back to empty instead of a partial value.
+                return SnmpHelper.GetResponse(".1.3.6.1.4.1.1347.42.5.4.1.5.1", p).ToString() + "¬" + SnmpHelper.GetResponse(".1.3.6.1.4.1.1347.42.5.4.1.5.2", p).ToString();
+            }
+            catch
+            {
+                return string.Empty;
+            }
+        }
+
+        public override void LoadSuppliesList()
+        {
+            base.LoadSuppliesList();
+
+            foreach (var supply in p.SuppliesList)
+            {
+                if (supply.Type == SupplyType.Toner)
+                {
+                    // Every toner supply gets the same part number, read from the first entry of
+                    // the standard printer MIB table, so a second toner would share it.
+                    supply.PartNumber = SnmpHelper.GetResponse(".1.3.6.1.2.1.43.11.1.1.6.1.1", p).ToString();
+                }
+            }
+        }
+
+        /*
+
+            Color counters:
+
+            NONE
+
+            Duplex counters:
+
+            NONE       
+
+         */
+        public override void LoadCountersList()
+        {
+            // The base list is loaded first because the loop below retypes and fills counters it
+            // created; calling it later would leave them unchanged.
+            base.LoadCountersList();
+
+            foreach (Counter counter in p.CountersList)
+            {
+                if (counter.Type.Equals(CounterType.PagesCopied))
+                {
+                    // Base PagesCopied entries are renamed to ScannedPagesCopied, which leaves the
+                    // PagesCopied type free for the coverage counter added further down.
+                    counter.Type = CounterType.ScannedPagesCopied;
+                }
+
+                if (counter.Type.Equals(CounterType.PagesPrinting))
+                {
+                    // On a mono device the whole printing total counts as mono pages.
+                    counter.Mono = counter.Total;
+                }
+            }
+
+            Counter TotalPages = new(CounterType.PagesPrinted)
+            {
+                Total = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.1347.42.3.1.1.1.1.1", p)
+            };
+            TotalPages.Mono = TotalPages.Total;
+            Statistic.AddCounter(p, TotalPages);
+
+            Counter CopyTotalPages = new(CounterType.CopyPages)
+            {
+                Total = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.1347.42.3.1.1.1.1.2", p)
+            };
+            CopyTotalPages.Mono = CopyTotalPages.Total;
+            Statistic.AddCounter(p, CopyTotalPages);
+
+            Counter ScannedPagesProcessed = new(CounterType.ScannedPages)
+            {
+                Total = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.1347.42.2.5.1.1.2.1", p)
+            };
+            ScannedPagesProcessed.Mono = ScannedPagesProcessed.Total;
+            Statistic.AddCounter(p, ScannedPagesProcessed);
+
+            // Holds a coverage reading under the PagesCopied type; it gets no Mono value because
+            // it is not a page count.
+            Counter PagesAverageCoverage = new(CounterType.PagesCopied)
+            {
+                Total = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.1347.42.3.1.3.1.1.4", p)
+            };
+            Statistic.AddCounter(p, PagesAverageCoverage);
+
+            Counter MonoPagePrinted = new(CounterType.MonoPagesCopied)
+            {
+                Total = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.1347.42.2.1.1.1.6.1.3", p)
+            };
+            MonoPagePrinted.Mono = MonoPagePrinted.Total;
+            Statistic.AddCounter(p, MonoPagePrinted);
+
+            Counter MonoCopiedPage = new(CounterType.MonoPagesCopiedDuplex)
+            {
+                Total = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.1347.42.2.1.1.1.6.1.5", p)
+            };
+            MonoCopiedPage.Mono = MonoCopiedPage.Total;
+            Statistic.AddCounter(p, MonoCopiedPage);
+
+            Counter MonoScannedPagesProcessed = new(CounterType.MonoPagesScannedDuplex)
+            {
+                Total = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.1347.42.2.1.1.1.6.1.6", p)
+            };
+            MonoScannedPagesProcessed.Mono = MonoScannedPagesProcessed.Total;
+            Statistic.AddCounter(p, MonoScannedPagesProcessed);
+        }
+    }
+}

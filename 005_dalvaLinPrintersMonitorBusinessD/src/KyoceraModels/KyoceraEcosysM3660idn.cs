@@ -1,0 +1,102 @@
+using System;
+using dalvaLin.Monitor.Business;
+using dalvaLin.Monitor.Business.Counters;
+using dalvaLin.Monitor.Business.Supplies;
+using dalvaLin.PrintersMonitor.Business.SnmpHelpers;
+
+namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.KyoceraModels
+{
+    /// <summary>
+    /// Overrides for the M3660idn, a mono device with copy, fax, scan and duplex.
+    /// </summary>
+    public class KyoceraEcosysM3660idn : KyoceraStatistics
+    {
+        public KyoceraEcosysM3660idn(PrinterDevice printerDevice)
+        {
+            this.printerDevice = printerDevice;
+            FensaTra.SDK.Setup.AgentSDK.Log.Debug($"Reading => {this.printerDevice.Manufacturer}, {this.printerDevice.Model}, {this.printerDevice.IpAddressResolved}");
+        }
+
+        public override void LoadCountersList()
+        {
+            base.LoadCountersList();
+
+            // The variable name a_m26 holds the CopyMono reading here. Total and Mono are equal on
+            // a mono device.
+            Counter a_m26 = new Counter(CounterType.CopyMono);
+            a_m26.Total = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.1347.42.2.5.1.1.2.1", this.printerDevice);
+            a_m26.Mono = a_m26.Total;
+            Statistic.AddCounter(this.printerDevice, a_m26);
+
+            Counter a_m4 = new Counter(CounterType.PrintMono);
+            a_m4.Total = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.1347.42.3.1.1.1.1.2", this.printerDevice);
+            a_m4.Mono = a_m4.Total;
+            Statistic.AddCounter(this.printerDevice, a_m4);
+
+            Counter a_m3 = new Counter(CounterType.Total);
+            a_m3.Total = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.1347.42.3.1.1.1.1.1", this.printerDevice);
+            a_m3.Mono = a_m3.Total;
+            Statistic.AddCounter(this.printerDevice, a_m3);
+
+
+            // Base PrintCounter entries are reported as Duplex for this model. The three counters
+            // added above are of other types and are untouched.
+            foreach (Counter variable in this.printerDevice.CountersList)
+            {
+                if (variable.Type == CounterType.PrintCounter)
+                {
+                    variable.Type = CounterType.Duplex;
+                }
+            }
+        }
+
+
+        /// <summary>
+        /// Each toner supply gets the first supply OID's value as both its part number and the
+        /// suffix of its description.
+        /// </summary>
+        public override void LoadSuppliesList()
+        {
+            base.LoadSuppliesList();
+
+            string partNumber = "";
+
+            foreach (Supply supply in this.printerDevice.SuppliesList)
+            {
+                if (supply.Type == SupplyType.Toner)
+                {
+                    partNumber = SnmpHelper.GetResponse(".1.3.6.1.2.1.43.11.1.1.6.1.1", this.printerDevice).ToString();
+
+                    // For example, a read of "TK-1" gives the description "Toner Black TK-1".
+                    supply.Description = "Toner Black " + partNumber;
+                    supply.PartNumber = partNumber;
+                }
+            }
+        }
+
+        public override void GetIsCopier()
+        {
+            this.printerDevice.IsCopier = true;
+        }
+
+        public override void GetIsFax()
+        {
+            this.printerDevice.IsFax = true;
+        }
+
+        public override void GetIsColor()
+        {
+            this.printerDevice.IsColor = false;
+        }
+
+        public override void GetIsDuplex()
+        {
+            this.printerDevice.IsDuplex = true;
+        }
+
+        public override void GetIsScan()
+        {
+            this.printerDevice.IsScan = true;
+        }
+    }
+}

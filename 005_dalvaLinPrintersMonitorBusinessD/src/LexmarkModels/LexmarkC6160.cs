@@ -1,0 +1,32 @@
+using dalvaLin.Monitor.Business;
+using dalvaLin.Monitor.Business.Supplies;
+using FensaTra.SDK.Setup;
+
+namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.LexmarkModels;
+
+public class LexmarkC6160 : LexmarkStatistics
+{
+    public LexmarkC6160(PrinterDevice printerDevice)
+    {
+        this.bx = printerDevice;
+        AgentSDK.Log.Debug($"Reading => {bx.Manufacturer}, {bx.Model}, {bx.IpAddressResolved}");
+    }
+
+    public override void LoadSuppliesList()
+    {
+        base.LoadSuppliesList();
+        foreach (Supply supplies in this.bx.SuppliesList)
+        {
+            if (supplies.Description.ToLower().Contains(
+                    "fotocondutor") ||
+                supplies.Description.ToLower().Contains(
+                    "photoconductor"))
+                supplies.Type = SupplyType.Imagingkit;
+            if (supplies.Description.ToLower().Contains(
+                    "fotorrevel") ||
+                supplies.Description.ToLower().Contains(
+                    "developer"))
+                supplies.Type = SupplyType.DeveloperUnit;
+        }
+    }
+}

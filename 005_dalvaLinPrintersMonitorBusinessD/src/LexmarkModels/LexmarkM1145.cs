@@ -1,0 +1,88 @@
+using dalvaLin.Monitor.Business.Supplies;
+using dalvaLin.Monitor.Business;
+using dalvaLin.PrintersMonitor.Business.SnmpHelpers;
+using FensaTra.SDK.Setup;
+
+namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.LexmarkModels
+{
+    public class LexmarkM1145 : LexmarkStatistics
+    {
+        public LexmarkM1145(PrinterDevice printerDevice)
+        {
+            Bx = printerDevice;
+            AgentSDK.Log.Debug($"Reading => {Bx.Manufacturer}, {Bx.Model}, {Bx.IpAddressResolved}");
+        }
+        public override void GetIsCopier()
+        {
+            Bx.IsCopier = false;
+        }
+        public override void GetIsFax()
+        {
+            Bx.IsFax = false;
+        }
+        public override void GetIsColor()
+        {
+            Bx.IsColor = false;
+        }
+        public override void GetIsDuplex()
+        {
+            Bx.IsDuplex = true;
+        }
+        public override void GetIsScan()
+        {
+            Bx.IsScan = false;
+        }
+        public override string GetFirmwareVersion()
+        {
+            // s1 and s2 are read at the same index and joined with a space. The results are joined
+            // with "¬" for indices 1 through 9.
+            string s1 = ".1.3.6.1.4.1.641.6.3.3.1.6.1.";
+            string s2 = ".1.3.6.1.4.1.641.6.3.3.1.7.1.";
+
+            string retVal = "";
+
+            try
+            {
+                // A null SNMP response becomes an empty piece instead of throwing, so the result
+                // may contain blank segments.
+                retVal = SnmpHelper.GetResponse(s1 + (1).ToString(), Bx)?.ToString() + " " + SnmpHelper.GetResponse(s2 + (1).ToString(), Bx)?.ToString();
+                for (int i = 2; i <= 9; i++)
+                {
+                    retVal += "¬" + SnmpHelper.GetResponse(s1 + (i).ToString(), Bx)?.ToString() + " " + SnmpHelper.GetResponse(s2 + (i).ToString(), Bx)?.ToString();
+                }
+
+                return retVal;
+            }
+            catch
+            {
+                // Any SNMP failure gives an empty version, with no partial result.
+                return string.Empty;
+            }
+
+        }
+        public override void LoadSuppliesList()
+        {
+            base.LoadSuppliesList();
+            foreach (var item in Bx.SuppliesList)
+            {
+                if (item.Type == SupplyType.Toner)
+                {
+                    item.ColorantValue = "Black";
+                }
+                // Matches the Portuguese description of the maintenance kit and reclassifies that
+                // entry.
+                if (item.Description.ToLower().Contains("kit manute"))
+                {
+                    item.Type = SupplyType.ContainerFully;
+                }
+            }
+        }
+
+        public override void LoadCountersList()
+        {
+
+
+            base.LoadCountersList();
+        }
+    }
+}

@@ -1,0 +1,79 @@
+using dalvaLin.Monitor.Business.Counters;
+using dalvaLin.Monitor.Business.Supplies;
+using dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers;
+using dalvaLin.PrintersMonitor.Business.SnmpHelpers;
+using NDDigital.Core.Net.Protocols.SNMP.Data;
+using NDPAgents.SDK.Setup;
+using System;
+
+namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.LexmarkModels
+{
+    /// <summary>
+    /// Statistics reader for the MS621dn, with fixed capability flags and supply types corrected by
+    /// description.
+    /// </summary>
+    public class LexmarkMS621dn : LexmarkStatistics
+    {
+        public LexmarkMS621dn(Monitor.Business.PrinterDevice printerDevice)
+        {
+            bx = printerDevice;
+            AgentSDK.Log.Debug($"Reading => {bx.Manufacturer}, {bx.Model}, {bx.IpAddressResolved}");
+        }
+
+        /// <summary>
+        /// A single firmware string; a failed query returns empty instead of throwing.
+        /// </summary>
+        public override string GetFirmwareVersion()
+        {
+            try
+            {
+                return SnmpHelper.GetResponse(".1.3.6.1.4.1.641.1.1.1.0", bx).ToString();
+            }
+            catch
+            {
+                return string.Empty;
+            }
+        }
+
+        public override void GetIsCopier()
+        {
+            bx.IsCopier = false;
+        }
+
+        public override void GetIsFax()
+        {
+            bx.IsFax = false;
+        }
+
+        public override void GetIsColor()
+        {
+            bx.IsColor = false;
+        }
+
+        public override void GetIsDuplex()
+        {
+            bx.IsDuplex = true;
+        }
+
+        public override void GetIsScan()
+        {
+            bx.IsScan = false;
+        }
+
+        /// <summary>
+        /// Matching is case-insensitive on the description; when both words appear, the later
+        /// "maintenance" check wins.
+        /// </summary>
+        public override void LoadSuppliesList()
+        {
+            base.LoadSuppliesList();
+            foreach (var supply in bx.SuppliesList)
+            {
+                if (supply.Description.ToLower().Contains("imaging"))
+                    supply.Type = SupplyType.ImagingUnit;
+                if (supply.Description.ToLower().Contains("maintenance"))
+                    supply.Type = SupplyType.WasteContainer;
+            }
+        }
+    }
+}

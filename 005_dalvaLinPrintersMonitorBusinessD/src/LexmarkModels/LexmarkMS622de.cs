@@ -1,0 +1,83 @@
+using dalvaLin.Monitor.Business.Supplies;
+using dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.LexmarkModels.Engines;
+using dalvaLin.PrintersMonitor.Business.SnmpHelpers;
+using NDDigital.Core.Net.Protocols.SNMP.Data;
+using NDPAgents.SDK.Setup;
+using System;
+
+namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.LexmarkModels
+{
+    /// <summary>
+    /// Statistics reader for the MS622de, with fixed capability flags and supply types corrected by
+    /// description.
+    /// </summary>
+    public class LexmarkMS622de : LexmarkStatistics
+    {
+        public LexmarkMS622de(Monitor.Business.PrinterDevice printerDevice)
+        {
+            bx = printerDevice;
+            AgentSDK.Log.Debug($"Reading => {bx.Manufacturer}, {bx.Model}, {bx.IpAddressResolved}");
+        }
+
+        /// <summary>
+        /// Only the fifth firmware entry is returned; a failed query gives an empty string.
+        /// </summary>
+        public override string GetFirmwareVersion()
+        {
+            try
+            {
+                return SnmpHelper.GetResponse(".1.3.6.1.4.1.641.6.3.3.1.7.1.5", bx).ToString();
+            }
+            catch
+            {
+                return "";
+            }
+        }
+
+        public override void GetIsCopier()
+        {
+            bx.IsCopier = false;
+        }
+
+        public override void GetIsFax()
+        {
+            bx.IsFax = false;
+        }
+
+        public override void GetIsColor()
+        {
+            bx.IsColor = false;
+        }
+
+        public override void GetIsDuplex()
+        {
+            bx.IsDuplex = true;
+        }
+
+        public override void GetIsScan()
+        {
+            bx.IsScan = false;
+        }
+
+        public override void LoadCountersList()
+        {
+            base.LoadCountersList();
+        }
+
+        /// <summary>
+        /// Descriptions are lower-cased before matching. The second check runs last, so it wins
+        /// when a description contains both words.
+        /// </summary>
+        public override void LoadSuppliesList()
+        {
+            base.LoadSuppliesList();
+            foreach (var supply in bx.SuppliesList)
+            {
+                if (supply.Description.ToLower().Contains("imaging"))
+                    supply.Type = SupplyType.ImagingUnit;
+                if (supply.Description.ToLower().Contains("maintenance"))
+                    supply.Type = SupplyType.WasteContainer;
+            }
+        }
+    }
+}

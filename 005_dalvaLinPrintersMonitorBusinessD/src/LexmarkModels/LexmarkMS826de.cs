@@ -1,0 +1,88 @@
+using dalvaLin.Monitor.Business.Counters;
+using dalvaLin.Monitor.Business.Supplies;
+using dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.LexmarkModels.Engines;
+using dalvaLin.PrintersMonitor.Business.SnmpHelpers;
+using NDDigital.Core.Net.Protocols.SNMP.Data;
+using NDPAgents.SDK.Setup;
+using System;
+
+namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.LexmarkModels
+{
+    /// <summary>
+    /// Statistics reader for the MS826de, with fixed capability flags and supply types corrected by
+    /// description.
+    /// </summary>
+    public class LexmarkMS826de : LexmarkStatistics
+    {
+        /// <summary>
+        /// Built in the constructor with the same device, but no method shown here uses it.
+        /// </summary>
+        private LexmarkDefaultModel _lexmarkDefaultModel;
+
+        public LexmarkMS826de(Monitor.Business.PrinterDevice printerDevice)
+        {
+            bx = printerDevice;
+            AgentSDK.Log.Debug($"Reading => {bx.Manufacturer}, {bx.Model}, {bx.IpAddressResolved}");
+            _lexmarkDefaultModel = new LexmarkDefaultModel(bx);
+        }
+
+        public override void GetIsCopier()
+        {
+            bx.IsCopier = false;
+        }
+
+        public override void GetIsFax()
+        {
+            bx.IsFax = false;
+        }
+
+        public override void GetIsColor()
+        {
+            bx.IsColor = false;
+        }
+
+        public override void GetIsDuplex()
+        {
+            bx.IsDuplex = true;
+        }
+
+        public override void GetIsScan()
+        {
+            bx.IsScan = false;
+        }
+
+        /// <summary>
+        /// A single firmware string; a failed query returns empty instead of throwing.
+        /// </summary>
+        public override string GetFirmwareVersion()
+        {
+            try
+            {
+                return SnmpHelper.GetResponse(".1.3.6.1.4.1.641.1.1.1.0", bx).ToString();
+            }
+            catch
+            {
+                return "";
+            }
+        }
+
+        public override void LoadCountersList()
+        {
+            base.LoadCountersList();
+        }
+
+        /// <summary>
+        /// Needs the exact phrase "maintenance kit" in any case; "maintenance" alone leaves the
+        /// type unchanged.
+        /// </summary>
+        public override void LoadSuppliesList()
+        {
+            base.LoadSuppliesList();
+            foreach (var supply in bx.SuppliesList)
+            {
+                if (supply.Description.ToLower().Contains("maintenance kit"))
+                    supply.Type = SupplyType.WasteContainer;
+            }
+        }
+    }
+}

@@ -1,0 +1,203 @@
+using FensaTra.SDK.Setup;
+using dalvaLin.Monitor.Business;
+using dalvaLin.Monitor.Business.Counters;
+using dalvaLin.Monitor.Business.Supplies;
+using dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.LexmarkModels.Engines;
+using dalvaLin.PrintersMonitor.Business.Events.HtmlHelpers;
+using dalvaLin.PrintersMonitor.Business.SnmpHelpers;
+using System;
+using System.Linq;
+using System.Net;
+using System.Net.Security;
+using System.Security.Cryptography.X509Certificates;
+
+namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.LexmarkModels
+{
+    // MX611dhe Smart
+    public class LexmarkMX611dhe : LexmarkStatistics
+    {
+        readonly string _urlCounters;
+
+        public LexmarkMX611dhe(PrinterDevice printerDevice)
+        {
+            bx = printerDevice;
+            _urlCounters = "http://" + bx.IpAddressResolved + "/cgi-bin/dynamic/printer/config/reports/devicestatistics.html";
+            AgentSDK.Log.Debug($"Reading => {bx.Manufacturer}, {bx.Model}, {bx.IpAddressResolved}");
+        }
+
+        public override void GetIsCopier()
+        {
+            bx.IsCopier = true;
+        }
+
+        public override void GetIsFax()
+        {
+            bx.IsFax = true;
+        }
+
+        public override void GetIsColor()
+        {
+            bx.IsColor = false;
+        }
+
+        public override void GetIsDuplex()
+        {
+            bx.IsDuplex = true;
+        }
+
+        public override void GetIsScan()
+        {
+            bx.IsScan = true;
+        }
+
+        public override string GetFirmwareVersion()
+        {
+            try
+            {
+                return
+                SnmpHelper.GetResponse(".1.3.6.1.4.1.641.6.3.3.1.6.1.1", bx).ToString() + " " +
+                SnmpHelper.GetResponse(".1.3.6.1.4.1.641.6.3.3.1.7.1.1", bx).ToString() + "¬" +
+                SnmpHelper.GetResponse(".1.3.6.1.4.1.641.6.3.3.1.6.1.2", bx).ToString() + " " +
+                SnmpHelper.GetResponse(".1.3.6.1.4.1.641.6.3.3.1.7.1.2", bx).ToString() + "¬" +
+                SnmpHelper.GetResponse(".1.3.6.1.4.1.641.6.3.3.1.6.1.3", bx).ToString() + " " +
+                SnmpHelper.GetResponse(".1.3.6.1.4.1.641.6.3.3.1.7.1.3", bx).ToString() + "¬" +
+                SnmpHelper.GetResponse(".1.3.6.1.4.1.641.6.3.3.1.6.1.4", bx).ToString() + " " +
+                SnmpHelper.GetResponse(".1.3.6.1.4.1.641.6.3.3.1.7.1.4", bx).ToString() + "¬" +
+                SnmpHelper.GetResponse(".1.3.6.1.4.1.641.6.3.3.1.6.1.5", bx).ToString() + " " +
+                SnmpHelper.GetResponse(".1.3.6.1.4.1.641.6.3.3.1.7.1.5", bx).ToString() + "¬" +
+                SnmpHelper.GetResponse(".1.3.6.1.4.1.641.6.3.3.1.6.1.6", bx).ToString() + " " +
+                SnmpHelper.GetResponse(".1.3.6.1.4.1.641.6.3.3.1.7.1.6", bx).ToString() + "¬" +
+                SnmpHelper.GetResponse(".1.3.6.1.4.1.641.6.3.3.1.6.1.7", bx).ToString() + " " +
+                SnmpHelper.GetResponse(".1.3.6.1.4.1.641.6.3.3.1.7.1.7", bx).ToString() + "¬" +
+                SnmpHelper.GetResponse(".1.3.6.1.4.1.641.6.3.3.1.6.1.8", bx).ToString() + " " +
+                SnmpHelper.GetResponse(".1.3.6.1.4.1.641.6.3.3.1.7.1.8", bx).ToString() + "¬" +
+                SnmpHelper.GetResponse(".1.3.6.1.4.1.641.6.3.3.1.6.1.9", bx).ToString() + " " +
+                SnmpHelper.GetResponse(".1.3.6.1.4.1.641.6.3.3.1.7.1.9", bx).ToString() + "¬" +
+                SnmpHelper.GetResponse(".1.3.6.1.4.1.641.6.3.3.1.6.1.10", bx).ToString() + " " +
+                SnmpHelper.GetResponse(".1.3.6.1.4.1.641.6.3.3.1.7.1.10", bx).ToString() + "¬" +
+                SnmpHelper.GetResponse(".1.3.6.1.4.1.641.6.3.3.1.6.1.11", bx).ToString() + " " +
+                SnmpHelper.GetResponse(".1.3.6.1.4.1.641.6.3.3.1.7.1.11", bx).ToString() + "¬" +
+                SnmpHelper.GetResponse(".1.3.6.1.4.1.641.6.3.3.1.6.1.12", bx).ToString() + " " +
+                SnmpHelper.GetResponse(".1.3.6.1.4.1.641.6.3.3.1.7.1.12", bx).ToString() + "¬" +
+                SnmpHelper.GetResponse(".1.3.6.1.4.1.641.6.3.3.1.6.1.13", bx).ToString() + " " +
+                SnmpHelper.GetResponse(".1.3.6.1.4.1.641.6.3.3.1.7.1.13", bx).ToString().Replace("\"", "");
+            }
+            catch
+            {
+                return string.Empty;
+            }
+        }
+
+        public override void LoadSuppliesList()
+        {
+            var supplyBlackToner = new Supply(SupplyType.PrinterTonerCartridge);
+            supplyBlackToner.Description = SnmpHelper.GetResponse(".1.3.6.1.4.1.641.6.4.4.1.1.5.1.1", bx).ToString();
+            supplyBlackToner.Level = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.641.6.4.4.1.1.16.1.1", bx);
+            supplyBlackToner.MaxCapacity = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.641.6.4.4.1.1.14.1.1", bx);
+            supplyBlackToner.StatusRemain = supplyBlackToner.CalcStatusSupply();
+            supplyBlackToner.ColorantValue = "Black";
+            supplyBlackToner.SerialNumber = SnmpHelper.GetResponse(".1.3.6.1.4.1.641.6.4.4.1.1.6.1.1", bx).ToString();
+            Statistic.AddSupply(bx, supplyBlackToner);
+
+            var supplyBlackImageUnit = new Supply(SupplyType.BlackImageUnit);
+            supplyBlackImageUnit.Description = SnmpHelper.GetResponse(".1.3.6.1.4.1.641.6.4.4.1.1.5.1.2", bx).ToString();
+            supplyBlackImageUnit.Level = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.641.6.4.4.1.1.16.1.2", bx);
+            supplyBlackImageUnit.MaxCapacity = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.641.6.4.4.1.1.14.1.2", bx);
+            supplyBlackImageUnit.StatusRemain = supplyBlackImageUnit.CalcStatusSupply();
+            supplyBlackImageUnit.ColorantValue = "Black";
+            supplyBlackImageUnit.SerialNumber = SnmpHelper.GetResponse(".1.3.6.1.4.1.641.6.4.4.1.1.6.1.2", bx).ToString();
+            Statistic.AddSupply(bx, supplyBlackImageUnit);
+
+            var supplyMaintenance = new Supply(SupplyType.Maintenance);
+            supplyMaintenance.Description = SnmpHelper.GetResponse(".1.3.6.1.4.1.641.6.4.4.1.1.5.1.3", bx).ToString();
+            supplyMaintenance.Level = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.641.6.4.4.1.1.16.1.3", bx);
+            supplyMaintenance.MaxCapacity = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.641.6.4.4.1.1.14.1.3", bx);
+            supplyMaintenance.StatusRemain = supplyMaintenance.CalcStatusSupply();
+            supplyMaintenance.ColorantValue = "NoApply";
+            supplyMaintenance.SerialNumber = SnmpHelper.GetResponse(".1.3.6.1.4.1.641.6.4.4.1.1.6.1.3", bx).ToString();
+            Statistic.AddSupply(bx, supplyMaintenance);
+        }
+
+        public override void LoadCountersList()
+        {
+            base.LoadCountersList();
+
+            foreach (var c in bx.CountersList.ToList())
+            {
+                if (c.Type == CounterType.CopyMono)
+                    bx.CountersList.Remove(c);
+
+                if (c.Type == CounterType.UsbDirect)
+                    bx.CountersList.Remove(c);
+            }
+
+            ServicePointManager.ServerCertificateValidationCallback = OnValidationCallback;
+            bx.HttpCredential ??= new HttpCredential();
+
+            HtmlHelper htmlHelper = new HtmlHelper();
+            try
+            {
+                if (bx.HttpCredential.UserName != "" || bx.HttpCredential.Password != "")
+                    htmlHelper.Content = DoAuth(bx.IpAddressResolved);
+                else
+                {
+                    AgentSDK.Log.Debug($"{bx.Model} ({bx.IpAddressResolved}) using parser web counters loader. Url: {_urlCounters}");
+                    htmlHelper.Download(_urlCounters, true, new Cookie[] { new Cookie("lexlang", "16") });
+                }
+            }
+            catch
+            {
+                throw;
+            }
+
+            try
+            {
+                int folIndex = htmlHelper.Content.ToLower().IndexOf("folhasdig.");
+                htmlHelper.Content = htmlHelper.Content.Substring(folIndex);
+
+                var copiampm = new Counter(CounterType.CopyMono);
+                if (htmlHelper.GetValueAtRigthOf("cópia"))
+                    copiampm.Total = htmlHelper.ValueBuffer;
+                Statistic.AddCounter(bx, copiampm);
+
+                var usbDirect = new Counter(CounterType.UsbDirect);
+                if (htmlHelper.GetValueAtRigthOf("usbdireta"))
+                    usbDirect.Total = htmlHelper.ValueBuffer;
+                Statistic.AddCounter(bx, usbDirect);
+
+                var copyDejam = new Counter(CounterType.CopyJamDetachTray);
+                if (htmlHelper.GetValueAtRigthOfLastIndex("base"))
+                    copyDejam.Total = htmlHelper.ValueBuffer;
+                Statistic.AddCounter(bx, copyDejam);
+
+                var totalDuplexDejam = new Counter(CounterType.DuplexJamDetachTray);
+                if (htmlHelper.GetValueAtRigthOfLastIndex("adfduplex"))
+                    totalDuplexDejam.Total = htmlHelper.ValueBuffer;
+                Statistic.AddCounter(bx, totalDuplexDejam);
+
+                var totalSimpleDejam = new Counter(CounterType.SimplexJamDetachTray);
+                if (htmlHelper.GetValueAtRigthOfLastIndex("adfsimples"))
+                    totalSimpleDejam.Total = htmlHelper.ValueBuffer;
+                Statistic.AddCounter(bx, totalSimpleDejam);
+
+                var pm = new Counter(CounterType.PrintMonoPrintJobsImp);
+                var jtm = new Counter(CounterType.PrintMonoJobSheets);
+                if (htmlHelper.GetValueAtRigthOfLastIndex("rede"))
+                {
+                    jtm.Total = pm.Total = htmlHelper.ValueBuffer;
+                }
+                Statistic.AddCounter(bx, pm);
+                Statistic.AddCounter(bx, jtm);
+            }
+            catch (Exception)
+            {
+
+            }
+        }
+
+        private bool OnValidationCallback(object sender, X509Certificate cert, X509Chain chain, SslPolicyErrors errors)
+        {
+            return true;
+        }
+    }
+}

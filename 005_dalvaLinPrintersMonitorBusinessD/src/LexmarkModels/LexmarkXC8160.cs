@@ -1,0 +1,53 @@
+using dalvaLin.Monitor.Business;
+using dalvaLin.Monitor.Business.Ink;
+using dalvaLin.Monitor.Business.Errors;
+using dalvaLin.Monitor.Business.NetworkInterface;
+using dalvaLin.Monitor.Business.RecommendedSupplies;
+using dalvaLin.Monitor.Business.Supplies;
+using dalvaLin.PrintersMonitor.Business.SnmpHelpers;
+using FensaTra.SDK.Setup;
+using System;
+using System.Linq;
+using dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.LexmarkModels.Engines;
+using dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.LexmarkModelsGenericMethods;
+using JalvaTec.Core.Net.Protocols.SNMP.Lib.ObjectIdentifier;
+
+
+namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.LexmarkModels
+{
+    /// <summary>
+    /// Printer statistics for this model; keeps the inherited readers and only retypes some
+    /// supplies after the base list is loaded.
+    /// </summary>
+    public class LexmarkXC8160 : LexmarkStatistics
+    {
+        public LexmarkXC8160(PrinterDevice printerDevice)
+        {
+            bx = printerDevice;
+
+            AgentSDK.Log.Debug($"Reading => {bx.Manufacturer}, {bx.Model}, {bx.IpAddressResolved}");
+        }
+
+        public override void LoadSuppliesList()
+        {
+            // The base list must be loaded first, since the loop below only retypes entries
+            // already present.
+            base.LoadSuppliesList();
+
+            foreach (var _supply in bx.SuppliesList)
+            {
+                if (_supply.Description.ToLower().Contains("developer"))
+                {
+                    _supply.Type = SupplyType.Developer;
+                }
+
+                // Tested after the developer check, so a description containing both words ends up
+                // as OpcUnit.
+                if (_supply.Description.ToLower().Contains("photoconductor"))
+                {
+                    _supply.Type = SupplyType.OpcUnit;
+                }
+            }
+        }
+    }
+}

@@ -1,0 +1,98 @@
+using dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.LexmarkModels.Engines;
+using dalvaLin.PrintersMonitor.Business.SnmpHelpers;
+using dalvaLin.Monitor.Business.Supplies;
+using dalvaLin.Monitor.Business;
+using JalvaTec.Core.Net.Protocols.SNMP.Lib.ObjectIdentifier;
+using System.Linq;
+using FensaTra.SDK.Setup;
+
+namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.LexmarkModels
+{
+    /// <summary>
+    /// Monochrome multifunction model; supplies come from the private supply table rather than the
+    /// default model.
+    /// </summary>
+    public class LexmarkXM1145 : LexmarkStatistics
+    {
+        public LexmarkXM1145(PrinterDevice printerDevice)
+        {
+            bx = printerDevice;
+
+            AgentSDK.Log.Debug($"Reading => {bx.Manufacturer}, {bx.Model}, {bx.IpAddressResolved}");
+        }
+
+        public override void GetIsColor()
+        {
+            bx.IsColor = false;
+        }
+
+        public override void GetIsCopier()
+        {
+            bx.IsCopier = true;
+        }
+
+        public override void GetIsDuplex()
+        {
+            bx.IsDuplex = true;
+        }
+
+        public override void GetIsFax()
+        {
+            bx.IsFax = true;
+        }
+
+        public override void GetIsScan()
+        {
+            bx.IsScan = true;
+        }
+
+        /// <summary>
+        /// Reads thirteen pairs of entries 1 to 13, giving "name value" joined by "¬" with no
+        /// trailing separator. Unlike the try/catch variants, a failed read is not caught here.
+        /// </summary>
+        public override string GetFirmwareVersion()
+        {
+            string _oideout1 = ".1.3.6.1.4.1.641.6.3.3.1.6.1.";
+            string _oideout2 = ".1.3.6.1.4.1.641.6.3.3.1.7.1.";
+            string _sret = string.Empty;
+            int _qty = 13;
+
+            for (int i = 1; i <= _qty; i++)
+            {
+                _sret = _sret + SnmpHelper.GetResponse(_oideout1 + i.ToString(), bx).ToString() + " " + SnmpHelper.GetResponse(_oideout2 + i.ToString(), bx).ToString();
+                if (i != _qty)
+                {
+                    _sret += "¬";
+                }
+            }
+            return _sret;
+        }
+        public override void LoadSuppliesList()
+        {
+            LexmarkGetPrivateSupplies lexmarkGetPrivateSupplies = new LexmarkGetPrivateSupplies(bx);
+            lexmarkGetPrivateSupplies.LoadSuppliesList();
+            foreach (var _supply in bx.SuppliesList)
+            {
+                // The imaging unit is typed Opc and given a Black colorant, since this model is
+                // mono only.
+                if (_supply.Description.ToLower().Contains("imaging unit"))
+                {
+                    _supply.Type = SupplyType.Opc;
+                    _supply.ColorantValue = "Black";
+                }
+
+                if (_supply.Description.ToLower().Contains("maintenance"))
+                {
+                    _supply.Type = SupplyType.MaintenanceKit;
+                }
+            }
+        }
+        public override void LoadCountersList()
+        {
+            // Base counters are loaded first; the scan counters are then added to the same list.
+            base.LoadCountersList();
+            LexmarkScan lexmarkScan = new LexmarkScan(bx);
+            lexmarkScan.LoadCountersList();
+        }
+    }
+}

@@ -1,0 +1,46 @@
+using dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.LexmarkModels.Engines;
+using dalvaLin.PrintersMonitor.Business.SnmpHelpers;
+using dalvaLin.Monitor.Business.Supplies;
+using dalvaLin.Monitor.Business;
+using JalvaTec.Core.Net.Protocols.SNMP.Lib.ObjectIdentifier;
+using System.Linq;
+using FensaTra.SDK.Setup;
+
+namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.LexmarkModels
+{
+    /// <summary>
+    /// Keeps the inherited capability and firmware readers; supplies and counters come from
+    /// LexmarkDefaultModel.
+    /// </summary>
+    public class LexmarkXM1246 : LexmarkStatistics
+    {
+        public LexmarkXM1246(PrinterDevice printerDevice)
+        {
+            bx = printerDevice;
+
+            AgentSDK.Log.Debug($"Reading => {bx.Manufacturer}, {bx.Model}, {bx.IpAddressResolved}");
+        }
+
+        public override void LoadSuppliesList()
+        {
+            LexmarkDefaultModel lexmarkDefaultModel = new LexmarkDefaultModel(bx);
+            lexmarkDefaultModel.LoadSuppliesList();
+            foreach (var _supply in bx.SuppliesList)
+            {
+
+                // Only the imaging unit is retyped; every other supply keeps the type given by the
+                // default model.
+                if (_supply.Description.ToLower().Contains("imaging unit"))
+                {
+                    _supply.Type = SupplyType.OpcUnit;
+                }
+            }
+        }
+
+        public override void LoadCountersList()
+        {
+            LexmarkDefaultModel lexmarkDefaultModel = new LexmarkDefaultModel(bx);
+            lexmarkDefaultModel.LoadCountersList();
+        }
+    }
+}

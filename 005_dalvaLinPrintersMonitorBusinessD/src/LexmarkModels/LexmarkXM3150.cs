@@ -1,0 +1,94 @@
+using JalvaTec.Core.Net.Protocols.SNMP.Lib.ObjectIdentifier;
+using dalvaLin.Monitor.Business.Counters;
+using dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.LexmarkModels.Engines;
+using dalvaLin.PrintersMonitor.Business.SnmpHelpers;
+using dalvaLin.PrintersMonitor.Business.Extensions;
+using dalvaLin.Monitor.Business.Supplies;
+using dalvaLin.Monitor.Business;
+using System;
+using System.Linq;
+using FensaTra.SDK.Setup;
+
+namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.LexmarkModels
+{
+    /// <summary>
+    /// Monochrome multifunction model with fixed capability flags; counters are inherited
+    /// unchanged.
+    /// </summary>
+    public class LexmarkXM3150 : LexmarkStatistics
+    {
+        public LexmarkXM3150(PrinterDevice printerDevice)
+        {
+            bx = printerDevice;
+            AgentSDK.Log.Debug($"Reading => {bx.Manufacturer}, {bx.Model}, {bx.IpAddressResolved}");
+        }
+
+        public override void GetIsCopier()
+        {
+            bx.IsCopier = true;
+        }
+
+        public override void GetIsFax()
+        {
+            bx.IsFax = true;
+        }
+        public override void GetIsColor()
+        {
+            bx.IsColor = false;
+        }
+        public override void GetIsDuplex()
+        {
+            bx.IsDuplex = true;
+        }
+        public override void GetIsScan()
+        {
+            bx.IsScan = true;
+        }
+
+        /// <summary>
+        /// Thirteen "name value" pairs from entries 1 to 13, joined by "¬". A failed read is not
+        /// caught here.
+        /// </summary>
+        public override string GetFirmwareVersion()
+        {
+            string _oideout1 = ".1.3.6.1.4.1.641.6.3.3.1.6.1.";
+            string _oideout2 = ".1.3.6.1.4.1.641.6.3.3.1.7.1.";
+            string _sret = string.Empty;
+            int _qty = 13;
+
+            for (int i = 1; i <= _qty; i++)
+            {
+                _sret = _sret + SnmpHelper.GetResponse(_oideout1 + i.ToString(), bx).ToString() + " " + SnmpHelper.GetResponse(_oideout2 + i.ToString(), bx).ToString();
+                if (i != _qty)
+                {
+                    _sret += "¬";
+                }
+            }
+            return _sret;
+        }
+
+        public override void LoadSuppliesList()
+        {
+            // Supplies come from the private supply table, as on the XM1145.
+            LexmarkGetPrivateSupplies lexmarkGetPrivateSupplies = new LexmarkGetPrivateSupplies(bx);
+            lexmarkGetPrivateSupplies.LoadSuppliesList();
+            foreach (var _supply in bx.SuppliesList)
+            {
+                // Marked Opc with Black colorant, because this model has only a black imaging
+                // unit.
+                if (_supply.Description.ToLower().Contains("imaging unit"))
+                {
+                    _supply.Type = SupplyType.Opc;
+                    _supply.ColorantValue = "Black";
+                }
+
+                // Checked after the imaging unit, so a description containing both phrases ends up
+                // as MaintenanceKit.
+                if (_supply.Description.ToLower().Contains("maintenance"))
+                {
+                    _supply.Type = SupplyType.MaintenanceKit;
+                }
+            }
+        }
+    }
+}

@@ -1,0 +1,129 @@
+using dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.LexmarkModels.Engines;
+using JalvaTec.Core.Net.Protocols.SNMP.Lib.ObjectIdentifier;
+using dalvaLin.PrintersMonitor.Business.SnmpHelpers;
+using dalvaLin.Monitor.Business.Supplies;
+using dalvaLin.Monitor.Business.RecommendedSupplies;
+using dalvaLin.Monitor.Business.Counters;
+using dalvaLin.Monitor.Business.Errors;
+using dalvaLin.Monitor.Business.Ink;
+using dalvaLin.Monitor.Business;
+using System.Collections.Generic;
+using System;
+using dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.LexmarkModelsGenericMethods;
+using FensaTra.SDK.Setup;
+
+namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.LexmarkModels
+{
+    /// <summary>
+    /// Monochrome multifunction model; its supply serials are looked up by supply type after the
+    /// base types are remapped.
+    /// </summary>
+    public class LexmarkXM3350 : LexmarkStatistics
+    {
+        public LexmarkXM3350(PrinterDevice printerDevice)
+        {
+            bx = printerDevice;
+
+            AgentSDK.Log.Debug($"Reading => {bx.Manufacturer}, {bx.Model}, {bx.IpAddressResolved}");
+        }
+
+        public override void GetIsCopier()
+        {
+            bx.IsCopier = true;
+        }
+        public override void GetIsDuplex()
+        {
+            bx.IsDuplex = true;
+        }
+        public override void GetIsColor()
+        {
+            bx.IsColor = false;
+        }
+        public override void GetIsFax()
+        {
+            bx.IsFax = true;
+        }
+        public override void GetIsScan()
+        {
+            bx.IsScan = true;
+        }
+
+        /// <summary>
+        /// Eleven "name value" pairs joined by "¬"; any failed read makes the result empty.
+        /// </summary>
+        public override string GetFirmwareVersion()
+        {
+            try
+            {
+                return SnmpHelper.GetResponse(".1.3.6.1.4.1.641.6.3.3.1.6.1.1", bx).ToString() + " " + SnmpHelper.GetResponse(".1.3.6.1.4.1.641.6.3.3.1.7.1.1", bx).ToString() + "¬" +
+                    SnmpHelper.GetResponse(".1.3.6.1.4.1.641.6.3.3.1.6.1.2", bx).ToString() + " " + SnmpHelper.GetResponse(".1.3.6.1.4.1.641.6.3.3.1.7.1.2", bx).ToString() + "¬" +
+                    SnmpHelper.GetResponse(".1.3.6.1.4.1.641.6.3.3.1.6.1.3", bx).ToString() + " " + SnmpHelper.GetResponse(".1.3.6.1.4.1.641.6.3.3.1.7.1.3", bx).ToString() + "¬" +
+                    SnmpHelper.GetResponse(".1.3.6.1.4.1.641.6.3.3.1.6.1.4", bx).ToString() + " " + SnmpHelper.GetResponse(".1.3.6.1.4.1.641.6.3.3.1.7.1.4", bx).ToString() + "¬" +
+                    SnmpHelper.GetResponse(".1.3.6.1.4.1.641.6.3.3.1.6.1.5", bx).ToString() + " " + SnmpHelper.GetResponse(".1.3.6.1.4.1.641.6.3.3.1.7.1.5", bx).ToString() + "¬" +
+                    SnmpHelper.GetResponse(".1.3.6.1.4.1.641.6.3.3.1.6.1.6", bx).ToString() + " " + SnmpHelper.GetResponse(".1.3.6.1.4.1.641.6.3.3.1.7.1.6", bx).ToString() + "¬" +
+                    SnmpHelper.GetResponse(".1.3.6.1.4.1.641.6.3.3.1.6.1.7", bx).ToString() + " " + SnmpHelper.GetResponse(".1.3.6.1.4.1.641.6.3.3.1.7.1.7", bx).ToString() + "¬" +
+                    SnmpHelper.GetResponse(".1.3.6.1.4.1.641.6.3.3.1.6.1.8", bx).ToString() + " " + SnmpHelper.GetResponse(".1.3.6.1.4.1.641.6.3.3.1.7.1.8", bx).ToString() + "¬" +
+                    SnmpHelper.GetResponse(".1.3.6.1.4.1.641.6.3.3.1.6.1.9", bx).ToString() + " " + SnmpHelper.GetResponse(".1.3.6.1.4.1.641.6.3.3.1.7.1.9", bx).ToString() + "¬" +
+                    SnmpHelper.GetResponse(".1.3.6.1.4.1.641.6.3.3.1.6.1.10", bx).ToString() + " " + SnmpHelper.GetResponse(".1.3.6.1.4.1.641.6.3.3.1.7.1.10", bx).ToString() + "¬" +
+                    SnmpHelper.GetResponse(".1.3.6.1.4.1.641.6.3.3.1.6.1.11", bx).ToString() + " " + SnmpHelper.GetResponse(".1.3.6.1.4.1.641.6.3.3.1.7.1.11", bx).ToString();
+            }
+            catch
+            {
+                return string.Empty;
+            }
+        }
+
+        public override void LoadSuppliesList()
+        {
+            base.LoadSuppliesList();
+
+            // Serial table keyed by supply type; each type present here maps to a single serial
+            // entry.
+            Dictionary<SupplyType, string> _serialOids = new Dictionary<SupplyType, string>
+            {
+                { dalvaLin.Monitor.Business.Supplies.SupplyType.Adf, ".1.3.6.1.4.1.641.6.4.4.1.1.6.1.1" },
+                { dalvaLin.Monitor.Business.Supplies.SupplyType.OpcUnit, ".1.3.6.1.4.1.641.6.4.4.1.1.6.1.2" },
+                { dalvaLin.Monitor.Business.Supplies.SupplyType.TonerCartridge, ".1.3.6.1.4.1.641.6.4.4.1.1.6.1.3" },
+                { dalvaLin.Monitor.Business.Supplies.SupplyType.MaintenanceKit, ".1.3.6.1.4.1.641.6.4.4.1.1.6.1.4" }
+            };
+
+            foreach (var _supply in bx.SuppliesList)
+            {
+                // Remaps the base types to this table's keys, so MaintUnitAlternateType reads the
+                // Adf serial and Engine reads the MaintenanceKit serial.
+                if (_supply.Type == SupplyType.MaintUnitAlternateType)
+                {
+                    _supply.Type = SupplyType.Adf;
+                }
+                else if (_supply.Type == SupplyType.Engine)
+                {
+                    _supply.Type = SupplyType.MaintenanceKit;
+                }
+                // The indexer throws KeyNotFoundException for any type missing from the table.
+                // Several supplies of one type, such as toners, all get the same serial.
+                _supply.SerialNumber = SnmpHelper.GetResponse(_serialOids[_supply.Type], bx).ToString();
+            }
+        }
+
+        public override void LoadCountersList()
+        {
+            // Base counters are loaded first so the duplex entry they add can be dropped before
+            // the scan counters are appended.
+            base.LoadCountersList();
+
+            foreach (var _counter in bx.CountersList)
+            {
+                if (_counter.Type == CounterType.Duplex)
+                {
+                    // Removing while enumerating the list itself is only safe because the loop
+                    // breaks right after the removal.
+                    bx.CountersList.Remove(_counter);
+                    break;
+                }
+            }
+
+            LexmarkScan lexmarkScan = new LexmarkScan(bx);
+            lexmarkScan.LoadCountersList();
+        }
+    }
+}

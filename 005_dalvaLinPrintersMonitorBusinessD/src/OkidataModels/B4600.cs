@@ -1,0 +1,147 @@
+using JalvaTec.Core.Net.Protocols.SNMP.SnmpV3;
+using dalvaLin.Monitor.Business;
+using dalvaLin.Monitor.Business.Counters;
+using dalvaLin.Monitor.Business.Supplies;
+using dalvaLin.PrintersMonitor.Business.SnmpHelpers;
+using FensaTra.SDK.Setup;
+
+namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.OkidataModels
+{
+	/// <summary>
+	/// Class referring to OKI printers, model B4600
+	/// </summary>
+	public class B4600 : OkidataStatistics
+	{
+		#region lifecycle
+
+		/// <summary>
+		/// Builder
+		/// </summary>
+		/// <param name="printerDevice">The printer to be monitored</param>
+		public B4600(PrinterDevice printerDevice)
+		{
+			this.bx = printerDevice;
+
+			AgentSDK.Log.Debug($"Reading => {bx.Manufacturer}, {bx.Model}, {bx.IpAddressResolved}");
+		}
+
+		#endregion lifecycle
+
+		/// <summary>
+		/// OKI B4600 units contain only two supplies - toner and drum.
+		/// </summary>
+		public override void LoadSuppliesList()
+		{
+			// toner value
+			Supply spl = new Supply(SupplyType.Toner);
+
+			try
+			{
+				object response = SnmpHelper.GetResponse(".1.3.6.1.2.1.43.11.1.1.6.1.1", bx);
+
+				if (response is string)
+				{
+					spl.Description = response.ToString();
+					spl.Description = spl.Description.Replace("?", "ç").Replace("‡", "ç").Replace("Æ", "ã");
+				}
+				else if (response is OctetString)
+				{
+					if (response as OctetString != null)
+					{
+						spl.Description = HexToString(response);
+					}
+
+					spl.Description = spl.Description.Replace("?", "ç").Replace("‡", "ç").Replace("Æ", "ã");
+				}
+
+				spl.ClientControlID = ".1.3.6.1.2.1.43.11.1.1.6.1.1";
+				spl.ColorantValue = "black";
+				spl.MaxCapacity = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.2001.1.1.1.1.100.3.1.1.110.1", bx);
+				spl.Unit = 7;
+				spl.Level = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.2001.1.1.1.1.100.3.1.1.3.1", bx);
+				if (spl.Level == -3)
+				{
+					spl.Level = -100;
+				}
+
+				if (spl.Level > spl.MaxCapacity || spl.Level < 0)
+				{
+					spl.StatusRemain = 0;
+				}
+				else
+				{
+					spl.StatusRemain = spl.Level;
+				}
+
+				Statistic.AddSupply(bx, spl);
+			}
+			catch
+			{
+				AgentSDK.Log.Warning("Warning => " + bx.Model + " Failed to capture Toner");
+			}
+
+			// drum
+			spl = new Supply(SupplyType.Drum);
+
+			try
+			{
+				object response = SnmpHelper.GetResponse(".1.3.6.1.2.1.43.11.1.1.6.1.2", bx);
+
+				if (response is string)
+				{
+					spl.Description = response.ToString();
+					spl.Description = spl.Description.Replace("?", "ç").Replace("‡", "ç").Replace("Æ", "ã");
+				}
+				else if (response is OctetString)
+				{
+					if (response as OctetString != null)
+					{
+						spl.Description = HexToString(response);
+					}
+
+					spl.Description = spl.Description.Replace("?", "ç").Replace("‡", "ç").Replace("Æ", "ã");
+				}
+
+				spl.ClientControlID = ".1.3.6.1.2.1.43.11.1.1.6.1.2";
+				spl.ColorantValue = "NoApply";
+				spl.MaxCapacity = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.2001.1.1.1.1.100.4.1.1.4.1", bx);
+				spl.Unit = 7;
+				spl.Level = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.2001.1.1.1.1.100.4.1.1.3.1", bx);
+				if (spl.Level == -3)
+				{
+					spl.Level = -100;
+				}
+
+				if (spl.Level > spl.MaxCapacity || spl.Level < 0)
+				{
+					if (spl.Level == -1 || spl.Level == -2 || spl.Level == -100)
+					{
+						spl.StatusRemain = spl.Level;
+					}
+					else
+					{
+						spl.StatusRemain = 0;
+					}
+				}
+				else
+				{
+					spl.CalcStatusSupply(spl.MaxCapacity, spl.Level);
+				}
+
+				Statistic.AddSupply(bx, spl);
+			}
+			catch
+			{
+			}
+		}
+
+		/// <summary>
+		/// Calculates the total value of B/W pages and the total of COLOR pages
+		/// </summary>
+		public override void LoadCountersList()
+		{
+			// TotalMonoPages e TotalColorPages
+			base.LoadCountersList();
+		}
+	}
+}

@@ -1,0 +1,74 @@
+using dalvaLin.Monitor.Business;
+using dalvaLin.Monitor.Business.Counters;
+using dalvaLin.PrintersMonitor.Business.SnmpHelpers;
+
+namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.RicohModels
+{
+    public class RicohMP2852 : RicohStatistics
+    {
+
+        public RicohMP2852(PrinterDevice printerDevice)
+        {
+            bx = printerDevice;
+            FensaTra.SDK.Setup.AgentSDK.Log.Debug($"Reading => {bx.Manufacturer}, {bx.Model}, {bx.IpAddressResolved}");
+        }
+
+        /// <summary>
+        /// Reads fixed counter identifiers. Each single-valued counter assigns one reading to both
+        /// Mono and Total.
+        /// </summary>
+        public override void LoadCountersList()
+        {
+            Counter counter = new(CounterType.Total);
+            counter.Mono = counter.Total = SnmpHelper.GetResponseInt32(OidGeneral, bx);
+            Statistic.AddCounter(bx, counter);
+
+            counter = new Counter(CounterType.MonoPrints);
+            counter.Mono = counter.Total = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.367.3.2.1.2.19.5.1.9.6", bx);
+            Statistic.AddCounter(bx, counter);
+
+            counter = new Counter(CounterType.CopyMono);
+            counter.Mono = counter.Total = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.367.3.2.1.2.19.5.1.9.2", bx);
+            Statistic.AddCounter(bx, counter);
+
+            counter = new Counter(CounterType.ScanSent);
+            counter.Mono = counter.Total = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.367.3.2.1.2.19.5.1.9.4", bx);
+            Statistic.AddCounter(bx, counter);
+
+            counter = new Counter(CounterType.FaxSent);
+            counter.Mono = counter.Total = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.367.3.2.1.2.19.5.1.9.9", bx);
+            Statistic.AddCounter(bx, counter);
+
+            counter = new Counter(CounterType.TotalPrinted);
+            counter.Mono = counter.Total = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.367.3.2.1.2.19.5.1.9.10", bx);
+            Statistic.AddCounter(bx, counter);
+
+            // The duplex counter reads identifier .28, and the colour counter below reads .29 and
+            // .30.
+            counter = new Counter(CounterType.TotalDuplexPrints);
+            counter.Mono = counter.Total = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.367.3.2.1.2.19.5.1.9.28", bx);
+            Statistic.AddCounter(bx, counter);
+
+            // Color and Mono are separate readings, and Total is their sum. Example: 250 + 1750
+            // gives 2000.
+            counter = new Counter(CounterType.ColorPrints)
+            {
+                Color = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.367.3.2.1.2.19.5.1.9.29", bx)
+            };
+
+            counter.Mono = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.367.3.2.1.2.19.5.1.9.30", bx);
+
+            counter.Total = counter.Mono + counter.Color;
+            Statistic.AddCounter(bx, counter);
+        }
+
+        /// <summary>
+        /// Adds nothing to the base supply reading.
+        /// </summary>
+        public override void LoadSuppliesList()
+        {
+            base.LoadSuppliesList();
+        }
+
+    }
+}

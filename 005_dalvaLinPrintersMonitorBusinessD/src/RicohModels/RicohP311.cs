@@ -1,0 +1,151 @@
+using FensaTra.SDK.Setup;
+using dalvaLin.Monitor.Business;
+using dalvaLin.Monitor.Business.Counters;
+using dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.RicohModels.Engines;
+using dalvaLin.PrintersMonitor.Business.Events.HtmlHelpers;
+using dalvaLin.PrintersMonitor.Business.SnmpHelpers;
+using System;
+using System.Collections.Concurrent;
+using System.Globalization;
+using System.Linq;
+using System.Net;
+using System.Net.Security;
+using System.Security.Cryptography.X509Certificates;
+using System.Text;
+
+namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.RicohModels
+{
+    public class RicohP311 : RicohStatistics
+    {
+        string _urlCounters;
+
+        private static readonly ConcurrentDictionary<string, byte> DeviceHosts = new ConcurrentDictionary<string, byte>(StringComparer.OrdinalIgnoreCase);
+
+        public RicohP311(PrinterDevice printerDevice)
+        {
+            bx = printerDevice;
+            _urlCounters = $"https://{printerDevice.IpAddressResolved}/counter.asp?Lang=en-us";
+            AgentSDK.Log.Debug($"Reading => {bx.Manufacturer}, {bx.Model}, {bx.IpAddressResolved}");
+        }
+        #region Device Attributes
+
+        public override void GetIsColor()
+        {
+            bx.IsColor = false;
+        }
+
+        public override void GetIsCopier()
+        {
+            bx.IsCopier = false;
+        }
+
+        public override void GetIsDuplex()
+        {
+            bx.IsDuplex = true;
+        }
+
+        public override void GetIsFax()
+        {
+            bx.IsFax = false;
+        }
+
+        public override void GetIsScan()
+        {
+            bx.IsScan = false;
+        }
+        public override string GetFirmwareVersion()
+        {
+            try
+            {
+                var fw1 = SnmpHelper.GetResponse(".1.3.6.1.4.1.367.3.2.1.1.1.2.0", bx).ToString();
+                return $"{fw1}";
+            }
+            catch
+            {
+                return string.Empty;
+            }
+        }
+
+        #endregion
+
+
+        public override void LoadCountersList()
+        {            
+            var helper = new RicohDefaultEngine(bx);
+            helper.LoadCountersList();
+
+            foreach (var item in bx.CountersList.ToList())
+            {
+                if (item.Type == CounterType.Page)
+                {
+                    item.Mono = 0;
+                    break;
+                }
+            }
+
+            try
+            {
+                string html = string.Empty;
+                AgentSDK.Log.Debug($"{bx.Model} ({bx.IpAddressResolved}) using parser web to loader Duplex counter. Url: {_urlCounters}");
+                var web = new HttpInspector(_urlCounters);
+                try
+                {
+                    DeviceHosts.TryAdd(new Uri(_urlCounters).Host, 0);
+                    ServicePointManager.ServerCertificateValidationCallback = new RemoteCertificateValidationCallback(OnValidationCallback);
+                    html = web.RequestHTML();
+                }
+                catch
+                {
+                    throw;
+                }
+
+                int ix = html.IndexOf("Duplex Total Page");
+                int fix = html.IndexOf("divisionArea");
+                string htmlsempresa = html.ToLower().Substring(ix, fix - ix);
+                if (htmlsempresa.ToLower().IndexOf("duplex total page") > -1)
+                {
+                    int indx = htmlsempresa.ToLower().IndexOf("%");
+                    int fel = htmlsempresa.ToLower().IndexOf("</td", indx);
+                    string ppvalor = htmlsempresa.Substring(indx, fel - indx);
+                    int ppvl = FormatParserCounter(ppvalor);
+                    Counter counter = new Counter(CounterType.PrintDuplex);
+                    counter.Total = ppvl;
+                    counter.Mono = counter.Total;
+                    Statistic.AddCounter(bx, counter);
+                }
+            }
+            catch { }
+        }
+
+        public int FormatParserCounter(string valor)
+        {
+            string s1 = valor;
+            StringBuilder str = new StringBuilder();
+            foreach (char c in s1)
+            {
+                if (char.IsDigit(c) || c.Equals('.'))
+                {
+                    str.Append(c);
+                }
+            }
+
+            return (int)Convert.ToDouble(str.ToString(), CultureInfo.InvariantCulture);
+        }
+
+        private bool OnValidationCallback(
+            object sender,
+            X509Certificate cert,
+            X509Chain chain,
+            SslPolicyErrors errors)
+        {
+            if (errors == SslPolicyErrors.None)
+            {
+                return true;
+            }
+
+            return sender is HttpWebRequest request
+                && request.RequestUri != null
+                && DeviceHosts.ContainsKey(request.RequestUri.Host);
+        }
+    }
+}

@@ -1,0 +1,40 @@
+using dalvaLin.Monitor.Business;
+using dalvaLin.Monitor.Business.Counters;
+using dalvaLin.PrintersMonitor.Business.SnmpHelpers;
+using FensaTra.SDK.Setup;
+
+namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.RicohModels
+{
+    public class RicohSavinC3535 : RicohStatistics
+    {
+        public RicohSavinC3535(PrinterDevice printerDevice)
+        {
+            bx = printerDevice;
+            
+            AgentSDK.Log.Debug($"Reading => {bx.Manufacturer}, {bx.Model}, {bx.IpAddressResolved}");
+        }
+
+        /// <summary>
+        /// The base Total for BigColorPrints is recomputed as Mono plus Color; only the first match
+        /// is changed.
+        /// </summary>
+        public override void LoadCountersList()
+        {
+            base.LoadCountersList();
+            
+            foreach (var counter in bx.CountersList)
+            {
+                if (counter.Type == CounterType.BigColorPrints)
+                {
+                    counter.Total = counter.Mono + counter.Color;
+                    break;
+                }
+            }
+        }
+
+        public override void LoadSuppliesList()
+        {
+            base.LoadSuppliesList();
+        }
+    }
+}

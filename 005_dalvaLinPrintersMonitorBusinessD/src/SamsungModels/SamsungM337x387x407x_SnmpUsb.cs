@@ -1,0 +1,90 @@
+using FensaTra.SDK.Setup;
+using dalvaLin.Monitor.Business.Supplies;
+using dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.SamsungModels.Engines;
+using dalvaLin.PrintersMonitor.Business.SnmpHelpers;
+
+namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.SamsungModels
+{
+    /// <summary>
+    /// Mono model with duplex, scan, fax and copy.
+    /// </summary>
+    public class SamsungM337x387x407x_SnmpUsb : SamsungStatistics
+    {
+        public SamsungM337x387x407x_SnmpUsb(Monitor.Business.PrinterDevice printerDevice)
+        {
+            bx = printerDevice;
+            AgentSDK.Log.Debug($"Reading => {bx.Manufacturer}, {bx.Model}, {bx.IpAddressResolved}");
+        }
+        /// <summary>
+        /// Same relabelling as the 332x/382x/402x family: part number from a fixed slice of the
+        /// description, then fuser, transfer roller and feeder.
+        /// </summary>
+        public override void LoadSuppliesList()
+        {
+            base.LoadSuppliesList();
+
+            foreach (var supply in bx.SuppliesList)
+            {
+                if (supply.ColorantValue.ToLower().Equals("black") && supply.Type == SupplyType.TonerCart)
+                {
+                    // Throws when the value is shorter than 36 characters, since the second Remove
+                    // needs 21 characters from index 9.
+                    supply.PartNumber = SnmpHelper.GetResponse(".1.3.6.1.2.1.43.11.1.1.6.1.1", bx).ToString().Remove(0, 6).Remove(9, 21);
+                }
+
+                if (supply.Description.ToLower().Contains("fuser"))
+                {
+                    supply.Type = SupplyType.Fuser;
+                    supply.ColorantValue = "NoApply";
+                }
+
+                if (supply.Description.ToLower().Contains("transfer roller") && supply.Type == SupplyType.MaintenanceKitUnknown)
+                {
+                    supply.Type = SupplyType.TransferUnit;
+                    supply.ColorantValue = "NoApply";
+                }
+
+                // Anything still unclassified after the transfer roller check ends up as a feeder.
+                if (supply.Type == SupplyType.MaintenanceKitUnknown)
+                {
+                    supply.Type = SupplyType.SuppliedFeeders;
+                    supply.ColorantValue = "NoApply";
+                }
+            }
+        }
+
+        /// <summary>
+        /// Counters come from the shared engine instead of the base class.
+        /// </summary>
+        public override void LoadCountersList()
+        {
+            var countersLoader = new SamsungDefaultEngine(bx);
+            countersLoader.LoadCountersList();
+        }
+
+        public override void GetIsColor()
+        {
+            bx.IsColor = false;
+        }
+
+        public override void GetIsDuplex()
+        {
+            bx.IsDuplex = true;
+        }
+
+        public override void GetIsScan()
+        {
+            bx.IsScan = true;
+        }
+
+        public override void GetIsFax()
+        {
+            bx.IsFax = true;
+        }
+
+        public override void GetIsCopier()
+        {
+            bx.IsCopier = true;
+        }
+    }
+}

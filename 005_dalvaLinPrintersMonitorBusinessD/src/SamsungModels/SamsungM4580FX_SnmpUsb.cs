@@ -1,0 +1,79 @@
+using FensaTra.SDK.Setup;
+using dalvaLin.Monitor.Business.Supplies;
+using dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.SamsungModels.Engines;
+using dalvaLin.PrintersMonitor.Business.SnmpHelpers;
+
+namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.SamsungModels
+{
+    /// <summary>
+    /// Supplies come from the shared engine, then get relabelled.
+    /// </summary>
+    public class SamsungM4580FX_SnmpUsb : SamsungStatistics
+    {
+        public SamsungM4580FX_SnmpUsb(Monitor.Business.PrinterDevice printerDevice)
+        {
+            bx = printerDevice;
+            AgentSDK.Log.Debug($"Reading => {bx.Manufacturer}, {bx.Model}, {bx.IpAddressResolved}");
+        }
+
+        public override void GetIsCopier()
+        {
+            bx.IsCopier = true;
+        }
+
+        public override void GetIsFax()
+        {
+            bx.IsFax = true;
+        }
+
+        public override void GetIsColor()
+        {
+            bx.IsColor = false;
+        }
+
+        public override void GetIsDuplex()
+        {
+            bx.IsDuplex = true;
+        }
+
+        public override void GetIsScan()
+        {
+            bx.IsScan = true;
+        }
+
+        public override void LoadSuppliesList()
+        {
+            var supplyLoader = new SamsungDefaultEngine(bx);
+            supplyLoader.LoadSuppliesList();
+
+            foreach (var supply in bx.SuppliesList)
+            {
+                if (supply.Type == SupplyType.TonerCart)
+                {
+                    // Drops the first six characters and everything from index 9 on, leaving
+                    // characters 6 to 14. A value shorter than 15 characters throws.
+                    supply.PartNumber = SnmpHelper.GetResponse(".1.3.6.1.2.1.43.11.1.1.6.1.1", bx).ToString().Remove(0, 6).Remove(9);
+                }
+
+                if (supply.Description.ToLower().Contains("fuser"))
+                {
+                    supply.Type = SupplyType.Fuser;
+                    supply.ColorantValue = "NoApply";
+                }
+
+                // Any kit still unclassified after the fuser check becomes a feeder.
+                if (supply.Type == SupplyType.MaintenanceKitUnknown)
+                {
+                    supply.Type = SupplyType.SuppliedFeeders;
+                    supply.ColorantValue = "NoApply";
+                }
+            }
+        }
+
+        public override void LoadCountersList()
+        {
+            var countersLoader = new SamsungDefaultEngine(bx);
+            countersLoader.LoadCountersList();
+        }
+    }
+}

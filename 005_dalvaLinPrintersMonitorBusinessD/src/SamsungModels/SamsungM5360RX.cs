@@ -1,0 +1,116 @@
+using FensaTra.SDK.Setup;
+using dalvaLin.Monitor.Business.Counters;
+using dalvaLin.Monitor.Business.Supplies;
+using dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.SamsungModels.Engines;
+using dalvaLin.PrintersMonitor.Business.SnmpHelpers;
+using System.Linq;
+
+namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.SamsungModels
+{
+    /// <summary>
+    /// Mono multifunction model that reports no MAC address and replaces the mono impression
+    /// counter with a combined one.
+    /// </summary>
+    public class SamsungM5360RX : SamsungStatistics
+    {
+        public SamsungM5360RX(Monitor.Business.PrinterDevice printerDevice)
+        {
+            bx = printerDevice;
+            AgentSDK.Log.Debug($"Reading => {bx.Manufacturer}, {bx.Model}, {bx.IpAddressResolved}");
+        }
+
+        public override void LoadSuppliesList()
+        {
+            base.LoadSuppliesList();
+
+            foreach (var supply in bx.SuppliesList)
+            {
+                // Fetched only when the base left the part number empty, so a base value is kept.
+                if (supply.Type.Equals(SupplyType.TonerCart) && string.IsNullOrEmpty(supply.PartNumber))
+                {
+                    supply.PartNumber = SnmpHelper.GetResponse(".1.3.6.1.4.1.236.11.5.11.53.61.5.2.1.19.1.4", bx).ToString();
+                }
+
+                if (supply.Type.Equals(SupplyType.Drum) && string.IsNullOrEmpty(supply.PartNumber))
+                {
+                    supply.PartNumber = SnmpHelper.GetResponse(".1.3.6.1.4.1.236.11.5.11.53.61.5.2.1.19.1.8", bx).ToString();
+                }
+
+                if (supply.Description.ToLower().Contains("transfer"))
+                {
+                    supply.Type = SupplyType.TransferUnit;
+                }
+
+                if (supply.Description.ToLower().Contains("adf") ||
+                    supply.Description.ToLower().Contains("mp roller") ||
+                    supply.Description.ToLower().Contains("tray 1 roller") ||
+                    supply.Description.ToLower().Contains("mp holder pad"))
+                {
+                    supply.Type = SupplyType.SuppliedFeeders;
+                    // Feeders with no positive capacity are set to -2 so they are not counted as
+                    // used up.
+                    if(supply.MaxCapacity <= 0)
+                    {
+                        supply.MaxCapacity = -2;
+                    }
+
+                }
+            }
+        }
+
+        public override void LoadCountersList()
+        {
+            base.LoadCountersList();
+
+            // Iterates over a snapshot copy so removing items from the live list does not break
+            // enumeration.
+            foreach (var item in bx.CountersList.ToList())
+            {
+                if (item.Type == CounterType.EquivalentImpressionsMono)
+                {
+                    bx.CountersList.Remove(item);
+                }
+            }
+
+            // Reads the .35 OID as mono and .34 as colour; the total is their sum, for example
+            // 1200 plus 0 gives 1200.
+            var counter = new Counter(CounterType.EquivalentImpressions)
+            {
+                Mono = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.236.11.5.11.53.11.2.1.7.1.35", bx),
+                Color = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.236.11.5.11.53.11.2.1.7.1.34", bx)
+            };
+            counter.Total = counter.Mono + counter.Color;
+            Statistic.AddCounter(bx, counter);
+        }
+
+        public override string GetMacAddress(Monitor.Business.PrinterDevice printerDevice)
+        {
+            return string.Empty;
+        }
+
+        public override void GetIsColor()
+        {
+            bx.IsColor = false;
+        }
+
+        public override void GetIsScan()
+        {
+            bx.IsScan = true;
+        }
+
+        public override void GetIsCopier()
+        {
+            bx.IsCopier = true;
+        }
+
+        public override void GetIsDuplex()
+        {
+            bx.IsDuplex = true;
+        }
+
+        public override void GetIsFax()
+        {
+            bx.IsFax = true;
+        }
+    }
+}

@@ -1,0 +1,38 @@
+using FensaTra.SDK.Setup;
+using dalvaLin.Monitor.Business;
+using dalvaLin.Monitor.Business.Counters;
+using dalvaLin.Monitor.Business.Supplies;
+using dalvaLin.PrintersMonitor.Business.SnmpHelpers;
+using System.Linq;
+using dalvaLin.Monitor.Business.Printers.Helpers;
+using dalvaLin.Monitor.Business.Printers;
+using System.Diagnostics;
+using FensaTra.SDK.SDKHelpers;
+using dalvaLin.PrintersMonitor.Business.DeviceStatistics.Web;
+
+namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.SharpModels.Engines
+{
+    /// <summary>
+    /// Sharp engine that uses the SharpStatistics counters and supplies unchanged.
+    /// </summary>
+    public class SharpDefaultModel : SharpStatistics
+    {
+        public SharpDefaultModel(PrinterDevice printerDevice)
+        {
+            bx = printerDevice;
+            AgentSDK.Log.Debug("Engine: Sharp 2 requested from printer => " + bx.Model + " with ip => " + bx.IpAddressResolved);
+        }
+
+        public override void LoadCountersList()
+        {
+            // Delegates to SharpStatistics, unlike SharpDefaultEngine, which walks the counter
+            // table itself.
+            base.LoadCountersList();
+        }
+
+        public override void LoadSuppliesList()
+        {
+            base.LoadSuppliesList();
+        }
+    }
+}

@@ -1,0 +1,40 @@
+using dalvaLin.Monitor.Business;
+using dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.SharpModels.Engines;
+using FensaTra.SDK.Setup;
+
+namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.SharpModels
+{
+    /// <summary>
+    /// Sharp colour copier with fax disabled. Supplies come only from the base class, and counters
+    /// come from the shared engine.
+    /// </summary>
+    public class MX3110N : SharpStatistics
+    {
+        public MX3110N(PrinterDevice printerDevice)
+        {
+            bx = printerDevice;
+            AgentSDK.Log.Debug(
+                $"Reading => {bx.Manufacturer}, {bx.Model}, {bx.IpAddressResolved}");
+        }
+
+        public override void LoadCountersList() => new SharpDefaultEngine(bx).LoadCountersList();
+
+        /// <summary>
+        /// This override adds nothing beyond the base behaviour.
+        /// </summary>
+        public override void LoadSuppliesList()
+        {
+            base.LoadSuppliesList();
+        }
+
+
+        public override void GetIsCopier() => bx.IsCopier = true;
+        /// <summary>
+        /// Fax is forced off whatever the device reports.
+        /// </summary>
+        public override void GetIsFax() => bx.IsFax = false;
+        public override void GetIsColor() => bx.IsColor = true;
+        public override void GetIsDuplex() => bx.IsDuplex = true;
+        public override void GetIsScan() => bx.IsScan = true;
+    }
+}

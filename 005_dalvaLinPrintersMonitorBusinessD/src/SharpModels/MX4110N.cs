@@ -1,0 +1,36 @@
+using dalvaLin.Monitor.Business;
+using dalvaLin.Monitor.Business.Counters;
+using dalvaLin.Monitor.Business.Supplies;
+using dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.SharpModels.Engines;
+using dalvaLin.PrintersMonitor.Business.SnmpHelpers;
+
+using FensaTra.SDK.Setup;
+
+namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.SharpModels
+{
+    public class MX4110N : SharpStatistics
+    {
+        public MX4110N(PrinterDevice printerDevice)
+        {
+            base.bx = printerDevice;
+            AgentSDK.Log.Debug($"Reading => {this.bx.Manufacturer}, {this.bx.Model}, {this.bx.IpAddressResolved}");
+        }
+
+        public override void LoadCountersList()
+        {
+            // Counters come from the MX3100N loader, which writes into the device passed here,
+            // then one extra counter is added on top.
+            AgentSDK.Log.Debug($"{this.bx.Model} using MX3100N's counters loader");
+            //Mesmo contador do MX3100N
+            MX3100N mx3100N = new MX3100N(this.bx);
+            mx3100N.LoadCountersList();
+
+            //Account.All para esse modelo
+            Counter counter = new Counter(CounterType.AccountAll);
+            counter.Mono = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.2385.1.1.19.2.1.3.5.4.61", this.bx);
+            counter.Color = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.2385.1.1.19.2.1.3.5.4.63", this.bx);
+            counter.Total = counter.Mono + counter.Color;
+            base.Statistic.AddCounter(this.bx, counter);
+        }
+    }
+}

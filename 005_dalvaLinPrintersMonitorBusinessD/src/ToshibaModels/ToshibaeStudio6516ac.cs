@@ -1,0 +1,31 @@
+using dalvaLin.Monitor.Business;
+using dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.ToshibaModels.Engines;
+using dalvaLin.PrintersMonitor.Business.SnmpHelpers;
+using FensaTra.SDK.Setup;
+
+namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.ToshibaModels
+{
+    /// <summary>
+    /// Counters come from the shared Toshiba engine; this model is flagged as colour and duplex,
+    /// fixed rather than queried.
+    /// </summary>
+    public class ToshibaeStudio6516ac : ToshibaStatistics
+    {
+       
+        public ToshibaeStudio6516ac(PrinterDevice printerDevice)
+        {
+            Device = printerDevice;
+            AgentSDK.Log.Debug($"Reading => {Device.Manufacturer}, {Device.Model}, {Device.IpAddressResolved}");
+        }
+
+        public override void GetIsCopier()     => Device.IsCopier    = true;
+        public override void GetIsFax()        => Device.IsFax       = true;
+        public override void GetIsColor()      => Device.IsColor     = true;
+        public override void GetIsDuplex()     => Device.IsDuplex    = true;
+        public override void GetIsScan()       => Device.IsScan      = true;
+        /// <summary>
+        /// A new engine is built on each call, so it keeps no state between readings.
+        /// </summary>
+        public override void LoadCountersList() => new ToshibaDefaultEngine2(Device).LoadCountersList();
+    }
+}

@@ -1,0 +1,32 @@
+using dalvaLin.Monitor.Business;
+using dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.ToshibaModels.Engines;
+using dalvaLin.PrintersMonitor.Business.SnmpHelpers;
+using FensaTra.SDK.Setup;
+
+namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.ToshibaModels
+{
+    /// <summary>
+    /// Counters come from the shared Toshiba engine; this model is flagged as colour, fixed rather
+    /// than queried.
+    /// </summary>
+    public class ToshibaeStudio6560C : ToshibaStatistics
+    {
+        public ToshibaeStudio6560C(PrinterDevice printerDevice)
+        {
+            Device = printerDevice;
+            AgentSDK.Log.Debug($"Reading => {Device.Manufacturer}, {Device.Model}, {Device.IpAddressResolved}");
+        }
+
+        public override void LoadCountersList()
+        {
+            // A new engine is built on each call, so it keeps no state between readings.
+            new ToshibaDefaultEngine2(Device).LoadCountersList();
+        }
+
+        public override void GetIsCopier()    => Device.IsCopier  = true;
+        public override void GetIsFax()       => Device.IsFax     = true;
+        public override void GetIsColor()     => Device.IsColor   = true;
+        public override void GetIsDuplex()    => Device.IsDuplex  = false;
+        public override void GetIsScan()      => Device.IsScan    = true;
+    }
+}

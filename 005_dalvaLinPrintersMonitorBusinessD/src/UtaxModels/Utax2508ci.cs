@@ -1,0 +1,201 @@
+namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.UtaxModels
+{
+    using dalvaLin.Monitor.Business;
+    using dalvaLin.Monitor.Business.Counters;
+    using dalvaLin.Monitor.Business.Supplies;
+    using dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.UtaxModels.Engines;
+    using NDPAgents.SDK.Setup;
+    using System.Linq;
+
+
+    /// <summary>
+    /// Statistics reader for this model. It fixes the capability flags, reads firmware entries, and
+    /// adds counters on top of the ones the base class loads.
+    /// </summary>
+    public class Utax2508ci : UtaxStatistics
+    {
+
+        #region Constructor
+
+        /// <summary>
+        /// Keeps the device so every later SNMP read targets the same address. Logs which device is
+        /// being read before any query is made.
+        /// </summary>
+        public Utax2508ci(PrinterDevice printerDevice)
+        {
+            bx = printerDevice;
+            AgentSDK.Log.Debug($"Reading => {bx.Manufacturer}, {bx.Model}, {bx.IpAddressResolved}");
+        }
+
+        #endregion Constructor
+
+        #region Methods
+
+        /// <summary>
+        /// These capabilities are fixed for the model rather than queried, so they are set to true
+        /// even when the device is unreachable.
+        /// </summary>
+        public override void GetIsCopier() { bx.IsCopier = true; }
+        public override void GetIsDuplex() { bx.IsDuplex = true; }
+        public override void GetIsColor() { bx.IsColor = true; }
+        public override void GetIsFax() { bx.IsFax = true; }
+        public override void GetIsScan() { bx.IsScan = true; }
+
+        public override string GetFirmwareVersion()
+        {
+            // Any failed read or null response inside the chain lands in the catch, so one missing
+            // entry returns an empty string instead of a partial list.
+            try
+            {
+                // Concatenates sixteen firmware entries from one table plus one entry from a
+                // second table, separated by "¬", so a reader can split them back into seventeen
+                // fields in this fixed order.
+                return SnmpHelpers.SnmpHelper.GetResponse(".1.3.6.1.4.1.1347.42.5.11.1.3.1", bx).ToString() + "¬" +
+                       SnmpHelpers.SnmpHelper.GetResponse(".1.3.6.1.4.1.1347.42.5.11.1.3.2", bx).ToString() + "¬" +
+                       SnmpHelpers.SnmpHelper.GetResponse(".1.3.6.1.4.1.1347.42.5.11.1.3.3", bx).ToString() + "¬" +
+                       SnmpHelpers.SnmpHelper.GetResponse(".1.3.6.1.4.1.1347.42.5.11.1.3.4", bx).ToString() + "¬" +
+                       SnmpHelpers.SnmpHelper.GetResponse(".1.3.6.1.4.1.1347.42.5.11.1.3.5", bx).ToString() + "¬" +
+                       SnmpHelpers.SnmpHelper.GetResponse(".1.3.6.1.4.1.1347.42.5.11.1.3.6", bx).ToString() + "¬" +
+                       SnmpHelpers.SnmpHelper.GetResponse(".1.3.6.1.4.1.1347.42.5.11.1.3.7", bx).ToString() + "¬" +
+                       SnmpHelpers.SnmpHelper.GetResponse(".1.3.6.1.4.1.1347.42.5.11.1.3.8", bx).ToString() + "¬" +
+                       SnmpHelpers.SnmpHelper.GetResponse(".1.3.6.1.4.1.1347.42.5.11.1.3.9", bx).ToString() + "¬" +
+                       SnmpHelpers.SnmpHelper.GetResponse(".1.3.6.1.4.1.1347.42.5.11.1.3.10", bx).ToString() + "¬" +
+                       SnmpHelpers.SnmpHelper.GetResponse(".1.3.6.1.4.1.1347.42.5.11.1.3.11", bx).ToString() + "¬" +
+                       SnmpHelpers.SnmpHelper.GetResponse(".1.3.6.1.4.1.1347.42.5.11.1.3.12", bx).ToString() + "¬" +
+                       SnmpHelpers.SnmpHelper.GetResponse(".1.3.6.1.4.1.1347.42.5.11.1.3.13", bx).ToString() + "¬" +
+                       SnmpHelpers.SnmpHelper.GetResponse(".1.3.6.1.4.1.1347.42.5.11.1.3.14", bx).ToString() + "¬" +
+                       SnmpHelpers.SnmpHelper.GetResponse(".1.3.6.1.4.1.1347.42.5.11.1.3.15", bx).ToString() + "¬" +
+                       SnmpHelpers.SnmpHelper.GetResponse(".1.3.6.1.4.1.1347.42.5.11.1.3.16", bx).ToString() + "¬" +
+                       SnmpHelpers.SnmpHelper.GetResponse(".1.3.6.1.4.1.1347.42.5.4.1.5.2", bx).ToString();
+            }
+            catch { return string.Empty; }
+        }
+
+        /// <summary>
+        /// Lets the shared default model fill the supply list first, then adjusts only the cyan
+        /// drum entry.
+        /// </summary>
+        public override void LoadSuppliesList()
+        {
+            new UtaxDefaultModel(bx).LoadSuppliesList();
+
+            // Loops over a snapshot of the list, so only the entries present after loading are
+            // visited.
+            foreach (Supply supply in bx.SuppliesList.ToList())
+            {
+                // Only the first cyan drum entry gets its description copied into the part number;
+                // the break leaves any later cyan drum entries unchanged.
+                if (supply.Type == SupplyType.DrumCyan)
+                {
+                    supply.PartNumber = supply.Description;
+                    break;
+                }
+            }
+        }
+
+        public override void LoadCountersList()
+        {
+            // Base counters are added first, so every counter below is added after them on the
+            // same device.
+            base.LoadCountersList();
+
+            //PrintTotal
+            Counter counterTotalColor = new Counter(CounterType.PrintTotal)
+            {
+                Total = SnmpHelpers.SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.1347.42.2.1.1.1.6.1.1", bx),
+                Mono = SnmpHelpers.SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.1347.42.2.1.1.1.7.1.1", bx),
+                Color = SnmpHelpers.SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.1347.42.2.1.1.1.8.1.1", bx)
+            };
+            // For these counters, Total, Mono and Color come from columns 6, 7 and 8 of the same
+            // table row. The last index selects the counter type.
+            Statistic.AddCounter(bx, counterTotalColor);
+
+            //TotalColorPrinted
+            Counter counterTotalMono = new Counter(CounterType.TotalColorPrinted)
+            {
+                Total = SnmpHelpers.SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.1347.42.2.1.1.1.6.1.3", bx),
+                Mono = SnmpHelpers.SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.1347.42.2.1.1.1.7.1.3", bx),
+                Color = SnmpHelpers.SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.1347.42.2.1.1.1.8.1.3", bx)
+            };
+            Statistic.AddCounter(bx, counterTotalMono);
+
+            //CopyTotal
+            Counter counterCopyTotal = new Counter(CounterType.CopyTotal)
+            {
+                Total = SnmpHelpers.SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.1347.42.2.1.1.1.6.1.5", bx),
+                Mono = SnmpHelpers.SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.1347.42.2.1.1.1.7.1.5", bx),
+                Color = SnmpHelpers.SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.1347.42.2.1.1.1.8.1.5", bx)
+            };
+            Statistic.AddCounter(bx, counterCopyTotal);
+
+            //ScanTotal
+            Counter counterPrintCopyTotal = new Counter(CounterType.ScanTotal)
+            {
+                Total = SnmpHelpers.SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.1347.42.2.1.1.1.6.1.8", bx),
+                Mono = SnmpHelpers.SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.1347.42.2.1.1.1.7.1.8", bx),
+                Color = SnmpHelpers.SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.1347.42.2.1.1.1.8.1.8", bx)
+            };
+            Statistic.AddCounter(bx, counterPrintCopyTotal);
+
+            //FaxSentTotal
+            Counter counterScanTotals = new Counter(CounterType.FaxSentTotal)
+            {
+                Total = SnmpHelpers.SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.1347.42.2.1.1.1.6.1.9", bx),
+                Mono = SnmpHelpers.SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.1347.42.2.1.1.1.7.1.9", bx),
+                Color = SnmpHelpers.SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.1347.42.2.1.1.1.8.1.9", bx)
+            };
+            Statistic.AddCounter(bx, counterScanTotals);
+
+            //FaxPrintTotal
+            Counter counterFaxPrintTotal = new Counter(CounterType.FaxPrintTotal)
+            {
+                Total = SnmpHelpers.SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.1347.42.2.1.1.1.6.1.11", bx) + SnmpHelpers.SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.1347.42.2.1.1.1.6.1.12", bx),
+                Mono = SnmpHelpers.SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.1347.42.2.1.1.1.7.1.11", bx) + SnmpHelpers.SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.1347.42.2.1.1.1.7.1.12", bx),
+                Color = SnmpHelpers.SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.1347.42.2.1.1.1.8.1.11", bx) + SnmpHelpers.SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.1347.42.2.1.1.1.8.1.12", bx)
+            };
+            Statistic.AddCounter(bx, counterFaxPrintTotal); 
+
+            //ServiceCallCount
+            Counter counterServiceCallCount = new Counter(CounterType.ServiceCallCount)
+            {
+                Total = SnmpHelpers.SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.1347.42.2.5.1.1.2.1", bx)
+            };
+            Statistic.AddCounter(bx, counterServiceCallCount);
+
+            //TotalImpressions
+            Counter counterTotalPages = new Counter(CounterType.TotalImpressions)
+            {
+                Total = SnmpHelpers.SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.1347.42.3.1.1.1.1.1", bx),
+                Mono = SnmpHelpers.SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.1347.42.3.1.2.1.1.1.1", bx),
+                Color = SnmpHelpers.SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.1347.42.3.1.2.1.1.1.2", bx) + SnmpHelpers.SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.1347.42.3.1.2.1.1.1.3", bx)
+            };
+            Statistic.AddCounter(bx, counterTotalPages);
+
+            //TotalMediaMeterTotal
+            Counter counterTotalMediaMeterTotal = new Counter(CounterType.TotalMediaMeterTotal)
+            {
+                Total = SnmpHelpers.SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.1347.42.3.1.1.1.1.2", bx),
+                Mono = SnmpHelpers.SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.1347.42.3.1.2.1.1.2.1", bx),
+                Color = SnmpHelpers.SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.1347.42.3.1.2.1.1.2.2", bx) + SnmpHelpers.SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.1347.42.3.1.2.1.1.2.3", bx)
+            };
+            Statistic.AddCounter(bx, counterTotalMediaMeterTotal);
+
+            //NoOfTimesCutterOperated
+            Counter counterNoOfTimesCutterOperated = new Counter(CounterType.NoOfTimesCutterOperated)
+            {
+                Total = SnmpHelpers.SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.1347.42.3.1.3.1.1.2", bx)
+            };
+            Statistic.AddCounter(bx, counterNoOfTimesCutterOperated);
+
+            //ScannerImagesScanned
+            Counter counterScannerImagesScanned = new Counter(CounterType.ScannerImagesScanned)
+            {
+                Total = SnmpHelpers.SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.1347.42.3.1.4.1.1.1", bx)
+            };
+            Statistic.AddCounter(bx, counterScannerImagesScanned);
+        }
+        #endregion Methods
+
+    }//Class_end
+
+}//Referencer_end

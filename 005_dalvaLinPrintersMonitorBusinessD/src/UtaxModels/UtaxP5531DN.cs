@@ -1,0 +1,128 @@
+using System.Linq;
+using dalvaLin.Monitor.Business;
+using dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.UtaxModels.Engines;
+using dalvaLin.PrintersMonitor.Business.SnmpHelpers;
+using dalvaLin.PrinterDataCollector.Domain;
+using FensaTra.SDK.Setup;
+
+namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.UtaxModels
+{
+
+    /// <summary>
+    /// Monochrome duplex printer profile: capability flags are fixed here rather than read from the
+    /// device, so a unit with other options still reports these values.
+    /// </summary>
+    public class UtaxP5531DN : UtaxStatistics
+    {
+        public UtaxP5531DN(PrinterDevice printerDevice)
+        {
+            bx = printerDevice;
+            AgentSDK.Log.Debug($"Reading => {bx.Manufacturer}, {bx.Model}, {bx.IpAddressResolved}");
+
+        }
+
+        public override void GetIsCopier()
+        {
+bx.IsCopier = false;
+        }
+
+        public override void GetIsDuplex()
+        {
+bx.IsDuplex = true;
+        }
+
+        public override void GetIsColor()
+        {
+bx.IsColor = false;
+        }
+
+        public override void GetIsFax()
+        {
+bx.IsFax = false;
+        }
+
+        public override void GetIsScan()
+        {
+bx.IsScan = false;
+        }
+
+        public override string GetFirmwareVersion()
+        {
+            try
+            {
+                // Two firmware parts joined with "¬"; any exception from either read yields an
+                // empty string, never a partial version.
+                return SnmpHelper.GetResponse(".1.3.6.1.4.1.1347.42.5.4.1.5.1", bx).ToString() + "¬" + SnmpHelper.GetResponse(".1.3.6.1.4.1.1347.42.5.4.1.5.2", bx).ToString();
+            }
+            catch { return string.Empty; }
+        }
+
+        public override void LoadSuppliesList()
+        {
+            // The shared Utax list is loaded first so the loop below can adjust the maintenance
+            // entry it created.
+            new UtaxDefaultModel(bx).LoadSuppliesList();
+
+            // Iterates a copy of the list; only the first maintenance supply gets its description
+            // copied into the part number, later ones keep theirs.
+            foreach (var supply in bx.SuppliesList.ToList())
+            {
+
+                if (supply.Type == Monitor.Business.Supplies.SupplyType.Maintenance)
+                {
+                    supply.PartNumber = supply.Description;
+                    break;
+                }
+
+            }
+        }
+
+        public override void LoadCountersList()
+        {
+            var total = new dalvaLin.Monitor.Business.Counters.Counter(Monitor.Business.Counters.CounterType.Total);
+            // The total counter uses the inherited general OID, unlike the model-specific OIDs
+            // below.
+            total.Total = SnmpHelper.GetResponseInt32(OidGeneral, bx);
+            Statistic.AddCounter(bx, total);
+
+            var pages = new dalvaLin.Monitor.Business.Counters.Counter(Monitor.Business.Counters.CounterType.TotalPages);
+            pages.Total = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.1347.42.2.5.1.1.3.1", bx);
+            // Mono is set equal to Total because this model prints only in black, so colour stays
+            // unset.
+            pages.Mono = pages.Total;
+            Statistic.AddCounter(bx, pages);
+
+            var mono = new dalvaLin.Monitor.Business.Counters.Counter(Monitor.Business.Counters.CounterType.Mono);
+            mono.Total = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.1347.42.2.5.1.1.2.1", bx);
+            mono.Mono = mono.Total;
+            Statistic.AddCounter(bx, mono);
+
+            var copy = new dalvaLin.Monitor.Business.Counters.Counter(Monitor.Business.Counters.CounterType.Copy);
+            copy.Total = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.1347.42.2.1.1.1.6.1.1", bx);
+            copy.Mono = copy.Total;
+            Statistic.AddCounter(bx, copy);
+
+            var fax = new dalvaLin.Monitor.Business.Counters.Counter(Monitor.Business.Counters.CounterType.Fax);
+            fax.Total = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.1347.42.2.1.1.1.6.1.3", bx);
+            fax.Mono = fax.Total;
+            Statistic.AddCounter(bx, fax);
+
+            var scanner = new dalvaLin.Monitor.Business.Counters.Counter(Monitor.Business.Counters.CounterType.Scanner);
+            scanner.Total = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.1347.42.2.1.1.1.6.1.5", bx);
+            scanner.Mono = scanner.Total;
+            Statistic.AddCounter(bx, scanner);
+
+            var faxReceived = new dalvaLin.Monitor.Business.Counters.Counter(Monitor.Business.Counters.CounterType.Fax_Received);
+            faxReceived.Total = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.1347.42.2.1.1.1.6.1.6", bx);
+            faxReceived.Mono = faxReceived.Total;
+            Statistic.AddCounter(bx, faxReceived);
+
+            var duplex = new dalvaLin.Monitor.Business.Counters.Counter(Monitor.Business.Counters.CounterType.Duplex);
+            // Duplex total is the sum of two device counters; if either read fails or overflows
+            // Int32 the sum is affected too.
+            duplex.Total = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.1347.42.2.1.1.1.6.1.8", bx) + SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.1347.42.2.1.1.1.6.1.9", bx);
+            duplex.Mono = duplex.Total;
+            Statistic.AddCounter(bx, duplex);
+        }
+    }
+}

@@ -1,0 +1,154 @@
+using FensaTra.SDK.Setup;
+using dalvaLin.Monitor.Business;
+using dalvaLin.Monitor.Business.Supplies;
+using dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.XeroxModels.Engines;
+
+namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.XeroxModels
+{
+    public class XeroxAltaLinkC8135: XeroxStatistics
+    {
+        public XeroxAltaLinkC8135(PrinterDevice printerDevice)
+        {
+            _mPrinterDevice = printerDevice;
+            AgentSDK.Log.Debug($"Reading => {_mPrinterDevice.Manufacturer}, {_mPrinterDevice.Model}, {_mPrinterDevice.IpAddressResolved}");
+        }
+
+
+        public override void GetIsCopier()
+        {
+            _mPrinterDevice.IsCopier = true;
+        }
+
+        public override void GetIsFax()
+        {
+            _mPrinterDevice.IsFax = true;
+        }
+
+        public override void GetIsColor()
+        {
+            _mPrinterDevice.IsColor = true;
+        }
+
+        public override void GetIsDuplex()
+        {
+            _mPrinterDevice.IsDuplex = true;
+        }
+
+        public override void GetIsScan()
+        {
+            _mPrinterDevice.IsScan = true;
+        }
+
+        /// <summary>
+        /// Maps localized toner and drum descriptions to English colorants and retypes belt
+        /// cleaners and second bias transfer rolls.
+        /// </summary>
+        public override void LoadSuppliesList()
+        {
+            base.LoadSuppliesList();
+
+            foreach (var s in _mPrinterDevice.SuppliesList)
+            {
+                // Colour words are matched in several languages because the device reports
+                // descriptions in its UI language. Tests run in order, so the last match wins.
+                if (s.Type == SupplyType.Toner)
+                {
+                    if (s.Description.ToLower().Contains("black") || s.Description.ToLower().Contains("preto") ||
+                        s.Description.ToLower().Contains("negro") || s.Description.ToLower().Contains("svart") ||
+                        s.Description.ToLower().Contains("sort") || s.Description.ToLower().Contains("negre") ||
+                        s.Description.ToLower().Contains("czarny") || s.Description.ToLower().Contains("nero") ||
+                        s.Description.ToLower().Contains("noir"))
+                    {
+                        s.ColorantValue = "Black";
+                    }
+
+                    if (s.Description.ToLower().Contains("yellow") || s.Description.ToLower().Contains("amarelo") ||
+                        s.Description.ToLower().Contains("amarillo") || s.Description.ToLower().Contains("gul") ||
+                        s.Description.ToLower().Contains("groc") || s.Description.ToLower().Contains("żółty") ||
+                        s.Description.ToLower().Contains("giallo") || s.Description.ToLower().Contains("jaune"))
+                    {
+                        s.ColorantValue = "Yellow";
+                    }
+
+                    // "cian" is also a substring of "cyan", so both spellings reach the same
+                    // branch.
+                    if (s.Description.ToLower().Contains("cyan") || s.Description.ToLower().Contains("ciano") ||
+                        s.Description.ToLower().Contains("cian") || s.Description.ToLower().Contains("cyjan"))
+                    {
+                        s.ColorantValue = "Cyan";
+                    }
+
+                    if (s.Description.ToLower().Contains("magenta"))
+                    {
+                        s.ColorantValue = "Magenta";
+                    }
+                }
+
+                // Drums are identified by the r1–r4 position code in the description rather than
+                // by a colour word.
+                if (s.Type == SupplyType.DrumUnit)
+                {
+                    // r1 - Preto
+                    if (s.Description.ToLower().Contains("r1"))
+                    {
+                        s.ColorantValue = "Black";
+                    }
+
+                    // r2 - Ciano
+                    if (s.Description.ToLower().Contains("r2"))
+                    {
+                        s.ColorantValue = "Cyan";
+                    }
+
+                    // r3 - Magenta
+                    if (s.Description.ToLower().Contains("r3"))
+                    {
+                        s.ColorantValue = "Magenta";
+                    }
+
+                    // r4 - Amarelo
+                    if (s.Description.ToLower().Contains("r4"))
+                    {
+                        s.ColorantValue = "Yellow";
+                    }
+                }
+
+                // The phrase checks ignore the current type, so a matching supply of any type is
+                // reclassified. Each list must include the translated wording of every device
+                // language to be recognised.
+                if (s.Description.ToLower().Contains("transfer belt cleaner") ||
+                    s.Description.ToLower().Contains("limpador de correia de transferência") ||
+                    s.Description.ToLower().Contains("limpiador de banda de transferencia") ||
+                    s.Description.ToLower().Contains("środek do czyszczenia pasa transferowego") ||
+                    s.Description.ToLower().Contains("netejador de corretges de transferència") ||
+                    s.Description.ToLower().Contains("overførselsbælterenser") ||
+                    s.Description.ToLower().Contains("overføringsbelterenser") ||
+                    s.Description.ToLower().Contains("pulitore per nastri di trasferimento") ||
+                    s.Description.ToLower().Contains("nettoyeur de courroie de transfert"))
+                {
+                    s.Type = SupplyType.TransferBelt;
+                }
+
+                if (s.Description.ToLower().Contains("second bias transfer roll") ||
+                    s.Description.ToLower().Contains("segundo rolo de transferência de polarização") ||
+                    s.Description.ToLower().Contains("segundo rodillo de transferencia de polarización") ||
+                    s.Description.ToLower().Contains("druga rolka transferu polaryzacji") ||
+                    s.Description.ToLower().Contains("segon rotlle de transferència de biaix") ||
+                    s.Description.ToLower().Contains("anden bias -overførselsrulle") ||
+                    s.Description.ToLower().Contains("andre bias -overføringsrulle") ||
+                    s.Description.ToLower().Contains("secondo rullo di trasferimento diagonale") ||
+                    s.Description.ToLower().Contains("deuxième rouleau de transfert de polarisation"))
+                {
+                    s.Type = SupplyType.BiasTransferRoll;
+                }
+            }
+        }
+
+        public override void LoadCountersList()
+        {
+            // Counters come entirely from the shared engine; the base counter loader is not called
+            // for this model.
+            new XeroxAltaLinkEngine(_mPrinterDevice).LoadCountersList();
+        }
+    }
+}

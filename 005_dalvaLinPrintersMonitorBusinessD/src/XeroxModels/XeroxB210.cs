@@ -1,0 +1,114 @@
+using FensaTra.SDK.Setup;
+using dalvaLin.Monitor.Business;
+using dalvaLin.Monitor.Business.Counters;
+using dalvaLin.Monitor.Business.Supplies;
+using dalvaLin.PrintersMonitor.Business.SnmpHelpers;
+
+namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.XeroxModels
+{
+    public class XeroxB210 : XeroxStatistics
+    {
+        public XeroxB210(PrinterDevice printerDevice)
+        {
+            _mPrinterDevice = printerDevice;
+            AgentSDK.Log.Debug($"Reading => {_mPrinterDevice.Manufacturer}, {_mPrinterDevice.Model}, {_mPrinterDevice.IpAddressResolved}");
+        }
+
+        public override void GetIsCopier()
+        {
+            _mPrinterDevice.IsCopier = false;
+        }
+
+        public override void GetIsFax()
+        {
+            _mPrinterDevice.IsFax = false;
+        }
+
+        public override void GetIsColor()
+        {
+            _mPrinterDevice.IsColor = false;
+        }
+
+        public override void GetIsDuplex()
+        {
+            _mPrinterDevice.IsDuplex = true;
+        }
+
+        public override void GetIsScan()
+        {
+            _mPrinterDevice.IsScan = false;
+        }
+
+        /// <summary>
+        /// Joins fourteen version entries with "¬" as the separator, lowercases the result and
+        /// strips the model banner text. Only the first three parts are trimmed individually.
+        /// </summary>
+        public override string GetFirmwareVersion()
+        {
+            return (SnmpHelper.GetResponse(".1.3.6.1.4.1.236.11.5.11.53.31.2.1.4.1", _mPrinterDevice).ToString().Trim()
+                + "\u00AC" + SnmpHelper.GetResponse(".1.3.6.1.4.1.236.11.5.11.53.31.2.1.4.2", _mPrinterDevice).ToString().Trim()
+                + "\u00AC" + SnmpHelper.GetResponse(".1.3.6.1.4.1.236.11.5.11.53.31.2.1.4.3", _mPrinterDevice).ToString().Trim()
+                + "\u00AC" + SnmpHelper.GetResponse(".1.3.6.1.4.1.236.11.5.11.53.31.2.1.4.4", _mPrinterDevice).ToString()
+                + "\u00AC" + SnmpHelper.GetResponse(".1.3.6.1.4.1.236.11.5.11.53.31.2.1.4.5", _mPrinterDevice).ToString()
+                + "\u00AC" + SnmpHelper.GetResponse(".1.3.6.1.4.1.236.11.5.11.53.31.2.1.4.6", _mPrinterDevice).ToString()
+                + "\u00AC" + SnmpHelper.GetResponse(".1.3.6.1.4.1.236.11.5.11.53.31.2.1.4.7", _mPrinterDevice).ToString()
+                + "\u00AC" + SnmpHelper.GetResponse(".1.3.6.1.4.1.236.11.5.11.53.31.2.1.4.8", _mPrinterDevice).ToString()
+                + "\u00AC" + SnmpHelper.GetResponse(".1.3.6.1.4.1.236.11.5.11.53.31.2.1.4.9", _mPrinterDevice).ToString()
+                + "\u00AC" + SnmpHelper.GetResponse(".1.3.6.1.4.1.236.11.5.11.53.31.2.1.4.10", _mPrinterDevice).ToString()
+                + "\u00AC" + SnmpHelper.GetResponse(".1.3.6.1.4.1.236.11.5.11.53.31.2.1.4.11", _mPrinterDevice).ToString()
+                + "\u00AC" + SnmpHelper.GetResponse(".1.3.6.1.4.1.236.11.5.11.53.31.2.1.4.12", _mPrinterDevice).ToString()
+                + "\u00AC" + SnmpHelper.GetResponse(".1.3.6.1.4.1.236.11.5.11.53.31.2.1.4.13", _mPrinterDevice).ToString()
+                + "\u00AC" + SnmpHelper.GetResponse(".1.3.6.1.4.1.236.11.5.11.53.31.2.1.4.14", _mPrinterDevice).ToString()).ToLower().Replace("xerox xerox b210 printer", "").Trim();
+        }
+
+        public override void LoadSuppliesList()
+        {
+            base.LoadSuppliesList();
+
+            foreach (var s in _mPrinterDevice.SuppliesList)
+            {
+                try
+                {
+                    // A waste toner entry is retyped as WasteBottle with a black colorant, and its
+                    // part and serial numbers are parsed from the marker-supply description at
+                    // index 2.
+                    if (s.Type == SupplyType.WasteToner)
+                    {
+                        s.ColorantValue = "Black";
+                        s.Type = SupplyType.WasteBottle;
+                        string strSerialpartnumber = SnmpHelper.GetResponse(".1.3.6.1.2.1.43.11.1.1.6.1.2", _mPrinterDevice).ToString();
+                        // The part number runs from after "PN" up to the first ';'. If there is no
+                        // ';', Remove throws and the catch clears the part number.
+                        s.PartNumber = strSerialpartnumber.Substring(strSerialpartnumber.IndexOf("PN") + 2).Trim();
+                        s.PartNumber = s.PartNumber.Remove(s.PartNumber.IndexOf(';'));
+                        // If "M-" is missing, IndexOf returns -1, the +2 makes it 1, and the
+                        // serial becomes the text from character 1 onward instead of an error.
+                        s.SerialNumber = strSerialpartnumber.Substring(strSerialpartnumber.IndexOf("M-") + 2).Trim();
+                    }
+                    // if is Toner
+                    if (s.Type == SupplyType.Toner)
+                    {
+                        string strSerialpartnumber = SnmpHelper.GetResponse(".1.3.6.1.2.1.43.11.1.1.6.1.1", _mPrinterDevice).ToString();
+                        // Toner takes its serial from the description at index 1 after the last
+                        // "M-".
+                        s.SerialNumber = strSerialpartnumber.Substring(strSerialpartnumber.LastIndexOf("M-") + 2).Trim();
+                    }
+                }
+                catch
+                {
+                    s.PartNumber = string.Empty;
+                }
+            }
+        }
+
+        public override void LoadCountersList()
+        {
+            base.LoadCountersList();
+
+            // Adds an under-run counter from the vendor OID on top of the standard counters.
+            Counter nUnderRun = new Counter(CounterType.UnderRunAtState);
+            nUnderRun.Total = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.253.8.53.13.2.1.6.1.20.9", _mPrinterDevice);
+            Statistic.AddCounter(_mPrinterDevice, nUnderRun);
+        }
+    }
+}

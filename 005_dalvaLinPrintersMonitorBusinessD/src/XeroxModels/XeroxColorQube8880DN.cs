@@ -1,0 +1,49 @@
+using dalvaLin.Monitor.Business.Counters;
+using dalvaLin.Monitor.Business.Supplies;
+using dalvaLin.PrintersMonitor.Business.Helpers;
+using dalvaLin.PrintersMonitor.Business.SnmpHelpers;
+using FensaTra.SDK.Setup;
+
+namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.XeroxModels
+{
+    public class XeroxColorQube8880DN : XeroxStatistics
+    {
+        public XeroxColorQube8880DN(dalvaLin.Monitor.Business.PrinterDevice printerDevice)
+        {
+            this._PrinterDevice = printerDevice;
+            AgentSDK.Log.Debug($"Reading => {this._PrinterDevice.Manufacturer}, {this._PrinterDevice.Model}, {this._PrinterDevice.IpAddressResolved}");
+        }
+
+        // Metodo para recuperar a versão do firmware da Impressora
+        public override string GetFirmwareVersion()
+        {
+            // Each section reads one hrSWInstalledName entry, labels it and separates it from the
+            // next with "¬". A failed read goes to ToString, so it is not skipped.
+            return "System:" + SnmpHelper.GetResponse(".1.3.6.1.2.1.25.6.3.1.2.2500", this._PrinterDevice).ToString() +
+               "¬Operating System:" + SnmpHelper.GetResponse(".1.3.6.1.2.1.25.6.3.1.2.4", this._PrinterDevice).ToString() +
+               "¬PostScript:" + SnmpHelper.GetResponse(".1.3.6.1.2.1.25.6.3.1.2.1", this._PrinterDevice).ToString() +
+               "¬Engine:" + SnmpHelper.GetResponse(".1.3.6.1.2.1.25.6.3.1.2.3", this._PrinterDevice).ToString() +
+               "¬Network:" + SnmpHelper.GetResponse(".1.3.6.1.2.1.25.6.3.1.2.2", this._PrinterDevice).ToString();
+
+        }
+
+        /// <summary>
+        /// Keeps the base counters but zeroes the Mono and Color split of ColorfulImpressionsColor.
+        /// Its Total is left as the base set it.
+        /// </summary>
+        public override void LoadCountersList()
+        {
+            base.LoadCountersList();
+
+            foreach (Counter counter in this._PrinterDevice.CountersList)
+            {
+                if (counter.Type == CounterType.ColorfulImpressionsColor)
+                {
+                    // Only the split is cleared. Total is untouched, so consumers must not expect
+                    // Mono + Color to equal Total here.
+                    counter.Mono = counter.Color = 0;
+                }
+            }
+        }
+    }
+}

@@ -1,0 +1,38 @@
+using dalvaLin.Monitor.Business;
+using dalvaLin.Monitor.Business.Counters;
+using dalvaLin.Monitor.Business.Supplies;
+using dalvaLin.PrintersMonitor.Business.DataQueries;
+using dalvaLin.PrintersMonitor.Business.SnmpHelpers;
+
+namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.XeroxModels
+{
+    /// <summary>
+    /// Reads only a total and a colour counter from enterprise OIDs and skips the base counter
+    /// load; supplies come entirely from the base class.
+    /// </summary>
+    public class XeroxWorkCentreM20i : XeroxStatistics
+    {
+        public XeroxWorkCentreM20i(PrinterDevice printerDevice)
+        {
+            localPrinterDevice = printerDevice;
+            NDPAgents.SDK.Setup.AgentSDK.Log.Debug($"Reading => {localPrinterDevice.Manufacturer}, {localPrinterDevice.Model}, {localPrinterDevice.IpAddressResolved}");
+        }
+
+        public override void LoadCountersList()
+        {
+            var totalCounter = new Counter(CounterType.total);
+            totalCounter.Total = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.253.8.53.13.2.1.6.1.20.1", localPrinterDevice);
+            Statistic.AddCounter(localPrinterDevice, totalCounter);
+
+            // The colour counter stores its value in Total, not in Color.
+            var count = new Counter(CounterType.color);
+            count.Total = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.253.8.53.13.2.1.6.1.20.3", localPrinterDevice);
+            Statistic.AddCounter(localPrinterDevice, count);
+        }
+
+        public override void LoadSuppliesList()
+        {
+            base.LoadSuppliesList();
+        }
+    }
+}

@@ -1,0 +1,15 @@
+using ndd.SharedKernel.Exceptions;
+using System;
+using IOException = ndd.SharedKernel.Exceptions.IOException;
+
+
+namespace dalvaLin.PrinterDataCollector.Domain.Exceptions.IO;
+
+/// <summary>
+/// Code "005" from the IO group.
+/// </summary>
+public class FileException : IOException
+{
+    public FileException(string message, Exception innerException) : base(ErrorCodes.LocalFileFailure,
+           message, innerException) { }
+}

@@ -1,0 +1,37 @@
+using FensaTra.SDK.Modules.LiveUpdate;
+using FensaTra.SDK.Modules.LiveUpdate.Models;
+using FensaTra.SDK.Setup;
+
+namespace dalvaLin.DCA.Agent.SDK;
+
+public interface IAgentSdkWrapper
+{
+    DesignPatterns.Results.Result<Exception, string> GetAgentToken();
+    DesignPatterns.Results.Result<Exception, AgentSDK> Setup(Action<AgentSDKOptions> agentOptions);
+    Task<DesignPatterns.Results.Result<Exception, string>> StartAsync();
+    /// <summary>
+    /// The message parameter defaults to null, so callers may omit it.
+    /// </summary>
+    Task<DesignPatterns.Results.Result<Exception, DesignPatterns.Results.Unit>> NotifyUpdateStatusAsync(LiveUpdateStatusEnum status, string version, string message = null);
+}
+
+/// <summary>
+/// Sets up the agent SDK and its live-update configuration.
+/// </summary>
+public interface ISdkConfigurator
+{
+    /// <summary>
+    /// Attempts to setup the agent sdk.
+    /// </summary>
+    Task<dalvaLin.Infra.Results.Result<Exception, AgentSDK>> SetupAgentSdkAsync();
+    
+    /// <summary>
+    /// Configures live update.
+    /// </summary>
+    LiveUpdateConfiguration ConfigLiveUpdate(LiveUpdateConfigurationBuilder builder);
+    
+    /// <summary>
+    /// Called after the application settings change.
+    /// </summary>
+    void OnSettingsUpdated();
+}
