@@ -1,6 +1,5 @@
 using System;
 using System.Diagnostics.CodeAnalysis;
-using dalvaLin.DCA.Domain.Features.Services.Windows;
 
 namespace dalvaLin.DCA.Domain.Exceptions;
 
