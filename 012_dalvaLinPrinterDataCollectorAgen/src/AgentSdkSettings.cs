@@ -6,7 +6,7 @@ using FensaTra.SDK.Modules.LiveUpdate.Models;
 using FensaTra.SDK.Modules.Logs.Model;
 using FensaTra.SDK.Setup;
 using torrelio.SharedKernel.Exceptions;
-using torrelio.SharedKernel.Result;
+using dalvaLin.Infra.Results;
 using dalvaLin.PrinterDataCollector.Application.Features.AddressesToMonitor.Interfaces;
 using dalvaLin.PrinterDataCollector.Application.Features.Configuration;
 using dalvaLin.PrinterDataCollector.Application.Features.Discovery;
@@ -144,7 +144,7 @@ namespace dalvaLin.PrinterDataCollector.Agent
                 return resultSdkSetup.Failure;
             }
 
-            dalvaLin.DesignPatterns.Results.Result<Exception, string> result = AgentSDK.Instance.Start();
+            dalvaLin.Infra.Results.Result<Exception, string> result = AgentSDK.Instance.Start();
 
             if (result.IsFailure)
             {

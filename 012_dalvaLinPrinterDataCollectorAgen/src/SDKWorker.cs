@@ -9,7 +9,7 @@ using Microsoft.Extensions.Hosting;
 using System;
 using System.Threading;
 using System.Threading.Tasks;
-using torrelio.SharedKernel.Result;
+using dalvaLin.Infra.Results;
 using dalvaLin.PrinterDataCollector.Infra.Helper;
 using FensaTra.SDK.Modules.LiveUpdate.Models;
 

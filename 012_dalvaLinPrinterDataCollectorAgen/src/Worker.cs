@@ -14,7 +14,7 @@ using dalvaLin.PrinterDataCollector.Domain.Commons;
 using dalvaLin.PrinterDataCollector.Domain.Features.AddressesToMonitor;
 using dalvaLin.PrinterDataCollector.Domain.Features.SnmpEntries;
 using System.IO.Compression;
-using dalvaLin.DesignPatterns.Results;
+using dalvaLin.Infra.Results;
 using dalvaLin.PrinterDataCollector.Domain.Exceptions.IO;
 using dalvaLin.PrinterDataCollector.Domain.Exceptions.Security;
 using torrelio.SharedKernel.Exceptions;

@@ -1,7 +1,7 @@
 using LiteDB;
 using dalvaLin.PrinterDataCollector.Domain.Features.RemoteSettings;
 using dalvaLin.PrinterDataCollector.Infra.Data.Common;
-using torrelio.SharedKernel.Result;
+using dalvaLin.Infra.Results;
 
 namespace dalvaLin.PrinterDataCollector.Infra.Data
 {

@@ -2,7 +2,7 @@ using System;
 using System.Linq;
 using System.Threading.Tasks;
 using LiteDB;
-using torrelio.SharedKernel.Result;
+using dalvaLin.Infra.Results;
 using dalvaLin.PrinterDataCollector.Domain.Exceptions.Infra;
 using dalvaLin.PrinterDataCollector.Domain.Exceptions.IO;
 using dalvaLin.PrinterDataCollector.Domain.Features.RemoteSettings;

@@ -6,7 +6,7 @@ using dalvaLin.DCA.Domain.Features.Proxy;
 using dalvaLin.DCA.Application.Features.Proxy;
 using dalvaLin.DCA.Infra.Helper;
 using dalvaLin.DCA.Infra.Settings;
-using torrelio.SharedKernel.Result;
+using dalvaLin.Infra.Results;
 using torrelio.SharedKernel.Exceptions;
 using dalvaLin.DCA.Application.Features.Configuration;
 using dalvaLin.DCA.Application.Features.ServiceMonitor;
@@ -15,7 +15,7 @@ using dalvaLin.Sdk.DataCollector;
 using Microsoft.Extensions.Configuration;
 using EnvironmentVariablesExtensions = Microsoft.Extensions.Configuration.EnvironmentVariablesExtensions;
 using dalvaLin.Infra.Results;
-using dalvaLin.DesignPatterns.Results;
+using dalvaLin.Infra.Results;
 
 namespace dalvaLin.DCA.Agent;
 

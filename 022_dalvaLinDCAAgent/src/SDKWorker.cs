@@ -1,4 +1,4 @@
-using torrelio.SharedKernel.Result;
+using dalvaLin.Infra.Results;
 using FensaTra.SDK.Setup;
 using dalvaLin.DCA.Agent.SDK;
 

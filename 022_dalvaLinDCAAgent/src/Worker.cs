@@ -123,7 +123,7 @@ public class Worker : BackgroundService
     {
         // The token is read only after the agent SDK has started, because it comes from the agent
         // SDK instance.
-        dalvaLin.DesignPatterns.Results.Result<Exception, string> agentTokenResult = _agentSdkWrapper.GetAgentToken();
+        dalvaLin.Infra.Results.Result<Exception, string> agentTokenResult = _agentSdkWrapper.GetAgentToken();
         
         if (agentTokenResult.IsFailure)
         {

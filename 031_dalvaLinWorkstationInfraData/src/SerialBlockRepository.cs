@@ -6,7 +6,7 @@ using LiteDB;
 using dalvaLin.Workstation.Domain.Repository;
 using dalvaLin.Workstation.Domain.Settings.SDKSettings;
 using dalvaLin.Workstation.Infra.Data.Common;
-using torrelio.SharedKernel.Result;
+using dalvaLin.Infra.Results;
 
 namespace dalvaLin.Workstation.Infra.Data
 {

@@ -1,4 +1,4 @@
-using dalvaLin.DesignPatterns.Results;
+using dalvaLin.Infra.Results;
 using dalvaLin.PrinterDataCollector.Application.Features.AddressesToMonitor.Interfaces;
 using dalvaLin.PrinterDataCollector.Application.Features.Printers;
 using dalvaLin.PrinterDataCollector.Domain.Exceptions.Monitoring;

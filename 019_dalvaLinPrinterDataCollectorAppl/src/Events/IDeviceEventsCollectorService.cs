@@ -1,4 +1,4 @@
-using dalvaLin.DesignPatterns.Results;
+using dalvaLin.Infra.Results;
 using dalvaLin.PrinterDataCollector.Domain.Features.Printers;
 
 namespace dalvaLin.PrinterDataCollector.Application.Features.Events

@@ -1,7 +1,7 @@
 using System.Diagnostics;
 using System.Runtime.InteropServices;
 using System.Text.Json;
-using dalvaLin.DesignPatterns.Results;
+using dalvaLin.Infra.Results;
 using dalvaLin.PrinterDataCollector.Domain.Exceptions.InvalidOperation;
 using dalvaLin.PrinterDataCollector.Domain.Features.AddressesToMonitor;
 using dalvaLin.PrinterDataCollector.Infra.CommunicationHelper;

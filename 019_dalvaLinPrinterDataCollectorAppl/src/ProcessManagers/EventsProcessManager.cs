@@ -1,6 +1,6 @@
 using System.Runtime.InteropServices;
 using System.Text.Json;
-using dalvaLin.DesignPatterns.Results;
+using dalvaLin.Infra.Results;
 using dalvaLin.PrinterDataCollector.Application.Features.Events;
 using dalvaLin.PrinterDataCollector.Domain.Exceptions.InvalidOperation;
 using dalvaLin.PrinterDataCollector.Domain.Features.Events;

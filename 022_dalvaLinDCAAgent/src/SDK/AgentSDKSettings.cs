@@ -1,5 +1,5 @@
 using torrelio.SharedKernel.Exceptions;
-using torrelio.SharedKernel.Result;
+using dalvaLin.Infra.Results;
 using dalvaLin.DCA.Application.Features.Configuration;
 using dalvaLin.DCA.Application.Features.Proxy;
 using dalvaLin.DCA.Application.Features.ServiceMonitor;
@@ -7,7 +7,7 @@ using dalvaLin.DCA.Domain.Commons;
 using dalvaLin.DCA.Domain.Features.Proxy;
 using dalvaLin.DCA.Infra.Ioc;
 using dalvaLin.DCA.Infra.Settings;
-using dalvaLin.DesignPatterns.Results;
+using dalvaLin.Infra.Results;
 using dalvaLinDcaUtils.LiveUpdate;
 using FensaTra.SDK.Setup;
 using System.Net;

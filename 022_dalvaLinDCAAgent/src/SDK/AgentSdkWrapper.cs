@@ -1,5 +1,5 @@
 using System.Diagnostics.CodeAnalysis;
-using dalvaLin.DesignPatterns.Results;
+using dalvaLin.Infra.Results;
 using FensaTra.SDK.Modules.LiveUpdate.Models;
 using FensaTra.SDK.Setup;
 

@@ -136,7 +136,7 @@ public class SdkConfigurator : ISdkConfigurator
 
         _log.Info("Sdk successfully configured. Trying to start AgentSdk");
         
-        dalvaLin.DesignPatterns.Results.Result<Exception, string> startResult = await _agentSdkWrapper.StartAsync();
+        dalvaLin.Infra.Results.Result<Exception, string> startResult = await _agentSdkWrapper.StartAsync();
         if (startResult.IsFailure)
         {
             _log.Err("Failed to start Agent SDK.");

@@ -1,4 +1,4 @@
-using torrelio.SharedKernel.Result;
+using dalvaLin.Infra.Results;
 using dalvaLin.DCA.Domain.Features.Appsettings;
 
 namespace dalvaLin.DCA.Application.Features.ServiceFactory

@@ -1,7 +1,7 @@
 using dalvaLin.DCA.Domain.Features.ServiceMonitor;
 using dalvaLin.DCA.Infra.Helper;
 using EVVETOAgents.SDK.Setup;
-using torrelio.SharedKernel.Result;
+using dalvaLin.Infra.Results;
 using dalvaLin.DCA.Domain.Features.Appsettings;
 
 namespace dalvaLin.DCA.Application.Features.ServiceFactory

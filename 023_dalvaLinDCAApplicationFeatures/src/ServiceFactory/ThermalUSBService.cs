@@ -4,7 +4,7 @@ using dalvaLin.DCA.Infra.Helper;
 using EVVETOAgents.SDK.Setup;
 using System;
 using System.IO;
-using torrelio.SharedKernel.Result;
+using dalvaLin.Infra.Results;
 using dalvaLin.Infra.Results;
 
 namespace dalvaLin.DCA.Application.Features.ServiceFactory;

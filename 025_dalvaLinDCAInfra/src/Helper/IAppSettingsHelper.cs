@@ -1,7 +1,7 @@
 namespace dalvaLin.DCA.Infra.Helper;
 
 using System;
-using torrelio.SharedKernel.Result;
+using dalvaLin.Infra.Results;
 
 public interface IAppSettingsHelper
 {

@@ -1,4 +1,4 @@
-using torrelio.SharedKernel.Result;
+using dalvaLin.Infra.Results;
 using EVVETOAgents.SDK.Setup;
 
 namespace dalvaLin.Workstation.Domain.Orbix;

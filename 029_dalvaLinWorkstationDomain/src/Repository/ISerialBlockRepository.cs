@@ -1,4 +1,4 @@
-using torrelio.SharedKernel.Result;
+using dalvaLin.Infra.Results;
 using dalvaLin.Workstation.Domain.Settings.SDKSettings;
 
 namespace dalvaLin.Workstation.Domain.Repository;

@@ -3,7 +3,7 @@ using Microsoft.Extensions.DependencyInjection;
 using Microsoft.Extensions.Hosting;
 using Newtonsoft.Json;
 using Newtonsoft.Json.Linq;
-using torrelio.SharedKernel.Result;
+using dalvaLin.Infra.Results;
 using dalvaLin.Workstation.Domain.Commons;
 using dalvaLin.Workstation.Domain.Constants;
 using dalvaLin.Workstation.Domain.Exceptions;

@@ -1,4 +1,4 @@
-using torrelio.SharedKernel.Result;
+using dalvaLin.Infra.Results;
 
 namespace dalvaLin.Workstation.Infra.Helper
 {

@@ -19,7 +19,7 @@ using dalvaLin.Workstation.Infra.OrbixRemoteSettings;
 using dalvaLinDcaUtils.LiveUpdate;
 using System.Net;
 using torrelio.SharedKernel.Exceptions;
-using torrelio.SharedKernel.Result;
+using dalvaLin.Infra.Results;
 using System.Runtime.InteropServices;
 
 namespace dalvaLin.Workstation.Infra.Orbix;

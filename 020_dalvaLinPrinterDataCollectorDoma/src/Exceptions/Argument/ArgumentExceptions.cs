@@ -1,6 +1,6 @@
-using ndd.SharedKernel.Exceptions;
+using torrelio.SharedKernel.Exceptions;
 using System;
-using ArgumentException = ndd.SharedKernel.Exceptions.ArgumentException;
+using ArgumentException = torrelio.SharedKernel.Exceptions.ArgumentException;
 
 
 namespace dalvaLin.PrinterDataCollector.Domain.Exceptions.Argument;

@@ -1,6 +1,6 @@
-using ndd.SharedKernel.Exceptions;
+using torrelio.SharedKernel.Exceptions;
 using System;
-using IOException = ndd.SharedKernel.Exceptions.IOException;
+using IOException = torrelio.SharedKernel.Exceptions.IOException;
 
 namespace dalvaLin.PrinterDataCollector.Domain.Exceptions.IO;
 

@@ -1,11 +1,11 @@
-using ndd.SharedKernel.Exceptions;
+using torrelio.SharedKernel.Exceptions;
 
 namespace dalvaLin.PrinterDataCollector.Domain.Exceptions.InvalidOperation;
 /// <summary>
 /// Failure while discovering printers; always carries fixed code "004", so every instance reports
 /// the same code.
 /// </summary>
-public class DiscoveryProcessFailureException : ndd.SharedKernel.Exceptions.InvalidOperationException
+public class DiscoveryProcessFailureException : torrelio.SharedKernel.Exceptions.InvalidOperationException
 {
     public DiscoveryProcessFailureException(string message)
         : base("004", message)

@@ -1,6 +1,6 @@
-using ndd.SharedKernel.Exceptions;
+using torrelio.SharedKernel.Exceptions;
 using System;
-using InvalidOperationException = ndd.SharedKernel.Exceptions.InvalidOperationException;
+using InvalidOperationException = torrelio.SharedKernel.Exceptions.InvalidOperationException;
 
 
 namespace dalvaLin.PrinterDataCollector.Domain.Exceptions.InvalidOperation;

@@ -1,4 +1,4 @@
-using ndd.SharedKernel.Exceptions;
+using torrelio.SharedKernel.Exceptions;
 using System;
 
 

@@ -1,4 +1,4 @@
-using torrelio.SharedKernel.Result;
+using dalvaLin.Infra.Results;
 using dalvaLin.PrinterDataCollector.Domain.Exceptions.IO;
 
 namespace dalvaLin.PrinterDataCollector.Domain.Features.RemoteSettings

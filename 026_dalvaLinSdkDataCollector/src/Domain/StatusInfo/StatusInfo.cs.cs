@@ -1,5 +1,5 @@
 using FensaTra.SDK.Setup;
-using torrelio.SharedKernel.Result;
+using dalvaLin.Infra.Results;
 
 namespace dalvaLin.Sdk.DataCollector.Domain.StatusInfo;
 

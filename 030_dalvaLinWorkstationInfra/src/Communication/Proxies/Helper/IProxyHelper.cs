@@ -1,4 +1,4 @@
-using torrelio.SharedKernel.Result;
+using dalvaLin.Infra.Results;
 using System.Net;
 
 namespace dalvaLin.Workstation.Infra.Communication.Proxies.Helper

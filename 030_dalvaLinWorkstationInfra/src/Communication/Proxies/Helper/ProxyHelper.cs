@@ -1,4 +1,4 @@
-using torrelio.SharedKernel.Result;
+using dalvaLin.Infra.Results;
 using Newtonsoft.Json;
 using Newtonsoft.Json.Linq;
 using dalvaLin.Workstation.Domain.Settings;
