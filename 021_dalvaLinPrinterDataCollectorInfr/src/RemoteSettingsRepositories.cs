@@ -3,7 +3,6 @@ using System.Linq;
 using System.Threading.Tasks;
 using LiteDB;
 using dalvaLin.Infra.Results;
-using dalvaLin.PrinterDataCollector.Domain.Exceptions.Infra;
 using dalvaLin.PrinterDataCollector.Domain.Exceptions.IO;
 using dalvaLin.PrinterDataCollector.Domain.Features.RemoteSettings;
 using dalvaLin.PrinterDataCollector.Infra.Data.Common;

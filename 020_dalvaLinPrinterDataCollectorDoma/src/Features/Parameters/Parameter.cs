@@ -5,6 +5,8 @@ namespace dalvaLin.PrinterDataCollector.Domain.Features.Parameters;
 /// </summary>
 public class Parameter : EntityBase
 {
+    public static string CollectionName => "Parameter";
+
     public string Name { get; set; }
     public string Value { get; set; }
 }

@@ -88,6 +88,8 @@ public class DownloadInterval
 /// </summary>
 public class FilterModel : EntityBase
 {
+    public static string CollectionName => "FilterModel";
+
     public string Manufacturer { get; set; }
     public string Model { get; set; }
     public string FilterType { get; set; }

@@ -7,5 +7,11 @@ public enum SnmpVersion
 {
     Version1 = 1,
     Version2 = 2,
-    Version3 = 3
+    Version3 = 3,
+
+    // Names the discovery, monitoring and configuration code compares with.
+    v1 = Version1,
+    v2c = Version2,
+    v3 = Version3,
+    V3 = Version3
 }
