@@ -4,6 +4,7 @@ using dalvaLin.PrinterDataCollector.Domain.Features.Events.Enums;
 using dalvaLin.PrinterDataCollector.Infra.PrinterEvents.Events;
 using dalvaLin.PrinterDataCollector.Infra.PrinterEvents.PrinterTrays;
 using dalvaLin.PrinterDataCollector.Infra.Settings;
+using Event = dalvaLin.PrinterDataCollector.Domain.Features.Events.Event;
 using System;
 using System.Collections.Generic;
 using System.Text;
@@ -50,7 +51,7 @@ namespace dalvaLin.PrinterDataCollector.Infra.PrinterEvents
                         // _genericAlerts key found in the description, ignoring case. With the
                         // keys "paper" and "paper jam", "Paper jam in tray 2" gets the value of
                         // "paper jam".
-                        if (alert.DescriptionCode == DescriptionCode.Not_Specified.GetHashCode() ||
+                        if (alert.DescriptionCode == DescriptionCode.Other.GetHashCode() ||
                             alert.DescriptionCode == DescriptionCode.Unknown.GetHashCode())
                         {
                             string keyFound = string.Empty;
@@ -116,9 +117,9 @@ namespace dalvaLin.PrinterDataCollector.Infra.PrinterEvents
 
         private bool IsRfcNoPaper(int rfcCode)
         {
-            return rfcCode == DescriptionCode.Tray_Material_Empty.GetHashCode()
-                || rfcCode == DescriptionCode.Media_Path_Media_Needed.GetHashCode()
-                || rfcCode == DescriptionCode.Printer_Load_Paper.GetHashCode();
+            return rfcCode == DescriptionCode.InputMediaSupplyEmpty.GetHashCode()
+                || rfcCode == DescriptionCode.InputMediaChangeRequest.GetHashCode()
+                || rfcCode == DescriptionCode.InputManualInputRequest.GetHashCode();
         }
 
         /// <summary>
@@ -165,53 +166,53 @@ namespace dalvaLin.PrinterDataCollector.Infra.PrinterEvents
         }
 
         /// <summary>
-        /// True means the alert gives no event. Hidden training always drops the alert, and three
-        /// codes follow the settings. The listed routine changes (closed, power, ready, media
-        /// changes) are always dropped.
+        /// True means the alert gives no event. An alert that needs no intervention (hidden) is
+        /// always dropped, and three codes follow the settings. The listed routine changes (closed,
+        /// power, ready, media changes) are always dropped.
         /// </summary>
         private bool IsOnBlackList(Alert alert)
         {
-            if (alert.Training == (int)Training.Hiden)
+            if (alert.Training == (int)TrainingLevel.NoInterventionRequired)
                 return true;
 
             int code = alert.DescriptionCode;
             switch (code)
             {
-                case (int)DescriptionCode.Not_Specified: return !EventSettings.IncludeOtherAlerts;
+                case (int)DescriptionCode.Other: return !EventSettings.IncludeOtherAlerts;
                 case (int)DescriptionCode.Unknown: return !EventSettings.IncludeUnknownAlerts;
 
-                case (int)DescriptionCode.Off_Line: return !EventSettings.IncludePrinterOfflineAlerts;
+                case (int)DescriptionCode.PrinterOffline: return !EventSettings.IncludePrinterOfflineAlerts;
 
-                case (int)DescriptionCode.Cover_Closed: return true;
-                case (int)DescriptionCode.Interlock_Closed: return true;
-                case (int)DescriptionCode.Configuration_Change: return true;
-                case (int)DescriptionCode.Subunit_Closed: return true;
-                case (int)DescriptionCode.Subunit_Turned_On: return true;
-                case (int)DescriptionCode.Subunit_Turned_Off: return true;
-                case (int)DescriptionCode.Subunit_Power_Saver: return true;
-                case (int)DescriptionCode.Subunit_Warming_Up: return true;
-                case (int)DescriptionCode.Subunit_Added: return true;
-                case (int)DescriptionCode.Subunit_Resource_Added: return true;
-                case (int)DescriptionCode.Door_Closed: return true;
-                case (int)DescriptionCode.Power_Up: return true;
-                case (int)DescriptionCode.Power_Down: return true;
-                case (int)DescriptionCode.Printer_NMS_Reset: return true;
-                case (int)DescriptionCode.Printer_Manual_Reset: return true;
-                case (int)DescriptionCode.Printer_Ready_To_Print: return true;
-                case (int)DescriptionCode.Input_Media_Size_Change: return true;
-                case (int)DescriptionCode.Input_Media_Weight_Change: return true;
-                case (int)DescriptionCode.Input_Media_Type_Change: return true;
-                case (int)DescriptionCode.Input_Media_Color_Change: return true;
-                case (int)DescriptionCode.Input_Media_Form_Parts_Change: return true;
-                case (int)DescriptionCode.Input_Media_Supply_Low: return true;
-                case (int)DescriptionCode.Marker_Fuser_Under_Temperature: return true;
-                case (int)DescriptionCode.Marker_Adjusting_Print_Quality: return true;
-                case (int)DescriptionCode.Media_Path_Cannot_Duplex_Media_Selected: return true;
-                case (int)DescriptionCode.Interpreter_Memory_Decrease:
-                case (int)DescriptionCode.Interpreter_Cartridge_Added:
+                case (int)DescriptionCode.CoverClosed: return true;
+                case (int)DescriptionCode.InterlockClosed: return true;
+                case (int)DescriptionCode.ConfigurationChange: return true;
+                case (int)DescriptionCode.SubunitClosed: return true;
+                case (int)DescriptionCode.SubunitTurnedOn: return true;
+                case (int)DescriptionCode.SubunitTurnedOff: return true;
+                case (int)DescriptionCode.SubunitPowerSaver: return true;
+                case (int)DescriptionCode.SubunitWarmingUp: return true;
+                case (int)DescriptionCode.SubunitAdded: return true;
+                case (int)DescriptionCode.SubunitResourceAdded: return true;
+                case (int)DescriptionCode.DoorClosed: return true;
+                case (int)DescriptionCode.PowerUp: return true;
+                case (int)DescriptionCode.PowerDown: return true;
+                case (int)DescriptionCode.PrinterNMSReset: return true;
+                case (int)DescriptionCode.PrinterManualReset: return true;
+                case (int)DescriptionCode.PrinterReadyToPrint: return true;
+                case (int)DescriptionCode.InputMediaSizeChange: return true;
+                case (int)DescriptionCode.InputMediaWeightChange: return true;
+                case (int)DescriptionCode.InputMediaTypeChange: return true;
+                case (int)DescriptionCode.InputMediaColorChange: return true;
+                case (int)DescriptionCode.InputMediaFormPartsChange: return true;
+                case (int)DescriptionCode.InputMediaSupplyLow: return true;
+                case (int)DescriptionCode.MarkerFuserUnderTemperature: return true;
+                case (int)DescriptionCode.MarkerAdjustingPrintQuality: return true;
+                case (int)DescriptionCode.MediaPathCannotDuplexMediaSelected: return true;
+                case (int)DescriptionCode.InterpreterMemoryDecrease:
+                case (int)DescriptionCode.InterpreterCartridgeAdded:
                     return true;
-                case (int)DescriptionCode.Interpreter_Resource_Added: return true;
-                case (int)DescriptionCode.Alert_Removal_Of_Binary_Change_Entry: return true;
+                case (int)DescriptionCode.InterpreterResourceAdded: return true;
+                case (int)DescriptionCode.AlertRemovalOfBinaryChangeEntry: return true;
                 default:
                     return false;
             }

@@ -1,9 +1,9 @@
 using Microsoft.Extensions.Configuration;
 
 using dalvaLin.PrinterDataCollector.Domain.Commons;
-using dalvaLin.PrinterDataCollector.Infra.Helper;
-
-using torrelio.Agents.Sdk;
+using dalvaLin.Workstation.Domain.Settings;
+using dalvaLin.Workstation.Infra.Communication.Proxies.Helper;
+using Microsoft.Extensions.Options;
 
 using dalvaLin.Sdk.DataCollector;
 
@@ -63,10 +63,11 @@ namespace dalvaLin.PrinterDataCollector.Infra.Ioc
 
       IConfigurationSection sdkSettings = configuration.GetSection("AgentSdkSettings");
 
-      AppSettingsHelper settingsHelper = new();
+      ProxyHelper settingsHelper = new(Options.Create(configuration.GetSection(ProxySettings.Position).Get<ProxySettings>() ?? new ProxySettings()),
+        Options.Create(configuration.GetSection(GatewaySettings.Position).Get<GatewaySettings>() ?? new GatewaySettings()));
 
       // A failed proxy result only skips SetProxy; setup continues with no proxy.
-      var resultProxy = settingsHelper.ConfigureProxy(configuration);
+      var resultProxy = settingsHelper.ConfigureProxy();
 
       var result = DataCollectorSdk.Instance.Setup(config =>
       {

@@ -18,7 +18,9 @@ using dalvaLin.PrinterDataCollector.Infra.CommunicationHelper;
 using dalvaLin.PrinterDataCollector.Infra.Data;
 using dalvaLin.PrinterDataCollector.Infra.Data.Common;
 using dalvaLin.PrinterDataCollector.Infra.Data.Context;
-using dalvaLin.PrinterDataCollector.Infra.Helper;
+using dalvaLin.PrinterDataCollector.Domain.Commons;
+using dalvaLin.Workstation.Infra.Helper;
+using dalvaLin.Workstation.Infra.Orbix;
 using dalvaLin.PrinterDataCollector.Infra.Settings;
 
 using SimpleInjector;
@@ -95,14 +97,15 @@ namespace dalvaLin.PrinterDataCollector.Infra.Ioc
       _container.Register<IRemoteLogger, OrbixLogger>();
       _container.Register<IMonitorService, MonitorService>();
       _container.Register<IReadingsService, ReadingsService>();
-      _container.Register<IAppSettingsHelper, AppSettingsHelper>();
+      // The helper reads and writes this agent's own settings file.
+      _container.Register<IAppSettingsHelper>(() => new AppSettingsHelper(Paths.AppSettings));
       _container.Register<AddressToMonitor>();
 
       _container.Register<EventSettings>();
       _container.Register<MonitorationSettings>();
       _container.Register<DiscoverySettings>();
       _container.Register<SDKSettings>();
-      _container.Register <SettingsHelper>();
+      // SettingsHelper, registered here in the first commit, exists nowhere and nothing resolves it.
 
       // Lets Get build any public concrete class with resolvable constructor arguments without an
       // explicit registration.

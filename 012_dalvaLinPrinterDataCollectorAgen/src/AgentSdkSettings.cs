@@ -18,7 +18,8 @@ using dalvaLin.PrinterDataCollector.Domain.Exceptions.Monitoring;
 using dalvaLin.PrinterDataCollector.Domain.Exceptions.Security;
 using dalvaLin.PrinterDataCollector.Domain.Features.AddressesToMonitor;
 using dalvaLin.PrinterDataCollector.Domain.Features.SnmpEntries;
-using dalvaLin.PrinterDataCollector.Infra.Helper;
+using dalvaLin.Workstation.Domain.Settings;
+using dalvaLin.Workstation.Infra.Communication.Proxies.Helper;
 using dalvaLin.PrinterDataCollector.Infra.Ioc;
 using dalvaLin.PrinterDataCollector.Infra.Settings;
 using dalvaLinDcaUtils.LiveUpdate;
@@ -91,7 +92,8 @@ namespace dalvaLin.PrinterDataCollector.Agent
                 .AddGenericListeners(genericListenerForceMonitor, genericListenerStopMonitor, genericListenerUpdateSettings)
                 .AddLiveUpdate(ConfigLiveUpdate);
 
-                var webProxyDssSdk = new AppSettingsHelper().ConfigureProxy(_configuration);
+                var webProxyDssSdk = new ProxyHelper(Microsoft.Extensions.Options.Options.Create(_configuration.GetSection(ProxySettings.Position).Get<ProxySettings>() ?? new ProxySettings()),
+                    Microsoft.Extensions.Options.Options.Create(_configuration.GetSection(GatewaySettings.Position).Get<GatewaySettings>() ?? new GatewaySettings())).ConfigureProxy();
 
                 WebProxy? proxy = null;
 

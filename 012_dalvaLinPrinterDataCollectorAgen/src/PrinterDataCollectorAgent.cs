@@ -7,7 +7,7 @@ using dalvaLin.PrinterDataCollector.Application.Features.Events;
 using dalvaLin.PrinterDataCollector.Application.Features.Printers.Readings;
 using dalvaLin.PrinterDataCollector.Domain.Commons;
 using dalvaLin.PrinterDataCollector.Domain.Features.Discovery;
-using dalvaLin.PrinterDataCollector.Infra.Helper;
+using dalvaLin.Workstation.Infra.Helper;
 using dalvaLin.PrinterDataCollector.Infra.Ioc;
 using dalvaLin.PrinterDataCollector.Infra.Settings;
 using dalvaLin.Sdk.DataCollector;
@@ -70,11 +70,16 @@ public class PrinterDataCollectorAgent
         var worker = new SDKWorker(_configuration);
         // SDK setup must finish before the container is queried, since the services below are
         // resolved from it.
-        await worker.ExecuteSDKConfigurationAsync(token: _cancellationTokenSource.Token);
+        await worker.ExecuteSDKConfigurationAsync(stoppingToken: _cancellationTokenSource.Token);
 
         // Resolving DataCollectorSdk first keeps the SDK in place before DataCollectorSdk.Instance
         // is used in ResetMonitoringStatusAsync.
         IoC.GetInstance().Get<DataCollectorSdk>();
+        // The settings classes keep the parameter repository their constructor is given in a
+        // static field, which every static setting reads; building them here sets it.
+        IoC.GetInstance().Get<EventSettings>();
+        IoC.GetInstance().Get<MonitorationSettings>();
+        IoC.GetInstance().Get<DiscoverySettings>();
         _addressToMonitorService = IoC.GetInstance().Get<IAddressToMonitorService>();
         _discoveryService = IoC.GetInstance().Get<IDiscoveryService>();
         _deviceEventsCollectorService = IoC.GetInstance().Get<IDeviceEventsCollectorService>();
@@ -215,9 +220,9 @@ public class PrinterDataCollectorAgent
             }
 
             AgentSDK.Log.Debug($"The interval of printers monitoring will be {intervalCollectInformation}m ({TimeSpan.FromMinutes(intervalCollectInformation):hh\\:mm}h).");
-            // Blocking on Result runs the async monitor on the timer thread; the pause above keeps
+            // Blocking on the task runs the async monitor on the timer thread; the pause above keeps
             // only one such run active.
-            var monitorAllPrintersResult = _addressToMonitorService.DoMonitorAllPrinters(_cancellationTokenSource.Token, intervalCollectInformation).Result;
+            var monitorAllPrintersResult = _addressToMonitorService.DoMonitorAllPrinters(_cancellationTokenSource.Token, intervalCollectInformation).GetAwaiter().GetResult();
             if (monitorAllPrintersResult.IsFailure)
             {
                 string message = "monitor all found printers";
@@ -260,7 +265,7 @@ public class PrinterDataCollectorAgent
             if (IntervalIsValid())
             {
                 AgentSDK.Log.Information("Trying to discover printers.");
-                var discoveryResult = _discoveryService.DoDiscovery(_cancellationTokenSource.Token).Result;
+                var discoveryResult = _discoveryService.DoDiscovery(_cancellationTokenSource.Token).GetAwaiter().GetResult();
                 if (discoveryResult.IsFailure)
                 {
                     string message = "discovery printers";
@@ -289,7 +294,7 @@ public class PrinterDataCollectorAgent
             _timerOfEventMonitor.Change(-1, -1);
             if (EventSettings.EventsMonitorEnabled)
             {
-                var monitorEventPrintersResult = _deviceEventsCollectorService.DoEventCollectorAllPrinters(_cancellationTokenSource.Token).Result;
+                var monitorEventPrintersResult = _deviceEventsCollectorService.DoEventCollectorAllPrinters(_cancellationTokenSource.Token).GetAwaiter().GetResult();
                 if (monitorEventPrintersResult.IsFailure)
                 {
                     string message = "execute events monitoring";

@@ -10,7 +10,7 @@ using System;
 using System.Threading;
 using System.Threading.Tasks;
 using dalvaLin.Infra.Results;
-using dalvaLin.PrinterDataCollector.Infra.Helper;
+using dalvaLin.Workstation.Infra.Helper;
 using FensaTra.SDK.Modules.LiveUpdate.Models;
 
 namespace dalvaLin.PrinterDataCollector.Agent

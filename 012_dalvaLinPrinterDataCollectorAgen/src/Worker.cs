@@ -29,7 +29,7 @@ namespace dalvaLin.PrinterDataCollector.Agent
         {
             PrinterDataCollectorAgent agent = new PrinterDataCollectorAgent();
 
-            agent.StartAsync();
+            await agent.StartAsync();
         }
     }
 }

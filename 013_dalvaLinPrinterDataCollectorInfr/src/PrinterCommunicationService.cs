@@ -17,6 +17,7 @@ using dalvaLin.PrinterDataCollector.Domain.Features.SnmpEntries.Enums;
 using dalvaLin.PrinterDataCollector.Domain.Features.Supplies;
 using dalvaLin.PrinterDataCollector.Domain.Features.Events;
 using dalvaLin.PrinterDataCollector.Infra.Helper;
+using CriptographyHelper = dalvaLin.Workstation.Infra.Communication.Proxies.Helper.CriptographyHelper;
 using dalvaLin.PrinterDataCollector.Infra.PrinterEvents;
 using dalvaLin.PrinterDataCollector.Infra.Settings;
 using dalvaLin.PrintersMonitor.Business.DeviceStatistics;

@@ -2,6 +2,7 @@ using dalvaLin.Monitor.Business;
 using dalvaLin.PrinterDataCollector.Domain.Features.SnmpEntries;
 using dalvaLin.PrinterDataCollector.Domain.Features.SnmpEntries.Enums;
 using dalvaLin.PrinterDataCollector.Infra.Helper;
+using CriptographyHelper = dalvaLin.Workstation.Infra.Communication.Proxies.Helper.CriptographyHelper;
 using dalvaLin.PrintersMonitor.Business.DeviceStatistics;
 using FensaTra.SDK.Setup;
 

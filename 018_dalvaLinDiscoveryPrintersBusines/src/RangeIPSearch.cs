@@ -1,11 +1,10 @@
 using dalvaLin.Monitor.Business;
 using dalvaLin.PrinterDataCollector.Domain.Exceptions.Monitoring;
-using dalvaLin.PrinterDataCollector.Domain.Exceptions.Monitoring.SnmpConfiguration;
 using dalvaLin.PrinterDataCollector.Domain.Features.SnmpEntries;
 using dalvaLin.PrinterDataCollector.Domain.Features.SnmpEntries.Enums;
 using dalvaLin.PrinterDataCollector.Infra.Helper;
+using CriptographyHelper = dalvaLin.Workstation.Infra.Communication.Proxies.Helper.CriptographyHelper;
 using dalvaLin.PrinterDataCollector.Infra.Settings;
-using dalvaLin.PrinterDataCollector.Infra.SNMP;
 using JalvaTec.Core.Net.Protocols.SNMP;
 using JalvaTec.Core.Net.Protocols.SNMP.SnmpV3;
 using JalvaTec.Core.Net.Protocols.SNMP.SnmpV3.Messaging;

@@ -1,9 +1,10 @@
 using dalvaLin.PrinterDataCollector.Domain.Features.AddressesToMonitor;
-using dalvaLin.PrinterDataCollector.Domain.Features.Configurations;
 using dalvaLin.PrinterDataCollector.Domain.Features.Discovery;
 using dalvaLin.PrinterDataCollector.Domain.Features.RemoteSettings;
 using dalvaLin.PrinterDataCollector.Domain.Features.SnmpEntries;
 using dalvaLin.PrinterDataCollector.Infra.Helper;
+using dalvaLin.Workstation.Infra.Helper;
+using CriptographyHelper = dalvaLin.Workstation.Infra.Communication.Proxies.Helper.CriptographyHelper;
 using dalvaLin.PrinterDataCollector.Infra.Settings;
 using dalvaLin.Sdk.DataCollector;
 using Newtonsoft.Json;

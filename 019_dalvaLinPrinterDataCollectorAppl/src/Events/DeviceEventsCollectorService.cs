@@ -185,6 +185,7 @@ public class DeviceEventsCollectorService : IDeviceEventsCollectorService
                             AgentSDK.Log.Information(
                                 $"Event: {notSentEvent.Description} sent for printer: {printer}");
                             notSentEvent.IsSent = true;
+                            _eventRepository.UpdateAsync(notSentEvent);
                             // A solved event is deleted only after its resolution has been sent.
                             if (notSentEvent.IsSolved)
                             {

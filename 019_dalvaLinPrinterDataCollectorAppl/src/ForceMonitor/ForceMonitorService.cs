@@ -60,7 +60,7 @@ public class ForceMonitorService : IForceMonitorService
             _cancellationTokenSource.Token.ThrowIfCancellationRequested();
             // A discovery failure is logged but monitoring still continues over whatever addresses
             // are already stored.
-            var discoveryResult = _discoveryService.DoDiscovery(_cancellationTokenSource.Token).Result;
+            var discoveryResult = _discoveryService.DoDiscovery(_cancellationTokenSource.Token).GetAwaiter().GetResult();
             if (discoveryResult.IsFailure)
                 DisplayErrorMessage(discoveryResult.Failure as torrelio.SharedKernel.Exceptions.BusinessException, "discover printer");
             else
@@ -81,9 +81,10 @@ public class ForceMonitorService : IForceMonitorService
                 {
                     _cancellationTokenSource.Token.ThrowIfCancellationRequested();
                     var printerCommunication = _printerCommunicationServiceFactory.Create(item, _snmpEntryRepository);
-                    // Each printer is monitored with a value of 30 and sends its data on finish;
-                    // only a success with a non-null value advances the counter.
-                    var singlePrinterResult = _addressToMonitorService.DoMonitorSinglePrinter(printerCommunication, _cancellationTokenSource.Token, 30, sendDataOnFinish: true);
+                    // Each printer is monitored with a value of 30 as a forced monitoring, which
+                    // ignores that interval; only a success with a non-null value advances the
+                    // counter.
+                    var singlePrinterResult = _addressToMonitorService.DoMonitorSinglePrinter(printerCommunication, _cancellationTokenSource.Token, 30, isForceMonitor: true);
                     if (singlePrinterResult.Result.IsSuccess)
                     {
                         if(singlePrinterResult.Result.Success != null)

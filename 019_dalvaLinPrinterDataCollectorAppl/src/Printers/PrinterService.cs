@@ -1,7 +1,7 @@
 using dalvaLin.Infra.Results;
 using dalvaLin.PrinterDataCollector.Domain.Exceptions.Monitoring;
 using dalvaLin.PrinterDataCollector.Domain.Features.Printers;
-using dalvaLin.PrinterDataCollector.Infra.Helper;
+using dalvaLin.Workstation.Infra.Helper;
 
 namespace dalvaLin.PrinterDataCollector.Application.Features.Printers
 {

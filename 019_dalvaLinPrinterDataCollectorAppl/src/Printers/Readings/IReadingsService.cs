@@ -16,7 +16,7 @@ namespace dalvaLin.PrinterDataCollector.Application.Features.Printers.Readings
         /// </summary>
         Task<Result<Exception, IEnumerable<Reading>>> GetAllByPrinterID(int printerID);
 
-        Task<Result<Exception, bool>> RemoveByDaysOldAsync(int readingsID);
+        Task<Result<Exception, bool>> RemoveByDaysOldAsync(int daysOld);
         void Remove(int readingsID);
     }
 }
