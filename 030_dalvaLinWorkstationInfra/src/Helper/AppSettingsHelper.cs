@@ -13,31 +13,44 @@ namespace dalvaLin.Workstation.Infra.Helper
     public class AppSettingsHelper : IAppSettingsHelper
     {
         private dynamic _jsonObj;
+        private readonly string _appSettingsPath;
+
+        /// <summary>
+        /// Without a path the workstation agent's settings file is used; the printer network
+        /// agent passes its own.
+        /// </summary>
+        public AppSettingsHelper(string appSettingsPath = null)
+        {
+            _appSettingsPath = appSettingsPath;
+        }
+
+        private string AppSettingsPath => _appSettingsPath ?? Paths.AppSettings;
+
         public Result<Exception, Unit> UpdateDynamic<T>(string sectionPathKey, T value)
         {
             try
             {
                 // The whole file is reread before each update, so changes made elsewhere since the
                 // last call are kept.
-                var json = File.ReadAllText(Paths.AppSettings);                
+                var json = File.ReadAllText(AppSettingsPath);                
                 _jsonObj = JsonConvert.DeserializeObject(json);
 
                 SetValueRecursively<T>(sectionPathKey, _jsonObj, value);
 
                 var output = JsonConvert.SerializeObject(_jsonObj, Formatting.Indented);
-                File.WriteAllText(Paths.AppSettings, output);
+                File.WriteAllText(AppSettingsPath, output);
                 return Unit.Successful;
             }
             catch (Exception ex)
             {
-                throw new AppsettingsException($"Failed to update appsettings.json values on: {Paths.AppSettings}", ex);
+                throw new AppsettingsException($"Failed to update appsettings.json values on: {AppSettingsPath}", ex);
             }
         }
         public Result<Exception, T> GetDynamic<T>(string sectionPathKey)
         {
             try
             {
-                var json = File.ReadAllText(Paths.AppSettings);               
+                var json = File.ReadAllText(AppSettingsPath);               
                 _jsonObj = JsonConvert.DeserializeObject(json);
 
                 var value = GetValueRecursively<T>(sectionPathKey, _jsonObj);
@@ -46,7 +59,7 @@ namespace dalvaLin.Workstation.Infra.Helper
             }
             catch (Exception ex)
             {
-                throw new AppsettingsException($"Failed to get appsettings on: {Paths.AppSettings}", ex);
+                throw new AppsettingsException($"Failed to get appsettings on: {AppSettingsPath}", ex);
             }
         }
 

@@ -22,6 +22,7 @@ namespace dalvaLin.Workstation.Infra.Helper
         Warning,
         Information,
         Debug,
-        Trace
+        Trace,
+        Verbose
     }
 }

@@ -38,6 +38,7 @@ public class OrbixLogger : IRemoteLogger
             case LogLevel.Debug:
                 AgentSDK.Log.Debug(message);
                 break;
+            case LogLevel.Verbose:
             case LogLevel.Trace:
                 AgentSDK.Log.Trace(message);
                 break;
