@@ -25,14 +25,26 @@ public static class ICMPSender
 
                 // Espera por uma resposta ICMP dentro do tempo limite
                 socket.ReceiveTimeout = timeout;
-                var receiveTask  = socket.ReceiveFromAsync(new ArraySegment<byte>(receiveBuffer), SocketFlags.None, endPoint);
                 // The delay bounds the wait, because ReceiveTimeout does not apply to async
                 // receives.
-                var completedTask = await Task.WhenAny(receiveTask, Task.Delay(timeout));
-
-                if (completedTask == receiveTask)
+                var timeoutTask = Task.Delay(timeout);
+                while (true)
                 {
-                    return ParseICMPResponse(receiveBuffer);
+                    var receiveTask  = socket.ReceiveFromAsync(new ArraySegment<byte>(receiveBuffer), SocketFlags.None, endPoint);
+                    var completedTask = await Task.WhenAny(receiveTask, timeoutTask);
+
+                    if (completedTask != receiveTask)
+                    {
+                        break;
+                    }
+
+                    // A raw socket gets every ICMP packet the host receives (the other probes'
+                    // replies, and on loopback the requests too), so only the destination's
+                    // packet answers this probe.
+                    if (receiveTask.Result.RemoteEndPoint.Equals(endPoint))
+                    {
+                        return ParseICMPResponse(receiveBuffer);
+                    }
                 }
             }
         }catch
