@@ -90,7 +90,8 @@ namespace JalvaTec.Core.Net.Protocols.SNMP.SnmpV3
                 }
             }
 
-            return printable ? Encoding.ASCII.GetString(_raw, 0, length) : ToHex(_raw);
+            // A value of NUL bytes only is binary, not an empty text.
+            return printable && (length > 0 || _raw.Length == 0) ? Encoding.ASCII.GetString(_raw, 0, length) : ToHex(_raw);
         }
 
         internal static string ToHex(byte[] bytes) => string.Join(" ", bytes.Select(b => b.ToString("X2")));
@@ -104,9 +105,14 @@ namespace JalvaTec.Core.Net.Protocols.SNMP.SnmpV3
         {
             _arcs = (text ?? string.Empty).Trim().TrimStart('.').Split('.', StringSplitOptions.RemoveEmptyEntries)
                 .Select(uint.Parse).ToArray();
-            if (_arcs.Length < 2)
+            if (_arcs.Length == 0 || _arcs[0] > 2)
             {
                 throw new ArgumentException($"Invalid object identifier '{text}'");
+            }
+            if (_arcs.Length == 1)
+            {
+                // ".1" is encoded as its first sub-identifier, 1.0.
+                _arcs = new[] { _arcs[0], 0u };
             }
         }
 
