@@ -4,7 +4,6 @@ using dalvaLin.PrinterDataCollector.Domain.Exceptions.Argument;
 using dalvaLin.PrinterDataCollector.Domain.Exceptions.Communication;
 using dalvaLin.PrinterDataCollector.Domain.Exceptions.InvalidOperation;
 using dalvaLin.PrinterDataCollector.Infra.Settings;
-using dalvaLin.PrinterDataCollector.SDKBaseApi;
 using dalvaLin.Sdk.DataCollector.Domain.StatusInfo;
 using dalvaLin.Sdk.DataCollector.Domain.Events;
 using dalvaLin.Sdk.DataCollector.Domain.Payload;
@@ -174,7 +173,7 @@ public class DataCollectorSdk
     /// Reports search progress: printers found so far, whether the search ended, and whether
     /// searching could not be done.
     /// </summary>
-    public async Task<Result<Exception, Unit>> SendMonitoringStatusAsync(int count, bool isSearchFinished, bool cantDoSearch)
+    public async Task<Result<Exception, Unit>> SendMonitoringStatusAsync(int count, bool isSearchFinished = false, bool cantDoSearch = false)
     {
         if (_setupWasCalled == false)
         {

@@ -1,4 +1,3 @@
-using torrelio.SharedKernel.Loggers;
 using dalvaLin.Infra.Results;
 using dalvaLin.Sdk.DataCollector.Domain;
 using Microsoft.Extensions.Logging;

@@ -1,10 +1,7 @@
 using System.Net;
-using DDDCodeWarning = dalvaLin.DCA.Domain.Exceptions.Codes.Warning;
 using DDDCodeError = dalvaLin.DCA.Domain.Exceptions.Codes.Error;
-using DCASDKCommon = dalvaLin.Sdk.DataCollector.Common;
 using DCASDKException = dalvaLin.Sdk.DataCollector.Exceptions.Specifics;
 using dalvaLin.Infra.Results;
-using dalvaLin.Infra.Results.Exceptions;
 
 namespace dalvaLin.Sdk.DataCollector.Domain;
 
