@@ -2,7 +2,9 @@
 // with the JSON file that mirrors its path under the data folder (e.g. GET /dca-api/v1/remote-settings
 // -> data/dca-api/v1/remote-settings.json; the files can be edited while it runs) and records every
 // other request (POST devices, search status, ...) as one JSON line in the records file and on the
-// console. Arguments: port [data folder] [records file].
+// console. In a served file, {{BaseAddress}} stands for this server's own address
+// (http://127.0.0.1:<port>), so URLs handed to the agents point back here whatever the port.
+// Arguments: port [data folder] [records file].
 using System.Net;
 using System.Text;
 using System.Text.Json;
@@ -19,6 +21,7 @@ listener.Prefixes.Add($"http://127.0.0.1:{port}/");
 listener.Start();
 Console.WriteLine($"cloud stand-in on http://127.0.0.1:{port}/, data {dataFolder}, records {recordsFile}");
 
+var baseAddress = $"http://127.0.0.1:{port}";
 var recordLock = new object();
 while (true)
 {
@@ -43,7 +46,7 @@ void Handle(HttpListenerContext context)
             }
 
             Console.WriteLine($"{DateTime.Now:HH:mm:ss} GET {path} -> {Path.GetRelativePath(dataFolder, file)}");
-            Reply(context, 200, File.ReadAllText(file));
+            Reply(context, 200, File.ReadAllText(file).Replace("{{BaseAddress}}", baseAddress));
             return;
         }
 
