@@ -1,10 +1,13 @@
 // Stand-in for the cloud agent SDK (set-up and start): Setup applies the options the agent sets,
 // Start watches <WorkFolder>/listeners/ and runs the listener whose event name a file there
 // carries (the file is removed), GetAgentToken hands out the token kept in <WorkFolder>/agent.token.
+// A file named LiveUpdate there, holding "<name> <version> <package file>", starts a live update
+// by hand: the package is saved where SaveFileAs says, then OnDownloading and OnUpdating run.
 using dalvaLin.Infra.Results;
 using FensaTra.SDK.Modules.Agent.Models;
 using FensaTra.SDK.Modules.Event;
 using FensaTra.SDK.Modules.LiveUpdate;
+using FensaTra.SDK.Modules.LiveUpdate.Models;
 
 namespace FensaTra.SDK.Setup;
 
@@ -12,6 +15,7 @@ public partial class AgentSDK
 {
     private const string TokenFileName = "agent.token";
     private const string ListenersFolderName = "listeners";
+    private const string LiveUpdateEventName = "LiveUpdate";
 
     private readonly object _sync = new();
     private Timer _listenerTimer;
@@ -143,6 +147,38 @@ public partial class AgentSDK
 
     private string ListenersFolder => Path.Combine(Options.WorkFolder, ListenersFolderName);
 
+    private async Task RunLiveUpdateAsync(string request)
+    {
+        try
+        {
+            var parts = request.Split(' ', 3, StringSplitOptions.RemoveEmptyEntries);
+            if (parts.Length < 3 || !File.Exists(parts[2]))
+            {
+                Log.Error($"Agent SDK live update: expected \"<name> <version> <package file>\", got \"{request}\".");
+                return;
+            }
+
+            var packageInfo = new LiveUpdatePackageInfo { Name = parts[0], Version = parts[1] };
+            var configuration = LiveUpdateConfiguration;
+            var filePath = configuration.SaveFileAs?.Invoke(packageInfo.Name, packageInfo.Version)
+                ?? Path.Combine(Options.WorkFolder, "Downloads", $"{packageInfo.Name}-{packageInfo.Version}");
+
+            Log.Information($"Agent SDK live update: package {packageInfo.Name} {packageInfo.Version} saved as {filePath}");
+            Directory.CreateDirectory(Path.GetDirectoryName(Path.GetFullPath(filePath)));
+            File.Copy(parts[2], filePath, true);
+
+            if (configuration.OnDownloading != null)
+                await configuration.OnDownloading(packageInfo);
+
+            if (configuration.OnUpdating != null)
+                await configuration.OnUpdating(filePath);
+        }
+        catch (Exception ex)
+        {
+            Log.Error(ex, "Agent SDK live update failed.");
+        }
+    }
+
     private void CheckListenerFiles()
     {
         string[] files;
@@ -160,7 +196,24 @@ public partial class AgentSDK
         {
             var eventName = Path.GetFileName(file);
             var listeners = Options.Listeners.Where(l => string.Equals(l.EventName, eventName, StringComparison.OrdinalIgnoreCase)).ToList();
-            if (listeners.Count == 0) continue;
+            var isLiveUpdate = LiveUpdateConfiguration != null && string.Equals(eventName, LiveUpdateEventName, StringComparison.OrdinalIgnoreCase);
+            if (listeners.Count == 0 && !isLiveUpdate) continue;
+
+            if (isLiveUpdate)
+            {
+                string request;
+                try
+                {
+                    request = File.ReadAllText(file).Trim();
+                    File.Delete(file);
+                }
+                catch (Exception)
+                {
+                    continue;
+                }
+                Task.Run(() => RunLiveUpdateAsync(request));
+                continue;
+            }
 
             try
             {
