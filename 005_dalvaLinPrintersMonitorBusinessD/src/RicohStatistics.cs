@@ -941,9 +941,9 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers
                         // intended ones. The same mapping is applied on both branches.
                         supply.Description = supply.Description.Replace("?", "ç").Replace("‡", "ç").Replace("Æ", "ã");
                     }
-                    else if (ResponseDescription is NDDigital.Core.Net.Protocols.SNMP.SnmpV3.OctetString)
+                    else if (ResponseDescription is JalvaTec.Core.Net.Protocols.SNMP.SnmpV3.OctetString)
                     {
-                        if (ResponseDescription as NDDigital.Core.Net.Protocols.SNMP.SnmpV3.OctetString is NDDigital.Core.Net.Protocols.SNMP.SnmpV3.OctetString)
+                        if (ResponseDescription as JalvaTec.Core.Net.Protocols.SNMP.SnmpV3.OctetString is JalvaTec.Core.Net.Protocols.SNMP.SnmpV3.OctetString)
                         {
                             // Octet-string replies are converted from their hex form to text
                             // before the same character replacement.

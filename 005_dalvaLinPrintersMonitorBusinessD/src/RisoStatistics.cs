@@ -1,5 +1,4 @@
 using dalvaLin.Monitor.Business;
-using dalvaLin.Monitor.Business.Consumables;
 using dalvaLin.Monitor.Business.Counters;
 using dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.RisoModels;
 using dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.RisoModels.Engines;

@@ -1,6 +1,5 @@
 using dalvaLin.Monitor.Business.Counters;
 using dalvaLin.Monitor.Business.Supplies;
-using dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.UnknownModels;
 using dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.UnknownModels.Engines;
 using dalvaLin.PrintersMonitor.Business.SnmpHelpers;
 using System;

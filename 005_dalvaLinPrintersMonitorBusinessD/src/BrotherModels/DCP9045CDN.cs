@@ -1,13 +1,12 @@
 using System.Net.NetworkInformation;
 using System.Net.Sockets;
 
-using NDPAgents.SDK.Setup;
+using FensaTra.SDK.Setup;
 
 using dalvaLin.Monitor.Business;
 using dalvaLin.Monitor.Business.Counters;
 using dalvaLin.Monitor.Business.Supplies;
 using dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.BrotherModels.Engines;
-using dalvaLin.PrintersMonitor.Business.InputsAndOutputs;
 using dalvaLin.PrintersMonitor.Business.SnmpHelpers;
 
 namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.BrotherModels

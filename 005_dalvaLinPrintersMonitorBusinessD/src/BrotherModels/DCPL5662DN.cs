@@ -8,7 +8,6 @@ using FensaTra.SDK.Setup;
 using dalvaLin.PrintersMonitor.Business.SnmpHelpers;
 using dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.BrotherModels.Engines;
 using System.Globalization;
-using FensaTra.SDK.Protocols.SNMP;
 
 namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.BrotherModels
 {

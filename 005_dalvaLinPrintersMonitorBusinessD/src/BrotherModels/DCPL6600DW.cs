@@ -8,7 +8,6 @@ using dalvaLin.PrintersMonitor.Business.SnmpHelpers;
 using dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.BrotherModels.Engines;
 using dalvaLin.Monitor.Business.Supplies;
 using System.Globalization;
-using FensaTra.SDK.Protocols.SNMP;
 
 namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.BrotherModels
 {

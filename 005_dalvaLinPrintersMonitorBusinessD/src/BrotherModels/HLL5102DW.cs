@@ -1,7 +1,6 @@
 #region Using
 
 using dalvaLin.Monitor.Business;
-using dalvaLin.Monitor.Business.Bytes;
 using dalvaLin.Monitor.Business.Counters;
 using dalvaLin.Monitor.Business.Supplies;
 using dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.BrotherModels.Engines;

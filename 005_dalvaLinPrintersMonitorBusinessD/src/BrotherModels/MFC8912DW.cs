@@ -1,22 +1,11 @@
 using System.Collections.Generic;
 using dalvaLin.Monitor.Business;
-using dalvaLin.Monitor.Business.CardReaders;
 using dalvaLin.Monitor.Business.Counters;
-using dalvaLin.Monitor.Business.DutyCycles;
 using dalvaLin.Monitor.Business.Supplies;
-using dalvaLin.Monitor.Business.Supplies.Resolution;
-using dalvaLin.PrintersMonitor.Business.NetTools.Alerts;
-using dalvaLin.PrintersMonitor.Business.NetTools.Counters;
-using dalvaLin.PrintersMonitor.Business.NetTools.DutyCycle;
-using dalvaLin.PrintersMonitor.Business.NetTools.Supplies;
-using dalvaLin.PrintersMonitor.Business.NetUtils;
 using dalvaLin.PrintersMonitor.Business.SnmpHelpers;
-using NDPAgents.SDK.Setup;
-using NDPAgents.SDK.Setup.Metrics;
+using FensaTra.SDK.Setup;
 using dalvaLin.PrinterDataCollector.Infra.Settings;
-using dalvaLin.Monitor.Business.MeterCounters;
 using System;
-using dalvaLin.Monitor.Business.Audits;
 using dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.BrotherModels.Engines;
 using dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.BrotherModels;
 

@@ -1,8 +1,6 @@
-using torrelio.SharedKernel.Logger;
 using dalvaLin.Monitor.Business;
 using dalvaLin.Monitor.Business.Counters;
 using dalvaLin.Monitor.Business.Supplies;
-using dalvaLin.PrintersMonitor.Business.Helpers;
 using dalvaLin.PrintersMonitor.Business.SnmpHelpers;
 
 namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.BrotherModels;
@@ -21,7 +19,7 @@ public class MFC9320 : BrotherStatistics
         // The device is stored before logging because the log line reads manufacturer, model and
         // address from it.
         bx = printerDevice;
-        NDPAgents.SDK.Setup.AgentSDK.Log.Debug($"Reading => {bx.Manufacturer}, {bx.Model}, {bx.IpAddressResolved}");
+        FensaTra.SDK.Setup.AgentSDK.Log.Debug($"Reading => {bx.Manufacturer}, {bx.Model}, {bx.IpAddressResolved}");
     }
 
     /// <summary>
@@ -308,7 +306,7 @@ public class MFC9320 : BrotherStatistics
     public override void LoadSuppliesList()
     {
         // Supplies come from the HL3040CN loader and are then trimmed and adjusted for this model.
-        NDPAgents.SDK.Setup.AgentSDK.Log.Debug(bx.Model + " using HL3040CN's supplies loader");
+        FensaTra.SDK.Setup.AgentSDK.Log.Debug(bx.Model + " using HL3040CN's supplies loader");
         var device = new HL3040CN(bx);
         device.LoadSuppliesList();
 

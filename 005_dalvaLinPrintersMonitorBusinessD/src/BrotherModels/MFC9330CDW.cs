@@ -1,4 +1,3 @@
-using torrelio.SharedKernel.Logger;
 using dalvaLin.Monitor.Business;
 using dalvaLin.Monitor.Business.Counters;
 using dalvaLin.Monitor.Business.Supplies;
@@ -20,7 +19,7 @@ public class MFC9330CDW : BrotherStatistics
         // The device is stored before logging because the log line reads manufacturer, model and
         // address from it.
         bx = printerDevice;
-        NDPAgents.SDK.Setup.AgentSDK.Log.Debug($"Reading => {bx.Manufacturer}, {bx.Model}, {bx.IpAddressResolved}");
+        FensaTra.SDK.Setup.AgentSDK.Log.Debug($"Reading => {bx.Manufacturer}, {bx.Model}, {bx.IpAddressResolved}");
     }
 
     /// <summary>
@@ -71,7 +70,7 @@ public class MFC9330CDW : BrotherStatistics
     public override void LoadSuppliesList()
     {
         // Supplies come from the HL5340D loader and are then filtered for this model.
-        NDPAgents.SDK.Setup.AgentSDK.Log.Debug(bx.Model  + " using HL5340D's supplies loader");
+        FensaTra.SDK.Setup.AgentSDK.Log.Debug(bx.Model  + " using HL5340D's supplies loader");
         var device = new HL5340D(bx);
         device.LoadSuppliesList();
 

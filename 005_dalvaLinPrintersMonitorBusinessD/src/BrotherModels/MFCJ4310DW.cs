@@ -6,9 +6,7 @@ using dalvaLin.Monitor.Business.Supplies;
 using System;
 using System.Collections.Generic;
 using System.Linq;
-using NDPAgents.MonitoringExtensibility;
-using NDPAgents.SDK.Setup;
-using ndd.Agents.Sdk;
+using FensaTra.SDK.Setup;
 namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.BrotherModels
 {
     /// <summary>
@@ -50,7 +48,7 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.Broth
             // sources end up in SuppliesList.
             base.LoadSuppliesList();
 
-            NDPAgents.SDK.Setup.AgentSDK.Log.Debug($"{mDevice.Model} using HL5340D's supplies loader");
+            FensaTra.SDK.Setup.AgentSDK.Log.Debug($"{mDevice.Model} using HL5340D's supplies loader");
             new HL5340D(mDevice).LoadSuppliesList();
 
             // The snapshot is taken before removing "toner/ink" entries so the drum pass below

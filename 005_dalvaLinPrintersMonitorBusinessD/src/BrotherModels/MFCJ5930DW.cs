@@ -6,9 +6,7 @@ using dalvaLin.Monitor.Business.Supplies;
 using System;
 using System.Collections.Generic;
 using System.Linq;
-using NDPAgents.MonitoringExtensibility;
-using NDPAgents.SDK.Setup;
-using ndd.Agents.Sdk;
+using FensaTra.SDK.Setup;
 namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.BrotherModels
 {
     /// <summary>

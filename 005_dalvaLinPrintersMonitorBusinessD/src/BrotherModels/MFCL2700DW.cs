@@ -2,7 +2,6 @@ using dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.BrotherMo
 using dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.BrotherModels.Parsers;
 using dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.BrotherModels.Engines;
 using dalvaLin.Monitor.Business;
-using dalvaLin.PrintersMonitor.Business.Extensions;
 using dalvaLin.PrintersMonitor.Business.SnmpHelpers;
 using dalvaLin.Monitor.Business.Counters;
 using dalvaLin.Monitor.Business.Supplies;
@@ -11,7 +10,6 @@ using System;
 using Newtonsoft.Json;
 using System.Collections.Generic;
 using System.Linq;
-using dalvaLin.PrintersMonitor.Business.HTMLHelper;
 using HtmlAgilityPack;
 using System.Globalization;
 

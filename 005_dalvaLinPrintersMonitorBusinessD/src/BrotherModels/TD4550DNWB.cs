@@ -7,7 +7,7 @@ using dalvaLin.PrintersMonitor.Business.SnmpHelpers;
 using System;
 using System.Collections.Generic;
 using System.Text;
-using NDPAgents.SDK.Setup;
+using FensaTra.SDK.Setup;
 
 namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.BrotherModels;
 

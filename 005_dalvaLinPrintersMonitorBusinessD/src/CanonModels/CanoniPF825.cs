@@ -4,7 +4,7 @@ using dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.CanonMode
 using dalvaLin.PrintersMonitor.Business.Events.HtmlHelpers;
 using dalvaLin.Monitor.Business.Supplies;
 using dalvaLin.PrintersMonitor.Business.SnmpHelpers;
-using NDPAgents.SDK.Setup;
+using FensaTra.SDK.Setup;
 using System;
 
 namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.CanonModels

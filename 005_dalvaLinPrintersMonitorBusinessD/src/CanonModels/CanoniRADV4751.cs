@@ -1,6 +1,6 @@
 using dalvaLin.Monitor.Business;
 using dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.CanonModels.Engines;
-using NDPAgents.SDK.Setup;
+using FensaTra.SDK.Setup;
 
 namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.CanonModels
 {

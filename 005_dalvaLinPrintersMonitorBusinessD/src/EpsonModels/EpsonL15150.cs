@@ -6,7 +6,7 @@ using System.Linq;
 using System;
 using System.Collections.Generic;
 using System.Security.Cryptography;
-using JalvaTec.Net.Protocols.SNMP;
+using JalvaTec.Core.Net.Protocols.SNMP;
 
 namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.EpsonModels
 {

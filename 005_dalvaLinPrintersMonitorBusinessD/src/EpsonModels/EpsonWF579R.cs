@@ -1,8 +1,5 @@
 using dalvaLin.Monitor.Business;
 using dalvaLin.Monitor.Business.Counters;
-using dalvaLin.Monitor.Business.DeviceStatistics.Discover;
-using dalvaLin.Monitor.Business.Interfaces;
-using dalvaLin.PrintersMonitor.Business.DeviceStatistics.Discover.PingUtils;
 using dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.EpsonModels.Engines;
 using dalvaLin.PrintersMonitor.Business.SnmpHelpers;
 using FensaTra.SDK.Setup;

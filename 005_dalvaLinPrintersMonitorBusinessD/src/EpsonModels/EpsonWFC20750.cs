@@ -2,7 +2,6 @@ using dalvaLin.Monitor.Business;
 using FensaTra.SDK.Setup;
 using dalvaLin.Monitor.Business.Counters;
 using dalvaLin.Monitor.Business.Supplies;
-using dalvaLin.PrinterDataCollector.Domain.Extensions;
 using dalvaLin.PrintersMonitor.Business.SnmpHelpers;
 using System.Linq;
 

@@ -5,7 +5,7 @@ using dalvaLin.Monitor.Business.Counters;
 using dalvaLin.Monitor.Business.Supplies;
 using dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.EpsonModels.Engines;
 using dalvaLin.PrintersMonitor.Business.SnmpHelpers;
-using EVVETOAgents.SDK.Setup;
+using FensaTra.SDK.Setup;
 using JalvaTec.Core.Net.Protocols.SNMP.SnmpV3;
 using Newtonsoft.Json;
 

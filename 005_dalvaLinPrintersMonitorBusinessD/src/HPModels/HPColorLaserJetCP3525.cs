@@ -1,7 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
-using NDPAgents.SDK.Setup;
+using FensaTra.SDK.Setup;
 using dalvaLin.Monitor.Business;
 using dalvaLin.Monitor.Business.Counters;
 using dalvaLin.Monitor.Business.Supplies;

@@ -13,7 +13,7 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.HPMod
         {
             printerdevice = printerDevice;
 
-            NDPAgents.SDK.Setup.AgentSDK.Log.Debug($"Reading => {printerdevice.Manufacturer}, {printerdevice.Model}, {printerdevice.IpAddressResolved}");
+            FensaTra.SDK.Setup.AgentSDK.Log.Debug($"Reading => {printerdevice.Manufacturer}, {printerdevice.Model}, {printerdevice.IpAddressResolved}");
         }
 
         #region GetIs

@@ -6,7 +6,6 @@ using dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.HPModels.
 using dalvaLin.PrintersMonitor.Business.SnmpHelpers;
 using System.Linq;
 using FensaTra.SDK.Setup;
-using dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.Base;
 
 namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.HPModels;
 

@@ -6,7 +6,6 @@ using System.Linq;
 using FensaTra.SDK.Setup;
 using dalvaLin.Monitor.Business.Counters;
 using System.Collections.Generic;
-using dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.Base;
 
 namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.HPModels;
 

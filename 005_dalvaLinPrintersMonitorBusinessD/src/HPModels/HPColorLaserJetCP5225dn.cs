@@ -3,7 +3,6 @@ using dalvaLin.Monitor.Business.Counters;
 using dalvaLin.PrintersMonitor.Business.SnmpHelpers;
 using FensaTra.SDK.Setup;
 using System;
-using dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.Base;
 using dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.HPModels.Engines;
 
 namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.HPModels;

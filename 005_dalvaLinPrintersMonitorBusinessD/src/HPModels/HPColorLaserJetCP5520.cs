@@ -5,7 +5,6 @@ using dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.HPModels.
 using dalvaLin.PrintersMonitor.Business.SnmpHelpers;
 using FensaTra.SDK.Setup;
 using System.Linq;
-using dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.Base;
 
 namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.HPModels;
 

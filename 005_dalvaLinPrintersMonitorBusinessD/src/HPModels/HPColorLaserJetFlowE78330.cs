@@ -4,7 +4,7 @@ using dalvaLin.Monitor.Business.Supplies;
 
 using dalvaLin.PrintersMonitor.Business;
 
-using NDPAgents.SDK.Setup;
+using FensaTra.SDK.Setup;
 using dalvaLin.PrintersMonitor.Business.SnmpHelpers;
 using dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.HPModels.Engines;
 using System.Linq;

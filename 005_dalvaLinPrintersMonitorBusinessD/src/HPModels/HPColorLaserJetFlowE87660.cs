@@ -1,5 +1,5 @@
 using System;
-using EVVETOAgents.SDK.Setup;
+using FensaTra.SDK.Setup;
 
 using dalvaLin.Monitor.Business;
 

@@ -9,15 +9,12 @@ using FensaTra.SDK.Setup;
 
 using dalvaLin.Monitor.Business;
 using dalvaLin.Monitor.Business.Counters;
-using dalvaLin.Monitor.Business.DmaAlerts;
 using dalvaLin.Monitor.Business.Supplies;
 
 using dalvaLin.PrintersMonitor.Business.DeviceStatistics;
 using dalvaLin.PrintersMonitor.Business.SnmpHelpers;
 using dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.HPModels;
 using dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.HPModels.Engines;
-using dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.HPModels.InkStates;
-using dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.HPModels.MediaUsages;
 
 
 namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.HPModels

@@ -4,7 +4,6 @@ using dalvaLin.Monitor.Business.Supplies;
 using dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.HPModels.Engines;
 using dalvaLin.PrintersMonitor.Business.SnmpHelpers;
 using JalvaTec.Core.Net.Protocols.SNMP;
-using JalvaTec.Core.Net.Protocols.SNMP.Definations;
 using FensaTra.SDK.Setup;
 using System;
 using System.Collections.Generic;

@@ -1,5 +1,4 @@
 using dalvaLin.Monitor.Business.Counters;
-using dalvaLin.PrintersMonitor.Business.BundleFilters;
 using dalvaLin.PrinterDataCollector.Infra.Settings;
 using dalvaLin.PrintersMonitor.Business.SnmpHelpers;
 using System;

@@ -109,9 +109,9 @@ public class HPDesignjetT120 : HPStatistics
                                                .Replace("‡", "ç")
                                                .Replace("Æ", "ã");
                 }
-                else if (response is SnmpV3.OctetString)
+                else if (response is JalvaTec.Core.Net.Protocols.SNMP.SnmpV3.OctetString)
                 {
-                    if (response is SnmpV3.OctetString)
+                    if (response is JalvaTec.Core.Net.Protocols.SNMP.SnmpV3.OctetString)
                     {
                         supply.Description = HexToString(response);
                     }

@@ -1,13 +1,13 @@
 using System;
 using System.Xml;
-using NDDigital.Core.Net.Protocols.SNMP;
+using JalvaTec.Core.Net.Protocols.SNMP;
 using dalvaLin.Monitor.Business;
 using dalvaLin.Monitor.Business.Counters;
 using dalvaLin.Monitor.Business.Supplies;
 using dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.HPModels.Helpers;
 using dalvaLin.PrintersMonitor.Business.SnmpHelpers;
 using System.Text.RegularExpressions;
-using NDDigital.Core.Net.Protocols.SNMP.SnmpV3;
+using JalvaTec.Core.Net.Protocols.SNMP.SnmpV3;
 
 namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.HPModels {
     /// <summary>
@@ -26,7 +26,7 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.HPMod
         public HPDesignjetT52024in(PrinterDevice printerDevice) {
             this.bx = printerDevice;
 
-            NDPAgents.SDK.Setup.AgentSDK.Log.Debug($"Reading => {this.bx.Manufacturer}, {this.bx.Model}, {this.bx.IpAddressResolved}");
+            FensaTra.SDK.Setup.AgentSDK.Log.Debug($"Reading => {this.bx.Manufacturer}, {this.bx.Model}, {this.bx.IpAddressResolved}");
 
             var hpXml = new HPXmlHelper(this.bx);                        
             

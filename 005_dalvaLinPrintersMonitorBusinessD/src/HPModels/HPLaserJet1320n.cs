@@ -1,6 +1,6 @@
 using System;
 using JalvaTec.Core.Net.Protocols.SNMP.SnmpV3;
-using NDPAgents.SDK.Setup;
+using FensaTra.SDK.Setup;
 using dalvaLin.Monitor.Business;
 using dalvaLin.Monitor.Business.Counters;
 using dalvaLin.Monitor.Business.Supplies;

@@ -5,7 +5,6 @@ using dalvaLin.PrintersMonitor.Business.SnmpHelpers;
 using dalvaLin.Monitor.Business.Counters;
 using FensaTra.SDK.Setup;
 using dalvaLin.Monitor.Business.Supplies;
-using dalvaLin.Monitor.Business.Samples;
 
 namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.HPModels
 {

@@ -1,5 +1,4 @@
-using NDPAgents.SDK.Setup;
-using dalvaLin.PrinterDataCollector.Infra.Settings.Enums;
+using FensaTra.SDK.Setup;
 using dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.HPModels.Helpers;
 using dalvaLin.PrintersMonitor.Business.SnmpHelpers;
 using System;
@@ -7,7 +6,6 @@ using System.Xml;
 using dalvaLin.Monitor.Business;
 using dalvaLin.Monitor.Business.Counters;
 using dalvaLin.Monitor.Business.Supplies;
-using dalvaLin.PrinterDataCollector.Domain.Alerts.Enums;
 
 namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.HPModels
 {

@@ -1,11 +1,8 @@
 using System.Linq;
 using dalvaLin.Monitor.Business;
 using dalvaLin.Monitor.Business.Counters;
-using dalvaLin.Monitor.Business.Discover.Manufacturers;
-using dalvaLin.Monitor.Business.Status;
 using dalvaLin.Monitor.Business.Supplies;
 using dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.HPModels.Engines;
-using dalvaLin.PrintersMonitor.Business.DeviceStatistics.Supplies.HPModels.Helpers;
 using dalvaLin.PrintersMonitor.Business.SnmpHelpers;
 using FensaTra.SDK.Setup;
 

@@ -1,6 +1,5 @@
 using dalvaLin.Monitor.Business;
 using dalvaLin.Monitor.Business.Counters;
-using dalvaLin.Monitor.Business.Status;
 using dalvaLin.Monitor.Business.Supplies;
 using dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.HPModels.Engines;
 using dalvaLin.PrintersMonitor.Business.SnmpHelpers;

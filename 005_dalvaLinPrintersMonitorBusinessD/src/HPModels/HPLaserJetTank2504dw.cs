@@ -3,7 +3,6 @@ using FensaTra.SDK.Setup;
 using dalvaLin.Monitor.Business;
 using dalvaLin.Monitor.Business.Counters;
 using dalvaLin.Monitor.Business.Supplies;
-using dalvaLin.PrintersMonitor.Business.Exceptions;
 using dalvaLin.PrintersMonitor.Business.SnmpHelpers;
 
 namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.HPModels

@@ -6,7 +6,6 @@ using dalvaLin.Monitor.Business;
 using dalvaLin.Monitor.Business.Counters;
 using dalvaLin.Monitor.Business.Supplies;
 using dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.HPModels.Helpers;
-using dalvaLin.PrintersMonitor.Business.Exceptions;
 using dalvaLin.PrintersMonitor.Business.SnmpHelpers;
 
 namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.HPModels

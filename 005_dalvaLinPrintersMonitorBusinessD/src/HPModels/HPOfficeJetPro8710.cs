@@ -1,4 +1,3 @@
-using NDPAgents.SNMP;
 using dalvaLin.Monitor.Business;
 using dalvaLin.Monitor.Business.Counters;
 using dalvaLin.Monitor.Business.Supplies;
@@ -29,7 +28,7 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.HPMod
         {
             printerDevice_ = printerDevice;
 
-            NDPAgents.SDK.Setup.AgentSDK.Log.Debug($"Reading => {printerDevice_.Manufacturer}, {printerDevice_.Model}, {printerDevice_.IpAddressResolved}");
+            FensaTra.SDK.Setup.AgentSDK.Log.Debug($"Reading => {printerDevice_.Manufacturer}, {printerDevice_.Model}, {printerDevice_.IpAddressResolved}");
 
             // All three documents are loaded here, before any override runs; the getters assume
             // they are non-null and dereference them directly.

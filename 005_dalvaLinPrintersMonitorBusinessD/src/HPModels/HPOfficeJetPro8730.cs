@@ -1,4 +1,3 @@
-using NDPAgents.SNMP;
 using dalvaLin.Monitor.Business;
 using dalvaLin.Monitor.Business.Supplies;
 using dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.HPModels;
@@ -23,7 +22,7 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.HPMod
         {
             printerDevice_ = printerDevice;
 
-            NDPAgents.SDK.Setup.AgentSDK.Log.Debug($"Reading => {printerDevice_.Manufacturer}, {printerDevice_.Model}, {printerDevice_.IpAddressResolved}");
+            FensaTra.SDK.Setup.AgentSDK.Log.Debug($"Reading => {printerDevice_.Manufacturer}, {printerDevice_.Model}, {printerDevice_.IpAddressResolved}");
 
             HPXmlHelper XmlHelper = new HPXmlHelper(printerDevice_);
             _xmlDoc = XmlHelper.GetProductUsageDyn();

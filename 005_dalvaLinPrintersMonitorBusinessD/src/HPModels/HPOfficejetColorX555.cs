@@ -1,7 +1,7 @@
 using dalvaLin.Monitor.Business.Counters;
 using dalvaLin.Monitor.Business.Supplies;
 using System;
-using dalvaLin.Monitor.Business.Printers;
+using dalvaLin.Monitor.Business;
 using dalvaLin.PrintersMonitor.Business.SnmpHelpers;
 
 namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.HPModels;

@@ -3,7 +3,7 @@ using dalvaLin.Monitor.Business.Supplies;
 using System.Xml.XPath;
 using System;
 using System.Linq;
-using dalvaLin.Monitor.Business.Printers;
+using dalvaLin.Monitor.Business;
 using dalvaLin.PrintersMonitor.Business.SnmpHelpers;
 
 namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.HPModels;

@@ -4,7 +4,7 @@ using dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.HPModels.
 using System;
 using System.Globalization;
 using System.Xml;
-using dalvaLin.Monitor.Business.Printers;
+using dalvaLin.Monitor.Business;
 using dalvaLin.PrintersMonitor.Business.SnmpHelpers;
 
 namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.HPModels;

@@ -6,7 +6,7 @@ using System;
 using System.Text.RegularExpressions;
 using System.Xml;
 
-using dalvaLin.Monitor.Business.Printers;
+using dalvaLin.Monitor.Business;
 using dalvaLin.PrintersMonitor.Business.SnmpHelpers;
 
 namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.HPModels;

@@ -3,7 +3,6 @@ using dalvaLin.Monitor.Business.Counters;
 using dalvaLin.Monitor.Business.Supplies;
 using dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.HPModels.Helpers;
 using dalvaLin.PrintersMonitor.Business.SnmpHelpers;
-using FensaTra.SDK.ExecutionLogging;
 using FensaTra.SDK.Setup;
 using System;
 using System.Collections.Generic;

@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using dalvaLin.Monitor.Business;
 using dalvaLin.Monitor.Business.Supplies;
-using dalvaLin.Monitor.Business.Pages;
 using dalvaLin.PrintersMonitor.Business.SnmpHelpers;
 using System.Diagnostics;
 using System.Xml;

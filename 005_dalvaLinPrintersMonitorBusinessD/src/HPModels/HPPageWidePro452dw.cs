@@ -3,7 +3,7 @@ using dalvaLin.Monitor.Business.Counters;
 using dalvaLin.Monitor.Business.Supplies;
 using dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.HPModels.Helpers;
 using dalvaLin.PrintersMonitor.Business.SnmpHelpers;
-using NDDigital.Core.Net.Protocols.SNMP.SnmpV3;
+using JalvaTec.Core.Net.Protocols.SNMP.SnmpV3;
 using System;
 using System.Globalization;
 using System.Xml;
@@ -22,7 +22,7 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.HPMod
         public HPPageWidePro452dw(PrinterDevice printerDevice)
         {
             bx = printerDevice;
-            NDPAgents.SDK.Setup.AgentSDK.Log.Debug($"Reading => {bx.Manufacturer}, {bx.Model}, {bx.IpAddressResolved}");
+            FensaTra.SDK.Setup.AgentSDK.Log.Debug($"Reading => {bx.Manufacturer}, {bx.Model}, {bx.IpAddressResolved}");
             {
                 var hpHandler = new HPXmlHelper(bx);
                 // Both status documents are fetched once, here, so every later counter and supply

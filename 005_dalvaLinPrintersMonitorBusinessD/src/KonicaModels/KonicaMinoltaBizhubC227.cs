@@ -12,7 +12,7 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.Konic
         public KonicaMinoltaBizhubC227(PrinterDevice printerDevice)
         {
             this.printerDevice = printerDevice;
-            PelraTras.SDK.Setup.AgentSDK.Log.Debug("Reading => " + printerDevice.Manufacturer + ", " + printerDevice.Model + ", " + printerDevice.IpAddressResolved);
+            FensaTra.SDK.Setup.AgentSDK.Log.Debug("Reading => " + printerDevice.Manufacturer + ", " + printerDevice.Model + ", " + printerDevice.IpAddressResolved);
 
         }
         public override void LoadCountersList()

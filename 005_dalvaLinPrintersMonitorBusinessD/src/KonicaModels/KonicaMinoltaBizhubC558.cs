@@ -4,7 +4,7 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.Konic
     using dalvaLin.Monitor.Business.Supplies;
     using FensaTra.SDK.Setup;
 
-    using SnmpHelpers;
+    using dalvaLin.PrintersMonitor.Business.SnmpHelpers;
 
     /// <summary>
     ///     Konica Minolta BizHub C558

@@ -15,7 +15,7 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.Konic
         public KonicaMinoltaBizhubc220(PrinterDevice printerDevice)
         {
             this.printerDevice = printerDevice;
-            PelraTras.SDK.Setup.AgentSDK.Log.Debug("Reading => " + printerDevice.Manufacturer + ", " + printerDevice.Model + ", " + printerDevice.IpAddressResolved);
+            FensaTra.SDK.Setup.AgentSDK.Log.Debug("Reading => " + printerDevice.Manufacturer + ", " + printerDevice.Model + ", " + printerDevice.IpAddressResolved);
 
         }
         /// <summary>

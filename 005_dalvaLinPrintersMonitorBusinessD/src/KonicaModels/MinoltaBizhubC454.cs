@@ -5,8 +5,6 @@ using System.Collections.Generic;
 using FensaTra.SDK.Setup;
 using dalvaLin.Monitor.Business.Counters;
 using dalvaLin.PrintersMonitor.Business.SnmpHelpers;
-using dalvaLin.PrintersMonitor.Business.Services;
-using LansaNor;
 
 namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.KonicaModels
 {

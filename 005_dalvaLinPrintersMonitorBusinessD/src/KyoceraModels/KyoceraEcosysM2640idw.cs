@@ -2,7 +2,7 @@ using dalvaLin.Monitor.Business;
 using dalvaLin.Monitor.Business.Counters;
 using dalvaLin.Monitor.Business.Supplies;
 using dalvaLin.PrintersMonitor.Business.SnmpHelpers;
-using NDPAgents.SDK.Setup;
+using FensaTra.SDK.Setup;
 using System.Linq;
 
 namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.KyoceraModels
@@ -16,7 +16,7 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.Kyoce
         public KyoceraEcosysM2640idw(PrinterDevice printerDevice)
         {
             p = printerDevice;
-            NDPAgents.SDK.Setup.AgentSDK.Log.Debug($"Reading => {p.Manufacturer}, {p.Model}, {p.IpAddressResolved}");
+            FensaTra.SDK.Setup.AgentSDK.Log.Debug($"Reading => {p.Manufacturer}, {p.Model}, {p.IpAddressResolved}");
         }
 
         public override void GetIsCopier()

@@ -1,7 +1,7 @@
 using dalvaLin.Monitor.Business;
 using dalvaLin.Monitor.Business.Counters;
 using dalvaLin.PrintersMonitor.Business.SnmpHelpers;
-using EVVETOAgents.SDK.Setup;
+using FensaTra.SDK.Setup;
 
 namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.KyoceraModels
 {

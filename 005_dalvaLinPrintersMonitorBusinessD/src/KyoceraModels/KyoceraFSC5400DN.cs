@@ -3,10 +3,7 @@ using System.Linq;
 using dalvaLin.Monitor.Business;
 using dalvaLin.PrintersMonitor.Business.SnmpHelpers;
 using dalvaLin.Monitor.Business.Supplies;
-using FensaTra.SDK;
-using FensaTra.SDK.Util;
 using dalvaLin.Monitor.Business.Counters;
-using dalvaLin.PrintersMonitor.Business.Utils;
 
 namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.KyoceraModels
 {

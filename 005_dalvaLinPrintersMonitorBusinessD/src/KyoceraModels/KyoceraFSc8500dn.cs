@@ -1,6 +1,6 @@
 using dalvaLin.Monitor.Business;
 using dalvaLin.Monitor.Business.Counters;
-using NDPAgents.SDK.Setup;
+using FensaTra.SDK.Setup;
 
 using dalvaLin.PrintersMonitor.Business.SnmpHelpers;
 

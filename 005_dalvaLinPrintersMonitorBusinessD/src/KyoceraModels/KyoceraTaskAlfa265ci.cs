@@ -1,7 +1,6 @@
 using dalvaLin.Monitor.Business.Counters;
 using FensaTra.SDK.Setup;
 using dalvaLin.Monitor.Business.Supplies;
-using dalvaLin.PrinterDataCollector.Domain.Compatibility;
 using dalvaLin.PrintersMonitor.Business.SnmpHelpers;
 using torrelio.SharedKernel.Exceptions;
 using dalvaLin.Monitor.Business;

@@ -1,7 +1,7 @@
 using System;
 using dalvaLin.Monitor.Business;
 using dalvaLin.Monitor.Business.Counters;
-using NDPAgents.SDK.Setup;
+using FensaTra.SDK.Setup;
 using dalvaLin.PrintersMonitor.Business.SnmpHelpers;
 
 namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.KyoceraModels;

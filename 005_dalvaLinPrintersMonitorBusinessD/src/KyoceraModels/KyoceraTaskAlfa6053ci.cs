@@ -1,8 +1,7 @@
 using System.Collections.Generic;
-using NDPAgents.SDK.Setup;
+using FensaTra.SDK.Setup;
 using dalvaLin.Monitor.Business;
 using dalvaLin.Monitor.Business.Counters;
-using dalvaLin.PrintersMonitor.Business.ManufacturersDevices.MonitorManufactures;
 using dalvaLin.PrintersMonitor.Business.SnmpHelpers;
 
 namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.KyoceraModels

@@ -1,6 +1,5 @@
-using NDPAgents.SDK.Setup;
+using FensaTra.SDK.Setup;
 using dalvaLin.Monitor.Business;
-using dalvaLin.PrintersMonitor.Business.ManufacturersDevices.MonitorManufactures;
 
 namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.KyoceraModels
 {

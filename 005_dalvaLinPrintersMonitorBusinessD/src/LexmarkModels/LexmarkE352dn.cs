@@ -1,6 +1,5 @@
 using dalvaLin.Monitor.Business.Supplies;
 using dalvaLin.Monitor.Business;
-using dalvaLin.PrintersMonitor.Business.Events;
 using dalvaLin.PrintersMonitor.Business.SnmpHelpers;
 using FensaTra.SDK.Setup;
 

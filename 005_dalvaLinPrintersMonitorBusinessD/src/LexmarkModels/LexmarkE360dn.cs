@@ -1,7 +1,5 @@
 using dalvaLin.Monitor.Business.Counters;
-using dalvaLin.Monitor.Business.Initial;
 using dalvaLin.Monitor.Business;
-using dalvaLin.PrintersMonitor.Business.Events;
 using dalvaLin.PrintersMonitor.Business.SnmpHelpers;
 using FensaTra.SDK.Setup;
 

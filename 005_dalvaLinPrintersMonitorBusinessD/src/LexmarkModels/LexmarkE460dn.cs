@@ -1,10 +1,8 @@
 using HtmlAgilityPack;
 using dalvaLin.Monitor.Business.Counters;
-using dalvaLin.Monitor.Business.Initial;
 using dalvaLin.Monitor.Business.Supplies;
 using dalvaLin.Monitor.Business;
 using dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.LexmarkModels.Interfaces;
-using dalvaLin.PrintersMonitor.Business.Events;
 using dalvaLin.PrintersMonitor.Business.Events.HtmlHelpers;
 using dalvaLin.PrintersMonitor.Business.SnmpHelpers;
 using FensaTra.SDK.Setup;

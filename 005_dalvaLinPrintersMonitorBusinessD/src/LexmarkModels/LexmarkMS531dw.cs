@@ -1,9 +1,8 @@
 using dalvaLin.Monitor.Business.Counters;
 using dalvaLin.Monitor.Business.Supplies;
 using dalvaLin.PrintersMonitor.Business.SnmpHelpers;
-using NDPAgents.SDK.Setup;
-using NDDigital.Core.Net.Protocols.SNMP;
-using NDDigital.Core.Net.Protocols.SNMP.Data;
+using FensaTra.SDK.Setup;
+using JalvaTec.Core.Net.Protocols.SNMP;
 
 namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.LexmarkModels
 {

@@ -1,7 +1,6 @@
 using dalvaLin.Monitor.Business.Counters;
 using dalvaLin.PrintersMonitor.Business.SnmpHelpers;
-using NDDigital.Core.Net.Protocols.SNMP.Data;
-using NDPAgents.SDK.Setup;
+using FensaTra.SDK.Setup;
 using System;
 using System.Collections.Generic;
 

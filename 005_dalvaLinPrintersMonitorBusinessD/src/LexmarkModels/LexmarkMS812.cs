@@ -1,7 +1,6 @@
 using dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.LexmarkModels.Engines;
 using dalvaLin.PrintersMonitor.Business.SnmpHelpers;
-using NDDigital.Core.Net.Protocols.SNMP.Data;
-using NDPAgents.SDK.Setup;
+using FensaTra.SDK.Setup;
 using System;
 using dalvaLin.Monitor.Business.Supplies;
 

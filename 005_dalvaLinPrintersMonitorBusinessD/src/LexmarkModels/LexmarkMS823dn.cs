@@ -1,6 +1,5 @@
 using dalvaLin.PrintersMonitor.Business.SnmpHelpers;
-using NDDigital.Core.Net.Protocols.SNMP.Data;
-using NDPAgents.SDK.Setup;
+using FensaTra.SDK.Setup;
 using System;
 using System.Linq;
 using dalvaLin.Monitor.Business.Supplies;

@@ -4,10 +4,10 @@ using System.Collections.Generic;
 namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.LexmarkModels;
 
 using dalvaLin.PrintersMonitor.Business.Events.HtmlHelpers;
-using Monitor.Business;
-using Monitor.Business.Counters;
-using Monitor.Business.Supplies;
-using NDPAgents.SDK.Setup;
+using dalvaLin.Monitor.Business;
+using dalvaLin.Monitor.Business.Counters;
+using dalvaLin.Monitor.Business.Supplies;
+using FensaTra.SDK.Setup;
 
 
 

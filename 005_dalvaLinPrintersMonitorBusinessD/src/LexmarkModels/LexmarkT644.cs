@@ -6,8 +6,6 @@ using dalvaLin.Monitor.Business.Counters;
 using dalvaLin.Monitor.Business.Supplies;
 using dalvaLin.PrinterDataCollector.Domain.Exceptions.Monitoring;
 using dalvaLin.PrintersMonitor.Business.Events.HtmlHelpers;
-using dalvaLin.PrintersMonitor.Business.Events.NpapHelpers;
-using dalvaLin.PrintersMonitor.Business.Detections;
 using FensaTra.SDK.Setup;
 using dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.LexmarkModels.Enums;
 

@@ -1,7 +1,6 @@
 using dalvaLin.Monitor.Business;
 using dalvaLin.Monitor.Business.Counters;
 using dalvaLin.Monitor.Business.Supplies;
-using dalvaLin.PrintersMonitor.Business.Events;
 using dalvaLin.PrintersMonitor.Business.Events.HtmlHelpers;
 using System;
 using System.Collections.Generic;

@@ -3,7 +3,6 @@ using dalvaLin.Monitor.Business.Counters;
 using dalvaLin.Monitor.Business.Supplies;
 using dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.LexmarkModels.LexmarkWebParser;
 using dalvaLin.PrintersMonitor.Business.Events.HtmlHelpers;
-using dalvaLin.PrintersMonitor.Business.Helpers;
 using dalvaLin.PrinterDataCollector.Domain.Exceptions.Monitoring;
 using FensaTra.SDK.Setup;
 using System;

@@ -1,16 +1,10 @@
 using dalvaLin.Monitor.Business;
-using dalvaLin.Monitor.Business.Ink;
-using dalvaLin.Monitor.Business.Errors;
-using dalvaLin.Monitor.Business.NetworkInterface;
-using dalvaLin.Monitor.Business.RecommendedSupplies;
 using dalvaLin.Monitor.Business.Supplies;
 using dalvaLin.PrintersMonitor.Business.SnmpHelpers;
 using FensaTra.SDK.Setup;
 using System;
 using System.Linq;
 using dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.LexmarkModels.Engines;
-using dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.LexmarkModelsGenericMethods;
-using JalvaTec.Core.Net.Protocols.SNMP.Lib.ObjectIdentifier;
 
 
 namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.LexmarkModels

@@ -2,7 +2,6 @@ using dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.LexmarkMo
 using dalvaLin.PrintersMonitor.Business.SnmpHelpers;
 using dalvaLin.Monitor.Business.Supplies;
 using dalvaLin.Monitor.Business;
-using JalvaTec.Core.Net.Protocols.SNMP.Lib.ObjectIdentifier;
 using System.Linq;
 using FensaTra.SDK.Setup;
 

@@ -1,8 +1,6 @@
-using JalvaTec.Core.Net.Protocols.SNMP.Lib.ObjectIdentifier;
 using dalvaLin.Monitor.Business.Counters;
 using dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.LexmarkModels.Engines;
 using dalvaLin.PrintersMonitor.Business.SnmpHelpers;
-using dalvaLin.PrintersMonitor.Business.Extensions;
 using dalvaLin.Monitor.Business.Supplies;
 using dalvaLin.Monitor.Business;
 using System;

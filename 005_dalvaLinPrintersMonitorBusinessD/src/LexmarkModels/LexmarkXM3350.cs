@@ -1,15 +1,10 @@
 using dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.LexmarkModels.Engines;
-using JalvaTec.Core.Net.Protocols.SNMP.Lib.ObjectIdentifier;
 using dalvaLin.PrintersMonitor.Business.SnmpHelpers;
 using dalvaLin.Monitor.Business.Supplies;
-using dalvaLin.Monitor.Business.RecommendedSupplies;
 using dalvaLin.Monitor.Business.Counters;
-using dalvaLin.Monitor.Business.Errors;
-using dalvaLin.Monitor.Business.Ink;
 using dalvaLin.Monitor.Business;
 using System.Collections.Generic;
 using System;
-using dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.LexmarkModelsGenericMethods;
 using FensaTra.SDK.Setup;
 
 namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.LexmarkModels

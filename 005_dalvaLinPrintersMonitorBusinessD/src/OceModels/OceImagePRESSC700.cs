@@ -19,7 +19,7 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.OceMo
 		public OceImagePRESSC700(PrinterDevice printerDevice)
         {
             this.printer = printerDevice;
-            NDPAgents.SDK.Setup.AgentSDK.Log.Debug($"Reading => {this.printer.Manufacturer}, {this.printer.Model}, {this.printer.IpAddressResolved}");
+            FensaTra.SDK.Setup.AgentSDK.Log.Debug($"Reading => {this.printer.Manufacturer}, {this.printer.Model}, {this.printer.IpAddressResolved}");
 			_counterList = LoadOidList(printer);
 		}
 

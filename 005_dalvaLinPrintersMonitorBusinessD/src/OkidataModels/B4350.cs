@@ -100,7 +100,7 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.Okida
             cGeneral.Total = SnmpHelpers.SnmpHelper.GetResponseInt32(OidGeneral, this.printerDevice);
             // The whole page total is counted as mono.
             cGeneral.Mono = cGeneral.Total;
-            dalvaLin.Monitor.Business.Statistic.AddCounter(this.printerDevice, cGeneral);
+            Statistic.AddCounter(this.printerDevice, cGeneral);
 
         }
     }

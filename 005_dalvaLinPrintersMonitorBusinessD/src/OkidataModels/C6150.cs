@@ -3,7 +3,7 @@ using dalvaLin.Monitor.Business.Counters;
 using dalvaLin.Monitor.Business.Supplies;
 using dalvaLin.PrintersMonitor.Business.SnmpHelpers;
 using System;
-using NDPAgents.SDK.Setup;
+using FensaTra.SDK.Setup;
 
 namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.OkidataModels
 {
@@ -47,9 +47,9 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.Okida
                         supply.Description = supply.Description.Replace("?", "ç").Replace("‡", "ç").Replace("Æ", "ã");//special characters
                     }
                     //Printer return as OctetString
-                    else if (aux is NDDigital.Core.Net.Protocols.SNMP.SnmpV3.OctetString)
+                    else if (aux is JalvaTec.Core.Net.Protocols.SNMP.SnmpV3.OctetString)
                     {
-                        if ((aux as NDDigital.Core.Net.Protocols.SNMP.SnmpV3.OctetString) != null)
+                        if ((aux as JalvaTec.Core.Net.Protocols.SNMP.SnmpV3.OctetString) != null)
                         {
                             supply.Description = HexToString(aux);
                         }

@@ -1,4 +1,3 @@
-using torrelio.SharedKernel.Exceptions.Abstractions;
 using dalvaLin.Monitor.Business;
 using dalvaLin.Monitor.Business.Counters;
 using dalvaLin.Monitor.Business.Supplies;

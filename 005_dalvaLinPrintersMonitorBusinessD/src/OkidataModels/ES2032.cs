@@ -1,5 +1,5 @@
-using NDPAgents.SDK.Setup;
-using NDDigital.Core.Net.Protocols.SNMP.SnmpV3;
+using FensaTra.SDK.Setup;
+using JalvaTec.Core.Net.Protocols.SNMP.SnmpV3;
 using dalvaLin.Monitor.Business.Supplies;
 using dalvaLin.PrintersMonitor.Business.SnmpHelpers;
 using System;

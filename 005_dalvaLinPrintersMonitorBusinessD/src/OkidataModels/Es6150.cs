@@ -1,7 +1,7 @@
 using dalvaLin.PrintersMonitor.Business.DeviceStatistics;
 using dalvaLin.PrintersMonitor.Business.SnmpHelpers;
 
-using NDDigital.Core.Net.Protocols.SNMP.SnmpV3;
+using JalvaTec.Core.Net.Protocols.SNMP.SnmpV3;
 
 using dalvaLin.Monitor.Business;
 using dalvaLin.Monitor.Business.Counters;
@@ -18,7 +18,7 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.Okida
 		public Es6150(PrinterDevice printerDevice)
 		{
 			this.printerDevice = printerDevice;
-			NDPAgents.SDK.Setup.AgentSDK.Log.Debug((string)$"Reading => {this.printerDevice.Manufacturer}, {this.printerDevice.Model}, {this.printerDevice.IpAddressResolved}");
+			FensaTra.SDK.Setup.AgentSDK.Log.Debug((string)$"Reading => {this.printerDevice.Manufacturer}, {this.printerDevice.Model}, {this.printerDevice.IpAddressResolved}");
 		}
 
 		public override void LoadSuppliesList()

@@ -1,7 +1,6 @@
 using dalvaLin.Monitor.Business;
 using dalvaLin.Monitor.Business.Counters;
 using dalvaLin.PrintersMonitor.Business.SnmpHelpers;
-using dalvaLin.PrintersMonitor.Infra.Settings.Services;
 using dalvaLin.Monitor.Business.Supplies;
 using JalvaTec.Core.Net.Protocols.SNMP.SnmpV3;
 using System;

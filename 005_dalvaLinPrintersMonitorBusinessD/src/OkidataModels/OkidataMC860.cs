@@ -1,12 +1,7 @@
 using dalvaLin.Monitor.Business;
 using dalvaLin.Monitor.Business.Counters;
-using dalvaLin.Monitor.Business.CounterService;
-using dalvaLin.Monitor.Business.Enum;
-using dalvaLin.Monitor.Business.ScanService;
 using dalvaLin.Monitor.Business.Supplies;
-using dalvaLin.Monitor.Services.Business.Services;
 using dalvaLin.PrintersMonitor.Business.SnmpHelpers;
-using dalvaLin.PrintersMonitor.Infra.Settings.Services;
 using System;
 using System.Net.NetworkInformation;
 

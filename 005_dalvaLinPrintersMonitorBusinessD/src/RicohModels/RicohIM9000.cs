@@ -1,5 +1,4 @@
 using dalvaLin.Monitor.Business.Counters;
-using dalvaLin.Monitor.Common;
 using dalvaLin.PrintersMonitor.Business.SnmpHelpers;
 using FensaTra.SDK.Setup;
 

@@ -1,11 +1,7 @@
 using dalvaLin.Monitor.Business;
-using dalvaLin.Monitor.Business.Billing;
 using dalvaLin.Monitor.Business.Counters;
 using dalvaLin.Monitor.Business.Supplies;
-using dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.Models;
 using dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.RicohModels.Engines;
-using FensaTra.SDK.Data;
-using FensaTra.SDK.Errors.Exceptions;
 using FensaTra.SDK.Setup;
 using System;
 using System.Web;

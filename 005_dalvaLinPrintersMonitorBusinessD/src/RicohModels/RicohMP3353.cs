@@ -1,6 +1,5 @@
 using dalvaLin.Monitor.Business;
 using dalvaLin.Monitor.Business.Supplies;
-using dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.Models;
 using dalvaLin.PrintersMonitor.Business.SnmpHelpers;
 using FensaTra.SDK.Setup;
 using System;

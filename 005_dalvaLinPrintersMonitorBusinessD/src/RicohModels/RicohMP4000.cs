@@ -1,7 +1,5 @@
 using dalvaLin.Monitor.Business;
-using dalvaLin.Monitor.Business.Billing;
 using dalvaLin.Monitor.Business.Counters;
-using dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.Models;
 using dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.RicohModels.Engines;
 using FensaTra.SDK.Setup;
 

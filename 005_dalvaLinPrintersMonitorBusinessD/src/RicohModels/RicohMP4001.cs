@@ -1,8 +1,6 @@
 using dalvaLin.Monitor.Business;
-using dalvaLin.Monitor.Business.Billing;
 using dalvaLin.Monitor.Business.Counters;
 using dalvaLin.Monitor.Business.Supplies;
-using dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.Models;
 using dalvaLin.PrintersMonitor.Business.SnmpHelpers;
 using FensaTra.SDK.Setup;
 using System;

@@ -1,8 +1,6 @@
 using dalvaLin.Monitor.Business;
 using dalvaLin.Monitor.Business.Supplies;
-using dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.Models;
 using dalvaLin.PrintersMonitor.Business.SnmpHelpers;
-using FensaTra.SDK.Logging;
 using FensaTra.SDK.Setup;
 
 namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.RicohModels

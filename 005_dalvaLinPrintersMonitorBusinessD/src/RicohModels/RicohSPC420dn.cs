@@ -1,6 +1,5 @@
 using dalvaLin.Monitor.Business;
 using dalvaLin.Monitor.Business.Counters;
-using dalvaLin.PrinterDataCollector.Domain.Printer;
 using dalvaLin.PrintersMonitor.Business.SnmpHelpers;
 using FensaTra.SDK.Setup;
 

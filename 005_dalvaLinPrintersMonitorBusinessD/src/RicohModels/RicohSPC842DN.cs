@@ -9,7 +9,7 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.Ricoh
     /// Reads an SP C842DN: SNMP counters on top of the base set, and drum, transfer-unit and fuser
     /// levels scraped from the printer's web supply page.
     /// </summary>
-    public class RicohSPC842DN : Manufacturers.RicohModels.RicohStatistics
+    public class RicohSPC842DN : RicohStatistics
     {
         public RicohSPC842DN(Monitor.Business.PrinterDevice printerDevice)
         {

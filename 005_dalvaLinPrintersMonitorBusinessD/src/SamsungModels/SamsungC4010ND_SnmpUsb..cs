@@ -1,5 +1,4 @@
 using dalvaLin.Monitor.Business;
-using dalvaLin.Monitor.Business.Alerts;
 using dalvaLin.Monitor.Business.Counters;
 using dalvaLin.Monitor.Business.Events;
 using dalvaLin.Monitor.Business.Supplies;
@@ -9,7 +8,6 @@ using System.Linq;
 using FensaTra.SDK.Setup;
 using dalvaLin.PrintersMonitor.Business.SnmpHelpers;
 using JalvaTec.Core.Net.Protocols.SNMP;
-using dalvaLin.PrintersMonitor.Business.Events.ProtocolHelpers;
 using dalvaLin.PrintersMonitor.Business.Events.HtmlHelpers;
 using HtmlAgilityPack;
 

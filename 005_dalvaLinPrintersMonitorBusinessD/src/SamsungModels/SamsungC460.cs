@@ -1,7 +1,6 @@
 using dalvaLin.Monitor.Business;
 using dalvaLin.Monitor.Business.Counters;
 using dalvaLin.Monitor.Business.Supplies;
-using dalvaLin.Monitor.Business.Supplies.Lexmark;
 using dalvaLin.PrintersMonitor.Business.Events.HtmlHelpers;
 using dalvaLin.PrintersMonitor.Business.SnmpHelpers;
 using JalvaTec.Core.Net.Protocols.SNMP;

@@ -1,5 +1,5 @@
 using System;
-using NDPAgents.SDK.Setup;
+using FensaTra.SDK.Setup;
 using dalvaLin.Monitor.Business;
 using dalvaLin.Monitor.Business.Counters;
 using dalvaLin.Monitor.Business.Supplies;

@@ -1,5 +1,5 @@
 using System;
-using NDPAgents.SDK.Setup;
+using FensaTra.SDK.Setup;
 using dalvaLin.Monitor.Business;
 using dalvaLin.Monitor.Business.Counters;
 using dalvaLin.Monitor.Business.Supplies;
@@ -45,9 +45,9 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.Samsu
                         supply.Description = response.ToString();
                         supply.Description = supply.Description.Replace("?", "ç").Replace("‡","ç").Replace("Æ", "ã");
                     }
-                    else if (response is NDDigital.Core.Net.Protocols.SNMP.SnmpV3.OctetString)
+                    else if (response is JalvaTec.Core.Net.Protocols.SNMP.SnmpV3.OctetString)
                     {
-                        if ((response as NDDigital.Core.Net.Protocols.SNMP.SnmpV3.OctetString) != null)
+                        if ((response as JalvaTec.Core.Net.Protocols.SNMP.SnmpV3.OctetString) != null)
                         {
                             supply.Description = HexToString(response);
                         }

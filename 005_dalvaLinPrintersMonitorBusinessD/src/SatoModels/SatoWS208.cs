@@ -1,6 +1,5 @@
 using dalvaLin.Monitor.Business;
 using System.Diagnostics;
-using FensaTra.SDK.SDKHelpers;
 using FensaTra.SDK.Setup;
 using dalvaLin.Monitor.Business.Counters;
 using dalvaLin.Monitor.Business.Supplies;

@@ -3,7 +3,7 @@ using dalvaLin.Monitor.Business.Supplies;
 using dalvaLin.PrinterDataCollector.Domain;
 using dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.SharpModels.Engines;
 using dalvaLin.PrintersMonitor.Business.SnmpHelpers;
-using static EVVETOAgents.SDK.Setup.AgentSDK;
+using static FensaTra.SDK.Setup.AgentSDK;
 
 namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.SharpModels
 {

@@ -1,6 +1,6 @@
 using dalvaLin.Monitor.Business.Counters;
 using dalvaLin.PrintersMonitor.Business.SnmpHelpers;
-using EVVETOAgents.SDK.Setup;
+using FensaTra.SDK.Setup;
 
 namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.SharpModels
 {

@@ -1,7 +1,7 @@
 using dalvaLin.Monitor.Business.Supplies;
 using dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.SharpModels.Engines;
 using dalvaLin.PrintersMonitor.Business.SnmpHelpers;
-using EVVETOAgents.SDK.Setup;
+using FensaTra.SDK.Setup;
 using System;
 
 namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.SharpModels

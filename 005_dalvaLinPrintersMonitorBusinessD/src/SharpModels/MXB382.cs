@@ -1,6 +1,5 @@
 using FensaTra.SDK.Setup;
 using dalvaLin.Monitor.Business;
-using dalvaLin.Monitor.Business.Snmp;
 using dalvaLin.Monitor.Business.Supplies;
 using dalvaLin.PrintersMonitor.Business.SnmpHelpers;
 using Supply = dalvaLin.Monitor.Business.Supplies.Supply;

@@ -3,7 +3,6 @@ using dalvaLin.Monitor.Business.Counters;
 using dalvaLin.Monitor.Business.Supplies;
 using JalvaTec.Core.Net.Protocols.SNMP.SnmpV3;
 using JalvaTec.Core.Net.Protocols.SNMP;
-using dalvaLin.Monitor.Helpers;
 using System.Net.NetworkInformation;
 using dalvaLin.PrintersMonitor.Business.SnmpHelpers;
 using FensaTra.SDK.Setup;

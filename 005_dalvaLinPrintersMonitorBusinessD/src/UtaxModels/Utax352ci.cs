@@ -4,7 +4,7 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.UtaxM
     using dalvaLin.Monitor.Business.Counters;
     using dalvaLin.Monitor.Business.Supplies;
     using dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.UtaxModels.Engines;
-    using NDPAgents.SDK.Setup;
+    using FensaTra.SDK.Setup;
     using System.Linq;
 
 

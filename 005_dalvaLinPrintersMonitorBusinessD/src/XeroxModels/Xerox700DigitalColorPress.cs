@@ -1,5 +1,4 @@
 using dalvaLin.Monitor.Business;
-using dalvaLin.Monitor.Business.PageAccounting;
 using dalvaLin.Monitor.Business.Supplies;
 using System;
 using dalvaLin.Monitor.Business.Counters;

@@ -1,5 +1,4 @@
 using dalvaLin.Monitor.Business;
-using dalvaLin.Monitor.Business.PageAccounting;
 using dalvaLin.Monitor.Business.Supplies;
 using dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.XeroxModels.Engines;
 using dalvaLin.PrintersMonitor.Business.SnmpHelpers;

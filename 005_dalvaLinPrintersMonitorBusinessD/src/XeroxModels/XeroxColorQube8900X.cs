@@ -1,6 +1,5 @@
 using dalvaLin.Monitor.Business.Counters;
 using dalvaLin.Monitor.Business.Supplies;
-using dalvaLin.PrintersMonitor.Business.Helpers;
 using dalvaLin.PrintersMonitor.Business.SnmpHelpers;
 using FensaTra.SDK.Setup;
 using System;

@@ -107,7 +107,7 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.Xerox
                 {
                     break;
                 }
-                Monitor.Business.Statistic.AddSupply(printer, supply);
+                Statistic.AddSupply(printer, supply);
             } while (true);
 
             // Second pass over the stored supplies: splits part or serial numbers out of the

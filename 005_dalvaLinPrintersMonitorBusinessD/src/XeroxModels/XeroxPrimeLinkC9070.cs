@@ -11,7 +11,7 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.Xerox
 		public XeroxPrimeLinkC9070(Monitor.Business.PrinterDevice printerDevice)
 		{
 			printer = printerDevice;
-			NDPAgents.SDK.Setup.AgentSDK.Log.Debug($"Reading => {printer.Manufacturer}, {printer.Model}, {printer.IpAddressResolved}");
+			FensaTra.SDK.Setup.AgentSDK.Log.Debug($"Reading => {printer.Manufacturer}, {printer.Model}, {printer.IpAddressResolved}");
 		}
 
 		#region OVERRIDE

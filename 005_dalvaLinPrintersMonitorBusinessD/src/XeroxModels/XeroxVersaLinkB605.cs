@@ -13,7 +13,7 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.Xerox
 		public XeroxVersaLinkB605(Monitor.Business.PrinterDevice printerDevice)
 		{
 			printer = printerDevice;
-			NDPAgents.SDK.Setup.AgentSDK.Log.Debug($"Reading => {printer.Manufacturer}, {printer.Model}, {printer.IpAddressResolved}");
+			FensaTra.SDK.Setup.AgentSDK.Log.Debug($"Reading => {printer.Manufacturer}, {printer.Model}, {printer.IpAddressResolved}");
 		}
 
 		#region OVERRIDE

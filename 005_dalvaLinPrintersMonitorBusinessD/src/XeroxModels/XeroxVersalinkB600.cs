@@ -12,7 +12,7 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.Xerox
 		public XeroxVersalinkB600(Monitor.Business.PrinterDevice printerDevice)
 		{
 			printer = printerDevice;
-			NDPAgents.SDK.Setup.AgentSDK.Log.Debug($"Reading => {printer.Manufacturer}, {printer.Model}, {printer.IpAddressResolved}");
+			FensaTra.SDK.Setup.AgentSDK.Log.Debug($"Reading => {printer.Manufacturer}, {printer.Model}, {printer.IpAddressResolved}");
 		}
 
 		#region OVERRIDE

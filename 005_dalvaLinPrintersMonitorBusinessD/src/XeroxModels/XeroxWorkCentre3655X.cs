@@ -16,7 +16,7 @@ public class XeroxWorkCentre3655X : XeroxStatistics
     public XeroxWorkCentre3655X(PrinterDevice printerDevice)
     {
         bx = printerDevice;
-        NDPAgents.SDK.Setup.AgentSDK.Log.Debug($"Reading => {bx.Manufacturer}, {bx.Model}, {bx.IpAddressResolved}");
+        FensaTra.SDK.Setup.AgentSDK.Log.Debug($"Reading => {bx.Manufacturer}, {bx.Model}, {bx.IpAddressResolved}");
     }
 
     /// <summary>

@@ -13,7 +13,7 @@ public class XeroxWorkCentre4150 : XeroxStatistics
     public XeroxWorkCentre4150(PrinterDevice printerDevice)
     {
         bx = printerDevice;
-        NDPAgents.SDK.Setup.AgentSDK.Log.Debug($"Reading => {bx.Manufacturer}, {bx.Model}, {bx.IpAddressResolved}");
+        FensaTra.SDK.Setup.AgentSDK.Log.Debug($"Reading => {bx.Manufacturer}, {bx.Model}, {bx.IpAddressResolved}");
     }
 
     public override void LoadCountersList()

@@ -1,7 +1,6 @@
 using dalvaLin.Monitor.Business;
 using dalvaLin.Monitor.Business.Counters;
 using dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.XeroxModels.Interfaces;
-using dalvaLin.PrintersMonitor.Business.DeviceStatistics.Statistics;
 
 using FensaTra.SDK.Setup;
 

@@ -1,6 +1,5 @@
 using dalvaLin.Monitor.Business;
 using dalvaLin.Monitor.Business.Counters;
-using dalvaLin.PrintersMonitor.Business.DeviceStatistics.Statistics;
 
 using FensaTra.SDK.Setup;
 

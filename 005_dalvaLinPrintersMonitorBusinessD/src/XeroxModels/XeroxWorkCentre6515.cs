@@ -1,7 +1,6 @@
 using dalvaLin.Monitor.Business;
 using dalvaLin.Monitor.Business.Counters;
 using dalvaLin.Monitor.Business.Supplies;
-using dalvaLin.PrintersMonitor.Business.SensorsStatus;
 using dalvaLin.PrintersMonitor.Business.SnmpHelpers;
 using System.Collections.Generic;
 using System.Linq;

@@ -3,7 +3,6 @@ using FensaTra.SDK.Setup;
 using dalvaLin.Monitor.Business;
 using dalvaLin.Monitor.Business.Counters;
 using dalvaLin.Monitor.Business.Supplies;
-using dalvaLin.PrinterDataCollector.Domain.Enum;
 using dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.XeroxModels.Engines;
 using dalvaLin.PrintersMonitor.Business.SnmpHelpers;
 

@@ -1,7 +1,6 @@
 using dalvaLin.Monitor.Business.Counters;
 using dalvaLin.Monitor.Business.Supplies;
 using dalvaLin.Monitor.Business;
-using dalvaLin.PrintersMonitor.Business.Services;
 using FensaTra.SDK.Setup;
 
 namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.XeroxModels

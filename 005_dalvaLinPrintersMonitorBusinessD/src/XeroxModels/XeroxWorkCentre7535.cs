@@ -25,7 +25,7 @@ public class XeroxWorkCentre7535 : XeroxStatistics
     public XeroxWorkCentre7535(PrinterDevice printerDevice)
     {
         bx = printerDevice;
-        NDPAgents.SDK.Setup.AgentSDK.Log.Debug(
+        FensaTra.SDK.Setup.AgentSDK.Log.Debug(
             $"Reading => {bx.Manufacturer}, {bx.Model}, {bx.IpAddressResolved}");
     }
 

@@ -24,7 +24,7 @@ public class XeroxWorkCentre7556 : XeroxStatistics
     public XeroxWorkCentre7556(PrinterDevice printerDevice)
     {
         bx = printerDevice;
-        NDPAgents.SDK.Setup.AgentSDK.Log.Debug(
+        FensaTra.SDK.Setup.AgentSDK.Log.Debug(
             $"Reading => {bx.Manufacturer}, {bx.Model}, {bx.IpAddressResolved}");
     }
 

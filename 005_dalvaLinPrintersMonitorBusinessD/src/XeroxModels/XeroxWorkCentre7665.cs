@@ -23,7 +23,7 @@ internal class XeroxWorkCentre7665 : XeroxStatistics
     public XeroxWorkCentre7665(PrinterDevice printerDevice)
     {
         bx = printerDevice;
-        NDPAgents.SDK.Setup.AgentSDK.Log.Debug(
+        FensaTra.SDK.Setup.AgentSDK.Log.Debug(
             $"Reading => {bx.Manufacturer}, {bx.Model}, {bx.IpAddressResolved}");
     }
 

@@ -1,6 +1,5 @@
 using System.Collections.Generic;
 using System;
-using dalvaLin.PrintersMonitor.Business.DataQueries;
 using dalvaLin.PrintersMonitor.Business.DeviceStatistics;
 using dalvaLin.PrintersMonitor.Business.SnmpHelpers;
 using dalvaLin.Monitor.Business;
@@ -18,7 +17,7 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.Xerox
         public XeroxWorkCentre7970(PrinterDevice printerDevice)
         {
             localPrinterDevice = printerDevice;
-            NDPAgents.SDK.Setup.AgentSDK.Log.Debug($"Reading => {localPrinterDevice.Manufacturer}, {localPrinterDevice.Model}, {localPrinterDevice.IpAddressResolved}");
+            FensaTra.SDK.Setup.AgentSDK.Log.Debug($"Reading => {localPrinterDevice.Manufacturer}, {localPrinterDevice.Model}, {localPrinterDevice.IpAddressResolved}");
         }
 
         public override void GetIsColor()

@@ -1,6 +1,5 @@
 using System.Collections.Generic;
 using System;
-using dalvaLin.PrintersMonitor.Business.DataQueries;
 using dalvaLin.PrintersMonitor.Business.DeviceStatistics;
 using dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.XeroxModels.Engines;
 using dalvaLin.PrintersMonitor.Business.SnmpHelpers;
@@ -19,7 +18,7 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.Xerox
         public XeroxWorkCentreEC7856(PrinterDevice printerDevice)
         {
             localPrinterDevice = printerDevice;
-            NDPAgents.SDK.Setup.AgentSDK.Log.Debug($"Reading => {localPrinterDevice.Manufacturer}, {localPrinterDevice.Model}, {localPrinterDevice.IpAddressResolved}");
+            FensaTra.SDK.Setup.AgentSDK.Log.Debug($"Reading => {localPrinterDevice.Manufacturer}, {localPrinterDevice.Model}, {localPrinterDevice.IpAddressResolved}");
         }
 
         public override void GetIsCopier()

@@ -1,5 +1,4 @@
 using System;
-using dalvaLin.PrintersMonitor.Business.DataQueries;
 using dalvaLin.PrintersMonitor.Business.SnmpHelpers;
 using dalvaLin.Monitor.Business;
 using dalvaLin.Monitor.Business.Supplies;
@@ -15,7 +14,7 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.Xerox
         public XeroxWorkCentreM123(PrinterDevice printerDevice)
         {
             localPrinterDevice = printerDevice;
-            NDPAgents.SDK.Setup.AgentSDK.Log.Debug($"Reading => {localPrinterDevice.Manufacturer}, {localPrinterDevice.Model}, {localPrinterDevice.IpAddressResolved}");
+            FensaTra.SDK.Setup.AgentSDK.Log.Debug($"Reading => {localPrinterDevice.Manufacturer}, {localPrinterDevice.Model}, {localPrinterDevice.IpAddressResolved}");
         }
 
         public override void LoadCountersList()

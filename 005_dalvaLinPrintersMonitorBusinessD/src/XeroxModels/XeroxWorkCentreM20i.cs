@@ -1,7 +1,6 @@
 using dalvaLin.Monitor.Business;
 using dalvaLin.Monitor.Business.Counters;
 using dalvaLin.Monitor.Business.Supplies;
-using dalvaLin.PrintersMonitor.Business.DataQueries;
 using dalvaLin.PrintersMonitor.Business.SnmpHelpers;
 
 namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.XeroxModels
@@ -15,7 +14,7 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.Xerox
         public XeroxWorkCentreM20i(PrinterDevice printerDevice)
         {
             localPrinterDevice = printerDevice;
-            NDPAgents.SDK.Setup.AgentSDK.Log.Debug($"Reading => {localPrinterDevice.Manufacturer}, {localPrinterDevice.Model}, {localPrinterDevice.IpAddressResolved}");
+            FensaTra.SDK.Setup.AgentSDK.Log.Debug($"Reading => {localPrinterDevice.Manufacturer}, {localPrinterDevice.Model}, {localPrinterDevice.IpAddressResolved}");
         }
 
         public override void LoadCountersList()

@@ -1,6 +1,5 @@
 using dalvaLin.Monitor.Business;
 using dalvaLin.PrinterDataCollector.Domain.Exceptions.Argument;
-using dalvaLin.PrinterDataCollector.Domain.Extensions;
 using dalvaLin.PrinterDataCollector.Domain.Exceptions.Monitoring;
 using HtmlAgilityPack;
 using FensaTra.SDK.Setup;

@@ -5,7 +5,7 @@ using dalvaLin.Monitor.Business.Counters;
 using FensaTra.SDK.Setup;
 using dalvaLin.Monitor.Business;
 using dalvaLin.Monitor.Business.Supplies;
-using NDDigital.Core.Net.Protocols.SNMP.SnmpV3;
+using JalvaTec.Core.Net.Protocols.SNMP.SnmpV3;
 
 namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.EpsonModels.Engines
 {

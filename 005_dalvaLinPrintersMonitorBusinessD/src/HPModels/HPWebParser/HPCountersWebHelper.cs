@@ -1,7 +1,7 @@
 using System;
 using System.Globalization;
 using HtmlAgilityPack;
-using NDPAgents.SDK.Setup;
+using FensaTra.SDK.Setup;
 using dalvaLin.Monitor.Business;
 using dalvaLin.PrintersMonitor.Business.Events.HtmlHelpers;
 using System.Net.Security;

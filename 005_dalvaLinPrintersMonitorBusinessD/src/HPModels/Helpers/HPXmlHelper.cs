@@ -1,5 +1,4 @@
 using dalvaLin.Monitor.Business;
-using dalvaLin.PrinterDataCollector.Domain.ValueObjects;
 using System;
 using System.Net;
 using System.Net.Security;

@@ -1,5 +1,5 @@
 using dalvaLin.Monitor.Business;
-using NDPAgents.SDK.Setup;
+using FensaTra.SDK.Setup;
 
 namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.KonicaModels.Engines
 {

@@ -1,4 +1,4 @@
-using NDPAgents.SDK.Setup;
+using FensaTra.SDK.Setup;
 using dalvaLin.Monitor.Business;
 using dalvaLin.Monitor.Business.Counters;
 using static dalvaLin.PrintersMonitor.Business.SnmpHelpers.SnmpHelper;

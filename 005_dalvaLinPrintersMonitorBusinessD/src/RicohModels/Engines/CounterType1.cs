@@ -6,7 +6,7 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.Ricoh
     /// Mono-only engine: every counter sets Mono equal to Total, and the scan counter is the only
     /// one with a Color part.
     /// </summary>
-    public class CounterType1 : Manufacturers.RicohModels.RicohStatistics
+    public class CounterType1 : RicohStatistics
     {
         public CounterType1(Monitor.Business.PrinterDevice printerDevice)
         {

@@ -5,7 +5,7 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.Ricoh
     /// <summary>
     /// Colour is not read here; for total, print and copy it is derived as Total minus Mono.
     /// </summary>
-    public class CounterType10 : Manufacturers.RicohModels.RicohStatistics
+    public class CounterType10 : RicohStatistics
     {
         public CounterType10(Monitor.Business.PrinterDevice printerDevice)
         {

@@ -6,7 +6,7 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.Ricoh
     /// Here, unlike the sibling engines, the total's mono and colour both come straight from SNMP,
     /// so Total need not equal Mono + Color.
     /// </summary>
-    public class CounterType12 : Manufacturers.RicohModels.RicohStatistics
+    public class CounterType12 : RicohStatistics
     {
         public CounterType12(Monitor.Business.PrinterDevice printerDevice)
         {

@@ -6,7 +6,7 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.Ricoh
     /// Total, print and copy split into mono and a derived colour; fax, high-capacity and duplex
     /// are total only.
     /// </summary>
-    public class CounterType13 : Manufacturers.RicohModels.RicohStatistics
+    public class CounterType13 : RicohStatistics
     {
         public CounterType13(Monitor.Business.PrinterDevice printerDevice)
         {

@@ -1,8 +1,6 @@
 using dalvaLin.Monitor.Business;
 using dalvaLin.Monitor.Business.Counters;
-using dalvaLin.PrintersMonitor.Business.Helpers;
 using dalvaLin.PrintersMonitor.Business.SnmpHelpers;
-using FensaTra.SDK.Setup.LogsHelper;
 
 namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.RicohModels.Engines
 {

@@ -2,7 +2,6 @@ using dalvaLin.Monitor.Business;
 using dalvaLin.Monitor.Business.Counters;
 using dalvaLin.Monitor.Business.Supplies;
 using dalvaLin.PrintersMonitor.Business.Events.HtmlHelpers;
-using dalvaLin.PrintersMonitor.Business.Helpers;
 using dalvaLin.PrintersMonitor.Business.SnmpHelpers;
 using System.Collections.Generic;
 

@@ -1,5 +1,4 @@
 using dalvaLin.Monitor.Business.Counters;
-using dalvaLin.Monitor.Business.Helpers;
 using dalvaLin.PrintersMonitor.Business.SnmpHelpers;
 
 namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.SamsungModels.Engines

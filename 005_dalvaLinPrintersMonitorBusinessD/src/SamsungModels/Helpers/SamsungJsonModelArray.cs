@@ -1,6 +1,4 @@
 using dalvaLin.Monitor.Business.Counters;
-using dalvaLin.Monitor.Business.Helpers;
-using dalvaLin.Monitor.Business.Identity;
 using System;
 using System.Collections.Generic;
 using dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.SamsungModels.Enums;

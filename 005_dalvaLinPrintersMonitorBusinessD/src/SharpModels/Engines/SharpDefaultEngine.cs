@@ -6,11 +6,7 @@ using dalvaLin.Monitor.Business.Counters;
 using dalvaLin.Monitor.Business.Supplies;
 using dalvaLin.PrintersMonitor.Business.SnmpHelpers;
 using System.Linq;
-using dalvaLin.Monitor.Business.Printers.Helpers;
-using dalvaLin.Monitor.Business.Printers;
 using System.Diagnostics;
-using FensaTra.SDK.SDKHelpers;
-using dalvaLin.PrintersMonitor.Business.DeviceStatistics.Web;
 // ReSharper disable All
 #pragma warning disable CS1591 // Missing XML comment for publicly visible type or member
 

@@ -4,11 +4,7 @@ using dalvaLin.Monitor.Business.Counters;
 using dalvaLin.Monitor.Business.Supplies;
 using dalvaLin.PrintersMonitor.Business.SnmpHelpers;
 using System.Linq;
-using dalvaLin.Monitor.Business.Printers.Helpers;
-using dalvaLin.Monitor.Business.Printers;
 using System.Diagnostics;
-using FensaTra.SDK.SDKHelpers;
-using dalvaLin.PrintersMonitor.Business.DeviceStatistics.Web;
 
 namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.SharpModels.Engines
 {

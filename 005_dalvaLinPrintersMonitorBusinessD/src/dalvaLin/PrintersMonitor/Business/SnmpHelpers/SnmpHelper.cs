@@ -2,10 +2,10 @@ using System;
 using System.Collections.Generic;
 using System.Net;
 using System.Threading;
-using NDDigital.Core.Net.Protocols.SNMP;
-using NDDigital.Core.Net.Protocols.SNMP.SnmpV3;
-using NDDigital.Core.Net.Protocols.SNMP.SnmpV3.Messaging;
-using NDDigital.Core.Net.Protocols.SNMP.SnmpV3.Security;
+using JalvaTec.Core.Net.Protocols.SNMP;
+using JalvaTec.Core.Net.Protocols.SNMP.SnmpV3;
+using JalvaTec.Core.Net.Protocols.SNMP.SnmpV3.Messaging;
+using JalvaTec.Core.Net.Protocols.SNMP.SnmpV3.Security;
 using dalvaLin.Monitor.Business;
 using dalvaLin.PrinterDataCollector.Domain.Features.SnmpEntries.Enums;
 

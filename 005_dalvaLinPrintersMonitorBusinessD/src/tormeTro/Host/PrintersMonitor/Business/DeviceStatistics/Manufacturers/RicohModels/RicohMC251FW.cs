@@ -8,7 +8,6 @@ using System.Security.Cryptography.X509Certificates;
 
 using FensaTra.SDK.Setup;
 using dalvaLin.Monitor.Business;
-using torrelio.Agents.Sdk.Context;
 using dalvaLin.PrintersMonitor.Business.SnmpHelpers;
 using dalvaLin.Monitor.Business.Counters;
 using dalvaLin.PrintersMonitor.Business.Events.HtmlHelpers;

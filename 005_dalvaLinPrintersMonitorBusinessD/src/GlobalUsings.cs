@@ -1,0 +1,4 @@
+// The Canon model files log through the short alias "ndp" and five Xerox model files call Log.Debug
+// bare; both mean the agent SDK's AgentSDK.
+global using ndp = FensaTra.SDK.Setup.AgentSDK;
+global using static FensaTra.SDK.Setup.AgentSDK;
