@@ -25,7 +25,7 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.Broth
             Counter total = new Counter(CounterType.TotalPrinted);
             total.Total = SnmpHelper.GetResponseInt32(OidGeneral, this.bx);
 
-            base.Statistic.AddCounter(this.bx, total);
+            Statistic.AddCounter(this.bx, total);
 
             //TOTAL BLACK
             Counter black = new Counter(CounterType.MonoTotal);
@@ -34,14 +34,14 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.Broth
             black.Total = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.2435.2.3.9.4.2.1.5.5.52.21.1.3.1", this.bx);
             black.Mono = black.Total;
 
-            base.Statistic.AddCounter(this.bx, black);
+            Statistic.AddCounter(this.bx, black);
 
             //TOTAL A4
             Counter totalA4 = new Counter(CounterType.PaperSize_A4);
             totalA4.Total = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.2435.2.3.9.4.2.1.5.5.52.21.1.3.2", this.bx);
             totalA4.Mono = totalA4.Total;
 
-            base.Statistic.AddCounter(this.bx, totalA4);
+            Statistic.AddCounter(this.bx, totalA4);
 
             //TOTAL OTHERS
             Counter totalOthers = new Counter(CounterType.PaperSize_Others);
@@ -49,7 +49,7 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.Broth
             // 150.
             totalOthers.Total = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.2435.2.3.9.4.2.1.5.5.52.21.1.3.3", this.bx) + SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.2435.2.3.9.4.2.1.5.5.52.21.1.3.4", this.bx);
 
-            base.Statistic.AddCounter(this.bx, totalOthers);
+            Statistic.AddCounter(this.bx, totalOthers);
 
             //Total Copy
             Counter totalCopy = new Counter(CounterType.TotalCopy);
@@ -57,37 +57,37 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.Broth
             // second table.
             totalCopy.Total = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.2435.2.3.9.4.2.1.5.5.52.1.1.3.1", this.bx);
 
-            base.Statistic.AddCounter(this.bx, totalCopy);
+            Statistic.AddCounter(this.bx, totalCopy);
 
             //Total Print Faxes
             Counter totalFax = new Counter(CounterType.TotalPrintFax);
             totalFax.Total = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.2435.2.3.9.4.2.1.5.5.52.1.1.3.2", this.bx);
 
-            base.Statistic.AddCounter(this.bx, totalFax);
+            Statistic.AddCounter(this.bx, totalFax);
 
             //Total Faxes
             Counter totalFaxes = new Counter(CounterType.TotalFax);
             totalFaxes.Total = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.2435.2.3.9.4.2.1.5.5.52.1.1.3.3", this.bx);
 
-            base.Statistic.AddCounter(this.bx, totalFaxes);
+            Statistic.AddCounter(this.bx, totalFaxes);
 
             //Total Scan to PC
             Counter totalScanPC = new Counter(CounterType.TotalScanPC);
             totalScanPC.Total = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.2435.2.3.9.4.2.1.5.5.52.1.1.3.4", this.bx);
 
-            base.Statistic.AddCounter(this.bx, totalScanPC);
+            Statistic.AddCounter(this.bx, totalScanPC);
 
             //Total Copy Book
             Counter totalBook = new Counter(CounterType.TotalCopyBook);
             totalBook.Total = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.2435.2.3.9.4.2.1.5.5.52.1.1.3.5", this.bx);
 
-            base.Statistic.AddCounter(this.bx, totalBook);
+            Statistic.AddCounter(this.bx, totalBook);
 
             //Total Card ID
             Counter totalIDCopy = new Counter(CounterType.TotalIDCardCopy);
             totalIDCopy.Total = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.2435.2.3.9.4.2.1.5.5.52.1.1.3.6", this.bx);
 
-            base.Statistic.AddCounter(this.bx, totalIDCopy);
+            Statistic.AddCounter(this.bx, totalIDCopy);
         }
 
         public override void LoadSuppliesList()
@@ -152,7 +152,7 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.Broth
                         _supply.Description.ToLower().Contains("pf kit") || 
                         _supply.Description.ToLower().Equals("laser"))
                     {
-                        base.Statistic.AddSupply(this.bx, _supply);
+                        Statistic.AddSupply(this.bx, _supply);
                     }
                 }
             }

@@ -24,14 +24,14 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.Broth
             Counter total = new Counter(CounterType.TotalPrinted);
             total.Total = SnmpHelper.GetResponseInt32(OidGeneral, this.bx);
 
-            base.Statistic.AddCounter(this.bx, total);
+            Statistic.AddCounter(this.bx, total);
 
             //TOTAL A4
             Counter mono = new Counter(CounterType.PaperSize_A4);
             mono.Total = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.2435.2.3.9.4.2.1.5.5.52.21.1.3.2", this.bx);
             mono.Mono = mono.Total;
 
-            base.Statistic.AddCounter(this.bx, mono);
+            Statistic.AddCounter(this.bx, mono);
 
             //Total Printed Color
             Counter color = new Counter(CounterType.ColorTotal);
@@ -40,14 +40,14 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.Broth
             color.Total += SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.2435.2.3.9.4.2.1.5.5.54.2.2.1.3.2", this.bx);
             color.Total += SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.2435.2.3.9.4.2.1.5.5.54.2.2.1.3.3", this.bx);
 
-            base.Statistic.AddCounter(this.bx, color);
+            Statistic.AddCounter(this.bx, color);
 
             //TOTAL BLACK
             Counter black = new Counter(CounterType.MonoTotal);
             black.Total = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.2435.2.3.9.4.2.1.5.5.52.21.1.3.1", this.bx);
             black.Mono = black.Total;
 
-            base.Statistic.AddCounter(this.bx, black);
+            Statistic.AddCounter(this.bx, black);
 
             //TOTAL OTHERS
             Counter totalA4 = new Counter(CounterType.PaperSize_Others);
@@ -56,7 +56,7 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.Broth
             totalA4.Total += SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.2435.2.3.9.4.2.1.5.5.52.21.1.3.4", this.bx);
             totalA4.Mono = totalA4.Total;
 
-            base.Statistic.AddCounter(this.bx, totalA4);
+            Statistic.AddCounter(this.bx, totalA4);
 
             int _sequenceCopy = 0;
             // This probes type codes at .52.1.1.2.N, starting at N = 1, until one comes back
@@ -90,7 +90,7 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.Broth
                                 totalCopyType26.Mono = totalCopyType26.Total;
                             }
 
-                            base.Statistic.AddCounter(this.bx, totalCopyType26);
+                            Statistic.AddCounter(this.bx, totalCopyType26);
                             break;
                         // Several device codes feed one category here. If more than one such row
                         // is present, each becomes its own AddCounter call with the same counter
@@ -106,7 +106,7 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.Broth
                                 Printer893.Mono = Printer893.Total;
                             }
 
-                            base.Statistic.AddCounter(this.bx, Printer893);
+                            Statistic.AddCounter(this.bx, Printer893);
                             break;
                         case 898:
                             Counter faxTx = new Counter(CounterType.TotalCopy);
@@ -117,7 +117,7 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.Broth
                                 faxTx.Mono = faxTx.Total;
                             }
 
-                            base.Statistic.AddCounter(this.bx, faxTx);
+                            Statistic.AddCounter(this.bx, faxTx);
                             break;
                         case 27:
                             Counter totalCopyType27 = new Counter(CounterType.PaperTray2);
@@ -128,7 +128,7 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.Broth
                                 totalCopyType27.Mono = totalCopyType27.Total;
                             }
 
-                            base.Statistic.AddCounter(this.bx, totalCopyType27);
+                            Statistic.AddCounter(this.bx, totalCopyType27);
                             break;
                         case 25:
                         case 910:
@@ -140,7 +140,7 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.Broth
                                 Fax910.Mono = Fax910.Total;
                             }
 
-                            base.Statistic.AddCounter(this.bx, Fax910);
+                            Statistic.AddCounter(this.bx, Fax910);
                             break;
                         case 46:
                             Counter totalCopyType46 = new Counter(CounterType.PaperTray3);
@@ -151,7 +151,7 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.Broth
                                 totalCopyType46.Mono = totalCopyType46.Total;
                             }
 
-                            base.Statistic.AddCounter(this.bx, totalCopyType46);
+                            Statistic.AddCounter(this.bx, totalCopyType46);
                             break;
                         case 45:
                         case 100:
@@ -164,7 +164,7 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.Broth
                                 faxRx.Mono = faxRx.Total;
                             }
 
-                            base.Statistic.AddCounter(this.bx, faxRx);
+                            Statistic.AddCounter(this.bx, faxRx);
                             break;
                         case 890:
                             Counter totalCopy890 = new Counter(CounterType.CopyPaperTray1);
@@ -175,7 +175,7 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.Broth
                                 totalCopy890.Mono = totalCopy890.Total;
                             }
 
-                            base.Statistic.AddCounter(this.bx, totalCopy890);
+                            Statistic.AddCounter(this.bx, totalCopy890);
                             break;
                         case 891:
                             Counter copyDuplex = new Counter(CounterType.Duplex);
@@ -186,7 +186,7 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.Broth
                                 copyDuplex.Mono = copyDuplex.Total;
                             }
 
-                            base.Statistic.AddCounter(this.bx, copyDuplex);
+                            Statistic.AddCounter(this.bx, copyDuplex);
                             break;
                         case 2:
                         case 892:
@@ -199,7 +199,7 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.Broth
                                 TotalCopyType892.Mono = TotalCopyType892.Total;
                             }
 
-                            base.Statistic.AddCounter(this.bx, TotalCopyType892);
+                            Statistic.AddCounter(this.bx, TotalCopyType892);
                             break;
                         case 3:
                         case 909:
@@ -211,7 +211,7 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.Broth
                                 FaxType909.Mono = FaxType909.Total;
                             }
 
-                            base.Statistic.AddCounter(this.bx, FaxType909);
+                            Statistic.AddCounter(this.bx, FaxType909);
                             break;
                         case 1:
                         case 895:
@@ -223,7 +223,7 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.Broth
                                 TotalCopyType895.Mono = TotalCopyType895.Total;
                             }
 
-                            base.Statistic.AddCounter(this.bx, TotalCopyType895);
+                            Statistic.AddCounter(this.bx, TotalCopyType895);
                             break;
                         case 903:
                             Counter TotalCopyType903 = new Counter(CounterType.IDCardCopy);
@@ -234,7 +234,7 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.Broth
                                 TotalCopyType903.Mono = TotalCopyType903.Total;
                             }
 
-                            base.Statistic.AddCounter(this.bx, TotalCopyType903);
+                            Statistic.AddCounter(this.bx, TotalCopyType903);
                             break;
                         default: break;
                     }

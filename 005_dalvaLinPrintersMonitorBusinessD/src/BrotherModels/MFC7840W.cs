@@ -38,7 +38,7 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.Broth
             // TotalPages and the other fixed counters are mono-only here, so Mono is copied from
             // Total.
             Cont1b = new dalvaLin.Monitor.Business.Counters.Counter(CounterType.TotalPages);
-            Cont1b.Total = SnmpHelper.GetResponseInt32(this.OidGeneral, printerDevice);
+            Cont1b.Total = SnmpHelper.GetResponseInt32(OidGeneral, printerDevice);
             Cont1b.Mono = Cont1b.Total;
             Statistic.AddCounter(printerDevice, Cont1b);
 

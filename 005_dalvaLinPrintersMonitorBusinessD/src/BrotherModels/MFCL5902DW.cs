@@ -51,7 +51,7 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.Broth
         {
             //Total counter
             var cpTotal = new Counter(CounterType.PagesTotalCopy);
-            cpTotal.Total = SnmpHelper.GetResponseInt32(this.OidGeneral, this.PrinterDevice);
+            cpTotal.Total = SnmpHelper.GetResponseInt32(OidGeneral, this.PrinterDevice);
             Statistic.AddCounter(this.PrinterDevice, cpTotal);
 
             //Total print

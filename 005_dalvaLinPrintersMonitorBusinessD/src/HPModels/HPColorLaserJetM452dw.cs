@@ -46,7 +46,7 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.HPMod
             ddNsManager.AddNamespace("dd", "http://www.hp.com/schemas/imaging/con/dictionaries/1.0/");
 
             var cTotal = new Counter(CounterType.Total);
-            cTotal.Total = SnmpHelpers.SnmpHelper.GetResponseInt32(this.OidGeneral, this._printerDevice);
+            cTotal.Total = SnmpHelpers.SnmpHelper.GetResponseInt32(OidGeneral, this._printerDevice);
 
             Statistic.AddCounter(_printerDevice, cTotal);
 

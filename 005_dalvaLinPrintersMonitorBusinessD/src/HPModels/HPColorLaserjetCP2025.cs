@@ -26,7 +26,7 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.HPMod
             var counterTotal = new Counter(CounterType.TotalGeneral);
             // Mono defaults to the total, so a device reporting no colour pages has every page
             // counted as mono.
-            counterTotal.Total = SnmpHelper.GetResponseInt32(this.OidGeneral, this.printerDevice);
+            counterTotal.Total = SnmpHelper.GetResponseInt32(OidGeneral, this.printerDevice);
             counterTotal.Mono = counterTotal.Total;
 
             // A positive colour count means mono is read from its own OID. Otherwise mono stays
@@ -71,7 +71,7 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.HPMod
                     // Supplies are read at consecutive indexes starting at 1 until a read fails or
                     // comes back empty. Each supply is added in read order, and later loops rely
                     // on that order: list position i is SNMP index i + 1.
-                    object value = SnmpHelper.GetResponse(this.OidDescriptionInitial + index.ToString(), this.printerDevice);
+                    object value = SnmpHelper.GetResponse(OidDescriptionInitial + index.ToString(), this.printerDevice);
                     if (value is string)
                     {
                         supply.Description = value.ToString();

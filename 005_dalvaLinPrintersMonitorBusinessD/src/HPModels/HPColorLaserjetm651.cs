@@ -157,7 +157,7 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.HPMod
                 Supply supply = new Supply();
                 try
                 {
-                    object objDescription = SnmpHelpers.SnmpHelper.GetResponse(this.OidDescriptionInitial + i.ToString(), this._printerDevice);
+                    object objDescription = SnmpHelpers.SnmpHelper.GetResponse(OidDescriptionInitial + i.ToString(), this._printerDevice);
                     if (objDescription is string)
                     {
                         supply.Description = objDescription.ToString();

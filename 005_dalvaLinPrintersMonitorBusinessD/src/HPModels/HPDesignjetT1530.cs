@@ -135,7 +135,7 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.HPMod
 
                 try
                 {
-                    var descriptSupply = SnmpHelper.GetResponse(this.OidDescriptionInitial + numero.ToString(), bx);
+                    var descriptSupply = SnmpHelper.GetResponse(OidDescriptionInitial + numero.ToString(), bx);
 
                     if (descriptSupply is string)
                     {

@@ -44,7 +44,7 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.HPMod
             xnmChild.AddNamespace("dd", "http://www.hp.com/schemas/imaging/con/dictionaries/1.0/");
 
             var counterGeneral = new Counter(CounterType.Page_Impressions);
-            counterGeneral.Total = SnmpHelper.GetResponseInt32(this.OidGeneral, this.bx);
+            counterGeneral.Total = SnmpHelper.GetResponseInt32(OidGeneral, this.bx);
             this.Statistic.AddCounter(this.bx, counterGeneral);
 
             // Two counters are added per PrinterSubunit node. With no node, only the SNMP general
@@ -78,7 +78,7 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.HPMod
                 Supply supplyLocal = new Supply();                                
                 
                 try {
-                    var itemOid = SnmpHelper.GetResponse(this.OidDescriptionInitial + i.ToString(), this.bx);
+                    var itemOid = SnmpHelper.GetResponse(OidDescriptionInitial + i.ToString(), this.bx);
                     if (itemOid is string) {
                         supplyLocal.Description = itemOid.ToString();
                         // Maps characters the device returns in place of accented letters back to

@@ -155,7 +155,7 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.HPMod
                 if (supply.Description.Length == 0)
                     break;
 
-                base.Statistic.AddSupply(base.bx, supply);
+                Statistic.AddSupply(base.bx, supply);
                 count++;
             }
 

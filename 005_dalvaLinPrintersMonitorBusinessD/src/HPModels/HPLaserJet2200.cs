@@ -68,13 +68,13 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.HPMod
             Counter counterPage = new Counter(CounterType.TotalPages);
             counterPage.Total = SnmpHelper.GetResponseInt32(OidGeneral, bx);
 
-            base.Statistic.AddCounter(base.bx, counterPage);
+            Statistic.AddCounter(base.bx, counterPage);
 
             Counter counterEngine = new Counter(CounterType.Engine);
             counterEngine.Total = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.11.2.3.9.4.2.1.4.1.2.5.0", bx);
             // All engine pages are counted as mono, so Mono mirrors Total.
             counterEngine.Mono = counterEngine.Total;
-            base.Statistic.AddCounter(base.bx, counterEngine);
+            Statistic.AddCounter(base.bx, counterEngine);
 
 
             Counter counterCopier = new Counter(CounterType.Copier);
@@ -82,7 +82,7 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.HPMod
             // Copier pages are likewise counted entirely as mono.
             counterCopier.Mono = counterCopier.Total;
 
-            base.Statistic.AddCounter(base.bx, counterCopier);
+            Statistic.AddCounter(base.bx, counterCopier);
         }
 
 

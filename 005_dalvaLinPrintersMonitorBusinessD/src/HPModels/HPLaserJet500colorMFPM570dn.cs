@@ -52,7 +52,7 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.HPMod
             nsmgr1.AddNamespace("dd", "http://www.hp.com/schemas/imaging/con/dictionaries/1.0/");
 
             var pagesCount = new Counter(CounterType.TOTAL_IMP_ALL);
-            pagesCount.Total = SnmpHelper.GetResponseInt32(this.OidGeneral, device);
+            pagesCount.Total = SnmpHelper.GetResponseInt32(OidGeneral, device);
             Statistic.AddCounter(device, pagesCount);
 
             foreach (XmlNode item in _xmlDoc.SelectNodes("/pudyn:ProductUsageDyn/pudyn:PrinterSubunit", nsmgr))

@@ -39,9 +39,9 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.HPMod
         {
             Counter counter = new Counter(CounterType.Total);
 
-            counter.Total = SnmpHelper.GetResponseInt32(this.OidGeneral, this.printerDevice);
+            counter.Total = SnmpHelper.GetResponseInt32(OidGeneral, this.printerDevice);
 
-            base.Statistic.AddCounter(this.printerDevice, counter);
+            Statistic.AddCounter(this.printerDevice, counter);
 
             if (counter.Total <= 0)
             {
@@ -92,7 +92,7 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.HPMod
                     // Convert.ToInt32 throws on any text that is not purely numeric, and an empty
                     // value adds no second counter.
                     counter.Total = Convert.ToInt32(strPagesCount);
-                    base.Statistic.AddCounter(this.printerDevice, counter);
+                    Statistic.AddCounter(this.printerDevice, counter);
                 }
             }
         }
@@ -147,7 +147,7 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.HPMod
             length = _html.ToLower().IndexOf(";", index);
             string percentage = _html.Substring(index, length - index).Replace(" ", "");
             supply.StatusRemain = Convert.ToInt32(percentage);
-            base.Statistic.AddSupply(this.printerDevice, supply);
+            Statistic.AddSupply(this.printerDevice, supply);
 
             supply = new Supply();
             supply.Description = "Cartridge Magenta ";
@@ -177,7 +177,7 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.HPMod
             length = _html.ToLower().IndexOf(";", index);
             percentage = _html.Substring(index, length - index).Replace(" ", "");
             supply.StatusRemain = Convert.ToInt32(percentage);
-            base.Statistic.AddSupply(this.printerDevice, supply);
+            Statistic.AddSupply(this.printerDevice, supply);
 
             supply = new Supply();
             supply.Description = "Cartridge Yellow ";
@@ -207,7 +207,7 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.HPMod
             length = _html.ToLower().IndexOf(";", index);
             percentage = _html.Substring(index, length - index).Replace(" ", "");
             supply.StatusRemain = Convert.ToInt32(percentage);
-            base.Statistic.AddSupply(this.printerDevice, supply);
+            Statistic.AddSupply(this.printerDevice, supply);
 
             supply = new Supply();
             supply.Description = "Cartridge Black ";
@@ -238,7 +238,7 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.HPMod
             percentage = _html.Substring(index, length - index).Replace(" ", "");
             supply.StatusRemain = Convert.ToInt32(percentage);
 
-            base.Statistic.AddSupply(this.printerDevice, supply);
+            Statistic.AddSupply(this.printerDevice, supply);
         }
 
         /// <summary>

@@ -67,7 +67,7 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.HPMod
             if (int.TryParse(strPagesCount, out int pagesCount))
             {
                 counter.Total = pagesCount;
-                base.Statistic.AddCounter(this.printerDevice, counter);
+                Statistic.AddCounter(this.printerDevice, counter);
             }
         }
 
@@ -116,7 +116,7 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.HPMod
             length = _html.ToLower().IndexOf(";", index);
             string percentage = _html.Substring(index, length - index).Replace(" ", "");
             supply.StatusRemain = Convert.ToInt32(percentage);
-            base.Statistic.AddSupply(this.printerDevice, supply);
+            Statistic.AddSupply(this.printerDevice, supply);
 
             supply = new Supply();
             supply.Description = "Cartridge Magenta ";
@@ -146,7 +146,7 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.HPMod
             length = _html.ToLower().IndexOf(";", index);
             percentage = _html.Substring(index, length - index).Replace(" ", "");
             supply.StatusRemain = Convert.ToInt32(percentage);
-            base.Statistic.AddSupply(this.printerDevice, supply);
+            Statistic.AddSupply(this.printerDevice, supply);
 
             supply = new Supply();
             supply.Description = "Cartridge Yellow ";
@@ -176,7 +176,7 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.HPMod
             length = _html.ToLower().IndexOf(";", index);
             percentage = _html.Substring(index, length - index).Replace(" ", "");
             supply.StatusRemain = Convert.ToInt32(percentage);
-            base.Statistic.AddSupply(this.printerDevice, supply);
+            Statistic.AddSupply(this.printerDevice, supply);
 
             supply = new Supply();
             supply.Description = "Cartridge Black ";
@@ -207,7 +207,7 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.HPMod
             percentage = _html.Substring(index, length - index).Replace(" ", "");
             supply.StatusRemain = Convert.ToInt32(percentage);
 
-            base.Statistic.AddSupply(this.printerDevice, supply);
+            Statistic.AddSupply(this.printerDevice, supply);
         }
 
         private void LoadHTML()

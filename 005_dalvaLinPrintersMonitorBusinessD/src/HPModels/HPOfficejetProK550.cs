@@ -38,10 +38,10 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.HPMod
         public override void LoadCountersList()
         {
             Counter counter = new Counter(CounterType.Total);
-            counter.Total = SnmpHelper.GetResponseInt32(this.OidGeneral, this.printerDevice);
+            counter.Total = SnmpHelper.GetResponseInt32(OidGeneral, this.printerDevice);
             // The SNMP total is also recorded as the mono count.
             counter.Mono = counter.Total;
-            base.Statistic.AddCounter(this.printerDevice, counter);
+            Statistic.AddCounter(this.printerDevice, counter);
 
             HtmlHelper cBXHTML = new HtmlHelper();
             bool isOk;
@@ -79,7 +79,7 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.HPMod
                         counter.Total = cBXHTML.ValueBuffer;
                         counter.Mono = cBXHTML.ValueBuffer;
 
-                        base.Statistic.AddCounter(this.printerDevice, counter);
+                        Statistic.AddCounter(this.printerDevice, counter);
                     }
 
                 }

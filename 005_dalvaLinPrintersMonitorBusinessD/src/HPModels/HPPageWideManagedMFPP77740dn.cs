@@ -176,7 +176,7 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.HPMod
                 Supply supply = new Supply();
                 // The index is appended to the base description OID prefix, so the first query
                 // uses suffix 1, then 2, and so on.
-                string supplyDescInitial = base.OidDescriptionInitial + supplyInt;
+                string supplyDescInitial = OidDescriptionInitial + supplyInt;
                 try
                 {
                     object description = SnmpHelper.GetResponse(supplyDescInitial, base.bx);

@@ -17,7 +17,7 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.Kyoce
 			// Counter constructor sets.
 			Counter counter = new Counter(CounterType.TotalPages_1_1)
 			{
-				Total = SnmpHelper.GetResponseInt32(this.OidGeneral, this.bx)
+				Total = SnmpHelper.GetResponseInt32(OidGeneral, this.bx)
 			};
 			Statistic.AddCounter(this.bx, counter);
 			counter = new Counter(CounterType.TotalPages_1_2);

@@ -26,7 +26,7 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.Kyoce
             Monitor.Business.Counters.Counter contador;
 
             contador = new Monitor.Business.Counters.Counter(Monitor.Business.Counters.CounterType.TotalPageCount);
-            contador.Total = SnmpHelper.GetResponseInt32(this.OidGeneral, this.printerDevice);
+            contador.Total = SnmpHelper.GetResponseInt32(OidGeneral, this.printerDevice);
             // On a mono device Mono starts at Total, so the per-tray mono reads below are added on
             // top of the total rather than replacing it.
             if (!printerDevice.IsColor)

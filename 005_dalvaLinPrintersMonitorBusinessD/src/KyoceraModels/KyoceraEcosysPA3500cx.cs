@@ -96,7 +96,7 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.Kyoce
             // OidGeneral is a member of the base class, so the total print count comes from the
             // OID that the base class defines.
             var cntTotalGeneral = new Counter(CounterType.Prints);
-            cntTotalGeneral.Total = SnmpHelper.GetResponseInt32(this.OidGeneral, this.PrinterDevice);
+            cntTotalGeneral.Total = SnmpHelper.GetResponseInt32(OidGeneral, this.PrinterDevice);
             Statistic.AddCounter(this.PrinterDevice, cntTotalGeneral);
 
             var cntTotal1 = new Counter(CounterType.PrintedPages);

@@ -81,7 +81,7 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.Kyoce
             var cntStatistic1 = new Counter(CounterType.Prints);
             // Base counter loading is skipped here too, so this method is the only source of
             // counters for this model.
-            cntStatistic1.Total = SnmpHelper.GetResponseInt32(this.OidGeneral, this.PrinterDevice);
+            cntStatistic1.Total = SnmpHelper.GetResponseInt32(OidGeneral, this.PrinterDevice);
             Statistic.AddCounter(this.PrinterDevice, cntStatistic1);
 
             //QUANTIDADE DE PAGINAS QUE O EQUIPAMENTO JÁ IMPRIMIU AO TODO(MONO OU COR)

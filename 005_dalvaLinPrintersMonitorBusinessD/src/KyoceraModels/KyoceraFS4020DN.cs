@@ -22,12 +22,12 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.Kyoce
 			// TotalAllPages comes from the shared OidGeneral; every other counter here uses
 			// model-specific OIDs.
 			counter.Total = SnmpHelper.GetResponseInt32(OidGeneral, printerDevice);
-			base.Statistic.AddCounter(printerDevice, counter);
+			Statistic.AddCounter(printerDevice, counter);
 			Counter counter2 = new Counter(CounterType.EngineCycle);
 			// Engine cycles have no colour split on this model, so Mono is set equal to Total.
 			counter2.Total = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.1347.43.10.1.1.12.1.1", printerDevice);
 			counter2.Mono = counter2.Total;
-			base.Statistic.AddCounter(printerDevice, counter2);
+			Statistic.AddCounter(printerDevice, counter2);
 			// In the 42.2.1.1.1 table the column after 6, 7 or 8 is Total, Mono or Colour, and the
 			// last index selects the counter kind (1 print … 9).
 			Counter counter3 = new Counter(CounterType.Mono);
@@ -41,37 +41,37 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.Kyoce
 			{
 				counter3.Mono = counter3.Total;
 			}
-			base.Statistic.AddCounter(printerDevice, counter3);
+			Statistic.AddCounter(printerDevice, counter3);
 			Counter counter4 = new Counter(CounterType.MonoDuplex);
 			counter4.Total = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.1347.42.2.1.1.1.6.1.2", printerDevice);
 			counter4.Mono = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.1347.42.2.1.1.1.7.1.2", printerDevice);
 			counter4.Color = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.1347.42.2.1.1.1.8.1.2", printerDevice);
-			base.Statistic.AddCounter(printerDevice, counter4);
+			Statistic.AddCounter(printerDevice, counter4);
 			Counter counter5 = new Counter(CounterType.Copy);
 			counter5.Total = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.1347.42.2.1.1.1.6.1.3", printerDevice);
 			counter5.Mono = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.1347.42.2.1.1.1.7.1.3", printerDevice);
 			counter5.Color = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.1347.42.2.1.1.1.8.1.3", printerDevice);
-			base.Statistic.AddCounter(printerDevice, counter5);
+			Statistic.AddCounter(printerDevice, counter5);
 			Counter counter6 = new Counter(CounterType.CopyDuplex);
 			counter6.Total = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.1347.42.2.1.1.1.6.1.4", printerDevice);
 			counter6.Mono = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.1347.42.2.1.1.1.7.1.4", printerDevice);
 			counter6.Color = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.1347.42.2.1.1.1.8.1.4", printerDevice);
-			base.Statistic.AddCounter(printerDevice, counter6);
+			Statistic.AddCounter(printerDevice, counter6);
 			Counter counter7 = new Counter(CounterType.ScannedPagesCopy);
 			counter7.Total = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.1347.42.2.1.1.1.6.1.5", printerDevice);
 			counter7.Mono = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.1347.42.2.1.1.1.7.1.5", printerDevice);
 			counter7.Color = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.1347.42.2.1.1.1.8.1.5", printerDevice);
-			base.Statistic.AddCounter(printerDevice, counter7);
+			Statistic.AddCounter(printerDevice, counter7);
 			Counter counter8 = new Counter(CounterType.Fax);
 			counter8.Total = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.1347.42.2.1.1.1.6.1.6", printerDevice);
 			counter8.Mono = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.1347.42.2.1.1.1.7.1.6", printerDevice);
 			counter8.Color = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.1347.42.2.1.1.1.8.1.6", printerDevice);
-			base.Statistic.AddCounter(printerDevice, counter8);
+			Statistic.AddCounter(printerDevice, counter8);
 			Counter counter9 = new Counter(CounterType.FaxDuplex);
 			counter9.Total = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.1347.42.2.1.1.1.6.1.7", printerDevice);
 			counter9.Mono = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.1347.42.2.1.1.1.7.1.7", printerDevice);
 			counter9.Color = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.1347.42.2.1.1.1.8.1.7", printerDevice);
-			base.Statistic.AddCounter(printerDevice, counter9);
+			Statistic.AddCounter(printerDevice, counter9);
 			// TotalPrinter is the sum of rows 8 and 9 of the table for each of Total, Mono and
 			// Colour. For example, 1200 + 300 gives a Total of 1500.
 			Counter counter10 = new Counter(CounterType.TotalPrinter);
@@ -81,7 +81,7 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.Kyoce
 			counter10.Mono += SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.1347.42.2.1.1.1.7.1.9", printerDevice);
 			counter10.Color = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.1347.42.2.1.1.1.8.1.8", printerDevice);
 			counter10.Color += SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.1347.42.2.1.1.1.8.1.9", printerDevice);
-			base.Statistic.AddCounter(printerDevice, counter10);
+			Statistic.AddCounter(printerDevice, counter10);
 		}
 		public override void LoadSuppliesList()
 		{

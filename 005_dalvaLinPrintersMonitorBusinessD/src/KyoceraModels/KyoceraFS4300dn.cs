@@ -36,7 +36,7 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.Kyoce
 			Counter counter = new Counter(CounterType.EngineCycle);
 			counter.Total = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.1347.43.10.1.1.12.1.1", printerDevice);
 			counter.Mono = counter.Total;
-			base.Statistic.AddCounter(printerDevice, counter);
+			Statistic.AddCounter(printerDevice, counter);
 		}
 	}
 }

@@ -19,14 +19,14 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.Kyoce
 		{
 			Counter counter = new Counter(CounterType.TotalAllPages);
 			counter.Total = SnmpHelper.GetResponseInt32(OidGeneral, printerDevice);
-			base.Statistic.AddCounter(printerDevice, counter);
+			Statistic.AddCounter(printerDevice, counter);
 			counter = new Counter(CounterType.EngineCycle);
 			counter.Mono = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.1347.42.2.2.1.1.3.1.1", printerDevice);
 			counter.Color = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.1347.42.2.2.1.1.3.1.2", printerDevice);
 			// Engine cycles are split into two OIDs, and Total is their sum. For example, Mono 800
 			// + Colour 200 gives 1000.
 			counter.Total = counter.Mono + counter.Color;
-			base.Statistic.AddCounter(printerDevice, counter);
+			Statistic.AddCounter(printerDevice, counter);
 		}
 		public override void LoadSuppliesList()
 		{

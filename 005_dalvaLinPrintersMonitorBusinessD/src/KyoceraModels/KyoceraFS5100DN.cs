@@ -20,14 +20,14 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.Kyoce
 		{
 			Counter counter = new Counter(CounterType.TotalAllPages);
 			counter.Total = SnmpHelper.GetResponseInt32(OidGeneral, printerDevice);
-			base.Statistic.AddCounter(printerDevice, counter);
+			Statistic.AddCounter(printerDevice, counter);
 			Counter counter2 = new Counter(CounterType.EngineCycle);
 			counter2.Mono = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.1347.42.2.2.1.1.3.1.1", printerDevice);
 			counter2.Color = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.1347.42.2.2.1.1.3.1.2", printerDevice);
 			// Total is derived as Mono + Colour from the two engine OIDs (row 1 and row 2). For
 			// example, 4000 + 0 gives 4000.
 			counter2.Total = counter2.Mono + counter2.Color;
-			base.Statistic.AddCounter(printerDevice, counter2);
+			Statistic.AddCounter(printerDevice, counter2);
 			Counter counter3 = new Counter(CounterType.Mono);
 			// In the 42.2.1.1.1 table the column after 6, 7 or 8 is Total, Mono or Colour, and the
 			// last index selects the counter kind (1 print … 9).
@@ -40,37 +40,37 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.Kyoce
 			{
 				counter3.Mono = counter3.Total;
 			}
-			base.Statistic.AddCounter(printerDevice, counter3);
+			Statistic.AddCounter(printerDevice, counter3);
 			Counter counter4 = new Counter(CounterType.MonoDuplex);
 			counter4.Total = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.1347.42.2.1.1.1.6.1.2", printerDevice);
 			counter4.Mono = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.1347.42.2.1.1.1.7.1.2", printerDevice);
 			counter4.Color = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.1347.42.2.1.1.1.8.1.2", printerDevice);
-			base.Statistic.AddCounter(printerDevice, counter4);
+			Statistic.AddCounter(printerDevice, counter4);
 			Counter counter5 = new Counter(CounterType.Copy);
 			counter5.Total = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.1347.42.2.1.1.1.6.1.3", printerDevice);
 			counter5.Mono = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.1347.42.2.1.1.1.7.1.3", printerDevice);
 			counter5.Color = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.1347.42.2.1.1.1.8.1.3", printerDevice);
-			base.Statistic.AddCounter(printerDevice, counter5);
+			Statistic.AddCounter(printerDevice, counter5);
 			Counter counter6 = new Counter(CounterType.CopyDuplex);
 			counter6.Total = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.1347.42.2.1.1.1.6.1.4", printerDevice);
 			counter6.Mono = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.1347.42.2.1.1.1.7.1.4", printerDevice);
 			counter6.Color = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.1347.42.2.1.1.1.8.1.4", printerDevice);
-			base.Statistic.AddCounter(printerDevice, counter6);
+			Statistic.AddCounter(printerDevice, counter6);
 			Counter counter7 = new Counter(CounterType.ScannedPagesCopy);
 			counter7.Total = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.1347.42.2.1.1.1.6.1.5", printerDevice);
 			counter7.Mono = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.1347.42.2.1.1.1.7.1.5", printerDevice);
 			counter7.Color = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.1347.42.2.1.1.1.8.1.5", printerDevice);
-			base.Statistic.AddCounter(printerDevice, counter7);
+			Statistic.AddCounter(printerDevice, counter7);
 			Counter counter8 = new Counter(CounterType.Fax);
 			counter8.Total = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.1347.42.2.1.1.1.6.1.6", printerDevice);
 			counter8.Mono = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.1347.42.2.1.1.1.7.1.6", printerDevice);
 			counter8.Color = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.1347.42.2.1.1.1.8.1.6", printerDevice);
-			base.Statistic.AddCounter(printerDevice, counter8);
+			Statistic.AddCounter(printerDevice, counter8);
 			Counter counter9 = new Counter(CounterType.FaxDuplex);
 			counter9.Total = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.1347.42.2.1.1.1.6.1.7", printerDevice);
 			counter9.Mono = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.1347.42.2.1.1.1.7.1.7", printerDevice);
 			counter9.Color = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.1347.42.2.1.1.1.8.1.7", printerDevice);
-			base.Statistic.AddCounter(printerDevice, counter9);
+			Statistic.AddCounter(printerDevice, counter9);
 			// TotalPrinter adds rows 8 and 9 for each of Total, Mono and Colour. For example, 1200
 			// + 300 gives 1500.
 			Counter counter10 = new Counter(CounterType.TotalPrinter);
@@ -80,7 +80,7 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.Kyoce
 			counter10.Mono += SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.1347.42.2.1.1.1.7.1.9", printerDevice);
 			counter10.Color = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.1347.42.2.1.1.1.8.1.8", printerDevice);
 			counter10.Color += SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.1347.42.2.1.1.1.8.1.9", printerDevice);
-			base.Statistic.AddCounter(printerDevice, counter10);
+			Statistic.AddCounter(printerDevice, counter10);
 		}
 		public override void LoadSuppliesList()
 		{

@@ -44,7 +44,7 @@ public class KyoceraFS6525MFP : KyoceraStatistics
         {
             Total = SnmpHelper.GetResponseInt32(OidGeneral, printerDevice)
         };
-        base.Statistic.AddCounter(printerDevice, counterTotal);
+        Statistic.AddCounter(printerDevice, counterTotal);
 
         #endregion
 
@@ -54,7 +54,7 @@ public class KyoceraFS6525MFP : KyoceraStatistics
         // This counter has no colour split, so Total and Mono are both given the same reading and
         // Color stays at its default.
         counterMono.Total = counterMono.Mono = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.1347.42.3.1.1.1.1.2", printerDevice);
-        base.Statistic.AddCounter(printerDevice, counterMono);
+        Statistic.AddCounter(printerDevice, counterMono);
 
         #endregion
 
@@ -64,7 +64,7 @@ public class KyoceraFS6525MFP : KyoceraStatistics
         // The scanned-sheet reading is stored as both Total and Mono, which means scans are
         // reported as mono.
         scanCounter.Total = scanCounter.Mono = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.1347.42.3.1.1.1.1.1", printerDevice);
-        base.Statistic.AddCounter(printerDevice, scanCounter);
+        Statistic.AddCounter(printerDevice, scanCounter);
 
         #endregion
 
@@ -73,7 +73,7 @@ public class KyoceraFS6525MFP : KyoceraStatistics
         var copyCounter = new Counter(CounterType.FinishingCopies_Printed);
         // Copies are treated as mono only, with Total and Mono set from one read.
         copyCounter.Mono = copyCounter.Total = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.1347.42.3.1.1.1.1.4", printerDevice);
-        base.Statistic.AddCounter(printerDevice, copyCounter);
+        Statistic.AddCounter(printerDevice, copyCounter);
 
         #endregion
 
@@ -85,19 +85,19 @@ public class KyoceraFS6525MFP : KyoceraStatistics
         {
             Total = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.1347.42.3.1.3.1.1.2", printerDevice)
         };
-        base.Statistic.AddCounter(printerDevice, sendCounter);
+        Statistic.AddCounter(printerDevice, sendCounter);
 
         var scannedPageCounter = new Counter(CounterType.Scanned_Page)
         {
             Total = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.1347.42.3.1.4.1.1.1", printerDevice)
         };
-        base.Statistic.AddCounter(printerDevice, scannedPageCounter);
+        Statistic.AddCounter(printerDevice, scannedPageCounter);
 
         var faxReceivedCounter = new Counter(CounterType.Pages_FaxReceived)
         {
             Total = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.1347.42.3.1.3.1.1.4", printerDevice)
         };
-        base.Statistic.AddCounter(printerDevice, faxReceivedCounter);
+        Statistic.AddCounter(printerDevice, faxReceivedCounter);
 
         #endregion
 
@@ -137,7 +137,7 @@ public class KyoceraFS6525MFP : KyoceraStatistics
                 Color = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.1347.42.2.1.1.1.8.1.1", printerDevice)
             };
 
-            base.Statistic.AddCounter(printerDevice, BWTotalCounter);
+            Statistic.AddCounter(printerDevice, BWTotalCounter);
 
             var BWTotalSendFaxCounter = new Counter(CounterType.TotalSendPages)
             {
@@ -146,7 +146,7 @@ public class KyoceraFS6525MFP : KyoceraStatistics
                 Color = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.1347.42.2.1.1.1.8.1.2", printerDevice)
             };
 
-            base.Statistic.AddCounter(printerDevice, BWTotalSendFaxCounter);
+            Statistic.AddCounter(printerDevice, BWTotalSendFaxCounter);
 
 
             // The service-print index has only a total here, so it is copied into Mono to give a
@@ -157,7 +157,7 @@ public class KyoceraFS6525MFP : KyoceraStatistics
             };
             TotalServicePrintCounter.Mono = TotalServicePrintCounter.Total;
 
-            base.Statistic.AddCounter(printerDevice, TotalServicePrintCounter);
+            Statistic.AddCounter(printerDevice, TotalServicePrintCounter);
 
 
             var TotalReceivedFaxCounter = new Counter(CounterType.TotalReceivedPages)
@@ -167,7 +167,7 @@ public class KyoceraFS6525MFP : KyoceraStatistics
                 Color = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.1347.42.2.1.1.1.8.1.4", printerDevice)
             };
 
-            base.Statistic.AddCounter(printerDevice, TotalReceivedFaxCounter);
+            Statistic.AddCounter(printerDevice, TotalReceivedFaxCounter);
 
 
             var TotalReportsCounter = new Counter(CounterType.TotalReportsPages)
@@ -177,7 +177,7 @@ public class KyoceraFS6525MFP : KyoceraStatistics
                 Color = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.1347.42.2.1.1.1.8.1.5", printerDevice)
             };
 
-            base.Statistic.AddCounter(printerDevice, TotalReportsCounter);
+            Statistic.AddCounter(printerDevice, TotalReportsCounter);
 
 
             // From here the CounterType names do not match the job names in the list above; for
@@ -190,7 +190,7 @@ public class KyoceraFS6525MFP : KyoceraStatistics
                 Color = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.1347.42.2.1.1.1.8.1.6", printerDevice)
             };
 
-            base.Statistic.AddCounter(printerDevice, TotalPrintCopierModeCounter);
+            Statistic.AddCounter(printerDevice, TotalPrintCopierModeCounter);
 
 
             var TotalPrintPublicCounter = new Counter(CounterType.TotalPrintPagesSend)
@@ -200,7 +200,7 @@ public class KyoceraFS6525MFP : KyoceraStatistics
                 Color = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.1347.42.2.1.1.1.8.1.7", printerDevice)
             };
 
-            base.Statistic.AddCounter(printerDevice, TotalPrintPublicCounter);
+            Statistic.AddCounter(printerDevice, TotalPrintPublicCounter);
 
 
             var TotalPrintCopyAndPrintCounter = new Counter(CounterType.TotalPrintPagesReceived)
@@ -210,7 +210,7 @@ public class KyoceraFS6525MFP : KyoceraStatistics
                 Color = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.1347.42.2.1.1.1.8.1.8", printerDevice)
             };
 
-            base.Statistic.AddCounter(printerDevice, TotalPrintCopyAndPrintCounter);
+            Statistic.AddCounter(printerDevice, TotalPrintCopyAndPrintCounter);
 
 
             var TotalPrintCopyAndFaxCounter = new Counter(CounterType.TotalPrintPagesReports)
@@ -220,7 +220,7 @@ public class KyoceraFS6525MFP : KyoceraStatistics
                 Color = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.1347.42.2.1.1.1.8.1.9", printerDevice)
             };
 
-            base.Statistic.AddCounter(printerDevice, TotalPrintCopyAndFaxCounter);
+            Statistic.AddCounter(printerDevice, TotalPrintCopyAndFaxCounter);
 
 
             var TotalPrintFaxAndFaxCounter = new Counter(CounterType.TotalPrintPagesCallbackFax)
@@ -230,7 +230,7 @@ public class KyoceraFS6525MFP : KyoceraStatistics
                 Color = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.1347.42.2.1.1.1.8.1.10", printerDevice)
             };
 
-            base.Statistic.AddCounter(printerDevice, TotalPrintFaxAndFaxCounter);
+            Statistic.AddCounter(printerDevice, TotalPrintFaxAndFaxCounter);
 
 
             // Indexes 11 and 12 are added together into one TotalDocumentsPrint counter. For
@@ -246,7 +246,7 @@ public class KyoceraFS6525MFP : KyoceraStatistics
             // same two indexes as Total.
             TotalPrintStoredDocumentCounter.Mono += SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.1347.42.2.1.1.1.7.1.12", printerDevice);
             TotalPrintStoredDocumentCounter.Color += SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.1347.42.2.1.1.1.8.1.12", printerDevice);
-            base.Statistic.AddCounter(printerDevice, TotalPrintStoredDocumentCounter);
+            Statistic.AddCounter(printerDevice, TotalPrintStoredDocumentCounter);
         }
         #endregion
         #region Counters Fine Print - List of Jobs in String
@@ -261,7 +261,7 @@ public class KyoceraFS6525MFP : KyoceraStatistics
                 Mono = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.1347.42.2.1.1.1.7.1.1", printerDevice),
                 Color = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.1347.42.2.1.1.1.8.1.1", printerDevice)
             };
-            base.Statistic.AddCounter(printerDevice, TotalPrintCopierModeCounter);
+            Statistic.AddCounter(printerDevice, TotalPrintCopierModeCounter);
 
 
             var TotalPrintPublicCounter = new Counter(CounterType.TotalReceivedPages)
@@ -270,7 +270,7 @@ public class KyoceraFS6525MFP : KyoceraStatistics
                 Mono = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.1347.42.2.1.1.1.7.1.2", printerDevice),
                 Color = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.1347.42.2.1.1.1.8.1.2", printerDevice)
             };
-            base.Statistic.AddCounter(printerDevice, TotalPrintPublicCounter);
+            Statistic.AddCounter(printerDevice, TotalPrintPublicCounter);
 
 
             var TotalServicePrintCounter = new Counter(CounterType.TotalReportsPages)
@@ -279,7 +279,7 @@ public class KyoceraFS6525MFP : KyoceraStatistics
                 Mono = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.1347.42.2.1.1.1.7.1.3", printerDevice),
                 Color = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.1347.42.2.1.1.1.8.1.3", printerDevice)
             };
-            base.Statistic.AddCounter(printerDevice, TotalServicePrintCounter);
+            Statistic.AddCounter(printerDevice, TotalServicePrintCounter);
 
 
             var TotalReceivedFaxCounter = new Counter(CounterType.TotalPrintPagesCopy)
@@ -288,7 +288,7 @@ public class KyoceraFS6525MFP : KyoceraStatistics
                 Mono = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.1347.42.2.1.1.1.7.1.4", printerDevice),
                 Color = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.1347.42.2.1.1.1.8.1.4", printerDevice)
             };
-            base.Statistic.AddCounter(printerDevice, TotalReceivedFaxCounter);
+            Statistic.AddCounter(printerDevice, TotalReceivedFaxCounter);
 
             var TotalReportsCounter = new Counter(CounterType.TotalPrintPagesReceived)
             {
@@ -296,7 +296,7 @@ public class KyoceraFS6525MFP : KyoceraStatistics
                 Mono = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.1347.42.2.1.1.1.7.1.5", printerDevice),
                 Color = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.1347.42.2.1.1.1.8.1.5", printerDevice)
             };
-            base.Statistic.AddCounter(printerDevice, TotalReportsCounter);
+            Statistic.AddCounter(printerDevice, TotalReportsCounter);
 
 
             var TotalPrintCopyAndPrintCounter = new Counter(CounterType.TotalPrintPagesReports)
@@ -305,7 +305,7 @@ public class KyoceraFS6525MFP : KyoceraStatistics
                 Mono = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.1347.42.2.1.1.1.7.1.6", printerDevice),
                 Color = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.1347.42.2.1.1.1.8.1.6", printerDevice)
             };
-            base.Statistic.AddCounter(printerDevice, TotalPrintCopyAndPrintCounter);
+            Statistic.AddCounter(printerDevice, TotalPrintCopyAndPrintCounter);
 
 
             var TotalPrintStoredDocumentCounter = new Counter(CounterType.TotalPrintPagesCallbackFax)
@@ -314,7 +314,7 @@ public class KyoceraFS6525MFP : KyoceraStatistics
                 Mono = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.1347.42.2.1.1.1.7.1.7", printerDevice),
                 Color = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.1347.42.2.1.1.1.8.1.7", printerDevice)
             };
-            base.Statistic.AddCounter(printerDevice, TotalPrintStoredDocumentCounter);
+            Statistic.AddCounter(printerDevice, TotalPrintStoredDocumentCounter);
 
 
             // Indexes 8 and 9 are summed in Total, Mono and Color alike. Indexes 10 to 12 are
@@ -325,7 +325,7 @@ public class KyoceraFS6525MFP : KyoceraStatistics
                 Mono = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.1347.42.2.1.1.1.7.1.8", printerDevice) + SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.1347.42.2.1.1.1.7.1.9", printerDevice),
                 Color = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.1347.42.2.1.1.1.8.1.8", printerDevice) + SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.1347.42.2.1.1.1.8.1.9", printerDevice)
             };
-            base.Statistic.AddCounter(printerDevice, TotalPrintCopyAndFaxCounter);
+            Statistic.AddCounter(printerDevice, TotalPrintCopyAndFaxCounter);
         }
         #endregion
         #endregion

@@ -41,7 +41,7 @@ public class KyoceraFSC1020MFP : KyoceraStatistics
         {
             Total = SnmpHelper.GetResponseInt32(OidGeneral, printerDevice)
         };
-        base.Statistic.AddCounter(printerDevice, counterTotal);
+        Statistic.AddCounter(printerDevice, counterTotal);
 
         #endregion
 
@@ -56,7 +56,7 @@ public class KyoceraFSC1020MFP : KyoceraStatistics
             Color = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.367.3.2.1.2.19.5.1.9.3", printerDevice),
             Mono = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.367.3.2.1.2.19.5.1.9.2", printerDevice)
         };
-        base.Statistic.AddCounter(printerDevice, counterMono);
+        Statistic.AddCounter(printerDevice, counterMono);
 
         #endregion
 
@@ -68,7 +68,7 @@ public class KyoceraFSC1020MFP : KyoceraStatistics
             Color = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.367.3.2.1.2.19.5.1.9.5", printerDevice),
             Mono = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.367.3.2.1.2.19.5.1.9.4", printerDevice)
         };
-        base.Statistic.AddCounter(printerDevice, scanCounter);
+        Statistic.AddCounter(printerDevice, scanCounter);
 
         #endregion
 
@@ -80,7 +80,7 @@ public class KyoceraFSC1020MFP : KyoceraStatistics
         };
         // Copies are taken as mono only, so Mono is copied from Total.
         copyCounter.Mono = copyCounter.Total;
-        base.Statistic.AddCounter(printerDevice, copyCounter);
+        Statistic.AddCounter(printerDevice, copyCounter);
 
         #endregion
 
@@ -90,7 +90,7 @@ public class KyoceraFSC1020MFP : KyoceraStatistics
         {
             Total = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.367.3.2.1.2.19.3.0", printerDevice)
         };
-        base.Statistic.AddCounter(printerDevice, sendCounter);
+        Statistic.AddCounter(printerDevice, sendCounter);
 
         #endregion
     }
@@ -139,7 +139,7 @@ public class KyoceraFSC1020MFP : KyoceraStatistics
             if (supply.Description.Length == 0)
                 break;
 
-            base.Statistic.AddSupply(printerDevice, supply);
+            Statistic.AddSupply(printerDevice, supply);
             digit++;
         }
 

@@ -37,7 +37,7 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.Kyoce
             // Mono and Color stay at their defaults.
             var genericCounter = new Counter(CounterType.Generico)
             {
-                Total = SnmpHelper.GetResponseInt32(this.OidGeneral, this.PrinterDevice)
+                Total = SnmpHelper.GetResponseInt32(OidGeneral, this.PrinterDevice)
             };
             this.Statistic.AddCounter(this.PrinterDevice, genericCounter);
 

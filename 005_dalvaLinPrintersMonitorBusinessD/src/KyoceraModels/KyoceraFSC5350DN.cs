@@ -31,7 +31,7 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.Kyoce
         {
             var genericCounter = new Counter(CounterType.Generico)
             {
-                Total = SnmpHelper.GetResponseInt32(this.OidGeneral, this.PrinterDevice)
+                Total = SnmpHelper.GetResponseInt32(OidGeneral, this.PrinterDevice)
             };
             this.Statistic.AddCounter(this.PrinterDevice, genericCounter);
 

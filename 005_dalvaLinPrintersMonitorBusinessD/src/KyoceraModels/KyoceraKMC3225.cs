@@ -28,7 +28,7 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.Kyoce
 		public override void LoadCountersList()
 		{
 			Counter generalCounter = new Counter(CounterType.BlackAndWhite);
-			generalCounter.Total = SnmpHelper.GetResponseInt32(this.OidGeneral, this.bx);
+			generalCounter.Total = SnmpHelper.GetResponseInt32(OidGeneral, this.bx);
 			// Mono here is the sum of three rows of the same table, ending .1.1.1, .1.1.2.1 and
 			// .1.1.3.1, which are read again one by one below as the mono parts of copies,
 			// impressions and fax. Keep these three in step with those counters if any row
@@ -45,7 +45,7 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.Kyoce
 			// Each counter is added as soon as it is filled. Setting a field after AddCounter
 			// would depend on whether the statistic keeps the object or a copy, so finish every
 			// field first.
-			base.Statistic.AddCounter(this.bx, generalCounter);
+			Statistic.AddCounter(this.bx, generalCounter);
 			Counter impressionsCounter = new Counter(CounterType.AllImpressions);
 			impressionsCounter.Mono = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.1347.42.3.1.2.1.1.2.1", this.bx);
 			// The .3 and .2 rows are both added into Color. Dropping either one would undercount
@@ -54,7 +54,7 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.Kyoce
 			// Total is computed from the parts rather than read from the device, so it always
 			// equals Mono + Color. The color value combines rows ending .2.3 and .2.2.
 			impressionsCounter.Total = impressionsCounter.Mono + impressionsCounter.Color;
-			base.Statistic.AddCounter(this.bx, impressionsCounter);
+			Statistic.AddCounter(this.bx, impressionsCounter);
 			Counter copiesCounter = new Counter(CounterType.BlackCopies);
 			copiesCounter.Mono = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.1347.42.3.1.2.1.1.1.1", this.bx);
 			copiesCounter.Color = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.1347.42.3.1.2.1.1.1.3", this.bx) + SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.1347.42.3.1.2.1.1.1.2", this.bx);
@@ -70,24 +70,24 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.Kyoce
 				copiesCounter.Total = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.1347.43.18.4.1.2.1.1", this.bx);
 				copiesCounter.Mono = copiesCounter.Total;
 			}
-			base.Statistic.AddCounter(this.bx, copiesCounter);
+			Statistic.AddCounter(this.bx, copiesCounter);
 			Counter faxCounter = new Counter(CounterType.FaxCopies);
 			faxCounter.Mono = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.1347.42.3.1.2.1.1.3.1", this.bx);
 			faxCounter.Color = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.1347.42.3.1.2.1.1.3.3", this.bx) + SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.1347.42.3.1.2.1.1.3.2", this.bx);
 			// Fax Total is likewise Mono plus the two color rows and has no fallback, so an
 			// unreadable device leaves it at the sum of whatever the helper returned.
 			faxCounter.Total = faxCounter.Mono + faxCounter.Color;
-			base.Statistic.AddCounter(this.bx, faxCounter);
+			Statistic.AddCounter(this.bx, faxCounter);
 			Counter scannedCounter = new Counter(CounterType.TotalDocumentsScanned);
 			// Scan counters carry only Total. Mono and Color stay at the Counter defaults.
 			scannedCounter.Total = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.1347.42.3.1.3.1.1.2", this.bx);
-			base.Statistic.AddCounter(this.bx, scannedCounter);
+			Statistic.AddCounter(this.bx, scannedCounter);
 			Counter scanToEmailCounter = new Counter(CounterType.ScanToEmail);
 			scanToEmailCounter.Total = SnmpHelper.GetResponseInt32("1.3.6.1.4.1.1347.42.3.1.3.1.1.4", this.bx);
-			base.Statistic.AddCounter(this.bx, scanToEmailCounter);
+			Statistic.AddCounter(this.bx, scanToEmailCounter);
 			Counter scanToFolderCounter = new Counter(CounterType.ScanToFolder);
 			scanToFolderCounter.Total = SnmpHelper.GetResponseInt32("1.3.6.1.4.1.1347.42.3.1.3.1.1.3", this.bx);
-			base.Statistic.AddCounter(this.bx, scanToFolderCounter);
+			Statistic.AddCounter(this.bx, scanToFolderCounter);
 			Counter printsCounter = new Counter(CounterType.Prints);
 			// For the counters from here on, columns 6.1.x, 7.1.x and 8.1.x of one table give
 			// Total, Mono and Color, and the last index picks the counter kind (1 to 12). Keep the
@@ -96,61 +96,61 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.Kyoce
 			printsCounter.Mono = printsCounter.Total;
 			printsCounter.Mono = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.1347.42.2.1.1.1.7.1.1", this.bx);
 			printsCounter.Color = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.1347.42.2.1.1.1.8.1.1", this.bx);
-			base.Statistic.AddCounter(this.bx, printsCounter);
+			Statistic.AddCounter(this.bx, printsCounter);
 			Counter monoImpressionsCounter = new Counter(CounterType.MonochromeImpressions);
 			monoImpressionsCounter.Total = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.1347.42.2.1.1.1.6.1.2", this.bx);
 			monoImpressionsCounter.Mono = monoImpressionsCounter.Total;
 			monoImpressionsCounter.Mono = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.1347.42.2.1.1.1.7.1.2", this.bx);
 			monoImpressionsCounter.Color = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.1347.42.2.1.1.1.8.1.2", this.bx);
-			base.Statistic.AddCounter(this.bx, monoImpressionsCounter);
+			Statistic.AddCounter(this.bx, monoImpressionsCounter);
 			Counter colorImpressionsCounter = new Counter(CounterType.ColorImpressions);
 			colorImpressionsCounter.Total = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.1347.42.2.1.1.1.6.1.3", this.bx);
 			colorImpressionsCounter.Mono = colorImpressionsCounter.Total;
 			colorImpressionsCounter.Mono = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.1347.42.2.1.1.1.7.1.3", this.bx);
 			colorImpressionsCounter.Color = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.1347.42.2.1.1.1.8.1.3", this.bx);
-			base.Statistic.AddCounter(this.bx, colorImpressionsCounter);
+			Statistic.AddCounter(this.bx, colorImpressionsCounter);
 			Counter bwCopiesCounter = new Counter(CounterType.BwCopies);
 			bwCopiesCounter.Total = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.1347.42.2.1.1.1.6.1.4", this.bx);
 			bwCopiesCounter.Mono = bwCopiesCounter.Total;
 			bwCopiesCounter.Mono = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.1347.42.2.1.1.1.7.1.4", this.bx);
 			bwCopiesCounter.Color = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.1347.42.2.1.1.1.8.1.4", this.bx);
-			base.Statistic.AddCounter(this.bx, bwCopiesCounter);
+			Statistic.AddCounter(this.bx, bwCopiesCounter);
 			Counter colorCopiesCounter = new Counter(CounterType.ColorCopies);
 			colorCopiesCounter.Total = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.1347.42.2.1.1.1.6.1.5", this.bx);
 			colorCopiesCounter.Mono = colorCopiesCounter.Total;
 			colorCopiesCounter.Mono = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.1347.42.2.1.1.1.7.1.5", this.bx);
 			colorCopiesCounter.Color = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.1347.42.2.1.1.1.8.1.5", this.bx);
-			base.Statistic.AddCounter(this.bx, colorCopiesCounter);
+			Statistic.AddCounter(this.bx, colorCopiesCounter);
 			Counter faxImpressionsCounter = new Counter(CounterType.FaxImpressions);
 			faxImpressionsCounter.Total = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.1347.42.2.1.1.1.6.1.6", this.bx);
 			faxImpressionsCounter.Mono = faxImpressionsCounter.Total;
 			faxImpressionsCounter.Mono = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.1347.42.2.1.1.1.7.1.6", this.bx);
 			faxImpressionsCounter.Color = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.1347.42.2.1.1.1.8.1.6", this.bx);
-			base.Statistic.AddCounter(this.bx, faxImpressionsCounter);
+			Statistic.AddCounter(this.bx, faxImpressionsCounter);
 			Counter faxPrintsCounter = new Counter(CounterType.FaxPrints);
 			faxPrintsCounter.Total = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.1347.42.2.1.1.1.6.1.7", this.bx);
 			faxPrintsCounter.Mono = faxPrintsCounter.Total;
 			faxPrintsCounter.Mono = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.1347.42.2.1.1.1.7.1.7", this.bx);
 			faxPrintsCounter.Color = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.1347.42.2.1.1.1.8.1.7", this.bx);
-			base.Statistic.AddCounter(this.bx, faxPrintsCounter);
+			Statistic.AddCounter(this.bx, faxPrintsCounter);
 			Counter monoPrintedCounter = new Counter(CounterType.MonoPrintedPages);
 			monoPrintedCounter.Total = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.1347.42.2.1.1.1.6.1.8", this.bx);
 			monoPrintedCounter.Mono = monoPrintedCounter.Total;
 			monoPrintedCounter.Mono = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.1347.42.2.1.1.1.7.1.8", this.bx);
 			monoPrintedCounter.Color = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.1347.42.2.1.1.1.8.1.8", this.bx);
-			base.Statistic.AddCounter(this.bx, monoPrintedCounter);
+			Statistic.AddCounter(this.bx, monoPrintedCounter);
 			Counter colorPrintedCounter = new Counter(CounterType.ColorPrintedPages);
 			colorPrintedCounter.Total = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.1347.42.2.1.1.1.6.1.9", this.bx);
 			colorPrintedCounter.Mono = colorPrintedCounter.Total;
 			colorPrintedCounter.Mono = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.1347.42.2.1.1.1.7.1.9", this.bx);
 			colorPrintedCounter.Color = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.1347.42.2.1.1.1.8.1.9", this.bx);
-			base.Statistic.AddCounter(this.bx, colorPrintedCounter);
+			Statistic.AddCounter(this.bx, colorPrintedCounter);
 			Counter otherCounter = new Counter(CounterType.OtherImpressions);
 			otherCounter.Total = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.1347.42.2.1.1.1.6.1.10", this.bx);
 			otherCounter.Mono = otherCounter.Total;
 			otherCounter.Mono = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.1347.42.2.1.1.1.7.1.10", this.bx);
 			otherCounter.Color = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.1347.42.2.1.1.1.8.1.10", this.bx);
-			base.Statistic.AddCounter(this.bx, otherCounter);
+			Statistic.AddCounter(this.bx, otherCounter);
 			Counter scannedPagesCounter = new Counter(CounterType.ScannedPages);
 			// Total combines rows 11 and 12 of the 6.1.x column, while Mono and Color below
 			// combine the same two rows of the 7.1.x and 8.1.x columns, so all three fields cover
@@ -165,7 +165,7 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.Kyoce
 			// Mono 55.
 			scannedPagesCounter.Mono += SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.1347.42.2.1.1.1.7.1.12", this.bx);
 			scannedPagesCounter.Color += SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.1347.42.2.1.1.1.8.1.12", this.bx);
-			base.Statistic.AddCounter(this.bx, scannedPagesCounter);
+			Statistic.AddCounter(this.bx, scannedPagesCounter);
 		}
 
 		/// <summary>
@@ -196,13 +196,13 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.Kyoce
 			Counter generalCounter = new Counter(CounterType.BlackAndWhite);
 			// Unlike the other model, Mono and Color are not derived here, so this counter carries
 			// the device total only.
-			generalCounter.Total = SnmpHelper.GetResponseInt32(this.OidGeneral, this.bx);
-			base.Statistic.AddCounter(this.bx, generalCounter);
+			generalCounter.Total = SnmpHelper.GetResponseInt32(OidGeneral, this.bx);
+			Statistic.AddCounter(this.bx, generalCounter);
 			Counter impressionsCounter = new Counter(CounterType.AllImpressions);
 			impressionsCounter.Mono = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.1347.42.3.1.2.1.1.2.1", this.bx);
 			impressionsCounter.Color = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.1347.42.3.1.2.1.1.2.3", this.bx) + SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.1347.42.3.1.2.1.1.2.2", this.bx);
 			impressionsCounter.Total = impressionsCounter.Mono + impressionsCounter.Color;
-			base.Statistic.AddCounter(this.bx, impressionsCounter);
+			Statistic.AddCounter(this.bx, impressionsCounter);
 			Counter copiesCounter = new Counter(CounterType.BlackCopies);
 			copiesCounter.Mono = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.1347.42.3.1.2.1.1.1.1", this.bx);
 			copiesCounter.Color = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.1347.42.3.1.2.1.1.1.3", this.bx) + SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.1347.42.3.1.2.1.1.1.2", this.bx);
@@ -212,81 +212,81 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.Kyoce
 				copiesCounter.Total = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.1347.43.18.4.1.2.1.1", this.bx);
 				copiesCounter.Mono = copiesCounter.Total;
 			}
-			base.Statistic.AddCounter(this.bx, copiesCounter);
+			Statistic.AddCounter(this.bx, copiesCounter);
 			Counter faxCounter = new Counter(CounterType.FaxCopies);
 			faxCounter.Mono = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.1347.42.3.1.2.1.1.3.1", this.bx);
 			faxCounter.Color = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.1347.42.3.1.2.1.1.3.3", this.bx) + SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.1347.42.3.1.2.1.1.3.2", this.bx);
 			faxCounter.Total = faxCounter.Mono + faxCounter.Color;
-			base.Statistic.AddCounter(this.bx, faxCounter);
+			Statistic.AddCounter(this.bx, faxCounter);
 			Counter scannedCounter = new Counter(CounterType.TotalDocumentsScanned);
 			scannedCounter.Total = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.1347.42.3.1.3.1.1.2", this.bx);
-			base.Statistic.AddCounter(this.bx, scannedCounter);
+			Statistic.AddCounter(this.bx, scannedCounter);
 			Counter scanToEmailCounter = new Counter(CounterType.ScanToEmail);
 			scanToEmailCounter.Total = SnmpHelper.GetResponseInt32("1.3.6.1.4.1.1347.42.3.1.3.1.1.4", this.bx);
-			base.Statistic.AddCounter(this.bx, scanToEmailCounter);
+			Statistic.AddCounter(this.bx, scanToEmailCounter);
 			Counter scanToFolderCounter = new Counter(CounterType.ScanToFolder);
 			scanToFolderCounter.Total = SnmpHelper.GetResponseInt32("1.3.6.1.4.1.1347.42.3.1.3.1.1.3", this.bx);
-			base.Statistic.AddCounter(this.bx, scanToFolderCounter);
+			Statistic.AddCounter(this.bx, scanToFolderCounter);
 			Counter printsCounter = new Counter(CounterType.Prints);
 			printsCounter.Total = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.1347.42.2.1.1.1.6.1.1", this.bx);
 			printsCounter.Mono = printsCounter.Total;
 			printsCounter.Mono = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.1347.42.2.1.1.1.7.1.1", this.bx);
 			printsCounter.Color = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.1347.42.2.1.1.1.8.1.1", this.bx);
-			base.Statistic.AddCounter(this.bx, printsCounter);
+			Statistic.AddCounter(this.bx, printsCounter);
 			Counter monoImpressionsCounter = new Counter(CounterType.MonochromeImpressions);
 			monoImpressionsCounter.Total = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.1347.42.2.1.1.1.6.1.2", this.bx);
 			monoImpressionsCounter.Mono = monoImpressionsCounter.Total;
 			monoImpressionsCounter.Mono = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.1347.42.2.1.1.1.7.1.2", this.bx);
 			monoImpressionsCounter.Color = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.1347.42.2.1.1.1.8.1.2", this.bx);
-			base.Statistic.AddCounter(this.bx, monoImpressionsCounter);
+			Statistic.AddCounter(this.bx, monoImpressionsCounter);
 			Counter colorImpressionsCounter = new Counter(CounterType.ColorImpressions);
 			colorImpressionsCounter.Total = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.1347.42.2.1.1.1.6.1.3", this.bx);
 			colorImpressionsCounter.Mono = colorImpressionsCounter.Total;
 			colorImpressionsCounter.Mono = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.1347.42.2.1.1.1.7.1.3", this.bx);
 			colorImpressionsCounter.Color = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.1347.42.2.1.1.1.8.1.3", this.bx);
-			base.Statistic.AddCounter(this.bx, colorImpressionsCounter);
+			Statistic.AddCounter(this.bx, colorImpressionsCounter);
 			Counter bwCopiesCounter = new Counter(CounterType.BwCopies);
 			bwCopiesCounter.Total = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.1347.42.2.1.1.1.6.1.4", this.bx);
 			bwCopiesCounter.Mono = bwCopiesCounter.Total;
 			bwCopiesCounter.Mono = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.1347.42.2.1.1.1.7.1.4", this.bx);
 			bwCopiesCounter.Color = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.1347.42.2.1.1.1.8.1.4", this.bx);
-			base.Statistic.AddCounter(this.bx, bwCopiesCounter);
+			Statistic.AddCounter(this.bx, bwCopiesCounter);
 			Counter colorCopiesCounter = new Counter(CounterType.ColorCopies);
 			colorCopiesCounter.Total = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.1347.42.2.1.1.1.6.1.5", this.bx);
 			colorCopiesCounter.Mono = colorCopiesCounter.Total;
 			colorCopiesCounter.Mono = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.1347.42.2.1.1.1.7.1.5", this.bx);
 			colorCopiesCounter.Color = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.1347.42.2.1.1.1.8.1.5", this.bx);
-			base.Statistic.AddCounter(this.bx, colorCopiesCounter);
+			Statistic.AddCounter(this.bx, colorCopiesCounter);
 			Counter faxImpressionsCounter = new Counter(CounterType.FaxImpressions);
 			faxImpressionsCounter.Total = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.1347.42.2.1.1.1.6.1.6", this.bx);
 			faxImpressionsCounter.Mono = faxImpressionsCounter.Total;
 			faxImpressionsCounter.Mono = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.1347.42.2.1.1.1.7.1.6", this.bx);
 			faxImpressionsCounter.Color = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.1347.42.2.1.1.1.8.1.6", this.bx);
-			base.Statistic.AddCounter(this.bx, faxImpressionsCounter);
+			Statistic.AddCounter(this.bx, faxImpressionsCounter);
 			Counter faxPrintsCounter = new Counter(CounterType.FaxPrints);
 			faxPrintsCounter.Total = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.1347.42.2.1.1.1.6.1.7", this.bx);
 			faxPrintsCounter.Mono = faxPrintsCounter.Total;
 			faxPrintsCounter.Mono = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.1347.42.2.1.1.1.7.1.7", this.bx);
 			faxPrintsCounter.Color = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.1347.42.2.1.1.1.8.1.7", this.bx);
-			base.Statistic.AddCounter(this.bx, faxPrintsCounter);
+			Statistic.AddCounter(this.bx, faxPrintsCounter);
 			Counter monoPrintedCounter = new Counter(CounterType.MonoPrintedPages);
 			monoPrintedCounter.Total = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.1347.42.2.1.1.1.6.1.8", this.bx);
 			monoPrintedCounter.Mono = monoPrintedCounter.Total;
 			monoPrintedCounter.Mono = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.1347.42.2.1.1.1.7.1.8", this.bx);
 			monoPrintedCounter.Color = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.1347.42.2.1.1.1.8.1.8", this.bx);
-			base.Statistic.AddCounter(this.bx, monoPrintedCounter);
+			Statistic.AddCounter(this.bx, monoPrintedCounter);
 			Counter colorPrintedCounter = new Counter(CounterType.ColorPrintedPages);
 			colorPrintedCounter.Total = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.1347.42.2.1.1.1.6.1.9", this.bx);
 			colorPrintedCounter.Mono = colorPrintedCounter.Total;
 			colorPrintedCounter.Mono = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.1347.42.2.1.1.1.7.1.9", this.bx);
 			colorPrintedCounter.Color = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.1347.42.2.1.1.1.8.1.9", this.bx);
-			base.Statistic.AddCounter(this.bx, colorPrintedCounter);
+			Statistic.AddCounter(this.bx, colorPrintedCounter);
 			Counter otherCounter = new Counter(CounterType.OtherImpressions);
 			otherCounter.Total = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.1347.42.2.1.1.1.6.1.10", this.bx);
 			otherCounter.Mono = otherCounter.Total;
 			otherCounter.Mono = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.1347.42.2.1.1.1.7.1.10", this.bx);
 			otherCounter.Color = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.1347.42.2.1.1.1.8.1.10", this.bx);
-			base.Statistic.AddCounter(this.bx, otherCounter);
+			Statistic.AddCounter(this.bx, otherCounter);
 			Counter scannedPagesCounter = new Counter(CounterType.ScannedPages);
 			scannedPagesCounter.Total = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.1347.42.2.1.1.1.6.1.11", this.bx) + SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.1347.42.2.1.1.1.6.1.12", this.bx);
 			scannedPagesCounter.Mono = scannedPagesCounter.Total;
@@ -294,7 +294,7 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.Kyoce
 			scannedPagesCounter.Color = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.1347.42.2.1.1.1.8.1.11", this.bx);
 			scannedPagesCounter.Mono += SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.1347.42.2.1.1.1.7.1.12", this.bx);
 			scannedPagesCounter.Color += SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.1347.42.2.1.1.1.8.1.12", this.bx);
-			base.Statistic.AddCounter(this.bx, scannedPagesCounter);
+			Statistic.AddCounter(this.bx, scannedPagesCounter);
 		}
 
 		/// <summary>

@@ -33,7 +33,7 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.Kyoce
         {
 
             Counter c = new Counter(CounterType.Meters);
-            c.Total = SnmpHelper.GetResponseInt32(this.OidGeneral, this.bx);
+            c.Total = SnmpHelper.GetResponseInt32(OidGeneral, this.bx);
             this.Statistic.AddCounter(this.bx, c);
 
             c = new Counter(CounterType.Printed);

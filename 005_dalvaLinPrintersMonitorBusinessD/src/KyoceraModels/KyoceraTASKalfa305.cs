@@ -42,9 +42,9 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.Kyoce
             // The general page count is read from the OID the base class provides, not from a
             // model-specific one, and carries only a total with no mono or color split.
             counterStats = new Counter(CounterType.DeviceProtocolPageCount);
-            counterStats.Total = SnmpHelper.GetResponseInt32(this.OidGeneral, this.bx);
+            counterStats.Total = SnmpHelper.GetResponseInt32(OidGeneral, this.bx);
 
-            base.Statistic.AddCounter(this.bx, counterStats);
+            Statistic.AddCounter(this.bx, counterStats);
 
             //Larga
             counterStats = new Counter(CounterType.DeviceProtocolA3Count);
@@ -53,21 +53,21 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.Kyoce
             counterStats.Total = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.1347.42.3.1.1.1.1.2", this.bx);
             counterStats.Mono = counterStats.Total;
 
-            base.Statistic.AddCounter(this.bx, counterStats);
+            Statistic.AddCounter(this.bx, counterStats);
 
             //Small
             counterStats = new Counter(CounterType.DeviceProtocolA4Count);
             counterStats.Total = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.1347.42.3.1.1.1.1.1", this.bx);
             counterStats.Mono = counterStats.Total;
 
-            base.Statistic.AddCounter(this.bx, counterStats);
+            Statistic.AddCounter(this.bx, counterStats);
 
             //Executive
             counterStats = new Counter(CounterType.DeviceProtocolA5Count);
             counterStats.Total = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.1347.42.3.1.1.1.1.4", this.bx);
             counterStats.Mono = counterStats.Total;
 
-            base.Statistic.AddCounter(this.bx, counterStats);
+            Statistic.AddCounter(this.bx, counterStats);
 
             //Especiales
             this.GetSpecificScans();
@@ -81,7 +81,7 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.Kyoce
             counterStats.Mono = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.1347.42.2.1.1.1.7.1.1", this.bx);
             counterStats.Color = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.1347.42.2.1.1.1.8.1.1", this.bx);
 
-            base.Statistic.AddCounter(this.bx, counterStats);
+            Statistic.AddCounter(this.bx, counterStats);
 
             //Impresion Copia
             counterStats = new Counter(CounterType.Copyjobs);
@@ -90,7 +90,7 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.Kyoce
             counterStats.Mono = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.1347.42.2.1.1.1.7.1.2", this.bx);
             counterStats.Color = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.1347.42.2.1.1.1.8.1.2", this.bx);
 
-            base.Statistic.AddCounter(this.bx, counterStats);
+            Statistic.AddCounter(this.bx, counterStats);
 
             //Impresion Impresora
             counterStats = new Counter(CounterType.PrintJobs);
@@ -99,7 +99,7 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.Kyoce
             counterStats.Mono = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.1347.42.2.1.1.1.7.1.3", this.bx);
             counterStats.Color = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.1347.42.2.1.1.1.8.1.3", this.bx);
 
-            base.Statistic.AddCounter(this.bx, counterStats);
+            Statistic.AddCounter(this.bx, counterStats);
 
             //Impresiones de Ficheros
             counterStats = new Counter(CounterType.PrintFileJobs);
@@ -108,7 +108,7 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.Kyoce
             counterStats.Mono = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.1347.42.2.1.1.1.7.1.4", this.bx);
             counterStats.Color = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.1347.42.2.1.1.1.8.1.4", this.bx);
 
-            base.Statistic.AddCounter(this.bx, counterStats);
+            Statistic.AddCounter(this.bx, counterStats);
 
             //Impresion Clase Fax
             counterStats = new Counter(CounterType.Faxjobs);
@@ -117,7 +117,7 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.Kyoce
             counterStats.Mono = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.1347.42.2.1.1.1.7.1.5", this.bx);
             counterStats.Color = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.1347.42.2.1.1.1.8.1.5", this.bx);
 
-            base.Statistic.AddCounter(this.bx, counterStats);
+            Statistic.AddCounter(this.bx, counterStats);
 
             //Impresion a Documento guardado en memoria de masa
             counterStats = new Counter(CounterType.DmsHddprint_BulkPrint_prints);
@@ -126,7 +126,7 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.Kyoce
             counterStats.Mono = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.1347.42.2.1.1.1.7.1.6", this.bx);
             counterStats.Color = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.1347.42.2.1.1.1.8.1.6", this.bx);
 
-            base.Statistic.AddCounter(this.bx, counterStats);
+            Statistic.AddCounter(this.bx, counterStats);
 
             //Impresion Sobres
             counterStats = new Counter(CounterType.RideOutEnvelopes);
@@ -135,7 +135,7 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.Kyoce
             counterStats.Mono = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.1347.42.2.1.1.1.7.1.7", this.bx);
             counterStats.Color = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.1347.42.2.1.1.1.8.1.7", this.bx);
 
-            base.Statistic.AddCounter(this.bx, counterStats);
+            Statistic.AddCounter(this.bx, counterStats);
 
             //Impresion a Buzon Personal
             counterStats = new Counter(CounterType.RideOutJobBox);
@@ -144,7 +144,7 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.Kyoce
             counterStats.Mono = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.1347.42.2.1.1.1.7.1.8", this.bx);
             counterStats.Color = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.1347.42.2.1.1.1.8.1.8", this.bx);
 
-            base.Statistic.AddCounter(this.bx, counterStats);
+            Statistic.AddCounter(this.bx, counterStats);
 
             //Impresion Informe
             counterStats = new Counter(CounterType.RideOutListPrint);
@@ -153,7 +153,7 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.Kyoce
             counterStats.Mono = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.1347.42.2.1.1.1.7.1.9", this.bx);
             counterStats.Color = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.1347.42.2.1.1.1.8.1.9", this.bx);
 
-            base.Statistic.AddCounter(this.bx, counterStats);
+            Statistic.AddCounter(this.bx, counterStats);
 
             //Impresion desde USB
             counterStats = new Counter(CounterType.UsbPrint);
@@ -162,7 +162,7 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.Kyoce
             counterStats.Mono = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.1347.42.2.1.1.1.7.1.10", this.bx);
             counterStats.Color = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.1347.42.2.1.1.1.8.1.10", this.bx);
 
-            base.Statistic.AddCounter(this.bx, counterStats);
+            Statistic.AddCounter(this.bx, counterStats);
 
             //Impresion a Otros
             counterStats = new Counter(CounterType.OtherPrint);
@@ -181,7 +181,7 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.Kyoce
             counterStats.Mono += SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.1347.42.2.1.1.1.7.1.12", this.bx);
             counterStats.Color += SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.1347.42.2.1.1.1.8.1.12", this.bx);
 
-            base.Statistic.AddCounter(this.bx, counterStats);
+            Statistic.AddCounter(this.bx, counterStats);
         }
 
         /// <summary>

@@ -82,7 +82,7 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.Kyoce
             var counter1 = new Counter(CounterType.Engine);
             // Engine total comes from the OID defined on the base class, not from a model-specific
             // one.
-            counter1.Total = SnmpHelper.GetResponseInt32(base.OidGeneral, Device);
+            counter1.Total = SnmpHelper.GetResponseInt32(OidGeneral, Device);
             Statistic.AddCounter(Device, counter1);
 
             var counter2 = new Counter(CounterType.ScanTotal);

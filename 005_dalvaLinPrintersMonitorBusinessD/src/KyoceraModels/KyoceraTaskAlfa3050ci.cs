@@ -41,9 +41,9 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.Kyoce
             counterStats = new Counter(CounterType.DeviceProtocolPageCount);
             // The general page count comes from the base class OID and is reported as a total
             // only.
-            counterStats.Total = SnmpHelper.GetResponseInt32(this.OidGeneral, this.bx);
+            counterStats.Total = SnmpHelper.GetResponseInt32(OidGeneral, this.bx);
 
-            base.Statistic.AddCounter(this.bx, counterStats);
+            Statistic.AddCounter(this.bx, counterStats);
 
             counterStats = new Counter(CounterType.DeviceProtocolA4Count);
             //Correccion para varios modelos que no oidces para estas impresiones, asignar unas por el total general
@@ -59,7 +59,7 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.Kyoce
                 counterStats.Total = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.1347.43.18.4.1.2.1.1", this.bx);
                 counterStats.Mono = counterStats.Total;
             }
-            base.Statistic.AddCounter(this.bx, counterStats);
+            Statistic.AddCounter(this.bx, counterStats);
 
             counterStats = new Counter(CounterType.DeviceProtocolA3Count);
             // A3 and A5 follow the same Mono + Color sum as A4 but have no fallback, so a model
@@ -68,14 +68,14 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.Kyoce
             counterStats.Color = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.1347.42.3.1.2.1.1.2.3", this.bx);
             counterStats.Color += SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.1347.42.3.1.2.1.1.2.2", this.bx);
             counterStats.Total = counterStats.Mono + counterStats.Color;
-            base.Statistic.AddCounter(this.bx, counterStats);
+            Statistic.AddCounter(this.bx, counterStats);
 
             counterStats = new Counter(CounterType.DeviceProtocolA5Count);
             counterStats.Mono = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.1347.42.3.1.2.1.1.3.1", this.bx);
             counterStats.Color = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.1347.42.3.1.2.1.1.3.3", this.bx);
             counterStats.Color += SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.1347.42.3.1.2.1.1.3.2", this.bx);
             counterStats.Total = counterStats.Mono + counterStats.Color; 
-            base.Statistic.AddCounter(this.bx, counterStats);
+            Statistic.AddCounter(this.bx, counterStats);
 
 
            
@@ -86,7 +86,7 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.Kyoce
             // The ADF originals counter is a single total with no mono or color split.
             counterStats.Total = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.1347.42.3.1.3.1.1.2", this.bx);
 
-            base.Statistic.AddCounter(this.bx, counterStats);
+            Statistic.AddCounter(this.bx, counterStats);
 
             #endregion
 
@@ -98,7 +98,7 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.Kyoce
             // fax-class print row further down, so both can be reported.
             counterStats.Total = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.1347.42.3.1.4.1.1.3", this.bx);
 
-            base.Statistic.AddCounter(this.bx, counterStats);
+            Statistic.AddCounter(this.bx, counterStats);
 
             #endregion
 
@@ -120,7 +120,7 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.Kyoce
                 counterStats.Mono = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.1347.42.2.1.1.1.7.1.1", this.bx);
                 counterStats.Color = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.1347.42.2.1.1.1.8.1.1", this.bx);
 
-                base.Statistic.AddCounter(this.bx, counterStats);
+                Statistic.AddCounter(this.bx, counterStats);
 
 
                 //Impresion Copia
@@ -130,7 +130,7 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.Kyoce
                 counterStats.Mono = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.1347.42.2.1.1.1.7.1.2", this.bx);
                 counterStats.Color = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.1347.42.2.1.1.1.8.1.2", this.bx);
 
-                base.Statistic.AddCounter(this.bx, counterStats);
+                Statistic.AddCounter(this.bx, counterStats);
 
                 //Impresion Impresora
                 counterStats = new Counter(CounterType.PrintJobs);
@@ -139,7 +139,7 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.Kyoce
                 counterStats.Mono = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.1347.42.2.1.1.1.7.1.3", this.bx);
                 counterStats.Color = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.1347.42.2.1.1.1.8.1.3", this.bx);
 
-                base.Statistic.AddCounter(this.bx, counterStats);
+                Statistic.AddCounter(this.bx, counterStats);
 
                 //Impresiones de Ficheros
                 counterStats = new Counter(CounterType.PrintFileJobs);
@@ -148,7 +148,7 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.Kyoce
                 counterStats.Mono = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.1347.42.2.1.1.1.7.1.4", this.bx);
                 counterStats.Color = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.1347.42.2.1.1.1.8.1.4", this.bx);
 
-                base.Statistic.AddCounter(this.bx, counterStats);
+                Statistic.AddCounter(this.bx, counterStats);
 
                 //Impresion Clase Fax
                 counterStats = new Counter(CounterType.Faxjobs);
@@ -157,7 +157,7 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.Kyoce
                 counterStats.Mono = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.1347.42.2.1.1.1.7.1.5", this.bx);
                 counterStats.Color = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.1347.42.2.1.1.1.8.1.5", this.bx);
 
-                base.Statistic.AddCounter(this.bx, counterStats);
+                Statistic.AddCounter(this.bx, counterStats);
 
                 //Impresion a Documento guardado en memoria de masa
                 counterStats = new Counter(CounterType.DmsHddprint_BulkPrint_prints);
@@ -166,7 +166,7 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.Kyoce
                 counterStats.Mono = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.1347.42.2.1.1.1.7.1.6", this.bx);
                 counterStats.Color = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.1347.42.2.1.1.1.8.1.6", this.bx);
 
-                base.Statistic.AddCounter(this.bx, counterStats);
+                Statistic.AddCounter(this.bx, counterStats);
 
                 //Impresion Sobres
                 counterStats = new Counter(CounterType.RideOutEnvelopes);
@@ -175,7 +175,7 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.Kyoce
                 counterStats.Mono = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.1347.42.2.1.1.1.7.1.7", this.bx);
                 counterStats.Color = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.1347.42.2.1.1.1.8.1.7", this.bx);
 
-                base.Statistic.AddCounter(this.bx, counterStats);
+                Statistic.AddCounter(this.bx, counterStats);
 
                 //Impresion a Buzon Personal
                 counterStats = new Counter(CounterType.RideOutJobBox);
@@ -184,7 +184,7 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.Kyoce
                 counterStats.Mono = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.1347.42.2.1.1.1.7.1.8", this.bx);
                 counterStats.Color = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.1347.42.2.1.1.1.8.1.8", this.bx);
 
-                base.Statistic.AddCounter(this.bx, counterStats);
+                Statistic.AddCounter(this.bx, counterStats);
 
                 //Impresion Informe
                 counterStats = new Counter(CounterType.RideOutListPrint);
@@ -193,7 +193,7 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.Kyoce
                 counterStats.Mono = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.1347.42.2.1.1.1.7.1.9", this.bx);
                 counterStats.Color = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.1347.42.2.1.1.1.8.1.9", this.bx);
 
-                base.Statistic.AddCounter(this.bx, counterStats);
+                Statistic.AddCounter(this.bx, counterStats);
 
                 //Impresion desde USB
                 counterStats = new Counter(CounterType.UsbPrint);
@@ -202,7 +202,7 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.Kyoce
                 counterStats.Mono = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.1347.42.2.1.1.1.7.1.10", this.bx);
                 counterStats.Color = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.1347.42.2.1.1.1.8.1.10", this.bx);
 
-                base.Statistic.AddCounter(this.bx, counterStats);
+                Statistic.AddCounter(this.bx, counterStats);
 
 
                 //Impresion a Otros
@@ -221,7 +221,7 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.Kyoce
                 counterStats.Mono += SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.1347.42.2.1.1.1.7.1.12", this.bx);
                 counterStats.Color += SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.1347.42.2.1.1.1.8.1.12", this.bx);
 
-                base.Statistic.AddCounter(this.bx, counterStats);
+                Statistic.AddCounter(this.bx, counterStats);
                 #endregion
             }                 
                

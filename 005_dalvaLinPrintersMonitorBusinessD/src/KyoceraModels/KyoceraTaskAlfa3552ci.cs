@@ -111,48 +111,48 @@ public class KyoceraTaskAlfa3552ci : KyoceraStatistics
         //total impresiones
         Counter counter = new Counter(CounterType.TotalImageImpressionsCounter);
         counter.Total = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.1347.42.2.5.1.1.2.1", this.bx);
-        base.Statistic.AddCounter(this.bx, counter);
+        Statistic.AddCounter(this.bx, counter);
 
         //blanco y negro total
         var blackAndWhitePrints = new Counter(CounterType.BlackAndWhitePrints);
         blackAndWhitePrints.Total = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.1347.42.3.1.3.1.1.3", this.bx);
-        base.Statistic.AddCounter(this.bx, blackAndWhitePrints);
+        Statistic.AddCounter(this.bx, blackAndWhitePrints);
 
         var colorImagePrintCounter = new Counter(CounterType.TotalColorPrintedImages);
         colorImagePrintCounter.Total = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.1347.42.3.1.4.1.1.1", this.bx);
-        base.Statistic.AddCounter(this.bx, colorImagePrintCounter);
+        Statistic.AddCounter(this.bx, colorImagePrintCounter);
 
         counter = new Counter(CounterType.TotalBlackPrintCount);
         // Sum of three readings. For example, 9000 + 1500 + 2000 gives 12500. Two of the three are
         // the same readings used for the black-and-white and colour counters above.
         counter.Total = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.1347.42.3.1.3.1.1.3", this.bx)+ SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.1347.42.3.1.4.1.1.1", this.bx)+ SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.1347.42.3.1.3.1.1.2", this.bx);
-        base.Statistic.AddCounter(this.bx, counter);
+        Statistic.AddCounter(this.bx, counter);
 
 
         counter = new Counter(CounterType.TotalNegroCopy);
         counter.Total = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.1347.42.2.1.1.1.10.1.1", this.bx);
-        base.Statistic.AddCounter(this.bx, counter);
+        Statistic.AddCounter(this.bx, counter);
 
         counter = new Counter(CounterType.TotalImagenesNegroPrint);
         counter.Total = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.1347.42.2.1.1.1.11.1.1", this.bx);
-        base.Statistic.AddCounter(this.bx, counter);
+        Statistic.AddCounter(this.bx, counter);
 
         counter = new Counter(CounterType.TotalColorCopy);
         counter.Total = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.1347.42.2.1.1.1.12.1.1", this.bx);
-        base.Statistic.AddCounter(this.bx, counter);
+        Statistic.AddCounter(this.bx, counter);
 
         counter = new Counter(CounterType.TotalImagenesColorPrint);
         counter.Total = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.1347.42.2.1.1.1.10.1.3", this.bx);
-        base.Statistic.AddCounter(this.bx, counter);
+        Statistic.AddCounter(this.bx, counter);
 
         //Total trabajos negro
         counter = new Counter(CounterType.TotalTrabajosnegrdoCopy);
         counter.Total = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.1347.42.2.1.1.1.11.1.3", this.bx);
-        base.Statistic.AddCounter(this.bx, counter);
+        Statistic.AddCounter(this.bx, counter);
 
         //Total Trabajos color
         counter = new Counter(CounterType.TotalTrabajosColorCopy);
         counter.Total = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.1347.42.2.1.1.1.12.1.3", this.bx);
-        base.Statistic.AddCounter(this.bx, counter);
+        Statistic.AddCounter(this.bx, counter);
     }
 }

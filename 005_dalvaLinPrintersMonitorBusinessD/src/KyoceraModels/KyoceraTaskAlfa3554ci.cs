@@ -116,6 +116,6 @@ public class KyoceraTaskAlfa3554ci : KyoceraStatistics
         //total impresiones
         Counter counter = new Counter(CounterType.TotalImageImpressionsCounter);
         counter.Total = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.1347.42.2.5.1.1.2.1", this.bx);
-        base.Statistic.AddCounter(this.bx, counter);                     
+        Statistic.AddCounter(this.bx, counter);                     
     }
 }

@@ -21,34 +21,34 @@ public class KyoceraTaskalfa3510i : KyoceraStatistics
     {
         //total impresiones
         Counter counter = new Counter(CounterType.TotalPrintedPages);
-        counter.Total = SnmpHelper.GetResponseInt32(base.OidGeneral, this.bx);
-        base.Statistic.AddCounter(this.bx, counter);
+        counter.Total = SnmpHelper.GetResponseInt32(OidGeneral, this.bx);
+        Statistic.AddCounter(this.bx, counter);
 
         //blanco y negro total
         counter = new Counter(CounterType.TotalBlackPrinted);
         // On this mono-only path Total and Mono always hold the same value.
         counter.Total = counter.Mono = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.1347.42.3.1.1.1.1.2", this.bx);
-        base.Statistic.AddCounter(this.bx, counter);
+        Statistic.AddCounter(this.bx, counter);
 
         //copiadas blanco y negro
         counter = new Counter(CounterType.TotalBlackCopied);
         counter.Total = counter.Mono = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.1347.42.3.1.1.1.1.1", this.bx);
-        base.Statistic.AddCounter(this.bx, counter);
+        Statistic.AddCounter(this.bx, counter);
 
         //impresiones blanco y negro
         counter = new Counter(CounterType.TotalBlackPrintJobs);
         counter.Total = counter.Mono = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.1347.42.3.1.1.1.1.4", this.bx);
-        base.Statistic.AddCounter(this.bx, counter);
+        Statistic.AddCounter(this.bx, counter);
 
         counter = new Counter(CounterType.TotalDuplexPages);
         counter.Total = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.1347.42.3.1.3.1.1.2", this.bx);
         counter.Mono = counter.Total;
-        base.Statistic.AddCounter(this.bx, counter);
+        Statistic.AddCounter(this.bx, counter);
 
         counter = new Counter(CounterType.TotalDuplexJobTransactions);
         counter.Total = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.1347.42.3.1.4.1.1.3", this.bx);
         counter.Mono = counter.Total;
-        base.Statistic.AddCounter(this.bx, counter);
+        Statistic.AddCounter(this.bx, counter);
 
         counter = new Counter(CounterType.TotalColorPrintedImages);
         counter.Total = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.1347.42.3.1.4.1.1.4", this.bx);
@@ -56,13 +56,13 @@ public class KyoceraTaskalfa3510i : KyoceraStatistics
         // is then set to the same sum.
         counter.Total += SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.1347.42.3.1.4.1.1.1", this.bx);
         counter.Mono = counter.Total;
-        base.Statistic.AddCounter(this.bx, counter);
+        Statistic.AddCounter(this.bx, counter);
 
         // paginas impresas totales
         counter = new Counter(CounterType.TotalImageImpressionsCounter);
         counter.Total = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.1347.42.2.5.1.1.2.1", this.bx);
         counter.Mono = counter.Total;
-        base.Statistic.AddCounter(this.bx, counter);
+        Statistic.AddCounter(this.bx, counter);
 
         // The 6.1 table has two layouts. If index 11 answers with a number, the longer layout is
         // assumed and indexes 1 to 12 are read in it. Otherwise the shorter layout is used, where
@@ -72,55 +72,55 @@ public class KyoceraTaskalfa3510i : KyoceraStatistics
             counter = new Counter(CounterType.TotalImpresionesCopied);
             counter.Total = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.1347.42.2.1.1.1.6.1.1", this.bx);
             counter.Mono = counter.Total;
-            base.Statistic.AddCounter(this.bx, counter);
+            Statistic.AddCounter(this.bx, counter);
             counter = new Counter(CounterType.TotalImages);
             counter.Total = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.1347.42.2.1.1.1.6.1.2", this.bx);
             counter.Mono = counter.Total;
             counter = new Counter(CounterType.TotalFaxImpressions);
             counter.Total = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.1347.42.2.1.1.1.6.1.3", this.bx);
             counter.Mono = counter.Total;
-            base.Statistic.AddCounter(this.bx, counter);
+            Statistic.AddCounter(this.bx, counter);
 
             counter = new Counter(CounterType.TotalPrintJobs);
             counter.Total = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.1347.42.2.1.1.1.6.1.4", this.bx);
             counter.Mono = counter.Total;
-            base.Statistic.AddCounter(this.bx, counter);
+            Statistic.AddCounter(this.bx, counter);
 
             counter = new Counter(CounterType.TotalDriverPrints);
             counter.Total = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.1347.42.2.1.1.1.6.1.5", this.bx);
             counter.Mono = counter.Total;
-            base.Statistic.AddCounter(this.bx, counter);
+            Statistic.AddCounter(this.bx, counter);
 
             counter = new Counter(CounterType.TotalCopyJobs);
             counter.Total = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.1347.42.2.1.1.1.6.1.6", this.bx);
             counter.Mono = counter.Total;
-            base.Statistic.AddCounter(this.bx, counter);
+            Statistic.AddCounter(this.bx, counter);
 
             counter = new Counter(CounterType.TotalFaxJobs);
             counter.Total = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.1347.42.2.1.1.1.6.1.7", this.bx);
             counter.Mono = counter.Total;
-            base.Statistic.AddCounter(this.bx, counter);
+            Statistic.AddCounter(this.bx, counter);
 
             counter = new Counter(CounterType.TotalDocsScanned);
             counter.Total = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.1347.42.2.1.1.1.6.1.8", this.bx);
             counter.Mono = counter.Total;
-            base.Statistic.AddCounter(this.bx, counter);
+            Statistic.AddCounter(this.bx, counter);
 
             counter = new Counter(CounterType.TotalBlackFrames);
             counter.Total = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.1347.42.2.1.1.1.6.1.9", this.bx);
             counter.Mono = counter.Total;
-            base.Statistic.AddCounter(this.bx, counter);
+            Statistic.AddCounter(this.bx, counter);
 
             counter = new Counter(CounterType.TotalSimplexImpressions);
             counter.Total = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.1347.42.2.1.1.1.6.1.10", this.bx);
             counter.Mono = counter.Total;
-            base.Statistic.AddCounter(this.bx, counter);
+            Statistic.AddCounter(this.bx, counter);
 
             counter = new Counter(CounterType.TotalOneSidedImages);
             counter.Total = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.1347.42.2.1.1.1.6.1.11", this.bx);
             counter.Total += SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.1347.42.2.1.1.1.6.1.12", this.bx);
             counter.Mono = counter.Total;
-            base.Statistic.AddCounter(this.bx, counter);
+            Statistic.AddCounter(this.bx, counter);
 
             // This return keeps the shorter-layout block below from adding the same counter types
             // a second time with values read from other indexes.
@@ -133,27 +133,27 @@ public class KyoceraTaskalfa3510i : KyoceraStatistics
         counter = new Counter(CounterType.TotalFaxImpressions);
         counter.Total = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.1347.42.2.1.1.1.6.1.1", this.bx);
         counter.Mono = counter.Total;
-        base.Statistic.AddCounter(this.bx, counter);
+        Statistic.AddCounter(this.bx, counter);
 
         counter = new Counter(CounterType.TotalPrintJobs);
         counter.Total = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.1347.42.2.1.1.1.6.1.2", this.bx);
         counter.Mono = counter.Total;
-        base.Statistic.AddCounter(this.bx, counter);
+        Statistic.AddCounter(this.bx, counter);
 
         counter = new Counter(CounterType.TotalDriverPrints);
         counter.Total = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.1347.42.2.1.1.1.6.1.3", this.bx);
         counter.Mono = counter.Total;
-        base.Statistic.AddCounter(this.bx, counter);
+        Statistic.AddCounter(this.bx, counter);
 
         counter = new Counter(CounterType.TotalCopyJobs);
         counter.Total = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.1347.42.2.1.1.1.6.1.4", this.bx);
         counter.Mono = counter.Total;
-        base.Statistic.AddCounter(this.bx, counter);
+        Statistic.AddCounter(this.bx, counter);
 
         counter = new Counter(CounterType.TotalDocsScanned);
         counter.Total = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.1347.42.2.1.1.1.6.1.5", this.bx);
         counter.Mono = counter.Total;
-        base.Statistic.AddCounter(this.bx, counter);
+        Statistic.AddCounter(this.bx, counter);
 
         counter = new Counter(CounterType.TotalBlackFrames);
         counter.Total = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.1347.42.2.1.1.1.6.1.6", this.bx);
@@ -162,7 +162,7 @@ public class KyoceraTaskalfa3510i : KyoceraStatistics
         counter = new Counter(CounterType.TotalSimplexImpressions);
         counter.Total = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.1347.42.2.1.1.1.6.1.7", this.bx);
         counter.Mono = counter.Total;
-        base.Statistic.AddCounter(this.bx, counter);
+        Statistic.AddCounter(this.bx, counter);
 
         // In the shorter layout the one-sided total is index 8 plus index 9. For example, 1200 and
         // 300 give 1500. In the longer layout the same sum uses indexes 11 and 12.
@@ -170,7 +170,7 @@ public class KyoceraTaskalfa3510i : KyoceraStatistics
         counter.Total = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.1347.42.2.1.1.1.6.1.8", this.bx);
         counter.Total += SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.1347.42.2.1.1.1.6.1.9", this.bx);
         counter.Mono = counter.Total;
-        base.Statistic.AddCounter(this.bx, counter);
+        Statistic.AddCounter(this.bx, counter);
     }
     /// <summary>
     /// Keeps the base supply list and fills in part numbers only where the base left them empty.

@@ -66,11 +66,11 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.Okida
 		public override void LoadCountersList()
 		{
 			Counter cunt = new Counter(CounterType.TotalPages);
-			cunt.Total = SnmpHelper.GetResponseInt32(this.OidGeneral, bx);
+			cunt.Total = SnmpHelper.GetResponseInt32(OidGeneral, bx);
 			Statistic.AddCounter(bx, cunt);
 
 			Counter jointPagesPrinted = new Counter(CounterType.TotalImpressoes);
-			jointPagesPrinted.Total = SnmpHelper.GetResponseInt32(this.OidGeneral, bx);
+			jointPagesPrinted.Total = SnmpHelper.GetResponseInt32(OidGeneral, bx);
 			jointPagesPrinted.Mono = jointPagesPrinted.Total;
 			Statistic.AddCounter(bx, jointPagesPrinted);
 

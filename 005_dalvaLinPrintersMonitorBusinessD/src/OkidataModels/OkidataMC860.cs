@@ -35,7 +35,7 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.Okida
         public override void LoadCountersList()
         {
             Counter counter = new Counter(CounterType.COLOR_AND_MONO_COPY);
-            counter.Total = SnmpHelper.GetResponseInt32(this.OidGeneral, printerDevice);
+            counter.Total = SnmpHelper.GetResponseInt32(OidGeneral, printerDevice);
             Statistic.AddCounter(printerDevice, counter);
 
             counter = new Counter(CounterType.COLOR_MONO_COLOR_LOCAL);

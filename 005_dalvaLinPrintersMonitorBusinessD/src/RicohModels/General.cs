@@ -18,7 +18,7 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.Ricoh
         public override void LoadCountersList()
         {
             var counter = new Counter(CounterType.CounterMachineTotal);
-            counter.Total = SnmpHelper.GetResponseInt32(this.OidGeneral, this.PrinterDevice);
+            counter.Total = SnmpHelper.GetResponseInt32(OidGeneral, this.PrinterDevice);
             if (!this.PrinterDevice.IsColor)
                 counter.Mono = counter.Total;
             this.Statistic.AddCounter(this.PrinterDevice, counter);

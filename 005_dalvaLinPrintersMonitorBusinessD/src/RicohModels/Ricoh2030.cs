@@ -18,7 +18,7 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.Ricoh
             // Each counter reads its Total and Mono from separate OIDs and works out Color as the
             // difference. A failed Mono read makes Color equal the whole Total.
             var counter = new Counter(CounterType.CounterMachineTotal);
-            counter.Total = SnmpHelper.GetResponseInt32(this.OidGeneral, this.PrinterDevice);
+            counter.Total = SnmpHelper.GetResponseInt32(OidGeneral, this.PrinterDevice);
             counter.Mono = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.367.3.2.1.2.19.5.1.9.14", this.PrinterDevice);
             counter.Color = counter.Total - counter.Mono;
             this.Statistic.AddCounter(this.PrinterDevice, counter);

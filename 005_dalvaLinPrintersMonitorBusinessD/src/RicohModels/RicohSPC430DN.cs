@@ -61,7 +61,7 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.Ricoh
 
             Counter cPageCounter = new Counter(CounterType.Life);
             // Life counter, read from the OID kept by the base class.
-            cPageCounter.Total = SnmpHelper.GetResponseInt32(this.OidGeneral, this.printerDeviceTemp);
+            cPageCounter.Total = SnmpHelper.GetResponseInt32(OidGeneral, this.printerDeviceTemp);
             Statistic.AddCounter(printerDeviceTemp, cPageCounter);
 
             #endregion
@@ -103,7 +103,7 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.Ricoh
             // Descriptions are read by appending 1, 2, 3 and so on to the base OID until a read
             // fails or comes back empty. That index is also used for the colorant, type and unit
             // tables below.
-            string OidStrDevice = this.OidDescriptionInitial;
+            string OidStrDevice = OidDescriptionInitial;
             int oidComplement = 1;
             string tonerObservation;
             Supply supply;

@@ -20,7 +20,7 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.RisoM
             // Reads the machine-wide total from the base class's general OID. Only Total is set,
             // so Mono and Color keep their default values.
             var counter = new Counter(CounterType.CounterMachineTotal);
-            counter.Total = SnmpHelper.GetResponseInt32(this.OidGeneral, this.PrinterDevice);
+            counter.Total = SnmpHelper.GetResponseInt32(OidGeneral, this.PrinterDevice);
             this.Statistic.AddCounter(this.PrinterDevice, counter);
 
             // Mono and Color each add two readings from the same table, one whose index before the

@@ -44,7 +44,7 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.RisoM
         {
             // Counter 20
             Counter counter20 = new Counter(CounterType.CounterMachineTotal);
-            counter20.Total = SnmpHelper.GetResponseInt32(this.OidGeneral, this.PrinterDevice);
+            counter20.Total = SnmpHelper.GetResponseInt32(OidGeneral, this.PrinterDevice);
             this.Statistic.AddCounter(this.PrinterDevice, counter20);
 
             // Counter 1000

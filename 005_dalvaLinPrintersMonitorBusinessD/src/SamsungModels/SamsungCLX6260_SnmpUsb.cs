@@ -113,7 +113,7 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.Samsu
         {
             try
             {
-                return SnmpHelper.GetResponse(this.OidDescriptionInitial + indexOid, bx).ToString().Remove(0, countRemove).Remove(8, 21);
+                return SnmpHelper.GetResponse(OidDescriptionInitial + indexOid, bx).ToString().Remove(0, countRemove).Remove(8, 21);
             }
             catch
             { return string.Empty; }

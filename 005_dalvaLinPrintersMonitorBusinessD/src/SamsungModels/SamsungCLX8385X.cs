@@ -32,7 +32,7 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.Samsu
 
             counter = new Counter(CounterType.PrinterEngine)
             {
-                Total = SnmpHelper.GetResponseInt32(this.OidGeneral, bx)
+                Total = SnmpHelper.GetResponseInt32(OidGeneral, bx)
             };
 
             Statistic.AddCounter(bx, counter);

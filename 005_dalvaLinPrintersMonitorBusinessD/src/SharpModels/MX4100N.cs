@@ -27,19 +27,19 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.Sharp
         {
             Counter counter = new Counter(CounterType.Coverage);
             // The Coverage total comes from an OID defined on the base class, not one listed here.
-            counter.Total = SnmpHelper.GetResponseInt32(base.OidGeneral, this.bx);
-            base.Statistic.AddCounter(this.bx, counter);
+            counter.Total = SnmpHelper.GetResponseInt32(OidGeneral, this.bx);
+            Statistic.AddCounter(this.bx, counter);
 
             Counter counterImpGeral = new Counter(CounterType.Printed);
             counterImpGeral.Mono = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.2385.1.1.19.2.1.3.1.4.61", this.bx);
             counterImpGeral.Color = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.2385.1.1.19.2.1.3.1.4.63", this.bx);
             // Total is derived, not read: for example Mono 1200 and Color 300 give Total 1500.
             counterImpGeral.Total = counterImpGeral.Mono + counterImpGeral.Color;
-            base.Statistic.AddCounter(this.bx, counterImpGeral);
+            Statistic.AddCounter(this.bx, counterImpGeral);
 
             Counter counterImpAll = new Counter(CounterType.A3);
             counterImpAll.Total = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.2385.1.1.19.2.1.3.1.4.75", this.bx);
-            base.Statistic.AddCounter(this.bx, counterImpAll);
+            Statistic.AddCounter(this.bx, counterImpAll);
 
             Counter counterImpA3 = new Counter(CounterType.PaperSize);
             counterImpA3.Mono = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.2385.1.1.19.2.1.3.4.4.61", this.bx);
@@ -50,11 +50,11 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.Sharp
             counterImpA3.Color = counterImpA3.Color + SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.2385.1.1.19.2.1.3.4.4.80", this.bx);
             // Total again is the sum of the mono part and the three colour parts.
             counterImpA3.Total = counterImpA3.Mono + counterImpA3.Color;
-            base.Statistic.AddCounter(this.bx, counterImpA3);
+            Statistic.AddCounter(this.bx, counterImpA3);
 
             Counter counterImpLegal = new Counter(CounterType.Printed2Sided);
             counterImpLegal.Total = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.2385.1.1.19.2.1.3.10.4.61", this.bx);
-            base.Statistic.AddCounter(this.bx, counterImpLegal);
+            Statistic.AddCounter(this.bx, counterImpLegal);
 
             Counter counterCopiaPB = new Counter(CounterType.Printed2SidedMono);
             // Here Total is read from its own OID instead of summed, so it need not equal Mono
@@ -62,19 +62,19 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.Sharp
             counterCopiaPB.Total = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.2385.1.1.19.2.1.3.10.4.50", this.bx);
             counterCopiaPB.Mono = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.2385.1.1.19.2.1.3.10.4.51", this.bx);
             counterCopiaPB.Color = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.2385.1.1.19.2.1.3.10.4.53", this.bx);
-            base.Statistic.AddCounter(this.bx, counterCopiaPB);
+            Statistic.AddCounter(this.bx, counterCopiaPB);
 
             Counter counterCopiaCor = new Counter(CounterType.Scan);
             counterCopiaCor.Mono = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.2385.1.1.19.2.1.3.12.4.51", this.bx);
             counterCopiaCor.Color = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.2385.1.1.19.2.1.3.12.4.53", this.bx);
             counterCopiaCor.Total = counterCopiaCor.Mono + counterCopiaCor.Color;
-            base.Statistic.AddCounter(this.bx, counterCopiaCor);
+            Statistic.AddCounter(this.bx, counterCopiaCor);
 
             Counter counterCopiaImp = new Counter(CounterType.ScanMultipleDuplex);
             counterCopiaImp.Mono = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.2385.1.1.19.2.1.3.5.5.61", this.bx);
             counterCopiaImp.Color = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.2385.1.1.19.2.1.3.5.5.63", this.bx);
             counterCopiaImp.Total = counterCopiaImp.Mono + counterCopiaImp.Color;
-            base.Statistic.AddCounter(this.bx, counterCopiaImp);
+            Statistic.AddCounter(this.bx, counterCopiaImp);
         }
 
         public override void LoadSuppliesList()

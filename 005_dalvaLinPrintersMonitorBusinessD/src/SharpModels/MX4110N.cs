@@ -30,7 +30,7 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.Sharp
             counter.Mono = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.2385.1.1.19.2.1.3.5.4.61", this.bx);
             counter.Color = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.2385.1.1.19.2.1.3.5.4.63", this.bx);
             counter.Total = counter.Mono + counter.Color;
-            base.Statistic.AddCounter(this.bx, counter);
+            Statistic.AddCounter(this.bx, counter);
         }
     }
 }

@@ -80,7 +80,7 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.Sharp
             sup.MaxCapacity = -2;
             sup.Level = sup.StatusRemain;
             sup.Type = SupplyType.WasteReceptacle;
-            base.Statistic.AddSupply(this.bx, sup);
+            Statistic.AddSupply(this.bx, sup);
 
             sup = new Supply();
             sup.Description = SnmpHelper.GetResponse(".1.3.6.1.2.1.43.11.1.1.6.1.7", this.bx).ToString();
@@ -91,7 +91,7 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.Sharp
             sup.Level = sup.StatusRemain;
             sup.ColorantValue = "cyan";
             sup.Type = SupplyType.TonerCartridge;
-            base.Statistic.AddSupply(this.bx, sup);
+            Statistic.AddSupply(this.bx, sup);
 
             sup = new Supply();
             sup.Description = SnmpHelper.GetResponse(".1.3.6.1.2.1.43.11.1.1.6.1.8", this.bx).ToString();
@@ -100,7 +100,7 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.Sharp
             sup.Level = sup.StatusRemain;
             sup.ColorantValue = "magenta";
             sup.Type = SupplyType.TonerCartridge;
-            base.Statistic.AddSupply(this.bx, sup);
+            Statistic.AddSupply(this.bx, sup);
 
             sup = new Supply();
             sup.Description = SnmpHelper.GetResponse(".1.3.6.1.2.1.43.11.1.1.6.1.9", this.bx).ToString();
@@ -109,7 +109,7 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.Sharp
             sup.Level = sup.StatusRemain;
             sup.ColorantValue = "yellow";
             sup.Type = SupplyType.TonerCartridge;
-            base.Statistic.AddSupply(this.bx, sup);
+            Statistic.AddSupply(this.bx, sup);
 
             sup = new Supply();
             sup.Description = SnmpHelper.GetResponse(".1.3.6.1.2.1.43.11.1.1.6.1.10", this.bx).ToString();
@@ -118,7 +118,7 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.Sharp
             sup.Level = sup.StatusRemain;
             sup.ColorantValue = "black";
             sup.Type = SupplyType.TonerCartridge;
-            base.Statistic.AddSupply(this.bx, sup);
+            Statistic.AddSupply(this.bx, sup);
 
             sup = new Supply();
             sup.Description = SnmpHelper.GetResponse(".1.3.6.1.2.1.43.11.1.1.6.1.16", this.bx).ToString();
@@ -128,7 +128,7 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.Sharp
             // Non-colour parts use the literal "NoApply" as ColorantValue.
             sup.ColorantValue = "NoApply";
             sup.Type = SupplyType.FeedRoller;
-            base.Statistic.AddSupply(this.bx, sup);
+            Statistic.AddSupply(this.bx, sup);
 
             sup = new Supply();
             sup.Description = SnmpHelper.GetResponse(".1.3.6.1.2.1.43.11.1.1.6.1.17", this.bx).ToString();
@@ -137,7 +137,7 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.Sharp
             sup.Level = sup.StatusRemain;
             sup.ColorantValue = "NoApply";
             sup.Type = SupplyType.FeedRoller;
-            base.Statistic.AddSupply(this.bx, sup);
+            Statistic.AddSupply(this.bx, sup);
 
             sup = new Supply();
             sup.Description = SnmpHelper.GetResponse(".1.3.6.1.2.1.43.11.1.1.6.1.18", this.bx).ToString();
@@ -146,7 +146,7 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.Sharp
             sup.Level = sup.StatusRemain;
             sup.ColorantValue = "NoApply";
             sup.Type = SupplyType.PickupRoller;
-            base.Statistic.AddSupply(this.bx, sup);
+            Statistic.AddSupply(this.bx, sup);
 
             sup = new Supply();
             // Rows 19 and 23 are both typed TransferUnit, so two supplies of that type are
@@ -157,7 +157,7 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.Sharp
             sup.Level = sup.StatusRemain;
             sup.ColorantValue = "NoApply";
             sup.Type = SupplyType.TransferUnit;
-            base.Statistic.AddSupply(this.bx, sup);
+            Statistic.AddSupply(this.bx, sup);
 
             sup = new Supply();
             sup.Description = SnmpHelper.GetResponse(".1.3.6.1.2.1.43.11.1.1.6.1.20", this.bx).ToString();
@@ -166,7 +166,7 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.Sharp
             sup.Level = sup.StatusRemain;
             sup.ColorantValue = "NoApply";
             sup.Type = SupplyType.FuserCleaningPad;
-            base.Statistic.AddSupply(this.bx, sup);
+            Statistic.AddSupply(this.bx, sup);
 
             sup = new Supply();
             sup.Description = SnmpHelper.GetResponse(".1.3.6.1.2.1.43.11.1.1.6.1.22", this.bx).ToString();
@@ -175,7 +175,7 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.Sharp
             sup.Level = sup.StatusRemain;
             sup.ColorantValue = "NoApply";
             sup.Type = SupplyType.DrumCartridge;
-            base.Statistic.AddSupply(this.bx, sup);
+            Statistic.AddSupply(this.bx, sup);
 
             sup = new Supply();
             sup.Description = SnmpHelper.GetResponse(".1.3.6.1.2.1.43.11.1.1.6.1.23", this.bx).ToString();
@@ -184,7 +184,7 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.Sharp
             sup.Level = sup.StatusRemain;
             sup.ColorantValue = "NoApply";
             sup.Type = SupplyType.TransferUnit;
-            base.Statistic.AddSupply(this.bx, sup);
+            Statistic.AddSupply(this.bx, sup);
 
             sup = new Supply();
             sup.Description = SnmpHelper.GetResponse(".1.3.6.1.2.1.43.11.1.1.6.1.24", this.bx).ToString();
@@ -193,7 +193,7 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.Sharp
             sup.Level = sup.StatusRemain;
             sup.ColorantValue = "NoApply";
             sup.Type = SupplyType.Cartridge;
-            base.Statistic.AddSupply(this.bx, sup);
+            Statistic.AddSupply(this.bx, sup);
 
             sup = new Supply();
             // Rows 25 to 28 are drum units, one per colour, in the same cyan, magenta, yellow,
@@ -204,7 +204,7 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.Sharp
             sup.Level = sup.StatusRemain;
             sup.ColorantValue = "cyan";
             sup.Type = SupplyType.DrumUnit;
-            base.Statistic.AddSupply(this.bx, sup);
+            Statistic.AddSupply(this.bx, sup);
 
             sup = new Supply();
             sup.Description = SnmpHelper.GetResponse(".1.3.6.1.2.1.43.11.1.1.6.1.26", this.bx).ToString();
@@ -213,7 +213,7 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.Sharp
             sup.Level = sup.StatusRemain;
             sup.ColorantValue = "magenta";
             sup.Type = SupplyType.DrumUnit;
-            base.Statistic.AddSupply(this.bx, sup);
+            Statistic.AddSupply(this.bx, sup);
 
             sup = new Supply();
             sup.Description = SnmpHelper.GetResponse(".1.3.6.1.2.1.43.11.1.1.6.1.27", this.bx).ToString();
@@ -222,7 +222,7 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.Sharp
             sup.Level = sup.StatusRemain;
             sup.ColorantValue = "yellow";
             sup.Type = SupplyType.DrumUnit;
-            base.Statistic.AddSupply(this.bx, sup);
+            Statistic.AddSupply(this.bx, sup);
 
             sup = new Supply();
             sup.Description = SnmpHelper.GetResponse(".1.3.6.1.2.1.43.11.1.1.6.1.28", this.bx).ToString();
@@ -231,7 +231,7 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.Sharp
             sup.Level = sup.StatusRemain;
             sup.ColorantValue = "black";
             sup.Type = SupplyType.DrumUnit;
-            base.Statistic.AddSupply(this.bx, sup);
+            Statistic.AddSupply(this.bx, sup);
         }
 
         public override void LoadCountersList()

@@ -24,7 +24,7 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.Xerox
         /// </summary>
         public override string GetFirmwareVersion()
         {
-            string firmwareVersion = SnmpHelper.GetResponse(this.OidModel, this.PrinterDevice).ToString();
+            string firmwareVersion = SnmpHelper.GetResponse(OidModel, this.PrinterDevice).ToString();
             return firmwareVersion.Replace("Xerox 4112 EPS ", "");
         }
 

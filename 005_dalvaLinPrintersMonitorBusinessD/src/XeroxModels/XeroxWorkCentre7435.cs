@@ -56,7 +56,7 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.Xerox
             var totalImpressionsCounter = new Counter(CounterType.General);
             // Mono is taken from Total here and then overwritten on the next line by the device's
             // own mono reading.
-            totalImpressionsCounter.Total = SnmpHelper.GetResponseInt32(this.OidGeneral, PrinterManagement);
+            totalImpressionsCounter.Total = SnmpHelper.GetResponseInt32(OidGeneral, PrinterManagement);
             totalImpressionsCounter.Mono = totalImpressionsCounter.Total;
             totalImpressionsCounter.Mono = SnmpHelper.GetResponseInt32($".1.3.6.1.4.1.253.8.53.13.2.1.6.{unitGeneralIndex}.20.34", PrinterManagement);
             totalImpressionsCounter.Color = SnmpHelper.GetResponseInt32($".1.3.6.1.4.1.253.8.53.13.2.1.6.{unitGeneralIndex}.20.33", PrinterManagement);

@@ -42,7 +42,7 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.Canon
             // meter table.
             var mainCounter = new Counter(CounterType.PageCount)
             {
-                Total = SnmpHelper.GetResponseInt32(base.OidGeneral, bx)
+                Total = SnmpHelper.GetResponseInt32(OidGeneral, bx)
             };
 
             this.Statistic.AddCounter(bx, mainCounter);

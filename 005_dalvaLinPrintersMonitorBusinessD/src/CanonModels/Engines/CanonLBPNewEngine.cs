@@ -41,7 +41,7 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.Canon
 
             var mainCounter = new Counter(CounterType.PageCount)
             {
-                Total = SnmpHelper.GetResponseInt32(base.OidGeneral, bx)
+                Total = SnmpHelper.GetResponseInt32(OidGeneral, bx)
             };
 
             this.Statistic.AddCounter(bx, mainCounter);

@@ -68,7 +68,7 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.Canon
             // The SNMP total is recorded before the web request, so it is already stored even if
             // the XML step fails.
             Counter totalCounter = new Counter(CounterType.PageCount);
-            totalCounter.Total = SnmpHelper.GetResponseInt32(base.OidGeneral, bx);
+            totalCounter.Total = SnmpHelper.GetResponseInt32(OidGeneral, bx);
             totalCounter.Color = 0;
             totalCounter.Mono = 0;
 

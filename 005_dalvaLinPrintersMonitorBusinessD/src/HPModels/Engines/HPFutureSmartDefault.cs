@@ -56,7 +56,7 @@ public class HPFutureSmartDefault : HPStatistics
     {
 
         var counter = new Counter(CounterType.PrinterLifeCount);
-        counter.Total = SnmpHelper.GetResponseInt32(this.OidGeneral, this.printerDevice);
+        counter.Total = SnmpHelper.GetResponseInt32(OidGeneral, this.printerDevice);
 
         Statistic.AddCounter(this.printerDevice, counter);
 

@@ -129,7 +129,7 @@ public class HPPlotterEngine : HPStatistics
         Statistic.AddCounter(this.printerDevice, counterAm2);
 
         var counterLife = new Counter(CounterType.PrinterLifeCount);
-        counterLife.Total = SnmpHelper.GetResponseInt32(this.OidGeneral, this.printerDevice);
+        counterLife.Total = SnmpHelper.GetResponseInt32(OidGeneral, this.printerDevice);
         // When the life counter reads zero or less, the printed area stands in for it, so a life
         // count is always recorded.
         if (counterLife.Total > 0)

@@ -61,7 +61,7 @@ public class HPPlotterXmlEngine : HPStatistics
             var counterLife = new Counter(CounterType.PrinterLifeCount);
             // As in the SNMP plotter engine, printed area stands in for the life count when the
             // device reports zero or less.
-            counterLife.Total = SnmpHelper.GetResponseInt32(this.OidGeneral, this.printerDevice);
+            counterLife.Total = SnmpHelper.GetResponseInt32(OidGeneral, this.printerDevice);
             if (counterLife.Total > 0)
             {
                 Statistic.AddCounter(this.printerDevice, counterLife);

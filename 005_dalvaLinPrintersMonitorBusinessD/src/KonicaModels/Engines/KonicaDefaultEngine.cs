@@ -31,7 +31,7 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.Konic
             Counter countCopyPaper = new(CounterType.HorizontalTransmissionTotal);
             // The general horizontal-transmission total comes from OidGeneral on the base class
             // rather than a literal OID.
-            countCopyPaper.Total = SnmpHelper.GetResponseInt32(this.OidGeneral, bx);
+            countCopyPaper.Total = SnmpHelper.GetResponseInt32(OidGeneral, bx);
             this.Statistic.AddCounter(bx, countCopyPaper);
 
             Counter countCopyA4 = new(CounterType.CopyA4);

@@ -23,7 +23,7 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.Konic
 
             Counter countCopyPaper = new(CounterType.HorizontalTransmissionTotal);
             // A chained assignment sets Mono and Total to the same reading.
-            countCopyPaper.Mono = countCopyPaper.Total = SnmpHelper.GetResponseInt32(this.OidGeneral, bx);
+            countCopyPaper.Mono = countCopyPaper.Total = SnmpHelper.GetResponseInt32(OidGeneral, bx);
             this.Statistic.AddCounter(bx, countCopyPaper);
 
             Counter countCopyA4 = new(CounterType.CopyBlackWhite);

@@ -30,7 +30,49 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics
         public PrinterDevice PrinterDevice
         {
             get { return bx; }
+            protected set { bx = value; }
         }
+
+        // The model classes read and set the device under the names below; each is the field bx.
+        protected PrinterDevice printerDevice { get { return bx; } set { bx = value; } }
+        protected PrinterDevice _printerDevice { get { return bx; } set { bx = value; } }
+        protected PrinterDevice Device { get { return bx; } set { bx = value; } }
+        protected PrinterDevice printer { get { return bx; } set { bx = value; } }
+        protected PrinterDevice device { get { return bx; } set { bx = value; } }
+        protected PrinterDevice Printer { get { return bx; } set { bx = value; } }
+        protected PrinterDevice _device { get { return bx; } set { bx = value; } }
+        protected PrinterDevice Bx { get { return bx; } set { bx = value; } }
+        protected PrinterDevice printerDevice_ { get { return bx; } set { bx = value; } }
+        protected PrinterDevice _Printerdevice { get { return bx; } set { bx = value; } }
+        protected PrinterDevice pd { get { return bx; } set { bx = value; } }
+        protected PrinterDevice MyPrinter { get { return bx; } set { bx = value; } }
+        protected PrinterDevice p { get { return bx; } set { bx = value; } }
+        protected PrinterDevice printerDeviceBusiness { get { return bx; } set { bx = value; } }
+        protected PrinterDevice _deviceData { get { return bx; } set { bx = value; } }
+        protected PrinterDevice tormeTroerDevice { get { return bx; } set { bx = value; } }
+        protected PrinterDevice _mPrinterDevice { get { return bx; } set { bx = value; } }
+        protected PrinterDevice __Data { get { return bx; } set { bx = value; } }
+        protected PrinterDevice localPrinterDevice { get { return bx; } set { bx = value; } }
+        protected PrinterDevice staticsPrinter { get { return bx; } set { bx = value; } }
+        protected PrinterDevice printDv { get { return bx; } set { bx = value; } }
+        protected PrinterDevice mDevice { get { return bx; } set { bx = value; } }
+        protected PrinterDevice PD { get { return bx; } set { bx = value; } }
+        protected PrinterDevice _PrinterDevice { get { return bx; } set { bx = value; } }
+        protected PrinterDevice printerdevice { get { return bx; } set { bx = value; } }
+        protected PrinterDevice BaseDevice { get { return bx; } set { bx = value; } }
+        protected PrinterDevice DevicePrinter { get { return bx; } set { bx = value; } }
+        protected PrinterDevice PrinterManagement { get { return bx; } set { bx = value; } }
+        protected PrinterDevice m_printerDevice { get { return bx; } set { bx = value; } }
+        protected PrinterDevice lcTemp { get { return bx; } set { bx = value; } }
+        protected PrinterDevice ptDevice { get { return bx; } set { bx = value; } }
+        protected PrinterDevice Bu { get { return bx; } set { bx = value; } }
+        protected PrinterDevice printerDeviceTemp { get { return bx; } set { bx = value; } }
+        protected PrinterDevice PrinterInfo { get { return bx; } set { bx = value; } }
+        protected PrinterDevice collectedOids { get { return bx; } set { bx = value; } }
+        protected PrinterDevice BasePrinterDevice { get { return bx; } set { bx = value; } }
+        protected PrinterDevice _thisDevice { get { return bx; } set { bx = value; } }
+        protected PrinterDevice Base { get { return bx; } set { bx = value; } }
+        protected PrinterDevice printer_device { get { return bx; } set { bx = value; } }
 
         public static Statistic GetInstance(PrinterDevice printerDevice, PrinterCustomFeatures customFeatures = null, bool enablePingTest = true)
         {
