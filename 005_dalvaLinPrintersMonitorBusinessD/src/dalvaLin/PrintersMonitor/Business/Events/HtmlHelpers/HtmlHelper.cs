@@ -17,9 +17,9 @@ namespace dalvaLin.PrintersMonitor.Business.Events.HtmlHelpers
     /// searched, so "Vida restante" and "vidarestante" find the same place.
     ///
     /// GetValueAtRigthOf searches the cleared text; GetValueAtRigthOfLastIndex and CountOccurrencys
-    /// search Content as it is, so they can still read tag attributes such as width="80" or
-    /// bgcolor="#000000". After a successful search ValueBuffer holds the first run of digits
-    /// found after the label.
+    /// search Content as it is (ignoring case), so they can still read tag attributes such as
+    /// width="80" or bgcolor="#000000", and their labels are used as written. After a successful
+    /// search ValueBuffer holds the first run of digits found after the label.
     /// </summary>
     public class HtmlHelper
     {
@@ -125,7 +125,7 @@ namespace dalvaLin.PrintersMonitor.Business.Events.HtmlHelpers
         public bool GetValueAtRigthOfLastIndex(string value)
         {
             string text = (Content ?? string.Empty).ToLowerInvariant();
-            string label = Compact(value);
+            string label = value.ToLowerInvariant();
             int index = text.LastIndexOf(label, StringComparison.Ordinal);
             if (index < 0)
             {

@@ -1,0 +1,100 @@
+using dalvaLin.Monitor.Business;
+using dalvaLin.PrinterDataCollector.Domain.Commons;
+using dalvaLin.PrinterDataCollector.Domain.Features.SnmpEntries;
+using dalvaLin.PrinterDataCollector.Infra.Data;
+using dalvaLin.PrinterDataCollector.Infra.Data.Context;
+using dalvaLin.PrinterDataCollector.Infra.Settings;
+using dalvaLin.PrintersMonitor.Business.DeviceStatistics;
+using dalvaLin.PrintersMonitor.Business.Events.HtmlHelpers;
+
+namespace dalvaLin.PrintersMonitor.Tests;
+
+/// <summary>
+/// Gives Statistic.GetInstance its settings the way the network agent does: MonitorationSettings
+/// over the agent's LiteDB parameter store, whose file is named in the agent's settings file under
+/// /etc/orbix (a private tmpfs when run by stubs/run-tests.sh).
+/// </summary>
+public sealed class MonitorationSettingsFixture
+{
+    public MonitorationSettingsFixture()
+    {
+        string database = Path.Combine(Path.GetTempPath(), "printersmonitor-tests-" + Guid.NewGuid().ToString("N") + ".db");
+        Directory.CreateDirectory(Path.GetDirectoryName(Paths.AppSettings));
+        if (!File.Exists(Paths.AppSettings))
+        {
+            File.WriteAllText(Paths.AppSettings, "{ \"LiteDbOptions\": { \"DatabaseLocation\": \"" + database + "\" } }");
+        }
+        _ = new MonitorationSettings(new ParameterRepository(new LiteDbContext()));
+    }
+}
+
+[CollectionDefinition("statistics")]
+public class StatisticsCollection : ICollectionFixture<MonitorationSettingsFixture>
+{
+}
+
+/// <summary>
+/// Vendor readers chosen and read through Statistic.GetInstance against the stand-in printers
+/// of stubs/printers (127.0.0.21-.26, started by stubs/printers/start.sh).
+/// </summary>
+[Collection("statistics")]
+public class ManufacturerStatisticsTests
+{
+    private static Statistic Read(string address)
+    {
+        PrinterDevice device = new PrinterDevice { AddressName = address, SnmpEntry = new SnmpEntry() };
+        Statistic statistic = Statistic.GetInstance(device);
+        statistic.LoadCountersList();
+        statistic.LoadSuppliesList();
+        return statistic;
+    }
+
+    /// <summary>
+    /// The Lexmark and Epson bases pick the model class from the reported model name, and a model
+    /// without a class goes to the default model, which reads the printer MIB through the base.
+    /// </summary>
+    [Theory]
+    [InlineData("127.0.0.21", "LexmarkX342", "LexmarkSheetsByPage", 18500)]
+    [InlineData("127.0.0.25", "LexmarkDefaultModel", "Impressions", 7300)]
+    [InlineData("127.0.0.22", "EpsonM100", "Impressions", 9876)]
+    [InlineData("127.0.0.26", "EpsonDefaultModel", "Impressions", 4321)]
+    public void Lexmark_and_Epson_models_are_chosen_by_name_with_the_default_model_as_fallback(string address, string model, string counter, int total)
+    {
+        Statistic statistic = Read(address);
+
+        Assert.Equal(model, statistic.GetType().Name);
+        Assert.Equal(total, statistic.PrinterDevice.CountersList.Single(c => c.Type.ToString() == counter).Total);
+        Assert.NotEmpty(statistic.PrinterDevice.SuppliesList);
+    }
+
+    /// <summary>
+    /// The Ricoh MP C2000 reads its scanner counts from the "Scanner" block of its counter page:
+    /// the page is fetched, cleared and walked to that block before "total" and "black" are read.
+    /// </summary>
+    [Fact]
+    public void Ricoh_scanner_counts_come_from_the_scanner_block_of_the_counter_page()
+    {
+        Statistic statistic = Read("127.0.0.23");
+
+        var scan = statistic.PrinterDevice.CountersList.Single(c => c.Type.ToString() == "Scan");
+        Assert.Equal((4321, 3000, 1321), (scan.Total, scan.Mono, scan.Color));
+    }
+
+    /// <summary>
+    /// Download reports a missing page as false (the readers skip the page then), and the last-index
+    /// reading works on the page as downloaded while the label reading clears it first.
+    /// </summary>
+    [Fact]
+    public void Html_helper_reads_numbers_right_of_labels_and_reports_missing_pages()
+    {
+        HtmlHelper helper = new HtmlHelper();
+        Assert.False(helper.Download("http://127.0.0.23/web/guest/en/websys/status/missing.cgi"));
+
+        Assert.True(helper.Download("http://127.0.0.23/web/guest/en/websys/status/getUnificationCounter.cgi"));
+        Assert.True(helper.GetValueAtRigthOfLastIndex("full color"));
+        Assert.Equal(1321, helper.ValueBuffer);
+        Assert.False(helper.GetValueAtRigthOfLastIndex("fullcolor"));
+        Assert.True(helper.GetValueAtRigthOf("Full Color", new Walk("printer")));
+        Assert.Equal(8000, helper.ValueBuffer);
+    }
+}
