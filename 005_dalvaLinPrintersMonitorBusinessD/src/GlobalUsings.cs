@@ -2,3 +2,5 @@
 // bare; both mean the agent SDK's AgentSDK.
 global using ndp = FensaTra.SDK.Setup.AgentSDK;
 global using static FensaTra.SDK.Setup.AgentSDK;
+// Four other Xerox/FujiFilm readers name the colour-level kind declared in XeroxWorkCentre7435.
+global using ColorLevelType = dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.XeroxModels.XeroxWorkCentre7435.ColorLevelType;

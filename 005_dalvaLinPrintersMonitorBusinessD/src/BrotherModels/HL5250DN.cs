@@ -1,3 +1,4 @@
+using dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.BrotherModels.Engines;
 using dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.BrotherModels.Enums;
 using dalvaLin.PrintersMonitor.Business.SnmpHelpers;
 using System;

@@ -1,3 +1,4 @@
+using dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.BrotherModels.Engines;
 using System;
 using System.Collections.Generic;
 using HtmlAgilityPack;

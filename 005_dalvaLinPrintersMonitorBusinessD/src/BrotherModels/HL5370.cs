@@ -1,3 +1,4 @@
+using dalvaLin.Monitor.Business.Supplies;
 using dalvaLin.Monitor.Business;
 using FensaTra.SDK.Setup;
 using dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.BrotherModels.Interfaces;

@@ -14,12 +14,16 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.Xerox
     /// </summary>
     public class XeroxWorkCentre7435 : XeroxStatistics
     {
-        private enum ColorLevelType
+        public enum ColorLevelType
         {
             colorqube8900Type = 1,
             colorqube8570Type,
             phaser8860Type,
-            phaserNormalType
+            phaserNormalType,
+            ColorQube8900Type = colorqube8900Type,
+            ColorQube8570Type = colorqube8570Type,
+            Phaser8860Type = phaser8860Type,
+            PhaserNormalType = phaserNormalType
         }
 
         public XeroxWorkCentre7435(PrinterDevice printerDevice)
