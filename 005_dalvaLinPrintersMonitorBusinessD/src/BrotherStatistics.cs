@@ -291,10 +291,6 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers
                     Brotherms = new BrotherModels.MFCL6900DW(printerDevice);
                     break;
 
-                case "MFC-J6925DW":
-                case "MFC-J5920DW":
-                    Brotherms = new BrotherModels.MFCJ6925DW(printerDevice);
-                    break;
 
                 case "DCP-8110DN":
                     Brotherms = new BrotherModels.DCP8110DN(printerDevice);
@@ -393,9 +389,6 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers
                     Brotherms = new BrotherModels.MFCL8900CDW(printerDevice);
                     break;
 
-                case "DCP-T500W":
-                    Brotherms = new BrotherModels.DCPT500W(printerDevice);
-                    break;
 
                 case "MFC-J5930DW":
                     Brotherms = new BrotherModels.MFCJ5930DW(printerDevice);
@@ -649,7 +642,7 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers
             {
                 // The string is split into BrotherHexInfo records, using ' ' as the separator and
                 // 7 as passed here.
-                BrotherHexInfo[] splitted = BrotherHexInfo.Split(hexadecimalString, ' ', 7);
+                var splitted = BrotherHexInfo.Split(hexadecimalString, ' ', 7);
 
                 foreach (var item in splitted)
                 {

@@ -31,9 +31,6 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers
                 case "color mf30-1":
                     developEngine = new DevelopColorMF30(printerDevice);
                     break;
-                case "ineo+ 452":
-                    developEngine = new DevelopIneo452(printerDevice);
-                    break;
                 case "ineo+ 280":
                     developEngine = new DevelopIneo280(printerDevice);
                     break;

@@ -13,7 +13,7 @@ using System.Text.RegularExpressions;
 
 namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers
 {
-    public abstract class HPStatistics : Statistic
+    public abstract class HPStatistics : Statistic, HPModels.HPStatisticsInterface
     {
         private const string OID_CAPACITY = ".1.3.6.1.2.1.43.11.1.1.8.1.";
         private const string OID_LEVEL = ".1.3.6.1.2.1.43.11.1.1.9.1.";
@@ -44,9 +44,6 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers
             // handler and never null.
             switch (printerDevice.Model.ToLower())
             {
-                case "laserjet p3010":
-                    statistic = new HPModels.HPP3010(printerDevice);
-                    break;
 
                 case "laserjet 600":
                     statistic = new HPModels.HPLaserjet600(printerDevice);
@@ -104,16 +101,6 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers
                     statistic = new HPModels.HPLaserJetM3035(printerDevice);
                     break;
 
-                case "color laserjet 4730":
-                case "color laserjet 4730x":
-                case "color laserjet 4730xm":
-                case "color laserjet cm4730":
-                case "color laserjet cm4730f":
-                case "color laserjet cm4730fm":
-                case "color laserjet cm4730fsk":
-                case "laserjet m5035xs":
-                    statistic = new HPModels.HPLaserJetCM4730(printerDevice);
-                    break;
 
                 case "laserjet 1300":
                 case "laserjet 1300n":
@@ -190,9 +177,6 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers
                     statistic = new HPModels.HPOfficeJet8500(printerDevice);
                     break;
 
-                case "color laserjet 3800":
-                    statistic = new HPModels.HPColorLaserJet3800(printerDevice);
-                    break;
 
                 case "officejet pro k550":
                     statistic = new HPModels.HPOfficejetProK550(printerDevice);
@@ -211,9 +195,6 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers
                     statistic = new HPModels.HPOfficeJet8100(printerDevice);
                     break;
 
-                case "color laserjet 4700":
-                    statistic = new HPModels.HPColorLaserJet4700(printerDevice);
-                    break;
 
                 case "officejet pro 251dw":
                     statistic = new HPModels.HPOfficejetPro251dw(printerDevice);
@@ -259,9 +240,6 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers
                     statistic = new HPModels.HPLaserJetP3005(printerDevice);
                     break;
 
-                case "laserjet m4345 mfp":
-                    statistic = new HPModels.HPLaserJetM4345(printerDevice);
-                    break;
 
                 case "laserjet p2055dn":
                     statistic = new HPModels.HPLaserJetP2055dn(printerDevice);
@@ -271,13 +249,7 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers
                     statistic = new HPModels.HPLaserJetM1536dnf(printerDevice);
                     break;
 
-                case "color laserjet cp3505":
-                    statistic = new HPModels.HPColorLaserjetcp3505(printerDevice);
-                    break;
 
-                case "color laserjet 5550":
-                    statistic = new HPModels.HPColorLaserJet5550(printerDevice);
-                    break;
 
                 case "officejet pro 8610":
                     statistic = new HPModels.HPOfficejetPro8610(printerDevice);
@@ -446,9 +418,6 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers
                     statistic = new HPModels.HPColorLaserJetCP3525(printerDevice);
                     break;
 
-                case "laserjet 9050 mfp":
-                    statistic = new HPModels.HPLaserjet9050MFP(printerDevice);
-                    break;
 
                 case "officejet pro x551dw":
                     statistic = new HPModels.HPOfficeJetProX551dw(printerDevice);
@@ -466,9 +435,6 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers
                     statistic = new HPModels.HPColorLaserJetM452dn(printerDevice);
                     break;
 
-                case "color laserjet cm1312nfi":
-                    statistic = new HPModels.HPColorLaserJetCM1312nfi(printerDevice);
-                    break;
 
                 case "laserjet mfp m527":
                     statistic = new HPModels.HPLaserJetMFPM527(printerDevice);
@@ -486,9 +452,6 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers
                     statistic = new HPModels.HPOfficejetPro6830(printerDevice);
                     break;
 
-                case "laserjet 4345 mfp":
-                    statistic = new HPModels.HPLaserJet4345(printerDevice);
-                    break;
 
                 case "laserjet m4555 mfp":
                     statistic = new HPModels.HPLaserJetM4555(printerDevice);
@@ -506,13 +469,7 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers
                     statistic = new HPModels.HPOfficeJetPro6970(printerDevice);
                     break;
 
-                case "laserjet 4350":
-                    statistic = new HPModels.HPLaserJet4350(printerDevice);
-                    break;
 
-                case "color laserjet cp6015":
-                    statistic = new HPModels.HPLaserJetcp6015(printerDevice);
-                    break;
 
                 case "color laserjet m750":
                     statistic = new HPModels.HPColorLaserJetM750(printerDevice);
@@ -542,13 +499,7 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers
                     statistic = new HPModels.HPColorLaserJetCP2025dn(printerDevice);
                     break;
 
-                case "color laserjet 4650":
-                    statistic = new HPModels.HPColorLaserJet4650(printerDevice);
-                    break;
 
-                case "color laserjet 4600":
-                    statistic = new HPModels.HPColorLaserJet4600(printerDevice);
-                    break;
 
                 case "color laserjet 2605dn":
                     statistic = new HPModels.HPColorLaserJet2605dn(printerDevice);
@@ -610,10 +561,6 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers
                     statistic = new HPModels.HPColorLaserJetM452dw(printerDevice);
                     break;
 
-                case "pagewide 352dw":
-                case "pagewide p55250":
-                    statistic = new HPModels.HPPageWide352dw(printerDevice);
-                    break;
 
                 case "laserjet m203dw":
                     statistic = new HPModels.HPLaserJetM203dw(printerDevice);
@@ -673,9 +620,6 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers
                     statistic = new HPModels.HPOfficeJet7510(printerDevice);
                     break;
 
-                case "laserjet mfp e82540":
-                    statistic = new HPModels.HPLaserJetMFPE82540(printerDevice);
-                    break;
 
                 case "laserjet e60055":
                     statistic = new HPModels.HPLaserJetE60055(printerDevice);
@@ -725,13 +669,7 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers
                     statistic = new HPModels.HPLaserJetFlowMFPE62565(printerDevice);
                     break;
 
-                case "color laserjet cm6040 mfp":
-                    statistic = new HPModels.HPColorLaserJetCM6040(printerDevice);
-                    break;
 
-                case "pagewide color flow mfp 586":
-                    statistic = new HPModels.HPPageWideColorFlowMFP586(printerDevice);
-                    break;
 
                 case "designjet t1530":
                     statistic = new HPModels.HPDesignjetT1530(printerDevice);
@@ -773,9 +711,6 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers
                     statistic = new HPModels.HPLaserJetP4015(printerDevice);
                     break;
 
-                case "pagewide color e55650":
-                    statistic = new HPModels.HPPageWideColorE55650(printerDevice);
-                    break;
 
                 case "laserjet 400 color m451dn":
                     statistic = new HPModels.HPLaserJet400ColorM451dn(printerDevice);
@@ -1035,17 +970,11 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers
                     statistic = new HPModels.HPColorLaserJetMFPE78330(printerDevice);
                     break;
 
-                case "laserjet mfp e82550":
-                    statistic = new HPModels.HPLaserJetMFPE82550(printerDevice);
-                    break;
 
                 case "pagewide color p75250":
                     statistic = new HPModels.HPPageWideColorP75250(printerDevice);
                     break;
 
-                case "pagewide color flow e77660":
-                    statistic = new HPModels.HPPageWideColorFlowE77660(printerDevice);
-                    break;
 
                 case "color laserjet mfp e87660":
                     statistic = new HPModels.HPColorLaserJetMFPE87660(printerDevice);
@@ -1079,9 +1008,6 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers
                     statistic = new HPModels.HPOfficeJetPro9020(printerDevice);
                     break;
 
-                case "laserjet mfp e82650":
-                    statistic = new HPModels.HPLaserJetMFPE82650(printerDevice);
-                    break;
 
                 case "laserjet mfp e73130":
                     statistic = new HPModels.HPLaserJetMFPE73130(printerDevice);
@@ -1091,9 +1017,6 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers
                     statistic = new HPModels.HPColorLaserJetFlowE87750(printerDevice);
                     break;
 
-                case "laserjet e40040":
-                    statistic = new HPModels.HPLaserJetE40040(printerDevice);
-                    break;
 
                 case "laserjet pro mfp m428fdw":
                     statistic = new HPModels.HPLaserJetProMFPM428fdw(printerDevice);
@@ -1135,9 +1058,6 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers
                     statistic = new HPModels.HPColorLaserJetMFPX58045(printerDevice);
                     break;
 
-                case "color laserjet x55745":
-                    statistic = new HPModels.HPColorLaserJetX55745(printerDevice);
-                    break;
 
                 case "laserjet 400 color m451dw":
                     statistic = new HPModels.HPLaserJet400ColorM451dw(printerDevice);

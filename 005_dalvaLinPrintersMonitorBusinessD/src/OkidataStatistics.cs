@@ -134,9 +134,6 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers
                 case "b4250":
                     NewOkidataStatistics = new B4350(printerDevice);
                     break;
-                case "cx3535 mfp":
-                    NewOkidataStatistics = new CX3535(printerDevice);
-                    break;
                 case "data corp b6200":
                 case "data corp b6300":
                     NewOkidataStatistics = new B6200(printerDevice);
@@ -210,9 +207,6 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers
                     break;
                 case "es7170 mfp":
                     NewOkidataStatistics = new ES7170MFP(printerDevice);
-                    break;
-                case "mc760":
-                    NewOkidataStatistics = new MC760(printerDevice);
                     break;
                 case "es7411":
                     NewOkidataStatistics = new ES7411(printerDevice);

@@ -404,9 +404,6 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers
                     ricoh = new Ricoh2030(printerDevice);
                     break;
 
-                case "1.3.6.1.4.1.367.1.2.1.1.6.274":
-                    ricoh = new Ricoh2050(printerDevice);
-                    break;
 
                 case "1.3.6.1.4.1.367.1.2.1.1.4.202":
                     ricoh = new RicohSP242sf(printerDevice);
@@ -432,11 +429,6 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers
                     ricoh = new RicohSP5300(printerDevice);
                     break;
 
-                case "1.3.6.1.4.1.367.1.2.1.1.6.237":
-                case "1.3.6.1.4.1.367.1.2.1.1.6.239":
-                case "1.3.6.1.4.1.367.1.2.1.1.6.324":
-                    ricoh = new Ricoh2550_1(printerDevice);
-                    break;
 
                 case "1.3.6.1.4.1.367.1.2.1.1.6.127":
                     ricoh = new RicohAP410(printerDevice);
@@ -524,9 +516,6 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers
                     ricoh = new RicohAficioSP3510SF(printerDevice);
                     break;
 
-                case "1.3.6.1.4.1.367.1.2.1.1.6.422":
-                    ricoh = new RicohMPC3503(printerDevice);
-                    break;
 
                 case "1.3.6.1.4.1.367.1.2.1.1.6.482":
                     ricoh = new RicohMP2553(printerDevice);
@@ -663,9 +652,6 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers
                     ricoh = new RicohPro8110(printerDevice);
                     break;
 
-                case "1.3.6.1.4.1.367.1.2.1.1.4.356":
-                    ricoh = new RicohSPC260SFNw(printerDevice);
-                    break;
 
                 case "1.3.6.1.4.1.367.1.2.1.1.6.609":
                     ricoh = new RicohMPC306Z(printerDevice);

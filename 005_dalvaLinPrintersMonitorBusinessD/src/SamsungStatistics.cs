@@ -143,18 +143,6 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers
                         break;
                     }
 
-                case "scx-5835_5935":
-                    {
-                        printerCounter = new SamsungSCX5835FN(printerDevice, "/sws/app/information/counters/counters.json");
-                        break;
-                    }
-
-                case "scx-5835_5935x":
-                    {
-                        printerCounter = new SamsungSCX5835_5935x(printerDevice);
-                        break;
-                    }
-
                 case "clx-9350":
                 case "scx-8030":
                     {
@@ -226,18 +214,6 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers
                         break;
                     }
 
-                case "x7400lx":
-                    {
-                        printerCounter = new SamsungX7400LX(printerDevice);
-                        break;
-                    }
-
-                case "x7500lx":
-                    {
-                        printerCounter = new SamsungX7500LX(printerDevice);
-                        break;
-                    }
-
                 case "m4580fx":
                     {
                         if (isUSB)
@@ -284,12 +260,6 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers
                         break;
                     }
 
-                case "scx-5635":
-                    {
-                        printerCounter = new SamsungSCX5635(printerDevice);
-                        break;
-                    }
-
                 case "scx-8128":
                     {
                         printerCounter = new SamsungSCX8128(printerDevice);
@@ -319,12 +289,6 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers
                 case "scx-6x55x":
                     {
                         printerCounter = new SamsungSCX6x55X(printerDevice);
-                        break;
-                    }
-
-                case "scx-483x 5x3x":
-                    {
-                        printerCounter = new SamsungSCX483x5x3x(printerDevice);
                         break;
                     }
 
@@ -481,11 +445,6 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers
                             printerCounter = new SamsungM4530ND(printerDevice);
                         }
 
-                        break;
-                    }
-                case "x7600lx":
-                    {
-                        printerCounter = new SamsungX7600LX(printerDevice);
                         break;
                     }
                 case "sl-m4070fr":

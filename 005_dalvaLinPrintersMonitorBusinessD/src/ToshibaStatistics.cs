@@ -27,9 +27,6 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers
             // through to the default branch.
             switch (printerDevice.Model.ToLower())
             {
-                case "e-studio3520c":
-                    toshibaModel = new ToshibaStudio3520c(printerDevice);
-                    break;
                 case "e-studio500s":
                     toshibaModel = new ToshibaeStudio500s(printerDevice);
                     break;
@@ -74,14 +71,8 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers
                 case "e-studio856":
                     toshibaModel = new ToshibaeStudio856(printerDevice);
                     break;
-                case "e-studio350":
-                    toshibaModel = new ToshibaeStudio350(printerDevice);
-                    break;
                 case "e-studio6540c":
                     toshibaModel = new ToshibaeStudio6540c(printerDevice);
-                    break;
-                case "e-studio3555c":
-                    toshibaModel = new ToshibaeStudio3555c(printerDevice);
                     break;
                 case "e-studio2050c":
                     toshibaModel = new ToshibaeStudio2050c(printerDevice);

@@ -12,6 +12,9 @@ namespace dalvaLin.Monitor.Business
     /// </summary>
     public class PrinterDevice : ICloneable
     {
+        /// <summary>Supply capacity or level the printer does not know: the Printer MIB's -2 (unknown).</summary>
+        public const int SPECIAL_VALUE_UNKNOWN = -2;
+
         private int _id;
         
         private string _manufacturer;

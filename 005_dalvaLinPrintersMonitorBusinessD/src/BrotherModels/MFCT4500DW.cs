@@ -117,14 +117,14 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.Broth
             printScanProtasks.Total = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.2435.2.3.9.4.2.1.5.5.54.2.2.1.3.3", _printerDevice);
             Statistic.AddCounter(_printerDevice, printScanProtasks);
 
-            Counter counter = new Counter(CounterType.DuplexPages)
+            Counter duplexPagesCounter = new Counter(CounterType.DuplexPages)
             {
                 Total = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.2435.2.3.9.4.2.1.5.5.52.1.1.3.5", _printerDevice),
                 Mono = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.2435.2.3.9.4.2.1.5.5.52.1.1.3.1", _printerDevice),
                 Color = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.2435.2.3.9.4.2.1.5.5.52.1.1.3.2", _printerDevice)
             };
-            Statistic.AddCounter(_printerDevice, counter);
-            Statistic.AddCounter(_printerDevice, counter);
+            Statistic.AddCounter(_printerDevice, duplexPagesCounter);
+            Statistic.AddCounter(_printerDevice, duplexPagesCounter);
 
             // Each field of the Duplex counter is the sum of three OIDs, e.g. Total = .11 + .14 +
             // .23.

@@ -7,7 +7,7 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.DellM
 
 /// <summary>
 /// Dell B5465 reader that keeps the Dell base behaviour except for counters, which come from the
-/// Lexmark X656de reader.
+/// Lexmark default model.
 /// </summary>
 public class DellB5465 : DellStatistics
 {
@@ -19,10 +19,10 @@ public class DellB5465 : DellStatistics
 
     public override void LoadCountersList()
     {
-        AgentSDK.Log.Debug($"{_printerDevice.Model} using LexmarkX656de's supplies loader");
+        AgentSDK.Log.Debug($"{_printerDevice.Model} using the Lexmark default model's counters loader");
 
         // The Lexmark reader is built on the same device object, so its counters land in this
         // device's list.
-        new LexmarkX656de(_printerDevice).LoadCountersList();
+        new LexmarkModels.Engines.LexmarkDefaultModel(_printerDevice).LoadCountersList();
     }
 }

@@ -87,7 +87,7 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.Epson
         {
             // The engine fills bx.CountersList first. The loop below and the print counter depend
             // on that list already existing.
-            _ = new EpsonDefaultEngine(bx).LoadCountersList();
+            new EpsonDefaultEngine(bx).LoadCountersList();
 
             // ToList iterates over a copy. Only the first scan counter is retyped, because of the
             // break.

@@ -85,7 +85,7 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.Epson
         {
             // The V2 engine must run first. Its ScanDosColorsCounter is removed below so that only
             // the one built at the end of this method remains.
-            _ = new EpsonDefaultEngineV2(bx).LoadCountersList();
+            new EpsonDefaultEngineV2(bx).LoadCountersList();
 
             // The loop walks a copy because it removes from bx.CountersList during iteration. Only
             // the first match is removed.

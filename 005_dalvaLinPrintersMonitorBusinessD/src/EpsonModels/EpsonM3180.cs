@@ -97,7 +97,7 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.Epson
 
         public override void LoadCountersList()
         {
-            _ = _epsonDefaultEngine.LoadCountersList();
+            _epsonDefaultEngine.LoadCountersList();
 
             // Iterates the live list. That is fine because it only mutates counters and never adds
             // or removes any.

@@ -172,7 +172,7 @@ public class HPOfficejetColorX555: HPStatistics
 
             // A level already given in percent is used directly as the remaining value; every
             // other unit is calculated from level and capacity.
-            if (supply.Unit == SupplyUnit.Percent)
+            if (supply.Unit == (int)SupplyUnit.Percent)
             {
                 supply.StatusRemain = supply.Level;
             }

@@ -318,7 +318,7 @@ public class HPOfficeJetPro6970: HPStatistics
                 }
             }
 
-            if (supply.Unit == SupplyUnit.Percent)
+            if (supply.Unit == (int)SupplyUnit.Percent)
             {
                 supply.StatusRemain = supply.Level;
             }

@@ -103,7 +103,7 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.HPMod
                     // impressions.
                     aux.Total = aux.Mono + aux.Color;
 
-                    Statistic.AddCounter(printer: this.PrinterDevice, counter: aux);
+                    Statistic.AddCounter(printerDevice: this.PrinterDevice, counter: aux);
 
                     //!!!Adding counter of printed pages BW & Color A4!!!
                     aux = new Counter(type: CounterType.PRINTED_A4_EQUIVALENT);
@@ -113,13 +113,13 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.HPMod
                     aux.Total = (int)Convert.ToDouble(xn1.SelectSingleNode("dd:A4EquivalentImpressions/dd:TotalImpressions", nsmgr2).InnerText, CultureInfo.InvariantCulture);
                     aux.Mono = (int)Convert.ToDouble(xn1.SelectSingleNode("dd:A4EquivalentImpressions/dd:MonochromeImpressions", nsmgr2).InnerText, CultureInfo.InvariantCulture);
                     aux.Color = (int)Convert.ToDouble(xn1.SelectSingleNode("dd:A4EquivalentImpressions/dd:ColorImpressions", nsmgr2).InnerText, CultureInfo.InvariantCulture);
-                    Statistic.AddCounter(printer: this.PrinterDevice, counter: aux);
+                    Statistic.AddCounter(printerDevice: this.PrinterDevice, counter: aux);
 
                     aux = new Counter(type: CounterType.PRINTED_DUPLEX);
                     // Only Total is set for duplex. It holds sheets, not impressions.
                     aux.Total = Convert.ToInt32(xn1.SelectSingleNode("dd:DuplexSheets", nsmgr2).InnerText);
 
-                    Statistic.AddCounter(printer: this.PrinterDevice, counter: aux);
+                    Statistic.AddCounter(printerDevice: this.PrinterDevice, counter: aux);
                 }
 
                 foreach (XmlNode xn1 in this._xmlDoc.SelectNodes("/pudyn:ProductUsageDyn/pudyn:ScannerEngineSubunit", nsmgr1))
@@ -127,7 +127,7 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.HPMod
                     Counter aux = new Counter(type: CounterType.SCAN);
                     aux.Total = Convert.ToInt32(xn1.SelectSingleNode("dd:ScanImages", nsmgr2).InnerText);
 
-                    Statistic.AddCounter(printer: this.PrinterDevice, counter: aux);
+                    Statistic.AddCounter(printerDevice: this.PrinterDevice, counter: aux);
                 }
             }
             catch
@@ -183,7 +183,7 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.HPMod
             for (int i = 0; i < this.PrinterDevice.SuppliesList.Count; i++)
             {
                 Supply sAux = this.PrinterDevice.SuppliesList[index: i];
-                sAux.ColorantIndex = SnmpHelper.GetResponseInt32(OidEntered: oidColorantIndexInitial + Convert.ToString(value: i + 1), PrinterDevice: this.PrinterDevice);
+                sAux.ColorantIndex = SnmpHelper.GetResponseInt32(oid: oidColorantIndexInitial + Convert.ToString(value: i + 1), printerDevice: this.PrinterDevice);
                 // This stores the OID of the level column for the same row as text, without the
                 // leading dot.
                 sAux.ClientControlID = "1.3.6.1.2.1.43.11.1.1.6.1." + Convert.ToString(value: i + 1);
@@ -224,7 +224,7 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.HPMod
                     {
                         // If the colorant lookup throws, ColorantValue keeps whatever it had, and
                         // the following supplies are still processed.
-                        sAux.ColorantValue = SnmpHelper.GetResponse(OidEntered: oidColorantInitial + sAux.ColorantIndex.ToString(), PrinterDevice: this.PrinterDevice).ToString().Trim();
+                        sAux.ColorantValue = SnmpHelper.GetResponse(oid: oidColorantInitial + sAux.ColorantIndex.ToString(), printerDevice: this.PrinterDevice).ToString().Trim();
                         if (sAux.ColorantValue.ToLower().IndexOf(value: "black") > -1 || sAux.ColorantValue.ToLower().Contains(value: "negro") || sAux.ColorantValue.ToLower().Contains(value: "preto"))
                         {
                             sAux.ColorantValue = "black";
@@ -263,9 +263,9 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.HPMod
                 sAux.MaxCapacity = SnmpHelper.GetResponseInt32(oidSupplyCapacityInitial + Convert.ToString(value: i + 1), this.PrinterDevice);
                 // The raw SNMP integer is cast straight to SupplyType. Values with no matching
                 // enum member are kept as they are.
-                sAux.Type = (SupplyType)SnmpHelper.GetResponseInt32(OidEntered: oidType + Convert.ToString(value: i + 1), PrinterDevice: this.PrinterDevice);
+                sAux.Type = (SupplyType)SnmpHelper.GetResponseInt32(oid: oidType + Convert.ToString(value: i + 1), printerDevice: this.PrinterDevice);
                 sAux.Level = SnmpHelper.GetResponseInt32(oidSupplyRemainInitial + Convert.ToString(value: i + 1), this.PrinterDevice);
-                sAux.Unit = SnmpHelper.GetResponseInt32(OidEntered: oidInkUnits + Convert.ToString(value: i + 1), PrinterDevice: this.PrinterDevice);
+                sAux.Unit = SnmpHelper.GetResponseInt32(oid: oidInkUnits + Convert.ToString(value: i + 1), printerDevice: this.PrinterDevice);
             }
 
             foreach (Supply sAux in this.PrinterDevice.SuppliesList)
@@ -524,7 +524,7 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.HPMod
             {
                 // The first two characters of the response are dropped. A response shorter than
                 // two characters, or a failed request, gives an empty serial number.
-                serialNumber = SnmpHelper.GetResponse(OidEntered: ".1.3.6.1.4.1.11.2.3.9.4.2.1.4.1.10.1.1.3." + supplyID.ToString() + ".0", PrinterDevice: this.PrinterDevice).ToString().Substring(2);
+                serialNumber = SnmpHelper.GetResponse(oid: ".1.3.6.1.4.1.11.2.3.9.4.2.1.4.1.10.1.1.3." + supplyID.ToString() + ".0", printerDevice: this.PrinterDevice).ToString().Substring(2);
             }
             catch
             {

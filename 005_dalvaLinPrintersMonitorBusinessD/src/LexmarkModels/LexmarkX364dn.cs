@@ -5,7 +5,7 @@ using dalvaLin.Monitor.Business.Counters;
 namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.LexmarkModels
 {
     /// <summary>
-    /// The X364dn does not parse its own counters. It reuses the X656de reader.
+    /// The X364dn does not parse its own counters. It reuses the Lexmark default model.
     /// </summary>
     public class LexmarkX364dn : LexmarkStatistics
     {
@@ -33,9 +33,9 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.Lexma
 
         public override void LoadCountersList()
         {
-            // The X656de reader is built on the same device, so whatever it loads goes to that
+            // The Lexmark default model is built on the same device, so whatever it loads goes to that
             // reader's handling of bx. This class adds nothing of its own.
-            LexmarkX656de x656de = new LexmarkX656de(bx);
+            Engines.LexmarkDefaultModel x656de = new Engines.LexmarkDefaultModel(bx);
             x656de.LoadCountersList();
         }
 

@@ -188,11 +188,11 @@ public class LexmarkX422 : LexmarkStatistics
 		}
 		// The three scan destinations "rede", "usb direta" and "local" all add to ScanNetwork.
 		string value7 = "uso do digitalizador";
-		GetCounterInHtmlWhere(html, value7, "pia", CounterType.ScanScanBlack, ignoreCase: false, invertOrder: false, list);
-		GetCounterInHtmlWhere(html, value7, "fax", CounterType.ScanFax, ignoreCase: false, invertOrder: false, list);
-		GetCounterInHtmlWhere(html, value7, "rede", CounterType.ScanNetwork, ignoreCase: false, invertOrder: false, list);
-		GetCounterInHtmlWhere(html, value7, "usb direta", CounterType.ScanNetwork, ignoreCase: false, invertOrder: false, list);
-		GetCounterInHtmlWhere(html, value7, "local", CounterType.ScanNetwork, ignoreCase: false, invertOrder: false, list);
+		GetCounterInHtmlWhere(html, value7, "pia", CounterType.ScanScanBlack, false, false, list);
+		GetCounterInHtmlWhere(html, value7, "fax", CounterType.ScanFax, false, false, list);
+		GetCounterInHtmlWhere(html, value7, "rede", CounterType.ScanNetwork, false, false, list);
+		GetCounterInHtmlWhere(html, value7, "usb direta", CounterType.ScanNetwork, false, false, list);
+		GetCounterInHtmlWhere(html, value7, "local", CounterType.ScanNetwork, false, false, list);
 		return list;
 	}
 }

@@ -37,7 +37,7 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.Okida
 
                 // Anything that is neither toner nor counted in impressions gets MaxCapacity -2,
                 // so no capacity is reported for it.
-                if (supply.Unit != SupplyUnit.Impressions && (supply.Type != SupplyType.Toner))
+                if (supply.Unit != (int)SupplyUnit.Impressions && (supply.Type != SupplyType.Toner))
                     supply.MaxCapacity = -2;
             }
         }

@@ -125,7 +125,7 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.Okida
                 }
 
                 supply.Type = SupplyType.Toner;
-                supply.Unit = SupplyUnit.Percent;
+                supply.Unit = (int)SupplyUnit.Percent;
 
                 //Level
                 try
@@ -160,7 +160,7 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.Okida
                     supply.MaxCapacity = -2;
                 }
 
-                supply.Unit = SupplyUnit.Impressions;
+                supply.Unit = (int)SupplyUnit.Impressions;
                 supply.Type = (SupplyType)35;
 
                 //Getter for Level
@@ -197,7 +197,7 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.Okida
             _printerDevice.SuppliesList[8].MaxCapacity = SnmpHelper.GetResponseInt32(oidWaste, _printerDevice);
             if (_printerDevice.SuppliesList[8].MaxCapacity <= 0)
                 _printerDevice.SuppliesList[8].MaxCapacity = SnmpHelper.GetResponseInt32(oidWaste + ".1", _printerDevice);
-            _printerDevice.SuppliesList[8].Unit = SupplyUnit.Impressions;
+            _printerDevice.SuppliesList[8].Unit = (int)SupplyUnit.Impressions;
             _printerDevice.SuppliesList[8].Type = (SupplyType)SnmpHelper.GetResponseInt32(".1.3.6.1.2.1.43.11.1.1.5.1.9", _printerDevice);
             _printerDevice.SuppliesList[8].Level = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.2001.1.1.1.1.100.5.1.1.3.1", _printerDevice);
             if (_printerDevice.SuppliesList[8].Level == -3)
@@ -208,7 +208,7 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.Okida
 
             
             _printerDevice.SuppliesList[9].MaxCapacity = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.2001.1.1.1.1.100.6.1.1.4.1", _printerDevice);
-            _printerDevice.SuppliesList[9].Unit = SupplyUnit.Impressions;
+            _printerDevice.SuppliesList[9].Unit = (int)SupplyUnit.Impressions;
             _printerDevice.SuppliesList[9].Type = (SupplyType)SnmpHelper.GetResponseInt32(".1.3.6.1.2.1.43.11.1.1.5.1.10", _printerDevice);
             _printerDevice.SuppliesList[9].Level = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.2001.1.1.1.1.100.6.1.1.3.1", _printerDevice);
             if (_printerDevice.SuppliesList[9].Level == -3)
@@ -217,7 +217,7 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.Okida
 
             // Get Photocondutor = 36
             _printerDevice.SuppliesList[10].MaxCapacity = -2;
-            _printerDevice.SuppliesList[10].Unit = SupplyUnit.Remaining;
+            _printerDevice.SuppliesList[10].Unit = (int)SupplyUnit.Remaining;
             _printerDevice.SuppliesList[10].Type = (SupplyType)36;
             _printerDevice.SuppliesList[10].Level = -2;
             _printerDevice.SuppliesList[10].StatusRemain = -2;

@@ -16,12 +16,12 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.Okida
         }
 
         /// <summary>
-        /// Supply reading is delegated to the MC6150 logic, which fills the same device's supply
+        /// Supply reading is delegated to the C6150 logic, which fills the same device's supply
         /// list.
         /// </summary>
         public override void LoadSuppliesList()
         {
-            var okidataMC6150 = new OkidataMC6150(printerDevice);
+            var okidataMC6150 = new C6150(printerDevice);
             okidataMC6150.LoadSuppliesList();
 
             foreach (var supply in printerDevice.SuppliesList)

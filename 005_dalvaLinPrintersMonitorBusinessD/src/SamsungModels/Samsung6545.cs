@@ -41,12 +41,12 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.Samsu
         public override void LoadCountersList()
         {
             var jsonPathCounters = "/sws/app/information/counters/counters.json";
-            // Newer firmware exposes a JSON counters endpoint; when it answers, the SCX5835FN
+            // Newer firmware exposes a JSON counters endpoint; when it answers, the SCX483x
             // loader is used instead of the HTML scraping.
             if (TestLink(jsonPathCounters))
             {
-                AgentSDK.Log.Debug(bx.Model + " using SCX5835fn's counters loader");
-                new SamsungSCX5835FN(bx, jsonPathCounters).LoadCountersList();
+                AgentSDK.Log.Debug(bx.Model + " using SCX483x's counters loader");
+                new SamsungSCX483x(bx).LoadCountersList();
                 return;
             }
 

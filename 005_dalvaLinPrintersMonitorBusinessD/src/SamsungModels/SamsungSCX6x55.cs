@@ -48,7 +48,7 @@ public class SamsungSCX6x55 : SamsungStatistics
         // parsing below runs.
         if (TestLink(linkPath))
         {
-            new SamsungSCX5835FN(bx, linkPath).LoadCountersList();
+            new SamsungSCX483x(bx).LoadCountersList();
             return;
         }
 

@@ -42,8 +42,8 @@ public class SamsungSCX6x55X : SamsungStatistics
         string linkPath = "/sws/app/information/counters/counters.json";
         if (TestLink(linkPath))
         {
-            AgentSDK.Log.Debug($"{bx.Model} using SCX5835fn's counters loader");
-            new SamsungSCX5835FN(bx, linkPath).LoadCountersList();
+            AgentSDK.Log.Debug($"{bx.Model} using SCX483x's counters loader");
+            new SamsungSCX483x(bx).LoadCountersList();
             return;
         }
 

@@ -31,10 +31,10 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.Toshi
         /// </summary>
         public override void LoadCountersList()
         {
-                // Counters are delegated to the LexmarkX656de loader, which is handed this same
+                // Counters are delegated to the Lexmark default model, which is handed this same
                 // device instance. Supplies still come from the base class.
-                AgentSDK.Log.Debug(_printerDevice.Model+ " using KX656de's counters loader");
-                LexmarkX656de loader = new LexmarkX656de(_printerDevice);
+                AgentSDK.Log.Debug(_printerDevice.Model+ " using the Lexmark default model's counters loader");
+                LexmarkModels.Engines.LexmarkDefaultModel loader = new LexmarkModels.Engines.LexmarkDefaultModel(_printerDevice);
                 loader.LoadCountersList();
         }
 

@@ -255,7 +255,7 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.Xerox
                         if (suply.Description.IndexOf("(") == -1)
                         {
                             lenght = suply.Description.Length - start;
-                            string strPartNumber = suply.Description.Substring(start, lenght).Trim();
+                            strPartNumber = suply.Description.Substring(start, lenght).Trim();
                             suply.PartNumber = strPartNumber;
                             suply.Description = suply.Description[..suply.Description.IndexOf(",")] + " (" + suply.PartNumber + ")";
                         }
@@ -266,7 +266,7 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.Xerox
                                 //Toner Cartridge, P/N 006R01685, 110 volt PN 006R01685, 100 volt PN 006R01686, 230 volt PN 006R01687 Contract Cartridge
                                 start -= 14; // tamanho de palavra 006R01685
                                 lenght = suply.Description.LastIndexOf("(");
-                                string strPartNumber = suply.Description.Substring(start, lenght - start).Trim();
+                                strPartNumber = suply.Description.Substring(start, lenght - start).Trim();
                                 suply.PartNumber = strPartNumber;
                                 suply.Description = suply.Description[..suply.Description.IndexOf(",")] + " (" + suply.PartNumber + ")";
                                 // Skips the capacity and status steps below for this supply.

@@ -82,7 +82,7 @@ namespace dalvaLin.Monitor.Business.Supplies
         /// <summary>
         /// Calcula o level do suprimento.
         /// </summary>
-        public int CalcStatusSupply(int maxCapacity, int level, bool isPercentFull)
+        public int CalcStatusSupply(int maxCapacity, int level, bool isPercentFull = true)
         {
 
             // A non-positive value is passed through as the status, so negative device codes like

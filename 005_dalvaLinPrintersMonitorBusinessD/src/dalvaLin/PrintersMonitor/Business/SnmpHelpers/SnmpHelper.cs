@@ -632,7 +632,7 @@ namespace dalvaLin.PrintersMonitor.Business.SnmpHelpers
                 {
                     provider = new MD5AuthenticationProvider(new OctetString(password));
                 }
-                else if (printerDevice.SnmpEntry.AuthenticationHash == AuthenticationDigests.SHA)
+                else if (printerDevice.SnmpEntry.AuthenticationHash == AuthenticationDigests.SHA1)
                 {
                     provider = new SHA1AuthenticationProvider(new OctetString(password));
                 }
@@ -656,14 +656,13 @@ namespace dalvaLin.PrintersMonitor.Business.SnmpHelpers
 
                 // AES192 and AES256 are built with the same AESPrivacyProvider as AES, so they are
                 // not distinguished here.
-                if (printerDevice.SnmpEntry.AuthenticationLevel == PrivacyProtocols.AES ||
+                if (printerDevice.SnmpEntry.AuthenticationLevel == PrivacyProtocols.AES128 ||
                     printerDevice.SnmpEntry.AuthenticationLevel == PrivacyProtocols.AES192 ||
                     printerDevice.SnmpEntry.AuthenticationLevel == PrivacyProtocols.AES256)
                 {
                     provider = new AESPrivacyProvider(new OctetString(password), auth);
                 }
-                else if (printerDevice.SnmpEntry.AuthenticationLevel == PrivacyProtocols.DES ||
-                         printerDevice.SnmpEntry.AuthenticationLevel == PrivacyProtocols.DES56)
+                else if (printerDevice.SnmpEntry.AuthenticationLevel == PrivacyProtocols.DES)
                 {
                     provider = new DESPrivacyProvider(new OctetString(password), auth);
                 }
