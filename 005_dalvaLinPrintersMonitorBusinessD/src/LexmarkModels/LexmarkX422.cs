@@ -188,11 +188,11 @@ public class LexmarkX422 : LexmarkStatistics
 		}
 		// The three scan destinations "rede", "usb direta" and "local" all add to ScanNetwork.
 		string value7 = "uso do digitalizador";
-		GetCounterInHtmlWhere(html, value7, "pia", CounterType.ScanScanBlack, ignoreCase: false, invertOrder: false, list);
-		GetCounterInHtmlWhere(html, value7, "fax", CounterType.ScanFax, ignoreCase: false, invertOrder: false, list);
-		GetCounterInHtmlWhere(html, value7, "rede", CounterType.ScanNetwork, ignoreCase: false, invertOrder: false, list);
-		GetCounterInHtmlWhere(html, value7, "usb direta", CounterType.ScanNetwork, ignoreCase: false, invertOrder: false, list);
-		GetCounterInHtmlWhere(html, value7, "local", CounterType.ScanNetwork, ignoreCase: false, invertOrder: false, list);
+		GetCounterInHtmlWhere(html, value7, "pia", CounterType.ScanScanBlack, isColor: false, isMono: false, list);
+		GetCounterInHtmlWhere(html, value7, "fax", CounterType.ScanFax, isColor: false, isMono: false, list);
+		GetCounterInHtmlWhere(html, value7, "rede", CounterType.ScanNetwork, isColor: false, isMono: false, list);
+		GetCounterInHtmlWhere(html, value7, "usb direta", CounterType.ScanNetwork, isColor: false, isMono: false, list);
+		GetCounterInHtmlWhere(html, value7, "local", CounterType.ScanNetwork, isColor: false, isMono: false, list);
 		return list;
 	}
 }

@@ -160,11 +160,11 @@ public class LexmarkX463DE : LexmarkStatistics
 		}
 		list.AddRange(new CountersWebParser().ParseCounters(primaryOccurrency, secondOccurrency));
 		string value10 = "uso de digitaliza";
-		GetCounterInHtmlWhere(html, value10, "pia", CounterType.ScanScanBlack, ignoreCase: false, invertOrder: false, list);
-		GetCounterInHtmlWhere(html, value10, "fax", CounterType.ScanFax, ignoreCase: false, invertOrder: false, list);
-		GetCounterInHtmlWhere(html, value10, "rede", CounterType.ScanNetwork, ignoreCase: false, invertOrder: false, list);
-		GetCounterInHtmlWhere(html, value10, "usb direta", CounterType.ScanNetwork, ignoreCase: false, invertOrder: false, list);
-		GetCounterInHtmlWhere(html, value10, "local", CounterType.ScanNetwork, ignoreCase: false, invertOrder: false, list);
+		GetCounterInHtmlWhere(html, value10, "pia", CounterType.ScanScanBlack, isColor: false, isMono: false, list);
+		GetCounterInHtmlWhere(html, value10, "fax", CounterType.ScanFax, isColor: false, isMono: false, list);
+		GetCounterInHtmlWhere(html, value10, "rede", CounterType.ScanNetwork, isColor: false, isMono: false, list);
+		GetCounterInHtmlWhere(html, value10, "usb direta", CounterType.ScanNetwork, isColor: false, isMono: false, list);
+		GetCounterInHtmlWhere(html, value10, "local", CounterType.ScanNetwork, isColor: false, isMono: false, list);
 		return list;
 	}
 }
