@@ -3,7 +3,7 @@ using dalvaLin.Monitor.Business.Counters;
 using dalvaLin.Monitor.Business.Supplies;
 using dalvaLin.PrintersMonitor.Business.SnmpHelpers;
 using System;
-using NDPAgents.SDK.Setup;
+using FensaTra.SDK.Setup;
 
 namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.OkidataModels
 {
@@ -37,7 +37,7 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.Okida
 
                 // Anything that is neither toner nor counted in impressions gets MaxCapacity -2,
                 // so no capacity is reported for it.
-                if (supply.Unit != SupplyUnit.Impressions && (supply.Type != SupplyType.Toner))
+                if (supply.Unit != (int)SupplyUnit.Impressions && (supply.Type != SupplyType.Toner))
                     supply.MaxCapacity = -2;
             }
         }
