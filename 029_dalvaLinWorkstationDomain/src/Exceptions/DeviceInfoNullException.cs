@@ -1,4 +1,5 @@
 using torrelio.SharedKernel.Exceptions;
+using ArgumentException = torrelio.SharedKernel.Exceptions.ArgumentException;
 
 namespace dalvaLin.Workstation.Domain.Exceptions;
 

@@ -1,4 +1,5 @@
 using torrelio.SharedKernel.Exceptions;
+using IOException = torrelio.SharedKernel.Exceptions.IOException;
 
 namespace dalvaLin.Workstation.Domain.Exceptions;
 

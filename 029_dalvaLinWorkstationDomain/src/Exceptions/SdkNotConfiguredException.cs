@@ -1,4 +1,5 @@
 using torrelio.SharedKernel.Exceptions;
+using InvalidOperationException = torrelio.SharedKernel.Exceptions.InvalidOperationException;
 
 namespace dalvaLin.Workstation.Domain.Exceptions;
 

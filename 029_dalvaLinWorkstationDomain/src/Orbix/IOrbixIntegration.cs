@@ -1,5 +1,5 @@
 using dalvaLin.Infra.Results;
-using EVVETOAgents.SDK.Setup;
+using FensaTra.SDK.Setup;
 
 namespace dalvaLin.Workstation.Domain.Orbix;
 
