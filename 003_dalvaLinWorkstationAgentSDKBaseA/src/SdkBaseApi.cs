@@ -1,13 +1,13 @@
 using System;
 using System.Net.Http;
-using NDPAgents.SDK.Common.Base;
+using FensaTra.SDK.Common.Base;
 
-namespace dalvaLin.Workstation.AgentSDK.BaseApi
+namespace dalvaLin.Workstation.SDKBaseApi
 {
     /// <summary>
     /// Adds no behaviour; only pins the base class constructor arguments.
     /// </summary>
-    public class SdkBaseApi : NDPAgents.SDK.Common.Base.BaseApi
+    public class SdkBaseApi : FensaTra.SDK.Common.Base.BaseApi
     {
         /// <summary>
         /// Fixes the base settings for every agent call: 2 and a 10-second timeout, not

@@ -5,7 +5,6 @@ using Newtonsoft.Json;
 using Newtonsoft.Json.Linq;
 using dalvaLin.Infra.Results;
 using dalvaLin.Workstation.Domain.Commons;
-using dalvaLin.Workstation.Domain.Constants;
 using dalvaLin.Workstation.Domain.Exceptions;
 
 namespace dalvaLin.Workstation.Infra.Helper

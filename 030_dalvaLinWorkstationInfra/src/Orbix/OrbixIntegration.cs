@@ -9,6 +9,7 @@ using FensaTra.SDK.Setup;
 using dalvaLin.Sdk.DataCollector;
 using dalvaLin.Sdk.DataCollector.Domain.Payload;
 using dalvaLin.Workstation.Domain.Commons;
+using dalvaLin.Workstation.Domain.Orbix;
 using dalvaLin.Workstation.Domain.Printers;
 using dalvaLin.Workstation.Domain.Printers.Collectors;
 using dalvaLin.Workstation.Domain.Printers.Readings;
@@ -213,7 +214,7 @@ public class OrbixIntegration : IOrbixIntegration
 			AgentSDK.Log.Information("Forced monitoring not started. An scheduled monitoring is already occuring.");
 
 			var sendMonitoringStatusResult = await DataCollectorSdk
-				.Instance.SendMonitoringStatusAsync(printerCount: 0, scheduledMonitoringBusy: true, forceMonitoringBusy: true);
+				.Instance.SendMonitoringStatusAsync(count: 0, isSearchFinished: true, cantDoSearch: true);
 
 			if (sendMonitoringStatusResult.IsFailure)
 				DisplayErrorMessage("send monitoring status while one monitoration is already running", 
@@ -224,14 +225,14 @@ public class OrbixIntegration : IOrbixIntegration
 			AgentSDK.Log.Information("Forced monitoring started.");
 
 			//Send information of start forced monitoring
-			var sendMonitoringStatusResult = await DataCollectorSdk.Instance.SendMonitoringStatusAsync(printerCount: 0, scheduledMonitoringBusy: false);
+			var sendMonitoringStatusResult = await DataCollectorSdk.Instance.SendMonitoringStatusAsync(count: 0, isSearchFinished: false, cantDoSearch: false);
 
 			// start monitoring
 			var printers = await _usbPrinterCollector.CollectDataAsync(_lifetime.ApplicationStopping);
 
 			//Send information of finish forced monitoring
 			sendMonitoringStatusResult = await DataCollectorSdk.Instance.SendMonitoringStatusAsync(
-				printers.Count, scheduledMonitoringBusy: true);
+				printers.Count, isSearchFinished: true, cantDoSearch: false);
 
 			if (sendMonitoringStatusResult.IsFailure)
 				DisplayErrorMessage("send monitoring status",

@@ -1,4 +1,4 @@
-using NDPAgents.SDK.Setup;
+using FensaTra.SDK.Setup;
 using dalvaLin.Workstation.Infra.Helper;
 
 namespace dalvaLin.Workstation.Infra.Orbix;

@@ -1,6 +1,5 @@
 using dalvaLin.Infra.Results;
 using dalvaLin.Workstation.Domain.Repository;
-using dalvaLin.Workstation.Domain.Sdk_Company.Post.Exceptions;
 using dalvaLin.Workstation.Domain.Serial;
 using dalvaLin.Workstation.Domain.Settings.SDKSettings;
 
