@@ -82,9 +82,7 @@ namespace dalvaLin.Workstation.Infra.Data
         public void Remove(Reading reading)
         {
             ILiteCollection<Reading> aseDBCollection = _liteDb.GetCollection<Reading>("Readings");
-            // Matches on PortName, not Id, so this deletes the first stored reading for that port,
-            // which may differ from the reading passed in.
-            Reading exisiting = aseDBCollection.FindOne(r => r.PortName == reading.PortName);
+            Reading exisiting = aseDBCollection.FindOne(r => r.Id == reading.Id);
 
             if (exisiting != null)
             {

@@ -39,6 +39,7 @@ public class ReadingService : IReadingService
             Model = usbPrinter.Model,
             PortName = usbPrinter.PortName,
             SerialNumber = usbPrinter.SerialNumber,
+            Firmware = usbPrinter.Firmware,
             DateCollected = DateTime.Now,
             SuppliesList = usbPrinter.SuppliesList,
             CountersList = usbPrinter.CountersList
