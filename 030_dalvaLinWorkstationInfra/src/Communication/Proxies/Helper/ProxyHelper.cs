@@ -1,6 +1,7 @@
 using dalvaLin.Infra.Results;
 using Newtonsoft.Json;
 using Newtonsoft.Json.Linq;
+using dalvaLin.Workstation.Domain.Commons;
 using dalvaLin.Workstation.Domain.Settings;
 using Microsoft.Extensions.Options;
 using System.Linq.Expressions;
@@ -123,14 +124,14 @@ namespace dalvaLin.Workstation.Infra.Communication.Proxies.Helper
 
 
         /// <summary>
-        /// Rewrites the whole appsettings.json in filePath, which defaults to the application base
-        /// directory. Any read, parse or write error comes back as the failure value.
+        /// Rewrites the whole appsettings.json in filePath, which defaults to the folder of the
+        /// settings file the agent reads (Paths.AppSettings). Any read, parse or write error comes back as the failure value.
         /// </summary>
         public Result<Exception, Unit> UpdateDynamic<T>(string sectionPathKey, T value, string filePath = "")
         {
             if (string.IsNullOrEmpty(filePath))
             {
-                filePath = AppContext.BaseDirectory;
+                filePath = Path.GetDirectoryName(Paths.AppSettings);
             }
 
             try
