@@ -48,6 +48,7 @@ namespace FensaTra.SDK.Modules.Event
         public DateTimeOffset Occurrence { get; }
         public CriticalityEnum Criticality { get; }
         public int EventCode { get; }
+        public DateTime? SolvedDate { get; private set; }
 
         protected EventBase(DateTimeOffset occurrence, CriticalityEnum criticality, int eventCode)
         {
@@ -57,6 +58,9 @@ namespace FensaTra.SDK.Modules.Event
         }
 
         public abstract JObject FillRawData();
+
+        /// <summary>Marks the event as solved at the given time; Send then reports it solved.</summary>
+        public void SetSolvedDate(DateTime solvedDate) => SolvedDate = solvedDate;
     }
 
     public class EventModule
@@ -66,7 +70,9 @@ namespace FensaTra.SDK.Modules.Event
             if (eventBase == null) throw new ArgumentNullException(nameof(eventBase));
 
             AgentSDK.Log.Information($"Agent SDK event sent: code {eventBase.EventCode}, {eventBase.Criticality}, " +
-                $"at {eventBase.Occurrence:O}, data {eventBase.FillRawData()?.ToString(Formatting.None)}");
+                $"at {eventBase.Occurrence:O}, " +
+                (eventBase.SolvedDate is null ? "" : $"solved at {eventBase.SolvedDate:O}, ") +
+                $"data {eventBase.FillRawData()?.ToString(Formatting.None)}");
         }
     }
 }
