@@ -8,15 +8,17 @@ using dalvaLin.Workstation.Infra.Communication.Proxies.Helper;
 namespace dalvaLin.PrinterDataCollector.Tests;
 
 /// <summary>
-/// Starts the printer network agent once, as its Worker does, against the stand-ins: the cloud
-/// API stand-in on 127.0.0.1:5080 (stubs/cloud, remote settings from its data folder), the agent
-/// SDK stand-in and the stand-in printers 127.0.0.40-.48 (stubs/printers). It needs root and a
-/// private /etc/orbix (stubs/run-tests.sh). The agent's timers are stopped after the start, so
-/// each test runs its job itself through the services the agent's IoC joins.
+/// Starts the printer network agent once, as its Worker does, against the stand-ins: its own cloud
+/// API stand-in on 127.0.0.1:5084 (stubs/cloud/start.sh, remote settings from stubs/cloud/data),
+/// the agent SDK stand-in and the stand-in printers 127.0.0.40-.48 (stubs/printers, running). It
+/// needs root and a private /etc/orbix (stubs/run-tests.sh). The agent's timers are stopped after
+/// the start, so each test runs its job itself through the services the agent's IoC joins.
 /// </summary>
 public sealed class AgentFixture : IDisposable
 {
-    public const string CloudRecords = "/tmp/cloud-stand-in-5080/requests.jsonl";
+    public const string CloudPort = "5084";
+    public const string CloudAddress = "http://127.0.0.1:" + CloudPort;
+    public const string CloudRecords = "/tmp/cloud-stand-in-" + CloudPort + "/requests.jsonl";
 
     public string WorkFolder { get; } = Path.Combine(Path.GetTempPath(), "pdc-tests-" + Guid.NewGuid().ToString("N"));
     public DateTimeOffset StartedAt { get; } = DateTimeOffset.Now;
@@ -24,8 +26,10 @@ public sealed class AgentFixture : IDisposable
 
     public AgentFixture()
     {
+        CloudStandIn("start.sh");
         var settings = JsonNode.Parse(File.ReadAllText(Path.Combine(AppContext.BaseDirectory, "appsettings.json")));
         settings["WorkFolder"] = WorkFolder;
+        settings["AgentSdkSettings"]["ApiAddress"] = CloudAddress;
         settings["LiteDbOptions"]["DatabaseLocation"] = Path.Combine(WorkFolder, "agent.db");
         Directory.CreateDirectory(Paths.SettingsFolder);
         File.WriteAllText(Paths.AppSettings, settings.ToJsonString());
@@ -65,8 +69,20 @@ public sealed class AgentFixture : IDisposable
         Assert.True(condition());
     }
 
+    private static void CloudStandIn(string script)
+    {
+        var folder = new DirectoryInfo(AppContext.BaseDirectory);
+        while (!File.Exists(Path.Combine(folder.FullName, "stubs", "cloud", script))) folder = folder.Parent;
+        var start = new System.Diagnostics.ProcessStartInfo("bash", Path.Combine(folder.FullName, "stubs", "cloud", script));
+        start.Environment["CLOUD_PORT"] = CloudPort;
+        using var process = System.Diagnostics.Process.Start(start);
+        process.WaitForExit();
+        Assert.Equal(0, process.ExitCode);
+    }
+
     public void Dispose()
     {
+        CloudStandIn("stop.sh");
     }
 }
 

@@ -127,7 +127,7 @@ public class AgentJobTests
         var printer = PrinterAt("STDIN0040");
         var failed = Assert.Single(readings.GetAllByPrinterID(printer.Id).Result.Success);
 
-        DataCollectorSdk.Instance.Setup(settings => settings.SetApiAddress("http://127.0.0.1:5080"));
+        DataCollectorSdk.Instance.Setup(settings => settings.SetApiAddress(CloudAddress));
         Assert.True(monitoring.DoMonitorAllPrinters(CancellationToken.None, 0).Result.IsSuccess);
         WaitUntil(() => !readings.GetAllByPrinterID(printer.Id).Result.Success.Any());
 
@@ -202,7 +202,7 @@ public class AgentJobTests
     }
 
     [Fact]
-    public async Task LiveUpdate_RunsTheLinuxUpdateAndReportsItsOutcome()
+    public void LiveUpdate_RunsTheLinuxUpdateAndReportsItsOutcome()
     {
         // apt reads no package source here, so the upgrade finds no package and the agent
         // reports the failure (and nothing leaves the machine).
@@ -213,13 +213,15 @@ public class AgentJobTests
             $"Dir::Etc::sourcelist \"/dev/null\";\nDir::Etc::sourceparts \"{apt}/none\";\n" +
             $"Dir::State::Lists \"{apt}/lists\";\nDir::Cache \"{apt}/cache\";\n");
         Environment.SetEnvironmentVariable("APT_CONFIG", Path.Combine(apt, "apt.conf"));
+        var package = Path.Combine(apt, "printer-network-agent-2.0.0.zip");
+        File.WriteAllText(package, "");
         var logLength = _fixture.AgentLog.Length;
 
-        await AgentSDK.Instance.LiveUpdateConfiguration.OnUpdating(Path.Combine(_fixture.WorkFolder, "Downloads", "agent-2.0.0.zip"));
+        File.WriteAllText(Path.Combine(_fixture.WorkFolder, "listeners", "LiveUpdate"), $"printer-network-agent 2.0.0 {package}");
 
+        WaitUntil(() => _fixture.AgentLog.Substring(logLength).Contains("live update status: Error"), 60);
         var log = _fixture.AgentLog.Substring(logLength);
         Assert.Contains("Received request to update agent.", log);
-        Assert.Contains("live update status: Error", log);
         Assert.Contains("torrelio-dca-printer-network-agent", log);
     }
 }
