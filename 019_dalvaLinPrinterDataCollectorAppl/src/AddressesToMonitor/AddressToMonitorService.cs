@@ -13,7 +13,6 @@ using dalvaLin.Workstation.Infra.Helper;
 using dalvaLin.PrinterDataCollector.Infra.Settings;
 using dalvaLin.Sdk.DataCollector;
 using dalvaLin.Sdk.DataCollector.Domain.Payload;
-using JsonHelper = dalvaLin.PrinterDataCollector.Infra.JsonHelper;
 using torrelio.SharedKernel.Exceptions;
 using System;
 using System.Collections.Generic;
