@@ -4,6 +4,7 @@ using System.IO;
 using System.Text;
 using System.Text.Json;
 using System.Text.Json.Nodes;
+using dalvaLin.Workstation.Infra.Communication.Proxies.Helper;
 
 namespace dalvaLin.DCA.Infra.Helper;
 
