@@ -98,7 +98,7 @@ namespace dalvaLin.Workstation.Infra.Communication.Proxies.Helper
             return new Exception("Failed to configure Web Proxy");
         }
 
-        private object ResolveAddressType(string proxyHost)
+        public static object ResolveAddressType(string proxyHost)
         {
             try
             {
@@ -152,7 +152,7 @@ namespace dalvaLin.Workstation.Infra.Communication.Proxies.Helper
         }
 
 
-        private object FormatIPv6Address(string proxyHost)
+        private static object FormatIPv6Address(string proxyHost)
         {
             return $"[{proxyHost}]";
         }
