@@ -4,7 +4,7 @@ using FensaTra.SDK.Common.Exceptions;
 using dalvaLin.DCA.Domain.Features.Services.Appsettings;
 using dalvaLin.DCA.Domain.Features.Proxy;
 using dalvaLin.Infra.Results;
-using dalvaLin.DCA.Infra.Helper;
+using dalvaLin.Workstation.Infra.Communication.Proxies.Helper;
 
 namespace dalvaLin.DCA.Application.Features.Proxy
 {
@@ -28,7 +28,7 @@ namespace dalvaLin.DCA.Application.Features.Proxy
                 return new NullOrEmptyException("GateWay port cannot be null, empty or whitespace");
             }
 
-            if (Uri.TryCreate("http://" + IpAddressHelper.ResolveAddressType(gatewaySettings.Host) + ":" + gatewaySettings.Port, UriKind.RelativeOrAbsolute, out Uri? uriResult))
+            if (Uri.TryCreate("http://" + ProxyHelper.ResolveAddressType(gatewaySettings.Host) + ":" + gatewaySettings.Port, UriKind.RelativeOrAbsolute, out Uri? uriResult))
             {
                 // The false argument means local addresses are not bypassed; only the listed
                 // BypassedHosts skip the gateway.
@@ -77,7 +77,7 @@ namespace dalvaLin.DCA.Application.Features.Proxy
                 return new NullOrEmptyException("Proxy port cannot be null, empty or whitespace");
             }
 
-            if (Uri.TryCreate("http://" + IpAddressHelper.ResolveAddressType(proxySettings.Host) + ":" + proxySettings.Port, UriKind.RelativeOrAbsolute, out Uri? uriResult))
+            if (Uri.TryCreate("http://" + ProxyHelper.ResolveAddressType(proxySettings.Host) + ":" + proxySettings.Port, UriKind.RelativeOrAbsolute, out Uri? uriResult))
             {
                 // Credentials are skipped only when both values are empty; if either one is set,
                 // both are decrypted.

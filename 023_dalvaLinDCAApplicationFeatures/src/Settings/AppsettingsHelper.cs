@@ -124,15 +124,17 @@ public class AppsettingsHelper : IAppsettingsHelper
                 return new AppsettingsException($"Deserialization returned null for appsettings.json located at: '{path}'.");
             }
 
-            // If the registered type does not implement IDcaAppsettings, the cast on the return
-            // line throws and the catch turns that into an AppsettingsException.
+            // If the registered type does not implement IDcaAppsettings, the conversion on the
+            // return line throws and the catch turns that into an AppsettingsException.
             dynamic appSettingsJson = deserializedApsettings!.ToObject(dcaMap.DcaServiceType);
 
             // Logs the whole deserialized object at trace level, so anything held in the settings
             // shows up in trace logs.
             _log.Trace("Appsettings content for '{dcaType}': {content}.", dcaTypes.Name, appSettingsJson);
 
-            return (IDcaAppsettings)appSettingsJson;
+            // Converted at run time from the concrete type: C# applies no implicit conversion from
+            // an interface-typed value to the Result.
+            return (Result<Exception, IDcaAppsettings>)appSettingsJson;
         }
         catch (Exception ex)
         {

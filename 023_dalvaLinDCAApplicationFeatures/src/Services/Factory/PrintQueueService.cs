@@ -1,7 +1,7 @@
 using dalvaLin.DCA.Domain.Features.Services;
 using dalvaLin.DCA.Domain.Features.Services.Appsettings;
 using dalvaLin.DCA.Domain.Features.Services.Appsettings.PrintQueue;
-using dalvaLin.DCA.Infra.Exceptions;
+using dalvaLin.Sdk.DataCollector.Exceptions.Specifics;
 using dalvaLin.Infra.Results;
 using System.Diagnostics.CodeAnalysis;
 
