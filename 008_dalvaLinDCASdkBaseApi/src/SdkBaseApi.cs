@@ -1,6 +1,6 @@
 using System;
 using System.Net.Http;
-using NDPAgents.SDK.Common.Base;
+using FensaTra.SDK.Common.Base;
 
 namespace dalvaLin.DCA.SdkBaseApi
 {
