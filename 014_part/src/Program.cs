@@ -1,4 +1,4 @@
-using dalvaLin.DCA.Infra.Helper;
+using dalvaLin.Workstation.Infra.Communication.Proxies.Helper;
 using dalvaLin.DCA.Domain.Commons;
 using System.Text.Json.Nodes;
 
