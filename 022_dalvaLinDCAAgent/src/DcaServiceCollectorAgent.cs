@@ -9,6 +9,7 @@ using Polly.CircuitBreaker;
 using System.Threading.Channels;
 using Microsoft.Extensions.Options;
 using Exception = System.Exception;
+using InvalidOperationException = System.InvalidOperationException;
 
 namespace dalvaLin.DCA.Agent;
 

@@ -10,6 +10,7 @@ using dalvaLin.DCA.Infra.Logging;
 using dalvaLin.Infra.Results;
 using FensaTra.SDK.Setup;
 using dalvaLin.Sdk.DataCollector;
+using Microsoft.Extensions.Hosting;
 using Microsoft.Extensions.Options;
 
 namespace dalvaLin.DCA.Agent;

@@ -6,13 +6,13 @@ namespace dalvaLin.DCA.Agent.SDK;
 
 public interface IAgentSdkWrapper
 {
-    DesignPatterns.Results.Result<Exception, string> GetAgentToken();
-    DesignPatterns.Results.Result<Exception, AgentSDK> Setup(Action<AgentSDKOptions> agentOptions);
-    Task<DesignPatterns.Results.Result<Exception, string>> StartAsync();
+    dalvaLin.Infra.Results.Result<Exception, string> GetAgentToken();
+    dalvaLin.Infra.Results.Result<Exception, AgentSDK> Setup(Action<AgentSDKOptions> agentOptions);
+    Task<dalvaLin.Infra.Results.Result<Exception, string>> StartAsync();
     /// <summary>
     /// The message parameter defaults to null, so callers may omit it.
     /// </summary>
-    Task<DesignPatterns.Results.Result<Exception, DesignPatterns.Results.Unit>> NotifyUpdateStatusAsync(LiveUpdateStatusEnum status, string version, string message = null);
+    Task<dalvaLin.Infra.Results.Result<Exception, dalvaLin.Infra.Results.Unit>> NotifyUpdateStatusAsync(LiveUpdateStatusEnum status, string version, string message = null);
 }
 
 /// <summary>
