@@ -202,7 +202,9 @@ public class SdkConfigurator : ISdkConfigurator
             _log.Info("Remote configurations downloaded successfully. Managing services accordingly.");
 
             // Services are managed only after the new configuration has been saved, so that they
-            // act on the downloaded settings.
+            // act on the downloaded settings: the saved file is read back now, since the file
+            // watcher's reload of the options comes only later.
+            (_configuration as IConfigurationRoot)?.Reload();
             Result<Exception, Unit> monitorationResult =
                 await _serviceMonitor.ExecuteAsync(_cancellationTokenSource.Token);
 
