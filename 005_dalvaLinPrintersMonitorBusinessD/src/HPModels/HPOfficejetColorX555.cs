@@ -1,7 +1,7 @@
 using dalvaLin.Monitor.Business.Counters;
 using dalvaLin.Monitor.Business.Supplies;
 using System;
-using dalvaLin.Monitor.Business.Printers;
+using dalvaLin.Monitor.Business;
 using dalvaLin.PrintersMonitor.Business.SnmpHelpers;
 
 namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.HPModels;
@@ -172,7 +172,7 @@ public class HPOfficejetColorX555: HPStatistics
 
             // A level already given in percent is used directly as the remaining value; every
             // other unit is calculated from level and capacity.
-            if (supply.Unit == SupplyUnit.Percent)
+            if (supply.Unit == (int)SupplyUnit.Percent)
             {
                 supply.StatusRemain = supply.Level;
             }

@@ -2,7 +2,6 @@ using dalvaLin.Monitor.Business;
 using dalvaLin.Monitor.Business.Counters;
 using dalvaLin.Monitor.Business.Supplies;
 using dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.XeroxModels.Interfaces;
-using dalvaLin.PrintersMonitor.Business.Services;
 using dalvaLin.PrintersMonitor.Business.SnmpHelpers;
 using FensaTra.SDK.Setup;
 
@@ -15,12 +14,16 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.Xerox
     /// </summary>
     public class XeroxWorkCentre7435 : XeroxStatistics
     {
-        private enum ColorLevelType
+        public enum ColorLevelType
         {
             colorqube8900Type = 1,
             colorqube8570Type,
             phaser8860Type,
-            phaserNormalType
+            phaserNormalType,
+            ColorQube8900Type = colorqube8900Type,
+            ColorQube8570Type = colorqube8570Type,
+            Phaser8860Type = phaser8860Type,
+            PhaserNormalType = phaserNormalType
         }
 
         public XeroxWorkCentre7435(PrinterDevice printerDevice)
@@ -57,7 +60,7 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.Xerox
             var totalImpressionsCounter = new Counter(CounterType.General);
             // Mono is taken from Total here and then overwritten on the next line by the device's
             // own mono reading.
-            totalImpressionsCounter.Total = SnmpHelper.GetResponseInt32(this.OidGeneral, PrinterManagement);
+            totalImpressionsCounter.Total = SnmpHelper.GetResponseInt32(OidGeneral, PrinterManagement);
             totalImpressionsCounter.Mono = totalImpressionsCounter.Total;
             totalImpressionsCounter.Mono = SnmpHelper.GetResponseInt32($".1.3.6.1.4.1.253.8.53.13.2.1.6.{unitGeneralIndex}.20.34", PrinterManagement);
             totalImpressionsCounter.Color = SnmpHelper.GetResponseInt32($".1.3.6.1.4.1.253.8.53.13.2.1.6.{unitGeneralIndex}.20.33", PrinterManagement);
