@@ -175,5 +175,6 @@ public sealed class UsbAgentFixture : IDisposable
     {
         try { Host.StopAsync(TimeSpan.FromSeconds(5)).GetAwaiter().GetResult(); } catch (Exception) { }
         try { _cloud.Kill(); _cloud.WaitForExit(5000); } catch (Exception) { }
+        try { Directory.Delete(_runFolder, true); } catch (Exception) { }
     }
 }
