@@ -1,13 +1,13 @@
 using System;
 using System.Xml;
-using NDDigital.Core.Net.Protocols.SNMP;
+using JalvaTec.Core.Net.Protocols.SNMP;
 using dalvaLin.Monitor.Business;
 using dalvaLin.Monitor.Business.Counters;
 using dalvaLin.Monitor.Business.Supplies;
 using dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.HPModels.Helpers;
 using dalvaLin.PrintersMonitor.Business.SnmpHelpers;
 using System.Text.RegularExpressions;
-using NDDigital.Core.Net.Protocols.SNMP.SnmpV3;
+using JalvaTec.Core.Net.Protocols.SNMP.SnmpV3;
 
 namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.HPModels {
     /// <summary>
@@ -26,7 +26,7 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.HPMod
         public HPDesignjetT52024in(PrinterDevice printerDevice) {
             this.bx = printerDevice;
 
-            NDPAgents.SDK.Setup.AgentSDK.Log.Debug($"Reading => {this.bx.Manufacturer}, {this.bx.Model}, {this.bx.IpAddressResolved}");
+            FensaTra.SDK.Setup.AgentSDK.Log.Debug($"Reading => {this.bx.Manufacturer}, {this.bx.Model}, {this.bx.IpAddressResolved}");
 
             var hpXml = new HPXmlHelper(this.bx);                        
             
@@ -45,7 +45,7 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.HPMod
             xnmChild.AddNamespace("dd", "http://www.hp.com/schemas/imaging/con/dictionaries/1.0/");
             
             var counterGeneral = new Counter(CounterType.Page_Impressions);
-            counterGeneral.Total = SnmpHelper.GetResponseInt32(this.OidGeneral, this.bx);
+            counterGeneral.Total = SnmpHelper.GetResponseInt32(OidGeneral, this.bx);
             this.Statistic.AddCounter(this.bx, counterGeneral);
 
             // One Print and one Impressions counter are added per PrinterSubunit node. If there is
@@ -73,7 +73,7 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.HPMod
             while (true) {
                 Supply supplyLocal = new Supply();                                
                 try {
-                    var itemOid = SnmpHelper.GetResponse(this.OidDescriptionInitial + i.ToString(), this.bx);
+                    var itemOid = SnmpHelper.GetResponse(OidDescriptionInitial + i.ToString(), this.bx);
                     if (itemOid is string) {
                         supplyLocal.Description = itemOid.ToString();
                         // Maps characters the device returns in place of accented letters back to

@@ -1,12 +1,7 @@
 using dalvaLin.Monitor.Business;
 using dalvaLin.Monitor.Business.Counters;
-using dalvaLin.Monitor.Business.CounterService;
-using dalvaLin.Monitor.Business.Enum;
-using dalvaLin.Monitor.Business.ScanService;
 using dalvaLin.Monitor.Business.Supplies;
-using dalvaLin.Monitor.Services.Business.Services;
 using dalvaLin.PrintersMonitor.Business.SnmpHelpers;
-using dalvaLin.PrintersMonitor.Infra.Settings.Services;
 using System;
 using System.Net.NetworkInformation;
 
@@ -21,12 +16,12 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.Okida
         }
 
         /// <summary>
-        /// Supply reading is delegated to the MC6150 logic, which fills the same device's supply
+        /// Supply reading is delegated to the C6150 logic, which fills the same device's supply
         /// list.
         /// </summary>
         public override void LoadSuppliesList()
         {
-            var okidataMC6150 = new OkidataMC6150(printerDevice);
+            var okidataMC6150 = new C6150(printerDevice);
             okidataMC6150.LoadSuppliesList();
 
             foreach (var supply in printerDevice.SuppliesList)
@@ -40,7 +35,7 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.Okida
         public override void LoadCountersList()
         {
             Counter counter = new Counter(CounterType.COLOR_AND_MONO_COPY);
-            counter.Total = SnmpHelper.GetResponseInt32(this.OidGeneral, printerDevice);
+            counter.Total = SnmpHelper.GetResponseInt32(OidGeneral, printerDevice);
             Statistic.AddCounter(printerDevice, counter);
 
             counter = new Counter(CounterType.COLOR_MONO_COLOR_LOCAL);
