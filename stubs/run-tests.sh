@@ -2,7 +2,7 @@
 # Builds the solution and runs all its tests against the stand-ins: starts each stand-in that the
 # tests need (stubs/*/start.sh), runs the tests in a private mount namespace where /etc/orbix is an
 # empty tmpfs (the agents' fixed settings folder) and /usr/bin/systemctl is the stand-in from
-# stubs/systemctl (if present), then stops the stand-ins. Must run as root.
+# stubs/systemctl, with its unit states on an empty tmpfs, then stops the stand-ins. Must run as root.
 set -u
 cd "$(dirname "$0")/.."
 dotnet build dalvaLin.sln || exit 1
@@ -17,6 +17,8 @@ unshare --mount --propagation private bash -c '
     mkdir -p /etc/orbix
     mount -t tmpfs orbix /etc/orbix
     if [ -x stubs/systemctl/systemctl ]; then
+        mkdir -p /run/systemctl-standin
+        mount -t tmpfs systemctl /run/systemctl-standin
         mount --bind stubs/systemctl/systemctl /usr/bin/systemctl
     fi
     dotnet test dalvaLin.sln --no-build -m:1 "$@"
