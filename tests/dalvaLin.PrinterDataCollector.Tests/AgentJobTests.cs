@@ -57,6 +57,30 @@ public class AgentJobTests
     }
 
     [Fact]
+    public void Start_WhenDisabled_StopsItsOwnServiceAndStartsNothing()
+    {
+        var settings = File.ReadAllText(Paths.AppSettings);
+        var calls = Path.Combine(Environment.GetEnvironmentVariable("SYSTEMCTL_STANDIN_DIR") ?? "/run/systemctl-standin", "calls.log");
+        var started = DateTimeOffset.Now;
+        try
+        {
+            var disabled = JsonNode.Parse(settings);
+            disabled["ServiceEnabled"]["IsEnabled"] = "false";
+            File.WriteAllText(Paths.AppSettings, disabled.ToJsonString());
+
+            new PrinterDataCollectorAgent().StartAsync().Wait();
+
+            WaitUntil(() => File.Exists(calls) && File.ReadAllText(calls).Contains("systemctl stop torrelio-dca-printer-network-agent"));
+            Assert.DoesNotContain(_fixture.CloudRequests("/printer-agent-data-collector-api/v1/remote-settings/printer-search-status"),
+                r => DateTimeOffset.Parse((string)r["time"]) >= started);
+        }
+        finally
+        {
+            File.WriteAllText(Paths.AppSettings, settings);
+        }
+    }
+
+    [Fact]
     public void DownloadConfiguration_StoresTheRemoteSettingsAndWritesTheIntervals()
     {
         var addresses = Get<IAddressToMonitorRepository>();
