@@ -157,7 +157,8 @@ public class AgentJobTests
 
         var posts = _fixture.CloudRequests("/dca-api/v1/Devices").Select(r => r["body"].ToJsonString()).ToList();
         Assert.True(posts.Count(p => p.Contains("STDIN0040")) >= 2);
-        Assert.Contains(posts, p => p.Contains("STDIN0040") && p.Contains("Black Toner"));
+        // The page counter (12345) and the supplies of the stand-in printer.
+        Assert.Contains(posts, p => p.Contains("STDIN0040") && p.Contains("12345") && p.Contains("Black Toner") && p.Contains("Drum Unit"));
         Assert.DoesNotContain(posts, p => p.Contains("STDIN0041") || p.Contains("127.0.0.42"));
     }
 
