@@ -1,5 +1,6 @@
 using System.Text.Json.Nodes;
 using dalvaLin.Sdk.DataCollector.Domain.Payload;
+using dalvaLin.Workstation.Domain.Exceptions;
 using dalvaLin.Workstation.Domain.FilterRules;
 using dalvaLin.Workstation.Domain.Parameters;
 using dalvaLin.Workstation.Domain.Printers;
@@ -7,9 +8,11 @@ using dalvaLin.Workstation.Domain.Printers.Collectors;
 using dalvaLin.Workstation.Domain.Printers.Readings;
 using dalvaLin.Workstation.Domain.Readings;
 using dalvaLin.Workstation.Domain.Repository;
+using dalvaLin.Workstation.Domain.Settings.LocalSettings;
 using dalvaLin.Workstation.Domain.Settings.SDKSettings;
 using Microsoft.Extensions.DependencyInjection;
 using Microsoft.Extensions.Hosting;
+using Microsoft.Extensions.Options;
 
 namespace dalvaLin.Workstation.Tests;
 
@@ -37,6 +40,32 @@ public class UsbAgentRuleTests : IDisposable
 
     private List<string> Collect() =>
         Get<IUSBPrinterCollector>().CollectDataAsync().Result.Select(p => p.Manufacturer).ToList();
+
+    [Fact]
+    public void Settings_AreValidatedWhenTheAgentReadsThem()
+    {
+        using var host = UsbAgentFixture.BuildAgentHost(new() { ["Orbix:TenantName"] = "" });
+
+        var error = Assert.Throws<SettingsException>(() => host.Services.GetRequiredService<IOptions<LocalOrbixSettings>>().Value);
+        Assert.Contains("Orbix:TenantName is required", error.Message);
+    }
+
+    [Fact]
+    public void ServiceDisabled_StopsTheAgentOnLinux()
+    {
+        var settingsFile = "/etc/orbix/printer-usb-agent/appsettings.json";
+        var settings = File.ReadAllText(settingsFile);
+        File.WriteAllText(settingsFile, settings.Replace("\"IsEnabled\": true", "\"IsEnabled\": false"));
+        try
+        {
+            _host.StartAsync().Wait();
+            Assert.True(_host.Services.GetRequiredService<IHostApplicationLifetime>().ApplicationStopping.WaitHandle.WaitOne(TimeSpan.FromSeconds(10)));
+        }
+        finally
+        {
+            File.WriteAllText(settingsFile, settings);
+        }
+    }
 
     [Fact]
     public void ModelFiltersAndSerialBlock_DecideWhichPrintersAreCollected()
