@@ -61,7 +61,11 @@ internal static class UsbPrinterPort
         var deadline = DateTime.UtcNow.AddMilliseconds(timeoutMs);
         while (DateTime.UtcNow < deadline)
         {
-            var read = stream.Read(buffer, 0, buffer.Length);
+            // A printer with nothing to say blocks the read: wait for it only until the deadline.
+            var pending = stream.ReadAsync(buffer, 0, buffer.Length);
+            if (!pending.Wait(deadline - DateTime.UtcNow))
+                break;
+            var read = pending.Result;
             if (read <= 0)
             {
                 Thread.Sleep(100);
