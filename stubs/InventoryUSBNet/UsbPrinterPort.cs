@@ -63,7 +63,7 @@ internal static class UsbPrinterPort
         {
             // A printer with nothing to say blocks the read: wait for it only until the deadline.
             var pending = stream.ReadAsync(buffer, 0, buffer.Length);
-            if (!pending.Wait(deadline - DateTime.UtcNow))
+            if (!pending.Wait(TimeSpan.FromMilliseconds(Math.Max(0, (deadline - DateTime.UtcNow).TotalMilliseconds))))
                 break;
             var read = pending.Result;
             if (read <= 0)
