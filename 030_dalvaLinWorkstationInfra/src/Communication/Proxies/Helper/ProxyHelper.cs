@@ -99,7 +99,7 @@ namespace dalvaLin.Workstation.Infra.Communication.Proxies.Helper
             return new Exception("Failed to configure Web Proxy");
         }
 
-        private object ResolveAddressType(string proxyHost)
+        public static object ResolveAddressType(string proxyHost)
         {
             try
             {
@@ -153,7 +153,7 @@ namespace dalvaLin.Workstation.Infra.Communication.Proxies.Helper
         }
 
 
-        private object FormatIPv6Address(string proxyHost)
+        private static object FormatIPv6Address(string proxyHost)
         {
             return $"[{proxyHost}]";
         }
