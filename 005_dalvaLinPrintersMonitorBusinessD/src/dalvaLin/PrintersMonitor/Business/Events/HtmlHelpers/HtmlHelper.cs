@@ -185,12 +185,12 @@ namespace dalvaLin.PrintersMonitor.Business.Events.HtmlHelpers
         }
 
         /// <summary>
-        /// Old printers send headers that the .NET Framework parser rejected unless unsafe header
-        /// parsing was switched on. The HttpClient handler used by HttpInspector already accepts
-        /// such replies, so there is nothing left to switch.
+        /// Old printers send malformed reply headers. When allowed, a page whose reply the HTTP
+        /// client rejects is read again without checking its headers (see HttpInspector).
         /// </summary>
         public static void SetAllowUnsafeHeaderParsing(bool enable)
         {
+            HttpInspector.AllowUnsafeHeaderParsing = enable;
         }
 
         internal static string ClearHtml(string html)

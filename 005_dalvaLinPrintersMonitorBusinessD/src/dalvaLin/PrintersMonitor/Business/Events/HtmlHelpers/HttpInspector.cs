@@ -1,6 +1,10 @@
 using System;
+using System.IO;
+using System.Linq;
 using System.Net;
 using System.Net.Http;
+using System.Net.Sockets;
+using System.Text;
 
 namespace dalvaLin.PrintersMonitor.Business.Events.HtmlHelpers
 {
@@ -23,6 +27,13 @@ namespace dalvaLin.PrintersMonitor.Business.Events.HtmlHelpers
         /// POST with an empty body instead of GET; some pages only answer a form post.
         /// </summary>
         internal bool ForcePost { get; set; }
+
+        /// <summary>
+        /// Set through HtmlHelper.SetAllowUnsafeHeaderParsing: a GET whose reply the HTTP client
+        /// rejects (old printers send malformed headers) is read again over a plain connection,
+        /// taking the body after the first blank line without checking the headers.
+        /// </summary>
+        internal static bool AllowUnsafeHeaderParsing { get; set; }
 
         public HttpInspector(string url)
         {
@@ -80,9 +91,59 @@ namespace dalvaLin.PrintersMonitor.Business.Events.HtmlHelpers
                 request.Content = new StringContent(string.Empty);
             }
 
-            using HttpResponseMessage response = client.Send(request);
-            response.EnsureSuccessStatusCode();
-            return response.Content.ReadAsStringAsync().GetAwaiter().GetResult();
+            HttpResponseMessage response;
+            try
+            {
+                response = client.Send(request);
+            }
+            catch (HttpRequestException) when (AllowUnsafeHeaderParsing && !ForcePost)
+            {
+                return RequestWithoutHeaderChecks(uri);
+            }
+
+            using (response)
+            {
+                response.EnsureSuccessStatusCode();
+                return response.Content.ReadAsStringAsync().GetAwaiter().GetResult();
+            }
+        }
+
+        private string RequestWithoutHeaderChecks(Uri uri)
+        {
+            StringBuilder request = new StringBuilder();
+            request.Append("GET " + uri.PathAndQuery + " HTTP/1.0\r\n");
+            request.Append("Host: " + uri.Authority + "\r\n");
+            if (Cookies != null && Cookies.Length > 0)
+            {
+                request.Append("Cookie: " + string.Join("; ", Cookies.Select(c => c.Name + "=" + c.Value)) + "\r\n");
+            }
+            request.Append("Connection: close\r\n\r\n");
+
+            using TcpClient tcp = new TcpClient();
+            tcp.ReceiveTimeout = TimeoutSeconds * 1000;
+            tcp.SendTimeout = TimeoutSeconds * 1000;
+            tcp.Connect(uri.Host, uri.Port);
+            using NetworkStream stream = tcp.GetStream();
+            byte[] bytes = Encoding.ASCII.GetBytes(request.ToString());
+            stream.Write(bytes, 0, bytes.Length);
+
+            using MemoryStream reply = new MemoryStream();
+            stream.CopyTo(reply);
+            string text = Encoding.UTF8.GetString(reply.ToArray());
+
+            string statusLine = text.Split('\n')[0];
+            if (!statusLine.Contains(" 200"))
+            {
+                throw new HttpRequestException("Unexpected reply from " + uri + ": " + statusLine.Trim());
+            }
+
+            int body = text.IndexOf("\r\n\r\n", StringComparison.Ordinal);
+            if (body > -1)
+            {
+                return text.Substring(body + 4);
+            }
+            body = text.IndexOf("\n\n", StringComparison.Ordinal);
+            return body > -1 ? text.Substring(body + 2) : string.Empty;
         }
     }
 }
