@@ -33,6 +33,8 @@ unshare --mount --propagation private bash -c '
     mount -t tmpfs orbix /etc/orbix
     mkdir -p /etc/orbix/$folder
     cp "$settings" /etc/orbix/$folder/appsettings.json
+    # The key the network agent encrypts SNMP v3 passwords with (the proxy tool writes it).
+    [ "$which" = network ] && head -c 32 /dev/urandom | base64 > /etc/orbix/data
     if [ "$which" = dca ]; then
         mount -t tmpfs systemctl /run/systemctl-standin
         mount --bind stubs/systemctl/systemctl /usr/bin/systemctl
