@@ -147,11 +147,17 @@ public class AgentJobTests
 
         // Nothing listens on port 9, so every post of this pass fails and is stored as a reading.
         DataCollectorSdk.Instance.Setup(settings => settings.SetApiAddress("http://127.0.0.1:9"));
-        Assert.True(monitoring.DoMonitorAllPrinters(CancellationToken.None, 0).Result.IsSuccess);
+        try
+        {
+            Assert.True(monitoring.DoMonitorAllPrinters(CancellationToken.None, 0).Result.IsSuccess);
+        }
+        finally
+        {
+            DataCollectorSdk.Instance.Setup(settings => settings.SetApiAddress(CloudAddress));
+        }
         var printer = PrinterAt("STDIN0040");
-        var failed = Assert.Single(readings.GetAllByPrinterID(printer.Id).Result.Success);
+        Assert.Single(readings.GetAllByPrinterID(printer.Id).Result.Success);
 
-        DataCollectorSdk.Instance.Setup(settings => settings.SetApiAddress(CloudAddress));
         Assert.True(monitoring.DoMonitorAllPrinters(CancellationToken.None, 0).Result.IsSuccess);
         WaitUntil(() => !readings.GetAllByPrinterID(printer.Id).Result.Success.Any());
 
