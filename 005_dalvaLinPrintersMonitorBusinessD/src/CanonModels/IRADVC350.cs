@@ -7,7 +7,7 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.Canon
     /// </summary>
     public class IRADVC350 : CanonStatistics
     {
-        public IRADVC350(Monitor.Business.PrinterDevice printerDevice) { printer = printerDevice; ndp.Log.Debug($"Reading => {printer.Manufacturer}, {printer.Model}, {printer.IpAddressResolved}"); }
+        public IRADVC350(Monitor.Business.PrinterDevice printerDevice) { printer = printerDevice; FensaTra.SDK.Setup.AgentSDK.Log.Debug($"Reading => {printer.Manufacturer}, {printer.Model}, {printer.IpAddressResolved}"); }
 
         /// <summary>
         /// Each GetIs override sets the flag unconditionally, whatever the device reports.

@@ -9,7 +9,7 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.Canon
     /// </summary>
     public class IrAdv8105U1 : CanonStatistics
     {
-        public IrAdv8105U1(Monitor.Business.PrinterDevice printerDevice) { printer = printerDevice; ndp.Log.Debug($"Reading => {printer.Manufacturer}, {printer.Model}, {printer.IpAddressResolved}"); }
+        public IrAdv8105U1(Monitor.Business.PrinterDevice printerDevice) { printer = printerDevice; FensaTra.SDK.Setup.AgentSDK.Log.Debug($"Reading => {printer.Manufacturer}, {printer.Model}, {printer.IpAddressResolved}"); }
 
         public override string GetSerialNumber()
         {

@@ -10,7 +10,7 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.Canon
     /// </summary>
     public class IrAdvCS5240 : CanonStatistics
     {
-        public IrAdvCS5240(Monitor.Business.PrinterDevice printerDevice) { printer = printerDevice; ndp.Log.Debug($"Reading => {printer.Manufacturer}, {printer.Model}, {printer.IpAddressResolved}"); }
+        public IrAdvCS5240(Monitor.Business.PrinterDevice printerDevice) { printer = printerDevice; FensaTra.SDK.Setup.AgentSDK.Log.Debug($"Reading => {printer.Manufacturer}, {printer.Model}, {printer.IpAddressResolved}"); }
 
         public override void LoadSuppliesList()
         {

@@ -16,7 +16,7 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.Canon
         /// The table is walked once in the constructor, so later counter reads need no further
         /// network calls.
         /// </summary>
-        public LBP252(Monitor.Business.PrinterDevice printerDevice) { printer = printerDevice; _counterList = LoadOidList(printer); ndp.Log.Debug($"Reading => {printer.Manufacturer}, {printer.Model}, {printer.IpAddressResolved}"); }
+        public LBP252(Monitor.Business.PrinterDevice printerDevice) { printer = printerDevice; _counterList = LoadOidList(printer); FensaTra.SDK.Setup.AgentSDK.Log.Debug($"Reading => {printer.Manufacturer}, {printer.Model}, {printer.IpAddressResolved}"); }
 
         public override void LoadSuppliesList()
         {

@@ -8,7 +8,7 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.Canon
     /// </summary>
     public class LBP6670 : CanonStatistics
     {
-        public LBP6670(Monitor.Business.PrinterDevice printerDevice) { printer = printerDevice; ndp.Log.Debug($"Reading => {printer.Manufacturer}, {printer.Model}, {printer.IpAddressResolved}"); }
+        public LBP6670(Monitor.Business.PrinterDevice printerDevice) { printer = printerDevice; FensaTra.SDK.Setup.AgentSDK.Log.Debug($"Reading => {printer.Manufacturer}, {printer.Model}, {printer.IpAddressResolved}"); }
 
         public override void LoadCountersList()
         {

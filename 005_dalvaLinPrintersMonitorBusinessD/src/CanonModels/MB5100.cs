@@ -6,7 +6,7 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.Canon
     /// </summary>
     public class MB5100 : CanonStatistics
     {
-        public MB5100(Monitor.Business.PrinterDevice printerDevice) { printer = printerDevice; ndp.Log.Debug($"Reading => {printer.Manufacturer}, {printer.Model}, {printer.IpAddressResolved}"); }
+        public MB5100(Monitor.Business.PrinterDevice printerDevice) { printer = printerDevice; FensaTra.SDK.Setup.AgentSDK.Log.Debug($"Reading => {printer.Manufacturer}, {printer.Model}, {printer.IpAddressResolved}"); }
 
         public override void LoadSuppliesList()
         {
