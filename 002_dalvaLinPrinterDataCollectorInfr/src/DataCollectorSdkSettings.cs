@@ -74,7 +74,7 @@ namespace dalvaLin.PrinterDataCollector.Infra.Ioc
         config.SetAgentToken(agentToken)
         .SetDeviceType("Printer")
         .SetTenantName(configuration["TenantName"])
-        .SetOrganizationId(configuration["OrganizationId"])
+        .SetOrganizationId(sdkSettings["OrganizationId"])
         .SetApiAddress(sdkSettings["ApiAddress"]);
         if (resultProxy.IsSuccess)
         {

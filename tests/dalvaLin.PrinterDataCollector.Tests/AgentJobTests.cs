@@ -165,6 +165,8 @@ public class AgentJobTests
         Assert.True(posts.Count(p => p.Contains("STDIN0040")) >= 2);
         // The page counter (12345) and the supplies of the stand-in printer.
         Assert.Contains(posts, p => p.Contains("STDIN0040") && p.Contains("12345") && p.Contains("Black Toner") && p.Contains("Drum Unit"));
+        // The organization is the one the DCA agent writes under AgentSdkSettings.
+        Assert.All(posts, p => Assert.Contains("\"OrganizationId\":\"local-organization\"", p));
         Assert.DoesNotContain(posts, p => p.Contains("STDIN0041") || p.Contains("127.0.0.42"));
     }
 
