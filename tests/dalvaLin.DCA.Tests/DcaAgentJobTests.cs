@@ -1,5 +1,6 @@
 using System.Net;
 using System.Text;
+using System.Text.Json.Nodes;
 using dalvaLin.DCA.Agent;
 using dalvaLin.DCA.Agent.Orbix;
 using dalvaLin.DCA.Agent.SDK;
@@ -142,7 +143,8 @@ public class DcaAgentJobTests
         using var systemctl = new SystemctlState();
         systemctl.AddUnit("TormeTroerMonitor", active: false);
         systemctl.AddUnit("TormeTroerUsbMonitor", active: true);
-        DcaAgent.WriteJson(Paths.PrinterAppsettings, """{"TenantName":"old","WorkFolder":"/keep"}""");
+        var shippedPrinter = File.ReadAllText(Path.Combine(AppContext.BaseDirectory, "printer-network-agent", "appsettings.json"));
+        DcaAgent.WriteJson(Paths.PrinterAppsettings, shippedPrinter);
         DcaAgent.WriteJson(Paths.PrinterUsbAppsettings, """{"Orbix":{"TenantName":"old"}}""");
         using var dca = new DcaAgent();
         await dca.SetUpSdksAsync();
@@ -161,7 +163,11 @@ public class DcaAgentJobTests
         Assert.Equal("stand-in-tenant", (string)printer["TenantName"]!);
         Assert.Equal("http://127.0.0.1:5080", (string)printer["AgentSdkSettings"]!["ApiAddress"]!);
         Assert.True((bool)printer["ServiceEnabled"]!["IsEnabled"]!);
-        Assert.Equal("/keep", (string)printer["WorkFolder"]!);
+        // The keys the DCA's model doesn't patch keep the network agent's shipped values.
+        var shipped = JsonNode.Parse(shippedPrinter)!;
+        Assert.Equal((string)shipped["WorkFolder"]!, (string)printer["WorkFolder"]!);
+        Assert.Equal((int)shipped["IntervalExecuteMonitoration"]!, (int)printer["IntervalExecuteMonitoration"]!);
+        Assert.NotEqual(0, (int)printer["IntervalExecuteMonitoration"]!);
         Assert.Equal("stand-in-tenant", (string)DcaAgent.ReadJson(Paths.PrinterUsbAppsettings)["Orbix"]!["TenantName"]!);
     }
 }
