@@ -95,13 +95,13 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.Broth
 
             this.Statistic.AddCounter(bx, monoCounter);
 
-            Counter colorCounter = new Counter(CounterType.PageCountPrintColor);
+            Counter colorCounter = new Counter(CounterType.PageCountScan1Sided);
 
             colorCounter.Total = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.2435.2.3.9.4.2.1.5.5.54.2.2.1.3.1", bx);
 
             this.Statistic.AddCounter(bx, colorCounter);
 
-            Counter totalCounter2 = new Counter(CounterType.PageCountPrintMono);
+            Counter totalCounter2 = new Counter(CounterType.PageCountScan2Sided);
 
             totalCounter2.Total = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.2435.2.3.9.4.2.1.5.5.54.2.2.1.3.2", bx);
 
