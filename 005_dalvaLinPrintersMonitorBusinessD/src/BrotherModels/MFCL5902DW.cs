@@ -24,7 +24,7 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.Broth
 
         public override void GetIsColor()
         {
-            this.PrinterDevice.IsColor = true;
+            this.PrinterDevice.IsColor = false;
         }
 
         public override void GetIsDuplex()
@@ -121,8 +121,8 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.Broth
                             {
                                 var cpCopyColor = new Counter(CounterType.PagesCopyColor);
                                 cpCopyColor.Total = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.2435.2.3.9.4.2.1.5.5.52.1.1.3." + i.ToString(), this.PrinterDevice);
-                                // GetIsColor always sets IsColor to true for this model, so as
-                                // things stand Mono is never filled in any of these cases.
+                                // GetIsColor sets IsColor to false for this model, so Mono is
+                                // filled in each of these cases.
                                 if (this.PrinterDevice.IsColor == false)
                                 { //nao eh colorida, entao o monocromatico eh igual ao total
                                     cpCopyColor.Mono = cpCopyColor.Total;
