@@ -146,8 +146,8 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.Broth
                             break;
                         case 25:
                         case 910:
-                            // Kinds 25 and 910 produce a counter of type Print, not a fax type.
-                            Counter counterStandardFax = new Counter(CounterType.Print);
+                            // Kinds 25 and 910 produce a counter of type Fax.
+                            Counter counterStandardFax = new Counter(CounterType.Fax);
                             counterStandardFax.Total = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.2435.2.3.9.4.2.1.5.5.52.1.1.3." + loopCount, Device);
                             if (!this.Device.IsColor)
                                 counterStandardFax.Mono = counterStandardFax.Total;
