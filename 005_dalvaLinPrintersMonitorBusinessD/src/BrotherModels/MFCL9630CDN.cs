@@ -84,6 +84,7 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.Broth
 
             string brInfoMaintenance = SnmpHelper.GetResponse(".1.3.6.1.4.1.2435.2.3.9.4.2.1.5.5.8.0", _printerDevice).ToString();
 
+            if (brInfoMaintenance.Replace("0x", string.Empty).Trim().Length > 0)
             try
             {
                 // Only the first two characters are removed. This assumes the "0x" prefix is at
