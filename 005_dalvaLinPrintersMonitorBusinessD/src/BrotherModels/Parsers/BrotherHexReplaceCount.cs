@@ -66,14 +66,13 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.Broth
             {
                 try
                 {
-                    // Both the row bound (segments.Length - 1, a total cell count) and the part
-                    // bound (parts.Length - 1) stop one short, so the last part is never copied
-                    // into a cell.
-                    for (int index1 = 0; index1 < segments.Length - 1; ++index1)
+                    // Parts are copied row by row into the whole rows only, so every part of a
+                    // complete row is copied into a cell.
+                    for (int index1 = 0; index1 < segments.GetLength(0); ++index1)
                     {
                         for (int index2 = 0; index2 < groups; ++index2)
                         {
-                            if (partIndex < parts.Length - 1)
+                            if (partIndex < parts.Length)
                             {
                                 segments[index1, index2] = parts[partIndex];
                                 ++partIndex;
