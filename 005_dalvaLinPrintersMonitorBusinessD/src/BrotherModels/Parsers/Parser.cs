@@ -82,14 +82,13 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.Broth
             {
                 try
                 {
-                    // groupsValues.Length counts cells (rows times groups), not rows; the inner
-                    // break on indexCurrent is what stops filling. The last field of values is
-                    // never copied.
-                    for (int y = 0; y < groupsValues.Length - 1; y++)
+                    // The outer loop runs over rows; the inner break on indexCurrent stops
+                    // filling once every field of values has been copied.
+                    for (int y = 0; y < groupsValues.GetLength(0); y++)
                     {
                         for (int x = 0; x < groups; x++)
                         {
-                            if (indexCurrent >= values.Length - 1) { break; }
+                            if (indexCurrent >= values.Length) { break; }
                             groupsValues[y, x] = values[indexCurrent];
                             indexCurrent++;
                         }
@@ -246,11 +245,11 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.Broth
             {
                 try
                 {
-                    for (int y = 0; y < groupsValues.Length - 1; y++)
+                    for (int y = 0; y < groupsValues.GetLength(0); y++)
                     {
                         for (int x = 0; x < groups; x++)
                         {
-                            if (indexCurrent >= values.Length - 1) { break; }
+                            if (indexCurrent >= values.Length) { break; }
                             groupsValues[y, x] = values[indexCurrent];
                             indexCurrent++;
                         }
