@@ -137,9 +137,14 @@ public class TD4550DNWB : BrotherStatistics
         // dashes, so the dash split is the fallback.
         var parser = BrotherHexInfo.Split(hexInfo_IM, ' ', 7);
 
-        if (parser.Count < 2)
+        if (parser == null || parser.Count < 2)
         {
             parser = BrotherHexInfo.Split(hexInfo_IM, '-', 7);
+        }
+
+        if (parser == null)
+        {
+            return;
         }
 
         // Split can return null on bad input. Only the first TotalSquareMeters record is added, as
