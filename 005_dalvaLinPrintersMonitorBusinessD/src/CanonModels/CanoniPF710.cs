@@ -150,8 +150,8 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.Canon
 
             var UnidadeMaxK1 = SnmpHelper.GetResponseInt32(".1.3.6.1.2.1.43.11.1.1.8.1.4", printerDeviceBusiness);
             // Level is scaled to a percentage with integer division, e.g. level 45 of max 60 gives
-            // 4500 / 60 = 75; a max of 0 throws.
-            var NivelKasPorcent1 = (SnmpHelper.GetResponseInt32(".1.3.6.1.2.1.43.11.1.1.9.1.4", printerDeviceBusiness) * 100) / UnidadeMaxK1;
+            // 4500 / 60 = 75; a max of 0 leaves this supply out.
+            var NivelKasPorcent1 = UnidadeMaxK1 != 0 ? (SnmpHelper.GetResponseInt32(".1.3.6.1.2.1.43.11.1.1.9.1.4", printerDeviceBusiness) * 100) / UnidadeMaxK1 : 0;
 
             Supply resBKmatK1 = new Supply(SupplyType.Ink);
             resBKmatK1.Description = SnmpHelper.GetResponse(".1.3.6.1.2.1.43.11.1.1.6.1.4", printerDeviceBusiness).ToString();
@@ -163,10 +163,11 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.Canon
             resBKmatK1.ColorantValue = "MatteBlack";
             // Level holds the same percentage as StatusRemain, not the raw reading.
             resBKmatK1.Level = resBKmatK1.StatusRemain;
-            Statistic.AddSupply(printerDeviceBusiness, resBKmatK1); //Adiciona MatteBlack 1
+            if (UnidadeMaxK1 != 0)
+                Statistic.AddSupply(printerDeviceBusiness, resBKmatK1); //Adiciona MatteBlack 1
 
             var UnidadeMaxK2 = SnmpHelper.GetResponseInt32(".1.3.6.1.2.1.43.11.1.1.8.1.5", printerDeviceBusiness);
-            var NivelKasPorcent2 = (SnmpHelper.GetResponseInt32(".1.3.6.1.2.1.43.11.1.1.9.1.5", printerDeviceBusiness) * 100) / UnidadeMaxK2;
+            var NivelKasPorcent2 = UnidadeMaxK2 != 0 ? (SnmpHelper.GetResponseInt32(".1.3.6.1.2.1.43.11.1.1.9.1.5", printerDeviceBusiness) * 100) / UnidadeMaxK2 : 0;
 
             Supply resBKmatK2 = new Supply(SupplyType.Ink);
             resBKmatK2.Description = SnmpHelper.GetResponse(".1.3.6.1.2.1.43.11.1.1.6.1.5", printerDeviceBusiness).ToString();
@@ -175,7 +176,8 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.Canon
             resBKmatK2.MaxCapacity = -2;
             resBKmatK2.ColorantValue = "MatteBlack";
             resBKmatK2.Level = resBKmatK2.StatusRemain;
-            Statistic.AddSupply(printerDeviceBusiness, resBKmatK2); //Adiciona MatteBlack 2
+            if (UnidadeMaxK2 != 0)
+                Statistic.AddSupply(printerDeviceBusiness, resBKmatK2); //Adiciona MatteBlack 2
         }
     }
 }
