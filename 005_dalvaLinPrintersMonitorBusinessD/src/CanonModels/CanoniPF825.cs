@@ -64,7 +64,7 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.Canon
             {
                 // This OID is read as the serial number; any SNMP failure gives an empty string
                 // instead of an exception.
-                return SnmpHelper.GetResponse(".1.3.6.1.2.1.1.6.0", bx).ToString();  
+                return SnmpHelper.GetResponse(".1.3.6.1.4.1.1602.1.2.1.8.1.3.1.1", bx).ToString();  
             }
             catch
             {
