@@ -80,6 +80,10 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.Canon
                             resp.Add(item.Key, item.Value);
                         }
                     }
+                    if (respi.Count == 0)
+                    {
+                        break;
+                    }
                     // The next request starts from the last key of this batch, not of the merged
                     // dictionary.
                     oidName = respi.Last().Key;
@@ -313,9 +317,8 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.Canon
             Statistic.AddCounter(bx, sCopyAutoTray);
 
             var sTotalMonoTray = new Counter(CounterType.E_TOTAL_TRAY_MONO);
-            // This tray total reads meter 120, which is the same meter used for
-            // SDIGITALIZARD2_A3_B, so the two counters always match.
-            sTotalMonoTray.Total = GetCounterFromList(120);
+            // This tray total reads meter 142.
+            sTotalMonoTray.Total = GetCounterFromList(142);
             Statistic.AddCounter(bx, sTotalMonoTray);
 
             var sMonoTrayMulti = new Counter(CounterType.E_MONO_TRAY_MULTI);
