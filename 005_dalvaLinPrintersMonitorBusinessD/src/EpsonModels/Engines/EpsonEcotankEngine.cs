@@ -97,45 +97,44 @@ public class EpsonEcotankEngine : EpsonStatistics
         {
             if (index <= 3)
             {
-                // "00" bytes are skipped, so a zero byte in the middle of a value is dropped too
-                // and the number changes; an all-zero field stays empty and its counter stays
-                // unset.
-                if (!response[index].ToString().Equals("00"))
+                // A field's bytes are skipped only when all four are "00", so an all-zero field
+                // stays empty and its counter stays unset.
+                if (FieldHasValue(response, index))
                 {
                     blackCounter = response[index] + blackCounter;
                 }
             }
             else if (index >= 4 && index <= 7)
             {
-                if (!response[index].ToString().Equals("00"))
+                if (FieldHasValue(response, index))
                 {
                     prorateHex = response[index] + prorateHex;
                 }
             }
             else if (index >= 8 && index <= 11)
             {
-                if (!response[index].ToString().Equals("00"))
+                if (FieldHasValue(response, index))
                 {
                     blankPagesHex = response[index] + blankPagesHex;
                 }
             }
             else if (index >= 12 && index <= 15)
             {
-                if (!response[index].ToString().Equals("00"))
+                if (FieldHasValue(response, index))
                 {
                     adfHex = response[index] + adfHex;
                 }
             }
             else if (index >= 16 && index <= 19)
             {
-                if (!response[index].ToString().Equals("00"))
+                if (FieldHasValue(response, index))
                 {
                     scanBlackHex = response[index] + scanBlackHex;
                 }
             }
             else if (index >= 20 && index <= 23)
             {
-                if (!response[index].ToString().Equals("00"))
+                if (FieldHasValue(response, index))
                 {
                     scanColorHex = response[index] + scanColorHex;
                 }
@@ -251,6 +250,19 @@ public class EpsonEcotankEngine : EpsonStatistics
                 { Total = pageCounter.Total, Mono = 0, Color = 0 };
             Statistic.AddCounter(bx, fullCounter);
         }
+    }
+
+    private static bool FieldHasValue(string[] bytes, int index)
+    {
+        var start = index - index % 4;
+        for (var i = start; i < start + 4 && i < bytes.Length; i++)
+        {
+            if (!bytes[i].Equals("00"))
+            {
+                return true;
+            }
+        }
+        return false;
     }
 
     /// <summary>
