@@ -84,8 +84,8 @@ public class EpsonAcuLaserC3900: EpsonStatistics
             supply.Description = SnmpHelper.GetResponse(OidDescriptionInitial + i.ToString(), printerDevice).ToString();
             supply.Level = SnmpHelper.GetResponseInt32(".1.3.6.1.2.1.43.11.1.1.9.1." + i.ToString(), printerDevice);
             // Integer percentage; for example level 3000 with capacity 6000 gives 50. A capacity
-            // of 0 throws DivideByZeroException.
-            int value = Convert.ToInt32((supply.Level * 100) / supply.MaxCapacity);
+            // of 0 gives -3, which is handled as an out-of-range result.
+            int value = supply.MaxCapacity != 0 ? Convert.ToInt32((supply.Level * 100) / supply.MaxCapacity) : -3;
             // Out-of-range results, such as the device's negative special levels, leave
             // StatusRemain as the base set it.
             if (value > 100 || value < 0)
