@@ -27,8 +27,12 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.Epson
             // done in lower case, so the result is lower case too.
             fw = fw.ToLower().Replace(_printerDevice.Model.ToLower(), "");
 
-            // If "firm" is missing, index is -1 and the Substring call below throws.
+            // If "firm" is missing, the whole text is taken as the ROM part.
             var index = fw.IndexOf("firm");
+            if (index < 0)
+            {
+                index = fw.Length;
+            }
 
             string romVersion = fw.Substring(0, index).Trim();
 
