@@ -77,9 +77,9 @@ public class EpsonALM300 : EpsonStatistics
         wasteTonerbox0.Description = SnmpHelper.GetResponse(".1.3.6.1.2.1.43.11.1.1.6.1.3", printerDevice).ToString();
         wasteTonerbox0.Level = SnmpHelper.GetResponseInt32(".1.3.6.1.2.1.43.11.1.1.9.1.3", printerDevice);
         wasteTonerbox0.MaxCapacity=-2;
-        // The waste box percentage is divided by the toner's capacity from slot 2, not by its own
-        // slot 3 capacity.
-        wasteTonerbox0.StatusRemain = wasteTonerbox0.Level * 100 / maxCapacity;
+        // The waste box percentage is divided by its own slot 3 capacity.
+        int wasteMaxCapacity = SnmpHelper.GetResponseInt32(".1.3.6.1.2.1.43.11.1.1.8.1.3", printerDevice);
+        wasteTonerbox0.StatusRemain = wasteTonerbox0.Level * 100 / wasteMaxCapacity;
         wasteTonerbox0.Type = SupplyType.Collectorpack;//15
         wasteTonerbox0.ColorantValue = "NoApply";
        
