@@ -72,9 +72,9 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.Epson
 
             Supply maintenanceKit = new(SupplyType.InkMaintenanceKit);
             maintenanceKit.Description = SnmpHelper.GetResponse(".1.3.6.1.4.1.1248.1.2.2.28.1.1.5.1.2", printer ).ToString();
-            // If the description has no space, LastIndexOf returns -1. Substring then throws, and
-            // nothing here catches it.
-            maintenanceKit.PartNumber = maintenanceKit.Description.Substring(maintenanceKit.Description.LastIndexOf(" ")).Trim();
+            // If the description has no space, LastIndexOf returns -1 and the whole description is
+            // used.
+            maintenanceKit.PartNumber = maintenanceKit.Description.Substring(maintenanceKit.Description.LastIndexOf(" ") + 1).Trim();
             maintenanceKit.ColorantValue = "NoApply";
             maintenanceKit.MaxCapacity = -2;
             maintenanceKit.Level = maintenanceKit.StatusRemain = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.1248.1.2.2.28.1.1.2.1.2", printer );
