@@ -100,7 +100,7 @@ public class EpsonL15160 : EpsonStatistics
           // The part number is whatever follows "dge" plus one more character. For example,
           // "Maintenance Box Cartridge X1" gives "X1". If "dge" is absent, LastIndexOf returns -1
           // and the start index becomes 3.
-          bypass.PartNumber = bypass.Description.Substring(bypass.Description.LastIndexOf("dge") + 4).Trim();
+          bypass.PartNumber = bypass.Description.Substring(System.Math.Min(bypass.Description.LastIndexOf("dge") + 4, bypass.Description.Length)).Trim();
 
           Statistic.AddSupply(Printer, bypass);
      }
