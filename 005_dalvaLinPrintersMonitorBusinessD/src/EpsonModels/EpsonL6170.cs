@@ -72,8 +72,8 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.Epson
                 var supply = new Supply(SupplyType.Ink_Cartridge);
                 supply.Description = SnmpHelper.GetResponse(oid + i.ToString(), bx).ToString();
                 // The colour is the first word of the description; a description with no space
-                // makes IndexOf return -1, and Remove then throws.
-                supply.ColorantValue = supply.Description.Remove(supply.Description.IndexOf(' '));
+                // is used whole.
+                supply.ColorantValue = supply.Description.Split(' ')[0];
                 supply.StatusRemain = supply.Level = SnmpHelper.GetResponseInt32(oidLevels + i.ToString(), bx);
                 supply.MaxCapacity = -2;
                 Statistic.AddSupply(bx, supply);
