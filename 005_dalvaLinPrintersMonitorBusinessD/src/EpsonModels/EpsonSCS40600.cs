@@ -48,9 +48,9 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.Epson
             epsonBlack.Description = SnmpHelper.GetResponse(".1.3.6.1.2.1.43.11.1.1.6.1.1", bx).ToString();
             epsonBlack.Level = SnmpHelper.GetResponseInt32(".1.3.6.1.2.1.43.11.1.1.9.1.1", bx);
             var maxResultOid = SnmpHelper.GetResponseInt32(".1.3.6.1.2.1.43.11.1.1.8.1.1", bx);
-            // A max of 0 throws DivideByZeroException. Negative Printer MIB values such as -2 or
-            // -3 give negative or odd percentages.
-            epsonBlack.StatusRemain = (epsonBlack.Level * 100) / maxResultOid;
+            // StatusRemain is only set when the max is positive. A max of 0 or a negative Printer
+            // MIB value such as -2 or -3 leaves it unset.
+            if (maxResultOid > 0) epsonBlack.StatusRemain = (epsonBlack.Level * 100) / maxResultOid;
             epsonBlack.ColorantIndex = SnmpHelper.GetResponseInt32(".1.3.6.1.2.1.43.11.1.1.3.1.1", bx);
             epsonBlack.ColorantValue = GetColorValue(epsonBlack.ColorantIndex);
             epsonBlack.MaxCapacity = (int)SupplyMax.SupplyRemain;
@@ -60,7 +60,7 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.Epson
             epsonCyan.Description = SnmpHelper.GetResponse(".1.3.6.1.2.1.43.11.1.1.6.1.2", bx).ToString();
             epsonCyan.Level = SnmpHelper.GetResponseInt32("1.3.6.1.2.1.43.11.1.1.9.1.2", bx);
             maxResultOid = SnmpHelper.GetResponseInt32(".1.3.6.1.2.1.43.11.1.1.8.1.2", bx);
-            epsonCyan.StatusRemain = (epsonCyan.Level * 100) / maxResultOid;
+            if (maxResultOid > 0) epsonCyan.StatusRemain = (epsonCyan.Level * 100) / maxResultOid;
             epsonCyan.ColorantIndex = SnmpHelper.GetResponseInt32(".1.3.6.1.2.1.43.11.1.1.3.1.2", bx);
             epsonCyan.ColorantValue = GetColorValue(epsonCyan.ColorantIndex);
             epsonCyan.MaxCapacity = (int)SupplyMax.SupplyRemain;
@@ -70,7 +70,7 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.Epson
             epsonMagenta.Description = SnmpHelper.GetResponse(".1.3.6.1.2.1.43.11.1.1.6.1.3", bx).ToString();
             epsonMagenta.Level = SnmpHelper.GetResponseInt32(".1.3.6.1.2.1.43.11.1.1.9.1.3", bx);
             maxResultOid = SnmpHelper.GetResponseInt32(".1.3.6.1.2.1.43.11.1.1.8.1.3", bx);
-            epsonMagenta.StatusRemain = (epsonMagenta.Level * 100) / maxResultOid;
+            if (maxResultOid > 0) epsonMagenta.StatusRemain = (epsonMagenta.Level * 100) / maxResultOid;
             epsonMagenta.ColorantIndex = SnmpHelper.GetResponseInt32(".1.3.6.1.2.1.43.11.1.1.3.1.3", bx);
             epsonMagenta.ColorantValue = GetColorValue(epsonMagenta.ColorantIndex);
             epsonMagenta.MaxCapacity = (int)SupplyMax.SupplyRemain;
@@ -80,7 +80,7 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.Epson
             epsonYellow.Description = SnmpHelper.GetResponse(".1.3.6.1.2.1.43.11.1.1.6.1.4", bx).ToString();
             epsonYellow.Level = SnmpHelper.GetResponseInt32(".1.3.6.1.2.1.43.11.1.1.9.1.4", bx);
             maxResultOid = SnmpHelper.GetResponseInt32(".1.3.6.1.2.1.43.11.1.1.8.1.4", bx);
-            epsonYellow.StatusRemain = (epsonYellow.Level * 100) / maxResultOid;
+            if (maxResultOid > 0) epsonYellow.StatusRemain = (epsonYellow.Level * 100) / maxResultOid;
             epsonYellow.ColorantIndex = SnmpHelper.GetResponseInt32(".1.3.6.1.2.1.43.11.1.1.3.1.4", bx);
             epsonYellow.ColorantValue = GetColorValue(epsonYellow.ColorantIndex);
             epsonYellow.MaxCapacity = (int)SupplyMax.SupplyRemain;
@@ -90,7 +90,7 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.Epson
             epsonCilinder.Description = SnmpHelper.GetResponse(".1.3.6.1.2.1.43.11.1.1.6.1.5", bx).ToString();
             epsonCilinder.Level = SnmpHelper.GetResponseInt32(".1.3.6.1.2.1.43.11.1.1.9.1.5", bx);
             maxResultOid = SnmpHelper.GetResponseInt32(".1.3.6.1.2.1.43.11.1.1.8.1.5", bx);
-            epsonCilinder.StatusRemain = (epsonCilinder.Level * 100) / maxResultOid;
+            if (maxResultOid > 0) epsonCilinder.StatusRemain = (epsonCilinder.Level * 100) / maxResultOid;
             epsonCilinder.ColorantIndex = SnmpHelper.GetResponseInt32(".1.3.6.1.2.1.43.11.1.1.3.1.5", bx);
             epsonCilinder.ColorantValue = GetColorValue(epsonCilinder.ColorantIndex);
             epsonCilinder.MaxCapacity = (int)SupplyMax.SupplyRemain;
