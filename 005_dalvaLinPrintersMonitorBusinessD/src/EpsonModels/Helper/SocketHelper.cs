@@ -128,11 +128,10 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.Epson
             }
 
             var builder = new System.Text.StringBuilder();
-            // Each character is written on its own line, so "AB" comes back as "A", newline, "B",
-            // newline.
+            // The characters are joined back in order, so "AB" comes back as "AB".
             for (int i = 0; i < values.Count; i++)
             {
-                builder.AppendLine(values[i].ToString());
+                builder.Append(values[i].ToString());
             }
             return builder.ToString();
         }
