@@ -723,6 +723,12 @@ public class FujiFilmStatistics : Statistic
                             continue;
                         }
                         length = supply.Description.IndexOf("(") - startPos;
+                        supply.PartNumber = supply.Description.Substring(startPos, length).Trim();
+                        supply.Description =
+                            supply.Description.Substring(0, supply.Description.IndexOf(","))
+                            + " ("
+                            + supply.PartNumber
+                            + ")";
                     }
                 }
                 else if (
