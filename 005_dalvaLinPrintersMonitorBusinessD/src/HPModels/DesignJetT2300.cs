@@ -192,7 +192,7 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.HPMod
             {
                 foreach (System.Xml.XmlNode mediaNode in productUsageDynXmlDocument.SelectNodes("/Serviceability/Printer_Usage/Media_Usage/Media"))
                 {
-                    var valueInSquareMeters = Convert.ToDouble(mediaNode.SelectSingleNode("./Usage").InnerText.ToString());
+                    var valueInSquareMeters = Convert.ToDouble(mediaNode.SelectSingleNode("./Usage").InnerText.ToString(), System.Globalization.CultureInfo.InvariantCulture);
                     // The media counter is held in hundredths of a square metre. For example, 3.5
                     // adds 350.
                     counterMediaUsagePrinter.Total += Convert.ToInt32(valueInSquareMeters * 100d);
@@ -208,7 +208,7 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.HPMod
                 {
                     foreach (System.Xml.XmlNode typeNode in cartridgeNode.SelectNodes("./Type"))
                     {
-                        double quantity = Convert.ToDouble(typeNode.SelectSingleNode("./Total_Ink_Consumed").InnerText.ToString());
+                        double quantity = Convert.ToDouble(typeNode.SelectSingleNode("./Total_Ink_Consumed").InnerText.ToString(), System.Globalization.CultureInfo.InvariantCulture);
                         countInkPrinter.Total += Convert.ToInt32(quantity * 100d);
                     }
                 }
