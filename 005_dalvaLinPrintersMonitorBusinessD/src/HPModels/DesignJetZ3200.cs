@@ -164,9 +164,9 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.HPMod
             var productUsageDynXmlDocument = hpXmlHelper.GetOpenUsage();
             foreach (System.Xml.XmlNode mediaNode in productUsageDynXmlDocument.SelectNodes("/Serviceability/Printer_Usage/Media_Usage/Media"))
             {
-                // Culture-dependent parse. A missing Usage node throws and aborts the method,
+                // Invariant-culture parse. A missing Usage node throws and aborts the method,
                 // because nothing here catches it.
-                double valueInSquareMeters = Convert.ToDouble(mediaNode.SelectSingleNode("./Usage").InnerText.ToString());
+                double valueInSquareMeters = Convert.ToDouble(mediaNode.SelectSingleNode("./Usage").InnerText.ToString(), System.Globalization.CultureInfo.InvariantCulture);
                 // Area is stored in hundredths of a square metre, rounded per media entry.
                 counterMediaUsagePrinter.Total += Convert.ToInt32(valueInSquareMeters * 100d);
             }
@@ -177,7 +177,7 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.HPMod
             {
                 foreach (System.Xml.XmlNode typeNode in cartridgeNode.SelectNodes("./Type"))
                 {
-                    double quantity = Convert.ToDouble(typeNode.SelectSingleNode("./Total_Ink_Consumed").InnerText.ToString());
+                    double quantity = Convert.ToDouble(typeNode.SelectSingleNode("./Total_Ink_Consumed").InnerText.ToString(), System.Globalization.CultureInfo.InvariantCulture);
                     // Ink is summed in hundredths across every cartridge Type entry.
                     countInkPrinter.Total += Convert.ToInt32(quantity * 100d);
                 }
