@@ -165,7 +165,7 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.HPMod
             var productUsageDynXmlDocument = hpXmlHelper.GetOpenUsage();
             foreach (System.Xml.XmlNode mediaNode in productUsageDynXmlDocument.SelectNodes("/Serviceability/Printer_Usage/Media_Usage/Media"))
             {
-                double valueInSquareMeters = Convert.ToDouble(mediaNode.SelectSingleNode("./Usage").InnerText.ToString());
+                double valueInSquareMeters = Convert.ToDouble(mediaNode.SelectSingleNode("./Usage").InnerText.ToString(), System.Globalization.CultureInfo.InvariantCulture);
                 // Area is stored in hundredths of a square metre. For example, 2.5 adds 250.
                 counterMediaUsagePrinter.Total += Convert.ToInt32(valueInSquareMeters * 100d);
             }
@@ -176,7 +176,7 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.HPMod
             {
                 foreach (System.Xml.XmlNode typeNode in cartridgeNode.SelectNodes("./Type"))
                 {
-                    double quantity = Convert.ToDouble(typeNode.SelectSingleNode("./Total_Ink_Consumed").InnerText.ToString());
+                    double quantity = Convert.ToDouble(typeNode.SelectSingleNode("./Total_Ink_Consumed").InnerText.ToString(), System.Globalization.CultureInfo.InvariantCulture);
                     // Ink consumed is summed in hundredths over every cartridge Type entry.
                     countInkPrinter.Total += Convert.ToInt32(quantity * 100d);
                 }
