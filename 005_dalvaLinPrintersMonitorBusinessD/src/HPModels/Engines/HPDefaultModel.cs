@@ -59,10 +59,16 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.HPMod
             // tried.
             if (rule.Equals("FS") && !HasCounter(CounterType.Hp_A4_Equivalent, counters))
             {
+                try
+                {
+                    new HPDefaultXMLModel(bx).LoadCountersList();
+                    new HPScanXml(bx).LoadCountersList();
+                    AddCountertsToMainListIfNotContains(counters);
+                }
+                catch
+                {
 
-                new HPDefaultXMLModel(bx).LoadCountersList();
-                new HPScanXml(bx).LoadCountersList();
-                AddCountertsToMainListIfNotContains(counters);
+                }
                 bx.CountersList.Clear();
             }
 
