@@ -66,14 +66,14 @@ public class HPPlotterEngine : HPStatistics
             if (supply.ColorantValue.ToLower().Equals("black"))
             {
                 // The second and third supplies reported as black are renamed photo and matte
-                // black, so this depends on the device listing supplies in that order; fewer than
-                // three supplies makes the indexer throw.
-                if (this.printerDevice.SuppliesList[1].Equals(supply))
+                // black, so this depends on the device listing supplies in that order; positions the
+                // device does not report are skipped.
+                if (this.printerDevice.SuppliesList.Count() > 1 && this.printerDevice.SuppliesList[1].Equals(supply))
                 {
                     supply.ColorantValue = "photoBlack";
                 }
 
-                if (this.printerDevice.SuppliesList[2].Equals(supply))
+                if (this.printerDevice.SuppliesList.Count() > 2 && this.printerDevice.SuppliesList[2].Equals(supply))
                 {
                     supply.ColorantValue = "matteBlack";
                 }
