@@ -141,8 +141,8 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.HPMod
 
                 try
                 {
-                    // This folder count is stored under the Post2Fax type.
-                    Counter counterScanToFolder = new Counter(CounterType.Post2Fax);
+                    // This folder count is stored under the Post2Folder type.
+                    Counter counterScanToFolder = new Counter(CounterType.Post2Folder);
                     counterScanToFolder.Total = Convert.ToInt32(node.SelectSingleNode("dd:ImagesSentToFolder", namespaceMgrDictionary).InnerText);
                     Statistic.AddCounter(bx, counterScanToFolder);
                 }
