@@ -45,7 +45,7 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.HPMod
             #region Capturando as flatbeds
 
             // Each number selects the table whose id is "tbl-" plus that number; if no such table
-            // exists, the search index is -1 and Substring throws.
+            // exists, that area yields no counters.
             var flatbedColor = CopydevicePart(9349, _html);
             var flatbedMonof = CopydevicePart(9348, _html);
 
@@ -66,8 +66,8 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.HPMod
 
             #region AdicionandoContadores
 
-            // Flatbed colour, ADF colour, fax and ADF mono all go into Color; only flatbed mono
-            // goes into Mono.
+            // Flatbed colour, ADF colour and fax go into Color; flatbed mono and ADF mono
+            // go into Mono.
             var adAll = new Counter() { Type = CounterType.TotalPrints };
 
             foreach (var item in flatbedColor.Values)
@@ -80,7 +80,7 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.HPMod
                 adAll.Color += item;
 
             foreach (var item in adfMonoff.Values)
-                adAll.Color += item;
+                adAll.Mono += item;
 
             foreach (var item in flatbedMonof.Values)
                 adAll.Mono += item;
@@ -118,8 +118,8 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.HPMod
             foreach (var key in flatbedColor.Keys)
             {
 
-                // Flatbed tables assign rather than add; if two keys match the same size, the last
-                // one read wins.
+                // The flatbed colour table assigns rather than adds; if two keys match the same
+                // size, the last one read wins.
                 if (key.ToLower().IndexOf("carta") > -1)
                   cmCarta = flatbedColor[key];
 
@@ -140,8 +140,8 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.HPMod
             }
 
 
-            // The ADF, fax and ADF-mono tables add on top of the flatbed colour values, all into
-            // the colour totals.
+            // The ADF and fax tables add on top of the flatbed colour values; the ADF-mono table
+            // goes into the mono totals.
             foreach (var key in adffColor.Keys)
             {
 
@@ -192,46 +192,46 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.HPMod
             {
 
                 if (key.ToLower().IndexOf("carta") > -1)
-                    cmCarta += adfMonoff[key];
+                    cmCarta_mono += adfMonoff[key];
 
                 if (key.ToLower().IndexOf("a4") > -1)
-                    cmA4Carta += adfMonoff[key];
+                    cmA4_mono += adfMonoff[key];
 
                 if (key.ToLower().IndexOf("a5") > -1)
-                    cmA5 += adfMonoff[key];
+                    cmA5_mono += adfMonoff[key];
 
                 if (key.ToLower().IndexOf("a3") > -1)
-                    cmA3 += adfMonoff[key];
+                    cmA3_mono += adfMonoff[key];
 
                 if (key.ToLower().IndexOf("executivo") > -1)
-                    cmExecutivo += adfMonoff[key];
+                    cmExecutivo_mono += adfMonoff[key];
 
                 if (key.ToLower().IndexOf("oficio") > -1)
-                    cmOficio += adfMonoff[key];
+                    cmOficio_mono += adfMonoff[key];
             }
 
 
-            // Mono totals come only from the flatbed mono table and are assigned, not summed.
+            // Flatbed mono values add on top of the ADF mono values.
             foreach (var key in flatbedMonof.Keys)
             {
 
                 if (key.ToLower().IndexOf("carta") > -1)
-                    cmCarta_mono = flatbedMonof[key];
+                    cmCarta_mono += flatbedMonof[key];
 
                 if (key.ToLower().IndexOf("a4") > -1)
-                    cmA4_mono = flatbedMonof[key];
+                    cmA4_mono += flatbedMonof[key];
 
                 if (key.ToLower().IndexOf("a5") > -1)
-                    cmA5_mono = flatbedMonof[key];
+                    cmA5_mono += flatbedMonof[key];
 
                 if (key.ToLower().IndexOf("a3") > -1)
-                    cmA3_mono = flatbedMonof[key];
+                    cmA3_mono += flatbedMonof[key];
 
                 if (key.ToLower().IndexOf("executivo") > -1)
-                    cmExecutivo_mono = flatbedMonof[key];
+                    cmExecutivo_mono += flatbedMonof[key];
 
                 if (key.ToLower().IndexOf("oficio") > -1)
-                    cmOficio_mono = flatbedMonof[key];
+                    cmOficio_mono += flatbedMonof[key];
             }
 
             #endregion
@@ -307,6 +307,8 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.HPMod
         {
             // Area
             var index = html.ToLower().IndexOf("id=tbl-" + cod);
+            if (index < 0)
+                return new Dictionary<string, int>();
             // Table text runs from the "id=tbl-" match up to but not including the first
             // "</table>" after it.
             var finitem = html.ToLower().IndexOf("</table>", index);
@@ -368,9 +370,9 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.HPMod
             var pedido1 = Encoding.UTF8.GetBytes("GET /hp/device/this.LCDispatcher?nav=hp.Usage HTTP/1.1");
             var pedido2 = Encoding.UTF8.GetBytes("Accept: image/gif, image/x-xbitmap, image/jpeg, image/pjpeg, application/x-shockwave-flash, application/vnd.ms-excel, application/vnd.ms-powerpoint, application/msword, */*");
             var pedido3 = Encoding.UTF8.GetBytes("Accept-Language: pt-br");
-            // Asking for gzip or deflate could return a compressed body, which the text parser
-            // cannot read.
-            var pedido4 = Encoding.UTF8.GetBytes("Accept-Encoding: gzip, deflate");
+            // Only an uncompressed body is requested, since the text parser cannot read a
+            // compressed one.
+            var pedido4 = Encoding.UTF8.GetBytes("Accept-Encoding: identity");
             var pedido6 = Encoding.UTF8.GetBytes("Host: " + bx.IpAddressResolved);
             var pedido7 = Encoding.UTF8.GetBytes("Connection: Keep-Alive");
 
