@@ -34,9 +34,10 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.HPMod
                 {
                     var maxCapacity = SnmpHelper.GetResponseInt32(".1.3.6.1.2.1.43.11.1.1.8.1.1", bx);
                     item.Level = SnmpHelper.GetResponseInt32(".1.3.6.1.2.1.43.11.1.1.9.1.1", bx);
-                    // Example: level 1500 of capacity 6000 gives 25. A capacity of 0 throws
-                    // DivideByZeroException.
-                    item.StatusRemain = (item.Level * 100) / maxCapacity;
+                    // Example: level 1500 of capacity 6000 gives 25. A capacity of 0 keeps
+                    // the base value.
+                    if (maxCapacity != 0)
+                        item.StatusRemain = (item.Level * 100) / maxCapacity;
                 }
             }
         }
