@@ -364,11 +364,10 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.HPMod
             Statistic.AddCounter(_printerDevice, counterA3);
 
             Counter counterDuplexA4 = new Counter(CounterType.COPIESDUPLEXA4);
-            counterDuplexA4.Mono = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.11.2.3.9.4.2.1.1.16.1.38.1.11.0", _printerDevice);
-            counterDuplexA4.Color = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.11.2.3.9.4.2.1.1.16.1.38.2.11.0", _printerDevice);
-            // The total index here is 10 while Mono and Color use 11, and the fallback also uses
-            // 10; keep this pairing as it stands when editing, since the A3 duplex block below
-            // uses the opposite indices.
+            counterDuplexA4.Mono = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.11.2.3.9.4.2.1.1.16.1.38.1.10.0", _printerDevice);
+            counterDuplexA4.Color = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.11.2.3.9.4.2.1.1.16.1.38.2.10.0", _printerDevice);
+            // Mono, Color, the total and its fallback all use index 10; the A3 duplex block below
+            // uses index 11.
             counterDuplexA4.Total = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.11.2.3.9.4.2.1.1.16.1.38.13.10.0", _printerDevice);
             if (counterDuplexA4.Total == 0)
             {
@@ -378,10 +377,10 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.HPMod
             Statistic.AddCounter(_printerDevice, counterDuplexA4);
 
             Counter counterDuplexA3 = new Counter(CounterType.COPIESDUPLEXA3);
-            counterDuplexA3.Mono = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.11.2.3.9.4.2.1.1.16.1.38.1.10.0", _printerDevice);
-            counterDuplexA3.Color = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.11.2.3.9.4.2.1.1.16.1.38.2.10.0", _printerDevice);
-            // Mirror of the A4 duplex block: Mono and Color use index 10 while the total and its
-            // fallback use 11.
+            counterDuplexA3.Mono = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.11.2.3.9.4.2.1.1.16.1.38.1.11.0", _printerDevice);
+            counterDuplexA3.Color = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.11.2.3.9.4.2.1.1.16.1.38.2.11.0", _printerDevice);
+            // Mirror of the A4 duplex block: Mono, Color, the total and its fallback all use
+            // index 11.
             counterDuplexA3.Total = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.11.2.3.9.4.2.1.1.16.1.38.13.11.0", _printerDevice);
             if (counterDuplexA3.Total == 0)
             {
