@@ -180,11 +180,11 @@ public class HPColorLaserJetFlowE87760 : HPStatistics
         }
         Statistic.AddCounter(bx, counter);
         counter = new Counter(CounterType.Fax);
-        // Here the Mono, Color and Total OIDs come from rows 13, 1 and 2, unlike the row 1, 2 and
-        // 13 order used by the other counters.
-        counter.Mono = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.11.2.3.9.4.2.1.1.16.1.38.13.3.0", bx);
-        counter.Color = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.11.2.3.9.4.2.1.1.16.1.38.1.3.0", bx);
-        counter.Total = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.11.2.3.9.4.2.1.1.16.1.38.2.3.0", bx);
+        // Here the Mono, Color and Total OIDs come from rows 1, 2 and 13, the same order used by
+        // the other counters.
+        counter.Mono = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.11.2.3.9.4.2.1.1.16.1.38.1.3.0", bx);
+        counter.Color = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.11.2.3.9.4.2.1.1.16.1.38.2.3.0", bx);
+        counter.Total = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.11.2.3.9.4.2.1.1.16.1.38.13.3.0", bx);
         if (counter.Total <= 0)
         {
             counter.Total = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.11.2.3.9.4.2.1.4.1.8.5.1.3.0", bx);
