@@ -183,14 +183,15 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.HPMod
             {
                 try
                 {
-                    // GetNextResponseInt32 advances oidMono by ref. If it throws, currentOidMono
-                    // keeps its previous value and the last counterMono is added again.
+                    // GetNextResponseInt32 advances oidMono by ref. If it throws, the walk stops
+                    // and the rows read so far are kept.
                     counterMono = SnmpHelper.GetNextResponseInt32(ref oidMono, PrinterDevice);
                     currentOidMono = oidMono;
                 }
                 catch
                 {
                     AgentSDK.Log.Warning("Warning => " + PrinterDevice.Model + " Failed to capture NextReponse OidMono SNMP");
+                    break;
                 }
 
                 if (!currentOidMono.Contains("1.3.6.1.4.1.11.2.3.9.4.2.1.1.16.1.1.3")) break;
@@ -215,6 +216,7 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.HPMod
                 catch
                 {
                     AgentSDK.Log.Warning("Warning => " + PrinterDevice.Model + " Failed to capture NextReponse OidColor SNMP");
+                    break;
                 }
 
                 if (!currentOidMono.Contains("1.3.6.1.4.1.11.2.3.9.4.2.1.1.16.3.1.3")) break;
