@@ -88,13 +88,14 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.HPMod
 
         /// <summary>
         /// Returns the text from the last case-insensitive "hp" to the end, trimmed, with the "HP"
-        /// kept. Example: "Black Toner HP 655A" gives "HP 655A". If "hp" is absent, startIndex is
-        /// -1 and Substring throws to the caller.
+        /// kept. Example: "Black Toner HP 655A" gives "HP 655A". If "hp" is absent, an empty string
+        /// is returned.
         /// </summary>
         private string GetPartNumber(string oid)
         {
             string pn = SnmpHelper.GetResponse(oid, this.printerDevice).ToString();
             int startIndex = pn.ToLower().LastIndexOf("hp");
+            if (startIndex < 0) return string.Empty;
             int length = pn.Length - startIndex;
             return pn.Substring(startIndex, length).Trim();
         }
