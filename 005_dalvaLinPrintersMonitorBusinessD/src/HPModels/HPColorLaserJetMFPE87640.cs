@@ -663,10 +663,9 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.HPMod
                 totalMono = totalMono + count.Mono;
                 Statistic.AddCounter(bx, count);
 
-                // Color is never set on this counter, so it stays at whatever the Counter
-                // constructor leaves. When that is zero, the method returns 0 here after adding
-                // the 150 counter once. Lines 602 and 603 run only when Color is nonzero.
-                if (count.Mono == 0 || count.Color == 0)
+                // Color is never set on this counter, so only Mono is tested. When Mono is zero,
+                // the method returns 0 here after adding the 150 counter once.
+                if (count.Mono == 0)
                 {
                     return 0;
                 }
