@@ -398,8 +398,7 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.HPMod
             foreach (var supply in this.printerDevice.SuppliesList)
             {
                 // The level becomes a percentage of the capacity, using integer division. Level 30
-                // with capacity 120 gives 25. A capacity of 0 throws DivideByZeroException, which
-                // nothing here catches.
+                // with capacity 120 gives 25. A capacity of 0 or below leaves the level as read.
                 supply.StatusRemain = supply.Level = GetSupplyLevelVia3Rule(supply);
                 supply.PartNumber = HPStatistics.GetPartNumberFromDescription(supply.Description);
 
@@ -456,6 +455,8 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.HPMod
        
         static int GetSupplyLevelVia3Rule(Monitor.Business.Supplies.Supply supply)
         {
+            if (supply.MaxCapacity <= 0)
+                return supply.Level;
             return (supply.Level * 100) / supply.MaxCapacity;
         }
     }
