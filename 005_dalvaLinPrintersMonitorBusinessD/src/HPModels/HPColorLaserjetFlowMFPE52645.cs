@@ -78,7 +78,7 @@ public class HPColorLaserjetFlowMFPE52645 : HPStatistics
                 // is changed.
                 item.Description = item.Description.TrimEnd('\0') + "¬" + HexToString(SnmpHelper.GetResponse(".1.3.6.1.4.1.11.2.3.9.4.2.1.4.1.10.1.1.2.1.0", bx).ToString()).Remove(0, 2);
             }
-            if (item.Description.ToLower().Contains("limpar cilindros") || item.Description.ToLower().Contains("limpiar rodillos") || item.Description.ToLower().Contains("rolos limpos") || item.Description.ToLower().Contains("clean rollers") || item.Description.ToLower().Contains("schone rollen") || item.Description.ToLower().Contains("czyste rolki") || item.Description.ToLower().Contains("netejar rodets") || item.Description.ToLower().Contains("rulli puliti") || item.Description.ToLower().Contains("kit alimentatore documenti") || item.Description.ToLower().Contains("rouleaux propres"))
+            if (item.Description.ToLower().Contains("limpar cilindros") || item.Description.ToLower().Contains("limpiar rodillos") || item.Description.ToLower().Contains("rolos limpos") || item.Description.ToLower().Contains("clean rollers") || item.Description.ToLower().Contains("schone rollen") || item.Description.ToLower().Contains("czyste rolki") || item.Description.ToLower().Contains("netejar rodets") || item.Description.ToLower().Contains("rulli puliti") || item.Description.ToLower().Contains("rouleaux propres"))
             {
                 item.Type = SupplyType.UnknowSupply;
             }
