@@ -89,7 +89,7 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.HPMod
 
         public override void LoadCountersList()
         {
-            // Utility totals are divided by 16 to get square feet, and then multiplied by 10.7639
+            // Utility totals are divided by 16 to get square feet, and then divided by 10.7639
             // to get the square-meter counter.
             long valueOfSquareInches = 16;
             decimal valueOfCm = (decimal)10.7639;
@@ -109,14 +109,14 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.HPMod
                 {
                     Counter newCounter = new Counter(CounterType.SquareFeet);
 
-                    // Example: a Utility total of 1600 gives 100 square feet, and 100 × 10.7639 ≈
-                    // 1076 for the square-meter counter.
+                    // Example: a Utility total of 1600 gives 100 square feet, and 100 ÷ 10.7639 ≈
+                    // 9 for the square-meter counter.
                     var resultAux = decimal.Divide(counter.Total, valueOfSquareInches);
                     newCounter.Total = (int)Math.Round(resultAux);
                     Statistic.AddCounter(_Printerdevice, newCounter);
 
                     Counter squareMeters = new Counter(CounterType.SquareMeters);
-                    var resultAux2 = (double)resultAux * (double)valueOfCm;
+                    var resultAux2 = (double)resultAux / (double)valueOfCm;
                     squareMeters.Total = (int)Math.Round(resultAux2);
                     Statistic.AddCounter(_Printerdevice, squareMeters);
                 }
