@@ -392,7 +392,10 @@ public class HPDesignjetT120 : HPStatistics
                         // Integer percentage computed from the SNMP level and capacity before
                         // MaxCapacity is overwritten, so these two lines must stay in this order.
                         // Example: Level 40 and MaxCapacity 160 give 40 * 100 / 160 = 25.
-                        supplies.StatusRemain = Convert.ToInt32(supplies.Level * 100 / supplies.MaxCapacity);
+                        if (supplies.MaxCapacity > 0)
+                        {
+                            supplies.StatusRemain = Convert.ToInt32(supplies.Level * 100 / supplies.MaxCapacity);
+                        }
                         // After the XML match, MaxCapacity holds the marker -2 instead of a
                         // capacity, and StatusRemain already carries the percentage.
                         supplies.MaxCapacity = -2;
