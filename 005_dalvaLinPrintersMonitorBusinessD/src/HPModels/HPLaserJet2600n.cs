@@ -425,9 +425,9 @@ public class HPLaserJet2600n : HPStatistics
                 i = texto1.ToLower().IndexOf("contagens de p");
                 j = texto1.ToLower().IndexOf("incorretamente", i);
                 string texto2 = texto1.Substring(i, j - i);
-                // This branch adds two PrintMediaSheetsCount counters and no PrintCount, unlike
+                // This branch adds a PrintCount and a PrintMediaSheetsCount counter, like
                 // the English branch.
-                Counter _counter = new Counter(CounterType.PrintMediaSheetsCount);
+                Counter _counter = new Counter(CounterType.PrintCount);
                 i = texto2.ToLower().IndexOf("total de p") + "Total de páginas impressas:</font></td>    <td><font size=\"2\" face=\"Helvetica,Arial\">".Length + 1;
                 j = texto2.ToLower().IndexOf("</font></td>", i);
                 texto2.Substring(i, j - i).Trim();
