@@ -40,6 +40,8 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.HPMod
             while (oid.Contains("1.3.6.1.4.1.11.2.3.9.4.2.1.1.16.1.1.1"))
             {
                 counterTmp = SnmpHelper.GetNextResponseInt32(ref oid, Printer);
+                if (!oid.Contains("1.3.6.1.4.1.11.2.3.9.4.2.1.1.16.1.1.1"))
+                    break;
                 // -1 from the helper is counted as zero.
                 if (counterTmp == -1)
                     counterTmp = 0;
@@ -67,6 +69,8 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.HPMod
             while (oid.Contains("1.3.6.1.4.1.11.2.3.9.4.2.1.1.16.1.1.3"))
             {
                 counterTmp = SnmpHelper.GetNextResponseInt32(ref oid, Printer);
+                if (!oid.Contains("1.3.6.1.4.1.11.2.3.9.4.2.1.1.16.1.1.3"))
+                    break;
                 if (counterTmp == -1)
                     counterTmp = 0;
 
@@ -88,7 +92,7 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.HPMod
 
         private string GetIndex(string oid)
         {
-            return oid.Replace("1.3.6.1.4.1.11.2.3.9.4.2.1.1.16.1.1.1.", "").Replace(".0", "");
+            return oid.TrimStart('.').Replace("1.3.6.1.4.1.11.2.3.9.4.2.1.1.16.1.1.1.", "").Replace(".0", "");
         }
     }
 }
