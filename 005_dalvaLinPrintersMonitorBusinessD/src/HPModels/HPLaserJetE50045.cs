@@ -129,12 +129,16 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.HPMod
 
         /// <summary>
         /// Takes the text from the last "hp" (case-insensitive) onward and then drops three more
-        /// characters. If "hp" is absent, start is -1 and Substring throws.
+        /// characters. If "hp" is absent, an empty string is returned.
         /// </summary>
         private string GetPartNumber(string oid)
         {
             string response = SnmpHelper.GetResponse(oid, base.printerDevice).ToString();
             int start = response.ToLower().LastIndexOf("hp");
+            if (start < 0)
+            {
+                return string.Empty;
+            }
             int tamanho = response.Length - start;
             var result = response.Substring(start, tamanho).Trim();
 
