@@ -22,8 +22,9 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.HPMod
             foreach (var supply in printerDevice.SuppliesList)
             {
                 // The text after the last "hp" is the candidate part number. With no "hp",
-                // startIndex is 1 and all but the first character is kept.
-                int startIndex = supply.Description.ToLower().LastIndexOf("hp") + 2;
+                // the candidate is empty.
+                int hpIndex = supply.Description.ToLower().LastIndexOf("hp");
+                int startIndex = hpIndex < 0 ? supply.Description.Length : hpIndex + 2;
                 int length = supply.Description.Length - startIndex;
                 string substitutionString = supply.Description.Substring(startIndex, length).Trim();
                 // Descriptions mentioning 110 or 220 get no part number.
