@@ -208,8 +208,8 @@ public class HPLaserJetFlowE82660 : HPStatistics
 
         var counter8 = new Counter(CounterType.Copy_Url);
         counter8.Total = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.11.2.3.9.4.2.1.1.16.1.38.13.101.0", Device);
-        // Mono uses the same OID as counter7's Mono (sub-index 27), not 101.
-        counter8.Mono = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.11.2.3.9.4.2.1.1.16.1.38.1.27.0", Device);
+        // Mono uses the same sub-index (101) as Total.
+        counter8.Mono = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.11.2.3.9.4.2.1.1.16.1.38.1.101.0", Device);
         if (counter8.Total <= 0)
         {
             counter8.Total = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.11.2.3.9.4.2.1.4.1.8.5.1.101.0", Device);
