@@ -76,7 +76,7 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.HPMod
             // BLACK *******************************************************************************
             Supply supplyBlack = new Supply(SupplyType.ImagingDrum);
             supplyBlack.Description = SnmpHelper.GetResponse(".1.3.6.1.2.1.43.11.1.1.6.1.5", _printerDevice).ToString();
-            supplyBlack.StatusRemain = supplyBlack.Level = SnmpHelper.GetResponseInt32(".1.3.6.1.2.1.43.11.1.1.8.1.5", _printerDevice);
+            supplyBlack.StatusRemain = supplyBlack.Level = SnmpHelper.GetResponseInt32(".1.3.6.1.2.1.43.11.1.1.9.1.5", _printerDevice);
             // -2 is stored as the capacity marker that this code family uses for the drum.
             supplyBlack.MaxCapacity = -2;
             // Unlike the firmware read, this trim has no try block, so a short or failed reply
