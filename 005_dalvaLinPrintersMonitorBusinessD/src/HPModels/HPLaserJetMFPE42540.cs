@@ -90,9 +90,9 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.HPMod
                          || supply.Description.ToLower().Contains("nero")
                          || supply.Description.ToLower().Contains("noir")) //all supported languages for HP Devices
                 {
-                    // The part number is the last word of the description with any ")" removed:
-                    // "(CF237A)" becomes "(CF237A".
-                    supply.PartNumber = GetPartnumberFromDescription(supply.Description).Replace(")",string.Empty);
+                    // The part number is the last word of the description with any "(" and ")" removed:
+                    // "(CF237A)" becomes "CF237A".
+                    supply.PartNumber = GetPartnumberFromDescription(supply.Description).Replace(")",string.Empty).Replace("(",string.Empty);
                     // Trailing nulls are trimmed from the description, and a second management
                     // value is joined on after '¬'.
                     supply.Description = $"{supply.Description.TrimEnd('\0')}¬{HexToString(SnmpHelper.GetResponse(".1.3.6.1.4.1.11.2.3.9.4.2.1.4.1.10.1.1.2.1.0", PrinterDevice).ToString()).Remove(0, 2)}";
@@ -120,7 +120,7 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.HPMod
             // A real zero is read again from the fallback too; the fallback may give zero as well.
             if (printeTotal.Total == 0)
             {
-                printeTotal.Total = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.11.2.3.9.4.2.1.4.1.8.5.1.2", PrinterDevice);
+                printeTotal.Total = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.11.2.3.9.4.2.1.4.1.8.5.1.2.0", PrinterDevice);
             }
 
             // Mono is set to Total because the device is mono, so every page is a mono page.
@@ -134,7 +134,7 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.HPMod
 
             if (total.Total == 0)
             {
-                total.Total = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.11.2.3.9.4.2.1.4.1.8.5.1.3", PrinterDevice);
+                total.Total = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.11.2.3.9.4.2.1.4.1.8.5.1.3.0", PrinterDevice);
             }
 
             total.Mono = total.Total;
@@ -147,7 +147,7 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.HPMod
 
             if (fullColor.Total == 0)
             {
-                fullColor.Total = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.11.2.3.9.4.2.1.4.1.8.5.1.10", PrinterDevice);
+                fullColor.Total = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.11.2.3.9.4.2.1.4.1.8.5.1.10.0", PrinterDevice);
             }
 
             fullColor.Mono = fullColor.Total;
@@ -174,7 +174,7 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.HPMod
 
             if (scanning.Total == 0)
             {
-                scanning.Total = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.11.2.3.9.4.2.1.4.1.8.5.1.25", PrinterDevice);
+                scanning.Total = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.11.2.3.9.4.2.1.4.1.8.5.1.25.0", PrinterDevice);
             }
 
             scanning.Mono = scanning.Total;
