@@ -78,11 +78,10 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.HPMod
                     continue;
                 }
 
-                // On this model a supply the base marks as black toner is stored as the waste bin;
+                // On this model a supply the base marks as black toner stays black toner;
                 // any other toner type is left unchanged.
                 if (supply.Type == SupplyType.TonerBlack)
                 {
-                    supply.Type = SupplyType.WasteBin;
                     continue;
                 }
 
