@@ -34,11 +34,11 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.HPMod
             foreach (var supply in bx.SuppliesList)
             {
                 // Only TonerCartridgeC supplies get their part number from the last word of the
-                // description. A description without a space throws here, because nothing catches
-                // it.
+                // description. A description without a space gives the whole description as the
+                // part number.
                 if (supply.Type == SupplyType.TonerCartridgeC)
                 {
-                    var x = supply.Description.LastIndexOf(" ");
+                    var x = supply.Description.LastIndexOf(" ") + 1;
                     var y = supply.Description.Length - x;
                     supply.PartNumber = supply.Description.Substring(x, y).Trim();
                 }
