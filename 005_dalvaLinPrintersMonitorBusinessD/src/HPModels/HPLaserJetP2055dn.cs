@@ -4,6 +4,7 @@ using dalvaLin.Monitor.Business.Supplies;
 using dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.HPModels.Engines;
 using dalvaLin.PrintersMonitor.Business.SnmpHelpers;
 using System;
+using System.Globalization;
 using System.Text;
 
 namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.HPModels
@@ -92,9 +93,10 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.HPMod
                 var sb = new StringBuilder();
                 foreach (var toner1 in toner1String.Split(' '))
                 {
-                    // A token that is not valid hex throws here, and nothing in this method
-                    // catches it.
-                    var c = Convert.ToInt32(toner1, 16);
+                    // A token that is not valid hex gives -2.
+                    int c;
+                    if (!int.TryParse(toner1, NumberStyles.HexNumber, CultureInfo.InvariantCulture, out c))
+                        return -2;
                     var ch = char.ConvertFromUtf32(c);
                     sb.Append(ch);
                 }
@@ -114,8 +116,10 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.HPMod
                 if (str.ToLower().Contains("toner"))
                 {
                     var splitted1 = str.Split('=');
-                    // A value that is not numeric throws a FormatException to the caller.
-                    var level = Convert.ToInt32(splitted1[splitted1.Length - 1]);
+                    // A value that is not numeric gives -2.
+                    int level;
+                    if (!int.TryParse(splitted1[splitted1.Length - 1], out level))
+                        return -2;
                     if (level >= 0 && level <= 100)
                         return level;
                     else
