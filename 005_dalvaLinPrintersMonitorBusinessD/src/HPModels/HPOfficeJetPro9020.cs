@@ -101,9 +101,10 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.HPMod
 
         private string GetPartNumberFormated(string oid)
         {
-            // Takes the text after the first "HP "; the index throws IndexOutOfRangeException when
-            // the response has no such token.
-            return Regex.Split(SnmpHelper.GetResponse(oid, printerDevice_).ToString(), "HP ")[1];
+            // Takes the text after the first "HP "; an empty string is returned when the response
+            // has no such token.
+            string[] parts = Regex.Split(SnmpHelper.GetResponse(oid, printerDevice_).ToString(), "HP ");
+            return parts.Length > 1 ? parts[1] : string.Empty;
         }
 
         #endregion [ GET METHODS ]
