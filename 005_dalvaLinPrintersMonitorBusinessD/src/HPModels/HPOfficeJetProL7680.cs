@@ -56,6 +56,9 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.HPMod
                 }
             }
 
+            if (index == -1)
+                return;
+
             // The 4 skips past the "<td>" tag, and the count is read from the cell after the
             // label.
             index = strInfo.ToLower().IndexOf("<td>", index) + 4;
