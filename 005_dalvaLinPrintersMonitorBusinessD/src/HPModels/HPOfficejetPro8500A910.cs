@@ -53,8 +53,8 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.HPMod
             // never adds new ones.
             base.LoadSuppliesList();
 
-            // Declared outside the loop, so a supply whose colorant names none of the four colours
-            // keeps the code of the previous supply and picks up that cartridge's values.
+            // Declared outside the loop but cleared for each supply, so a supply whose colorant names
+            // none of the four colours gets no code and no cartridge's values.
             string _consumableLabelCode = "";
 
             foreach (Supply supply in bx.SuppliesList)
@@ -62,6 +62,7 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.HPMod
                 // Set to -2 for every supply before the XML is read, whether or not a matching
                 // cartridge is found.
                 supply.MaxCapacity = -2;
+                _consumableLabelCode = "";
 
                 // The checks are independent and the last match wins, so "light cyan" maps to "c",
                 // and a name holding two colour words takes the later one.
