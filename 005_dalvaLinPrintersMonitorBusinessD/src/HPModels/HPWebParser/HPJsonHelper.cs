@@ -51,14 +51,8 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.HPMod
         private string GetResponse(string url)
         {
             AgentSDK.Log.Debug("Downloading content from " + url);
-            ServicePointManager.ServerCertificateValidationCallback = new RemoteCertificateValidationCallback(OnValidationCallback);
             var inspector = new HttpInspector(url, _printerDevice.HttpCredential.UserName, _printerDevice.HttpCredential.Password);
             return inspector.RequestHTML();
-        }
-
-        private static bool OnValidationCallback(object sender, X509Certificate? certificate, X509Chain? chain, System.Net.Security.SslPolicyErrors sslPolicyErrors)
-        {
-            return true;
         }
     }
 }
