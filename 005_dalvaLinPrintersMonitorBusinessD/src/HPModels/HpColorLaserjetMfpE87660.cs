@@ -276,15 +276,14 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.HPMod
                 if (supply.Description.ToLower().Contains("rouleaux de transfert") ||
                     supply.Description.ToLower().Contains("transfer roll") ||
                     supply.Description.ToLower().Contains("rolo de transferência") ||
-                    supply.Description.ToLower().Contains("cinta de transferencia") ||
+                    supply.Description.ToLower().Contains("rodillo de transferencia") ||
                     supply.Description.ToLower().Contains("overdrachtbroodje") ||
                     supply.Description.ToLower().Contains("rotllo de transferència") ||
                     supply.Description.ToLower().Contains("rullo di trasferimento") ||
                     supply.Description.ToLower().Contains("rolla aistrithe"))
                 {
-                    // "cinta de transferencia" is also in the transfer belt list above, so a
-                    // description containing it ends as TransferRoller because this check runs
-                    // later.
+                    // Spanish descriptions match "rodillo de transferencia" here, kept apart from
+                    // the belt phrase "cinta de transferencia" in the transfer belt list above.
                     supply.Type = SupplyType.TransferRoller;
                     supply.PartNumber = GetPartNumberOnSupply(supply.Description);
                 }
