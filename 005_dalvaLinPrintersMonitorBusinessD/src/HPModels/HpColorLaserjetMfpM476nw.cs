@@ -68,7 +68,7 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.HPMod
                 }
 
                 // A4 or Letter
-                var TotalA4Equivalent = new Counter(CounterType.MAX_DUTY_CYCLE__US_LETTER);
+                var TotalA4Equivalent = new Counter(CounterType.IMAGING_EQUIVALENT_OF_8_IPM_IMPRIMEES_A4_LETTER);
                 TotalA4Equivalent.Total = (int)Convert.ToDouble(printer.SelectSingleNode("dd:A4EquivalentImpressions/dd:TotalImpressions", nsdd_pudyn).InnerText, CultureInfo.InvariantCulture);
                 TotalA4Equivalent.Mono = (int)Convert.ToDouble(printer.SelectSingleNode("dd:A4EquivalentImpressions/dd:MonochromeImpressions", nsdd_pudyn).InnerText, CultureInfo.InvariantCulture);
                 try
