@@ -1901,14 +1901,14 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers
             {
                 string oidModelName = SnmpHelper.GetResponse(OidModel, printerDevice).ToString();
                 if (oidModelName.ToLower().Contains("9050"))
-                    printerDevice.Model = oidModelName.Replace("hp", string.Empty).Trim();
+                    printerDevice.Model = oidModelName.Replace("HP", string.Empty).Trim();
             }
 
             if (printerDevice.Model.ToLower().Equals("laserjet 4345"))
             {
                 string oidModelName = SnmpHelper.GetResponse(OidModel, printerDevice).ToString();
                 if (oidModelName.ToLower().Contains("4345"))
-                    printerDevice.Model = oidModelName.Replace("hp", string.Empty).Trim();
+                    printerDevice.Model = oidModelName.Replace("HP", string.Empty).Trim();
             }
             if (printerDevice.Model.ToLower().Equals("officejet pro x451dw"))
             {
