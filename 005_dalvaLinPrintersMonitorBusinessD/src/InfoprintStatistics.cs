@@ -41,10 +41,10 @@ public abstract class InfoprintStatistics : Statistic
                     case "3":
                         try
                         {
-                            // Total is an int, so the division by 10000 truncates before the
-                            // multiply: 123456 becomes 12, then 12 * 2.54 = 30.48, and the result
-                            // rounds to 30.
-                            var value = lexCounterGeneral.Total / 10000 * 2.54;
+                            // Ten-thousandths of inches become inches, then meters: 1234560
+                            // becomes 123.456 inches, then 123.456 * 0.0254 = 3.1357824, and the
+                            // result rounds to 3.
+                            var value = lexCounterGeneral.Total / 10000.0 * 0.0254;
                             lexCounterGeneral.Total = Convert.ToInt32(Convert.ToDouble(value));
                         }
                         catch
@@ -65,9 +65,9 @@ public abstract class InfoprintStatistics : Statistic
                     case "16":
                         try
                         {
-                            // Dividing by 0.3048 produces a double, so 1000 becomes about 3280.84
-                            // and rounds to 3281.
-                            lexCounterGeneral.Total = Convert.ToInt32(Convert.ToDouble(lexCounterGeneral.Total / 0.3048));
+                            // Multiplying by 0.3048 produces a double, so 1000 feet becomes 304.8
+                            // meters and rounds to 305.
+                            lexCounterGeneral.Total = Convert.ToInt32(Convert.ToDouble(lexCounterGeneral.Total * 0.3048));
                         }
                         catch
                         {
