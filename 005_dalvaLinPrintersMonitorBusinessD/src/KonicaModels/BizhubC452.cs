@@ -54,8 +54,8 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.Konic
                 if (result_int > 0)
                 {
                     isScans = true;
-                    // This counter is added with no Total set: only the fact that the value was
-                    // positive is recorded.
+                    // This counter is added with its Total set to the positive value read.
+                    counter.Total = result_int;
                     counters_list.Add(counter);
                 }
             counter = new Counter(CounterType.ScannerJobEmail);
@@ -63,6 +63,7 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.Konic
                 if (result_int > 0)
                 {
                     isScans = true;
+                    counter.Total = result_int;
                     counters_list.Add(counter);
                 }
             counter = new Counter(CounterType.ScannerJobLan);
@@ -70,6 +71,7 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.Konic
                 if (result_int > 0)
                 {
                     isScans = true;
+                    counter.Total = result_int;
                     counters_list.Add(counter);
                 }
             // Without this guard, a device reporting both the detailed scan counters and the
