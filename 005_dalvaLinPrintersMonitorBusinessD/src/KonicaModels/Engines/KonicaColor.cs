@@ -153,9 +153,9 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.Konic
 				if (responseInt > 0)
 					counter.Total += responseInt;
 
-			// Same pattern: CopyMonoPages gets the last value parsed, normally the .5.4.2 read, or
-			// an earlier one if that read failed, so it follows the order of the reads above.
-			counterBlackCopy.Total = responseInt;
+			// CopyMonoPages takes the black copy slot .5.1.2, which is read again here.
+			if (int.TryParse(SnmpHelper.GetResponse(".1.3.6.1.4.1.18334.1.1.1.5.7.2.2.1.5.1.2", _thisDevice).ToString(), out responseInt))
+				counterBlackCopy.Total = responseInt;
 			// These OIDs are read a second time instead of reusing the values above, so each value
 			// costs a second network request and can differ if the device counted in between.
 			if (int.TryParse(SnmpHelper.GetResponse(".1.3.6.1.4.1.18334.1.1.1.5.7.2.2.1.5.2.2", _thisDevice).ToString(), out responseInt))
@@ -221,9 +221,9 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.Konic
 				if (responseInt > 0)
 					counter.Total += responseInt;
 
-			// PrintMono is read from .5.4.1, the slot summed last, so reordering these reads
-			// changes which counter each value lands in.
-			counterPrintMonoTotal.Total = responseInt;
+			// PrintMono takes the black print slot .5.1.1, which is read again here.
+			if (int.TryParse(SnmpHelper.GetResponse(".1.3.6.1.4.1.18334.1.1.1.5.7.2.2.1.5.1.1", _thisDevice).ToString(), out responseInt))
+				counterPrintMonoTotal.Total = responseInt;
 
 			if (int.TryParse(SnmpHelper.GetResponse(".1.3.6.1.4.1.18334.1.1.1.5.7.2.2.1.5.2.1", _thisDevice).ToString(), out responseInt))
 				if (responseInt > 0)
