@@ -117,12 +117,6 @@ public class Konica28c6e : KonicaStatistics
             || item.Type == CounterType.Deleted
             || item.Type == CounterType.Copy
             || item.Type == CounterType.Scanned
-            || item.Type == CounterType.ScanSent
-            || item.Type == CounterType.ScanDeleted
-            || item.Type == CounterType.ScanReceived
-            || item.Type == CounterType.ColorPages
-            || item.Type == CounterType.PrintJobs
-            || item.Type == CounterType.Pages
             || item.Type == CounterType.TotalPages
       )
       {
