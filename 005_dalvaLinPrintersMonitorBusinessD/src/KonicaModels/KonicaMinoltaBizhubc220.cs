@@ -76,13 +76,14 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.Konic
             // flagTotal records whether any of the three copy reads returned a positive value, and
             // decides whether the fallback copy counter is read.
             bool flagTotal = false;
-            // These three copy counters are added with no total set, because the value read only
-            // decides whether they are added.
+            // These three copy counters are added with their total set to the value read, only
+            // when that value is positive.
             counter = new Counter(CounterType.Copy);
             if (int.TryParse(SnmpHelper.GetResponse(".1.3.6.1.4.1.18334.1.1.1.5.7.2.3.1.7.0", this.printerDevice).ToString(), out value))
                 if (value > 0)
                 {
                     flagTotal = true;
+                    counter.Total = value;
                     counters.Add(counter);
                 }
             counter = new Counter(CounterType.CopyMono);
@@ -90,6 +91,7 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.Konic
                 if (value > 0)
                 {
                     flagTotal = true;
+                    counter.Total = value;
                     counters.Add(counter);
                 }
             counter = new Counter(CounterType.CopyColor);
@@ -97,6 +99,7 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.Konic
                 if (value > 0)
                 {
                     flagTotal = true;
+                    counter.Total = value;
                     counters.Add(counter);
                 }
 
