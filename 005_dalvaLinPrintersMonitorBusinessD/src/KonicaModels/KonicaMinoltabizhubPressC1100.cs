@@ -27,7 +27,7 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.Konic
 
             //Copias
             Counter Copy = new Counter((CounterType)10);
-            Copy.Total = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.2590.1.1.1.5.7.2.1.2.0", this.printerDevice);
+            Copy.Total = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.18334.1.1.1.5.7.2.1.2.0", this.printerDevice);
             // Copy.Mono mirrors the total only on devices flagged monochrome; color devices leave
             // it unset.
             if (!this.printerDevice.IsColor)
@@ -38,7 +38,7 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.Konic
 
             //Copias Color
             Copy = new Counter((CounterType)12);
-            Copy.Total = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.2590.1.1.1.5.7.2.1.3.0", this.printerDevice);
+            Copy.Total = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.18334.1.1.1.5.7.2.1.3.0", this.printerDevice);
             if (!this.printerDevice.IsColor)
             {
                 Copy.Mono = Copy.Total;
@@ -47,7 +47,7 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.Konic
 
             //Folhas Digitalizadas
             Copy = new Counter((CounterType)4);
-            Copy.Total = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.2590.1.1.1.5.7.2.1.5.0", this.printerDevice);
+            Copy.Total = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.18334.1.1.1.5.7.2.1.5.0", this.printerDevice);
             Statistic.AddCounter(this.printerDevice, Copy);
 
             //Paginas impressas mono
