@@ -163,10 +163,12 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.Konic
                     switch (report)
                     {
                         case 1:
-                            // For code 1, the read value is discarded, so the counter is added
-                            // with default totals.
-                            Printer2 = new((CounterType)26);
-                            SnmpHelper.GetResponseInt32($".1.3.6.1.4.1.18334.1.1.1.5.7.2.4.1.5.1.{counterItem}", this.printerDevice);
+                            // For code 1, the read value becomes the counter's totals.
+                            Printer2 = new((CounterType)26)
+                            {
+                                Total = value = SnmpHelper.GetResponseInt32($".1.3.6.1.4.1.18334.1.1.1.5.7.2.4.1.5.1.{counterItem}", this.printerDevice),
+                                Mono = value
+                            };
                             Statistic.AddCounter(this.printerDevice, Printer2);
                             break;
                         case 260: //Copias em Mono
