@@ -91,9 +91,11 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.Konic
             {
                 string description = supply.Description.ToLower();
                 // The match is on lower-cased substrings and checked in order, so a description
-                // holding both "image" and "roller" becomes a drum kit.
+                // holding both "image" and "roller" becomes a drum kit. Only cyan has its own drum
+                // kit type; black, magenta and yellow get DrumKit and keep their ColorantValue.
                 if (description.Contains("image"))
-                    supply.Type = SupplyType.DrumKitCyan;
+                    supply.Type = description.Contains("black") || description.Contains("magenta") || description.Contains("yellow")
+                        ? SupplyType.DrumKit : SupplyType.DrumKitCyan;
                 else if (description.Contains("roller"))
                     supply.Type = SupplyType.FuserKitMaintenance;
                 else if (description.Contains("ozone"))
