@@ -275,9 +275,6 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.Konic
                     counter2.Total += result;
                 }
             }
-            // counter5 takes whatever result holds at this point. If the 3.1 row fails to parse,
-            // that is the 2.1 row's value, or a zero written by the failed TryParse.
-            counter5.Total = result;
 
             if (Int32.TryParse(SnmpHelper.GetResponse(".1.3.6.1.4.1.18334.1.1.1.5.7.2.2.1.5.4.1", bx).ToString(), out result))
             {
@@ -310,6 +307,8 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.Konic
             {
                 listCounter.Add(counter2);
             }
+            // counter5 takes the printer total summed over all printer rows.
+            counter5.Total = counter2.Total;
             // counter5 is added after the PrintTotalMonoPrinter counter, so the list order is
             // fixed by the order of these checks.
             if (counter5.Total > 0)
