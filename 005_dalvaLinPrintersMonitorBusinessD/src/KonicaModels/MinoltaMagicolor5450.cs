@@ -168,8 +168,8 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.Konic
                 if (intPrintMain > 0)
                 {
                     printFunctionIsActived = true;
-                    // This counter is added without Total, Mono or Color being set, so only its
-                    // type tells that the reading was positive.
+                    // The reading is stored as this counter's Total before it is added.
+                    counter.Total = intPrintMain;
                     countersList.Add(counter);
                 }
             }
@@ -180,6 +180,7 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.Konic
                 if (intPrintMain > 0)
                 {
                     printFunctionIsActived = true;
+                    counter.Total = intPrintMain;
                     countersList.Add(counter);
                 }
             }
@@ -190,6 +191,7 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.Konic
                 if (intPrintMain > 0)
                 {
                     printFunctionIsActived = true;
+                    counter.Total = intPrintMain;
                     countersList.Add(counter);
                 }
             }
