@@ -81,6 +81,7 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.Konic
             if (Int32.TryParse(SnmpHelper.GetResponse(".1.3.6.1.4.1.18334.1.1.1.5.7.2.3.1.7.0", _device).ToString(), out value))
                 if (value > 0)
                 {
+                    counter.Total = value;
                     faxPrint = true;
                     countersList.Add(counter);
                 }
@@ -88,6 +89,7 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.Konic
             if (Int32.TryParse(SnmpHelper.GetResponse(".1.3.6.1.4.1.18334.1.1.1.5.7.2.3.1.9.0", _device).ToString(), out value))
                 if (value > 0)
                 {
+                    counter.Total = value;
                     faxPrint = true;
                     countersList.Add(counter);
                 }
@@ -95,6 +97,7 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.Konic
             if (Int32.TryParse(SnmpHelper.GetResponse(".1.3.6.1.4.1.18334.1.1.1.5.7.2.3.1.10.0", _device).ToString(), out value))
                 if (value > 0)
                 {
+                    counter.Total = value;
                     faxPrint = true;
                     countersList.Add(counter);
                 }
