@@ -184,7 +184,7 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers
                 case "generic 28bw-3":
                 case "28bw-3":
                 case "22bw-3":
-                case "genreic 22bw-3":
+                case "generic 22bw-3":
                     lexKonicaStatistics = new Konica28BW(printerDevice);
                     break;
 
