@@ -21,14 +21,14 @@ public class KM1650 : KyoceraStatistics
 
     public override void LoadCountersList()
     {
-        // Total comes from the shared OidGeneral read; Mono starts equal to Total and then grows
+        // Total comes from the shared OidGeneral read; Mono starts at zero and then grows
         // by each tray's mono figure, so Color is Total minus that sum.
         var c = new Counter(CounterType.TotalImpressions);// 20
         c.Total = SnmpHelper.GetResponseInt32(OidGeneral, bx); ;
-        c.Mono = c.Total;
+        c.Mono = 0;
 
         // Sums the mono counts of trays 1 to 9. With Total 1000 and tray sums of 300, Mono becomes
-        // 1300 and Color -300, so Color here is not bounded below by zero.
+        // 300 and Color 700; Color here is not bounded below by zero.
         for (int i = 1; i <= 9; i++) //varrir as gavetas
         {
             c.Mono += SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.1347.42.2.1.1.1.7.1." + i, bx);
