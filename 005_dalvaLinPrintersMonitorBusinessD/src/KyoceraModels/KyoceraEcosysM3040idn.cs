@@ -96,14 +96,14 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.Kyoce
             }
             
             // A positive gap becomes the Color count, e.g. Total 1000 and Mono 900 give Color 100.
-            // If Mono reaches Total or more, Mono is reset to 0 and Color keeps its default.
+            // If Mono reaches Total or more, Mono is set to Total and Color keeps its default.
             if (PageCount.Total > PageCount.Mono)
             {
                 PageCount.Color = PageCount.Total - PageCount.Mono;
             }
             else
             {
-                PageCount.Mono = 0;
+                PageCount.Mono = PageCount.Total;
             }
 
 
