@@ -27,8 +27,8 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.Kyoce
 
             contador = new Monitor.Business.Counters.Counter(Monitor.Business.Counters.CounterType.TotalPageCount);
             contador.Total = SnmpHelper.GetResponseInt32(OidGeneral, this.printerDevice);
-            // On a mono device Mono starts at Total, so the per-tray mono reads below are added on
-            // top of the total rather than replacing it.
+            // On a mono device Mono is taken from Total and the per-tray mono reads below are
+            // skipped.
             if (!printerDevice.IsColor)
             {
                 contador.Mono = contador.Total;
@@ -36,19 +36,19 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.Kyoce
 
             // Adds the per-tray mono counts for trays 1 to 9 to Mono. On a color device Mono
             // starts from zero and ends as the sum of these nine reads.
-            for (int j = 1; j <= 9; j++)
+            for (int j = 1; printerDevice.IsColor && j <= 9; j++)
             {
                 contador.Mono += (int)SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.1347.42.2.1.1.1.7.1." + j, this.printerDevice);
             }
 
             // Color is whatever the total holds beyond the mono sum, e.g. Total 1000 and Mono 800
-            // give Color 200. When Mono reaches or exceeds Total, Mono is cleared and Color is
-            // left unset.
+            // give Color 200. On a color device, when Mono reaches or exceeds Total, Mono is
+            // cleared and Color is left unset.
             if (contador.Total > contador.Mono)
             {
                 contador.Color = contador.Total - contador.Mono;
             }
-            else
+            else if (printerDevice.IsColor)
             {
                 contador.Mono = 0;
             }
