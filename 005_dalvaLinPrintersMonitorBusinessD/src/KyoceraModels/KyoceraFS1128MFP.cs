@@ -36,10 +36,10 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.Kyoce
                     counter.Mono += SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.1347.42.2.1.1.1.7.1." + i, printerDevice);
                 }
 
-                // Colour is derived only when the total exceeds the mono sum. Otherwise Mono is
+                // Colour is derived only when the total is at least the mono sum. Otherwise Mono is
                 // set to 0 and Color keeps its starting value, so a negative colour count is never
                 // produced.
-                if (counter.Total > counter.Mono)
+                if (counter.Total >= counter.Mono)
                 {
                     counter.Color = counter.Total - counter.Mono;
                 }
