@@ -107,7 +107,8 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.Kyoce
                         loopIndex++;
                         continue;
                     default:
-                        break;
+                        loopIndex++;
+                        continue;
                 }
                 counter.Total = SnmpHelper.GetResponseInt32($@".1.3.6.1.4.1.1347.42.2.1.1.1.6.1.{loopIndex}", _printerDevice);
                 counter.Mono = counter.Total;
