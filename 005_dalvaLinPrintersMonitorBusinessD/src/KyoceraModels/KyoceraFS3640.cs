@@ -70,14 +70,14 @@ public class KyoceraFS3640 : KyoceraStatistics
 
 
     /// <summary>
-    /// Unlike the FS3540 reader, TotalPrintsCount is added here without copying Total into Mono.
-    /// Prints and ScanTotal do get the copy.
+    /// As in the FS3540 reader, TotalPrintsCount is added here with Total copied into Mono.
+    /// Prints and ScanTotal also get the copy.
     /// </summary>
     public override void LoadCountersList()
     {
         var counter = new Counter(CounterType.TotalPrintsCount);
         counter.Total = SnmpHelper.GetResponseInt32(OidGeneral, bx);
-        ApplyMonoAndAdd(counter, false);
+        ApplyMonoAndAdd(counter, true);
 
         counter = new Counter(CounterType.Prints);
         counter.Total = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.1347.42.3.1.1.1.1.1", bx);
