@@ -29,22 +29,23 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.Kyoce
             counter.Total = SnmpHelper.GetResponseInt32(OidGeneral, bx);
 
             // On a colour device Mono starts from its default and collects nine per-function mono
-            // readings. On a mono device it starts at Total and then adds the same nine readings,
-            // so it can only end above Total unless every reading is zero.
+            // readings. On a mono device Mono is simply Total and Color is left unset.
             if (!bx.IsColor)
             {
                 counter.Mono = counter.Total;
             }
-            for (int i = 1; i <= 9; i++)
-                counter.Mono += SnmpHelper.GetResponseInt32($".1.3.6.1.4.1.1347.42.2.1.1.1.7.1.{i.ToString()}", bx);
-            // Colour is never read directly; it is Total minus the summed mono readings. For
-            // example, Total 1000 and a mono sum of 700 give Mono 700 and Color 300. When the mono
-            // sum reaches or passes Total, Mono is reset to 0 and Color is left unset. On a mono
-            // device this is the normal result whenever any of the nine readings is non-zero.
-            if (counter.Total > counter.Mono)
-                counter.Color = counter.Total - counter.Mono;
             else
-                counter.Mono = 0;
+            {
+                for (int i = 1; i <= 9; i++)
+                    counter.Mono += SnmpHelper.GetResponseInt32($".1.3.6.1.4.1.1347.42.2.1.1.1.7.1.{i.ToString()}", bx);
+                // Colour is never read directly; it is Total minus the summed mono readings. For
+                // example, Total 1000 and a mono sum of 700 give Mono 700 and Color 300. When the
+                // mono sum reaches or passes Total, Mono is reset to 0 and Color is left unset.
+                if (counter.Total > counter.Mono)
+                    counter.Color = counter.Total - counter.Mono;
+                else
+                    counter.Mono = 0;
+            }
             Statistic.AddCounter(bx, counter);
 
             // Copy colour adds the readings at sub-index 3 and sub-index 2. Total is computed from
