@@ -73,8 +73,7 @@ public class KyoceraKM2820 : KyoceraStatistics
                 break;
             }
 
-            // An unknown name falls through with counter still holding the previous one. That
-            // counter gets overwritten and added a second time.
+            // An unknown name is skipped and the walk moves on to the next index.
             switch (page.ToLower())
             {
                 case "a4":
@@ -116,6 +115,9 @@ public class KyoceraKM2820 : KyoceraStatistics
                         }
                     }
 
+                    index++;
+                    continue;
+                default:
                     index++;
                     continue;
             }
