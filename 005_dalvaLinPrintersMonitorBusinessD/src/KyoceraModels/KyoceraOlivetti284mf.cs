@@ -39,21 +39,21 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.Kyoce
                 counter.Mono = counter.Total;
             }
 
-            // Every per-function mono reading at column 7, indices 1 to 9, is added onto Mono. For
-            // a non-colour device this sum starts from Total, not from zero.
-            for (int i = 1; i <= 9; i++)
+            // On a colour device every per-function mono reading at column 7, indices 1 to 9, is
+            // added onto Mono, starting from zero. A non-colour device keeps Mono equal to Total.
+            for (int i = 1; this.printerDevice.IsColor && i <= 9; i++)
             {
                 counter.Mono += SnmpHelper.GetResponseInt32($".1.3.6.1.4.1.1347.42.2.1.1.1.7.1.{i}", this.printerDevice);
             }
 
-            // Color is derived only when Total exceeds the summed Mono; otherwise Mono is forced
-            // to 0 and Color keeps the Counter default. For example, Total 1000 with summed Mono
-            // 700 gives Color 300.
+            // Color is derived only when Total exceeds the summed Mono; otherwise, on a colour
+            // device, Mono is forced to 0 and Color keeps the Counter default. For example, Total
+            // 1000 with summed Mono 700 gives Color 300.
             if (counter.Total > counter.Mono)
             {
                 counter.Color = counter.Total - counter.Mono;
             }
-            else
+            else if (this.printerDevice.IsColor)
             {
                 counter.Mono = 0;
             }
