@@ -28,9 +28,10 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.Kyoce
             Statistic.AddCounter(printerDevice, counter);
 
             counter = new Counter(Monitor.Business.Counters.CounterType.Copy);
-            // Copy color comes from the .1.1.1.3 leaf and mono from .1.1.1.1, and Total is their
-            // sum, e.g. 800 mono + 200 color gives 1000.
-            counter.Color = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.1347.42.3.1.2.1.1.1.3", this.printerDevice);
+            // Copy color comes from the .1.1.1.2 and .1.1.1.3 leaves and mono from .1.1.1.1, and
+            // Total is their sum, e.g. 800 mono + 200 color gives 1000.
+            counter.Color = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.1347.42.3.1.2.1.1.1.2", this.printerDevice);
+            counter.Color += SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.1347.42.3.1.2.1.1.1.3", this.printerDevice);
             counter.Mono = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.1347.42.3.1.2.1.1.1.1", this.printerDevice);
             counter.Total = counter.Mono + counter.Color;
             Statistic.AddCounter(printerDevice, counter);
