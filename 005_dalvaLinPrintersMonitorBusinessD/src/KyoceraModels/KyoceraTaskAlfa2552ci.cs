@@ -104,9 +104,9 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.Kyoce
             var counter5 = new Counter(CounterType.TotalSimplex);
             counter5.Total = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.1347.42.3.1.1.1.1.3", Device);
             counter5.Mono = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.1347.42.3.1.2.1.1.3.1", Device);
-            // Simplex colour is read from suffix 2, while the mono and colour reads above use
-            // suffixes 1 and 3.
-            counter5.Color = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.1347.42.3.1.2.1.1.3.2", Device);
+            // Simplex colour is read from suffix 3, matching the mono and colour reads above that
+            // use suffixes 1 and 3.
+            counter5.Color = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.1347.42.3.1.2.1.1.3.3", Device);
             Statistic.AddCounter(Device, counter5);
 
             var counter6 = new Counter(CounterType.SimplexMono);
