@@ -32,22 +32,23 @@ public class KyoceraTaskAlfa3501i : KyoceraStatistics
             counter.Mono = counter.Total;
         }
 
-        // Mono starts from Total on a mono device and then gains the per-size mono counts for
-        // indexes 1 to 9, so on a mono device it ends above Total whenever any of those counts is
-        // nonzero. On a color device it starts at zero, so Mono is just that sum.
-        for (int i = 1; i <= 9; i++)
+        // Mono is Total on a mono device and the per-size mono counts are not read. On a color
+        // device it starts at zero and gains the per-size mono counts for indexes 1 to 9, so Mono
+        // is just that sum.
+        for (int i = 1; bx.IsColor && i <= 9; i++)
         {
             counter.Mono += SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.1347.42.2.1.1.1.7.1." + i.ToString(), bx);
         }
 
         // Color is the remainder of Total over the summed mono counts. Example: Total 1000 with
-        // mono counts summing to 700 gives Color 300. When the sum reaches or passes Total, which
-        // is the usual case on a mono device, Mono is cleared to zero and Color keeps its default.
+        // mono counts summing to 700 gives Color 300. When the sum reaches or passes Total on a
+        // color device, Mono is cleared to zero and Color keeps its default. A mono device keeps
+        // Mono equal to Total.
         if (counter.Total > counter.Mono)
         {
             counter.Color = counter.Total - counter.Mono;
         }
-        else
+        else if (bx.IsColor)
         {
             counter.Mono = 0;
         }
