@@ -65,7 +65,7 @@ public class KyoceraTaskAlfa4002i : KyoceraStatistics
         {
             // Only the first toner supply gets the part number, since the loop breaks after one;
             // later toner entries keep whatever the base set.
-            if (supply.Type == SupplyType.Tonner)
+            if (supply.Type == SupplyType.Toner)
             {
                 supply.PartNumber = SnmpHelper.GetResponse(".1.3.6.1.2.1.43.11.1.1.6.1.1", PrinterDevice).ToString();
                 break;
