@@ -26,6 +26,7 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.Kyoce
         {
             var c0 = new Counter(CounterType.DeviceTotalImpressions);
             c0.Total = SnmpHelper.GetResponseInt32(OidGeneral, PrinterDevice);
+            c0.Mono = c0.Total;
             Statistic.AddCounter(PrinterDevice, c0);
 
             var c1 = new Counter(CounterType.DevicePagesPrinted);
