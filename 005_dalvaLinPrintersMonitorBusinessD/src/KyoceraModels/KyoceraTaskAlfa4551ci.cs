@@ -100,10 +100,9 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.Kyoce
             Statistic.AddCounter(bx, oneSideColor);
 
             Counter twoSideColor = new(CounterType.ColorFullPageImpressionTwoSides);
-            // The value added here is replaced by the assignment on the next line, so only the .4
-            // reading ends up in this counter.
+            // The .1 and .4 readings are added together to form this counter.
             twoSideColor.Total += SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.1347.42.3.1.4.1.1.1", bx);
-            twoSideColor.Total = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.1347.42.3.1.4.1.1.4", bx);
+            twoSideColor.Total += SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.1347.42.3.1.4.1.1.4", bx);
             Statistic.AddCounter(bx, twoSideColor);
 
             Counter jobCount = new(CounterType.NumberOfPrintedJobs);
