@@ -76,6 +76,7 @@ public class KyoceraTaskalfa3510i : KyoceraStatistics
             counter = new Counter(CounterType.TotalImages);
             counter.Total = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.1347.42.2.1.1.1.6.1.2", this.bx);
             counter.Mono = counter.Total;
+            Statistic.AddCounter(this.bx, counter);
             counter = new Counter(CounterType.TotalFaxImpressions);
             counter.Total = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.1347.42.2.1.1.1.6.1.3", this.bx);
             counter.Mono = counter.Total;
@@ -158,6 +159,7 @@ public class KyoceraTaskalfa3510i : KyoceraStatistics
         counter = new Counter(CounterType.TotalBlackFrames);
         counter.Total = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.1347.42.2.1.1.1.6.1.6", this.bx);
         counter.Mono = counter.Total;
+        Statistic.AddCounter(this.bx, counter);
 
         counter = new Counter(CounterType.TotalSimplexImpressions);
         counter.Total = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.1347.42.2.1.1.1.6.1.7", this.bx);
