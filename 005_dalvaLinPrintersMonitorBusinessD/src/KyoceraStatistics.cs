@@ -767,7 +767,7 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers
                 // Others devices that are color and only print in B&W mode would have 100% of the printing computed on the Mono - total counter
                 else
                 {
-                    total.Mono = 0;
+                    total.Mono = total.Total;
                 }
             } AddCounter(printerDevice, total);
 
