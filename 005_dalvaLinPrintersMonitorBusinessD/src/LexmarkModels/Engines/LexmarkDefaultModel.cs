@@ -94,10 +94,8 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.Lexma
                             }
                             else
                             {
-                                // Total grows by the whole Mono plus Color, not just by this
-                                // value. For example, if Mono is 100 and Total is 100 and 50
-                                // colour is added, Total becomes 100 + 100 + 50 = 250.
-                                currentCounter.Total += currentCounter.Mono + currentCounter.Color;
+                                // Total grows by the same amount that was added to Mono and Color.
+                                currentCounter.Total += (isMono ? value : 0) + (isColor ? value : 0);
                             }
 
                             // Only the first counter of a matching type is updated.
