@@ -271,8 +271,7 @@ public class LexmarkTryGetSNMPSerials
                 }
             }
                 
-            // Yellow parts: photoconductor reads row 15, while only the English "cartridge"
-            // selects row 16.
+            // Yellow parts: photoconductor reads row 15 and cartridge reads row 16.
             if (supply.Description.ToLower().Contains("yellow") ||
                 supply.Description.ToLower().Contains("amarelo") ||
                 supply.Description.ToLower().Contains("amarillo") ||
@@ -297,7 +296,14 @@ public class LexmarkTryGetSNMPSerials
                     }
                 }
                         
-                if (supply.Description.ToLower().Contains("cartridge"))
+                if (supply.Description.ToLower().Contains("cartridge") ||
+                    supply.Description.ToLower().Contains("cartucho") ||
+                    supply.Description.ToLower().Contains("cartouche") ||
+                    supply.Description.ToLower().Contains("cartutx") ||
+                    supply.Description.ToLower().Contains("cartús") ||
+                    supply.Description.ToLower().Contains("patroon") ||
+                    supply.Description.ToLower().Contains("cartuccia") ||
+                    supply.Description.ToLower().Contains("nabój"))
                 {
                     try
                     {
