@@ -323,6 +323,11 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.Lexma
                     bytesRead = socket.ReceiveFrom(buffer, ref remoteEP2);
                     packetString += Encoding.ASCII.GetString(buffer, 0, bytesRead);
                 }
+                catch (System.Net.Sockets.SocketException e) when (
+                    e.SocketErrorCode == System.Net.Sockets.SocketError.TimedOut && packetString.Length > 0)
+                {
+                    break;
+                }
                 catch (Exception e)
                 {
                     throw new SocketErrorException(
