@@ -54,14 +54,16 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.Lexma
             httpInspector.Cookies = new Cookie[] { new Cookie("lexlang", "16") };
 
             string html = string.Empty;
+            string rawHtml = string.Empty;
 
             AgentSDK.Log.Debug($"{bx.Model} ({bx.IpAddressResolved}) using parser web counters loader. Url: {_urlGeneralSettings}");
 
             try
             {
-                // The page is lowercased here, so every marker searched for in the parsers is
-                // matched against lowercase text.
-                html = httpInspector.RequestHTML().ToLower();
+                // The page is lowercased here for the English and Portuguese parsers; the Spanish
+                // parser receives the page in its original case.
+                rawHtml = httpInspector.RequestHTML();
+                html = rawHtml.ToLower();
             }
             catch
             {
@@ -70,15 +72,15 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.Lexma
                 throw;
             }
 
-            // Detection and parsing both use the same lowercased html, so the language is read
-            // from exactly the page being parsed.
+            // Detection uses the lowercased html of the same request as the parsers, so the
+            // language is read from exactly the page being parsed.
             switch (GetLanguageHtmlParser(html))
             {
                 case Language.EN_EN:
                     bx.CountersList = GetCountersListHtmlParserInEnglish(html);
                     break;
                 case Language.ES_ES:
-                    bx.CountersList = GetCountersListHtmlParserInEspanol(html);
+                    bx.CountersList = GetCountersListHtmlParserInEspanol(rawHtml);
                     break;
                 // The Portuguese parser may itself fall back to the network query and return
                 // whatever the base class put in bx.CountersList.
