@@ -163,7 +163,7 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.Lexma
 				html_Fax = html_Informacoes_de_contagem_Pagina.Substring(nPos, (nMax - nPos));
 
 				//Monocromática
-				nPos = html_Fax.IndexOf("Monocromtica</p></td><td><p>") + "Monocromtica</p></td><td><p>".Length;
+				nPos = html_Fax.IndexOf("Monocrom") + "Monocromatica</p></td><td><p>".Length;
 				nMax = html_Fax.IndexOf("</p></td>", nPos);
 				string total_fax_monocromatico = html_Fax.Substring(nPos, (nMax - nPos)).Replace(" ", "").Replace(">", "");
 
@@ -201,9 +201,9 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.Lexma
 				string total_digitalizar_monocromatico = nPos_Informacoes_de_contagem_Pagina.Substring(nPos, (nMax - nPos)).Replace(" ", "").Replace(">", "");
 
 				//Total 
-				nPos = nPos_Informacoes_de_contagem_Pagina.IndexOf("tica</p></td><td><p>") + "tica</p></td><td><p>".Length;
-				nMax = nPos_Informacoes_de_contagem_Pagina.IndexOf("</p></td>", nPos);
-				string total_digitalizar_total = nPos_Informacoes_de_contagem_Pagina.Substring(nPos, (nMax - nPos)).Replace(" ", "");
+				nPos = html_Informacoes_de_contagem_Pagina.IndexOf("Total</p></td><td><p>", html_Informacoes_de_contagem_Pagina.IndexOf("pia</b></p></td><td><p>")) + "Total</p></td><td><p>".Length;
+				nMax = html_Informacoes_de_contagem_Pagina.IndexOf("</p></td>", nPos);
+				string total_digitalizar_total = html_Informacoes_de_contagem_Pagina.Substring(nPos, (nMax - nPos)).Replace(" ", "");
 
 				//Add to counters list pages
 				Counter digitalizar = new Counter(CounterType.ScannerImage);
