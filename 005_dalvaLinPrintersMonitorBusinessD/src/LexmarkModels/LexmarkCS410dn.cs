@@ -176,6 +176,7 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.Lexma
 
             #region A4 Mono
             string valueString = string.Empty;
+            counter = new Counter(CounterType.A4Mono);
             try
             {
                 // The search runs on a lowercased copy, but the offset uses the mixed-case
@@ -186,8 +187,8 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.Lexma
                 valueString = reportMonoPrinted.Substring(indexStart, indexEnd - indexStart).Replace(" ", "");
                
                 // This one A4 counter collects every A4 media type below, first in Mono and then
-                // in Color. If this plain-paper read fails, the later lines keep adding to
-                // whichever counter the variable still holds.
+                // in Color. If this plain-paper read fails, the later lines add to the fresh A4
+                // counter created before this block.
                 counter = new Counter(CounterType.A4Mono);
                 // Set rather than added, so it resets any value left over on the counter.
                 counter.Mono= Convert.ToInt32(valueString);
