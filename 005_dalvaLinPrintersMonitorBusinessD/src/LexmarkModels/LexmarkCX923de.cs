@@ -204,7 +204,7 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.Lexma
                 // kit de fusor
                 else if (item.Description.ToLower().Contains("fuser kit"))
                     item.Type = SupplyType.FuserKit;
-                else if (//kit de alimentação
+                if (//kit de alimentação
                     item.Description.ToLower().Contains("200k hcf maintenance kit") ||
                     item.Description.ToLower().Contains("200k mpf maintenance kit") ||
                     item.Description.ToLower().Contains("300k maintenance kit") ||
