@@ -167,7 +167,7 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.Lexma
                 posicaoFinal = tableHtml.IndexOf("Total</p></td><td><p>", posicaoInicial) + 60;
                 string subKeyFax = tableHtml.Substring(posicaoInicial, posicaoFinal - posicaoInicial);
 
-                posicaoInicial = subKeyFax.IndexOf("Monocromtica</p></td><td><p>") + ("Monocromtica</p></td><td><p>".Length);
+                posicaoInicial = subKeyFax.IndexOf("Monocrom") + ("Monocromatica</p></td><td><p>".Length);
                 posicaoFinal = subKeyFax.IndexOf("</p></td>", posicaoInicial);
                 string monoPages = subKeyFax.Substring(posicaoInicial, posicaoFinal - posicaoInicial).Replace(" ", "").Replace(">", "");
 
