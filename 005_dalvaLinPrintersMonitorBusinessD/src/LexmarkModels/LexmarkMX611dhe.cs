@@ -197,7 +197,11 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.Lexma
 
         private bool OnValidationCallback(object sender, X509Certificate cert, X509Chain chain, SslPolicyErrors errors)
         {
-            return true;
+            if (errors == SslPolicyErrors.None)
+                return true;
+
+            return sender is HttpWebRequest request
+                && string.Equals(request.RequestUri.Host, bx.IpAddressResolved?.ToString(), StringComparison.OrdinalIgnoreCase);
         }
     }
 }
