@@ -59,9 +59,9 @@ public class LexmarkMX722adhe : LexmarkStatistics
                     item.Type = SupplyType.ADFMaintenanceKit;
                 }
 
-                // Checked last, so a description containing both "adf" and "maintenance" ends as
-                // MaintenanceKit.
-                if (item.Description.ToLower().Contains("maintenance"))
+                // Skipped when "adf" is present, so a description containing both "adf" and
+                // "maintenance" stays ADFMaintenanceKit.
+                if (item.Description.ToLower().Contains("maintenance") && !item.Description.ToLower().Contains("adf"))
                 {
                     item.Type = SupplyType.MaintenanceKit;
                 }
