@@ -301,11 +301,11 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.Lexma
                 if (int.TryParse(SnmpHelper.GetResponse(
                     $".1.3.6.1.4.1.641.6.4.3.1.1.2.1.{i}", bx).ToString(), out int scanType))
                 {
-                    // Copy scans are totalled into the CountMailMessagesMFonly counter and scan-to
-                    // jobs into CountPagesScanFlatbedMFonly.
-                    if ((scanType == (int)ScanCountType.CopyADF) ||
-                        (scanType == (int)ScanCountType.CopyDuplex) ||
-                        (scanType == (int)ScanCountType.CopyFlatbed))
+                    // Scan-to-mail jobs are totalled into the CountMailMessagesMFonly counter and
+                    // copy and other scan-to jobs into CountPagesScanFlatbedMFonly.
+                    if ((scanType == (int)ScanCountType.ScanToMailADF) ||
+                        (scanType == (int)ScanCountType.ScanToMailDuplex) ||
+                        (scanType == (int)ScanCountType.ScanToMailFlatbed))
                     {
                         countMailTotalAll.Total += SnmpHelper.GetResponseInt32(
                             $".1.3.6.1.4.1.641.6.4.3.1.1.4.1.{i}", bx);
@@ -317,9 +317,9 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.Lexma
                         countFaxTotalAll.Total += SnmpHelper.GetResponseInt32(
                             $".1.3.6.1.4.1.641.6.4.3.1.1.4.1.{i}", bx);
                     }
-                    else if ((scanType == (int)ScanCountType.ScanToMailADF) |
-                        (scanType == (int)ScanCountType.ScanToMailDuplex) |
-                        (scanType == (int)ScanCountType.ScanToMailFlatbed) |
+                    else if ((scanType == (int)ScanCountType.CopyADF) |
+                        (scanType == (int)ScanCountType.CopyDuplex) |
+                        (scanType == (int)ScanCountType.CopyFlatbed) |
                         (scanType == (int)ScanCountType.ScanToLocalHost) |
                         (scanType == (int)ScanCountType.ScanToLocalHostDuplex) |
                         (scanType == (int)ScanCountType.ScanToLocalHostFlatbed) |
