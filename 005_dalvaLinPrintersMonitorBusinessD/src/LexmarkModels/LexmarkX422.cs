@@ -53,7 +53,7 @@ public class LexmarkX422 : LexmarkStatistics
 		Counter counter = new Counter(CounterType.All);
 		counter.Total = SnmpHelper.GetResponseInt32(OidGeneral, bx);
 		Statistic.AddCounter(bx, counter);
-		if (counter.Total > 0)
+		if (counter.Total <= 0)
 		{
 			// Probes up to three counter queries and stops at the first one that returns a
 			// positive total; each attempt is recorded, including zeros.
