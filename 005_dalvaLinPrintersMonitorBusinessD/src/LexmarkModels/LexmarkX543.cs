@@ -218,6 +218,7 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.Lexma
             try
             {
                 string counterValue = "";
+                counterObject = new Counter(CounterType.Envelope_A3_Mono);
                 try
                 {
                     startIndex = monoSummary.IndexOf("a3-papel comum</p></td>") + "A3-Papel comum</p></td>".Length;
@@ -225,7 +226,7 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.Lexma
                     finalIndex = monoSummary.IndexOf("</p></td>", startIndex);
                     counterValue = monoSummary.Substring(startIndex, finalIndex - startIndex).Replace(" ", "");
 
-                    // The A3 counter object is created only here, after the plain-paper value has
+                    // The A3 counter object is created again here, after the plain-paper value has
                     // parsed.
                     counterObject = new Counter(CounterType.Envelope_A3_Mono);
                     counterObject.Mono = Convert.ToInt32(counterValue);
@@ -328,6 +329,7 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.Lexma
             try
             {
                 string counterValue = "";
+                counterObject = new Counter(CounterType.Envelope_A4_Mono);
                 try
                 {
                     startIndex = monoSummary.IndexOf("a4-papel comum</p></td>") + "A4-Papel comum</p></td>".Length;
@@ -335,7 +337,7 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.Lexma
                     finalIndex = monoSummary.IndexOf("</p></td>", startIndex);
                     counterValue = monoSummary.Substring(startIndex, finalIndex - startIndex).Replace(" ", "");
 
-                    // The A4 counter object is created only after its plain-paper value has
+                    // The A4 counter object is created again after its plain-paper value has
                     // parsed.
                     counterObject = new Counter(CounterType.Envelope_A4_Mono);
                     counterObject.Mono = Convert.ToInt32(counterValue);
@@ -554,6 +556,7 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.Lexma
             try
             {
                 string counterValue = "";
+                counterObject = new Counter(CounterType.Envelope_A5_Mono);
                 try
                 {
                     startIndex = monoSummary.IndexOf("a5-papel comum</p></td>") + "a5-papel comum</p></td>".Length;
@@ -561,7 +564,7 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.Lexma
                     finalIndex = monoSummary.IndexOf("</p></td>", startIndex);
                     counterValue = monoSummary.Substring(startIndex, finalIndex - startIndex).Replace(" ", "");
 
-                    // The A5 counter object is created only after its plain-paper value has
+                    // The A5 counter object is created again after its plain-paper value has
                     // parsed.
                     counterObject = new Counter(CounterType.Envelope_A5_Mono);
                     counterObject.Mono = Convert.ToInt32(counterValue);
@@ -621,6 +624,7 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.Lexma
             try
             {
                 string counterValue = "";
+                counterObject = new Counter(CounterType.Envelope_Legal_Mono);
                 try
                 {
                     startIndex = monoSummary.IndexOf("cio-papel comum</p></td>") + "cio-Papel comum</p></td>".Length;
@@ -628,7 +632,7 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.Lexma
                     finalIndex = monoSummary.IndexOf("</p></td>", startIndex);
                     counterValue = monoSummary.Substring(startIndex, finalIndex - startIndex).Replace(" ", "");
 
-                    // The legal counter object is created only after its plain-paper value has
+                    // The legal counter object is created again after its plain-paper value has
                     // parsed.
                     counterObject = new Counter(CounterType.Envelope_Legal_Mono);
                     counterObject.Mono = Convert.ToInt32(counterValue);
@@ -636,7 +640,7 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.Lexma
                 catch { }
                 try
                 {
-                    startIndex = monoSummary.IndexOf("cio 2-papel comum</p></td>") + "cio 2-Tipo personalizado 6</p></td>".Length;
+                    startIndex = monoSummary.IndexOf("cio 2-papel comum</p></td>") + "cio 2-Papel comum</p></td>".Length;
                     startIndex = monoSummary.IndexOf("<p>", startIndex) + "<p>".Length;
                     finalIndex = monoSummary.IndexOf("</p></td>", startIndex);
                     counterValue = monoSummary.Substring(startIndex, finalIndex - startIndex).Replace(" ", "");
@@ -665,7 +669,7 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.Lexma
                     catch { }
                     try
                     {
-                        startIndex = colorSummary.IndexOf("cio 2-papel comum</p></td>") + "cio 2-Tipo personalizado 6</p></td>".Length;
+                        startIndex = colorSummary.IndexOf("cio 2-papel comum</p></td>") + "cio 2-Papel comum</p></td>".Length;
                         startIndex = colorSummary.IndexOf("<p>", startIndex) + "<p>".Length;
                         finalIndex = colorSummary.IndexOf("</p></td>", startIndex);
                         counterValue = colorSummary.Substring(startIndex, finalIndex - startIndex).Replace(" ", "");
@@ -706,6 +710,7 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.Lexma
             try
             {
                 string counterValue = "";
+                counterObject = new Counter(CounterType.Envelope_Exec_Mono);
                 try
                 {
                     startIndex = monoSummary.IndexOf("executivo-papel comum</p></td>") + "Executivo-Papel comum</p></td>".Length;
@@ -772,6 +777,7 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.Lexma
             try
             {
                 string counterValue = "";
+                counterObject = new Counter(CounterType.Envelope_Letter_Mono);
                 try
                 {
                     startIndex = monoSummary.IndexOf("carta-papel comum</p></td>") + "Carta-Papel comum</p></td>".Length;
