@@ -305,11 +305,11 @@ public class LexmarkX644e : LexmarkStatistics
         // Obs: o get encontra os valores pesquisados na última tabela da página
         String T_Lock = "uso de digitaliza";
 
-        // The five scan rows are read from the table after the "uso de digitaliza" heading. Three
-        // different rows are all mapped to USB_SCANNING_COUNT.
+        // The five scan rows are read from the table after the "uso de digitaliza" heading. Two
+        // different rows are both mapped to USB_SCANNING_COUNT.
         GetCounterInHtmlWhere(html, T_Lock, "pia", CounterType.COLOR_SCANNING_COUNT, false, false, countersList); // cópia
         GetCounterInHtmlWhere(html, T_Lock, "fax", CounterType.MONO_SCANNING_COUNT, false, false, countersList);
-        GetCounterInHtmlWhere(html, T_Lock, "rede", CounterType.USB_SCANNING_COUNT, false, false, countersList); // de rede
+        GetCounterInHtmlWhere(html, T_Lock, "rede", CounterType.NETWORK_SCANNING_COUNT, false, false, countersList); // de rede
         GetCounterInHtmlWhere(html, T_Lock, "usb direta", CounterType.USB_SCANNING_COUNT, false, false, countersList); // usb direta
         GetCounterInHtmlWhere(html, T_Lock, "local", CounterType.USB_SCANNING_COUNT, false, false, countersList); // local
         #endregion
