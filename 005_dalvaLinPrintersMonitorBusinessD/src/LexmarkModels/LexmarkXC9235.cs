@@ -83,7 +83,9 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.Lexma
             // keeps the type and serial of the last match.
             foreach (var _supply in bx.SuppliesList)
             {
-                if (_supply.Description.ToLower().Contains("photoconductor"))
+                if (_supply.Description.ToLower().Contains("photoconductor") ||
+                    _supply.Description.ToLower().Contains("fotogeleider") ||
+                    _supply.Description.ToLower().Contains("fotoprzewodnik"))
                 {
                     _supply.Type = SupplyType.OpcUnit;
                 }
@@ -156,17 +158,15 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.Lexma
                     _supply.SerialNumber = SnmpHelper.GetResponse(".1.3.6.1.4.1.641.6.4.4.1.1.6.1.8", bx).ToString();
                 }
 
-                // This list also contains two localized photoconductor words, so such supplies
-                // become FuserKit and take the fuser serial.
+                // Localized fuser kit names; these supplies become FuserKit and take the fuser
+                // serial.
                 if (
                     _supply.Description.ToLower().Contains("fuser kit") ||
                     _supply.Description.ToLower().Contains("kit fusor") ||
                     _supply.Description.ToLower().Contains("kit de fusion") ||
                     _supply.Description.ToLower().Contains("zestaw utrwalający") ||
                     _supply.Description.ToLower().Contains("kit de fusor") ||
-                    _supply.Description.ToLower().Contains("kit fusore") ||
-                    _supply.Description.ToLower().Contains("fotogeleider") ||
-                    _supply.Description.ToLower().Contains("fotoprzewodnik"))
+                    _supply.Description.ToLower().Contains("kit fusore"))
                 {
                     _supply.Type = SupplyType.FuserKit;
                     _supply.SerialNumber = SnmpHelper.GetResponse(".1.3.6.1.4.1.641.6.4.4.1.1.6.1.11", bx).ToString();
