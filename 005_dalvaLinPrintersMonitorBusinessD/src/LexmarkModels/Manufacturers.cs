@@ -410,9 +410,13 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.Lexma
             // use Portuguese names, so other languages keep the base types.
             foreach (var supply in this.printer.SuppliesList)
             {
-                if (supply.Description.ToLower().Contains("imag. em preto") || supply.Description.ToLower().Contains("unidade de imagem em preto") || supply.Description.ToLower().Contains("kit de imagem colorida"))
+                if (supply.Description.ToLower().Contains("imag. em preto") || supply.Description.ToLower().Contains("unidade de imagem em preto"))
                 {
                     supply.Type = Monitor.Business.Supplies.SupplyType.ImageUnitBlack;
+                }
+                else if (supply.Description.ToLower().Contains("kit de imagem colorida"))
+                {
+                    supply.Type = Monitor.Business.Supplies.SupplyType.ImageUnitColor;
                 }
                 // This check runs after the image-unit check and is not an else, so a description
                 // matching both ends up as Transfer.
