@@ -267,8 +267,8 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.OceMo
 			this.Statistic.AddCounter(this.printer, c);
 
 			c = new Counter(CounterType.C_COPY_IMPR_COPIAR_BW_20AND210);
-			// Index 120 is also the source of C_COPY_IMPR_COPIAR_BW_17.
-			c.Total = GetCounterFromList(120);
+			// Index 142 is read only for this counter type.
+			c.Total = GetCounterFromList(142);
 			this.Statistic.AddCounter(this.printer, c);
 
 			c = new Counter(CounterType.C_COPY_IMPR_COPIAR_BW_31);
