@@ -55,10 +55,10 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers
 
             string? response = SnmpHelper.GetResponse (".1.3.6.1.2.1.1.1.0", device).ToString ();
 
-            int startPos = response.ToLower ().IndexOf (device.Model.ToLower ());
+            int startPos = System.Math.Max (0, response.ToLower ().IndexOf (device.Model.ToLower ()));
             // Keeps the part from the model name onward, removes the model name case-sensitively
             // and trims, so only the version is left. If the description lacks the model name,
-            // IndexOf gives -1 and Substring throws.
+            // the whole description is kept.
             return response.Substring (startPos, response.Length - startPos).Replace (device.Model, "").Trim ();
         }
 
