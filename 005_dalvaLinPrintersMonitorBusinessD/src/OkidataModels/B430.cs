@@ -49,15 +49,15 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.Okida
                 supply.Type = SupplyType.TonerCartridge;
                 if (supply.Level > supply.MaxCapacity || supply.Level < 0)
                 {
-                    // Because StatusRemain is set again by the waste/else branch below, any code
-                    // set here is replaced.
+                    // A special code set here is kept; the waste/else branch below applies only
+                    // to other values.
                     if (supply.Level == -1 || supply.Level == -2 || supply.Level == -100)
                     {
                         supply.StatusRemain = supply.Level;
                     }
                     // Type was set to TonerCartridge just above, so only a description containing
                     // "waste" produces -2.
-                    if (supply.Type == SupplyType.TonerCollector || supply.Description.ToLower().IndexOf("waste") > -1)
+                    else if (supply.Type == SupplyType.TonerCollector || supply.Description.ToLower().IndexOf("waste") > -1)
                     {
                         supply.StatusRemain = -2;
                     }
