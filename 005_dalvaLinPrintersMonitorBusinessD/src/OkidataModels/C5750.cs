@@ -179,7 +179,7 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.Okida
 				string prtMarkerSuppliesTypeOid = ".1.3.6.1.2.1.43.11.1.1.5.1.";
 
 				//Carga MaxValue Waste,Cleaner,Fuser
-				for (int i = 8; i <= 10; i++)
+				for (int i = 8; i <= 10 && i < bx.SuppliesList.Count; i++)
 				{
 					Supply spl = ((Supply)(bx.SuppliesList[i]));
 
