@@ -169,7 +169,7 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.Okida
                     int level = SnmpHelper.GetResponseInt32(".1.3.6.1.2.1.43.11.1.1.9.1." + ((countSuppl + 1).ToString()), _printerDevice);
                     // The standard MIB level is used only when it is positive and not above
                     // MaxCapacity. Otherwise a private reading is used and inverted as 100 -
-                    // value, so 30 becomes 70.
+                    // value, so 30 becomes 70; the empty code -3 is kept as -100.
                     if (level > 0 && level <= supply.MaxCapacity)
                     {
                         supply.Level = level;
@@ -180,7 +180,8 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.Okida
                         supply.Level = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.2001.1.1.1.1.100.4.1.1.7." + Convert.ToString(count + 1), _printerDevice);
                         if (supply.Level == -3)
                             supply.Level = -100;
-                        supply.Level = 100 - supply.Level; 
+                        else
+                            supply.Level = 100 - supply.Level; 
                         supply.StatusRemain = supply.Level; 
                     }
                         
