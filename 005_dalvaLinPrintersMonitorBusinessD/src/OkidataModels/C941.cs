@@ -130,12 +130,17 @@ public class C941
             // changed. Other drums keep the base values.
             if (item.Type == SupplyType.PhotoConductor && item.ColorantValue.ToLower().Contains("black"))
             {
-                item.MaxCapacity = SnmpHelper.GetResponseInt32(".1.3.6.1.2.1.43.11.1.1.8.1.5", PrinterDevice);
-                item.Level = SnmpHelper.GetResponseInt32(".1.3.6.1.2.1.43.11.1.1.9.1.5", PrinterDevice);
+                var maxCapacity = SnmpHelper.GetResponseInt32(".1.3.6.1.2.1.43.11.1.1.8.1.5", PrinterDevice);
+                var level = SnmpHelper.GetResponseInt32(".1.3.6.1.2.1.43.11.1.1.9.1.5", PrinterDevice);
                 // StatusRemain uses integer percentage arithmetic. Level 7500 of 30000 gives 25,
-                // and any fractional part is truncated. A MaxCapacity of 0 throws
-                // DivideByZeroException.
-                item.StatusRemain = ((item.Level * 100) / item.MaxCapacity);
+                // and any fractional part is truncated. A capacity that is not positive, or a
+                // negative level, leaves the base values in place.
+                if (maxCapacity > 0 && level >= 0)
+                {
+                    item.MaxCapacity = maxCapacity;
+                    item.Level = level;
+                    item.StatusRemain = ((item.Level * 100) / item.MaxCapacity);
+                }
             }
         }
     }
