@@ -200,8 +200,11 @@ public class C9650 : OkidataStatistics
 
                         // The private OID reports usage, so the level is flipped into a remaining
                         // amount: a reading of 30 becomes 70. An unknown -3 is first mapped to
-                        // -100, so it comes out as 200 rather than staying a sentinel.
-                        newSupply.Level = 100 - newSupply.Level;
+                        // -100 and is kept as that sentinel without being flipped.
+                        if (newSupply.Level != -100)
+                        {
+                            newSupply.Level = 100 - newSupply.Level;
+                        }
                         newSupply.StatusRemain = newSupply.Level;
                     }
                 }
