@@ -69,8 +69,8 @@ public class ES9541 : OkidataStatistics
         Statistic.AddCounter(bx, ctMain);
 
         ctMain = new Counter(CounterType.C_TRAY2);
-        // C_TRAY2 colour uses ...170.1.3.3 (index 3) while the other reads here use index 1.
-        ctMain.Color = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.2001.1.1.1.1.11.1.10.170.1.3.3", bx);
+        // C_TRAY2 colour uses ...170.1.3.1 (index 1), like the other reads here.
+        ctMain.Color = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.2001.1.1.1.1.11.1.10.170.1.3.1", bx);
         ctMain.Color += SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.2001.1.1.1.1.11.1.10.170.1.34.1", bx);
         ctMain.Color += SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.2001.1.1.1.1.11.1.10.170.1.36.1", bx);
         ctMain.Mono = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.2001.1.1.1.1.11.1.10.170.1.5.1", bx);
@@ -243,7 +243,11 @@ public class ES9541 : OkidataStatistics
             if (supply.Level <= 0)
             {
                 supply.Level = SnmpHelper.GetResponseInt32(".1.3.6.1.2.1.43.11.1.1.9.1." + System.Convert.ToString(i + 1), bx);
-                if (supply.Level == -3)
+                if (supply.Level < -3 && supply.Level != -100)
+                {
+                    supply.Level = -2;
+                }
+                else if (supply.Level == -3)
                 {
                     supply.Level = -100;
                 }
