@@ -61,10 +61,8 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.Okida
 				{
 					supply.StatusRemain = supply.Level;
 				}
-				// This check runs after the special-value branch, so it overwrites StatusRemain: a
-				// waste item always gets -2 and any other out-of-range toner gets 0, even when the
-				// level was -1, -2 or -100.
-				if (supply.Type == SupplyType.WasteTonerBox || supply.Description.ToLower().IndexOf("waste") > -1)
+				// Otherwise a waste item gets -2 and any other out-of-range toner gets 0.
+				else if (supply.Type == SupplyType.WasteTonerBox || supply.Description.ToLower().IndexOf("waste") > -1)
 				{
 					supply.StatusRemain = -2;
 				}
