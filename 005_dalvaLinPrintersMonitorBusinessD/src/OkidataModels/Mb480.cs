@@ -133,7 +133,7 @@ public class Mb480 : OkidataStatistics
             supplyWaste.MaxCapacity = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.2001.1.1.1.1.100.4.1.1.4.1", bx);
             supplyWaste.Unit = 7;
             supplyWaste.Level = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.2001.1.1.1.1.100.4.1.1.3.1", bx);
-            if (down.ToLower().Contains("down"))
+            if (down.ToLower().Contains("down") && supplyWaste.Level >= 0)
             {
                 // Example: MaxCapacity 5000 and reading 1200 give Level 3800.
                 supplyWaste.Level = supplyWaste.MaxCapacity - supplyWaste.Level;
