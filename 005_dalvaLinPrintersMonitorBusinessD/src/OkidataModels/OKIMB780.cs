@@ -1265,13 +1265,13 @@ public class OKIMB780 : OkidataStatistics
         sb.Append($"User-Agent: Mozilla/4.0 (compatible; MSIE 8.0; Windows NT 6.1; Trident/4.0; GTB6; SLCC2; .NET CLR 2.0.50727; .NET CLR 3.5.30729; .NET CLR 3.0.30729; Media Center PC 6.0; OfficeLiveConnector.1.4; OfficeLivePatch.1.3; InfoPath.2; FDM; MS-RTC LM 8; MS-RTC EA 2) chromeframe/5.0.342.0\r\n");
         sb.Append($"Accept-Encoding: gzip, deflate\r\n");
         sb.Append($"Host: {ip}\r\n");
-        // Content-Length is fixed. The body before the password value is 100 characters long, so
-        // 108 matches only a value of 8 characters.
-        sb.Append($"Content-Length: 108\r\n");
-        sb.Append($"Connection: Keep-Alive\r\n");
+        var body = $"login_type=password_only&goto=%2Fcgi-bin%2Fdynamic%2Freports_and_information.html&accid=13&password={bx.HttpCredential.Password}";
+        // Content-Length is the byte count of the body that follows.
+        sb.Append($"Content-Length: {System.Text.Encoding.UTF8.GetByteCount(body)}\r\n");
+        sb.Append($"Connection: close\r\n");
         sb.Append($"Cache-Control: no-cache\r\n");
         sb.Append($"\r\n");
-        sb.Append($"login_type=password_only&goto=%2Fcgi-bin%2Fdynamic%2Freports_and_information.html&accid=13&password={bx.IpAddressResolved}");
+        sb.Append(body);
 
         packet = sb.ToString();
 
@@ -1308,7 +1308,7 @@ public class OKIMB780 : OkidataStatistics
         sb.Append($"User-Agent: Mozilla/4.0 (compatible; MSIE 8.0; Windows NT 6.1; Trident/4.0; GTB6; SLCC2; .NET CLR 2.0.50727; .NET CLR 3.5.30729; .NET CLR 3.0.30729; Media Center PC 6.0; OfficeLiveConnector.1.4; OfficeLivePatch.1.3; InfoPath.2; FDM; MS-RTC LM 8; MS-RTC EA 2) chromeframe/5.0.342.0\r\n");
         sb.Append($"Accept-Encoding: gzip, deflate\r\n");
         sb.Append($"Host: {ip}\r\n");
-        sb.Append($"Connection: Keep-Alive\r\n");
+        sb.Append($"Connection: close\r\n");
         sb.Append($"Cookie: session_id={session_id}; session_key={session_key}\r\n");
         // A GET has no body, so the blank line ends the request.
         sb.Append($"\r\n");
