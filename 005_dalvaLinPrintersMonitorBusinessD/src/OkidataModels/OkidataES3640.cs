@@ -67,9 +67,8 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.Okida
                     }
                     else
                     {
-                        // This spelling differs from the "NoApply" set by the other models, so
-                        // case-insensitive comparisons against "noapply" will not match it.
-                        supply.ColorantValue = "NoAplly";
+                        // This uses the same "NoApply" marker set by the other models.
+                        supply.ColorantValue = "NoApply";
                     }
                 }
                 catch
