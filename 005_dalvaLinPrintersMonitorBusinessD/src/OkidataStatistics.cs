@@ -430,6 +430,8 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers
 
             var countA3Copy = new Counter(CounterType.Copy_A3);
             countA3Copy.Total = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.2001.1.1.1.1.11.1.10.170.1.22.1", _printerDevice);
+            if (countA3Copy.Total < 0)
+                countA3Copy.Total = 0;
             countA3Copy.Mono = countA3Copy.Total;
             total += countA3Copy.Total * 2;
             AddCounter(_printerDevice, countA3Copy);
