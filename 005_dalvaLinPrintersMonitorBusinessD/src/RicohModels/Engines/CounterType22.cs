@@ -124,6 +124,8 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.Ricoh
                     generalCounter.Total = helper.ValueBuffer;
                     Statistic.AddCounter(_printerDevice, generalCounter);
                 }
+
+                countersList.AddRange(_printerDevice.CountersList);
             }
 
             return countersList;
