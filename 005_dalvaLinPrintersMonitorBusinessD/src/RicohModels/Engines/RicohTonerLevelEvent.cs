@@ -18,9 +18,8 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.Ricoh
             FensaTra.SDK.Setup.AgentSDK.Log.Debug($"Engine: Ricoh 12 requested from printer => {printerDevice.Model} with ip => {printerDevice.IpAddressResolved}");
 
             PrinterStatusLevel status = PrinterStatusLevel.Ok;
-            // Reads through the inherited _printerDevice field, not the printerDevice argument, so
-            // that field must already be set on this instance.
-            var response = SnmpHelper.GetResponse(PrinterStatus, _printerDevice);
+            // Reads through the printerDevice argument passed to this call.
+            var response = SnmpHelper.GetResponse(PrinterStatus, printerDevice);
             if (response != null)
             {
                 // Both flags are tested separately; if LowToner and NoToner are both set, NoToner
