@@ -82,7 +82,8 @@ public class RicohM320F : RicohStatistics
 
         try
         {
-            ServicePointManager.ServerCertificateValidationCallback = new RemoteCertificateValidationCallback(OnValidationCallback);
+            // HttpInspector accepts the printer's certificate on its own request, so the
+            // process-wide ServicePointManager callback is left untouched.
             html = httpInspector.RequestHTML();
 
             // DUPLEX
