@@ -95,9 +95,9 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.Ricoh
                 }
                 catch (Exception e)
                 {
-                    // Errors are only logged and the loop retries with the same OID, so it leaves
-                    // only once the OID moves past the root.
+                    // Errors are logged and end the walk, keeping the indexes found so far.
                     AgentSDK.Log.Debug("Exception: " + e.Message);
+                    break;
                 }
             }
             return ids.ToArray();
