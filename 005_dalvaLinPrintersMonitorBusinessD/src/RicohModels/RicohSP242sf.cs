@@ -87,9 +87,9 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.Ricoh
                 supply.StatusRemain = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.367.3.2.1.2.24.1.1.5." + i.ToString(), MyPrinter);
                 supply.PartNumber = string.Empty;
                 supply.MaxCapacity = -2;
-                // MaxCapacity is set to -2 just before this, so Level = StatusRemain * -2 / 100; a
-                // remaining value of 50 gives -1 and 100 gives -2.
-                supply.Level = (supply.StatusRemain * supply.MaxCapacity) / 100;
+                // MaxCapacity is set to -2 (unknown) just before this, so Level takes the remaining
+                // value as read; a remaining value of 50 gives 50.
+                supply.Level = supply.StatusRemain;
                 supply.SerialNumber = string.Empty;
                 supply.Type = (SupplyType)SnmpHelper.GetResponseInt32(".1.3.6.1.2.1.43.11.1.1.5.1." + i.ToString(), MyPrinter);
                 supply.Unit = SnmpHelper.GetResponseInt32(".1.3.6.1.2.1.43.11.1.1.7.1." + i.ToString(), MyPrinter);
