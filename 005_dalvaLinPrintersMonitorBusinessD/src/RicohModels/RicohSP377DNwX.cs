@@ -80,7 +80,7 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.Ricoh
             try
             {
                 var startPosition = content.ToLower().IndexOf("fusing unit");
-                var finalPosition = content.ToLower().IndexOf("wastertoner");
+                var finalPosition = content.ToLower().IndexOf("waste toner");
                 // If a label is missing, IndexOf returns -1 and Substring throws; the catch then
                 // adds a 0 level entry, so the supply is always reported.
                 var innerTable = content.ToLower().Substring(startPosition, finalPosition - startPosition);
