@@ -62,7 +62,8 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers
             }
             RicohStatistics ricoh = null;
             ricoh = CheckProModels(printerDevice);
-            ricoh = CheckAficioModels(printerDevice);
+            if (ricoh == null)
+                ricoh = CheckAficioModels(printerDevice);
 
             // Any handler found by model name takes precedence over the family switch.
             if (ricoh != null)
@@ -842,9 +843,9 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers
 
         public override void GetIsFax()
         {
-            if (SnmpHelper.GetResponseInt32(".1.3.6.1.2.1.25.3.2.1.2.4", _printerDevice).ToString() != string.Empty)
+            if (SnmpHelper.GetResponse(".1.3.6.1.2.1.25.3.2.1.2.4", _printerDevice).ToString() != string.Empty)
                 _printerDevice.IsFax = true;
-            else if (SnmpHelper.GetResponseInt32(".1.3.6.1.2.1.25.3.2.1.2.5", _printerDevice).ToString() != string.Empty)
+            else if (SnmpHelper.GetResponse(".1.3.6.1.2.1.25.3.2.1.2.5", _printerDevice).ToString() != string.Empty)
                 _printerDevice.IsFax = true;
         }
 
@@ -1024,7 +1025,7 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers
             }
 
             // Runs last because it overwrites Level and StatusRemain on the entries built above.
-            ReadLevel(_printerDevice.SuppliesList, _printerDevice.Model);
+            ReadLevel(_printerDevice.SuppliesList, SnmpHelper.GetResponse(OID_RICOH_FAMILY, _printerDevice).ToString().TrimStart('.'));
         }
 
         #region COUNTERS DEFAULT IMPLEMENTATION
