@@ -13,12 +13,13 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.RisoM
         public string Model { get; set; }
 
         /// <summary>
-        /// This constructor never sets Model, so reading Series afterwards runs Replace on a null
-        /// Model.
+        /// This constructor takes Model from the printer device, so Series reads the device's
+        /// model name.
         /// </summary>
         public ModelHelper(PrinterDevice printerDevice)
         {
             AgentSDK.Log.Debug("Engine: Riso 1 requested from printer => " + printerDevice.Model + " with ip => " + printerDevice.IpAddressResolved);
+            Model = printerDevice.Model;
         }
 
         public ModelHelper(string model)
