@@ -147,7 +147,7 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers
 
                 Counter total1 = new Counter(CounterType.Total);
                 total1.Total = SnmpHelper.GetResponseInt32(OidGeneral, MyPrinter);
-                total1.Total = total;
+                total = total1.Total;
                 AddCounter(MyPrinter, total1);
 
                 Counter colorCopies = new Counter(CounterType.ColorCopies);
