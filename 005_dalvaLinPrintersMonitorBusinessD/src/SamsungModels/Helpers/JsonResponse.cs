@@ -53,16 +53,18 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.Samsu
                 this.Content = Response.Remove(0, (Response.IndexOf("\r\n\r\n")) + 4);
                 // Trims the last four characters of the body, so the check below sees the closing
                 // brace only if exactly four characters follow it.
-                this.Content = this.Content.Remove(this.Content.Length - 4, 4);
-                if (this.Content[0] == '{' && this.Content[Content.Length - 1] == '}')
+                if (this.Content.Length >= 4)
+                    this.Content = this.Content.Remove(this.Content.Length - 4, 4);
+                if (this.Content.Length > 0 && this.Content[0] == '{' && this.Content[Content.Length - 1] == '}')
                 {
                     List<string> lines = new List<string>();
                     string linech = "";
                     int n = 0;
-                    // Reading stops only at a line that is exactly "}". GetLine keeps returning ""
-                    // past the end of the text, so a body without such a line never leaves this
-                    // loop.
-                    while (linech != "}")
+                    // Reading stops at a line that is exactly "}". GetLine keeps returning ""
+                    // past the end of the text, so reading also stops once every line has been
+                    // read.
+                    int lineCount = this.Content.Split('\n').Length;
+                    while (linech != "}" && n < lineCount)
                     {
                         linech = GetLine(this.Content, n);
                         if (!string.IsNullOrEmpty(linech))
@@ -95,10 +97,10 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.Samsu
             response += "Accept: */*" + "\r\n";
             response += "Accept-Language: pt-br" + "\r\n";
             response += "Referer: http://" + address.ToString() + "/sws/index.html" + "\r\n";
-            response += "Accept-Encoding: gzip, deflate" + "\r\n";
+            response += "Accept-Encoding: identity" + "\r\n";
             response += "User-Agent: Mozilla/5.0 (compatible; MSIE 9.0; Windows NT 6.1; Trident/5.0)" + "\r\n";
             response += "Host: " + address.ToString() + "\r\n";
-            response += "Connection: Keep-Alive" + "\r\n";
+            response += "Connection: close" + "\r\n";
             response += "Cookie: language=bp; xuser=SWS2.0" + "\r\n\r\n";
 
             Socket socket = new Socket(AddressFamily.InterNetwork, SocketType.Stream, ProtocolType.Tcp);
