@@ -32,6 +32,7 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.Samsu
             {
                 FensaTra.SDK.Setup.AgentSDK.Log.Debug($"{Device.Model} ({Device.IpAddressResolved}) using parser web counters loader. Url: {url}");
                 int[] allValues = GetAllvalues(json);
+                Device.CountersList ??= [];
                 switch (SamsumgModelType)
                 {
                     case SamsumgModelType.ColorLaserPrinter:
@@ -40,7 +41,7 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.Samsu
                         {
                             // Indexes up to 19 are read, so a shorter list is skipped instead of
                             // throwing.
-                            if (allValues.Length < 25)
+                            if (allValues.Length < 20)
                                 break;
                             this.SubDiviseValues(allValues, CounterType.Total, new int[] { 4, 9 }, new int[] { 14, 19 }, Device.CountersList);
                             this.SubDiviseValues(allValues, CounterType.BlackAndWhitePrint, new int[] { 0, 5, 3, 8 }, new int[] { 10, 15, 13, 18 }, Device.CountersList);
@@ -52,7 +53,7 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.Samsu
                     default:
                         {
                             // Mono-only models read indexes up to 9.
-                            if (allValues.Length < 15)
+                            if (allValues.Length < 10)
                                 break;
                             this.SubDiviseValues(allValues, CounterType.Total, new int[] { 4, 9 }, new int[] { }, Device.CountersList);
                             this.SubDiviseValues(allValues, CounterType.BlackAndWhitePrint, new int[] { 0, 5, 3, 8 }, new int[] { }, Device.CountersList);
@@ -78,6 +79,7 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.Samsu
 
             foreach (int i in colorIndexes)
                 counter.Color += array[i];
+            counter.Total = counter.Mono + counter.Color;
 
             if (counter.Total > 0)
                 countersReference.Add(counter);
