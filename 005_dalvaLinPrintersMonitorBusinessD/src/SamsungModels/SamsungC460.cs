@@ -35,8 +35,8 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.Samsu
         public override void LoadCountersList()
         {
             string json = "";
-            // If the web request fails or returns only spaces, the base counters are loaded first,
-            // but the JSON-based counters below are still added afterwards.
+            // If the web request fails or returns only spaces, the base counters are loaded once,
+            // but the JSON-based counters below are still read afterwards.
             try
             {
                 HttpInspector inspector = new HttpInspector("http://" + printerDevice.IpAddressResolved + "/sws/app/information/counters/counters.json");
@@ -46,6 +46,7 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.Samsu
             catch
             {
                 base.LoadCountersList();
+                json = null;
             }
             if (json != null && json.Replace(" ", "").Length == 0)
             {
