@@ -75,9 +75,9 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.Samsu
                     }
                     else
                     {
-                        // Unlike the CLP350, the colorant is read as an integer and turned into
-                        // text, so the colour names matched below depend on that text.
-                        printerDevice.SuppliesList[c].ColorantValue = SnmpHelper.GetResponseInt32(varColorantValue + printerDevice.SuppliesList[c].ColorantIndex.ToString(), printerDevice).ToString();
+                        // The colorant is read as text, so the colour names matched below depend on that text.
+                        object colorantResponse = SnmpHelper.GetResponse(varColorantValue + printerDevice.SuppliesList[c].ColorantIndex.ToString(), printerDevice);
+                        printerDevice.SuppliesList[c].ColorantValue = colorantResponse is OctetString ? HexToString(colorantResponse) : Convert.ToString(colorantResponse);
                     }
                 }
 
