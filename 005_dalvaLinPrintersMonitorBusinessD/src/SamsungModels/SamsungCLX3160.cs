@@ -161,6 +161,8 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.Samsu
 
                 // Only supplies whose colorant is cyan, magenta, yellow or black are updated from
                 // the page, matched case-insensitively.
+                try
+                {
                 switch (supply.ColorantValue.ToLower())
                 {
                     case "cyan":
@@ -264,6 +266,12 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.Samsu
 
                     default:
                         break;
+                }
+                }
+                catch (ArgumentOutOfRangeException)
+                {
+                    // The page does not hold the expected label or value cell, so this supply keeps its SNMP data.
+                    AgentSDK.Log.Debug($"{_printerDevice.Model} ({_printerDevice.IpAddressResolved}) supplies page layout not recognised for {supply.ColorantValue}.");
                 }
             }
         }
