@@ -31,8 +31,8 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.Samsu
             // OID: 1.3.6.1.2.1.25.6.3.1.2.2 
             // Value: Main Firmware: K4250RX_4600_SMB_102_PMK_0967:Framework Version: STD_Ver_27_May_2014_K4250RX
             string mainFW = this.GetFirmwareValue(".1.3.6.1.2.1.25.6.3.1.2.1", "Firmware");
-            // The framework value is taken from the text after the last 'F', 'r', 'a', 'm', 'e' or
-            // 'w' character, because of how GetFirmwareValue splits.
+            // The framework value is taken from the text after the last "Framework" label,
+            // because of how GetFirmwareValue splits.
             string xoaFW = this.GetFirmwareValue(".1.3.6.1.2.1.25.6.3.1.2.2", "Framework");
 
             // OID: 1.3.6.1.4.1.236.11.5.11.53.31.2.1.4.20
@@ -126,9 +126,9 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.Samsu
         #region Private Methods
 
         /// <summary>
-        /// Split uses each character of splitValue as its own separator, not the whole word. The
-        /// text after the last separator is returned trimmed. For example, "Firmware" splits on F,
-        /// i, r, m, w, a and e.
+        /// Split uses the whole splitValue word as its separator. The
+        /// text after the last separator is returned trimmed. For example, "Firmware" splits on the
+        /// word "Firmware".
         /// </summary>
         private string GetFirmwareValue(string oid, string splitValue)
         {
@@ -141,7 +141,7 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.Samsu
             // OID: 1.3.6.1.2.1.25.6.3.1.2.2
             // Value: Main Firmware: K4250RX_4600_SMB_102_PMK_0967:Framework Version: STD_Ver_27_May_2014_K4250RX
 
-            string[] lines = SnmpHelper.GetResponse(oid, bx).ToString().Split(splitValue.ToCharArray());
+            string[] lines = SnmpHelper.GetResponse(oid, bx).ToString().Split(new[] { splitValue }, System.StringSplitOptions.None);
 
             return lines[lines.Length - 1].Trim();
         }
