@@ -53,9 +53,9 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.Canon
         {
             try
             {
-                // Serial number comes from the standard sysLocation object; any SNMP failure
-                // yields an empty string.
-                return SnmpHelper.GetResponse(".1.3.6.1.2.1.1.6.0", printerDeviceBusiness).ToString();
+                // Serial number comes from the Canon private MIB; any SNMP failure yields an
+                // empty string.
+                return SnmpHelper.GetResponse(".1.3.6.1.4.1.1602.1.2.1.8.1.3.1.1", printerDeviceBusiness).ToString();
             }
             catch (Exception ex)
             {
