@@ -52,6 +52,7 @@ public class HLL6410DN : BrotherStatistics
         // Bx.SuppliesList.
         var t = SnmpHelper.GetResponse(".1.3.6.1.4.1.2435.2.3.9.4.2.1.5.5.8.0", Bx).ToString();
 
+        if (t.Replace("0x", string.Empty).Trim().Length > 0)
         try
         {
             // Strips a leading "0x" prefix, but only when "0x" appears somewhere in the text.
