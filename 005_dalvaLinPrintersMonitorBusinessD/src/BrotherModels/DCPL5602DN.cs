@@ -202,10 +202,10 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.Broth
             string hexString = System.BitConverter.ToString(SnmpHelper.GetResponseArray(".1.3.6.1.4.1.2435.2.3.9.4.2.1.5.5.10.0", pd) as byte[]);
             // The record is split into 7-character fields on spaces. Fewer than two entries means
             // the dump used dashes instead.
-            List<BrotherHexInfo> lstHexInfo = BrotherHexInfo.Split(hexString, ' ', 7);
+            List<BrotherHexInfo> lstHexInfo = BrotherHexInfo.Split(hexString, ' ', 7) ?? [];
             if (lstHexInfo.Count < 2)
             {
-                lstHexInfo = BrotherHexInfo.Split(hexString, '-', 7);
+                lstHexInfo = BrotherHexInfo.Split(hexString, '-', 7) ?? [];
             }
             foreach (BrotherHexInfo item in lstHexInfo)
             {
