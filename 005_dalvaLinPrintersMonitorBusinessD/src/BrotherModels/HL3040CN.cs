@@ -62,10 +62,10 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.Broth
                 // The parser is tried with a space separator first. If that yields fewer than two
                 // labels, it is tried again with '-', which is the separator BitConverter.ToString
                 // writes.
-                var labels = dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.BrotherModels.Parsers.BrotherHexInfo.Split(counterPageCountHex, ' ', 7);
+                var labels = dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.BrotherModels.Parsers.BrotherHexInfo.Split(counterPageCountHex, ' ', 7) ?? [];
                 if (labels.Count < 2)
                 {
-                    labels = dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.BrotherModels.Parsers.BrotherHexInfo.Split(counterPageCountHex, '-', 7);
+                    labels = dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.BrotherModels.Parsers.BrotherHexInfo.Split(counterPageCountHex, '-', 7) ?? [];
                 }
                 // If both a colour and a mono label are present, the one handled last sets both
                 // fields, because each branch derives the other field from Total. Example: Total
