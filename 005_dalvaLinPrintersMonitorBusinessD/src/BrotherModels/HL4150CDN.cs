@@ -59,11 +59,11 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.Broth
             {
                 // Tries space-separated parsing first; fewer than two items means the BitConverter
                 // dash form must be parsed instead.
-                List<BrotherHexInfo> hexInfoForEachDigit = BrotherHexInfo.Split(value, ' ', 7);
+                List<BrotherHexInfo> hexInfoForEachDigit = BrotherHexInfo.Split(value, ' ', 7) ?? [];
 
                 if (hexInfoForEachDigit.Count < 2)
                 {
-                    hexInfoForEachDigit = BrotherHexInfo.Split(value, '-', 7);
+                    hexInfoForEachDigit = BrotherHexInfo.Split(value, '-', 7) ?? [];
                 }
 
                 foreach (BrotherHexInfo hexInfo in hexInfoForEachDigit)
