@@ -61,10 +61,10 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.Broth
             {
                 // The block is first split on spaces. Fewer than two entries means the text was
                 // not space-separated, so it is split again on dashes.
-                List<BrotherHexInfo> brotherHexInfoList = BrotherHexInfo.Split(value, Convert.ToChar(" "), 7);
+                List<BrotherHexInfo> brotherHexInfoList = BrotherHexInfo.Split(value, Convert.ToChar(" "), 7) ?? [];
                 if (brotherHexInfoList.Count < 2)
                 {
-                    brotherHexInfoList = BrotherHexInfo.Split(value, Convert.ToChar("-"), 7);
+                    brotherHexInfoList = BrotherHexInfo.Split(value, Convert.ToChar("-"), 7) ?? [];
                 }
 
                 foreach (BrotherHexInfo hexInfo in brotherHexInfoList)
