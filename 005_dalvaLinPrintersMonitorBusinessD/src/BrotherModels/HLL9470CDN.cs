@@ -167,11 +167,11 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.Broth
 
             // The block is split on spaces first, and on dashes if that produces fewer than two
             // entries.
-            List<BrotherHexInfo> brotherHexInfoList = BrotherHexInfo.Split(queryResult, ' ', 7);
+            List<BrotherHexInfo> brotherHexInfoList = BrotherHexInfo.Split(queryResult, ' ', 7) ?? [];
 
             if (brotherHexInfoList.Count < 2)
             {
-                brotherHexInfoList = BrotherHexInfo.Split(queryResult, '-', 7);
+                brotherHexInfoList = BrotherHexInfo.Split(queryResult, '-', 7) ?? [];
             }
 
             Counter duplexCounter = new Counter(CounterType.Duplex);
