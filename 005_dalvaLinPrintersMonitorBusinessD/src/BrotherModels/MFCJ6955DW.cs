@@ -250,7 +250,7 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.Broth
                 // The counter blob is split on spaces into records of 7 (as passed to
                 // BrotherHexInfo.Split), and only the duplex print IDs are read. The counter is
                 // added even when the blob is empty, with default values.
-                var brHexcol = BrotherHexInfo.Split(privateHexString, ' ', 7);
+                var brHexcol = BrotherHexInfo.Split(privateHexString, ' ', 7) ?? [];
 
                 foreach (var counterBR in brHexcol)
                 {
