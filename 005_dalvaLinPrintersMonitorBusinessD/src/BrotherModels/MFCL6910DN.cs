@@ -261,11 +261,11 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.Broth
             {
                 // Tries space-separated entries first and falls back to dash separators when fewer
                 // than two entries result.
-                System.Collections.Generic.List<Parsers.BrotherHexInfo> hexInfo = Parsers.BrotherHexInfo.Split(hexString, ' ', 7);
+                System.Collections.Generic.List<Parsers.BrotherHexInfo> hexInfo = Parsers.BrotherHexInfo.Split(hexString, ' ', 7) ?? [];
 
                 if (hexInfo.Count < 2)
                 {
-                    hexInfo = Parsers.BrotherHexInfo.Split(hexString, '-', 7);
+                    hexInfo = Parsers.BrotherHexInfo.Split(hexString, '-', 7) ?? [];
                 }
 
                 foreach (Parsers.BrotherHexInfo item in hexInfo)
