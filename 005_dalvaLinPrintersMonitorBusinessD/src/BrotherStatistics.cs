@@ -642,7 +642,7 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers
             {
                 // The string is split into BrotherHexInfo records, using ' ' as the separator and
                 // 7 as passed here.
-                var splitted = BrotherHexInfo.Split(hexadecimalString, ' ', 7);
+                var splitted = BrotherHexInfo.Split(hexadecimalString, ' ', 7) ?? [];
 
                 foreach (var item in splitted)
                 {
