@@ -97,4 +97,17 @@ public class ManufacturerStatisticsTests
         Assert.True(helper.GetValueAtRigthOf("Full Color", new Walk("printer")));
         Assert.Equal(8000, helper.ValueBuffer);
     }
+
+    /// <summary>
+    /// The Brother hex dump parsers keep the last byte of the last record and drop only a partial
+    /// trailing record.
+    /// </summary>
+    [Theory]
+    [InlineData("01 00 04 00 00 01 F4")]
+    [InlineData("01 00 04 00 00 01 F4 02 00")]
+    public void Brother_hex_parsers_read_the_last_record_whole(string dump)
+    {
+        Assert.Equal(500, Assert.Single(dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.BrotherModels.Parsers.BrotherHexInfo.Split(dump, ' ', 7)).Value);
+        Assert.Equal(500, Assert.Single(dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.BrotherModels.Parsers.BrotherHexReplaceCount.Split(dump, ' ', 7)).Value);
+    }
 }
