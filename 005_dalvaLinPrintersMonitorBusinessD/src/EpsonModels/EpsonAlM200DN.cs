@@ -70,8 +70,8 @@ public class EpsonALM200DN : EpsonStatistics
         tonerAl.Description = SnmpHelper.GetResponse(".1.3.6.1.2.1.43.11.1.1.6.1.1", printerDevice).ToString();
         tonerAl.Level = SnmpHelper.GetResponseInt32(".1.3.6.1.2.1.43.11.1.1.9.1.1", printerDevice);
         // Percentage from level and capacity; for example 1500 of 3000 gives 50. A capacity of 0
-        // throws DivideByZeroException, and a negative level gives a negative percentage.
-        tonerAl.StatusRemain = Convert.ToInt32((tonerAl.Level * 100) / tonerAl.MaxCapacity);
+        // leaves it 0, and a negative level gives a negative percentage.
+        tonerAl.StatusRemain = tonerAl.MaxCapacity != 0 ? Convert.ToInt32((tonerAl.Level * 100) / tonerAl.MaxCapacity) : 0;
         tonerAl.ColorantValue = "Black";
 
         Statistic.AddSupply(printerDevice, tonerAl);
