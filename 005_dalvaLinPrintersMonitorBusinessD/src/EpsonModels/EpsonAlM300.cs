@@ -65,8 +65,8 @@ public class EpsonALM300 : EpsonStatistics
         // MaxCapacity is reported as -2, while the real slot 2 capacity is used only to work out
         // the percentage.
         tonerAl.MaxCapacity = -2;
-        // A capacity of 0 throws DivideByZeroException; for example level 4000 of 8000 gives 50.
-        tonerAl.StatusRemain = (tonerAl.Level * 100) / maxCapacity;
+        // A capacity of 0 leaves it 0; for example level 4000 of 8000 gives 50.
+        tonerAl.StatusRemain = maxCapacity != 0 ? (tonerAl.Level * 100) / maxCapacity : 0;
         tonerAl.Type = SupplyType.TonerCatridges;
         tonerAl.ColorantValue = "Black";
 
@@ -79,7 +79,7 @@ public class EpsonALM300 : EpsonStatistics
         wasteTonerbox0.MaxCapacity=-2;
         // The waste box percentage is divided by its own slot 3 capacity.
         int wasteMaxCapacity = SnmpHelper.GetResponseInt32(".1.3.6.1.2.1.43.11.1.1.8.1.3", printerDevice);
-        wasteTonerbox0.StatusRemain = wasteTonerbox0.Level * 100 / wasteMaxCapacity;
+        wasteTonerbox0.StatusRemain = wasteMaxCapacity != 0 ? wasteTonerbox0.Level * 100 / wasteMaxCapacity : 0;
         wasteTonerbox0.Type = SupplyType.Collectorpack;//15
         wasteTonerbox0.ColorantValue = "NoApply";
        
