@@ -80,8 +80,8 @@ public class EpsonSCT5200 : EpsonStatistics
 
     /// <summary>
     /// Rows 1 to 7 map to cyan, yellow, magenta, matte black, photo black, then two maintenance
-    /// items. This order differs from the other models. No try/catch is used, so a failed read or a
-    /// zero capacity throws out of the method.
+    /// items. This order differs from the other models. No try/catch is used, so a failed read
+    /// throws out of the method.
     /// </summary>
     public override void LoadSuppliesList()
     {
@@ -164,12 +164,12 @@ public class EpsonSCT5200 : EpsonStatistics
 
     /// <summary>
     /// Integer percentage of current over max. Multiplying first keeps precision: 350 of 700 gives
-    /// 350*100/700 = 50, while 349 of 700 gives 49, truncated. A maxCapacity of 0 throws
-    /// DivideByZeroException. Negative sentinel readings produce negative or odd results.
+    /// 350*100/700 = 50, while 349 of 700 gives 49, truncated. A maxCapacity of 0 gives -2,
+    /// the Printer MIB's "unknown". Negative sentinel readings produce negative or odd results.
     /// </summary>
     private static int GetStatus(int maxCapacity, int mlStatusPercent)
     {
-        return (mlStatusPercent * 100 / maxCapacity);
+        return maxCapacity != 0 ? (mlStatusPercent * 100 / maxCapacity) : -2;
     }
 
     public override void LoadCountersList()
