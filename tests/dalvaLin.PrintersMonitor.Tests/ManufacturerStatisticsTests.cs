@@ -110,4 +110,27 @@ public class ManufacturerStatisticsTests
         Assert.Equal(500, Assert.Single(dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.BrotherModels.Parsers.BrotherHexInfo.Split(dump, ' ', 7)).Value);
         Assert.Equal(500, Assert.Single(dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.BrotherModels.Parsers.BrotherHexReplaceCount.Split(dump, ' ', 7)).Value);
     }
+
+    /// <summary>
+    /// The EcoTank engine keeps a zero byte inside a counter field: 00 01 00 00 is 256, not 1.
+    /// </summary>
+    [Fact]
+    public void Epson_ecotank_counter_keeps_a_zero_byte_inside_a_field()
+    {
+        Statistic statistic = Read("127.0.0.60");
+
+        var total = statistic.PrinterDevice.CountersList.Single(c => c.Type.ToString() == "Total");
+        Assert.Equal((10256, 10000, 256), (total.Total, total.Mono, total.Color));
+    }
+
+    /// <summary>
+    /// The Riso base reports the printer MIB total as its Total counter, not 0.
+    /// </summary>
+    [Fact]
+    public void Riso_total_counter_is_the_printer_total()
+    {
+        Statistic statistic = Read("127.0.0.61");
+
+        Assert.Equal(54321, statistic.PrinterDevice.CountersList.Single(c => c.Type.ToString() == "Total").Total);
+    }
 }
