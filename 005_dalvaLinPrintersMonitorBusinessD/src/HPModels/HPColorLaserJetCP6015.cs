@@ -224,7 +224,7 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.HPMod
             byte[] GET = Encoding.UTF8.GetBytes("GET /hp/device/this.LCDispatcher?nav=hp.Usage HTTP/1.1");
             byte[] Accept = Encoding.UTF8.GetBytes("Accept: image/gif, image/x-xbitmap, image/jpeg, image/pjpeg, application/x-shockwave-flash, application/vnd.ms-excel, application/vnd.ms-powerpoint, application/msword, */*");
             byte[] AcceptLanguage = Encoding.UTF8.GetBytes("Accept-Language: pt-br");
-            byte[] AcceptEncoding = Encoding.UTF8.GetBytes("Accept-Encoding: gzip, deflate");
+            byte[] AcceptEncoding = Encoding.UTF8.GetBytes("Accept-Encoding: identity");
             byte[] userAgent = Encoding.UTF8.GetBytes("User-Agent: Mozilla/4.0 (compatible; MSIE 6.0; Windows NT 5.1; SV1; .NET CLR 1.1.4322; InfoPath.1)");
             byte[] Host = Encoding.UTF8.GetBytes("Host: " + bx.IpAddressResolved);
             byte[] Connection = Encoding.UTF8.GetBytes("Connection: Keep-Alive");
