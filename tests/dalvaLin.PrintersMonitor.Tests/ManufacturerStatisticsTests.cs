@@ -133,4 +133,17 @@ public class ManufacturerStatisticsTests
 
         Assert.Equal(54321, statistic.PrinterDevice.CountersList.Single(c => c.Type.ToString() == "Total").Total);
     }
+
+    /// <summary>
+    /// An HP FutureSmart model without a class of its own and without the XML usage page keeps its
+    /// SNMP counters: the failed XML fallback of the default model does not abort the counter load.
+    /// </summary>
+    [Fact]
+    public void Hp_default_model_keeps_snmp_counters_when_the_xml_usage_page_is_missing()
+    {
+        Statistic statistic = Read("127.0.0.70");
+
+        Assert.Equal("HPDefaultModel", statistic.GetType().Name);
+        Assert.Contains(statistic.PrinterDevice.CountersList, c => c.Total == 12345);
+    }
 }
