@@ -146,4 +146,18 @@ public class ManufacturerStatisticsTests
         Assert.Equal("HPDefaultModel", statistic.GetType().Name);
         Assert.Contains(statistic.PrinterDevice.CountersList, c => c.Total == 12345);
     }
+
+    /// <summary>
+    /// The HP CM8060 reads a usage page without a fax table: the missing table gives no counters
+    /// instead of failing the load, and the ADF mono pages go into Mono with the flatbed mono pages.
+    /// </summary>
+    [Fact]
+    public void Hp_cm8060_reads_a_usage_page_without_fax_table_and_counts_adf_mono_as_mono()
+    {
+        Statistic statistic = Read("127.0.0.71");
+
+        Assert.Equal("HPCM8060Color", statistic.GetType().Name);
+        var prints = statistic.PrinterDevice.CountersList.Single(c => c.Type.ToString() == "TotalPrints");
+        Assert.Equal((2000, 700, 1300), (prints.Total, prints.Mono, prints.Color));
+    }
 }
