@@ -191,13 +191,17 @@ public class HPLaserJetFlowMFPE72525 : HPStatistics
     
     /// <summary>
     /// Returns the text from the last "hp" (case-insensitive) onward, minus its first three
-    /// characters. For example, "Kit HP 3WT89A" gives "3WT89A". If "hp" is absent, n is -1 and
-    /// Substring throws to the caller, and LoadSuppliesList does not catch it.
+    /// characters. For example, "Kit HP 3WT89A" gives "3WT89A". If "hp" is absent, an empty
+    /// string is returned.
     /// </summary>
     private string GetPartNumber(string oid)
     {
         var descr = SnmpHelper.GetResponse(oid, Device).ToString();
         var n = descr.ToLower().LastIndexOf("hp");
+        if (n < 0)
+        {
+            return string.Empty;
+        }
         var l = descr.Length - n;
         var pn = descr.Substring(n, l).Trim();
         if (pn.ToLower().Contains("hp"))
