@@ -83,9 +83,9 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.HPMod
                     // the text after the first "hp" in the description, e.g. "Kit alimentador HP
                     // L0H25A" gives "L0H25A".
                     supply.PartNumber = SnmpHelper.GetResponse(".1.3.6.1.2.1.43.11.1.1.6.1.3", Device).ToString();
-                    // If the description has no "hp", IndexOf gives -1 and the part number becomes
-                    // the whole description.
-                    supply.PartNumber = supply.Description.Substring((supply.Description.ToLower().IndexOf("hp")) + 2).Trim();
+                    // If the description has no "hp", the part number is empty.
+                    int hpIndex = supply.Description.ToLower().IndexOf("hp");
+                    supply.PartNumber = hpIndex < 0 ? string.Empty : supply.Description.Substring(hpIndex + 2).Trim();
                 }
                 if (supply.Description.ToLower().Contains("limpar cilindros do alim.") || supply.Description.ToLower().Contains("limpiar rodillos") ||
                     supply.Description.ToLower().Contains("rouleaux propres") || supply.Description.ToLower().Contains("clean rollers") ||
