@@ -77,6 +77,9 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.HPMod
                     }
                 }
 
+                if (index == -1)
+                    return;
+
                 // The count is the text of the first cell after the label, and the 4 skips the
                 // length of the opening "<td>" tag.
                 index = strInfo.ToLower().IndexOf("<td>", index) + 4;
