@@ -67,8 +67,9 @@ public class HPOfficeJetPro7730 : HPStatistics
             {
                 item.MaxCapacity = SnmpHelper.GetResponseInt32(".1.3.6.1.2.1.43.11.1.1.8.1.1", bx);
                 item.Level = SnmpHelper.GetResponseInt32(".1.3.6.1.2.1.43.11.1.1.9.1.1", bx);
-                // Integer percentage; zero MaxCapacity throws DivideByZeroException.
-                item.StatusRemain = item.Level * 100 / item.MaxCapacity;
+                // Integer percentage, only worked out for a positive MaxCapacity.
+                if (item.MaxCapacity > 0)
+                    item.StatusRemain = item.Level * 100 / item.MaxCapacity;
                 item.PartNumber = GetPartNumberFromDescription(item.Description);
             }
 
@@ -76,7 +77,8 @@ public class HPOfficeJetPro7730 : HPStatistics
             {
                 item.MaxCapacity = SnmpHelper.GetResponseInt32(".1.3.6.1.2.1.43.11.1.1.8.1.2", bx);
                 item.Level = SnmpHelper.GetResponseInt32(".1.3.6.1.2.1.43.11.1.1.9.1.2", bx);
-                item.StatusRemain = item.Level * 100 / item.MaxCapacity;
+                if (item.MaxCapacity > 0)
+                    item.StatusRemain = item.Level * 100 / item.MaxCapacity;
                 item.PartNumber = GetPartNumberFromDescription(item.Description);
             }
 
@@ -84,7 +86,8 @@ public class HPOfficeJetPro7730 : HPStatistics
             {
                 item.MaxCapacity = SnmpHelper.GetResponseInt32(".1.3.6.1.2.1.43.11.1.1.8.1.3", bx);
                 item.Level = SnmpHelper.GetResponseInt32(".1.3.6.1.2.1.43.11.1.1.9.1.3", bx);
-                item.StatusRemain = item.Level * 100 / item.MaxCapacity;
+                if (item.MaxCapacity > 0)
+                    item.StatusRemain = item.Level * 100 / item.MaxCapacity;
                 item.PartNumber = GetPartNumberFromDescription(item.Description);
             }
 
@@ -92,7 +95,8 @@ public class HPOfficeJetPro7730 : HPStatistics
             {
                 item.MaxCapacity = SnmpHelper.GetResponseInt32(".1.3.6.1.2.1.43.11.1.1.8.1.4", bx);
                 item.Level = SnmpHelper.GetResponseInt32(".1.3.6.1.2.1.43.11.1.1.9.1.4", bx);
-                item.StatusRemain = item.Level * 100 / item.MaxCapacity;
+                if (item.MaxCapacity > 0)
+                    item.StatusRemain = item.Level * 100 / item.MaxCapacity;
                 item.PartNumber = GetPartNumberFromDescription(item.Description);
             }
 
