@@ -160,4 +160,17 @@ public class ManufacturerStatisticsTests
         var prints = statistic.PrinterDevice.CountersList.Single(c => c.Type.ToString() == "TotalPrints");
         Assert.Equal((2000, 700, 1300), (prints.Total, prints.Mono, prints.Color));
     }
+
+    /// <summary>
+    /// The HP LaserJet 9040 counter walks stop where each column of the HP counter table ends.
+    /// </summary>
+    [Fact]
+    public void HP_LaserJet_9040_counter_walks_stop_at_the_end_of_each_column()
+    {
+        Statistic statistic = Read("127.0.0.80");
+
+        Assert.Equal("HPLaserJet9040", statistic.GetType().Name);
+        Assert.Equal(30, statistic.PrinterDevice.CountersList.Single(c => c.Type.ToString() == "PaperA4Scan").Total);
+        Assert.Equal(210, statistic.PrinterDevice.CountersList.Single(c => c.Type.ToString() == "SheetEquivalent").Total);
+    }
 }
