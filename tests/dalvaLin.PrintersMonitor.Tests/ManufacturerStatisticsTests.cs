@@ -173,4 +173,17 @@ public class ManufacturerStatisticsTests
         Assert.Equal(30, statistic.PrinterDevice.CountersList.Single(c => c.Type.ToString() == "PaperA4Scan").Total);
         Assert.Equal(210, statistic.PrinterDevice.CountersList.Single(c => c.Type.ToString() == "SheetEquivalent").Total);
     }
+
+    /// <summary>
+    /// The HP LaserJet E60055 gives a supply whose description names no "HP" no part number.
+    /// </summary>
+    [Fact]
+    public void HP_LaserJet_E60055_supply_without_hp_in_its_description_gets_no_part_number()
+    {
+        Statistic statistic = Read("127.0.0.81");
+
+        Assert.Equal("HPLaserJetE60055", statistic.GetType().Name);
+        Assert.Equal("37X CF237X", statistic.PrinterDevice.SuppliesList.Single(s => s.Description == "Black Cartridge HP 37X CF237X").PartNumber);
+        Assert.Equal(string.Empty, statistic.PrinterDevice.SuppliesList.Single(s => s.Description == "Maintenance Kit F2G77A").PartNumber);
+    }
 }
