@@ -77,14 +77,13 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.Konic
             counter = new Counter(CounterType.PSqryJobCostFull);
 
             // Any of the three job-cost entries being above zero sets flag and suppresses the
-            // monochrome copy counter further down. These counters are added with no Total of
-            // their own.
+            // monochrome copy counter further down.
             if (int.TryParse(SnmpHelper.GetResponse(".1.3.6.1.4.1.18334.1.1.1.5.7.2.3.1.7.0", bx).ToString(), out value))
             {
                 if (value > 0)
                 {
                     flag = true;
-
+                    counter.Total = value;
                     counterList.Add(counter);
                 }
             }
@@ -96,7 +95,7 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.Konic
                 if (value > 0)
                 {
                     flag = true;
-
+                    counter.Total = value;
                     counterList.Add(counter);
                 }
             }
@@ -108,7 +107,7 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.Konic
                 if (value > 0)
                 {
                     flag = true;
-
+                    counter.Total = value;
                     counterList.Add(counter);
                 }
             }
