@@ -28,8 +28,8 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.Samsu
             }
         }
         /// <summary>
-        /// If the JSON request fails, the base counters are loaded and execution continues with an
-        /// empty body. The JSON-based counters below are then still added, all with value 0.
+        /// If the JSON request fails, the base counters are loaded once and execution continues
+        /// with no body. The JSON-based counters below are then still read, all with value 0.
         /// </summary>
         public override void LoadCountersList()
         {
@@ -43,7 +43,7 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.Samsu
             catch
             {
                 base.LoadCountersList();
-
+                html = null;
             }
             // A blank body means the device gave no JSON, so the base counters are loaded as well.
             if (html != null && html.Replace(" ", "").Length == 0)//no json response, FLOW CLX3300 w/o ink
