@@ -29,9 +29,10 @@ public class SamsungSCX8128 : SamsungStatistics
         }
         catch
         {
-            // The base loader fills counters when the JSON request fails, but execution continues
-            // and the JSON counters below are still added, each reading 0.
+            // The base loader fills counters once when the JSON request fails, but execution
+            // continues and the JSON counters below are still read, each reading 0.
             base.LoadCountersList();
+            strJson = null;
         }
 
         if (strJson != null)
