@@ -186,4 +186,32 @@ public class ManufacturerStatisticsTests
         Assert.Equal("37X CF237X", statistic.PrinterDevice.SuppliesList.Single(s => s.Description == "Black Cartridge HP 37X CF237X").PartNumber);
         Assert.Equal(string.Empty, statistic.PrinterDevice.SuppliesList.Single(s => s.Description == "Maintenance Kit F2G77A").PartNumber);
     }
+
+    /// <summary>
+    /// KonicaColor gives PrintMono and CopyMonoPages the black slots (.5.1.1 and .5.1.2) of the
+    /// counter table, not the last colour slot read.
+    /// </summary>
+    [Fact]
+    public void Konica_colour_engine_takes_mono_print_and_copy_from_the_black_slots()
+    {
+        Statistic statistic = Read("127.0.0.90");
+
+        Assert.Equal("KonicaColor", statistic.GetType().Name);
+        Assert.Equal(1000, statistic.PrinterDevice.CountersList.Single(c => c.Type.ToString() == "PrintMono").Total);
+        Assert.Equal(500, statistic.PrinterDevice.CountersList.Single(c => c.Type.ToString() == "CopyMonoPages").Total);
+    }
+
+    /// <summary>
+    /// The Samsung counter page of twenty values gives counters whose Total is the sum of their
+    /// mono and colour values.
+    /// </summary>
+    [Fact]
+    public void Samsung_counter_page_of_twenty_values_gives_counters()
+    {
+        Statistic statistic = Read("127.0.0.91");
+
+        Assert.Equal("SamsungJsonModelArray", statistic.GetType().Name);
+        var total = statistic.PrinterDevice.CountersList.Single(c => c.Type.ToString() == "Total");
+        Assert.Equal((50, 15, 35), (total.Total, total.Mono, total.Color));
+    }
 }
