@@ -55,7 +55,7 @@ public class KyoceraEcosysMA5500ifx : KyoceraStatistics
         // first, and the list is iterated directly because nothing is removed.
         foreach (var supply in PrinterDevice.SuppliesList)
         {
-            if (supply.Type == SupplyType.Tonner)
+            if (supply.Type == SupplyType.Toner)
             {
                 supply.PartNumber = SnmpHelper.GetResponse(".1.3.6.1.2.1.43.11.1.1.6.1.1", PrinterDevice).ToString();
             }
