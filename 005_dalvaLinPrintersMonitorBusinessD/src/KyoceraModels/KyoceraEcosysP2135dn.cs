@@ -42,9 +42,9 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.Kyoce
             }
 
             // Color is whatever the total holds beyond the mono sum, e.g. Total 1000 and Mono 800
-            // give Color 200. On a color device, when Mono reaches or exceeds Total, Mono is
-            // cleared and Color is left unset.
-            if (contador.Total > contador.Mono)
+            // give Color 200. On a color device, when Mono exceeds Total, Mono is cleared and
+            // Color is left unset.
+            if (contador.Total >= contador.Mono)
             {
                 contador.Color = contador.Total - contador.Mono;
             }
