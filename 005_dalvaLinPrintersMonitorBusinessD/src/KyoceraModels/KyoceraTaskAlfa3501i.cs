@@ -41,10 +41,10 @@ public class KyoceraTaskAlfa3501i : KyoceraStatistics
         }
 
         // Color is the remainder of Total over the summed mono counts. Example: Total 1000 with
-        // mono counts summing to 700 gives Color 300. When the sum reaches or passes Total on a
-        // color device, Mono is cleared to zero and Color keeps its default. A mono device keeps
-        // Mono equal to Total.
-        if (counter.Total > counter.Mono)
+        // mono counts summing to 700 gives Color 300. When the sum passes Total on a color
+        // device, Mono is cleared to zero and Color keeps its default. A mono device keeps Mono
+        // equal to Total.
+        if (counter.Total >= counter.Mono)
         {
             counter.Color = counter.Total - counter.Mono;
         }
