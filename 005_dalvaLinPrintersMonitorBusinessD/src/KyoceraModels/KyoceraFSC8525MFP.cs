@@ -40,8 +40,8 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.Kyoce
                     counter.Mono += SnmpHelper.GetResponseInt32($".1.3.6.1.4.1.1347.42.2.1.1.1.7.1.{i.ToString()}", bx);
                 // Colour is never read directly; it is Total minus the summed mono readings. For
                 // example, Total 1000 and a mono sum of 700 give Mono 700 and Color 300. When the
-                // mono sum reaches or passes Total, Mono is reset to 0 and Color is left unset.
-                if (counter.Total > counter.Mono)
+                // mono sum passes Total, Mono is reset to 0 and Color is left unset.
+                if (counter.Total >= counter.Mono)
                     counter.Color = counter.Total - counter.Mono;
                 else
                     counter.Mono = 0;
