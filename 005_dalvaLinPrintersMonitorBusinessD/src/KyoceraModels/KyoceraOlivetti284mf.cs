@@ -46,10 +46,10 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.Kyoce
                 counter.Mono += SnmpHelper.GetResponseInt32($".1.3.6.1.4.1.1347.42.2.1.1.1.7.1.{i}", this.printerDevice);
             }
 
-            // Color is derived only when Total exceeds the summed Mono; otherwise, on a colour
+            // Color is derived only when Total is at least the summed Mono; otherwise, on a colour
             // device, Mono is forced to 0 and Color keeps the Counter default. For example, Total
             // 1000 with summed Mono 700 gives Color 300.
-            if (counter.Total > counter.Mono)
+            if (counter.Total >= counter.Mono)
             {
                 counter.Color = counter.Total - counter.Mono;
             }
