@@ -214,4 +214,31 @@ public class ManufacturerStatisticsTests
         var total = statistic.PrinterDevice.CountersList.Single(c => c.Type.ToString() == "Total");
         Assert.Equal((50, 15, 35), (total.Total, total.Mono, total.Color));
     }
+
+    /// <summary>
+    /// A mono Kyocera read through the KyoceraStatistics base keeps its whole page total as Mono
+    /// on the main print counter, instead of Mono 0.
+    /// </summary>
+    [Fact]
+    public void Kyocera_base_keeps_the_page_total_as_mono_on_a_mono_device()
+    {
+        Statistic statistic = Read("127.0.0.100");
+
+        Assert.Equal("KyoceraDefaultModel", statistic.GetType().Name);
+        var print = statistic.PrinterDevice.CountersList.Single(c => c.Type.ToString() == "Impressao");
+        Assert.Equal((5000, 5000, 0), (print.Total, print.Mono, print.Color));
+    }
+
+    /// <summary>
+    /// The TASKalfa 520i reads its Total counter from the printer MIB life count.
+    /// </summary>
+    [Fact]
+    public void Kyocera_TASKalfa_520i_reads_its_total_from_the_life_count()
+    {
+        Statistic statistic = Read("127.0.0.101");
+
+        Assert.Equal("KyoceraTaskAlfa520i", statistic.GetType().Name);
+        var total = statistic.PrinterDevice.CountersList.Single(c => c.Type.ToString() == "Total");
+        Assert.Equal((6000, 6000), (total.Total, total.Mono));
+    }
 }
