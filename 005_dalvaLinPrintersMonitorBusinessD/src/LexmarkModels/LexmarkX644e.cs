@@ -166,9 +166,7 @@ public class LexmarkX644e : LexmarkStatistics
             iEP = T.IndexOf("Total</p></td><td><p>", iSP) + 60;
             String tmpT = T.Substring(iSP, iEP - iSP);
 
-            // The fax block matches the mono label without its accented character. If that exact
-            // text is absent, this counter is skipped.
-            iSP = tmpT.IndexOf("Monocromtica</p></td><td><p>") + ("Monocromtica</p></td><td><p>".Length);
+            iSP = tmpT.IndexOf("Monocrom") + ("Monocrom?tica</p></td><td><p>".Length);
             iEP = tmpT.IndexOf("</p></td>", iSP);
             String monoValue = tmpT.Substring(iSP, iEP - iSP).Replace(" ", "").Replace(">", "");
 
