@@ -214,7 +214,7 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.Lexma
                 f = parserValue.IndexOf("Total</p></td><td><p>", i) + 60;
                 var printFaxParserValue = parserValue.Substring(i, f - i);
 
-                i = printFaxParserValue.IndexOf("Monocromtica</p></td><td><p>") + "Monocromtica</p></td><td><p>".Length;
+                i = printFaxParserValue.IndexOf("Monocrom") + "Monocrom?tica</p></td><td><p>".Length;
                 f = printFaxParserValue.IndexOf("</p></td>", i);
                 string strMono = printFaxParserValue.Substring(i, f - i).Replace(" ", "").Replace(">", "");
 
