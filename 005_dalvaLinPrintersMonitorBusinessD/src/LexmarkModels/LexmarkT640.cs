@@ -151,7 +151,7 @@ public class LexmarkT640 : LexmarkStatistics
             posFim = divParser.IndexOf("Total</p></td><td><p>", posInicio) + 60;
             var divContadorFaxTotal = divParser.Substring(posInicio, posFim - posInicio);
 
-            posInicio = divContadorFaxTotal.IndexOf("Monocromtica</p></td><td><p>") + ("Monocromtica</p></td><td><p>").Length;
+            posInicio = divContadorFaxTotal.IndexOf("Monocrom") + ("Monocromática</p></td><td><p>").Length;
             posFim = divContadorFaxTotal.IndexOf("</p></td>", posInicio);
             var valorBw = divContadorFaxTotal.Substring(posInicio, posFim - posInicio).Replace(" ", "").Replace(">", "");
 
