@@ -196,8 +196,7 @@ public class LexmarkT644 : LexmarkStatistics
             fin = subhtml.IndexOf("Total</p></td><td><p>", ini) + 60;
             string repFax = subhtml.Substring(ini, fin - ini);
 
-            // The Fax block searches for the label without its accented letter.
-            ini = repFax.IndexOf("Monocromtica</p></td><td><p>") + "Monocromtica</p></td><td><p>".Length;
+            ini = repFax.IndexOf("Monocrom") + "Monocrom?tica</p></td><td><p>".Length;
             fin = repFax.IndexOf("</p></td>", ini);
             string printMono = repFax.Substring(ini, fin - ini).Replace(" ", "").Replace(">", "");
 
