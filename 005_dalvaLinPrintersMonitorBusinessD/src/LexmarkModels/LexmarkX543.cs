@@ -108,7 +108,7 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.Lexma
                 // can land just before the tag's closing bracket.
                 string counterValueMono = summary.Substring(startIndex, finalIndex - startIndex).Replace(" ", "").Replace(">", "");
 
-                startIndex = summary.IndexOf("total</p></td>") + "Total</p></td><td><p>".Length;
+                startIndex = summary.IndexOf("total</p></td>") + "Total</p></td>".Length;
                 startIndex = summary.IndexOf("<p>", startIndex) + "<p>".Length;
                 finalIndex = summary.IndexOf("</p></td>", startIndex);
                 string counterValueTotal = summary.Substring(startIndex, finalIndex - startIndex).Replace(" ", "");
@@ -149,7 +149,7 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.Lexma
                 finalIndex = summary.IndexOf("</p></td>", startIndex);
                 string counterValueMono = summary.Substring(startIndex, finalIndex - startIndex).Replace(" ", "").Replace(">", "");
 
-                startIndex = summary.IndexOf("total</p></td>") + "Total</p></td><td><p>".Length;
+                startIndex = summary.IndexOf("total</p></td>") + "Total</p></td>".Length;
                 startIndex = summary.IndexOf("<p>", startIndex) + "<p>".Length;
                 finalIndex = summary.IndexOf("</p></td>", startIndex);
                 string counterValueTotal = summary.Substring(startIndex, finalIndex - startIndex).Replace(" ", "");
