@@ -113,7 +113,9 @@ public class LexmarkTryGetSNMPSerials
                         
                 if (supply.Description.ToLower().Contains("photoconductor") ||
                     supply.Description.ToLower().Contains("fotocondudor") ||
-                    supply.Description.ToLower().Contains("fotoconducdor"))
+                    supply.Description.ToLower().Contains("fotoconducdor") ||
+                    supply.Description.ToLower().Contains("fotogeleider") ||
+                    supply.Description.ToLower().Contains("fotoprzewodnik"))
                 {
                     try
                     {
@@ -169,7 +171,9 @@ public class LexmarkTryGetSNMPSerials
             {
                 if (supply.Description.ToLower().Contains("photoconductor") ||
                     supply.Description.ToLower().Contains("fotocondudor") ||
-                    supply.Description.ToLower().Contains("fotoconducdor"))
+                    supply.Description.ToLower().Contains("fotoconducdor") ||
+                    supply.Description.ToLower().Contains("fotogeleider") ||
+                    supply.Description.ToLower().Contains("fotoprzewodnik"))
                 {
                     try
                     {
@@ -207,9 +211,7 @@ public class LexmarkTryGetSNMPSerials
                 supply.Description.ToLower().Contains("kit de fusion") ||
                 supply.Description.ToLower().Contains("zestaw utrwalający") ||
                 supply.Description.ToLower().Contains("kit de fusor") ||
-                supply.Description.ToLower().Contains("kit fusore") ||
-                supply.Description.ToLower().Contains("fotogeleider") ||
-                supply.Description.ToLower().Contains("fotoprzewodnik"))
+                supply.Description.ToLower().Contains("kit fusore"))
             {
                 try
                 {
@@ -226,7 +228,9 @@ public class LexmarkTryGetSNMPSerials
             {
                 if (supply.Description.ToLower().Contains("photoconductor") ||
                     supply.Description.ToLower().Contains("fotocondudor") ||
-                    supply.Description.ToLower().Contains("fotoconducdor"))
+                    supply.Description.ToLower().Contains("fotoconducdor") ||
+                    supply.Description.ToLower().Contains("fotogeleider") ||
+                    supply.Description.ToLower().Contains("fotoprzewodnik"))
                 {
                     try
                     {
@@ -284,7 +288,9 @@ public class LexmarkTryGetSNMPSerials
             {
                 if (supply.Description.ToLower().Contains("photoconductor") ||
                     supply.Description.ToLower().Contains("fotocondudor") ||
-                    supply.Description.ToLower().Contains("fotoconducdor"))
+                    supply.Description.ToLower().Contains("fotoconducdor") ||
+                    supply.Description.ToLower().Contains("fotogeleider") ||
+                    supply.Description.ToLower().Contains("fotoprzewodnik"))
                 {
                     try
                     {
