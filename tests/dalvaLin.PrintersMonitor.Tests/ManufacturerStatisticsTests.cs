@@ -241,4 +241,17 @@ public class ManufacturerStatisticsTests
         var total = statistic.PrinterDevice.CountersList.Single(c => c.Type.ToString() == "Total");
         Assert.Equal((6000, 6000), (total.Total, total.Mono));
     }
+
+    /// <summary>
+    /// The Lexmark Pro5500 counts copy scans as scanned pages and scan-to-mail scans as mail messages.
+    /// </summary>
+    [Fact]
+    public void Lexmark_Pro5500_counts_copy_scans_as_scanned_pages_and_mail_scans_as_mail_messages()
+    {
+        Statistic statistic = Read("127.0.0.110");
+
+        Assert.Equal("LexmarkPro5500", statistic.GetType().Name);
+        Assert.Equal(40, statistic.PrinterDevice.CountersList.Single(c => c.Type.ToString() == "CountPagesScanFlatbedMFonly").Total);
+        Assert.Equal(7, statistic.PrinterDevice.CountersList.Single(c => c.Type.ToString() == "CountMailMessagesMFonly").Total);
+    }
 }
