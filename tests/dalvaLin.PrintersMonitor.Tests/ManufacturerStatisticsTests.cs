@@ -254,4 +254,17 @@ public class ManufacturerStatisticsTests
         Assert.Equal(40, statistic.PrinterDevice.CountersList.Single(c => c.Type.ToString() == "CountPagesScanFlatbedMFonly").Total);
         Assert.Equal(7, statistic.PrinterDevice.CountersList.Single(c => c.Type.ToString() == "CountMailMessagesMFonly").Total);
     }
+
+    /// <summary>
+    /// The Lexmark X543 reads a statistics page without per-size sides sections and keeps its copy counter once, unchanged.
+    /// </summary>
+    [Fact]
+    public void Lexmark_X543_page_without_paper_size_sections_leaves_the_copy_counter_as_read()
+    {
+        Statistic statistic = Read("127.0.0.111");
+
+        Assert.Equal("LexmarkX543", statistic.GetType().Name);
+        var copy = statistic.PrinterDevice.CountersList.Single(c => c.Type.ToString() == "Copy");
+        Assert.Equal((400, 300, 100), (copy.Total, copy.Mono, copy.Color));
+    }
 }
