@@ -81,7 +81,11 @@ public class Mb480 : OkidataStatistics
             if (supplyInk.Level <= 0)
             {
                 supplyInk.Level = SnmpHelper.GetResponseInt32(".1.3.6.1.2.1.43.11.1.1.9.1.1", bx);
-                if (supplyInk.Level == -3)
+                if (supplyInk.Level < -3 && supplyInk.Level != -100)
+                {
+                    supplyInk.Level = -2;
+                }
+                else if (supplyInk.Level == -3)
                 {
                     supplyInk.Level = -100;
                 }
