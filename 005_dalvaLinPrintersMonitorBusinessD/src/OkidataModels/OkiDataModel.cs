@@ -457,11 +457,13 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.Okida
                 // back to 7.
                 itemSup.Unit = 19;
                 // A level of zero or less is read again from the standard current-level column.
-                // The same -3 to -100 rule applies, and a non-negative result selects unit 7.
+                // The same -2 and -100 rules apply, and a non-negative result selects unit 7.
                 if (itemSup.Level <= 0)
                 {
                     itemSup.Level = SnmpHelper.GetResponseInt32(".1.3.6.1.2.1.43.11.1.1.9.1." + idIndex.ToString(), Base);
-                    if (itemSup.Level == -3 && itemSup.Type == SupplyType.softwareOther)
+                    if (itemSup.Level < -3 && itemSup.Level != -100)
+                        itemSup.Level = -2;
+                    else if (itemSup.Level == -3 && itemSup.Type == SupplyType.softwareOther)
                         itemSup.Level = -100;
                     if (itemSup.Level >= 0)
                         itemSup.Unit = 7;
