@@ -267,4 +267,28 @@ public class ManufacturerStatisticsTests
         var copy = statistic.PrinterDevice.CountersList.Single(c => c.Type.ToString() == "Copy");
         Assert.Equal((400, 300, 100), (copy.Total, copy.Mono, copy.Color));
     }
+
+    /// <summary>
+    /// A Ricoh Pro model keeps the reader its name picks when the Aficio name check finds none.
+    /// </summary>
+    [Fact]
+    public void Ricoh_pro_model_keeps_its_reader_when_the_aficio_check_finds_none()
+    {
+        Statistic statistic = Read("127.0.0.120");
+
+        Assert.Equal("RicohPro8100S", statistic.GetType().Name);
+        Assert.Equal(new[] { 80, 60 }, statistic.PrinterDevice.SuppliesList.Select(s => s.StatusRemain));
+    }
+
+    /// <summary>
+    /// The OKI B430 toner keeps a special level code (-3, kept as -100) instead of reporting 0.
+    /// </summary>
+    [Fact]
+    public void Okidata_B430_toner_keeps_its_special_level_code()
+    {
+        Statistic statistic = Read("127.0.0.121");
+
+        Assert.Equal("B430", statistic.GetType().Name);
+        Assert.Equal(-100, statistic.PrinterDevice.SuppliesList.First().StatusRemain);
+    }
 }
