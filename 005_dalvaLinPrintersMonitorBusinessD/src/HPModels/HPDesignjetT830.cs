@@ -143,14 +143,14 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.HPMod
                 {
                     Counter newCounter = new Counter(CounterType.SquareFeet);
 
-                    // Same conversion as the T730: 1600 Utility → 100 sq ft → 1076 for square
-                    // meters.
+                    // Same conversion as the T730: 1600 Utility → 100 sq ft → 9 for square
+                    // meters (square feet divided by 10.7639).
                     var resultAux = decimal.Divide(counter.Total, valueOfSquareInches);
                     newCounter.Total = (int)Math.Round(resultAux);
                     Statistic.AddCounter(_Printerdevice, newCounter);
 
                     Counter squareMeters = new Counter(CounterType.SquareMeters);
-                    var resultAux2 = (double)resultAux * (double)valueOfCm;
+                    var resultAux2 = (double)resultAux / (double)valueOfCm;
                     squareMeters.Total = (int)Math.Round(resultAux2);
                     Statistic.AddCounter(_Printerdevice, squareMeters);
                 }
