@@ -170,7 +170,7 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.HPMod
             {
                 foreach (XmlNode node in dom.SelectNodes("/Serviceability/Printer_Usage/Media_Usage/Media"))
                 {
-                    var cont = Convert.ToDouble(node.SelectSingleNode("./Usage").InnerText.ToString());
+                    var cont = Convert.ToDouble(node.SelectSingleNode("./Usage").InnerText.ToString(), System.Globalization.CultureInfo.InvariantCulture);
                     // Values are scaled by 100 to keep two decimals in an integer, e.g. 12.345
                     // adds 1234.
                     counterPapersPrinted.Total = counterPapersPrinted.Total + Convert.ToInt32(cont * 100);
@@ -187,7 +187,7 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.HPMod
                 {
                     foreach (XmlNode node2 in node.SelectNodes("./Type"))
                     {
-                        var cont = Convert.ToDouble(node2.SelectSingleNode("./Total_Ink_Consumed").InnerText.ToString());
+                        var cont = Convert.ToDouble(node2.SelectSingleNode("./Total_Ink_Consumed").InnerText.ToString(), System.Globalization.CultureInfo.InvariantCulture);
                         counterSquareMetersOfPapersPrinted.Total = counterSquareMetersOfPapersPrinted.Total + Convert.ToInt32(cont * 100);
                     }
                 }
