@@ -176,7 +176,7 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.HPMod
             var productUsageDynXmlDocument = hpXmlHelper.GetOpenUsage();
             foreach (System.Xml.XmlNode mediaNode in productUsageDynXmlDocument.SelectNodes("/Serviceability/Printer_Usage/Media_Usage/Media"))
             {
-                double valueInSquareMeters = Convert.ToDouble(mediaNode.SelectSingleNode("./Usage").InnerText.ToString());
+                double valueInSquareMeters = Convert.ToDouble(mediaNode.SelectSingleNode("./Usage").InnerText.ToString(), System.Globalization.CultureInfo.InvariantCulture);
                 // Square metres are stored in hundredths. For example, 12.345 becomes 1234.5, and
                 // Convert.ToInt32 rounds that to 1234 using banker's rounding.
                 counterMediaUsagePrinter.Total += Convert.ToInt32(valueInSquareMeters * 100d);
@@ -188,7 +188,7 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.HPMod
             {
                 foreach (System.Xml.XmlNode typeNode in cartridgeNode.SelectNodes("./Type"))
                 {
-                    double quantity = Convert.ToDouble(typeNode.SelectSingleNode("./Total_Ink_Consumed").InnerText.ToString());
+                    double quantity = Convert.ToDouble(typeNode.SelectSingleNode("./Total_Ink_Consumed").InnerText.ToString(), System.Globalization.CultureInfo.InvariantCulture);
                     // Ink consumed is summed over every Type of every Cartridge in hundredths. For
                     // example, 0.257 adds 26.
                     countInkPrinter.Total += Convert.ToInt32(quantity * 100d);
