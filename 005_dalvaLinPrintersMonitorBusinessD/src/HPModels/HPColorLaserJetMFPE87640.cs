@@ -115,9 +115,9 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.HPMod
 
             #region classify the Description:
             // Every matching block runs; there is no else. When a description matches several
-            // vocabularies, the last matching block sets Type and PartNumber. For example, "cinta
-            // de transferencia" appears under both transfer belt and transfer roller, so such a
-            // supply ends as TransferRoller. The colour tests run first, so a "tambour noir"
+            // vocabularies, the last matching block sets Type and PartNumber. The Spanish belt
+            // phrase "cinta de transferencia" is only in the transfer belt list, and the roller
+            // list has "rodillo de transferencia". The colour tests run first, so a "tambour noir"
             // description also gets ColorantValue Black.
             foreach (Supply supply in bx.SuppliesList)
             {
@@ -245,7 +245,7 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.HPMod
                 if (supply.Description.ToLower().Contains("rouleaux de transfert") ||
                     supply.Description.ToLower().Contains("transfer roll") ||
                     supply.Description.ToLower().Contains("rolo de transferência") ||
-                    supply.Description.ToLower().Contains("cinta de transferencia") ||
+                    supply.Description.ToLower().Contains("rodillo de transferencia") ||
                     supply.Description.ToLower().Contains("overdrachtbroodje") ||
                     supply.Description.ToLower().Contains("rotllo de transferència") ||
                     supply.Description.ToLower().Contains("rullo di trasferimento") ||
