@@ -70,7 +70,7 @@ public class HPColorLaserJetE85055 : HPStatistics
                 supply.PartNumber = GetPartNumberOnSupply(supply.Description);
             }
 
-            if (supply.Description.ToLower().Contains("rouleaux de transfert") || supply.Description.ToLower().Contains("transfer roll") || supply.Description.ToLower().Contains("transferir roletes") || supply.Description.ToLower().Contains("cinta de transferencia") || supply.Description.ToLower().Contains("overdrachtbroodje") || supply.Description.ToLower().Contains("rotllo de transferència") || supply.Description.ToLower().Contains("rullo di trasferimento") || supply.Description.ToLower().Contains("rolla aistrithe"))
+            if (supply.Description.ToLower().Contains("rouleaux de transfert") || supply.Description.ToLower().Contains("transfer roll") || supply.Description.ToLower().Contains("transferir roletes") || supply.Description.ToLower().Contains("rodillo de transferencia") || supply.Description.ToLower().Contains("overdrachtbroodje") || supply.Description.ToLower().Contains("rotllo de transferència") || supply.Description.ToLower().Contains("rullo di trasferimento") || supply.Description.ToLower().Contains("rolla aistrithe"))
             {
                 supply.Type = SupplyType.TransferRoll;
                 supply.PartNumber = GetPartNumberOnSupply(supply.Description);
