@@ -87,7 +87,7 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.HPMod
                         supply.Type = SupplyType.CLEAN;
                     else if (supply.Description.ToLower().Contains("rolete coletor") || supply.Description.ToLower().Contains("rolete separador") || supply.Description.ToLower().Contains("rouleau d'entra") || supply.Description.ToLower().Contains("rolo de entrada") || supply.Description.ToLower().Contains("pickup roller") || supply.Description.ToLower().Contains("rodillo de entrada") || supply.Description.ToLower().Contains("paration baa") || supply.Description.ToLower().Contains("rolo separador") || supply.Description.ToLower().Contains("rodillo separador"))
                         supply.Type = SupplyType.USED_SPEED_FEEDER;
-                    else if (supply.Description.ToLower().Contains("rouleaux de transfert") || supply.Description.ToLower().Contains("transfer roll") || supply.Description.ToLower().Contains("cinta de transferencia") || supply.Description.ToLower().Contains("rolete"))
+                    else if (supply.Description.ToLower().Contains("rouleaux de transfert") || supply.Description.ToLower().Contains("transfer roll") || supply.Description.ToLower().Contains("rodillo de transferencia") || supply.Description.ToLower().Contains("rolete"))
                         supply.Type = SupplyType.TRANSFER;
                     else if ((supply.Type == SupplyType.BELT && supply.Description.ToLower().Contains("correia")) || (supply.Description.ToLower().Contains("courroie de transfert")) || (supply.Description.ToLower().Contains("transfer")) || (supply.Description.ToLower().Contains("correia de transferencia")))
                         supply.Type = SupplyType.USED_SPEED_BELT_TRANSFER;
@@ -205,7 +205,7 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.HPMod
                             supply.ColorantValue = "Yellow";
                         }
                     }
-                    else if ((supply.Type == SupplyType.USED_SPEED_BELT_TRANSFER && supply.Description.ToLower().Contains("courroie")) || (supply.Description.ToLower().Contains("belt")) || (supply.Description.ToLower().Contains("correia")))
+                    else if ((supply.Type == SupplyType.USED_SPEED_BELT_TRANSFER && supply.Description.ToLower().Contains("courroie")) || (supply.Description.ToLower().Contains("belt")) || (supply.Description.ToLower().Contains("correia")) || (supply.Description.ToLower().Contains("cinta de transferencia")))
                     {
                         supply.PartNumber = SnmpHelper.GetResponse(".1.3.6.1.2.1.43.11.1.1.6.1.13", this.Device).ToString();
                         supply.PartNumber = GetPartNumberOnSupply(supply);
@@ -215,7 +215,7 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.HPMod
                         supply.PartNumber = SnmpHelper.GetResponse(".1.3.6.1.2.1.43.11.1.1.6.1.14", this.Device).ToString();
                         supply.PartNumber = GetPartNumberOnSupply(supply);
                     }
-                    else if ((supply.Type == SupplyType.TRANSFER && supply.Description.ToLower().Contains("rouleaux de transfert")) || (supply.Description.ToLower().Contains("transfer roll")) || (supply.Description.ToLower().Contains("cinta de transferencia")) || (supply.Description.ToLower().Contains("transferir rolete")))
+                    else if ((supply.Type == SupplyType.TRANSFER && supply.Description.ToLower().Contains("rouleaux de transfert")) || (supply.Description.ToLower().Contains("transfer roll")) || (supply.Description.ToLower().Contains("rodillo de transferencia")) || (supply.Description.ToLower().Contains("transferir rolete")))
                     {
                         supply.PartNumber = SnmpHelper.GetResponse(".1.3.6.1.2.1.43.11.1.1.6.1.15", this.Device).ToString();
                         supply.PartNumber = GetPartNumberOnSupply(supply);
