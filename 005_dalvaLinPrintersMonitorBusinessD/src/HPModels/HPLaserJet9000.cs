@@ -187,7 +187,7 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.HPMod
             byte[] get = (Encoding.UTF8.GetBytes("GET /tester/LaserJet9000/HP%20LaserJet%209000%20Series_172.31.63.185.htm HTTP/1.1"));
             byte[] userAgent = (Encoding.UTF8.GetBytes("Accept: image/gif, image/x-xbitmap, image/jpeg, image/pjpeg, application/x-shockwave-flash, application/vnd.ms-excel, application/vnd.ms-powerpoint, application/msword, */*"));
             byte[] host = (Encoding.UTF8.GetBytes("Accept-Language: pt-br"));
-            byte[] range = (Encoding.UTF8.GetBytes("Accept-Encoding: gzip, deflate"));
+            byte[] range = (Encoding.UTF8.GetBytes("Accept-Encoding: identity"));
             byte[] connection = (Encoding.UTF8.GetBytes("User-Agent: Mozilla/4.0 (compatible; MSIE 6.0; Windows NT 5.1; SV1; .NET CLR 1.1.4322; InfoPath.1)"));
             byte[] contentType = (Encoding.UTF8.GetBytes("Host: " + Printer.IpAddressResolved));
             byte[] imageType = (Encoding.UTF8.GetBytes("Connection: Keep-Alive"));
