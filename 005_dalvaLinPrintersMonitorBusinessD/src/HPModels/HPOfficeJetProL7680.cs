@@ -220,7 +220,7 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.HPMod
             Byte[] line1 = Encoding.UTF8.GetBytes("GET /index.htm?cat=info&page=printerInfo HTTP/1.1");
             Byte[] line2 = Encoding.UTF8.GetBytes("Accept: image/gif, image/x-xbitmap, image/jpeg, image/pjpeg, application/x-shockwave-flash, application/vnd.ms-excel, application/vnd.ms-powerpoint, application/msword, */*");
             Byte[] line3 = Encoding.UTF8.GetBytes("Accept-Language: pt-br");
-            Byte[] line4 = Encoding.UTF8.GetBytes("Accept-Encoding: gzip, deflate");
+            Byte[] line4 = Encoding.UTF8.GetBytes("Accept-Encoding: identity");
             Byte[] line5 = Encoding.UTF8.GetBytes("User-Agent: Mozilla/4.0 (compatible; MSIE 6.0; Windows NT 5.1; SV1; .NET CLR 1.1.4322; InfoPath.1)");
             Byte[] host = Encoding.UTF8.GetBytes("Host: " + this.printerDevice.IpAddressResolved);
             Byte[] line7 = Encoding.UTF8.GetBytes("Connection: Keep-Alive");
