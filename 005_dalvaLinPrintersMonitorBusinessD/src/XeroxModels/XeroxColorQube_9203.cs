@@ -150,7 +150,7 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.Xerox
                     if (next.IndexOf("1.3.6.1.2.1.25.3.2.1.3") == -1)
                         break;
 
-                    identificador = Convert.ToInt32(next.Replace("1.3.6.1.2.1.25.3.2.1.3.", ""));
+                    identificador = Convert.ToInt32(next.TrimStart('.').Replace("1.3.6.1.2.1.25.3.2.1.3.", ""));
                 }
                 catch
                 {
