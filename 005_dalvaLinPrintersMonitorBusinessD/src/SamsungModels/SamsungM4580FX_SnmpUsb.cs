@@ -51,8 +51,10 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.Samsu
                 if (supply.Type == SupplyType.TonerCart)
                 {
                     // Drops the first six characters and everything from index 9 on, leaving
-                    // characters 6 to 14. A value shorter than 15 characters throws.
-                    supply.PartNumber = SnmpHelper.GetResponse(".1.3.6.1.2.1.43.11.1.1.6.1.1", bx).ToString().Remove(0, 6).Remove(9);
+                    // characters 6 to 14. A value shorter than 15 characters leaves the part number as it was.
+                    var tonerDescription = SnmpHelper.GetResponse(".1.3.6.1.2.1.43.11.1.1.6.1.1", bx).ToString();
+                    if (tonerDescription.Length >= 15)
+                        supply.PartNumber = tonerDescription.Remove(0, 6).Remove(9);
                 }
 
                 if (supply.Description.ToLower().Contains("fuser"))
