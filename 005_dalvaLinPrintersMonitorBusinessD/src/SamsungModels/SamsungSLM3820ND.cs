@@ -46,15 +46,14 @@ public class SamsungSLM3820ND : SamsungStatistics
         }
         catch
         {
-            // The fallback reloads the base counters, but the JSON Reports counter is still added
-            // below, at 0.
-            base.LoadCountersList();
+            // The fallback keeps the base counters loaded above.
+            return;
         }
         if (resp != null)
         {
             if (resp.Replace(" ", "").Length == 0)
             {
-                base.LoadCountersList();
+                return;
             }
         }
 
