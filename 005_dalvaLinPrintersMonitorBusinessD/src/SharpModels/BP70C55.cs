@@ -108,7 +108,7 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.Sharp
 
             // 2 ---------------------------------------
 
-            var supplyMAGENTA = new Supply(SupplyType.tonerCyan);
+            var supplyMAGENTA = new Supply(SupplyType.tonerColor);
             supplyMAGENTA.Description = SnmpHelper.GetResponse(".1.3.6.1.2.1.43.11.1.1.6.1.8", PrinterDevice).ToString();
             supplyMAGENTA.Level = supplyMAGENTA.StatusRemain = SnmpHelper.GetResponseInt32(".1.3.6.1.2.1.43.11.1.1.9.1.8", PrinterDevice);
             supplyMAGENTA.ColorantValue = "Magenta"; // Magenta
@@ -117,7 +117,7 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.Sharp
 
             // 3 ---------------------------------------
 
-            var supplyYELLOW = new Supply(SupplyType.tonerCyan);
+            var supplyYELLOW = new Supply(SupplyType.tonerColor);
             supplyYELLOW.Description = SnmpHelper.GetResponse(".1.3.6.1.2.1.43.11.1.1.6.1.9", PrinterDevice).ToString();
             supplyYELLOW.Level = supplyYELLOW.StatusRemain = SnmpHelper.GetResponseInt32(".1.3.6.1.2.1.43.11.1.1.9.1.9", PrinterDevice);
             supplyYELLOW.ColorantValue = "Yellow"; // Yellow
@@ -126,7 +126,7 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.Sharp
 
             // 4 ---------------------------------------
 
-            var supplyBLACK = new Supply(SupplyType.tonerCyan);
+            var supplyBLACK = new Supply(SupplyType.tonerColor);
             // Index 10 is a second black entry, separate from the index 6 entry above, and both
             // are added as supplies.
             supplyBLACK.Description = SnmpHelper.GetResponse(".1.3.6.1.2.1.43.11.1.1.6.1.10", PrinterDevice).ToString();
