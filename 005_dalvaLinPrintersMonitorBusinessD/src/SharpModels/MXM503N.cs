@@ -82,13 +82,12 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.Sharp
 
             var counterFax = new Counter(CounterType.Fax);
 
-            // counterPrintSize is added once already, then its fields are overwritten with the
-            // 10.4 values and the same object is added again.
-            counterPrintSize.Total = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.2385.1.1.19.2.1.3.10.4.50", PrinterDevice);
-            counterPrintSize.Mono = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.2385.1.1.19.2.1.3.10.4.51", PrinterDevice);
-            counterPrintSize.Color = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.2385.1.1.19.2.1.3.10.4.53", PrinterDevice);
+            // The fax counter is filled with the 10.4 values.
+            counterFax.Total = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.2385.1.1.19.2.1.3.10.4.50", PrinterDevice);
+            counterFax.Mono = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.2385.1.1.19.2.1.3.10.4.51", PrinterDevice);
+            counterFax.Color = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.2385.1.1.19.2.1.3.10.4.53", PrinterDevice);
 
-            Statistic.AddCounter(PrinterDevice, counterPrintSize);
+            Statistic.AddCounter(PrinterDevice, counterFax);
         }
 
         public override void LoadSuppliesList()
