@@ -325,8 +325,7 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.Toshi
             Statistic.AddCounter(printerDevice, scanColor200);
 
             // Scan Color 300 Counter
-            Counter scanColor300 = new Counter(CounterType.Scan200PageCount);
-            // Added under Scan200PageCount, so two counters of that type are added.
+            Counter scanColor300 = new Counter(CounterType.Scan300PageCount);
             scanColor300.Total = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.2001.1.1.4.2.1.3.10.0", printerDevice);
 
             Statistic.AddCounter(printerDevice, scanColor300);
