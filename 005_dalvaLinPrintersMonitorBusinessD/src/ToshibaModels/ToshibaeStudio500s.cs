@@ -17,10 +17,11 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.Toshi
     {
         private const string Path = "/cgi-bin/dynamic/config/reports/devicestatistics.html";
         /// <summary>
-        /// Static, so the downloaded page is shared by all instances of this class and between the
-        /// counter and supply loads.
+        /// Static, so the downloaded page is shared between the counter and supply loads; it is
+        /// reused only for the address it was downloaded from (_parserUrl).
         /// </summary>
         private static HtmlHelper _parser;
+        private static string _parserUrl;
 
         public ToshibaeStudio500s(PrinterDevice printerDevice)
         {
@@ -38,10 +39,12 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.Toshi
 
             // Downloads only when no page is held; on a failed download, uptime has still been
             // recorded and the page counters are skipped.
-            if (_parser == null || string.IsNullOrEmpty(_parser.Content))
+            var url = string.Concat("http://", this.Device.IpAddressResolved, Path);
+            if (_parser == null || string.IsNullOrEmpty(_parser.Content) || _parserUrl != url)
             {
                 _parser = new HtmlHelper();
-                if (!_parser.Download(string.Concat("http://", this.Device.IpAddressResolved, Path)))
+                _parserUrl = url;
+                if (!_parser.Download(url))
                     return;
             }
 
@@ -130,10 +133,12 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.Toshi
 
             // Reuses the page left by the counter load if present; otherwise downloads it, and
             // stops after the base supplies on failure.
-            if (_parser == null || string.IsNullOrEmpty(_parser.Content))
+            var url = string.Concat("http://", this.Device.IpAddressResolved, Path);
+            if (_parser == null || string.IsNullOrEmpty(_parser.Content) || _parserUrl != url)
             {
                 _parser = new HtmlHelper();
-                if (!_parser.Download(string.Concat("http://", this.Device.IpAddressResolved, Path)))
+                _parserUrl = url;
+                if (!_parser.Download(url))
                     return;
             }
             Supply supplyBocote = null;
