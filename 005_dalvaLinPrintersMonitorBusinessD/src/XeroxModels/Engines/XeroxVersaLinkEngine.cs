@@ -43,14 +43,14 @@ public class XeroxVersaLinkEngine : XeroxStatistics
         string otherUnit = string.Empty;
 
         // GetSubUnit returns five slots and fills index 0 with the copy unit, 1 fax, 2 internet
-        // fax, 3 scanning and 4 other fax; slots stay "0" when nothing matched.
+        // fax, 3 scanning and 4 other fax; slots stay empty when nothing matched.
         unitValues = GetSubUnit(OID_DESCRIPTION);
             
         try
         {
             generalUnit = "1";
-            // Slots default to "0", never empty, so each of these units always ends up non-empty
-            // and every conditional block below runs, reading unit 0 when no match was found.
+            // Slots default to empty, so a unit is set only when a match was found and the
+            // conditional blocks below run only for units that exist.
             if (unitValues[0] != null && unitValues[0].Length > 0)
             {
                 scannerUnit = unitValues[0];
@@ -280,7 +280,7 @@ public class XeroxVersaLinkEngine : XeroxStatistics
     {
         var index = description;
         var oidDescription = string.Empty;
-        var unitValues = new string[] { "0", "0", "0", "0", "0" };
+        var unitValues = new string[] { string.Empty, string.Empty, string.Empty, string.Empty, string.Empty };
         int indexUnity = 0;
 
         //Dictionary para gravar o valor e o Index
