@@ -231,6 +231,8 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.Xerox
                             else
                             {
                                 lengthPartNumber = s.Description.IndexOf("(") - initialPartNumber;
+                                s.PartNumber = s.Description.Substring(initialPartNumber, lengthPartNumber).Trim();
+                                s.Description = s.Description.Substring(0, s.Description.IndexOf(",")) + " (" + s.PartNumber + ")";
                             }
                         }
                     }
