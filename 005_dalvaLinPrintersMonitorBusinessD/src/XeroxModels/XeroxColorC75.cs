@@ -191,6 +191,9 @@ public class XeroxColorC75 : XeroxStatistics
 							continue;
 						}
 						length = supplies.Description.IndexOf("(") - start;
+						string partNumber = supplies.Description.Substring(start, length).Trim();
+						supplies.PartNumber = partNumber;
+						supplies.Description = supplies.Description.Substring(0, supplies.Description.IndexOf(",")) + " (" + supplies.PartNumber + ")";
 					}
 				}
 				else if (supplies.Description.ToLower().IndexOf("reorder number") > -1 && supplies.Description.ToLower().IndexOf("reorder numbers") == -1)
