@@ -215,8 +215,9 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.Xerox
                             string pn = supply.Description.Substring(i, li).Trim();
                             supply.PartNumber = pn;
                             // Every rebuild cuts at the first comma; a description without a comma
-                            // makes Substring throw and the catch clears the part number.
-                            supply.Description = supply.Description.Substring(0, supply.Description.IndexOf(",")) + " (" + supply.PartNumber + ")";
+                            // is kept as it was.
+                            if (supply.Description.IndexOf(",") > -1)
+                                supply.Description = supply.Description.Substring(0, supply.Description.IndexOf(",")) + " (" + supply.PartNumber + ")";
                         }
                         else
                         {
@@ -290,8 +291,8 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.Xerox
                     else
                     if (supply.Description.ToLower().IndexOf(", pn") > -1)
                     {
-                        // Only the no-parenthesis case sets a part number here; with a "(" only
-                        // the lengths are computed and the part number stays as it was.
+                        // Without a "(" the part number is the last word; with a "(" it runs
+                        // from the last space to the first "(".
                         int i = supply.Description.LastIndexOf(" ");
                         int li = supply.Description.Length;
                         if (supply.Description.IndexOf("(") == -1)
@@ -313,6 +314,8 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.Xerox
                             }
 
                             li = supply.Description.IndexOf("(") - i;
+                            supply.PartNumber = supply.Description.Substring(i, li).Trim();
+                            supply.Description = supply.Description.Substring(0, supply.Description.IndexOf(",")) + " (" + supply.PartNumber + ")";
                         }
                     }
                     else
