@@ -96,8 +96,8 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.Xerox
             // 1.3.6.1.2.1.25.3.2
             string _HRdevice = "1.3.6.1.2.1.25.3.2.1.3";
 
-            // GetSubUnit fills only slots 0-4. A slot with no matching device holds "0", not
-            // empty, so each Length > 0 check below passes and index 0 is then used in the OIDs.
+            // GetSubUnit fills only slots 0-4. A slot with no matching device is empty, so its
+            // Length > 0 check below fails and the variable stays empty.
             result = GetSubUnit(_HRdevice);
 
             if (result[0] != null && result[0].Length > 0)
@@ -195,14 +195,18 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.Xerox
             if (_CounterType_ClearFaxA4.Length > 0 || _CounterType_InternetFaxA4.Length > 0)
             {
                 // This sums .20.13 from the discovered fax units and also from the fixed units
-                // 138, 139 and 104. A unit found by discovery that matches a fixed one is counted
-                // twice.
+                // 138, 139 and 104. A fixed unit already found by discovery is not read again.
                 Counter unidadesDigitalização = new Counter(CounterType.UnidadesDigitalização);
-                unidadesDigitalização.Total = SnmpHelper.GetResponseInt32($".1.3.6.1.4.1.253.8.53.13.2.1.6.{_CounterType_ClearFaxA4}.20.13", _PrinterDevice);
-                unidadesDigitalização.Total += SnmpHelper.GetResponseInt32($".1.3.6.1.4.1.253.8.53.13.2.1.6.{_CounterType_InternetFaxA4}.20.13", _PrinterDevice);
-                unidadesDigitalização.Total += SnmpHelper.GetResponseInt32($".1.3.6.1.4.1.253.8.53.13.2.1.6.138.20.13", _PrinterDevice);
-                unidadesDigitalização.Total += SnmpHelper.GetResponseInt32($".1.3.6.1.4.1.253.8.53.13.2.1.6.139.20.13", _PrinterDevice);
-                unidadesDigitalização.Total += SnmpHelper.GetResponseInt32($".1.3.6.1.4.1.253.8.53.13.2.1.6.104.20.13", _PrinterDevice);
+                if (_CounterType_ClearFaxA4.Length > 0)
+                    unidadesDigitalização.Total = SnmpHelper.GetResponseInt32($".1.3.6.1.4.1.253.8.53.13.2.1.6.{_CounterType_ClearFaxA4}.20.13", _PrinterDevice);
+                if (_CounterType_InternetFaxA4.Length > 0)
+                    unidadesDigitalização.Total += SnmpHelper.GetResponseInt32($".1.3.6.1.4.1.253.8.53.13.2.1.6.{_CounterType_InternetFaxA4}.20.13", _PrinterDevice);
+                if (_CounterType_ClearFaxA4 != "138" && _CounterType_InternetFaxA4 != "138")
+                    unidadesDigitalização.Total += SnmpHelper.GetResponseInt32($".1.3.6.1.4.1.253.8.53.13.2.1.6.138.20.13", _PrinterDevice);
+                if (_CounterType_ClearFaxA4 != "139" && _CounterType_InternetFaxA4 != "139")
+                    unidadesDigitalização.Total += SnmpHelper.GetResponseInt32($".1.3.6.1.4.1.253.8.53.13.2.1.6.139.20.13", _PrinterDevice);
+                if (_CounterType_ClearFaxA4 != "104" && _CounterType_InternetFaxA4 != "104")
+                    unidadesDigitalização.Total += SnmpHelper.GetResponseInt32($".1.3.6.1.4.1.253.8.53.13.2.1.6.104.20.13", _PrinterDevice);
                 Statistic.AddCounter(_PrinterDevice, unidadesDigitalização);
             }
 
@@ -239,7 +243,7 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.Xerox
         /// <summary>
         /// This walks the hrDeviceDescr column with GET-NEXT, keyed by device index. It returns
         /// slots for copy, fax, internet fax, scanner, and another fax slot. Unmatched slots stay
-        /// "0".
+        /// empty.
         /// </summary>
         private string[] GetSubUnit(string hrDesc)
         {
@@ -249,7 +253,7 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.Xerox
             // Variáveis auxiliares
             string _resultDescription = string.Empty;
             // The caller reads result[0]..result[4], so the array must have at least five slots.
-            string[] index = new string[5] { "0", "0", "0", "0", "0" };
+            string[] index = new string[5] { string.Empty, string.Empty, string.Empty, string.Empty, string.Empty };
             int _length = 0;
             Dictionary<int, string> result = new Dictionary<int, string>();
 
