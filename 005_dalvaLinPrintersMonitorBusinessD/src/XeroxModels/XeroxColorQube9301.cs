@@ -149,7 +149,7 @@ public class XeroxColorQube9301 : XeroxStatistics
 							lcSupply.PartNumber = lcSupply.Description.Substring(iStart, iFinish - iStart).Trim();
 							lcSupply.Description = lcSupply.Description.Substring(0, lcSupply.Description.IndexOf(",")) +
 							                       " (" + lcSupply.PartNumber + ")";
-							return;
+							continue;
 						}
 						else
 						{
@@ -166,9 +166,8 @@ public class XeroxColorQube9301 : XeroxStatistics
 						lcSupply.Description = lcSupply.Description.Substring(0, lcSupply.Description.IndexOf(",")) +
 						                       " (" + lcSupply.PartNumber + ")";
 						// Except for the listed part numbers, text up to and including "genuine
-						// xerox" is dropped from the description. The search is on the lower-cased
-						// text but the index is taken from the original, so the match is
-						// case-sensitive.
+						// xerox" is dropped from the description. The search and the index are both
+						// taken from the lower-cased text, so the match ignores case.
 						if (lcSupply.Description.ToLower().IndexOf("108r00723") == -1 &&
 						    lcSupply.Description.ToLower().IndexOf("108r00724") == -1 &&
 						    lcSupply.Description.ToLower().IndexOf("108r00725") == -1 &&
@@ -177,7 +176,7 @@ public class XeroxColorQube9301 : XeroxStatistics
 						    lcSupply.Description.ToLower().IndexOf("109r00754") == -1 &&
 						    lcSupply.Description.ToLower().IndexOf("genuine xerox") > -1)
 						{
-							iStart = lcSupply.Description.IndexOf("genuine xerox") + "genuine xerox".Length + 1;
+							iStart = lcSupply.Description.ToLower().IndexOf("genuine xerox") + "genuine xerox".Length + 1;
 							iFinish = lcSupply.Description.Length - iStart;
 							lcSupply.Description = lcSupply.Description.Substring(iStart, iFinish).Trim() + " (" +
 							                       lcSupply.PartNumber + ")";
@@ -260,7 +259,9 @@ public class XeroxColorQube9301 : XeroxStatistics
 					else
 					{
 						lcSupply.PartNumber = lcSupply.Description
-							.Substring(lcSupply.Description.LastIndexOf(","));
+							.Substring(lcSupply.Description.LastIndexOf(","))
+							.Replace(",", "")
+							.Trim();
 					}
 
 					lcSupply.Description = lcSupply.Description.Substring(0,
