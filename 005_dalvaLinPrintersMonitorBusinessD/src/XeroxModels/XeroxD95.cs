@@ -207,10 +207,9 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.Xerox
                                 PartNumberEndPos = supply.Description.LastIndexOf("(");
                                 supply.PartNumber = supply.Description.Substring(PartNumberStartPos, PartNumberEndPos - PartNumberStartPos).Trim();
                                 supply.Description = supply.Description.Substring(0, supply.Description.IndexOf(",")) + " (" + supply.PartNumber + ")";
-                                // This is break, not continue, so it leaves the whole foreach: the
-                                // remaining supplies get no parsing, no capacity lookup and no
-                                // status calculation.
-                                break;
+                                // This moves on to the next supply and skips the capacity lookup
+                                // and status calculation for this one.
+                                continue;
                             }
                             else
                             {
@@ -233,10 +232,9 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.Xerox
                                                            supply.Description.ToLower().IndexOf("108r00676") == -1 && supply.Description.ToLower().IndexOf("109r00754") == -1 &&
                                                            supply.Description.ToLower().IndexOf("genuine xerox") > -1)
                             {
-                                // The mixed-case Description is searched for the lower-case
-                                // "genuine xerox", so this IndexOf can return -1 even though the
-                                // check above passed.
-                                PartNumberStartPos = supply.Description.IndexOf("genuine xerox") + "genuine xerox".Length + 1;
+                                // The lower-cased Description is searched for "genuine xerox", as
+                                // in the check above.
+                                PartNumberStartPos = supply.Description.ToLower().IndexOf("genuine xerox") + "genuine xerox".Length + 1;
                                 PartNumberEndPos = (supply.Description.Length) - PartNumberStartPos;
                                 supply.Description = supply.Description.Substring(PartNumberStartPos, PartNumberEndPos).Trim() + " (" + supply.PartNumber + ")";
                             }
@@ -265,8 +263,8 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.Xerox
                     }
                     else if (supply.Description.ToLower().IndexOf(", pn") > -1)
                     {
-                        // Computes positions as in the "p/n" branch but never assigns PartNumber
-                        // outside the "110 V" case, so the other paths leave it unchanged.
+                        // Computes positions as in the "p/n" branch and assigns PartNumber on
+                        // each path.
                         int PartNumberStartPos = supply.Description.LastIndexOf(" ");
                         int PartNumberEndPos = supply.Description.Length;
 
@@ -285,13 +283,15 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.Xerox
                                 PartNumberEndPos = supply.Description.LastIndexOf("(");
                                 supply.PartNumber = supply.Description.Substring(PartNumberStartPos, PartNumberEndPos - PartNumberStartPos).Trim();
                                 supply.Description = supply.Description.Substring(0, supply.Description.IndexOf(",")) + " (" + supply.PartNumber + ")";
-                                // Unlike the "p/n" branch, this moves on to the next supply and
+                                // As in the "p/n" branch, this moves on to the next supply and
                                 // skips the capacity lookup and status calculation for this one.
                                 continue;
                             }
                             else
                             {
                                 PartNumberEndPos = supply.Description.IndexOf("(") - PartNumberStartPos;
+                                supply.PartNumber = supply.Description.Substring(PartNumberStartPos, PartNumberEndPos).Trim();
+                                supply.Description = supply.Description.Substring(0, supply.Description.IndexOf(",")) + " (" + supply.PartNumber + ")";
                             }
                         }
                     }
@@ -308,8 +308,8 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.Xerox
                         }
                         else
                         {
-                            // This keeps the leading comma; the clean-up after the try removes it.
-                            supply.PartNumber = supply.Description.Substring(supply.Description.LastIndexOf(","));
+                            // This takes the trimmed text after the last comma.
+                            supply.PartNumber = supply.Description.Substring(supply.Description.LastIndexOf(",") + 1).Trim();
                         }
                         supply.Description = supply.Description.Substring(0, supply.Description.IndexOf(",")) + "(" + supply.PartNumber + ")";
                     }
