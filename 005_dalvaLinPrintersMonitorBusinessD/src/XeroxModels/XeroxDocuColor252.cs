@@ -153,9 +153,9 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.Xerox
                                 PartNumberEndPos = supply.Description.LastIndexOf("(");
                                 supply.PartNumber = supply.Description.Substring(PartNumberStartPos, PartNumberEndPos - PartNumberStartPos).Trim();
                                 supply.Description = supply.Description.Substring(0, supply.Description.IndexOf(",")) + " (" + supply.PartNumber + ")";
-                                // This break leaves the whole foreach, so the remaining supplies
-                                // are not processed.
-                                break;
+                                // This continue skips the capacity lookup and status for this
+                                // supply.
+                                continue;
                             }
                             else
                             {
