@@ -63,7 +63,7 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.Xerox
                 // Removes the part number from the description. An empty "()" left behind is then
                 // removed as well, and only in that case is the result trimmed. For example,
                 // "Toner (106R1)" becomes "Toner".
-                if (s.Description.Contains(s.PartNumber))
+                if (!string.IsNullOrEmpty(s.PartNumber) && s.Description.Contains(s.PartNumber))
                 {
                     s.Description = s.Description.Replace(s.PartNumber, string.Empty);
                     if (s.Description.Contains("()"))
