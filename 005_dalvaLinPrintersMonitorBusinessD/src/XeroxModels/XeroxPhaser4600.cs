@@ -166,7 +166,7 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.Xerox
                                 supply.Description.ToLower().IndexOf("genuine xerox") > -1)
                             {
 
-                                lenPart = supply.Description.IndexOf("genuine xerox") + "genuine xerox".Length + 1;
+                                lenPart = supply.Description.ToLower().IndexOf("genuine xerox") + "genuine xerox".Length + 1;
                                 LenghtPart = supply.Description.Length - lenPart;
                                 supply.Description = supply.Description.Substring(lenPart, LenghtPart).Trim() + " (" + supply.PartNumber + ")";
                             }
@@ -222,6 +222,8 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.Xerox
                                 continue;
                             }
                             LenghtPart = supply.Description.IndexOf("(") - lenPart;
+                            supply.PartNumber = supply.Description.Substring(lenPart, LenghtPart).Trim();
+                            supply.Description = supply.Description.Substring(0, supply.Description.IndexOf(",")) + " (" + supply.PartNumber + ")";
                         }
                     }
                     else
