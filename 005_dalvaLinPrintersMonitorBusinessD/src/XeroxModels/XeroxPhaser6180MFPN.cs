@@ -18,7 +18,7 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.Xerox
         }
         /// <summary>
         /// Walks the subunit description column with GET-NEXT and returns the row indexes for copy,
-        /// fax, internet fax, scan and server fax, in that order; "0" means not found.
+        /// fax, internet fax, scan and server fax, in that order; empty means not found.
         /// </summary>
         private string[] GetSubUnit(string hrDesc)
         {
@@ -27,7 +27,7 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.Xerox
 
  
             string strHrDescriptio = string.Empty;
-            string[] intsub_unit = new string[] { "0", "0", "0", "0", "0" };
+            string[] intsub_unit = new string[] { string.Empty, string.Empty, string.Empty, string.Empty, string.Empty };
             var tamanho = 0;
             Dictionary<int, string> lista = new Dictionary<int, string>();
             //Cópia, Fax, Fax Internet, Scanner, Fax Servidor
@@ -109,8 +109,8 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.Xerox
             string strSubUnitScanner = string.Empty;
             string strSubUnitIServerFax = string.Empty;
             string strSubUnitOid = "1.3.6.1.2.1.25.3.2.1.3";//Subunit
-            // The slots are never null or empty, so each of the strings below ends up "0" when no
-            // function matched, and the Length checks always pass.
+            // A slot stays empty when no function matched, so its string below stays empty and
+            // the Length checks skip that sub-unit.
             subunitCounter = GetSubUnit(strSubUnitOid);
             intSubUnit = "1";
             //Cópia, Fax, Fax Internet, Scanner, Fax Servidor
