@@ -42,8 +42,8 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.Xerox
             Statistic.AddCounter(Device, Counter_Digz);
 
             var Counter_Total = new Counter(CounterType.Total);
-            // This total uses column 8 of the table, while other models use column 6.
-            Counter_Total.Total = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.253.8.53.13.2.1.8.104.20.14", Device);
+            // This total uses column 6 of the table, like other models.
+            Counter_Total.Total = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.253.8.53.13.2.1.6.104.20.14", Device);
             Statistic.AddCounter(Device, Counter_Total);
 
             // Column 11 and 12 readings on subunit 102 are summed into a Print_Color counter.
