@@ -187,8 +187,7 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.Xerox
 
                               // For descriptions that contain "genuine xerox" but none of the
                               // listed part numbers, the description becomes the text after that
-                              // phrase. The ToLower check is case-insensitive, but IndexOf on the
-                              // original text is case-sensitive and can return -1.
+                              // phrase. Both the check and the position lookup ignore case.
                               if (su.Description.ToLower().IndexOf("108r00723") == -1 &&
                                     su.Description.ToLower().IndexOf("108r00724") == -1 &&
                                     su.Description.ToLower().IndexOf("108r00725") == -1 &&
@@ -197,7 +196,7 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.Xerox
                                     su.Description.ToLower().IndexOf("109r00754") == -1 &&
                                     su.Description.ToLower().IndexOf("genuine xerox") > -1)
                               {
-                                 ini = su.Description.IndexOf("genuine xerox") + "genuine xerox".Length + 1;
+                                 ini = su.Description.ToLower().IndexOf("genuine xerox") + "genuine xerox".Length + 1;
                                  len = su.Description.Length - ini;
                                  su.Description = su.Description.Substring(ini, len).Trim() + " (" + su.PartNumber + ")";
                               }
