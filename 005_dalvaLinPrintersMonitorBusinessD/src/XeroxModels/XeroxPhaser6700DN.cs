@@ -145,9 +145,9 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.Xerox
 								lintLengthSerial = objSup.Description.LastIndexOf("(");
 								objSup.PartNumber = objSup.Description.Substring(lintBeginSerial, lintLengthSerial - lintBeginSerial).Trim();
 								objSup.Description = objSup.Description.Substring(0, objSup.Description.IndexOf(",")) + " (" + objSup.PartNumber + ")";
-								// This break leaves the whole foreach, so later supplies get no
-								// parsing, capacity lookup or status calculation.
-								break;
+								// This continue moves on to the next supply, so this one skips its
+								// separator cleanup, capacity lookup and status calculation.
+								continue;
 							}
 							else
 							{
@@ -171,9 +171,8 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.Xerox
 							objSup.Description.ToLower().IndexOf("109r00754") == -1 && // Drum cria black for workcentre 6025/6030
 							objSup.Description.ToLower().IndexOf("genuine xerox") > -1)
 							{
-								// The lookup uses mixed-case Description while the test above used
-								// its lower-cased copy, so a match there may give -1 here.
-								lintBeginSerial = objSup.Description.IndexOf("genuine xerox") + ("genuine xerox").Length + 1;
+								// The lookup uses the same lower-cased copy as the test above.
+								lintBeginSerial = objSup.Description.ToLower().IndexOf("genuine xerox") + ("genuine xerox").Length + 1;
 								lintLengthSerial = objSup.Description.Length - lintBeginSerial;
 								objSup.Description = objSup.Description.Substring(lintBeginSerial, lintLengthSerial).Trim() + " (" + objSup.PartNumber + ")";
 							}
@@ -219,7 +218,7 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.Xerox
 								lintLengthSerial = objSup.Description.LastIndexOf("(");
 								objSup.PartNumber = objSup.Description.Substring(lintBeginSerial, lintLengthSerial - lintBeginSerial).Trim();
 								objSup.Description = objSup.Description.Substring(0, objSup.Description.IndexOf(",")) + " (" + objSup.PartNumber + ")";
-								// Unlike the "p/n" branch, this skips only the current supply, and
+								// As in the "p/n" branch, this skips only the current supply, and
 								// it also skips its separator cleanup and capacity lookup.
 								continue;
 							}
