@@ -305,9 +305,9 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.Xerox
 								lintLengthSerial = objSup.Description.LastIndexOf("(");
 								objSup.PartNumber = objSup.Description.Substring(lintBeginSerial, lintLengthSerial - lintBeginSerial).Trim();
 								objSup.Description = objSup.Description.Substring(0, objSup.Description.IndexOf(",")) + " (" + objSup.PartNumber + ")";
-								// This break leaves the foreach, so later supplies keep their raw
-								// descriptions and skip the separator cleanup.
-								break;
+								// This continue moves to the next supply, so this one skips the
+								// separator cleanup.
+								continue;
 							}
 							else
 							{
