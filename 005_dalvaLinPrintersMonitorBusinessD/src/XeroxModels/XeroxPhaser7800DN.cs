@@ -207,7 +207,7 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.Xerox
                                 (sup.Description.ToLower().IndexOf("109r00754") == -1) &&
                                 (sup.Description.ToLower().IndexOf("genuine xerox") > -1))
                             {
-                                lexPosicaoInicial = sup.Description.IndexOf("genuine xerox") + "genuine xerox".Length + 1;
+                                lexPosicaoInicial = sup.Description.ToLower().IndexOf("genuine xerox") + "genuine xerox".Length + 1;
                                 lexTamanhoString = sup.Description.Length - lexPosicaoInicial;
 
                                 sup.Description = sup.Description.Substring(lexPosicaoInicial, lexTamanhoString).Trim() + " (" + sup.PartNumber + ")";
