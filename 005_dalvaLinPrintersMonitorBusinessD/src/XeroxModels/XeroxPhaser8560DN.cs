@@ -90,10 +90,13 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.Xerox
             AgentSDK.Log.Debug($"{printerDevice.Model} ({printerDevice.IpAddressResolved}) using parser web to loader the Color Level counters. Url: {lexHttpInspect}");
 
             // Parsing is limited to the text between the billing-meters heading and the
-            // quality-mode usage heading. If either heading is missing, Substring throws and this
-            // method has no handler for it.
+            // quality-mode usage heading. If either heading is missing, all counts stay 0.
             int lexIndiceInicial = lexPageHtml.ToLower().IndexOf("medidores de faturamento");
+            if (lexIndiceInicial < 0)
+                return lexCountersColorLvl;
             int lexIndiceFinal = lexPageHtml.ToLower().IndexOf("percentual de uso pelo modo de qualidade de impress", lexIndiceInicial);
+            if (lexIndiceFinal < 0)
+                return lexCountersColorLvl;
             string lexQtdPageColor = lexPageHtml.Substring(lexIndiceInicial, (lexIndiceFinal) - (lexIndiceInicial));
 
             #region colorLvl
