@@ -119,9 +119,10 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.Xerox
                     lexTamanhoString = lexSup.Description.Length - lexPosicaoInicial;
                     string lexPartNumber = lexSup.Description.Substring(lexPosicaoInicial, lexTamanhoString).Trim();
                     lexSup.PartNumber = lexPartNumber;
-                    // A description containing "p/n" but no comma throws here, and this loop has
-                    // no handler for it.
-                    lexSup.Description = lexSup.Description.Substring(0, lexSup.Description.IndexOf(",")) + " (" + lexSup.PartNumber + ")";
+                    // A description containing "p/n" but no comma keeps its text as it is.
+                    int lexPosicaoVirgula = lexSup.Description.IndexOf(",");
+                    if (lexPosicaoVirgula > -1)
+                        lexSup.Description = lexSup.Description.Substring(0, lexPosicaoVirgula) + " (" + lexSup.PartNumber + ")";
                 }
             }
         }
