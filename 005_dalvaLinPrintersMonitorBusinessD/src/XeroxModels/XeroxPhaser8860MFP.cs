@@ -43,8 +43,8 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.Xerox
 
             foreach (Monitor.Business.Supplies.Supply lexSup in this.printerDevice.SuppliesList)
             {
-                // Same last-token part number split as the Phaser 8860. It also needs a comma in
-                // the description, or Substring throws.
+                // Same last-token part number split as the Phaser 8860. The description is only
+                // shortened when it contains a comma.
                 if (lexSup.Description.ToLower().IndexOf("p/n") > -1)
                 {
                     int lexPosicaoInicial = lexSup.Description.LastIndexOf(" ");
@@ -52,7 +52,9 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.Xerox
                     lexTamanhoString = lexSup.Description.Length - lexPosicaoInicial;
                     string lexPartNumber = lexSup.Description.Substring(lexPosicaoInicial, lexTamanhoString).Trim();
                     lexSup.PartNumber = lexPartNumber;
-                    lexSup.Description = lexSup.Description.Substring(0, lexSup.Description.IndexOf(",")) + " (" + lexSup.PartNumber + ")";
+                    int lexPosicaoVirgula = lexSup.Description.IndexOf(",");
+                    if (lexPosicaoVirgula > -1)
+                        lexSup.Description = lexSup.Description.Substring(0, lexPosicaoVirgula) + " (" + lexSup.PartNumber + ")";
 
                 }
             }
