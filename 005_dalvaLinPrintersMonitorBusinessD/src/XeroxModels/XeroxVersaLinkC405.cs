@@ -174,9 +174,9 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.Xerox
                                 length = supply.Description.LastIndexOf("(");
                                 supply.PartNumber = supply.Description.Substring(startIndex, length - startIndex).Trim();
                                 supply.Description = supply.Description.Substring(0, supply.Description.IndexOf(",")) + " (" + supply.PartNumber + ")";
-                                // break leaves the whole foreach, so no later supply gets its part
-                                // number parsed or its capacity set.
-                                break;
+                                // Moves on to the next supply, so the capacity and status steps
+                                // are skipped for this one.
+                                continue;
                             }
                             length = supply.Description.IndexOf("(") - startIndex;
                         }
@@ -189,12 +189,11 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.Xerox
                             supply.Description = supply.Description.Substring(0, supply.Description.IndexOf(",")) + " (" + supply.PartNumber + ")";
                             
                             // For part numbers outside this list, the text up to "genuine xerox"
-                            // is dropped. The search is case-sensitive on the original
-                            // description, so lower-case text is needed for a match.
+                            // is dropped. The search ignores case.
                             if ((supply.Description.ToLower().IndexOf("108r00723") == -1) && (supply.Description.ToLower().IndexOf("108r00724") == -1) && (supply.Description.ToLower().IndexOf("108r00725") == -1) && (supply.Description.ToLower().IndexOf("108r00727") == -1) && (supply.Description.ToLower().IndexOf("108r00676") == -1) &&
                                 (supply.Description.ToLower().IndexOf("109r00754") == -1) && (supply.Description.ToLower().IndexOf("genuine xerox") > -1))
                             {
-                                startIndex = supply.Description.IndexOf("genuine xerox") + "genuine xerox".Length + 1;
+                                startIndex = supply.Description.ToLower().IndexOf("genuine xerox") + "genuine xerox".Length + 1;
                                 length = supply.Description.Length - startIndex;
                                 supply.Description = supply.Description.Substring(startIndex, length).Trim() + " (" + supply.PartNumber + ")";
                             }
@@ -254,7 +253,7 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.Xerox
                                 length = supply.Description.LastIndexOf("(");
                                 supply.PartNumber = supply.Description.Substring(startIndex, length - startIndex).Trim();
                                 supply.Description = supply.Description.Substring(0, supply.Description.IndexOf(",")) + " (" + supply.PartNumber + ")";
-                                // Unlike the p/n branch, this moves on to the next supply, so the
+                                // As in the p/n branch, this moves on to the next supply, so the
                                 // capacity and status steps are skipped for this one.
                                 continue;
                             }
