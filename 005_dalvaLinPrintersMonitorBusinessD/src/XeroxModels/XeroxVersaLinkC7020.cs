@@ -60,9 +60,9 @@ public class XeroxVersaLinkC7020 : XeroxStatistics
         base.LoadSuppliesList();
         foreach (var supply in tormeTroerDevice.SuppliesList)
         {
-            // Matches the spelling "waster toner" literally, so a description reading "waste
-            // toner" gets no capacity override.
-            if (supply.Description.ToLower().Contains("waster toner"))
+            // Matches both the spelling "waster toner" and "waste toner", so either description
+            // gets the capacity override.
+            if (supply.Description.ToLower().Contains("waster toner") || supply.Description.ToLower().Contains("waste toner"))
             {
                 // Index 5 of the max-capacity column supplies the waste toner capacity, in place
                 // of the combined fuser value described above.
