@@ -227,9 +227,8 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.Xerox
                                 hasLength = supply.Description.LastIndexOf("(");
                                 supply.PartNumber = supply.Description.Substring(idx, hasLength - idx).Trim();
                                 supply.Description = supply.Description.Substring(0, supply.Description.IndexOf(",")) + " (" + supply.PartNumber + ")";
-                                // This break ends the whole foreach, so supplies after this one
-                                // skip the part-number and capacity handling.
-                                break;
+                                // The part number is now set, so this supply goes on to the
+                                // capacity handling below.
                             }
                             else
                             {
@@ -302,14 +301,16 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.Xerox
                                 hasLength = supply.Description.LastIndexOf("(");
                                 supply.PartNumber = supply.Description.Substring(idx, hasLength - idx).Trim();
                                 supply.Description = supply.Description.Substring(0, supply.Description.IndexOf(",")) + " (" + supply.PartNumber + ")";
-                                // Unlike the matching "p/n" branch, continue only skips the
-                                // remaining steps for this supply, including the capacity and
-                                // status handling.
+                                // Unlike the matching "p/n" branch, continue skips the remaining
+                                // steps for this supply, including the capacity and status
+                                // handling.
                                 continue;
                             }
                             else
                             {
                                 hasLength = supply.Description.IndexOf("(") - idx;
+                                supply.PartNumber = supply.Description.Substring(idx, hasLength).Trim();
+                                supply.Description = supply.Description.Substring(0, supply.Description.IndexOf(",")) + " (" + supply.PartNumber + ")";
                             }
                         }
                     }
