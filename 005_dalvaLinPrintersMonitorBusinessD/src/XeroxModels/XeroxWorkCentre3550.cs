@@ -287,11 +287,13 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.Xerox
                     }
                     else if (suply.Description.ToLower().IndexOf("reorder numbers") > -1)
                     {
-                        if (suply.Description.ToLower().IndexOf("(standard capacity)") > -1)
+                        if (suply.Description.ToLower().IndexOf("standard capacity") > -1)
                         {
                             //400 HC Blk Imaging Unit,Reorder NumbersMetered 114R00720; Unmetered 114R00721,Standard Capacity
-                            suply.PartNumber = suply.Description.Substring(suply.Description.LastIndexOf(" "),
-                                suply.Description.LastIndexOf(",") - suply.Description.LastIndexOf(" ")).Trim().Replace(",", "");
+                            int lastComma = suply.Description.LastIndexOf(",");
+                            int lastSpace = suply.Description.LastIndexOf(" ", lastComma);
+                            suply.PartNumber = suply.Description.Substring(lastSpace,
+                                lastComma - lastSpace).Trim().Replace(",", "");
                         }
                         else
                         {
