@@ -408,7 +408,7 @@ public class XeroxWorkCentre3655X : XeroxStatistics
         // descriptions.
         var blackSupply = bx.SuppliesList.Find(x => x.Description.ToLower().Contains("black"));
         var snmpResponseBlack = SnmpHelper.GetResponse(".1.3.6.1.2.1.43.11.1.1.6.1.1", bx).ToString();
-        // Find returns null when no description matches, and LoadSupplyProperties then fails on
+        // Find returns null when no description matches, and LoadSupplyProperties then skips
         // the null supply.
         LoadSupplyProperties(blackSupply, snmpResponseBlack);
 
@@ -455,11 +455,15 @@ public class XeroxWorkCentre3655X : XeroxStatistics
     }
     
     /// <summary>
-    /// Expects "description, PN part; SN serial"; text without a comma fails on the second element.
+    /// Expects "description, PN part; SN serial"; text without a comma is skipped.
     /// </summary>
     private void LoadSupplyProperties(Supply sup, string str)
     {
+        if (sup == null)
+            return;
         var str2 = str.Split(',');
+        if (str2.Length < 2)
+            return;
         sup.Description = str2[0];
         // The part number is the text before any semicolon, with the PN marker removed.
         sup.PartNumber = str2[1].Split(';')[0].Replace("PN", string.Empty).Trim();
