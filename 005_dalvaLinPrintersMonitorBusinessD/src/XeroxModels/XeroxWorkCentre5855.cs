@@ -19,13 +19,13 @@ public class XeroxWorkCentre5855: XeroxStatistics
     /// <summary>
     /// Walks the SNMP table under the given OID with GET-NEXT and returns sub-unit indexes by role:
     /// [0] copy, [1] fax, [2] internet fax, [3] scanner, [4] other fax. A role that is not found
-    /// keeps "0", not an empty string.
+    /// keeps an empty string.
     /// </summary>
     private string[] GetSubUnit(string hrDesc)
     {
         string hrDescTemp = hrDesc;
         string cValor = string.Empty;
-        string[] array = new string[] { "0", "0", "0", "0", "0" };
+        string[] array = new string[] { string.Empty, string.Empty, string.Empty, string.Empty, string.Empty };
         int i = 0;
         Dictionary<int, string> dictionary = new Dictionary<int, string>();
         // The loop stops on the first exception, on the first OID outside the starting table, or
@@ -84,7 +84,7 @@ public class XeroxWorkCentre5855: XeroxStatistics
 
         // The order of the checks matters. "copy" and "scann" win over "fax", so a description
         // that names both is counted once. The last branch can never match, because the two fax
-        // branches before it already cover both cases, so [4] stays "0". When several rows match
+        // branches before it already cover both cases, so [4] stays empty. When several rows match
         // one role, the last one enumerated wins.
         foreach (KeyValuePair<int, string> keyValuePair in dictionary)
         {
@@ -108,9 +108,8 @@ public class XeroxWorkCentre5855: XeroxStatistics
         return array;
     }
     /// <summary>
-    /// Sub-unit indexes from GetSubUnit are copied in as they are. Because GetSubUnit fills
-    /// unmatched roles with "0", every Length &gt; 0 test below passes, and the OIDs are built with
-    /// sub-unit 0.
+    /// Sub-unit indexes from GetSubUnit are copied in as they are. Because GetSubUnit leaves
+    /// unmatched roles empty, the Length &gt; 0 tests below skip the roles the device lacks.
     /// </summary>
     public override void LoadCountersList()
     {
