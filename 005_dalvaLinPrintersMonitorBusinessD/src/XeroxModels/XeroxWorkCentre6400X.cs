@@ -73,16 +73,16 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.Xerox
                     {
                         if (supply.Description.ToLower().IndexOf("(standard capacity)") > -1)
                         {
-                            // In this branch the part number is set only when no comma follows
-                            // "reorder numbers". The substring uses LastIndexOf(","), so with no
-                            // comma it gets a negative length and the catch empties PartNumber.
-                            if (supply.Description.Substring(supply.Description.ToLower().LastIndexOf("reorder numbers")).Contains(",") == false)
+                            // In this branch the part number is set only when a comma follows
+                            // "reorder numbers". The substring uses LastIndexOf(","), so it is
+                            // taken from the last space up to the last comma.
+                            if (supply.Description.Substring(supply.Description.ToLower().LastIndexOf("reorder numbers")).Contains(","))
 
                                 supply.PartNumber = supply.Description.Substring(supply.Description.LastIndexOf(" "), supply.Description.LastIndexOf(",") - supply.Description.LastIndexOf(" ")).Trim().Replace(",", "");
                         }
                         else
                         {
-                            if (supply.Description.Substring(supply.Description.ToLower().LastIndexOf("reorder numbers")).Contains(",") == false)
+                            if (supply.Description.Substring(supply.Description.ToLower().LastIndexOf("reorder numbers")).Contains(","))
                                 supply.PartNumber = supply.Description.Substring(supply.Description.LastIndexOf(","));
                         }
                     }
@@ -91,9 +91,9 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.Xerox
                 {
                     supply.PartNumber = string.Empty;
                 }
-                // Strips commas left over from the list form. Supplies that matched no branch keep
-                // their existing PartNumber.
-                supply.PartNumber = supply.PartNumber.Replace(",", "");
+                // Strips commas and the blank after them left over from the list form. Supplies that
+                // matched no branch keep their existing PartNumber.
+                supply.PartNumber = supply.PartNumber.Replace(",", "").Trim();
             }
 
 
