@@ -202,7 +202,7 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.Xerox
                             {
                                 posIni = supply.Description.IndexOf("genuine xerox") + ("genuine xerox".Length + 1);
                                 posFim = supply.Description.Length - posIni;
-                                supply.Description = supply.Description.Substring(posIni, posFim).Trim() + " (" + supply.PartNumber + ")";
+                                supply.Description = supply.Description.Substring(posIni, posFim).Trim();
                             }
                         }
                     }
@@ -257,6 +257,13 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.Xerox
                                 continue;
                             }
                             posFim = supply.Description.IndexOf("(") - posIni;
+                        }
+
+                        if (supply.PartNumber.Length == 0)
+                        {
+                            string resultado = supply.Description.Substring(posIni, posFim).Trim();
+                            supply.PartNumber = resultado;
+                            supply.Description = supply.Description.Substring(0, supply.Description.IndexOf(",")) + " (" + supply.PartNumber + ")";
                         }
                     }
                     // XEROX 6400x FIX
