@@ -162,9 +162,9 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.Xerox
                             len = supp.Description.LastIndexOf("(");
                             supp.PartNumber = supp.Description.Substring(pos, len - pos).Trim();
                             supp.Description = supp.Description.Substring(0, supp.Description.IndexOf(",")) + " (" + supp.PartNumber + ")";
-                            // This exits the foreach, so supplies after this one skip parsing, the
-                            // capacity table and the status calculation.
-                            break;
+                            // Moves on to the next supply, so the capacity table and status
+                            // calculation are skipped for this one.
+                            continue;
                         }
                         else
                         {
