@@ -189,11 +189,11 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.Xerox
                                 len = supply.Description.LastIndexOf("(");
                                 supply.PartNumber = supply.Description.Substring(pos, len - pos).Trim();
                                 supply.Description = supply.Description.Substring(0, supply.Description.IndexOf(",")) + " (" + supply.PartNumber + ")";
-                                // This break leaves the whole foreach. Later supplies are not
-                                // parsed, and none get the status step.
-                                break;
                             }
-                            len = supply.Description.IndexOf("(") - pos;
+                            else
+                            {
+                                len = supply.Description.IndexOf("(") - pos;
+                            }
                         }
 
                         // Only reached with an empty part number when the description has "(" but
@@ -414,11 +414,14 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.Xerox
                 }                
             }
 
-            // Runs after capacities are set, so PartNumber is overwritten here with the text after
-            // "PN" in the normalised description and does not affect the capacity lookup.
+            // Runs after capacities are set, so when the normalised description contains "PN",
+            // PartNumber is overwritten here with the text after it and does not affect the capacity lookup.
             foreach (var supply in Printer.SuppliesList)
             {
-                supply.PartNumber = GetPartNumberFromDescription(supply.Description);
+                if (supply.Description.IndexOf("PN") > -1)
+                {
+                    supply.PartNumber = GetPartNumberFromDescription(supply.Description);
+                }
 
                 // A device-reported "unknown" serial is stored as empty.
                 if (supply.SerialNumber.ToLower().Equals("unknown"))
