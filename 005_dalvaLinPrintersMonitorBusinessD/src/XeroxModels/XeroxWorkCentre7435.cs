@@ -48,7 +48,7 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.Xerox
             string unitTotalSubIndex = string.Empty;
             string hrDesc = "1.3.6.1.2.1.25.3.2.1.3";
             // Each slot is "0" unless a matching unit was found, so the sub-index strings below
-            // are never empty and the Length checks that follow always pass.
+            // are never empty and the presence checks that follow compare them against "0".
             unitSubIndex = GetSubUnit(hrDesc);
             if (unitSubIndex[0] != null && unitSubIndex[0].Length > 0) unitCopySubIndex = unitSubIndex[0];
             if (unitSubIndex[1] != null && unitSubIndex[1].Length > 0) unitFaxSubIndex = unitSubIndex[1];
@@ -79,7 +79,7 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.Xerox
             AddCounter(PrinterManagement, totalImpressionsKitCounter);
 
             //total copier impressions
-            if (unitCopySubIndex.Length > 0)
+            if (unitCopySubIndex != "0")
             {
                 var copyImpressionsCounter = new Counter(CounterType.CopyImpressions);
                 copyImpressionsCounter.Mono = SnmpHelper.GetResponseInt32($".1.3.6.1.4.1.253.8.53.13.2.1.6.{unitCopySubIndex}.20.3", PrinterManagement);
@@ -92,7 +92,7 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.Xerox
             var totalPrintCounter = new Counter(CounterType.TotalPrinted);
             // When a copy unit is known its print rows are read first, and the general-unit rows
             // are then added on top of them.
-            if (unitCopySubIndex.Length > 0)
+            if (unitCopySubIndex != "0")
             {
                 totalPrintCounter.Mono = SnmpHelper.GetResponseInt32($".1.3.6.1.4.1.253.8.53.13.2.1.6.{unitCopySubIndex}.20.5", PrinterManagement);
                 totalPrintCounter.Color = SnmpHelper.GetResponseInt32($".1.3.6.1.4.1.253.8.53.13.2.1.6.{unitCopySubIndex}.20.27", PrinterManagement);
@@ -113,7 +113,7 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.Xerox
             AddCounter(PrinterManagement, totalCopy);
 
             //total PrintedPerJobType
-            if (unitCopySubIndex.Length > 0)
+            if (unitCopySubIndex != "0")
             {
                 var totalPrintedByCopy = new Counter(CounterType.PrintedByCopy);
                 totalPrintedByCopy.Mono = SnmpHelper.GetResponseInt32($".1.3.6.1.4.1.253.8.53.13.2.1.6.{unitCopySubIndex}.20.6", PrinterManagement);
@@ -130,7 +130,7 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.Xerox
             AddCounter(PrinterManagement, totalPrintedByFax);
 
             //total PrintedPerJobTypePrint
-            if (unitFaxSubIndex.Length > 0 || unitInternetFaxSubIndex.Length > 0 || unitTotalSubIndex.Length > 0)
+            if (unitFaxSubIndex != "0" || unitInternetFaxSubIndex != "0" || unitTotalSubIndex != "0")
             {
                 var totalPrintedPerJobTypePrint = new Counter(CounterType.PrintedPerJobTypePrint);
                 // Mixes rows from the discovered fax, internet-fax and total units with rows at
@@ -146,7 +146,7 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.Xerox
                 AddCounter(PrinterManagement, totalPrintedPerJobTypePrint);
             }
 
-            if (unitInternetFaxSubIndex.Length > 0)
+            if (unitInternetFaxSubIndex != "0")
             {
                 var totalPrintPerInternetFax = new Counter(CounterType.PrintedPerInternetFaxPrint);
                 totalPrintPerInternetFax.Total = SnmpHelper.GetResponseInt32($".1.3.6.1.4.1.253.8.53.13.2.1.6.{unitInternetFaxSubIndex}.20.17", PrinterManagement);
@@ -154,7 +154,7 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.Xerox
             }
 
             //total PrintedPerJobTypeCopy
-            if (unitFaxSubIndex.Length > 0 || unitInternetFaxSubIndex.Length > 0)
+            if (unitFaxSubIndex != "0" || unitInternetFaxSubIndex != "0")
             {
                 var totalPrintedByJobTypeCopy = new Counter(CounterType.PrintedPerJobTypeCopy);
                 // Adds rows from the fixed unit indexes 138, 139 and 104 to the discovered fax
@@ -168,7 +168,7 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.Xerox
             }
 
             //total Scanned counters
-            if (unitEmailScanSubIndex.Length > 0)
+            if (unitEmailScanSubIndex != "0")
             {
                 var totalScanned = new Counter(CounterType.Scanned);
                 totalScanned.Total = SnmpHelper.GetResponseInt32($".1.3.6.1.4.1.253.8.53.13.2.1.6.{unitEmailScanSubIndex}.20.11", PrinterManagement) +
