@@ -178,9 +178,8 @@ public class XeroxWorkCentre7535 : XeroxStatistics
                         LobjSupply.Description = LobjSupply.Description
                             .Substring(0, LobjSupply.Description.IndexOf(",")) + " (" + LobjSupply.PartNumber +
                                                  ")";
-                        // This return ends the whole method, not just this supply, so the supplies
-                        // after it are left unparsed. The ", pn" branch uses continue instead.
-                        return;
+                        // This continue moves on to the next supply, as the ", pn" branch does.
+                        continue;
                     }
                     else
                     {
@@ -199,8 +198,7 @@ public class XeroxWorkCentre7535 : XeroxStatistics
 
                         // For descriptions naming "genuine xerox" and none of the listed part
                         // numbers, the text after that phrase plus the part number becomes the
-                        // description. The check is case-sensitive on the right-hand side, so a
-                        // capitalised "Genuine Xerox" will not match here.
+                        // description. The phrase is matched without regard to case.
                         if (LobjSupply.Description.ToLower().IndexOf("108r00723") == -1 &&
                             LobjSupply.Description.ToLower().IndexOf("108r00724") == -1 &&
                             LobjSupply.Description.ToLower().IndexOf("108r00725") == -1 &&
@@ -209,7 +207,7 @@ public class XeroxWorkCentre7535 : XeroxStatistics
                             LobjSupply.Description.ToLower().IndexOf("109r00754") == -1 &&
                             LobjSupply.Description.ToLower().IndexOf("genuine xerox") > -1)
                         {
-                            lintSubPartNumber = LobjSupply.Description.IndexOf("genuine xerox") +
+                            lintSubPartNumber = LobjSupply.Description.ToLower().IndexOf("genuine xerox") +
                                                 ("genuine xerox").Length + 1;
                             lintSize = LobjSupply.Description.Length - lintSubPartNumber;
 
