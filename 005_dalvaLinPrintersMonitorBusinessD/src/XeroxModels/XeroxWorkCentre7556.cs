@@ -162,9 +162,7 @@ public class XeroxWorkCentre7556 : XeroxStatistics
                         LobjSupply.Description = LobjSupply.Description
                             .Substring(0, LobjSupply.Description.IndexOf(",")) + " (" + LobjSupply.PartNumber +
                                                  ")";
-                        // Returns from the whole method. The remaining supplies are not parsed,
-                        // and the final capacity reset is skipped.
-                        return;
+                        // The part number is now set, so the parsing block below is skipped.
                     }
                     else
                     {
@@ -187,7 +185,7 @@ public class XeroxWorkCentre7556 : XeroxStatistics
                             LobjSupply.Description.ToLower().IndexOf("109r00754") == -1 &&
                             LobjSupply.Description.ToLower().IndexOf("genuine xerox") > -1)
                         {
-                            lintSubPartNumber = LobjSupply.Description.IndexOf("genuine xerox") +
+                            lintSubPartNumber = LobjSupply.Description.ToLower().IndexOf("genuine xerox") +
                                                 ("genuine xerox").Length + 1;
                             lintSize = LobjSupply.Description.Length - lintSubPartNumber;
 
@@ -393,11 +391,11 @@ public class XeroxWorkCentre7556 : XeroxStatistics
                 LobjSupply.StatusRemain = LobjSupply.Level;
             }
 
-            // Runs once per outer iteration over the same list, setting MaxCapacity to -2 on every
-            // supply. Capacities used by CalcStatusSupply for supplies not yet visited are
-            // overwritten before their turn, so later supplies skip the calculation.
-            foreach (var lobjSupply2 in bx.SuppliesList) lobjSupply2.MaxCapacity = -2;
         }
+
+        // Runs once after every supply has been processed, setting MaxCapacity to -2 on every
+        // supply.
+        foreach (var lobjSupply2 in bx.SuppliesList) lobjSupply2.MaxCapacity = -2;
     }
 
     /// <summary>
