@@ -225,9 +225,9 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.Xerox
                                 length = supply.Description.LastIndexOf("(");
                                 supply.PartNumber = supply.Description.Substring(start, length - start).Trim();
                                 supply.Description = supply.Description.Substring(0, supply.Description.IndexOf(",")) + " (" + supply.PartNumber + ")";
-                                // This break ends the whole foreach, so supplies after this one
-                                // get no parsing, capacity or status step in this pass.
-                                break;
+                                // This continue skips the capacity table and status calculation for
+                                // this supply.
+                                continue;
                             }
                             length = supply.Description.IndexOf("(") - start;
                         }
