@@ -156,11 +156,12 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.Xerox
         }
 
         /// <summary>
-        /// The "pn" search is case-insensitive here; if it is absent the text from index 1 is used.
+        /// The "pn" search is case-insensitive here; if it is absent the whole text is used.
         /// </summary>
         private string GetPartNumberOnSupply(Supply supply)
         {
-            var partNumber = supply.PartNumber.Substring(supply.PartNumber.ToLower().IndexOf("pn") + 2).Trim();
+            var pnIndex = supply.PartNumber.ToLower().IndexOf("pn");
+            var partNumber = supply.PartNumber.Substring(pnIndex >= 0 ? pnIndex + 2 : 0).Trim();
             var end = partNumber.IndexOf(";");
             return end >= 0 ? partNumber.Remove(end) : partNumber;
         }
