@@ -158,10 +158,10 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.Xerox
             string sFax = string.Empty;
             string strTableSubUnit = "1.3.6.1.2.1.25.3.2.1.3";
 
-            // Slot 0 of the result is the sub-unit whose description contains "copy". Because
-            // every slot defaults to "0", sFax is non-empty whenever GetSubUnit returns.
+            // Slot 0 of the result is the sub-unit whose description contains "copy". A slot still
+            // holding the default "0" means no such row, so sFax stays empty.
             hrSubUnit = GetSubUnit(strTableSubUnit);
-            if (hrSubUnit[0] != null && hrSubUnit[0].Length > 0)
+            if (hrSubUnit[0] != null && hrSubUnit[0].Length > 0 && hrSubUnit[0] != "0")
                 sFax = hrSubUnit[0];
 
             //CONTADOR DE PÁGINAS TOTAIS
