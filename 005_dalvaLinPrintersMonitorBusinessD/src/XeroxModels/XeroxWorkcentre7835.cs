@@ -189,9 +189,9 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.Xerox
 
                                 supply.Description =
                                     $"{supply.Description[..supply.Description.IndexOf(",", StringComparison.Ordinal)]} ({supply.PartNumber})";
-                                // This returns from the whole method, so the remaining supplies
-                                // are not processed.
-                                return;
+                                // Skips the capacity and status steps for this supply, including
+                                // the toner reset at the end of the loop body.
+                                continue;
                             }
 
                             partNumberLength = supply.Description.IndexOf("(", StringComparison.Ordinal) - indexOfBegin;
