@@ -31,7 +31,7 @@ namespace dalvaLin.PrintersMonitor.Business
         {
             this._internalPrinterDevice = (PrinterDevice)((ICloneable)printerDevice).Clone();
 
-            this._statistic = Statistic.GetInstance(this._internalPrinterDevice, null, enablePrintTest);
+            this._statistic = Statistic.GetInstance(this._internalPrinterDevice, customFeatures as PrinterCustomFeatures, enablePrintTest);
         }
 
         /// <summary>
