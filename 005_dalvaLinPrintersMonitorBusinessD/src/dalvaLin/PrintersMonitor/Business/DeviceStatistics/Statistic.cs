@@ -78,9 +78,9 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics
         {
             string pingDetails = string.Empty;
 
-            // The check uses the global MonitorationSettings.EnablePingTest, not the
-            // enablePingTest parameter, so the parameter has no effect.
-            if (MonitorationSettings.EnablePingTest && !DoPing(printerDevice.AddressName, ref pingDetails))
+            // The ping runs only when both the enablePingTest parameter and the global
+            // MonitorationSettings.EnablePingTest are set.
+            if (enablePingTest && MonitorationSettings.EnablePingTest && !DoPing(printerDevice.AddressName, ref pingDetails))
             {
                 throw new PingException("Couldn't ping to ip: " + printerDevice.AddressName, new Exception(pingDetails));
             }
@@ -739,7 +739,7 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics
                 }
                 else
                 {
-                    if (!this.IsHex(ret))
+                    if (ret.Length > 0 && !this.IsHex(ret))
                     {
                         ret = BitConverter.ToString(SnmpHelper.GetResponseArray(@".1.3.6.1.2.1.2.2.1.6.1", printerDevice) as byte[]).Trim();
                         if (regex.IsMatch(ret))
@@ -770,7 +770,7 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics
                 }
                 else
                 {
-                    if (!this.IsHex(ret))
+                    if (ret.Length > 0 && !this.IsHex(ret))
                     {
                         ret = BitConverter.ToString(SnmpHelper.GetResponseArray(@".1.3.6.1.2.1.2.2.1.6.1", printerDevice) as byte[]).Trim();
                         if (regex.IsMatch(ret))
@@ -801,7 +801,7 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics
                 }
                 else
                 {
-                    if (!this.IsHex(ret))
+                    if (ret.Length > 0 && !this.IsHex(ret))
                     {
                         ret = BitConverter.ToString(SnmpHelper.GetResponseArray(@".1.3.6.1.2.1.2.2.1.6.2", printerDevice) as byte[]).Trim();
                         if (regex.IsMatch(ret))
@@ -834,7 +834,7 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics
                 }
                 else
                 {
-                    if (!this.IsHex(ret))
+                    if (ret.Length > 0 && !this.IsHex(ret))
                     {
                         ret = BitConverter.ToString(SnmpHelper.GetResponseArray(@".1.3.6.1.2.1.2.2.1.6.3", printerDevice) as byte[]).Trim();
                         if (regex.IsMatch(ret))
@@ -866,7 +866,7 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics
                 }
                 else
                 {
-                    if (!this.IsHex(ret))
+                    if (ret.Length > 0 && !this.IsHex(ret))
                     {
                         ret = BitConverter.ToString(SnmpHelper.GetResponseArray(@".1.3.6.1.2.1.2.2.1.6.4", printerDevice) as byte[]).Trim();
                         if (regex.IsMatch(ret))
@@ -958,8 +958,9 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics
 
         /// <summary>
         /// The separator is the first of space, hyphen or colon that appears after index 0; with
-        /// none, the whole string is one token. Parsing stops at the first token that is not hex,
-        /// leaving later bytes as 0, and the bytes are decoded with the default encoding.
+        /// none, the whole string is one token. Parsing stops at the first token that is not one or
+        /// two hex digits, leaving later bytes as 0, and the bytes are decoded with the default
+        /// encoding.
         /// </summary>
         public string HexToString (object obj)
         {
@@ -984,7 +985,7 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics
             bool isHex = false;
             for (int i = 0; i < byt_prop.Length; i++)
             {
-                if (this.IsHex(obj_prop[i]))
+                if (this.IsHex(obj_prop[i]) && obj_prop[i].Length <= 2)
                 {
                     isHex = true;
                 }
@@ -993,7 +994,7 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics
                     break;
                 }
 
-                // Convert.ToByte throws for tokens longer than two hex digits, such as "ABC".
+                // Tokens longer than two hex digits, such as "ABC", are not parsed as bytes.
                 byt_prop[i] = Convert.ToByte(obj_prop[i], 16); 
             }
 
