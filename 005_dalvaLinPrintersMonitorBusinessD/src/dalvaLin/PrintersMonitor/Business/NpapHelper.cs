@@ -376,7 +376,7 @@ namespace dalvaLin.PrintersMonitor.Business
                 int max = (int)response[20 + response[19] + 21];
                 int value = (int)response[20 + response[19] + 22];
 
-                int percent = Convert.ToInt32((100 / max) * value);
+                int percent = Convert.ToInt32(value * 100 / max);
 
                 if (percent > 100 || percent < 0)
                 {
