@@ -397,12 +397,19 @@ namespace dalvaLin.PrintersMonitor.Business.SnmpHelpers
         }
 
         /// <summary>
-        /// A device that really reports -1 is also replaced by returnDefaultValue, since -1 is the
-        /// "no value" marker. Unparsable replies still come back as 0.
+        /// An empty reply (a failed or timed-out read) gives returnDefaultValue, and so does a
+        /// device that really reports -1, since -1 is the "no value" marker. Unparsable replies
+        /// still come back as 0.
         /// </summary>
         public static int GetResponseInt32(string oid, PrinterDevice printerDevice, int returnDefaultValue)
         {
-            var value = GetResponseInt32(oid, printerDevice);
+            object response = GetResponse(oid, printerDevice);
+            if (response == null || response.ToString().Length == 0)
+            {
+                return returnDefaultValue;
+            }
+
+            int.TryParse(response.ToString(), out int value);
             if (value == -1)
             {
                 return returnDefaultValue;
