@@ -283,6 +283,10 @@ public class PrinterDataCollectorAgent
             AgentSDK.Log.Information("Events monitor execution cancelled by the user, on discovery step.");
             AgentSDK.Log.Debug("Cancelation message: " + ex.Message);
         }
+        catch (Exception ex)
+        {
+            AgentSDK.Log.Debug($"discovery error: {ex}");
+        }
     }
 
     private void ExecuteEventsMonitoration(object? state)
@@ -314,6 +318,10 @@ public class PrinterDataCollectorAgent
         {
             AgentSDK.Log.Information("Events monitor execution cancelled by the user, on events step.");
             AgentSDK.Log.Debug("Cancelation message: " + ex.Message);
+        }
+        catch (Exception ex)
+        {
+            AgentSDK.Log.Debug($"events monitoring error: {ex}");
         }
         finally
         {
