@@ -42,7 +42,14 @@ public class BroadcastSearch
     {
         if (_socket != null)
         {
-            _socket.Shutdown(SocketShutdown.Both);
+            try
+            {
+                _socket.Shutdown(SocketShutdown.Both);
+            }
+            catch (SocketException)
+            {
+                // The socket is not connected; closing it below still releases it.
+            }
             _socket.Close(0);
         }
 
