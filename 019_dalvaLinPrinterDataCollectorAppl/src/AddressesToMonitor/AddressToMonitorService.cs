@@ -79,8 +79,9 @@ public class AddressToMonitorService : IAddressToMonitorService
 
     /// <summary>
     /// Monitors every stored address in parallel and waits up to
-    /// MonitorationSettings.MonitorationCompleteInterval seconds. If at least one printer
-    /// succeeded, it starts a resend of stored readings, then logs totals and per-printer results.
+    /// MonitorationSettings.MonitorationCompleteInterval seconds; a printer not done by then counts
+    /// as an error and finishes on its own. If at least one printer succeeded, it starts a resend
+    /// of stored readings, then logs totals and per-printer results.
     /// Any exception, including cancellation, becomes a MonitorAllPrintersException failure.
     /// </summary>
     public async Task<Result<Exception, Unit>> DoMonitorAllPrinters(CancellationToken cancellationToken, int intervalCollectInformation = 30)
@@ -91,10 +92,11 @@ public class AddressToMonitorService : IAddressToMonitorService
             cancellationToken.ThrowIfCancellationRequested();
             if (addressesToMonitorResult.IsFailure) return addressesToMonitorResult.Failure;
 
-            // Each element is a Task from the async lambda. ToList makes sure every monitoring
+            // Each element is a Task run on the thread pool, so a printer that is slow to answer
+            // holds up neither the others nor the wait below. ToList makes sure every monitoring
             // task has started before the wait below.
-            var monitorTasksResultList = addressesToMonitorResult.Success.AsParallel()
-                .Select(async addressToMonitor =>
+            var monitorTasksResultList = addressesToMonitorResult.Success
+                .Select(addressToMonitor => Task.Run(async () =>
                 {
                     return await DoMonitorSinglePrinter(
                         printerCommunicationService: _printerCommunicationServiceFactory
@@ -103,7 +105,7 @@ public class AddressToMonitorService : IAddressToMonitorService
                         cancellationToken,
                         intervalCollectInformation,
                         isForcedMonitoring: false);
-                })
+                }))
                 .ToList();
 
             // The setting is in seconds and WaitAll takes milliseconds, so 120 becomes 120000.
@@ -113,11 +115,11 @@ public class AddressToMonitorService : IAddressToMonitorService
             // A printer skipped by a block or filter rule returns a successful null result, so it
             // counts as a success here.
             int totalAddressesMonitoredWithSuccess = monitorTasksResultList
-                .Where(r => r.Result.IsSuccess)
+                .Where(r => r.IsCompleted && r.Result.IsSuccess)
                 .Count();
 
             int totalAddressesMonitoredWithError = monitorTasksResultList
-                .Where(r => r.Result.IsFailure)
+                .Where(r => !r.IsCompleted || r.Result.IsFailure)
                 .Count();
 
             // The resend is started without awaiting, so this method does not wait for stored
@@ -134,6 +136,11 @@ public class AddressToMonitorService : IAddressToMonitorService
             System.Threading.Tasks.Parallel.ForEach(monitorTasksResultList, (monitorResult) =>
             {
                 cancellationToken.ThrowIfCancellationRequested();
+                if (!monitorResult.IsCompleted)
+                {
+                    _logger.Log("Monitoring did not complete within the configured interval", LogLevel.Error);
+                    return;
+                }
                 if (monitorResult.Result.IsFailure)
                 {
                     DisplayErrorMessage(monitorResult.Result.Failure as BusinessException, "monitor all found printers");
@@ -315,6 +322,7 @@ public class AddressToMonitorService : IAddressToMonitorService
         if (readingsResult.IsFailure)
         {
             DisplayErrorMessage(readingsResult.Failure as BusinessException, "Retrieve Readings");
+            return;
         }
 
         _logger.Log($" {printer} have {readingsResult.Success.Count()} readings to send: ", LogLevel.Verbose);
