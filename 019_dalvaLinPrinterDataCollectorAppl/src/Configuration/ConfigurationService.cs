@@ -224,8 +224,8 @@ public class ConfigurationService : IConfigurationService
 
     /// <summary>
     /// Removes a stored address only when it is neither in the new static list nor inside any new
-    /// unicast range. Any exception, including a null static list, is logged as an IP format error
-    /// and pruning stops.
+    /// unicast range (the stored ranges when the payload has none). Any other exception, including a
+    /// null static list, is logged as an IP format error and pruning stops.
     /// </summary>
     private void UpdateAddressesToMonitor(SearchAddressSettings searchAddressSettings)
     {
@@ -262,9 +262,14 @@ public class ConfigurationService : IConfigurationService
 
     private bool ExistsOnInterval(string ip, List<UnicastAdress> unicast)
     {
-        try
+        // Without a unicast list the stored ranges are kept, so the address is checked against them.
+        unicast ??= _unicastRepository.GetAll().Result.Success?
+            .Select(u => new UnicastAdress { InitialAddress = u.IPAddressInitial, FinalAddress = u.IPAddressFinal })
+            .ToList() ?? new List<UnicastAdress>();
+
+        foreach (var interval in unicast)
         {
-            foreach (var interval in unicast)
+            try
             {
                 var startIp = IPAddress.Parse(interval.InitialAddress);
                 var endIp = IPAddress.Parse(interval.FinalAddress);
@@ -273,15 +278,13 @@ public class ConfigurationService : IConfigurationService
                 if (range.Contains(IPAddress.Parse(ip)))
                     return true;
             }
-        }
-        catch (Exception e)
-        {
-            Domain.Exceptions.Argument.IpFormatException exception = new Domain.Exceptions.Argument.IpFormatException("Failed parse unicast address on ip range ", e);
+            catch (Exception e)
+            {
+                Domain.Exceptions.Argument.IpFormatException exception = new Domain.Exceptions.Argument.IpFormatException("Failed parse unicast address on ip range ", e);
 
-            FensaTra.SDK.Setup.AgentSDK.Log.Error($"{exception.Message}. Error code: {exception.ErrorCode}");
-            FensaTra.SDK.Setup.AgentSDK.Log.Debug($"Exception: {exception.InnerException}");
-
-            return false;
+                FensaTra.SDK.Setup.AgentSDK.Log.Error($"{exception.Message}. Error code: {exception.ErrorCode}");
+                FensaTra.SDK.Setup.AgentSDK.Log.Debug($"Exception: {exception.InnerException}");
+            }
         }
 
         return false;
