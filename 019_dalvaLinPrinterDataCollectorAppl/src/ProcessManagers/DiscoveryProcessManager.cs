@@ -67,9 +67,8 @@ public class DiscoveryProcessManager : ProcessManager
 
     public static bool IsProcessRunning()
     {
-        // Looks up by ProcessName, which on Linux is a full path, so the match depends on how the
-        // OS names the process.
-        var processes = Process.GetProcessesByName(ProcessName);
+        // Looks up by the executable name taken from ProcessName, which on Linux is a full path.
+        var processes = Process.GetProcessesByName(System.IO.Path.GetFileName(ProcessName));
 
         return processes.Length != 0;
     }
