@@ -54,14 +54,16 @@ public class AddressToMonitorRepository : IAddressToMonitorRepository
             foreach (var address in addressList)
             {
                 // The existence check is by AddressName, but Update below matches on the document
-                // id, so the incoming item must carry the stored id for the update to reach the
+                // id, so the stored id is copied onto the incoming item for the update to reach the
                 // existing record.
-                if (collection.FindOne(a => a.AddressName.Equals(address.AddressName)) == null)
+                var existing = collection.FindOne(a => a.AddressName.Equals(address.AddressName));
+                if (existing == null)
                 {
                     collection.Insert(address);
                 }
                 else
                 {
+                    address.Id = existing.Id;
                     collection.Update(address);
                 }
             }
