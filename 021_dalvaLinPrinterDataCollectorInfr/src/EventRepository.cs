@@ -38,15 +38,13 @@ namespace dalvaLin.PrinterDataCollector.Infra.Data
         }
 
         /// <summary>
-        /// FindOne matches at most one event, so this removes a single event for the printer even
-        /// when several exist.
+        /// Removes every event stored for the printer.
         /// </summary>
         public void DeleteAsyncByPrinterDevice(Printer printer)
         {
-            var events = _liteDb.GetCollection<Event>("Event").FindOne(a => a.PrinterDeviceID == printer.Id);
-            if (events == null)
-                return;
-            _liteDb.GetCollection<Event>("Event").Delete(events?.Id ?? null);
+            var events = _liteDb.GetCollection<Event>("Event").Find(a => a.PrinterDeviceID == printer.Id).ToList();
+            foreach (var item in events)
+                _liteDb.GetCollection<Event>("Event").Delete(item.Id);
         }
 
         public async Task<Result<Exception, IEnumerable<Event>>> GetAll()
