@@ -107,7 +107,7 @@ public class DCAServiceControllerAgent
     /// </summary>
     public void StopService()
     {
-        _timerServiceMonitoration.Dispose();
+        _timerServiceMonitoration?.Dispose();
         AgentSDK.Log.Information("Service monitoring stopped.");
     }
 
