@@ -189,25 +189,32 @@ public class AgentSDKSettings
     /// </summary>
     public async void SettingsUpdatedAsync()
     {
-        _cancellationTokenSource = new CancellationTokenSource();
-
-        _configurationServices = IoC.GetInstance().Get<IConfigurationServices>();
-        _serviceMonitor = IoC.GetInstance().Get<IServiceMonitor>();
-
-        var result = await _configurationServices.DownloadConfigurationAsync();
-
-        if (result.IsSuccess)
+        try
         {
-            var setupResult = await _serviceMonitor.ExecuteAsync(_cancellationTokenSource.Token, _configuration);
+            _cancellationTokenSource = new CancellationTokenSource();
 
-            if (setupResult.IsFailure)
+            _configurationServices = IoC.GetInstance().Get<IConfigurationServices>();
+            _serviceMonitor = IoC.GetInstance().Get<IServiceMonitor>();
+
+            var result = await _configurationServices.DownloadConfigurationAsync();
+
+            if (result.IsSuccess)
             {
-                DisplayErrorMessage("monitorate smart services", setupResult.Failure);
+                var setupResult = await _serviceMonitor.ExecuteAsync(_cancellationTokenSource.Token, _configuration);
+
+                if (setupResult.IsFailure)
+                {
+                    DisplayErrorMessage("monitorate smart services", setupResult.Failure);
+                }
+                else
+                {
+                    AgentSDK.Log.Information("Smart Service monitoring completed successfully.");
+                }
             }
-            else
-            {
-                AgentSDK.Log.Information("Smart Service monitoring completed successfully.");
-            }
+        }
+        catch (Exception ex)
+        {
+            DisplayErrorMessage("apply the updated settings", ex);
         }
     }
 
