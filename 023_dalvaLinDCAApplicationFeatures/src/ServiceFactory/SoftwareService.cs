@@ -46,8 +46,7 @@ public class SoftwareService : IService
             helper.UpdateRecursively("AgentSettings:OrbixSettings:TenantName", settings.Tenant);
             helper.UpdateRecursively("AgentSettings:OrbixSettings:OrganizationId", settings.OrganizationId);
 
-            // This trace and the two below log the whole document, including the proxy username
-            // and password once they are set.
+            // This trace and the one below log the whole document as loaded and updated so far.
             AgentSDK.Log.Trace($"Software's appsettings after service settings updated: {helper.JsonValue}");
 
             // Update Gateway Settings
@@ -66,7 +65,7 @@ public class SoftwareService : IService
             helper.UpdateRecursively("AgentSettings:ProxySettings:Password", settings.Proxy.Password);
             helper.UpdateRecursively("AgentSettings:ProxySettings:BypassedHosts", settings.Proxy.BypassedHosts);
 
-            AgentSDK.Log.Trace($"Software's appsettings after optional proxy settings: {helper.JsonValue}");
+            AgentSDK.Log.Trace("Software's appsettings optional proxy settings updated.");
 
             // Only this call writes to disk; an exception thrown by any earlier update reaches the
             // catch and leaves the file untouched.
