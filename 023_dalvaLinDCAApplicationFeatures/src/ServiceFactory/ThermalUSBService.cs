@@ -62,8 +62,8 @@ public class ThermalUSBService : IService
             helper.UpdateRecursively("ProxySettings:Password", settings.Proxy.Password);
             helper.UpdateRecursively("ProxySettings:BypassedHosts", settings.Proxy.BypassedHosts);
 
-            // Logs the whole document, including the proxy password.
-            AgentSDK.Log.Trace($"USB Thermal's appsettings after optional proxy settings: {helper.JsonValue}");
+            // Logs only that the proxy settings were applied, not the document contents.
+            AgentSDK.Log.Trace("USB Thermal's appsettings updated with optional proxy settings.");
 
             // Only this call writes to disk, so a failure in any earlier update leaves the file as
             // it was.
