@@ -118,8 +118,9 @@ public class WinServiceController : IServiceController
 	public void Restart()
 	{
 		Stop();
-		// Each wait allows only one second and throws a timeout if the status is not reached.
-		WaitForStatus(ServiceStatus.Stopped, TimeSpan.FromMilliseconds(1000));
+		// The stop wait has no limit; the start wait allows only one second and throws a timeout if
+		// the status is not reached.
+		_controller.WaitForStatus(ServiceControllerStatus.Stopped);
 		Start();
 		WaitForStatus(ServiceStatus.Running, TimeSpan.FromMilliseconds(1000));
 	}
