@@ -56,9 +56,19 @@ public class DataCollectorSdk
 
         var httpClientFactory = _services.GetService<IHttpClientFactory>();
 
+        Uri apiUri;
+        try
+        {
+            apiUri = new Uri(_settings.ApiAddress);
+        }
+        catch (Exception exception)
+        {
+            return exception;
+        }
+
         _sdkBase = new SdkBaseApi(
             httpClientFactory,
-            new Uri(_settings.ApiAddress),
+            apiUri,
             _settings.TenantName);
 
         // Set only after every step succeeded; the dispatch methods refuse to run while this is
@@ -189,14 +199,14 @@ public class DataCollectorSdk
         try
         {
             var httpClientFactory = _services.GetService<IHttpClientFactory>();
-            // Replaces the shared base client with one rooted at the collector path, so later
-            // device and config calls on this instance also use that base address.
-            _sdkBase = new SdkBaseApi(
+            // Uses a separate client rooted at the collector path, so the shared base client used
+            // by device and config calls keeps its base address.
+            var collectorBase = new SdkBaseApi(
                 httpClientFactory,
                 new Uri(_settings.ApiAddress + APISettings.CollectorApi),
                 _settings.TenantName);
 
-            var response = await _sdkBase.PostHttp(APISettings.PrinterSearchStatus, statusResult.Success);
+            var response = await collectorBase.PostHttp(APISettings.PrinterSearchStatus, statusResult.Success);
 
             if (response.ToApiResponse().Success)
             {
