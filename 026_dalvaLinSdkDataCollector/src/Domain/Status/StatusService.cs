@@ -16,9 +16,16 @@ namespace dalvaLin.Sdk.DataCollector.Domain.Status
             bool cantDoSearch
         )
         {
+            var tokenResult = AgentSDK.Instance.GetAgentToken();
+
+            if (tokenResult.IsFailure)
+            {
+                return tokenResult.Failure;
+            }
+
             StatusInfo statusInfo = new StatusInfo
             {
-                AgentToken = AgentSDK.Instance.GetAgentToken().Success,
+                AgentToken = tokenResult.Success,
                 PrintersFound = printersFound,
                 IsSearchFinished = isSearchFinished,
                 CantDoSearch = cantDoSearch
