@@ -19,9 +19,15 @@ public class StatusService
     /// </summary>
     public static Result<Exception, StatusInfo> ToStatus(int printersFound, bool isSearchFinished, bool cantDoSearch)
     {
+        var tokenResult = AgentSDK.Instance.GetAgentToken();
+        if (tokenResult.IsFailure)
+        {
+            return tokenResult.Failure;
+        }
+
         var status = new StatusInfo
         {
-            AgentToken = AgentSDK.Instance.GetAgentToken().Success,
+            AgentToken = tokenResult.Success,
             PrintersFound = printersFound,
             IsSearchFinished = isSearchFinished,
             CantDoSearch = cantDoSearch
