@@ -53,9 +53,8 @@ public class SdkClient: ISdkClient
         {
             var currentVersion = versionResult.Success.Replace(" ", "");
             var result = response.ContentAsJson?.Value.Value<string?>("version") ?? string.Empty;
-            // Substring(0, 14) throws when the server version is non-empty but shorter than 14
-            // characters.
-            var apiVersion = !string.IsNullOrEmpty(result) ? result.Substring(0, 14).Replace("-", ".").Replace(" ", "").Replace(";", "") : string.Empty;
+            // The server version is cut to at most its first 14 characters before normalization.
+            var apiVersion = !string.IsNullOrEmpty(result) ? result.Substring(0, Math.Min(14, result.Length)).Replace("-", ".").Replace(" ", "").Replace(";", "") : string.Empty;
             // The raw server version is stored, not the normalized one used for comparison.
             _provider.SaveConfig("apiVersion", new Dictionary<string, object> { { "value", result } });
             
