@@ -210,11 +210,12 @@ public class LinuxUSBPrinterCollector : IUSBPrinterCollector
         {
             using (Process process = Process.Start(dataCollectionStart))
             {
-                // Standard output is read to the end before standard error, and both are read
-                // before WaitForExit, so the JSON is complete only once the helper has closed its
+                // Standard error is read alongside standard output, and both are read before
+                // WaitForExit, so the JSON is complete only once the helper has closed its
                 // output.
+                Task<string> errorTask = process.StandardError.ReadToEndAsync();
                 string json = process.StandardOutput.ReadToEnd();
-                string logError = process.StandardError.ReadToEnd();
+                string logError = errorTask.Result;
 
                 process.WaitForExit();
 
@@ -264,8 +265,9 @@ public class LinuxUSBPrinterCollector : IUSBPrinterCollector
         {
             using (Process process = Process.Start(discoveryStart))
             {
+                Task<string> errorTask = process.StandardError.ReadToEndAsync();
                 string json = process.StandardOutput.ReadToEnd();
-                string logError = process.StandardError.ReadToEnd();
+                string logError = errorTask.Result;
 
                 process.WaitForExit();
 
