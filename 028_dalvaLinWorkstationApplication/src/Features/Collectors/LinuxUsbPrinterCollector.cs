@@ -276,10 +276,11 @@ public class LinuxUsbPrinterCollector : IUSBPrinterCollector
         using var process = Process.Start(processStartInfo)
                             ?? throw new InvalidOperationException($"Failed to start process: {processStartInfo.FileName}");
 
-        // Stdout is read fully before stderr; a child that fills the stderr pipe first can block
-        // both processes.
+        // Stderr is drained in the background while stdout is read, so neither pipe can fill up
+        // and block the child.
+        var errorsTask = process.StandardError.ReadToEndAsync();
         string output = process.StandardOutput.ReadToEnd();
-        string errors = process.StandardError.ReadToEnd();
+        string errors = errorsTask.GetAwaiter().GetResult();
 
         // Waiting after both streams reach end of file makes sure the process has exited before it
         // is disposed.
