@@ -74,10 +74,9 @@ public class USBPrinterDetailsLoader : IUSBPrinterDetailsLoader
                 return null!;
             }
 
-            // Manufacturer rules are checked first; the model check then falls back to the
+            // The model rule is checked first; the model check then falls back to the
             // manufacturer rule and finally to the default filter type.
-            if (!_monitoringFilterRules.ShouldMonitorManufacturer(printer.Manufacturer)
-                || !_monitoringFilterRules.ShouldMonitorModel(printer.Model, printer.Manufacturer))
+            if (!_monitoringFilterRules.ShouldMonitorModel(printer.Model, printer.Manufacturer))
             {
                 _remoteLogger.Log(
                     $"Printer: {printer.Manufacturer} - Model: {printer.Model} will not be monitored because the manufacturer or model is on Orbix's manufacturer/model block list.",
