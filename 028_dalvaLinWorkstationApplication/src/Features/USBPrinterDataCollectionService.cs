@@ -43,6 +43,7 @@ public class USBPrinterDataCollectionService : BackgroundServiceExceptionHandler
     private Timer? _timerOfMonitoring;
     private Timer? _timerOfReadingRemoval;
     private Timer? _timerOfQueueUnpause;
+    private int _sendInfoMinutes;
 
     public USBPrinterDataCollectionService(
         IUSBPrinterCollector usbPrinterDataCollector,
@@ -250,6 +251,8 @@ public class USBPrinterDataCollectionService : BackgroundServiceExceptionHandler
             );
         }
 
+        _sendInfoMinutes = secondsToFirstCollectData;
+
         // The returned task is discarded, so exceptions from CollectDataAsync are not observed by
         // the timer.
         _timerOfMonitoring = new Timer(
@@ -342,20 +345,27 @@ public class USBPrinterDataCollectionService : BackgroundServiceExceptionHandler
     }
 
     /// <summary>
-    /// Both timers must exist; a blank setting converts to 0, which makes the timer fire at once
-    /// and repeat continuously.
+    /// Both timers must exist; a blank or non-numeric setting uses the 240-minute default, and the
+    /// monitoring timer is rescheduled only when its interval changes.
     /// </summary>
     private void UpdateTimers()
     {
         if (_timerOfConfigurationDownload is not null && _timerOfMonitoring is not null)
         {
-            int sendInfoMinutes = Convert.ToInt32(_appSettingsHelper.GetDynamic<string>("Orbix:SendInformationInterval").Success);
-            _timerOfMonitoring.Change(TimeSpan.FromMinutes(sendInfoMinutes), TimeSpan.FromMinutes(sendInfoMinutes));
+            int sendInfoMinutes = GetIntervalMinutes("Orbix:SendInformationInterval");
+            if (sendInfoMinutes != _sendInfoMinutes)
+            {
+                _timerOfMonitoring.Change(TimeSpan.FromMinutes(sendInfoMinutes), TimeSpan.FromMinutes(sendInfoMinutes));
+                _sendInfoMinutes = sendInfoMinutes;
+            }
 
-            int downloadConfigMinutes = Convert.ToInt32(_appSettingsHelper.GetDynamic<string>("Orbix:DownloadConfigurationInterval").Success);
+            int downloadConfigMinutes = GetIntervalMinutes("Orbix:DownloadConfigurationInterval");
             _timerOfConfigurationDownload.Change(TimeSpan.FromMinutes(downloadConfigMinutes), TimeSpan.FromMinutes(downloadConfigMinutes));
         }
     }
+
+    private int GetIntervalMinutes(string key) =>
+        int.TryParse(_appSettingsHelper.GetDynamic<string>(key).Success, out var minutes) ? minutes : 240;
 
 
     /// <summary>
