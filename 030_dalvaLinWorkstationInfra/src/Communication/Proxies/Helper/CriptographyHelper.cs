@@ -78,9 +78,15 @@ namespace dalvaLin.Workstation.Infra.Communication.Proxies.Helper
                 aes.Key = Convert.FromBase64String(key);
 
                 byte[] input = Convert.FromBase64String(plainText);
-                // The input must be base64 of a JSON object with string values for "iv" and
-                // "value".
+                // The input must be base64 of a JSON object with string values for "iv",
+                // "value" and "mac".
                 Dictionary<string, string> payload = JsonConvert.DeserializeObject<Dictionary<string, string>>(_encoding.GetString(input))!;
+
+                string expectedMac = BitConverter.ToString(HmacSHA256(payload["iv"] + payload["value"], key)).Replace("-", "").ToLower();
+                if (!CryptographicOperations.FixedTimeEquals(_encoding.GetBytes(expectedMac), _encoding.GetBytes(payload["mac"])))
+                {
+                    throw new CryptographicException("The MAC is invalid.");
+                }
 
                 aes.IV = Convert.FromBase64String(payload["iv"]);
 
