@@ -69,7 +69,7 @@ namespace dalvaLin.Workstation.Infra.Communication.Proxies.Helper
 
             string[] bypassedHosts = _proxySettings.BypassedHosts.ToArray();
 
-            if (Uri.TryCreate($"http://{ResolveAddressType(proxyHost)}:{proxyPort}", UriKind.RelativeOrAbsolute, out var uri))
+            if (Uri.TryCreate($"http://{ResolveAddressType(proxyHost)}:{proxyPort}", UriKind.Absolute, out var uri))
             {
                 var proxyCredentials = new NetworkCredential(proxyUser, proxyPassword);
                 return new WebProxy(uri, false, bypassedHosts, proxyCredentials);
@@ -89,7 +89,7 @@ namespace dalvaLin.Workstation.Infra.Communication.Proxies.Helper
 
             string[] bypassedHosts = _gatewaySettings.BypassedHosts.ToArray();
 
-            if (Uri.TryCreate($"http://{ResolveAddressType(gatewayHost)}:{gatewayPort}", UriKind.RelativeOrAbsolute, out var uri))
+            if (Uri.TryCreate($"http://{ResolveAddressType(gatewayHost)}:{gatewayPort}", UriKind.Absolute, out var uri))
             {
                 return new WebProxy(uri, false, bypassedHosts);
             }
