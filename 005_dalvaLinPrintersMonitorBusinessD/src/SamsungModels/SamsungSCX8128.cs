@@ -29,18 +29,19 @@ public class SamsungSCX8128 : SamsungStatistics
         }
         catch
         {
-            // The base loader fills counters once when the JSON request fails, but execution
-            // continues and the JSON counters below are still read, each reading 0.
+            // The base loader fills counters once when the JSON request fails, and the method
+            // then returns.
             base.LoadCountersList();
-            strJson = null;
+            return;
         }
 
         if (strJson != null)
         {
-            // An empty or all-space body also falls back to the base loader, without returning.
+            // An empty or all-space body also falls back to the base loader, and returns.
             if (strJson.Replace(" ", "").Length == 0)
             {
                 base.LoadCountersList();
+                return;
             }
         }
 
