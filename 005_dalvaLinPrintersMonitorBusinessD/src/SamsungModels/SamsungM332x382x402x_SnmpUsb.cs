@@ -58,8 +58,10 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.Samsu
                     // Keeps the ten characters after the first six of the description string,
                     // because the second Remove drops 21 characters from index 9. For a
                     // 36-character value that keeps characters 6 to 14 plus whatever trails after
-                    // the 21 removed; any value shorter than 36 characters throws.
-                    supply.PartNumber = SnmpHelper.GetResponse(".1.3.6.1.2.1.43.11.1.1.6.1.1", bx).ToString().Remove(0, 6).Remove(9, 21);
+                    // the 21 removed; a value shorter than 36 characters leaves the part number as it was.
+                    var tonerDescription = SnmpHelper.GetResponse(".1.3.6.1.2.1.43.11.1.1.6.1.1", bx).ToString();
+                    if (tonerDescription.Length >= 36)
+                        supply.PartNumber = tonerDescription.Remove(0, 6).Remove(9, 21);
                 }
 
                 if(supply.Description.ToLower().Contains("fuser"))
