@@ -27,9 +27,11 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.Samsu
             {
                 if (supply.ColorantValue.ToLower().Equals("black") && supply.Type == SupplyType.TonerCart)
                 {
-                    // Throws when the value is shorter than 36 characters, since the second Remove
-                    // needs 21 characters from index 9.
-                    supply.PartNumber = SnmpHelper.GetResponse(".1.3.6.1.2.1.43.11.1.1.6.1.1", bx).ToString().Remove(0, 6).Remove(9, 21);
+                    // A value shorter than 36 characters leaves the part number as it was, since the
+                    // second Remove needs 21 characters from index 9.
+                    var tonerDescription = SnmpHelper.GetResponse(".1.3.6.1.2.1.43.11.1.1.6.1.1", bx).ToString();
+                    if (tonerDescription.Length >= 36)
+                        supply.PartNumber = tonerDescription.Remove(0, 6).Remove(9, 21);
                 }
 
                 if (supply.Description.ToLower().Contains("fuser"))
