@@ -27,6 +27,7 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.Samsu
             base.LoadCountersList();
 
             //Removing default counters to this model            
+            var baseCounters = new List<Counter>(device.CountersList);
             foreach (Counter counter in new List<Counter>(device.CountersList))
             {
                 if (counter.Type == CounterType.PrintedImpressions || counter.Type == CounterType.CopiedImpressions || counter.Type == CounterType.ReportImpressions || counter.Type == CounterType.DuplexImpressions || counter.Type == CounterType.Scanned)
@@ -62,9 +63,13 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.Samsu
                 return;
             }           
 
-            // A body of only spaces returns here, leaving the counters removed above absent.
+            // A body of only spaces returns here, with the base counters as they were before the
+            // removal above.
             if (jsonResponse != null && jsonResponse.Replace(" ", "").Length == 0)
+            {
+                device.CountersList = baseCounters;
                 return;
+            }
 
             // Each value is read on its own; a tag that is not found gives a zero counter rather
             // than skipping it.
