@@ -91,4 +91,28 @@ public class GenericPrinterTests
         Assert.Equal(("Generic 1000", "STDIN0011"), (statistic.PrinterDevice.Model, statistic.PrinterDevice.SerialNumber));
         Assert.Equal(12345, Assert.Single(statistic.PrinterDevice.CountersList).Total);
     }
+
+    /// <summary>
+    /// An interface that reports the all-zero placeholder MAC is skipped, and the next interface's
+    /// address is taken.
+    /// </summary>
+    [Fact]
+    public void Placeholder_mac_address_is_skipped_for_the_next_interface()
+    {
+        Statistic statistic = Identify("127.0.0.150");
+
+        Assert.Equal("00-1B-78-AA-BB-50", statistic.PrinterDevice.MacAddress);
+    }
+
+    /// <summary>
+    /// A text whose first word is made of hex letters, such as "Feed Roller", comes back as text
+    /// instead of failing to decode as bytes.
+    /// </summary>
+    [Fact]
+    public void Hex_to_string_keeps_a_text_whose_first_word_is_hex_letters()
+    {
+        Statistic statistic = Identify("127.0.0.10");
+
+        Assert.Equal("Feed Roller", statistic.HexToString("Feed Roller"));
+    }
 }

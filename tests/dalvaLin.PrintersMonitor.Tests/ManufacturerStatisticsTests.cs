@@ -291,4 +291,48 @@ public class ManufacturerStatisticsTests
         Assert.Equal("B430", statistic.GetType().Name);
         Assert.Equal(-100, statistic.PrinterDevice.SuppliesList.First().StatusRemain);
     }
+
+    /// <summary>
+    /// A Samsung model whose counters page cannot be fetched keeps the base counters, each once.
+    /// </summary>
+    [Theory]
+    [InlineData("127.0.0.151", "SamsungSCX8128", 8128)]
+    [InlineData("127.0.0.152", "SamsungSLM3820ND", 3820)]
+    public void Samsung_model_without_counters_page_keeps_the_base_counters_once(string address, string model, int total)
+    {
+        Statistic statistic = Read(address);
+
+        Assert.Equal(model, statistic.GetType().Name);
+        var counter = Assert.Single(statistic.PrinterDevice.CountersList);
+        Assert.Equal(("TotalImpressions", total), (counter.Type.ToString(), counter.Total));
+    }
+
+    /// <summary>
+    /// The Sharp MX-M503N keeps its print-size counter (row 6.4) and files the row 10.4 values as
+    /// its fax counter.
+    /// </summary>
+    [Fact]
+    public void Sharp_MXM503N_reads_print_size_and_fax_counters_apart()
+    {
+        Statistic statistic = Read("127.0.0.153");
+
+        Assert.Equal("MXM503N", statistic.GetType().Name);
+        var size = statistic.PrinterDevice.CountersList.Single(c => c.Type.ToString() == "PrinterSize");
+        var fax = statistic.PrinterDevice.CountersList.Single(c => c.Type.ToString() == "Fax");
+        Assert.Equal(((300, 200, 100), (40, 30, 10)), ((size.Total, size.Mono, size.Color), (fax.Total, fax.Mono, fax.Color)));
+    }
+
+    /// <summary>
+    /// The Toshiba e-STUDIO263CS files its 300 dpi scans under Scan300PageCount, apart from its
+    /// 200 dpi scans.
+    /// </summary>
+    [Fact]
+    public void Toshiba_263cs_files_300_dpi_scans_apart_from_200_dpi_scans()
+    {
+        Statistic statistic = Read("127.0.0.154");
+
+        Assert.Equal("Toshiba263cs", statistic.GetType().Name);
+        Assert.Equal(20, statistic.PrinterDevice.CountersList.Single(c => c.Type.ToString() == "Scan200PageCount").Total);
+        Assert.Equal(30, statistic.PrinterDevice.CountersList.Single(c => c.Type.ToString() == "Scan300PageCount").Total);
+    }
 }
