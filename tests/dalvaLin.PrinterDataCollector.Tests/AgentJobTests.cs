@@ -257,4 +257,57 @@ public class AgentJobTests
         Assert.Contains("Received request to update agent.", log);
         Assert.Contains("torrelio-dca-printer-network-agent", log);
     }
+
+    /// <summary>
+    /// A printer that does not answer holds the monitoring pass no longer than the completion
+    /// interval (MonitorationCompleteInterval seconds); it counts as an error and the pass returns.
+    /// </summary>
+    [Fact]
+    public void Monitoring_ReturnsAfterTheCompletionIntervalWhenAPrinterDoesNotAnswer()
+    {
+        var addresses = Get<IAddressToMonitorRepository>();
+        var stored = addresses.GetAll().Result.Success.ToList();
+        var completeInterval = MonitorationSettings.MonitorationCompleteInterval;
+        try
+        {
+            addresses.RemoveAll();
+            // A printer whose SNMP agent takes the requests but never answers.
+            using var silent = new System.Net.Sockets.UdpClient(new System.Net.IPEndPoint(System.Net.IPAddress.Parse("127.0.0.160"), 161));
+            addresses.AddAsync(new AddressToMonitor { AddressName = "127.0.0.160" }).Wait();
+            MonitorationSettings.MonitorationCompleteInterval = 1;
+
+            var watch = System.Diagnostics.Stopwatch.StartNew();
+            Assert.True(Get<IAddressToMonitorService>().DoMonitorAllPrinters(CancellationToken.None, 0).Result.IsSuccess);
+            Assert.True(watch.Elapsed < TimeSpan.FromSeconds(3), $"took {watch.Elapsed}");
+        }
+        finally
+        {
+            MonitorationSettings.MonitorationCompleteInterval = completeInterval;
+            addresses.RemoveAll();
+            foreach (var address in stored) addresses.AddAsync(address).Wait();
+        }
+    }
+
+    /// <summary>
+    /// A settings download whose search settings carry no unicast list keeps the stored ranges, so
+    /// the addresses inside them stay monitored; one outside them and the static list still goes.
+    /// </summary>
+    [Fact]
+    public void DownloadConfiguration_WithoutAUnicastListKeepsTheAddressesInTheStoredRanges()
+    {
+        var addresses = Get<IAddressToMonitorRepository>();
+        foreach (var address in new[] { "127.0.0.46", "127.0.0.58" })
+            if (!Addresses().Contains(address)) addresses.AddAsync(new AddressToMonitor { AddressName = address }).Wait();
+        var search = new SearchAddressSettings
+        {
+            StaticAddress = new[] { "127.0.0.40", "127.0.0.41", "127.0.0.42" }.Select(a => new StaticAddress { Address = a }).ToList()
+        };
+
+        typeof(ConfigurationService).GetMethod("UpdateAddressesToMonitor", BindingFlags.NonPublic | BindingFlags.Instance)
+            .Invoke(Get<IConfigurationService>(), new object[] { search });
+
+        var stored = Addresses();
+        Assert.Contains("127.0.0.46", stored);
+        Assert.DoesNotContain("127.0.0.58", stored);
+    }
 }
