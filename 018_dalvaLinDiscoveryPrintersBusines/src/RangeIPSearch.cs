@@ -76,9 +76,9 @@ namespace dalvaLin.DiscoveryPrinters.Business
 
             foreach (var task in tasks)
             {                
-                // Result blocks on any task still running after the wait timed out, so this loop
-                // can outlast the configured interval.
-                if (task.Result.Item1)
+                // A task still running after the wait timed out is skipped, so this loop does not
+                // outlast the configured interval.
+                if (task.IsCompleted && task.Result.Item1)
                 {
                     // The tuple here is (entry, ip), the reverse of the (ip, entry) order the
                     // event uses.
