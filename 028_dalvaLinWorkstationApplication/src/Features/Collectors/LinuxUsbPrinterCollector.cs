@@ -91,8 +91,7 @@ public class LinuxUsbPrinterCollector : IUSBPrinterCollector
                 return null;
             }
 
-            if (!_monitoringFilterService.ShouldMonitorManufacturer(manufacturer) 
-                || !_monitoringFilterService.ShouldMonitorModel(model, manufacturer))
+            if (!_monitoringFilterService.ShouldMonitorModel(model, manufacturer))
             {
                 _remoteLogger.Log($"Found printer: {manufacturer} - {model} and it will not be monitored", Infra.Helper.LogLevel.Information);
                 return null;
