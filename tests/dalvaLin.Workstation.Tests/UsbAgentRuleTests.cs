@@ -1,15 +1,19 @@
 using System.Text.Json.Nodes;
 using dalvaLin.Sdk.DataCollector.Domain.Payload;
+using dalvaLin.Workstation.Application.Features.Collectors;
 using dalvaLin.Workstation.Domain.Exceptions;
 using dalvaLin.Workstation.Domain.FilterRules;
 using dalvaLin.Workstation.Domain.Parameters;
 using dalvaLin.Workstation.Domain.Printers;
 using dalvaLin.Workstation.Domain.Printers.Collectors;
+using dalvaLin.Workstation.Domain.Printers.Details.Resolvers;
 using dalvaLin.Workstation.Domain.Printers.Readings;
 using dalvaLin.Workstation.Domain.Readings;
 using dalvaLin.Workstation.Domain.Repository;
+using dalvaLin.Workstation.Domain.Serial;
 using dalvaLin.Workstation.Domain.Settings.LocalSettings;
 using dalvaLin.Workstation.Domain.Settings.SDKSettings;
+using dalvaLin.Workstation.Infra.Helper;
 using Microsoft.Extensions.DependencyInjection;
 using Microsoft.Extensions.Hosting;
 using Microsoft.Extensions.Options;
@@ -130,5 +134,47 @@ public class UsbAgentRuleTests : IDisposable
         Assert.Equal(("S3", new DateTimeOffset(read)), (fromReading.SerialNumber, fromReading.DateTimeReadOffSet));
         Assert.Equal("P1", (string)JsonNode.Parse(fromReading.RawData)!["Supplies"]![0]!["PartNumber"]);
         Assert.Equal("F3", (string)JsonNode.Parse(fromReading.ExpertData)!["Firmware"]);
+    }
+
+    /// <summary>
+    /// The collector lets an exact model rule win over its manufacturer's blocking rule.
+    /// </summary>
+    [Fact]
+    public void Collector_AModelRuleWinsOverItsManufacturersBlockingRule()
+    {
+        var filters = Get<IFilterModelsRepository>();
+        filters.AddAsync(new FilterModels { Manufacturer = "HP", Model = "", FilterType = "BlockingSpecific" }).Wait();
+        filters.AddAsync(new FilterModels { Manufacturer = "HP", Model = "LaserJet Pro M404dn", FilterType = "MonitoringSpecific" }).Wait();
+
+        Assert.Equal(["HP", "Brother"], Collect());
+    }
+
+    /// <summary>
+    /// A caller that logs more to stderr than a pipe holds still gives its discovery.
+    /// </summary>
+    [Fact]
+    public void Discovery_ReadsACallerThatLogsALot()
+    {
+        var script = Path.Combine(Path.GetTempPath(), $"loud-caller-{Guid.NewGuid():N}.sh");
+        File.WriteAllText(script, $"#!/bin/sh\nhead -c 200000 /dev/zero | tr '\\0' x >&2\nexec '{Path.Combine(AppContext.BaseDirectory, "torrelio.UsbHomologLib.Caller")}' \"$@\"\n");
+        File.SetUnixFileMode(script, UnixFileMode.UserRead | UnixFileMode.UserWrite | UnixFileMode.UserExecute);
+        try
+        {
+            var collector = ActivatorUtilities.CreateInstance<LoudCallerCollector>(_host.Services, script);
+            var discovery = Task.Run(collector.Discovery);
+
+            Assert.True(discovery.Wait(TimeSpan.FromSeconds(20)), "the discovery did not return");
+            Assert.Equal(2, discovery.Result.Printers.Count);
+        }
+        finally
+        {
+            File.Delete(script);
+        }
+    }
+
+    private class LoudCallerCollector(IManufacturerResolver manufacturerResolver, IModelResolver modelResolver, IRemoteLogger remoteLogger, IMonitoringFilterService monitoringFilterService, IBlockSerialService blockSerialService, IAppSettingsHelper appSettingsHelper, string caller)
+        : LinuxUsbPrinterCollector(manufacturerResolver, modelResolver, remoteLogger, monitoringFilterService, blockSerialService, appSettingsHelper)
+    {
+        protected override string ResolveCallerExecutablePath() => caller;
     }
 }
