@@ -111,17 +111,20 @@ public class DCAServiceControllerAgent
         AgentSDK.Log.Information("Service monitoring stopped.");
     }
 
-    /// <summary>
-    /// Timer callback as async void: an exception thrown by the download escapes uncaught, because
-    /// only the returned Result is checked.
-    /// </summary>
     private async void ExecuteDownloadConfigurationAsync(object? state)
     {
-        var monitorServicesResult = await _configurationServices.DownloadConfigurationAsync();
-        if (monitorServicesResult.IsFailure)
-            DisplayErrorMessage(monitorServicesResult.Failure, "download and locally save remote configurations");
-        else
-            AgentSDK.Log.Information("Succesfully downloaded and locally saved remote configuration.");
+        try
+        {
+            var monitorServicesResult = await _configurationServices.DownloadConfigurationAsync();
+            if (monitorServicesResult.IsFailure)
+                DisplayErrorMessage(monitorServicesResult.Failure, "download and locally save remote configurations");
+            else
+                AgentSDK.Log.Information("Succesfully downloaded and locally saved remote configuration.");
+        }
+        catch (Exception exception)
+        {
+            DisplayErrorMessage(exception, "download and locally save remote configurations");
+        }
     }
 
     private async void ExecuteServiceMonitorationAsync(object? state)
@@ -143,6 +146,10 @@ public class DCAServiceControllerAgent
         catch (OperationCanceledException ex)
         {
             AgentSDK.Log.Information("Smart Services monitoring execution cancelled. " + ex.Message);
+        }
+        catch (Exception exception)
+        {
+            DisplayErrorMessage(exception, "monitorate smart services");
         }
     }
 
