@@ -1,8 +1,10 @@
 using dalvaLin.Monitor.Business;
 using dalvaLin.PrinterDataCollector.Application.Features.AddressesToMonitor.Interfaces;
 using dalvaLin.PrinterDataCollector.Application.Features.Configuration;
+using dalvaLin.PrinterDataCollector.Domain.Features.AddressesToMonitor;
 using dalvaLin.PrinterDataCollector.Domain.Features.Events;
 using dalvaLin.PrinterDataCollector.Domain.Features.RemoteSettings;
+using dalvaLin.PrinterDataCollector.Domain.Features.SnmpEntries;
 using dalvaLin.PrinterDataCollector.Infra.PrinterEvents;
 using static dalvaLin.PrinterDataCollector.Tests.AgentFixture;
 
@@ -76,6 +78,33 @@ public class AgentRuleTests
             SetParameter("IncludeOtherAlerts", "False");
             SetParameter("IncludeAllAlerts", "False");
             SetParameter("IncludePrinterOfflineAlerts", "False");
+        }
+    }
+
+    /// <summary>
+    /// Monitoring asks the model rule alone, so a model allowed under a blocked manufacturer is
+    /// still monitored.
+    /// </summary>
+    [Fact]
+    public void Monitoring_AModelRuleWinsOverItsManufacturersBlockingRule()
+    {
+        var filters = Get<IFilterModelRepository>();
+        var communication = Get<IPrinterCommunicationServiceFactory>()
+            .Create(new AddressToMonitor { AddressName = "127.0.0.40" }, Get<ISnmpEntryRepository>());
+        var read = communication.GetPrinterProperties().Result.Success;
+        try
+        {
+            filters.RemoveAll();
+            filters.AddAsync(new FilterModel { Manufacturer = read.Brand, Model = "", FilterType = "BlockingSpecific" }).Wait();
+            filters.AddAsync(new FilterModel { Manufacturer = read.Brand, Model = read.Model, FilterType = "MonitoringSpecific" }).Wait();
+
+            var monitored = Get<IAddressToMonitorService>().DoMonitorSinglePrinter(communication, CancellationToken.None).Result;
+
+            Assert.Equal("STDIN0040", monitored.Success?.SerialNumber);
+        }
+        finally
+        {
+            Get<IConfigurationService>().DownloadConfiguration().Wait();
         }
     }
 }

@@ -221,8 +221,9 @@ public class AddressToMonitorService : IAddressToMonitorService
                 printer.AddressName = printerPropertiesResult.Success.AddressName;
             }
 
-            // Rules are checked in this order: serial, address, manufacturer, model. The first
-            // rule that rejects the printer ends monitoring with a null result.
+            // Rules are checked in this order: serial, address, model (a model rule wins over its
+            // manufacturer's rule). The first rule that rejects the printer ends monitoring with a
+            // null result.
             if (!_monitorService.ShouldMonitorSerial(printer.SerialNumber))
             {
                 _logger.Log($"Printer {printer} will not be monitored due to its serial number is on Orbix's serial number block list.", LogLevel.Information);
@@ -235,7 +236,7 @@ public class AddressToMonitorService : IAddressToMonitorService
                 return (Printer)null;
             }
 
-            if (!ShouldMonitorManufacturer(printer) || !ShouldMonitorModel(printer))
+            if (!ShouldMonitorModel(printer))
             {
                 return (Printer)null;
             }
@@ -348,20 +349,6 @@ public class AddressToMonitorService : IAddressToMonitorService
         }
 
         _logger.Log("End of sending readings", LogLevel.Verbose);
-    }
-
-    /// <summary>
-    /// A printer with no brand is never monitored.
-    /// </summary>
-    private bool ShouldMonitorManufacturer(Printer printer)
-    {
-        if (!string.IsNullOrEmpty(printer.Brand) && _monitorService.ShouldMonitorManufacturer(printer.Brand))
-        {
-            _logger.Log("Found manufacturer " + printer.Brand + " and it will be monitored", LogLevel.Verbose);
-            return true;
-        }
-        _logger.Log("Found manufacturer " + printer.Brand + " and it will not be monitored", LogLevel.Verbose);
-        return false;
     }
 
     private bool ShouldMonitorModel(Printer printer)
