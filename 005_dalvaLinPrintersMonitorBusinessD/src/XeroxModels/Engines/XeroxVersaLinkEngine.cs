@@ -148,14 +148,19 @@ public class XeroxVersaLinkEngine : XeroxStatistics
         //Transfer
         if ((faxUnit.Length > 0) || (faxScannerUnit.Length > 0)){
             // The transfer total sums counter 13 over the fax and internet-fax units and over
-            // units 138, 139 and 104; an unanswered read contributes only what GetResponseInt32
-            // yields for it.
+            // units 138, 139 and 104; a fixed unit already found by discovery is not read again,
+            // and an unanswered read contributes only what GetResponseInt32 yields for it.
             tempCounters = new Counter(CounterType.unknown);
-            tempCounters.Total = SnmpHelper.GetResponseInt32($".1.3.6.1.4.1.253.8.53.13.2.1.6.{faxUnit}.20.13", Bu);
-            tempCounters.Total += SnmpHelper.GetResponseInt32($".1.3.6.1.4.1.253.8.53.13.2.1.6.{faxScannerUnit}.20.13", Bu);
-            tempCounters.Total += SnmpHelper.GetResponseInt32($".1.3.6.1.4.1.253.8.53.13.2.1.6.138.20.13", Bu);
-            tempCounters.Total += SnmpHelper.GetResponseInt32($".1.3.6.1.4.1.253.8.53.13.2.1.6.139.20.13", Bu);
-            tempCounters.Total += SnmpHelper.GetResponseInt32($".1.3.6.1.4.1.253.8.53.13.2.1.6.104.20.13", Bu);
+            if (faxUnit.Length > 0)
+                tempCounters.Total = SnmpHelper.GetResponseInt32($".1.3.6.1.4.1.253.8.53.13.2.1.6.{faxUnit}.20.13", Bu);
+            if (faxScannerUnit.Length > 0)
+                tempCounters.Total += SnmpHelper.GetResponseInt32($".1.3.6.1.4.1.253.8.53.13.2.1.6.{faxScannerUnit}.20.13", Bu);
+            if (faxUnit != "138" && faxScannerUnit != "138")
+                tempCounters.Total += SnmpHelper.GetResponseInt32($".1.3.6.1.4.1.253.8.53.13.2.1.6.138.20.13", Bu);
+            if (faxUnit != "139" && faxScannerUnit != "139")
+                tempCounters.Total += SnmpHelper.GetResponseInt32($".1.3.6.1.4.1.253.8.53.13.2.1.6.139.20.13", Bu);
+            if (faxUnit != "104" && faxScannerUnit != "104")
+                tempCounters.Total += SnmpHelper.GetResponseInt32($".1.3.6.1.4.1.253.8.53.13.2.1.6.104.20.13", Bu);
             Statistic.AddCounter(Bu, tempCounters);
         }
 
