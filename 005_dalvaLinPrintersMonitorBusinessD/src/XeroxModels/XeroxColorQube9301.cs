@@ -488,7 +488,7 @@ public class XeroxColorQube9301 : XeroxStatistics
 		string faxisdn = string.Empty;
 		const string subUnit = "1.3.6.1.2.1.25.3.2.1.3";
 		// Slots 0–4 hold the sub-unit indexes for copy, fax, internet fax, scanner and ISDN fax. A
-		// slot that was not found keeps "0".
+		// slot that was not found stays empty.
 		subUnitlist = GetSubUnit(subUnit);
 		if (subUnitlist[0] != null)
 		{
@@ -581,26 +581,33 @@ public class XeroxColorQube9301 : XeroxStatistics
 		lcScanner.Total = lcScanner.Mono + lcScanner.Color;
 		Statistic.AddCounter(Device, lcScanner);
 
-		// Sub-unit indexes that were never set are still used to build OIDs inside these blocks.
-		// The fixed indexes 104, 138 and 139 are always read.
+		// Only the sub-units that were found are read inside these blocks. The fixed indexes 104,
+		// 138 and 139 are read unless discovery already found them.
 		if (fax.Length > 0 || faxinternet.Length > 0 || faxisdn.Length > 0)
 		{
 			var lcSentFaxes = new Counter(CounterType.SentFaxes);
-			lcSentFaxes.Total = SnmpHelper.GetResponseInt32(
-				".1.3.6.1.4.1.253.8.53.13.2.1.6." + fax + ".20.14", Device);
-			lcSentFaxes.Total += SnmpHelper.GetResponseInt32(
-				".1.3.6.1.4.1.253.8.53.13.2.1.6." + faxinternet + ".20.14", Device);
-			lcSentFaxes.Total += SnmpHelper.GetResponseInt32(
-				".1.3.6.1.4.1.253.8.53.13.2.1.6." + faxisdn + ".20.14", Device);
+			if (fax.Length > 0)
+				lcSentFaxes.Total = SnmpHelper.GetResponseInt32(
+					".1.3.6.1.4.1.253.8.53.13.2.1.6." + fax + ".20.14", Device);
+			if (faxinternet.Length > 0)
+				lcSentFaxes.Total += SnmpHelper.GetResponseInt32(
+					".1.3.6.1.4.1.253.8.53.13.2.1.6." + faxinternet + ".20.14", Device);
+			if (faxisdn.Length > 0)
+				lcSentFaxes.Total += SnmpHelper.GetResponseInt32(
+					".1.3.6.1.4.1.253.8.53.13.2.1.6." + faxisdn + ".20.14", Device);
 
-			lcSentFaxes.Total += SnmpHelper.GetResponseInt32(
-				".1.3.6.1.4.1.253.8.53.13.2.1.6." + fax + ".20.16", Device);
-			lcSentFaxes.Total += SnmpHelper.GetResponseInt32(
-				".1.3.6.1.4.1.253.8.53.13.2.1.6." + fax + ".20.17", Device);
-			lcSentFaxes.Total += SnmpHelper.GetResponseInt32(
-				".1.3.6.1.4.1.253.8.53.13.2.1.6." + fax + ".20.19", Device);
-			lcSentFaxes.Total += SnmpHelper.GetResponseInt32(
-				".1.3.6.1.4.1.253.8.53.13.2.1.6." + "104" + ".20.14", Device);
+			if (fax.Length > 0)
+			{
+				lcSentFaxes.Total += SnmpHelper.GetResponseInt32(
+					".1.3.6.1.4.1.253.8.53.13.2.1.6." + fax + ".20.16", Device);
+				lcSentFaxes.Total += SnmpHelper.GetResponseInt32(
+					".1.3.6.1.4.1.253.8.53.13.2.1.6." + fax + ".20.17", Device);
+				lcSentFaxes.Total += SnmpHelper.GetResponseInt32(
+					".1.3.6.1.4.1.253.8.53.13.2.1.6." + fax + ".20.19", Device);
+			}
+			if (fax != "104" && faxinternet != "104" && faxisdn != "104")
+				lcSentFaxes.Total += SnmpHelper.GetResponseInt32(
+					".1.3.6.1.4.1.253.8.53.13.2.1.6." + "104" + ".20.14", Device);
 			lcSentFaxes.Total += SnmpHelper.GetResponseInt32(
 				".1.3.6.1.4.1.253.8.53.13.2.1.6." + "104" + ".20.15", Device);
 			Statistic.AddCounter(Device, lcSentFaxes);
@@ -617,16 +624,21 @@ public class XeroxColorQube9301 : XeroxStatistics
 		if (fax.Length > 0 || faxinternet.Length > 0)
 		{
 			var lcScanPages = new Counter(CounterType.ScanPages);
-			lcScanPages.Total = SnmpHelper.GetResponseInt32(
-				".1.3.6.1.4.1.253.8.53.13.2.1.6." + fax + ".20.13", Device);
-			lcScanPages.Total += SnmpHelper.GetResponseInt32(
-				".1.3.6.1.4.1.253.8.53.13.2.1.6." + faxinternet + ".20.13", Device);
-			lcScanPages.Total += SnmpHelper.GetResponseInt32(
-				".1.3.6.1.4.1.253.8.53.13.2.1.6." + "138" + ".20.13", Device);
-			lcScanPages.Total += SnmpHelper.GetResponseInt32(
-				".1.3.6.1.4.1.253.8.53.13.2.1.6." + "139" + ".20.13", Device);
-			lcScanPages.Total += SnmpHelper.GetResponseInt32(
-				".1.3.6.1.4.1.253.8.53.13.2.1.6." + "104" + ".20.13", Device);
+			if (fax.Length > 0)
+				lcScanPages.Total = SnmpHelper.GetResponseInt32(
+					".1.3.6.1.4.1.253.8.53.13.2.1.6." + fax + ".20.13", Device);
+			if (faxinternet.Length > 0)
+				lcScanPages.Total += SnmpHelper.GetResponseInt32(
+					".1.3.6.1.4.1.253.8.53.13.2.1.6." + faxinternet + ".20.13", Device);
+			if (fax != "138" && faxinternet != "138")
+				lcScanPages.Total += SnmpHelper.GetResponseInt32(
+					".1.3.6.1.4.1.253.8.53.13.2.1.6." + "138" + ".20.13", Device);
+			if (fax != "139" && faxinternet != "139")
+				lcScanPages.Total += SnmpHelper.GetResponseInt32(
+					".1.3.6.1.4.1.253.8.53.13.2.1.6." + "139" + ".20.13", Device);
+			if (fax != "104" && faxinternet != "104")
+				lcScanPages.Total += SnmpHelper.GetResponseInt32(
+					".1.3.6.1.4.1.253.8.53.13.2.1.6." + "104" + ".20.13", Device);
 			Statistic.AddCounter(Device, lcScanPages);
 		}
 
@@ -679,7 +691,7 @@ public class XeroxColorQube9301 : XeroxStatistics
 		string lexOriginalOID = hrDesc;
 		string lcInsideOID = string.Empty;
 		//temporary string to hold the description.
-		string[] hrSubUnitDescp = new string[] { "0", "0", "0", "0", "0" };
+		string[] hrSubUnitDescp = new string[] { string.Empty, string.Empty, string.Empty, string.Empty, string.Empty };
 		int hrSubUnitIndex = 0;
 
 		Dictionary<int, string> hrLookUp = new Dictionary<int, string>();
