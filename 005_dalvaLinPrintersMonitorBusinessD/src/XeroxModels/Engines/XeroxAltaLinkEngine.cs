@@ -34,7 +34,7 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.Xerox
         public override void LoadCountersList()
         {
             // Slot 0 holds the "copy" unit and slot 3 the "scann" unit; any slot that was not
-            // found holds "0".
+            // found is empty.
             string[] subUnit = GetSubUnit(XeroxAltaLinkEngine.OID_DESCRIPTION);
             string value = "1";
             string copySubUnit = string.Empty;
@@ -46,8 +46,8 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.Xerox
                 value = "1";
                 if (subUnit[0] != null && subUnit[0].Length > 0)
                     copySubUnit = subUnit[0];
-                // An undiscovered unit still returns "0" rather than empty, so this check and the
-                // Length > 0 guards below pass and OIDs with sub-unit 0 are queried.
+                // An undiscovered unit is empty, so this check and the Length > 0 guards below
+                // skip it.
                 if (subUnit[3] != null && subUnit[3].Length > 0)
                     scanSubUnit = subUnit[3];
             }
@@ -164,13 +164,13 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.Xerox
 
         /// <summary>
         /// Walks the description table with GET-NEXT, maps each row index to its text, and
-        /// classifies each row by keyword into a five-slot array defaulting to "0".
+        /// classifies each row by keyword into a five-slot array defaulting to empty.
         /// </summary>
         private string[] GetSubUnit(string oidDescription)
         {
             string baseOid = oidDescription;
             string result = string.Empty;
-            string[] subUnits = new string[5] { "0", "0", "0", "0", "0" };
+            string[] subUnits = new string[5] { string.Empty, string.Empty, string.Empty, string.Empty, string.Empty };
             int key = 0;
             Dictionary<int, string> dictionary = new Dictionary<int, string>();
             while (true)
