@@ -94,8 +94,8 @@ public class XeroxColor560 : XeroxStatistics
 		}
 		string scanUnit = string.Empty;
 		string[] subUnit = GetSubUnit("1.3.6.1.2.1.25.3.2.1.3");
-		// GetSubUnit pre-fills every slot with "0", so this test never fails, and scan and fax
-		// counters are always added, using sub-unit "0" when no scanner description was found.
+		// GetSubUnit leaves a slot empty when no description matched, so scan and fax counters
+		// are added only when a scanner sub-unit was found.
 		if (subUnit[3] != null && subUnit[3].Length > 0)
 		{
 			scanUnit = subUnit[3];
@@ -130,14 +130,14 @@ public class XeroxColor560 : XeroxStatistics
 	/// <summary>
 	/// Walks the SNMP table under hrDesc with GetNext until the returned OID leaves the base
 	/// prefix. Each row's last arc is its index, and the row description is matched by keyword.
-	/// Returns five slots: 0 copy, 1 fax, 2 internet fax, 3 scanner, 4 other fax; "0" means not
+	/// Returns five slots: 0 copy, 1 fax, 2 internet fax, 3 scanner, 4 other fax; empty means not
 	/// found.
 	/// </summary>
 	private string[] GetSubUnit(string hrDesc)
 	{
 		string baseOid = hrDesc;
 		string description = string.Empty;
-		string[] subUnits = new string[5] { "0", "0", "0", "0", "0" };
+		string[] subUnits = new string[5] { string.Empty, string.Empty, string.Empty, string.Empty, string.Empty };
 		int index = 0;
 		Dictionary<int, string> descriptions = new Dictionary<int, string>();
 		while (true)
