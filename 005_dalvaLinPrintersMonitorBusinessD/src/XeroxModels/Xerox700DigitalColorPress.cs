@@ -138,9 +138,10 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.Xerox
                             string partNumber = s.Description.Substring(initialPartNumber, lengthPartNumber).Trim();
                             s.PartNumber = partNumber;
                             // The description is cut at its first comma and the part number is
-                            // appended in parentheses. If there is no comma, Substring throws and
-                            // the catch clears PartNumber.
-                            s.Description = s.Description.Substring(0, s.Description.IndexOf(",")) + " (" + s.PartNumber + ")";
+                            // appended in parentheses. If there is no comma, the description is
+                            // kept as it was.
+                            if (s.Description.IndexOf(",") > -1)
+                                s.Description = s.Description.Substring(0, s.Description.IndexOf(",")) + " (" + s.PartNumber + ")";
                         }
                         else
                         {
@@ -170,15 +171,14 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.Xerox
                             s.Description = s.Description.Substring(0, s.Description.IndexOf(",")) + " (" + s.PartNumber + ")";
 
                             // For the listed part numbers the "genuine xerox" text is left as it
-                            // is. For any other part it is stripped from the front. Description is
-                            // in its original case here, so IndexOf may return -1, which shifts
-                            // the start offset.
+                            // is. For any other part it is stripped from the front; the phrase is
+                            // found in the lower-cased description, as in the test below.
                             if (s.Description.ToLower().IndexOf("108r00723") == -1 && s.Description.ToLower().IndexOf("108r00724") == -1 &&
                                 s.Description.ToLower().IndexOf("108r00725") == -1 && s.Description.ToLower().IndexOf("108r00727") == -1 &&
                                 s.Description.ToLower().IndexOf("108r00676") == -1 && s.Description.ToLower().IndexOf("109r00754") == -1 &&
                                 s.Description.ToLower().IndexOf("genuine xerox") > -1)
                             {
-                                initialPartNumber = s.Description.IndexOf("genuine xerox") + "genuine xerox".Length + 1;
+                                initialPartNumber = s.Description.ToLower().IndexOf("genuine xerox") + "genuine xerox".Length + 1;
                                 lengthPartNumber = s.Description.Length - initialPartNumber;
                                 s.Description = s.Description.Substring(initialPartNumber, lengthPartNumber).Trim() + " (" + s.PartNumber + ")";
                             }
@@ -248,13 +248,12 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.Xerox
                         if (s.Description.ToLower().IndexOf("(standard capacity)") > -1)
                         {
                             // Standard-capacity parts take the word between the last space and the
-                            // last comma. Otherwise everything from the last comma onward is used,
-                            // and the comma is removed further down.
+                            // last comma. Otherwise the trimmed text after the last comma is used.
                             s.PartNumber = s.Description.Substring(s.Description.LastIndexOf(" "), s.Description.LastIndexOf(",") - s.Description.LastIndexOf(" ")).Trim().Replace(",", "");
                         }
                         else
                         {
-                            s.PartNumber = s.Description.Substring(s.Description.LastIndexOf(","));
+                            s.PartNumber = s.Description.Substring(s.Description.LastIndexOf(",") + 1).Trim();
                         }
                         s.Description = s.Description.Substring(0, s.Description.IndexOf(",")) + "(" + s.PartNumber + ")";
                     }
