@@ -115,7 +115,8 @@ public class XeroxColorC75 : XeroxStatistics
 						length = supplies.Description.Length - start;
 						string partNumber = supplies.Description.Substring(start, length).Trim();
 						supplies.PartNumber = partNumber;
-						supplies.Description = supplies.Description.Substring(0, supplies.Description.IndexOf(",")) + " (" + supplies.PartNumber + ")";
+						if (supplies.Description.IndexOf(",") > -1)
+							supplies.Description = supplies.Description.Substring(0, supplies.Description.IndexOf(",")) + " (" + supplies.PartNumber + ")";
 					}
 					else
 					{
@@ -138,12 +139,11 @@ public class XeroxColorC75 : XeroxStatistics
 						supplies.PartNumber = partNumber;
 						supplies.Description = supplies.Description.Substring(0, supplies.Description.IndexOf(",")) + " (" + supplies.PartNumber + ")";
 						// Except for the listed part numbers, the "genuine xerox" prefix is
-						// stripped from the description. The search compares mixed-case text with
-						// a lowercase literal, so it matches only when the description itself is
-						// lowercase.
+						// stripped from the description. The phrase is searched in the lower-cased
+						// description, so its case does not matter.
 						if (supplies.Description.ToLower().IndexOf("108r00723") == -1 && supplies.Description.ToLower().IndexOf("108r00724") == -1 && supplies.Description.ToLower().IndexOf("108r00725") == -1 && supplies.Description.ToLower().IndexOf("108r00727") == -1 && supplies.Description.ToLower().IndexOf("108r00676") == -1 && supplies.Description.ToLower().IndexOf("109r00754") == -1 && supplies.Description.ToLower().IndexOf("genuine xerox") > -1)
 						{
-							start = supplies.Description.IndexOf("genuine xerox") + "genuine xerox".Length + 1;
+							start = supplies.Description.ToLower().IndexOf("genuine xerox") + "genuine xerox".Length + 1;
 							length = supplies.Description.Length - start;
 							string description = supplies.Description.Substring(start, length).Trim();
 							supplies.Description = description + " (" + supplies.PartNumber + ")";
@@ -203,7 +203,7 @@ public class XeroxColorC75 : XeroxStatistics
 				}
 				else if (supplies.Description.ToLower().IndexOf("reorder numbers") > -1)
 				{
-					supplies.PartNumber = ((supplies.Description.ToLower().IndexOf("(standard capacity)") <= -1) ? supplies.Description.Substring(supplies.Description.LastIndexOf(",")) : supplies.Description.Substring(supplies.Description.LastIndexOf(" "), supplies.Description.LastIndexOf(",") - supplies.Description.LastIndexOf(" ")).Trim().Replace(",", ""));
+					supplies.PartNumber = ((supplies.Description.ToLower().IndexOf("(standard capacity)") <= -1) ? supplies.Description.Substring(supplies.Description.LastIndexOf(",") + 1).Trim() : supplies.Description.Substring(supplies.Description.LastIndexOf(" "), supplies.Description.LastIndexOf(",") - supplies.Description.LastIndexOf(" ")).Trim().Replace(",", ""));
 					supplies.Description = supplies.Description.Substring(0, supplies.Description.IndexOf(",")) + "(" + supplies.PartNumber + ")";
 				}
 			}
