@@ -252,9 +252,8 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.Xerox
                                 (supply.Description.ToLower().IndexOf("108r00676") == -1) && (supply.Description.ToLower().IndexOf("109r00754") == -1) &&
                                 (supply.Description.ToLower().IndexOf("genuine xerox") > -1))
                             {
-                                // This search is case sensitive, unlike the ToLower test above, so
-                                // a differently cased phrase gives -1 and a start index of 13.
-                                i = supply.Description.IndexOf("genuine xerox") + "genuine xerox".Length + 1;
+                                // This search is on the lower-cased text, like the test above.
+                                i = supply.Description.ToLower().IndexOf("genuine xerox") + "genuine xerox".Length + 1;
                                 li = supply.Description.Length - i;
                                 supply.Description = supply.Description.Substring(i, li).Trim() + " (" + supply.PartNumber + ")";
                             }
@@ -335,7 +334,7 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.Xerox
                         }
                         else
                         {
-                            supply.PartNumber = supply.Description.Substring(supply.Description.LastIndexOf(","));
+                            supply.PartNumber = supply.Description.Substring(supply.Description.LastIndexOf(",") + 1).Trim();
                         }
 
                         supply.Description = supply.Description.Substring(0, supply.Description.IndexOf(",")) + "(" + supply.PartNumber + ")";
