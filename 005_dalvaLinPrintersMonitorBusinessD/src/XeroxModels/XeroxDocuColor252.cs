@@ -143,7 +143,8 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.Xerox
                             PartNumberEndPos = supply.Description.Length - PartNumberStartPos;
                             string PartNumber = supply.Description.Substring(PartNumberStartPos, PartNumberEndPos).Trim();
                             supply.PartNumber = PartNumber;
-                            supply.Description = supply.Description.Substring(0, supply.Description.IndexOf(",")) + " (" + supply.PartNumber + ")";
+                            if (supply.Description.IndexOf(",") > -1)
+                                supply.Description = supply.Description.Substring(0, supply.Description.IndexOf(",")) + " (" + supply.PartNumber + ")";
                         }
                         else
                         {
@@ -173,7 +174,7 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.Xerox
                                                            supply.Description.ToLower().IndexOf("108r00676") == -1 && supply.Description.ToLower().IndexOf("109r00754") == -1 &&
                                                            supply.Description.ToLower().IndexOf("genuine xerox") > -1)
                             {
-                                PartNumberStartPos = supply.Description.IndexOf("genuine xerox") + "genuine xerox".Length + 1;
+                                PartNumberStartPos = supply.Description.ToLower().IndexOf("genuine xerox") + "genuine xerox".Length + 1;
                                 PartNumberEndPos = (supply.Description.Length) - PartNumberStartPos;
                                 supply.Description = supply.Description.Substring(PartNumberStartPos, PartNumberEndPos).Trim() + " (" + supply.PartNumber + ")";
                             }
@@ -241,7 +242,7 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.Xerox
                         }
                         else
                         {
-                            supply.PartNumber = supply.Description.Substring(supply.Description.LastIndexOf(","));
+                            supply.PartNumber = supply.Description.Substring(supply.Description.LastIndexOf(",") + 1).Trim();
                         }
                         supply.Description = supply.Description.Substring(0, supply.Description.IndexOf(",")) + "(" + supply.PartNumber + ")";
                     }
