@@ -295,7 +295,8 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.Xerox
 							lintLengthSerial = (objSup.Description.Length - lintBeginSerial);
 							string lstrSerial = objSup.Description.Substring(lintBeginSerial, lintLengthSerial).Trim();
 							objSup.PartNumber = lstrSerial;
-							objSup.Description = objSup.Description.Substring(0, objSup.Description.IndexOf(",")) + " (" + objSup.PartNumber + ")";
+							if (objSup.Description.IndexOf(",") > -1)
+								objSup.Description = objSup.Description.Substring(0, objSup.Description.IndexOf(",")) + " (" + objSup.PartNumber + ")";
 						}
 						else
 						{
@@ -327,7 +328,7 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.Xerox
 							objSup.Description.ToLower().IndexOf("109r00754") == -1 && // Drum cria black for workcentre 6025/6030
 							objSup.Description.ToLower().IndexOf("genuine xerox") > -1)
 							{
-								lintBeginSerial = objSup.Description.IndexOf("genuine xerox") + ("genuine xerox").Length + 1;
+								lintBeginSerial = objSup.Description.ToLower().IndexOf("genuine xerox") + ("genuine xerox").Length + 1;
 								lintLengthSerial = objSup.Description.Length - lintBeginSerial;
 								objSup.Description = objSup.Description.Substring(lintBeginSerial, lintLengthSerial).Trim() + " (" + objSup.PartNumber + ")";
 							}
@@ -385,7 +386,7 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.Xerox
 						}
 						else
 						{
-							objSup.PartNumber = objSup.Description.Substring(objSup.Description.LastIndexOf(","));
+							objSup.PartNumber = objSup.Description.Substring(objSup.Description.LastIndexOf(",") + 1).Trim();
 						}
 						objSup.Description = objSup.Description.Substring(0, objSup.Description.IndexOf(",")) + "(" + objSup.PartNumber + ")";
 					}
