@@ -131,7 +131,8 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.Xerox
                             // by the part number in brackets.
                             var partNumber = supply.Description.Substring(lenPart, LenghtPart).Trim();
                             supply.PartNumber = partNumber;
-                            supply.Description = supply.Description.Substring(0, supply.Description.IndexOf(",")) + " (" + supply.PartNumber + ")";
+                            if (supply.Description.IndexOf(",") > -1)
+                                supply.Description = supply.Description.Substring(0, supply.Description.IndexOf(",")) + " (" + supply.PartNumber + ")";
                         }
                         else
                         {
@@ -237,15 +238,15 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.Xerox
                         if (supply.Description.ToLower().IndexOf("reorder numbers") > -1)
                     {
                         // With several reorder numbers, the standard-capacity one is the word
-                        // between the last space and the last comma; otherwise everything from the
-                        // last comma on is taken.
+                        // between the last space and the last comma; otherwise the trimmed text
+                        // after the last comma is taken.
                         if (supply.Description.ToLower().IndexOf("(standard capacity)") > -1)
                         {
                             supply.PartNumber = supply.Description.Substring(supply.Description.LastIndexOf(" "), supply.Description.LastIndexOf(",") - supply.Description.LastIndexOf(" ")).Trim().Replace(",", "");
                         }
                         else
                         {
-                            supply.PartNumber = supply.Description.Substring(supply.Description.LastIndexOf(","));
+                            supply.PartNumber = supply.Description.Substring(supply.Description.LastIndexOf(",") + 1).Trim();
                         }
                         supply.Description = supply.Description.Substring(0, supply.Description.IndexOf(",")) + "(" + supply.PartNumber + ")";
                     }
