@@ -154,7 +154,8 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.Xerox
                               su.PartNumber = pn;
                               // The description is cut back to the text before its first comma,
                               // with the part number appended in brackets.
-                              su.Description = su.Description.Substring(0, su.Description.IndexOf(",")) + " (" + su.PartNumber + ")";
+                              if (su.Description.IndexOf(",") > -1)
+                                  su.Description = su.Description.Substring(0, su.Description.IndexOf(",")) + " (" + su.PartNumber + ")";
                            }
 
                            else
@@ -310,7 +311,7 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.Xerox
                                              }
                                              else
                                              {
-                                                su.PartNumber = su.Description.Substring(su.Description.LastIndexOf(","));
+                                                su.PartNumber = su.Description.Substring(su.Description.LastIndexOf(",") + 1).Trim();
                                              }
 
                                              su.Description = su.Description.Substring(0, su.Description.IndexOf(",")) + "(" + su.PartNumber + ")";
