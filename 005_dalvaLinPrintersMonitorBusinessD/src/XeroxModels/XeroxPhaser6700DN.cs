@@ -132,7 +132,8 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.Xerox
 							lintLengthSerial = (objSup.Description.Length - lintBeginSerial);
 							string lstrSerial = objSup.Description.Substring(lintBeginSerial, lintLengthSerial).Trim();
 							objSup.PartNumber = lstrSerial;
-							objSup.Description = objSup.Description.Substring(0, objSup.Description.IndexOf(",")) + " (" + objSup.PartNumber + ")";
+							if (objSup.Description.IndexOf(",") > -1)
+								objSup.Description = objSup.Description.Substring(0, objSup.Description.IndexOf(",")) + " (" + objSup.PartNumber + ")";
 						}
 						else
 						{
@@ -243,7 +244,7 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.Xerox
 						}
 						else
 						{
-							objSup.PartNumber = objSup.Description.Substring(objSup.Description.LastIndexOf(","));
+							objSup.PartNumber = objSup.Description.Substring(objSup.Description.LastIndexOf(",") + 1).Trim();
 						}
 						objSup.Description = objSup.Description.Substring(0, objSup.Description.IndexOf(",")) + "(" + objSup.PartNumber + ")";
 					}
