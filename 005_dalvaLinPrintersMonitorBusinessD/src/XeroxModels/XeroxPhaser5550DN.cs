@@ -265,7 +265,8 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.Xerox
                             sizeString = supply.Description.Length - indexStart;
                             var pn = supply.Description.Substring(indexStart, sizeString).Trim();
                             supply.PartNumber = pn;
-                            supply.Description = supply.Description.Substring(0, supply.Description.IndexOf(",")) + " (" + supply.PartNumber + ")";
+                            if (supply.Description.IndexOf(",") > -1)
+                                supply.Description = supply.Description.Substring(0, supply.Description.IndexOf(",")) + " (" + supply.PartNumber + ")";
                         }
                         else
                         {
@@ -357,7 +358,7 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.Xerox
                         }
                         else
                         {
-                            supply.PartNumber = supply.Description.Substring(supply.Description.LastIndexOf(","));
+                            supply.PartNumber = supply.Description.Substring(supply.Description.LastIndexOf(",") + 1).Trim();
                         }
                         supply.Description = supply.Description.Substring(0, supply.Description.IndexOf(",")) + "(" + supply.PartNumber + ")";
                     }
