@@ -155,8 +155,8 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.Xerox
                 try
                 {
                     // "p/n" descriptions take the last space-separated token as the part number
-                    // and shorten the description to the text before the first comma. Descriptions
-                    // without a comma throw here and are caught below, which clears PartNumber.
+                    // and shorten the description to the text before the first comma. Without a "("
+                    // a description with no comma is kept as it was.
                     if (sup.Description.ToLower().IndexOf("p/n") > -1)
                     {
                         int lexPosicaoInicial = sup.Description.LastIndexOf(" ");
@@ -167,7 +167,8 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.Xerox
                             lexTamanhoString = sup.Description.Length - lexPosicaoInicial;
                             string lexPartNumber = sup.Description.Substring(lexPosicaoInicial, lexTamanhoString).Trim();
                             sup.PartNumber = lexPartNumber;
-                            sup.Description = sup.Description.Substring(0, sup.Description.IndexOf(",")) + " (" + sup.PartNumber + ")";
+                            if (sup.Description.IndexOf(",") > -1)
+                                sup.Description = sup.Description.Substring(0, sup.Description.IndexOf(",")) + " (" + sup.PartNumber + ")";
                         }
                         else
                         {
