@@ -193,9 +193,9 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.Xerox
                             string PartNumber = supply.Description.Substring(PartNumberStartPos, PartNumberEndPos).Trim();
                             supply.PartNumber = PartNumber;
                             // Keeps the text before the first comma and appends the part number.
-                            // Without a comma, IndexOf gives -1 and Substring throws, which the
-                            // catch turns into an empty part number.
-                            supply.Description = supply.Description.Substring(0, supply.Description.IndexOf(",")) + " (" + supply.PartNumber + ")";
+                            // Without a comma, the description is kept as it was.
+                            if (supply.Description.IndexOf(",") > -1)
+                                supply.Description = supply.Description.Substring(0, supply.Description.IndexOf(",")) + " (" + supply.PartNumber + ")";
                         }
                         else
                         {
