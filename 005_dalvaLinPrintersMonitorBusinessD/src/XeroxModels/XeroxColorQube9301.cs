@@ -127,16 +127,17 @@ public class XeroxColorQube9301 : XeroxStatistics
 				if (lcSupply.Description.ToLower().IndexOf("p/n") > -1)
 				{
 					// The part number is taken as the last space-separated word. The shortened
-					// description keeps the text before the first comma, so a description with no
-					// comma throws, and the catch below clears the part number.
+					// description keeps the text before the first comma; without a "(" a
+					// description with no comma is kept as it was.
 					int iStart = lcSupply.Description.LastIndexOf(" ");
 					int iFinish = lcSupply.Description.Length;
 					if (lcSupply.Description.IndexOf("(") == -1)
 					{
 						iFinish = lcSupply.Description.Length - iStart;
 						lcSupply.PartNumber = lcSupply.Description.Substring(iStart, iFinish).Trim();
-						lcSupply.Description = lcSupply.Description.Substring(0, lcSupply.Description.IndexOf(",")) +
-						                       " (" + lcSupply.PartNumber + ")";
+						if (lcSupply.Description.IndexOf(",") > -1)
+							lcSupply.Description = lcSupply.Description.Substring(0, lcSupply.Description.IndexOf(",")) +
+							                       " (" + lcSupply.PartNumber + ")";
 					}
 					else
 					{
