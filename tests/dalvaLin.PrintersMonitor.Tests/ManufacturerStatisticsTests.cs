@@ -335,4 +335,73 @@ public class ManufacturerStatisticsTests
         Assert.Equal(20, statistic.PrinterDevice.CountersList.Single(c => c.Type.ToString() == "Scan200PageCount").Total);
         Assert.Equal(30, statistic.PrinterDevice.CountersList.Single(c => c.Type.ToString() == "Scan300PageCount").Total);
     }
+
+    /// <summary>
+    /// The Xerox Phaser 8560DN keeps its SNMP counters when its usage page lacks the Portuguese
+    /// billing-meters heading: the colour-level counts stay 0 instead of failing the counter load.
+    /// </summary>
+    [Fact]
+    public void Xerox_Phaser_8560DN_keeps_snmp_counters_when_the_usage_page_lacks_the_billing_heading()
+    {
+        Statistic statistic = Read("127.0.0.130");
+
+        Assert.Equal("XeroxPhaser8560DN", statistic.GetType().Name);
+        var printed = statistic.PrinterDevice.CountersList.Single(c => c.Type.ToString() == "PagesPrinted");
+        Assert.Equal((30000, 20000, 10000), (printed.Total, printed.Mono, printed.Color));
+    }
+
+    /// <summary>
+    /// The Xerox ColorQube 8900X digitization counter reads each fax unit once (.131: fax at 104,
+    /// internet fax at 139, which are also fixed units of the sum) and is left out on a device
+    /// whose table lists no fax unit (.135).
+    /// </summary>
+    [Theory]
+    [InlineData("127.0.0.131", 35)]
+    [InlineData("127.0.0.135", 0)]
+    public void Xerox_ColorQube_8900X_digitization_counter_reads_each_fax_unit_it_has_once(string address, int total)
+    {
+        Statistic statistic = Read(address);
+
+        Assert.Equal("XeroxColorQube8900X", statistic.GetType().Name);
+        Assert.Equal(total, statistic.PrinterDevice.CountersList.Where(c => c.Type.ToString() == "UnidadesDigitaliza\u00e7\u00e3o").Sum(c => c.Total));
+    }
+
+    /// <summary>
+    /// A Xerox 110 V fuser listed first does not end the part-number pass: the toner after it still
+    /// gets its part number and its remaining status.
+    /// </summary>
+    [Fact]
+    public void Xerox_D95_parses_the_supplies_after_a_110_volt_fuser()
+    {
+        Statistic statistic = Read("127.0.0.132");
+
+        Assert.Equal("XeroxD95", statistic.GetType().Name);
+        var toner = statistic.PrinterDevice.SuppliesList.Last();
+        Assert.Equal(("006R01379", 60), (toner.PartNumber, toner.StatusRemain));
+    }
+
+    /// <summary>
+    /// The Xerox Phaser 3635MFP loads its supplies when one of them has no part number.
+    /// </summary>
+    [Fact]
+    public void Xerox_Phaser_3635MFP_loads_supplies_when_one_has_no_part_number()
+    {
+        Statistic statistic = Read("127.0.0.133");
+
+        Assert.Equal("XeroxPhaser3635MFP", statistic.GetType().Name);
+        Assert.Equal(new[] { "Toner Cartridge", "Drum Cartridge" }, statistic.PrinterDevice.SuppliesList.Select(s => s.Description));
+    }
+
+    /// <summary>
+    /// The Xerox Phaser 6180MFP-D reads its Total counter from the integer column of the Xerox
+    /// counter table.
+    /// </summary>
+    [Fact]
+    public void Xerox_Phaser_6180MFP_D_reads_its_total_from_the_integer_column()
+    {
+        Statistic statistic = Read("127.0.0.134");
+
+        Assert.Equal("XeroxPhaser6180MFP_D", statistic.GetType().Name);
+        Assert.Equal(15500, statistic.PrinterDevice.CountersList.Single(c => c.Type.ToString() == "Total").Total);
+    }
 }
