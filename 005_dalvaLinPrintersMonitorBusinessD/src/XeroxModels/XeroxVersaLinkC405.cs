@@ -195,7 +195,7 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.Xerox
                             {
                                 startIndex = supply.Description.ToLower().IndexOf("genuine xerox") + "genuine xerox".Length + 1;
                                 length = supply.Description.Length - startIndex;
-                                supply.Description = supply.Description.Substring(startIndex, length).Trim() + " (" + supply.PartNumber + ")";
+                                supply.Description = supply.Description.Substring(startIndex, length).Trim();
                             }
                         }
                     }
@@ -257,9 +257,9 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.Xerox
                                 // capacity and status steps are skipped for this one.
                                 continue;
                             }
-                            // This length is never used after this branch, so the part number
-                            // stays as it was.
                             length = supply.Description.IndexOf("(") - startIndex;
+                            supply.PartNumber = supply.Description.Substring(startIndex, length).Trim();
+                            supply.Description = supply.Description.Substring(0, supply.Description.IndexOf(",")) + " (" + supply.PartNumber + ")";
                         }
                     }
                     else if (supply.Description.ToLower().IndexOf("reorder number") > -1 && supply.Description.ToLower().IndexOf("reorder numbers") == -1)
@@ -274,7 +274,7 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.Xerox
                         if (supply.Description.ToLower().IndexOf("(standard capacity)") > -1)
                             supply.PartNumber = supply.Description.Substring(supply.Description.LastIndexOf(" "), supply.Description.LastIndexOf(",") - supply.Description.LastIndexOf(" ")).Trim().Replace(",", "");
                         else
-                            supply.PartNumber = supply.Description.Substring(supply.Description.LastIndexOf(","));
+                            supply.PartNumber = supply.Description.Substring(supply.Description.LastIndexOf(",") + 1).Trim();
 
                         supply.Description = supply.Description.Substring(0, supply.Description.IndexOf(",")) + "(" + supply.PartNumber + ")";
                     }
