@@ -254,9 +254,9 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.Xerox
                                 supply.Description.ToLower().IndexOf("109r00754") == -1 &&
                                 supply.Description.ToLower().IndexOf("genuine xerox") > -1)
                             {
-                                idx = supply.Description.IndexOf("genuine xerox") + "genuine xerox".Length + 1;
+                                idx = supply.Description.ToLower().IndexOf("genuine xerox") + "genuine xerox".Length + 1;
                                 hasLength = supply.Description.Length - idx;
-                                supply.Description = supply.Description.Substring(idx, hasLength).Trim() + " (" + supply.PartNumber + ")";
+                                supply.Description = supply.Description.Substring(idx, hasLength).Trim();
                             }
                         }
                     }
@@ -330,7 +330,7 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.Xerox
                         }
                         else
                         {
-                            supply.PartNumber = supply.Description.Substring(supply.Description.LastIndexOf(","));
+                            supply.PartNumber = supply.Description.Substring(supply.Description.LastIndexOf(",") + 1).Trim();
                         }
                         supply.Description = supply.Description.Substring(0, supply.Description.IndexOf(",")) + "(" + supply.PartNumber + ")";
 
