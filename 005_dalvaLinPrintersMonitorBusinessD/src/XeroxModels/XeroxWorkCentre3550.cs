@@ -219,9 +219,9 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.Xerox
                                 && suply.Description.ToLower().Contains("genuine xerox"))
                             {
                                 //Usando imagem genuine xerox
-                                start = suply.Description.IndexOf("genuine xerox") + "genuine xerox".Length + 1;
+                                start = suply.Description.ToLower().IndexOf("genuine xerox") + "genuine xerox".Length + 1;
                                 lenght = suply.Description.Length - start;
-                                suply.Description = suply.Description[start..].Trim() + " (" + suply.PartNumber + ")";
+                                suply.Description = suply.Description[start..].Trim();
                             }
                         }
                     }
@@ -274,6 +274,8 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.Xerox
                             }
 
                             lenght = suply.Description.IndexOf("(") - start;
+                            suply.PartNumber = suply.Description.Substring(start, lenght).Trim();
+                            suply.Description = suply.Description[..suply.Description.IndexOf(",")] + " (" + suply.PartNumber + ")";
                         }
 
                     }
@@ -297,9 +299,8 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.Xerox
                         }
                         else
                         {
-                            // Keeps everything from the last comma on; the comma is stripped
-                            // further down.
-                            suply.PartNumber = suply.Description[suply.Description.LastIndexOf(",")..];
+                            // Keeps the trimmed text after the last comma.
+                            suply.PartNumber = suply.Description[(suply.Description.LastIndexOf(",") + 1)..].Trim();
                         }
 
                         suply.Description = suply.Description[..suply.Description.IndexOf(",")] + "(" + suply.PartNumber + ")";
