@@ -202,10 +202,9 @@ public class XeroxWorkCentre3655X : XeroxStatistics
                             oSuppply.Description.ToLower().IndexOf("109r00754") == -1
                             && oSuppply.Description.ToLower().IndexOf("genuine xerox") > -1)
                         {
-                            startIndex = oSuppply.Description.IndexOf("genuine xerox") + ("genuine xerox".Length + 1);
+                            startIndex = oSuppply.Description.ToLower().IndexOf("genuine xerox") + ("genuine xerox".Length + 1);
                             length = oSuppply.Description.Length - startIndex;
-                            oSuppply.Description = oSuppply.Description.Substring(startIndex, length).Trim() + " (" +
-                                                   oSuppply.PartNumber + ")";
+                            oSuppply.Description = oSuppply.Description.Substring(startIndex, length).Trim();
                         }
                     }
                 }
@@ -258,6 +257,9 @@ public class XeroxWorkCentre3655X : XeroxStatistics
                         else
                         {
                             length = oSuppply.Description.IndexOf("(") - startIndex;
+                            oSuppply.PartNumber = oSuppply.Description.Substring(startIndex, length).Trim();
+                            oSuppply.Description = oSuppply.Description.Substring(0, oSuppply.Description.IndexOf(",")) + " (" +
+                                               oSuppply.PartNumber + ")";
                         }
                     }
                 }
@@ -275,7 +277,7 @@ public class XeroxWorkCentre3655X : XeroxStatistics
                         oSuppply.PartNumber = oSuppply.Description.Substring(oSuppply.Description.LastIndexOf(" "),
                             oSuppply.Description.LastIndexOf(",") - oSuppply.Description.LastIndexOf(" ")).Trim().Replace(",", "");
                     else
-                        oSuppply.PartNumber = oSuppply.Description.Substring(oSuppply.Description.LastIndexOf(","));
+                        oSuppply.PartNumber = oSuppply.Description.Substring(oSuppply.Description.LastIndexOf(",") + 1).Trim();
 
                     oSuppply.Description = oSuppply.Description.Substring(0, oSuppply.Description.IndexOf(",")) + "(" +
                                            oSuppply.PartNumber + ")";
