@@ -196,11 +196,10 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.Xerox
                             supply.PartNumber = resultado;
                             supply.Description = supply.Description.Substring(0, supply.Description.IndexOf(",")) + " (" + supply.PartNumber + ")";
                             // Except for the listed drum part numbers, a description containing
-                            // "genuine xerox" in lowercase has that prefix dropped. The check is
-                            // case-sensitive, so "Genuine Xerox" is left as it is.
+                            // "genuine xerox" in any case has that prefix dropped.
                             if (supply.Description.ToLower().IndexOf("108r00723") == -1 && supply.Description.ToLower().IndexOf("108r00724") == -1 && supply.Description.ToLower().IndexOf("108r00725") == -1 && supply.Description.ToLower().IndexOf("108r00727") == -1 && supply.Description.ToLower().IndexOf("108r00676") == -1 && supply.Description.ToLower().IndexOf("109r00754") == -1 && supply.Description.ToLower().IndexOf("genuine xerox") > -1)
                             {
-                                posIni = supply.Description.IndexOf("genuine xerox") + ("genuine xerox".Length + 1);
+                                posIni = supply.Description.ToLower().IndexOf("genuine xerox") + ("genuine xerox".Length + 1);
                                 posFim = supply.Description.Length - posIni;
                                 supply.Description = supply.Description.Substring(posIni, posFim).Trim();
                             }
@@ -280,7 +279,7 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.Xerox
                         }
                         else
                         {
-                            supply.PartNumber = supply.Description.Substring(supply.Description.LastIndexOf(","));
+                            supply.PartNumber = supply.Description.Substring(supply.Description.LastIndexOf(",") + 1).Trim();
                         }
                         supply.Description = supply.Description.Substring(0, supply.Description.IndexOf(",")) + "(" + supply.PartNumber + ")";
                     }
