@@ -180,8 +180,7 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.Xerox
                             supp.Description = supp.Description.Substring(0, supp.Description.IndexOf(",")) + " (" + supp.PartNumber + ")";
 
                             // Apart from the listed part numbers, a description containing
-                            // "genuine xerox" is cut back to the text after that phrase. The test
-                            // is case-sensitive, so the lowercase phrase has to appear literally.
+                            // "genuine xerox" in any case is cut back to the text after that phrase.
                             if ((supp.Description.ToLower().IndexOf("108r00723") == -1) &&
                                 (supp.Description.ToLower().IndexOf("108r00724") == -1) &&
                                 (supp.Description.ToLower().IndexOf("108r00725") == -1) &&
@@ -190,9 +189,9 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.Xerox
                                 (supp.Description.ToLower().IndexOf("109r00754") == -1) &&
                                 (supp.Description.ToLower().IndexOf("genuine xerox") > -1))
                             {
-                                pos = supp.Description.IndexOf("genuine xerox") + "genuine xerox".Length + 1;
+                                pos = supp.Description.ToLower().IndexOf("genuine xerox") + "genuine xerox".Length + 1;
                                 len = supp.Description.Length - pos;
-                                supp.Description = supp.Description.Substring(pos, len).Trim() + " (" + supp.PartNumber + ")";
+                                supp.Description = supp.Description.Substring(pos, len).Trim();
                             }
                         }
                     }
@@ -244,8 +243,9 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.Xerox
                         }
                         else
                         {
-                            // This branch only computes len and never sets a part number.
                             len = supp.Description.IndexOf("(") - pos;
+                            supp.PartNumber = supp.Description.Substring(pos, len).Trim();
+                            supp.Description = supp.Description.Substring(0, supp.Description.IndexOf(",")) + " (" + supp.PartNumber + ")";
                         }
                     }
                     else if ((supp.Description.ToLower().IndexOf("reorder number") > -1) && (supp.Description.ToLower().IndexOf("reorder numbers") == -1))
@@ -265,9 +265,8 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.Xerox
                         }
                         else
                         {
-                            // Keeps the text from the last comma onward. The comma is stripped
-                            // below.
-                            supp.PartNumber = supp.Description.Substring(supp.Description.LastIndexOf(","));
+                            // Keeps the trimmed text after the last comma.
+                            supp.PartNumber = supp.Description.Substring(supp.Description.LastIndexOf(",") + 1).Trim();
                         }
 
                         supp.Description = supp.Description.Substring(0, supp.Description.IndexOf(",")) + "(" + supp.PartNumber + ")";
