@@ -212,9 +212,9 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.Xerox
                                 (supply.Description.ToLower().IndexOf("109r00754") == -1) &&
                                 (supply.Description.ToLower().IndexOf("genuine xerox") > -1))
                             {
-                                pos = supply.Description.IndexOf("genuine xerox") + "genuine xerox".Length + 1;
+                                pos = supply.Description.ToLower().IndexOf("genuine xerox") + "genuine xerox".Length + 1;
                                 len = supply.Description.Length - pos;
-                                supply.Description = supply.Description.Substring(pos, len).Trim() + " (" + supply.PartNumber + ")";
+                                supply.Description = supply.Description.Substring(pos, len).Trim();
                             }
                         }
                     }
@@ -264,6 +264,8 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.Xerox
                             else
                             {
                                 len = supply.Description.IndexOf("(") - pos;
+                                supply.PartNumber = supply.Description.Substring(pos, len).Trim();
+                                supply.Description = supply.Description.Substring(0, supply.Description.IndexOf(",")) + " (" + supply.PartNumber + ")";
                             }
                         }
                     }
@@ -280,7 +282,7 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.Xerox
                         }
                         else
                         {
-                            supply.PartNumber = supply.Description.Substring(supply.Description.LastIndexOf(","));
+                            supply.PartNumber = supply.Description.Substring(supply.Description.LastIndexOf(",") + 1).Trim();
                         }
                         
                         supply.Description = supply.Description.Substring(0, supply.Description.IndexOf(",")) + "(" + supply.PartNumber + ")";
