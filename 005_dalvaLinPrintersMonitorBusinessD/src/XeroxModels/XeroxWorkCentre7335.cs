@@ -354,9 +354,9 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.Xerox
                             // removed so the description starts after it.
                             if (supplies.Description.ToLower().IndexOf("108r00723") == -1 && supplies.Description.ToLower().IndexOf("108r00724") == -1 && supplies.Description.ToLower().IndexOf("108r00725") == -1 && supplies.Description.ToLower().IndexOf("108r00727") == -1 && supplies.Description.ToLower().IndexOf("108r00676") == -1 && supplies.Description.ToLower().IndexOf("109r00754") == -1 && supplies.Description.ToLower().IndexOf("genuine xerox") > -1)
                             {
-                                num2 = supplies.Description.IndexOf("genuine xerox") + "genuine xerox".Length + 1;
+                                num2 = supplies.Description.ToLower().IndexOf("genuine xerox") + "genuine xerox".Length + 1;
                                 num3 = supplies.Description.Length - num2;
-                                supplies.Description = supplies.Description.Substring(num2, num3).Trim() + " (" + supplies.PartNumber + ")";
+                                supplies.Description = supplies.Description.Substring(num2, num3).Trim();
                             }
                         }
                     }
@@ -402,9 +402,9 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.Xerox
                                 supplies.Description = (supplies.Description.Substring(0, supplies.Description.IndexOf(",")) + " (" + supplies.PartNumber + ")");
                                 continue;
                             }
-                            // This length is computed but not used afterwards, and PartNumber
-                            // stays as it was.
                             num8 = supplies.Description.IndexOf("(") - num7;
+                            supplies.PartNumber = supplies.Description.Substring(num7, num8).Trim();
+                            supplies.Description = (supplies.Description.Substring(0, supplies.Description.IndexOf(",")) + " (" + supplies.PartNumber + ")");
                         }
                     }
                     else if (supplies.Description.ToLower().IndexOf("reorder number") > -1 && supplies.Description.ToLower().IndexOf("reorder numbers") == -1)
@@ -422,7 +422,7 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.Xerox
                         }
                         else
                         {
-                            supplies.PartNumber = supplies.Description.Substring(supplies.Description.LastIndexOf(","));
+                            supplies.PartNumber = supplies.Description.Substring(supplies.Description.LastIndexOf(",") + 1).Trim();
                         }
                         supplies.Description = supplies.Description.Substring(0, supplies.Description.IndexOf(",")) + "(" + supplies.PartNumber + ")";
                     }
