@@ -212,9 +212,7 @@ public class XeroxWorkCentre7535 : XeroxStatistics
                             lintSize = LobjSupply.Description.Length - lintSubPartNumber;
 
                             LobjSupply.Description =
-                                LobjSupply.Description.Substring(lintSubPartNumber, lintSize).Trim() +
-                                " (" +
-                                LobjSupply.PartNumber + ")";
+                                LobjSupply.Description.Substring(lintSubPartNumber, lintSize).Trim();
                         }
                     }
                 }
@@ -268,6 +266,10 @@ public class XeroxWorkCentre7535 : XeroxStatistics
                     else
                     {
                         lintSize = LobjSupply.Description.IndexOf("(") - lintSubPartNumber;
+                        LobjSupply.PartNumber = LobjSupply.Description.Substring(lintSubPartNumber, lintSize).Trim();
+                        LobjSupply.Description = LobjSupply.Description
+                            .Substring(0, LobjSupply.Description.IndexOf(",")) + " (" + LobjSupply.PartNumber +
+                                                 ")";
                     }
                 }
                 else if (LobjSupply.Description.ToLower().IndexOf("reorder number") > -1 &&
@@ -283,8 +285,8 @@ public class XeroxWorkCentre7535 : XeroxStatistics
                 else if (LobjSupply.Description.ToLower().IndexOf("reorder numbers") > -1)
                 {
                     // For "(standard capacity)" text, the part number is the token between the
-                    // last space and the last comma. Otherwise it is everything from the last
-                    // comma on; that comma is stripped below.
+                    // last space and the last comma. Otherwise it is the trimmed text after the
+                    // last comma.
                     if (LobjSupply.Description.ToLower().IndexOf("(standard capacity)") > -1)
                         LobjSupply.PartNumber = LobjSupply.Description
                             .Substring(LobjSupply.Description.LastIndexOf(" "),
@@ -292,7 +294,7 @@ public class XeroxWorkCentre7535 : XeroxStatistics
                                 LobjSupply.Description.LastIndexOf(" ")).Trim().Replace(",", "");
                     else
                         LobjSupply.PartNumber =
-                            LobjSupply.Description.Substring(LobjSupply.Description.LastIndexOf(","));
+                            LobjSupply.Description.Substring(LobjSupply.Description.LastIndexOf(",") + 1).Trim();
                     LobjSupply.Description = LobjSupply.Description.Substring(0, LobjSupply.Description.IndexOf(",")) +
                                              "(" +
                                              LobjSupply.PartNumber + ")";
