@@ -190,9 +190,7 @@ public class XeroxWorkCentre7556 : XeroxStatistics
                             lintSize = LobjSupply.Description.Length - lintSubPartNumber;
 
                             LobjSupply.Description =
-                                LobjSupply.Description.Substring(lintSubPartNumber, lintSize).Trim() +
-                                " (" +
-                                LobjSupply.PartNumber + ")";
+                                LobjSupply.Description.Substring(lintSubPartNumber, lintSize).Trim();
                         }
                     }
                 }
@@ -245,6 +243,10 @@ public class XeroxWorkCentre7556 : XeroxStatistics
                     else
                     {
                         lintSize = LobjSupply.Description.IndexOf("(") - lintSubPartNumber;
+                        LobjSupply.PartNumber = LobjSupply.Description.Substring(lintSubPartNumber, lintSize).Trim();
+                        LobjSupply.Description = LobjSupply.Description
+                            .Substring(0, LobjSupply.Description.IndexOf(",")) + " (" + LobjSupply.PartNumber +
+                                                 ")";
                     }
                 }
                 else if (LobjSupply.Description.ToLower().IndexOf("reorder number") > -1 &&
@@ -265,7 +267,7 @@ public class XeroxWorkCentre7556 : XeroxStatistics
                                 LobjSupply.Description.LastIndexOf(" ")).Trim().Replace(",", "");
                     else
                         LobjSupply.PartNumber =
-                            LobjSupply.Description.Substring(LobjSupply.Description.LastIndexOf(","));
+                            LobjSupply.Description.Substring(LobjSupply.Description.LastIndexOf(",") + 1).Trim();
                     LobjSupply.Description = LobjSupply.Description.Substring(0, LobjSupply.Description.IndexOf(",")) +
                                              "(" +
                                              LobjSupply.PartNumber + ")";
