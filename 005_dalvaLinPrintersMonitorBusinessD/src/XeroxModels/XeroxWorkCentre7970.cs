@@ -249,9 +249,9 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.Xerox
                                 && lowerDescription.IndexOf("109r00754") == -1
                                 && lowerDescription.IndexOf("genuine xerox") > -1)
                             {
-                                start = supply.Description.IndexOf("genuine xerox") + "genuine xerox".Length + 1;
+                                start = supply.Description.ToLower().IndexOf("genuine xerox") + "genuine xerox".Length + 1;
                                 length = supply.Description.Length - start;
-                                supply.Description = supply.Description.Substring(start, length).Trim() + " (" + supply.PartNumber + ")";
+                                supply.Description = supply.Description.Substring(start, length).Trim();
                             }
                         }
                     }
@@ -293,6 +293,12 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.Xerox
                             // this supply.
                             continue;
                         }
+                        else
+                        {
+                            var length = supply.Description.IndexOf("(") - start;
+                            supply.PartNumber = supply.Description.Substring(start, length).Trim();
+                            supply.Description = supply.Description.Substring(0, supply.Description.IndexOf(",")) + " (" + supply.PartNumber + ")";
+                        }
                     }
                     else if (supply.Description.ToLower().IndexOf("reorder number") > -1 && supply.Description.ToLower().IndexOf("reorder numbers") == -1)
                     {
@@ -307,7 +313,7 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.Xerox
                         }
                         else
                         {
-                            supply.PartNumber = supply.Description.Substring(supply.Description.LastIndexOf(","));
+                            supply.PartNumber = supply.Description.Substring(supply.Description.LastIndexOf(",") + 1).Trim();
                         }
                         supply.Description = supply.Description.Substring(0, supply.Description.IndexOf(",")) + "(" + supply.PartNumber + ")";
                     }
@@ -539,12 +545,13 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.Xerox
         }
 
         /// <summary>
-        /// Returns the text after "PN" up to the first semicolon; if "PN" is absent IndexOf gives
-        /// -1 and the text from index 1 is used.
+        /// Returns the text after "PN" up to the first semicolon; if "PN" is absent the whole text
+        /// is used.
         /// </summary>
         private string GetPartNumberOnSupply(Supply supply)
         {
-            var partNumber = supply.PartNumber.Substring(supply.PartNumber.IndexOf("PN") + 2).Trim();
+            var pnIndex = supply.PartNumber.IndexOf("PN");
+            var partNumber = supply.PartNumber.Substring(pnIndex >= 0 ? pnIndex + 2 : 0).Trim();
             var end = partNumber.IndexOf(";");
             return end >= 0 ? partNumber.Remove(end) : partNumber;
         }
