@@ -217,8 +217,7 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.Xerox
                                                "genuine xerox".Length + 1;
                                 
                                 partNumberLength = supply.Description.Length - indexOfBegin;
-                                supply.Description = supply.Description.Substring(indexOfBegin, partNumberLength).Trim() +
-                                                     $" ({supply.PartNumber})";
+                                supply.Description = supply.Description.Substring(indexOfBegin, partNumberLength).Trim();
                             }
                         }
                     }
@@ -272,6 +271,9 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.Xerox
                             }
 
                             partNumberLength = supply.Description.IndexOf("(", StringComparison.Ordinal) - indexOfBegin;
+                            supply.PartNumber = supply.Description.Substring(indexOfBegin, partNumberLength).Trim();
+                            supply.Description =
+                                $"{supply.Description[..supply.Description.IndexOf(",", StringComparison.Ordinal)]} ({supply.PartNumber})";
                         }
                     }
                     else if (supply.Description.ToLower().IndexOf("reorder number", StringComparison.Ordinal) > -1 &&
@@ -295,7 +297,7 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.Xerox
                         {
                             supply.PartNumber =
                                 supply.Description.Substring(
-                                    supply.Description.LastIndexOf(",", StringComparison.Ordinal));
+                                    supply.Description.LastIndexOf(",", StringComparison.Ordinal) + 1).Trim();
                         }
 
                         supply.Description =
