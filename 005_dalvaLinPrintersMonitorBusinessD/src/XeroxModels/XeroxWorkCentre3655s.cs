@@ -25,7 +25,7 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.Xerox
             base.LoadSuppliesList();
 
             // Each Find matches the first supply whose description contains the keyword; if none
-            // matches, sup is null and the follow-up call throws.
+            // matches, sup is null and that row is skipped.
             Supply sup = bx.SuppliesList.Find(x => x.Description.ToLower().Contains("black"));
             string str = SnmpHelper.GetResponse(".1.3.6.1.2.1.43.11.1.1.6.1.1", bx).ToString();
             LoadSupplyProperties(sup, str);
@@ -33,7 +33,8 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.Xerox
             sup = bx.SuppliesList.Find(x => x.Description.ToLower().Contains("drum"));
             str = SnmpHelper.GetResponse(".1.3.6.1.2.1.43.11.1.1.6.1.2", bx).ToString();
             // Sets the colorant on the drum row as Black.
-            sup.ColorantValue = "Black";
+            if (sup != null)
+                sup.ColorantValue = "Black";
             LoadSupplyProperties(sup, str);
 
             sup = bx.SuppliesList.Find(x => x.Description.ToLower().Contains("fuser"));
@@ -92,6 +93,8 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.Xerox
         /// </summary>
         private void LoadSupplyProperties(Supply sup, string str)
         {
+            if (sup == null)
+                return;
             try
             {
                 string[] lexArrayProp = str.Split(',');
