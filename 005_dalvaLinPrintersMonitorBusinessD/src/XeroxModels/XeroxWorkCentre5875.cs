@@ -26,8 +26,8 @@ public class XeroxWorkCentre5875 : XeroxStatistics
         string idCopyUnit = string.Empty;
         string hrDesc_Partition_Initial = "1.3.6.1.2.1.25.3.2.1.3";
 
-        // Only slot [0] is used. An unmatched copy role yields "0", so the sub-unit blocks still
-        // run against index 0.
+        // Only slot [0] is used. An unmatched copy role stays empty, so the sub-unit blocks are
+        // skipped.
         subUnitCopy = GetSubUnit(hrDesc_Partition_Initial);
         if (subUnitCopy[0] != null && subUnitCopy[0].Length > 0)
         {
@@ -109,7 +109,7 @@ public class XeroxWorkCentre5875 : XeroxStatistics
     {
         string hrDescTemp = hrDesc;
         string oidGeneral_Result = string.Empty;
-        string[] array = new string[] { "0", "0", "0", "0", "0" };
+        string[] array = new string[] { string.Empty, string.Empty, string.Empty, string.Empty, string.Empty };
         int num = 0;
         Dictionary<int, string> dictionary = new Dictionary<int, string>();
         while (true)
