@@ -161,9 +161,9 @@ public class XeroxWorkCentre7120: XeroxStatistics
                             xlSize = lxSupply.Description.LastIndexOf("(");
                             lxSupply.PartNumber = lxSupply.Description.Substring(xlStart, xlSize - xlStart).Trim();
                             lxSupply.Description = lxSupply.Description.Substring(0, lxSupply.Description.IndexOf(",")) + " (" + lxSupply.PartNumber + ")";                            
-                            // return, not continue, so every supply after this one skips parsing
-                            // and capacity lookup. The ", pn" branch below uses continue instead.
-                            return;
+                            // continue, as in the ", pn" branch below, so only this supply skips
+                            // the capacity lookup.
+                            continue;
                         }
                         else
                         {                            
