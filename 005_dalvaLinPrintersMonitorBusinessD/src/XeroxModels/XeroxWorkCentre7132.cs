@@ -253,9 +253,9 @@ public class XeroxWorkCentre7132 : XeroxStatistics
                             xlSize = lxSupply.Description.LastIndexOf("(");
                             lxSupply.PartNumber = lxSupply.Description.Substring(xlStart, xlSize - xlStart).Trim();
                             lxSupply.Description = lxSupply.Description.Substring(0, lxSupply.Description.IndexOf(",")) + " (" + lxSupply.PartNumber + ")";
-                            // return leaves the whole method, so the supplies after this one are
-                            // not processed. The ", pn" branch below uses continue instead.
-                            return;
+                            // continue, as in the ", pn" branch below, so only this supply skips
+                            // the capacity lookup.
+                            continue;
                         }
                         else
                         {                            
