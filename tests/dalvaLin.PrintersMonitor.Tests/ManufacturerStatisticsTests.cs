@@ -404,4 +404,50 @@ public class ManufacturerStatisticsTests
         Assert.Equal("XeroxPhaser6180MFP_D", statistic.GetType().Name);
         Assert.Equal(15500, statistic.PrinterDevice.CountersList.Single(c => c.Type.ToString() == "Total").Total);
     }
+
+    /// <summary>
+    /// A Xerox supply whose P/N description names a 110 V part does not end the parsing of the
+    /// supplies after it: the next supply still gets its part number.
+    /// </summary>
+    [Theory]
+    [InlineData("127.0.0.140", "XeroxVersaLinkC405")]
+    [InlineData("127.0.0.141", "XeroxWorkCentre7535")]
+    [InlineData("127.0.0.142", "XeroxWorkCentre7835")]
+    public void Xerox_110_V_part_number_leaves_the_next_supplies_parsed(string address, string model)
+    {
+        Statistic statistic = Read(address);
+
+        Assert.Equal(model, statistic.GetType().Name);
+        Assert.Equal("106R01294", statistic.PrinterDevice.SuppliesList.Single(s => s.Description == "Black Toner Cartridge (106R01294)").PartNumber);
+    }
+
+    /// <summary>
+    /// A Xerox supply description naming "Genuine Xerox" keeps the text after that phrase, with
+    /// its part number once.
+    /// </summary>
+    [Theory]
+    [InlineData("127.0.0.140")]
+    [InlineData("127.0.0.141")]
+    [InlineData("127.0.0.142")]
+    public void Xerox_genuine_xerox_description_keeps_the_text_after_the_phrase_and_one_part_number(string address)
+    {
+        Statistic statistic = Read(address);
+
+        Assert.Contains(statistic.PrinterDevice.SuppliesList, s => s.Description == "Cyan Toner (106R03500)" && s.PartNumber == "106R03500");
+    }
+
+    /// <summary>
+    /// A Xerox supply list without one of the rows a model looks for, or with a P/N description
+    /// without a comma, is still read to its end.
+    /// </summary>
+    [Theory]
+    [InlineData("127.0.0.143", "XeroxWorkCentre3655X", "106R02740")]
+    [InlineData("127.0.0.144", "XeroxPhaser8860", "108R00749")]
+    public void Xerox_supply_list_with_a_missing_row_or_no_comma_is_read(string address, string model, string partNumber)
+    {
+        Statistic statistic = Read(address);
+
+        Assert.Equal(model, statistic.GetType().Name);
+        Assert.Equal(partNumber, statistic.PrinterDevice.SuppliesList.Single().PartNumber);
+    }
 }
