@@ -157,9 +157,10 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.Xerox
                             length = supply.Description.Length - startIndex;
                             var partname = supply.Description.Substring(startIndex, length).Trim();
                             supply.PartNumber = partname;
-                            // Keeps only the text before the first comma; with no comma, Substring
-                            // gets -1, throws, and the catch clears the part number.
-                            supply.Description = supply.Description.Substring(0, supply.Description.IndexOf(",")) + " (" + supply.PartNumber + ")";
+                            // Keeps only the text before the first comma; a description without a
+                            // comma keeps its text and the part number.
+                            if (supply.Description.IndexOf(",") > -1)
+                                supply.Description = supply.Description.Substring(0, supply.Description.IndexOf(",")) + " (" + supply.PartNumber + ")";
                         }
                         else
                         {
