@@ -215,7 +215,8 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.Xerox
                                 findPN = findPN.Substring(0, idxP);
                             }
                             supply.PartNumber = findPN;
-                            supply.Description = supply.Description.Substring(0, supply.Description.IndexOf(",")) + " (" + supply.PartNumber + ")";
+                            if (supply.Description.IndexOf(",") > -1)
+                                supply.Description = supply.Description.Substring(0, supply.Description.IndexOf(",")) + " (" + supply.PartNumber + ")";
                         }
                         else
                         {
