@@ -165,7 +165,8 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.Xerox
                                 lenght = suply.Description.Length - start;
                                 strPartNumber = suply.Description.Substring(start, lenght).Trim();
                                 suply.PartNumber = strPartNumber;
-                                suply.Description = suply.Description[..suply.Description.IndexOf(",")] + " (" + suply.PartNumber + ")";
+                                if (suply.Description.IndexOf(",") > -1)
+                                    suply.Description = suply.Description[..suply.Description.IndexOf(",")] + " (" + suply.PartNumber + ")";
                             }
                             else
                             {
