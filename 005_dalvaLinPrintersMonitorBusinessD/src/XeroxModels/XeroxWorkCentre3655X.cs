@@ -161,8 +161,9 @@ public class XeroxWorkCentre3655X : XeroxStatistics
                         length = oSuppply.Description.Length - startIndex;
                         var pn = oSuppply.Description.Substring(startIndex, length).Trim();
                         oSuppply.PartNumber = pn;
-                        oSuppply.Description = oSuppply.Description.Substring(0, oSuppply.Description.IndexOf(",")) + " (" +
-                                               oSuppply.PartNumber + ")";
+                        if (oSuppply.Description.IndexOf(",") > -1)
+                            oSuppply.Description = oSuppply.Description.Substring(0, oSuppply.Description.IndexOf(",")) + " (" +
+                                                   oSuppply.PartNumber + ")";
                     }
                     else
                     {
