@@ -152,7 +152,8 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.Xerox
                             len = supp.Description.Length - pos;
                             var auxpos = supp.Description.Substring(pos, len).Trim();
                             supp.PartNumber = auxpos;
-                            supp.Description = supp.Description.Substring(0, supp.Description.IndexOf(",")) + " (" + supp.PartNumber + ")";
+                            if (supp.Description.IndexOf(",") > -1)
+                                supp.Description = supp.Description.Substring(0, supp.Description.IndexOf(",")) + " (" + supp.PartNumber + ")";
                         }
                         else if (supp.Description.ToLower().IndexOf("110 v") > -1)
                         {
