@@ -179,7 +179,8 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.Xerox
                             len = supply.Description.Length - pos;
                             var auxpos = supply.Description.Substring(pos, len).Trim();
                             supply.PartNumber = auxpos;
-                            supply.Description = supply.Description.Substring(0, supply.Description.IndexOf(",")) + " (" + supply.PartNumber + ")";
+                            if (supply.Description.IndexOf(",") > -1)
+                                supply.Description = supply.Description.Substring(0, supply.Description.IndexOf(",")) + " (" + supply.PartNumber + ")";
                         }
                         else
                         {
