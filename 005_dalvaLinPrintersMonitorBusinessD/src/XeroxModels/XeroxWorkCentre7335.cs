@@ -319,15 +319,16 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.Xerox
                     if (supplies.Description.ToLower().IndexOf("p/n") > -1)
                     {
                         // The part number is taken as the text after the last space. The
-                        // description is cut at the first comma and gets "(part)" appended, so a
-                        // description without a comma throws and the catch clears PartNumber.
+                        // description is cut at the first comma and gets "(part)" appended; a
+                        // description without a comma keeps its text.
                         int num2 = supplies.Description.LastIndexOf(" ");
                         int num3 = supplies.Description.Length;
                         if (supplies.Description.IndexOf("(") == -1)
                         {
                             num3 = supplies.Description.Length - num2;
                             string text5 = (supplies.PartNumber = supplies.Description.Substring(num2, num3).Trim());
-                            supplies.Description = (supplies.Description.Substring(0, supplies.Description.IndexOf(",")) + " (" + supplies.PartNumber + ")");
+                            if (supplies.Description.IndexOf(",") > -1)
+                                supplies.Description = (supplies.Description.Substring(0, supplies.Description.IndexOf(",")) + " (" + supplies.PartNumber + ")");
                         }
                         else
                         {
