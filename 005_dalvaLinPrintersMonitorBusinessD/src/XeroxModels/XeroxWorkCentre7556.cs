@@ -147,9 +147,10 @@ public class XeroxWorkCentre7556 : XeroxStatistics
                         lintSize = LobjSupply.Description.Length - lintSubPartNumber;
                         var PN = LobjSupply.Description.Substring(lintSubPartNumber, lintSize).Trim();
                         LobjSupply.PartNumber = PN;
-                        LobjSupply.Description = LobjSupply.Description
-                            .Substring(0, LobjSupply.Description.IndexOf(",")) + " (" + LobjSupply.PartNumber +
-                                                 ")";
+                        if (LobjSupply.Description.IndexOf(",") > -1)
+                            LobjSupply.Description = LobjSupply.Description
+                                .Substring(0, LobjSupply.Description.IndexOf(",")) + " (" + LobjSupply.PartNumber +
+                                                     ")";
                     }
                     else if (LobjSupply.Description.ToLower().IndexOf("110 v") > -1)
                     {
