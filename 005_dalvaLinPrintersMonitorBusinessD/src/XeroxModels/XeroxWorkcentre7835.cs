@@ -174,8 +174,9 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.Xerox
 
                             supply.PartNumber = tempPartNumber;
 
-                            supply.Description =
-                                $"{supply.Description[..supply.Description.IndexOf(",", StringComparison.Ordinal)]} ({supply.PartNumber})";
+                            if (supply.Description.IndexOf(",", StringComparison.Ordinal) > -1)
+                                supply.Description =
+                                    $"{supply.Description[..supply.Description.IndexOf(",", StringComparison.Ordinal)]} ({supply.PartNumber})";
                         }
                         else
                         {
