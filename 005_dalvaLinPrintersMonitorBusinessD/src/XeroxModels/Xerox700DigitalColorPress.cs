@@ -180,7 +180,7 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.Xerox
                             {
                                 initialPartNumber = s.Description.ToLower().IndexOf("genuine xerox") + "genuine xerox".Length + 1;
                                 lengthPartNumber = s.Description.Length - initialPartNumber;
-                                s.Description = s.Description.Substring(initialPartNumber, lengthPartNumber).Trim() + " (" + s.PartNumber + ")";
+                                s.Description = s.Description.Substring(initialPartNumber, lengthPartNumber).Trim();
                             }
                         }
                     }
