@@ -146,7 +146,7 @@ public class XeroxColorC75 : XeroxStatistics
 							start = supplies.Description.ToLower().IndexOf("genuine xerox") + "genuine xerox".Length + 1;
 							length = supplies.Description.Length - start;
 							string description = supplies.Description.Substring(start, length).Trim();
-							supplies.Description = description + " (" + supplies.PartNumber + ")";
+							supplies.Description = description;
 						}
 					}
 				}
