@@ -246,7 +246,7 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.Xerox
                             supply.Description = supply.Description.Substring(0, supply.Description.IndexOf(",")) + " (" + supply.PartNumber + ")";
 
                             // Except for the listed part numbers, descriptions containing "genuine
-                            // xerox" keep only the text after that phrase plus the part number.
+                            // xerox" keep only the text after that phrase, which ends with the part number.
                             if ((supply.Description.ToLower().IndexOf("108r00723") == -1) && (supply.Description.ToLower().IndexOf("108r00724") == -1) &&
                                 (supply.Description.ToLower().IndexOf("108r00725") == -1) && (supply.Description.ToLower().IndexOf("108r00727") == -1) &&
                                 (supply.Description.ToLower().IndexOf("108r00676") == -1) && (supply.Description.ToLower().IndexOf("109r00754") == -1) &&
@@ -255,7 +255,7 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.Xerox
                                 // This search is on the lower-cased text, like the test above.
                                 i = supply.Description.ToLower().IndexOf("genuine xerox") + "genuine xerox".Length + 1;
                                 li = supply.Description.Length - i;
-                                supply.Description = supply.Description.Substring(i, li).Trim() + " (" + supply.PartNumber + ")";
+                                supply.Description = supply.Description.Substring(i, li).Trim();
                             }
                         }
                     }
