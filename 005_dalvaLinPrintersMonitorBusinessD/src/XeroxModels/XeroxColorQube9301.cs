@@ -179,8 +179,7 @@ public class XeroxColorQube9301 : XeroxStatistics
 						{
 							iStart = lcSupply.Description.ToLower().IndexOf("genuine xerox") + "genuine xerox".Length + 1;
 							iFinish = lcSupply.Description.Length - iStart;
-							lcSupply.Description = lcSupply.Description.Substring(iStart, iFinish).Trim() + " (" +
-							                       lcSupply.PartNumber + ")";
+							lcSupply.Description = lcSupply.Description.Substring(iStart, iFinish).Trim();
 						}
 					}
 				}
