@@ -225,8 +225,8 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.Xerox
                             supply.PartNumber = PartNumber;
                             supply.Description = supply.Description.Substring(0, supply.Description.IndexOf(",")) + " (" + supply.PartNumber + ")";
                             // For Genuine Xerox descriptions not in this part list, the
-                            // description is rebuilt from the text after "genuine xerox" plus the
-                            // part number.
+                            // description is the text after "genuine xerox", which already ends
+                            // with the part number.
                             if (supply.Description.ToLower().IndexOf("108r00723") == -1 && supply.Description.ToLower().IndexOf("108r00724") == -1 &&
                                                            supply.Description.ToLower().IndexOf("108r00725") == -1 && supply.Description.ToLower().IndexOf("108r00727") == -1 &&
                                                            supply.Description.ToLower().IndexOf("108r00676") == -1 && supply.Description.ToLower().IndexOf("109r00754") == -1 &&
@@ -236,7 +236,7 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.Xerox
                                 // in the check above.
                                 PartNumberStartPos = supply.Description.ToLower().IndexOf("genuine xerox") + "genuine xerox".Length + 1;
                                 PartNumberEndPos = (supply.Description.Length) - PartNumberStartPos;
-                                supply.Description = supply.Description.Substring(PartNumberStartPos, PartNumberEndPos).Trim() + " (" + supply.PartNumber + ")";
+                                supply.Description = supply.Description.Substring(PartNumberStartPos, PartNumberEndPos).Trim();
                             }
                         }
                     }
