@@ -176,7 +176,7 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.Xerox
                             {
                                 PartNumberStartPos = supply.Description.ToLower().IndexOf("genuine xerox") + "genuine xerox".Length + 1;
                                 PartNumberEndPos = (supply.Description.Length) - PartNumberStartPos;
-                                supply.Description = supply.Description.Substring(PartNumberStartPos, PartNumberEndPos).Trim() + " (" + supply.PartNumber + ")";
+                                supply.Description = supply.Description.Substring(PartNumberStartPos, PartNumberEndPos).Trim();
                             }
                         }
                     }
