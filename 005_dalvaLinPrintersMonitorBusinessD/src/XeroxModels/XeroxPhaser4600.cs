@@ -169,7 +169,7 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.Xerox
 
                                 lenPart = supply.Description.ToLower().IndexOf("genuine xerox") + "genuine xerox".Length + 1;
                                 LenghtPart = supply.Description.Length - lenPart;
-                                supply.Description = supply.Description.Substring(lenPart, LenghtPart).Trim() + " (" + supply.PartNumber + ")";
+                                supply.Description = supply.Description.Substring(lenPart, LenghtPart).Trim();
                             }
                         }
                     }
