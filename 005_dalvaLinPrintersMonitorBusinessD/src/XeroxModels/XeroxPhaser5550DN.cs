@@ -293,7 +293,7 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.Xerox
                             supply.PartNumber = pn;
                             supply.Description = supply.Description.Substring(0, supply.Description.IndexOf(",")) + " (" + supply.PartNumber + ")";
                             // For "genuine xerox" descriptions not in this part list, the text
-                            // before that phrase is dropped and the part number is appended again.
+                            // before that phrase is dropped.
                             if ((supply.Description.ToLower().IndexOf("108r00723") == -1) &&
                                 (supply.Description.ToLower().IndexOf("108r00724") == -1) &&
                                 (supply.Description.ToLower().IndexOf("108r00725") == -1) &&
@@ -304,7 +304,7 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.Xerox
                             {
                                 indexStart = supply.Description.ToLower().IndexOf("genuine xerox") + "genuine xerox".Length + 1;
                                 sizeString = supply.Description.Length - indexStart;
-                                supply.Description = supply.Description.Substring(indexStart, sizeString).Trim() + " (" + supply.PartNumber + ")";
+                                supply.Description = supply.Description.Substring(indexStart, sizeString).Trim();
                             }
                         }
                     }
