@@ -199,7 +199,7 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.Xerox
                               {
                                  ini = su.Description.ToLower().IndexOf("genuine xerox") + "genuine xerox".Length + 1;
                                  len = su.Description.Length - ini;
-                                 su.Description = su.Description.Substring(ini, len).Trim() + " (" + su.PartNumber + ")";
+                                 su.Description = su.Description.Substring(ini, len).Trim();
                               }
 
                            }
