@@ -175,7 +175,7 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.Xerox
 								// The lookup uses the same lower-cased copy as the test above.
 								lintBeginSerial = objSup.Description.ToLower().IndexOf("genuine xerox") + ("genuine xerox").Length + 1;
 								lintLengthSerial = objSup.Description.Length - lintBeginSerial;
-								objSup.Description = objSup.Description.Substring(lintBeginSerial, lintLengthSerial).Trim() + " (" + objSup.PartNumber + ")";
+								objSup.Description = objSup.Description.Substring(lintBeginSerial, lintLengthSerial).Trim();
 							}
 						}
 					}
