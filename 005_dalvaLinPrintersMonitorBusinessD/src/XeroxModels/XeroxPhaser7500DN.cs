@@ -330,7 +330,7 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.Xerox
 							{
 								lintBeginSerial = objSup.Description.ToLower().IndexOf("genuine xerox") + ("genuine xerox").Length + 1;
 								lintLengthSerial = objSup.Description.Length - lintBeginSerial;
-								objSup.Description = objSup.Description.Substring(lintBeginSerial, lintLengthSerial).Trim() + " (" + objSup.PartNumber + ")";
+								objSup.Description = objSup.Description.Substring(lintBeginSerial, lintLengthSerial).Trim();
 							}
 						}
 					}
