@@ -198,8 +198,8 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.Xerox
                             sup.Description = sup.Description.Substring(0, sup.Description.IndexOf(",")) + " (" + sup.PartNumber + ")";
 
                             // For "genuine xerox" descriptions outside the listed part numbers,
-                            // the description is rebuilt as the text after that phrase plus the
-                            // part number in parentheses.
+                            // the description is cut to the text after that phrase, which already
+                            // ends with the part number in parentheses.
                             if ((sup.Description.ToLower().IndexOf("108r00723") == -1) &&
                                 (sup.Description.ToLower().IndexOf("108r00724") == -1) &&
                                 (sup.Description.ToLower().IndexOf("108r00725") == -1) &&
@@ -211,7 +211,7 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.Xerox
                                 lexPosicaoInicial = sup.Description.ToLower().IndexOf("genuine xerox") + "genuine xerox".Length + 1;
                                 lexTamanhoString = sup.Description.Length - lexPosicaoInicial;
 
-                                sup.Description = sup.Description.Substring(lexPosicaoInicial, lexTamanhoString).Trim() + " (" + sup.PartNumber + ")";
+                                sup.Description = sup.Description.Substring(lexPosicaoInicial, lexTamanhoString).Trim();
                             }
                         }
                     }
