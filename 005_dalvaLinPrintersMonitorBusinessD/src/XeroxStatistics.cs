@@ -682,9 +682,8 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers
             else
             {
                 // These ids are substituted into the counter OIDs as the sub-unit arc. idPDL is
-                // always "1". The other ids come from GetSubUnit, which fills "0" for any role it
-                // does not find. So after a successful call these ids are never empty, and the
-                // Length checks below only skip counters when GetSubUnit throws.
+                // always "1". The other ids come from GetSubUnit, which leaves any role it does not
+                // find empty, so the Length checks below skip the sub-units the device lacks.
                 string[] oidSubUnits = new string[6];
                 string idPDL = "1";
                 string idCopyType = string.Empty;
@@ -827,14 +826,20 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers
                 if (idFaxType.Length > 0 || idInternalFaxType.Length > 0 || idPostscriptType.Length > 0)
                 {
                     counter = new Counter(CounterType.SCAN);
-                    counter.Total = SnmpHelper.GetResponseInt32($".1.3.6.1.4.1.253.8.53.13.2.1.6.{idFaxType}.20.14", PrinterInfo)
-                                    + SnmpHelper.GetResponseInt32($".1.3.6.1.4.1.253.8.53.13.2.1.6.{idInternalFaxType}.20.14", PrinterInfo)
-                                    + SnmpHelper.GetResponseInt32($".1.3.6.1.4.1.253.8.53.13.2.1.6.{idPostscriptType}.20.14", PrinterInfo)
-                                    + SnmpHelper.GetResponseInt32($".1.3.6.1.4.1.253.8.53.13.2.1.6.{idFaxType}.20.16", PrinterInfo)
-                                    + SnmpHelper.GetResponseInt32($".1.3.6.1.4.1.253.8.53.13.2.1.6.{idFaxType}.20.17", PrinterInfo)
-                                    + SnmpHelper.GetResponseInt32($".1.3.6.1.4.1.253.8.53.13.2.1.6.{idFaxType}.20.19", PrinterInfo)
-                                    + SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.253.8.53.13.2.1.6.104.20.14", PrinterInfo)
-                                    + SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.253.8.53.13.2.1.6.104.20.15", PrinterInfo);
+                    // Only the sub-units found are read; the fixed unit 104 is read unless
+                    // discovery already found it.
+                    if (idFaxType.Length > 0)
+                        counter.Total = SnmpHelper.GetResponseInt32($".1.3.6.1.4.1.253.8.53.13.2.1.6.{idFaxType}.20.14", PrinterInfo)
+                                        + SnmpHelper.GetResponseInt32($".1.3.6.1.4.1.253.8.53.13.2.1.6.{idFaxType}.20.16", PrinterInfo)
+                                        + SnmpHelper.GetResponseInt32($".1.3.6.1.4.1.253.8.53.13.2.1.6.{idFaxType}.20.17", PrinterInfo)
+                                        + SnmpHelper.GetResponseInt32($".1.3.6.1.4.1.253.8.53.13.2.1.6.{idFaxType}.20.19", PrinterInfo);
+                    if (idInternalFaxType.Length > 0)
+                        counter.Total += SnmpHelper.GetResponseInt32($".1.3.6.1.4.1.253.8.53.13.2.1.6.{idInternalFaxType}.20.14", PrinterInfo);
+                    if (idPostscriptType.Length > 0)
+                        counter.Total += SnmpHelper.GetResponseInt32($".1.3.6.1.4.1.253.8.53.13.2.1.6.{idPostscriptType}.20.14", PrinterInfo);
+                    if (idFaxType != "104" && idInternalFaxType != "104" && idPostscriptType != "104")
+                        counter.Total += SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.253.8.53.13.2.1.6.104.20.14", PrinterInfo);
+                    counter.Total += SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.253.8.53.13.2.1.6.104.20.15", PrinterInfo);
 
                     AddCounter(PrinterInfo, counter);
                 }
@@ -853,16 +858,19 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers
                 // Scan Color
                 if (idFaxType.Length > 0 || idInternalFaxType.Length > 0)
                 {
-                    // Fixed sub-units 138, 139 and 104 are always added, whatever sub-units were
-                    // found.
-                    counter = new Counter(CounterType.SCAN_COLOR)
-                    {
-                        Total = SnmpHelper.GetResponseInt32($".1.3.6.1.4.1.253.8.53.13.2.1.6.{idFaxType}.20.13", PrinterInfo)
-                              + SnmpHelper.GetResponseInt32($".1.3.6.1.4.1.253.8.53.13.2.1.6.{idInternalFaxType}.20.13", PrinterInfo)
-                              + SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.253.8.53.13.2.1.6.138.20.13", PrinterInfo)
-                              + SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.253.8.53.13.2.1.6.139.20.13", PrinterInfo)
-                              + SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.253.8.53.13.2.1.6.104.20.13", PrinterInfo)
-                    };
+                    // Fixed sub-units 138, 139 and 104 are added unless discovery already found
+                    // them.
+                    counter = new Counter(CounterType.SCAN_COLOR);
+                    if (idFaxType.Length > 0)
+                        counter.Total = SnmpHelper.GetResponseInt32($".1.3.6.1.4.1.253.8.53.13.2.1.6.{idFaxType}.20.13", PrinterInfo);
+                    if (idInternalFaxType.Length > 0)
+                        counter.Total += SnmpHelper.GetResponseInt32($".1.3.6.1.4.1.253.8.53.13.2.1.6.{idInternalFaxType}.20.13", PrinterInfo);
+                    if (idFaxType != "138" && idInternalFaxType != "138")
+                        counter.Total += SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.253.8.53.13.2.1.6.138.20.13", PrinterInfo);
+                    if (idFaxType != "139" && idInternalFaxType != "139")
+                        counter.Total += SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.253.8.53.13.2.1.6.139.20.13", PrinterInfo);
+                    if (idFaxType != "104" && idInternalFaxType != "104")
+                        counter.Total += SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.253.8.53.13.2.1.6.104.20.13", PrinterInfo);
 
                     AddCounter(PrinterInfo, counter);
                 }
@@ -1038,8 +1046,7 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers
                         // The part number is taken as the text after the last space. For example,
                         // "Black Toner, P/N 106R01294" gives PartNumber "106R01294" and
                         // Description "Black Toner (106R01294)". The description is cut at its
-                        // first comma, so a description without a comma throws and the part number
-                        // is cleared.
+                        // first comma; a description without a comma is kept as it is.
                         var indexStart = supply.Description.LastIndexOf(" ");
                         var indexEnd = supply.Description.Length;
                         if (supply.Description.IndexOf("(") == -1)
@@ -1047,9 +1054,10 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers
                             indexEnd = supply.Description.Length - indexStart;
                             var tempString = supply.Description.Substring(indexStart, indexEnd).Trim();
                             supply.PartNumber = tempString;
-                            supply.Description = supply.Description.Substring(0, supply.Description.IndexOf(","))
-                                                 + " (" + supply.PartNumber
-                                                 + ")";
+                            if (supply.Description.IndexOf(",") > -1)
+                                supply.Description = supply.Description.Substring(0, supply.Description.IndexOf(","))
+                                                     + " (" + supply.PartNumber
+                                                     + ")";
                         }
                         else
                         { 
@@ -1083,14 +1091,13 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers
                                                  + " (" + supply.PartNumber
                                                  + ")";
                             // For "genuine xerox" descriptions, all text up to and including that
-                            // phrase is removed, except for the listed part numbers. The search
-                            // uses the lowercase phrase against the original casing, so it only
-                            // matches when the description already has that phrase in lower case.
+                            // phrase is removed, except for the listed part numbers. The phrase is
+                            // found in the lower-cased description, as in the test below.
                             if (supply.Description.ToLower().IndexOf("108r00723") < 0 && supply.Description.ToLower().IndexOf("108r00724") < 0 && supply.Description.ToLower().IndexOf("108r00725") < 0 && supply.Description.ToLower().IndexOf("108r00727") < 0 && supply.Description.ToLower().IndexOf("108r00676") < 0 && supply.Description.ToLower().IndexOf("109r00754") < 0 && supply.Description.ToLower().IndexOf("genuine xerox") > -1)
                             {
-                                indexStart = supply.Description.IndexOf("genuine xerox") + "genuine xerox".Length + 1;
+                                indexStart = supply.Description.ToLower().IndexOf("genuine xerox") + "genuine xerox".Length + 1;
                                 indexEnd = supply.Description.Length - indexStart;
-                                supply.Description = supply.Description.Substring(indexStart, indexEnd).Trim() + " (" + supply.PartNumber + ")";
+                                supply.Description = supply.Description.Substring(indexStart, indexEnd).Trim();
                             }
                                 
                         }
@@ -1123,8 +1130,8 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers
                         var indexStart = supply.Description.LastIndexOf(" ");
                         var indexEnd = supply.Description.Length;
 
-                        // Same extraction as the "p/n" branch, but there is no later step using
-                        // the "(" length and no "genuine xerox" trimming.
+                        // Same extraction as the "p/n" branch, but with no "genuine xerox"
+                        // trimming.
                         if (supply.Description.IndexOf("(") == -1)
                         {
                             indexEnd = supply.Description.Length - indexStart;
@@ -1147,7 +1154,10 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers
                                 continue;
                             }
                             indexEnd = supply.Description.IndexOf("(") - indexStart;
-
+                            supply.PartNumber = supply.Description.Substring(indexStart, indexEnd).Trim();
+                            supply.Description = supply.Description.Substring(0, supply.Description.IndexOf(","))
+                                                 + " (" + supply.PartNumber
+                                                 + ")";
                         }
                     }
                     else if (supply.Description.ToLower().IndexOf("reorder number") > -1 && supply.Description.ToLower().IndexOf("reorder numbers") == -1)
@@ -1160,8 +1170,8 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers
                     else if (supply.Description.ToLower().IndexOf("reorder numbers") > -1)
                     {
                         // With "(standard capacity)" the part number is the text between the last
-                        // space and the last comma. Otherwise it is everything from the last comma
-                        // onwards. The comma is removed just below.
+                        // space and the last comma. Otherwise it is the trimmed text after the last
+                        // comma.
                         if (supply.Description.ToLower().IndexOf("(standard capacity)") > -1)
                         {
                             supply.PartNumber = supply.Description
@@ -1170,7 +1180,7 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers
                         }
                         else
                         {
-                            supply.PartNumber = supply.Description.Substring(supply.Description.LastIndexOf(","));
+                            supply.PartNumber = supply.Description.Substring(supply.Description.LastIndexOf(",") + 1).Trim();
                         }
                         supply.Description = supply.Description.Substring(0, supply.Description.IndexOf(","))
                                              + "(" + supply.PartNumber
@@ -1392,14 +1402,14 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers
 
         /// <summary>
         /// Returns five sub-unit indexes in the order copy, fax, internet fax, scanner, and [4]. A
-        /// role not found stays "0". The walk covers every OID under the parent of oidDescription,
+        /// role not found stays empty. The walk covers every OID under the parent of oidDescription,
         /// so it continues past the description column into the next column of the same table.
         /// </summary>
         private string[] GetSubUnit(string oidDescription)
         {
             var oid = oidDescription;
             var dText = string.Empty;
-            var oidSubUnit = new string[] {"0","0","0","0","0"};
+            var oidSubUnit = new string[] {string.Empty,string.Empty,string.Empty,string.Empty,string.Empty};
             int idSubUnit = 0;
             var dicioSubUnit = new Dictionary<int, string>();
             while (true)
