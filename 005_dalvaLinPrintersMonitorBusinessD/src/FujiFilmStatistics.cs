@@ -603,13 +603,13 @@ public class FujiFilmStatistics : Statistic
                         length = supply.Description.Length - startPos;
                         var pn = supply.Description.Substring(startPos, length).Trim();
                         supply.PartNumber = pn;
-                        // This needs a comma in the description. Without one, Substring throws and
-                        // the catch clears the part number.
-                        supply.Description =
-                            supply.Description.Substring(0, supply.Description.IndexOf(","))
-                            + " ("
-                            + supply.PartNumber
-                            + ")";
+                        // Without a comma the description is kept as it is.
+                        if (supply.Description.IndexOf(",") > -1)
+                            supply.Description =
+                                supply.Description.Substring(0, supply.Description.IndexOf(","))
+                                + " ("
+                                + supply.PartNumber
+                                + ")";
                     }
                     else
                     {
@@ -642,10 +642,9 @@ public class FujiFilmStatistics : Statistic
                             + " ("
                             + supply.PartNumber
                             + ")";
-                        // Descriptions with "genuine xerox" are cut to the text after that phrase
-                        // plus the part number, except for the listed part numbers. The match is
-                        // case-sensitive in the Substring step: the lower-cased text is searched,
-                        // but IndexOf runs on the original casing.
+                        // Descriptions with "genuine xerox" (in any case) are cut to the text after
+                        // that phrase, which ends with the part number, except for the listed part
+                        // numbers.
                         if (
                             supply.Description.ToLower().IndexOf("108r00723") == -1
                             && supply.Description.ToLower().IndexOf("108r00724") == -1
@@ -657,13 +656,9 @@ public class FujiFilmStatistics : Statistic
                         )
                         {
                             startPos =
-                                supply.Description.IndexOf("genuine xerox") + "genuine xerox".Length + 1;
+                                supply.Description.ToLower().IndexOf("genuine xerox") + "genuine xerox".Length + 1;
                             length = supply.Description.Length - startPos;
-                            supply.Description =
-                                supply.Description.Substring(startPos, length).Trim()
-                                + " ("
-                                + supply.PartNumber
-                                + ")";
+                            supply.Description = supply.Description.Substring(startPos, length).Trim();
                         }
                     }
                 }
@@ -764,11 +759,10 @@ public class FujiFilmStatistics : Statistic
                     }
                     else
                     {
-                        // Otherwise the part number runs from the last comma to the end, and the
-                        // comma is removed below.
+                        // Otherwise the part number is the trimmed text after the last comma.
                         supply.PartNumber = supply.Description.Substring(
-                            supply.Description.LastIndexOf(",")
-                        );
+                            supply.Description.LastIndexOf(",") + 1
+                        ).Trim();
                     }
                     supply.Description =
                         supply.Description.Substring(0, supply.Description.IndexOf(","))
