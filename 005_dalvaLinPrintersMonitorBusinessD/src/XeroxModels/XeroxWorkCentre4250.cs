@@ -41,8 +41,8 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.Xerox
 
             //Get OID list
             srtOIDSubHr = GetSubUnit(strOidHrDesc);
-            // GetSubUnit fills unmatched slots with "0", not empty, so these guards pass and the
-            // OIDs below are queried with sub-unit 0 whenever no description matched.
+            // GetSubUnit leaves unmatched slots empty, so these guards skip the sub-units the
+            // device lacks.
             if (srtOIDSubHr[0] != null && srtOIDSubHr[0].Length > 0)
                 strXeroxCopyOID = srtOIDSubHr[0];
             if (srtOIDSubHr[1] != null && srtOIDSubHr[1].Length > 0)
@@ -107,19 +107,25 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.Xerox
             Ctr_TotalScanPages.Total = Ctr_TotalScanPages.Mono + Ctr_TotalScanPages.Color;
             Statistic.AddCounter(ptDevice, Ctr_TotalScanPages);
 
-            // The fax total adds eight readings. Sub-unit 104 is queried unconditionally, and a
-            // slot left empty builds an OID such as ".1.3.6.1.4.1.253.8.53.13.2.1.6..20.14"; the
-            // sum therefore depends on what GetResponseInt32 returns for such reads.
+            // The fax total adds the readings of the sub-units found, plus sub-unit 104 unless
+            // discovery already found it.
             if (strXeroxA4ScanOID.Length > 0 || strXeroxA4ScanOID2.Length > 0 || strXeroxFaxOID2.Length > 0)
             { 
                 Counter Ctr_TotalFaxPages = new Counter(CounterType.TotalFaxPages);
-                Ctr_TotalFaxPages.Total = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.253.8.53.13.2.1.6." + strXeroxA4ScanOID + ".20.14", ptDevice);
-                Ctr_TotalFaxPages.Total += SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.253.8.53.13.2.1.6." + strXeroxA4ScanOID2 + ".20.14", ptDevice);
-                Ctr_TotalFaxPages.Total += SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.253.8.53.13.2.1.6." + strXeroxFaxOID2 + ".20.14", ptDevice);
-                Ctr_TotalFaxPages.Total += SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.253.8.53.13.2.1.6." + strXeroxA4ScanOID + ".20.16", ptDevice);
-                Ctr_TotalFaxPages.Total += SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.253.8.53.13.2.1.6." + strXeroxA4ScanOID + ".20.17", ptDevice);
-                Ctr_TotalFaxPages.Total += SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.253.8.53.13.2.1.6." + strXeroxA4ScanOID + ".20.19", ptDevice); //fax overlay
-                Ctr_TotalFaxPages.Total += SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.253.8.53.13.2.1.6.104.20.14", ptDevice); //Fax Sent
+                if (strXeroxA4ScanOID.Length > 0)
+                    Ctr_TotalFaxPages.Total = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.253.8.53.13.2.1.6." + strXeroxA4ScanOID + ".20.14", ptDevice);
+                if (strXeroxA4ScanOID2.Length > 0)
+                    Ctr_TotalFaxPages.Total += SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.253.8.53.13.2.1.6." + strXeroxA4ScanOID2 + ".20.14", ptDevice);
+                if (strXeroxFaxOID2.Length > 0)
+                    Ctr_TotalFaxPages.Total += SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.253.8.53.13.2.1.6." + strXeroxFaxOID2 + ".20.14", ptDevice);
+                if (strXeroxA4ScanOID.Length > 0)
+                {
+                    Ctr_TotalFaxPages.Total += SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.253.8.53.13.2.1.6." + strXeroxA4ScanOID + ".20.16", ptDevice);
+                    Ctr_TotalFaxPages.Total += SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.253.8.53.13.2.1.6." + strXeroxA4ScanOID + ".20.17", ptDevice);
+                    Ctr_TotalFaxPages.Total += SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.253.8.53.13.2.1.6." + strXeroxA4ScanOID + ".20.19", ptDevice); //fax overlay
+                }
+                if (strXeroxA4ScanOID != "104" && strXeroxA4ScanOID2 != "104" && strXeroxFaxOID2 != "104")
+                    Ctr_TotalFaxPages.Total += SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.253.8.53.13.2.1.6.104.20.14", ptDevice); //Fax Sent
                 Ctr_TotalFaxPages.Total += SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.253.8.53.13.2.1.6.104.20.15", ptDevice); //Fax Received
                 Statistic.AddCounter(ptDevice, Ctr_TotalFaxPages);
             }
@@ -135,14 +141,19 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.Xerox
             {
 
                 // This block reuses CounterType.TotalFaxPages but sums the ".20.13" readings,
-                // including fixed sub-units 138, 139 and 104, so a second TotalFaxPages entry
-                // follows the one above.
+                // including fixed sub-units 138, 139 and 104 unless discovery already found them,
+                // so a second TotalFaxPages entry follows the one above.
                 Counter Ctr_TotalJobs = new Counter(CounterType.TotalFaxPages);
-				Ctr_TotalJobs.Total = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.253.8.53.13.2.1.6." + strXeroxA4ScanOID + ".20.13", ptDevice);
-                Ctr_TotalJobs.Total = Ctr_TotalJobs.Total + SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.253.8.53.13.2.1.6." + strXeroxA4ScanOID2 + ".20.13", ptDevice);
-                Ctr_TotalJobs.Total = Ctr_TotalJobs.Total + SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.253.8.53.13.2.1.6.138.20.13", ptDevice);
-                Ctr_TotalJobs.Total = Ctr_TotalJobs.Total + SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.253.8.53.13.2.1.6.139.20.13", ptDevice);
-                Ctr_TotalJobs.Total = Ctr_TotalJobs.Total + SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.253.8.53.13.2.1.6.104.20.13", ptDevice);//Scanner Send Jobs
+                if (strXeroxA4ScanOID.Length > 0)
+                    Ctr_TotalJobs.Total = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.253.8.53.13.2.1.6." + strXeroxA4ScanOID + ".20.13", ptDevice);
+                if (strXeroxA4ScanOID2.Length > 0)
+                    Ctr_TotalJobs.Total = Ctr_TotalJobs.Total + SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.253.8.53.13.2.1.6." + strXeroxA4ScanOID2 + ".20.13", ptDevice);
+                if (strXeroxA4ScanOID != "138" && strXeroxA4ScanOID2 != "138")
+                    Ctr_TotalJobs.Total = Ctr_TotalJobs.Total + SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.253.8.53.13.2.1.6.138.20.13", ptDevice);
+                if (strXeroxA4ScanOID != "139" && strXeroxA4ScanOID2 != "139")
+                    Ctr_TotalJobs.Total = Ctr_TotalJobs.Total + SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.253.8.53.13.2.1.6.139.20.13", ptDevice);
+                if (strXeroxA4ScanOID != "104" && strXeroxA4ScanOID2 != "104")
+                    Ctr_TotalJobs.Total = Ctr_TotalJobs.Total + SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.253.8.53.13.2.1.6.104.20.13", ptDevice);//Scanner Send Jobs
                 Statistic.AddCounter(ptDevice, Ctr_TotalJobs);
             }
 
@@ -171,9 +182,8 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.Xerox
         {
             string HrDescOID = hrDesc;
             string strHrValue = string.Empty;
-            // Slots default to "0" rather than empty, so callers always get a non-empty string per
-            // slot.
-            string[] strOidSub = new string[5] { "0", "0", "0", "0", "0" };
+            // Slots default to empty, so a slot is set only when a description matched.
+            string[] strOidSub = new string[5] { string.Empty, string.Empty, string.Empty, string.Empty, string.Empty };
             int intOidKey = 0;
             Dictionary<int, string> HashOidList = new Dictionary<int, string>();
             while (true)
@@ -321,9 +331,9 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.Xerox
                             intLenght = objSupply.Description.Length - intStart;
                             string strPartNumber = objSupply.Description.Substring(intStart, intLenght).Trim();
                             objSupply.PartNumber = strPartNumber;
-                            // A description without "," throws here; the catch clears PartNumber
-                            // and leaves the description as it was.
-                            objSupply.Description = objSupply.Description.Substring(0, objSupply.Description.IndexOf(",")) + " (" + objSupply.PartNumber + ")";
+                            // A description without "," is left as it was.
+                            if (objSupply.Description.IndexOf(",") > -1)
+                                objSupply.Description = objSupply.Description.Substring(0, objSupply.Description.IndexOf(",")) + " (" + objSupply.PartNumber + ")";
                         }
                         else
                         {
@@ -349,8 +359,8 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.Xerox
                             objSupply.PartNumber = strPartNumber;
                             objSupply.Description = objSupply.Description.Substring(0, objSupply.Description.IndexOf(",")) + " (" + objSupply.PartNumber + ")";
                             // For all but the listed part numbers, text after "genuine xerox"
-                            // becomes the description; the match is case-sensitive against the
-                            // original text.
+                            // becomes the description; the phrase is found in the lower-cased
+                            // text.
                             if (objSupply.Description.ToLower().IndexOf("108r00723") == -1 &&
                             objSupply.Description.ToLower().IndexOf("108r00724") == -1 &&
                             objSupply.Description.ToLower().IndexOf("108r00725") == -1 &&
@@ -359,9 +369,9 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.Xerox
                             objSupply.Description.ToLower().IndexOf("109r00754") == -1 &&
                             objSupply.Description.ToLower().IndexOf("genuine xerox") > -1)
                             {
-                                intStart = objSupply.Description.IndexOf("genuine xerox") + "genuine xerox".Length + 1;
+                                intStart = objSupply.Description.ToLower().IndexOf("genuine xerox") + "genuine xerox".Length + 1;
                                 intLenght = objSupply.Description.Length - intStart;
-                                objSupply.Description = objSupply.Description.Substring(intStart, intLenght).Trim() + " (" + objSupply.PartNumber + ")";
+                                objSupply.Description = objSupply.Description.Substring(intStart, intLenght).Trim();
                             }
                         }
                     }
@@ -388,8 +398,7 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.Xerox
                     }
 					else if (objSupply.Description.ToLower().IndexOf(", pn") > -1)
                     {
-                        // Unlike the "p/n" branch, here a part number is set only on the no-"("
-                        // path; intLenght on the other path is never used.
+                        // As in the "p/n" branch, without the "genuine xerox" trimming.
                         int intStart = objSupply.Description.LastIndexOf(" ");
                         int intLenght = objSupply.Description.Length;
                         if (objSupply.Description.IndexOf("(") == -1)
@@ -411,6 +420,8 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.Xerox
                                 continue;
                             }
                             intLenght = objSupply.Description.IndexOf("(") - intStart;
+                            objSupply.PartNumber = objSupply.Description.Substring(intStart, intLenght).Trim();
+                            objSupply.Description = objSupply.Description.Substring(0, objSupply.Description.IndexOf(",")) + " (" + objSupply.PartNumber + ")";
                         }
                     }
                     else if (objSupply.Description.ToLower().IndexOf("reorder number") > -1 && objSupply.Description.ToLower().IndexOf("reorder numbers")  == -1) 
@@ -428,9 +439,8 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.Xerox
                         }
                         else
                         {
-                            // Otherwise the part number is the text from the last comma, comma
-                            // included; the comma is removed below.
-                            objSupply.PartNumber = objSupply.Description.Substring(objSupply.Description.LastIndexOf(","));
+                            // Otherwise the part number is the trimmed text after the last comma.
+                            objSupply.PartNumber = objSupply.Description.Substring(objSupply.Description.LastIndexOf(",") + 1).Trim();
                         }
 
                         objSupply.Description = objSupply.Description.Substring(0, objSupply.Description.IndexOf(",")) + "(" + objSupply.PartNumber + ")";
