@@ -149,7 +149,8 @@ public class XeroxWorkCentre7120: XeroxStatistics
 
                         string lPN = lxSupply.Description.Substring(xlStart, xlSize).Trim();
                         lxSupply.PartNumber = lPN;
-                        lxSupply.Description = lxSupply.Description.Substring(0, lxSupply.Description.IndexOf(",")) + " (" + lxSupply.PartNumber + ")";                        
+                        if (lxSupply.Description.IndexOf(",") > -1)
+                            lxSupply.Description = lxSupply.Description.Substring(0, lxSupply.Description.IndexOf(",")) + " (" + lxSupply.PartNumber + ")";
                     }
                     else
                     {
@@ -179,8 +180,7 @@ public class XeroxWorkCentre7120: XeroxStatistics
                         lxSupply.Description = lxSupply.Description.Substring(0, lxSupply.Description.IndexOf(",")) + " (" + lxSupply.PartNumber + ")";
 
                         // Unless one of the listed part numbers appears, the description is
-                        // shortened to the text after "genuine xerox". The search is
-                        // case-sensitive on Description, so only lowercase text matches.
+                        // shortened to the text after "genuine xerox", found in any case.
                         if (    lxSupply.Description.ToLower().IndexOf("108r00723") == -1 
                             &&  lxSupply.Description.ToLower().IndexOf("108r00724") == -1
                             &&  lxSupply.Description.ToLower().IndexOf("108r00725") == -1
@@ -189,9 +189,9 @@ public class XeroxWorkCentre7120: XeroxStatistics
                             &&  lxSupply.Description.ToLower().IndexOf("109r00754") == -1
                             &&  lxSupply.Description.ToLower().IndexOf("genuine xerox") > -1)
                         {
-                            xlStart = lxSupply.Description.IndexOf("genuine xerox") + "genuine xerox".Length + 1;
+                            xlStart = lxSupply.Description.ToLower().IndexOf("genuine xerox") + "genuine xerox".Length + 1;
                             xlSize = lxSupply.Description.Length - xlStart;
-                            lxSupply.Description = lxSupply.Description.Substring(xlStart, xlSize).Trim() + " (" + lxSupply.PartNumber + ")";
+                            lxSupply.Description = lxSupply.Description.Substring(xlStart, xlSize).Trim();
                         }
                     }
                 }
@@ -241,6 +241,8 @@ public class XeroxWorkCentre7120: XeroxStatistics
                         else
                         {
                             xlSize = lxSupply.Description.IndexOf("(") - xlStart;
+                            lxSupply.PartNumber = lxSupply.Description.Substring(xlStart, xlSize).Trim();
+                            lxSupply.Description = lxSupply.Description.Substring(0, lxSupply.Description.IndexOf(",")) + " (" + lxSupply.PartNumber + ")";
                         }
                     }
                 }
@@ -257,7 +259,7 @@ public class XeroxWorkCentre7120: XeroxStatistics
                     }
                     else
                     {
-                        lxSupply.PartNumber = lxSupply.Description.Substring(lxSupply.Description.LastIndexOf(","), lxSupply.Description.Length - lxSupply.Description.LastIndexOf(","));
+                        lxSupply.PartNumber = lxSupply.Description.Substring(lxSupply.Description.LastIndexOf(",") + 1).Trim();
                     }
                     lxSupply.Description = lxSupply.Description.Substring(0, lxSupply.Description.IndexOf(",")) + "(" + lxSupply.PartNumber + ")";
                 }
