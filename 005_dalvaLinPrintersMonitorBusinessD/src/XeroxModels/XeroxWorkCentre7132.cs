@@ -241,7 +241,8 @@ public class XeroxWorkCentre7132 : XeroxStatistics
 
                         string lPN = lxSupply.Description.Substring(xlStart, xlSize).Trim();
                         lxSupply.PartNumber = lPN;
-                        lxSupply.Description = lxSupply.Description.Substring(0, lxSupply.Description.IndexOf(",")) + " (" + lxSupply.PartNumber + ")";                        
+                        if (lxSupply.Description.IndexOf(",") > -1)
+                            lxSupply.Description = lxSupply.Description.Substring(0, lxSupply.Description.IndexOf(",")) + " (" + lxSupply.PartNumber + ")";
                     }
                     else
                     {
@@ -269,7 +270,7 @@ public class XeroxWorkCentre7132 : XeroxStatistics
                         lxSupply.PartNumber = lPN;
                         lxSupply.Description = lxSupply.Description.Substring(0, lxSupply.Description.IndexOf(",")) + " (" + lxSupply.PartNumber + ")";
 
-                        // Shortens the description to the text after a lowercase "genuine xerox",
+                        // Shortens the description to the text after "genuine xerox" in any case,
                         // unless one of the listed part numbers is present.
                         if (    lxSupply.Description.ToLower().IndexOf("108r00723") == -1 
                             &&  lxSupply.Description.ToLower().IndexOf("108r00724") == -1
@@ -279,9 +280,9 @@ public class XeroxWorkCentre7132 : XeroxStatistics
                             &&  lxSupply.Description.ToLower().IndexOf("109r00754") == -1
                             &&  lxSupply.Description.ToLower().IndexOf("genuine xerox") > -1)
                         {
-                            xlStart = lxSupply.Description.IndexOf("genuine xerox") + "genuine xerox".Length + 1;
+                            xlStart = lxSupply.Description.ToLower().IndexOf("genuine xerox") + "genuine xerox".Length + 1;
                             xlSize = lxSupply.Description.Length - xlStart;
-                            lxSupply.Description = lxSupply.Description.Substring(xlStart, xlSize).Trim() + " (" + lxSupply.PartNumber + ")";
+                            lxSupply.Description = lxSupply.Description.Substring(xlStart, xlSize).Trim();
                         }
                     }
                 }
@@ -331,6 +332,8 @@ public class XeroxWorkCentre7132 : XeroxStatistics
                         else
                         {
                             xlSize = lxSupply.Description.IndexOf("(") - xlStart;
+                            lxSupply.PartNumber = lxSupply.Description.Substring(xlStart, xlSize).Trim();
+                            lxSupply.Description = lxSupply.Description.Substring(0, lxSupply.Description.IndexOf(",")) + " (" + lxSupply.PartNumber + ")";
                         }
                     }
                 }
@@ -347,9 +350,7 @@ public class XeroxWorkCentre7132 : XeroxStatistics
                     }
                     else
                     {
-                        // The part number keeps its leading comma, which is removed after the try
-                        // block.
-                        lxSupply.PartNumber = lxSupply.Description.Substring(lxSupply.Description.LastIndexOf(","), lxSupply.Description.Length - lxSupply.Description.LastIndexOf(","));
+                        lxSupply.PartNumber = lxSupply.Description.Substring(lxSupply.Description.LastIndexOf(",") + 1).Trim();
                     }
                     lxSupply.Description = lxSupply.Description.Substring(0, lxSupply.Description.IndexOf(",")) + "(" + lxSupply.PartNumber + ")";
                 }
