@@ -168,7 +168,8 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.Xerox
                             var temPartNumber = supply.Description.Substring(indexOfBegin, partNumberLength).Trim();
                             supply.PartNumber = temPartNumber;
 
-                            supply.Description = $"{supply.Description[..supply.Description.IndexOf(",", StringComparison.Ordinal)]} ({supply.PartNumber})";
+                            if (supply.Description.IndexOf(",", StringComparison.Ordinal) > -1)
+                                supply.Description = $"{supply.Description[..supply.Description.IndexOf(",", StringComparison.Ordinal)]} ({supply.PartNumber})";
                         }
                         else
                         {
@@ -180,9 +181,9 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.Xerox
                                 partNumberLength = supply.Description.LastIndexOf("(", StringComparison.Ordinal);
                                 supply.PartNumber = supply.Description.Substring(indexOfBegin, partNumberLength - indexOfBegin).Trim();
                                 supply.Description = $"{supply.Description[..supply.Description.IndexOf(",", StringComparison.Ordinal)]} ({supply.PartNumber})";
-                                // This exits LoadSuppliesList entirely. Later supplies are not
-                                // parsed, and this supply skips its capacity and status steps.
-                                return;
+                                // Skips the capacity and status steps for this supply and moves on
+                                // to the next one.
+                                continue;
                             }
 
                             partNumberLength = supply.Description.IndexOf("(", StringComparison.Ordinal) - indexOfBegin;
@@ -196,7 +197,7 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.Xerox
 
                             // Except for the listed part numbers, when "genuine xerox" appears the
                             // description is cut to the text after that phrase and its following
-                            // character, with the part number appended.
+                            // character, which ends with the part number.
                             if (supply.Description.ToLower().IndexOf("108r00723", StringComparison.Ordinal) == -1 &&
                                 supply.Description.ToLower().IndexOf("108r00724", StringComparison.Ordinal) == -1 &&
                                 supply.Description.ToLower().IndexOf("108r00725", StringComparison.Ordinal) == -1 &&
@@ -209,8 +210,7 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.Xerox
                                                "genuine xerox".Length + 1;
                                 
                                 partNumberLength = supply.Description.Length - indexOfBegin;
-                                supply.Description = supply.Description.Substring(indexOfBegin, partNumberLength).Trim() +
-                                                     $" ({supply.PartNumber})";
+                                supply.Description = supply.Description.Substring(indexOfBegin, partNumberLength).Trim();
                             }
                         }
                     }
@@ -238,8 +238,8 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.Xerox
                     }
                     else if (supply.Description.ToLower().IndexOf(", pn", StringComparison.Ordinal) > -1)
                     {
-                        // This mirrors the "p/n" parsing above. In the "(" case only indices are
-                        // computed and no part number is assigned.
+                        // This mirrors the "p/n" parsing above, without the "genuine xerox"
+                        // trimming.
                         var indexOfBegin = supply.Description.LastIndexOf(" ", StringComparison.Ordinal);
                         var partNumberLength = supply.Description.Length;
 
@@ -265,6 +265,8 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.Xerox
                             }
 
                             partNumberLength = supply.Description.IndexOf("(", StringComparison.Ordinal) - indexOfBegin;
+                            supply.PartNumber = supply.Description.Substring(indexOfBegin, partNumberLength).Trim();
+                            supply.Description = $"{supply.Description[..supply.Description.IndexOf(",", StringComparison.Ordinal)]} ({supply.PartNumber})";
                         }
                     }
                     else if (supply.Description.ToLower().IndexOf("reorder number", StringComparison.Ordinal) > -1 &&
@@ -286,9 +288,8 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.Xerox
                         }
                         else
                         {
-                            // The part number is taken from the last comma to the end. The comma
-                            // itself is removed a few lines later.
-                            supply.PartNumber = supply.Description[supply.Description.LastIndexOf(",", StringComparison.Ordinal)..];
+                            // The part number is the trimmed text after the last comma.
+                            supply.PartNumber = supply.Description[(supply.Description.LastIndexOf(",", StringComparison.Ordinal) + 1)..].Trim();
                         }
 
                         supply.Description = $"{supply.Description[..supply.Description.IndexOf(",", StringComparison.Ordinal)]}({supply.PartNumber})";
