@@ -450,4 +450,31 @@ public class ManufacturerStatisticsTests
         Assert.Equal(model, statistic.GetType().Name);
         Assert.Equal(partNumber, statistic.PrinterDevice.SuppliesList.Single().PartNumber);
     }
+
+    /// <summary>
+    /// A Xerox model read by the XeroxStatistics base takes the part number of a ", PN"
+    /// description with a "(" after it, and cuts a "Genuine Xerox" description after that phrase
+    /// with its part number once.
+    /// </summary>
+    [Fact]
+    public void Xerox_base_parses_genuine_xerox_and_pn_descriptions()
+    {
+        Statistic statistic = Read("127.0.0.136");
+
+        Assert.Equal("XeroxDefaultModel", statistic.GetType().Name);
+        Assert.Equal(new[] { ("Cyan Toner (106R03500)", "106R03500"), ("Genuine Xerox Magenta Toner (106R03501)", "106R03501") },
+            statistic.PrinterDevice.SuppliesList.Select(s => (s.Description, s.PartNumber)));
+    }
+
+    /// <summary>
+    /// A Xerox model read by the XeroxStatistics base counts a fax sub-unit that discovery found
+    /// at a fixed index (138) once, and reads no sub-unit the device lacks.
+    /// </summary>
+    [Fact]
+    public void Xerox_base_counts_a_fixed_fax_sub_unit_once()
+    {
+        Statistic statistic = Read("127.0.0.136");
+
+        Assert.Equal(5, statistic.PrinterDevice.CountersList.Single(c => c.Type.ToString() == "SCAN_COLOR").Total);
+    }
 }
