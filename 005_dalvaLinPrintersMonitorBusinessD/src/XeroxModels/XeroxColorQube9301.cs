@@ -231,6 +231,8 @@ public class XeroxColorQube9301 : XeroxStatistics
 						else
 						{
 							iFinish = lcSupply.Description.IndexOf("(") - iStart;
+							lcSupply.PartNumber = lcSupply.Description.Substring(iStart, iFinish).Trim();
+							lcSupply.Description = lcSupply.Description.Substring(0, lcSupply.Description.IndexOf(",")) + " (" + lcSupply.PartNumber + ")";
 						}
 					}
 				}
