@@ -226,6 +226,8 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.Xerox
                             else
                             {
                                 PartNumberEndPos = supply.Description.IndexOf("(") - PartNumberStartPos;
+                                supply.PartNumber = supply.Description.Substring(PartNumberStartPos, PartNumberEndPos).Trim();
+                                supply.Description = supply.Description.Substring(0, supply.Description.IndexOf(",")) + " (" + supply.PartNumber + ")";
                             }
                         }
                     }
