@@ -343,6 +343,8 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.Xerox
                                 continue;
                             }
                             sizeString = supply.Description.IndexOf("(") - indexStart;
+                            supply.PartNumber = supply.Description.Substring(indexStart, sizeString).Trim();
+                            supply.Description = supply.Description.Substring(0, supply.Description.IndexOf(",")) + " (" + supply.PartNumber + ")";
                         }
                     }
                     else if (supply.Description.ToLower().IndexOf("reorder number") > -1 && supply.Description.ToLower().IndexOf("reorder numbers") == -1)
