@@ -283,6 +283,8 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.Xerox
                                           else
                                           {
                                              len = su.Description.IndexOf("(") - ini;
+                                             su.PartNumber = su.Description.Substring(ini, len).Trim();
+                                             su.Description = su.Description.Substring(0, su.Description.IndexOf(",")) + " (" + su.PartNumber + ")";
                                           }
 
                                        }
