@@ -370,6 +370,8 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.Xerox
 							else
 							{
 								lintLengthSerial = (objSup.Description.IndexOf("(") - lintBeginSerial);
+								objSup.PartNumber = objSup.Description.Substring(lintBeginSerial, lintLengthSerial).Trim();
+								objSup.Description = objSup.Description.Substring(0, objSup.Description.IndexOf(",")) + " (" + objSup.PartNumber + ")";
 							}
 						}
 					}
