@@ -245,9 +245,8 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.Xerox
                                 else
                                     if (sup.Description.ToLower().IndexOf(", pn") > -1)
                                     {
-                                        // Index positions are computed here, but on the "(" path
-                                        // without "110 V" no part number is assigned in this
-                                        // branch.
+                                        // On the "(" path without "110 V" the part number runs
+                                        // from the last space to the "(".
                                         int lexPosicaoInicial = sup.Description.LastIndexOf(" ");
                                         int lexTamanhoString = sup.Description.Length;
 
@@ -271,6 +270,8 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.Xerox
                                             else
                                             {
                                                 lexTamanhoString = (sup.Description.IndexOf("(")) - lexPosicaoInicial;
+                                                sup.PartNumber = sup.Description.Substring(lexPosicaoInicial, lexTamanhoString).Trim();
+                                                sup.Description = sup.Description.Substring(0, sup.Description.IndexOf(",")) + " (" + sup.PartNumber + ")";
                                             }
                                         }
                                     }
