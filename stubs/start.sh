@@ -9,16 +9,16 @@ set -u
 cd "$(dirname "$0")/.."
 which="${1:-}"; shift
 case "$which" in
-    network) project=012_dalvaLinPrinterDataCollectorAgen; dll=dalvaLin.PrinterDataCollector.Agent
-             settings=012_dalvaLinPrinterDataCollectorAgen/appsettings.json; folder=printer-network-agent ;;
-    usb)     project=027_HostBuilders; dll=dalvaLin.Workstation.Agent.USB
-             settings=027_HostBuilders/appsettings.json; folder=printer-usb-agent ;;
-    dca)     project=022_dalvaLinDCAAgent; dll=dalvaLin.DCA.Agent
-             settings=022_dalvaLinDCAAgent/appsettings.json; folder=agent ;;
-    gateway) project=009_part; dll=dalvaLin.DCA.GatewayConfig
-             settings=022_dalvaLinDCAAgent/appsettings.json; folder=agent ;;
-    proxy)   project=014_part; dll=dalvaLin.DCA.ProxyConfig
-             settings=022_dalvaLinDCAAgent/appsettings.json; folder=agent ;;
+    network) project=src/dalvaLin.PrinterDataCollector.Agent; dll=dalvaLin.PrinterDataCollector.Agent
+             settings=src/dalvaLin.PrinterDataCollector.Agent/appsettings.json; folder=printer-network-agent ;;
+    usb)     project=src/dalvaLin.Workstation.Agent.USB; dll=dalvaLin.Workstation.Agent.USB
+             settings=src/dalvaLin.Workstation.Agent.USB/appsettings.json; folder=printer-usb-agent ;;
+    dca)     project=src/dalvaLin.DCA.Agent; dll=dalvaLin.DCA.Agent
+             settings=src/dalvaLin.DCA.Agent/appsettings.json; folder=agent ;;
+    gateway) project=src/dalvaLin.DCA.GatewayConfig; dll=dalvaLin.DCA.GatewayConfig
+             settings=src/dalvaLin.DCA.Agent/appsettings.json; folder=agent ;;
+    proxy)   project=src/dalvaLin.DCA.ProxyConfig; dll=dalvaLin.DCA.ProxyConfig
+             settings=src/dalvaLin.DCA.Agent/appsettings.json; folder=agent ;;
     *) echo "usage: $0 network|usb|dca|gateway|proxy [arguments]"; exit 2 ;;
 esac
 log=$(mktemp); dotnet build "$project" -nologo >"$log" 2>&1 || { cat "$log"; exit 1; }
@@ -40,8 +40,8 @@ unshare --mount --propagation private bash -c '
         mount --bind stubs/systemctl/systemctl /usr/bin/systemctl
         # The agents that the DCA manages, as their packages would install them.
         mkdir -p /etc/orbix/printer-network-agent /etc/orbix/printer-usb-agent
-        cp 012_dalvaLinPrinterDataCollectorAgen/appsettings.json /etc/orbix/printer-network-agent/
-        cp 027_HostBuilders/appsettings.json /etc/orbix/printer-usb-agent/
+        cp src/dalvaLin.PrinterDataCollector.Agent/appsettings.json /etc/orbix/printer-network-agent/
+        cp src/dalvaLin.Workstation.Agent.USB/appsettings.json /etc/orbix/printer-usb-agent/
         systemctl add-unit TormeTroerMonitor inactive enabled
         systemctl add-unit TormeTroerUsbMonitor active enabled
     fi
