@@ -551,12 +551,12 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers
         public override void GetIsCopier()
         {
             // Lower-cased so the match ignores how the device capitalises its model name.
-            var model = bx.Model.ToLower();
+            var model = printerDevice.Model.ToLower();
             if (model == "mfc-9460cdn" ||
                 model == "mfc-7840w" ||
                 model == "mfc-8950dw")
             {
-                bx.IsCopier = true;
+                printerDevice.IsCopier = true;
             }
         }
 
@@ -566,12 +566,12 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers
         /// </summary>
         public override void GetIsFax()
         {
-            var model = bx.Model.ToLower();
+            var model = printerDevice.Model.ToLower();
             if (model == "mfc-9460cdn" ||
                 model == "mfc-7840w" ||
                 model == "mfc-8950dw")
             {
-                bx.IsFax = true;
+                printerDevice.IsFax = true;
             }
         }
 
@@ -581,9 +581,9 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers
         /// </summary>
         public override void GetIsScan()
         {
-            var model = bx.Model.ToLower();
+            var model = printerDevice.Model.ToLower();
             if (model.Contains("mfc"))
-                bx.IsScan = true;
+                printerDevice.IsScan = true;
         }
 
         /// <summary>
@@ -591,11 +591,11 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers
         /// </summary>
         public override string GetFirmwareVersion()
         {
-            DoMention(bx.Identify() + " using Brother's firmware loader.");
+            DoMention(printerDevice.Identify() + " using Brother's firmware loader.");
 
             var oid = ".1.3.6.1.4.1.2435.2.4.3.1240.6.5.0";
 
-            string resp = SnmpHelper.GetResponse(oid, bx).ToString();
+            string resp = SnmpHelper.GetResponse(oid, printerDevice).ToString();
 
             return resp;
         }
@@ -606,11 +606,11 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers
         /// </summary>
         public override string GetSerialNumber()
         {
-            DoMention(bx.Identify() + " using Brother's serial loader.");
+            DoMention(printerDevice.Identify() + " using Brother's serial loader.");
 
             var oid = ".1.3.6.1.4.1.2435.2.3.9.4.2.1.5.5.1.0";
 
-            string serial = SnmpHelper.GetResponse(oid, bx).ToString();
+            string serial = SnmpHelper.GetResponse(oid, printerDevice).ToString();
 
             serial = ClearSerialNumber(serial);
 
@@ -623,17 +623,17 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers
         /// </summary>
         public override void LoadCountersList()
         {
-            DoMention(bx.Identify() + " using Brother's counter loader.");
+            DoMention(printerDevice.Identify() + " using Brother's counter loader.");
 
             Counter devCounter = new Counter(CounterType.Total);
             // The overall page total. Mono starts equal to it, so a mono device with no hex
             // breakdown reports all pages as mono.
-            devCounter.Total = SnmpHelper.GetResponseInt32(OidGeneral, bx);
+            devCounter.Total = SnmpHelper.GetResponseInt32(OidGeneral, printerDevice);
             devCounter.Mono = devCounter.Total;
 
             // This value is a space-separated hex string holding id/value records. Devices may
             // prefix it with "0x", which is cut off before parsing.
-            var hexadecimalString = SnmpHelper.GetResponse(".1.3.6.1.4.1.2435.2.3.9.4.2.1.5.5.10.0", bx).ToString();
+            var hexadecimalString = SnmpHelper.GetResponse(".1.3.6.1.4.1.2435.2.3.9.4.2.1.5.5.10.0", printerDevice).ToString();
 
             if (hexadecimalString.Contains("0x")) hexadecimalString = hexadecimalString.Remove(0, 2);
 
@@ -664,54 +664,54 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers
             }
 
             // The total counter is added even when no breakdown was found.
-            AddCounter(bx, devCounter);
+            AddCounter(printerDevice, devCounter);
 
             // Scan jobs are read as a total plus a colour figure.
             Counter devCounterTotalScan = new Counter(CounterType.TotalScanJobs);
-            devCounterTotalScan.Total = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.2435.2.3.9.4.2.1.5.5.52.21.1.3.2", bx);
+            devCounterTotalScan.Total = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.2435.2.3.9.4.2.1.5.5.52.21.1.3.2", printerDevice);
             devCounterTotalScan.Mono = devCounterTotalScan.Total;
-            devCounterTotalScan.Color = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.2435.2.3.9.4.2.1.5.5.52.21.1.3.4", bx);
+            devCounterTotalScan.Color = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.2435.2.3.9.4.2.1.5.5.52.21.1.3.4", printerDevice);
             // Mono is only recalculated when colour is positive. For example, Total 50 with Colour
             // 20 gives Mono 30; with Colour 0, Mono stays equal to Total.
             if (devCounterTotalScan.Color > 0)
                 devCounterTotalScan.Mono = devCounterTotalScan.Total - devCounterTotalScan.Color;
-            AddCounter(bx, devCounterTotalScan);
+            AddCounter(printerDevice, devCounterTotalScan);
 
             // Duplex scan jobs are the sum of three separate OIDs, ending in .1, .2 and .3.
             Counter scanJobsDuplex = new Counter(CounterType.TotalScanJobsDuplex);
-            scanJobsDuplex.Total = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.2435.2.3.9.4.2.1.5.5.54.2.2.1.3.1", bx);
-            scanJobsDuplex.Total += SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.2435.2.3.9.4.2.1.5.5.54.2.2.1.3.2", bx);
-            scanJobsDuplex.Total += SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.2435.2.3.9.4.2.1.5.5.54.2.2.1.3.3", bx);
-            AddCounter(bx, scanJobsDuplex);
+            scanJobsDuplex.Total = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.2435.2.3.9.4.2.1.5.5.54.2.2.1.3.1", printerDevice);
+            scanJobsDuplex.Total += SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.2435.2.3.9.4.2.1.5.5.54.2.2.1.3.2", printerDevice);
+            scanJobsDuplex.Total += SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.2435.2.3.9.4.2.1.5.5.54.2.2.1.3.3", printerDevice);
+            AddCounter(printerDevice, scanJobsDuplex);
 
             // Copy jobs follow the same total and colour rule as scan jobs.
             Counter copyJobs = new Counter(CounterType.CopyJobs);
-            copyJobs.Total = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.2435.2.3.9.4.2.1.5.5.52.21.1.3.3", bx);
+            copyJobs.Total = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.2435.2.3.9.4.2.1.5.5.52.21.1.3.3", printerDevice);
             copyJobs.Mono = copyJobs.Total;
-            copyJobs.Color = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.2435.2.3.9.4.2.1.5.5.52.21.1.3.6", bx);
+            copyJobs.Color = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.2435.2.3.9.4.2.1.5.5.52.21.1.3.6", printerDevice);
             if (copyJobs.Color > 0)
                 copyJobs.Mono = copyJobs.Total - copyJobs.Color;
-            AddCounter(bx, copyJobs);
+            AddCounter(printerDevice, copyJobs);
 
             // Print jobs come from the 52.21 table first, falling back to the 52.31 table.
             Counter printTotalMemory = new Counter(CounterType.TotalPrintJobs);
-            printTotalMemory.Total = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.2435.2.3.9.4.2.1.5.5.52.21.1.3.1", bx);
+            printTotalMemory.Total = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.2435.2.3.9.4.2.1.5.5.52.21.1.3.1", printerDevice);
 
             // A zero or negative reading from the first OID is treated as unavailable, and the
             // second OID is used in its place.
             if (printTotalMemory.Total <= 0)
-                printTotalMemory.Total = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.2435.2.3.9.4.2.1.5.5.52.31.1.3.1", bx);
+                printTotalMemory.Total = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.2435.2.3.9.4.2.1.5.5.52.31.1.3.1", printerDevice);
 
             // Only mono devices get Mono set up front. For a colour device, Mono is filled only
             // when the colour read below is positive; otherwise it is left as it was.
-            if (!bx.IsColor)
+            if (!printerDevice.IsColor)
                 printTotalMemory.Mono = printTotalMemory.Total;
 
             // Total 200 with Colour 80 gives Mono 120.
-            printTotalMemory.Color = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.2435.2.3.9.4.2.1.5.5.52.21.1.3.5", bx);
+            printTotalMemory.Color = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.2435.2.3.9.4.2.1.5.5.52.21.1.3.5", printerDevice);
             if (printTotalMemory.Color > 0)
                 printTotalMemory.Mono = printTotalMemory.Total - printTotalMemory.Color;
-            AddCounter(bx, printTotalMemory);
+            AddCounter(printerDevice, printTotalMemory);
 
             // This first pass counts the rows of the 52.1.1 table. It probes index 1, 2, 3 and so
             // on until a response comes back empty. When it stops, lastvalue is the first empty
@@ -722,14 +722,14 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers
             {
                 lastvalue++;
 
-            } while (!string.IsNullOrEmpty(SnmpHelper.GetResponse(".1.3.6.1.4.1.2435.2.3.9.4.2.1.5.5.52.1.1.2." + lastvalue.ToString(), bx).ToString()));
+            } while (!string.IsNullOrEmpty(SnmpHelper.GetResponse(".1.3.6.1.4.1.2435.2.3.9.4.2.1.5.5.52.1.1.2." + lastvalue.ToString(), printerDevice).ToString()));
 
 
             // Each row's code, read from the .2 column, decides which counter type the .3 column
             // feeds. Rows whose code is not a number, or is not listed below, are skipped.
             for (int i = 1; i < lastvalue; i++)
             {
-                if (int.TryParse(SnmpHelper.GetResponse(".1.3.6.1.4.1.2435.2.3.9.4.2.1.5.5.52.1.1.2." + i.ToString(), bx).ToString(), out teste))
+                if (int.TryParse(SnmpHelper.GetResponse(".1.3.6.1.4.1.2435.2.3.9.4.2.1.5.5.52.1.1.2." + i.ToString(), printerDevice).ToString(), out teste))
                 {
                     // Each matching row adds its own counter. Several rows can therefore add
                     // counters of the same type, for example codes 26, 893 and 894 all add
@@ -738,136 +738,136 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers
                     {
                         case 999://UsoCopiadora
                             Counter counterManagerCP = new Counter(CounterType.CopierUsage);
-                            counterManagerCP.Total = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.2435.2.3.9.4.2.1.5.5.52.1.1.3." + i.ToString(), bx);
+                            counterManagerCP.Total = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.2435.2.3.9.4.2.1.5.5.52.1.1.3." + i.ToString(), printerDevice);
 
                             // In every case below, Mono is copied from Total only on mono devices.
                             // On colour devices only Total is set from the row.
-                            if (!bx.IsColor)
+                            if (!printerDevice.IsColor)
                                 counterManagerCP.Mono = counterManagerCP.Total;
 
-                            AddCounter(bx, counterManagerCP);
+                            AddCounter(printerDevice, counterManagerCP);
 
                             break;
                         case 26://Imprimir Memoria total Psb
                         case 893://Imprimir psb mono
                         case 894://Imprimir psb Color
                             Counter counterManager1 = new Counter(CounterType.TotalPagesMono);
-                            counterManager1.Total = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.2435.2.3.9.4.2.1.5.5.52.1.1.3." + i.ToString(), bx);
+                            counterManager1.Total = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.2435.2.3.9.4.2.1.5.5.52.1.1.3." + i.ToString(), printerDevice);
 
-                            if (!bx.IsColor)
+                            if (!printerDevice.IsColor)
                                 counterManager1.Mono = counterManager1.Total;
 
-                            AddCounter(bx, counterManager1);
+                            AddCounter(printerDevice, counterManager1);
                             break;
                         case 898://TotalPaginasImpressasEmModoDeEconomiaDeToner
                             Counter counterManager2 = new Counter(CounterType.PagesPrintedInTonerSaveMode);
-                            counterManager2.Total = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.2435.2.3.9.4.2.1.5.5.52.1.1.3." + i.ToString(), bx);
+                            counterManager2.Total = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.2435.2.3.9.4.2.1.5.5.52.1.1.3." + i.ToString(), printerDevice);
 
-                            if (!bx.IsColor)
+                            if (!printerDevice.IsColor)
                                 counterManager2.Mono = counterManager2.Total;
 
-                            AddCounter(bx, counterManager2);
+                            AddCounter(printerDevice, counterManager2);
                             break;
                         case 27://Copiads
                             Counter counterManager3 = new Counter(CounterType.CopyJobsMono);
-                            counterManager3.Total = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.2435.2.3.9.4.2.1.5.5.52.1.1.3." + i.ToString(), bx);
+                            counterManager3.Total = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.2435.2.3.9.4.2.1.5.5.52.1.1.3." + i.ToString(), printerDevice);
 
-                            if (!bx.IsColor)
+                            if (!printerDevice.IsColor)
                                 counterManager3.Mono = counterManager3.Total;
 
-                            AddCounter(bx, counterManager3);
+                            AddCounter(printerDevice, counterManager3);
                             break;
                         case 25://Cópia pag 4 em 1
                         case 910://Cópia pag 2 em 1
                             Counter counterManager4 = new Counter(CounterType.CopyPages);
-                            counterManager4.Total = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.2435.2.3.9.4.2.1.5.5.52.1.1.3." + i.ToString(), bx);
+                            counterManager4.Total = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.2435.2.3.9.4.2.1.5.5.52.1.1.3." + i.ToString(), printerDevice);
 
-                            if (!bx.IsColor)
+                            if (!printerDevice.IsColor)
                                 counterManager4.Mono = counterManager4.Total;
 
-                            AddCounter(bx, counterManager4);
+                            AddCounter(printerDevice, counterManager4);
                             break;
                         case 46://FaxJobs
                             Counter counterManager5 = new Counter(CounterType.FaxJobs);
-                            counterManager5.Total = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.2435.2.3.9.4.2.1.5.5.52.1.1.3." + i.ToString(), bx);
+                            counterManager5.Total = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.2435.2.3.9.4.2.1.5.5.52.1.1.3." + i.ToString(), printerDevice);
 
-                            if (!bx.IsColor)
+                            if (!printerDevice.IsColor)
                                 counterManager5.Mono = counterManager5.Total;
 
-                            AddCounter(bx, counterManager5);
+                            AddCounter(printerDevice, counterManager5);
                             break;
                         case 45://Fax Pages Sent
                         case 100://Impressões de fax recebido/Fax Pages Print
                         case 899://Impressões de fax recebido/Fax Pages Print
                             Counter counterManager6 = new Counter(CounterType.FaxPages);
-                            counterManager6.Total = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.2435.2.3.9.4.2.1.5.5.52.1.1.3." + i.ToString(), bx);
+                            counterManager6.Total = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.2435.2.3.9.4.2.1.5.5.52.1.1.3." + i.ToString(), printerDevice);
 
-                            if (!bx.IsColor)
+                            if (!printerDevice.IsColor)
                                 counterManager6.Mono = counterManager6.Total;
 
-                            AddCounter(bx, counterManager6);
+                            AddCounter(printerDevice, counterManager6);
                             break;
                         case 890://Scan Pages
                             Counter counterManager7 = new Counter(CounterType.TotalScans);
                             // The counter is new, so += here gives the same result as plain
                             // assignment.
-                            counterManager7.Total += SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.2435.2.3.9.4.2.1.5.5.52.1.1.3." + i.ToString(), bx);
+                            counterManager7.Total += SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.2435.2.3.9.4.2.1.5.5.52.1.1.3." + i.ToString(), printerDevice);
 
-                            if (!bx.IsColor)
+                            if (!printerDevice.IsColor)
                                 counterManager7.Mono = counterManager7.Total;
 
-                            AddCounter(bx, counterManager7);
+                            AddCounter(printerDevice, counterManager7);
                             break;
                         case 891://Email Server Transmit/Scan pages Via Email
                             Counter counterManager8 = new Counter(CounterType.TotalEmail);
-                            counterManager8.Total += SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.2435.2.3.9.4.2.1.5.5.52.1.1.3." + i.ToString(), bx);
+                            counterManager8.Total += SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.2435.2.3.9.4.2.1.5.5.52.1.1.3." + i.ToString(), printerDevice);
 
-                            if (!bx.IsColor)
+                            if (!printerDevice.IsColor)
                                 counterManager8.Mono = counterManager8.Total;
 
-                            AddCounter(bx, counterManager8);
+                            AddCounter(printerDevice, counterManager8);
                             break;
                         case 2://Scan to FTP
                         case 892://Scan pages Via Ftp
                             Counter counterManager9 = new Counter(CounterType.TotalFTP);
-                            counterManager9.Total = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.2435.2.3.9.4.2.1.5.5.52.1.1.3." + i.ToString(), bx);
+                            counterManager9.Total = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.2435.2.3.9.4.2.1.5.5.52.1.1.3." + i.ToString(), printerDevice);
 
-                            if (!bx.IsColor)
+                            if (!printerDevice.IsColor)
                                 counterManager9.Mono = counterManager9.Total;
 
-                            AddCounter(bx, counterManager9);
+                            AddCounter(printerDevice, counterManager9);
                             break;
                         case 1://Scan to File
 
                         case 895://Scan pages Via file
                             Counter counterManager10 = new Counter(CounterType.TotalFile);
-                            counterManager10.Total = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.2435.2.3.9.4.2.1.5.5.52.1.1.3." + i.ToString(), bx);
+                            counterManager10.Total = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.2435.2.3.9.4.2.1.5.5.52.1.1.3." + i.ToString(), printerDevice);
 
-                            if (!bx.IsColor)
+                            if (!printerDevice.IsColor)
                                 counterManager10.Mono = counterManager10.Total;
 
-                            AddCounter(bx, counterManager10);
+                            AddCounter(printerDevice, counterManager10);
                             break;
                         // Codes 3 and 909 are stored under CounterType.TotalArq.
                         case 3: //Scan to Fax
                         case 909://Scan pages Via fax
                             Counter counterManager11 = new Counter(CounterType.TotalArq);
-                            counterManager11.Total = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.2435.2.3.9.4.2.1.5.5.52.1.1.3." + i.ToString(), bx);
+                            counterManager11.Total = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.2435.2.3.9.4.2.1.5.5.52.1.1.3." + i.ToString(), printerDevice);
 
-                            if (!bx.IsColor)
+                            if (!printerDevice.IsColor)
                                 counterManager11.Mono = counterManager11.Total;
 
-                            AddCounter(bx, counterManager11);
+                            AddCounter(printerDevice, counterManager11);
                             break;
                         // Code 903 is stored under CounterType.TotalOpe.
                         case 903://Scan to Image
                             Counter counterManager12 = new Counter(CounterType.TotalOpe);
-                            counterManager12.Total = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.2435.2.3.9.4.2.1.5.5.52.1.1.3." + i.ToString(), bx);
+                            counterManager12.Total = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.2435.2.3.9.4.2.1.5.5.52.1.1.3." + i.ToString(), printerDevice);
 
-                            if (!bx.IsColor)
+                            if (!printerDevice.IsColor)
                                 counterManager12.Mono = counterManager12.Total;
 
-                            AddCounter(bx, counterManager12);
+                            AddCounter(printerDevice, counterManager12);
                             break;
 
 
@@ -895,7 +895,7 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers
         /// </summary>
         protected IEnumerable<Supply> ParseBrotherPrivateMibInformation()
         {
-            var hexString = SnmpHelper.GetResponse(".1.3.6.1.4.1.2435.2.3.9.4.2.1.5.5.8.0", bx).ToString();
+            var hexString = SnmpHelper.GetResponse(".1.3.6.1.4.1.2435.2.3.9.4.2.1.5.5.8.0", printerDevice).ToString();
 
             try
             {
@@ -912,7 +912,7 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers
                     // "01-04-20-20". This reformatting is needed because the text form cannot be
                     // split reliably in that case.
                     hexString = System.BitConverter.ToString(
-                                    SnmpHelper.GetResponseArray(".1.3.6.1.4.1.2435.2.3.9.4.2.1.5.5.8.0", bx) as
+                                    SnmpHelper.GetResponseArray(".1.3.6.1.4.1.2435.2.3.9.4.2.1.5.5.8.0", printerDevice) as
                                     byte[]).Trim();
 
                     // Space bytes (0x20) that follow the 01-04, 01-03 and 01-02 markers are turned

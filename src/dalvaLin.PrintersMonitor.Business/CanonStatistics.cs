@@ -356,9 +356,9 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers
         /// </summary>
         public override void GetIsCopier()
         {
-            if (bx.Model.ToLower().Contains("ir c2880"))
+            if (printerDevice.Model.ToLower().Contains("ir c2880"))
             {
-                bx.IsCopier = true;
+                printerDevice.IsCopier = true;
             }
             else
             {
@@ -368,9 +368,9 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers
 
         public override void GetIsFax()
         {
-            if (bx.Model.ToLower().Contains("ir c2880"))
+            if (printerDevice.Model.ToLower().Contains("ir c2880"))
             {
-                bx.IsFax = true;
+                printerDevice.IsFax = true;
             }
             else
             {
@@ -380,9 +380,9 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers
 
         public override void GetIsScan()
         {
-            if (bx.Model.ToLower().Contains("ir c2880"))
+            if (printerDevice.Model.ToLower().Contains("ir c2880"))
             {
-                bx.IsScan = true;
+                printerDevice.IsScan = true;
             }
             else
             {
@@ -397,23 +397,23 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers
         /// </summary>
         public override void LoadCountersList()
         {
-            DoMention($"{bx.Identify()} using Canon's counter loader.");
+            DoMention($"{printerDevice.Identify()} using Canon's counter loader.");
 
             Counter counterTotal = new Counter(CounterType.Total);
-            counterTotal.Total = SnmpHelper.GetResponseInt32(OidGeneral, bx);
-            counterTotal.Color = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.1602.1.11.2.1.1.3.3", bx);
+            counterTotal.Total = SnmpHelper.GetResponseInt32(OidGeneral, printerDevice);
+            counterTotal.Color = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.1602.1.11.2.1.1.3.3", printerDevice);
 
             // A color value of 0 is taken as "not supported here", and the alternate OID is tried.
             if (counterTotal.Color == 0)
             {
-                counterTotal.Color = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.1602.1.11.1.3.1.4.124", bx);
+                counterTotal.Color = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.1602.1.11.1.3.1.4.124", printerDevice);
             }
 
-            counterTotal.Mono = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.1602.1.11.2.1.1.3.5", bx);
+            counterTotal.Mono = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.1602.1.11.2.1.1.3.5", printerDevice);
 
             if (counterTotal.Mono == 0)
             {
-                counterTotal.Mono = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.1602.1.11.1.3.1.4.109", bx);
+                counterTotal.Mono = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.1602.1.11.1.3.1.4.109", printerDevice);
             }
 
             // When mono and color were read, their sum overrides the reported total if the two
@@ -424,35 +424,35 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers
                 counterTotal.Total = counterTotal.Mono + counterTotal.Color;
             }
 
-            AddCounter(bx, counterTotal);
+            AddCounter(printerDevice, counterTotal);
 
             Counter counterCopy = new Counter(CounterType.Copy);
-            counterCopy.Total = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.1602.1.11.1.3.1.4.103", bx);
+            counterCopy.Total = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.1602.1.11.1.3.1.4.103", printerDevice);
 
             if (counterCopy.Total == 0)
             {
-                counterCopy.Total = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.1602.1.11.1.3.1.4.112", bx);
+                counterCopy.Total = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.1602.1.11.1.3.1.4.112", printerDevice);
             }
 
-            AddCounter(bx, counterCopy);
+            AddCounter(printerDevice, counterCopy);
 
             Counter counterFax = new Counter(CounterType.Fax);
-            counterFax.Total = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.1602.1.11.1.3.1.4.201", bx);
-            AddCounter(bx, counterFax);
+            counterFax.Total = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.1602.1.11.1.3.1.4.201", printerDevice);
+            AddCounter(printerDevice, counterFax);
 
             Counter counterScan = new Counter(CounterType.Scan);
-            counterScan.Total = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.1602.1.11.1.3.1.4.203", bx);
+            counterScan.Total = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.1602.1.11.1.3.1.4.203", printerDevice);
 
             if (counterScan.Total == 0)
             {
-                counterScan.Total = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.1602.1.11.1.4.1.4.202", bx);
+                counterScan.Total = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.1602.1.11.1.4.1.4.202", printerDevice);
             }
 
             // Scan color and mono are only split when a scan total was found. Otherwise they stay
             // unset.
             if (counterScan.Total > 0)
             {
-                counterScan.Color = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.1602.1.11.1.4.1.4.203", bx);
+                counterScan.Color = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.1602.1.11.1.4.1.4.203", printerDevice);
                 // Mono is the remainder after color. For example, total 500 and color 120 give
                 // mono 380. With no color value, every scan counts as mono. The subtraction can go
                 // negative if the device reports more color than total.
@@ -466,15 +466,15 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers
                 }
             }
 
-            AddCounter(bx, counterScan);
+            AddCounter(printerDevice, counterScan);
 
             Counter counterPrinter = new Counter(CounterType.Printer);
-            counterPrinter.Total = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.1602.1.11.1.3.1.4.301", bx);
-            AddCounter(bx, counterPrinter);
+            counterPrinter.Total = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.1602.1.11.1.3.1.4.301", printerDevice);
+            AddCounter(printerDevice, counterPrinter);
 
             Counter counterCopierPrinter = new Counter(CounterType.CopierPrinter);
-            counterCopierPrinter.Total = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.1602.1.11.1.3.1.4.501", bx);
-            AddCounter(bx, counterCopierPrinter);
+            counterCopierPrinter.Total = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.1602.1.11.1.3.1.4.501", printerDevice);
+            AddCounter(printerDevice, counterCopierPrinter);
         }
 
         public override void LoadSuppliesList()

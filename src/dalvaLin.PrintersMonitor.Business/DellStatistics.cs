@@ -65,16 +65,16 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers
         /// </summary>
         public override string GetSerialNumber()
         {
-             DoMention($"{bx.Identify()} using Dell's serial loader.");
+             DoMention($"{printerDevice.Identify()} using Dell's serial loader.");
 
-            string text = SnmpHelper.GetResponse(".1.3.6.1.2.1.43.5.1.1.17.1", bx).ToString();
+            string text = SnmpHelper.GetResponse(".1.3.6.1.2.1.43.5.1.1.17.1", printerDevice).ToString();
 
             text = ClearSerialNumber(text);
 
             // A value made only of spaces counts as empty, so the fallback OID is tried.
             if (text.Replace(" ", string.Empty).Length == 0)
             {
-                text = SnmpHelper.GetResponse(".1.3.6.1.4.1.11.2.3.9.4.2.1.1.3.3.0", bx).ToString();
+                text = SnmpHelper.GetResponse(".1.3.6.1.4.1.11.2.3.9.4.2.1.1.3.3.0", printerDevice).ToString();
                 // The first two characters of the fallback value are dropped. Values of two
                 // characters or fewer are kept as they are.
                 if (text.Length > 2)

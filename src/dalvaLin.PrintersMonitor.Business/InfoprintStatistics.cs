@@ -23,11 +23,11 @@ public abstract class InfoprintStatistics : Statistic
 
     public override void LoadCountersList()
     {
-        DoMention($"{bx.Identify()} using Infoprint's counter loader.");
+        DoMention($"{printerDevice.Identify()} using Infoprint's counter loader.");
 
         var lexCounterGeneral = new Counter(CounterType.General);
-        lexCounterGeneral.Total = SnmpHelper.GetResponseInt32(OidGeneral, bx);
-        var lexMeasure = SnmpHelper.GetResponse(".1.3.6.1.2.1.43.10.2.1.3.1.1", bx).ToString();
+        lexCounterGeneral.Total = SnmpHelper.GetResponseInt32(OidGeneral, printerDevice);
+        var lexMeasure = SnmpHelper.GetResponse(".1.3.6.1.2.1.43.10.2.1.3.1.1", printerDevice).ToString();
         // A zero or negative total skips both the unit conversion and AddCounter, so no general
         // counter is recorded for the device.
         if (lexCounterGeneral.Total > 0)
@@ -49,7 +49,7 @@ public abstract class InfoprintStatistics : Statistic
                         }
                         catch
                         {
-                            ShowErrorMessage($"Couldn't convert{bx.Model} general counter's total by measure 3.");
+                            ShowErrorMessage($"Couldn't convert{printerDevice.Model} general counter's total by measure 3.");
                         }
 
                         break;
@@ -71,14 +71,14 @@ public abstract class InfoprintStatistics : Statistic
                         }
                         catch
                         {
-                            ShowErrorMessage($"Couldn't convert{bx.Model} general counter's total by measure 16.");
+                            ShowErrorMessage($"Couldn't convert{printerDevice.Model} general counter's total by measure 16.");
                         }
 
                         break;
                 }
             }
 
-            AddCounter(bx, lexCounterGeneral);
+            AddCounter(printerDevice, lexCounterGeneral);
         }
 
     }

@@ -50,19 +50,19 @@ public class KatunStatistics : Statistic
 
     public override string GetFirmwareVersion()
     {
-        return SnmpHelper.GetResponse(".1.3.6.1.4.1.297.1.111.1.81.1.1.2.1", bx).ToString();
+        return SnmpHelper.GetResponse(".1.3.6.1.4.1.297.1.111.1.81.1.1.2.1", printerDevice).ToString();
     }
 
     public override string GetSerialNumber()
     {
-        return SnmpHelper.GetResponse(".1.3.6.1.4.1.297.1.111.1.121.960.1.3.0", bx).ToString();
+        return SnmpHelper.GetResponse(".1.3.6.1.4.1.297.1.111.1.121.960.1.3.0", printerDevice).ToString();
     }
 
     public override void LoadSuppliesList()
     {
         // The list is replaced rather than appended to, so repeated calls never accumulate
         // supplies.
-        bx.SuppliesList = new List<Supply>();
+        printerDevice.SuppliesList = new List<Supply>();
 
         string lexOidSupplyDescriptions = ".1.3.6.1.2.1.43.11.1.1.6.1";
         // This walks the supply description column with GetNext until the returned OID leaves that
@@ -70,7 +70,7 @@ public class KatunStatistics : Statistic
         while (true)
         {
             var lexNewSupply = new Supply();
-            lexNewSupply.Description = SnmpHelper.GetNextResponse(ref lexOidSupplyDescriptions, bx).ToString();
+            lexNewSupply.Description = SnmpHelper.GetNextResponse(ref lexOidSupplyDescriptions, printerDevice).ToString();
             if (!lexOidSupplyDescriptions.Contains("1.3.6.1.2.1.43.11.1.1.6.1"))
             {
                 break;
@@ -80,12 +80,12 @@ public class KatunStatistics : Statistic
             // it keys the type, colorant, level, max and unit reads below.
             int lexOidSequence = Convert.ToInt32(lexOidSupplyDescriptions.Substring(lexOidSupplyDescriptions.LastIndexOf(".") + 1));
             lexNewSupply.ClientControlID = lexOidSequence.ToString();
-            lexNewSupply.Type = (SupplyType)SnmpHelper.GetResponseInt32(".1.3.6.1.2.1.43.11.1.1.5.1." + lexOidSequence.ToString(), bx);
-            lexNewSupply.ColorantValue = GetColorantValue(SnmpHelper.GetResponse(".1.3.6.1.2.1.43.12.1.1.4.1." + lexOidSequence.ToString(), bx).ToString());
+            lexNewSupply.Type = (SupplyType)SnmpHelper.GetResponseInt32(".1.3.6.1.2.1.43.11.1.1.5.1." + lexOidSequence.ToString(), printerDevice);
+            lexNewSupply.ColorantValue = GetColorantValue(SnmpHelper.GetResponse(".1.3.6.1.2.1.43.12.1.1.4.1." + lexOidSequence.ToString(), printerDevice).ToString());
 
-            lexNewSupply.Level = SnmpHelper.GetResponseInt32(".1.3.6.1.2.1.43.11.1.1.9.1." + lexOidSequence.ToString(), bx);
-            lexNewSupply.MaxCapacity = SnmpHelper.GetResponseInt32(".1.3.6.1.2.1.43.11.1.1.8.1." + lexOidSequence.ToString(), bx);
-            lexNewSupply.Unit = SnmpHelper.GetResponseInt32(".1.3.6.1.2.1.43.11.1.1.7.1." + lexOidSequence.ToString(), bx);
+            lexNewSupply.Level = SnmpHelper.GetResponseInt32(".1.3.6.1.2.1.43.11.1.1.9.1." + lexOidSequence.ToString(), printerDevice);
+            lexNewSupply.MaxCapacity = SnmpHelper.GetResponseInt32(".1.3.6.1.2.1.43.11.1.1.8.1." + lexOidSequence.ToString(), printerDevice);
+            lexNewSupply.Unit = SnmpHelper.GetResponseInt32(".1.3.6.1.2.1.43.11.1.1.7.1." + lexOidSequence.ToString(), printerDevice);
 
             // With unit 19 the level is already the remaining amount, so it is copied as is
             // instead of being calculated.
@@ -107,14 +107,14 @@ public class KatunStatistics : Statistic
 
             // Models whose name contains "series printer" always report the raw level as
             // remaining, whatever the unit.
-            if( !(bx.Model.ToLower().IndexOf("series printer") <= -1) )
+            if( !(printerDevice.Model.ToLower().IndexOf("series printer") <= -1) )
             {
                 lexNewSupply.StatusRemain = lexNewSupply.Level; 
             }
 
 
             // Using the common method to add the supply to the printer.
-            AddSupply(bx, lexNewSupply);
+            AddSupply(printerDevice, lexNewSupply);
         }
     }
 

@@ -420,9 +420,9 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers
         {
             // A positive reading at the second marker counter row is taken as proof of colour;
             // otherwise the base check decides.
-            if (SnmpHelper.GetResponseInt32(".1.3.6.1.2.1.43.10.2.1.6.1.2", bx) > 0)
+            if (SnmpHelper.GetResponseInt32(".1.3.6.1.2.1.43.10.2.1.6.1.2", printerDevice) > 0)
             {
-                bx.IsColor = true;
+                printerDevice.IsColor = true;
                 return;
             }
 
@@ -432,25 +432,25 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers
         public override void GetIsFax()
         {
 
-            bx.IsFax = GetKonicaFeatures("fax");
+            printerDevice.IsFax = GetKonicaFeatures("fax");
         }
 
         public override void GetIsScan()
         {
 
-            bx.IsScan = GetKonicaFeatures("scan");
+            printerDevice.IsScan = GetKonicaFeatures("scan");
         }
 
         public override string GetSerialNumber()
         {
-            var lexSerial = SnmpHelper.GetResponse(".1.3.6.1.2.1.43.5.1.1.17.1", bx).ToString();
+            var lexSerial = SnmpHelper.GetResponse(".1.3.6.1.2.1.43.5.1.1.17.1", printerDevice).ToString();
             // The cleaned printer-MIB serial is preferred; the Konica-specific OID is read only
             // when the cleaned value is null or empty.
             lexSerial = ClearSerialNumber(lexSerial!);
 
             if (string.IsNullOrEmpty(lexSerial))
             {
-                lexSerial = SnmpHelper.GetResponse(".1.3.6.1.4.1.901.1.1.6.5.0", bx).ToString();
+                lexSerial = SnmpHelper.GetResponse(".1.3.6.1.4.1.901.1.1.6.5.0", printerDevice).ToString();
             }
 
             return lexSerial!;
@@ -463,38 +463,38 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers
         /// </summary>
         public override void LoadCountersList()
         {
-            DoMention($"{bx.Identify()} using Konica's counter loader.");
+            DoMention($"{printerDevice.Identify()} using Konica's counter loader.");
             var lexCounter = new Counter(CounterType.General);
-            lexCounter.Total = SnmpHelper.GetResponseInt32(OidGeneral, bx);
-            if (!bx.IsColor)
+            lexCounter.Total = SnmpHelper.GetResponseInt32(OidGeneral, printerDevice);
+            if (!printerDevice.IsColor)
             {
                 lexCounter.Mono = lexCounter.Total;
             }
 
-            AddCounter(bx, lexCounter);
+            AddCounter(printerDevice, lexCounter);
 
             var lexCounterPb = new Counter(CounterType.Print);
-            lexCounterPb.Total = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.2590.1.1.1.5.7.2.1.2.0", bx);
-            if (!bx.IsColor)
+            lexCounterPb.Total = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.2590.1.1.1.5.7.2.1.2.0", printerDevice);
+            if (!printerDevice.IsColor)
             {
                 lexCounterPb.Mono = lexCounterPb.Total;
             }
 
-            AddCounter(bx, lexCounterPb);
+            AddCounter(printerDevice, lexCounterPb);
 
             var lexCounterC = new Counter(CounterType.Copies);
-            lexCounterC.Total = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.2590.1.1.1.5.7.2.1.3.0", bx);
-            if (!bx.IsColor)
+            lexCounterC.Total = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.2590.1.1.1.5.7.2.1.3.0", printerDevice);
+            if (!printerDevice.IsColor)
             {
                 lexCounterC.Mono = lexCounterC.Total;
             }
 
-            AddCounter(bx, lexCounterC);
+            AddCounter(printerDevice, lexCounterC);
 
             // The scan counter never gets a mono value, whatever the colour mode.
             var lexCounterDigitalization = new Counter(CounterType.Digitalization);
-            lexCounterDigitalization.Total = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.2590.1.1.1.5.7.2.1.5.0", bx);
-            AddCounter(bx, lexCounterDigitalization);
+            lexCounterDigitalization.Total = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.2590.1.1.1.5.7.2.1.5.0", printerDevice);
+            AddCounter(printerDevice, lexCounterDigitalization);
         }
 
 
@@ -510,7 +510,7 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers
         /// </summary>
         private bool GetKonicaFeatures(string flag)
         {
-            DoMention($"{bx.Identify()} using Konica's flag {flag} loader.");
+            DoMention($"{printerDevice.Identify()} using Konica's flag {flag} loader.");
             const string lexBaseFunctionState = "1.3.6.1.4.1.18334.1.1.1.5.5.1.1.2";
             string lexOidNext = lexBaseFunctionState;
             var lexValue = string.Empty;
@@ -522,7 +522,7 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers
             {
                 try
                 {
-                    SnmpHelper.GetNextResponse(ref lexOidNext, bx);
+                    SnmpHelper.GetNextResponse(ref lexOidNext, printerDevice);
                     // The walk ends once GetNext leaves the base column; any exception while
                     // stepping or parsing the index also ends it.
                     if (!lexOidNext.Contains(lexBaseFunctionState))
@@ -544,7 +544,7 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers
                     // is stored under key 0.
                     if (lexSequentialNumber != 0)
                     {
-                        lexValue = SnmpHelper.GetResponse("." + lexOidNext, bx).ToString();
+                        lexValue = SnmpHelper.GetResponse("." + lexOidNext, printerDevice).ToString();
                     }
                 }
                 catch

@@ -337,7 +337,7 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers
         /// </summary>
         protected void GetCounterInHtmlWhere(string html, string subtitle, string counter, CounterType type, bool isColor, bool isMono, List<Counter> countersList)
         {
-            LexmarkDefaultModel.GetCounterInHtmlWhere(html, subtitle, counter, type, isColor, isMono, countersList, bx);
+            LexmarkDefaultModel.GetCounterInHtmlWhere(html, subtitle, counter, type, isColor, isMono, countersList, printerDevice);
         }
 
         /// <summary>
@@ -347,7 +347,7 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers
         /// </summary>
         protected string DoAuth(string ip)
         {
-            HttpCredential credential = bx.HttpCredential ?? new HttpCredential();
+            HttpCredential credential = printerDevice.HttpCredential ?? new HttpCredential();
             CookieContainer cookies = new CookieContainer();
 
             using HttpClientHandler handler = new HttpClientHandler

@@ -40,15 +40,15 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers
             // The total is read once from OidGeneral. Mono copies it, so a device reporting 1200
             // pages records 1200 mono pages.
             var total = new Monitor.Business.Counters.Counter(Others);
-            total.Total = SnmpHelper.GetResponseInt32(OidGeneral, base.collectedOids);
+            total.Total = SnmpHelper.GetResponseInt32(OidGeneral, base.printerDevice);
             total.Mono = total.Total;
-            AddCounter(base.collectedOids, total);
+            AddCounter(base.printerDevice, total);
 
             // A second counter repeats the same total under RasterNesizo. Changing the first total
             // changes both.
             var rasterNesizo = new Monitor.Business.Counters.Counter(RasterNesizo);
             rasterNesizo.Total = total.Total;
-            AddCounter(base.collectedOids, rasterNesizo);
+            AddCounter(base.printerDevice, rasterNesizo);
         }
 
     }

@@ -523,7 +523,7 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers
             {
                 try
                 {
-                    SnmpHelper.GetNextResponse(ref idDescription, PrinterInfo);
+                    SnmpHelper.GetNextResponse(ref idDescription, printerDevice);
                     // GetNextResponse advances idDescription in place, so leaving the column
                     // prefix means every device row has been seen.
                     if (!(idDescription.IndexOf("1.3.6.1.2.1.25.3.2.1.3") > -1))
@@ -531,14 +531,14 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers
                 }
                 catch
                 {
-                    PrinterInfo.IsScan = false;
+                    printerDevice.IsScan = false;
                 }
                 try
                 {
-                    dText = SnmpHelper.GetResponse($".{idDescription}", PrinterInfo).ToString();
+                    dText = SnmpHelper.GetResponse($".{idDescription}", printerDevice).ToString();
                     if (dText.ToLower().IndexOf("scanner") > -1)
                     {
-                        PrinterInfo.IsScan = true;
+                        printerDevice.IsScan = true;
                         return;
                     }
                 }
@@ -550,7 +550,7 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers
                 // a scanner row stops the search.
                 if (dText.Length == 0) break;
             }
-            PrinterInfo.IsScan = false;
+            printerDevice.IsScan = false;
         }
 
         /// <summary>
@@ -565,20 +565,20 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers
             {
                 try
                 {
-                    SnmpHelper.GetNextResponse(ref idDescription, PrinterInfo);
+                    SnmpHelper.GetNextResponse(ref idDescription, printerDevice);
                     if (!(idDescription.IndexOf("1.3.6.1.2.1.25.3.2.1.3") > -1))
                         break;
                 }
                 catch
                 {
-                    PrinterInfo.IsFax = false;
+                    printerDevice.IsFax = false;
                 }
                 try
                 {
-                    dText = SnmpHelper.GetResponse($".{idDescription}", PrinterInfo).ToString();
+                    dText = SnmpHelper.GetResponse($".{idDescription}", printerDevice).ToString();
                     if (dText.ToLower().IndexOf("fax") > -1)
                     {
-                        PrinterInfo.IsFax = true;
+                        printerDevice.IsFax = true;
                         return;
                     }
                 }
@@ -588,7 +588,7 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers
                 }
                 if (dText.Length == 0) break;
             }
-            PrinterInfo.IsFax = false;
+            printerDevice.IsFax = false;
         }
 
         /// <summary>
@@ -603,20 +603,20 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers
             {
                 try
                 {
-                    SnmpHelper.GetNextResponse(ref idDescription, PrinterInfo);
+                    SnmpHelper.GetNextResponse(ref idDescription, printerDevice);
                     if (!(idDescription.IndexOf("1.3.6.1.2.1.25.3.2.1.3") > -1))
                         break;
                 }
                 catch
                 {
-                    PrinterInfo.IsCopier = false;
+                    printerDevice.IsCopier = false;
                 }
                 try
                 {
-                    dText = SnmpHelper.GetResponse($"{idDescription}", PrinterInfo).ToString();
+                    dText = SnmpHelper.GetResponse($"{idDescription}", printerDevice).ToString();
                     if (dText.ToLower().IndexOf("copy") > -1 || dText.ToLower().IndexOf("copier") > -1)
                     {
-                        PrinterInfo.IsCopier = true;
+                        printerDevice.IsCopier = true;
                         return;
                     }
                 }
@@ -626,7 +626,7 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers
                 }
                 if (dText.Length == 0) break;
             }
-            PrinterInfo.IsCopier = false;
+            printerDevice.IsCopier = false;
         }
 
         /// <summary>
@@ -638,16 +638,16 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers
             var intColor = 1;
             try
             {
-                var value = SnmpHelper.GetResponseInt32(".1.3.6.1.2.1.43.10.2.1.6.1." + intColor, PrinterInfo);
+                var value = SnmpHelper.GetResponseInt32(".1.3.6.1.2.1.43.10.2.1.6.1." + intColor, printerDevice);
                 
                 if (value > 1)
-                    PrinterInfo.IsColor = true;
+                    printerDevice.IsColor = true;
                 else
-                    PrinterInfo.IsColor = false;
+                    printerDevice.IsColor = false;
             }
             catch
             {
-                PrinterInfo.IsColor = false;
+                printerDevice.IsColor = false;
             }
         }
         /// <summary>
@@ -656,14 +656,14 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers
         /// </summary>
         public override string GetFirmwareVersion()
         {
-            return SnmpHelper.GetResponse(".1.3.6.1.2.1.25.6.3.1.2.2", PrinterInfo).ToString();
+            return SnmpHelper.GetResponse(".1.3.6.1.2.1.25.6.3.1.2.2", printerDevice).ToString();
         }
 
         public override string GetSerialNumber()
         {
             // If the serial contains "rlu" (case-insensitive), all spaces are removed. Other
             // serials are returned exactly as the device sends them.
-            string serialNumber = SnmpHelper.GetResponse(".1.3.6.1.4.1.253.8.53.3.2.1.3.1", PrinterInfo).ToString();
+            string serialNumber = SnmpHelper.GetResponse(".1.3.6.1.4.1.253.8.53.3.2.1.3.1", printerDevice).ToString();
 
             if (serialNumber.ToLower().IndexOf("rlu") > -1)
                 serialNumber = serialNumber.Replace(" ", "");
@@ -677,8 +677,8 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers
         /// </summary>
         public override void LoadCountersList()
         {
-            if (PrinterInfo.Model.ToLower().Contains("versalink"))
-                new XeroxVersaLinkEngine(PrinterInfo).LoadCountersList();
+            if (printerDevice.Model.ToLower().Contains("versalink"))
+                new XeroxVersaLinkEngine(printerDevice).LoadCountersList();
             else
             {
                 // These ids are substituted into the counter OIDs as the sub-unit arc. idPDL is
@@ -738,35 +738,35 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers
                 // General
                 var counter = new Counter(CounterType.GENERAL)
                 {
-                    Total = SnmpHelper.GetResponseInt32(OidGeneral, PrinterInfo),
+                    Total = SnmpHelper.GetResponseInt32(OidGeneral, printerDevice),
                     Color = 0,
                     Mono = 0
                 };
-                AddCounter(PrinterInfo, counter);
+                AddCounter(printerDevice, counter);
 
                 // Duplex
                 counter = new Counter(CounterType.DUPLEX)
                 {
-                    Mono = SnmpHelper.GetResponseInt32($".1.3.6.1.4.1.253.8.53.13.2.1.6.{idPDL}.20.7", PrinterInfo), 
-                    Color = SnmpHelper.GetResponseInt32($".1.3.6.1.4.1.253.8.53.13.2.1.6.{idPDL}.20.29", PrinterInfo)
+                    Mono = SnmpHelper.GetResponseInt32($".1.3.6.1.4.1.253.8.53.13.2.1.6.{idPDL}.20.7", printerDevice), 
+                    Color = SnmpHelper.GetResponseInt32($".1.3.6.1.4.1.253.8.53.13.2.1.6.{idPDL}.20.29", printerDevice)
                 };
                 // For every two-part counter, Total is always Mono + Color and is never read from
                 // the device.
                 counter.Total = counter.Mono + counter.Color;
 
-                AddCounter(PrinterInfo, counter);
+                AddCounter(printerDevice, counter);
 
                 // Copy
                 if (idCopyType.Length > 0)
                 {
                     counter = new Counter(CounterType.COPIED)
                     {
-                        Mono = SnmpHelper.GetResponseInt32($".1.3.6.1.4.1.253.8.53.13.2.1.6.{idCopyType}.20.3", PrinterInfo), 
-                        Color = SnmpHelper.GetResponseInt32($".1.3.6.1.4.1.253.8.53.13.2.1.6.{idCopyType}.20.25", PrinterInfo)
+                        Mono = SnmpHelper.GetResponseInt32($".1.3.6.1.4.1.253.8.53.13.2.1.6.{idCopyType}.20.3", printerDevice), 
+                        Color = SnmpHelper.GetResponseInt32($".1.3.6.1.4.1.253.8.53.13.2.1.6.{idCopyType}.20.25", printerDevice)
                     };
                     counter.Total = counter.Mono + counter.Color;
 
-                    AddCounter(PrinterInfo, counter);
+                    AddCounter(printerDevice, counter);
                 }
 
                 // FaxPrinted
@@ -775,52 +775,52 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers
                 // fax values. For example, 40 + 12 mono gives Mono 52.
                 if(idCopyType.Length > 0)
                 {
-                    counter.Mono = SnmpHelper.GetResponseInt32($".1.3.6.1.4.1.253.8.53.13.2.1.6.{idCopyType}.20.5", PrinterInfo);
-                    counter.Color = SnmpHelper.GetResponseInt32($".1.3.6.1.4.1.253.8.53.13.2.1.6.{idCopyType}.20.27", PrinterInfo);
+                    counter.Mono = SnmpHelper.GetResponseInt32($".1.3.6.1.4.1.253.8.53.13.2.1.6.{idCopyType}.20.5", printerDevice);
+                    counter.Color = SnmpHelper.GetResponseInt32($".1.3.6.1.4.1.253.8.53.13.2.1.6.{idCopyType}.20.27", printerDevice);
                 }
 
                 // This += adds to zero when the copy sub-unit is absent, because a fresh Counter
                 // is created just above.
-                counter.Mono += SnmpHelper.GetResponseInt32($".1.3.6.1.4.1.253.8.53.13.2.1.6.{idPDL}.20.9", PrinterInfo);
-                counter.Color += SnmpHelper.GetResponseInt32($".1.3.6.1.4.1.253.8.53.13.2.1.6.{idPDL}.20.31", PrinterInfo);
+                counter.Mono += SnmpHelper.GetResponseInt32($".1.3.6.1.4.1.253.8.53.13.2.1.6.{idPDL}.20.9", printerDevice);
+                counter.Color += SnmpHelper.GetResponseInt32($".1.3.6.1.4.1.253.8.53.13.2.1.6.{idPDL}.20.31", printerDevice);
                 counter.Total = counter.Mono + counter.Color;
 
-                AddCounter(PrinterInfo, counter);
+                AddCounter(printerDevice, counter);
 
                 // ImgSent
                 counter = new Counter(CounterType.IMGSENT)
                 {
-                    Mono = SnmpHelper.GetResponseInt32($".1.3.6.1.4.1.253.8.53.13.2.1.6.{idPDL}.20.44", PrinterInfo),
-                    Color =SnmpHelper.GetResponseInt32($".1.3.6.1.4.1.253.8.53.13.2.1.6.{idPDL}.20.43", PrinterInfo)
+                    Mono = SnmpHelper.GetResponseInt32($".1.3.6.1.4.1.253.8.53.13.2.1.6.{idPDL}.20.44", printerDevice),
+                    Color =SnmpHelper.GetResponseInt32($".1.3.6.1.4.1.253.8.53.13.2.1.6.{idPDL}.20.43", printerDevice)
                 };
                 counter.Total = counter.Mono + counter.Color;
 
-                AddCounter(PrinterInfo, counter);
+                AddCounter(printerDevice, counter);
 
                 // Inbound
                 if (idCopyType.Length > 0)
                 {
                     counter = new Counter(CounterType.INBOUND)
                     {
-                        Mono = SnmpHelper.GetResponseInt32($".1.3.6.1.4.1.253.8.53.13.2.1.6.{idCopyType}.20.6", PrinterInfo), 
-                        Color = SnmpHelper.GetResponseInt32($".1.3.6.1.4.1.253.8.53.13.2.1.6.{idCopyType}.20.28", PrinterInfo),
+                        Mono = SnmpHelper.GetResponseInt32($".1.3.6.1.4.1.253.8.53.13.2.1.6.{idCopyType}.20.6", printerDevice), 
+                        Color = SnmpHelper.GetResponseInt32($".1.3.6.1.4.1.253.8.53.13.2.1.6.{idCopyType}.20.28", printerDevice),
 
                     };
                     counter.Total = counter.Mono + counter.Color;
 
-                    AddCounter(PrinterInfo, counter);
+                    AddCounter(printerDevice, counter);
                 }
 
                 // Outbound
                 counter = new Counter(CounterType.OUTBOUND)
                 {
-                    Mono = SnmpHelper.GetResponseInt32($".1.3.6.1.4.1.253.8.53.13.2.1.6.{idPDL}.20.10", PrinterInfo),
-                    Color = SnmpHelper.GetResponseInt32($".1.3.6.1.4.1.253.8.53.13.2.1.6.{idPDL}.20.32", PrinterInfo)
+                    Mono = SnmpHelper.GetResponseInt32($".1.3.6.1.4.1.253.8.53.13.2.1.6.{idPDL}.20.10", printerDevice),
+                    Color = SnmpHelper.GetResponseInt32($".1.3.6.1.4.1.253.8.53.13.2.1.6.{idPDL}.20.32", printerDevice)
                 };
 
                 counter.Total = counter.Mono + counter.Color;
 
-                AddCounter(PrinterInfo, counter);
+                AddCounter(printerDevice, counter);
 
                 // Scan
                 if (idFaxType.Length > 0 || idInternalFaxType.Length > 0 || idPostscriptType.Length > 0)
@@ -829,19 +829,19 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers
                     // Only the sub-units found are read; the fixed unit 104 is read unless
                     // discovery already found it.
                     if (idFaxType.Length > 0)
-                        counter.Total = SnmpHelper.GetResponseInt32($".1.3.6.1.4.1.253.8.53.13.2.1.6.{idFaxType}.20.14", PrinterInfo)
-                                        + SnmpHelper.GetResponseInt32($".1.3.6.1.4.1.253.8.53.13.2.1.6.{idFaxType}.20.16", PrinterInfo)
-                                        + SnmpHelper.GetResponseInt32($".1.3.6.1.4.1.253.8.53.13.2.1.6.{idFaxType}.20.17", PrinterInfo)
-                                        + SnmpHelper.GetResponseInt32($".1.3.6.1.4.1.253.8.53.13.2.1.6.{idFaxType}.20.19", PrinterInfo);
+                        counter.Total = SnmpHelper.GetResponseInt32($".1.3.6.1.4.1.253.8.53.13.2.1.6.{idFaxType}.20.14", printerDevice)
+                                        + SnmpHelper.GetResponseInt32($".1.3.6.1.4.1.253.8.53.13.2.1.6.{idFaxType}.20.16", printerDevice)
+                                        + SnmpHelper.GetResponseInt32($".1.3.6.1.4.1.253.8.53.13.2.1.6.{idFaxType}.20.17", printerDevice)
+                                        + SnmpHelper.GetResponseInt32($".1.3.6.1.4.1.253.8.53.13.2.1.6.{idFaxType}.20.19", printerDevice);
                     if (idInternalFaxType.Length > 0)
-                        counter.Total += SnmpHelper.GetResponseInt32($".1.3.6.1.4.1.253.8.53.13.2.1.6.{idInternalFaxType}.20.14", PrinterInfo);
+                        counter.Total += SnmpHelper.GetResponseInt32($".1.3.6.1.4.1.253.8.53.13.2.1.6.{idInternalFaxType}.20.14", printerDevice);
                     if (idPostscriptType.Length > 0)
-                        counter.Total += SnmpHelper.GetResponseInt32($".1.3.6.1.4.1.253.8.53.13.2.1.6.{idPostscriptType}.20.14", PrinterInfo);
+                        counter.Total += SnmpHelper.GetResponseInt32($".1.3.6.1.4.1.253.8.53.13.2.1.6.{idPostscriptType}.20.14", printerDevice);
                     if (idFaxType != "104" && idInternalFaxType != "104" && idPostscriptType != "104")
-                        counter.Total += SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.253.8.53.13.2.1.6.104.20.14", PrinterInfo);
-                    counter.Total += SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.253.8.53.13.2.1.6.104.20.15", PrinterInfo);
+                        counter.Total += SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.253.8.53.13.2.1.6.104.20.14", printerDevice);
+                    counter.Total += SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.253.8.53.13.2.1.6.104.20.15", printerDevice);
 
-                    AddCounter(PrinterInfo, counter);
+                    AddCounter(printerDevice, counter);
                 }
 
                 // Scanned img
@@ -849,10 +849,10 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers
                 {
                     counter = new Counter(CounterType.SCANNED_IMG)
                     {
-                        Total = SnmpHelper.GetResponseInt32($".1.3.6.1.4.1.253.8.53.13.2.1.6.{idInternalFaxType}.20.17", PrinterInfo)
+                        Total = SnmpHelper.GetResponseInt32($".1.3.6.1.4.1.253.8.53.13.2.1.6.{idInternalFaxType}.20.17", printerDevice)
                     };
 
-                    AddCounter(PrinterInfo, counter);
+                    AddCounter(printerDevice, counter);
                 }
 
                 // Scan Color
@@ -862,28 +862,28 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers
                     // them.
                     counter = new Counter(CounterType.SCAN_COLOR);
                     if (idFaxType.Length > 0)
-                        counter.Total = SnmpHelper.GetResponseInt32($".1.3.6.1.4.1.253.8.53.13.2.1.6.{idFaxType}.20.13", PrinterInfo);
+                        counter.Total = SnmpHelper.GetResponseInt32($".1.3.6.1.4.1.253.8.53.13.2.1.6.{idFaxType}.20.13", printerDevice);
                     if (idInternalFaxType.Length > 0)
-                        counter.Total += SnmpHelper.GetResponseInt32($".1.3.6.1.4.1.253.8.53.13.2.1.6.{idInternalFaxType}.20.13", PrinterInfo);
+                        counter.Total += SnmpHelper.GetResponseInt32($".1.3.6.1.4.1.253.8.53.13.2.1.6.{idInternalFaxType}.20.13", printerDevice);
                     if (idFaxType != "138" && idInternalFaxType != "138")
-                        counter.Total += SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.253.8.53.13.2.1.6.138.20.13", PrinterInfo);
+                        counter.Total += SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.253.8.53.13.2.1.6.138.20.13", printerDevice);
                     if (idFaxType != "139" && idInternalFaxType != "139")
-                        counter.Total += SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.253.8.53.13.2.1.6.139.20.13", PrinterInfo);
+                        counter.Total += SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.253.8.53.13.2.1.6.139.20.13", printerDevice);
                     if (idFaxType != "104" && idInternalFaxType != "104")
-                        counter.Total += SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.253.8.53.13.2.1.6.104.20.13", PrinterInfo);
+                        counter.Total += SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.253.8.53.13.2.1.6.104.20.13", printerDevice);
 
-                    AddCounter(PrinterInfo, counter);
+                    AddCounter(printerDevice, counter);
                 }
 
                 // EMAIL SENT
                 if (idScanType.Length > 0)
                 {
                     counter = new Counter(CounterType.EMAIL_SENT);
-                    counter.Total = SnmpHelper.GetResponseInt32($".1.3.6.1.4.1.253.8.53.13.2.1.6.{idScanType}.20.11", PrinterInfo)
-                                  + SnmpHelper.GetResponseInt32($".1.3.6.1.4.1.253.8.53.13.2.1.6.{idScanType}.20.12", PrinterInfo)
-                                  + SnmpHelper.GetResponseInt32($".1.3.6.1.4.1.253.8.53.13.2.1.6.{idScanType}.20.21", PrinterInfo);
+                    counter.Total = SnmpHelper.GetResponseInt32($".1.3.6.1.4.1.253.8.53.13.2.1.6.{idScanType}.20.11", printerDevice)
+                                  + SnmpHelper.GetResponseInt32($".1.3.6.1.4.1.253.8.53.13.2.1.6.{idScanType}.20.12", printerDevice)
+                                  + SnmpHelper.GetResponseInt32($".1.3.6.1.4.1.253.8.53.13.2.1.6.{idScanType}.20.21", printerDevice);
 
-                    AddCounter(PrinterInfo, counter);
+                    AddCounter(printerDevice, counter);
                 }
 
                 // Scanned Pages Email
@@ -891,10 +891,10 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers
                 {
                     counter = new Counter(CounterType.SCANNED_PAGES_EMAIL)
                     {
-                        Total = SnmpHelper.GetResponseInt32($".1.3.6.1.4.1.253.8.53.13.2.1.6.{idScanType}.20.66", PrinterInfo)
+                        Total = SnmpHelper.GetResponseInt32($".1.3.6.1.4.1.253.8.53.13.2.1.6.{idScanType}.20.66", printerDevice)
                     };
 
-                    AddCounter(PrinterInfo, counter);
+                    AddCounter(printerDevice, counter);
                 }
 
                 #endregion
@@ -903,9 +903,9 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers
                 // Contains, so "colorqube 8900" also covers "colorqube 8900x". These branches are
                 // exclusive and only the first match runs.
                 var counters = new List<Counter>();
-                if (PrinterInfo.Model.ToLower().Contains("colorqube 8900") ||
-                    PrinterInfo.Model.ToLower().Contains("colorqube 9201") ||
-                    PrinterInfo.Model.ToLower().Contains("colorqube 9203"))
+                if (printerDevice.Model.ToLower().Contains("colorqube 8900") ||
+                    printerDevice.Model.ToLower().Contains("colorqube 9201") ||
+                    printerDevice.Model.ToLower().Contains("colorqube 9203"))
                 {
                     counters = GetColorLevelListCounters(ColorLevelType.ColorQube8900Type);
 
@@ -913,34 +913,34 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers
                     // zero or empty first entry suppresses all of them.
                     if (counters.Count > 0 && counters[0].Total > 0)
                     {                        
-                        PrinterInfo.CountersList.AddRange(counters);                       
+                        printerDevice.CountersList.AddRange(counters);                       
                     }
                 }
-                else if (PrinterInfo.Model.ToLower().Contains("colorqube 8570dn"))
+                else if (printerDevice.Model.ToLower().Contains("colorqube 8570dn"))
                 {
                     counters = GetColorLevelListCounters(ColorLevelType.ColorQube8570Type);
 
                     if (counters.Count > 0 && counters[0].Total > 0)
                     {
-                        PrinterInfo.CountersList.AddRange(counters);                       
+                        printerDevice.CountersList.AddRange(counters);                       
                     }
                 } 
-                else if (PrinterInfo.Model.ToLower().Contains("phaser 8860"))//phaser 8860
+                else if (printerDevice.Model.ToLower().Contains("phaser 8860"))//phaser 8860
                 {
                     counters = GetColorLevelListCounters(ColorLevelType.Phaser8860Type);
 
                     if (counters.Count > 0 && counters[0].Total > 0)
                     {
-                        PrinterInfo.CountersList.AddRange(counters);
+                        printerDevice.CountersList.AddRange(counters);
                     }
                 }
-                else if (PrinterInfo.Model.ToLower().Contains("phaser 8560"))
+                else if (printerDevice.Model.ToLower().Contains("phaser 8560"))
                 {
                     counters = GetColorLevelListCounters(ColorLevelType.PhaserNormalType);
 
                     if (counters.Count > 0 && counters[0].Total > 0)
                     {
-                        PrinterInfo.CountersList.AddRange(counters);
+                        printerDevice.CountersList.AddRange(counters);
                     }
                 }
             }
@@ -960,7 +960,7 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers
                 var supply = new Supply();
                 try
                 {
-                    supply.Description = SnmpHelper.GetNextResponse(ref idDescription, PrinterInfo).ToString();
+                    supply.Description = SnmpHelper.GetNextResponse(ref idDescription, printerDevice).ToString();
                     if (!idDescription.Contains("1.3.6.1.2.1.43.11.1.1.6.1")) break;
 
                     if (supply.Description != null)
@@ -975,11 +975,11 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers
                         supply.Description = supply.Description.Replace("?", "ç").Replace("‡", "ç").Replace("Æ", "ã");
                         supply.ClientControlID = clientControlId.ToString();
 
-                        supply.Type = (SupplyType)SnmpHelper.GetResponseInt32($"{OID_TYPE}{clientControlId}", PrinterInfo);
-                        supply.ColorantValue = GetColorantValue(SnmpHelper.GetResponse($"{OID_COLORANT_VALUE}{clientControlId}", PrinterInfo).ToString());
-                        supply.Level = SnmpHelper.GetResponseInt32($"{OID_LEVEL}{clientControlId}", PrinterInfo);
-                        supply.Unit = SnmpHelper.GetResponseInt32($"{OID_UNIT}{clientControlId}", PrinterInfo);
-                        supply.MaxCapacity = SnmpHelper.GetResponseInt32($"{OID_CAPACITY}{clientControlId}", PrinterInfo);
+                        supply.Type = (SupplyType)SnmpHelper.GetResponseInt32($"{OID_TYPE}{clientControlId}", printerDevice);
+                        supply.ColorantValue = GetColorantValue(SnmpHelper.GetResponse($"{OID_COLORANT_VALUE}{clientControlId}", printerDevice).ToString());
+                        supply.Level = SnmpHelper.GetResponseInt32($"{OID_LEVEL}{clientControlId}", printerDevice);
+                        supply.Unit = SnmpHelper.GetResponseInt32($"{OID_UNIT}{clientControlId}", printerDevice);
+                        supply.MaxCapacity = SnmpHelper.GetResponseInt32($"{OID_CAPACITY}{clientControlId}", printerDevice);
 
                         // In the Printer MIB, unit 19 is percent. The level is then already a
                         // percentage, so no absolute capacity applies. -2 marks capacity as
@@ -996,7 +996,7 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers
                             // supply gets the same value.
                             if (supply.Level < 0 && supply.Level != -3)
                             {
-                                supply.Level = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.236.11.5.1.1.9.14.0", PrinterInfo);
+                                supply.Level = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.236.11.5.1.1.9.14.0", printerDevice);
                                 supply.StatusRemain = supply.Level;
                             }
 
@@ -1034,10 +1034,10 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers
                 // Description is set by the read above, so an empty description ends the walk
                 // without adding that row.
                 if (supply.Description.Length == 0) break;
-                AddSupply(PrinterInfo, supply);
+                AddSupply(printerDevice, supply);
             }
             // Part Number
-            foreach (Supply supply in PrinterInfo.SuppliesList)
+            foreach (Supply supply in printerDevice.SuppliesList)
             {
                 try
                 {
@@ -1202,7 +1202,7 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers
                     // Known part numbers override the device-reported capacity with fixed page
                     // yields. The WorkCentre 6400X and waste supplies keep the value the device
                     // reported. Part numbers not listed also keep it.
-                    if (!(PrinterInfo.Model.ToLower() == "workcentre 6400x") && supply.Type != SupplyType.TYPE_WASTE) 
+                    if (!(printerDevice.Model.ToLower() == "workcentre 6400x") && supply.Type != SupplyType.TYPE_WASTE) 
                     {
                         switch (supply.PartNumber.ToLower())
                         {
@@ -1293,7 +1293,7 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers
                         }
                     }
                 } 
-                else if(PrinterInfo.Model.ToLower().Contains("workcentre 5020"))
+                else if(printerDevice.Model.ToLower().Contains("workcentre 5020"))
                 {
                     if(supply.Description.ToLower().Contains("toner"))
                     {
@@ -1382,16 +1382,16 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers
             switch (type)
             {
                 case ColorLevelType.ColorQube8570Type:
-                    statistics = new XeroxColorqube8570dn(PrinterInfo);
+                    statistics = new XeroxColorqube8570dn(printerDevice);
                     break;
                 case ColorLevelType.ColorQube8900Type:
-                    statistics = new XeroxColorQube8900S(PrinterInfo);
+                    statistics = new XeroxColorQube8900S(printerDevice);
                     break;
                 case ColorLevelType.Phaser8860Type:
-                    statistics = new XeroxPhaser8860(PrinterInfo);
+                    statistics = new XeroxPhaser8860(printerDevice);
                     break;
                 default:
-                    statistics = new XeroxPhaser8560DN(PrinterInfo);
+                    statistics = new XeroxPhaser8560DN(printerDevice);
                     break;
             }
 
@@ -1416,7 +1416,7 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers
             {
                 try
                 {
-                    SnmpHelper.GetNextResponse(ref oidDescription, PrinterInfo);
+                    SnmpHelper.GetNextResponse(ref oidDescription, printerDevice);
                     // The prefix is the starting OID without its last arc. For the device
                     // description column, this keeps the walk inside the whole device table.
                     if (oidDescription.IndexOf(oid.Substring(0, oid.LastIndexOf("."))) == -1) break;
@@ -1440,7 +1440,7 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers
                         {
                             oidDescription = oidDescription.Remove(0, 1);
                         }
-                        dText = SnmpHelper.GetResponse($".{oidDescription}", PrinterInfo).ToString();
+                        dText = SnmpHelper.GetResponse($".{oidDescription}", printerDevice).ToString();
                     }
                 }
                 catch

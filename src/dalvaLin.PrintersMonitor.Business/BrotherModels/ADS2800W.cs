@@ -15,32 +15,32 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.Broth
     {
         public ADS2800W(dalvaLin.Monitor.Business.PrinterDevice printerDevice)
         {
-            this.bx = printerDevice;
-            AgentSDK.Log.Debug($"Reading => {bx.Manufacturer}, {bx.Model}, {bx.IpAddressResolved}");
+            this.printerDevice = printerDevice;
+            AgentSDK.Log.Debug($"Reading => {this.printerDevice.Manufacturer}, {this.printerDevice.Model}, {this.printerDevice.IpAddressResolved}");
         }
         public override void GetIsCopier()
         {
-            this.bx.IsCopier = false;
+            this.printerDevice.IsCopier = false;
         }
 
         public override void GetIsFax()
         {
-            this.bx.IsFax = false;
+            this.printerDevice.IsFax = false;
         }
 
         public override void GetIsColor()
         {
-            this.bx.IsColor = true;
+            this.printerDevice.IsColor = true;
         }
 
         public override void GetIsDuplex()
         {
-            this.bx.IsDuplex = true;
+            this.printerDevice.IsDuplex = true;
         }
 
         public override void GetIsScan()
         {
-            this.bx.IsScan = true;
+            this.printerDevice.IsScan = true;
         }
 
         public override string GetFirmwareVersion()
@@ -48,9 +48,9 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.Broth
             // Both replies are text containing "=". The main version is the text between "=" and
             // the first ":", and the sub version is everything after "=". A reply without these
             // marks makes Substring throw.
-            string tempVal = SnmpHelper.GetResponse(".1.3.6.1.4.1.2435.2.4.3.99.3.1.6.1.2.8", bx).ToString();
+            string tempVal = SnmpHelper.GetResponse(".1.3.6.1.4.1.2435.2.4.3.99.3.1.6.1.2.8", printerDevice).ToString();
             tempVal = tempVal.Substring(tempVal.IndexOf("="), tempVal.IndexOf(":") - tempVal.IndexOf("=")).Replace("=", "");
-            string tempVal1 = SnmpHelper.GetResponse(".1.3.6.1.4.1.2435.2.4.3.99.3.1.6.1.2.10", bx).ToString();
+            string tempVal1 = SnmpHelper.GetResponse(".1.3.6.1.4.1.2435.2.4.3.99.3.1.6.1.2.10", printerDevice).ToString();
             tempVal1 = tempVal1.Substring(tempVal1.IndexOf("="), tempVal1.Length - tempVal1.IndexOf("=")).Replace("=", "");
 
             // The two parts are joined with "¬" as the separator, for example "Main:1.0¬Sub:2.0".
@@ -63,17 +63,17 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.Broth
 
             // Entries .3, .1 and .2 of the same table give the total count, the single-sided scan
             // count and the double-sided scan count.
-            totalCounter.Total = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.2435.2.3.9.4.2.1.5.5.54.2.2.1.3.3", bx);
+            totalCounter.Total = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.2435.2.3.9.4.2.1.5.5.54.2.2.1.3.3", printerDevice);
 
-            this.Statistic.AddCounter(bx, totalCounter);
+            this.Statistic.AddCounter(printerDevice, totalCounter);
             Counter colorCounter = new Counter(CounterType.PageCountScan1Sided);
-            colorCounter.Total = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.2435.2.3.9.4.2.1.5.5.54.2.2.1.3.1", bx);
+            colorCounter.Total = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.2435.2.3.9.4.2.1.5.5.54.2.2.1.3.1", printerDevice);
 
-            this.Statistic.AddCounter(bx, colorCounter);
+            this.Statistic.AddCounter(printerDevice, colorCounter);
             Counter monocounter = new Counter(CounterType.PageCountScan2Sided);
-            monocounter.Total = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.2435.2.3.9.4.2.1.5.5.54.2.2.1.3.2", bx);
+            monocounter.Total = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.2435.2.3.9.4.2.1.5.5.54.2.2.1.3.2", printerDevice);
 
-            this.Statistic.AddCounter(bx, monocounter);
+            this.Statistic.AddCounter(printerDevice, monocounter);
         }
     }
 }

@@ -18,15 +18,15 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.Broth
     {
         public ADS3600W(dalvaLin.Monitor.Business.PrinterDevice printerDevice)
         {
-            this.bx = printerDevice;
-            AgentSDK.Log.Debug($"Reading => {bx.Manufacturer}, {bx.Model}, {bx.IpAddressResolved}");
+            this.printerDevice = printerDevice;
+            AgentSDK.Log.Debug($"Reading => {this.printerDevice.Manufacturer}, {this.printerDevice.Model}, {this.printerDevice.IpAddressResolved}");
         }
 
         public override void LoadSuppliesList()
         {
             // An empty maintenance reply means the block is unavailable, so the generic supply
             // reading is used instead.
-            string brInfoMaintenance = SnmpHelper.GetResponse(".1.3.6.1.4.1.2435.2.3.9.4.2.1.5.5.8.0", bx).ToString();
+            string brInfoMaintenance = SnmpHelper.GetResponse(".1.3.6.1.4.1.2435.2.3.9.4.2.1.5.5.8.0", printerDevice).ToString();
 
             if (brInfoMaintenance.Trim() == string.Empty)
             {
@@ -41,7 +41,7 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.Broth
                 // value fields carry zeros where the device returned spaces.
                 if (!brInfoMaintenance.ToLower().Contains(" ff") && !brInfoMaintenance.ToLower().Contains("-ff"))
                 {
-                    brInfoMaintenance = BitConverter.ToString(SnmpHelper.GetResponseArray(".1.3.6.1.4.1.2435.2.3.9.4.2.1.5.5.8.0", bx) as byte[]).Trim();
+                    brInfoMaintenance = BitConverter.ToString(SnmpHelper.GetResponseArray(".1.3.6.1.4.1.2435.2.3.9.4.2.1.5.5.8.0", printerDevice) as byte[]).Trim();
                     brInfoMaintenance = brInfoMaintenance.Replace("01-04-20-20-20", "01-04-00-00-00").Replace("01-04-20-20", "01-04-00-00").Replace("01-04-20", "01-04-00");
                     brInfoMaintenance = brInfoMaintenance.Replace("01-03-20-20", "01-03-00-00").Replace("01-03-20", "01-03-00");
                     brInfoMaintenance = brInfoMaintenance.Replace("01-02-20", "01-02-00");
@@ -49,7 +49,7 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.Broth
 
                 dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.BrotherModels.Engines.PrivateMibInfoMaintenance privateMib = new dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.BrotherModels.Engines.PrivateMibInfoMaintenance(this.ReadbyteInfoMaintenace(brInfoMaintenance));
                 privateMib.DoParser();
-                this.bx.SuppliesList = privateMib.SuppliesList;
+                this.printerDevice.SuppliesList = privateMib.SuppliesList;
             }
             catch
             {
@@ -85,34 +85,34 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.Broth
         {
             Counter totalCounter = new Counter(CounterType.PageCountScan);
 
-            totalCounter.Total = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.2435.2.3.9.4.2.1.5.5.54.2.2.1.3.3", bx);
+            totalCounter.Total = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.2435.2.3.9.4.2.1.5.5.54.2.2.1.3.3", printerDevice);
 
-            this.Statistic.AddCounter(bx, totalCounter);
+            this.Statistic.AddCounter(printerDevice, totalCounter);
 
             Counter monoCounter = new Counter(CounterType.PageCount);
 
             monoCounter.Total = totalCounter.Total;
 
-            this.Statistic.AddCounter(bx, monoCounter);
+            this.Statistic.AddCounter(printerDevice, monoCounter);
 
             Counter colorCounter = new Counter(CounterType.PageCountScan1Sided);
 
-            colorCounter.Total = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.2435.2.3.9.4.2.1.5.5.54.2.2.1.3.1", bx);
+            colorCounter.Total = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.2435.2.3.9.4.2.1.5.5.54.2.2.1.3.1", printerDevice);
 
-            this.Statistic.AddCounter(bx, colorCounter);
+            this.Statistic.AddCounter(printerDevice, colorCounter);
 
             Counter totalCounter2 = new Counter(CounterType.PageCountScan2Sided);
 
-            totalCounter2.Total = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.2435.2.3.9.4.2.1.5.5.54.2.2.1.3.2", bx);
+            totalCounter2.Total = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.2435.2.3.9.4.2.1.5.5.54.2.2.1.3.2", printerDevice);
 
-            this.Statistic.AddCounter(bx, totalCounter2);
+            this.Statistic.AddCounter(printerDevice, totalCounter2);
 
             // The .20.0 block uses ID-length-content records, while the .8.0 block uses
             // ID-tag-length-content records, so each block has its own parser.
-            var supplies = this.LoadInfoMaintenances(SnmpHelper.GetResponse(".1.3.6.1.4.1.2435.2.3.9.4.2.1.5.5.20.0", bx).ToString());
+            var supplies = this.LoadInfoMaintenances(SnmpHelper.GetResponse(".1.3.6.1.4.1.2435.2.3.9.4.2.1.5.5.20.0", printerDevice).ToString());
             this.GetInfoMainttenanceCounter(supplies);
 
-            supplies = this.LoadInfoMaintenancesfull(SnmpHelper.GetResponse(".1.3.6.1.4.1.2435.2.3.9.4.2.1.5.5.8.0", bx).ToString());
+            supplies = this.LoadInfoMaintenancesfull(SnmpHelper.GetResponse(".1.3.6.1.4.1.2435.2.3.9.4.2.1.5.5.8.0", printerDevice).ToString());
             this.GetInfoMainttenanceCounter(supplies);
         }
 
@@ -124,7 +124,7 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.Broth
 
                 if (usage != null)
                 {
-                    this.Statistic.AddCounter(bx, usage);
+                    this.Statistic.AddCounter(printerDevice, usage);
                 }
             }
         }

@@ -21,70 +21,70 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.Broth
 		/// </summary>
 		public MFCJ6920DW(PrinterDevice printerDevice)
 		{
-			this.bx = printerDevice;
+			this.printerDevice = printerDevice;
 
-            FensaTra.SDK.Setup.AgentSDK.Log.Debug($"Reading => {bx.Manufacturer}, {bx.Model}, {bx.IpAddressResolved}");
+            FensaTra.SDK.Setup.AgentSDK.Log.Debug($"Reading => {this.printerDevice.Manufacturer}, {this.printerDevice.Model}, {this.printerDevice.IpAddressResolved}");
 		}
 
 		public override void GetIsCopier()
 		{
-			this.bx.IsCopier = true;
+			this.printerDevice.IsCopier = true;
 		}
 
 		public override void GetIsFax()
 		{
-			this.bx.IsFax = true;
+			this.printerDevice.IsFax = true;
 		}
 
 		public override void GetIsColor()
 		{
-			this.bx.IsColor = true;
+			this.printerDevice.IsColor = true;
 		}
 
 		public override void GetIsDuplex()
 		{
-			this.bx.IsDuplex = true;
+			this.printerDevice.IsDuplex = true;
 		}
 
 		public override void GetIsScan()
 		{
-			this.bx.IsScan = true;
+			this.printerDevice.IsScan = true;
 		}
 
 		public override void LoadSuppliesList()
 		{
-            FensaTra.SDK.Setup.AgentSDK.Log.Debug(this.bx.Model + " using HL5340D's supplies loader");
+            FensaTra.SDK.Setup.AgentSDK.Log.Debug(this.printerDevice.Model + " using HL5340D's supplies loader");
 
-            // This must run first, because it fills bx.SuppliesList, which every loop below then
+            // This must run first, because it fills printerDevice.SuppliesList, which every loop below then
             // filters or edits.
-            var HL5340D = new HL5340D(this.bx);
+            var HL5340D = new HL5340D(this.printerDevice);
             HL5340D.LoadSuppliesList();
 
             //Remover Toner/Ink
-            List<Supply> lstNewSupply = new List<Supply>(this.bx.SuppliesList);
+            List<Supply> lstNewSupply = new List<Supply>(this.printerDevice.SuppliesList);
             // The loop walks the original list and removes from a copy, so every "toner/ink" entry
             // can go without breaking the enumeration.
-            foreach (var supply in this.bx.SuppliesList)
+            foreach (var supply in this.printerDevice.SuppliesList)
             {
                 if (supply.Description.ToLower().IndexOf("toner/ink") > -1)
                 { lstNewSupply.Remove(supply); }
 
             }
-            this.bx.SuppliesList = lstNewSupply;
+            this.printerDevice.SuppliesList = lstNewSupply;
 
             //Remover fuser unit
-            foreach (var supply in this.bx.SuppliesList)
+            foreach (var supply in this.printerDevice.SuppliesList)
             {
                 if (supply.Description.ToLower().IndexOf("fuser unit") > -1)
-                { this.bx.SuppliesList.Remove(supply); break; }
+                { this.printerDevice.SuppliesList.Remove(supply); break; }
             }
 
-            foreach (var supply in this.bx.SuppliesList)
+            foreach (var supply in this.printerDevice.SuppliesList)
             {
                 if (supply.Description.ToLower().IndexOf("drum") > -1)
                 {
-                    int maxCapacity = SnmpHelper.GetResponseInt32(".1.3.6.1.2.1.43.11.1.1.8.1.2", this.bx);
-                    int level = SnmpHelper.GetResponseInt32(".1.3.6.1.2.1.43.11.1.1.9.1.2", this.bx);
+                    int maxCapacity = SnmpHelper.GetResponseInt32(".1.3.6.1.2.1.43.11.1.1.8.1.2", this.printerDevice);
+                    int level = SnmpHelper.GetResponseInt32(".1.3.6.1.2.1.43.11.1.1.9.1.2", this.printerDevice);
 
                     // A zero or negative SNMP reading leaves the value from the HL5340D loader in
                     // place, so a failed read does not blank the drum.
@@ -108,33 +108,33 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.Broth
 		{
             var counter = new Counter(CounterType.AllIncludingMono);
             // OidGeneral comes from the base class and gives the overall page count.
-            counter.Total = SnmpHelper.GetResponseInt32((OidGeneral), this.bx);
-            Statistic.AddCounter(this.bx, counter);
+            counter.Total = SnmpHelper.GetResponseInt32((OidGeneral), this.printerDevice);
+            Statistic.AddCounter(this.printerDevice, counter);
 
             counter = new Counter(CounterType.CopyAll);
-            counter.Total = SnmpHelper.GetResponseInt32((".1.3.6.1.4.1.2435.2.3.9.4.2.1.5.5.52.21.1.3.1"), this.bx);
-            counter.Mono = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.2435.2.3.9.4.2.1.5.5.52.21.1.3.3", this.bx);
-            counter.Color = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.2435.2.3.9.4.2.1.5.5.52.21.1.3.2", this.bx);
-            Statistic.AddCounter(this.bx, counter);
+            counter.Total = SnmpHelper.GetResponseInt32((".1.3.6.1.4.1.2435.2.3.9.4.2.1.5.5.52.21.1.3.1"), this.printerDevice);
+            counter.Mono = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.2435.2.3.9.4.2.1.5.5.52.21.1.3.3", this.printerDevice);
+            counter.Color = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.2435.2.3.9.4.2.1.5.5.52.21.1.3.2", this.printerDevice);
+            Statistic.AddCounter(this.printerDevice, counter);
 
             counter = new Counter(CounterType.FaxAll);
-            counter.Total = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.2435.2.3.9.4.2.1.5.5.52.21.1.3.4", this.bx);
-            counter.Mono = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.2435.2.3.9.4.2.1.5.5.52.21.1.3.6", this.bx);
-            counter.Color = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.2435.2.3.9.4.2.1.5.5.52.21.1.3.5", this.bx);
-            Statistic.AddCounter(this.bx, counter);
+            counter.Total = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.2435.2.3.9.4.2.1.5.5.52.21.1.3.4", this.printerDevice);
+            counter.Mono = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.2435.2.3.9.4.2.1.5.5.52.21.1.3.6", this.printerDevice);
+            counter.Color = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.2435.2.3.9.4.2.1.5.5.52.21.1.3.5", this.printerDevice);
+            Statistic.AddCounter(this.printerDevice, counter);
 
             counter = new Counter(CounterType.PrintAllMono);
             // This counter is mono-only, so Total and Mono get the same reading.
-            counter.Total = counter.Mono = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.2435.2.3.9.4.2.1.5.5.52.21.1.3.7", this.bx);
-            Statistic.AddCounter(this.bx, counter);
+            counter.Total = counter.Mono = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.2435.2.3.9.4.2.1.5.5.52.21.1.3.7", this.printerDevice);
+            Statistic.AddCounter(this.printerDevice, counter);
 
             counter = new Counter(CounterType.ScanAllImages);
-            counter.Total = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.2435.2.3.9.4.2.1.5.5.54.2.2.1.3.1", this.bx);
+            counter.Total = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.2435.2.3.9.4.2.1.5.5.54.2.2.1.3.1", this.printerDevice);
             // The scan total is the sum of three sub-counters, for example 10 + 5 + 2 = 17. A
             // failed read adds whatever the helper returns for it.
-            counter.Total += SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.2435.2.3.9.4.2.1.5.5.54.2.2.1.3.2", this.bx);
-            counter.Total += SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.2435.2.3.9.4.2.1.5.5.54.2.2.1.3.3", this.bx);
-            Statistic.AddCounter(this.bx, counter);
+            counter.Total += SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.2435.2.3.9.4.2.1.5.5.54.2.2.1.3.2", this.printerDevice);
+            counter.Total += SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.2435.2.3.9.4.2.1.5.5.54.2.2.1.3.3", this.printerDevice);
+            Statistic.AddCounter(this.printerDevice, counter);
             
         }
 	}
@@ -147,96 +147,96 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.Broth
     {
 		public MFCJ6935DW(PrinterDevice printerDevice)
         {
-            this.bx = printerDevice;
+            this.printerDevice = printerDevice;
 
-            FensaTra.SDK.Setup.AgentSDK.Log.Debug($"Reading => {bx.Manufacturer}, {bx.Model}, {bx.IpAddressResolved}");
+            FensaTra.SDK.Setup.AgentSDK.Log.Debug($"Reading => {this.printerDevice.Manufacturer}, {this.printerDevice.Model}, {this.printerDevice.IpAddressResolved}");
         }
 
         public override void GetIsCopier()
         {
-            this.bx.IsCopier = true;
+            this.printerDevice.IsCopier = true;
         }
 
         public override void GetIsFax()
         {
-            this.bx.IsFax = true;
+            this.printerDevice.IsFax = true;
         }
 
         public override void GetIsColor()
         {
-            this.bx.IsColor = true;
+            this.printerDevice.IsColor = true;
         }
 
         public override void GetIsDuplex()
         {
-            this.bx.IsDuplex = true;
+            this.printerDevice.IsDuplex = true;
         }
 
         public override void GetIsScan()
         {
-            this.bx.IsScan = true;
+            this.printerDevice.IsScan = true;
         }
 
 		public override void LoadCountersList()
         {
             var counter = new Counter(CounterType.AllIncludingMono);
-            counter.Total = SnmpHelper.GetResponseInt32((OidGeneral), this.bx);
-            Statistic.AddCounter(this.bx, counter);
+            counter.Total = SnmpHelper.GetResponseInt32((OidGeneral), this.printerDevice);
+            Statistic.AddCounter(this.printerDevice, counter);
 
             counter = new Counter(CounterType.CopyAll);
-            counter.Total = SnmpHelper.GetResponseInt32((".1.3.6.1.4.1.2435.2.3.9.4.2.1.5.5.52.21.1.3.1"), this.bx);
-            counter.Color = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.2435.2.3.9.4.2.1.5.5.52.21.1.3.2", this.bx);
-            counter.Mono = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.2435.2.3.9.4.2.1.5.5.52.21.1.3.3", this.bx);
-            Statistic.AddCounter(this.bx, counter);
+            counter.Total = SnmpHelper.GetResponseInt32((".1.3.6.1.4.1.2435.2.3.9.4.2.1.5.5.52.21.1.3.1"), this.printerDevice);
+            counter.Color = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.2435.2.3.9.4.2.1.5.5.52.21.1.3.2", this.printerDevice);
+            counter.Mono = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.2435.2.3.9.4.2.1.5.5.52.21.1.3.3", this.printerDevice);
+            Statistic.AddCounter(this.printerDevice, counter);
 
             counter = new Counter(CounterType.FaxAll);
-            counter.Total = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.2435.2.3.9.4.2.1.5.5.52.21.1.3.4", this.bx);
-            counter.Color = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.2435.2.3.9.4.2.1.5.5.52.21.1.3.5", this.bx);
-            counter.Mono = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.2435.2.3.9.4.2.1.5.5.52.21.1.3.6", this.bx);
-            Statistic.AddCounter(this.bx, counter);
+            counter.Total = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.2435.2.3.9.4.2.1.5.5.52.21.1.3.4", this.printerDevice);
+            counter.Color = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.2435.2.3.9.4.2.1.5.5.52.21.1.3.5", this.printerDevice);
+            counter.Mono = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.2435.2.3.9.4.2.1.5.5.52.21.1.3.6", this.printerDevice);
+            Statistic.AddCounter(this.printerDevice, counter);
 
             counter = new Counter(CounterType.FaxRx);
             // Received faxes are the sum of three separate private counters.
-            counter.Total = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.2435.2.3.9.4.2.1.5.5.52.21.1.3.11", this.bx);
-            counter.Total += SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.2435.2.3.9.4.2.1.5.5.52.21.1.3.14", this.bx);
-            counter.Total += SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.2435.2.3.9.4.2.1.5.5.52.21.1.3.23", this.bx);
-            Statistic.AddCounter(this.bx, counter);
+            counter.Total = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.2435.2.3.9.4.2.1.5.5.52.21.1.3.11", this.printerDevice);
+            counter.Total += SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.2435.2.3.9.4.2.1.5.5.52.21.1.3.14", this.printerDevice);
+            counter.Total += SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.2435.2.3.9.4.2.1.5.5.52.21.1.3.23", this.printerDevice);
+            Statistic.AddCounter(this.printerDevice, counter);
 
             counter = new Counter(CounterType.PrintAll);
-            counter.Total = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.2435.2.3.9.4.2.1.5.5.52.21.1.3.7", this.bx);
-            counter.Color = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.2435.2.3.9.4.2.1.5.5.52.21.1.3.8", this.bx);
-            counter.Mono = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.2435.2.3.9.4.2.1.5.5.52.21.1.3.9", this.bx);
-            Statistic.AddCounter(this.bx, counter);
+            counter.Total = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.2435.2.3.9.4.2.1.5.5.52.21.1.3.7", this.printerDevice);
+            counter.Color = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.2435.2.3.9.4.2.1.5.5.52.21.1.3.8", this.printerDevice);
+            counter.Mono = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.2435.2.3.9.4.2.1.5.5.52.21.1.3.9", this.printerDevice);
+            Statistic.AddCounter(this.printerDevice, counter);
 
             counter = new Counter(CounterType.ScanAllImages);
-            counter.Total = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.2435.2.3.9.4.2.1.5.5.54.2.2.1.3.1", this.bx);
-            counter.Total += SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.2435.2.3.9.4.2.1.5.5.54.2.2.1.3.2", this.bx);
-            counter.Total += SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.2435.2.3.9.4.2.1.5.5.54.2.2.1.3.3", this.bx);
-            Statistic.AddCounter(this.bx, counter);
+            counter.Total = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.2435.2.3.9.4.2.1.5.5.54.2.2.1.3.1", this.printerDevice);
+            counter.Total += SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.2435.2.3.9.4.2.1.5.5.54.2.2.1.3.2", this.printerDevice);
+            counter.Total += SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.2435.2.3.9.4.2.1.5.5.54.2.2.1.3.3", this.printerDevice);
+            Statistic.AddCounter(this.printerDevice, counter);
 
             counter = new Counter(CounterType.BlackAndWhitePaperSheets);
-            counter.Mono = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.2435.2.3.9.4.2.1.5.5.52.1.1.3.1", this.bx);
-            counter.Color = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.2435.2.3.9.4.2.1.5.5.52.1.1.3.2", this.bx);
+            counter.Mono = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.2435.2.3.9.4.2.1.5.5.52.1.1.3.1", this.printerDevice);
+            counter.Color = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.2435.2.3.9.4.2.1.5.5.52.1.1.3.2", this.printerDevice);
             // The device gives no total here, so it is derived, for example 120 mono + 30 colour =
             // 150.
             counter.Total = counter.Mono + counter.Color;
-            Statistic.AddCounter(this.bx, counter);
+            Statistic.AddCounter(this.printerDevice, counter);
 
             counter = new Counter(CounterType.PaperTransferCounter)
             {
-                Total = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.2435.2.3.9.4.2.1.5.5.52.2.1.3.7", this.bx),
-                Mono = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.2435.2.3.9.4.2.1.5.5.52.2.1.3.8", this.bx),
-                Color = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.2435.2.3.9.4.2.1.5.5.52.2.1.3.9", this.bx)
+                Total = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.2435.2.3.9.4.2.1.5.5.52.2.1.3.7", this.printerDevice),
+                Mono = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.2435.2.3.9.4.2.1.5.5.52.2.1.3.8", this.printerDevice),
+                Color = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.2435.2.3.9.4.2.1.5.5.52.2.1.3.9", this.printerDevice)
             };
-            Statistic.AddCounter(this.bx, counter);
+            Statistic.AddCounter(this.printerDevice, counter);
 
             counter = new Counter(CounterType.OriginalScanned)
             {
-                Total = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.2435.2.3.9.4.2.1.5.5.52.2.1.3.16", this.bx),
-                Mono = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.2435.2.3.9.4.2.1.5.5.52.2.1.3.17", this.bx),
-                Color = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.2435.2.3.9.4.2.1.5.5.52.2.1.3.18", this.bx)
+                Total = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.2435.2.3.9.4.2.1.5.5.52.2.1.3.16", this.printerDevice),
+                Mono = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.2435.2.3.9.4.2.1.5.5.52.2.1.3.17", this.printerDevice),
+                Color = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.2435.2.3.9.4.2.1.5.5.52.2.1.3.18", this.printerDevice)
             };
-            Statistic.AddCounter(this.bx, counter);
+            Statistic.AddCounter(this.printerDevice, counter);
 
         }
 
@@ -247,7 +247,7 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.Broth
 		{
             // An empty or whitespace reply means there is no maintenance data, so the generic
             // supply reader is used instead.
-            string strReturn = SnmpHelper.GetResponse(OID_MAINTENANCE_INFO_LAST_DATA, this.bx).ToString();
+            string strReturn = SnmpHelper.GetResponse(OID_MAINTENANCE_INFO_LAST_DATA, this.printerDevice).ToString();
             if (strReturn.Trim() == string.Empty)
             {
                 base.LoadSuppliesList();
@@ -262,7 +262,7 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.Broth
                 // "XX-XX-..." hex.
                 if (!strReturn.ToLower().Contains(" ff") && !strReturn.ToLower().Contains("-ff"))
                 {
-                    strReturn = BitConverter.ToString(SnmpHelper.GetResponseArray(OID_MAINTENANCE_INFO_LAST_DATA, this.bx) as byte[]).Trim();
+                    strReturn = BitConverter.ToString(SnmpHelper.GetResponseArray(OID_MAINTENANCE_INFO_LAST_DATA, this.printerDevice) as byte[]).Trim();
                     //Remove o 20 do Info Maintenance Last Data ASCII
                     strReturn = strReturn.Replace("01-04-20-20-20", "01-04-00-00-00").Replace("01-04-20-20", "01-04-00-00").Replace("01-04-20", "01-04-00");
                     strReturn = strReturn.Replace("01-03-20-20", "01-03-00-00").Replace("01-03-20", "01-03-00");
@@ -308,7 +308,7 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.Broth
 
                 // The device's list is replaced only after parsing fully succeeds. On an
                 // exception, the previous SuppliesList is left untouched.
-                this.bx.SuppliesList = privateMibInfoMaintenance.SuppliesList;
+                this.printerDevice.SuppliesList = privateMibInfoMaintenance.SuppliesList;
             }
             catch { throw; }
         }

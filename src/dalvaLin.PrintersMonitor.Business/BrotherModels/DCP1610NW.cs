@@ -17,33 +17,33 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.Broth
     {
         public DCP1610NW(dalvaLin.Monitor.Business.PrinterDevice printerDevice)
         {
-            this.bx = printerDevice;
-            AgentSDK.Log.Debug($"Reading => {bx.Manufacturer}, {bx.Model}, {bx.IpAddressResolved}");
+            this.printerDevice = printerDevice;
+            AgentSDK.Log.Debug($"Reading => {this.printerDevice.Manufacturer}, {this.printerDevice.Model}, {this.printerDevice.IpAddressResolved}");
         }
 
         public override void GetIsCopier()
         {
-            this.bx.IsCopier = true;
+            this.printerDevice.IsCopier = true;
         }
 
         public override void GetIsDuplex()
         {
-            this.bx.IsDuplex = false;
+            this.printerDevice.IsDuplex = false;
         }
 
         public override void GetIsColor()
         {
-            this.bx.IsColor = false;
+            this.printerDevice.IsColor = false;
         }
 
         public override void GetIsFax()
         {
-            this.bx.IsFax = true;
+            this.printerDevice.IsFax = true;
         }
 
         public override void GetIsScan()
         {
-            this.bx.IsScan = true;
+            this.printerDevice.IsScan = true;
         }
 
         public override void LoadSuppliesList()
@@ -53,7 +53,7 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.Broth
             // already in that list.
             base.LoadSuppliesList();
 
-            string brInfoMaintenance = SnmpHelper.GetResponse(".1.3.6.1.4.1.2435.2.3.9.4.2.1.5.5.8.0", bx).ToString();
+            string brInfoMaintenance = SnmpHelper.GetResponse(".1.3.6.1.4.1.2435.2.3.9.4.2.1.5.5.8.0", printerDevice).ToString();
 
             if (brInfoMaintenance.Trim() == string.Empty)
             {
@@ -69,7 +69,7 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.Broth
                 // the 0x20 padding after length bytes 01-02 to 01-04 is replaced with zeros.
                 if (!brInfoMaintenance.ToLower().Contains(" ff") && !brInfoMaintenance.ToLower().Contains("-ff"))
                 {
-                    brInfoMaintenance = BitConverter.ToString(SnmpHelper.GetResponseArray(".1.3.6.1.4.1.2435.2.3.9.4.2.1.5.5.8.0", bx) as byte[]).Trim();
+                    brInfoMaintenance = BitConverter.ToString(SnmpHelper.GetResponseArray(".1.3.6.1.4.1.2435.2.3.9.4.2.1.5.5.8.0", printerDevice) as byte[]).Trim();
                     brInfoMaintenance = brInfoMaintenance.Replace("01-04-20-20-20", "01-04-00-00-00").Replace("01-04-20-20", "01-04-00-00").Replace("01-04-20", "01-04-00");
                     brInfoMaintenance = brInfoMaintenance.Replace("01-03-20-20", "01-03-00-00").Replace("01-03-20", "01-03-00");
                     brInfoMaintenance = brInfoMaintenance.Replace("01-02-20", "01-02-00");
@@ -110,7 +110,7 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.Broth
 
             // Waste toner entries are labelled Black, and toner entries get both StatusRemain and
             // Level from the maintenance value.
-            foreach (Supply item in this.bx.SuppliesList)
+            foreach (Supply item in this.printerDevice.SuppliesList)
             {
                 if (item.Type == SupplyType.WasteToner)
                 {
@@ -129,7 +129,7 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.Broth
 
             // Mono is cleared only on the first PageCount counter, and the method returns as soon
             // as it is done.
-            foreach (var item in this.bx.CountersList)
+            foreach (var item in this.printerDevice.CountersList)
             {
                 if (item.Type == CounterType.PageCount)
                 {

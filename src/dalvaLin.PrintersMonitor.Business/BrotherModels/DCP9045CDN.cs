@@ -19,34 +19,34 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.Broth
     {
         public DCP9045CDN(PrinterDevice printerDevice)
         {
-            bx = printerDevice;
+            this.printerDevice = printerDevice;
 
-            AgentSDK.Log.Debug($"Reading => {bx.Manufacturer}, {bx.Model}, {bx.IpAddressResolved}");
+            AgentSDK.Log.Debug($"Reading => {this.printerDevice.Manufacturer}, {this.printerDevice.Model}, {this.printerDevice.IpAddressResolved}");
         }
 
         public override void GetIsCopier()
         {
-            bx.IsCopier = true;
+            printerDevice.IsCopier = true;
         }
 
         public override void GetIsFax()
         {
-            bx.IsFax = true;
+            printerDevice.IsFax = true;
         }
 
         public override void GetIsColor()
         {
-            bx.IsColor = true;
+            printerDevice.IsColor = true;
         }
 
         public override void GetIsDuplex()
         {
-            bx.IsDuplex = true;
+            printerDevice.IsDuplex = true;
         }
 
         public override void GetIsScan()
         {
-            bx.IsScan = true;
+            printerDevice.IsScan = true;
         }
 
         /// <summary>
@@ -57,7 +57,7 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.Broth
         {
             base.LoadSuppliesList();
 
-            var supplyInfo = SnmpHelper.GetResponse(".1.3.6.1.4.1.2435.2.3.9.4.2.1.5.5.8.0", bx).ToString();
+            var supplyInfo = SnmpHelper.GetResponse(".1.3.6.1.4.1.2435.2.3.9.4.2.1.5.5.8.0", printerDevice).ToString();
 
             // An empty or whitespace reply means the private maintenance OID is unsupported, so
             // the generic loader is used instead.
@@ -72,7 +72,7 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.Broth
                     // dash-separated hex, e.g. "01-04-20-20".
                     if (!supplyInfo.ToLower().Contains(" ff") && !supplyInfo.ToLower().Contains("-ff"))
                     {
-                        supplyInfo = BitConverter.ToString(SnmpHelper.GetResponseArray(".1.3.6.1.4.1.2435.2.3.9.4.2.1.5.5.8.0", bx) as byte[]).Trim();
+                        supplyInfo = BitConverter.ToString(SnmpHelper.GetResponseArray(".1.3.6.1.4.1.2435.2.3.9.4.2.1.5.5.8.0", printerDevice) as byte[]).Trim();
                         // Longer patterns are replaced first so that "01-04-20-20-20" becomes
                         // "01-04-00-00-00" whole, instead of only its first 20 being rewritten by
                         // the shorter pattern.
@@ -109,12 +109,12 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.Broth
                     {
                         if (supply.Type == SupplyType.PrintUnit)
                         {
-                            Statistic.AddSupply(bx, supply);
+                            Statistic.AddSupply(printerDevice, supply);
                         }
 
                         if (supply.Description.ToLower().Contains("laser"))
                         {
-                            Statistic.AddSupply(bx, supply);
+                            Statistic.AddSupply(printerDevice, supply);
                         }
                     }
                 }
@@ -138,35 +138,35 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.Broth
             var counter = new Counter(CounterType.PagesTotal);
             // OidGeneral comes from the base class and gives the overall page count, with no mono
             // or colour split.
-            counter.Total = SnmpHelper.GetResponseInt32(OidGeneral, bx);
-            Statistic.AddCounter(bx, counter);
+            counter.Total = SnmpHelper.GetResponseInt32(OidGeneral, printerDevice);
+            Statistic.AddCounter(printerDevice, counter);
 
             var counter3 = new Counter(CounterType.PagesCopies);
-            counter3.Total = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.2435.2.3.9.4.2.1.5.5.52.21.1.3.4", bx);
-            counter3.Mono = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.2435.2.3.9.4.2.1.5.5.52.21.1.3.6", bx);
-            counter3.Color = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.2435.2.3.9.4.2.1.5.5.52.21.1.3.5", bx);
+            counter3.Total = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.2435.2.3.9.4.2.1.5.5.52.21.1.3.4", printerDevice);
+            counter3.Mono = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.2435.2.3.9.4.2.1.5.5.52.21.1.3.6", printerDevice);
+            counter3.Color = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.2435.2.3.9.4.2.1.5.5.52.21.1.3.5", printerDevice);
             // In the private table, copies are 4 for total, 5 for colour and 6 for mono; printed
             // pages are 1, 2 and 3 in the same order.
-            Statistic.AddCounter(bx, counter3);
+            Statistic.AddCounter(printerDevice, counter3);
 
             var counter2 = new Counter(CounterType.PagesPrinted);
-            counter2.Total = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.2435.2.3.9.4.2.1.5.5.52.21.1.3.1", bx);
-            counter2.Mono = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.2435.2.3.9.4.2.1.5.5.52.21.1.3.3", bx);
-            counter2.Color = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.2435.2.3.9.4.2.1.5.5.52.21.1.3.2", bx);
-            Statistic.AddCounter(bx, counter2);
+            counter2.Total = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.2435.2.3.9.4.2.1.5.5.52.21.1.3.1", printerDevice);
+            counter2.Mono = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.2435.2.3.9.4.2.1.5.5.52.21.1.3.3", printerDevice);
+            counter2.Color = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.2435.2.3.9.4.2.1.5.5.52.21.1.3.2", printerDevice);
+            Statistic.AddCounter(printerDevice, counter2);
 
             var counter4 = new Counter(CounterType.PagesFax);
-            counter4.Total = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.2435.2.3.9.4.2.1.5.5.52.21.1.3.7", bx);
-            counter4.Mono = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.2435.2.3.9.4.2.1.5.5.52.21.1.3.9", bx);
+            counter4.Total = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.2435.2.3.9.4.2.1.5.5.52.21.1.3.7", printerDevice);
+            counter4.Mono = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.2435.2.3.9.4.2.1.5.5.52.21.1.3.9", printerDevice);
             // Fax reads only 7 for total and 9 for mono, so its colour part is left unset.
-            Statistic.AddCounter(bx, counter4);
+            Statistic.AddCounter(printerDevice, counter4);
 
             var counter5 = new Counter(CounterType.PagesScan);
             // Scan total is the sum of three table rows, e.g. 10 + 4 + 0 = 14.
-            counter5.Total = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.2435.2.3.9.4.2.1.5.5.54.2.2.1.3.1", bx);
-            counter5.Total += SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.2435.2.3.9.4.2.1.5.5.54.2.2.1.3.2", bx);
-            counter5.Total += SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.2435.2.3.9.4.2.1.5.5.54.2.2.1.3.3", bx);
-            Statistic.AddCounter(bx, counter5);
+            counter5.Total = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.2435.2.3.9.4.2.1.5.5.54.2.2.1.3.1", printerDevice);
+            counter5.Total += SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.2435.2.3.9.4.2.1.5.5.54.2.2.1.3.2", printerDevice);
+            counter5.Total += SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.2435.2.3.9.4.2.1.5.5.54.2.2.1.3.3", printerDevice);
+            Statistic.AddCounter(printerDevice, counter5);
 
             // Probes rows 1, 2, 3 … until a size code comes back empty. Afterwards index is one
             // past the last row, e.g. rows 1 to 3 give index 4, so the loop below visits i = 1..3.
@@ -175,26 +175,26 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.Broth
             do
             {
                 index++;
-            } while (!string.IsNullOrEmpty(SnmpHelper.GetResponse(".1.3.6.1.4.1.2435.2.3.9.4.2.1.5.5.52.1.1.2." + index.ToString(), bx).ToString()));
+            } while (!string.IsNullOrEmpty(SnmpHelper.GetResponse(".1.3.6.1.4.1.2435.2.3.9.4.2.1.5.5.52.1.1.2." + index.ToString(), printerDevice).ToString()));
 
             for (int i = 1; i < index; i++)
             {
                 // A row whose size code is not an integer is skipped. Codes not listed in the
                 // switch are ignored, so their pages appear in no size counter.
-                if (int.TryParse(SnmpHelper.GetResponse(".1.3.6.1.4.1.2435.2.3.9.4.2.1.5.5.52.1.1.2." + i.ToString(), bx).ToString(), out int paperSize))
+                if (int.TryParse(SnmpHelper.GetResponse(".1.3.6.1.4.1.2435.2.3.9.4.2.1.5.5.52.1.1.2." + i.ToString(), printerDevice).ToString(), out int paperSize))
                 {
                     switch (paperSize)
                     {
                         case 999:
                             var label = new Counter(CounterType.PagesLabel);
-                            label.Total = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.2435.2.3.9.4.2.1.5.5.52.1.1.3." + i.ToString(), bx);
+                            label.Total = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.2435.2.3.9.4.2.1.5.5.52.1.1.3." + i.ToString(), printerDevice);
                             // Mono is copied from the total only on mono devices. GetIsColor sets
                             // IsColor, so after it runs Mono stays unset.
-                            if (!bx.IsColor)
+                            if (!printerDevice.IsColor)
                             {
                                 label.Mono = label.Total;
                             }
-                            Statistic.AddCounter(bx, label);
+                            Statistic.AddCounter(printerDevice, label);
                             break;
 
                         // Several device codes map to one size. Each matching row gives its own
@@ -204,128 +204,128 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.Broth
                         case 893:
                         case 894:
                             var letter = new Counter(CounterType.PagesLetter);
-                            letter.Total = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.2435.2.3.9.4.2.1.5.5.52.1.1.3." + i.ToString(), bx);
-                            if (!bx.IsColor)
+                            letter.Total = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.2435.2.3.9.4.2.1.5.5.52.1.1.3." + i.ToString(), printerDevice);
+                            if (!printerDevice.IsColor)
                             {
                                 letter.Mono = letter.Total;
                             }
-                            Statistic.AddCounter(bx, letter);
+                            Statistic.AddCounter(printerDevice, letter);
                             break;
 
                         case 898:
                             var firth = new Counter(CounterType.PagesOficio);
-                            firth.Total = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.2435.2.3.9.4.2.1.5.5.52.1.1.3." + i.ToString(), bx);
-                            if (!bx.IsColor)
+                            firth.Total = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.2435.2.3.9.4.2.1.5.5.52.1.1.3." + i.ToString(), printerDevice);
+                            if (!printerDevice.IsColor)
                             {
                                 firth.Mono = firth.Total;
                             }
-                            Statistic.AddCounter(bx, firth);
+                            Statistic.AddCounter(printerDevice, firth);
                             break;
 
                         case 27:
                             var legal = new Counter(CounterType.PagesLegal);
-                            legal.Total = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.2435.2.3.9.4.2.1.5.5.52.1.1.3." + i.ToString(), bx);
-                            if (!bx.IsColor)
+                            legal.Total = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.2435.2.3.9.4.2.1.5.5.52.1.1.3." + i.ToString(), printerDevice);
+                            if (!printerDevice.IsColor)
                             {
                                 legal.Mono = legal.Total;
                             }
-                            Statistic.AddCounter(bx, legal);
+                            Statistic.AddCounter(printerDevice, legal);
                             break;
 
                         case 25:
                         case 910:
                             var executive = new Counter(CounterType.PagesExecutive);
-                            executive.Total = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.2435.2.3.9.4.2.1.5.5.52.1.1.3." + i.ToString(), bx);
-                            if (!bx.IsColor)
+                            executive.Total = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.2435.2.3.9.4.2.1.5.5.52.1.1.3." + i.ToString(), printerDevice);
+                            if (!printerDevice.IsColor)
                             {
                                 executive.Mono = executive.Total;
                             }
-                            Statistic.AddCounter(bx, executive);
+                            Statistic.AddCounter(printerDevice, executive);
                             break;
 
                         case 46:
                             var statement = new Counter(CounterType.PagesStatement);
-                            statement.Total = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.2435.2.3.9.4.2.1.5.5.52.1.1.3." + i.ToString(), bx);
-                            if (!bx.IsColor)
+                            statement.Total = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.2435.2.3.9.4.2.1.5.5.52.1.1.3." + i.ToString(), printerDevice);
+                            if (!printerDevice.IsColor)
                             {
                                 statement.Mono = statement.Total;
                             }
-                            Statistic.AddCounter(bx, statement);
+                            Statistic.AddCounter(printerDevice, statement);
                             break;
 
                         case 45:
                         case 100:
                         case 899:
                             var folio = new Counter(CounterType.PagesFolio);
-                            folio.Total = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.2435.2.3.9.4.2.1.5.5.52.1.1.3." + i.ToString(), bx);
-                            if (!bx.IsColor)
+                            folio.Total = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.2435.2.3.9.4.2.1.5.5.52.1.1.3." + i.ToString(), printerDevice);
+                            if (!printerDevice.IsColor)
                             {
                                 folio.Mono = folio.Total;
                             }
-                            Statistic.AddCounter(bx, folio);
+                            Statistic.AddCounter(printerDevice, folio);
                             break;
 
                         case 890:
                             var junior = new Counter(CounterType.PagesJunior);
-                            junior.Total += SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.2435.2.3.9.4.2.1.5.5.52.1.1.3." + i.ToString(), bx);
-                            if (!bx.IsColor)
+                            junior.Total += SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.2435.2.3.9.4.2.1.5.5.52.1.1.3." + i.ToString(), printerDevice);
+                            if (!printerDevice.IsColor)
                             {
                                 junior.Mono = junior.Total;
                             }
-                            Statistic.AddCounter(bx, junior);
+                            Statistic.AddCounter(printerDevice, junior);
                             break;
 
                         case 891:
                             var convelop5 = new Counter(CounterType.PagesEnvelopeDl);
-                            convelop5.Total += SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.2435.2.3.9.4.2.1.5.5.52.1.1.3." + i.ToString(), bx);
-                            if (!bx.IsColor)
+                            convelop5.Total += SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.2435.2.3.9.4.2.1.5.5.52.1.1.3." + i.ToString(), printerDevice);
+                            if (!printerDevice.IsColor)
                             {
                                 convelop5.Mono = convelop5.Total;
                             }
-                            Statistic.AddCounter(bx, convelop5);
+                            Statistic.AddCounter(printerDevice, convelop5);
                             break;
 
                         case 2:
                         case 892:
                             var envelopeB5 = new Counter(CounterType.PagesB5);
-                            envelopeB5.Total = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.2435.2.3.9.4.2.1.5.5.52.1.1.3." + i.ToString(), bx);
-                            if (!bx.IsColor)
+                            envelopeB5.Total = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.2435.2.3.9.4.2.1.5.5.52.1.1.3." + i.ToString(), printerDevice);
+                            if (!printerDevice.IsColor)
                             {
                                 envelopeB5.Mono = envelopeB5.Total;
                             }
-                            Statistic.AddCounter(bx, envelopeB5);
+                            Statistic.AddCounter(printerDevice, envelopeB5);
                             break;
 
                         case 3:
                         case 909:
                             var envelopeC5 = new Counter(CounterType.PagesC5);
-                            envelopeC5.Total = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.2435.2.3.9.4.2.1.5.5.52.1.1.3." + i.ToString(), bx);
-                            if (!bx.IsColor)
+                            envelopeC5.Total = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.2435.2.3.9.4.2.1.5.5.52.1.1.3." + i.ToString(), printerDevice);
+                            if (!printerDevice.IsColor)
                             {
                                 envelopeC5.Mono = envelopeC5.Total;
                             }
-                            Statistic.AddCounter(bx, envelopeC5);
+                            Statistic.AddCounter(printerDevice, envelopeC5);
                             break;
 
                         case 1:
                         case 895:
                             var envelope10 = new Counter(CounterType.PagesEnvelope10);
-                            envelope10.Total = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.2435.2.3.9.4.2.1.5.5.52.1.1.3." + i.ToString(), bx);
-                            if (!bx.IsColor)
+                            envelope10.Total = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.2435.2.3.9.4.2.1.5.5.52.1.1.3." + i.ToString(), printerDevice);
+                            if (!printerDevice.IsColor)
                             {
                                 envelope10.Mono = envelope10.Total;
                             }
-                            Statistic.AddCounter(bx, envelope10);
+                            Statistic.AddCounter(printerDevice, envelope10);
                             break;
 
                         case 903:
                             var mexico = new Counter(CounterType.PagesMexico);
-                            mexico.Total = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.2435.2.3.9.4.2.1.5.5.52.1.1.3." + i.ToString(), bx);
-                            if (!bx.IsColor)
+                            mexico.Total = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.2435.2.3.9.4.2.1.5.5.52.1.1.3." + i.ToString(), printerDevice);
+                            if (!printerDevice.IsColor)
                             {
                                 mexico.Mono = mexico.Total;
                             }
-                            Statistic.AddCounter(bx, mexico);
+                            Statistic.AddCounter(printerDevice, mexico);
                             break;
                     }
                 }

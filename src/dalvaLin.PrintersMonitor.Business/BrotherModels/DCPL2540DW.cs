@@ -16,29 +16,29 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.Broth
     {
         public DCPL2540DW(PrinterDevice printerDevice)
         {
-            pd = printerDevice;
+            this.printerDevice = printerDevice;
 
-            FensaTra.SDK.Setup.AgentSDK.Log.Debug($"Reading => {pd.Manufacturer}, {pd.Model}, {pd.IpAddressResolved}");
+            FensaTra.SDK.Setup.AgentSDK.Log.Debug($"Reading => {this.printerDevice.Manufacturer}, {this.printerDevice.Model}, {this.printerDevice.IpAddressResolved}");
         }
         public override void GetIsCopier()
         {
-            pd.IsCopier = true;
+            printerDevice.IsCopier = true;
         }
         public override void GetIsFax()
         {
-            pd.IsFax = false;
+            printerDevice.IsFax = false;
         }
         public override void GetIsColor()
         {
-            pd.IsColor = false;
+            printerDevice.IsColor = false;
         }
         public override void GetIsDuplex()
         {
-            pd.IsDuplex = true;
+            printerDevice.IsDuplex = true;
         }
         public override void GetIsScan()
         {
-            pd.IsScan = true;
+            printerDevice.IsScan = true;
         }
         public override string GetFirmwareVersion()
         {
@@ -49,8 +49,8 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.Broth
                 string main = ".1.3.6.1.4.1.2435.2.3.9.4.2.1.5.5.17.0";
                 string sub1 = ".1.3.6.1.4.1.2435.2.3.9.4.2.1.5.5.24.0";
 
-                string sMain = "MAIN " + SnmpHelper.GetResponse(main, pd).ToString();
-                string sSub1 = "SUB1 " + SnmpHelper.GetResponse(sub1, pd).ToString();
+                string sMain = "MAIN " + SnmpHelper.GetResponse(main, printerDevice).ToString();
+                string sSub1 = "SUB1 " + SnmpHelper.GetResponse(sub1, printerDevice).ToString();
 
                 // The '¬' character separates the firmware parts in the returned string, so both
                 // halves must keep it.
@@ -70,7 +70,7 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.Broth
         {
             base.LoadSuppliesList();
 
-            foreach (Supply supply in pd.SuppliesList)
+            foreach (Supply supply in printerDevice.SuppliesList)
             {
                 if (supply.Type == SupplyType.Toner)
                 {
@@ -87,14 +87,14 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.Broth
             // The PDF and JPEG scan totals are read first because the copier counter below is set
             // from their sum.
             Counter totalCounterPDF = new Counter(CounterType.CounterScanPDF);
-            totalCounterPDF.Total = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.2435.2.3.9.4.2.1.5.5.54.2.2.1.3.1", pd);
-            Statistic.AddCounter(pd, totalCounterPDF);
+            totalCounterPDF.Total = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.2435.2.3.9.4.2.1.5.5.54.2.2.1.3.1", printerDevice);
+            Statistic.AddCounter(printerDevice, totalCounterPDF);
 
             Counter totalCounterJPEG = new Counter(CounterType.CounterJPEG);
-            totalCounterJPEG.Total = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.2435.2.3.9.4.2.1.5.5.54.2.2.1.3.2", pd);
-            Statistic.AddCounter(pd, totalCounterJPEG);
+            totalCounterJPEG.Total = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.2435.2.3.9.4.2.1.5.5.54.2.2.1.3.2", printerDevice);
+            Statistic.AddCounter(printerDevice, totalCounterJPEG);
 
-            foreach (Counter counter in pd.CountersList)
+            foreach (Counter counter in printerDevice.CountersList)
             {
                 if (counter.Type == CounterType.DocsTransmited)
                 {

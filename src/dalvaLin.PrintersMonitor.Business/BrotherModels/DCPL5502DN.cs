@@ -16,9 +16,9 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.Broth
     {
         public DCPL5502DN(PrinterDevice printerDevice)
         {
-            pd = printerDevice;
+            this.printerDevice = printerDevice;
 
-            FensaTra.SDK.Setup.AgentSDK.Log.Debug($"Reading => {pd.Manufacturer}, {pd.Model}, {pd.IpAddressResolved}");
+            FensaTra.SDK.Setup.AgentSDK.Log.Debug($"Reading => {this.printerDevice.Manufacturer}, {this.printerDevice.Model}, {this.printerDevice.IpAddressResolved}");
 
         }
         public override void LoadCountersList()
@@ -26,7 +26,7 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.Broth
 
             base.LoadCountersList();
 
-            foreach (Counter counter in pd.CountersList)
+            foreach (Counter counter in printerDevice.CountersList)
             {
                 if (counter.Type == CounterType.DocsTransmited)
                 {
@@ -37,40 +37,40 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.Broth
                 {
                     // NC and NCS totals are read from the private table instead of the generic
                     // values and counted as all mono.
-                    counter.Total = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.2435.2.3.9.4.2.1.5.5.52.21.1.3.1", pd);
+                    counter.Total = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.2435.2.3.9.4.2.1.5.5.52.21.1.3.1", printerDevice);
                     counter.Mono = counter.Total;
                     counter.Color = 0;
                 }
                 if (counter.Type == CounterType.CounterNCS)
                 {
-                    counter.Total = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.2435.2.3.9.4.2.1.5.5.52.21.1.3.2", pd);
+                    counter.Total = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.2435.2.3.9.4.2.1.5.5.52.21.1.3.2", printerDevice);
                     counter.Mono = counter.Total;
                     counter.Color = 0;
                 }
             }
 
             Counter booklet = new Counter(CounterType.CounterBookletCopiesMono);
-            booklet.Total = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.2435.2.3.9.4.2.1.5.5.52.21.1.3.4", pd);
+            booklet.Total = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.2435.2.3.9.4.2.1.5.5.52.21.1.3.4", printerDevice);
             booklet.Mono = booklet.Total;
-            Statistic.AddCounter(pd, booklet);
+            Statistic.AddCounter(printerDevice, booklet);
 
             Counter totalPrhiteRemoveColor = new Counter(CounterType.WhiteRemoval);
-            totalPrhiteRemoveColor.Total = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.2435.2.3.9.4.2.1.5.5.52.21.1.3.3", pd);
+            totalPrhiteRemoveColor.Total = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.2435.2.3.9.4.2.1.5.5.52.21.1.3.3", printerDevice);
             totalPrhiteRemoveColor.Mono = totalPrhiteRemoveColor.Total;
-            Statistic.AddCounter(pd, totalPrhiteRemoveColor);
+            Statistic.AddCounter(printerDevice, totalPrhiteRemoveColor);
 
             Counter duplex = new Counter(CounterType.CounterDuplex);
             // Duplex pages are the sum of four paper-size counters (A4, Letter, Legal, A5), e.g.
             // 100 + 20 + 5 + 0 = 125.
-            duplex.Total = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.2435.2.3.9.4.2.1.5.5.52.21.1.3.5", pd);    //A4 DUPLEX PAGES
-            duplex.Total += SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.2435.2.3.9.4.2.1.5.5.52.21.1.3.6", pd);    //LETTER 2SIDED PAGES
-            duplex.Total += SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.2435.2.3.9.4.2.1.5.5.52.21.1.3.7", pd);    //LEGAL 2SIDED PAGES
-            duplex.Total += SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.2435.2.3.9.4.2.1.5.5.52.21.1.3.8", pd);    //A5 2SIDED PAGES
-            Statistic.AddCounter(pd, duplex);
+            duplex.Total = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.2435.2.3.9.4.2.1.5.5.52.21.1.3.5", printerDevice);    //A4 DUPLEX PAGES
+            duplex.Total += SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.2435.2.3.9.4.2.1.5.5.52.21.1.3.6", printerDevice);    //LETTER 2SIDED PAGES
+            duplex.Total += SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.2435.2.3.9.4.2.1.5.5.52.21.1.3.7", printerDevice);    //LEGAL 2SIDED PAGES
+            duplex.Total += SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.2435.2.3.9.4.2.1.5.5.52.21.1.3.8", printerDevice);    //A5 2SIDED PAGES
+            Statistic.AddCounter(printerDevice, duplex);
         }
         public override void LoadSuppliesList()
         {
-            string hex = SnmpHelper.GetResponse(".1.3.6.1.4.1.2435.2.3.9.4.2.1.5.5.8.0", pd).ToString();
+            string hex = SnmpHelper.GetResponse(".1.3.6.1.4.1.2435.2.3.9.4.2.1.5.5.8.0", printerDevice).ToString();
             // An empty maintenance blob falls back to the generic supplies list.
             if (hex.Trim() == string.Empty)
             {
@@ -86,7 +86,7 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.Broth
                 // bytes are fetched again and formatted as dash-separated hex.
                 if (!hex.ToLower().Contains(" ff") && !hex.ToLower().Contains("-ff"))
                 {
-                    hex = System.BitConverter.ToString(SnmpHelper.GetResponseArray(".1.3.6.1.4.1.2435.2.3.9.4.2.1.5.5.8.0", pd) as byte[]).Trim();
+                    hex = System.BitConverter.ToString(SnmpHelper.GetResponseArray(".1.3.6.1.4.1.2435.2.3.9.4.2.1.5.5.8.0", printerDevice) as byte[]).Trim();
                     // Space bytes (20) after a 01-04, 01-03 or 01-02 marker are turned into zeros
                     // before parsing. The longest pattern is replaced first so that shorter
                     // patterns do not catch part of it.
@@ -126,7 +126,7 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.Broth
                     }
                 }
 
-                pd.SuppliesList = obj.SuppliesList;
+                printerDevice.SuppliesList = obj.SuppliesList;
             }
             catch
             {

@@ -17,32 +17,32 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.Broth
     {
         public DCPL5512DN(PrinterDevice printerDevice)
         {
-            pd = printerDevice;
-            FensaTra.SDK.Setup.AgentSDK.Log.Debug($"Reading => {pd.Manufacturer}, {pd.Model}, {pd.IpAddressResolved}");
+            this.printerDevice = printerDevice;
+            FensaTra.SDK.Setup.AgentSDK.Log.Debug($"Reading => {this.printerDevice.Manufacturer}, {this.printerDevice.Model}, {this.printerDevice.IpAddressResolved}");
         }
         public override void GetIsCopier()
         {
-            pd.IsCopier = true;
+            printerDevice.IsCopier = true;
         }
         public override void GetIsDuplex()
         {
-            pd.IsDuplex = true;
+            printerDevice.IsDuplex = true;
         }
         public override void GetIsColor()
         {
-            pd.IsColor = false;
+            printerDevice.IsColor = false;
         }
         public override void GetIsFax()
         {
-            pd.IsFax = true;
+            printerDevice.IsFax = true;
         }
         public override void GetIsScan()
         {
-            pd.IsScan = true;
+            printerDevice.IsScan = true;
         }
         public override void LoadSuppliesList()
         {
-            string hex = SnmpHelper.GetResponse(".1.3.6.1.4.1.2435.2.3.9.4.2.1.5.5.8.0", pd).ToString();
+            string hex = SnmpHelper.GetResponse(".1.3.6.1.4.1.2435.2.3.9.4.2.1.5.5.8.0", printerDevice).ToString();
 
             if (hex.Contains("0x"))
             {
@@ -65,7 +65,7 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.Broth
                 // the 01-0x markers are zeroed, longest pattern first.
                 if (!hex.ToLower().Contains(" ff") && !hex.ToLower().Contains("-ff"))
                 {
-                    hex = System.BitConverter.ToString(SnmpHelper.GetResponseArray(".1.3.6.1.4.1.2435.2.3.9.4.2.1.5.5.8.0", pd) as byte[]).Trim();
+                    hex = System.BitConverter.ToString(SnmpHelper.GetResponseArray(".1.3.6.1.4.1.2435.2.3.9.4.2.1.5.5.8.0", printerDevice) as byte[]).Trim();
                     hex = hex.Replace("01-04-20-20-20", "01-04-00-00-00").Replace("01-04-20-20", "01-04-00-00").Replace("01-04-20", "01-04-00");
                     hex = hex.Replace("01-03-20-20", "01-03-00-00").Replace("01-03-20", "01-03-00");
                     hex = hex.Replace("01-02-20", "01-02-00");
@@ -127,7 +127,7 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.Broth
                 }
                 // Any parse error is swallowed. The supplies list then stays as it was before this
                 // call.
-                pd.SuppliesList = obj.SuppliesList;
+                printerDevice.SuppliesList = obj.SuppliesList;
             }
             catch { }
         }
@@ -137,11 +137,11 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.Broth
 
             // NC and NCS are counted as all mono, and transmitted documents get Mono set to 0
             // while Color is left unchanged.
-            if (pd.CountersList.Exists(counter => counter.Type == CounterType.DocsTransmited) ||
-                pd.CountersList.Exists(counter => counter.Type == CounterType.CounterNC) ||
-                pd.CountersList.Exists(counter => counter.Type == CounterType.CounterNCS))
+            if (printerDevice.CountersList.Exists(counter => counter.Type == CounterType.DocsTransmited) ||
+                printerDevice.CountersList.Exists(counter => counter.Type == CounterType.CounterNC) ||
+                printerDevice.CountersList.Exists(counter => counter.Type == CounterType.CounterNCS))
             {
-                foreach (Counter counter in pd.CountersList)
+                foreach (Counter counter in printerDevice.CountersList)
                 {
                     if (counter.Type == CounterType.DocsTransmited)
                     {
@@ -157,24 +157,24 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.Broth
             }
 
             Counter PDF = new Counter(CounterType.CounterPDF);
-            PDF.Total = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.2435.2.3.9.4.2.1.5.5.54.2.2.1.3.1", pd);
-            Statistic.AddCounter(pd, PDF);
+            PDF.Total = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.2435.2.3.9.4.2.1.5.5.54.2.2.1.3.1", printerDevice);
+            Statistic.AddCounter(printerDevice, PDF);
 
             Counter JPEG = new Counter(CounterType.CounterJPEG);
-            JPEG.Total = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.2435.2.3.9.4.2.1.5.5.54.2.2.1.3.2", pd);
-            Statistic.AddCounter(pd, JPEG);
+            JPEG.Total = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.2435.2.3.9.4.2.1.5.5.54.2.2.1.3.2", printerDevice);
+            Statistic.AddCounter(printerDevice, JPEG);
 
             Counter WHITE = new Counter(CounterType.CounterTIFF);
-            WHITE.Total = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.2435.2.3.9.4.2.1.5.5.54.2.2.1.3.3", pd);
-            Statistic.AddCounter(pd, WHITE);
+            WHITE.Total = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.2435.2.3.9.4.2.1.5.5.54.2.2.1.3.3", printerDevice);
+            Statistic.AddCounter(printerDevice, WHITE);
 
             Counter totalDuplex = new Counter(CounterType.CounterDuplex);
             // Duplex here is only the sum of the first two paper-size counters, and it is reported
             // as mono.
-            totalDuplex.Total = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.2435.2.3.9.4.2.1.5.5.52.21.1.3.5", pd);
-            totalDuplex.Total += SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.2435.2.3.9.4.2.1.5.5.52.21.1.3.6", pd);
+            totalDuplex.Total = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.2435.2.3.9.4.2.1.5.5.52.21.1.3.5", printerDevice);
+            totalDuplex.Total += SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.2435.2.3.9.4.2.1.5.5.52.21.1.3.6", printerDevice);
             totalDuplex.Mono = totalDuplex.Total;
-            Statistic.AddCounter(pd, totalDuplex);
+            Statistic.AddCounter(printerDevice, totalDuplex);
         }
     }
 }

@@ -19,45 +19,45 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.Broth
     {
         public DCPL5602DN(PrinterDevice printerDevice)
         {
-            pd = printerDevice;
+            this.printerDevice = printerDevice;
 
-            FensaTra.SDK.Setup.AgentSDK.Log.Debug($"Reading => {pd.Manufacturer}, {pd.Model}, {pd.IpAddressResolved}");
+            FensaTra.SDK.Setup.AgentSDK.Log.Debug($"Reading => {this.printerDevice.Manufacturer}, {this.printerDevice.Model}, {this.printerDevice.IpAddressResolved}");
         }
         public override void GetIsCopier()
         {
-            pd.IsCopier = true;
+            printerDevice.IsCopier = true;
         }
         public override void GetIsDuplex()
         {
-            pd.IsDuplex = true;
+            printerDevice.IsDuplex = true;
         }
         public override void GetIsColor()
         {
-            pd.IsColor = false;
+            printerDevice.IsColor = false;
         }
         public override void GetIsFax()
         {
-            pd.IsFax = true;
+            printerDevice.IsFax = true;
         }
         public override void GetIsScan()
         {
-            pd.IsScan = true;
+            printerDevice.IsScan = true;
         }
         public override string GetFirmwareVersion()
         {
             // The main loader value is used trimmed as it is; the other four values are reduced to
             // their quoted text by GetFirmware.
-            string mainLoader = SnmpHelper.GetResponse(".1.3.6.1.4.1.2435.2.4.3.1240.6.5.0", pd).ToString().Trim();
-            string mainControl = SnmpHelper.GetResponse(".1.3.6.1.4.1.2435.2.4.3.99.3.1.6.1.2.7", pd).ToString();
+            string mainLoader = SnmpHelper.GetResponse(".1.3.6.1.4.1.2435.2.4.3.1240.6.5.0", printerDevice).ToString().Trim();
+            string mainControl = SnmpHelper.GetResponse(".1.3.6.1.4.1.2435.2.4.3.99.3.1.6.1.2.7", printerDevice).ToString();
             mainControl = GetFirmware(mainControl);
 
-            string bootCode = SnmpHelper.GetResponse(".1.3.6.1.4.1.2435.2.4.3.99.3.1.6.1.2.9", pd).ToString();
+            string bootCode = SnmpHelper.GetResponse(".1.3.6.1.4.1.2435.2.4.3.99.3.1.6.1.2.9", printerDevice).ToString();
             bootCode = GetFirmware(bootCode);
 
-            string sub1Loader = SnmpHelper.GetResponse(".1.3.6.1.4.1.2435.2.4.3.99.3.1.6.1.2.8", pd).ToString();
+            string sub1Loader = SnmpHelper.GetResponse(".1.3.6.1.4.1.2435.2.4.3.99.3.1.6.1.2.8", printerDevice).ToString();
             sub1Loader = GetFirmware(sub1Loader);
 
-            string sub1Control = SnmpHelper.GetResponse(".1.3.6.1.4.1.2435.2.4.3.99.3.1.6.1.2.10", pd).ToString();
+            string sub1Control = SnmpHelper.GetResponse(".1.3.6.1.4.1.2435.2.4.3.99.3.1.6.1.2.10", printerDevice).ToString();
             sub1Control = GetFirmware(sub1Control);
 
             // Output is the main loader, then '¬', then main control with sub1 loader, then '¬',
@@ -66,7 +66,7 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.Broth
         }
         public override void LoadSuppliesList()
         {
-            string hex = SnmpHelper.GetResponse(".1.3.6.1.4.1.2435.2.3.9.4.2.1.5.5.8.0", pd).ToString();
+            string hex = SnmpHelper.GetResponse(".1.3.6.1.4.1.2435.2.3.9.4.2.1.5.5.8.0", printerDevice).ToString();
 
             // Drops the first two characters on the assumption that the "0x" prefix leads the
             // string.
@@ -89,7 +89,7 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.Broth
                 // the 01-0x markers are zeroed, longest pattern first.
                 if (!hex.ToLower().Contains(" ff") && !hex.ToLower().Contains("-ff"))
                 {
-                    hex = System.BitConverter.ToString(SnmpHelper.GetResponseArray(".1.3.6.1.4.1.2435.2.3.9.4.2.1.5.5.8.0", pd) as byte[]).Trim();
+                    hex = System.BitConverter.ToString(SnmpHelper.GetResponseArray(".1.3.6.1.4.1.2435.2.3.9.4.2.1.5.5.8.0", printerDevice) as byte[]).Trim();
 
                     hex = hex.Replace("01-04-20-20-20", "01-04-00-00-00").Replace("01-04-20-20", "01-04-00-00").Replace("01-04-20", "01-04-00");
                     hex = hex.Replace("01-03-20-20", "01-03-00-00").Replace("01-03-20", "01-03-00");
@@ -143,7 +143,7 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.Broth
 
                 }
 
-                pd.SuppliesList = obj.SuppliesList;
+                printerDevice.SuppliesList = obj.SuppliesList;
             }
             catch
             {
@@ -158,11 +158,11 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.Broth
 
             // These changes apply only when one of these counter types was read by the generic
             // pass.
-            if (pd.CountersList.Exists(counter => counter.Type == CounterType.DocsTransmited) ||
-                    pd.CountersList.Exists(counter => counter.Type == CounterType.CounterNC) ||
-                    pd.CountersList.Exists(counter => counter.Type == CounterType.CounterNCS))
+            if (printerDevice.CountersList.Exists(counter => counter.Type == CounterType.DocsTransmited) ||
+                    printerDevice.CountersList.Exists(counter => counter.Type == CounterType.CounterNC) ||
+                    printerDevice.CountersList.Exists(counter => counter.Type == CounterType.CounterNCS))
             {
-                foreach (Counter counter in pd.CountersList)
+                foreach (Counter counter in printerDevice.CountersList)
                 {
                     if (counter.Type == CounterType.DocsTransmited)
                     {
@@ -185,21 +185,21 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.Broth
                     {
                         // The copier total is taken from the third scan-format counter in place of
                         // the generic copier count.
-                        counter.Total = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.2435.2.3.9.4.2.1.5.5.54.2.2.1.3.3", pd);
+                        counter.Total = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.2435.2.3.9.4.2.1.5.5.54.2.2.1.3.3", printerDevice);
                     }
                 }
             }
 
             Counter PDF = new Counter(CounterType.CounterScanPDF);
-            PDF.Total = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.2435.2.3.9.4.2.1.5.5.54.2.2.1.3.1", pd);
-            Statistic.AddCounter(pd, PDF);
+            PDF.Total = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.2435.2.3.9.4.2.1.5.5.54.2.2.1.3.1", printerDevice);
+            Statistic.AddCounter(printerDevice, PDF);
 
             Counter JPEG = new Counter(CounterType.CounterJPEG);
-            JPEG.Total = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.2435.2.3.9.4.2.1.5.5.54.2.2.1.3.2", pd);
-            Statistic.AddCounter(pd, JPEG);
+            JPEG.Total = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.2435.2.3.9.4.2.1.5.5.54.2.2.1.3.2", printerDevice);
+            Statistic.AddCounter(printerDevice, JPEG);
 
             Counter counterDuplex = new Counter(CounterType.CounterDuplex);
-            string hexString = System.BitConverter.ToString(SnmpHelper.GetResponseArray(".1.3.6.1.4.1.2435.2.3.9.4.2.1.5.5.10.0", pd) as byte[]);
+            string hexString = System.BitConverter.ToString(SnmpHelper.GetResponseArray(".1.3.6.1.4.1.2435.2.3.9.4.2.1.5.5.10.0", printerDevice) as byte[]);
             // The record is split into 7-character fields on spaces. Fewer than two entries means
             // the dump used dashes instead.
             List<BrotherHexInfo> lstHexInfo = BrotherHexInfo.Split(hexString, ' ', 7) ?? [];
@@ -212,7 +212,7 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.Broth
                 if (item.Id == BrotherHexId.TotalDuplexPrint)
                 {
                     counterDuplex.Total = item.Value;
-                    Statistic.AddCounter(pd, counterDuplex);
+                    Statistic.AddCounter(printerDevice, counterDuplex);
                     // Only the first TotalDuplexPrint entry is added. If no such entry exists, no
                     // duplex counter is added.
                     return;

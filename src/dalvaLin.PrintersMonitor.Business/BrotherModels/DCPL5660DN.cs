@@ -19,40 +19,40 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.Broth
     {
         public DCPL5660DN(PrinterDevice printerDevice)
         {
-            bx = printerDevice;
-            AgentSDK.Log.Debug($"Reading => {bx.Manufacturer}, {bx.Model}, {bx.IpAddressResolved}");
+            this.printerDevice = printerDevice;
+            AgentSDK.Log.Debug($"Reading => {this.printerDevice.Manufacturer}, {this.printerDevice.Model}, {this.printerDevice.IpAddressResolved}");
         }
 
         public override void GetIsCopier()
         {
-            this.bx.IsCopier = true;
+            this.printerDevice.IsCopier = true;
         }
 
         public override void GetIsDuplex()
         {
-            this.bx.IsDuplex = true;
+            this.printerDevice.IsDuplex = true;
         }
 
         public override void GetIsColor()
         {
-            this.bx.IsColor = false ;
+            this.printerDevice.IsColor = false ;
         }
 
         public override void GetIsFax()
         {
-            this.bx.IsFax = true;
+            this.printerDevice.IsFax = true;
         }
 
         public override void GetIsScan()
         {
-            this.bx.IsScan = true;
+            this.printerDevice.IsScan = true;
         }
 
         public override void LoadSuppliesList()
         {
             // The maintenance block may come back as readable text; an empty or blank reply falls
             // back to the base supply reading.
-            string brInfoMaintenance = SnmpHelper.GetResponse(".1.3.6.1.4.1.2435.2.3.9.4.2.1.5.5.8.0", this.bx).ToString();
+            string brInfoMaintenance = SnmpHelper.GetResponse(".1.3.6.1.4.1.2435.2.3.9.4.2.1.5.5.8.0", this.printerDevice).ToString();
             if (brInfoMaintenance.Trim() == String.Empty)
             {
                 base.LoadSuppliesList();
@@ -65,7 +65,7 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.Broth
                 //conversão entre os bytes de retorno.
                 if (!brInfoMaintenance.ToLower().Contains (" ff") && !brInfoMaintenance.ToLower().Contains("-ff"))
                 {
-                    brInfoMaintenance = BitConverter.ToString(SnmpHelper.GetResponseArray(".1.3.6.1.4.1.2435.2.3.9.4.2.1.5.5.8.0", this.bx) as Byte[]).Trim();
+                    brInfoMaintenance = BitConverter.ToString(SnmpHelper.GetResponseArray(".1.3.6.1.4.1.2435.2.3.9.4.2.1.5.5.8.0", this.printerDevice) as Byte[]).Trim();
                     // Space bytes (20) that follow 01-04, 01-03 or 01-02 are rewritten as zero
                     // bytes. The longest pattern goes first so that a shorter one cannot consume
                     // part of a longer run.
@@ -77,10 +77,10 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.Broth
                 // wraps that error with the raw text.
                 var infoMaintenance = new PrivateMibInfoMaintenance(ReadbyteInfoMaintenace(brInfoMaintenance));
                 infoMaintenance.DoParser();
-                this.bx.SuppliesList = infoMaintenance.SuppliesList;
+                this.printerDevice.SuppliesList = infoMaintenance.SuppliesList;
                 // The loop runs over a copy, so removing entries from SuppliesList during the loop
                 // does not break enumeration.
-                foreach (var supply in this.bx.SuppliesList.ToList())
+                foreach (var supply in this.printerDevice.SuppliesList.ToList())
                 {
                     var description = supply.Description.ToLower();
                     // Other, Fuser and container entries are kept only when their description
@@ -90,7 +90,7 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.Broth
                     {
                         if (!description.Contains("unit") && !description.Contains("pf"))
                         {
-                            this.bx.SuppliesList.Remove(supply);
+                            this.printerDevice.SuppliesList.Remove(supply);
                             continue;
                         }
                     }
@@ -144,7 +144,7 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.Broth
 
             // Every counter from the base gets Color set to zero after its type-specific fix, so
             // the mono device never reports colour.
-            foreach (var counter in this.bx.CountersList)
+            foreach (var counter in this.printerDevice.CountersList)
             {
                 if (counter.Type == CounterType.TotalScanClicks)
                 {
@@ -165,22 +165,22 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.Broth
 
             var counterB = new Counter(CounterType.SheetMediaCounters);
             // The sheet counter is the sum of the entries at indexes 5 and 6 of the same table.
-            counterB.Total = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.2435.2.3.9.4.2.1.5.5.52.21.1.3.5", this.bx);
-            counterB.Total += SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.2435.2.3.9.4.2.1.5.5.52.21.1.3.6", this.bx);
+            counterB.Total = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.2435.2.3.9.4.2.1.5.5.52.21.1.3.5", this.printerDevice);
+            counterB.Total += SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.2435.2.3.9.4.2.1.5.5.52.21.1.3.6", this.printerDevice);
             counterB.Mono = counterB.Total;
-            Statistic.AddCounter(this.bx, counterB);
+            Statistic.AddCounter(this.printerDevice, counterB);
 
             var counterC = new Counter(CounterType.OivTrayCassette1);
-            counterC.Total = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.2435.2.3.9.4.2.1.5.5.54.2.2.1.3.1", this.bx);
-            Statistic.AddCounter(this.bx, counterC);
+            counterC.Total = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.2435.2.3.9.4.2.1.5.5.54.2.2.1.3.1", this.printerDevice);
+            Statistic.AddCounter(this.printerDevice, counterC);
 
             var counterD = new Counter(CounterType.OivTrayCassette2);
-            counterD.Total = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.2435.2.3.9.4.2.1.5.5.54.2.2.1.3.2", this.bx);
-            Statistic.AddCounter(this.bx, counterD);
+            counterD.Total = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.2435.2.3.9.4.2.1.5.5.54.2.2.1.3.2", this.printerDevice);
+            Statistic.AddCounter(this.printerDevice, counterD);
 
             var counterE = new Counter(CounterType.OivTrayCassette3);
-            counterE.Total = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.2435.2.3.9.4.2.1.5.5.54.2.2.1.3.3", this.bx);
-            Statistic.AddCounter(this.bx, counterE);
+            counterE.Total = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.2435.2.3.9.4.2.1.5.5.54.2.2.1.3.3", this.printerDevice);
+            Statistic.AddCounter(this.printerDevice, counterE);
         }
 
         /// <summary>

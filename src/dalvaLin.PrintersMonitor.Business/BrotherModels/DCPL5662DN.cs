@@ -19,38 +19,38 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.Broth
     {
         public DCPL5662DN(PrinterDevice printerDevice)
         {
-            bx = printerDevice;
-            AgentSDK.Log.Debug($"Reading => {bx.Manufacturer}, {bx.Model}, {bx.IpAddressResolved}");
+            this.printerDevice = printerDevice;
+            AgentSDK.Log.Debug($"Reading => {this.printerDevice.Manufacturer}, {this.printerDevice.Model}, {this.printerDevice.IpAddressResolved}");
         }
 
         public override void GetIsCopier()
         {
-            this.bx.IsCopier = true;
+            this.printerDevice.IsCopier = true;
         }
 
         public override void GetIsDuplex()
         {
-            this.bx.IsDuplex = true;
+            this.printerDevice.IsDuplex = true;
         }
 
         public override void GetIsColor()
         {
-            this.bx.IsColor = false ;
+            this.printerDevice.IsColor = false ;
         }
 
         public override void GetIsFax()
         {
-            this.bx.IsFax = true;
+            this.printerDevice.IsFax = true;
         }
 
         public override void GetIsScan()
         {
-            this.bx.IsScan = true;
+            this.printerDevice.IsScan = true;
         }
 
         public override void LoadSuppliesList()
         {
-            string brInfoMaintenance = SnmpHelper.GetResponse(".1.3.6.1.4.1.2435.2.3.9.4.2.1.5.5.8.0", this.bx).ToString();
+            string brInfoMaintenance = SnmpHelper.GetResponse(".1.3.6.1.4.1.2435.2.3.9.4.2.1.5.5.8.0", this.printerDevice).ToString();
             // A blank reply falls back to the base supply reading.
             if (brInfoMaintenance.Trim() == "")
             {
@@ -65,7 +65,7 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.Broth
                 //conversão entre os bytes de retorno.
                 if (!brInfoMaintenance.ToLower().Contains (" ff") && !brInfoMaintenance.ToLower().Contains("-ff"))
                 {
-                    brInfoMaintenance = BitConverter.ToString(SnmpHelper.GetResponseArray(".1.3.6.1.4.1.2435.2.3.9.4.2.1.5.5.8.0", this.bx) as Byte[]).Trim();
+                    brInfoMaintenance = BitConverter.ToString(SnmpHelper.GetResponseArray(".1.3.6.1.4.1.2435.2.3.9.4.2.1.5.5.8.0", this.printerDevice) as Byte[]).Trim();
                     brInfoMaintenance = brInfoMaintenance.Replace("01-04-20-20-20", "01-04-00-00-00").Replace("01-04-20-20", "01-04-00-00").Replace("01-04-20", "01-04-00");
                     brInfoMaintenance = brInfoMaintenance.Replace("01-03-20-20", "01-03-00-00").Replace("01-03-20", "01-03-00");
                     brInfoMaintenance = brInfoMaintenance.Replace("01-02-20", "01-02-00");
@@ -86,8 +86,8 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.Broth
                 infoMaintenance.DoParser();
                 // The supplies are copied into a new list, so removals here leave the parser's own
                 // list untouched.
-                this.bx.SuppliesList = new List<Supply>(infoMaintenance.SuppliesList);
-                foreach (var supply in this.bx.SuppliesList.ToList())
+                this.printerDevice.SuppliesList = new List<Supply>(infoMaintenance.SuppliesList);
+                foreach (var supply in this.printerDevice.SuppliesList.ToList())
                 {
                     var description = supply.Description.ToLower();
                     if (supply.Type == SupplyType.PhotoconductorBlack)
@@ -96,7 +96,7 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.Broth
                     }
                     else if (description.Contains("unit") || description.Contains("ink"))
                     {
-                        this.bx.SuppliesList.Remove(supply);
+                        this.printerDevice.SuppliesList.Remove(supply);
                     }
                     else if (description.Contains ("pf kit"))
                     {
@@ -119,7 +119,7 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.Broth
             base.LoadCountersList();
 
             // The loop runs over a copy so that removing PrintedClickMono inside it is allowed.
-            foreach (var counter in this.bx.CountersList.ToList())
+            foreach (var counter in this.printerDevice.CountersList.ToList())
             {
                 if (counter.Type == CounterType.TotalScanClicks)
                 {
@@ -135,33 +135,33 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.Broth
                 {
                     // The base PrintedClickMono counter is removed so that the direct read below
                     // is not added a second time.
-                    this.bx.CountersList.Remove(counter);
+                    this.printerDevice.CountersList.Remove(counter);
                 }
             }
 
             var counterA = new Counter(CounterType.PrintedClickMono);
-            counterA.Mono = counterA.Total = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.2435.2.3.9.4.2.1.5.5.52.21.1.3.1", bx);
-            Statistic.AddCounter(bx, counterA);
+            counterA.Mono = counterA.Total = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.2435.2.3.9.4.2.1.5.5.52.21.1.3.1", printerDevice);
+            Statistic.AddCounter(printerDevice, counterA);
 
             var counterB = new Counter(CounterType.SheetMediaCounters);
-            int mp = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.2435.2.3.9.4.2.1.5.5.52.21.1.3.5", bx);
-            int manualmp = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.2435.2.3.9.4.2.1.5.5.52.21.1.3.6", bx);
+            int mp = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.2435.2.3.9.4.2.1.5.5.52.21.1.3.5", printerDevice);
+            int manualmp = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.2435.2.3.9.4.2.1.5.5.52.21.1.3.6", printerDevice);
             // Example: 1200 at index 5 plus 30 at index 6 gives 1230 sheets in both Mono and
             // Total.
             counterB.Mono = counterB.Total = mp + manualmp;
-            Statistic.AddCounter(bx, counterB);
+            Statistic.AddCounter(printerDevice, counterB);
 
             var counterC = new Counter(CounterType.OivTrayCassette1);
-            counterC.Total = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.2435.2.3.9.4.2.1.5.5.54.2.2.1.3.1", this.bx);
-            Statistic.AddCounter(this.bx, counterC);
+            counterC.Total = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.2435.2.3.9.4.2.1.5.5.54.2.2.1.3.1", this.printerDevice);
+            Statistic.AddCounter(this.printerDevice, counterC);
 
             var counterD = new Counter(CounterType.OivTrayCassette2);
-            counterD.Total = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.2435.2.3.9.4.2.1.5.5.54.2.2.1.3.2", this.bx);
-            Statistic.AddCounter(this.bx, counterD);
+            counterD.Total = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.2435.2.3.9.4.2.1.5.5.54.2.2.1.3.2", this.printerDevice);
+            Statistic.AddCounter(this.printerDevice, counterD);
 
             var counterE = new Counter(CounterType.OivTrayCassette3);
-            counterE.Total = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.2435.2.3.9.4.2.1.5.5.54.2.2.1.3.3", this.bx);
-            Statistic.AddCounter(this.bx, counterE);
+            counterE.Total = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.2435.2.3.9.4.2.1.5.5.54.2.2.1.3.3", this.printerDevice);
+            Statistic.AddCounter(this.printerDevice, counterE);
         }
     }
 }

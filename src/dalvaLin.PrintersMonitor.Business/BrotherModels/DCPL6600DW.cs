@@ -19,78 +19,78 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.Broth
     {
         public DCPL6600DW(PrinterDevice printerDevice)
         {
-            bx = printerDevice;
-            AgentSDK.Log.Debug($"Reading => {bx.Manufacturer}, {bx.Model}, {bx.IpAddressResolved}");
+            this.printerDevice = printerDevice;
+            AgentSDK.Log.Debug($"Reading => {this.printerDevice.Manufacturer}, {this.printerDevice.Model}, {this.printerDevice.IpAddressResolved}");
         }
 
         public override void GetIsCopier()
         {
-            this.bx.IsCopier = true;
+            this.printerDevice.IsCopier = true;
         }
 
         public override void GetIsFax()
         {
-            this.bx.IsFax = true;
+            this.printerDevice.IsFax = true;
         }
 
         public override void GetIsColor()
         {
-            this.bx.IsColor = false ;
+            this.printerDevice.IsColor = false ;
         }
 
         public override void GetIsDuplex()
         {
-            this.bx.IsDuplex = true;
+            this.printerDevice.IsDuplex = true;
         }
 
         public override void GetIsScan()
         {
-            this.bx.IsScan = true;
+            this.printerDevice.IsScan = true;
         }
 
         public override void LoadCountersList()
         {
             var counter = new Counter(CounterType.TotalScanClicks);
             // OidGeneral is defined elsewhere; its value is stored as the scan total.
-            counter.Total = SnmpHelper.GetResponseInt32(OidGeneral, bx);
-            Statistic.AddCounter(this.bx, counter);
+            counter.Total = SnmpHelper.GetResponseInt32(OidGeneral, printerDevice);
+            Statistic.AddCounter(this.printerDevice, counter);
 
             var counterB = new Counter(CounterType.PrintClickTotal);
             // The print total is the sum of tray counters 1 to 3. Example: 500 + 300 + 0 = 800.
-            counterB.Total = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.2435.2.3.9.4.2.1.5.5.54.2.2.1.3.1", this.bx);
-            counterB.Total += SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.2435.2.3.9.4.2.1.5.5.54.2.2.1.3.2", this.bx);
-            counterB.Total += SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.2435.2.3.9.4.2.1.5.5.54.2.2.1.3.3", this.bx);
-            Statistic.AddCounter(this.bx, counterB);
+            counterB.Total = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.2435.2.3.9.4.2.1.5.5.54.2.2.1.3.1", this.printerDevice);
+            counterB.Total += SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.2435.2.3.9.4.2.1.5.5.54.2.2.1.3.2", this.printerDevice);
+            counterB.Total += SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.2435.2.3.9.4.2.1.5.5.54.2.2.1.3.3", this.printerDevice);
+            Statistic.AddCounter(this.printerDevice, counterB);
 
             var counterA = new Counter(CounterType.PrintedClickMono);
-            counterA.Total = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.2435.2.3.9.4.2.1.5.5.52.21.1.3.1", this.bx);
+            counterA.Total = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.2435.2.3.9.4.2.1.5.5.52.21.1.3.1", this.printerDevice);
             counterA.Mono = counterA.Total;
-            Statistic.AddCounter(this.bx, counterA);
+            Statistic.AddCounter(this.printerDevice, counterA);
 
             var counterS = new Counter(CounterType.NumberOfCopyImpressions);
-            counterS.Total = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.2435.2.3.9.4.2.1.5.5.52.21.1.3.2", this.bx);
+            counterS.Total = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.2435.2.3.9.4.2.1.5.5.52.21.1.3.2", this.printerDevice);
             counterS.Mono = counterS.Total;
-            Statistic.AddCounter(this.bx, counterS);
+            Statistic.AddCounter(this.printerDevice, counterS);
 
             var counterSS = new Counter(CounterType.NumberOfFaxImpressions);
-            counterSS.Total = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.2435.2.3.9.4.2.1.5.5.52.21.1.3.3", this.bx);
+            counterSS.Total = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.2435.2.3.9.4.2.1.5.5.52.21.1.3.3", this.printerDevice);
             counterSS.Mono = counterSS.Total;
-            Statistic.AddCounter(this.bx, counterSS);
+            Statistic.AddCounter(this.printerDevice, counterSS);
 
             var counterSSS = new Counter(CounterType.NumberOfPrinterImpressions);
-            counterSSS.Total = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.2435.2.3.9.4.2.1.5.5.52.21.1.3.4", this.bx);
+            counterSSS.Total = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.2435.2.3.9.4.2.1.5.5.52.21.1.3.4", this.printerDevice);
             counterSSS.Mono = counterSSS.Total;
-            Statistic.AddCounter(this.bx, counterSSS);
+            Statistic.AddCounter(this.printerDevice, counterSSS);
 
             var counterSheetMedia = new Counter(CounterType.SheetMediaCounters);
             // Sheet media is the sum of indexes 5 to 8. The counter starts at zero, so += works on
             // the first read.
-            counterSheetMedia.Total += SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.2435.2.3.9.4.2.1.5.5.52.21.1.3.5", this.bx);
-            counterSheetMedia.Total += SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.2435.2.3.9.4.2.1.5.5.52.21.1.3.6", this.bx);
-            counterSheetMedia.Total += SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.2435.2.3.9.4.2.1.5.5.52.21.1.3.7", this.bx);
-            counterSheetMedia.Total += SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.2435.2.3.9.4.2.1.5.5.52.21.1.3.8", this.bx);
+            counterSheetMedia.Total += SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.2435.2.3.9.4.2.1.5.5.52.21.1.3.5", this.printerDevice);
+            counterSheetMedia.Total += SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.2435.2.3.9.4.2.1.5.5.52.21.1.3.6", this.printerDevice);
+            counterSheetMedia.Total += SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.2435.2.3.9.4.2.1.5.5.52.21.1.3.7", this.printerDevice);
+            counterSheetMedia.Total += SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.2435.2.3.9.4.2.1.5.5.52.21.1.3.8", this.printerDevice);
             counterSheetMedia.Mono = counterSheetMedia.Total;
-            Statistic.AddCounter(this.bx, counterSheetMedia);
+            Statistic.AddCounter(this.printerDevice, counterSheetMedia);
 
             int coutNumPaperTop = 0;
 
@@ -100,13 +100,13 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.Broth
             do
             {
                 coutNumPaperTop++;
-            } while (!string.IsNullOrEmpty(SnmpHelper.GetResponse(".1.3.6.1.4.1.2435.2.3.9.4.2.1.5.5.52.1.1.2." + coutNumPaperTop.ToString(), this.bx).ToString()));
+            } while (!string.IsNullOrEmpty(SnmpHelper.GetResponse(".1.3.6.1.4.1.2435.2.3.9.4.2.1.5.5.52.1.1.2." + coutNumPaperTop.ToString(), this.printerDevice).ToString()));
 
             for (int i = 1; i < coutNumPaperTop; i++)
             {
                 // Each index is read again here. A reply that is not an integer is skipped, and
                 // codes not listed below add nothing.
-                if (int.TryParse(SnmpHelper.GetResponse(".1.3.6.1.4.1.2435.2.3.9.4.2.1.5.5.52.1.1.2." + i.ToString(), bx).ToString(), out code))
+                if (int.TryParse(SnmpHelper.GetResponse(".1.3.6.1.4.1.2435.2.3.9.4.2.1.5.5.52.1.1.2." + i.ToString(), printerDevice).ToString(), out code))
                 {
                     // Several codes can map to the same counter type. If a device reports more
                     // than one of them, AddCounter is called once per code.
@@ -114,144 +114,144 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.Broth
                     {
                         case 999:
                             var counterSimplex = new Counter(CounterType.TotalPrintPagesSimplex);
-                            counterSimplex.Total = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.2435.2.3.9.4.2.1.5.5.52.1.1.3." + i.ToString(), this.bx);
+                            counterSimplex.Total = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.2435.2.3.9.4.2.1.5.5.52.1.1.3." + i.ToString(), this.printerDevice);
                             // IsColor is set false by GetIsColor. Mono is copied from Total only
                             // if that method ran before this one.
-                            if (!bx.IsColor)
+                            if (!printerDevice.IsColor)
                             {
                                 counterSimplex.Mono = counterSimplex.Total;
                             }
-                            Statistic.AddCounter(bx, counterSimplex);
+                            Statistic.AddCounter(printerDevice, counterSimplex);
                             break;
 
                         case 26:
                         case 893:
                         case 894:
                             var counterSimplexColor = new Counter(CounterType.OIvSimplexPrintedPages);
-                            counterSimplexColor.Total = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.2435.2.3.9.4.2.1.5.5.52.1.1.3." + i.ToString(), bx);
-                            if (!bx.IsColor)
+                            counterSimplexColor.Total = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.2435.2.3.9.4.2.1.5.5.52.1.1.3." + i.ToString(), printerDevice);
+                            if (!printerDevice.IsColor)
                             {
                                 counterSimplexColor.Mono = counterSimplexColor.Total;
                             }
-                            Statistic.AddCounter(bx, counterSimplexColor);
+                            Statistic.AddCounter(printerDevice, counterSimplexColor);
                             break;
 
                         case 898:
                             var counterSimplexImageAndPrint = new Counter(CounterType.OIvCopyPrintSimplex);
-                            counterSimplexImageAndPrint.Total = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.2435.2.3.9.4.2.1.5.5.52.1.1.3." + i.ToString(), this.bx);
-                            if (!bx.IsColor)
+                            counterSimplexImageAndPrint.Total = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.2435.2.3.9.4.2.1.5.5.52.1.1.3." + i.ToString(), this.printerDevice);
+                            if (!printerDevice.IsColor)
                             {
                                 counterSimplexImageAndPrint.Mono = counterSimplexImageAndPrint.Total;
                             }
-                            Statistic.AddCounter(bx, counterSimplexImageAndPrint);
+                            Statistic.AddCounter(printerDevice, counterSimplexImageAndPrint);
                             break;
 
                         case 27:
                             var counterScannedImageSimplex = new Counter(CounterType.OIvScannedImagesSimplex);
-                            counterScannedImageSimplex.Total = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.2435.2.3.9.4.2.1.5.5.52.1.1.3." + i.ToString(), this.bx);
-                            if (!bx.IsColor)
+                            counterScannedImageSimplex.Total = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.2435.2.3.9.4.2.1.5.5.52.1.1.3." + i.ToString(), this.printerDevice);
+                            if (!printerDevice.IsColor)
                             {
                                 counterScannedImageSimplex.Mono = counterScannedImageSimplex.Total;
                             }
-                            Statistic.AddCounter(bx, counterScannedImageSimplex);
+                            Statistic.AddCounter(printerDevice, counterScannedImageSimplex);
                             break;
 
                         case 25:
                         case 910:
                             var counterPrintReportsSimplex = new Counter(CounterType.OIvPrintedReportsSimplex);
-                            counterPrintReportsSimplex.Total = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.2435.2.3.9.4.2.1.5.5.52.1.1.3." + i.ToString(), bx);
-                            if (!bx.IsColor)
+                            counterPrintReportsSimplex.Total = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.2435.2.3.9.4.2.1.5.5.52.1.1.3." + i.ToString(), printerDevice);
+                            if (!printerDevice.IsColor)
                             {
                                 counterPrintReportsSimplex.Mono = counterPrintReportsSimplex.Total;
                             }
-                            Statistic.AddCounter(bx, counterPrintReportsSimplex);
+                            Statistic.AddCounter(printerDevice, counterPrintReportsSimplex);
                             break;
 
                         case 46:
                             var counterPrintedImageSimplex = new Counter(CounterType.OIvPrintedImagesSimplex);
-                            counterPrintedImageSimplex.Total = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.2435.2.3.9.4.2.1.5.5.52.1.1.3." + i.ToString(), this.bx);
-                            if (!bx.IsColor)
+                            counterPrintedImageSimplex.Total = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.2435.2.3.9.4.2.1.5.5.52.1.1.3." + i.ToString(), this.printerDevice);
+                            if (!printerDevice.IsColor)
                             {
                                 counterPrintedImageSimplex.Mono = counterPrintedImageSimplex.Total;
                             }
-                            Statistic.AddCounter(bx, counterPrintedImageSimplex);
+                            Statistic.AddCounter(printerDevice, counterPrintedImageSimplex);
                             break;
 
                         case 45:
                         case 100:
                         case 899:
                             var counterLCDContrast = new Counter(CounterType.OIvLCDContrast);
-                            counterLCDContrast.Total = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.2435.2.3.9.4.2.1.5.5.52.1.1.3." + i.ToString(), this.bx);
-                            if (!bx.IsColor)
+                            counterLCDContrast.Total = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.2435.2.3.9.4.2.1.5.5.52.1.1.3." + i.ToString(), this.printerDevice);
+                            if (!printerDevice.IsColor)
                             {
                                 counterLCDContrast.Mono = counterLCDContrast.Total;
                             }
-                            Statistic.AddCounter(bx, counterLCDContrast);
+                            Statistic.AddCounter(printerDevice, counterLCDContrast);
                             break;
 
                         case 890:
                             var counterDuplexPrint = new Counter(CounterType.DuplexPrintPages);
                             // The counter is new, so += here gives the same result as a plain
                             // assignment.
-                            counterDuplexPrint.Total += SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.2435.2.3.9.4.2.1.5.5.52.1.1.3." + i.ToString(), bx);
-                            if (!bx.IsColor)
+                            counterDuplexPrint.Total += SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.2435.2.3.9.4.2.1.5.5.52.1.1.3." + i.ToString(), printerDevice);
+                            if (!printerDevice.IsColor)
                             {
                                 counterDuplexPrint.Mono = counterDuplexPrint.Total;
                             }
-                            Statistic.AddCounter(bx, counterDuplexPrint);
+                            Statistic.AddCounter(printerDevice, counterDuplexPrint);
                             break;
 
                         case 891:
                             var counterTotalDuplexCopyPrint = new Counter(CounterType.TotalDuplexScanPrints);
-                            counterTotalDuplexCopyPrint.Total += SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.2435.2.3.9.4.2.1.5.5.52.1.1.3." + i.ToString(), bx);
-                            if (!bx.IsColor)
+                            counterTotalDuplexCopyPrint.Total += SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.2435.2.3.9.4.2.1.5.5.52.1.1.3." + i.ToString(), printerDevice);
+                            if (!printerDevice.IsColor)
                             {
                                 counterTotalDuplexCopyPrint.Mono = counterTotalDuplexCopyPrint.Total;
                             }
-                            Statistic.AddCounter(this.bx, counterTotalDuplexCopyPrint);
+                            Statistic.AddCounter(this.printerDevice, counterTotalDuplexCopyPrint);
                             break;
 
                         case 2:
                         case 892:
                             var counterCopyPagesDuplex = new Counter(CounterType.TotalDuplexCopyPrints);
-                            counterCopyPagesDuplex.Total = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.2435.2.3.9.4.2.1.5.5.52.1.1.3." + i.ToString(), bx);
-                            if (!bx.IsColor)
+                            counterCopyPagesDuplex.Total = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.2435.2.3.9.4.2.1.5.5.52.1.1.3." + i.ToString(), printerDevice);
+                            if (!printerDevice.IsColor)
                             {
                                 counterCopyPagesDuplex.Mono = counterCopyPagesDuplex.Total;
                             }
-                            Statistic.AddCounter(this.bx, counterCopyPagesDuplex);
+                            Statistic.AddCounter(this.printerDevice, counterCopyPagesDuplex);
                             break;
 
                         case 3:
                         case 909:
                             var counterReportDuplex = new Counter(CounterType.TotalDuplexPagesReport);
-                            counterReportDuplex.Total = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.2435.2.3.9.4.2.1.5.5.52.1.1.3." + i.ToString(), this.bx);
-                            if (!bx.IsColor)
+                            counterReportDuplex.Total = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.2435.2.3.9.4.2.1.5.5.52.1.1.3." + i.ToString(), this.printerDevice);
+                            if (!printerDevice.IsColor)
                             {
                                 counterReportDuplex.Mono = counterReportDuplex.Total;
                             }
-                            Statistic.AddCounter(this.bx, counterReportDuplex);
+                            Statistic.AddCounter(this.printerDevice, counterReportDuplex);
                             break;
 
                         case 1:
                         case 895:
                             var counterImageDuplex = new Counter(CounterType.TotalDuplexPagesImages);
-                            counterImageDuplex.Total = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.2435.2.3.9.4.2.1.5.5.52.1.1.3." + i.ToString(), this.bx);
-                            if (!bx.IsColor)
+                            counterImageDuplex.Total = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.2435.2.3.9.4.2.1.5.5.52.1.1.3." + i.ToString(), this.printerDevice);
+                            if (!printerDevice.IsColor)
                             {
                                 counterImageDuplex.Mono = counterImageDuplex.Total;
                             }
-                            Statistic.AddCounter(this.bx, counterImageDuplex);
+                            Statistic.AddCounter(this.printerDevice, counterImageDuplex);
                             break;
 
                         case 903:
                             var counterPrintReport = new Counter(CounterType.OivPrintReports);
-                            counterPrintReport.Total = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.2435.2.3.9.4.2.1.5.5.52.1.1.3." + i.ToString(), this.bx);
-                            if (!bx.IsColor)
+                            counterPrintReport.Total = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.2435.2.3.9.4.2.1.5.5.52.1.1.3." + i.ToString(), this.printerDevice);
+                            if (!printerDevice.IsColor)
                             {
                                 counterPrintReport.Mono = counterPrintReport.Total;
                             }
-                            Statistic.AddCounter(this.bx, counterPrintReport);
+                            Statistic.AddCounter(this.printerDevice, counterPrintReport);
                             break;
                     }
                 }
@@ -261,7 +261,7 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.Broth
         public override void LoadSuppliesList()
         {
             // A blank maintenance reply falls back to the base supply reading.
-            string brInfoMaintenance = SnmpHelper.GetResponse(".1.3.6.1.4.1.2435.2.3.9.4.2.1.5.5.8.0", bx).ToString();
+            string brInfoMaintenance = SnmpHelper.GetResponse(".1.3.6.1.4.1.2435.2.3.9.4.2.1.5.5.8.0", printerDevice).ToString();
             if (brInfoMaintenance.Trim() == string.Empty)
             {
                 base.LoadSuppliesList();
@@ -275,7 +275,7 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.Broth
                 //conversão entre os bytes de retorno.
                 if (!brInfoMaintenance.ToLower().Contains(" ff") && !brInfoMaintenance.ToLower().Contains("-ff"))
                 {
-                    brInfoMaintenance = BitConverter.ToString(SnmpHelper.GetResponseArray(".1.3.6.1.4.1.2435.2.3.9.4.2.1.5.5.8.0", bx) as byte[]).Trim();
+                    brInfoMaintenance = BitConverter.ToString(SnmpHelper.GetResponseArray(".1.3.6.1.4.1.2435.2.3.9.4.2.1.5.5.8.0", printerDevice) as byte[]).Trim();
                     brInfoMaintenance = brInfoMaintenance.Replace("01-04-20-20-20", "01-04-00-00-00").Replace("01-04-20-20", "01-04-00-00").Replace("01-04-20", "01-04-00");
                     brInfoMaintenance = brInfoMaintenance.Replace("01-03-20-20", "01-03-00-00").Replace("01-03-20", "01-03-00");
                     brInfoMaintenance = brInfoMaintenance.Replace("01-02-20", "01-02-00");
@@ -295,11 +295,11 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.Broth
 
                 var infoMaintenance = new PrivateMibInfoMaintenance(bytes);
                 infoMaintenance.DoParser();
-                this.bx.SuppliesList = new List<Supply>(infoMaintenance.SuppliesList);
-                // The loop iterates the copy in bx.SuppliesList but removes from the parser's
+                this.printerDevice.SuppliesList = new List<Supply>(infoMaintenance.SuppliesList);
+                // The loop iterates the copy in printerDevice.SuppliesList but removes from the parser's
                 // list. That list is then assigned at the end, so the filtering takes effect
                 // there.
-                foreach (var supply in this.bx.SuppliesList.ToList())
+                foreach (var supply in this.printerDevice.SuppliesList.ToList())
                 {
                     // Entries whose descriptions contain "fuser unit", "ink" or "laser unit" are
                     // dropped. An entry that matches more than one of these is removed once, and
@@ -319,7 +319,7 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.Broth
                         infoMaintenance.SuppliesList.Remove(supply);
                     }
                 }
-                this.bx.SuppliesList = infoMaintenance.SuppliesList;
+                this.printerDevice.SuppliesList = infoMaintenance.SuppliesList;
             }
             catch
             {

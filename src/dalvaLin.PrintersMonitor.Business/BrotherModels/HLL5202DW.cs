@@ -16,8 +16,8 @@ public class HLL5202DW : BrotherStatistics
 
 	public HLL5202DW(PrinterDevice printerDevice)
 	{
-		this.__Data = printerDevice;
-		FensaTra.SDK.Setup.AgentSDK.Log.Debug($"Reading => { __Data.Manufacturer}, { __Data.Model}, { __Data.IpAddressResolved}");
+		this.printerDevice = printerDevice;
+		FensaTra.SDK.Setup.AgentSDK.Log.Debug($"Reading => { this.printerDevice.Manufacturer}, { this.printerDevice.Model}, { this.printerDevice.IpAddressResolved}");
 	}
 
 	public override string GetFirmwareVersion()
@@ -27,8 +27,8 @@ public class HLL5202DW : BrotherStatistics
 			var str = string.Empty;
 			// The firmware values are read from two separate OIDs and joined with a '¬' separator,
 			// as in "Main x¬Sub1 y".
-			var str1 = "Main " + FormatFirmwareValue(SnmpHelper.GetResponse(".1.3.6.1.4.1.2435.2.4.3.99.3.1.6.1.2.7", __Data).ToString());
-			str = SnmpHelper.GetResponse(".1.3.6.1.4.1.2435.2.4.3.99.3.1.6.1.2.9", __Data).ToString();
+			var str1 = "Main " + FormatFirmwareValue(SnmpHelper.GetResponse(".1.3.6.1.4.1.2435.2.4.3.99.3.1.6.1.2.7", printerDevice).ToString());
+			str = SnmpHelper.GetResponse(".1.3.6.1.4.1.2435.2.4.3.99.3.1.6.1.2.9", printerDevice).ToString();
 			return str1 + "¬Sub1 " + FormatFirmwareValue(str);
 		}
 		catch
@@ -62,7 +62,7 @@ public class HLL5202DW : BrotherStatistics
 
 		// The loop walks a copy, so removing entries from the live list cannot break the
 		// enumeration.
-		foreach (var item in new List<Counter>(__Data.CountersList))
+		foreach (var item in new List<Counter>(printerDevice.CountersList))
 		{
 			if (item.Type == CounterType.COLOR_CARDS_REJECTED)
 				item.Mono = item.Color = 0;
@@ -71,35 +71,35 @@ public class HLL5202DW : BrotherStatistics
 			{
 				// The total page count comes from the private MIB and is booked entirely as mono,
 				// since colour is forced to zero.
-				item.Total = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.2435.2.3.9.4.2.1.5.5.52.21.1.3.1", __Data);
+				item.Total = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.2435.2.3.9.4.2.1.5.5.52.21.1.3.1", printerDevice);
 				item.Mono = item.Total;
 				item.Color = 0;
 			}
 			//remove counter
 			if (item.Type == CounterType.B_W_FULL_PRINT)
-				__Data.CountersList.Remove(item);
+				printerDevice.CountersList.Remove(item);
 
 			if (item.Type == CounterType.COLOR_PRINT)
-				__Data.CountersList.Remove(item);
+				printerDevice.CountersList.Remove(item);
 		}
 
 		var paperJam = new Counter(CounterType.PRINTER_JAM);
-		paperJam.Total = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.2435.2.3.9.4.2.1.5.5.52.21.1.3.2", __Data);
+		paperJam.Total = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.2435.2.3.9.4.2.1.5.5.52.21.1.3.2", printerDevice);
 		paperJam.Mono = paperJam.Total;
 
-		Statistic.AddCounter(__Data, paperJam);
+		Statistic.AddCounter(printerDevice, paperJam);
 
 		var scan = new Counter(CounterType.SCAN);
-		scan.Total = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.2435.2.3.9.4.2.1.5.5.52.21.1.3.3", __Data);
+		scan.Total = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.2435.2.3.9.4.2.1.5.5.52.21.1.3.3", printerDevice);
 		// The scan total is the sum of two separate private counters.
-		scan.Total += SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.2435.2.3.9.4.2.1.5.5.52.21.1.3.4", __Data);
+		scan.Total += SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.2435.2.3.9.4.2.1.5.5.52.21.1.3.4", printerDevice);
 
-		Statistic.AddCounter(__Data, scan);
+		Statistic.AddCounter(printerDevice, scan);
 	}
 
 	public override void LoadSuppliesList()
 	{
-		var suppliesString = SnmpHelper.GetResponse(".1.3.6.1.4.1.2435.2.3.9.4.2.1.5.5.8.0", __Data).ToString();
+		var suppliesString = SnmpHelper.GetResponse(".1.3.6.1.4.1.2435.2.3.9.4.2.1.5.5.8.0", printerDevice).ToString();
 
 		// A blank response falls back to the generic supply reading.
 		if (suppliesString.Trim() == string.Empty)
@@ -116,7 +116,7 @@ public class HLL5202DW : BrotherStatistics
 			// formatted as dash-separated hex.
 			if (!suppliesString.ToLower().Contains(" ff") && !suppliesString.ToLower().Contains("-ff"))
 			{
-				suppliesString = BitConverter.ToString(SnmpHelper.GetResponseArray(".1.3.6.1.4.1.2435.2.3.9.4.2.1.5.5.8.0", __Data) as byte[]).Trim();
+				suppliesString = BitConverter.ToString(SnmpHelper.GetResponseArray(".1.3.6.1.4.1.2435.2.3.9.4.2.1.5.5.8.0", printerDevice) as byte[]).Trim();
 				//janky fix for 01-04-20-20-20			
 				suppliesString = suppliesString.Replace("01-04-20-20-20", "01-04-00-00-00").Replace("01-04-20-20", "01-04-00-00").Replace("01-04-20", "01-04-00");
 				// Space bytes (20) following a 01-0n prefix are turned into zero bytes before
@@ -159,7 +159,7 @@ public class HLL5202DW : BrotherStatistics
 					item.Type = SupplyType.TRANSFER_UNIT;
 			}
 
-			__Data.SuppliesList = parser.SuppliesList;
+			printerDevice.SuppliesList = parser.SuppliesList;
 		}
 		catch
 		{

@@ -16,38 +16,38 @@ public class HLL5212DN : BrotherStatistics
 
 	public HLL5212DN(PrinterDevice printerDevice)
 	{
-		this.__Data = printerDevice;
-		FensaTra.SDK.Setup.AgentSDK.Log.Debug($"Reading => { __Data.Manufacturer}, { __Data.Model}, { __Data.IpAddressResolved}");
+		this.printerDevice = printerDevice;
+		FensaTra.SDK.Setup.AgentSDK.Log.Debug($"Reading => { this.printerDevice.Manufacturer}, { this.printerDevice.Model}, { this.printerDevice.IpAddressResolved}");
 	}
 
 	public override void GetIsCopier()
 	{
-		__Data.IsCopier = false;
+		printerDevice.IsCopier = false;
 	}
 
 	public override void GetIsDuplex()
 	{
-		__Data.IsDuplex = true;
+		printerDevice.IsDuplex = true;
 	}
 
 	public override void GetIsColor()
 	{
-		__Data.IsColor = false;
+		printerDevice.IsColor = false;
 	}
 
 	public override void GetIsFax()
 	{
-		__Data.IsFax = false;
+		printerDevice.IsFax = false;
 	}
 
 	public override void GetIsScan()
 	{
-		__Data.IsScan = false;
+		printerDevice.IsScan = false;
 	}
 
 	public override void LoadSuppliesList()
 	{
-		var suppliesString = SnmpHelper.GetResponse(".1.3.6.1.4.1.2435.2.3.9.4.2.1.5.5.8.0", __Data).ToString();
+		var suppliesString = SnmpHelper.GetResponse(".1.3.6.1.4.1.2435.2.3.9.4.2.1.5.5.8.0", printerDevice).ToString();
 
 		// Strips a leading "0x" hex marker so the response is left with plain hex bytes.
 		if (suppliesString.Contains("0x"))
@@ -65,7 +65,7 @@ public class HLL5212DN : BrotherStatistics
 
 			if (!suppliesString.ToLower().Contains(" ff") && !suppliesString.ToLower().Contains("-ff"))
 			{
-				suppliesString = BitConverter.ToString(SnmpHelper.GetResponseArray(".1.3.6.1.4.1.2435.2.3.9.4.2.1.5.5.8.0", __Data) as byte[]).Trim();
+				suppliesString = BitConverter.ToString(SnmpHelper.GetResponseArray(".1.3.6.1.4.1.2435.2.3.9.4.2.1.5.5.8.0", printerDevice) as byte[]).Trim();
 				//janky fix for 01-04-20-20-20			
 				suppliesString = suppliesString.Replace("01-04-20-20-20", "01-04-00-00-00").Replace("01-04-20-20", "01-04-00-00").Replace("01-04-20", "01-04-00");
 				suppliesString = suppliesString.Replace("01-03-20-20", "01-03-00-00").Replace("01-03-20", "01-03-00");
@@ -120,7 +120,7 @@ public class HLL5212DN : BrotherStatistics
 					item.Description = "Black Toner Cartridge";
 			}
 
-			__Data.SuppliesList = parser.SuppliesList;
+			printerDevice.SuppliesList = parser.SuppliesList;
 		}
 		catch { }
 	}
@@ -131,7 +131,7 @@ public class HLL5212DN : BrotherStatistics
 
 		// Generic MANUFACTURER counters are removed and then rebuilt from the private page counter
 		// below.
-		foreach (var item in __Data.CountersList.ToList())
+		foreach (var item in printerDevice.CountersList.ToList())
 		{
 			if (item.Type == CounterType.COLOR_CARDS_REJECTED)
 				item.Mono = item.Color = 0;
@@ -139,23 +139,23 @@ public class HLL5212DN : BrotherStatistics
 			else if (item.Type == CounterType.B_W_FULL_PRINT ||
 				item.Type == CounterType.COLOR_PRINT ||
 				item.Type == CounterType.MANUFACTURER)
-				__Data.CountersList.Remove(item);
+				printerDevice.CountersList.Remove(item);
 		}
 
 		var allPage = new Counter(CounterType.MANUFACTURER);
 		// The page count is booked as mono because the model is monochrome.
-		allPage.Mono = allPage.Total = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.2435.2.3.9.4.2.1.5.5.52.21.1.3.1", __Data);;
-		Statistic.AddCounter(__Data, allPage);
+		allPage.Mono = allPage.Total = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.2435.2.3.9.4.2.1.5.5.52.21.1.3.1", printerDevice);;
+		Statistic.AddCounter(printerDevice, allPage);
 
 		var paperJam = new Counter(CounterType.PRINTER_JAM);
-		paperJam.Mono = paperJam.Total = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.2435.2.3.9.4.2.1.5.5.52.21.1.3.2", __Data);
+		paperJam.Mono = paperJam.Total = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.2435.2.3.9.4.2.1.5.5.52.21.1.3.2", printerDevice);
 
-		Statistic.AddCounter(__Data, paperJam);
+		Statistic.AddCounter(printerDevice, paperJam);
 
 		var scan = new Counter(CounterType.SCAN);
-		scan.Total = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.2435.2.3.9.4.2.1.5.5.52.21.1.3.3", __Data);
-		scan.Total += SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.2435.2.3.9.4.2.1.5.5.52.21.1.3.4", __Data);
+		scan.Total = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.2435.2.3.9.4.2.1.5.5.52.21.1.3.3", printerDevice);
+		scan.Total += SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.2435.2.3.9.4.2.1.5.5.52.21.1.3.4", printerDevice);
 		scan.Mono = scan.Total;
-		Statistic.AddCounter(__Data, scan);
+		Statistic.AddCounter(printerDevice, scan);
 	}
 }

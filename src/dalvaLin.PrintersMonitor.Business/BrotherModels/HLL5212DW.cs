@@ -17,33 +17,33 @@ public class HLL5212DW : BrotherStatistics
 
 	public HLL5212DW(PrinterDevice printerDevice)
 	{
-		this.__Data = printerDevice;
-		FensaTra.SDK.Setup.AgentSDK.Log.Debug($"Reading => { __Data.Manufacturer}, { __Data.Model}, { __Data.IpAddressResolved}");
+		this.printerDevice = printerDevice;
+		FensaTra.SDK.Setup.AgentSDK.Log.Debug($"Reading => { this.printerDevice.Manufacturer}, { this.printerDevice.Model}, { this.printerDevice.IpAddressResolved}");
 	}
 
 	public override void GetIsCopier()
 	{
-		__Data.IsCopier = false;
+		printerDevice.IsCopier = false;
 	}
 
 	public override void GetIsDuplex()
 	{
-		__Data.IsDuplex = true;
+		printerDevice.IsDuplex = true;
 	}
 
 	public override void GetIsColor()
 	{
-		__Data.IsColor = false;
+		printerDevice.IsColor = false;
 	}
 
 	public override void GetIsFax()
 	{
-		__Data.IsFax = false;
+		printerDevice.IsFax = false;
 	}
 
 	public override void GetIsScan()
 	{
-		__Data.IsScan = false;
+		printerDevice.IsScan = false;
 	}
 
 	public override void LoadSuppliesList()
@@ -52,7 +52,7 @@ public class HLL5212DW : BrotherStatistics
 		// exception is swallowed.
 		base.LoadSuppliesList();
 
-		var suppliesString = SnmpHelper.GetResponse(".1.3.6.1.4.1.2435.2.3.9.4.2.1.5.5.8.0", __Data).ToString();
+		var suppliesString = SnmpHelper.GetResponse(".1.3.6.1.4.1.2435.2.3.9.4.2.1.5.5.8.0", printerDevice).ToString();
 
 		if (suppliesString.Contains("0x"))
 			suppliesString = suppliesString.Remove(0, 2);
@@ -69,7 +69,7 @@ public class HLL5212DW : BrotherStatistics
 
 			if (!suppliesString.ToLower().Contains(" ff") && !suppliesString.ToLower().Contains("-ff"))
 			{
-				suppliesString = BitConverter.ToString(SnmpHelper.GetResponseArray(".1.3.6.1.4.1.2435.2.3.9.4.2.1.5.5.8.0", __Data) as byte[]).Trim();
+				suppliesString = BitConverter.ToString(SnmpHelper.GetResponseArray(".1.3.6.1.4.1.2435.2.3.9.4.2.1.5.5.8.0", printerDevice) as byte[]).Trim();
 				//janky fix for 01-04-20-20-20			
 				suppliesString = suppliesString.Replace("01-04-20-20-20", "01-04-00-00-00").Replace("01-04-20-20", "01-04-00-00").Replace("01-04-20", "01-04-00");
 				suppliesString = suppliesString.Replace("01-03-20-20", "01-03-00-00").Replace("01-03-20", "01-03-00");
@@ -121,7 +121,7 @@ public class HLL5212DW : BrotherStatistics
 					item.ColorantValue = "Black";
 					// The drum capacity is read from the standard Printer MIB supply max-capacity
 					// table.
-					item.MaxCapacity = SnmpHelper.GetResponseInt32(".1.3.6.1.2.1.43.11.1.1.8.1.2", __Data);
+					item.MaxCapacity = SnmpHelper.GetResponseInt32(".1.3.6.1.2.1.43.11.1.1.8.1.2", printerDevice);
 				}
 				else if (item.Type == SupplyType.LASER)
 				{
@@ -131,7 +131,7 @@ public class HLL5212DW : BrotherStatistics
 				}
 			}
 
-			__Data.SuppliesList = parser.SuppliesList;
+			printerDevice.SuppliesList = parser.SuppliesList;
 		}
 		catch { }
 	}
@@ -140,25 +140,25 @@ public class HLL5212DW : BrotherStatistics
 	{
 		base.LoadCountersList();
 
-		foreach (var item in __Data.CountersList.ToList())
+		foreach (var item in printerDevice.CountersList.ToList())
 		{
 			// Only Mono is cleared here; Color keeps the value the base class produced.
 			if (item.Type == CounterType.COLOR_CARDS_REJECTED)
 				item.Mono = 0;
 			else if (item.Type == CounterType.B_W_FULL_PRINT)
-				__Data.CountersList.Remove(item);
+				printerDevice.CountersList.Remove(item);
 		}
 
 		var paperJam = new Counter(CounterType.PRINTER_JAM);
-		paperJam.Mono = paperJam.Total = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.2435.2.3.9.4.2.1.5.5.52.21.1.3.2", __Data);
+		paperJam.Mono = paperJam.Total = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.2435.2.3.9.4.2.1.5.5.52.21.1.3.2", printerDevice);
 
-		Statistic.AddCounter(__Data, paperJam);
+		Statistic.AddCounter(printerDevice, paperJam);
 
 		var scan = new Counter(CounterType.SCAN);
-		scan.Total = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.2435.2.3.9.4.2.1.5.5.52.21.1.3.3", __Data);
-		scan.Total += SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.2435.2.3.9.4.2.1.5.5.52.21.1.3.4", __Data);
+		scan.Total = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.2435.2.3.9.4.2.1.5.5.52.21.1.3.3", printerDevice);
+		scan.Total += SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.2435.2.3.9.4.2.1.5.5.52.21.1.3.4", printerDevice);
 
 		scan.Mono = scan.Total;
-		Statistic.AddCounter(__Data, scan);
+		Statistic.AddCounter(printerDevice, scan);
 	}
 }

@@ -15,84 +15,84 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.Broth
     {
         public HLL6250DN(PrinterDevice printerDevice)
         {
-            this.bx = printerDevice;
-            AgentSDK.Log.Debug($"Reading => {this.bx.Manufacturer}, {this.bx.Model}, {this.bx.IpAddressResolved}");
+            this.printerDevice = printerDevice;
+            AgentSDK.Log.Debug($"Reading => {this.printerDevice.Manufacturer}, {this.printerDevice.Model}, {this.printerDevice.IpAddressResolved}");
         }
 
         public override void LoadCountersList()
         {
             //Total Printed Pages:
             Counter total = new Counter(CounterType.TotalPrinted);
-            total.Total = SnmpHelper.GetResponseInt32(OidGeneral, this.bx);
+            total.Total = SnmpHelper.GetResponseInt32(OidGeneral, this.printerDevice);
 
-            Statistic.AddCounter(this.bx, total);
+            Statistic.AddCounter(this.printerDevice, total);
 
             //TOTAL BLACK
             Counter black = new Counter(CounterType.MonoTotal);
             // The mono total and the A4 and other-size counters come from sub-indexes 1 to 4 of
             // one counter table.
-            black.Total = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.2435.2.3.9.4.2.1.5.5.52.21.1.3.1", this.bx);
+            black.Total = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.2435.2.3.9.4.2.1.5.5.52.21.1.3.1", this.printerDevice);
             black.Mono = black.Total;
 
-            Statistic.AddCounter(this.bx, black);
+            Statistic.AddCounter(this.printerDevice, black);
 
             //TOTAL A4
             Counter totalA4 = new Counter(CounterType.PaperSize_A4);
-            totalA4.Total = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.2435.2.3.9.4.2.1.5.5.52.21.1.3.2", this.bx);
+            totalA4.Total = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.2435.2.3.9.4.2.1.5.5.52.21.1.3.2", this.printerDevice);
             totalA4.Mono = totalA4.Total;
 
-            Statistic.AddCounter(this.bx, totalA4);
+            Statistic.AddCounter(this.printerDevice, totalA4);
 
             //TOTAL OTHERS
             Counter totalOthers = new Counter(CounterType.PaperSize_Others);
             // "Others" is the sum of sub-indexes 3 and 4 of the same table, for example 120 + 30 =
             // 150.
-            totalOthers.Total = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.2435.2.3.9.4.2.1.5.5.52.21.1.3.3", this.bx) + SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.2435.2.3.9.4.2.1.5.5.52.21.1.3.4", this.bx);
+            totalOthers.Total = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.2435.2.3.9.4.2.1.5.5.52.21.1.3.3", this.printerDevice) + SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.2435.2.3.9.4.2.1.5.5.52.21.1.3.4", this.printerDevice);
 
-            Statistic.AddCounter(this.bx, totalOthers);
+            Statistic.AddCounter(this.printerDevice, totalOthers);
 
             //Total Copy
             Counter totalCopy = new Counter(CounterType.TotalCopy);
             // Copy, fax, scan and ID-card totals are read from fixed sub-indexes 1 to 6 of a
             // second table.
-            totalCopy.Total = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.2435.2.3.9.4.2.1.5.5.52.1.1.3.1", this.bx);
+            totalCopy.Total = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.2435.2.3.9.4.2.1.5.5.52.1.1.3.1", this.printerDevice);
 
-            Statistic.AddCounter(this.bx, totalCopy);
+            Statistic.AddCounter(this.printerDevice, totalCopy);
 
             //Total Print Faxes
             Counter totalFax = new Counter(CounterType.TotalPrintFax);
-            totalFax.Total = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.2435.2.3.9.4.2.1.5.5.52.1.1.3.2", this.bx);
+            totalFax.Total = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.2435.2.3.9.4.2.1.5.5.52.1.1.3.2", this.printerDevice);
 
-            Statistic.AddCounter(this.bx, totalFax);
+            Statistic.AddCounter(this.printerDevice, totalFax);
 
             //Total Faxes
             Counter totalFaxes = new Counter(CounterType.TotalFax);
-            totalFaxes.Total = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.2435.2.3.9.4.2.1.5.5.52.1.1.3.3", this.bx);
+            totalFaxes.Total = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.2435.2.3.9.4.2.1.5.5.52.1.1.3.3", this.printerDevice);
 
-            Statistic.AddCounter(this.bx, totalFaxes);
+            Statistic.AddCounter(this.printerDevice, totalFaxes);
 
             //Total Scan to PC
             Counter totalScanPC = new Counter(CounterType.TotalScanPC);
-            totalScanPC.Total = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.2435.2.3.9.4.2.1.5.5.52.1.1.3.4", this.bx);
+            totalScanPC.Total = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.2435.2.3.9.4.2.1.5.5.52.1.1.3.4", this.printerDevice);
 
-            Statistic.AddCounter(this.bx, totalScanPC);
+            Statistic.AddCounter(this.printerDevice, totalScanPC);
 
             //Total Copy Book
             Counter totalBook = new Counter(CounterType.TotalCopyBook);
-            totalBook.Total = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.2435.2.3.9.4.2.1.5.5.52.1.1.3.5", this.bx);
+            totalBook.Total = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.2435.2.3.9.4.2.1.5.5.52.1.1.3.5", this.printerDevice);
 
-            Statistic.AddCounter(this.bx, totalBook);
+            Statistic.AddCounter(this.printerDevice, totalBook);
 
             //Total Card ID
             Counter totalIDCopy = new Counter(CounterType.TotalIDCardCopy);
-            totalIDCopy.Total = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.2435.2.3.9.4.2.1.5.5.52.1.1.3.6", this.bx);
+            totalIDCopy.Total = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.2435.2.3.9.4.2.1.5.5.52.1.1.3.6", this.printerDevice);
 
-            Statistic.AddCounter(this.bx, totalIDCopy);
+            Statistic.AddCounter(this.printerDevice, totalIDCopy);
         }
 
         public override void LoadSuppliesList()
         {
-            string _supplyInfoResult = SnmpHelper.GetResponse(".1.3.6.1.4.1.2435.2.3.9.4.2.1.5.5.8.0", this.bx).ToString();
+            string _supplyInfoResult = SnmpHelper.GetResponse(".1.3.6.1.4.1.2435.2.3.9.4.2.1.5.5.8.0", this.printerDevice).ToString();
 
             // An empty status block means this path has no data, so the base implementation builds
             // the supply list instead.
@@ -111,7 +111,7 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.Broth
                 // hex pairs rather than taken from its text form.
                 if (!_supplyInfoResult.ToLower().Contains(" ff") && !_supplyInfoResult.ToLower().Contains("-ff"))
                 {
-                    _supplyInfoResult = BitConverter.ToString(SnmpHelper.GetResponseArray(".1.3.6.1.4.1.2435.2.3.9.4.2.1.5.5.8.0", this.bx) as byte[]).Trim();
+                    _supplyInfoResult = BitConverter.ToString(SnmpHelper.GetResponseArray(".1.3.6.1.4.1.2435.2.3.9.4.2.1.5.5.8.0", this.printerDevice) as byte[]).Trim();
                     // The longest pattern must run first. Running "01-04-20" first would turn
                     // "01-04-20-20-20" into "01-04-00-20-20", and the longer patterns would then
                     // never match.
@@ -152,7 +152,7 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.Broth
                         _supply.Description.ToLower().Contains("pf kit") || 
                         _supply.Description.ToLower().Equals("laser"))
                     {
-                        Statistic.AddSupply(this.bx, _supply);
+                        Statistic.AddSupply(this.printerDevice, _supply);
                     }
                 }
             }

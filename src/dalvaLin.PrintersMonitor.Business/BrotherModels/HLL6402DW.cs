@@ -15,8 +15,8 @@ public class HLL6402DW : BrotherStatistics
 {
     public HLL6402DW(PrinterDevice printerDevice)
     {
-        Bx = printerDevice;
-        AgentSDK.Log.Debug($"Reading => {Bx.Manufacturer}, {Bx.Model}, {Bx.IpAddressResolved}");
+        this.printerDevice = printerDevice;
+        AgentSDK.Log.Debug($"Reading => {this.printerDevice.Manufacturer}, {this.printerDevice.Model}, {this.printerDevice.IpAddressResolved}");
     }
 
     public override void LoadCountersList()
@@ -25,7 +25,7 @@ public class HLL6402DW : BrotherStatistics
         base.LoadCountersList();
 
         // Loops over a copy so that removal is safe during iteration.
-        foreach (var counter in new List<Counter>(Bx.CountersList))
+        foreach (var counter in new List<Counter>(printerDevice.CountersList))
         {
             if (counter.Type == CounterType.Total)
             {
@@ -34,47 +34,47 @@ public class HLL6402DW : BrotherStatistics
 
             if (counter.Type != CounterType.Total)
             {
-                Bx.CountersList.Remove(counter);
+                printerDevice.CountersList.Remove(counter);
             }
         }
 
         // Paper in
         var pagesPrinted = new Counter(CounterType.PrintedTotal);
-        pagesPrinted.Total = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.2435.2.3.9.4.2.1.5.5.52.21.1.3.1", Bx); // Paper in
+        pagesPrinted.Total = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.2435.2.3.9.4.2.1.5.5.52.21.1.3.1", printerDevice); // Paper in
         pagesPrinted.Mono = pagesPrinted.Total;
-        Statistic.AddCounter(Bx, pagesPrinted);
+        Statistic.AddCounter(printerDevice, pagesPrinted);
 
         // Built from a raw counter-type number rather than a named enum member.
         var copiedPagesMono = new Counter((CounterType)2300);
-        copiedPagesMono.Total = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.2435.2.3.9.4.2.1.5.5.52.21.1.3.2", Bx);
+        copiedPagesMono.Total = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.2435.2.3.9.4.2.1.5.5.52.21.1.3.2", printerDevice);
         copiedPagesMono.Mono = copiedPagesMono.Total;
-        Statistic.AddCounter(Bx, copiedPagesMono);
+        Statistic.AddCounter(printerDevice, copiedPagesMono);
 
         var sides = new Counter(CounterType.DuplexPrinted);
         // Only the second duplex row is counted here, unlike HLL6400DW, which sums both.
-        sides.Total = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.2435.2.3.9.4.2.1.5.5.52.21.1.3.4", Bx);
-        Statistic.AddCounter(Bx, sides);
+        sides.Total = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.2435.2.3.9.4.2.1.5.5.52.21.1.3.4", printerDevice);
+        Statistic.AddCounter(printerDevice, sides);
 
         var totalMono = new Counter(CounterType.TotalMono);
-        totalMono.Total = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.2435.2.3.9.4.2.1.5.5.52.1.1.3.1", Bx);
+        totalMono.Total = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.2435.2.3.9.4.2.1.5.5.52.1.1.3.1", printerDevice);
         totalMono.Mono = totalMono.Total;
-        Statistic.AddCounter(Bx, totalMono);
+        Statistic.AddCounter(printerDevice, totalMono);
 
         var cyanUnitCounter = new Counter(CounterType.CyanUnit);
-        cyanUnitCounter.Total = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.2435.2.3.9.4.2.1.5.5.52.1.1.3.2", Bx);
+        cyanUnitCounter.Total = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.2435.2.3.9.4.2.1.5.5.52.1.1.3.2", printerDevice);
         cyanUnitCounter.Mono = cyanUnitCounter.Total;
-        Statistic.AddCounter(Bx, cyanUnitCounter);
+        Statistic.AddCounter(printerDevice, cyanUnitCounter);
 
         var printedColor = new Counter(CounterType.PrintedColor);
-        printedColor.Total = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.2435.2.3.9.4.2.1.5.5.52.1.1.3.6", Bx);
+        printedColor.Total = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.2435.2.3.9.4.2.1.5.5.52.1.1.3.6", printerDevice);
         printedColor.Mono = printedColor.Total;
-        Statistic.AddCounter(Bx, printedColor);
+        Statistic.AddCounter(printerDevice, printedColor);
 
     }
 
     public override void LoadSuppliesList()
     {
-        var brInfoMaintenance = SnmpHelper.GetResponse(".1.3.6.1.4.1.2435.2.3.9.4.2.1.5.5.8.0", Bx).ToString();
+        var brInfoMaintenance = SnmpHelper.GetResponse(".1.3.6.1.4.1.2435.2.3.9.4.2.1.5.5.8.0", printerDevice).ToString();
 
         // A blank maintenance string falls back entirely to the base supplies loader.
         if (brInfoMaintenance.Trim() == string.Empty)
@@ -91,7 +91,7 @@ public class HLL6402DW : BrotherStatistics
             // are fetched again and hex-formatted as "AA-BB-...".
             if (!brInfoMaintenance.ToLower().Contains(" ff") && !brInfoMaintenance.ToLower().Contains("-ff"))
             {
-                brInfoMaintenance = System.BitConverter.ToString(SnmpHelper.GetResponseArray(".1.3.6.1.4.1.2435.2.3.9.4.2.1.5.5.8.0", Bx) as byte[]).Trim();
+                brInfoMaintenance = System.BitConverter.ToString(SnmpHelper.GetResponseArray(".1.3.6.1.4.1.2435.2.3.9.4.2.1.5.5.8.0", printerDevice) as byte[]).Trim();
 
                 // After an 01-04, 01-03 or 01-02 marker, 20 bytes are rewritten to 00, the longest
                 // pattern first so that shorter ones can't split it.
@@ -135,7 +135,7 @@ public class HLL6402DW : BrotherStatistics
                 }
             }
 
-            Bx.SuppliesList = privateMibInfo.SuppliesList;
+            printerDevice.SuppliesList = privateMibInfo.SuppliesList;
         }
         catch
         {

@@ -13,33 +13,33 @@ public class HLL6410DN : BrotherStatistics
 {
     public HLL6410DN(PrinterDevice printerDevice)
     {
-        Bx = printerDevice;
-        AgentSDK.Log.Debug($"Reading => {Bx.Manufacturer}, {Bx.Model}, {Bx.IpAddressResolved}");
+        this.printerDevice = printerDevice;
+        AgentSDK.Log.Debug($"Reading => {this.printerDevice.Manufacturer}, {this.printerDevice.Model}, {this.printerDevice.IpAddressResolved}");
     }
 
     public override void GetIsCopier()
     {
-        Bx.IsCopier = false;
+        printerDevice.IsCopier = false;
     }
 
     public override void GetIsFax()
     {
-        Bx.IsFax = false;
+        printerDevice.IsFax = false;
     }
 
     public override void GetIsColor()
     {
-        Bx.IsColor = false;
+        printerDevice.IsColor = false;
     }
 
     public override void GetIsDuplex()
     {
-        Bx.IsDuplex = true;
+        printerDevice.IsDuplex = true;
     }
 
     public override void GetIsScan()
     {
-        Bx.IsScan = false;
+        printerDevice.IsScan = false;
     }
 
     #region Supplies
@@ -49,8 +49,8 @@ public class HLL6410DN : BrotherStatistics
         base.LoadSuppliesList();
 
         // Read after the base loader has run, and parsed into extra supplies appended to
-        // Bx.SuppliesList.
-        var t = SnmpHelper.GetResponse(".1.3.6.1.4.1.2435.2.3.9.4.2.1.5.5.8.0", Bx).ToString();
+        // printerDevice.SuppliesList.
+        var t = SnmpHelper.GetResponse(".1.3.6.1.4.1.2435.2.3.9.4.2.1.5.5.8.0", printerDevice).ToString();
 
         if (t.Replace("0x", string.Empty).Trim().Length > 0)
         try
@@ -65,7 +65,7 @@ public class HLL6410DN : BrotherStatistics
             
             if (!t.ToLower().Contains(" ff") && !t.ToLower().Contains("-ff"))
             {
-                t = BitConverter.ToString(SnmpHelper.GetResponseArray(".1.3.6.1.4.1.2435.2.3.9.4.2.1.5.5.8.0", Bx) as byte[]).Trim();
+                t = BitConverter.ToString(SnmpHelper.GetResponseArray(".1.3.6.1.4.1.2435.2.3.9.4.2.1.5.5.8.0", printerDevice) as byte[]).Trim();
 
                 t = t.Replace("01-04-20-20-20", "01-04-00-00-00").Replace("01-04-20-20", "01-04-00-00").Replace("01-04-20", "01-04-00");
                 t = t.Replace("01-03-20-20", "01-03-00-00").Replace("01-03-20", "01-03-00");
@@ -87,20 +87,20 @@ public class HLL6410DN : BrotherStatistics
 
             PrivateMibInfoMaintenance pMib = new PrivateMibInfoMaintenance(fullList);
             pMib.DoParser();
-            Bx.SuppliesList.AddRange(pMib.SuppliesList);
+            printerDevice.SuppliesList.AddRange(pMib.SuppliesList);
 
             // Must run before the retype loop so that dropped entries aren't adjusted first.
             ClearUnusedSupplies();
 
             // Updating max capacity, description and supply types
-            foreach (var supply in Bx.SuppliesList)
+            foreach (var supply in printerDevice.SuppliesList)
             {
                 var descR = supply.Description.ToLower();
                 if (supply.Type.Equals(Monitor.Business.Supplies.SupplyType.WasteToner))
                 {
                     // Waste toner max capacity comes from the standard Printer-MIB supply table,
                     // not the private data.
-                    supply.MaxCapacity = SnmpHelper.GetResponseInt32(".1.3.6.1.2.1.43.11.1.1.8.1.2", Bx);
+                    supply.MaxCapacity = SnmpHelper.GetResponseInt32(".1.3.6.1.2.1.43.11.1.1.8.1.2", printerDevice);
                     supply.ColorantValue = "Black";
                 }
                 else if (supply.Type.Equals(Monitor.Business.Supplies.SupplyType.TonerCartridge))
@@ -137,7 +137,7 @@ public class HLL6410DN : BrotherStatistics
 
         // Types are reassigned in place and nothing is removed, so enumerating the live list here
         // is fine.
-        foreach (var counter in Bx.CountersList)
+        foreach (var counter in printerDevice.CountersList)
         {
             if (counter.Type.Equals(CounterType.Total))
             {
@@ -148,21 +148,21 @@ public class HLL6410DN : BrotherStatistics
                 // The base Mono counter is repurposed as the copy counter and refilled from the
                 // copy row.
                 counter.Type = CounterType.CopyPageMono;
-                counter.Total = counter.Mono = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.2435.2.3.9.4.2.1.5.5.52.21.1.3.2", Bx);
+                counter.Total = counter.Mono = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.2435.2.3.9.4.2.1.5.5.52.21.1.3.2", printerDevice);
                 counter.Color = 0;
             }
             else if (counter.Type.Equals(CounterType.PrintedTotal))
             {
-                counter.Total = counter.Mono = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.2435.2.3.9.4.2.1.5.5.52.21.1.3.1", Bx);
+                counter.Total = counter.Mono = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.2435.2.3.9.4.2.1.5.5.52.21.1.3.1", printerDevice);
                 counter.Color = 0;
             }
         }
 
         var counter2 = new Counter(CounterType.DuplexPrinted);
-        counter2.Total = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.2435.2.3.9.4.2.1.5.5.52.21.1.3.3", Bx);
-        counter2.Total += SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.2435.2.3.9.4.2.1.5.5.52.21.1.3.4", Bx);
+        counter2.Total = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.2435.2.3.9.4.2.1.5.5.52.21.1.3.3", printerDevice);
+        counter2.Total += SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.2435.2.3.9.4.2.1.5.5.52.21.1.3.4", printerDevice);
         counter2.Mono = counter2.Total;
-        Statistic.AddCounter(Bx, counter2);
+        Statistic.AddCounter(printerDevice, counter2);
     }
 
     #endregion
@@ -173,7 +173,7 @@ public class HLL6410DN : BrotherStatistics
     /// </summary>
     private void ClearUnusedSupplies()
     {
-        foreach (var supply in Bx.SuppliesList.ToList())
+        foreach (var supply in printerDevice.SuppliesList.ToList())
         {
             var desc = supply.Description.ToLower();
 
@@ -182,7 +182,7 @@ public class HLL6410DN : BrotherStatistics
                 (desc.Contains("unit") && !supply.Type.Equals(Monitor.Business.Supplies.SupplyType.WasteToner)) ||
                 supply.Type.Equals(Monitor.Business.Supplies.SupplyType.WasteInk))
             {
-                Bx.SuppliesList.Remove(supply);
+                printerDevice.SuppliesList.Remove(supply);
             }
         }
     }

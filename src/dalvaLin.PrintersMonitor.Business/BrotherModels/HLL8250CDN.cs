@@ -12,8 +12,8 @@ public class HLL8250CDN : BrotherStatistics
 {
     public HLL8250CDN(PrinterDevice printerDevice)
     {
-        Bx = printerDevice;
-        AgentSDK.Log.Debug($"Reading => {Bx.Manufacturer}, {Bx.Model}, {Bx.IpAddressResolved}");
+        this.printerDevice = printerDevice;
+        AgentSDK.Log.Debug($"Reading => {this.printerDevice.Manufacturer}, {this.printerDevice.Model}, {this.printerDevice.IpAddressResolved}");
     }
 
     public override void LoadCountersList()
@@ -21,7 +21,7 @@ public class HLL8250CDN : BrotherStatistics
         base.LoadCountersList();
 
         // Zeroes the split on Total so it reports only an overall count.
-        foreach (var counter in Bx.CountersList)
+        foreach (var counter in printerDevice.CountersList)
         {
             if (counter.Type == CounterType.Total)
             {
@@ -30,19 +30,19 @@ public class HLL8250CDN : BrotherStatistics
             }
         }
 
-        foreach (var counter in Bx.CountersList)
+        foreach (var counter in printerDevice.CountersList)
         {
             if (counter.Type == CounterType.PrintedTotal)
             {
                 // Removing from the list being enumerated is allowed here only because break exits
                 // right away. This drops only the first PrintedTotal.
-                Bx.CountersList.Remove(counter);
+                printerDevice.CountersList.Remove(counter);
                 break;
             }
         }
 
         var totalCounter = new Counter(CounterType.PrintedTotal);
-        var privateMibCounter = SnmpHelper.GetResponseArray(".1.3.6.1.4.1.2435.2.3.9.4.2.1.5.5.10.0", Bx);
+        var privateMibCounter = SnmpHelper.GetResponseArray(".1.3.6.1.4.1.2435.2.3.9.4.2.1.5.5.10.0", printerDevice);
         // BitConverter always produces '-' separators, so the space split below normally yields
         // fewer than two items and the '-' split takes over.
         var hexText = BitConverter.ToString(privateMibCounter as byte[]);
@@ -80,26 +80,26 @@ public class HLL8250CDN : BrotherStatistics
             totalCounter.Total = totalCounter.Mono + totalCounter.Color;
         }
 
-        Statistic.AddCounter(Bx, totalCounter);
+        Statistic.AddCounter(printerDevice, totalCounter);
     }
 
     public override void LoadSuppliesList()
     {
-        AgentSDK.Log.Debug($"{Bx.Model} using HL5340D's supplies loader");
+        AgentSDK.Log.Debug($"{printerDevice.Model} using HL5340D's supplies loader");
         // This printer uses the same maintenance info as HL5340D
-        var hl5340D = new HL5340D(Bx);
+        var hl5340D = new HL5340D(printerDevice);
         hl5340D.LoadSuppliesList();
 
-        foreach (var supply in new List<Supply>(Bx.SuppliesList))
+        foreach (var supply in new List<Supply>(printerDevice.SuppliesList))
         {
             // Copy-and-remove drops all generic replaceable parts.
             if (supply.Type == SupplyType.OtherPartToReplace)
             {
-                Bx.SuppliesList.Remove(supply);
+                printerDevice.SuppliesList.Remove(supply);
             }
         }
 
-        foreach (var supply in Bx.SuppliesList)
+        foreach (var supply in printerDevice.SuppliesList)
         {
             var lower = supply.Description.ToLower();
 
@@ -107,18 +107,18 @@ public class HLL8250CDN : BrotherStatistics
             // mid-enumeration.
             if (lower.IndexOf("fuser unit") > -1)
             {
-                Bx.SuppliesList.Remove(supply);
+                printerDevice.SuppliesList.Remove(supply);
                 break;
             }
         }
 
         // Remove Laser Unit
-        foreach (var supply in Bx.SuppliesList)
+        foreach (var supply in printerDevice.SuppliesList)
         {
             var lower = supply.Description.ToLower();
             if (lower.IndexOf("laser unit") > -1)
             {
-                Bx.SuppliesList.Remove(supply);
+                printerDevice.SuppliesList.Remove(supply);
                 break;
             }
         }

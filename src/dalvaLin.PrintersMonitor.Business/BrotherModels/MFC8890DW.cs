@@ -19,45 +19,45 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.Broth
     {
         public MFC8890DW(PrinterDevice printerDevice)
         {
-            bx = printerDevice;
-            AgentSDK.Log.Debug($"Reading => {bx.Manufacturer}, {bx.Model}, {bx.IpAddressResolved}");
+            this.printerDevice = printerDevice;
+            AgentSDK.Log.Debug($"Reading => {this.printerDevice.Manufacturer}, {this.printerDevice.Model}, {this.printerDevice.IpAddressResolved}");
         }
 
         public override void GetIsCopier()
         {
-            bx.IsCopier = true;
+            printerDevice.IsCopier = true;
         }
 
         public override void GetIsFax()
         {
-            bx.IsFax = true;
+            printerDevice.IsFax = true;
         }
 
         public override void GetIsColor()
         {
-            bx.IsColor = false;
+            printerDevice.IsColor = false;
         }
 
         public override void GetIsDuplex()
         {
-            bx.IsDuplex = true;
+            printerDevice.IsDuplex = true;
         }
 
         public override void GetIsScan()
         {
-            bx.IsScan = true;
+            printerDevice.IsScan = true;
         }
 
         /// <summary>
-        /// Fills bx.SuppliesList through HL5340D, then swaps in a filtered copy. The copy is needed
+        /// Fills printerDevice.SuppliesList through HL5340D, then swaps in a filtered copy. The copy is needed
         /// because removing from the list being enumerated would throw.
         /// </summary>
         public override void LoadSuppliesList()
         {
-            AgentSDK.Log.Debug(bx.Model + " using HL5340D's supplies loader");
-            new HL5340D(bx).LoadSuppliesList();
-            List<Supply> suppliesfiltered = new List<Supply>(bx.SuppliesList);
-            foreach (Supply s in bx.SuppliesList)
+            AgentSDK.Log.Debug(printerDevice.Model + " using HL5340D's supplies loader");
+            new HL5340D(printerDevice).LoadSuppliesList();
+            List<Supply> suppliesfiltered = new List<Supply>(printerDevice.SuppliesList);
+            foreach (Supply s in printerDevice.SuppliesList)
             {
                 // The match ignores case and can fall anywhere in the text, so "Drum Unit" and
                 // "Unit" both drop out. A null Description would throw here.
@@ -68,7 +68,7 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.Broth
             }
             // Swapping in the filtered copy leaves the original list untouched for any code that
             // still holds a reference to it.
-            bx.SuppliesList = suppliesfiltered;
+            printerDevice.SuppliesList = suppliesfiltered;
         }
     }
 }

@@ -19,60 +19,60 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.Broth
     {
         public MFC8912DW(PrinterDevice printerDevice)
         {
-            bx = printerDevice;
-            AgentSDK.Log.Debug($"Reading => {bx.Manufacturer}, {bx.Model}, {bx.IpAddressResolved}");
+            this.printerDevice = printerDevice;
+            AgentSDK.Log.Debug($"Reading => {this.printerDevice.Manufacturer}, {this.printerDevice.Model}, {this.printerDevice.IpAddressResolved}");
         }
 
         public override void GetIsCopier()
         {
-            bx.IsCopier = true;
+            printerDevice.IsCopier = true;
         }
 
         public override void GetIsFax()
         {
-            bx.IsFax = true;
+            printerDevice.IsFax = true;
         }
 
         public override void GetIsColor()
         {
-            bx.IsColor = false;
+            printerDevice.IsColor = false;
         }
 
         public override void GetIsDuplex()
         {
-            bx.IsDuplex = true;
+            printerDevice.IsDuplex = true;
         }
 
         public override void GetIsScan()
         {
-            bx.IsScan = true;
+            printerDevice.IsScan = true;
         }
 
         public override void LoadSuppliesList()
         {
-            AgentSDK.Log.Debug(bx.Model + " using HL5340D's supplies loader");
-            new HL5340D(bx).LoadSuppliesList();
+            AgentSDK.Log.Debug(printerDevice.Model + " using HL5340D's supplies loader");
+            new HL5340D(printerDevice).LoadSuppliesList();
 
             // Removes at most one toner entry. The break is required because the list is changed
             // while it is being enumerated, and going on after Remove would throw.
-            foreach (Supply s in bx.SuppliesList)
+            foreach (Supply s in printerDevice.SuppliesList)
             {
                 if (s.Type == SupplyType.TonerCartridgeOriginal && s.Description.ToLower().Contains("toner/ink"))
                 {
-                    bx.SuppliesList.Remove(s);
+                    printerDevice.SuppliesList.Remove(s);
                     break;
                 }
             }
 
             // On the first imaging-unit match this loop removes the entry and stops at once. Belt
             // or drum entries listed after it then get no capacity read, so ordering matters.
-            foreach (Supply s in bx.SuppliesList)
+            foreach (Supply s in printerDevice.SuppliesList)
             {
                 // The leading space means a description has to contain " unit" as a separate word,
                 // not only as part of a longer word.
                 if (s.Type == SupplyType.ImagingUnit && s.Description.ToLower().Contains(" unit"))
                 {
-                    bx.SuppliesList.Remove(s);
+                    printerDevice.SuppliesList.Remove(s);
                     break;
                 }
 

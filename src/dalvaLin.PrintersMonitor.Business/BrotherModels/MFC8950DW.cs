@@ -19,33 +19,33 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.Broth
     {
         public MFC8950DW(PrinterDevice printerDevice)
         {
-            bx = printerDevice;
-            AgentSDK.Log.Debug($"Reading => {bx.Manufacturer}, {bx.Model}, {bx.IpAddressResolved}");
+            this.printerDevice = printerDevice;
+            AgentSDK.Log.Debug($"Reading => {this.printerDevice.Manufacturer}, {this.printerDevice.Model}, {this.printerDevice.IpAddressResolved}");
         }
 
         public override void GetIsCopier()
         {
-            bx.IsCopier = true;
+            printerDevice.IsCopier = true;
         }
 
         public override void GetIsFax()
         {
-            bx.IsFax = true;
+            printerDevice.IsFax = true;
         }
 
         public override void GetIsColor()
         {
-            bx.IsColor = false;
+            printerDevice.IsColor = false;
         }
 
         public override void GetIsDuplex()
         {
-            bx.IsDuplex = true;
+            printerDevice.IsDuplex = true;
         }
 
         public override void GetIsScan()
         {
-            bx.IsScan = true;
+            printerDevice.IsScan = true;
         }
 
         /// <summary>
@@ -55,7 +55,7 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.Broth
         public override void LoadCountersList()
         {
             base.LoadCountersList();
-            foreach (Counter c in bx.CountersList)
+            foreach (Counter c in printerDevice.CountersList)
             {
                 if (c.Type == CounterType.TotalImpressions)
                 {
@@ -70,8 +70,8 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.Broth
         {
             // Starts from an empty list, so this method only ever reports entries from this read
             // or from the base fallback.
-            bx.SuppliesList = new List<Supply>();
-            string limposo = SnmpHelper.GetResponse(".1.3.6.1.4.1.2435.2.3.9.4.2.1.5.5.8.0", bx).ToString();
+            printerDevice.SuppliesList = new List<Supply>();
+            string limposo = SnmpHelper.GetResponse(".1.3.6.1.4.1.2435.2.3.9.4.2.1.5.5.8.0", printerDevice).ToString();
             // An empty reply means the device has no private maintenance data, so the generic
             // loader is used instead.
             if (limposo.Trim() == string.Empty)
@@ -90,7 +90,7 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.Broth
                     // then rewritten as 0x00.
                     if (!limposo.ToLower().Contains(" ff") && !limposo.ToLower().Contains("-ff"))
                     {
-                        limposo = System.BitConverter.ToString(SnmpHelper.GetResponseArray(".1.3.6.1.4.1.2435.2.3.9.4.2.1.5.5.8.0", bx) as byte[]).Trim();
+                        limposo = System.BitConverter.ToString(SnmpHelper.GetResponseArray(".1.3.6.1.4.1.2435.2.3.9.4.2.1.5.5.8.0", printerDevice) as byte[]).Trim();
                         limposo = limposo.Replace("01-04-20-20-20", "01-04-00-00-00");
                         limposo = limposo.Replace("01-04-20-20", "01-04-00-00");
                         limposo = limposo.Replace("01-04-20", "01-04-00");
@@ -115,7 +115,7 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.Broth
                     }
                     PrivateMibInfoMaintenance p = new PrivateMibInfoMaintenance(lb);
                     p.DoParser();
-                    bx.SuppliesList.AddRange(p.SuppliesList);
+                    printerDevice.SuppliesList.AddRange(p.SuppliesList);
                 }
                 catch
                 {
@@ -123,8 +123,8 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.Broth
                 }
                 // This filter drops entries containing "unit" or "toner/ink", and works on a copy
                 // so the source list can still be enumerated.
-                List<Supply> suppliesfiltered = new List<Supply>(bx.SuppliesList);
-                foreach (Supply s in bx.SuppliesList)
+                List<Supply> suppliesfiltered = new List<Supply>(printerDevice.SuppliesList);
+                foreach (Supply s in printerDevice.SuppliesList)
                 {
                     if (s.Description.ToLower().IndexOf("unit") > -1)
                     {
@@ -135,7 +135,7 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.Broth
                         suppliesfiltered.Remove(s);
                     }
                 }
-                bx.SuppliesList = suppliesfiltered;
+                printerDevice.SuppliesList = suppliesfiltered;
             }
         }
     }

@@ -18,8 +18,8 @@ public class MFC9330CDW : BrotherStatistics
     {
         // The device is stored before logging because the log line reads manufacturer, model and
         // address from it.
-        bx = printerDevice;
-        FensaTra.SDK.Setup.AgentSDK.Log.Debug($"Reading => {bx.Manufacturer}, {bx.Model}, {bx.IpAddressResolved}");
+        this.printerDevice = printerDevice;
+        FensaTra.SDK.Setup.AgentSDK.Log.Debug($"Reading => {this.printerDevice.Manufacturer}, {this.printerDevice.Model}, {this.printerDevice.IpAddressResolved}");
     }
 
     /// <summary>
@@ -27,7 +27,7 @@ public class MFC9330CDW : BrotherStatistics
     /// </summary>
     public override void GetIsCopier()
     {
-        bx.IsCopier = true;
+        printerDevice.IsCopier = true;
     }
 
     /// <summary>
@@ -35,7 +35,7 @@ public class MFC9330CDW : BrotherStatistics
     /// </summary>
     public override void GetIsFax()
     {
-        bx.IsFax = true;
+        printerDevice.IsFax = true;
     }
 
     /// <summary>
@@ -45,7 +45,7 @@ public class MFC9330CDW : BrotherStatistics
     {
         // Colour is fixed to true here. LoadCountersList copies Total into Mono only when IsColor
         // is false, so that copy depends on this flag.
-        bx.IsColor = true;
+        printerDevice.IsColor = true;
     }
 
     /// <summary>
@@ -53,7 +53,7 @@ public class MFC9330CDW : BrotherStatistics
     /// </summary>
     public override void GetIsDuplex()
     {
-        bx.IsDuplex = true;
+        printerDevice.IsDuplex = true;
     }
 
     /// <summary>
@@ -61,7 +61,7 @@ public class MFC9330CDW : BrotherStatistics
     /// </summary>
     public override void GetIsScan()
     {
-        bx.IsScan = true;
+        printerDevice.IsScan = true;
     }
 
     /// <summary>
@@ -70,13 +70,13 @@ public class MFC9330CDW : BrotherStatistics
     public override void LoadSuppliesList()
     {
         // Supplies come from the HL5340D loader and are then filtered for this model.
-        FensaTra.SDK.Setup.AgentSDK.Log.Debug(bx.Model  + " using HL5340D's supplies loader");
-        var device = new HL5340D(bx);
+        FensaTra.SDK.Setup.AgentSDK.Log.Debug(printerDevice.Model  + " using HL5340D's supplies loader");
+        var device = new HL5340D(printerDevice);
         device.LoadSuppliesList();
 
         // The loop enumerates a copy because removing items from a List while enumerating that
         // same list throws.
-        var supplies_aux = new List<Supply>(bx.SuppliesList);
+        var supplies_aux = new List<Supply>(printerDevice.SuppliesList);
 
         foreach (var sup in supplies_aux)
         {
@@ -84,13 +84,13 @@ public class MFC9330CDW : BrotherStatistics
             // false.
             if (sup.Description.ToLower().Contains("toner/ink"))
             {
-                bx.SuppliesList.Remove(sup);
+                printerDevice.SuppliesList.Remove(sup);
             }
             // This matches "unit" anywhere in the description, with no leading space needed, and
             // ignores case.
             if (sup.Description.ToLower().Contains("unit"))
             {
-                bx.SuppliesList.Remove(sup);
+                printerDevice.SuppliesList.Remove(sup);
             }
         }
     }
@@ -103,47 +103,47 @@ public class MFC9330CDW : BrotherStatistics
         // The ScanTotal counter is filled from OidGeneral, which the base class defines.
         var generalCounter = new Counter(CounterType.ScanTotal)
         {
-            Total = SnmpHelper.GetResponseInt32(OidGeneral, bx)
+            Total = SnmpHelper.GetResponseInt32(OidGeneral, printerDevice)
         };
-        Statistic.AddCounter(bx, generalCounter);
+        Statistic.AddCounter(printerDevice, generalCounter);
 
         // Total, Mono and Color are three separate reads from indexes 4, 6 and 5. They are not
         // checked to add up.
         var printTotal = new Counter(CounterType.PrintTotal)
         {
-            Total = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.2435.2.3.9.4.2.1.5.5.52.21.1.3.4", bx),
-            Mono = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.2435.2.3.9.4.2.1.5.5.52.21.1.3.6", bx),
-            Color = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.2435.2.3.9.4.2.1.5.5.52.21.1.3.5", bx)
+            Total = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.2435.2.3.9.4.2.1.5.5.52.21.1.3.4", printerDevice),
+            Mono = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.2435.2.3.9.4.2.1.5.5.52.21.1.3.6", printerDevice),
+            Color = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.2435.2.3.9.4.2.1.5.5.52.21.1.3.5", printerDevice)
         };
-        Statistic.AddCounter(bx, printTotal);
+        Statistic.AddCounter(printerDevice, printTotal);
 
         // Unlike the MFC9320, this has no fallback when the impressions total is zero or negative.
         // The value is used as read.
         var totalImpressions = new Counter(CounterType.Impressions)
         {
-            Total = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.2435.2.3.9.4.2.1.5.5.52.21.1.3.1", bx),
-            Mono = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.2435.2.3.9.4.2.1.5.5.52.21.1.3.3", bx),
-            Color = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.2435.2.3.9.4.2.1.5.5.52.21.1.3.2", bx)
+            Total = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.2435.2.3.9.4.2.1.5.5.52.21.1.3.1", printerDevice),
+            Mono = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.2435.2.3.9.4.2.1.5.5.52.21.1.3.3", printerDevice),
+            Color = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.2435.2.3.9.4.2.1.5.5.52.21.1.3.2", printerDevice)
         };
-        Statistic.AddCounter(bx, totalImpressions);
+        Statistic.AddCounter(printerDevice, totalImpressions);
 
         // Only Total and Mono are read, so Color keeps the Counter default.
         var faxTotal = new Counter(CounterType.FaxTotal)
         {
-            Total = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.2435.2.3.9.4.2.1.5.5.52.21.1.3.7", bx),
-            Mono = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.2435.2.3.9.4.2.1.5.5.52.21.1.3.9", bx)
+            Total = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.2435.2.3.9.4.2.1.5.5.52.21.1.3.7", printerDevice),
+            Mono = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.2435.2.3.9.4.2.1.5.5.52.21.1.3.9", printerDevice)
         };
-        Statistic.AddCounter(bx, faxTotal);
+        Statistic.AddCounter(printerDevice, faxTotal);
 
         // The copy total is the sum of three sibling indexes, 1 to 3. For example, 10 + 5 + 2
         // gives 17.
         var copyTotal = new Counter(CounterType.CopyTotal)
         {
-            Total = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.2435.2.3.9.4.2.1.5.5.54.2.2.1.3.1", bx)
+            Total = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.2435.2.3.9.4.2.1.5.5.54.2.2.1.3.1", printerDevice)
         };
-        copyTotal.Total += SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.2435.2.3.9.4.2.1.5.5.54.2.2.1.3.2", bx);
-        copyTotal.Total += SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.2435.2.3.9.4.2.1.5.5.54.2.2.1.3.3", bx);
-        Statistic.AddCounter(bx, copyTotal);
+        copyTotal.Total += SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.2435.2.3.9.4.2.1.5.5.54.2.2.1.3.2", printerDevice);
+        copyTotal.Total += SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.2435.2.3.9.4.2.1.5.5.54.2.2.1.3.3", printerDevice);
+        Statistic.AddCounter(printerDevice, copyTotal);
 
         // Probe index 1, 2, 3 and so on until a paper-size entry comes back empty. accounting ends
         // one past the last entry that answered. For example, if entries 1 to 3 answer, accounting
@@ -153,13 +153,13 @@ public class MFC9330CDW : BrotherStatistics
         do
         {
             accounting++;
-        } while (!string.IsNullOrEmpty(SnmpHelper.GetResponse(".1.3.6.1.4.1.2435.2.3.9.4.2.1.5.5.52.1.1.2." + accounting.ToString(), bx).ToString()));
+        } while (!string.IsNullOrEmpty(SnmpHelper.GetResponse(".1.3.6.1.4.1.2435.2.3.9.4.2.1.5.5.52.1.1.2." + accounting.ToString(), printerDevice).ToString()));
 
         // This visits entries 1 to accounting - 1. If the first entry is empty, nothing is added.
         for (var i = 1; i < accounting; i++)
         {
             // Non-numeric size codes are skipped. A number is needed to pick the counter type.
-            if (int.TryParse(SnmpHelper.GetResponse(".1.3.6.1.4.1.2435.2.3.9.4.2.1.5.5.52.1.1.2." + i.ToString(), bx).ToString(), out response))
+            if (int.TryParse(SnmpHelper.GetResponse(".1.3.6.1.4.1.2435.2.3.9.4.2.1.5.5.52.1.1.2." + i.ToString(), printerDevice).ToString(), out response))
             {
                 // Each index adds its own counter. Indexes that share a type add separate counters
                 // of that type. Codes with no case are ignored.
@@ -169,133 +169,133 @@ public class MFC9330CDW : BrotherStatistics
                         var a2Pages = new Counter(CounterType.BlackAndWhitePagesA2);
                         // The page count is at column 3 under the same index as the size code in
                         // column 2.
-                        a2Pages.Total = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.2435.2.3.9.4.2.1.5.5.52.1.1.3." + i.ToString(), bx);
+                        a2Pages.Total = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.2435.2.3.9.4.2.1.5.5.52.1.1.3." + i.ToString(), printerDevice);
                         // On a monochrome device all pages are mono, so Mono mirrors Total.
-                        if (!bx.IsColor)
+                        if (!printerDevice.IsColor)
                         {
                             a2Pages.Mono = a2Pages.Total;
                         }
-                        Statistic.AddCounter(bx, a2Pages);
+                        Statistic.AddCounter(printerDevice, a2Pages);
                         break;
                     case 26: // A3
                     case 893: // Executive
                     case 894: // Folio
                         var a3Pages = new Counter(CounterType.BlackAndWhitePagesA3);
-                        a3Pages.Total = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.2435.2.3.9.4.2.1.5.5.52.1.1.3." + i.ToString(), bx);
-                        if (!bx.IsColor)
+                        a3Pages.Total = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.2435.2.3.9.4.2.1.5.5.52.1.1.3." + i.ToString(), printerDevice);
+                        if (!printerDevice.IsColor)
                         {
                             a3Pages.Mono = a3Pages.Total;
                         }
-                        Statistic.AddCounter(bx, a3Pages);
+                        Statistic.AddCounter(printerDevice, a3Pages);
                         break;
                     case 898: // Envelope Commercial #10
                         var envelopeCommercial = new Counter(CounterType.EnvelopeComercialNumber10);
-                        envelopeCommercial.Total = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.2435.2.3.9.4.2.1.5.5.52.1.1.3." + i.ToString(), bx);
-                        if (!bx.IsColor)
+                        envelopeCommercial.Total = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.2435.2.3.9.4.2.1.5.5.52.1.1.3." + i.ToString(), printerDevice);
+                        if (!printerDevice.IsColor)
                         {
                             envelopeCommercial.Mono = envelopeCommercial.Total;
                         }
-                        Statistic.AddCounter(bx, envelopeCommercial);
+                        Statistic.AddCounter(printerDevice, envelopeCommercial);
                         break;
                     // Code 27 goes to A4Sheets. Codes 25 and 910 go to the separate A4 pages
                     // counter below.
                     case 27: // A4
                         var a4Sheets = new Counter(CounterType.A4Sheets);
-                        a4Sheets.Total = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.2435.2.3.9.4.2.1.5.5.52.1.1.3." + i.ToString(), bx);
-                        if (!bx.IsColor)
+                        a4Sheets.Total = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.2435.2.3.9.4.2.1.5.5.52.1.1.3." + i.ToString(), printerDevice);
+                        if (!printerDevice.IsColor)
                         {
                             a4Sheets.Mono = a4Sheets.Total;
                         }
-                        Statistic.AddCounter(bx, a4Sheets);
+                        Statistic.AddCounter(printerDevice, a4Sheets);
                         break;
                     case 25: // A4
                     case 910: // Letter
                         var a4Pages = new Counter(CounterType.BlackAndWhitePagesA4);
-                        a4Pages.Total = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.2435.2.3.9.4.2.1.5.5.52.1.1.3." + i.ToString(), bx);
-                        if (!bx.IsColor)
+                        a4Pages.Total = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.2435.2.3.9.4.2.1.5.5.52.1.1.3." + i.ToString(), printerDevice);
+                        if (!printerDevice.IsColor)
                         {
                             a4Pages.Mono = a4Pages.Total;
                         }
-                        Statistic.AddCounter(bx, a4Pages);
+                        Statistic.AddCounter(printerDevice, a4Pages);
                         break;
                     case 46: // Ledger
                         var ledger = new Counter(CounterType.Ledger);
-                        ledger.Total = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.2435.2.3.9.4.2.1.5.5.52.1.1.3." + i.ToString(), bx);
-                        if (!bx.IsColor)
+                        ledger.Total = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.2435.2.3.9.4.2.1.5.5.52.1.1.3." + i.ToString(), printerDevice);
+                        if (!printerDevice.IsColor)
                         {
                             ledger.Mono = ledger.Total;
                         }
-                        Statistic.AddCounter(bx, ledger);
+                        Statistic.AddCounter(printerDevice, ledger);
                         break;
                     case 45: // Legal
                     case 100: // Legal
                     case 899: // Forio
                         var legal = new Counter(CounterType.Legal);
-                        legal.Total = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.2435.2.3.9.4.2.1.5.5.52.1.1.3." + i.ToString(), bx);
-                        if (!bx.IsColor)
+                        legal.Total = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.2435.2.3.9.4.2.1.5.5.52.1.1.3." + i.ToString(), printerDevice);
+                        if (!printerDevice.IsColor)
                         {
                             legal.Mono = legal.Total;
                         }
-                        Statistic.AddCounter(bx, legal);
+                        Statistic.AddCounter(printerDevice, legal);
                         break;
                     case 890: // Statement
                         var statement = new Counter(CounterType.Statement);
                         // The counter is new, so adding to its zero Total gives the same result as
                         // assigning.
-                        statement.Total += SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.2435.2.3.9.4.2.1.5.5.52.1.1.3." + i.ToString(), bx);
-                        if (!bx.IsColor)
+                        statement.Total += SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.2435.2.3.9.4.2.1.5.5.52.1.1.3." + i.ToString(), printerDevice);
+                        if (!printerDevice.IsColor)
                         {
                             statement.Mono = statement.Total;
                         }
-                        Statistic.AddCounter(bx, statement);
+                        Statistic.AddCounter(printerDevice, statement);
                         break;
                     case 891: // Executive
                         var executiveLetter = new Counter(CounterType.ExecutiveLetter);
-                        executiveLetter.Total += SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.2435.2.3.9.4.2.1.5.5.52.1.1.3." + i.ToString(), bx);
-                        if (!bx.IsColor)
+                        executiveLetter.Total += SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.2435.2.3.9.4.2.1.5.5.52.1.1.3." + i.ToString(), printerDevice);
+                        if (!printerDevice.IsColor)
                         {
                             executiveLetter.Mono = executiveLetter.Total;
                         }
-                        Statistic.AddCounter(bx, executiveLetter);
+                        Statistic.AddCounter(printerDevice, executiveLetter);
                         break;
                     case 2:  // Letter
                     case 892: // Letter
                         var letterPages = new Counter(CounterType.BlackAndWhitePagesLetter);
-                        letterPages.Total = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.2435.2.3.9.4.2.1.5.5.52.1.1.3." + i.ToString(), bx);
-                        if (!bx.IsColor)
+                        letterPages.Total = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.2435.2.3.9.4.2.1.5.5.52.1.1.3." + i.ToString(), printerDevice);
+                        if (!printerDevice.IsColor)
                         {
                             letterPages.Mono = letterPages.Total;
                         }
-                        Statistic.AddCounter(bx, letterPages);
+                        Statistic.AddCounter(printerDevice, letterPages);
                         break;
                     case 3: // JIS B4
                     case 909: // JIS B4
                         var b4Pages = new Counter(CounterType.BlackAndWhitePagesB4);
-                        b4Pages.Total = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.2435.2.3.9.4.2.1.5.5.52.1.1.3." + i.ToString(), bx);
-                        if (!bx.IsColor)
+                        b4Pages.Total = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.2435.2.3.9.4.2.1.5.5.52.1.1.3." + i.ToString(), printerDevice);
+                        if (!printerDevice.IsColor)
                         {
                             b4Pages.Mono = b4Pages.Total;
                         }
-                        Statistic.AddCounter(bx, b4Pages);
+                        Statistic.AddCounter(printerDevice, b4Pages);
                         break;
                     case 1: // B5
                     case 895: // B5
                         var b5Pages = new Counter(CounterType.B5);
-                        b5Pages.Total = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.2435.2.3.9.4.2.1.5.5.52.1.1.3." + i.ToString(), bx);
-                        if (!bx.IsColor)
+                        b5Pages.Total = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.2435.2.3.9.4.2.1.5.5.52.1.1.3." + i.ToString(), printerDevice);
+                        if (!printerDevice.IsColor)
                         {
                             b5Pages.Mono = b5Pages.Total;
                         }
-                        Statistic.AddCounter(bx, b5Pages);
+                        Statistic.AddCounter(printerDevice, b5Pages);
                         break;
                     case 903: // Envelope Monarch
                         var envelopeMonarch = new Counter(CounterType.EnvelopeMonarch);
-                        envelopeMonarch.Total = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.2435.2.3.9.4.2.1.5.5.52.1.1.3." + i.ToString(), bx);
-                        if (!bx.IsColor)
+                        envelopeMonarch.Total = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.2435.2.3.9.4.2.1.5.5.52.1.1.3." + i.ToString(), printerDevice);
+                        if (!printerDevice.IsColor)
                         {
                             envelopeMonarch.Mono = envelopeMonarch.Total;
                         }
-                        Statistic.AddCounter(bx, envelopeMonarch);
+                        Statistic.AddCounter(printerDevice, envelopeMonarch);
                         break;
                     default:
                         break;

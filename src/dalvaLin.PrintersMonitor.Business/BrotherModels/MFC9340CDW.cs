@@ -20,33 +20,33 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.Broth
         /// </summary>
         public MFC9340CDW(PrinterDevice printerDevice)
         {
-            bx = printerDevice;
-            AgentSDK.Log.Debug($"Reading => {bx.Manufacturer}, {bx.Model}, {bx.IpAddressResolved}");
+            this.printerDevice = printerDevice;
+            AgentSDK.Log.Debug($"Reading => {this.printerDevice.Manufacturer}, {this.printerDevice.Model}, {this.printerDevice.IpAddressResolved}");
         }
 
         public override void GetIsCopier()
         {
-            bx.IsCopier = true;
+            printerDevice.IsCopier = true;
         }
 
         public override void GetIsFax()
         {
-            bx.IsFax = true;
+            printerDevice.IsFax = true;
         }
 
         public override void GetIsColor()
         {
-            bx.IsColor = true;
+            printerDevice.IsColor = true;
         }
 
         public override void GetIsDuplex()
         {
-            bx.IsDuplex = true;
+            printerDevice.IsDuplex = true;
         }
 
         public override void GetIsScan()
         {
-            bx.IsScan = true;
+            printerDevice.IsScan = true;
         }
 
         /// <summary>
@@ -57,21 +57,21 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.Broth
         {
             try
             {
-                var fwDate = SnmpHelper.GetResponse(".1.3.6.1.4.1.2435.2.4.3.99.3.1.6.1.2.5", bx).ToString();
+                var fwDate = SnmpHelper.GetResponse(".1.3.6.1.4.1.2435.2.4.3.99.3.1.6.1.2.5", printerDevice).ToString();
                 // Keeps the text two characters past the first '=' and turns quotes into spaces
                 // before trimming. With no '=', IndexOf gives -1 and the cut starts at index 1.
                 fwDate = fwDate.Substring(fwDate.IndexOf('=') + 2).Replace('\"', ' ').Trim();
-                var fwTime = SnmpHelper.GetResponse(".1.3.6.1.4.1.2435.2.4.3.99.3.1.6.1.2.6", bx).ToString();
+                var fwTime = SnmpHelper.GetResponse(".1.3.6.1.4.1.2435.2.4.3.99.3.1.6.1.2.6", printerDevice).ToString();
                 fwTime = fwTime.Substring(fwTime.IndexOf('=') + 2).Replace('\"', ' ').Trim();
 
-                var mainCode = SnmpHelper.GetResponse(".1.3.6.1.4.1.2435.2.4.3.99.3.1.6.1.2.7", bx).ToString();
+                var mainCode = SnmpHelper.GetResponse(".1.3.6.1.4.1.2435.2.4.3.99.3.1.6.1.2.7", printerDevice).ToString();
                 mainCode = mainCode.Substring(mainCode.IndexOf('=') + 2).Replace('\"', ' ').Trim();
-                var mainCodeData = SnmpHelper.GetResponse(".1.3.6.1.4.1.2435.2.4.3.99.3.1.6.1.2.8", bx).ToString();
+                var mainCodeData = SnmpHelper.GetResponse(".1.3.6.1.4.1.2435.2.4.3.99.3.1.6.1.2.8", printerDevice).ToString();
                 mainCodeData = mainCodeData.Substring(mainCodeData.IndexOf('=') + 2).Replace('\"', ' ').Trim();
 
-                var mcuCode = SnmpHelper.GetResponse(".1.3.6.1.4.1.2435.2.4.3.99.3.1.6.1.2.9", bx).ToString();
+                var mcuCode = SnmpHelper.GetResponse(".1.3.6.1.4.1.2435.2.4.3.99.3.1.6.1.2.9", printerDevice).ToString();
                 mcuCode = mcuCode.Substring(mcuCode.IndexOf('=') + 2).Replace('\"', ' ').Trim();
-                var mcuCodeData = SnmpHelper.GetResponse(".1.3.6.1.4.1.2435.2.4.3.99.3.1.6.1.2.10", bx).ToString();
+                var mcuCodeData = SnmpHelper.GetResponse(".1.3.6.1.4.1.2435.2.4.3.99.3.1.6.1.2.10", printerDevice).ToString();
                 mcuCodeData = mcuCodeData.Substring(mcuCodeData.IndexOf('=') + 2).Replace('\"', ' ').Trim();
 
                 return fwDate + " " + fwTime + "¬" + mainCode + " " + mainCodeData + "¬" + mcuCode + " " + mcuCodeData;
@@ -90,7 +90,7 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.Broth
         {
             base.LoadSuppliesList();
 
-            var brInfoMaintenance = SnmpHelper.GetResponse(".1.3.6.1.4.1.2435.2.3.9.4.2.1.5.5.8.0", bx).ToString();
+            var brInfoMaintenance = SnmpHelper.GetResponse(".1.3.6.1.4.1.2435.2.3.9.4.2.1.5.5.8.0", printerDevice).ToString();
             // A blank maintenance record leaves the base supplies list as it stands.
             if (brInfoMaintenance.Trim() == string.Empty)
                 return;
@@ -102,7 +102,7 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.Broth
                 // rendered as dash-separated hex, e.g. {0x01,0x04} gives "01-04".
                 if (!brInfoMaintenance.ToLower().Contains(" ff") && !brInfoMaintenance.ToLower().Contains("-ff"))
                 {
-                    brInfoMaintenance = BitConverter.ToString(SnmpHelper.GetResponseArray(".1.3.6.1.4.1.2435.2.3.9.4.2.1.5.5.8.0", bx) as byte[]).Trim();
+                    brInfoMaintenance = BitConverter.ToString(SnmpHelper.GetResponseArray(".1.3.6.1.4.1.2435.2.3.9.4.2.1.5.5.8.0", printerDevice) as byte[]).Trim();
                     // Space bytes (0x20) after a 01-04, 01-03 or 01-02 marker become 0x00. The
                     // longest pattern must run first, or "01-04-20" would be rewritten before
                     // "01-04-20-20-20" could match.
@@ -135,7 +135,7 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.Broth
                     if (suppun.Description.ToLower().IndexOf("unit") > -1)
                         privateMibInfoMaintenance.SuppliesList.Remove(suppun);
 
-                foreach (var supply in bx.SuppliesList.ToList())
+                foreach (var supply in printerDevice.SuppliesList.ToList())
                 {
                     if (supply.Type == SupplyType.Input)
                     {
@@ -166,8 +166,8 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.Broth
         {
             base.LoadCountersList();
 
-            // A copy of the list is iterated because one branch removes from bx.CountersList.
-            foreach (var counter in bx.CountersList.ToList())
+            // A copy of the list is iterated because one branch removes from printerDevice.CountersList.
+            foreach (var counter in printerDevice.CountersList.ToList())
             {
                 if (counter.Type == Monitor.Business.Counters.CounterType.MonoPrintMedia)
                 {
@@ -178,21 +178,21 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.Broth
                 }
                 else if (counter.Type == Monitor.Business.Counters.CounterType.MonoCopyFromScan)
                 {
-                    counter.Total = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.2435.2.3.9.4.2.1.5.5.52.21.1.3.1", bx);
-                    counter.Color = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.2435.2.3.9.4.2.1.5.5.52.21.1.3.2", bx);
-                    counter.Mono = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.2435.2.3.9.4.2.1.5.5.52.21.1.3.3", bx);
+                    counter.Total = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.2435.2.3.9.4.2.1.5.5.52.21.1.3.1", printerDevice);
+                    counter.Color = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.2435.2.3.9.4.2.1.5.5.52.21.1.3.2", printerDevice);
+                    counter.Mono = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.2435.2.3.9.4.2.1.5.5.52.21.1.3.3", printerDevice);
                     continue;
                 }
                 else if (counter.Type == Monitor.Business.Counters.CounterType.ColorCopyFromScan)
                 {
-                    counter.Total = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.2435.2.3.9.4.2.1.5.5.52.21.1.3.4", bx);
-                    counter.Color = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.2435.2.3.9.4.2.1.5.5.52.21.1.3.5", bx);
-                    counter.Mono = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.2435.2.3.9.4.2.1.5.5.52.21.1.3.6", bx);
+                    counter.Total = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.2435.2.3.9.4.2.1.5.5.52.21.1.3.4", printerDevice);
+                    counter.Color = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.2435.2.3.9.4.2.1.5.5.52.21.1.3.5", printerDevice);
+                    counter.Mono = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.2435.2.3.9.4.2.1.5.5.52.21.1.3.6", printerDevice);
                     continue;
                 }
                 else if (counter.Type == Monitor.Business.Counters.CounterType.MonoLargePrintMediaImpressions)
                 {
-                    bx.CountersList.Remove(counter);
+                    printerDevice.CountersList.Remove(counter);
                     continue;
                 }
             }
@@ -200,16 +200,16 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.Broth
             // Indexes 1–3 of the 54.2.2.1.3 table are stored here as duplex, colour scan and mono
             // scan.
             var duplex = new Monitor.Business.Counters.Counter(Monitor.Business.Counters.CounterType.Print_Duplex_SimulatedFromSimplex);
-            duplex.Total = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.2435.2.3.9.4.2.1.5.5.54.2.2.1.3.1", bx);
-            Statistic.AddCounter(bx, duplex);
+            duplex.Total = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.2435.2.3.9.4.2.1.5.5.54.2.2.1.3.1", printerDevice);
+            Statistic.AddCounter(printerDevice, duplex);
 
             var scanColor = new Monitor.Business.Counters.Counter(Monitor.Business.Counters.CounterType.FaxScanImpression_Color);
-            scanColor.Total = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.2435.2.3.9.4.2.1.5.5.54.2.2.1.3.2", bx);
-            Statistic.AddCounter(bx, scanColor);
+            scanColor.Total = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.2435.2.3.9.4.2.1.5.5.54.2.2.1.3.2", printerDevice);
+            Statistic.AddCounter(printerDevice, scanColor);
 
             var scanMono = new Monitor.Business.Counters.Counter(Monitor.Business.Counters.CounterType.FaxScanImpression_BlackAndWhite);
-            scanMono.Total = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.2435.2.3.9.4.2.1.5.5.54.2.2.1.3.3", bx);
-            Statistic.AddCounter(bx, scanMono);
+            scanMono.Total = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.2435.2.3.9.4.2.1.5.5.54.2.2.1.3.3", printerDevice);
+            Statistic.AddCounter(printerDevice, scanMono);
         }
     }
 }

@@ -14,33 +14,33 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.Broth
     {
         public MFC9970CDW(PrinterDevice printerDevice)
         {
-            bx = printerDevice;            
-            AgentSDK.Log.Debug($"Reading => {bx.Manufacturer}, {bx.Model}, {bx.IpAddressResolved}");
+            this.printerDevice = printerDevice;            
+            AgentSDK.Log.Debug($"Reading => {this.printerDevice.Manufacturer}, {this.printerDevice.Model}, {this.printerDevice.IpAddressResolved}");
         }
 
         public override void GetIsCopier()
         {
-            bx.IsCopier = true;
+            printerDevice.IsCopier = true;
         }
 
         public override void GetIsFax()
         {
-            bx.IsFax = true;
+            printerDevice.IsFax = true;
         }
 
         public override void GetIsColor()
         {
-            bx.IsColor = true;
+            printerDevice.IsColor = true;
         }
 
         public override void GetIsDuplex()
         {
-            bx.IsDuplex = true;
+            printerDevice.IsDuplex = true;
         }
 
         public override void GetIsScan()
         {
-            bx.IsScan = true;
+            printerDevice.IsScan = true;
         }
 
         /// <summary>
@@ -49,7 +49,7 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.Broth
         /// </summary>
         public override void LoadSuppliesList()
         {
-            var brInfoMaintenance = SnmpHelper.GetResponse(".1.3.6.1.4.1.2435.2.3.9.4.2.1.5.5.8.0", bx).ToString();
+            var brInfoMaintenance = SnmpHelper.GetResponse(".1.3.6.1.4.1.2435.2.3.9.4.2.1.5.5.8.0", printerDevice).ToString();
             if (brInfoMaintenance.Trim() == string.Empty)
             {
                 base.LoadSuppliesList();
@@ -62,7 +62,7 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.Broth
                 string[] valores = null;
                 if (!brInfoMaintenance.ToLower().Contains(" ff") && !brInfoMaintenance.ToLower().Contains("-ff"))
                 {
-                    brInfoMaintenance = BitConverter.ToString(SnmpHelper.GetResponseArray(".1.3.6.1.4.1.2435.2.3.9.4.2.1.5.5.8.0", bx) as byte[]).Trim();
+                    brInfoMaintenance = BitConverter.ToString(SnmpHelper.GetResponseArray(".1.3.6.1.4.1.2435.2.3.9.4.2.1.5.5.8.0", printerDevice) as byte[]).Trim();
                     brInfoMaintenance = brInfoMaintenance.Replace("01-04-20-20-20", "01-04-00-00-00").Replace("01-04-20-20", "01-04-00-00").Replace("01-04-20", "01-04-00");
                     brInfoMaintenance = brInfoMaintenance.Replace("01-03-20-20", "01-03-00-00").Replace("01-03-20", "01-03-00");
                     brInfoMaintenance = brInfoMaintenance.Replace("01-02-20", "01-02-00");
@@ -84,25 +84,25 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.Broth
                 privateMibInfoMaintenance.DoParser();
                 // From here on the device list is the parser's own list object, so the removals
                 // below change that list.
-                bx.SuppliesList = privateMibInfoMaintenance.SuppliesList;
+                printerDevice.SuppliesList = privateMibInfoMaintenance.SuppliesList;
 
                 // Each loop removes at most one matching entry and breaks at once. Continuing to
                 // enumerate after Remove would throw. A second fuser entry would stay.
-                foreach (var supply in bx.SuppliesList)
+                foreach (var supply in printerDevice.SuppliesList)
                 {
                     if (supply.Description.ToLower().IndexOf("fuser unit") > -1)
                     {
-                        bx.SuppliesList.Remove(supply);
+                        printerDevice.SuppliesList.Remove(supply);
                         break;
                     }
                 }
 
                 // As above, only the first "laser unit" entry is removed.
-                foreach (var supply in bx.SuppliesList)
+                foreach (var supply in printerDevice.SuppliesList)
                 {
                     if (supply.Description.ToLower().IndexOf("laser unit") > -1)
                     {
-                        bx.SuppliesList.Remove(supply);
+                        printerDevice.SuppliesList.Remove(supply);
                         break;
                     }
                 }
@@ -120,41 +120,41 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.Broth
         public override void LoadCountersList()
         {
             var mono = new Counter(CounterType.MonoPrintMedia);
-            mono.Total = SnmpHelper.GetResponseInt32(OidGeneral, bx);
-            Statistic.AddCounter(bx, mono);
+            mono.Total = SnmpHelper.GetResponseInt32(OidGeneral, printerDevice);
+            Statistic.AddCounter(printerDevice, mono);
 
             var duplex = new Counter(CounterType.ColorCopyFromScan);
-            duplex.Total = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.2435.2.3.9.4.2.1.5.5.52.21.1.3.4", bx);
-            duplex.Color = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.2435.2.3.9.4.2.1.5.5.52.21.1.3.5", bx);
-            duplex.Mono = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.2435.2.3.9.4.2.1.5.5.52.21.1.3.6", bx);
-            Statistic.AddCounter(bx, duplex);
+            duplex.Total = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.2435.2.3.9.4.2.1.5.5.52.21.1.3.4", printerDevice);
+            duplex.Color = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.2435.2.3.9.4.2.1.5.5.52.21.1.3.5", printerDevice);
+            duplex.Mono = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.2435.2.3.9.4.2.1.5.5.52.21.1.3.6", printerDevice);
+            Statistic.AddCounter(printerDevice, duplex);
 
             // The total is the sum of indexes 1–3 of the 54.2.2.1.3 table, which the sibling model
             // reports as three separate counters.
             var scan = new Counter(CounterType.FaxScanImpression_);
-            scan.Total = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.2435.2.3.9.4.2.1.5.5.54.2.2.1.3.1", bx);
-            scan.Total += SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.2435.2.3.9.4.2.1.5.5.54.2.2.1.3.2", bx);
-            scan.Total += SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.2435.2.3.9.4.2.1.5.5.54.2.2.1.3.3", bx);
-            Statistic.AddCounter(bx, scan);
+            scan.Total = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.2435.2.3.9.4.2.1.5.5.54.2.2.1.3.1", printerDevice);
+            scan.Total += SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.2435.2.3.9.4.2.1.5.5.54.2.2.1.3.2", printerDevice);
+            scan.Total += SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.2435.2.3.9.4.2.1.5.5.54.2.2.1.3.3", printerDevice);
+            Statistic.AddCounter(printerDevice, scan);
 
             var lrgImpression = new Counter(CounterType.MonoLargePrintMediaImpressions);
-            lrgImpression.Total = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.2435.2.3.9.4.2.1.5.5.52.21.1.3.7", bx);
-            lrgImpression.Color = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.2435.2.3.9.4.2.1.5.5.52.21.1.3.8", bx);
-            lrgImpression.Mono = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.2435.2.3.9.4.2.1.5.5.52.21.1.3.9", bx);            
-            Statistic.AddCounter(bx, lrgImpression);
+            lrgImpression.Total = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.2435.2.3.9.4.2.1.5.5.52.21.1.3.7", printerDevice);
+            lrgImpression.Color = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.2435.2.3.9.4.2.1.5.5.52.21.1.3.8", printerDevice);
+            lrgImpression.Mono = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.2435.2.3.9.4.2.1.5.5.52.21.1.3.9", printerDevice);            
+            Statistic.AddCounter(printerDevice, lrgImpression);
 
 
             var total = new Counter(CounterType.MonoCopyFromScan);
-            total.Total = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.2435.2.3.9.4.2.1.5.5.52.21.1.3.1", bx);
-            total.Color = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.2435.2.3.9.4.2.1.5.5.52.21.1.3.2", bx);
-            total.Mono = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.2435.2.3.9.4.2.1.5.5.52.21.1.3.3", bx);
-            Statistic.AddCounter(bx, total);
+            total.Total = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.2435.2.3.9.4.2.1.5.5.52.21.1.3.1", printerDevice);
+            total.Color = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.2435.2.3.9.4.2.1.5.5.52.21.1.3.2", printerDevice);
+            total.Mono = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.2435.2.3.9.4.2.1.5.5.52.21.1.3.3", printerDevice);
+            Statistic.AddCounter(printerDevice, total);
 
             int count = 0;
             do
             {
                 count++;
-            } while (!string.IsNullOrEmpty(SnmpHelper.GetResponse(".1.3.6.1.4.1.2435.2.3.9.4.2.1.5.5.52.1.1.2." + count.ToString(), bx).ToString()));
+            } while (!string.IsNullOrEmpty(SnmpHelper.GetResponse(".1.3.6.1.4.1.2435.2.3.9.4.2.1.5.5.52.1.1.2." + count.ToString(), printerDevice).ToString()));
 
 
             for (int i = 1; i < count; i++)
@@ -162,7 +162,7 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.Broth
                 int codigo = 0;
                 // A row whose code isn't an integer is skipped. Codes not listed in the switch add
                 // no counter.
-                if (!int.TryParse(SnmpHelper.GetResponse(".1.3.6.1.4.1.2435.2.3.9.4.2.1.5.5.52.1.1.2." + i.ToString(), bx).ToString(), out codigo))
+                if (!int.TryParse(SnmpHelper.GetResponse(".1.3.6.1.4.1.2435.2.3.9.4.2.1.5.5.52.1.1.2." + i.ToString(), printerDevice).ToString(), out codigo))
                     continue;
 
                 switch (codigo)
@@ -170,105 +170,105 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.Broth
                     #region Memorias                    
                     case 999:
                         var Angle90Color = new Counter(CounterType.AngleTurnedFromSimplex);
-                        Angle90Color.Total = SnmpHelper.GetResponseInt32($".1.3.6.1.4.1.2435.2.3.9.4.2.1.5.5.52.1.1.3.{i.ToString()}", bx);
+                        Angle90Color.Total = SnmpHelper.GetResponseInt32($".1.3.6.1.4.1.2435.2.3.9.4.2.1.5.5.52.1.1.3.{i.ToString()}", printerDevice);
                         // Only when the device isn't colour is the whole total copied into Mono.
                         // For colour devices the split is left unset.
-                        if (!bx.IsColor) Angle90Color.Mono = Angle90Color.Total;
-                        Statistic.AddCounter(bx, Angle90Color);
+                        if (!printerDevice.IsColor) Angle90Color.Mono = Angle90Color.Total;
+                        Statistic.AddCounter(printerDevice, Angle90Color);
                         break;
 
                     case 26:
                     case 893:
                     case 894:
                         var sCol = new Counter(CounterType.SimplexImpression);
-                        sCol.Total = SnmpHelper.GetResponseInt32($".1.3.6.1.4.1.2435.2.3.9.4.2.1.5.5.52.1.1.3.{i.ToString()}", bx);
-                        if (!bx.IsColor) sCol.Mono = sCol.Total;
-                        Statistic.AddCounter(bx, sCol);
+                        sCol.Total = SnmpHelper.GetResponseInt32($".1.3.6.1.4.1.2435.2.3.9.4.2.1.5.5.52.1.1.3.{i.ToString()}", printerDevice);
+                        if (!printerDevice.IsColor) sCol.Mono = sCol.Total;
+                        Statistic.AddCounter(printerDevice, sCol);
                         break;
 
                     case 898:
                         var rCol = new Counter(CounterType.RotatedPage);
-                        rCol.Total = SnmpHelper.GetResponseInt32($".1.3.6.1.4.1.2435.2.3.9.4.2.1.5.5.52.1.1.3.{i.ToString()}", bx);
-                        if (!bx.IsColor) rCol.Mono = rCol.Total;
-                        Statistic.AddCounter(bx, rCol);
+                        rCol.Total = SnmpHelper.GetResponseInt32($".1.3.6.1.4.1.2435.2.3.9.4.2.1.5.5.52.1.1.3.{i.ToString()}", printerDevice);
+                        if (!printerDevice.IsColor) rCol.Mono = rCol.Total;
+                        Statistic.AddCounter(printerDevice, rCol);
                         break;
 
                     case 27:
                         var dCol = new Counter(CounterType.DuplexImpression);
-                        dCol.Total = SnmpHelper.GetResponseInt32($".1.3.6.1.4.1.2435.2.3.9.4.2.1.5.5.52.1.1.3.{i.ToString()}", bx);
-                        if (!bx.IsColor) dCol.Mono = dCol.Total;
-                        Statistic.AddCounter(bx, dCol);
+                        dCol.Total = SnmpHelper.GetResponseInt32($".1.3.6.1.4.1.2435.2.3.9.4.2.1.5.5.52.1.1.3.{i.ToString()}", printerDevice);
+                        if (!printerDevice.IsColor) dCol.Mono = dCol.Total;
+                        Statistic.AddCounter(printerDevice, dCol);
                         break;
 
                     case 25:
                     case 910:
                         var MPCol = new Counter(CounterType.MultiPages);
-                        MPCol.Total = SnmpHelper.GetResponseInt32($".1.3.6.1.4.1.2435.2.3.9.4.2.1.5.5.52.1.1.3.{i.ToString()}", bx);
-                        if (!bx.IsColor) MPCol.Mono = MPCol.Total;
-                        Statistic.AddCounter(bx, MPCol);
+                        MPCol.Total = SnmpHelper.GetResponseInt32($".1.3.6.1.4.1.2435.2.3.9.4.2.1.5.5.52.1.1.3.{i.ToString()}", printerDevice);
+                        if (!printerDevice.IsColor) MPCol.Mono = MPCol.Total;
+                        Statistic.AddCounter(printerDevice, MPCol);
                         break;
 
                     case 46:
                         var MPD = new Counter(CounterType.Print_Duplex);
-                        MPD.Total = SnmpHelper.GetResponseInt32($".1.3.6.1.4.1.2435.2.3.9.4.2.1.5.5.52.1.1.3.{i.ToString()}", bx);
-                        if (!bx.IsColor) MPD.Mono = MPD.Total;
-                        Statistic.AddCounter(bx, MPD);
+                        MPD.Total = SnmpHelper.GetResponseInt32($".1.3.6.1.4.1.2435.2.3.9.4.2.1.5.5.52.1.1.3.{i.ToString()}", printerDevice);
+                        if (!printerDevice.IsColor) MPD.Mono = MPD.Total;
+                        Statistic.AddCounter(printerDevice, MPD);
                         break;
 
                     case 45:
                     case 100:
                     case 899:
                         var Notes = new Counter(CounterType.ReceivedPage);
-                        Notes.Total = SnmpHelper.GetResponseInt32($".1.3.6.1.4.1.2435.2.3.9.4.2.1.5.5.52.1.1.3.{i.ToString()}", bx);
-                        if (!bx.IsColor) Notes.Mono = Notes.Total;
-                        Statistic.AddCounter(bx, Notes);
+                        Notes.Total = SnmpHelper.GetResponseInt32($".1.3.6.1.4.1.2435.2.3.9.4.2.1.5.5.52.1.1.3.{i.ToString()}", printerDevice);
+                        if (!printerDevice.IsColor) Notes.Mono = Notes.Total;
+                        Statistic.AddCounter(printerDevice, Notes);
                         break;
 
                     case 890:
                         var ream = new Counter(CounterType.Printed_Duplex_FromFax);
                         // += adds to a freshly created counter, so it works the same as assigning
                         // the read value.
-                        ream.Total += SnmpHelper.GetResponseInt32($".1.3.6.1.4.1.2435.2.3.9.4.2.1.5.5.52.1.1.3.{i.ToString()}", bx);
-                        if (!bx.IsColor) ream.Mono = ream.Total;
-                        Statistic.AddCounter(bx, ream);
+                        ream.Total += SnmpHelper.GetResponseInt32($".1.3.6.1.4.1.2435.2.3.9.4.2.1.5.5.52.1.1.3.{i.ToString()}", printerDevice);
+                        if (!printerDevice.IsColor) ream.Mono = ream.Total;
+                        Statistic.AddCounter(printerDevice, ream);
                         break;
 
                     case 891:
                         var refLetter = new Counter(CounterType.Printed_Simplex_FromFax);
-                        refLetter.Total += SnmpHelper.GetResponseInt32($".1.3.6.1.4.1.2435.2.3.9.4.2.1.5.5.52.1.1.3.{i.ToString()}", bx);
-                        if (!bx.IsColor) refLetter.Mono = refLetter.Total;
-                        Statistic.AddCounter(bx, refLetter);
+                        refLetter.Total += SnmpHelper.GetResponseInt32($".1.3.6.1.4.1.2435.2.3.9.4.2.1.5.5.52.1.1.3.{i.ToString()}", printerDevice);
+                        if (!printerDevice.IsColor) refLetter.Mono = refLetter.Total;
+                        Statistic.AddCounter(printerDevice, refLetter);
                         break;
 
                     case 2:
                     case 892:
                         var allLegal = new Counter(CounterType.LrgImpFromFax_FullPageBlackAndWhiteMediaSizeUnknown);
-                        allLegal.Total = SnmpHelper.GetResponseInt32($".1.3.6.1.4.1.2435.2.3.9.4.2.1.5.5.52.1.1.3.{i.ToString()}", bx);
-                        if (!bx.IsColor) allLegal.Mono = allLegal.Total;
-                        Statistic.AddCounter(bx, allLegal);
+                        allLegal.Total = SnmpHelper.GetResponseInt32($".1.3.6.1.4.1.2435.2.3.9.4.2.1.5.5.52.1.1.3.{i.ToString()}", printerDevice);
+                        if (!printerDevice.IsColor) allLegal.Mono = allLegal.Total;
+                        Statistic.AddCounter(printerDevice, allLegal);
                         break;
 
                     case 3:
                     case 909:
                         var allLetter = new Counter(CounterType.LargeImpFromFax_TwoPages);
-                        allLetter.Total = SnmpHelper.GetResponseInt32($".1.3.6.1.4.1.2435.2.3.9.4.2.1.5.5.52.1.1.3.{i.ToString()}", bx);
-                        if (!bx.IsColor) allLetter.Mono = allLetter.Total;
-                        Statistic.AddCounter(bx, allLetter);
+                        allLetter.Total = SnmpHelper.GetResponseInt32($".1.3.6.1.4.1.2435.2.3.9.4.2.1.5.5.52.1.1.3.{i.ToString()}", printerDevice);
+                        if (!printerDevice.IsColor) allLetter.Mono = allLetter.Total;
+                        Statistic.AddCounter(printerDevice, allLetter);
                         break;
 
                     case 1:
                     case 895:
                         var carta = new Counter(CounterType.LargeImpressionFromFax_CoverPage);
-                        carta.Total = SnmpHelper.GetResponseInt32($".1.3.6.1.4.1.2435.2.3.9.4.2.1.5.5.52.1.1.3.{i.ToString()}", bx);
-                        if (!bx.IsColor) carta.Mono = carta.Total;
-                        Statistic.AddCounter(bx, carta);
+                        carta.Total = SnmpHelper.GetResponseInt32($".1.3.6.1.4.1.2435.2.3.9.4.2.1.5.5.52.1.1.3.{i.ToString()}", printerDevice);
+                        if (!printerDevice.IsColor) carta.Mono = carta.Total;
+                        Statistic.AddCounter(printerDevice, carta);
                         break;
 
                     case 903:
                         var executivo = new Counter(CounterType.LargePrintMediaImpressions_FullPageBlackAndWhiteMediaSizeUnknown);
-                        executivo.Total = SnmpHelper.GetResponseInt32($".1.3.6.1.4.1.2435.2.3.9.4.2.1.5.5.52.1.1.3.{i.ToString()}", bx);
-                        if (!bx.IsColor) executivo.Mono = executivo.Total;
-                        Statistic.AddCounter(bx, executivo);
+                        executivo.Total = SnmpHelper.GetResponseInt32($".1.3.6.1.4.1.2435.2.3.9.4.2.1.5.5.52.1.1.3.{i.ToString()}", printerDevice);
+                        if (!printerDevice.IsColor) executivo.Mono = executivo.Total;
+                        Statistic.AddCounter(printerDevice, executivo);
                         break;
 
                         #endregion

@@ -20,50 +20,50 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.Broth
     {
         public MFCL8900CDW(PrinterDevice printerDevice)
         {
-            bx = printerDevice;
-            AgentSDK.Log.Debug($"Reading => {bx.Manufacturer}, {bx.Model}, {bx.IpAddressResolved}");
+            this.printerDevice = printerDevice;
+            AgentSDK.Log.Debug($"Reading => {this.printerDevice.Manufacturer}, {this.printerDevice.Model}, {this.printerDevice.IpAddressResolved}");
         }
 
         public override string GetFirmwareVersion()
         {
             // Joins two separate SNMP values with a "¬" separator, so anything splitting this
             // version string must split on that character.
-            return SnmpHelper.GetResponse(".1.3.6.1.4.1.2435.2.3.9.4.2.1.5.5.24.0", bx).ToString()+"¬"
-                + SnmpHelper.GetResponse(".1.3.6.1.4.1.2435.2.3.9.4.2.1.5.5.17.0", bx).ToString();
+            return SnmpHelper.GetResponse(".1.3.6.1.4.1.2435.2.3.9.4.2.1.5.5.24.0", printerDevice).ToString()+"¬"
+                + SnmpHelper.GetResponse(".1.3.6.1.4.1.2435.2.3.9.4.2.1.5.5.17.0", printerDevice).ToString();
         }
 
         public override void GetIsCopier()
         {
-            bx.IsCopier = true;
+            printerDevice.IsCopier = true;
         }
 
         public override void GetIsFax()
         {
             //MFC-L8900CDW
-            bx.IsFax = true;
+            printerDevice.IsFax = true;
         }
 
         public override void GetIsColor()
         {
-            bx.IsColor = true;
+            printerDevice.IsColor = true;
         }
 
         public override void GetIsDuplex()
         {
-            bx.IsDuplex = true;
+            printerDevice.IsDuplex = true;
         }
 
         public override void GetIsScan()
         {
             //MFC-L8900CDW
-            bx.IsScan = true;
+            printerDevice.IsScan = true;
         }
 
         public override void LoadSuppliesList()
         {
             // The supply status block is read first as text only to decide how to decode it; an
             // empty reply falls back to the base class reading.
-            var listStatus = SnmpHelper.GetResponse(".1.3.6.1.4.1.2435.2.3.9.4.2.1.5.5.8.0", bx).ToString();
+            var listStatus = SnmpHelper.GetResponse(".1.3.6.1.4.1.2435.2.3.9.4.2.1.5.5.8.0", printerDevice).ToString();
 
             if (listStatus.Trim() == string.Empty)
             {
@@ -86,7 +86,7 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.Broth
                 {
                     // BitConverter.ToString renders the bytes as dash-separated uppercase hex,
                     // e.g. bytes 1, 4, 32 become "01-04-20".
-                    listStatus = BitConverter.ToString(SnmpHelper.GetResponseArray(".1.3.6.1.4.1.2435.2.3.9.4.2.1.5.5.8.0", bx) as byte[]).Trim();
+                    listStatus = BitConverter.ToString(SnmpHelper.GetResponseArray(".1.3.6.1.4.1.2435.2.3.9.4.2.1.5.5.8.0", printerDevice) as byte[]).Trim();
 
                     // The longest patterns are replaced first so a run like "01-04-20-20-20" is
                     // rewritten whole before the shorter forms can match part of it.
@@ -144,7 +144,7 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.Broth
                 }
 
                 // The device receives the engine's own list instance after filtering, not a copy.
-                bx.SuppliesList = suppliesEngine.SuppliesList;
+                printerDevice.SuppliesList = suppliesEngine.SuppliesList;
             }
             catch
             {
@@ -157,63 +157,63 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.Broth
             var counterNew = new Counter(CounterType.Printed);
             // The general printed counter is read from the base class OID, separate from the
             // model-specific page counters that follow.
-            counterNew.Total = SnmpHelper.GetResponseInt32(OidGeneral, bx);            
-            Statistic.AddCounter(bx, counterNew);
+            counterNew.Total = SnmpHelper.GetResponseInt32(OidGeneral, printerDevice);            
+            Statistic.AddCounter(printerDevice, counterNew);
 
             var counter = new Counter(CounterType.Page);
-            counter.Total = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.2435.2.3.9.4.2.1.5.5.52.21.1.3.1", bx);
-            counter.Color = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.2435.2.3.9.4.2.1.5.5.52.21.1.3.2", bx);
-            counter.Mono = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.2435.2.3.9.4.2.1.5.5.52.21.1.3.3", bx);
-            Statistic.AddCounter(bx, counter);
+            counter.Total = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.2435.2.3.9.4.2.1.5.5.52.21.1.3.1", printerDevice);
+            counter.Color = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.2435.2.3.9.4.2.1.5.5.52.21.1.3.2", printerDevice);
+            counter.Mono = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.2435.2.3.9.4.2.1.5.5.52.21.1.3.3", printerDevice);
+            Statistic.AddCounter(printerDevice, counter);
 
             var counterPrintedSheets = new Counter(CounterType.PrintedSheets);
-            counterPrintedSheets.Total = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.2435.2.3.9.4.2.1.5.5.52.21.1.3.7", bx);
-            counterPrintedSheets.Color = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.2435.2.3.9.4.2.1.5.5.52.21.1.3.8", bx);
-            counterPrintedSheets.Mono = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.2435.2.3.9.4.2.1.5.5.52.21.1.3.9", bx);
-            Statistic.AddCounter(bx, counterPrintedSheets);
+            counterPrintedSheets.Total = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.2435.2.3.9.4.2.1.5.5.52.21.1.3.7", printerDevice);
+            counterPrintedSheets.Color = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.2435.2.3.9.4.2.1.5.5.52.21.1.3.8", printerDevice);
+            counterPrintedSheets.Mono = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.2435.2.3.9.4.2.1.5.5.52.21.1.3.9", printerDevice);
+            Statistic.AddCounter(printerDevice, counterPrintedSheets);
 
             var counterMpTrayOptionPrintedPages = new Counter(CounterType.MpTrayOptionPrintedPages);
-            counterMpTrayOptionPrintedPages.Total = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.2435.2.3.9.4.2.1.5.5.52.1.1.3.1", bx);
-            Statistic.AddCounter(bx, counterMpTrayOptionPrintedPages);
+            counterMpTrayOptionPrintedPages.Total = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.2435.2.3.9.4.2.1.5.5.52.1.1.3.1", printerDevice);
+            Statistic.AddCounter(printerDevice, counterMpTrayOptionPrintedPages);
 
             var counterJamInOriginPages = new Counter(CounterType.JamInOriginPages);
-            counterJamInOriginPages.Total = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.2435.2.3.9.4.2.1.5.5.54.2.2.1.3.1", bx);
-            Statistic.AddCounter(bx, counterJamInOriginPages);
+            counterJamInOriginPages.Total = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.2435.2.3.9.4.2.1.5.5.54.2.2.1.3.1", printerDevice);
+            Statistic.AddCounter(printerDevice, counterJamInOriginPages);
 
             var counterJamInOrigin1Pages = new Counter(CounterType.JamInOrigin1Pages);
-            counterJamInOrigin1Pages.Total = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.2435.2.3.9.4.2.1.5.5.54.2.2.1.3.2", bx);
-            Statistic.AddCounter(bx, counterJamInOrigin1Pages);
+            counterJamInOrigin1Pages.Total = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.2435.2.3.9.4.2.1.5.5.54.2.2.1.3.2", printerDevice);
+            Statistic.AddCounter(printerDevice, counterJamInOrigin1Pages);
 
             var counterJamInOrigin2Pages = new Counter(CounterType.JamInOrigin2Pages);
-            counterJamInOrigin2Pages.Total = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.2435.2.3.9.4.2.1.5.5.54.2.2.1.3.3", bx);
-            Statistic.AddCounter(bx, counterJamInOrigin2Pages);
+            counterJamInOrigin2Pages.Total = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.2435.2.3.9.4.2.1.5.5.54.2.2.1.3.3", printerDevice);
+            Statistic.AddCounter(printerDevice, counterJamInOrigin2Pages);
 
             var counterBTrayJamInOriginPages = new Counter(CounterType.BTrayJamInOriginPages);
-            counterBTrayJamInOriginPages.Total = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.2435.2.3.9.4.2.1.5.5.54.2.2.1.3.4", bx);
-            Statistic.AddCounter(bx, counterBTrayJamInOriginPages);
+            counterBTrayJamInOriginPages.Total = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.2435.2.3.9.4.2.1.5.5.54.2.2.1.3.4", printerDevice);
+            Statistic.AddCounter(printerDevice, counterBTrayJamInOriginPages);
 
             var counterCopy = new Counter(CounterType.Copy);
-            counterCopy.Total = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.2435.2.3.9.4.2.1.5.5.52.21.1.3.13", bx);
-            counterCopy.Color = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.2435.2.3.9.4.2.1.5.5.52.21.1.3.14", bx);
-            counterCopy.Mono = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.2435.2.3.9.4.2.1.5.5.52.21.1.3.15", bx);
-            Statistic.AddCounter(bx, counterCopy);
+            counterCopy.Total = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.2435.2.3.9.4.2.1.5.5.52.21.1.3.13", printerDevice);
+            counterCopy.Color = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.2435.2.3.9.4.2.1.5.5.52.21.1.3.14", printerDevice);
+            counterCopy.Mono = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.2435.2.3.9.4.2.1.5.5.52.21.1.3.15", printerDevice);
+            Statistic.AddCounter(printerDevice, counterCopy);
 
             var counterScanned = new Counter(CounterType.Scanned);
             // Scanned totals add two separate device counters per colour mode; each read is a
             // separate SNMP request, so the values may come from slightly different moments.
-            counterScanned.Mono = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.2435.2.3.9.4.2.1.5.5.52.21.1.3.12", bx) + 
-                SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.2435.2.3.9.4.2.1.5.5.52.21.1.3.6", bx);
-            counterScanned.Color = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.2435.2.3.9.4.2.1.5.5.52.21.1.3.11", bx) + 
-                SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.2435.2.3.9.4.2.1.5.5.52.21.1.3.5", bx);
-            counterScanned.Total = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.2435.2.3.9.4.2.1.5.5.52.21.1.3.10", bx) + 
-                SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.2435.2.3.9.4.2.1.5.5.52.21.1.3.4", bx);
-            Statistic.AddCounter(bx, counterScanned);
+            counterScanned.Mono = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.2435.2.3.9.4.2.1.5.5.52.21.1.3.12", printerDevice) + 
+                SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.2435.2.3.9.4.2.1.5.5.52.21.1.3.6", printerDevice);
+            counterScanned.Color = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.2435.2.3.9.4.2.1.5.5.52.21.1.3.11", printerDevice) + 
+                SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.2435.2.3.9.4.2.1.5.5.52.21.1.3.5", printerDevice);
+            counterScanned.Total = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.2435.2.3.9.4.2.1.5.5.52.21.1.3.10", printerDevice) + 
+                SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.2435.2.3.9.4.2.1.5.5.52.21.1.3.4", printerDevice);
+            Statistic.AddCounter(printerDevice, counterScanned);
 
             var counterManualFeederCount = new Counter(CounterType.ManualFeederCount);
-            counterManualFeederCount.Color = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.2435.2.3.9.4.2.1.5.5.52.21.1.3.18", bx);
-            counterManualFeederCount.Mono = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.2435.2.3.9.4.2.1.5.5.52.21.1.3.19", bx);
-            counterManualFeederCount.Total = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.2435.2.3.9.4.2.1.5.5.52.21.1.3.17", bx);
-            Statistic.AddCounter(bx, counterManualFeederCount);
+            counterManualFeederCount.Color = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.2435.2.3.9.4.2.1.5.5.52.21.1.3.18", printerDevice);
+            counterManualFeederCount.Mono = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.2435.2.3.9.4.2.1.5.5.52.21.1.3.19", printerDevice);
+            counterManualFeederCount.Total = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.2435.2.3.9.4.2.1.5.5.52.21.1.3.17", printerDevice);
+            Statistic.AddCounter(printerDevice, counterManualFeederCount);
         }
     }
 }

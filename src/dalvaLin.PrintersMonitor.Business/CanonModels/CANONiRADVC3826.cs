@@ -15,29 +15,29 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.Canon
         #region Constructors
         public CANONiRADVC3826(PrinterDevice printerDevice)
         {
-            bx = printerDevice;
+            this.printerDevice = printerDevice;
 
-            AgentSDK.Log.Debug($"Reading => {bx.Manufacturer}, {bx.Model}, {bx.IpAddressResolved}");
+            AgentSDK.Log.Debug($"Reading => {this.printerDevice.Manufacturer}, {this.printerDevice.Model}, {this.printerDevice.IpAddressResolved}");
         }
         #endregion
 
 
-        public override void GetIsColor() => bx.IsColor = true;
+        public override void GetIsColor() => printerDevice.IsColor = true;
 
-        public override void GetIsDuplex() => bx.IsDuplex = true;
+        public override void GetIsDuplex() => printerDevice.IsDuplex = true;
 
-        public override void GetIsFax() => bx.IsFax = true;
+        public override void GetIsFax() => printerDevice.IsFax = true;
 
-        public override void GetIsScan() => bx.IsScan = true;
+        public override void GetIsScan() => printerDevice.IsScan = true;
 
-        public override void GetIsCopier() => bx.IsCopier = true;
+        public override void GetIsCopier() => printerDevice.IsCopier = true;
 
         public override string GetFirmwareVersion()
         {
             try
             {
                 // Firmware from the vendor OID; an SNMP failure gives an empty string.
-                return SnmpHelper.GetResponse(".1.3.6.1.4.1.1602.1.1.1.4.0", bx).ToString();
+                return SnmpHelper.GetResponse(".1.3.6.1.4.1.1602.1.1.1.4.0", printerDevice).ToString();
             }
             catch
             {
@@ -50,7 +50,7 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.Canon
         {
             base.LoadSuppliesList();
 
-            foreach (var supply in bx.SuppliesList)
+            foreach (var supply in printerDevice.SuppliesList)
             {
                 // A plain "adf" substring, so any description containing those letters matches;
                 // only the first match is retyped, because of the break.
@@ -63,6 +63,6 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.Canon
             }
         }
 
-        public override void LoadCountersList() => new CanonDefaultEngine2(bx).LoadCountersList();
+        public override void LoadCountersList() => new CanonDefaultEngine2(printerDevice).LoadCountersList();
     }
 }

@@ -14,22 +14,22 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.Canon
     {
         public CanonTA30(PrinterDevice printerDevice)
         {
-            bx = printerDevice;
-            FensaTra.SDK.Setup.AgentSDK.Log.Debug($"Reading => {bx.Manufacturer}, {bx.Model}, {bx.IpAddressResolved}");
+            this.printerDevice = printerDevice;
+            FensaTra.SDK.Setup.AgentSDK.Log.Debug($"Reading => {this.printerDevice.Manufacturer}, {this.printerDevice.Model}, {this.printerDevice.IpAddressResolved}");
         }
 
-        public override void GetIsCopier() => bx.IsCopier = false;
-        public override void GetIsDuplex() => bx.IsDuplex = false;
-        public override void GetIsColor() => bx.IsColor = true;
-        public override void GetIsFax() => bx.IsFax = false;
-        public override void GetIsScan() => bx.IsScan = false;
+        public override void GetIsCopier() => printerDevice.IsCopier = false;
+        public override void GetIsDuplex() => printerDevice.IsDuplex = false;
+        public override void GetIsColor() => printerDevice.IsColor = true;
+        public override void GetIsFax() => printerDevice.IsFax = false;
+        public override void GetIsScan() => printerDevice.IsScan = false;
         public override string GetSerialNumber()
         {
 
             try
             {
                 // An SNMP failure yields an empty serial rather than an exception.
-                return SnmpHelper.GetResponse(".1.3.6.1.4.1.1602.1.2.1.8.1.3.1.1", bx).ToString();
+                return SnmpHelper.GetResponse(".1.3.6.1.4.1.1602.1.2.1.8.1.3.1.1", printerDevice).ToString();
 
             }
             catch
@@ -42,7 +42,7 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.Canon
 
             try
             {
-                return SnmpHelper.GetResponse(".1.3.6.1.4.1.1602.1.1.1.4.0", bx).ToString();
+                return SnmpHelper.GetResponse(".1.3.6.1.4.1.1602.1.1.1.4.0", printerDevice).ToString();
 
             }
             catch
@@ -55,7 +55,7 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.Canon
         {
             base.LoadSuppliesList();
 
-            foreach (var supply in bx.SuppliesList)
+            foreach (var supply in printerDevice.SuppliesList)
             {
                 // Every supply gets MaxCapacity -2, including waste receptacles.
                 supply.MaxCapacity = -2;
@@ -84,7 +84,7 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.Canon
 
             // Depends on the base load having produced an Impressions_Copies counter; if it did
             // not, no total counter is added.
-            foreach (var counter in bx.CountersList)
+            foreach (var counter in printerDevice.CountersList)
             {
                 if (counter.Type == CounterType.Impressions_Copies)
                 {
@@ -92,7 +92,7 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.Canon
                     {
                         Total = counter.Total
                     };
-                    Statistic.AddCounter(bx, totalCounter);
+                    Statistic.AddCounter(printerDevice, totalCounter);
                     // Only the first copies counter is mirrored into a total.
                     break;
                 }

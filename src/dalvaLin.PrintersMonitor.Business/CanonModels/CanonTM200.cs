@@ -13,22 +13,22 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.Canon
     {
         public CanonTM200(PrinterDevice printerDevice)
         {
-            bx = printerDevice;
-            FensaTra.SDK.Setup.AgentSDK.Log.Debug($"Reading => {bx.Manufacturer}, {bx.Model}, {bx.IpAddressResolved}");
+            this.printerDevice = printerDevice;
+            FensaTra.SDK.Setup.AgentSDK.Log.Debug($"Reading => {this.printerDevice.Manufacturer}, {this.printerDevice.Model}, {this.printerDevice.IpAddressResolved}");
         }
 
-        public override void GetIsCopier() => bx.IsCopier = false;
-        public override void GetIsDuplex() => bx.IsDuplex = false;
-        public override void GetIsColor() => bx.IsColor = true;
-        public override void GetIsFax() => bx.IsFax = false;
-        public override void GetIsScan() => bx.IsScan = false;
+        public override void GetIsCopier() => printerDevice.IsCopier = false;
+        public override void GetIsDuplex() => printerDevice.IsDuplex = false;
+        public override void GetIsColor() => printerDevice.IsColor = true;
+        public override void GetIsFax() => printerDevice.IsFax = false;
+        public override void GetIsScan() => printerDevice.IsScan = false;
         public override string GetSerialNumber()
         {
 
             try
             {
                 // A failed SNMP read returns an empty serial rather than throwing.
-                return SnmpHelper.GetResponse(".1.3.6.1.4.1.1602.1.2.1.8.1.3.1.1", bx).ToString();
+                return SnmpHelper.GetResponse(".1.3.6.1.4.1.1602.1.2.1.8.1.3.1.1", printerDevice).ToString();
 
             }
             catch
@@ -41,7 +41,7 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.Canon
 
             try
             {
-                return SnmpHelper.GetResponse(".1.3.6.1.4.1.1602.1.1.1.4.0", bx).ToString();
+                return SnmpHelper.GetResponse(".1.3.6.1.4.1.1602.1.1.1.4.0", printerDevice).ToString();
 
             }
             catch
@@ -55,7 +55,7 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.Canon
             base.LoadSuppliesList();
 
             // Runs after the base load; every supply gets MaxCapacity -2, whatever its type.
-            foreach (var supply in bx.SuppliesList)
+            foreach (var supply in printerDevice.SuppliesList)
             {
                 supply.MaxCapacity = -2;
 
@@ -88,10 +88,10 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.Canon
             // counters the base load produced.
             Counter totalCounter = new Counter(CounterType.Impressions_TotalImpressions)
             {
-                Total = SnmpHelper.GetResponseInt32(OidGeneral, bx)
+                Total = SnmpHelper.GetResponseInt32(OidGeneral, printerDevice)
             };
 
-            Statistic.AddCounter(bx, totalCounter);
+            Statistic.AddCounter(printerDevice, totalCounter);
         }
     }
 }

@@ -14,19 +14,19 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.Canon
     {
         public CanonTM300(PrinterDevice printerDevice)
         {
-            bx = printerDevice;
-            FensaTra.SDK.Setup.AgentSDK.Log.Debug($"Reading => {bx.Manufacturer}, {bx.Model}, {bx.IpAddressResolved}");
+            this.printerDevice = printerDevice;
+            FensaTra.SDK.Setup.AgentSDK.Log.Debug($"Reading => {this.printerDevice.Manufacturer}, {this.printerDevice.Model}, {this.printerDevice.IpAddressResolved}");
         }
 
-        public override void GetIsColor() => bx.IsColor = true;
+        public override void GetIsColor() => printerDevice.IsColor = true;
 
-        public override void GetIsCopier() => bx.IsCopier = false;
+        public override void GetIsCopier() => printerDevice.IsCopier = false;
 
-        public override void GetIsDuplex() => bx.IsDuplex = false;
+        public override void GetIsDuplex() => printerDevice.IsDuplex = false;
 
-        public override void GetIsFax() => bx.IsFax = false;
+        public override void GetIsFax() => printerDevice.IsFax = false;
 
-        public override void GetIsScan() => bx.IsScan = false;
+        public override void GetIsScan() => printerDevice.IsScan = false;
 
         public override string GetSerialNumber()
         {
@@ -35,7 +35,7 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.Canon
             {
                 // Reads the serial from the vendor enterprise table; any SNMP failure yields an
                 // empty serial instead of aborting the device read.
-                return SnmpHelper.GetResponse(".1.3.6.1.4.1.1602.1.2.1.8.1.3.1.1", bx).ToString();
+                return SnmpHelper.GetResponse(".1.3.6.1.4.1.1602.1.2.1.8.1.3.1.1", printerDevice).ToString();
 
             }
             catch
@@ -48,7 +48,7 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.Canon
         {
             try
             {
-                return SnmpHelper.GetResponse(".1.3.6.1.4.1.1602.1.1.1.4.0", bx).ToString();
+                return SnmpHelper.GetResponse(".1.3.6.1.4.1.1602.1.1.1.4.0", printerDevice).ToString();
 
             }
             catch
@@ -112,7 +112,7 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.Canon
                     {
                         Total = counter.Total
                     };
-                    Statistic.AddCounter(bx, totalCounter);
+                    Statistic.AddCounter(printerDevice, totalCounter);
                     // Stops at the first copies counter, so at most one total counter is added
                     // even if several copies counters exist.
                     break;

@@ -12,28 +12,28 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.Canon
     {
         public CanonTX3000(PrinterDevice printerDevice)
         {
-            bx = printerDevice;
-            FensaTra.SDK.Setup.AgentSDK.Log.Debug($"Reading => {bx.Manufacturer}, {bx.Model}, {bx.IpAddressResolved}");
+            this.printerDevice = printerDevice;
+            FensaTra.SDK.Setup.AgentSDK.Log.Debug($"Reading => {this.printerDevice.Manufacturer}, {this.printerDevice.Model}, {this.printerDevice.IpAddressResolved}");
         }
 
-        public override void GetIsColor() => bx.IsColor = true;
-        public override void GetIsCopier() => bx.IsCopier = false;
-        public override void GetIsDuplex() => bx.IsDuplex = false;
-        public override void GetIsFax() => bx.IsFax = false;
-        public override void GetIsScan() => bx.IsScan = false;
+        public override void GetIsColor() => printerDevice.IsColor = true;
+        public override void GetIsCopier() => printerDevice.IsCopier = false;
+        public override void GetIsDuplex() => printerDevice.IsDuplex = false;
+        public override void GetIsFax() => printerDevice.IsFax = false;
+        public override void GetIsScan() => printerDevice.IsScan = false;
 
         public override string GetSerialNumber()
         {
             // Unlike the firmware read, this call is not wrapped in try/catch, so an SNMP failure
             // here propagates to the caller.
-            return SnmpHelper.GetResponse(".1.3.6.1.4.1.1602.1.2.1.8.1.3.1.1", bx).ToString();
+            return SnmpHelper.GetResponse(".1.3.6.1.4.1.1602.1.2.1.8.1.3.1.1", printerDevice).ToString();
         }
         public override string GetFirmwareVersion()
         {
 
             try
             {
-                return SnmpHelper.GetResponse(".1.3.6.1.4.1.1602.1.1.1.4.0", bx).ToString();
+                return SnmpHelper.GetResponse(".1.3.6.1.4.1.1602.1.1.1.4.0", printerDevice).ToString();
 
             }
             catch
@@ -47,7 +47,7 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.Canon
             base.LoadSuppliesList();
 
             // Every supply loaded by the base gets MaxCapacity -2.
-            foreach (var supply in bx.SuppliesList)
+            foreach (var supply in printerDevice.SuppliesList)
                 supply.MaxCapacity = -2;
         }
 
@@ -57,17 +57,17 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.Canon
             // always equal.
             Counter impCounter = new Counter(CounterType.Impressions_Copies)
             {
-                Total = SnmpHelper.GetResponseInt32(OidGeneral, bx)
+                Total = SnmpHelper.GetResponseInt32(OidGeneral, printerDevice)
             };
 
-            Statistic.AddCounter(bx, impCounter);
+            Statistic.AddCounter(printerDevice, impCounter);
 
             Counter totalCounter = new Counter(CounterType.Impressions_TotalImpressions)
             {
                 Total = impCounter.Total
             };
 
-            Statistic.AddCounter(bx, totalCounter);
+            Statistic.AddCounter(printerDevice, totalCounter);
         }
     }
 }

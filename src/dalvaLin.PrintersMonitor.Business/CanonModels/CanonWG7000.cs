@@ -12,8 +12,8 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.Canon
     {
         public CanonWG7000(PrinterDevice printerDevice)
         {
-            bx = printerDevice;
-            FensaTra.SDK.Setup.AgentSDK.Log.Debug($"Reading => {bx.Manufacturer}, {bx.Model}, {bx.IpAddressResolved}");
+            this.printerDevice = printerDevice;
+            FensaTra.SDK.Setup.AgentSDK.Log.Debug($"Reading => {this.printerDevice.Manufacturer}, {this.printerDevice.Model}, {this.printerDevice.IpAddressResolved}");
 
         }
 
@@ -23,7 +23,7 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.Canon
             try
             {
                 // A failed SNMP read returns an empty firmware string rather than throwing.
-                return SnmpHelper.GetResponse(".1.3.6.1.4.1.1602.1.1.1.4.0", bx).ToString();
+                return SnmpHelper.GetResponse(".1.3.6.1.4.1.1602.1.1.1.4.0", printerDevice).ToString();
 
             }
             catch
@@ -33,23 +33,23 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.Canon
         }
 
         // Capabilities
-        public override void GetIsCopier() => bx.IsCopier = true;
+        public override void GetIsCopier() => printerDevice.IsCopier = true;
 
-        public override void GetIsDuplex() => bx.IsDuplex = true;
+        public override void GetIsDuplex() => printerDevice.IsDuplex = true;
 
-        public override void GetIsColor() => bx.IsColor = true;
+        public override void GetIsColor() => printerDevice.IsColor = true;
 
-        public override void GetIsFax() => bx.IsFax = false;
+        public override void GetIsFax() => printerDevice.IsFax = false;
 
-        public override void GetIsScan() => bx.IsScan = true;
+        public override void GetIsScan() => printerDevice.IsScan = true;
 
 
         // Counters and Supplies
         public override void LoadCountersList()
         {
             // A new CanonDefaultEngine2 is created over the same device object, so its counters
-            // are added to bx rather than this instance.
-            new CanonDefaultEngine2(bx).LoadCountersList();
+            // are added to printerDevice rather than this instance.
+            new CanonDefaultEngine2(printerDevice).LoadCountersList();
         }
 
         public override void LoadSuppliesList()

@@ -21,10 +21,10 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.Canon
 
         public CanoniPF6400s(PrinterDevice printerDevice)
         {
-            printerDeviceBusiness = printerDevice;
+            this.printerDevice = printerDevice;
             // Built once here so the counter read and its debug log use the same address.
-            _urlDeviceStatistics = "http://" + printerDeviceBusiness.IpAddressResolved + "/pages/_equpadm.htm";
-            AgentSDK.Log.Debug($"Reading => {printerDeviceBusiness.Manufacturer}, {printerDeviceBusiness.Model}, {printerDeviceBusiness.IpAddressResolved}");
+            _urlDeviceStatistics = "http://" + this.printerDevice.IpAddressResolved + "/pages/_equpadm.htm";
+            AgentSDK.Log.Debug($"Reading => {this.printerDevice.Manufacturer}, {this.printerDevice.Model}, {this.printerDevice.IpAddressResolved}");
         }
 
         /// <summary>
@@ -32,7 +32,7 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.Canon
         /// </summary>
         public override string GetSerialNumber()
         {
-            return SnmpHelper.GetResponse(".1.3.6.1.4.1.1602.1.2.1.8.1.3.1.1", printerDeviceBusiness).ToString();
+            return SnmpHelper.GetResponse(".1.3.6.1.4.1.1602.1.2.1.8.1.3.1.1", printerDevice).ToString();
         }
         
         /// <summary>
@@ -40,7 +40,7 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.Canon
         /// </summary>
         public override string GetFirmwareVersion()
         {
-            return SnmpHelper.GetResponse(".1.3.6.1.4.1.1602.1.3.1.1.1.5.1", printerDeviceBusiness).ToString();
+            return SnmpHelper.GetResponse(".1.3.6.1.4.1.1602.1.3.1.1.1.5.1", printerDevice).ToString();
         }       
 
         public override void LoadSuppliesList()
@@ -49,7 +49,7 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.Canon
             // already holds.
             base.LoadSuppliesList();
             
-            foreach (Supply sp in printerDeviceBusiness.SuppliesList)
+            foreach (Supply sp in printerDevice.SuppliesList)
             {
                 // Matches are exact after lower-casing, so a description with extra text or a
                 // suffix keeps whatever the base set.
@@ -115,7 +115,7 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.Canon
         public override void LoadCountersList()
         {
             base.LoadCountersList();
-            AgentSDK.Log.Debug($"{printerDeviceBusiness.Model} ({printerDeviceBusiness.IpAddressResolved}) using parser web to loader Total counter. Url: {_urlDeviceStatistics}");
+            AgentSDK.Log.Debug($"{printerDevice.Model} ({printerDevice.IpAddressResolved}) using parser web to loader Total counter. Url: {_urlDeviceStatistics}");
             HtmlHelper htmlHelperTool = new HtmlHelper();
             bool result;
             try
@@ -141,7 +141,7 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.Canon
                     tmpCounter.Total = htmlHelperTool.ValueBuffer;
                 }
 
-                Statistic.AddCounter(printerDeviceBusiness, tmpCounter);
+                Statistic.AddCounter(printerDevice, tmpCounter);
             }
         }
     }

@@ -22,15 +22,15 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.Canon
 
         public CanoniPF670(PrinterDevice printerDevice)
         {
-            printerDeviceBusiness = printerDevice;
-            _urlDeviceStatistics = "http://" + printerDeviceBusiness.IpAddressResolved + "/pages/_equpadm.htm";
-            AgentSDK.Log.Debug($"Reading => {printerDeviceBusiness.Manufacturer}, {printerDeviceBusiness.Model}, {printerDeviceBusiness.IpAddressResolved}");
+            this.printerDevice = printerDevice;
+            _urlDeviceStatistics = "http://" + this.printerDevice.IpAddressResolved + "/pages/_equpadm.htm";
+            AgentSDK.Log.Debug($"Reading => {this.printerDevice.Manufacturer}, {this.printerDevice.Model}, {this.printerDevice.IpAddressResolved}");
         }
 
         public override void GetIsColor()
         {
             // Always reported as colour; nothing is queried.
-            printerDeviceBusiness.IsColor = true;
+            printerDevice.IsColor = true;
         }
 
         /// <summary>
@@ -38,13 +38,13 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.Canon
         /// </summary>
         public override string GetSerialNumber()
         {
-            return SnmpHelper.GetResponse(".1.3.6.1.4.1.1602.1.2.1.8.1.3.1.1", printerDeviceBusiness).ToString();
+            return SnmpHelper.GetResponse(".1.3.6.1.4.1.1602.1.2.1.8.1.3.1.1", printerDevice).ToString();
         }
 
         public override void LoadCountersList()
         {
             base.LoadCountersList();
-            AgentSDK.Log.Debug($"{printerDeviceBusiness.Model} ({printerDeviceBusiness.IpAddressResolved}) using parser web to loader Total counter. Url: {_urlDeviceStatistics}");
+            AgentSDK.Log.Debug($"{printerDevice.Model} ({printerDevice.IpAddressResolved}) using parser web to loader Total counter. Url: {_urlDeviceStatistics}");
             HtmlHelper htmlHelperTool = new HtmlHelper();
             bool result;
             try
@@ -65,7 +65,7 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.Canon
                     tmpCounter.Total = htmlHelperTool.ValueBuffer;
                 }
 
-                Statistic.AddCounter(printerDeviceBusiness, tmpCounter);
+                Statistic.AddCounter(printerDevice, tmpCounter);
             }
         }
 
@@ -73,9 +73,9 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.Canon
         {
             // The list is created only when absent, so entries from an earlier load are kept and
             // new ones appended.
-            if (printerDeviceBusiness.SuppliesList == null)
+            if (printerDevice.SuppliesList == null)
             {
-                printerDeviceBusiness.SuppliesList = new List<Supply>();
+                printerDevice.SuppliesList = new List<Supply>();
             }
 
             #region Get list of Supplies
@@ -89,7 +89,7 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.Canon
 
                 try
                 {
-                    object snmpValue = SnmpHelper.GetResponse(oid, printerDeviceBusiness);
+                    object snmpValue = SnmpHelper.GetResponse(oid, printerDevice);
                     if (snmpValue is string)
                     {
                         sp.Description = snmpValue.ToString();
@@ -135,7 +135,7 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.Canon
                 {
                     sp.Description += " 2";
                 }
-                Statistic.AddSupply(printerDeviceBusiness, sp);
+                Statistic.AddSupply(printerDevice, sp);
                 i++;
             }
             #endregion
@@ -143,17 +143,17 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.Canon
             string oidColRef = ".1.3.6.1.2.1.43.11.1.1.3.1.";
             // List position j maps to MIB index j + 1, which holds only if the list started empty
             // and every entry came from the walk above.
-            for (int j = 0; j < printerDeviceBusiness.SuppliesList.Count; j++)
+            for (int j = 0; j < printerDevice.SuppliesList.Count; j++)
             {
-                Supply sp = printerDeviceBusiness.SuppliesList[j];
-                sp.ColorantIndex = SnmpHelper.GetResponseInt32(oidColRef + Convert.ToString(j + 1), printerDeviceBusiness);
+                Supply sp = printerDevice.SuppliesList[j];
+                sp.ColorantIndex = SnmpHelper.GetResponseInt32(oidColRef + Convert.ToString(j + 1), printerDevice);
                 sp.ClientControlID = "1.3.6.1.2.1.43.11.1.1.6.1." + Convert.ToString(j + 1);
             }
 
             string oidColDes = ".1.3.6.1.2.1.43.12.1.1.4.1.";
-            for (int j = 0; j < printerDeviceBusiness.SuppliesList.Count; j++)
+            for (int j = 0; j < printerDevice.SuppliesList.Count; j++)
             {
-                Supply sp = printerDeviceBusiness.SuppliesList[j];
+                Supply sp = printerDevice.SuppliesList[j];
                 // Colorant index 0 means the device names no colorant, so the colour is guessed
                 // from English, Spanish or Portuguese words in the description.
                 if (sp.ColorantIndex == 0)
@@ -190,7 +190,7 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.Canon
                 else
                 {
                     // Otherwise the colour name is read from the colorant table at that index.
-                    sp.ColorantValue = SnmpHelper.GetResponse(oidColDes + sp.ColorantIndex.ToString(), printerDeviceBusiness).ToString();
+                    sp.ColorantValue = SnmpHelper.GetResponse(oidColDes + sp.ColorantIndex.ToString(), printerDevice).ToString();
                 }
             }
 
@@ -198,21 +198,21 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.Canon
             string oidUperLimit = ".1.3.6.1.2.1.43.11.1.1.9.1.";
             string oidSupType = ".1.3.6.1.2.1.43.11.1.1.5.1.";
             string oidSupTypeUnit = ".1.3.6.1.2.1.43.11.1.1.7.1.";
-            for (int j = 0; j < printerDeviceBusiness.SuppliesList.Count; j++)
+            for (int j = 0; j < printerDevice.SuppliesList.Count; j++)
             {
-                Supply sp = printerDeviceBusiness.SuppliesList[j];
+                Supply sp = printerDevice.SuppliesList[j];
                 // The value from column 8 is stored as the maximum capacity and column 9 as the
                 // level.
-                sp.MaxCapacity = SnmpHelper.GetResponseInt32(oidUnit + Convert.ToString(j + 1), printerDeviceBusiness);
-                sp.Unit = SnmpHelper.GetResponseInt32(oidSupTypeUnit + Convert.ToString(j + 1), printerDeviceBusiness);
+                sp.MaxCapacity = SnmpHelper.GetResponseInt32(oidUnit + Convert.ToString(j + 1), printerDevice);
+                sp.Unit = SnmpHelper.GetResponseInt32(oidSupTypeUnit + Convert.ToString(j + 1), printerDevice);
                 // Unit 19 marks a level that is already a percentage, so maximum capacity is set
                 // to -2 and the level is used directly as remaining.
                 if (sp.Unit == 19)
                 {
                     sp.MaxCapacity = -2;
                 }
-                sp.Type = (SupplyType)SnmpHelper.GetResponseInt32(oidSupType + Convert.ToString(j + 1), printerDeviceBusiness);
-                sp.Level = SnmpHelper.GetResponseInt32(oidUperLimit + Convert.ToString(j + 1), printerDeviceBusiness);
+                sp.Type = (SupplyType)SnmpHelper.GetResponseInt32(oidSupType + Convert.ToString(j + 1), printerDevice);
+                sp.Level = SnmpHelper.GetResponseInt32(oidUperLimit + Convert.ToString(j + 1), printerDevice);
 
                 if (sp.Unit != 19)
                 {
@@ -225,14 +225,14 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.Canon
 
                 // For models whose name contains "series printer" the raw level overrides any
                 // computed status.
-                if (printerDeviceBusiness.Model.ToLower().IndexOf("series printer") > -1)
+                if (printerDevice.Model.ToLower().IndexOf("series printer") > -1)
                 {
                     sp.StatusRemain = sp.Level;
                 }
             }
             // This final pass overrides earlier results: every maximum capacity becomes -2, and
             // cartridge and waste entries get fixed types and colours.
-            foreach (Supply sp in printerDeviceBusiness.SuppliesList)
+            foreach (Supply sp in printerDevice.SuppliesList)
             {
                 sp.MaxCapacity = -2;
                 if (sp.Description.ToLower().Contains("cartridge"))

@@ -20,33 +20,33 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.Canon
     {
         public CanoniPF710(PrinterDevice printerDevice)
         {
-            printerDeviceBusiness = printerDevice;
-            AgentSDK.Log.Debug($"Reading => {printerDeviceBusiness.Manufacturer}, {printerDeviceBusiness.Model}, {printerDeviceBusiness.IpAddressResolved}");
+            this.printerDevice = printerDevice;
+            AgentSDK.Log.Debug($"Reading => {this.printerDevice.Manufacturer}, {this.printerDevice.Model}, {this.printerDevice.IpAddressResolved}");
         }
 
         public override void GetIsCopier()
         {
-            printerDeviceBusiness.IsCopier = false;
+            printerDevice.IsCopier = false;
         }
 
         public override void GetIsFax()
         {
-            printerDeviceBusiness.IsFax = false;
+            printerDevice.IsFax = false;
         }
 
         public override void GetIsColor()
         {
-            printerDeviceBusiness.IsColor = true;
+            printerDevice.IsColor = true;
         }
 
         public override void GetIsDuplex()
         {
-            printerDeviceBusiness.IsDuplex = false;
+            printerDevice.IsDuplex = false;
         }
 
         public override void GetIsScan()
         {
-            printerDeviceBusiness.IsScan = false;
+            printerDevice.IsScan = false;
         }
 
         public override string GetSerialNumber()
@@ -55,7 +55,7 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.Canon
             {
                 // Serial number comes from the Canon private MIB; any SNMP failure yields an
                 // empty string.
-                return SnmpHelper.GetResponse(".1.3.6.1.4.1.1602.1.2.1.8.1.3.1.1", printerDeviceBusiness).ToString();
+                return SnmpHelper.GetResponse(".1.3.6.1.4.1.1602.1.2.1.8.1.3.1.1", printerDevice).ToString();
             }
             catch (Exception ex)
             {
@@ -67,7 +67,7 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.Canon
         {
             try
             {
-                return SnmpHelper.GetResponse(".1.3.6.1.4.1.1602.1.1.1.4.0", printerDeviceBusiness).ToString();
+                return SnmpHelper.GetResponse(".1.3.6.1.4.1.1602.1.1.1.4.0", printerDevice).ToString();
             }
             catch (Exception ex)
             {
@@ -79,13 +79,13 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.Canon
         {
             base.LoadSuppliesList();
             // Iterates over a copy so entries can be removed from the live list during the loop.
-            foreach (Supply sp in printerDeviceBusiness.SuppliesList.ToList())
+            foreach (Supply sp in printerDevice.SuppliesList.ToList())
             {
                 if (sp.Description.ToLower().Contains("mattblack"))
                 {
                     // Matte black entries are removed here and re-added below as two separately
                     // labelled supplies.
-                    printerDeviceBusiness.SuppliesList.Remove(sp);
+                    printerDevice.SuppliesList.Remove(sp);
                 }
                 // The removed supply still passes through the checks below, but they change only
                 // that detached object.
@@ -148,13 +148,13 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.Canon
                 }
             }
 
-            var UnidadeMaxK1 = SnmpHelper.GetResponseInt32(".1.3.6.1.2.1.43.11.1.1.8.1.4", printerDeviceBusiness);
+            var UnidadeMaxK1 = SnmpHelper.GetResponseInt32(".1.3.6.1.2.1.43.11.1.1.8.1.4", printerDevice);
             // Level is scaled to a percentage with integer division, e.g. level 45 of max 60 gives
             // 4500 / 60 = 75; a max of 0 leaves this supply out.
-            var NivelKasPorcent1 = UnidadeMaxK1 != 0 ? (SnmpHelper.GetResponseInt32(".1.3.6.1.2.1.43.11.1.1.9.1.4", printerDeviceBusiness) * 100) / UnidadeMaxK1 : 0;
+            var NivelKasPorcent1 = UnidadeMaxK1 != 0 ? (SnmpHelper.GetResponseInt32(".1.3.6.1.2.1.43.11.1.1.9.1.4", printerDevice) * 100) / UnidadeMaxK1 : 0;
 
             Supply resBKmatK1 = new Supply(SupplyType.Ink);
-            resBKmatK1.Description = SnmpHelper.GetResponse(".1.3.6.1.2.1.43.11.1.1.6.1.4", printerDeviceBusiness).ToString();
+            resBKmatK1.Description = SnmpHelper.GetResponse(".1.3.6.1.2.1.43.11.1.1.6.1.4", printerDevice).ToString();
             // The "[K1]" and "[K2]" suffixes tell apart the two matte black cartridges at indexes
             // 4 and 5.
             resBKmatK1.Description += " [K1]";
@@ -164,20 +164,20 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.Canon
             // Level holds the same percentage as StatusRemain, not the raw reading.
             resBKmatK1.Level = resBKmatK1.StatusRemain;
             if (UnidadeMaxK1 != 0)
-                Statistic.AddSupply(printerDeviceBusiness, resBKmatK1); //Adiciona MatteBlack 1
+                Statistic.AddSupply(printerDevice, resBKmatK1); //Adiciona MatteBlack 1
 
-            var UnidadeMaxK2 = SnmpHelper.GetResponseInt32(".1.3.6.1.2.1.43.11.1.1.8.1.5", printerDeviceBusiness);
-            var NivelKasPorcent2 = UnidadeMaxK2 != 0 ? (SnmpHelper.GetResponseInt32(".1.3.6.1.2.1.43.11.1.1.9.1.5", printerDeviceBusiness) * 100) / UnidadeMaxK2 : 0;
+            var UnidadeMaxK2 = SnmpHelper.GetResponseInt32(".1.3.6.1.2.1.43.11.1.1.8.1.5", printerDevice);
+            var NivelKasPorcent2 = UnidadeMaxK2 != 0 ? (SnmpHelper.GetResponseInt32(".1.3.6.1.2.1.43.11.1.1.9.1.5", printerDevice) * 100) / UnidadeMaxK2 : 0;
 
             Supply resBKmatK2 = new Supply(SupplyType.Ink);
-            resBKmatK2.Description = SnmpHelper.GetResponse(".1.3.6.1.2.1.43.11.1.1.6.1.5", printerDeviceBusiness).ToString();
+            resBKmatK2.Description = SnmpHelper.GetResponse(".1.3.6.1.2.1.43.11.1.1.6.1.5", printerDevice).ToString();
             resBKmatK2.Description += " [K2]";
             resBKmatK2.StatusRemain = NivelKasPorcent2;
             resBKmatK2.MaxCapacity = -2;
             resBKmatK2.ColorantValue = "MatteBlack";
             resBKmatK2.Level = resBKmatK2.StatusRemain;
             if (UnidadeMaxK2 != 0)
-                Statistic.AddSupply(printerDeviceBusiness, resBKmatK2); //Adiciona MatteBlack 2
+                Statistic.AddSupply(printerDevice, resBKmatK2); //Adiciona MatteBlack 2
         }
     }
 }

@@ -21,9 +21,9 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.Canon
 
         public CanoniPF755(PrinterDevice printerDevice)
         {
-            printerDeviceBusiness = printerDevice;
-            _urlDeviceStatistics = "http://" + printerDeviceBusiness.IpAddressResolved + "/pages/_equpadm.htm";
-            AgentSDK.Log.Debug($"Reading => {printerDeviceBusiness.Manufacturer}, {printerDeviceBusiness.Model}, {printerDeviceBusiness.IpAddressResolved}");
+            this.printerDevice = printerDevice;
+            _urlDeviceStatistics = "http://" + this.printerDevice.IpAddressResolved + "/pages/_equpadm.htm";
+            AgentSDK.Log.Debug($"Reading => {this.printerDevice.Manufacturer}, {this.printerDevice.Model}, {this.printerDevice.IpAddressResolved}");
         }
 
         /// <summary>
@@ -31,7 +31,7 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.Canon
         /// </summary>
         public override string GetSerialNumber()
         {
-            return SnmpHelper.GetResponse(".1.3.6.1.4.1.1602.1.2.1.8.1.3.1.1", printerDeviceBusiness).ToString();
+            return SnmpHelper.GetResponse(".1.3.6.1.4.1.1602.1.2.1.8.1.3.1.1", printerDevice).ToString();
         }
 
         /// <summary>
@@ -39,7 +39,7 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.Canon
         /// </summary>
         public override string GetFirmwareVersion()
         {
-            return SnmpHelper.GetResponse(".1.3.6.1.4.1.1602.1.3.1.1.1.5.1", printerDeviceBusiness).ToString();
+            return SnmpHelper.GetResponse(".1.3.6.1.4.1.1602.1.3.1.1.1.5.1", printerDevice).ToString();
         }
 
         public override void LoadSuppliesList()
@@ -48,7 +48,7 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.Canon
             int blackKitCount = 1;
             base.LoadSuppliesList();
 
-            foreach (Supply sp in printerDeviceBusiness.SuppliesList)
+            foreach (Supply sp in printerDevice.SuppliesList)
             {
                 // Every supply gets maximum capacity -2, including entries that match none of the
                 // descriptions.
@@ -98,7 +98,7 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.Canon
         public override void LoadCountersList()
         {
             base.LoadCountersList();
-            AgentSDK.Log.Debug($"{printerDeviceBusiness.Model} ({printerDeviceBusiness.IpAddressResolved}) using parser web to loader Total counter. Url: {_urlDeviceStatistics}");
+            AgentSDK.Log.Debug($"{printerDevice.Model} ({printerDevice.IpAddressResolved}) using parser web to loader Total counter. Url: {_urlDeviceStatistics}");
             HtmlHelper htmlHelperTool = new HtmlHelper();
             bool result;
             try
@@ -123,7 +123,7 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.Canon
                     tmpCounter.Total = htmlHelperTool.ValueBuffer;
                 }
 
-                Statistic.AddCounter(printerDeviceBusiness, tmpCounter);
+                Statistic.AddCounter(printerDevice, tmpCounter);
             }
         }
     }

@@ -15,33 +15,33 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.Canon
     {
         public CanoniPF765(PrinterDevice printerDevice)
         {
-            printerDeviceBusiness = printerDevice;
-            FensaTra.SDK.Setup.AgentSDK.Log.Debug($"Reading => {printerDeviceBusiness.Manufacturer}, {printerDeviceBusiness.Model}, {printerDeviceBusiness.IpAddressResolved}");
+            this.printerDevice = printerDevice;
+            FensaTra.SDK.Setup.AgentSDK.Log.Debug($"Reading => {this.printerDevice.Manufacturer}, {this.printerDevice.Model}, {this.printerDevice.IpAddressResolved}");
         }
 
         public override void GetIsColor()
         {
-            printerDeviceBusiness.IsColor = true;
+            printerDevice.IsColor = true;
         }
 
         public override void GetIsDuplex()
         {
-            printerDeviceBusiness.IsDuplex = false;
+            printerDevice.IsDuplex = false;
         }
 
         public override void GetIsFax()
         {
-            printerDeviceBusiness.IsFax = false;
+            printerDevice.IsFax = false;
         }
 
         public override void GetIsScan()
         {
-            printerDeviceBusiness.IsScan = false;
+            printerDevice.IsScan = false;
         }
 
         public override void GetIsCopier()
         {
-            printerDeviceBusiness.IsCopier = false;
+            printerDevice.IsCopier = false;
         }
 
         /// <summary>
@@ -52,7 +52,7 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.Canon
             try
             {
                 return SnmpHelper.GetResponse(".1.3.6.1.4.1.1602.1.1.1.4.0",
-                    printerDeviceBusiness).ToString();
+                    printerDevice).ToString();
             }
             catch
             {
@@ -65,7 +65,7 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.Canon
             try
             {
                 return SnmpHelper.GetResponse(".1.3.6.1.4.1.1602.1.2.1.8.1.3.1.1",
-                    printerDeviceBusiness).ToString();
+                    printerDevice).ToString();
             }
             catch
             {
@@ -79,7 +79,7 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.Canon
             // True until the first matte cartridge is seen, so the first gets "[K1]" and every
             // later one "[K2]".
             bool k1Defined = true;
-            foreach (Supply sp in printerDeviceBusiness.SuppliesList)
+            foreach (Supply sp in printerDevice.SuppliesList)
             {
                 sp.MaxCapacity = -2;
                 var desc = sp.Description.ToLower();
@@ -127,7 +127,7 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.Canon
         {
             // Counter reading is handed entirely to CanonDefaultEngine2; the base counter loader
             // is not called.
-            new CanonDefaultEngine2(printerDeviceBusiness).LoadCountersList();
+            new CanonDefaultEngine2(printerDevice).LoadCountersList();
         }
     }
 }

@@ -30,34 +30,34 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.Canon
         #region Constructors
         public CanoniPF770(PrinterDevice printerDevice)
         {
-            bx = printerDevice;
+            this.printerDevice = printerDevice;
             // The counters page is fetched over plain HTTP from the resolved address, so the
             // address must be resolved before this constructor runs.
-            _urlDeviceStatistics = $"http://{bx.IpAddressResolved}/pages/_equpadm.htm";
+            _urlDeviceStatistics = $"http://{this.printerDevice.IpAddressResolved}/pages/_equpadm.htm";
 
-            AgentSDK.Log.Debug($"Reading => {bx.Manufacturer}, {bx.Model}, {bx.IpAddressResolved}");
+            AgentSDK.Log.Debug($"Reading => {this.printerDevice.Manufacturer}, {this.printerDevice.Model}, {this.printerDevice.IpAddressResolved}");
         }
         #endregion
 
         #region Methods
 
-        public override void GetIsCopier() => bx.IsCopier = false;
+        public override void GetIsCopier() => printerDevice.IsCopier = false;
 
-        public override void GetIsFax() => bx.IsFax = false;
+        public override void GetIsFax() => printerDevice.IsFax = false;
 
-        public override void GetIsColor() => bx.IsColor = true;
+        public override void GetIsColor() => printerDevice.IsColor = true;
 
-        public override void GetIsDuplex() => bx.IsDuplex = false;
+        public override void GetIsDuplex() => printerDevice.IsDuplex = false;
 
-        public override void GetIsScan() => bx.IsScan = false;
+        public override void GetIsScan() => printerDevice.IsScan = false;
 
         /// <summary>
         /// GetResponse's result is turned into a string directly, so a failed or empty SNMP reply
         /// reaches the caller instead of being turned into an empty serial.
         /// </summary>
-        public override string GetSerialNumber() => SnmpHelper.GetResponse(".1.3.6.1.4.1.1602.1.2.1.8.1.3.1.1", bx).ToString();
+        public override string GetSerialNumber() => SnmpHelper.GetResponse(".1.3.6.1.4.1.1602.1.2.1.8.1.3.1.1", printerDevice).ToString();
 
-        public override string GetFirmwareVersion() => SnmpHelper.GetResponse(".1.3.6.1.4.1.1602.1.3.1.1.1.5.1", bx).ToString();
+        public override string GetFirmwareVersion() => SnmpHelper.GetResponse(".1.3.6.1.4.1.1602.1.3.1.1.1.5.1", printerDevice).ToString();
 
         /// <summary>
         /// Runs the base counters first, then adds a web-page Total counter, then derives a Printed
@@ -70,7 +70,7 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.Canon
             // 62.5, which Math.Round (banker's rounding) makes 62.
             int divisionResult = 16;
 
-            AgentSDK.Log.Debug($"{bx.Model} ({bx.IpAddressResolved}) using parser web to loader Total counter. Url: {_urlDeviceStatistics}");
+            AgentSDK.Log.Debug($"{printerDevice.Model} ({printerDevice.IpAddressResolved}) using parser web to loader Total counter. Url: {_urlDeviceStatistics}");
 
             var HtmlHelper = new HtmlHelper();
 
@@ -97,13 +97,13 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.Canon
                     counter.Total = HtmlHelper.ValueBuffer;
                 }
 
-                Statistic.AddCounter(bx, counter);
+                Statistic.AddCounter(printerDevice, counter);
             }
 
 
             // Takes the first Total counter in the list, which can be the base class's rather than
             // the web one; break keeps it to a single Printed counter.
-            foreach (var item in bx.CountersList)
+            foreach (var item in printerDevice.CountersList)
             {
                 if (item.Type == CounterType.Total)
                 {
@@ -111,7 +111,7 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.Canon
                     var result1 = decimal.Divide(item.Total, divisionResult);
                     counterLineated.Total = (int)Math.Round(result1);
 
-                    Statistic.AddCounter(bx, counterLineated);
+                    Statistic.AddCounter(printerDevice, counterLineated);
 
                     break;
                 }
@@ -122,7 +122,7 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.Canon
         {
             // Supplies are appended to any list already present, and the later loops index into
             // that whole list.
-            bx.SuppliesList ??= new List<Supply>();
+            printerDevice.SuppliesList ??= new List<Supply>();
 
             int i = 1;
 
@@ -136,7 +136,7 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.Canon
 
                 try
                 {
-                    var descriptionSupply = SnmpHelper.GetResponse(oidDescription, bx);
+                    var descriptionSupply = SnmpHelper.GetResponse(oidDescription, printerDevice);
 
                     if (descriptionSupply is string)
                     {
@@ -177,7 +177,7 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.Canon
                     if (oidDescription.Equals(".1.3.6.1.2.1.43.11.1.1.6.1.5"))
                         supply.Description += " 2";
 
-                    Statistic.AddSupply(bx, supply);
+                    Statistic.AddSupply(printerDevice, supply);
 
                     i++;
                 }
@@ -185,17 +185,17 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.Canon
 
             // The MIB index is taken as list position + 1, which holds only while the list was
             // empty before the walk and every index from 1 was read in order.
-            for (int j = 0; j < bx.SuppliesList.Count; j++)
+            for (int j = 0; j < printerDevice.SuppliesList.Count; j++)
             {
-                var supply = bx.SuppliesList[j];
+                var supply = printerDevice.SuppliesList[j];
 
-                supply.ColorantIndex = SnmpHelper.GetResponseInt32(OID_COLORANT_INDEX + Convert.ToString(j + 1), bx);
+                supply.ColorantIndex = SnmpHelper.GetResponseInt32(OID_COLORANT_INDEX + Convert.ToString(j + 1), printerDevice);
                 supply.ClientControlID = "1.3.6.1.2.1.43.11.1.1.6.1." + Convert.ToString(j + 1);
             }
 
-            for (int j = 0; j < bx.SuppliesList.Count; j++)
+            for (int j = 0; j < printerDevice.SuppliesList.Count; j++)
             {
-                var supply = bx.SuppliesList[j];
+                var supply = printerDevice.SuppliesList[j];
 
                 // A colorant index of 0 means no colorant row is given, so the colour is guessed
                 // from the description in English, Spanish and Portuguese.
@@ -231,7 +231,7 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.Canon
                 {
                     try
                     {
-                        var colorant = SnmpHelper.GetResponse(OID_COLORANT_VALUE + supply.ColorantIndex.ToString(), bx);
+                        var colorant = SnmpHelper.GetResponse(OID_COLORANT_VALUE + supply.ColorantIndex.ToString(), printerDevice);
 
                         supply.ColorantValue = colorant.ToString();
                     }
@@ -244,20 +244,20 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.Canon
                 }
             }
 
-            for (int j = 0; j < bx.SuppliesList.Count; j++)
+            for (int j = 0; j < printerDevice.SuppliesList.Count; j++)
             {
-                var supply = bx.SuppliesList[j];
+                var supply = printerDevice.SuppliesList[j];
 
-                supply.MaxCapacity = SnmpHelper.GetResponseInt32(OID_CAPACITY + Convert.ToString(j + 1), bx);
-                supply.Unit = SnmpHelper.GetResponseInt32(OID_UNIT + Convert.ToString(j + 1), bx);
+                supply.MaxCapacity = SnmpHelper.GetResponseInt32(OID_CAPACITY + Convert.ToString(j + 1), printerDevice);
+                supply.Unit = SnmpHelper.GetResponseInt32(OID_UNIT + Convert.ToString(j + 1), printerDevice);
 
                 // Unit 19 gets MaxCapacity -2 and a StatusRemain equal to the raw level, without
                 // CalcStatusSupply.
                 if (supply.Unit == 19)
                     supply.MaxCapacity = -2;
 
-                supply.Type = (SupplyType)SnmpHelper.GetResponseInt32(OID_TYPE + Convert.ToString(j + 1), bx);
-                supply.Level = SnmpHelper.GetResponseInt32(OID_LEVEL + Convert.ToString(j + 1), bx);
+                supply.Type = (SupplyType)SnmpHelper.GetResponseInt32(OID_TYPE + Convert.ToString(j + 1), printerDevice);
+                supply.Level = SnmpHelper.GetResponseInt32(OID_LEVEL + Convert.ToString(j + 1), printerDevice);
 
                 if (supply.Unit != 19)
                 {
@@ -270,13 +270,13 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.Canon
 
                 // Models whose name contains "series printer" always report the raw level,
                 // overriding CalcStatusSupply.
-                if (bx.Model.ToLower().IndexOf("series printer") > -1)
+                if (printerDevice.Model.ToLower().IndexOf("series printer") > -1)
                     supply.StatusRemain = supply.Level;
             }
 
             // Reclassifies by localized words; this runs last, so it overrides the SNMP type and
             // colorant for cartridges and waste.
-            foreach (var supply in bx.SuppliesList)
+            foreach (var supply in printerDevice.SuppliesList)
             {
                 if (supply.Description.ToLower().Contains("cartridge") ||
                     supply.Description.ToLower().Contains("cartucho") ||

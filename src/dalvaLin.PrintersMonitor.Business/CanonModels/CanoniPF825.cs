@@ -25,32 +25,32 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.Canon
         #region Constructors
         public CanoniPF825(PrinterDevice printerDevice)
         {
-            bx = printerDevice;
-            AgentSDK.Log.Debug($"Reading => {bx.Manufacturer}, {bx.Model}, {bx.IpAddressResolved}");
+            this.printerDevice = printerDevice;
+            AgentSDK.Log.Debug($"Reading => {this.printerDevice.Manufacturer}, {this.printerDevice.Model}, {this.printerDevice.IpAddressResolved}");
 
             //A url utilizada par ler os contadores.
-            _urlCounters = "http://" + bx.IpAddressResolved + "/pages/_equpadm.htm";
+            _urlCounters = "http://" + this.printerDevice.IpAddressResolved + "/pages/_equpadm.htm";
             _htmlHelper = new HtmlHelper();
         }
         #endregion
 
         #region Methods
 
-        public override void GetIsCopier() => bx.IsCopier = false;
+        public override void GetIsCopier() => printerDevice.IsCopier = false;
 
-        public override void GetIsDuplex() => bx.IsDuplex = false;
+        public override void GetIsDuplex() => printerDevice.IsDuplex = false;
 
-        public override void GetIsColor() => bx.IsColor = true;   
+        public override void GetIsColor() => printerDevice.IsColor = true;   
 
-        public override void GetIsFax() => bx.IsFax = false;
+        public override void GetIsFax() => printerDevice.IsFax = false;
 
-        public override void GetIsScan() => bx.IsScan = false;
+        public override void GetIsScan() => printerDevice.IsScan = false;
 
         public override string GetFirmwareVersion()
         {
             try
             {
-                return SnmpHelper.GetResponse(".1.3.6.1.4.1.1602.1.3.1.1.1.5.1", bx).ToString();
+                return SnmpHelper.GetResponse(".1.3.6.1.4.1.1602.1.3.1.1.1.5.1", printerDevice).ToString();
             }
             catch
             {
@@ -64,7 +64,7 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.Canon
             {
                 // This OID is read as the serial number; any SNMP failure gives an empty string
                 // instead of an exception.
-                return SnmpHelper.GetResponse(".1.3.6.1.4.1.1602.1.2.1.8.1.3.1.1", bx).ToString();  
+                return SnmpHelper.GetResponse(".1.3.6.1.4.1.1602.1.2.1.8.1.3.1.1", printerDevice).ToString();  
             }
             catch
             {
@@ -78,7 +78,7 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.Canon
         /// </summary>
         public override void LoadCountersList()
         {
-            (new CanonDefaultEngine2(bx)).LoadCountersList();
+            (new CanonDefaultEngine2(printerDevice)).LoadCountersList();
 
             try
             {
@@ -92,7 +92,7 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.Canon
                     var counter = new Counter(CounterType.Total);
                     counter.Total = _htmlHelper.ValueBuffer;
 
-                    Statistic.AddCounter(bx, counter);
+                    Statistic.AddCounter(printerDevice, counter);
                 }
             }
             catch { }
@@ -103,7 +103,7 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.Canon
             base.LoadSuppliesList();
 
             //Parse valores do ColorantValue.
-            foreach (var supply in bx.SuppliesList)
+            foreach (var supply in printerDevice.SuppliesList)
             {
                 supply.MaxCapacity = -2;
 

@@ -14,29 +14,29 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.Canon
         #region Constructors
         public CanoniPRV700P400(PrinterDevice printerDevice)
         {
-            bx = printerDevice;
+            this.printerDevice = printerDevice;
 
-            AgentSDK.Log.Debug($"Reading => {bx.Manufacturer}, {bx.Model}, {bx.IpAddressResolved}");
+            AgentSDK.Log.Debug($"Reading => {this.printerDevice.Manufacturer}, {this.printerDevice.Model}, {this.printerDevice.IpAddressResolved}");
         }     
         #endregion             
 
         #region Methods
-        public override void GetIsCopier() => bx.IsCopier = true;
+        public override void GetIsCopier() => printerDevice.IsCopier = true;
 
-        public override void GetIsDuplex() => bx.IsDuplex = true;
+        public override void GetIsDuplex() => printerDevice.IsDuplex = true;
 
-        public override void GetIsColor() => bx.IsColor = true;
+        public override void GetIsColor() => printerDevice.IsColor = true;
 
-        public override void GetIsFax() => bx.IsFax = true;
+        public override void GetIsFax() => printerDevice.IsFax = true;
 
-        public override void GetIsScan() => bx.IsScan = true;
+        public override void GetIsScan() => printerDevice.IsScan = true;
 
         public override string GetFirmwareVersion()
         {
             try
             {
                 // Firmware is read from this model's OID; any SNMP failure gives an empty string.
-                return SnmpHelper.GetResponse(".1.3.6.1.4.1.1602.1.1.1.4.0", bx).ToString();
+                return SnmpHelper.GetResponse(".1.3.6.1.4.1.1602.1.1.1.4.0", printerDevice).ToString();
             }
             catch
             {
@@ -51,9 +51,9 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.Canon
             var counterCopy = new Counter(CounterType.Total);
             // GetResponseInt32 reads the single counter OID; the base counters are loaded first,
             // so both end up in the list.
-            counterCopy.Total = SnmpHelper.GetResponseInt32(OidGeneral, bx);
+            counterCopy.Total = SnmpHelper.GetResponseInt32(OidGeneral, printerDevice);
 
-            Statistic.AddCounter(bx, counterCopy);
+            Statistic.AddCounter(printerDevice, counterCopy);
         }
 
         #endregion

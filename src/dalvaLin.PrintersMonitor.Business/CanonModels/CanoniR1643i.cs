@@ -14,35 +14,35 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.Canon
         #region Constructors
         public CanoniR1643i(PrinterDevice printerDevice)
         {
-            bx = printerDevice;
+            this.printerDevice = printerDevice;
 
-            AgentSDK.Log.Debug($"Reading => {bx.Manufacturer}, {bx.Model}, {bx.IpAddressResolved}");
+            AgentSDK.Log.Debug($"Reading => {this.printerDevice.Manufacturer}, {this.printerDevice.Model}, {this.printerDevice.IpAddressResolved}");
         }
         #endregion
 
         #region Methods
-        public override void GetIsColor() => bx.IsColor = false;
+        public override void GetIsColor() => printerDevice.IsColor = false;
 
-        public override void GetIsDuplex() => bx.IsDuplex = true;
+        public override void GetIsDuplex() => printerDevice.IsDuplex = true;
 
-        public override void GetIsFax() => bx.IsFax = true;
+        public override void GetIsFax() => printerDevice.IsFax = true;
 
-        public override void GetIsScan() => bx.IsScan = true;
+        public override void GetIsScan() => printerDevice.IsScan = true;
 
-        public override void GetIsCopier() => bx.IsCopier = true;
+        public override void GetIsCopier() => printerDevice.IsCopier = true;
 
         /// <summary>
         /// Unlike the other models here, an SNMP failure on this read is not caught and reaches the
         /// caller.
         /// </summary>
-        public override string GetFirmwareVersion() => SnmpHelper.GetResponse(".1.3.6.1.4.1.1602.1.1.1.4.0", bx).ToString();
+        public override string GetFirmwareVersion() => SnmpHelper.GetResponse(".1.3.6.1.4.1.1602.1.1.1.4.0", printerDevice).ToString();
 
         /// <summary>
         /// Overriding only to call base behaves the same as not overriding it.
         /// </summary>
         public override void LoadSuppliesList() => base.LoadSuppliesList();
 
-        public override void LoadCountersList() => new CanonDefaultEngine2(bx).LoadCountersList();
+        public override void LoadCountersList() => new CanonDefaultEngine2(printerDevice).LoadCountersList();
 
         #endregion
     }

@@ -14,22 +14,22 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.Canon
         #region Constructors
         public CanoniRADV4735(PrinterDevice printerDevice)
         {
-            bx = printerDevice;
+            this.printerDevice = printerDevice;
 
-            AgentSDK.Log.Debug($"Reading => {bx.Manufacturer}, {bx.Model}, {bx.IpAddressResolved}");
+            AgentSDK.Log.Debug($"Reading => {this.printerDevice.Manufacturer}, {this.printerDevice.Model}, {this.printerDevice.IpAddressResolved}");
         }
         #endregion
 
         #region Methods
-        public override void GetIsCopier() => bx.IsCopier = true;
+        public override void GetIsCopier() => printerDevice.IsCopier = true;
 
-        public override void GetIsDuplex() => bx.IsDuplex = true;
+        public override void GetIsDuplex() => printerDevice.IsDuplex = true;
 
-        public override void GetIsColor() => bx.IsColor = false;
+        public override void GetIsColor() => printerDevice.IsColor = false;
 
-        public override void GetIsFax() => bx.IsFax = true;
+        public override void GetIsFax() => printerDevice.IsFax = true;
 
-        public override void GetIsScan() => bx.IsScan = true;
+        public override void GetIsScan() => printerDevice.IsScan = true;
 
         public override string GetFirmwareVersion()
         {
@@ -37,10 +37,10 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.Canon
             {
                 // The result reads "a b¬c d": the ¬ separates the index 1 pair from the index 4
                 // pair, and a failure on any of the four reads gives an empty string.
-                return SnmpHelper.GetResponse(".1.3.6.1.4.1.1602.1.4.7.1.1.3.1.1", bx).ToString() + " " +
-                       SnmpHelper.GetResponse(".1.3.6.1.4.1.1602.1.4.7.1.1.4.1.1", bx).ToString() + "¬" +
-                       SnmpHelper.GetResponse(".1.3.6.1.4.1.1602.1.4.7.1.1.3.1.4", bx).ToString() + " " +
-                       SnmpHelper.GetResponse(".1.3.6.1.4.1.1602.1.4.7.1.1.4.1.4", bx).ToString();
+                return SnmpHelper.GetResponse(".1.3.6.1.4.1.1602.1.4.7.1.1.3.1.1", printerDevice).ToString() + " " +
+                       SnmpHelper.GetResponse(".1.3.6.1.4.1.1602.1.4.7.1.1.4.1.1", printerDevice).ToString() + "¬" +
+                       SnmpHelper.GetResponse(".1.3.6.1.4.1.1602.1.4.7.1.1.3.1.4", printerDevice).ToString() + " " +
+                       SnmpHelper.GetResponse(".1.3.6.1.4.1.1602.1.4.7.1.1.4.1.4", printerDevice).ToString();
             }
             catch
             {
@@ -48,7 +48,7 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.Canon
             }
         }
 
-        public override void LoadCountersList() => new CanonDefaultEngine2(bx).LoadCountersList();
+        public override void LoadCountersList() => new CanonDefaultEngine2(printerDevice).LoadCountersList();
 
         #endregion
     }

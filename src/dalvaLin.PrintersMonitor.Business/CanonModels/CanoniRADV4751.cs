@@ -13,19 +13,19 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.Canon
         #region Constructors
         public CanoniRADV4751(PrinterDevice printerDevice)
         {
-            bx = printerDevice;
-            AgentSDK.Log.Debug($"Reading => {bx.Manufacturer}, {bx.Model}, {bx.IpAddressResolved}");
+            this.printerDevice = printerDevice;
+            AgentSDK.Log.Debug($"Reading => {this.printerDevice.Manufacturer}, {this.printerDevice.Model}, {this.printerDevice.IpAddressResolved}");
         }
         #endregion
 
         #region Methods
-        public override void GetIsColor() => bx.IsColor = false;
+        public override void GetIsColor() => printerDevice.IsColor = false;
 
-        public override void GetIsDuplex() => bx.IsDuplex = true;
+        public override void GetIsDuplex() => printerDevice.IsDuplex = true;
 
-        public override void GetIsFax() => bx.IsFax = true;
-        public override void GetIsCopier() => bx.IsCopier = true;
-        public override void GetIsScan() => bx.IsScan = true;
+        public override void GetIsFax() => printerDevice.IsFax = true;
+        public override void GetIsCopier() => printerDevice.IsCopier = true;
+        public override void GetIsScan() => printerDevice.IsScan = true;
 
         public override string GetFirmwareVersion()
         {
@@ -33,7 +33,7 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.Canon
             {
                 // Fully qualified name of the same helper the other models use; an SNMP failure
                 // gives an empty string.
-                return SnmpHelpers.SnmpHelper.GetResponse(".1.3.6.1.4.1.1602.1.1.1.4.0", bx).ToString();
+                return SnmpHelpers.SnmpHelper.GetResponse(".1.3.6.1.4.1.1602.1.1.1.4.0", printerDevice).ToString();
             }
             catch
             {
@@ -41,7 +41,7 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.Canon
             }
         }
 
-        public override void LoadCountersList() => new CanonDefaultEngine2(bx).LoadCountersList();
+        public override void LoadCountersList() => new CanonDefaultEngine2(printerDevice).LoadCountersList();
 
         #endregion
     }

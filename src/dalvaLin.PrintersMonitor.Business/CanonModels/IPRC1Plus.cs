@@ -12,21 +12,21 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.Canon
     {
         public IPRC1Plus(PrinterDevice printerDevice)
         {
-            bx = printerDevice;
-            FensaTra.SDK.Setup.AgentSDK.Log.Debug($"Reading => {bx.Manufacturer}, {bx.Model}, {bx.IpAddressResolved}");
+            this.printerDevice = printerDevice;
+            FensaTra.SDK.Setup.AgentSDK.Log.Debug($"Reading => {this.printerDevice.Manufacturer}, {this.printerDevice.Model}, {this.printerDevice.IpAddressResolved}");
         }
 
         // Counters and Supplies
         public override void LoadCountersList()
         {
-            new CanonDefaultEngine2(bx).LoadCountersList();
+            new CanonDefaultEngine2(printerDevice).LoadCountersList();
         }
 
         public override string GetSerialNumber()
         {
             // There is no try/catch here, so an SNMP failure propagates; the raw value goes
             // through ClearSerialNumber before it is returned.
-            string s = SnmpHelper.GetResponse(".1.3.6.1.4.1.1602.1.2.1.4.0", bx).ToString();
+            string s = SnmpHelper.GetResponse(".1.3.6.1.4.1.1602.1.2.1.4.0", printerDevice).ToString();
             s = ClearSerialNumber(s);
             return s;
         }
@@ -36,7 +36,7 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.Canon
             base.LoadSuppliesList();
 
             // Every supply gets MaxCapacity -2.
-            foreach (var supply in bx.SuppliesList)
+            foreach (var supply in printerDevice.SuppliesList)
                 supply.MaxCapacity = -2;
         }
 

@@ -11,15 +11,15 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.Canon
     {
         public IPRC1Q2(PrinterDevice printerDevice)
         {
-            bx = printerDevice;
-            FensaTra.SDK.Setup.AgentSDK.Log.Debug($"Reading => {bx.Manufacturer}, {bx.Model}, {bx.IpAddressResolved}");
+            this.printerDevice = printerDevice;
+            FensaTra.SDK.Setup.AgentSDK.Log.Debug($"Reading => {this.printerDevice.Manufacturer}, {this.printerDevice.Model}, {this.printerDevice.IpAddressResolved}");
         }
 
         public override void LoadSuppliesList()
         {
             base.LoadSuppliesList();
 
-            foreach (var supply in bx.SuppliesList)
+            foreach (var supply in printerDevice.SuppliesList)
                 supply.MaxCapacity = -2;
         }
 
@@ -27,7 +27,7 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.Canon
         {
             // The raw SNMP value goes through ClearSerialNumber; an SNMP failure is not caught
             // here.
-            string s = SnmpHelper.GetResponse(".1.3.6.1.4.1.1602.1.2.1.4.0", bx).ToString();
+            string s = SnmpHelper.GetResponse(".1.3.6.1.4.1.1602.1.2.1.4.0", printerDevice).ToString();
             s = ClearSerialNumber(s);
             return s;
         }
@@ -35,8 +35,8 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.Canon
         public override void LoadCountersList()
         {
             // A new engine is created over the same device object, so its counters are added to
-            // bx.
-            new CanonDefaultEngine(bx).LoadCountersList();
+            // printerDevice.
+            new CanonDefaultEngine(printerDevice).LoadCountersList();
         }
     }
 }

@@ -12,20 +12,20 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.Canon
     {
         public IPRC1T1(PrinterDevice printerDevice)
         {
-            bx = printerDevice;
-            FensaTra.SDK.Setup.AgentSDK.Log.Debug($"Reading => {bx.Manufacturer}, {bx.Model}, {bx.IpAddressResolved}");
+            this.printerDevice = printerDevice;
+            FensaTra.SDK.Setup.AgentSDK.Log.Debug($"Reading => {this.printerDevice.Manufacturer}, {this.printerDevice.Model}, {this.printerDevice.IpAddressResolved}");
         }
 
         // Counters and Supplies
         public override void LoadCountersList()
         {
-            new CanonDefaultEngine(bx).LoadCountersList();
+            new CanonDefaultEngine(printerDevice).LoadCountersList();
         }
 
         public override string GetSerialNumber()
         {
             // The serial passes through ClearSerialNumber, and an SNMP failure propagates.
-            string s = SnmpHelper.GetResponse(".1.3.6.1.4.1.1602.1.2.1.4.0", bx).ToString();
+            string s = SnmpHelper.GetResponse(".1.3.6.1.4.1.1602.1.2.1.4.0", printerDevice).ToString();
             s = ClearSerialNumber(s);
             return s;
         }

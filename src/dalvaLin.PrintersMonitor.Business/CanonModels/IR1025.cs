@@ -13,8 +13,8 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.Canon
     {
         public IR1025(PrinterDevice printerDevice)
         {
-            bx = printerDevice;
-            FensaTra.SDK.Setup.AgentSDK.Log.Debug($"Reading => {bx.Manufacturer}, {bx.Model}, {bx.IpAddressResolved}");
+            this.printerDevice = printerDevice;
+            FensaTra.SDK.Setup.AgentSDK.Log.Debug($"Reading => {this.printerDevice.Manufacturer}, {this.printerDevice.Model}, {this.printerDevice.IpAddressResolved}");
         }
 
         // Counters and Supplies
@@ -22,10 +22,10 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.Canon
         {
             Counter impCounter = new Counter(CounterType.Impressions_Copies)
             {
-                Total = SnmpHelper.GetResponseInt32(OidGeneral, bx)
+                Total = SnmpHelper.GetResponseInt32(OidGeneral, printerDevice)
             };
 
-            Statistic.AddCounter(bx, impCounter);
+            Statistic.AddCounter(printerDevice, impCounter);
 
             // Total and Mono both equal the OidGeneral value, so the total carries no colour
             // share.
@@ -34,7 +34,7 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.Canon
                 Total = impCounter.Total,
                 Mono = impCounter.Total
             };
-            Statistic.AddCounter(bx, totalCounter);
+            Statistic.AddCounter(printerDevice, totalCounter);
         }
 
         // do not identify toners
@@ -42,7 +42,7 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.Canon
         {
             // The supply list is replaced with an empty list, discarding anything previously held,
             // and the base supply load is not called.
-            bx.SuppliesList = new List<Supply>();
+            printerDevice.SuppliesList = new List<Supply>();
         }
 
     }

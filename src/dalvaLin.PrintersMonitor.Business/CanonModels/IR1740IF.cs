@@ -11,31 +11,31 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.Canon
     {
         public IR1740IF(PrinterDevice printerDevice)
         {
-            bx = printerDevice;
-            FensaTra.SDK.Setup.AgentSDK.Log.Debug($"Reading => {bx.Manufacturer}, {bx.Model}, {bx.IpAddressResolved}");
+            this.printerDevice = printerDevice;
+            FensaTra.SDK.Setup.AgentSDK.Log.Debug($"Reading => {this.printerDevice.Manufacturer}, {this.printerDevice.Model}, {this.printerDevice.IpAddressResolved}");
         }
 
         // Capabilities
-        public override void GetIsColor() => bx.IsColor = false;
+        public override void GetIsColor() => printerDevice.IsColor = false;
 
-        public override void GetIsCopier() => bx.IsCopier = true;
+        public override void GetIsCopier() => printerDevice.IsCopier = true;
 
-        public override void GetIsDuplex() => bx.IsDuplex = true;
+        public override void GetIsDuplex() => printerDevice.IsDuplex = true;
 
-        public override void GetIsFax() => bx.IsFax = true;
+        public override void GetIsFax() => printerDevice.IsFax = true;
 
-        public override void GetIsScan() => bx.IsScan = true;
+        public override void GetIsScan() => printerDevice.IsScan = true;
 
         // Counters and Supplies
         public override void LoadCountersList()
         {
-            new CanonDefaultEngine2(bx).LoadCountersList();
+            new CanonDefaultEngine2(printerDevice).LoadCountersList();
         }
 
         public override string GetSerialNumber()
         {
             // The serial is cleaned by ClearSerialNumber, and SNMP failures propagate.
-            string s = SnmpHelper.GetResponse(".1.3.6.1.4.1.1602.1.2.1.4.0", bx).ToString();
+            string s = SnmpHelper.GetResponse(".1.3.6.1.4.1.1602.1.2.1.4.0", printerDevice).ToString();
             s = ClearSerialNumber(s);
             return s;
         }
@@ -43,7 +43,7 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.Canon
         public override string GetFirmwareVersion()
         {
             // There is no try/catch here, so a firmware read failure reaches the caller.
-            return SnmpHelper.GetResponse(".1.3.6.1.4.1.1602.1.1.1.4.0", bx).ToString();
+            return SnmpHelper.GetResponse(".1.3.6.1.4.1.1602.1.1.1.4.0", printerDevice).ToString();
         }
 
         public override void LoadSuppliesList()

@@ -11,20 +11,20 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.Canon
     {
         public IR1750(PrinterDevice printerDevice)
         {
-            bx = printerDevice;
-            FensaTra.SDK.Setup.AgentSDK.Log.Debug($"Reading => {bx.Manufacturer}, {bx.Model}, {bx.IpAddressResolved}");
+            this.printerDevice = printerDevice;
+            FensaTra.SDK.Setup.AgentSDK.Log.Debug($"Reading => {this.printerDevice.Manufacturer}, {this.printerDevice.Model}, {this.printerDevice.IpAddressResolved}");
         }
         public override string GetSerialNumber()
         {
             // Unlike the sibling models, the raw serial is returned without ClearSerialNumber, and
             // failures propagate.
-            return SnmpHelper.GetResponse(".1.3.6.1.4.1.1602.1.2.1.4.0", bx).ToString();
+            return SnmpHelper.GetResponse(".1.3.6.1.4.1.1602.1.2.1.4.0", printerDevice).ToString();
         }
 
         // Counters and Supplies
         public override void LoadCountersList()
         {
-            new CanonDefaultEngine(bx).LoadCountersList();
+            new CanonDefaultEngine(printerDevice).LoadCountersList();
         }
 
         public override void LoadSuppliesList()

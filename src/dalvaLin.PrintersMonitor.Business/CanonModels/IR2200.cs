@@ -12,8 +12,8 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.Canon
     {
         public IR2200(PrinterDevice printerDevice)
         {
-            bx = printerDevice;
-            FensaTra.SDK.Setup.AgentSDK.Log.Debug($"Reading => {bx.Manufacturer}, {bx.Model}, {bx.IpAddressResolved}");
+            this.printerDevice = printerDevice;
+            FensaTra.SDK.Setup.AgentSDK.Log.Debug($"Reading => {this.printerDevice.Manufacturer}, {this.printerDevice.Model}, {this.printerDevice.IpAddressResolved}");
         }
 
         // Counters and Supplies
@@ -21,9 +21,9 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.Canon
         {
             Counter impCounter = new Counter(CounterType.Impressions_Copies);
             // Total and Mono receive the same OidGeneral value in a chained assignment.
-            impCounter.Total = impCounter.Mono = SnmpHelper.GetResponseInt32(OidGeneral, bx);
+            impCounter.Total = impCounter.Mono = SnmpHelper.GetResponseInt32(OidGeneral, printerDevice);
 
-            Statistic.AddCounter(bx, impCounter);
+            Statistic.AddCounter(printerDevice, impCounter);
         }
 
         public override void LoadSuppliesList()
@@ -31,7 +31,7 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.Canon
             base.LoadSuppliesList();
 
             // Every supply gets MaxCapacity -2.
-            foreach (var supply in bx.SuppliesList)
+            foreach (var supply in printerDevice.SuppliesList)
                 supply.MaxCapacity = -2;
 
         }

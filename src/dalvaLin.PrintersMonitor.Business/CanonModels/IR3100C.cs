@@ -15,10 +15,10 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.Canon
 
         public IR3100C(PrinterDevice printerDevice)
         {
-            bx = printerDevice;
+            this.printerDevice = printerDevice;
             // The URL is built once from the resolved IP over plain HTTP.
-            _urlDeviceStatistics = "http://" + bx.IpAddressResolved + "/dcounter.cgi?";
-            FensaTra.SDK.Setup.AgentSDK.Log.Debug($"Reading => {bx.Manufacturer}, {bx.Model}, {bx.IpAddressResolved}");
+            _urlDeviceStatistics = "http://" + this.printerDevice.IpAddressResolved + "/dcounter.cgi?";
+            FensaTra.SDK.Setup.AgentSDK.Log.Debug($"Reading => {this.printerDevice.Manufacturer}, {this.printerDevice.Model}, {this.printerDevice.IpAddressResolved}");
         }
 
         // Counters and Supplies
@@ -27,14 +27,14 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.Canon
 
             Counter impCounter = new Counter(CounterType.Impressions_Copies)
             {
-                Total = SnmpHelper.GetResponseInt32(OidGeneral, bx),
+                Total = SnmpHelper.GetResponseInt32(OidGeneral, printerDevice),
             };
 
             // The copies counter is added before the download, so it is kept even if the web page
             // cannot be fetched.
-            Statistic.AddCounter(bx, impCounter);
+            Statistic.AddCounter(printerDevice, impCounter);
 
-            FensaTra.SDK.Setup.AgentSDK.Log.Debug($"{bx.Model} using parserWeb to capture Mono, Color and Total counters. Url: {_urlDeviceStatistics}");
+            FensaTra.SDK.Setup.AgentSDK.Log.Debug($"{printerDevice.Model} using parserWeb to capture Mono, Color and Total counters. Url: {_urlDeviceStatistics}");
 
             HtmlHelper parserWeb = new HtmlHelper();
 
@@ -68,7 +68,7 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.Canon
                 // gives 1500.
                 totalCounter.Total = totalCounter.Mono + totalCounter.Color;
 
-                Statistic.AddCounter(bx, totalCounter);
+                Statistic.AddCounter(printerDevice, totalCounter);
 
                 Counter scanCounter = new Counter(CounterType.Scan_TotalScans);
 
@@ -77,7 +77,7 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.Canon
 
                 // The scan counter is added even when its lookup fails, in which case Total keeps
                 // its default.
-                Statistic.AddCounter(bx, scanCounter);
+                Statistic.AddCounter(printerDevice, scanCounter);
 
             }
         }

@@ -13,28 +13,28 @@ public class DevelopColorMF30 : DevelopStatistics
 {
     public DevelopColorMF30(PrinterDevice printerDevice)
     {
-        bx = printerDevice;
-        AgentSDK.Log.Debug($"Reading => {bx.Manufacturer}, {bx.Model}, {bx.IpAddressResolved}");
+        this.printerDevice = printerDevice;
+        AgentSDK.Log.Debug($"Reading => {this.printerDevice.Manufacturer}, {this.printerDevice.Model}, {this.printerDevice.IpAddressResolved}");
     }
 
     public override void LoadCountersList()
     {
-        var engine = new Engines.DevelopDefaultEngine(this.bx);
+        var engine = new Engines.DevelopDefaultEngine(this.printerDevice);
         engine.LoadCountersList();
 
         // Removing while iterating is allowed only because break leaves the loop right after; only
         // the first Print entry is removed.
-        foreach (var item in this.bx.CountersList)
+        foreach (var item in this.printerDevice.CountersList)
         {
             if (item.Type == CounterType.Print)
             {
-                this.bx.CountersList.Remove(item);
+                this.printerDevice.CountersList.Remove(item);
                 break;
             }
         }
 
         var counter = new Counter(CounterType.Print);
-        counter.Total = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.18334.1.1.1.5.7.2.4.1.5.1.4", this.bx);
-        Statistic.AddCounter(this.bx, counter);
+        counter.Total = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.18334.1.1.1.5.7.2.4.1.5.1.4", this.printerDevice);
+        Statistic.AddCounter(this.printerDevice, counter);
     }
 }

@@ -17,33 +17,33 @@ public class DevelopGeneric30c9 : DevelopStatistics
 {
     public DevelopGeneric30c9(PrinterDevice printerDevice)
     {
-        bx = printerDevice;
-        AgentSDK.Log.Debug($"Reading => {bx.Manufacturer}, {bx.Model}, {bx.IpAddressResolved}");
+        this.printerDevice = printerDevice;
+        AgentSDK.Log.Debug($"Reading => {this.printerDevice.Manufacturer}, {this.printerDevice.Model}, {this.printerDevice.IpAddressResolved}");
     }
 
     public override void GetIsColor()
     {
-        this.bx.IsColor = true;
+        this.printerDevice.IsColor = true;
     }
 
     public override void GetIsCopier()
     {
-        this.bx.IsCopier = true;
+        this.printerDevice.IsCopier = true;
     }
 
     public override void GetIsDuplex()
     {
-        this.bx.IsDuplex = true;
+        this.printerDevice.IsDuplex = true;
     }
 
     public override void GetIsFax()
     {
-        this.bx.IsFax = true;
+        this.printerDevice.IsFax = true;
     }
 
     public override void GetIsScan()
     {
-        this.bx.IsScan = true;
+        this.printerDevice.IsScan = true;
     }
 
     public override string GetFirmwareVersion()
@@ -56,7 +56,7 @@ public class DevelopGeneric30c9 : DevelopStatistics
         foreach (var oid in oidsToSee)
         {
             // Each entry is "version build" followed by "¬" as a separator.
-            responses += SnmpHelper.GetResponse(oidVersion+oid, this.bx).ToString()+" "+SnmpHelper.GetResponse(oidBuild+oid, this.bx).ToString()+"¬";
+            responses += SnmpHelper.GetResponse(oidVersion+oid, this.printerDevice).ToString()+" "+SnmpHelper.GetResponse(oidBuild+oid, this.printerDevice).ToString()+"¬";
         }
         // Drops the trailing separator; with a non-empty list, responses is never empty here.
         return responses.Remove(responses.Length-1);
@@ -66,7 +66,7 @@ public class DevelopGeneric30c9 : DevelopStatistics
     {
         base.LoadSuppliesList();
         // Retypes supplies by description text, matched case-insensitively.
-        foreach (Supply supply in this.bx.SuppliesList)
+        foreach (Supply supply in this.printerDevice.SuppliesList)
         {
             if (supply.Description.ToLower().Contains("image transfer belt"))
             {
@@ -82,10 +82,10 @@ public class DevelopGeneric30c9 : DevelopStatistics
 
     public override void LoadCountersList()
     {
-        var konicaEngine = new KonicaDefaultEngine(bx);
+        var konicaEngine = new KonicaDefaultEngine(printerDevice);
         konicaEngine.LoadCountersList();
         // Iterates over a copy so that entries can be removed from the live list.
-        var listToRemove = this.bx.CountersList.ToList();
+        var listToRemove = this.printerDevice.CountersList.ToList();
         foreach (var item in listToRemove)
         {
             // CartaLetter is removed but not added back below, so this engine's copy of it is
@@ -102,51 +102,51 @@ public class DevelopGeneric30c9 : DevelopStatistics
                 item.Type.Equals(CounterType.AltaLetter) ||
                 item.Type.Equals(CounterType.CartaLetter) )
             {
-                this.bx.CountersList.Remove(item);
+                this.printerDevice.CountersList.Remove(item);
             }
         }
         
         // Each counter below is read separately; a failed read leaves the method with the
         // remaining counters missing.
         var counter1 = new Counter(CounterType.Fax);
-        counter1.Total = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.18334.1.1.1.5.7.2.4.1.5.1.14", this.bx);
-        Statistic.AddCounter(this.bx, counter1);
+        counter1.Total = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.18334.1.1.1.5.7.2.4.1.5.1.14", this.printerDevice);
+        Statistic.AddCounter(this.printerDevice, counter1);
 
         var counter2 = new Counter(CounterType.Print);
-        counter2.Total = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.18334.1.1.1.5.7.2.4.1.5.1.15", this.bx);
-        Statistic.AddCounter(this.bx, counter2);
+        counter2.Total = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.18334.1.1.1.5.7.2.4.1.5.1.15", this.printerDevice);
+        Statistic.AddCounter(this.printerDevice, counter2);
 
         var counter3 = new Counter(CounterType.Copier);
-        counter3.Total = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.18334.1.1.1.5.7.2.4.1.5.1.16", this.bx);
-        Statistic.AddCounter(this.bx, counter3);
+        counter3.Total = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.18334.1.1.1.5.7.2.4.1.5.1.16", this.printerDevice);
+        Statistic.AddCounter(this.printerDevice, counter3);
 
         var counter4 = new Counter(CounterType.TwainCommands);
-        counter4.Total = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.18334.1.1.1.5.7.2.4.1.5.1.17", this.bx);
-        Statistic.AddCounter(this.bx, counter4);
+        counter4.Total = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.18334.1.1.1.5.7.2.4.1.5.1.17", this.printerDevice);
+        Statistic.AddCounter(this.printerDevice, counter4);
 
         var counter5 = new Counter(CounterType.Otros);
-        counter5.Total = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.18334.1.1.1.5.7.2.4.1.5.1.18", this.bx);
-        Statistic.AddCounter(this.bx, counter5);
+        counter5.Total = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.18334.1.1.1.5.7.2.4.1.5.1.18", this.printerDevice);
+        Statistic.AddCounter(this.printerDevice, counter5);
 
         var counter6 = new Counter(CounterType.ThousandsOfImages);
-        counter6.Total = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.18334.1.1.1.5.7.2.4.1.5.1.19", this.bx);
-        Statistic.AddCounter(this.bx, counter6);
+        counter6.Total = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.18334.1.1.1.5.7.2.4.1.5.1.19", this.printerDevice);
+        Statistic.AddCounter(this.printerDevice, counter6);
 
         var counter7 = new Counter(CounterType.ADFJobs);
-        counter7.Total = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.18334.1.1.1.5.7.2.4.1.5.1.20", this.bx);
-        Statistic.AddCounter(this.bx, counter7);
+        counter7.Total = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.18334.1.1.1.5.7.2.4.1.5.1.20", this.printerDevice);
+        Statistic.AddCounter(this.printerDevice, counter7);
 
         var counter8 = new Counter(CounterType.SmartFaxCoverPages);
-        counter8.Total = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.18334.1.1.1.5.7.2.4.1.5.1.21", this.bx);
-        Statistic.AddCounter(this.bx, counter8);
+        counter8.Total = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.18334.1.1.1.5.7.2.4.1.5.1.21", this.printerDevice);
+        Statistic.AddCounter(this.printerDevice, counter8);
 
         var counter9 = new Counter(CounterType.SelfInitiatedDiagnostics);
-        counter9.Total = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.18334.1.1.1.5.7.2.4.1.5.1.22", this.bx);
-        Statistic.AddCounter(this.bx, counter9);
+        counter9.Total = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.18334.1.1.1.5.7.2.4.1.5.1.22", this.printerDevice);
+        Statistic.AddCounter(this.printerDevice, counter9);
         
         var counter10 = new Counter(CounterType.AltaLetter);
-        counter10.Total = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.18334.1.1.1.5.7.2.4.1.5.1.23", this.bx);
-        Statistic.AddCounter(this.bx, counter10);
+        counter10.Total = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.18334.1.1.1.5.7.2.4.1.5.1.23", this.printerDevice);
+        Statistic.AddCounter(this.printerDevice, counter10);
     }
 
 }

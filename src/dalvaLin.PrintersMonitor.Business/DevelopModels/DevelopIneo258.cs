@@ -17,33 +17,33 @@ public class DevelopIneo258 : DevelopStatistics
 {
     public DevelopIneo258(PrinterDevice printerDevice)
     {
-        bx = printerDevice;
-        AgentSDK.Log.Debug($"Reading => {bx.Manufacturer}, {bx.Model}, {bx.IpAddressResolved}");
+        this.printerDevice = printerDevice;
+        AgentSDK.Log.Debug($"Reading => {this.printerDevice.Manufacturer}, {this.printerDevice.Model}, {this.printerDevice.IpAddressResolved}");
     }
 
     public override void GetIsColor()
     {
-        this.bx.IsColor = true;
+        this.printerDevice.IsColor = true;
     }
 
     public override void GetIsCopier()
     {
-        this.bx.IsCopier = true;
+        this.printerDevice.IsCopier = true;
     }
 
     public override void GetIsDuplex()
     {
-        this.bx.IsDuplex = true;
+        this.printerDevice.IsDuplex = true;
     }
 
     public override void GetIsFax()
     {
-        this.bx.IsFax = true;
+        this.printerDevice.IsFax = true;
     }
 
     public override void GetIsScan()
     {
-        this.bx.IsScan = true;
+        this.printerDevice.IsScan = true;
     }
 
     /// <summary>
@@ -65,7 +65,7 @@ public class DevelopIneo258 : DevelopStatistics
         oidsToSee.Add("8");
         foreach (var oid in oidsToSee)
         {
-            responses += SnmpHelper.GetResponse(oidVersion+oid, this.bx).ToString()+" "+SnmpHelper.GetResponse(oidBuild+oid, this.bx).ToString()+"¬";
+            responses += SnmpHelper.GetResponse(oidVersion+oid, this.printerDevice).ToString()+" "+SnmpHelper.GetResponse(oidBuild+oid, this.printerDevice).ToString()+"¬";
         }
         // Removes the final "¬"; the list is never empty, so Length-1 is at least 0.
         return responses.Remove(responses.Length-1);
@@ -75,7 +75,7 @@ public class DevelopIneo258 : DevelopStatistics
     {
         base.LoadSuppliesList();
         
-        foreach (Supply supply in bx.SuppliesList)
+        foreach (Supply supply in printerDevice.SuppliesList)
         {
             if (supply.Description.ToLower().Contains("image transfer belt"))
             {
@@ -91,64 +91,64 @@ public class DevelopIneo258 : DevelopStatistics
 
     public override void LoadCountersList()
     {
-        var engine = new DevelopDefaultEngine(this.bx);
+        var engine = new DevelopDefaultEngine(this.printerDevice);
         engine.LoadCountersList();
         // A copy is iterated because entries are removed from the live list.
-        var listToRemove = this.bx.CountersList.ToList();
+        var listToRemove = this.printerDevice.CountersList.ToList();
         foreach (var item in listToRemove)
         {
             if (item.Type == CounterType.TotalCopy)
             {
-                this.bx.CountersList.Remove(item);
+                this.printerDevice.CountersList.Remove(item);
             }
 
             if (item.Type == CounterType.TotalPrint)
             {
-                this.bx.CountersList.Remove(item);
+                this.printerDevice.CountersList.Remove(item);
             }
 
             if (item.Type == CounterType.LargeSizeCopy)
             {
-                this.bx.CountersList.Remove(item);
+                this.printerDevice.CountersList.Remove(item);
             }
 
             if (item.Type == CounterType.FEPCounter)
             {
-                this.bx.CountersList.Remove(item);
+                this.printerDevice.CountersList.Remove(item);
             }
         }
 
         // Colour is the sum of the indexes .2 and .4 branches, and mono is branch .1. Example: 100
         // + 20 colour and 500 mono gives a Total of 620.
         var counter1 = new Counter(CounterType.TotalPrint);
-        counter1.Color = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.18334.1.1.1.5.7.2.2.1.5.2.2", this.bx);
-        counter1.Color += SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.18334.1.1.1.5.7.2.2.1.5.4.2", this.bx);
-        counter1.Mono = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.18334.1.1.1.5.7.2.2.1.5.1.2", this.bx);
+        counter1.Color = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.18334.1.1.1.5.7.2.2.1.5.2.2", this.printerDevice);
+        counter1.Color += SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.18334.1.1.1.5.7.2.2.1.5.4.2", this.printerDevice);
+        counter1.Mono = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.18334.1.1.1.5.7.2.2.1.5.1.2", this.printerDevice);
         counter1.Total = counter1.Mono + counter1.Color;
-        Statistic.AddCounter(this.bx, counter1);
+        Statistic.AddCounter(this.printerDevice, counter1);
         
         var counter2 = new Counter(CounterType.TotalCopy);
-        counter2.Color = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.18334.1.1.1.5.7.2.2.1.5.2.1", this.bx);
-        counter2.Color += SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.18334.1.1.1.5.7.2.2.1.5.4.1", this.bx);
-        counter2.Mono = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.18334.1.1.1.5.7.2.2.1.5.1.1", this.bx);
+        counter2.Color = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.18334.1.1.1.5.7.2.2.1.5.2.1", this.printerDevice);
+        counter2.Color += SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.18334.1.1.1.5.7.2.2.1.5.4.1", this.printerDevice);
+        counter2.Mono = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.18334.1.1.1.5.7.2.2.1.5.1.1", this.printerDevice);
         counter2.Total = counter2.Mono + counter2.Color;
-        Statistic.AddCounter(this.bx, counter2);
+        Statistic.AddCounter(this.printerDevice, counter2);
         
         // The .7 column OIDs feed FEPCounter and LargeSizeCopy, while the .5 column feeds the
         // print and copy totals.
         var counter3 = new Counter(CounterType.FEPCounter);
-        counter3.Color = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.18334.1.1.1.5.7.2.2.1.7.2.2", this.bx);
-        counter3.Color += SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.18334.1.1.1.5.7.2.2.1.7.4.2", this.bx);
-        counter3.Mono = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.18334.1.1.1.5.7.2.2.1.7.1.2", this.bx);
+        counter3.Color = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.18334.1.1.1.5.7.2.2.1.7.2.2", this.printerDevice);
+        counter3.Color += SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.18334.1.1.1.5.7.2.2.1.7.4.2", this.printerDevice);
+        counter3.Mono = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.18334.1.1.1.5.7.2.2.1.7.1.2", this.printerDevice);
         counter3.Total = counter3.Mono + counter3.Color;
-        Statistic.AddCounter(this.bx, counter3);
+        Statistic.AddCounter(this.printerDevice, counter3);
         
         var counter4 = new Counter(CounterType.LargeSizeCopy);
-        counter4.Color = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.18334.1.1.1.5.7.2.2.1.7.2.1", this.bx);
-        counter4.Color += SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.18334.1.1.1.5.7.2.2.1.7.4.1", this.bx);
-        counter4.Mono = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.18334.1.1.1.5.7.2.2.1.7.1.1", this.bx);
+        counter4.Color = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.18334.1.1.1.5.7.2.2.1.7.2.1", this.printerDevice);
+        counter4.Color += SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.18334.1.1.1.5.7.2.2.1.7.4.1", this.printerDevice);
+        counter4.Mono = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.18334.1.1.1.5.7.2.2.1.7.1.1", this.printerDevice);
         counter4.Total = counter4.Mono + counter4.Color;
-        Statistic.AddCounter(this.bx, counter4);
+        Statistic.AddCounter(this.printerDevice, counter4);
     }
 
 }

@@ -25,54 +25,35 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics
         private const string OidType            = @".1.3.6.1.2.1.43.11.1.1.5.1.";
         private const string OidUnit            = @".1.3.6.1.2.1.43.11.1.1.7.1.";
 
-		protected PrinterDevice bx;
+		protected PrinterDevice printerDevice;
 
         public PrinterDevice PrinterDevice
         {
-            get { return bx; }
-            protected set { bx = value; }
+            get { return printerDevice; }
+            protected set { printerDevice = value; }
         }
 
-        // The model classes read and set the device under the names below; each is the field bx.
-        protected PrinterDevice printerDevice { get { return bx; } set { bx = value; } }
-        protected PrinterDevice _printerDevice { get { return bx; } set { bx = value; } }
-        protected PrinterDevice Device { get { return bx; } set { bx = value; } }
-        protected PrinterDevice printer { get { return bx; } set { bx = value; } }
-        protected PrinterDevice device { get { return bx; } set { bx = value; } }
-        protected PrinterDevice Printer { get { return bx; } set { bx = value; } }
-        protected PrinterDevice _device { get { return bx; } set { bx = value; } }
-        protected PrinterDevice Bx { get { return bx; } set { bx = value; } }
-        protected PrinterDevice printerDevice_ { get { return bx; } set { bx = value; } }
-        protected PrinterDevice _Printerdevice { get { return bx; } set { bx = value; } }
-        protected PrinterDevice pd { get { return bx; } set { bx = value; } }
-        protected PrinterDevice MyPrinter { get { return bx; } set { bx = value; } }
-        protected PrinterDevice p { get { return bx; } set { bx = value; } }
-        protected PrinterDevice printerDeviceBusiness { get { return bx; } set { bx = value; } }
-        protected PrinterDevice _deviceData { get { return bx; } set { bx = value; } }
-        protected PrinterDevice tormeTroerDevice { get { return bx; } set { bx = value; } }
-        protected PrinterDevice _mPrinterDevice { get { return bx; } set { bx = value; } }
-        protected PrinterDevice __Data { get { return bx; } set { bx = value; } }
-        protected PrinterDevice localPrinterDevice { get { return bx; } set { bx = value; } }
-        protected PrinterDevice staticsPrinter { get { return bx; } set { bx = value; } }
-        protected PrinterDevice printDv { get { return bx; } set { bx = value; } }
-        protected PrinterDevice mDevice { get { return bx; } set { bx = value; } }
-        protected PrinterDevice PD { get { return bx; } set { bx = value; } }
-        protected PrinterDevice _PrinterDevice { get { return bx; } set { bx = value; } }
-        protected PrinterDevice printerdevice { get { return bx; } set { bx = value; } }
-        protected PrinterDevice BaseDevice { get { return bx; } set { bx = value; } }
-        protected PrinterDevice DevicePrinter { get { return bx; } set { bx = value; } }
-        protected PrinterDevice PrinterManagement { get { return bx; } set { bx = value; } }
-        protected PrinterDevice m_printerDevice { get { return bx; } set { bx = value; } }
-        protected PrinterDevice lcTemp { get { return bx; } set { bx = value; } }
-        protected PrinterDevice ptDevice { get { return bx; } set { bx = value; } }
-        protected PrinterDevice Bu { get { return bx; } set { bx = value; } }
-        protected PrinterDevice printerDeviceTemp { get { return bx; } set { bx = value; } }
-        protected PrinterDevice PrinterInfo { get { return bx; } set { bx = value; } }
-        protected PrinterDevice collectedOids { get { return bx; } set { bx = value; } }
-        protected PrinterDevice BasePrinterDevice { get { return bx; } set { bx = value; } }
-        protected PrinterDevice _thisDevice { get { return bx; } set { bx = value; } }
-        protected PrinterDevice Base { get { return bx; } set { bx = value; } }
-        protected PrinterDevice printer_device { get { return bx; } set { bx = value; } }
+        // The model classes read and set the device under the names below; each is the field printerDevice.
+        protected PrinterDevice _printerDevice { get { return printerDevice; } set { printerDevice = value; } }
+        protected PrinterDevice Device { get { return printerDevice; } set { printerDevice = value; } }
+        protected PrinterDevice printer { get { return printerDevice; } set { printerDevice = value; } }
+        protected PrinterDevice device { get { return printerDevice; } set { printerDevice = value; } }
+        protected PrinterDevice Printer { get { return printerDevice; } set { printerDevice = value; } }
+        protected PrinterDevice _device { get { return printerDevice; } set { printerDevice = value; } }
+        protected PrinterDevice printerDevice_ { get { return printerDevice; } set { printerDevice = value; } }
+        protected PrinterDevice _Printerdevice { get { return printerDevice; } set { printerDevice = value; } }
+        protected PrinterDevice MyPrinter { get { return printerDevice; } set { printerDevice = value; } }
+        protected PrinterDevice tormeTroerDevice { get { return printerDevice; } set { printerDevice = value; } }
+        protected PrinterDevice _mPrinterDevice { get { return printerDevice; } set { printerDevice = value; } }
+        protected PrinterDevice mDevice { get { return printerDevice; } set { printerDevice = value; } }
+        protected PrinterDevice _PrinterDevice { get { return printerDevice; } set { printerDevice = value; } }
+        protected PrinterDevice printerdevice { get { return printerDevice; } set { printerDevice = value; } }
+        protected PrinterDevice BaseDevice { get { return printerDevice; } set { printerDevice = value; } }
+        protected PrinterDevice DevicePrinter { get { return printerDevice; } set { printerDevice = value; } }
+        protected PrinterDevice m_printerDevice { get { return printerDevice; } set { printerDevice = value; } }
+        protected PrinterDevice BasePrinterDevice { get { return printerDevice; } set { printerDevice = value; } }
+        protected PrinterDevice _thisDevice { get { return printerDevice; } set { printerDevice = value; } }
+        protected PrinterDevice printer_device { get { return printerDevice; } set { printerDevice = value; } }
 
         public static Statistic GetInstance(PrinterDevice printerDevice, PrinterCustomFeatures customFeatures = null, bool enablePingTest = true)
         {
@@ -316,7 +297,7 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics
 
         public virtual void SetPrinterDeviceName(string name)
         {
-            SnmpHelper.Set(@".1.3.6.1.2.1.1.5.0", name, bx);
+            SnmpHelper.Set(@".1.3.6.1.2.1.1.5.0", name, printerDevice);
         }
 
         /// <summary>
@@ -326,7 +307,7 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics
         /// </summary>
         public virtual string GetPrinterDeviceNamedFromMib()
         {
-            string printerDeviceName = SnmpHelper.GetResponse(@".1.3.6.1.2.1.1.5.0", bx).ToString();
+            string printerDeviceName = SnmpHelper.GetResponse(@".1.3.6.1.2.1.1.5.0", printerDevice).ToString();
 
             string[] deviceStatusArray = printerDeviceName.Split(' ');
 
@@ -401,7 +382,7 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics
         /// </summary>
         public virtual string GetLocation()
         {
-            string loc = SnmpHelper.GetResponse(@".1.3.6.1.2.1.1.6.0", bx).ToString();
+            string loc = SnmpHelper.GetResponse(@".1.3.6.1.2.1.1.6.0", printerDevice).ToString();
 
             string[] locArray = loc.Split(' ');
 
@@ -465,7 +446,7 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics
 
         public virtual void SetLocation(string strLocation)
         {
-            SnmpHelper.Set(@".1.3.6.1.2.1.1.6.0", strLocation, bx);
+            SnmpHelper.Set(@".1.3.6.1.2.1.1.6.0", strLocation, printerDevice);
         }
 
         /// <summary>
@@ -473,7 +454,7 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics
         /// </summary>
         public virtual string GetContact()
         {
-            string loc = SnmpHelper.GetResponse(@".1.3.6.1.2.1.1.4.0", bx).ToString();
+            string loc = SnmpHelper.GetResponse(@".1.3.6.1.2.1.1.4.0", printerDevice).ToString();
 
             string[] contArray = loc.Split(' ');
 
@@ -543,18 +524,18 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics
         {
             try
             {
-                if (SnmpHelper.GetResponse(@".1.3.6.1.2.1.25.3.2.1.2.3", bx).ToString() != string.Empty)
+                if (SnmpHelper.GetResponse(@".1.3.6.1.2.1.25.3.2.1.2.3", printerDevice).ToString() != string.Empty)
                 {
-                    bx.IsCopier = true;
+                    printerDevice.IsCopier = true;
                 }
                 else
                 {
-                    bx.IsCopier = false;
+                    printerDevice.IsCopier = false;
                 }
             }
             catch
             {
-                bx.IsCopier = false;
+                printerDevice.IsCopier = false;
             }
         }
 
@@ -572,7 +553,7 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics
             {
                 try
                 {
-                    value = SnmpHelper.GetResponseInt32(oidBase + nCount.ToString(), bx);
+                    value = SnmpHelper.GetResponseInt32(oidBase + nCount.ToString(), printerDevice);
                 }
                 catch
                 {
@@ -581,7 +562,7 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics
 
                 if (value == 3 || value == 4 || value == 5)
                 {
-                    bx.IsDuplex = true;
+                    printerDevice.IsDuplex = true;
                     return;
                 }
                 else if (value == 0)
@@ -604,7 +585,7 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics
             int initialValue = 1;
             try
             {
-                string back = SnmpHelper.GetResponse(oidBase + initialValue, bx).ToString();
+                string back = SnmpHelper.GetResponse(oidBase + initialValue, printerDevice).ToString();
                 System.Convert.ToInt32(back);
                 colors = back != "1";//if supports more than 1 bit color, it's a color printer
                 if (!colors)
@@ -617,7 +598,7 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics
                         // initialValue at 2 and keeps false.
                         for (initialValue = 2; initialValue <= 4; initialValue++)
                         {
-                            if (SnmpHelper.GetResponse(oidBase + initialValue, bx).ToString() == string.Empty)
+                            if (SnmpHelper.GetResponse(oidBase + initialValue, printerDevice).ToString() == string.Empty)
                             {
                                 colors = false;
                                 break;
@@ -641,27 +622,27 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics
             }
 
             // The Lexmark result is taken as final, with no supply-description fallback.
-            if (bx.Manufacturer.ToLower() == "lexmark")
+            if (printerDevice.Manufacturer.ToLower() == "lexmark")
             {
-                bx.IsColor = colors;
+                printerDevice.IsColor = colors;
                 return;
             }
             if (colors)
             {
-                bx.IsColor = true;
+                printerDevice.IsColor = true;
                 return;
             }
 
             try
             {//if previous check fail, try to get based on suplie description
-                string back = SnmpHelper.GetResponse(".1.3.6.1.2.1.43.11.1.1.6.1.4", bx).ToString();
+                string back = SnmpHelper.GetResponse(".1.3.6.1.2.1.43.11.1.1.6.1.4", printerDevice).ToString();
                 // The fallback reads supply description 4 and calls the device color when it is
                 // longer than 3 characters, contains "toner" and does not mention "black".
-                bx.IsColor = back.Trim().Length > 3 && back.ToLower().IndexOf("black") == -1 && back.ToLower().IndexOf("toner") > -1;
+                printerDevice.IsColor = back.Trim().Length > 3 && back.ToLower().IndexOf("black") == -1 && back.ToLower().IndexOf("toner") > -1;
             }
             catch
             {
-                bx.IsColor = false;
+                printerDevice.IsColor = false;
             }
         }
 
@@ -669,18 +650,18 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics
         {
             try
             {
-                if (SnmpHelper.GetResponse(@".1.3.6.1.2.1.25.3.2.1.2.4", bx).ToString() != string.Empty)
+                if (SnmpHelper.GetResponse(@".1.3.6.1.2.1.25.3.2.1.2.4", printerDevice).ToString() != string.Empty)
                 {
-                    bx.IsFax = true;
+                    printerDevice.IsFax = true;
                 }
                 else
                 {
-                    bx.IsFax = false;
+                    printerDevice.IsFax = false;
                 }                
             }
             catch
             {
-                bx.IsFax = false;
+                printerDevice.IsFax = false;
             }
         }
 
@@ -688,24 +669,24 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics
         {
             try
             {
-                if (SnmpHelper.GetResponse(@".1.3.6.1.2.1.25.3.2.1.2.5", bx).ToString() != string.Empty)
+                if (SnmpHelper.GetResponse(@".1.3.6.1.2.1.25.3.2.1.2.5", printerDevice).ToString() != string.Empty)
                 {
-                    bx.IsScan = true;
+                    printerDevice.IsScan = true;
                 }
                 else
                 {
-                    bx.IsScan = false;
+                    printerDevice.IsScan = false;
                 }
             }
             catch
             {
-                bx.IsScan = false;
+                printerDevice.IsScan = false;
             }
         }
 
         public virtual string GetSerialNumber()
         {
-            string strSerieNumber = SnmpHelper.GetResponse(@".1.3.6.1.2.1.43.5.1.1.17.1", bx).ToString();
+            string strSerieNumber = SnmpHelper.GetResponse(@".1.3.6.1.2.1.43.5.1.1.17.1", printerDevice).ToString();
             strSerieNumber = ClearSerialNumber(strSerieNumber);
 
             return strSerieNumber;
@@ -1020,8 +1001,8 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics
         public virtual void LoadCountersList()
         {
             Counter ct = new Counter(CounterType.Impressions);
-            ct.Total = SnmpHelper.GetResponseInt32(OidGeneral, bx);
-            AddCounter(bx, ct);
+            ct.Total = SnmpHelper.GetResponseInt32(OidGeneral, printerDevice);
+            AddCounter(printerDevice, ct);
         }
 
         /// <summary>
@@ -1032,14 +1013,14 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics
         /// </summary>
         public virtual void LoadSuppliesList()
         {
-            bx.SuppliesList ??= [];
+            printerDevice.SuppliesList ??= [];
             int nCount = 1;
             while (true)
             {
                 Supply supply = new Supply();
                 try
 				{
-					object obj = SnmpHelper.GetResponse(OidDescriptionInitial + nCount.ToString(), bx);					
+					object obj = SnmpHelper.GetResponse(OidDescriptionInitial + nCount.ToString(), printerDevice);					
                     
                     if (obj is string)
                     {
@@ -1070,22 +1051,22 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics
                     break;
                 }
 
-                AddSupply(bx, supply);
+                AddSupply(printerDevice, supply);
                 nCount += 1;
             }
 
             string oidBaseColorIndex = @".1.3.6.1.2.1.43.11.1.1.3.1.";
-            for (int i = 0; i < bx.SuppliesList.Count; i++)
+            for (int i = 0; i < printerDevice.SuppliesList.Count; i++)
             {
-                Supply supply = bx.SuppliesList[i];
-                supply.ColorantIndex = SnmpHelper.GetResponseInt32(oidBaseColorIndex + Convert.ToString((i + 1)), bx);
+                Supply supply = printerDevice.SuppliesList[i];
+                supply.ColorantIndex = SnmpHelper.GetResponseInt32(oidBaseColorIndex + Convert.ToString((i + 1)), printerDevice);
                 supply.ClientControlID = "1.3.6.1.2.1.43.11.1.1.6.1." + Convert.ToString((i + 1));
             }
 
             string oidBaseColor = @".1.3.6.1.2.1.43.12.1.1.4.1.";
-            for (int i = 0; i < bx.SuppliesList.Count; i++)
+            for (int i = 0; i < printerDevice.SuppliesList.Count; i++)
             {
-                Supply supply = bx.SuppliesList[i];
+                Supply supply = printerDevice.SuppliesList[i];
                 // A colorant index of 0 means the device gave no colorant row, so the color is
                 // guessed from English, Spanish or Portuguese words in the description, otherwise
                 // "NoApply".
@@ -1116,7 +1097,7 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics
                 {
                     try
                     {
-                        supply.ColorantValue = SnmpHelper.GetResponse(oidBaseColor + supply.ColorantIndex.ToString(), bx).ToString();
+                        supply.ColorantValue = SnmpHelper.GetResponse(oidBaseColor + supply.ColorantIndex.ToString(), printerDevice).ToString();
                     }
                     catch
                     {
@@ -1124,13 +1105,13 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics
                 }
             }
 
-            for (int i = 0; i < bx.SuppliesList.Count; i++)
+            for (int i = 0; i < printerDevice.SuppliesList.Count; i++)
             {
-                Supply supply = bx.SuppliesList[i];
+                Supply supply = printerDevice.SuppliesList[i];
 
-                supply.MaxCapacity = SnmpHelper.GetResponseInt32(OidCapacity + Convert.ToString(i + 1), bx);
+                supply.MaxCapacity = SnmpHelper.GetResponseInt32(OidCapacity + Convert.ToString(i + 1), printerDevice);
 
-                supply.Unit = SnmpHelper.GetResponseInt32(OidUnit + Convert.ToString(i + 1), bx);
+                supply.Unit = SnmpHelper.GetResponseInt32(OidUnit + Convert.ToString(i + 1), printerDevice);
                 if (supply.Unit == (int)SupplyUnit.Percent)
                 {
                     // -2 marks percent-based supplies whose capacity is not a unit count; Level is
@@ -1138,8 +1119,8 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics
                     supply.MaxCapacity = -2;
                 }
 
-                supply.Type = (SupplyType)SnmpHelper.GetResponseInt32(OidType + Convert.ToString(i + 1), bx);
-                supply.Level = SnmpHelper.GetResponseInt32(OidLevel + Convert.ToString(i + 1), bx);
+                supply.Type = (SupplyType)SnmpHelper.GetResponseInt32(OidType + Convert.ToString(i + 1), printerDevice);
+                supply.Level = SnmpHelper.GetResponseInt32(OidLevel + Convert.ToString(i + 1), printerDevice);
 
                 if (supply.Unit != (int)SupplyUnit.Percent)
                 {
@@ -1152,7 +1133,7 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics
 
                 // Any model containing "series printer" also reports Level directly, which
                 // overrides CalcStatusSupply.
-                if (bx.Model.ToLower().IndexOf("series printer") > -1)
+                if (printerDevice.Model.ToLower().IndexOf("series printer") > -1)
                 {
                     supply.StatusRemain = supply.Level;
                 }

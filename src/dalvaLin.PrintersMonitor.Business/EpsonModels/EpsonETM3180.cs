@@ -11,8 +11,8 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.Epson
         {
             // Every later SNMP read in this class queries the device stored here, so it must be
             // set before any Load or Get method runs.
-            bx = printerDevice;
-            FensaTra.SDK.Setup.AgentSDK.Log.Debug($"Reading => {bx.Manufacturer}, {bx.Model}, {bx.IpAddressResolved}");
+            this.printerDevice = printerDevice;
+            FensaTra.SDK.Setup.AgentSDK.Log.Debug($"Reading => {this.printerDevice.Manufacturer}, {this.printerDevice.Model}, {this.printerDevice.IpAddressResolved}");
         }
 
         /// <summary>
@@ -24,25 +24,25 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.Epson
             #region Maintenance Cartridge
 
             var maintenance = new Supply(SupplyType.mantenanceUnit);
-            maintenance.Description = SnmpHelper.GetResponse(".1.3.6.1.4.1.1248.1.2.2.28.1.1.5.1.2", bx).ToString();
-            maintenance.StatusRemain = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.1248.1.2.2.28.1.1.2.1.2", bx);
+            maintenance.Description = SnmpHelper.GetResponse(".1.3.6.1.4.1.1248.1.2.2.28.1.1.5.1.2", printerDevice).ToString();
+            maintenance.StatusRemain = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.1248.1.2.2.28.1.1.2.1.2", printerDevice);
             maintenance.ColorantValue = @"NoApply";
             // -2 is the MaxCapacity value this agent uses when only a remaining value is known.
             // Level simply copies StatusRemain.
             maintenance.MaxCapacity = -2;
             maintenance.Level = maintenance.StatusRemain;
             maintenance.PartNumber = GetPartnumberFromDescription(maintenance.Description);
-            Statistic.AddSupply(bx, maintenance);
+            Statistic.AddSupply(printerDevice, maintenance);
             #endregion Maintenance Cartridge
             #region Ink Cartridge
 
             var ink = new Supply(SupplyType.ink_cartridge);
-            ink.Description = SnmpHelper.GetResponse(".1.3.6.1.2.1.43.11.1.1.6.1.1", bx).ToString();
-            ink.StatusRemain = SnmpHelper.GetResponseInt32(".1.3.6.1.2.1.43.11.1.1.9.1.1", bx);
+            ink.Description = SnmpHelper.GetResponse(".1.3.6.1.2.1.43.11.1.1.6.1.1", printerDevice).ToString();
+            ink.StatusRemain = SnmpHelper.GetResponseInt32(".1.3.6.1.2.1.43.11.1.1.9.1.1", printerDevice);
             ink.ColorantValue = "Black";
-            ink.MaxCapacity = SnmpHelper.GetResponseInt32(".1.3.6.1.2.1.43.11.1.1.8.1.1", bx);
+            ink.MaxCapacity = SnmpHelper.GetResponseInt32(".1.3.6.1.2.1.43.11.1.1.8.1.1", printerDevice);
             ink.Level = ink.StatusRemain;
-            Statistic.AddSupply(bx, ink);
+            Statistic.AddSupply(printerDevice, ink);
 
             #endregion Ink Cartridge
         }

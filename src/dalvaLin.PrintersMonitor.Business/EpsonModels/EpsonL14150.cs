@@ -20,20 +20,20 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.Epson
 
         public EpsonL14150(PrinterDevice printerDevice)
         {
-            bx = printerDevice;
-            FensaTra.SDK.Setup.AgentSDK.Log.Debug($"Reading => {bx.Manufacturer}, {bx.Model}, {bx.IpAddressResolved}");
+            this.printerDevice = printerDevice;
+            FensaTra.SDK.Setup.AgentSDK.Log.Debug($"Reading => {this.printerDevice.Manufacturer}, {this.printerDevice.Model}, {this.printerDevice.IpAddressResolved}");
         }
 
         public override string GetFirmwareVersion()
         {
             // The firmware string joins two rows of the same vendor table with one space. If
             // either read returns something empty, the result still contains the space.
-            return SnmpHelper.GetResponse(".1.3.6.1.4.1.1248.1.2.2.2.1.1.2.1.1", bx).ToString() + " " + SnmpHelper.GetResponse(".1.3.6.1.4.1.1248.1.2.2.2.1.1.2.1.3", bx).ToString(); ;
+            return SnmpHelper.GetResponse(".1.3.6.1.4.1.1248.1.2.2.2.1.1.2.1.1", printerDevice).ToString() + " " + SnmpHelper.GetResponse(".1.3.6.1.4.1.1248.1.2.2.2.1.1.2.1.3", printerDevice).ToString(); ;
         }
 
         public override string GetSerialNumber()
         {
-            return SnmpHelper.GetResponse(".1.3.6.1.4.1.1248.1.2.2.1.1.1.5.1", bx).ToString();
+            return SnmpHelper.GetResponse(".1.3.6.1.4.1.1248.1.2.2.1.1.1.5.1", printerDevice).ToString();
         }
 
 
@@ -44,9 +44,9 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.Epson
         public override void LoadSuppliesList()
         {
             base.LoadSuppliesList();
-            // The loop walks a ToList copy because it removes items from bx.SuppliesList. Changing
+            // The loop walks a ToList copy because it removes items from printerDevice.SuppliesList. Changing
             // a List while enumerating that same list throws.
-            foreach (var supply in bx.SuppliesList.ToList())
+            foreach (var supply in printerDevice.SuppliesList.ToList())
             {
                 // Colour names are matched in several languages because the device may report
                 // localized descriptions. A description that matches more than one group reaches
@@ -54,75 +54,75 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.Epson
                 // description holds none of these words, such as a maintenance box, is kept.
                 if (supply.Description.ToLower().Contains("black") || supply.Description.ToLower().Contains("preto") || supply.Description.ToLower().Contains("negro") || supply.Description.ToLower().Contains("noir") || supply.Description.ToLower().Contains("negre") || supply.Description.ToLower().Contains("nero") || supply.Description.ToLower().Contains("czarny") || supply.Description.ToLower().Contains("svart") || supply.Description.ToLower().Contains("sort"))
                 {
-                    bx.SuppliesList.Remove(supply);
+                    printerDevice.SuppliesList.Remove(supply);
                 }
 
                 if (supply.Description.ToLower().Contains("cyan") || supply.Description.ToLower().Contains("ciano") || supply.Description.ToLower().Contains("cian") || supply.Description.ToLower().Contains("cyjan"))
                 {
-                    bx.SuppliesList.Remove(supply);
+                    printerDevice.SuppliesList.Remove(supply);
                 }
                 if (supply.Description.ToLower().Contains("magenta"))
                 {
-                    bx.SuppliesList.Remove(supply);
+                    printerDevice.SuppliesList.Remove(supply);
                 }
                 if (supply.Description.ToLower().Contains("yellow") || supply.Description.ToLower().Contains("amarelo") || supply.Description.ToLower().Contains("amarillo") || supply.Description.ToLower().Contains("jaune") || supply.Description.ToLower().Contains("groc") || supply.Description.ToLower().Contains("giallo") || supply.Description.ToLower().Contains("żółty") || supply.Description.ToLower().Contains("gul"))
                 {
-                    bx.SuppliesList.Remove(supply);
+                    printerDevice.SuppliesList.Remove(supply);
                 }
             }
             // Indices 1–4 of the printer MIB description column are paired with the vendor
             // remaining-level rows of the same index. This pairing assumes the device lists black,
             // cyan, magenta and yellow in that order.
             var black = new Supply();
-            black.Description = SnmpHelper.GetResponse(".1.3.6.1.2.1.43.11.1.1.6.1.1", bx).ToString();
-            // this.PrinterDevice is used here while the description read uses bx. Both must refer
+            black.Description = SnmpHelper.GetResponse(".1.3.6.1.2.1.43.11.1.1.6.1.1", printerDevice).ToString();
+            // this.PrinterDevice is used here while the description read uses printerDevice. Both must refer
             // to the same device for the pair to match.
             black.StatusRemain = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.1248.1.2.2.28.1.1.2.1.1", this.PrinterDevice);
             black.MaxCapacity = -2;
             black.Level = black.StatusRemain;
             black.Type = SupplyType.ink_cartridge;
             black.ColorantValue = "Black";
-            Statistic.AddSupply(bx, black);
+            Statistic.AddSupply(printerDevice, black);
             var cyan = new Supply();
-            cyan.Description = SnmpHelper.GetResponse(".1.3.6.1.2.1.43.11.1.1.6.1.2", bx).ToString();
+            cyan.Description = SnmpHelper.GetResponse(".1.3.6.1.2.1.43.11.1.1.6.1.2", printerDevice).ToString();
             cyan.StatusRemain = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.1248.1.2.2.28.1.1.2.1.2", this.PrinterDevice);
             cyan.MaxCapacity = -2;
             cyan.Level = cyan.StatusRemain;
             cyan.Type = SupplyType.ink_cartridge;
             cyan.ColorantValue = "Cyan";
-            Statistic.AddSupply(bx, cyan);
+            Statistic.AddSupply(printerDevice, cyan);
             var magenta = new Supply();
-            magenta.Description = SnmpHelper.GetResponse(".1.3.6.1.2.1.43.11.1.1.6.1.3", bx).ToString();
+            magenta.Description = SnmpHelper.GetResponse(".1.3.6.1.2.1.43.11.1.1.6.1.3", printerDevice).ToString();
             magenta.StatusRemain = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.1248.1.2.2.28.1.1.2.1.3", this.PrinterDevice);
             magenta.MaxCapacity = -2;
             magenta.Level = magenta.StatusRemain;
             magenta.Type = SupplyType.ink_cartridge;
             magenta.ColorantValue = "Magenta";
-            Statistic.AddSupply(bx, magenta);
+            Statistic.AddSupply(printerDevice, magenta);
             var yellow = new Supply();
-            yellow.Description = SnmpHelper.GetResponse(".1.3.6.1.2.1.43.11.1.1.6.1.4", bx).ToString();
+            yellow.Description = SnmpHelper.GetResponse(".1.3.6.1.2.1.43.11.1.1.6.1.4", printerDevice).ToString();
             yellow.StatusRemain = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.1248.1.2.2.28.1.1.2.1.4", this.PrinterDevice);
             yellow.MaxCapacity = -2;
             yellow.Level = yellow.StatusRemain;
             yellow.Type = SupplyType.ink_cartridge;
             yellow.ColorantValue = "Yellow";
-            Statistic.AddSupply(bx, yellow);
+            Statistic.AddSupply(printerDevice, yellow);
             // Index 5 in the vendor table is read as the maintenance unit. Only this entry gets a
             // part number taken from its description.
             var mantenanceUnit = new Supply();
-            mantenanceUnit.Description = SnmpHelper.GetResponse(".1.3.6.1.4.1.1248.1.2.2.28.1.1.5.1.5", bx).ToString();
+            mantenanceUnit.Description = SnmpHelper.GetResponse(".1.3.6.1.4.1.1248.1.2.2.28.1.1.5.1.5", printerDevice).ToString();
             mantenanceUnit.StatusRemain = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.1248.1.2.2.28.1.1.2.1.5", this.PrinterDevice);
             mantenanceUnit.MaxCapacity = -2;
             mantenanceUnit.Level = mantenanceUnit.StatusRemain;
             mantenanceUnit.Type = SupplyType.mantenanceUnit;
             mantenanceUnit.PartNumber = GetPartnumberFromDescription(mantenanceUnit.Description);
             mantenanceUnit.ColorantValue = "NoApply";
-            Statistic.AddSupply(bx, mantenanceUnit);
+            Statistic.AddSupply(printerDevice, mantenanceUnit);
         }
 
         public override void LoadCountersList()
         { 
-            new Manufacturers.EpsonModels.Engines.EpsonDefaultEngine(bx).LoadCountersList();
+            new Manufacturers.EpsonModels.Engines.EpsonDefaultEngine(printerDevice).LoadCountersList();
         }
 
         /// <summary>

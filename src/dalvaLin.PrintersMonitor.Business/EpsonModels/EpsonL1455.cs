@@ -18,8 +18,8 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.Epson
     {
         public EpsonL1455(PrinterDevice printerDevice)
         {
-            bx = printerDevice;
-            FensaTra.SDK.Setup.AgentSDK.Log.Debug($"Reading => {bx.Manufacturer}, {bx.Model}, {bx.IpAddressResolved}");
+            this.printerDevice = printerDevice;
+            FensaTra.SDK.Setup.AgentSDK.Log.Debug($"Reading => {this.printerDevice.Manufacturer}, {this.printerDevice.Model}, {this.printerDevice.IpAddressResolved}");
         }
 
         /// <summary>
@@ -27,36 +27,36 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.Epson
         /// </summary>
         public override void GetIsCopier()
         {
-            bx.IsCopier = true;
+            printerDevice.IsCopier = true;
         }
 
         public override void GetIsFax()
         {
-            bx.IsFax = true;
+            printerDevice.IsFax = true;
         }
         public override void GetIsColor()
         {
-            bx.IsColor = true;
+            printerDevice.IsColor = true;
         }
 
         public override void GetIsDuplex()
         {
-            bx.IsDuplex = true;
+            printerDevice.IsDuplex = true;
         }
 
         public override void GetIsScan()
         {
-            bx.IsScan = true;
+            printerDevice.IsScan = true;
         }
 
         public override string GetFirmwareVersion()
         {
-            return new Manufacturers.EpsonModels.Engines.EpsonDefaultEngine(bx).GetFirmwareVersion();
+            return new Manufacturers.EpsonModels.Engines.EpsonDefaultEngine(printerDevice).GetFirmwareVersion();
         }
 
         public override string GetSerialNumber()
         {
-            return new Manufacturers.EpsonModels.Engines.EpsonDefaultEngine(bx).GetSerialNumber();
+            return new Manufacturers.EpsonModels.Engines.EpsonDefaultEngine(printerDevice).GetSerialNumber();
         }
 
 
@@ -67,19 +67,19 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.Epson
         public override void LoadCountersList()
         {
 
-            new Manufacturers.EpsonModels.Engines.EpsonDefaultEngine(bx).LoadCountersList();
+            new Manufacturers.EpsonModels.Engines.EpsonDefaultEngine(printerDevice).LoadCountersList();
 
             // The loop iterates a copy because entries are removed from CountersList inside it.
-            foreach (var counter in bx.CountersList.ToList())
+            foreach (var counter in printerDevice.CountersList.ToList())
             {
                 if (counter.Type == CounterType.printed_pages)
                 {
-                    bx.CountersList.Remove(counter);
+                    printerDevice.CountersList.Remove(counter);
                 }
 
                 if (counter.Type == CounterType.engine_cycles)
                 {
-                    bx.CountersList.Remove(counter);
+                    printerDevice.CountersList.Remove(counter);
                 }
 
             }
@@ -87,28 +87,28 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.Epson
             // derived, not read. For example, Total 1200 and Color 700 give Mono 500. A colour
             // value larger than the total would produce a negative Mono.
             var total = new Counter(CounterType.total_impressions);
-            total.Total = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.1248.1.4.2.6.1.1.4.1.1", bx);
-            total.Color = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.1248.1.4.2.6.1.1.7.1.1", bx);
+            total.Total = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.1248.1.4.2.6.1.1.4.1.1", printerDevice);
+            total.Color = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.1248.1.4.2.6.1.1.7.1.1", printerDevice);
             total.Mono = total.Total - total.Color;
-            Statistic.AddCounter(bx, total);
+            Statistic.AddCounter(printerDevice, total);
 
             var mono = new Counter(CounterType.total_impressions_mono);
-            mono.Total = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.1248.1.4.2.6.1.1.4.1.2", bx);
-            mono.Color = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.1248.1.4.2.6.1.1.7.1.2", bx);
+            mono.Total = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.1248.1.4.2.6.1.1.4.1.2", printerDevice);
+            mono.Color = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.1248.1.4.2.6.1.1.7.1.2", printerDevice);
             mono.Mono = mono.Total - mono.Color;
-            Statistic.AddCounter(bx, mono);
+            Statistic.AddCounter(printerDevice, mono);
 
             var color = new Counter(CounterType.total_impressions_large_format);
-            color.Total = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.1248.1.4.2.6.1.1.4.1.3", bx);
-            color.Color = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.1248.1.4.2.6.1.1.7.1.3", bx);
+            color.Total = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.1248.1.4.2.6.1.1.4.1.3", printerDevice);
+            color.Color = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.1248.1.4.2.6.1.1.7.1.3", printerDevice);
             color.Mono = color.Total - color.Color;
-            Statistic.AddCounter(bx, color);
+            Statistic.AddCounter(printerDevice, color);
 
             var other = new Counter(CounterType.total_impressions_black_large_format);
-            other.Total = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.1248.1.4.2.6.1.1.4.1.4", bx);
-            other.Color = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.1248.1.4.2.6.1.1.7.1.4", bx);
+            other.Total = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.1248.1.4.2.6.1.1.4.1.4", printerDevice);
+            other.Color = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.1248.1.4.2.6.1.1.7.1.4", printerDevice);
             other.Mono = other.Total - other.Color;
-            Statistic.AddCounter(bx, other);
+            Statistic.AddCounter(printerDevice, other);
         }
 
 		/// <summary>
@@ -125,8 +125,8 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.Epson
 			string suppliesStatusRemainingPage = ".1.3.6.1.4.1.1248.1.2.2.28.1.1.2.1.";
 			string supplies_description = ".1.3.6.1.4.1.1248.1.2.2.28.1.1.5.1.";
 
-			if (this.bx.SuppliesList == null)
-				this.bx.SuppliesList = new List<Supply>();
+			if (this.printerDevice.SuppliesList == null)
+				this.printerDevice.SuppliesList = new List<Supply>();
 
 			// The descriptions are fixed English text, not read from the device. Later colour and
 			// part-number logic matches on this text.
@@ -144,22 +144,22 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.Epson
 				if (i == 4)
 					trs_.Description = "Maintenance Cartridge";
 
-				Statistic.AddSupply(bx, trs_);
+				Statistic.AddSupply(printerDevice, trs_);
 			}
 			string consumablesColor_entry = ".1.3.6.1.2.1.43.11.1.1.3.1.";
-			for (int i = 0; i < this.bx.SuppliesList.Count; i++)
+			for (int i = 0; i < this.printerDevice.SuppliesList.Count; i++)
 			{
-				Supply tr = this.bx.SuppliesList[i];
+				Supply tr = this.printerDevice.SuppliesList[i];
 				// Colorant index 0 means the device links no colorant row to the supply, so the
 				// colour is inferred from the description below.
-				tr.ColorantIndex = SnmpHelper.GetResponseInt32((consumablesColor_entry + Convert.ToString(i + 1)), bx);
+				tr.ColorantIndex = SnmpHelper.GetResponseInt32((consumablesColor_entry + Convert.ToString(i + 1)), printerDevice);
 				tr.ClientControlID = "1.3.6.1.2.1.43.11.1.1.6.1." + Convert.ToString(i + 1);
 			}
 
 			string consumablesColorValue_entry = ".1.3.6.1.2.1.43.12.1.1.4.1.";
-			for (int i = 0; i < this.bx.SuppliesList.Count; i++)
+			for (int i = 0; i < this.printerDevice.SuppliesList.Count; i++)
 			{
-				Supply tr = this.bx.SuppliesList[i];
+				Supply tr = this.printerDevice.SuppliesList[i];
 				if (tr.ColorantIndex==0)
 				{
 					if (tr.Description.ToLower().IndexOf("black") >-1 || tr.Description.ToLower().Contains("negro") || tr.Description.ToLower().Contains("preto"))
@@ -187,18 +187,18 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.Epson
 				{
 					// A non-zero colorant index is a row number into the colorant table. Its
 					// colour name replaces any description-based guess.
-					tr.ColorantValue = SnmpHelper.GetResponse((consumablesColorValue_entry + tr.ColorantIndex.ToString()), this.bx).ToString();
+					tr.ColorantValue = SnmpHelper.GetResponse((consumablesColorValue_entry + tr.ColorantIndex.ToString()), this.printerDevice).ToString();
 				}
 
 			}
 
-			for (int i = 0; i < this.bx.SuppliesList.Count; i++)
+			for (int i = 0; i < this.printerDevice.SuppliesList.Count; i++)
 			{
 
-				Supply tr = this.bx.SuppliesList[i];
-				tr.MaxCapacity = SnmpHelper.GetResponseInt32(supplies_marker_levelentry + Convert.ToString(i + 1), this.bx);
-				tr.PartNumber = SnmpHelper.GetResponse(supplies_description + Convert.ToString(i + 1), this.bx).ToString();
-				tr.Unit = SnmpHelper.GetResponseInt32(supplies_unit_Code + Convert.ToString(i + 1), this.bx);
+				Supply tr = this.printerDevice.SuppliesList[i];
+				tr.MaxCapacity = SnmpHelper.GetResponseInt32(supplies_marker_levelentry + Convert.ToString(i + 1), this.printerDevice);
+				tr.PartNumber = SnmpHelper.GetResponse(supplies_description + Convert.ToString(i + 1), this.printerDevice).ToString();
+				tr.Unit = SnmpHelper.GetResponseInt32(supplies_unit_Code + Convert.ToString(i + 1), this.printerDevice);
 				if (tr.Unit == 19)
 				{
 					tr.MaxCapacity = -2;
@@ -207,14 +207,14 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.Epson
 				// The raw SNMP type number is cast straight to SupplyType. The maintenance entry
 				// is then forced to mantenanceUnit by its description, whatever the device
 				// reported.
-				tr.Type = (SupplyType)SnmpHelper.GetResponseInt32(supplies_marker_typeentry + Convert.ToString(i + 1), this.bx);
+				tr.Type = (SupplyType)SnmpHelper.GetResponseInt32(supplies_marker_typeentry + Convert.ToString(i + 1), this.printerDevice);
 				if (tr.Description.ToLower().Contains("maintenance cartridge"))
 				{
 					tr.Type = SupplyType.mantenanceUnit;
 				}
 				// The remaining-level value comes from the vendor table, and StatusRemain mirrors
 				// it.
-				tr.Level = SnmpHelper.GetResponseInt32(suppliesStatusRemainingPage + Convert.ToString(i + 1), this.bx);
+				tr.Level = SnmpHelper.GetResponseInt32(suppliesStatusRemainingPage + Convert.ToString(i + 1), this.printerDevice);
 				tr.StatusRemain = tr.Level;
 				tr.MaxCapacity = -2;
 			}
@@ -223,7 +223,7 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.Epson
 			// are stripped out, case-insensitively, by upper-casing first. For example, "BLACK INK
 			// CARTRIDGE XX1" becomes "XX1". Descriptions with "initial", or of any other kind, get
 			// an empty part number.
-			foreach (var supply in this.bx.SuppliesList)
+			foreach (var supply in this.printerDevice.SuppliesList)
 			{
 				if (!supply.Description.ToLower().Contains("initial"))
 				{

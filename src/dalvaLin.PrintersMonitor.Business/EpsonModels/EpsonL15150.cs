@@ -18,8 +18,8 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.Epson
     {
         public EpsonL15150(PrinterDevice printerDevice)
         {
-            bx = printerDevice;
-            FensaTra.SDK.Setup.AgentSDK.Log.Debug($"Reading => {bx.Manufacturer}, {bx.Model}, {bx.IpAddressResolved}");
+            this.printerDevice = printerDevice;
+            FensaTra.SDK.Setup.AgentSDK.Log.Debug($"Reading => {this.printerDevice.Manufacturer}, {this.printerDevice.Model}, {this.printerDevice.IpAddressResolved}");
         }
 
         /// <summary>
@@ -27,43 +27,43 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.Epson
         /// </summary>
         public override void GetIsCopier()
         {
-            bx.IsCopier = true;
+            printerDevice.IsCopier = true;
         }
 
         public override void GetIsFax()
         {
-            bx.IsFax = true;
+            printerDevice.IsFax = true;
         }
         public override void GetIsColor()
         {
-            bx.IsColor = true;
+            printerDevice.IsColor = true;
         }
         public override void GetIsDuplex()
         {
-            bx.IsDuplex = true;
+            printerDevice.IsDuplex = true;
         }
         public override void GetIsScan()
         {
-            bx.IsScan = true;
+            printerDevice.IsScan = true;
         }
 
         public override string GetSerialNumber()
         {
-            return SnmpHelper.GetResponse(".1.3.6.1.4.1.1248.1.2.2.1.1.1.5.1", bx).ToString();
+            return SnmpHelper.GetResponse(".1.3.6.1.4.1.1248.1.2.2.1.1.1.5.1", printerDevice).ToString();
         }
 
         public override string GetFirmwareVersion()
         {
-            return SnmpHelper.GetResponse(".1.3.6.1.4.1.1248.1.2.2.2.1.1.2.1.1", bx).ToString() + " " + SnmpHelper.GetResponse(".1.3.6.1.4.1.1248.1.2.2.2.1.1.2.1.3", bx).ToString();
+            return SnmpHelper.GetResponse(".1.3.6.1.4.1.1248.1.2.2.2.1.1.2.1.1", printerDevice).ToString() + " " + SnmpHelper.GetResponse(".1.3.6.1.4.1.1248.1.2.2.2.1.1.2.1.3", printerDevice).ToString();
         }
 
         public override void LoadSuppliesList()
         {
             base.LoadSuppliesList();
-            // The loop iterates a copy because items are removed from bx.SuppliesList during the
+            // The loop iterates a copy because items are removed from printerDevice.SuppliesList during the
             // loop. Only ink_cartridge entries are checked, so base maintenance entries stay in
             // the list.
-            foreach (var supply in bx.SuppliesList.ToList())
+            foreach (var supply in printerDevice.SuppliesList.ToList())
             {
                 if (supply.Type == SupplyType.ink_cartridge)
                 {
@@ -71,19 +71,19 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.Epson
                     // languages are also matched.
                     if (supply.Description.ToLower().Contains("black") || supply.Description.ToLower().Contains("preto") || supply.Description.ToLower().Contains("negro") || supply.Description.ToLower().Contains("svart") || supply.Description.ToLower().Contains("sort") || supply.Description.ToLower().Contains("negre") || supply.Description.ToLower().Contains("czarny") || supply.Description.ToLower().Contains("nero") || supply.Description.ToLower().Contains("noir"))
                     {
-                        bx.SuppliesList.Remove(supply);
+                        printerDevice.SuppliesList.Remove(supply);
                     }
                     if (supply.Description.ToLower().Contains("yellow") || supply.Description.ToLower().Contains("amarelo") || supply.Description.ToLower().Contains("amarillo") || supply.Description.ToLower().Contains("gul") || supply.Description.ToLower().Contains("groc") || supply.Description.ToLower().Contains("żółty") || supply.Description.ToLower().Contains("giallo") || supply.Description.ToLower().Contains("jaune"))
                     {
-                        bx.SuppliesList.Remove(supply);
+                        printerDevice.SuppliesList.Remove(supply);
                     }
                     if (supply.Description.ToLower().Contains("cyan") || supply.Description.ToLower().Contains("ciano") || supply.Description.ToLower().Contains("cian") || supply.Description.ToLower().Contains("cyjan"))
                     {
-                        bx.SuppliesList.Remove(supply);
+                        printerDevice.SuppliesList.Remove(supply);
                     }
                     if (supply.Description.ToLower().Contains("magenta"))
                     {
-                        bx.SuppliesList.Remove(supply);
+                        printerDevice.SuppliesList.Remove(supply);
                     }
                 }
             }
@@ -91,40 +91,40 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.Epson
             #region Ink Cartridge  
 
             var synergy_black = new Supply(SupplyType.ink_cartridge);
-            synergy_black.Description = SnmpHelper.GetResponse(".1.3.6.1.2.1.43.11.1.1.6.1.1", bx).ToString();
+            synergy_black.Description = SnmpHelper.GetResponse(".1.3.6.1.2.1.43.11.1.1.6.1.1", printerDevice).ToString();
             // Convert.ToInt32 is applied to the raw response object here. A response that cannot
             // be converted throws out of LoadSuppliesList, and any supplies added before that
             // point remain in the list.
-            synergy_black.StatusRemain = Convert.ToInt32(SnmpHelper.GetResponse(".1.3.6.1.4.1.1248.1.2.2.28.1.1.2.1.1", bx));
+            synergy_black.StatusRemain = Convert.ToInt32(SnmpHelper.GetResponse(".1.3.6.1.4.1.1248.1.2.2.28.1.1.2.1.1", printerDevice));
             synergy_black.MaxCapacity = -2;
             synergy_black.ColorantValue = "Black";
             synergy_black.Level = synergy_black.StatusRemain;
-            Statistic.AddSupply(bx, synergy_black);
+            Statistic.AddSupply(printerDevice, synergy_black);
 
             var synergy_cyan = new Supply(SupplyType.ink_cartridge);
-            synergy_cyan.Description = SnmpHelper.GetResponse(".1.3.6.1.2.1.43.11.1.1.6.1.2", bx).ToString();
-            synergy_cyan.StatusRemain = Convert.ToInt32(SnmpHelper.GetResponse(".1.3.6.1.4.1.1248.1.2.2.28.1.1.2.1.2", bx));
+            synergy_cyan.Description = SnmpHelper.GetResponse(".1.3.6.1.2.1.43.11.1.1.6.1.2", printerDevice).ToString();
+            synergy_cyan.StatusRemain = Convert.ToInt32(SnmpHelper.GetResponse(".1.3.6.1.4.1.1248.1.2.2.28.1.1.2.1.2", printerDevice));
             synergy_cyan.MaxCapacity = -2;
             synergy_cyan.ColorantValue = "Cyan";
             synergy_cyan.Level = synergy_cyan.StatusRemain;
-            Statistic.AddSupply(bx, synergy_cyan);
+            Statistic.AddSupply(printerDevice, synergy_cyan);
 
             var synergy_magenta = new Supply(SupplyType.ink_cartridge);
 
-            synergy_magenta.Description = SnmpHelper.GetResponse(".1.3.6.1.2.1.43.11.1.1.6.1.3", bx).ToString();
-            synergy_magenta.StatusRemain = Convert.ToInt32(SnmpHelper.GetResponse(".1.3.6.1.4.1.1248.1.2.2.28.1.1.2.1.3", bx));
+            synergy_magenta.Description = SnmpHelper.GetResponse(".1.3.6.1.2.1.43.11.1.1.6.1.3", printerDevice).ToString();
+            synergy_magenta.StatusRemain = Convert.ToInt32(SnmpHelper.GetResponse(".1.3.6.1.4.1.1248.1.2.2.28.1.1.2.1.3", printerDevice));
             synergy_magenta.MaxCapacity = -2;
             synergy_magenta.ColorantValue = "Magenta";
             synergy_magenta.Level = synergy_magenta.StatusRemain;
-            Statistic.AddSupply(bx, synergy_magenta);
+            Statistic.AddSupply(printerDevice, synergy_magenta);
 
             var synergy_yellow = new Supply(SupplyType.ink_cartridge);
-            synergy_yellow.Description = SnmpHelper.GetResponse(".1.3.6.1.2.1.43.11.1.1.6.1.4", bx).ToString();
-            synergy_yellow.StatusRemain = Convert.ToInt32(SnmpHelper.GetResponse(".1.3.6.1.4.1.1248.1.2.2.28.1.1.2.1.4", bx));
+            synergy_yellow.Description = SnmpHelper.GetResponse(".1.3.6.1.2.1.43.11.1.1.6.1.4", printerDevice).ToString();
+            synergy_yellow.StatusRemain = Convert.ToInt32(SnmpHelper.GetResponse(".1.3.6.1.4.1.1248.1.2.2.28.1.1.2.1.4", printerDevice));
             synergy_yellow.MaxCapacity = -2;
             synergy_yellow.ColorantValue = "Yellow";
             synergy_yellow.Level = synergy_yellow.StatusRemain;
-            Statistic.AddSupply(bx, synergy_yellow);
+            Statistic.AddSupply(printerDevice, synergy_yellow);
 
             #endregion Ink Cartridge
 
@@ -133,13 +133,13 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.Epson
             // Index 5 of the vendor description and remaining tables is read as the maintenance
             // cartridge.
             var maintenance = new Supply(SupplyType.mantenanceUnit);
-            maintenance.Description = SnmpHelper.GetResponse(".1.3.6.1.4.1.1248.1.2.2.28.1.1.5.1.5", bx).ToString();
-            maintenance.StatusRemain = Convert.ToInt32(SnmpHelper.GetResponse(".1.3.6.1.4.1.1248.1.2.2.28.1.1.2.1.5", bx));
+            maintenance.Description = SnmpHelper.GetResponse(".1.3.6.1.4.1.1248.1.2.2.28.1.1.5.1.5", printerDevice).ToString();
+            maintenance.StatusRemain = Convert.ToInt32(SnmpHelper.GetResponse(".1.3.6.1.4.1.1248.1.2.2.28.1.1.2.1.5", printerDevice));
             maintenance.MaxCapacity = -2;
             maintenance.ColorantValue = "NoApply";
             maintenance.PartNumber = GetPartnumberFromDescription(maintenance.Description);
             maintenance.Level = maintenance.StatusRemain;
-            Statistic.AddSupply(bx, maintenance);
+            Statistic.AddSupply(printerDevice, maintenance);
             #endregion Maintenance Cartridge
 
 
@@ -151,17 +151,17 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.Epson
         /// </summary>
         public override void LoadCountersList()
         {
-            new Manufacturers.EpsonModels.Engines.EpsonDefaultEngine(bx).LoadCountersList();
+            new Manufacturers.EpsonModels.Engines.EpsonDefaultEngine(printerDevice).LoadCountersList();
             var job = new Counter();
 
             job.Type = CounterType.engine_cycles;
             // The total and colour values each sum rows 3.1 and 3.2 of the vendor counter table.
             // For example, totals 400 + 100 and colour 250 + 50 give Total 500, Color 300 and Mono
             // 200.
-            job.Total = Convert.ToInt32(SnmpHelper.GetResponse(".1.3.6.1.4.1.1248.1.4.2.6.1.1.4.3.1", bx).ToString()) + Convert.ToInt32(SnmpHelper.GetResponse(".1.3.6.1.4.1.1248.1.4.2.6.1.1.4.3.2", bx).ToString());
-            job.Color = Convert.ToInt32(SnmpHelper.GetResponse(".1.3.6.1.4.1.1248.1.4.2.6.1.1.7.3.1", bx).ToString()) + Convert.ToInt32(SnmpHelper.GetResponse(".1.3.6.1.4.1.1248.1.4.2.6.1.1.7.3.2", bx).ToString());
+            job.Total = Convert.ToInt32(SnmpHelper.GetResponse(".1.3.6.1.4.1.1248.1.4.2.6.1.1.4.3.1", printerDevice).ToString()) + Convert.ToInt32(SnmpHelper.GetResponse(".1.3.6.1.4.1.1248.1.4.2.6.1.1.4.3.2", printerDevice).ToString());
+            job.Color = Convert.ToInt32(SnmpHelper.GetResponse(".1.3.6.1.4.1.1248.1.4.2.6.1.1.7.3.1", printerDevice).ToString()) + Convert.ToInt32(SnmpHelper.GetResponse(".1.3.6.1.4.1.1248.1.4.2.6.1.1.7.3.2", printerDevice).ToString());
             job.Mono = job.Total - job.Color;
-            Statistic.AddCounter(bx, job);
+            Statistic.AddCounter(printerDevice, job);
         }
 
         /// <summary>

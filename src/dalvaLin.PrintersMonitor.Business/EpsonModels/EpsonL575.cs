@@ -17,9 +17,9 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.Epson
 
         public EpsonL575(PrinterDevice printerDevice)
         {
-            bx = printerDevice;
+            this.printerDevice = printerDevice;
 
-            AgentSDK.Log.Debug($"Reading => {bx.Manufacturer}, {bx.Model}, {bx.IpAddressResolved}");
+            AgentSDK.Log.Debug($"Reading => {this.printerDevice.Manufacturer}, {this.printerDevice.Model}, {this.printerDevice.IpAddressResolved}");
         }
 
         #endregion Constructors
@@ -28,33 +28,33 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.Epson
 
         public override string GetSerialNumber()
         {
-            var key = SnmpHelper.GetResponse(".1.3.6.1.4.1.1248.1.2.2.1.1.1.5.1", bx).ToString();
+            var key = SnmpHelper.GetResponse(".1.3.6.1.4.1.1248.1.2.2.1.1.1.5.1", printerDevice).ToString();
             return key;
         }
 
         public override void GetIsCopier()
         {
-            bx.IsCopier = true;
+            printerDevice.IsCopier = true;
         }
 
         public override void GetIsFax()
         {
-            bx.IsFax = true;
+            printerDevice.IsFax = true;
         }
 
         public override void GetIsColor()
         {
-            bx.IsColor = true;
+            printerDevice.IsColor = true;
         }
 
         public override void GetIsDuplex()
         {
-            bx.IsDuplex = false;
+            printerDevice.IsDuplex = false;
         }
 
         public override void GetIsScan()
         {
-            bx.IsScan = true;
+            printerDevice.IsScan = true;
         }
 
         public override void LoadSuppliesList()
@@ -63,56 +63,56 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.Epson
             // -2 is the capacity marker every reader here gives to ink levels read as a remaining
             // amount.
             supply.MaxCapacity = -2;
-            supply.Type = (SupplyType)SnmpHelper.GetResponseInt32(".1.3.6.1.2.1.43.11.1.1.5.1.1", bx);
-            supply.Description = SnmpHelper.GetResponse(".1.3.6.1.2.1.43.11.1.1.6.1.1", bx).ToString();
-            supply.Level = SnmpHelper.GetResponseInt32(".1.3.6.1.2.1.43.11.1.1.9.1.1", bx);
+            supply.Type = (SupplyType)SnmpHelper.GetResponseInt32(".1.3.6.1.2.1.43.11.1.1.5.1.1", printerDevice);
+            supply.Description = SnmpHelper.GetResponse(".1.3.6.1.2.1.43.11.1.1.6.1.1", printerDevice).ToString();
+            supply.Level = SnmpHelper.GetResponseInt32(".1.3.6.1.2.1.43.11.1.1.9.1.1", printerDevice);
             supply.StatusRemain = supply.Level;
             // The colour is assigned by position, so printer supply index 1 must be black, 2 cyan,
             // 3 magenta and 4 yellow.
             supply.ColorantValue = "Black";
-            Statistic.AddSupply(bx, supply);
+            Statistic.AddSupply(printerDevice, supply);
 
             var supply1 = new Supply();
             supply1.MaxCapacity = -2;
-            supply1.Type = (SupplyType)SnmpHelper.GetResponseInt32(".1.3.6.1.2.1.43.11.1.1.5.1.2", bx);
-            supply1.Description = SnmpHelper.GetResponse(".1.3.6.1.2.1.43.11.1.1.6.1.2", bx).ToString();
-            supply1.Level = SnmpHelper.GetResponseInt32(".1.3.6.1.2.1.43.11.1.1.9.1.2", bx);
+            supply1.Type = (SupplyType)SnmpHelper.GetResponseInt32(".1.3.6.1.2.1.43.11.1.1.5.1.2", printerDevice);
+            supply1.Description = SnmpHelper.GetResponse(".1.3.6.1.2.1.43.11.1.1.6.1.2", printerDevice).ToString();
+            supply1.Level = SnmpHelper.GetResponseInt32(".1.3.6.1.2.1.43.11.1.1.9.1.2", printerDevice);
             supply1.StatusRemain = supply1.Level;
             supply1.ColorantValue = "Cyan";
-            Statistic.AddSupply(bx, supply1);
+            Statistic.AddSupply(printerDevice, supply1);
 
             var supply2 = new Supply();
             supply2.MaxCapacity = -2;
-            supply2.Type = (SupplyType)SnmpHelper.GetResponseInt32(".1.3.6.1.2.1.43.11.1.1.5.1.3", bx);
-            supply2.Description = SnmpHelper.GetResponse(".1.3.6.1.2.1.43.11.1.1.6.1.3", bx).ToString();
-            supply2.Level = SnmpHelper.GetResponseInt32(".1.3.6.1.2.1.43.11.1.1.9.1.3", bx);
+            supply2.Type = (SupplyType)SnmpHelper.GetResponseInt32(".1.3.6.1.2.1.43.11.1.1.5.1.3", printerDevice);
+            supply2.Description = SnmpHelper.GetResponse(".1.3.6.1.2.1.43.11.1.1.6.1.3", printerDevice).ToString();
+            supply2.Level = SnmpHelper.GetResponseInt32(".1.3.6.1.2.1.43.11.1.1.9.1.3", printerDevice);
             supply2.StatusRemain = supply2.Level;
             supply2.ColorantValue = "Magenta";
-            Statistic.AddSupply(bx, supply2);
+            Statistic.AddSupply(printerDevice, supply2);
 
             var supply3 = new Supply();
             supply3.MaxCapacity = -2;
-            supply3.Type = (SupplyType)SnmpHelper.GetResponseInt32(".1.3.6.1.2.1.43.11.1.1.5.1.4", bx);
-            supply3.Description = SnmpHelper.GetResponse(".1.3.6.1.2.1.43.11.1.1.6.1.4", bx).ToString();
-            supply3.Level = SnmpHelper.GetResponseInt32(".1.3.6.1.2.1.43.11.1.1.9.1.4", bx);
+            supply3.Type = (SupplyType)SnmpHelper.GetResponseInt32(".1.3.6.1.2.1.43.11.1.1.5.1.4", printerDevice);
+            supply3.Description = SnmpHelper.GetResponse(".1.3.6.1.2.1.43.11.1.1.6.1.4", printerDevice).ToString();
+            supply3.Level = SnmpHelper.GetResponseInt32(".1.3.6.1.2.1.43.11.1.1.9.1.4", printerDevice);
             supply3.StatusRemain = supply3.Level;
             supply3.ColorantValue = "Yellow";
-            Statistic.AddSupply(bx, supply3);
+            Statistic.AddSupply(printerDevice, supply3);
         }
 
         public override void LoadCountersList()
         {
-            var engine = new EpsonDefaultEngine(bx);
+            var engine = new EpsonDefaultEngine(printerDevice);
             engine.LoadCountersList();
 
             // The loop leaves straight after the Remove; going on would make the enumerator throw,
             // since the list changed.
-            foreach (var counter in bx.CountersList)
+            foreach (var counter in printerDevice.CountersList)
             {
                 // Only the first TotalBlackAndColor counter is removed; any later duplicate stays.
                 if (counter.Type == CounterType.TotalBlackAndColor)
                 {
-                    bx.CountersList.Remove(counter);
+                    printerDevice.CountersList.Remove(counter);
                     break;
                 }
             }

@@ -19,9 +19,9 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.Epson
 
         public EpsonL605(PrinterDevice printerDevice)
         {
-            bx = printerDevice;
+            this.printerDevice = printerDevice;
 
-            AgentSDK.Log.Debug($"Reading => {bx.Manufacturer}, {bx.Model}, {bx.IpAddressResolved}");
+            AgentSDK.Log.Debug($"Reading => {this.printerDevice.Manufacturer}, {this.printerDevice.Model}, {this.printerDevice.IpAddressResolved}");
         }
 
         #endregion Constructors
@@ -30,15 +30,15 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.Epson
 
         public override void LoadCountersList()
         {
-            var engine = new Engines.EpsonDefaultEngine(bx);
+            var engine = new Engines.EpsonDefaultEngine(printerDevice);
             engine.LoadCountersList();
             // ToList makes a copy, so counters can be removed from the live list while looping
             // over it.
-            foreach (var counter in bx.CountersList.ToList())
+            foreach (var counter in printerDevice.CountersList.ToList())
             {
                 if (counter.Type == CounterType.TotalColor)
                 {
-                    bx.CountersList.Remove(counter);
+                    printerDevice.CountersList.Remove(counter);
                 }
             }
 
@@ -46,18 +46,18 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.Epson
             standardCounter.Type = CounterType.TotalBlackAndColor;
             // Convert.ToInt32 throws when the reply is not numeric text, and nothing here catches
             // that.
-            standardCounter.Total = Convert.ToInt32(SnmpHelper.GetResponse(".1.3.6.1.4.1.1248.1.2.2.27.6.1.4.1.1.3", bx).ToString());
-            standardCounter.Color = Convert.ToInt32(SnmpHelper.GetResponse(".1.3.6.1.4.1.1248.1.2.2.27.6.1.5.1.1.3", bx).ToString());
+            standardCounter.Total = Convert.ToInt32(SnmpHelper.GetResponse(".1.3.6.1.4.1.1248.1.2.2.27.6.1.4.1.1.3", printerDevice).ToString());
+            standardCounter.Color = Convert.ToInt32(SnmpHelper.GetResponse(".1.3.6.1.4.1.1248.1.2.2.27.6.1.5.1.1.3", printerDevice).ToString());
             // Mono is taken as the difference; for example, a total of 1200 with 300 colour pages
             // gives 900 mono.
             standardCounter.Mono = standardCounter.Total - standardCounter.Color;
-            Statistic.AddCounter(bx, standardCounter);
+            Statistic.AddCounter(printerDevice, standardCounter);
         }
 
         public override string GetSerialNumber()
         {
             // The value is also stored on the device, which the L575 reader does not do.
-            var key = bx.SerialNumber = SnmpHelper.GetResponse(".1.3.6.1.4.1.1248.1.2.2.1.1.1.5.1", bx).ToString();
+            var key = printerDevice.SerialNumber = SnmpHelper.GetResponse(".1.3.6.1.4.1.1248.1.2.2.1.1.1.5.1", printerDevice).ToString();
             return key;
         }
 
@@ -71,8 +71,8 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.Epson
             string oid5;
 
             // A null list is replaced with an empty one so the index loops below can run.
-            if (bx.SuppliesList == null)
-                bx.SuppliesList = new List<Supply>();
+            if (printerDevice.SuppliesList == null)
+                printerDevice.SuppliesList = new List<Supply>();
 
             // The four placeholders get fixed descriptions in black, cyan, magenta, yellow order,
             // and each list position i is then matched to printer supply index i+1.
@@ -96,24 +96,24 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.Epson
                     supply.Description = "Yellow Ink Cartridge";
                 }
 
-                Statistic.AddSupply(bx, supply);
+                Statistic.AddSupply(printerDevice, supply);
             }
 
             oid = ".1.3.6.1.2.1.43.11.1.1.3.1.";
 
             // This assumes the supply list holds only the four supplies just added; any entries
             // already there would shift the indexes.
-            for (int i = 0; i < bx.SuppliesList.Count; i++)
+            for (int i = 0; i < printerDevice.SuppliesList.Count; i++)
             {
-                var supply = bx.SuppliesList[i];
-                supply.ColorantIndex = SnmpHelper.GetResponseInt32(oid + Convert.ToString(i + 1), bx);
+                var supply = printerDevice.SuppliesList[i];
+                supply.ColorantIndex = SnmpHelper.GetResponseInt32(oid + Convert.ToString(i + 1), printerDevice);
                 supply.ClientControlID = "1.3.6.1.2.1.43.11.1.1.6.1." + Convert.ToString(i + 1);
             }
 
             inkColor = ".1.3.6.1.2.1.43.12.1.1.4.1.";
-            for (int x = 0; x < bx.SuppliesList.Count; x++)
+            for (int x = 0; x < printerDevice.SuppliesList.Count; x++)
             {
-                var supply = bx.SuppliesList[x];
+                var supply = printerDevice.SuppliesList[x];
 
                 // A colorant index of 0 means the printer gave no colorant entry, so the colour is
                 // guessed from description keywords, including Spanish and Portuguese words.
@@ -142,7 +142,7 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.Epson
                 }
                 else
                 {
-                    supply.ColorantValue = SnmpHelper.GetResponse(inkColor + supply.ColorantIndex.ToString(), bx).ToString();
+                    supply.ColorantValue = SnmpHelper.GetResponse(inkColor + supply.ColorantIndex.ToString(), printerDevice).ToString();
                 }
             }
 
@@ -151,13 +151,13 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.Epson
             oid4 = ".1.3.6.1.2.1.43.11.1.1.7.1.";
             oid = ".1.3.6.1.4.1.1248.1.2.2.28.1.1.2.1.";
             oid5 = ".1.3.6.1.4.1.1248.1.2.2.28.1.1.5.1.";
-            for (int i = 0; i < bx.SuppliesList.Count; i++)
+            for (int i = 0; i < printerDevice.SuppliesList.Count; i++)
             {
-                var supply = bx.SuppliesList[i];
+                var supply = printerDevice.SuppliesList[i];
 
-                supply.MaxCapacity = SnmpHelper.GetResponseInt32(oid2 + Convert.ToString(i + 1), bx);
-                supply.PartNumber = SnmpHelper.GetResponse(oid5 + Convert.ToString(i + 1), bx).ToString();
-                supply.Unit = SnmpHelper.GetResponseInt32(oid4 + Convert.ToString(i + 1), bx);
+                supply.MaxCapacity = SnmpHelper.GetResponseInt32(oid2 + Convert.ToString(i + 1), printerDevice);
+                supply.PartNumber = SnmpHelper.GetResponse(oid5 + Convert.ToString(i + 1), printerDevice).ToString();
+                supply.Unit = SnmpHelper.GetResponseInt32(oid4 + Convert.ToString(i + 1), printerDevice);
 
                 // Unit code 19 is matched here, but line 274 sets the capacity to -2 for every
                 // supply anyway.
@@ -166,19 +166,19 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.Epson
                     supply.MaxCapacity = -2;
                 }
 
-                supply.Type = (SupplyType)SnmpHelper.GetResponseInt32(oid3 + Convert.ToString(i + 1), bx);
+                supply.Type = (SupplyType)SnmpHelper.GetResponseInt32(oid3 + Convert.ToString(i + 1), printerDevice);
                 // The descriptions are fixed ink names, so this test and the maintenance branch
                 // below are never true for them.
                 if (supply.Description.ToLower().Contains("maintenance cartridge"))
                 {
                     supply.Type = SupplyType.WasteInk_Tray;
                 }
-                supply.Level = SnmpHelper.GetResponseInt32(oid + Convert.ToString(i + 1), bx);
+                supply.Level = SnmpHelper.GetResponseInt32(oid + Convert.ToString(i + 1), printerDevice);
                 supply.StatusRemain = supply.Level;
                 supply.MaxCapacity = -2;
             }
 
-            foreach (var supply in bx.SuppliesList)
+            foreach (var supply in printerDevice.SuppliesList)
             {
                 if (!supply.Description.ToLower().Contains("initial"))
                 {
@@ -207,27 +207,27 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.Epson
 
         public override void GetIsCopier()
         {
-            bx.IsCopier = true;
+            printerDevice.IsCopier = true;
         }
 
         public override void GetIsFax()
         {
-            bx.IsFax = true;
+            printerDevice.IsFax = true;
         }
 
         public override void GetIsColor()
         {
-            bx.IsColor = true;
+            printerDevice.IsColor = true;
         }
 
         public override void GetIsDuplex()
         {
-            bx.IsDuplex = true;
+            printerDevice.IsDuplex = true;
         }
 
         public override void GetIsScan()
         {
-            bx.IsScan = true;
+            printerDevice.IsScan = true;
         }
 
         #endregion Public Methods

@@ -18,9 +18,9 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.Epson
 
         public EpsonL6160(PrinterDevice printerDevice)
         {
-            bx = printerDevice;
+            this.printerDevice = printerDevice;
 
-            AgentSDK.Log.Debug($"Reading => {bx.Manufacturer}, {bx.Model}, {bx.IpAddressResolved}");
+            AgentSDK.Log.Debug($"Reading => {this.printerDevice.Manufacturer}, {this.printerDevice.Model}, {this.printerDevice.IpAddressResolved}");
         }
 
         #endregion Constructors
@@ -29,27 +29,27 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.Epson
 
         public override void GetIsColor()
         {
-            bx.IsColor = true;
+            printerDevice.IsColor = true;
         }
 
         public override void GetIsDuplex()
         {
-            bx.IsDuplex = true;
+            printerDevice.IsDuplex = true;
         }
 
         public override void GetIsFax()
         {
-            bx.IsFax = true;
+            printerDevice.IsFax = true;
         }
 
         public override void GetIsScan()
         {
-            bx.IsScan = true;
+            printerDevice.IsScan = true;
         }
 
         public override void GetIsCopier()
         {
-            bx.IsCopier = true;
+            printerDevice.IsCopier = true;
         }
 
         public override string GetSerialNumber()
@@ -59,7 +59,7 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.Epson
             // standard Printer-MIB serial.
             if (key.Equals(string.Empty))
             {
-                key = SnmpHelper.GetResponse(".1.3.6.1.2.1.43.5.1.1.17.1", bx).ToString();
+                key = SnmpHelper.GetResponse(".1.3.6.1.2.1.43.5.1.1.17.1", printerDevice).ToString();
             }
 
             return key;
@@ -70,60 +70,60 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.Epson
             var supply = new Supply(SupplyType.Ink_Cartridge);
             // The same OID is read twice, once for StatusRemain and once for Level, which costs
             // two round trips and could return two different values.
-            supply.StatusRemain = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.1248.1.2.2.28.1.1.2.1.1", bx);
-            supply.Level = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.1248.1.2.2.28.1.1.2.1.1", bx);
+            supply.StatusRemain = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.1248.1.2.2.28.1.1.2.1.1", printerDevice);
+            supply.Level = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.1248.1.2.2.28.1.1.2.1.1", printerDevice);
             supply.MaxCapacity = -2;
             supply.ColorantValue = "Black";
             supply.Description = "Black Ink Bottle";
 
-            Statistic.AddSupply(bx, supply);
+            Statistic.AddSupply(printerDevice, supply);
 
             var supply1 = new Supply(SupplyType.Ink_Cartridge);
-            supply1.StatusRemain = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.1248.1.2.2.28.1.1.2.1.2", bx);
-            supply1.Level = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.1248.1.2.2.28.1.1.2.1.2", bx);
+            supply1.StatusRemain = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.1248.1.2.2.28.1.1.2.1.2", printerDevice);
+            supply1.Level = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.1248.1.2.2.28.1.1.2.1.2", printerDevice);
             supply1.MaxCapacity = -2;
             supply1.ColorantValue = "Cyan";
             supply1.Description = "Cyan Ink Bottle";
 
-            Statistic.AddSupply(bx, supply1);
+            Statistic.AddSupply(printerDevice, supply1);
 
             var supply2 = new Supply(SupplyType.Ink_Cartridge);
-            supply2.StatusRemain = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.1248.1.2.2.28.1.1.2.1.3", bx);
-            supply2.Level = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.1248.1.2.2.28.1.1.2.1.3", bx);
+            supply2.StatusRemain = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.1248.1.2.2.28.1.1.2.1.3", printerDevice);
+            supply2.Level = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.1248.1.2.2.28.1.1.2.1.3", printerDevice);
             supply2.MaxCapacity = -2;
             supply2.ColorantValue = "Magenta";
             supply2.Description = "Magenta Ink Bottle";
 
-            Statistic.AddSupply(bx, supply2);
+            Statistic.AddSupply(printerDevice, supply2);
 
             var supply3 = new Supply(SupplyType.Ink_Cartridge);
-            supply3.StatusRemain = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.1248.1.2.2.28.1.1.2.1.4", bx);
-            supply3.Level = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.1248.1.2.2.28.1.1.2.1.4", bx);
+            supply3.StatusRemain = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.1248.1.2.2.28.1.1.2.1.4", printerDevice);
+            supply3.Level = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.1248.1.2.2.28.1.1.2.1.4", printerDevice);
             supply3.MaxCapacity = -2;
             supply3.ColorantValue = "Yellow";
             supply3.Description = "Yellow Ink Bottle";
 
-            Statistic.AddSupply(bx, supply3);
+            Statistic.AddSupply(printerDevice, supply3);
 
             var supply4 = new Supply(SupplyType.WasteInk_Tray);
-            supply4.StatusRemain = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.1248.1.2.2.28.1.1.2.1.5", bx);
-            supply4.Level = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.1248.1.2.2.28.1.1.2.1.5", bx);
+            supply4.StatusRemain = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.1248.1.2.2.28.1.1.2.1.5", printerDevice);
+            supply4.Level = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.1248.1.2.2.28.1.1.2.1.5", printerDevice);
             supply4.MaxCapacity = -2;
             supply4.ColorantValue = "NoApply";
             // Only the waste tray takes its description from the printer; the ink descriptions are
             // fixed text.
-            supply4.Description = SnmpHelper.GetResponse(".1.3.6.1.4.1.1248.1.2.2.28.1.1.5.1.5", bx).ToString();
-            Statistic.AddSupply(bx, supply4);
+            supply4.Description = SnmpHelper.GetResponse(".1.3.6.1.4.1.1248.1.2.2.28.1.1.5.1.5", printerDevice).ToString();
+            Statistic.AddSupply(printerDevice, supply4);
         }
 
         public override void LoadCountersList()
         {
-            var engine = new Engines.EpsonDefaultEngine(bx);
+            var engine = new Engines.EpsonDefaultEngine(printerDevice);
             engine.LoadCountersList();
 
             // The loop runs over a copy, because TotalPages entries are removed from the live list
             // inside it.
-            foreach (var counter in bx.CountersList.ToList())
+            foreach (var counter in printerDevice.CountersList.ToList())
             {
                 if (counter.Type.Equals(CounterType.TotalColor))
                 {
@@ -134,16 +134,16 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.Epson
 
                 if (counter.Type.Equals(CounterType.TotalPages))
                 {
-                    bx.CountersList.Remove(counter);
+                    printerDevice.CountersList.Remove(counter);
                 }
             }
 
             // This replaces the engine's TotalPages counter with vendor values at index 1 only.
             var standardCounter = new Counter(CounterType.TotalPages);
-            standardCounter.Total = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.1248.1.4.2.6.1.1.4.3.1", bx);
-            standardCounter.Color = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.1248.1.4.2.6.1.1.7.3.1", bx);
+            standardCounter.Total = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.1248.1.4.2.6.1.1.4.3.1", printerDevice);
+            standardCounter.Color = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.1248.1.4.2.6.1.1.7.3.1", printerDevice);
             standardCounter.Mono = standardCounter.Total - standardCounter.Color;
-            Statistic.AddCounter(bx, standardCounter);
+            Statistic.AddCounter(printerDevice, standardCounter);
         }
 
         #endregion Public Methods

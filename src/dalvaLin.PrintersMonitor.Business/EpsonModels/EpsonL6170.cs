@@ -19,9 +19,9 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.Epson
 
         public EpsonL6170(PrinterDevice printerDevice)
         {
-            bx = printerDevice;
-            _epsonDefaultEngine = new Engines.EpsonDefaultEngine(bx);
-            AgentSDK.Log.Debug($"Reading => {bx.Manufacturer}, {bx.Model}, {bx.IpAddressResolved}");
+            this.printerDevice = printerDevice;
+            _epsonDefaultEngine = new Engines.EpsonDefaultEngine(this.printerDevice);
+            AgentSDK.Log.Debug($"Reading => {this.printerDevice.Manufacturer}, {this.printerDevice.Model}, {this.printerDevice.IpAddressResolved}");
         }
 
         #endregion Constructors
@@ -30,27 +30,27 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.Epson
 
         public override void GetIsCopier()
         {
-            bx.IsCopier = true;
+            printerDevice.IsCopier = true;
         }
 
         public override void GetIsFax()
         {
-            bx.IsFax = true;
+            printerDevice.IsFax = true;
         }
 
         public override void GetIsColor()
         {
-            bx.IsColor = true;
+            printerDevice.IsColor = true;
         }
 
         public override void GetIsDuplex()
         {
-            bx.IsDuplex = true;
+            printerDevice.IsDuplex = true;
         }
 
         public override void GetIsScan()
         {
-            bx.IsScan = true;
+            printerDevice.IsScan = true;
         }
 
         public override string GetFirmwareVersion()
@@ -70,25 +70,25 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.Epson
             for (int i = 1; i <= 4; i++)
             {
                 var supply = new Supply(SupplyType.Ink_Cartridge);
-                supply.Description = SnmpHelper.GetResponse(oid + i.ToString(), bx).ToString();
+                supply.Description = SnmpHelper.GetResponse(oid + i.ToString(), printerDevice).ToString();
                 // The colour is the first word of the description; a description with no space
                 // is used whole.
                 supply.ColorantValue = supply.Description.Split(' ')[0];
-                supply.StatusRemain = supply.Level = SnmpHelper.GetResponseInt32(oidLevels + i.ToString(), bx);
+                supply.StatusRemain = supply.Level = SnmpHelper.GetResponseInt32(oidLevels + i.ToString(), printerDevice);
                 supply.MaxCapacity = -2;
-                Statistic.AddSupply(bx, supply);
+                Statistic.AddSupply(printerDevice, supply);
             }
 
             var waste = new Supply(SupplyType.Maintenance_Box);
-            waste.Description = SnmpHelper.GetResponse(".1.3.6.1.4.1.1248.1.2.2.28.1.1.5.1.5", bx).ToString();
-            waste.StatusRemain = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.1248.1.2.2.28.1.1.2.1.5", bx);
-            waste.Level = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.1248.1.2.2.28.1.1.2.1.5", bx);
+            waste.Description = SnmpHelper.GetResponse(".1.3.6.1.4.1.1248.1.2.2.28.1.1.5.1.5", printerDevice).ToString();
+            waste.StatusRemain = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.1248.1.2.2.28.1.1.2.1.5", printerDevice);
+            waste.Level = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.1248.1.2.2.28.1.1.2.1.5", printerDevice);
             waste.MaxCapacity = -2;
             waste.ColorantValue = "NoApply";
             // The description is read again just to get the part number, rather than reusing line
             // 547.
-            waste.PartNumber = GetPartNumber(SnmpHelper.GetResponse(".1.3.6.1.4.1.1248.1.2.2.28.1.1.5.1.5", bx).ToString());
-            Statistic.AddSupply(bx, waste);
+            waste.PartNumber = GetPartNumber(SnmpHelper.GetResponse(".1.3.6.1.4.1.1248.1.2.2.28.1.1.5.1.5", printerDevice).ToString());
+            Statistic.AddSupply(printerDevice, waste);
         }
 
         public override void LoadCountersList()
@@ -96,7 +96,7 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.Epson
             _epsonDefaultEngine.LoadCountersList();
             // Only the type is changed, not the list, so this foreach is safe; the break stops
             // after the first match.
-            foreach (Counter item in bx.CountersList)
+            foreach (Counter item in printerDevice.CountersList)
             {
                 if (item.Type == CounterType.TotalColor)
                 {
@@ -108,10 +108,10 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.Epson
             var standardCounter = new Counter(CounterType.TotalPages);
             // Pages from sub-indexes 1 and 2 are added together; for example, 500 and 200 give a
             // total of 700.
-            standardCounter.Total = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.1248.1.4.2.6.1.1.4.3.1", bx) + SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.1248.1.4.2.6.1.1.4.3.2", bx);
-            standardCounter.Color = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.1248.1.4.2.6.1.1.7.3.1", bx) + SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.1248.1.4.2.6.1.1.7.3.2", bx);
+            standardCounter.Total = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.1248.1.4.2.6.1.1.4.3.1", printerDevice) + SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.1248.1.4.2.6.1.1.4.3.2", printerDevice);
+            standardCounter.Color = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.1248.1.4.2.6.1.1.7.3.1", printerDevice) + SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.1248.1.4.2.6.1.1.7.3.2", printerDevice);
             standardCounter.Mono = standardCounter.Total - standardCounter.Color;
-            Statistic.AddCounter(bx, standardCounter);
+            Statistic.AddCounter(printerDevice, standardCounter);
         }
 
         #endregion Public Methods

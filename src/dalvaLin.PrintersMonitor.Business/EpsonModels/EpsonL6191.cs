@@ -17,8 +17,8 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.Epson
 
         public EpsonL6191(PrinterDevice printerDevice)
         {
-            bx = printerDevice;
-            AgentSDK.Log.Debug($"Reading => {bx.Manufacturer}, {bx.Model}, {bx.IpAddressResolved}");
+            this.printerDevice = printerDevice;
+            AgentSDK.Log.Debug($"Reading => {this.printerDevice.Manufacturer}, {this.printerDevice.Model}, {this.printerDevice.IpAddressResolved}");
         }
 
         #endregion Constructors
@@ -27,27 +27,27 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.Epson
 
         public override void GetIsColor()
         {
-            bx.IsColor = true;
+            printerDevice.IsColor = true;
         }
 
         public override void GetIsDuplex()
         {
-            bx.IsDuplex = true;
+            printerDevice.IsDuplex = true;
         }
 
         public override void GetIsCopier()
         {
-            bx.IsCopier = true;
+            printerDevice.IsCopier = true;
         }
 
         public override void GetIsFax()
         {
-            bx.IsFax = true;
+            printerDevice.IsFax = true;
         }
 
         public override void GetIsScan()
         {
-            bx.IsScan = true;
+            printerDevice.IsScan = true;
         }
 
         public override void LoadSuppliesList()
@@ -55,38 +55,38 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.Epson
             base.LoadSuppliesList();
             // Capacities from the base reader are overwritten with -2, so they match the other
             // supplies.
-            foreach (var item in bx.SuppliesList)
+            foreach (var item in printerDevice.SuppliesList)
             {
                 item.MaxCapacity = -2;
             }
 
             var waste = new Supply(SupplyType.WasteInk_Tray);
-            waste.Description = SnmpHelper.GetResponse(".1.3.6.1.4.1.1248.1.2.2.28.1.1.5.1.5", bx).ToString();
-            waste.Level = waste.StatusRemain = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.1248.1.2.2.28.1.1.2.1.5", bx);
+            waste.Description = SnmpHelper.GetResponse(".1.3.6.1.4.1.1248.1.2.2.28.1.1.5.1.5", printerDevice).ToString();
+            waste.Level = waste.StatusRemain = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.1248.1.2.2.28.1.1.2.1.5", printerDevice);
             waste.MaxCapacity = -2;
             // The part number is the last word of the description; with no space, LastIndexOf
             // gives -1 and the whole description is used.
             waste.PartNumber = waste.Description.Substring(waste.Description.LastIndexOf(' ') + 1);
 
-            Statistic.AddSupply(bx, waste);
+            Statistic.AddSupply(printerDevice, waste);
         }
 
         public override void LoadCountersList()
         {
-            var engine = new EpsonDefaultEngine(bx);
+            var engine = new EpsonDefaultEngine(printerDevice);
             engine.LoadCountersList();
             // Unlike the L6160 and L6170, the engine's TotalPages counter is not removed, so two
             // TotalPages entries can exist.
             var standardCounter = new Counter(CounterType.TotalPages);
-            standardCounter.Total = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.1248.1.4.2.6.1.1.4.3.1", bx) + SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.1248.1.4.2.6.1.1.4.3.2", bx);
-            standardCounter.Color = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.1248.1.4.2.6.1.1.7.3.1", bx) + SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.1248.1.4.2.6.1.1.7.3.2", bx);
+            standardCounter.Total = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.1248.1.4.2.6.1.1.4.3.1", printerDevice) + SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.1248.1.4.2.6.1.1.4.3.2", printerDevice);
+            standardCounter.Color = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.1248.1.4.2.6.1.1.7.3.1", printerDevice) + SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.1248.1.4.2.6.1.1.7.3.2", printerDevice);
             standardCounter.Mono = standardCounter.Total - standardCounter.Color;
-            Statistic.AddCounter(bx, standardCounter);
+            Statistic.AddCounter(printerDevice, standardCounter);
         }
 
         public override string GetSerialNumber()
         {
-            var key = SnmpHelper.GetResponse(".1.3.6.1.2.1.43.5.1.1.17.1", bx).ToString();
+            var key = SnmpHelper.GetResponse(".1.3.6.1.2.1.43.5.1.1.17.1", printerDevice).ToString();
             return key;
         }
 

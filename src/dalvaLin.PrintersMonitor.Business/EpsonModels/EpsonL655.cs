@@ -15,15 +15,15 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.Epson
     {
         public EpsonL655(PrinterDevice printerDevice)
         {
-            bx = printerDevice;
-            AgentSDK.Log.Debug($"Reading => {bx.Manufacturer}, {bx.Model}, {bx.IpAddressResolved}");
+            this.printerDevice = printerDevice;
+            AgentSDK.Log.Debug($"Reading => {this.printerDevice.Manufacturer}, {this.printerDevice.Model}, {this.printerDevice.IpAddressResolved}");
         }
 
         public override void LoadSuppliesList()
         {
             base.LoadSuppliesList();
 
-            foreach (var supply in bx.SuppliesList)
+            foreach (var supply in printerDevice.SuppliesList)
             {
                 // Every supply from the base gets the -2 capacity, overwriting whatever the base
                 // set.
@@ -34,22 +34,22 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.Epson
         public override void LoadCountersList()
         {
             // Carrega o engine padrão!
-            new EpsonDefaultEngine(bx).LoadCountersList();
+            new EpsonDefaultEngine(printerDevice).LoadCountersList();
 
             // The loop breaks right after Remove because changing the list during foreach would
             // throw on the next iteration. Only the first printed-impressions counter is removed.
-            foreach (var ctr in bx.CountersList)
+            foreach (var ctr in printerDevice.CountersList)
             {
                 if (ctr.Type == CounterType.PrintedImpressions)
                 {
-                    bx.CountersList.Remove(ctr);
+                    printerDevice.CountersList.Remove(ctr);
                     break;
                 }
             }
         }
         public override string GetSerialNumber()
         {
-            return SnmpHelper.GetResponse(".1.3.6.1.4.1.1248.1.2.2.1.1.1.5.1", bx).ToString();
+            return SnmpHelper.GetResponse(".1.3.6.1.4.1.1248.1.2.2.1.1.1.5.1", printerDevice).ToString();
         }
     }
 }

@@ -12,8 +12,8 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.Epson
     {
         public EpsonM100(PrinterDevice printerDevice)
         {
-            bx = printerDevice;
-            AgentSDK.Log.Debug($"Reading => {bx.Manufacturer}, {bx.Model}, {bx.IpAddressResolved}");
+            this.printerDevice = printerDevice;
+            AgentSDK.Log.Debug($"Reading => {this.printerDevice.Manufacturer}, {this.printerDevice.Model}, {this.printerDevice.IpAddressResolved}");
         }
 
         public override void LoadCountersList()
@@ -22,11 +22,11 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.Epson
 
             // The loop breaks right after Remove so the enumeration never resumes on the changed
             // list. Only one matching counter is removed.
-            foreach (var ctr in bx.CountersList)
+            foreach (var ctr in printerDevice.CountersList)
             {
                 if (ctr.Type == CounterType.InitialPageCount)
                 {
-                    bx.CountersList.Remove(ctr);
+                    printerDevice.CountersList.Remove(ctr);
                     break;
                 }
             }

@@ -15,32 +15,32 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.Epson
     {
         public EpsonM1180(PrinterDevice printerDevice)
         {
-            bx = printerDevice;
-            AgentSDK.Log.Debug($"Reading => {bx.Manufacturer}, {bx.Model}, {bx.IpAddressResolved}");
+            this.printerDevice = printerDevice;
+            AgentSDK.Log.Debug($"Reading => {this.printerDevice.Manufacturer}, {this.printerDevice.Model}, {this.printerDevice.IpAddressResolved}");
         }
 
-        public override void GetIsColor() => bx.IsColor = false;
+        public override void GetIsColor() => printerDevice.IsColor = false;
 
-        public override void GetIsDuplex() => bx.IsDuplex = true;
+        public override void GetIsDuplex() => printerDevice.IsDuplex = true;
 
-        public override void GetIsFax() => bx.IsFax = false;
+        public override void GetIsFax() => printerDevice.IsFax = false;
 
-        public override void GetIsScan() => bx.IsScan = false;
+        public override void GetIsScan() => printerDevice.IsScan = false;
 
-        public override void GetIsCopier() => bx.IsCopier = false;
+        public override void GetIsCopier() => printerDevice.IsCopier = false;
 
         public override void LoadCountersList()
         {
             // This uses the V2 engine, not the default engine used by the other models.
-            new EpsonDefaultEngineV2(bx).LoadCountersList();
+            new EpsonDefaultEngineV2(printerDevice).LoadCountersList();
 
             var ctr = new Counter(CounterType.PagesPrintedProductivityBlackDense);
             // The productivity counter repeats the general counter, with all pages counted as
             // mono.
-            ctr.Total = SnmpHelper.GetResponseInt32(OidGeneral, bx);
+            ctr.Total = SnmpHelper.GetResponseInt32(OidGeneral, printerDevice);
             ctr.Mono = ctr.Total;
 
-            Statistic.AddCounter(bx, ctr);
+            Statistic.AddCounter(printerDevice, ctr);
         }
 
         public override void LoadSuppliesList()
@@ -49,24 +49,24 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.Epson
             // at index 1.
             var maintenanceBox = new Supply(SupplyType.WasteCollectionBin)
             {
-                Description = SnmpHelper.GetResponse(".1.3.6.1.4.1.1248.1.2.2.28.1.1.5.1.2", bx).ToString(),
-                StatusRemain = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.1248.1.2.2.28.1.1.2.1.2", bx),
+                Description = SnmpHelper.GetResponse(".1.3.6.1.4.1.1248.1.2.2.28.1.1.5.1.2", printerDevice).ToString(),
+                StatusRemain = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.1248.1.2.2.28.1.1.2.1.2", printerDevice),
                 ColorantValue = "NoApply",
                 MaxCapacity = -2
             };
             maintenanceBox.Level = maintenanceBox.StatusRemain;
             maintenanceBox.PartNumber = GetPartnumberFromDescription(maintenanceBox.Description);
-            Statistic.AddSupply(bx, maintenanceBox);
+            Statistic.AddSupply(printerDevice, maintenanceBox);
 
             var inkK = new Supply(SupplyType.TonerCartridge)
             {
-                Description = SnmpHelper.GetResponse(".1.3.6.1.2.1.43.11.1.1.6.1.1", bx).ToString(),
-                StatusRemain = SnmpHelper.GetResponseInt32(".1.3.6.1.2.1.43.11.1.1.9.1.1", bx),
+                Description = SnmpHelper.GetResponse(".1.3.6.1.2.1.43.11.1.1.6.1.1", printerDevice).ToString(),
+                StatusRemain = SnmpHelper.GetResponseInt32(".1.3.6.1.2.1.43.11.1.1.9.1.1", printerDevice),
                 ColorantValue = "Black",
-                MaxCapacity = SnmpHelper.GetResponseInt32(".1.3.6.1.2.1.43.11.1.1.8.1.1", bx)
+                MaxCapacity = SnmpHelper.GetResponseInt32(".1.3.6.1.2.1.43.11.1.1.8.1.1", printerDevice)
             };
             inkK.Level = inkK.StatusRemain;
-            Statistic.AddSupply(bx, inkK);
+            Statistic.AddSupply(printerDevice, inkK);
         }
         private string GetPartnumberFromDescription(string description)
         {
@@ -91,7 +91,7 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.Epson
             // A failed read here is not caught.
             if (string.IsNullOrEmpty(serialNumber))
             {
-                serialNumber = SnmpHelper.GetResponse(".1.3.6.1.2.1.43.5.1.1.17.1", bx).ToString();
+                serialNumber = SnmpHelper.GetResponse(".1.3.6.1.2.1.43.5.1.1.17.1", printerDevice).ToString();
             }
 
             return serialNumber;

@@ -16,41 +16,41 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.Epson
     {
         public EpsonM2170(Monitor.Business.PrinterDevice printerDevice)
         {
-            bx = printerDevice;
-            AgentSDK.Log.Debug($"Reading => {bx.Manufacturer}, {bx.Model}, {bx.IpAddressResolved}");
+            this.printerDevice = printerDevice;
+            AgentSDK.Log.Debug($"Reading => {this.printerDevice.Manufacturer}, {this.printerDevice.Model}, {this.printerDevice.IpAddressResolved}");
 
         }
 
         public override void GetIsCopier()
         {
-            bx.IsCopier = true;
+            printerDevice.IsCopier = true;
         }
 
         public override void GetIsFax()
         {
-            bx.IsFax = true;
+            printerDevice.IsFax = true;
         }
 
         public override void GetIsColor()
         {
-            bx.IsColor = false;
+            printerDevice.IsColor = false;
         }
 
         public override void GetIsDuplex()
         {
-            bx.IsDuplex = true;
+            printerDevice.IsDuplex = true;
         }
 
         public override void GetIsScan()
         {
-            bx.IsScan = true;
+            printerDevice.IsScan = true;
         }
 
         public override string GetFirmwareVersion()
         {
             try
             {
-                return SnmpHelper.GetResponse(".1.3.6.1.4.1.1248.1.2.2.2.1.1.2.1.1", bx).ToString() + " " + SnmpHelper.GetResponse(".1.3.6.1.4.1.1248.1.2.2.2.1.1.2.1.3", bx).ToString();
+                return SnmpHelper.GetResponse(".1.3.6.1.4.1.1248.1.2.2.2.1.1.2.1.1", printerDevice).ToString() + " " + SnmpHelper.GetResponse(".1.3.6.1.4.1.1248.1.2.2.2.1.1.2.1.3", printerDevice).ToString();
             }
             catch
             {
@@ -60,38 +60,38 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.Epson
 
         public override string GetSerialNumber()
         {
-            return SnmpHelper.GetResponse(".1.3.6.1.4.1.1248.1.2.2.1.1.1.5.1", bx).ToString();
+            return SnmpHelper.GetResponse(".1.3.6.1.4.1.1248.1.2.2.1.1.1.5.1", printerDevice).ToString();
         }
 
         public override void LoadSuppliesList()
         {
             var epsonSupply = new Supply(SupplyType.TonerBlack);
-            epsonSupply.Description = SnmpHelper.GetResponse(".1.3.6.1.2.1.43.11.1.1.6.1.1", bx).ToString();
-            epsonSupply.StatusRemain = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.1248.1.2.2.28.1.1.2.1.1", bx);
+            epsonSupply.Description = SnmpHelper.GetResponse(".1.3.6.1.2.1.43.11.1.1.6.1.1", printerDevice).ToString();
+            epsonSupply.StatusRemain = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.1248.1.2.2.28.1.1.2.1.1", printerDevice);
             epsonSupply.Level = epsonSupply.StatusRemain;
             epsonSupply.MaxCapacity = (int)SupplyMax.SupplyRemain;
             epsonSupply.ColorantValue = "Black";
             Statistic.AddSupply(PrinterDevice, epsonSupply);
 
             var epsonCilinder = new Supply(SupplyType.DrumCartridge);
-            epsonCilinder.Description = SnmpHelper.GetResponse(".1.3.6.1.4.1.1248.1.2.2.28.1.1.5.1.2", bx).ToString();
-            epsonCilinder.StatusRemain = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.1248.1.2.2.28.1.1.2.1.2", bx);
+            epsonCilinder.Description = SnmpHelper.GetResponse(".1.3.6.1.4.1.1248.1.2.2.28.1.1.5.1.2", printerDevice).ToString();
+            epsonCilinder.StatusRemain = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.1248.1.2.2.28.1.1.2.1.2", printerDevice);
             epsonCilinder.Level = epsonCilinder.StatusRemain;
             epsonCilinder.MaxCapacity = (int)SupplyMax.SupplyRemain;
             epsonCilinder.ColorantValue = "NoApply";
             epsonCilinder.PartNumber = GetPartnumberFromDescription(epsonCilinder.Description);
-            Statistic.AddSupply(bx, epsonCilinder);
+            Statistic.AddSupply(printerDevice, epsonCilinder);
         }
 
         public override void LoadCountersList()
         {
-            // The engine fills bx.CountersList first. The loop below and the print counter depend
+            // The engine fills printerDevice.CountersList first. The loop below and the print counter depend
             // on that list already existing.
-            new EpsonDefaultEngine(bx).LoadCountersList();
+            new EpsonDefaultEngine(printerDevice).LoadCountersList();
 
             // ToList iterates over a copy. Only the first scan counter is retyped, because of the
             // break.
-            foreach (Counter counter in bx.CountersList.ToList())
+            foreach (Counter counter in printerDevice.CountersList.ToList())
             {
                 if (counter.Type == CounterType.ScanCounter)
                 {
@@ -103,11 +103,11 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.Epson
             var print = new Counter(CounterType.PrintCounter);
             // Mono is whatever is left after colour. For example, a total of 1200 with 0 colour
             // gives 1200 mono.
-            print.Total = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.1248.1.4.2.6.1.1.4.3.1", bx);
-            print.Color = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.1248.1.4.2.6.1.1.7.3.1", bx);
+            print.Total = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.1248.1.4.2.6.1.1.4.3.1", printerDevice);
+            print.Color = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.1248.1.4.2.6.1.1.7.3.1", printerDevice);
             print.Mono = print.Total - print.Color;
 
-            Statistic.AddCounter(bx, print);
+            Statistic.AddCounter(printerDevice, print);
         }
 
         /// <summary>

@@ -14,41 +14,41 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.Epson
     {
         public EpsonM3170(Monitor.Business.PrinterDevice printerDevice)
         {
-            bx = printerDevice;
-            AgentSDK.Log.Debug($"Reading => {bx.Manufacturer}, {bx.Model}, {bx.IpAddressResolved}");
+            this.printerDevice = printerDevice;
+            AgentSDK.Log.Debug($"Reading => {this.printerDevice.Manufacturer}, {this.printerDevice.Model}, {this.printerDevice.IpAddressResolved}");
 
         }
 
         public override void GetIsCopier()
         {
-            bx.IsCopier = true;
+            printerDevice.IsCopier = true;
         }
 
         public override void GetIsDuplex()
         {
-            bx.IsDuplex = true;
+            printerDevice.IsDuplex = true;
         }
 
         public override void GetIsColor()
         {
-            bx.IsColor = false;
+            printerDevice.IsColor = false;
         }
 
         public override void GetIsFax()
         {
-            bx.IsFax = true;
+            printerDevice.IsFax = true;
         }
 
         public override void GetIsScan()
         {
-            bx.IsScan = true;
+            printerDevice.IsScan = true;
         }
 
         public override string GetFirmwareVersion()
         {
             try
             {
-                return SnmpHelper.GetResponse(".1.3.6.1.4.1.1248.1.2.2.2.1.1.2.1.1", bx).ToString() + " " + SnmpHelper.GetResponse(".1.3.6.1.4.1.1248.1.2.2.2.1.1.2.1.3", bx).ToString();
+                return SnmpHelper.GetResponse(".1.3.6.1.4.1.1248.1.2.2.2.1.1.2.1.1", printerDevice).ToString() + " " + SnmpHelper.GetResponse(".1.3.6.1.4.1.1248.1.2.2.2.1.1.2.1.3", printerDevice).ToString();
             }
             catch
             {
@@ -58,42 +58,42 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.Epson
 
         public override string GetSerialNumber()
         {
-            return SnmpHelper.GetResponse(".1.3.6.1.4.1.1248.1.2.2.1.1.1.5.1", bx).ToString();
+            return SnmpHelper.GetResponse(".1.3.6.1.4.1.1248.1.2.2.1.1.1.5.1", printerDevice).ToString();
         }
 
         public override void LoadSuppliesList()
         {
             var epsonSupply = new Supply(SupplyType.TonerBlack);
-            epsonSupply.Description = SnmpHelper.GetResponse(".1.3.6.1.2.1.43.11.1.1.6.1.1", bx).ToString();
-            epsonSupply.StatusRemain = SnmpHelper.GetResponseInt32(".1.3.6.1.2.1.43.11.1.1.9.1.1", bx);
+            epsonSupply.Description = SnmpHelper.GetResponse(".1.3.6.1.2.1.43.11.1.1.6.1.1", printerDevice).ToString();
+            epsonSupply.StatusRemain = SnmpHelper.GetResponseInt32(".1.3.6.1.2.1.43.11.1.1.9.1.1", printerDevice);
             epsonSupply.Level = epsonSupply.StatusRemain;
             epsonSupply.MaxCapacity = (int)SupplyMax.SupplyRemain;
             epsonSupply.ColorantValue = "Black";
-            Statistic.AddSupply(bx, epsonSupply);
+            Statistic.AddSupply(printerDevice, epsonSupply);
 
             var epsonCilinder = new Supply(SupplyType.DrumCartridge);
-            epsonCilinder.Description = SnmpHelper.GetResponse(".1.3.6.1.4.1.1248.1.2.2.28.1.1.18.1.2", bx).ToString();
-            epsonCilinder.StatusRemain = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.1248.1.2.2.28.1.1.2.1.2", bx);
+            epsonCilinder.Description = SnmpHelper.GetResponse(".1.3.6.1.4.1.1248.1.2.2.28.1.1.18.1.2", printerDevice).ToString();
+            epsonCilinder.StatusRemain = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.1248.1.2.2.28.1.1.2.1.2", printerDevice);
             epsonCilinder.Level = epsonCilinder.StatusRemain;
             epsonCilinder.MaxCapacity = (int)SupplyMax.SupplyRemain;
             epsonCilinder.ColorantValue = "NoApply";
             epsonCilinder.PartNumber = GetPartnumberFromDescription(epsonCilinder.Description);
-            Statistic.AddSupply(bx, epsonCilinder);
+            Statistic.AddSupply(printerDevice, epsonCilinder);
         }
 
         public override void LoadCountersList()
         {
             // The V2 engine must run first. Its ScanDosColorsCounter is removed below so that only
             // the one built at the end of this method remains.
-            new EpsonDefaultEngineV2(bx).LoadCountersList();
+            new EpsonDefaultEngineV2(printerDevice).LoadCountersList();
 
-            // The loop walks a copy because it removes from bx.CountersList during iteration. Only
+            // The loop walks a copy because it removes from printerDevice.CountersList during iteration. Only
             // the first match is removed.
-            foreach (Counter counter in bx.CountersList.ToList())
+            foreach (Counter counter in printerDevice.CountersList.ToList())
             {
                 if (counter.Type == CounterType.ScanDosColorsCounter)
                 {
-                    bx.CountersList.Remove(counter);
+                    printerDevice.CountersList.Remove(counter);
                     break;
                 }
             }
@@ -101,26 +101,26 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.Epson
             var print = new Counter(CounterType.PrintCounter);
             // The print total sums two table rows, ending .1 and .2, and the colour figure sums
             // the matching rows. With totals of 500 and 300, and colour of 0 and 0, mono is 800.
-            print.Total = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.1248.1.4.2.6.1.1.4.3.1", bx) + SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.1248.1.4.2.6.1.1.4.3.2", bx);
-            print.Color = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.1248.1.4.2.6.1.1.7.3.1", bx) + SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.1248.1.4.2.6.1.1.7.3.2", bx);
+            print.Total = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.1248.1.4.2.6.1.1.4.3.1", printerDevice) + SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.1248.1.4.2.6.1.1.4.3.2", printerDevice);
+            print.Color = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.1248.1.4.2.6.1.1.7.3.1", printerDevice) + SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.1248.1.4.2.6.1.1.7.3.2", printerDevice);
             print.Mono = print.Total - print.Color;
 
-            Statistic.AddCounter(bx, print);
+            Statistic.AddCounter(printerDevice, print);
 
             var copy = new Counter(CounterType.CopyCounter);
-            copy.Total = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.1248.1.2.2.27.6.1.4.1.1.2", bx);
-            copy.Color = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.1248.1.2.2.27.6.1.5.1.1.2", bx);
+            copy.Total = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.1248.1.2.2.27.6.1.4.1.1.2", printerDevice);
+            copy.Color = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.1248.1.2.2.27.6.1.5.1.1.2", printerDevice);
             copy.Mono = copy.Total - copy.Color;
 
-            Statistic.AddCounter(bx, copy);
+            Statistic.AddCounter(printerDevice, copy);
 
             // Replaces the ScanDosColorsCounter removed above. Mono is the total minus colour.
             var AD = new Counter(CounterType.ScanDosColorsCounter);
-            AD.Total = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.1248.1.2.2.27.6.1.4.1.1.4", bx);
-            AD.Color = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.1248.1.2.2.27.6.1.5.1.1.4", bx);
+            AD.Total = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.1248.1.2.2.27.6.1.4.1.1.4", printerDevice);
+            AD.Color = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.1248.1.2.2.27.6.1.5.1.1.4", printerDevice);
             AD.Mono = AD.Total - AD.Color;
 
-            Statistic.AddCounter(bx, AD);
+            Statistic.AddCounter(printerDevice, AD);
         }
 
         /// <summary>

@@ -16,35 +16,35 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.Epson
 
         public EpsonM3180(Monitor.Business.PrinterDevice printerDevice)
         {
-            bx = printerDevice;
-            _epsonDefaultEngine = new EpsonDefaultEngine(bx);
-            AgentSDK.Log.Debug($"Reading => {bx.Manufacturer}, {bx.Model}, {bx.IpAddressResolved}");
+            this.printerDevice = printerDevice;
+            _epsonDefaultEngine = new EpsonDefaultEngine(this.printerDevice);
+            AgentSDK.Log.Debug($"Reading => {this.printerDevice.Manufacturer}, {this.printerDevice.Model}, {this.printerDevice.IpAddressResolved}");
 
         }
 
         public override void GetIsCopier()
         {
-            bx.IsCopier = true;
+            printerDevice.IsCopier = true;
         }
 
         public override void GetIsFax()
         {
-            bx.IsFax = true;
+            printerDevice.IsFax = true;
         }
 
         public override void GetIsColor()
         {
-            bx.IsColor = false;
+            printerDevice.IsColor = false;
         }
 
         public override void GetIsDuplex()
         {
-            bx.IsDuplex = true;
+            printerDevice.IsDuplex = true;
         }
 
         public override void GetIsScan()
         {
-            bx.IsScan = true;
+            printerDevice.IsScan = true;
         }
 
         public override string GetFirmwareVersion()
@@ -65,18 +65,18 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.Epson
             // StatusRemain into Level.
             var epsonSupply = new Supply(SupplyType.TonerBlack)
             {
-                Description = SnmpHelper.GetResponse(".1.3.6.1.2.1.43.11.1.1.6.1.1", bx).ToString(),
-                StatusRemain = SnmpHelper.GetResponseInt32(".1.3.6.1.2.1.43.11.1.1.9.1.1", bx),
+                Description = SnmpHelper.GetResponse(".1.3.6.1.2.1.43.11.1.1.6.1.1", printerDevice).ToString(),
+                StatusRemain = SnmpHelper.GetResponseInt32(".1.3.6.1.2.1.43.11.1.1.9.1.1", printerDevice),
                 MaxCapacity = (int)SupplyMax.SupplyRemain,
                 ColorantValue = "Black"
             };
 
-            Statistic.AddSupply(bx, epsonSupply);
+            Statistic.AddSupply(printerDevice, epsonSupply);
 
             var epsonCilinder = new Supply(SupplyType.DrumCartridge)
             {
-                Description = SnmpHelper.GetResponse(".1.3.6.1.4.1.1248.1.2.2.28.1.1.5.1.2", bx).ToString(),
-                StatusRemain = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.1248.1.2.2.28.1.1.2.1.2", bx),
+                Description = SnmpHelper.GetResponse(".1.3.6.1.4.1.1248.1.2.2.28.1.1.5.1.2", printerDevice).ToString(),
+                StatusRemain = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.1248.1.2.2.28.1.1.2.1.2", printerDevice),
                 MaxCapacity = (int)SupplyMax.SupplyRemain,
                 ColorantValue = "NoApply"
             };
@@ -92,7 +92,7 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.Epson
             {
             }
 
-            Statistic.AddSupply(bx, epsonCilinder);
+            Statistic.AddSupply(printerDevice, epsonCilinder);
         }
 
         public override void LoadCountersList()
@@ -101,13 +101,13 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.Epson
 
             // Iterates the live list. That is fine because it only mutates counters and never adds
             // or removes any.
-            foreach (Counter counter in bx.CountersList)
+            foreach (Counter counter in printerDevice.CountersList)
             {
                 if (counter.Type.Equals(CounterType.GeneralCounter))
                 {
                     // Every GeneralCounter is overwritten with this device value and treated as
                     // all mono.
-                    counter.Total = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.1248.1.2.2.27.6.1.4.1.1.1", bx);
+                    counter.Total = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.1248.1.2.2.27.6.1.4.1.1.1", printerDevice);
                     counter.Mono = counter.Total;
                     counter.Color = 0;
                 }
@@ -115,14 +115,14 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.Epson
 
             // Two rows are summed into the total. Mono and Color are left unset.
             var copy = new Counter(CounterType.PrintCounter);
-            copy.Total = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.1248.1.4.2.6.1.1.4.3.1", bx);
-            copy.Total += SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.1248.1.4.2.6.1.1.4.3.2", bx);
-            Statistic.AddCounter(bx, copy);
+            copy.Total = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.1248.1.4.2.6.1.1.4.3.1", printerDevice);
+            copy.Total += SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.1248.1.4.2.6.1.1.4.3.2", printerDevice);
+            Statistic.AddCounter(printerDevice, copy);
 
             var faxCounter = new Counter(CounterType.FaxCounter);
-            faxCounter.Total = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.1248.1.2.2.6.1.1.4.1.8", bx);
+            faxCounter.Total = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.1248.1.2.2.6.1.1.4.1.8", printerDevice);
             faxCounter.Mono = faxCounter.Total;
-            Statistic.AddCounter(bx, faxCounter);
+            Statistic.AddCounter(printerDevice, faxCounter);
         }
     }
 }

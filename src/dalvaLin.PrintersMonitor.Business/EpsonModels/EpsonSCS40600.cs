@@ -14,18 +14,18 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.Epson
     {
         public EpsonSCS40600(Monitor.Business.PrinterDevice printerDevice)
         {
-            bx = printerDevice;
-            AgentSDK.Log.Debug($"Reading => {bx.Manufacturer}, {bx.Model}, {bx.IpAddressResolved}");
+            this.printerDevice = printerDevice;
+            AgentSDK.Log.Debug($"Reading => {this.printerDevice.Manufacturer}, {this.printerDevice.Model}, {this.printerDevice.IpAddressResolved}");
         }
 
 
         public override string GetSerialNumber()
         {
-            return SnmpHelper.GetResponse(".1.3.6.1.4.1.1248.1.2.2.1.1.1.5.1", bx).ToString();
+            return SnmpHelper.GetResponse(".1.3.6.1.4.1.1248.1.2.2.1.1.1.5.1", printerDevice).ToString();
         }
         public override string GetFirmwareVersion()
         {
-            return SnmpHelper.GetResponse(".1.3.6.1.2.1.43.15.1.1.6.1.1", bx).ToString();
+            return SnmpHelper.GetResponse(".1.3.6.1.2.1.43.15.1.1.6.1.1", printerDevice).ToString();
         }
 
         public override void LoadCountersList()
@@ -33,8 +33,8 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.Epson
             // Only one counter is produced, and it is read from OidGeneral. Its value is stored as
             // Total only.
             var counter = new Counter(Monitor.Business.Counters.CounterType.DepartmentMonochromePrintCounter);
-            counter.Total = SnmpHelper.GetResponseInt32(OidGeneral, bx);
-            Statistic.AddCounter(bx, counter);
+            counter.Total = SnmpHelper.GetResponseInt32(OidGeneral, printerDevice);
+            Statistic.AddCounter(printerDevice, counter);
 
         }
 
@@ -45,56 +45,56 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.Epson
             // .1 to .5. StatusRemain is Level * 100 / max, using integer division. For example,
             // level 350 with max 700 gives 50.
             var epsonBlack = new Supply(SupplyType.InkCartridge);
-            epsonBlack.Description = SnmpHelper.GetResponse(".1.3.6.1.2.1.43.11.1.1.6.1.1", bx).ToString();
-            epsonBlack.Level = SnmpHelper.GetResponseInt32(".1.3.6.1.2.1.43.11.1.1.9.1.1", bx);
-            var maxResultOid = SnmpHelper.GetResponseInt32(".1.3.6.1.2.1.43.11.1.1.8.1.1", bx);
+            epsonBlack.Description = SnmpHelper.GetResponse(".1.3.6.1.2.1.43.11.1.1.6.1.1", printerDevice).ToString();
+            epsonBlack.Level = SnmpHelper.GetResponseInt32(".1.3.6.1.2.1.43.11.1.1.9.1.1", printerDevice);
+            var maxResultOid = SnmpHelper.GetResponseInt32(".1.3.6.1.2.1.43.11.1.1.8.1.1", printerDevice);
             // StatusRemain is only set when the max is positive. A max of 0 or a negative Printer
             // MIB value such as -2 or -3 leaves it unset.
             if (maxResultOid > 0) epsonBlack.StatusRemain = (epsonBlack.Level * 100) / maxResultOid;
-            epsonBlack.ColorantIndex = SnmpHelper.GetResponseInt32(".1.3.6.1.2.1.43.11.1.1.3.1.1", bx);
+            epsonBlack.ColorantIndex = SnmpHelper.GetResponseInt32(".1.3.6.1.2.1.43.11.1.1.3.1.1", printerDevice);
             epsonBlack.ColorantValue = GetColorValue(epsonBlack.ColorantIndex);
             epsonBlack.MaxCapacity = (int)SupplyMax.SupplyRemain;
-            Statistic.AddSupply(bx, epsonBlack);
+            Statistic.AddSupply(printerDevice, epsonBlack);
 
             var epsonCyan = new Supply(SupplyType.InkCartridge);
-            epsonCyan.Description = SnmpHelper.GetResponse(".1.3.6.1.2.1.43.11.1.1.6.1.2", bx).ToString();
-            epsonCyan.Level = SnmpHelper.GetResponseInt32("1.3.6.1.2.1.43.11.1.1.9.1.2", bx);
-            maxResultOid = SnmpHelper.GetResponseInt32(".1.3.6.1.2.1.43.11.1.1.8.1.2", bx);
+            epsonCyan.Description = SnmpHelper.GetResponse(".1.3.6.1.2.1.43.11.1.1.6.1.2", printerDevice).ToString();
+            epsonCyan.Level = SnmpHelper.GetResponseInt32("1.3.6.1.2.1.43.11.1.1.9.1.2", printerDevice);
+            maxResultOid = SnmpHelper.GetResponseInt32(".1.3.6.1.2.1.43.11.1.1.8.1.2", printerDevice);
             if (maxResultOid > 0) epsonCyan.StatusRemain = (epsonCyan.Level * 100) / maxResultOid;
-            epsonCyan.ColorantIndex = SnmpHelper.GetResponseInt32(".1.3.6.1.2.1.43.11.1.1.3.1.2", bx);
+            epsonCyan.ColorantIndex = SnmpHelper.GetResponseInt32(".1.3.6.1.2.1.43.11.1.1.3.1.2", printerDevice);
             epsonCyan.ColorantValue = GetColorValue(epsonCyan.ColorantIndex);
             epsonCyan.MaxCapacity = (int)SupplyMax.SupplyRemain;
-            Statistic.AddSupply(bx, epsonCyan);
+            Statistic.AddSupply(printerDevice, epsonCyan);
 
             var epsonMagenta = new Supply(SupplyType.InkCartridge);
-            epsonMagenta.Description = SnmpHelper.GetResponse(".1.3.6.1.2.1.43.11.1.1.6.1.3", bx).ToString();
-            epsonMagenta.Level = SnmpHelper.GetResponseInt32(".1.3.6.1.2.1.43.11.1.1.9.1.3", bx);
-            maxResultOid = SnmpHelper.GetResponseInt32(".1.3.6.1.2.1.43.11.1.1.8.1.3", bx);
+            epsonMagenta.Description = SnmpHelper.GetResponse(".1.3.6.1.2.1.43.11.1.1.6.1.3", printerDevice).ToString();
+            epsonMagenta.Level = SnmpHelper.GetResponseInt32(".1.3.6.1.2.1.43.11.1.1.9.1.3", printerDevice);
+            maxResultOid = SnmpHelper.GetResponseInt32(".1.3.6.1.2.1.43.11.1.1.8.1.3", printerDevice);
             if (maxResultOid > 0) epsonMagenta.StatusRemain = (epsonMagenta.Level * 100) / maxResultOid;
-            epsonMagenta.ColorantIndex = SnmpHelper.GetResponseInt32(".1.3.6.1.2.1.43.11.1.1.3.1.3", bx);
+            epsonMagenta.ColorantIndex = SnmpHelper.GetResponseInt32(".1.3.6.1.2.1.43.11.1.1.3.1.3", printerDevice);
             epsonMagenta.ColorantValue = GetColorValue(epsonMagenta.ColorantIndex);
             epsonMagenta.MaxCapacity = (int)SupplyMax.SupplyRemain;
-            Statistic.AddSupply(bx, epsonMagenta);
+            Statistic.AddSupply(printerDevice, epsonMagenta);
 
             var epsonYellow = new Supply(SupplyType.InkCartridge);
-            epsonYellow.Description = SnmpHelper.GetResponse(".1.3.6.1.2.1.43.11.1.1.6.1.4", bx).ToString();
-            epsonYellow.Level = SnmpHelper.GetResponseInt32(".1.3.6.1.2.1.43.11.1.1.9.1.4", bx);
-            maxResultOid = SnmpHelper.GetResponseInt32(".1.3.6.1.2.1.43.11.1.1.8.1.4", bx);
+            epsonYellow.Description = SnmpHelper.GetResponse(".1.3.6.1.2.1.43.11.1.1.6.1.4", printerDevice).ToString();
+            epsonYellow.Level = SnmpHelper.GetResponseInt32(".1.3.6.1.2.1.43.11.1.1.9.1.4", printerDevice);
+            maxResultOid = SnmpHelper.GetResponseInt32(".1.3.6.1.2.1.43.11.1.1.8.1.4", printerDevice);
             if (maxResultOid > 0) epsonYellow.StatusRemain = (epsonYellow.Level * 100) / maxResultOid;
-            epsonYellow.ColorantIndex = SnmpHelper.GetResponseInt32(".1.3.6.1.2.1.43.11.1.1.3.1.4", bx);
+            epsonYellow.ColorantIndex = SnmpHelper.GetResponseInt32(".1.3.6.1.2.1.43.11.1.1.3.1.4", printerDevice);
             epsonYellow.ColorantValue = GetColorValue(epsonYellow.ColorantIndex);
             epsonYellow.MaxCapacity = (int)SupplyMax.SupplyRemain;
-            Statistic.AddSupply(bx, epsonYellow);
+            Statistic.AddSupply(printerDevice, epsonYellow);
 
             var epsonCilinder = new Supply(SupplyType.DrumCartridge);
-            epsonCilinder.Description = SnmpHelper.GetResponse(".1.3.6.1.2.1.43.11.1.1.6.1.5", bx).ToString();
-            epsonCilinder.Level = SnmpHelper.GetResponseInt32(".1.3.6.1.2.1.43.11.1.1.9.1.5", bx);
-            maxResultOid = SnmpHelper.GetResponseInt32(".1.3.6.1.2.1.43.11.1.1.8.1.5", bx);
+            epsonCilinder.Description = SnmpHelper.GetResponse(".1.3.6.1.2.1.43.11.1.1.6.1.5", printerDevice).ToString();
+            epsonCilinder.Level = SnmpHelper.GetResponseInt32(".1.3.6.1.2.1.43.11.1.1.9.1.5", printerDevice);
+            maxResultOid = SnmpHelper.GetResponseInt32(".1.3.6.1.2.1.43.11.1.1.8.1.5", printerDevice);
             if (maxResultOid > 0) epsonCilinder.StatusRemain = (epsonCilinder.Level * 100) / maxResultOid;
-            epsonCilinder.ColorantIndex = SnmpHelper.GetResponseInt32(".1.3.6.1.2.1.43.11.1.1.3.1.5", bx);
+            epsonCilinder.ColorantIndex = SnmpHelper.GetResponseInt32(".1.3.6.1.2.1.43.11.1.1.3.1.5", printerDevice);
             epsonCilinder.ColorantValue = GetColorValue(epsonCilinder.ColorantIndex);
             epsonCilinder.MaxCapacity = (int)SupplyMax.SupplyRemain;
-            Statistic.AddSupply(bx, epsonCilinder);
+            Statistic.AddSupply(printerDevice, epsonCilinder);
 
         }
 

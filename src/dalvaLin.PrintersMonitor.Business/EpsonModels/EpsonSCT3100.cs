@@ -13,41 +13,41 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.Epson
     {
         public EpsonSCT3100(Monitor.Business.PrinterDevice printerDevice)
         {
-            bx = printerDevice;
-            AgentSDK.Log.Debug($"Reading => {bx.Manufacturer}, {bx.Model}, {bx.IpAddressResolved}");
+            this.printerDevice = printerDevice;
+            AgentSDK.Log.Debug($"Reading => {this.printerDevice.Manufacturer}, {this.printerDevice.Model}, {this.printerDevice.IpAddressResolved}");
 
         }
 
         public override void GetIsCopier()
         {
-            bx.IsCopier = false;
+            printerDevice.IsCopier = false;
         }
 
         public override void GetIsFax()
         {
-            bx.IsFax = false;
+            printerDevice.IsFax = false;
         }
 
         public override void GetIsColor()
         {
-            bx.IsColor = true;
+            printerDevice.IsColor = true;
         }
 
         public override void GetIsDuplex()
         {
-            bx.IsDuplex = false;
+            printerDevice.IsDuplex = false;
         }
 
         public override void GetIsScan()
         {
-            bx.IsScan = false;
+            printerDevice.IsScan = false;
         }
 
         public override string GetFirmwareVersion()
         {
             try
             {
-                return SnmpHelper.GetResponse(".1.3.6.1.4.1.1248.1.2.2.2.1.1.2.1.1", bx).ToString() + " " + SnmpHelper.GetResponse(".1.3.6.1.4.1.1248.1.2.2.2.1.1.2.1.3", bx).ToString();
+                return SnmpHelper.GetResponse(".1.3.6.1.4.1.1248.1.2.2.2.1.1.2.1.1", printerDevice).ToString() + " " + SnmpHelper.GetResponse(".1.3.6.1.4.1.1248.1.2.2.2.1.1.2.1.3", printerDevice).ToString();
             }
             catch
             {
@@ -57,7 +57,7 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.Epson
 
         public override string GetSerialNumber()
         {
-            return SnmpHelper.GetResponse(".1.3.6.1.4.1.1248.1.2.2.1.1.1.5.1", bx).ToString();
+            return SnmpHelper.GetResponse(".1.3.6.1.4.1.1248.1.2.2.1.1.1.5.1", printerDevice).ToString();
         }
 
         public override void LoadCountersList()
@@ -67,7 +67,7 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.Epson
             // kept.
             base.LoadCountersList();
 
-            foreach (Counter counter in bx.CountersList.ToList())
+            foreach (Counter counter in printerDevice.CountersList.ToList())
             {
                 if (counter.Type == CounterType.DepartmentMonochromePrintCounter)
                 {
@@ -83,47 +83,47 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.Epson
             // All four inks use SupplyType.TonerBlack. They are told apart only by ColorantValue
             // and their MIB row, .1 to .4.
             var epsonBlack = new Supply(SupplyType.TonerBlack);
-            epsonBlack.Description = SnmpHelper.GetResponse(".1.3.6.1.2.1.43.11.1.1.6.1.1", bx).ToString();
+            epsonBlack.Description = SnmpHelper.GetResponse(".1.3.6.1.2.1.43.11.1.1.6.1.1", printerDevice).ToString();
             // StatusRemain is the raw level value, stored unchanged and not scaled against a
             // maximum.
-            epsonBlack.StatusRemain = SnmpHelper.GetResponseInt32(".1.3.6.1.2.1.43.11.1.1.9.1.1", bx);
+            epsonBlack.StatusRemain = SnmpHelper.GetResponseInt32(".1.3.6.1.2.1.43.11.1.1.9.1.1", printerDevice);
             epsonBlack.Level = epsonBlack.StatusRemain;
             epsonBlack.MaxCapacity = (int)SupplyMax.SupplyRemain;
             epsonBlack.ColorantValue = "Black";
-            Statistic.AddSupply(bx, epsonBlack);
+            Statistic.AddSupply(printerDevice, epsonBlack);
 
             var epsonMagenta = new Supply(SupplyType.TonerBlack);
-            epsonMagenta.Description = SnmpHelper.GetResponse(".1.3.6.1.2.1.43.11.1.1.6.1.2", bx).ToString();
-            epsonMagenta.StatusRemain = SnmpHelper.GetResponseInt32(".1.3.6.1.2.1.43.11.1.1.9.1.2", bx);
+            epsonMagenta.Description = SnmpHelper.GetResponse(".1.3.6.1.2.1.43.11.1.1.6.1.2", printerDevice).ToString();
+            epsonMagenta.StatusRemain = SnmpHelper.GetResponseInt32(".1.3.6.1.2.1.43.11.1.1.9.1.2", printerDevice);
             epsonMagenta.Level = epsonMagenta.StatusRemain;
             epsonMagenta.MaxCapacity = (int)SupplyMax.SupplyRemain;
             epsonMagenta.ColorantValue = "Magenta";
-            Statistic.AddSupply(bx, epsonMagenta);
+            Statistic.AddSupply(printerDevice, epsonMagenta);
 
             var epsonYellow = new Supply(SupplyType.TonerBlack);
-            epsonYellow.Description = SnmpHelper.GetResponse(".1.3.6.1.2.1.43.11.1.1.6.1.3", bx).ToString();
-            epsonYellow.StatusRemain = SnmpHelper.GetResponseInt32(".1.3.6.1.2.1.43.11.1.1.9.1.3", bx);
+            epsonYellow.Description = SnmpHelper.GetResponse(".1.3.6.1.2.1.43.11.1.1.6.1.3", printerDevice).ToString();
+            epsonYellow.StatusRemain = SnmpHelper.GetResponseInt32(".1.3.6.1.2.1.43.11.1.1.9.1.3", printerDevice);
             epsonYellow.Level = epsonYellow.StatusRemain;
             epsonYellow.MaxCapacity = (int)SupplyMax.SupplyRemain;
             epsonYellow.ColorantValue = "Yellow";
-            Statistic.AddSupply(bx, epsonYellow);
+            Statistic.AddSupply(printerDevice, epsonYellow);
 
             var epsonCyan = new Supply(SupplyType.TonerBlack);
-            epsonCyan.Description = SnmpHelper.GetResponse(".1.3.6.1.2.1.43.11.1.1.6.1.4", bx).ToString();
-            epsonCyan.StatusRemain = SnmpHelper.GetResponseInt32(".1.3.6.1.2.1.43.11.1.1.9.1.4", bx);
+            epsonCyan.Description = SnmpHelper.GetResponse(".1.3.6.1.2.1.43.11.1.1.6.1.4", printerDevice).ToString();
+            epsonCyan.StatusRemain = SnmpHelper.GetResponseInt32(".1.3.6.1.2.1.43.11.1.1.9.1.4", printerDevice);
             epsonCyan.Level = epsonCyan.StatusRemain;
             epsonCyan.MaxCapacity = (int)SupplyMax.SupplyRemain;
             epsonCyan.ColorantValue = "Cyan";
-            Statistic.AddSupply(bx, epsonCyan);
+            Statistic.AddSupply(printerDevice, epsonCyan);
 
             // Row .5 is reported as a Collector, with no colourant.
             var marke = new Supply(SupplyType.Collector);
-            marke.Description = SnmpHelper.GetResponse(".1.3.6.1.2.1.43.11.1.1.6.1.5", bx).ToString();
-            marke.StatusRemain = SnmpHelper.GetResponseInt32(".1.3.6.1.2.1.43.11.1.1.9.1.5", bx);
+            marke.Description = SnmpHelper.GetResponse(".1.3.6.1.2.1.43.11.1.1.6.1.5", printerDevice).ToString();
+            marke.StatusRemain = SnmpHelper.GetResponseInt32(".1.3.6.1.2.1.43.11.1.1.9.1.5", printerDevice);
             marke.Level = marke.StatusRemain;
             marke.MaxCapacity = (int)SupplyMax.SupplyRemain;
             marke.ColorantValue = "NoApply";
-            Statistic.AddSupply(bx, marke);
+            Statistic.AddSupply(printerDevice, marke);
 
         }
     }

@@ -15,32 +15,32 @@ public class EpsonWF5190 : EpsonStatistics
 {
     public EpsonWF5190(PrinterDevice printerDevice)
     {
-        this.bx = printerDevice;
-        FensaTra.SDK.Setup.AgentSDK.Log.Debug($"Reading => {this.bx.Manufacturer}, {this.bx.Model}, {this.bx.IpAddressResolved}");
+        this.printerDevice = printerDevice;
+        FensaTra.SDK.Setup.AgentSDK.Log.Debug($"Reading => {this.printerDevice.Manufacturer}, {this.printerDevice.Model}, {this.printerDevice.IpAddressResolved}");
     }
 
     public override void LoadCountersList()
     {
         // Must run first: the engine fills the device lists that the lines below add to.
-        new EpsonDefaultEngineV2(this.bx)
+        new EpsonDefaultEngineV2(this.printerDevice)
             .LoadCountersList();
 
         Counter counter = new Counter(CounterType.CompleteImpressions);
-        counter.Total = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.1248.1.2.2.6.1.1.4.1.8", this.bx);
+        counter.Total = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.1248.1.2.2.6.1.1.4.1.8", this.printerDevice);
 
-        this.Statistic.AddCounter(this.bx, counter);
+        this.Statistic.AddCounter(this.printerDevice, counter);
     }
 
     public override void LoadSuppliesList()
     {
-        new EpsonDefaultEngineV2(this.bx)
+        new EpsonDefaultEngineV2(this.printerDevice)
             .LoadSuppliesList();
 
         var countSupplies = 1;
 
         // Supplies are matched to the serial-number table by position, so the 1-based index
         // follows the order the engine added them in.
-        foreach (var supply in this.bx.SuppliesList)
+        foreach (var supply in this.printerDevice.SuppliesList)
         {
             supply.SerialNumber = GetSerialNumberSupplies(countSupplies);
             countSupplies++;
@@ -55,46 +55,46 @@ public class EpsonWF5190 : EpsonStatistics
 
     public override string GetFirmwareVersion()
     {
-        return new EpsonDefaultEngine(this.bx)
+        return new EpsonDefaultEngine(this.printerDevice)
             .GetFirmwareVersion();
     }
 
     public override string GetSerialNumber()
     {
-        return new EpsonDefaultEngine(this.bx)
+        return new EpsonDefaultEngine(this.printerDevice)
             .GetSerialNumber();
     }
 
     public override void GetIsCopier()
     {
-        this.bx.IsCopier = false;
+        this.printerDevice.IsCopier = false;
     }
 
     public override void GetIsFax()
     {
-        this.bx.IsFax = false;
+        this.printerDevice.IsFax = false;
     }
 
     public override void GetIsColor()
     {
-        this.bx.IsColor = true;
+        this.printerDevice.IsColor = true;
     }
 
     public override void GetIsDuplex()
     {
-        this.bx.IsDuplex = true;
+        this.printerDevice.IsDuplex = true;
     }
 
     public override void GetIsScan()
     {
-        this.bx.IsScan = false;
+        this.printerDevice.IsScan = false;
     }
 
     private string GetSerialNumberSupplies(int index)
     {
         // The index is appended to the OID, so the first supply reads row .1, the second row .2,
         // and so on.
-        var serialNumber = SnmpHelper.GetResponse(".1.3.6.1.4.1.1248.1.2.2.28.1.1.9.1." + index, this.bx).ToString();
+        var serialNumber = SnmpHelper.GetResponse(".1.3.6.1.4.1.1248.1.2.2.28.1.1.9.1." + index, this.printerDevice).ToString();
 
         char[] charArray = serialNumber.ToCharArray();
         serialNumber = string.Empty;

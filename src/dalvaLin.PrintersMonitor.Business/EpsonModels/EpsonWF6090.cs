@@ -15,9 +15,9 @@ public class EpsonWF6090 : EpsonStatistics
 
     public EpsonWF6090(PrinterDevice printerDevice)
     {
-        this.bx = printerDevice;
-        _engineV2 = new EpsonDefaultEngineV2(this.bx);
-        FensaTra.SDK.Setup.AgentSDK.Log.Debug($"Reading => {this.bx.Manufacturer}, {this.bx.Model}, {this.bx.IpAddressResolved}");
+        this.printerDevice = printerDevice;
+        _engineV2 = new EpsonDefaultEngineV2(this.printerDevice);
+        FensaTra.SDK.Setup.AgentSDK.Log.Debug($"Reading => {this.printerDevice.Manufacturer}, {this.printerDevice.Model}, {this.printerDevice.IpAddressResolved}");
     }
 
     public override string GetFirmwareVersion()
@@ -37,7 +37,7 @@ public class EpsonWF6090 : EpsonStatistics
 
         var countSupplies = 1;
 
-        foreach (var supply in this.bx.SuppliesList)
+        foreach (var supply in this.printerDevice.SuppliesList)
         {
             supply.SerialNumber = GetSerialNumberSupplies(countSupplies);
             countSupplies++;
@@ -52,15 +52,15 @@ public class EpsonWF6090 : EpsonStatistics
         _engineV2.LoadCountersList();
 
         Counter counter = new Counter(CounterType.CompleteImpressions);
-        counter.Total = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.1248.1.2.2.6.1.1.4.1.8", this.bx);
+        counter.Total = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.1248.1.2.2.6.1.1.4.1.8", this.printerDevice);
 
-        this.Statistic.AddCounter(this.bx, counter);
+        this.Statistic.AddCounter(this.printerDevice, counter);
     }
 
     private string GetSerialNumberSupplies(int index)
     {
         // Row index is 1-based and follows the order of SuppliesList.
-        var serialNumber = SnmpHelper.GetResponse(".1.3.6.1.4.1.1248.1.2.2.28.1.1.9.1." + index, this.bx).ToString();
+        var serialNumber = SnmpHelper.GetResponse(".1.3.6.1.4.1.1248.1.2.2.28.1.1.9.1." + index, this.printerDevice).ToString();
 
         char[] charArray = serialNumber.ToCharArray();
         serialNumber = string.Empty;

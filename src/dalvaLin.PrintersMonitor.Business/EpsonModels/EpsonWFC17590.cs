@@ -15,35 +15,35 @@ public class EpsonWFC17590 : EpsonStatistics
 
     public EpsonWFC17590(PrinterDevice printerDevice)
     {
-        this.bx = printerDevice;
-        _epsonDefaultEngine = new EpsonDefaultEngine(this.bx);
-        FensaTra.SDK.Setup.AgentSDK.Log.Debug($"Reading => {this.bx.Manufacturer}, {this.bx.Model}, {this.bx.IpAddressResolved}");
+        this.printerDevice = printerDevice;
+        _epsonDefaultEngine = new EpsonDefaultEngine(this.printerDevice);
+        FensaTra.SDK.Setup.AgentSDK.Log.Debug($"Reading => {this.printerDevice.Manufacturer}, {this.printerDevice.Model}, {this.printerDevice.IpAddressResolved}");
 
     }
 
     public override void GetIsCopier()
     {
-        this.bx.IsCopier = true;
+        this.printerDevice.IsCopier = true;
     }
 
     public override void GetIsFax()
     {
-        this.bx.IsFax = true;
+        this.printerDevice.IsFax = true;
     }
 
     public override void GetIsColor()
     {
-        this.bx.IsColor = true;
+        this.printerDevice.IsColor = true;
     }
 
     public override void GetIsDuplex()
     {
-        this.bx.IsDuplex = true;
+        this.printerDevice.IsDuplex = true;
     }
 
     public override void GetIsScan()
     {
-        this.bx.IsScan = true;
+        this.printerDevice.IsScan = true;
     }
 
     public override string GetSerialNumber()
@@ -67,7 +67,7 @@ public class EpsonWFC17590 : EpsonStatistics
         _epsonDefaultEngine.LoadSuppliesList();
 
         var count = 0;
-        foreach (var supply in this.bx.SuppliesList)
+        foreach (var supply in this.printerDevice.SuppliesList)
         {
             // A null ColorantValue would throw here. The colorant check is case-insensitive.
             if (supply.Type.Equals(SupplyType.Ink) && supply.ColorantValue.ToLower().Contains("black"))

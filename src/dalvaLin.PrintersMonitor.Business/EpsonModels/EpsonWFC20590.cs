@@ -17,34 +17,34 @@ public class EpsonWFC20590 : EpsonStatistics
 
     public EpsonWFC20590(PrinterDevice printerDevice)
     {
-        this.bx = printerDevice;
-        _defaultEngine = new EpsonDefaultEngine(this.bx);
-        FensaTra.SDK.Setup.AgentSDK.Log.Debug($"Reading => {this.bx.Manufacturer}, {this.bx.Model}, {this.bx.IpAddressResolved}");
+        this.printerDevice = printerDevice;
+        _defaultEngine = new EpsonDefaultEngine(this.printerDevice);
+        FensaTra.SDK.Setup.AgentSDK.Log.Debug($"Reading => {this.printerDevice.Manufacturer}, {this.printerDevice.Model}, {this.printerDevice.IpAddressResolved}");
     }
 
     public override void GetIsCopier()
     {
-        this.bx.IsCopier = true;
+        this.printerDevice.IsCopier = true;
     }
 
     public override void GetIsFax()
     {
-        this.bx.IsFax = true;
+        this.printerDevice.IsFax = true;
     }
 
     public override void GetIsColor()
     {
-        this.bx.IsColor = true;
+        this.printerDevice.IsColor = true;
     }
 
     public override void GetIsDuplex()
     {
-        this.bx.IsDuplex = true;
+        this.printerDevice.IsDuplex = true;
     }
 
     public override void GetIsScan()
     {
-        this.bx.IsScan = true;
+        this.printerDevice.IsScan = true;
     }
 
     public override void LoadSuppliesList()
@@ -52,7 +52,7 @@ public class EpsonWFC20590 : EpsonStatistics
         _defaultEngine.LoadSuppliesList();
 
         var count = 1;
-        foreach (var supply in this.bx.SuppliesList)
+        foreach (var supply in this.printerDevice.SuppliesList)
         {
             // count is the 1-based row used for the serial and for the black-ink tag.
             supply.SerialNumber = GetSerialNumberSupplies(count);
@@ -76,12 +76,12 @@ public class EpsonWFC20590 : EpsonStatistics
     public override string GetSerialNumber()
     {
         // Serial comes from the standard Printer MIB table, not from the engine.
-        return SnmpHelper.GetResponse(".1.3.6.1.2.1.43.5.1.1.17.1", this.bx).ToString();
+        return SnmpHelper.GetResponse(".1.3.6.1.2.1.43.5.1.1.17.1", this.printerDevice).ToString();
     }
 
     private string GetSerialNumberSupplies(int index)
     {
-        var serialNumber = SnmpHelper.GetResponse(".1.3.6.1.4.1.1248.1.2.2.28.1.1.9.1." + index, this.bx).ToString();
+        var serialNumber = SnmpHelper.GetResponse(".1.3.6.1.4.1.1248.1.2.2.28.1.1.9.1." + index, this.printerDevice).ToString();
         
         char[] charArray = serialNumber.ToCharArray();
         serialNumber = String.Empty;

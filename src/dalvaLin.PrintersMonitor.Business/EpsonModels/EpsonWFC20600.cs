@@ -16,46 +16,46 @@ public class EpsonWFC20600 : EpsonStatistics
 {
     public EpsonWFC20600(PrinterDevice printerDevice)
     {
-        this.bx = printerDevice;
-        FensaTra.SDK.Setup.AgentSDK.Log.Debug($"Reading => {this.bx.Manufacturer}, {this.bx.Model}, {this.bx.IpAddressResolved}");
+        this.printerDevice = printerDevice;
+        FensaTra.SDK.Setup.AgentSDK.Log.Debug($"Reading => {this.printerDevice.Manufacturer}, {this.printerDevice.Model}, {this.printerDevice.IpAddressResolved}");
     }
 
     public override void GetIsCopier()
     {
-        this.bx.IsCopier = true;
+        this.printerDevice.IsCopier = true;
     }
 
     public override void GetIsFax()
     {
-        this.bx.IsFax = true;
+        this.printerDevice.IsFax = true;
     }
 
     public override void GetIsColor()
     {
-        this.bx.IsColor = true;
+        this.printerDevice.IsColor = true;
     }
 
     public override void GetIsDuplex()
     {
-        this.bx.IsDuplex = true;
+        this.printerDevice.IsDuplex = true;
     }
 
     public override void GetIsScan()
     {
-        this.bx.IsScan = true;
+        this.printerDevice.IsScan = true;
     }
 
     public override string GetFirmwareVersion()
     {
         // Firmware is two values joined by a space.
-        var firmware = SnmpHelper.GetResponse(".1.3.6.1.4.1.1248.1.2.2.2.1.1.2.1.1", this.bx).ToString();
-        firmware += " " + SnmpHelper.GetResponse(".1.3.6.1.4.1.1248.1.2.2.2.1.1.2.1.3", this.bx).ToString();
+        var firmware = SnmpHelper.GetResponse(".1.3.6.1.4.1.1248.1.2.2.2.1.1.2.1.1", this.printerDevice).ToString();
+        firmware += " " + SnmpHelper.GetResponse(".1.3.6.1.4.1.1248.1.2.2.2.1.1.2.1.3", this.printerDevice).ToString();
         return firmware;
     }
 
     public override string GetSerialNumber()
     {
-        return SnmpHelper.GetResponse(".1.3.6.1.4.1.1248.1.2.2.1.1.1.5.1", this.bx).ToString();
+        return SnmpHelper.GetResponse(".1.3.6.1.4.1.1248.1.2.2.1.1.1.5.1", this.printerDevice).ToString();
     }
 
     public override void LoadSuppliesList()
@@ -63,7 +63,7 @@ public class EpsonWFC20600 : EpsonStatistics
         base.LoadSuppliesList();
 
         // Iterates over a copy so entries can be removed from SuppliesList inside the loop.
-        foreach (var supply in this.bx.SuppliesList.ToList())
+        foreach (var supply in this.printerDevice.SuppliesList.ToList())
         {
             // Black is recognised by its name in several languages, because the description comes
             // from the device and can be localised.
@@ -78,7 +78,7 @@ public class EpsonWFC20600 : EpsonStatistics
             {
                 // A removed entry still passes through the colour checks below, but it is no
                 // longer in the list.
-                this.bx.SuppliesList.Remove(supply);
+                this.printerDevice.SuppliesList.Remove(supply);
             }
 
             if (supply.Description.ToLower().Contains("cyan")
@@ -113,58 +113,58 @@ public class EpsonWFC20600 : EpsonStatistics
         // Black supplies are re-added from the standard marker-supplies table, rows 1 and 2, with
         // fixed K1 and K2 tags.
         var supplyFirstBlack = new Supply(SupplyType.Ink);
-        supplyFirstBlack.Description = SnmpHelper.GetResponse(".1.3.6.1.2.1.43.11.1.1.6.1.1", this.bx).ToString();
+        supplyFirstBlack.Description = SnmpHelper.GetResponse(".1.3.6.1.2.1.43.11.1.1.6.1.1", this.printerDevice).ToString();
         supplyFirstBlack.Description += " [K1]";
         // Convert.ToInt32 throws if the response is not numeric.
-        supplyFirstBlack.StatusRemain = Convert.ToInt32(SnmpHelper.GetResponse(".1.3.6.1.2.1.43.11.1.1.9.1.1", this.bx));
+        supplyFirstBlack.StatusRemain = Convert.ToInt32(SnmpHelper.GetResponse(".1.3.6.1.2.1.43.11.1.1.9.1.1", this.printerDevice));
         supplyFirstBlack.MaxCapacity = -2;
         supplyFirstBlack.ColorantValue = "Black";
         // Level mirrors the remaining value read from the device.
         supplyFirstBlack.Level = supplyFirstBlack.StatusRemain;
-        this.Statistic.AddSupply(this.bx, supplyFirstBlack);
+        this.Statistic.AddSupply(this.printerDevice, supplyFirstBlack);
 
         var supplySecondBlack = new Supply(SupplyType.Ink);
-        supplySecondBlack.Description = SnmpHelper.GetResponse(".1.3.6.1.2.1.43.11.1.1.6.1.2", this.bx).ToString();
+        supplySecondBlack.Description = SnmpHelper.GetResponse(".1.3.6.1.2.1.43.11.1.1.6.1.2", this.printerDevice).ToString();
         supplySecondBlack.Description += " [K2]";
-        supplySecondBlack.StatusRemain = Convert.ToInt32(SnmpHelper.GetResponse(".1.3.6.1.2.1.43.11.1.1.9.1.2", this.bx));
+        supplySecondBlack.StatusRemain = Convert.ToInt32(SnmpHelper.GetResponse(".1.3.6.1.2.1.43.11.1.1.9.1.2", this.printerDevice));
         supplySecondBlack.MaxCapacity = -2;
         supplySecondBlack.ColorantValue = "Black";
         supplySecondBlack.Level = supplySecondBlack.StatusRemain;
-        this.Statistic.AddSupply(this.bx, supplySecondBlack);
+        this.Statistic.AddSupply(this.printerDevice, supplySecondBlack);
 
         var supplyWaste = new Supply(SupplyType.WasteTonerBox);
         // Waste box description and level are read from row 6 of the Epson supplies table.
-        supplyWaste.Description = SnmpHelper.GetResponse(".1.3.6.1.4.1.1248.1.2.2.28.1.1.5.1.6", this.bx).ToString();
-        supplyWaste.StatusRemain = Convert.ToInt32(SnmpHelper.GetResponse(".1.3.6.1.4.1.1248.1.2.2.28.1.1.2.1.6", this.bx));
+        supplyWaste.Description = SnmpHelper.GetResponse(".1.3.6.1.4.1.1248.1.2.2.28.1.1.5.1.6", this.printerDevice).ToString();
+        supplyWaste.StatusRemain = Convert.ToInt32(SnmpHelper.GetResponse(".1.3.6.1.4.1.1248.1.2.2.28.1.1.2.1.6", this.printerDevice));
         supplyWaste.MaxCapacity = -2;
         supplyWaste.ColorantValue = "NoApply";
         supplyWaste.PartNumber = GetPartnumberFromDescription(supplyWaste.Description);
         supplyWaste.Level = supplyWaste.StatusRemain;
-        this.Statistic.AddSupply(this.bx, supplyWaste);
+        this.Statistic.AddSupply(this.printerDevice, supplyWaste);
     }
 
     public override void LoadCountersList()
     {
-        new EpsonDefaultEngine(this.bx).LoadCountersList();
+        new EpsonDefaultEngine(this.printerDevice).LoadCountersList();
 
         // Iterates over a copy so the removal is allowed. Every base scan counter is dropped so
         // only the combined one below remains.
-        foreach (var counter in this.bx.CountersList.ToList())
+        foreach (var counter in this.printerDevice.CountersList.ToList())
         {
             if (counter.Type == CounterType.HardcopyOriginalsScans)
             {
-                this.bx.CountersList.Remove(counter);
+                this.printerDevice.CountersList.Remove(counter);
             }
         }
 
         var counterScans = new Counter(CounterType.HardcopyOriginalsScans);
         // Scans are the sum of two table rows. Rows of 40 and 60 give 100, and mono is whatever is
         // not color.
-        counterScans.Total = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.1248.1.4.2.6.1.1.4.3.1", this.bx) + SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.1248.1.4.2.6.1.1.4.3.2", this.bx);
-        counterScans.Color = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.1248.1.4.2.6.1.1.7.3.1", this.bx) + SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.1248.1.4.2.6.1.1.7.3.2", this.bx);
+        counterScans.Total = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.1248.1.4.2.6.1.1.4.3.1", this.printerDevice) + SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.1248.1.4.2.6.1.1.4.3.2", this.printerDevice);
+        counterScans.Color = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.1248.1.4.2.6.1.1.7.3.1", this.printerDevice) + SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.1248.1.4.2.6.1.1.7.3.2", this.printerDevice);
         counterScans.Mono = counterScans.Total - counterScans.Color;
 
-        this.Statistic.AddCounter(this.bx, counterScans);
+        this.Statistic.AddCounter(this.printerDevice, counterScans);
     }
 
     /// <summary>

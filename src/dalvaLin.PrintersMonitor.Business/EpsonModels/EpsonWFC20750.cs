@@ -15,39 +15,39 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.Epson
     {
         public EpsonWFC20750(PrinterDevice printerDevice)
         {
-            bx = printerDevice;
-            AgentSDK.Log.Debug($"Reading => {bx.Manufacturer}, {bx.Model}, {bx.IpAddressResolved}");
+            this.printerDevice = printerDevice;
+            AgentSDK.Log.Debug($"Reading => {this.printerDevice.Manufacturer}, {this.printerDevice.Model}, {this.printerDevice.IpAddressResolved}");
         }
 
         public override void GetIsCopier()
         {
-            bx.IsCopier = true;
+            printerDevice.IsCopier = true;
         }
 
         public override void GetIsDuplex()
         {
-            bx.IsDuplex = true;
+            printerDevice.IsDuplex = true;
         }
 
         public override void GetIsColor()
         {
-            bx.IsColor = true;
+            printerDevice.IsColor = true;
         }
 
         public override void GetIsFax()
         {
-            bx.IsFax = true;
+            printerDevice.IsFax = true;
         }
 
         public override void GetIsScan()
         {
-            bx.IsScan = true;
+            printerDevice.IsScan = true;
         }
         public override string GetSerialNumber()
         {
             try
             {
-                return SnmpHelper.GetResponse(".1.3.6.1.2.1.43.5.1.1.17.1", bx).ToString();
+                return SnmpHelper.GetResponse(".1.3.6.1.2.1.43.5.1.1.17.1", printerDevice).ToString();
             }
             catch
             {
@@ -61,7 +61,7 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.Epson
             base.LoadSuppliesList();
 
             // Iterates over a copy because entries are removed from the live list inside the loop.
-            foreach (var supply in bx.SuppliesList.ToList())
+            foreach (var supply in printerDevice.SuppliesList.ToList())
             {
                 // Lower-casing lets the black-name check match whatever case the device reports in
                 // any of the listed languages.
@@ -71,7 +71,7 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.Epson
                 // the two halves K1 and K2.
                 if (supply.Type == SupplyType.InkCartridge && (description.Contains("noir") || description.Contains("black") || description.Contains("negro") || description.Contains("zwarte") || description.Contains("czarny") || description.Contains("negre") || description.Contains("nero") || description.Contains("dubh") || description.Contains("preto")))
                 {
-                    bx.SuppliesList.Remove(supply);
+                    printerDevice.SuppliesList.Remove(supply);
                 }
 
                 // This still runs on a removed entry, but that entry is no longer in the list, so
@@ -87,8 +87,8 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.Epson
             // [K1] and [K2] so the two halves stay distinguishable.
             var suppliesBlackPartOne = new Supply(SupplyType.InkCartridgeArray)
             {
-                Description = $"{SnmpHelper.GetResponse(".1.3.6.1.2.1.43.11.1.1.6.1.1", bx)} [K1]",
-                StatusRemain = SnmpHelper.GetResponseInt32(".1.3.6.1.2.1.43.11.1.1.9.1.1", bx),
+                Description = $"{SnmpHelper.GetResponse(".1.3.6.1.2.1.43.11.1.1.6.1.1", printerDevice)} [K1]",
+                StatusRemain = SnmpHelper.GetResponseInt32(".1.3.6.1.2.1.43.11.1.1.9.1.1", printerDevice),
                 MaxCapacity = -2,
                 ColorantValue = "Black"
             };
@@ -97,26 +97,26 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.Epson
             // capacity is read.
             suppliesBlackPartOne.Level = suppliesBlackPartOne.StatusRemain;
 
-            Statistic.AddSupply(bx, suppliesBlackPartOne);
+            Statistic.AddSupply(printerDevice, suppliesBlackPartOne);
 
             var suppliesBlackPartTwo = new Supply(SupplyType.InkCartridgeArray)
             {
-                Description = $"{SnmpHelper.GetResponse(".1.3.6.1.2.1.43.11.1.1.6.1.2", bx)} [K2]",
-                StatusRemain = SnmpHelper.GetResponseInt32(".1.3.6.1.2.1.43.11.1.1.9.1.2", bx),
+                Description = $"{SnmpHelper.GetResponse(".1.3.6.1.2.1.43.11.1.1.6.1.2", printerDevice)} [K2]",
+                StatusRemain = SnmpHelper.GetResponseInt32(".1.3.6.1.2.1.43.11.1.1.9.1.2", printerDevice),
                 MaxCapacity = -2,
                 ColorantValue = "Black"
             };
 
             suppliesBlackPartTwo.Level = suppliesBlackPartTwo.StatusRemain;
 
-            Statistic.AddSupply(bx, suppliesBlackPartTwo);
+            Statistic.AddSupply(printerDevice, suppliesBlackPartTwo);
 
             // The maintenance box is read from the vendor supply table at index 6, not from the
             // standard supply table.
             var supplyMaintenanceBox = new Supply(SupplyType.MaintenanceKit)
             {
-                Description = SnmpHelper.GetResponse(".1.3.6.1.4.1.1248.1.2.2.28.1.1.5.1.6", bx).ToString(),
-                StatusRemain = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.1248.1.2.2.28.1.1.2.1.6", bx),
+                Description = SnmpHelper.GetResponse(".1.3.6.1.4.1.1248.1.2.2.28.1.1.5.1.6", printerDevice).ToString(),
+                StatusRemain = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.1248.1.2.2.28.1.1.2.1.6", printerDevice),
                 MaxCapacity = -2,
                 ColorantValue = "NoApply"
             };
@@ -126,7 +126,7 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.Epson
             // The maintenance box part number is the last word of its description.
             supplyMaintenanceBox.PartNumber = GetPartNumberFromDescription(supplyMaintenanceBox.Description);
 
-            Statistic.AddSupply(bx, supplyMaintenanceBox);
+            Statistic.AddSupply(printerDevice, supplyMaintenanceBox);
         }
 
         public override void LoadCountersList()
@@ -134,222 +134,222 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.Epson
             //Contador total do dispositivo
             var counterTotal = new Counter(CounterType.total)
             {
-                Total = SnmpHelper.GetResponseInt32(OidGeneral, bx)
+                Total = SnmpHelper.GetResponseInt32(OidGeneral, printerDevice)
             };
 
-            Statistic.AddCounter(bx, counterTotal);
+            Statistic.AddCounter(printerDevice, counterTotal);
 
             //Contador total de impressões
             var counterTotalPrinted = new Counter(CounterType.totalPrinted)
             {
-                Total = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.1248.1.2.2.27.6.1.4.1.1.1", bx),
+                Total = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.1248.1.2.2.27.6.1.4.1.1.1", printerDevice),
             };
 
             // Printed pages are the sum of entries 1 and 4, for example 1000 + 300 = 1300.
-            counterTotalPrinted.Total += SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.1248.1.2.2.27.6.1.4.1.1.4", bx);
+            counterTotalPrinted.Total += SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.1248.1.2.2.27.6.1.4.1.1.4", printerDevice);
 
-            counterTotalPrinted.Color = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.1248.1.2.2.27.6.1.5.1.1.1", bx);
-            counterTotalPrinted.Color += SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.1248.1.2.2.27.6.1.5.1.1.4", bx);
+            counterTotalPrinted.Color = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.1248.1.2.2.27.6.1.5.1.1.1", printerDevice);
+            counterTotalPrinted.Color += SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.1248.1.2.2.27.6.1.5.1.1.4", printerDevice);
 
             // Mono is whatever is not colour, for example 1300 total and 500 colour give 800 mono.
             counterTotalPrinted.Mono = counterTotalPrinted.Total - counterTotalPrinted.Color;
 
-            Statistic.AddCounter(bx, counterTotalPrinted);
+            Statistic.AddCounter(printerDevice, counterTotalPrinted);
 
             //Contador total de cópias
             var counterCopies = new Counter(CounterType.copy)
             {
-                Total = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.1248.1.2.2.27.6.1.4.1.1.2", bx),
-                Color = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.1248.1.2.2.27.6.1.5.1.1.2", bx),
+                Total = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.1248.1.2.2.27.6.1.4.1.1.2", printerDevice),
+                Color = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.1248.1.2.2.27.6.1.5.1.1.2", printerDevice),
             };
 
             // Copies come from entry 2 of the same table, so they are kept apart from the printed
             // totals above.
             counterCopies.Mono = counterCopies.Total - counterCopies.Color;
 
-            Statistic.AddCounter(bx, counterCopies);
+            Statistic.AddCounter(printerDevice, counterCopies);
 
             //Contador de impressões coloridas
             var counterColorPrinted = new Counter(CounterType.totalPrintedInColor)
             {
-                Total = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.1248.1.2.2.27.6.1.4.1.1.4", bx),
-                Color = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.1248.1.2.2.27.6.1.5.1.1.4", bx)
+                Total = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.1248.1.2.2.27.6.1.4.1.1.4", printerDevice),
+                Color = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.1248.1.2.2.27.6.1.5.1.1.4", printerDevice)
             };
 
             counterColorPrinted.Mono = counterColorPrinted.Total - counterColorPrinted.Color;
 
-            Statistic.AddCounter(bx, counterColorPrinted);
+            Statistic.AddCounter(printerDevice, counterColorPrinted);
 
             //Contador de folhas impressas por trás
             var counterSheetPrinted = new Counter(CounterType.commonDuplexCounter)
             {
-                Total = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.1248.1.2.2.6.1.1.7.1.1", bx) * 2
+                Total = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.1248.1.2.2.6.1.1.7.1.1", printerDevice) * 2
             };
 
-            counterSheetPrinted.Total += SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.1248.1.2.2.6.1.1.7.1.2", bx);
-            counterSheetPrinted.Total += SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.1248.1.2.2.6.1.1.7.1.3", bx);
-            counterSheetPrinted.Total += SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.1248.1.2.2.6.1.1.7.1.4", bx);
-            counterSheetPrinted.Total += SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.1248.1.2.2.6.1.1.7.1.5", bx);
-            counterSheetPrinted.Total += SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.1248.1.2.2.6.1.1.7.1.6", bx);
-            counterSheetPrinted.Total += SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.1248.1.2.2.6.1.1.7.1.7", bx);
-            counterSheetPrinted.Total += SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.1248.1.2.2.6.1.1.7.1.8", bx);
+            counterSheetPrinted.Total += SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.1248.1.2.2.6.1.1.7.1.2", printerDevice);
+            counterSheetPrinted.Total += SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.1248.1.2.2.6.1.1.7.1.3", printerDevice);
+            counterSheetPrinted.Total += SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.1248.1.2.2.6.1.1.7.1.4", printerDevice);
+            counterSheetPrinted.Total += SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.1248.1.2.2.6.1.1.7.1.5", printerDevice);
+            counterSheetPrinted.Total += SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.1248.1.2.2.6.1.1.7.1.6", printerDevice);
+            counterSheetPrinted.Total += SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.1248.1.2.2.6.1.1.7.1.7", printerDevice);
+            counterSheetPrinted.Total += SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.1248.1.2.2.6.1.1.7.1.8", printerDevice);
 
             // Colour uses the same weighting as the total, so mono stays consistent.
-            counterSheetPrinted.Color = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.1248.1.2.2.6.1.1.9.1.1", bx) * 2;
-            counterSheetPrinted.Color += SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.1248.1.2.2.6.1.1.9.1.2", bx);
-            counterSheetPrinted.Color += SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.1248.1.2.2.6.1.1.9.1.3", bx);
-            counterSheetPrinted.Color += SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.1248.1.2.2.6.1.1.9.1.4", bx);
-            counterSheetPrinted.Color += SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.1248.1.2.2.6.1.1.9.1.5", bx);
-            counterSheetPrinted.Color += SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.1248.1.2.2.6.1.1.9.1.6", bx);
-            counterSheetPrinted.Color += SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.1248.1.2.2.6.1.1.9.1.7", bx);
-            counterSheetPrinted.Color += SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.1248.1.2.2.6.1.1.9.1.8", bx);
+            counterSheetPrinted.Color = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.1248.1.2.2.6.1.1.9.1.1", printerDevice) * 2;
+            counterSheetPrinted.Color += SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.1248.1.2.2.6.1.1.9.1.2", printerDevice);
+            counterSheetPrinted.Color += SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.1248.1.2.2.6.1.1.9.1.3", printerDevice);
+            counterSheetPrinted.Color += SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.1248.1.2.2.6.1.1.9.1.4", printerDevice);
+            counterSheetPrinted.Color += SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.1248.1.2.2.6.1.1.9.1.5", printerDevice);
+            counterSheetPrinted.Color += SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.1248.1.2.2.6.1.1.9.1.6", printerDevice);
+            counterSheetPrinted.Color += SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.1248.1.2.2.6.1.1.9.1.7", printerDevice);
+            counterSheetPrinted.Color += SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.1248.1.2.2.6.1.1.9.1.8", printerDevice);
 
             counterSheetPrinted.Mono = counterSheetPrinted.Total - counterSheetPrinted.Color;
 
-            Statistic.AddCounter(bx, counterSheetPrinted);
+            Statistic.AddCounter(printerDevice, counterSheetPrinted);
 
             //Contador de impressões frente
             var counterSheetPrintedSimplex = new Counter(CounterType.commonSimplexCounter)
             {
-                Total = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.1248.1.2.2.6.1.1.4.1.1", bx) * 2
+                Total = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.1248.1.2.2.6.1.1.4.1.1", printerDevice) * 2
             };
 
-            counterSheetPrintedSimplex.Total += SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.1248.1.2.2.6.1.1.4.1.2", bx);
-            counterSheetPrintedSimplex.Total += SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.1248.1.2.2.6.1.1.4.1.3", bx);
-            counterSheetPrintedSimplex.Total += SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.1248.1.2.2.6.1.1.4.1.4", bx);
-            counterSheetPrintedSimplex.Total += SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.1248.1.2.2.6.1.1.4.1.5", bx);
-            counterSheetPrintedSimplex.Total += SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.1248.1.2.2.6.1.1.4.1.6", bx);
-            counterSheetPrintedSimplex.Total += SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.1248.1.2.2.6.1.1.4.1.7", bx);
-            counterSheetPrintedSimplex.Total += SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.1248.1.2.2.6.1.1.4.1.8", bx);
+            counterSheetPrintedSimplex.Total += SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.1248.1.2.2.6.1.1.4.1.2", printerDevice);
+            counterSheetPrintedSimplex.Total += SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.1248.1.2.2.6.1.1.4.1.3", printerDevice);
+            counterSheetPrintedSimplex.Total += SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.1248.1.2.2.6.1.1.4.1.4", printerDevice);
+            counterSheetPrintedSimplex.Total += SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.1248.1.2.2.6.1.1.4.1.5", printerDevice);
+            counterSheetPrintedSimplex.Total += SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.1248.1.2.2.6.1.1.4.1.6", printerDevice);
+            counterSheetPrintedSimplex.Total += SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.1248.1.2.2.6.1.1.4.1.7", printerDevice);
+            counterSheetPrintedSimplex.Total += SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.1248.1.2.2.6.1.1.4.1.8", printerDevice);
             // The simplex figure is the sum of the 4.x areas minus the duplex counter, so the
             // duplex counter must be built first.
             counterSheetPrintedSimplex.Total -= counterSheetPrinted.Total;
 
-            counterSheetPrintedSimplex.Color = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.1248.1.2.2.6.1.1.5.1.1", bx) * 2;
-            counterSheetPrintedSimplex.Color += SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.1248.1.2.2.6.1.1.5.1.2", bx);
-            counterSheetPrintedSimplex.Color += SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.1248.1.2.2.6.1.1.5.1.3", bx);
-            counterSheetPrintedSimplex.Color += SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.1248.1.2.2.6.1.1.5.1.4", bx);
-            counterSheetPrintedSimplex.Color += SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.1248.1.2.2.6.1.1.5.1.5", bx);
-            counterSheetPrintedSimplex.Color += SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.1248.1.2.2.6.1.1.5.1.6", bx);
-            counterSheetPrintedSimplex.Color += SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.1248.1.2.2.6.1.1.5.1.7", bx);
-            counterSheetPrintedSimplex.Color += SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.1248.1.2.2.6.1.1.5.1.8", bx);
+            counterSheetPrintedSimplex.Color = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.1248.1.2.2.6.1.1.5.1.1", printerDevice) * 2;
+            counterSheetPrintedSimplex.Color += SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.1248.1.2.2.6.1.1.5.1.2", printerDevice);
+            counterSheetPrintedSimplex.Color += SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.1248.1.2.2.6.1.1.5.1.3", printerDevice);
+            counterSheetPrintedSimplex.Color += SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.1248.1.2.2.6.1.1.5.1.4", printerDevice);
+            counterSheetPrintedSimplex.Color += SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.1248.1.2.2.6.1.1.5.1.5", printerDevice);
+            counterSheetPrintedSimplex.Color += SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.1248.1.2.2.6.1.1.5.1.6", printerDevice);
+            counterSheetPrintedSimplex.Color += SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.1248.1.2.2.6.1.1.5.1.7", printerDevice);
+            counterSheetPrintedSimplex.Color += SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.1248.1.2.2.6.1.1.5.1.8", printerDevice);
             // The colour part takes away the duplex colour in the same way.
             counterSheetPrintedSimplex.Color -= counterSheetPrinted.Color;
 
             counterSheetPrintedSimplex.Mono = counterSheetPrintedSimplex.Total - 
                 counterSheetPrintedSimplex.Color;
 
-            Statistic.AddCounter(bx, counterSheetPrintedSimplex);
+            Statistic.AddCounter(printerDevice, counterSheetPrintedSimplex);
 
             //Contador de folhas impressas por anverso
             var counterSheetPrintedSimplexSide = new Counter(CounterType.commonSimplexAndDuplexAreFront)
             {
-                Total = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.1248.1.2.2.6.1.1.4.1.1", bx),
-                Color = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.1248.1.2.2.6.1.1.5.1.1", bx),
+                Total = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.1248.1.2.2.6.1.1.4.1.1", printerDevice),
+                Color = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.1248.1.2.2.6.1.1.5.1.1", printerDevice),
             };
 
             counterSheetPrintedSimplexSide.Mono = counterSheetPrintedSimplexSide.Total - 
                 counterSheetPrintedSimplexSide.Color;
 
-            Statistic.AddCounter(bx, counterSheetPrintedSimplexSide);
+            Statistic.AddCounter(printerDevice, counterSheetPrintedSimplexSide);
 
             //Contador de folha impressas por verso
             var counterSheetPrintedSimplexReverse = new Counter(CounterType.commonSimplexAndDuplexAreBack)
             {
-                Total = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.1248.1.2.2.6.1.1.4.1.2", bx),
-                Color = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.1248.1.2.2.6.1.1.5.1.2", bx),
+                Total = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.1248.1.2.2.6.1.1.4.1.2", printerDevice),
+                Color = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.1248.1.2.2.6.1.1.5.1.2", printerDevice),
             };
 
             counterSheetPrintedSimplexReverse.Mono = counterSheetPrintedSimplexReverse.Total - 
                 counterSheetPrintedSimplexReverse.Color;
 
-            Statistic.AddCounter(bx, counterSheetPrintedSimplexReverse);
+            Statistic.AddCounter(printerDevice, counterSheetPrintedSimplexReverse);
 
             //Contador de folhas impressas na área 3
             var counterSheetPrintedSimplexAreaThree = new Counter(CounterType.commonSimplexAndDuplexArea3)
             {
-                Total = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.1248.1.2.2.6.1.1.4.1.3", bx),
-                Color = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.1248.1.2.2.6.1.1.5.1.3", bx),
+                Total = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.1248.1.2.2.6.1.1.4.1.3", printerDevice),
+                Color = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.1248.1.2.2.6.1.1.5.1.3", printerDevice),
             };
 
             counterSheetPrintedSimplexAreaThree.Mono = counterSheetPrintedSimplexAreaThree.Total - 
                 counterSheetPrintedSimplexAreaThree.Color;
 
-            Statistic.AddCounter(bx, counterSheetPrintedSimplexAreaThree);
+            Statistic.AddCounter(printerDevice, counterSheetPrintedSimplexAreaThree);
 
             //Contador de folha impressas na área 4
             var counterSheetPrintedSimplexAreaFour = new Counter(CounterType.commonSimplexAndDuplexArea4)
             {
-                Total = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.1248.1.2.2.6.1.1.4.1.4", bx),
-                Color = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.1248.1.2.2.6.1.1.5.1.4", bx),
+                Total = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.1248.1.2.2.6.1.1.4.1.4", printerDevice),
+                Color = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.1248.1.2.2.6.1.1.5.1.4", printerDevice),
             };
 
             counterSheetPrintedSimplexAreaFour.Mono = counterSheetPrintedSimplexAreaFour.Total - 
                 counterSheetPrintedSimplexAreaFour.Color;
 
-            Statistic.AddCounter(bx, counterSheetPrintedSimplexAreaFour);
+            Statistic.AddCounter(printerDevice, counterSheetPrintedSimplexAreaFour);
 
             //Contador de folhas impressas na área 5
             var counterSheetPrintedSimplexAreaFive = new Counter(CounterType.commonSimplexAndDuplexArea5)
             {
-                Total = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.1248.1.2.2.6.1.1.4.1.5", bx),
-                Color = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.1248.1.2.2.6.1.1.5.1.5", bx),
+                Total = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.1248.1.2.2.6.1.1.4.1.5", printerDevice),
+                Color = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.1248.1.2.2.6.1.1.5.1.5", printerDevice),
             };
 
             counterSheetPrintedSimplexAreaFive.Mono = counterSheetPrintedSimplexAreaFive.Total - 
                 counterSheetPrintedSimplexAreaFive.Color;
 
-            Statistic.AddCounter(bx, counterSheetPrintedSimplexAreaFive);
+            Statistic.AddCounter(printerDevice, counterSheetPrintedSimplexAreaFive);
 
             //Contador de folhas impressas na área 6
             var counterSheetPrintedSimplexAreaSix = new Counter(CounterType.commonSimplexAndDuplexArea6)
             {
-                Total = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.1248.1.2.2.6.1.1.4.1.6", bx),
-                Color = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.1248.1.2.2.6.1.1.5.1.6", bx),
+                Total = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.1248.1.2.2.6.1.1.4.1.6", printerDevice),
+                Color = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.1248.1.2.2.6.1.1.5.1.6", printerDevice),
             };
 
             counterSheetPrintedSimplexAreaSix.Mono = counterSheetPrintedSimplexAreaSix.Total - 
                 counterSheetPrintedSimplexAreaSix.Color;
 
-            Statistic.AddCounter(bx, counterSheetPrintedSimplexAreaSix);
+            Statistic.AddCounter(printerDevice, counterSheetPrintedSimplexAreaSix);
 
 
             //Contador de folhas impressas na área 7
             var counterSheetPrintedSimplexAreaSeven = new Counter(CounterType.commonSimplexAndDuplexArea7)
             {
-                Total = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.1248.1.2.2.6.1.1.4.1.7", bx),
-                Color = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.1248.1.2.2.6.1.1.5.1.7", bx),
+                Total = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.1248.1.2.2.6.1.1.4.1.7", printerDevice),
+                Color = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.1248.1.2.2.6.1.1.5.1.7", printerDevice),
             };
 
             counterSheetPrintedSimplexAreaSeven.Mono = counterSheetPrintedSimplexAreaSeven.Total - 
                 counterSheetPrintedSimplexAreaSeven.Color;
 
-            Statistic.AddCounter(bx, counterSheetPrintedSimplexAreaSeven);
+            Statistic.AddCounter(printerDevice, counterSheetPrintedSimplexAreaSeven);
 
             //Contador de folhas impressar na área 8
             var counterSheetPrintedSimplexAreaEight = new Counter(CounterType.commonSimplexAndDuplexArea8)
             {
-                Total = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.1248.1.2.2.6.1.1.4.1.8", bx),
-                Color = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.1248.1.2.2.6.1.1.5.1.8", bx),
+                Total = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.1248.1.2.2.6.1.1.4.1.8", printerDevice),
+                Color = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.1248.1.2.2.6.1.1.5.1.8", printerDevice),
             };
 
             counterSheetPrintedSimplexAreaEight.Mono = counterSheetPrintedSimplexAreaEight.Total - 
                 counterSheetPrintedSimplexAreaEight.Color;
 
-            Statistic.AddCounter(bx, counterSheetPrintedSimplexAreaEight);
+            Statistic.AddCounter(printerDevice, counterSheetPrintedSimplexAreaEight);
 
             //Contador dde impressões da área 5
             var areaFiveCounter = new Counter(CounterType.areaFiveCounter)
             {
-                Total = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.1248.1.4.2.6.1.1.4.3.1", bx)
+                Total = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.1248.1.4.2.6.1.1.4.3.1", printerDevice)
             };
 
-            areaFiveCounter.Total += SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.1248.1.4.2.6.1.1.4.3.2", bx);
-            areaFiveCounter.Color = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.1248.1.4.2.6.1.1.7.3.1", bx);
-            areaFiveCounter.Color += SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.1248.1.4.2.6.1.1.7.3.2", bx);
+            areaFiveCounter.Total += SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.1248.1.4.2.6.1.1.4.3.2", printerDevice);
+            areaFiveCounter.Color = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.1248.1.4.2.6.1.1.7.3.1", printerDevice);
+            areaFiveCounter.Color += SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.1248.1.4.2.6.1.1.7.3.2", printerDevice);
             areaFiveCounter.Mono = areaFiveCounter.Total - areaFiveCounter.Color;
 
-            Statistic.AddCounter(bx, areaFiveCounter);
+            Statistic.AddCounter(printerDevice, areaFiveCounter);
         }
 
         /// <summary>

@@ -16,91 +16,91 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.Epson
     {
         public EpsonWFC21000(PrinterDevice printerDevice)
         {
-            bx = printerDevice;
-            AgentSDK.Log.Debug($"Reading => {bx.Manufacturer}, {bx.Model}, {bx.IpAddressResolved}");
+            this.printerDevice = printerDevice;
+            AgentSDK.Log.Debug($"Reading => {this.printerDevice.Manufacturer}, {this.printerDevice.Model}, {this.printerDevice.IpAddressResolved}");
         }
         public override void GetIsCopier()
         {
-            bx.IsCopier = true;
+            printerDevice.IsCopier = true;
         }
         public override void GetIsFax()
         {
-            bx.IsFax = true;
+            printerDevice.IsFax = true;
         }
         public override void GetIsColor()
         {
-            bx.IsColor = true;
+            printerDevice.IsColor = true;
         }
 
         public override void GetIsDuplex()
         {
-            bx.IsDuplex = true;
+            printerDevice.IsDuplex = true;
         }
 
         public override void GetIsScan()
         {
-            bx.IsScan = true;
+            printerDevice.IsScan = true;
         }
         public override string GetFirmwareVersion()
         {
             // Firmware is two vendor values joined by a space.
-            return $"{SnmpHelper.GetResponse(".1.3.6.1.4.1.1248.1.2.2.2.1.1.2.1.1",bx)} {SnmpHelper.GetResponse(".1.3.6.1.4.1.1248.1.2.2.2.1.1.2.1.3", bx)}";
+            return $"{SnmpHelper.GetResponse(".1.3.6.1.4.1.1248.1.2.2.2.1.1.2.1.1",printerDevice)} {SnmpHelper.GetResponse(".1.3.6.1.4.1.1248.1.2.2.2.1.1.2.1.3", printerDevice)}";
         }
         public override string GetSerialNumber()
         {
-            return $"{SnmpHelper.GetResponse(".1.3.6.1.4.1.1248.1.2.2.1.1.1.5.1", bx)}";
+            return $"{SnmpHelper.GetResponse(".1.3.6.1.4.1.1248.1.2.2.1.1.1.5.1", printerDevice)}";
         }
         public override void LoadSuppliesList()
         {
             // The default engine fills the supply list first; the filter below depends on it.
-            new EpsonDefaultEngineV2(bx).LoadSuppliesList();
+            new EpsonDefaultEngineV2(printerDevice).LoadSuppliesList();
 
-            foreach (var supply in bx.SuppliesList.ToList())
+            foreach (var supply in printerDevice.SuppliesList.ToList())
             {
                 // Only descriptions containing the English phrase "black ink" are removed.
                 if (supply.Description.ToLower().Contains("black ink"))
                 {
-                    bx.SuppliesList.Remove(supply);
+                    printerDevice.SuppliesList.Remove(supply);
                 }
             }
 
             var supplyBlackOnePart = new Supply(SupplyType.InkCartridge)
             {
-                Description = $"{SnmpHelper.GetResponse(".1.3.6.1.2.1.43.11.1.1.6.1.1", bx)} [K1]",
+                Description = $"{SnmpHelper.GetResponse(".1.3.6.1.2.1.43.11.1.1.6.1.1", printerDevice)} [K1]",
                 ColorantValue = "Black",
                 MaxCapacity = -2,
-                StatusRemain = SnmpHelper.GetResponseInt32(".1.3.6.1.2.1.43.11.1.1.9.1.1",bx)
+                StatusRemain = SnmpHelper.GetResponseInt32(".1.3.6.1.2.1.43.11.1.1.9.1.1",printerDevice)
             };
             supplyBlackOnePart.Level = supplyBlackOnePart.StatusRemain;
-            Statistic.AddSupply(bx, supplyBlackOnePart);
+            Statistic.AddSupply(printerDevice, supplyBlackOnePart);
 
             var supplyBlackTwoPart = new Supply(SupplyType.InkCartridge)
             {
-                Description = $"{SnmpHelper.GetResponse(".1.3.6.1.2.1.43.11.1.1.6.1.2", bx)} [K2]",
+                Description = $"{SnmpHelper.GetResponse(".1.3.6.1.2.1.43.11.1.1.6.1.2", printerDevice)} [K2]",
                 ColorantValue = "Black",
                 MaxCapacity = -2,
-                StatusRemain = SnmpHelper.GetResponseInt32(".1.3.6.1.2.1.43.11.1.1.9.1.2", bx)
+                StatusRemain = SnmpHelper.GetResponseInt32(".1.3.6.1.2.1.43.11.1.1.9.1.2", printerDevice)
             };
             supplyBlackTwoPart.Level = supplyBlackTwoPart.StatusRemain;
-            Statistic.AddSupply(bx, supplyBlackTwoPart);
+            Statistic.AddSupply(printerDevice, supplyBlackTwoPart);
         }
 
         public override void LoadCountersList()
         {
             // Standard counters come from the default engine, and only the area five counter is
             // added here.
-            new EpsonDefaultEngine(bx).LoadCountersList();
+            new EpsonDefaultEngine(printerDevice).LoadCountersList();
 
             var areaFiveCounter = new Counter(CounterType.areaFiveCounter)
             {
-                Total = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.1248.1.4.2.6.1.1.4.3.1", bx) + SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.1248.1.4.2.6.1.1.4.3.2", bx),
-                Color = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.1248.1.4.2.6.1.1.7.3.1", bx) + SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.1248.1.4.2.6.1.1.7.3.2", bx)
+                Total = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.1248.1.4.2.6.1.1.4.3.1", printerDevice) + SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.1248.1.4.2.6.1.1.4.3.2", printerDevice),
+                Color = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.1248.1.4.2.6.1.1.7.3.1", printerDevice) + SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.1248.1.4.2.6.1.1.7.3.2", printerDevice)
             };
 
             // Mono is total minus colour; entries 3.1 and 3.2 are summed on both sides.
             areaFiveCounter.Mono = areaFiveCounter.Total - areaFiveCounter.Color;
 
-            Statistic.AddCounter(bx, areaFiveCounter);
+            Statistic.AddCounter(printerDevice, areaFiveCounter);
         }
     }
 }

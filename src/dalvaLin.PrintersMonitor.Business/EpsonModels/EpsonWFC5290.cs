@@ -14,56 +14,56 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.Epson
     {
         public EpsonWFC5290(PrinterDevice printerDevice)
         {
-            bx = printerDevice;
-            AgentSDK.Log.Debug($"Reading => {bx.Manufacturer}, {bx.Model}, {bx.IpAddressResolved}");
+            this.printerDevice = printerDevice;
+            AgentSDK.Log.Debug($"Reading => {this.printerDevice.Manufacturer}, {this.printerDevice.Model}, {this.printerDevice.IpAddressResolved}");
         }
 
         public override void GetIsCopier()
         {
-            bx.IsCopier = false;
+            printerDevice.IsCopier = false;
         }
         public override void GetIsFax()
         {
-            bx.IsFax = false;
+            printerDevice.IsFax = false;
         }
         public override void GetIsColor()
         {
-            bx.IsColor = true;
+            printerDevice.IsColor = true;
         }
 
         public override void GetIsDuplex()
         {
-            bx.IsDuplex = true;
+            printerDevice.IsDuplex = true;
         }
 
         public override void GetIsScan()
         {
-            bx.IsScan = false;
+            printerDevice.IsScan = false;
         }
 
         public override void LoadCountersList()
         {
-            new EpsonDefaultEngineV2(bx).LoadCountersList();
+            new EpsonDefaultEngineV2(printerDevice).LoadCountersList();
 
             // Vendor area entry 8 is reported as a common counter.
             var supplyMaintenanceBox = new Counter(CounterType.commonCounter)
             {
-                Total = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.1248.1.2.2.6.1.1.4.1.8", bx)
+                Total = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.1248.1.2.2.6.1.1.4.1.8", printerDevice)
             };
 
-            Statistic.AddCounter(bx, supplyMaintenanceBox);
+            Statistic.AddCounter(printerDevice, supplyMaintenanceBox);
         }
 
         public override void LoadSuppliesList()
         {
-            new EpsonDefaultEngineV2(bx).LoadSuppliesList();
+            new EpsonDefaultEngineV2(printerDevice).LoadSuppliesList();
 
             // The loop position is used as the 1-based vendor supply index, so it assumes the
             // engine lists supplies in the device's table order.
             var order = 1;
 
             // The list is not copied here because nothing is removed, only changed.
-            foreach (var supply in bx.SuppliesList)
+            foreach (var supply in printerDevice.SuppliesList)
             {
                 if (supply.Type.Equals(SupplyType.InkCartridgeArray))
                 {
@@ -82,33 +82,33 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.Epson
         {
             // Serial lookup tries the standard MIB, then two vendor entries, and returns the first
             // non-empty value.
-            var serialNumber = SnmpHelper.GetResponse(".1.3.6.1.2.1.43.5.1.1.17.1", bx).ToString();
+            var serialNumber = SnmpHelper.GetResponse(".1.3.6.1.2.1.43.5.1.1.17.1", printerDevice).ToString();
 
             if (!string.IsNullOrEmpty(serialNumber))
             {
                 return serialNumber;
             }
 
-            serialNumber = SnmpHelper.GetResponse(".1.3.6.1.4.1.1248.1.2.2.1.1.1.5.1", bx).ToString();
+            serialNumber = SnmpHelper.GetResponse(".1.3.6.1.4.1.1248.1.2.2.1.1.1.5.1", printerDevice).ToString();
 
             if (!string.IsNullOrEmpty(serialNumber))
             {
                 return serialNumber;
             }
 
-            serialNumber = SnmpHelper.GetResponse(".1.3.6.1.4.1.1248.1.2.2.2.1.1.2.1.2", bx).ToString();
+            serialNumber = SnmpHelper.GetResponse(".1.3.6.1.4.1.1248.1.2.2.2.1.1.2.1.2", printerDevice).ToString();
 
             return serialNumber;
         }
 
         public override string GetFirmwareVersion()
         {
-            return $"{SnmpHelper.GetResponse(".1.3.6.1.4.1.1248.1.1.3.1.21.1.1.2.5", bx)}";
+            return $"{SnmpHelper.GetResponse(".1.3.6.1.4.1.1248.1.1.3.1.21.1.1.2.5", printerDevice)}";
         }
 
         private string GetSerialNumberSupplies(int index)
         {
-            var serialNumber = SnmpHelper.GetResponse(".1.3.6.1.4.1.1248.1.2.2.28.1.1.9.1." + index.ToString(), bx).ToString();
+            var serialNumber = SnmpHelper.GetResponse(".1.3.6.1.4.1.1248.1.2.2.28.1.1.9.1." + index.ToString(), printerDevice).ToString();
             var serialNumberArray = serialNumber.ToCharArray();
             serialNumber = string.Empty;
 
@@ -128,7 +128,7 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.Epson
             var firstValueToCompare  = "unit";
             var secondValueToCompare = "ink supply unit";
 
-            var supplyDescription    = SnmpHelper.GetResponse(".1.3.6.1.4.1.1248.1.2.2.28.1.1.5.1." + index.ToString(), bx).ToString();
+            var supplyDescription    = SnmpHelper.GetResponse(".1.3.6.1.4.1.1248.1.2.2.28.1.1.5.1." + index.ToString(), printerDevice).ToString();
 
             // Only descriptions containing "ink supply unit" yield a part number; anything else
             // returns an empty string.

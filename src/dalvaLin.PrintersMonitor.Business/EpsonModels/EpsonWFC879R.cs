@@ -16,75 +16,75 @@ public class EpsonWFC879R : EpsonStatistics
 {
     public EpsonWFC879R(PrinterDevice printerDevice)
     {
-        bx = printerDevice;
-        AgentSDK.Log.Debug($"Reading => {bx.Manufacturer}, {bx.Model}, {bx.IpAddressResolved}");
+        this.printerDevice = printerDevice;
+        AgentSDK.Log.Debug($"Reading => {this.printerDevice.Manufacturer}, {this.printerDevice.Model}, {this.printerDevice.IpAddressResolved}");
     }
 
     public override void GetIsCopier()
     {
-        bx.IsCopier = true;
+        printerDevice.IsCopier = true;
     }
 
     public override void GetIsFax()
     {
-        bx.IsFax = true;
+        printerDevice.IsFax = true;
     }
 
     public override void GetIsColor()
     {
-        bx.IsColor = true;
+        printerDevice.IsColor = true;
     }
 
     public override void GetIsDuplex()
     {
-        bx.IsDuplex = true;
+        printerDevice.IsDuplex = true;
     }
 
     public override void GetIsScan()
     {
-        bx.IsScan = true;
+        printerDevice.IsScan = true;
     }
 
     public override string GetSerialNumber()
     {
         // The serial number is read from the vendor's private SNMP subtree, not from the standard
         // Printer MIB.
-        return SnmpHelper.GetResponse(".1.3.6.1.4.1.1248.1.2.2.1.1.1.5.1", bx).ToString();
+        return SnmpHelper.GetResponse(".1.3.6.1.4.1.1248.1.2.2.1.1.1.5.1", printerDevice).ToString();
     }
 
     public override string GetFirmwareVersion()
     {
         // The firmware string is two SNMP values joined by a space. Nothing is caught here, so an
         // SNMP failure propagates to the caller.
-        return SnmpHelper.GetResponse(".1.3.6.1.4.1.1248.1.2.2.2.1.1.2.1.1", bx).ToString() + " " +
-               SnmpHelper.GetResponse(".1.3.6.1.4.1.1248.1.2.2.2.1.1.2.1.3", bx).ToString();
+        return SnmpHelper.GetResponse(".1.3.6.1.4.1.1248.1.2.2.2.1.1.2.1.1", printerDevice).ToString() + " " +
+               SnmpHelper.GetResponse(".1.3.6.1.4.1.1248.1.2.2.2.1.1.2.1.3", printerDevice).ToString();
     }
 
     public override void LoadSuppliesList()
     {
         // The engine reads general counters and supplies. This class only adds the copy counter on
         // top.
-        var defaultEngine = new EpsonDefaultEngine(bx);
+        var defaultEngine = new EpsonDefaultEngine(printerDevice);
         defaultEngine.LoadSuppliesList();
     }
 
     public override void LoadCountersList()
     {
-        var defaultEngine = new EpsonDefaultEngine(bx);
+        var defaultEngine = new EpsonDefaultEngine(printerDevice);
         defaultEngine.LoadCountersList();
 
         var counter = new Counter();
         counter.Type = CounterType.Copy;
         // Convert.ToInt32 throws if a response is not numeric text. The whole copy counter is then
         // lost.
-        counter.Total = Convert.ToInt32(SnmpHelper.GetResponse(".1.3.6.1.4.1.1248.1.4.2.6.1.1.4.3.1", bx).ToString()) +
-                        Convert.ToInt32(SnmpHelper.GetResponse(".1.3.6.1.4.1.1248.1.4.2.6.1.1.4.3.2", bx).ToString());
-        counter.Color = Convert.ToInt32(SnmpHelper.GetResponse(".1.3.6.1.4.1.1248.1.4.2.6.1.1.7.3.1", bx).ToString()) +
-                        Convert.ToInt32(SnmpHelper.GetResponse(".1.3.6.1.4.1.1248.1.4.2.6.1.1.7.3.2", bx).ToString());
+        counter.Total = Convert.ToInt32(SnmpHelper.GetResponse(".1.3.6.1.4.1.1248.1.4.2.6.1.1.4.3.1", printerDevice).ToString()) +
+                        Convert.ToInt32(SnmpHelper.GetResponse(".1.3.6.1.4.1.1248.1.4.2.6.1.1.4.3.2", printerDevice).ToString());
+        counter.Color = Convert.ToInt32(SnmpHelper.GetResponse(".1.3.6.1.4.1.1248.1.4.2.6.1.1.7.3.1", printerDevice).ToString()) +
+                        Convert.ToInt32(SnmpHelper.GetResponse(".1.3.6.1.4.1.1248.1.4.2.6.1.1.7.3.2", printerDevice).ToString());
         // Mono is derived, not read. For example, Total 1200 minus Color 300 gives Mono 300 less
         // than 1200, which is 900.
         counter.Mono = counter.Total - counter.Color;
 
-        Statistic.AddCounter(bx, counter);
+        Statistic.AddCounter(printerDevice, counter);
     }
 }

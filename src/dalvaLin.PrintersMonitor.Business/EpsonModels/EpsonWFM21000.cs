@@ -17,35 +17,35 @@ public class EpsonWFM21000 : EpsonStatistics
 
     public EpsonWFM21000(PrinterDevice printerDevice)
     {
-        bx = printerDevice;
-        AgentSDK.Log.Debug($"Reading => {bx.Manufacturer}, {bx.Model}, {bx.IpAddressResolved}");
+        this.printerDevice = printerDevice;
+        AgentSDK.Log.Debug($"Reading => {this.printerDevice.Manufacturer}, {this.printerDevice.Model}, {this.printerDevice.IpAddressResolved}");
 
-        _epsonNewEngine = new EpsonDefaultEngine(bx);
+        _epsonNewEngine = new EpsonDefaultEngine(this.printerDevice);
     }
 
     public override void GetIsCopier()
     {
-        bx.IsCopier = true;
+        printerDevice.IsCopier = true;
     }
 
     public override void GetIsDuplex()
     {
-        bx.IsDuplex = true;
+        printerDevice.IsDuplex = true;
     }
 
     public override void GetIsColor()
     {
-        bx.IsColor = false;
+        printerDevice.IsColor = false;
     }
 
     public override void GetIsFax()
     {
-        bx.IsFax = true;
+        printerDevice.IsFax = true;
     }
 
     public override void GetIsScan()
     {
-        bx.IsScan = true;
+        printerDevice.IsScan = true;
     }
 
     public override string GetFirmwareVersion()
@@ -69,7 +69,7 @@ public class EpsonWFM21000 : EpsonStatistics
         {
             // Uses the standard Printer MIB serial column. An SNMP failure yields an empty string
             // rather than an exception.
-            return SnmpHelper.GetResponse(".1.3.6.1.2.1.43.5.1.1.17.1", bx).ToString();
+            return SnmpHelper.GetResponse(".1.3.6.1.2.1.43.5.1.1.17.1", printerDevice).ToString();
         }
         catch
         {
@@ -84,7 +84,7 @@ public class EpsonWFM21000 : EpsonStatistics
         // This model reports two black cartridges. The first one found is tagged [K1] and every
         // later one [K2]. Both are retyped to the second-black type and lose their part number.
         var k = true;
-        foreach (var supply in bx.SuppliesList)
+        foreach (var supply in printerDevice.SuppliesList)
         {
             if (supply.Type != SupplyType.INK_CARTRIDGE_BLACK) continue;
 
@@ -102,12 +102,12 @@ public class EpsonWFM21000 : EpsonStatistics
         var counter = new Counter(CounterType.Copy);
         // GetResponseInt32 is used here, unlike the Convert.ToInt32 path in other models. Total
         // and Color each add rows 1 and 2.
-        counter.Total = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.1248.1.4.2.6.1.1.4.3.1", bx);
-        counter.Total += SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.1248.1.4.2.6.1.1.4.3.2", bx);
-        counter.Color = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.1248.1.4.2.6.1.1.7.3.1", bx);
-        counter.Color += SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.1248.1.4.2.6.1.1.7.3.2", bx);
+        counter.Total = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.1248.1.4.2.6.1.1.4.3.1", printerDevice);
+        counter.Total += SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.1248.1.4.2.6.1.1.4.3.2", printerDevice);
+        counter.Color = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.1248.1.4.2.6.1.1.7.3.1", printerDevice);
+        counter.Color += SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.1248.1.4.2.6.1.1.7.3.2", printerDevice);
         counter.Mono = counter.Total - counter.Color;
 
-        Statistic.AddCounter(bx, counter);
+        Statistic.AddCounter(printerDevice, counter);
     }
 }

@@ -15,9 +15,9 @@ public class EpsonWFM5298 : EpsonStatistics
 
     public EpsonWFM5298(PrinterDevice printerDevice)
     {
-        bx = printerDevice;
-        _epsonDefaultEngine = new EpsonDefaultEngine(bx);
-        AgentSDK.Log.Debug($"Reading => {bx.Manufacturer}, {bx.Model}, {bx.IpAddressResolved}");
+        this.printerDevice = printerDevice;
+        _epsonDefaultEngine = new EpsonDefaultEngine(this.printerDevice);
+        AgentSDK.Log.Debug($"Reading => {this.printerDevice.Manufacturer}, {this.printerDevice.Model}, {this.printerDevice.IpAddressResolved}");
     }
 
     public override string GetSerialNumber() => _epsonDefaultEngine.GetSerialNumber();
@@ -31,7 +31,7 @@ public class EpsonWFM5298 : EpsonStatistics
         _epsonDefaultEngine.LoadCountersList();
 
         // Every counter typed Print is relabelled as DocDuplex, not just the first one.
-        foreach (var counter in bx.CountersList)
+        foreach (var counter in printerDevice.CountersList)
         {
             if (counter.Type == CounterType.Print) counter.Type = CounterType.DocDuplex;
         }

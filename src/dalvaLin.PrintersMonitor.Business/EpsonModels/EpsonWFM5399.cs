@@ -11,8 +11,8 @@ public class EpsonWFM5399 : EpsonStatistics
 {
     public EpsonWFM5399(PrinterDevice printerDevice)
     {
-        bx = printerDevice;
-        AgentSDK.Log.Debug($"Reading => {bx.Manufacturer}, {bx.Model}, {bx.IpAddressResolved}");
+        this.printerDevice = printerDevice;
+        AgentSDK.Log.Debug($"Reading => {this.printerDevice.Manufacturer}, {this.printerDevice.Model}, {this.printerDevice.IpAddressResolved}");
     }
 
     /// <summary>
@@ -20,34 +20,34 @@ public class EpsonWFM5399 : EpsonStatistics
     /// </summary>
     public override void GetIsCopier()
     {
-        bx.IsCopier = false;
+        printerDevice.IsCopier = false;
     }
 
     public override void GetIsDuplex()
     {
-        bx.IsDuplex = true;
+        printerDevice.IsDuplex = true;
     }
 
     public override void GetIsColor()
     {
-        bx.IsColor = false;
+        printerDevice.IsColor = false;
     }
 
     public override void GetIsFax()
     {
-        bx.IsFax = false;
+        printerDevice.IsFax = false;
     }
 
     public override void GetIsScan()
     {
-        bx.IsScan = false;
+        printerDevice.IsScan = false;
     }
 
     public override string GetSerialNumber()
     {
         try
         {
-            return SnmpHelper.GetResponse(".1.3.6.1.4.1.1248.1.2.2.1.1.1.5.1", bx).ToString();
+            return SnmpHelper.GetResponse(".1.3.6.1.4.1.1248.1.2.2.1.1.1.5.1", printerDevice).ToString();
         }
         catch
         {
@@ -59,17 +59,17 @@ public class EpsonWFM5399 : EpsonStatistics
     {
         // The supply and counter methods each build a fresh engine. The call inside each method is
         // what actually runs, whatever the method name says.
-        var defaultEngine = new EpsonDefaultEngine(bx);
+        var defaultEngine = new EpsonDefaultEngine(printerDevice);
         defaultEngine.LoadCountersList();
     }
 
     public override void LoadCountersList()
     {
-        var defaultEngine = new EpsonDefaultEngine(bx);
+        var defaultEngine = new EpsonDefaultEngine(printerDevice);
         defaultEngine.LoadSuppliesList();
 
         // Only the first Print counter found is relabelled, because the loop stops there.
-        foreach (var counter in bx.CountersList)
+        foreach (var counter in printerDevice.CountersList)
         {
             if (counter.Type != CounterType.Print) continue;
 

@@ -17,9 +17,9 @@ public class EpsonWFM5799 : EpsonStatistics
 
     public EpsonWFM5799(PrinterDevice printerDevice)
     {
-        bx = printerDevice;
-        _epsonDefaultEngine = new EpsonDefaultEngine(bx);
-        AgentSDK.Log.Debug($"Reading => {bx.Manufacturer}, {bx.Model}, {bx.IpAddressResolved}");
+        this.printerDevice = printerDevice;
+        _epsonDefaultEngine = new EpsonDefaultEngine(this.printerDevice);
+        AgentSDK.Log.Debug($"Reading => {this.printerDevice.Manufacturer}, {this.printerDevice.Model}, {this.printerDevice.IpAddressResolved}");
     }
 
     public override string GetFirmwareVersion() => _epsonDefaultEngine.GetFirmwareVersion();
@@ -28,27 +28,27 @@ public class EpsonWFM5799 : EpsonStatistics
 
     public override void GetIsCopier()
     {
-        bx.IsCopier = true;
+        printerDevice.IsCopier = true;
     }
 
     public override void GetIsDuplex()
     {
-        bx.IsDuplex = true;
+        printerDevice.IsDuplex = true;
     }
 
     public override void GetIsColor()
     {
-        bx.IsColor = false;
+        printerDevice.IsColor = false;
     }
 
     public override void GetIsFax()
     {
-        bx.IsFax = true;
+        printerDevice.IsFax = true;
     }
 
     public override void GetIsScan()
     {
-        bx.IsScan = true;
+        printerDevice.IsScan = true;
     }
 
     public override void LoadSuppliesList()
@@ -65,24 +65,24 @@ public class EpsonWFM5799 : EpsonStatistics
 
         // Every copy counter the engine returned gets the same recomputed total. Color and Mono
         // are left as the engine set them.
-        foreach (var counter in bx.CountersList)
+        foreach (var counter in printerDevice.CountersList)
         {
             if (!counter.Type.Equals(CounterType.Copy)) continue;
 
             counterValid = true;
 
-            counter.Total = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.1248.1.4.2.6.1.1.4.3.1", bx);
-            counter.Total += SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.1248.1.4.2.6.1.1.4.3.2", bx);
+            counter.Total = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.1248.1.4.2.6.1.1.4.3.1", printerDevice);
+            counter.Total += SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.1248.1.4.2.6.1.1.4.3.2", printerDevice);
         }
 
         if (!counterValid)
         {
             // This fallback copy counter carries only Total. Color and Mono are not filled in.
             var counter = new Counter(CounterType.Copy);
-            counter.Total = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.1248.1.4.2.6.1.1.4.3.1", bx);
-            counter.Total += SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.1248.1.4.2.6.1.1.4.3.2", bx);
+            counter.Total = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.1248.1.4.2.6.1.1.4.3.1", printerDevice);
+            counter.Total += SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.1248.1.4.2.6.1.1.4.3.2", printerDevice);
 
-            Statistic.AddCounter(bx, counter);
+            Statistic.AddCounter(printerDevice, counter);
         }
     }
 }

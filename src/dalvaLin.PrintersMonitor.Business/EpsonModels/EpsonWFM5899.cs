@@ -16,34 +16,34 @@ public class EpsonWFM5899 : EpsonStatistics
 
     public EpsonWFM5899(PrinterDevice printerDevice)
     {
-        bx = printerDevice;
-        _epsonDefaultEngine = new EpsonDefaultEngine(bx);
-        AgentSDK.Log.Debug($"Reading => {bx.Manufacturer}, {bx.Model}, {bx.IpAddressResolved}");
+        this.printerDevice = printerDevice;
+        _epsonDefaultEngine = new EpsonDefaultEngine(this.printerDevice);
+        AgentSDK.Log.Debug($"Reading => {this.printerDevice.Manufacturer}, {this.printerDevice.Model}, {this.printerDevice.IpAddressResolved}");
     }
 
     public override void GetIsCopier()
     {
-        bx.IsCopier = true;
+        printerDevice.IsCopier = true;
     }
 
     public override void GetIsDuplex()
     {
-        bx.IsDuplex = true;
+        printerDevice.IsDuplex = true;
     }
 
     public override void GetIsColor()
     {
-        bx.IsColor = false;
+        printerDevice.IsColor = false;
     }
 
     public override void GetIsFax()
     {
-        bx.IsFax = true;
+        printerDevice.IsFax = true;
     }
 
     public override void GetIsScan()
     {
-        bx.IsScan = true;
+        printerDevice.IsScan = true;
     }
 
     public override string GetFirmwareVersion()
@@ -63,7 +63,7 @@ public class EpsonWFM5899 : EpsonStatistics
     {
         try
         {
-            return SnmpHelper.GetResponse(".1.3.6.1.2.1.43.5.1.1.17.1", bx).ToString();
+            return SnmpHelper.GetResponse(".1.3.6.1.2.1.43.5.1.1.17.1", printerDevice).ToString();
         }
         catch
         {
@@ -76,24 +76,24 @@ public class EpsonWFM5899 : EpsonStatistics
         // The engine must run first so its copy counter exists to be removed before the new one is
         // added.
         _epsonDefaultEngine.LoadCountersList();
-        foreach (var c in bx.CountersList)
+        foreach (var c in printerDevice.CountersList)
         {
             if (!c.Type.Equals(CounterType.Copy)) continue;
             // The break is required. Continuing the foreach after Remove would throw, because the
             // collection was modified. Only the first copy counter is removed.
-            bx.CountersList.Remove(c);
+            printerDevice.CountersList.Remove(c);
             break;
         }
 
         var counter = new Counter(CounterType.Copy);
-        counter.Total = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.1248.1.4.2.6.1.1.4.3.1", bx);
-        counter.Total += SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.1248.1.4.2.6.1.1.4.3.2", bx);
-        counter.Color = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.1248.1.4.2.6.1.1.7.3.1", bx);
-        counter.Color += SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.1248.1.4.2.6.1.1.7.3.2", bx);
+        counter.Total = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.1248.1.4.2.6.1.1.4.3.1", printerDevice);
+        counter.Total += SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.1248.1.4.2.6.1.1.4.3.2", printerDevice);
+        counter.Color = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.1248.1.4.2.6.1.1.7.3.1", printerDevice);
+        counter.Color += SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.1248.1.4.2.6.1.1.7.3.2", printerDevice);
         // Mono is derived as Total minus Color.
         counter.Mono = counter.Total - counter.Color;
 
-        Statistic.AddCounter(bx, counter);
+        Statistic.AddCounter(printerDevice, counter);
     }
 
     public override void LoadSuppliesList()

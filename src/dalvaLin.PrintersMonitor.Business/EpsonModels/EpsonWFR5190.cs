@@ -13,10 +13,10 @@ public class EpsonWFR5190 : EpsonStatistics
 
     public EpsonWFR5190(PrinterDevice printerDevice)
     {
-        bx = printerDevice;
-        AgentSDK.Log.Debug($"Reading => {bx.Manufacturer}, {bx.Model}, {bx.IpAddressResolved}");
+        this.printerDevice = printerDevice;
+        AgentSDK.Log.Debug($"Reading => {this.printerDevice.Manufacturer}, {this.printerDevice.Model}, {this.printerDevice.IpAddressResolved}");
 
-        _epsonDefaultEngine = new EpsonDefaultEngine(bx);
+        _epsonDefaultEngine = new EpsonDefaultEngine(this.printerDevice);
     }
 
     public override string GetFirmwareVersion() => _epsonDefaultEngine.GetFirmwareVersion();
@@ -29,8 +29,8 @@ public class EpsonWFR5190 : EpsonStatistics
         // An extra impressions counter is added after the engine's counters, read from row 8 of
         // the vendor counter table.
         var counter = new Counter(CounterType.ImpPrinted);
-        counter.Total = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.1248.1.2.2.6.1.1.4.1.8", bx);
-        Statistic.AddCounter(bx, counter);
+        counter.Total = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.1248.1.2.2.6.1.1.4.1.8", printerDevice);
+        Statistic.AddCounter(printerDevice, counter);
     }
 
     public override void LoadSuppliesList()
@@ -39,7 +39,7 @@ public class EpsonWFR5190 : EpsonStatistics
         // The SNMP index is 1-based and follows list order, so this assumes the supplies list
         // matches the device's table order.
         var j = 1;
-        foreach (var supply in bx.SuppliesList)
+        foreach (var supply in printerDevice.SuppliesList)
         {
             supply.SerialNumber = GetSerialNumberSupplies(j);
 
@@ -55,7 +55,7 @@ public class EpsonWFR5190 : EpsonStatistics
         // character. For example, "CBA" becomes "ABC". The literal vendor name alone means there
         // is no serial, so an empty string is returned.
         var sNumber =
-            SnmpHelper.GetResponse(".1.3.6.1.4.1.1248.1.2.2.28.1.1.9.1." + index.ToString(), bx).ToString();
+            SnmpHelper.GetResponse(".1.3.6.1.4.1.1248.1.2.2.28.1.1.9.1." + index.ToString(), printerDevice).ToString();
         if (sNumber.ToLower().Equals("epson")) return string.Empty;
         var charArray = sNumber.ToCharArray();
         sNumber = "";

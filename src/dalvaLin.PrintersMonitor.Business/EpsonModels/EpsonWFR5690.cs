@@ -18,43 +18,43 @@ public class EpsonWFR5690 : EpsonStatistics
 {
     public EpsonWFR5690(PrinterDevice printerDevice)
     {
-        bx = printerDevice;
-        AgentSDK.Log.Debug($"Reading => {bx.Manufacturer}, {bx.Model}, {bx.IpAddressResolved}");
+        this.printerDevice = printerDevice;
+        AgentSDK.Log.Debug($"Reading => {this.printerDevice.Manufacturer}, {this.printerDevice.Model}, {this.printerDevice.IpAddressResolved}");
     }
 
     public override string GetSerialNumber()
     {
-        return SnmpHelper.GetResponse(".1.3.6.1.4.1.1248.1.2.2.2.1.1.2.1.2", bx).ToString();
+        return SnmpHelper.GetResponse(".1.3.6.1.4.1.1248.1.2.2.2.1.1.2.1.2", printerDevice).ToString();
     }
 
     public override void LoadCountersList()
     {
         var counter = new Counter(CounterType.Page);
-        counter.Total = SnmpHelper.GetResponseInt32(OidGeneral, bx);
-        Statistic.AddCounter(bx, counter);
+        counter.Total = SnmpHelper.GetResponseInt32(OidGeneral, printerDevice);
+        Statistic.AddCounter(printerDevice, counter);
 
         var counter2 = new Counter(CounterType.DocPrinted);
-        counter2.Mono = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.1248.1.2.2.27.1.1.3.1.1", bx);
-        counter2.Color = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.1248.1.2.2.27.1.1.4.1.1", bx);
+        counter2.Mono = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.1248.1.2.2.27.1.1.3.1.1", printerDevice);
+        counter2.Color = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.1248.1.2.2.27.1.1.4.1.1", printerDevice);
         counter2.Total = counter2.Mono + counter2.Color;
-        Statistic.AddCounter(bx, counter2);
+        Statistic.AddCounter(printerDevice, counter2);
 
         var counter3 = new Counter(CounterType.Duplex);
         // Duplex total is the documents from rows 2 and 8 minus the jams from the same rows. For
         // example, (500 + 100) - (4 + 1) gives 595. Mono is set equal to Total.
-        var doc = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.1248.1.2.2.6.1.1.4.1.2", bx);
-        doc += SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.1248.1.2.2.6.1.1.4.1.8", bx);
-        var jam = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.1248.1.2.2.6.1.1.7.1.2", bx);
-        jam += SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.1248.1.2.2.6.1.1.7.1.8", bx);
+        var doc = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.1248.1.2.2.6.1.1.4.1.2", printerDevice);
+        doc += SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.1248.1.2.2.6.1.1.4.1.8", printerDevice);
+        var jam = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.1248.1.2.2.6.1.1.7.1.2", printerDevice);
+        jam += SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.1248.1.2.2.6.1.1.7.1.8", printerDevice);
         counter3.Total = doc - jam;
         counter3.Mono = counter3.Total;
-        Statistic.AddCounter(bx, counter3);
+        Statistic.AddCounter(printerDevice, counter3);
     }
 
     public override void LoadSuppliesList()
     {
         // The list may be null on first use. Supplies are appended to it, never cleared.
-        bx.SuppliesList ??= new List<Supply>();
+        printerDevice.SuppliesList ??= new List<Supply>();
 
         var oidDescription = ".1.3.6.1.4.1.1248.1.2.2.28.1.1.5.1.";
         var j = 1;
@@ -65,7 +65,7 @@ public class EpsonWFR5690 : EpsonStatistics
             var supply = new Supply();
             try
             {
-                var oidVal = SnmpHelper.GetResponse(oidDescription + j.ToString(), bx);
+                var oidVal = SnmpHelper.GetResponse(oidDescription + j.ToString(), printerDevice);
 
                 if (oidVal is string)
                 {
@@ -95,7 +95,7 @@ public class EpsonWFR5690 : EpsonStatistics
             // Description must be non-null here. If the response was neither a string nor an
             // OctetString, this line depends on Supply's default value for Description.
             if (supply.Description.Length == 0) break;
-            Statistic.AddSupply(bx, supply);
+            Statistic.AddSupply(printerDevice, supply);
             j = j + 1;
         }
 
@@ -103,19 +103,19 @@ public class EpsonWFR5690 : EpsonStatistics
         var sColorantIndex = ".1.3.6.1.2.1.43.11.1.1.3.1.";
         // Standard Printer MIB rows are matched to supplies by list position, with i + 1 as the
         // 1-based row index.
-        for (var i = 0; i < bx.SuppliesList.Count; i++)
+        for (var i = 0; i < printerDevice.SuppliesList.Count; i++)
         {
-            var supply = bx.SuppliesList[i];
+            var supply = printerDevice.SuppliesList[i];
             supply.ColorantIndex =
-                SnmpHelper.GetResponseInt32(sColorantIndex + Convert.ToString(i + 1), bx);
+                SnmpHelper.GetResponseInt32(sColorantIndex + Convert.ToString(i + 1), printerDevice);
             supply.ClientControlID = "1.3.6.1.2.1.43.11.1.1.6.1." + Convert.ToString(i + 1);
         }
 
         // Acquire the values of colors
         var sColorantValue = ".1.3.6.1.2.1.43.12.1.1.4.1.";
-        for (var i = 0; i < bx.SuppliesList.Count; i++)
+        for (var i = 0; i < printerDevice.SuppliesList.Count; i++)
         {
-            var supply = bx.SuppliesList[i];
+            var supply = printerDevice.SuppliesList[i];
             // A colorant index of 0 means the device gave no colorant entry. The color is then
             // guessed from description keywords in English, Spanish and Portuguese. Anything
             // unmatched becomes "NoApply".
@@ -139,7 +139,7 @@ public class EpsonWFR5690 : EpsonStatistics
             }
             else
             {
-                supply.ColorantValue = SnmpHelper.GetResponse(sColorantValue + supply.ColorantIndex, bx)
+                supply.ColorantValue = SnmpHelper.GetResponse(sColorantValue + supply.ColorantIndex, printerDevice)
                     .ToString();
             }
         }
@@ -150,26 +150,26 @@ public class EpsonWFR5690 : EpsonStatistics
         var sSupplyUnit = ".1.3.6.1.2.1.43.11.1.1.7.1.";
         var sSupplyLevel = ".1.3.6.1.4.1.1248.1.2.2.28.1.1.2.1.";
 
-        for (var i = 0; i < bx.SuppliesList.Count; i++)
+        for (var i = 0; i < printerDevice.SuppliesList.Count; i++)
         {
-            var supply = bx.SuppliesList[i];
-            supply.MaxCapacity = SnmpHelper.GetResponseInt32(sMaxCap + Convert.ToString(i + 1), bx);
-            supply.Unit = SnmpHelper.GetResponseInt32(sSupplyUnit + Convert.ToString(i + 1), bx);
+            var supply = printerDevice.SuppliesList[i];
+            supply.MaxCapacity = SnmpHelper.GetResponseInt32(sMaxCap + Convert.ToString(i + 1), printerDevice);
+            supply.Unit = SnmpHelper.GetResponseInt32(sSupplyUnit + Convert.ToString(i + 1), printerDevice);
 
             if (supply.Unit == 19) supply.MaxCapacity = -2;
 
             supply.Type =
-                (SupplyType)SnmpHelper.GetResponseInt32(sSupplyType + Convert.ToString(i + 1), bx);
+                (SupplyType)SnmpHelper.GetResponseInt32(sSupplyType + Convert.ToString(i + 1), printerDevice);
             // Level comes from the vendor table, not the standard Printer MIB level column.
             // Remaining status mirrors it.
-            supply.Level = SnmpHelper.GetResponseInt32(sSupplyLevel + Convert.ToString(i + 1), bx);
+            supply.Level = SnmpHelper.GetResponseInt32(sSupplyLevel + Convert.ToString(i + 1), printerDevice);
             supply.StatusRemain = supply.Level;
             supply.MaxCapacity = -2;
         }
 
         // This runs after the type read above, so a maintenance cartridge keeps the
         // waste-collector type instead of the device-reported one.
-        foreach (var supply in bx.SuppliesList)
+        foreach (var supply in printerDevice.SuppliesList)
         {
             if (supply.Description.ToLower().Contains("maintenance cartridge"))
                 supply.Type = SupplyType.WasteCollectorInkUnit;

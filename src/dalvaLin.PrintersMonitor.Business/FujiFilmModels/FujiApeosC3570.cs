@@ -14,18 +14,18 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.FujiF
     {
         public FujiApeosC3570(PrinterDevice printerDevice)
         {
-            bx = printerDevice;
+            this.printerDevice = printerDevice;
         }
 
-        public override void GetIsColor() => bx.IsColor = true;
+        public override void GetIsColor() => printerDevice.IsColor = true;
 
-        public override void GetIsDuplex() => bx.IsDuplex = true;
+        public override void GetIsDuplex() => printerDevice.IsDuplex = true;
 
-        public override void GetIsFax() => bx.IsFax = true;
+        public override void GetIsFax() => printerDevice.IsFax = true;
 
-        public override void GetIsScan() => bx.IsScan = true;
+        public override void GetIsScan() => printerDevice.IsScan = true;
 
-        public override void GetIsCopier() => bx.IsCopier = true;
+        public override void GetIsCopier() => printerDevice.IsCopier = true;
 
         /// <summary>
         /// Returns an empty string when the SNMP read or the ToString call throws, so a failed read
@@ -35,7 +35,7 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.FujiF
         {
             try
             {
-                return SnmpHelper.GetResponse(".1.3.6.1.4.1.297.1.111.1.121.960.1.3.0", bx).ToString();
+                return SnmpHelper.GetResponse(".1.3.6.1.4.1.297.1.111.1.121.960.1.3.0", printerDevice).ToString();
             }
             catch
             {
@@ -47,7 +47,7 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.FujiF
         {
             try
             {
-                return SnmpHelper.GetResponse(".1.3.6.1.4.1.297.1.111.1.81.1.1.2.1", bx).ToString();
+                return SnmpHelper.GetResponse(".1.3.6.1.4.1.297.1.111.1.81.1.1.2.1", printerDevice).ToString();
             }
             catch
             {
@@ -63,7 +63,7 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.FujiF
         {
             base.LoadSuppliesList();
 
-            foreach (Supply supply in bx.SuppliesList)
+            foreach (Supply supply in printerDevice.SuppliesList)
             {
                 // Lower-cased so that matching on colour names ignores case.
                 string colorant = supply.ColorantValue.ToLower();
@@ -75,42 +75,42 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.FujiF
                 {
                     //Capacity Units
                     if (colorant.Contains("black"))
-                        supply.MaxCapacity = SnmpHelper.GetResponseInt32(".1.3.6.1.2.1.43.11.1.1.8.1.1", bx);
+                        supply.MaxCapacity = SnmpHelper.GetResponseInt32(".1.3.6.1.2.1.43.11.1.1.8.1.1", printerDevice);
                     else if (colorant.Contains("cyan"))
-                        supply.MaxCapacity = SnmpHelper.GetResponseInt32(".1.3.6.1.2.1.43.11.1.1.8.1.4", bx);
+                        supply.MaxCapacity = SnmpHelper.GetResponseInt32(".1.3.6.1.2.1.43.11.1.1.8.1.4", printerDevice);
                     else if (colorant.Contains("magenta"))
-                        supply.MaxCapacity = SnmpHelper.GetResponseInt32(".1.3.6.1.2.1.43.11.1.1.8.1.3", bx);
+                        supply.MaxCapacity = SnmpHelper.GetResponseInt32(".1.3.6.1.2.1.43.11.1.1.8.1.3", printerDevice);
                     else if (colorant.Contains("yellow"))
-                        supply.MaxCapacity = SnmpHelper.GetResponseInt32(".1.3.6.1.2.1.43.11.1.1.8.1.2", bx);
+                        supply.MaxCapacity = SnmpHelper.GetResponseInt32(".1.3.6.1.2.1.43.11.1.1.8.1.2", printerDevice);
                 }
                 else if (supply.Type.Equals(SupplyType.WasteToner))
                 {
                     if (description.Contains("black"))
                     {
-                        supply.MaxCapacity = SnmpHelper.GetResponseInt32(".1.3.6.1.2.1.43.11.1.1.8.1.6", bx);
+                        supply.MaxCapacity = SnmpHelper.GetResponseInt32(".1.3.6.1.2.1.43.11.1.1.8.1.6", printerDevice);
                         // Also normalises the colorant of waste toner entries to a capitalised
                         // colour name.
                         supply.ColorantValue = "Black";
                     }
                     else if (description.Contains("cyan"))
                     {
-                        supply.MaxCapacity = SnmpHelper.GetResponseInt32(".1.3.6.1.2.1.43.11.1.1.8.1.9", bx);
+                        supply.MaxCapacity = SnmpHelper.GetResponseInt32(".1.3.6.1.2.1.43.11.1.1.8.1.9", printerDevice);
                         supply.ColorantValue = "Cyan";
                     }
                     else if (description.Contains("magenta"))
                     {
-                        supply.MaxCapacity = SnmpHelper.GetResponseInt32(".1.3.6.1.2.1.43.11.1.1.8.1.8", bx);
+                        supply.MaxCapacity = SnmpHelper.GetResponseInt32(".1.3.6.1.2.1.43.11.1.1.8.1.8", printerDevice);
                         supply.ColorantValue = "Magenta";
                     }
                     else if (description.Contains("yellow"))
                     {
-                        supply.MaxCapacity = SnmpHelper.GetResponseInt32(".1.3.6.1.2.1.43.11.1.1.8.1.7", bx);
+                        supply.MaxCapacity = SnmpHelper.GetResponseInt32(".1.3.6.1.2.1.43.11.1.1.8.1.7", printerDevice);
                         supply.ColorantValue = "Yellow";
                     }
                 }
                 else if (supply.Type.Equals(SupplyType.FuserKit))
                 {
-                    supply.MaxCapacity = SnmpHelper.GetResponseInt32(".1.3.6.1.2.1.43.11.1.1.8.1.5", bx);
+                    supply.MaxCapacity = SnmpHelper.GetResponseInt32(".1.3.6.1.2.1.43.11.1.1.8.1.5", printerDevice);
                 }
             }
         }
@@ -119,26 +119,26 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.FujiF
         {
             Counter countersHighVolume = new Counter(CounterType.HighVolume);
             // OidGeneral comes from the base class and is read as a single total.
-            countersHighVolume.Total = SnmpHelper.GetResponseInt32(OidGeneral, bx);
-            Statistic.AddCounter(bx, countersHighVolume);
+            countersHighVolume.Total = SnmpHelper.GetResponseInt32(OidGeneral, printerDevice);
+            Statistic.AddCounter(printerDevice, countersHighVolume);
 
             Counter countersTotal = new Counter(CounterType.Total);
-            countersTotal.Mono = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.297.1.111.1.43.1.1.2.8", bx);
-            countersTotal.Color = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.297.1.111.1.43.1.1.2.7", bx);
+            countersTotal.Mono = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.297.1.111.1.43.1.1.2.8", printerDevice);
+            countersTotal.Color = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.297.1.111.1.43.1.1.2.7", printerDevice);
             // Total is derived from mono plus colour instead of being read, e.g. 4000 + 1500 =
             // 5500.
             countersTotal.Total = countersTotal.Mono + countersTotal.Color;
-            Statistic.AddCounter(bx, countersTotal);
+            Statistic.AddCounter(printerDevice, countersTotal);
 
             Counter counterPrint = new Counter(CounterType.Print);
-            counterPrint.Mono = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.297.1.111.1.43.1.1.2.29", bx);
-            counterPrint.Color = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.297.1.111.1.43.1.1.2.28", bx);
+            counterPrint.Mono = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.297.1.111.1.43.1.1.2.29", printerDevice);
+            counterPrint.Color = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.297.1.111.1.43.1.1.2.28", printerDevice);
             counterPrint.Total = counterPrint.Mono + counterPrint.Color;
-            Statistic.AddCounter(bx, counterPrint);
+            Statistic.AddCounter(printerDevice, counterPrint);
 
             Counter counterScanJet = new Counter(CounterType.TotalScanjet);
-            counterScanJet.Total = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.297.1.111.1.43.1.1.2.21", bx);
-            Statistic.AddCounter(bx, counterScanJet);
+            counterScanJet.Total = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.297.1.111.1.43.1.1.2.21", printerDevice);
+            Statistic.AddCounter(printerDevice, counterScanJet);
         }
     }
 }

@@ -16,8 +16,8 @@ public class BusinessInkjet1200 : HPStatistics, IHPSerialBehavior
 {
     public BusinessInkjet1200(PrinterDevice printerDevice)
     {
-        bx = printerDevice;
-        FensaTra.SDK.Setup.AgentSDK.Log.Debug($"Reading => {bx.Manufacturer}, {bx.Model}, {bx.IpAddressResolved}");
+        this.printerDevice = printerDevice;
+        FensaTra.SDK.Setup.AgentSDK.Log.Debug($"Reading => {this.printerDevice.Manufacturer}, {this.printerDevice.Model}, {this.printerDevice.IpAddressResolved}");
     }
 
     public override string GetSerialNumber()

@@ -14,13 +14,13 @@ public class BusinessInkjet2300 : HPStatistics, IHPSerialBehavior
 {
     public BusinessInkjet2300(PrinterDevice printerDevice)
     {
-        bx = printerDevice;
-        FensaTra.SDK.Setup.AgentSDK.Log.Debug($"Reading => {bx.Manufacturer}, {bx.Model}, {bx.IpAddressResolved}");
+        this.printerDevice = printerDevice;
+        FensaTra.SDK.Setup.AgentSDK.Log.Debug($"Reading => {this.printerDevice.Manufacturer}, {this.printerDevice.Model}, {this.printerDevice.IpAddressResolved}");
     }
 
     public override string GetSerialNumber()
     {
-        return SnmpHelper.GetResponse(".1.3.6.1.4.1.11.2.4.3.1.25.0", bx).ToString();
+        return SnmpHelper.GetResponse(".1.3.6.1.4.1.11.2.4.3.1.25.0", printerDevice).ToString();
     }
 
     public override void LoadCountersList()
@@ -39,6 +39,6 @@ public class BusinessInkjet2300 : HPStatistics, IHPSerialBehavior
     /// </summary>
     string IHPSerialBehavior.GetSerialNumber()
     {
-        return SnmpHelper.GetResponse(".1.3.6.1.4.1.11.2.4.3.1.25.0", bx).ToString();
+        return SnmpHelper.GetResponse(".1.3.6.1.4.1.11.2.4.3.1.25.0", printerDevice).ToString();
     }
 }

@@ -26,8 +26,8 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.HPMod
 
         public HPCM8060Color(PrinterDevice printerDevice)
         {
-            bx = printerDevice;
-            AgentSDK.Log.Debug($"Reading => {bx.Manufacturer}, {bx.Model}, {bx.IpAddressResolved}");
+            this.printerDevice = printerDevice;
+            AgentSDK.Log.Debug($"Reading => {this.printerDevice.Manufacturer}, {this.printerDevice.Model}, {this.printerDevice.IpAddressResolved}");
             // Fetching in the constructor means a connection or send failure throws
             // SocketErrorException before any loader runs.
             DownloadHTML();
@@ -40,7 +40,7 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.HPMod
 
         public override void LoadCountersList()
         {
-            AgentSDK.Log.Debug($"{bx.Model} ({bx.IpAddressResolved}) using parser web counters loader. Url: " + _html);
+            AgentSDK.Log.Debug($"{printerDevice.Model} ({printerDevice.IpAddressResolved}) using parser web counters loader. Url: " + _html);
 
             #region Capturando as flatbeds
 
@@ -87,7 +87,7 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.HPMod
 
             // Example: rows summing to 100 colour and 40 mono give Total 140.
             adAll.Total = adAll.Mono + adAll.Color;
-            Statistic.AddCounter(bx, adAll);
+            Statistic.AddCounter(printerDevice, adAll);
 
 
 
@@ -245,7 +245,7 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.HPMod
                 c.Color = cmCarta;
                 c.Mono = cmCarta_mono;
                 c.Total = c.Mono + c.Color;
-                Statistic.AddCounter(bx, c);
+                Statistic.AddCounter(printerDevice, c);
             }
 
             if ((cmA3 + cmA3_mono) > 0)
@@ -255,7 +255,7 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.HPMod
                 c.Color = cmA3;
                 c.Mono = cmA3_mono;
                 c.Total = c.Mono + c.Color;
-                Statistic.AddCounter(bx, c);
+                Statistic.AddCounter(printerDevice, c);
             }
 
             if ((cmA4Carta + cmA4_mono) > 0)
@@ -265,7 +265,7 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.HPMod
                 c.Color = cmA4Carta;
                 c.Mono = cmA4_mono;
                 c.Total = c.Mono + c.Color;
-                Statistic.AddCounter(bx, c);
+                Statistic.AddCounter(printerDevice, c);
             }
 
             if ((cmA5 + cmA5_mono) > 0)
@@ -276,7 +276,7 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.HPMod
                 c.Mono = cmA5_mono;
 
                 c.Total = c.Mono + c.Color;
-                Statistic.AddCounter(bx, c);
+                Statistic.AddCounter(printerDevice, c);
             }
 
             if ((cmExecutivo + cmExecutivo_mono) > 0)
@@ -286,7 +286,7 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.HPMod
                 c.Color = cmExecutivo;
                 c.Mono = cmExecutivo_mono;
                 c.Total = c.Mono + c.Color;
-                Statistic.AddCounter(bx, c);
+                Statistic.AddCounter(printerDevice, c);
             }
 
             if ((cmOficio + cmOficio_mono) > 0)
@@ -296,7 +296,7 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.HPMod
                 c.Color = cmOficio;
                 c.Mono = cmOficio_mono;
                 c.Total = c.Mono + c.Color;
-                Statistic.AddCounter(bx, c);
+                Statistic.AddCounter(printerDevice, c);
             }
 
             #endregion           
@@ -373,7 +373,7 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.HPMod
             // Only an uncompressed body is requested, since the text parser cannot read a
             // compressed one.
             var pedido4 = Encoding.UTF8.GetBytes("Accept-Encoding: identity");
-            var pedido6 = Encoding.UTF8.GetBytes("Host: " + bx.IpAddressResolved);
+            var pedido6 = Encoding.UTF8.GetBytes("Host: " + printerDevice.IpAddressResolved);
             var pedido7 = Encoding.UTF8.GetBytes("Connection: Keep-Alive");
 
             var pedidobytes = new List<byte>();
@@ -406,7 +406,7 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.HPMod
 
             // Port 80 plain HTTP is used; IpAddressResolved must be an IPv4 literal because
             // IPAddress.Parse and InterNetwork are used.
-            _html = SendPacket(pedidobytes.ToArray(), bx.IpAddressResolved, 80);
+            _html = SendPacket(pedidobytes.ToArray(), printerDevice.IpAddressResolved, 80);
         }
 
         private string SendPacket(byte[] packet, string ipAddressDestination, int port)

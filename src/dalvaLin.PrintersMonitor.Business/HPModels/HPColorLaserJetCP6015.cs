@@ -24,8 +24,8 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.HPMod
 
         public HPColorLaserJetCP6015(PrinterDevice printerDevice)
         {
-            bx = printerDevice;
-            FensaTra.SDK.Setup.AgentSDK.Log.Debug($"Reading => {bx.Manufacturer}, {bx.Model}, {bx.IpAddressResolved}");
+            this.printerDevice = printerDevice;
+            FensaTra.SDK.Setup.AgentSDK.Log.Debug($"Reading => {this.printerDevice.Manufacturer}, {this.printerDevice.Model}, {this.printerDevice.IpAddressResolved}");
 
             // The page is downloaded here, so a device that cannot be reached makes construction
             // itself throw a SocketErrorException.
@@ -40,7 +40,7 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.HPMod
         public override void LoadCountersList()
         {            
             //Detect counter for page type
-            FensaTra.SDK.Setup.AgentSDK.Log.Debug($"{bx.Model} ({bx.IpAddressResolved}) using parser web counters loader. Url: {_html}");
+            FensaTra.SDK.Setup.AgentSDK.Log.Debug($"{printerDevice.Model} ({printerDevice.IpAddressResolved}) using parser web counters loader. Url: {_html}");
 
             // The usage table is located by its element id; if the id is absent, IndexOf returns
             // -1 and the following IndexOf with a negative start throws.
@@ -112,13 +112,13 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.HPMod
             }
             // A counter is reported only when it has a positive total, so paper sizes the device
             // never used are left out rather than sent as zero.
-            if (counterTotalB.Total > 0) Statistic.AddCounter(bx, counterTotalB);
-            if (counterTotalA3.Total > 0) Statistic.AddCounter(bx, counterTotalA3);            
-            if (counterTotalA4.Total > 0) Statistic.AddCounter(bx, counterTotalA4);            
-            if (counterTotalA5.Total > 0) Statistic.AddCounter(bx, counterTotalA5);            
-            if (counterTotalLegal.Total > 0) Statistic.AddCounter(bx, counterTotalLegal);            
-            if (counterTotalGeneral.Total > 0) Statistic.AddCounter(bx, counterTotalGeneral);            
-            if (counterTotalExecutivo.Total > 0) Statistic.AddCounter(bx, counterTotalExecutivo);            
+            if (counterTotalB.Total > 0) Statistic.AddCounter(printerDevice, counterTotalB);
+            if (counterTotalA3.Total > 0) Statistic.AddCounter(printerDevice, counterTotalA3);            
+            if (counterTotalA4.Total > 0) Statistic.AddCounter(printerDevice, counterTotalA4);            
+            if (counterTotalA5.Total > 0) Statistic.AddCounter(printerDevice, counterTotalA5);            
+            if (counterTotalLegal.Total > 0) Statistic.AddCounter(printerDevice, counterTotalLegal);            
+            if (counterTotalGeneral.Total > 0) Statistic.AddCounter(printerDevice, counterTotalGeneral);            
+            if (counterTotalExecutivo.Total > 0) Statistic.AddCounter(printerDevice, counterTotalExecutivo);            
         }
 
         Dictionary<string, Counter> GetAllCoutnersFromTable(string table)
@@ -226,7 +226,7 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.HPMod
             byte[] AcceptLanguage = Encoding.UTF8.GetBytes("Accept-Language: pt-br");
             byte[] AcceptEncoding = Encoding.UTF8.GetBytes("Accept-Encoding: identity");
             byte[] userAgent = Encoding.UTF8.GetBytes("User-Agent: Mozilla/4.0 (compatible; MSIE 6.0; Windows NT 5.1; SV1; .NET CLR 1.1.4322; InfoPath.1)");
-            byte[] Host = Encoding.UTF8.GetBytes("Host: " + bx.IpAddressResolved);
+            byte[] Host = Encoding.UTF8.GetBytes("Host: " + printerDevice.IpAddressResolved);
             byte[] Connection = Encoding.UTF8.GetBytes("Connection: Keep-Alive");
 
             List<byte> request = new List<byte>();
@@ -253,7 +253,7 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.HPMod
 
             // The request goes to plain HTTP on port 80, and the reply is kept raw, headers
             // included.
-            _html = SendPacket(request.ToArray(), bx.IpAddressResolved, 80);
+            _html = SendPacket(request.ToArray(), printerDevice.IpAddressResolved, 80);
                       
         }
 

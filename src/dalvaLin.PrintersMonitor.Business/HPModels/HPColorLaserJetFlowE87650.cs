@@ -10,29 +10,29 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.HPMod
 {
     /// <summary>
     /// Statistics reader for one colour multifunction model. Capabilities are fixed in code, and
-    /// supplies and counters are added to the shared device object `bx`.
+    /// supplies and counters are added to the shared device object `printerDevice`.
     /// </summary>
     public class HPColorLaserJetFlowE87650 : HPStatistics
     {
         public HPColorLaserJetFlowE87650(PrinterDevice printerDevice)
         {
-            bx = printerDevice;
-            AgentSDK.Log.Debug($"Reading => {bx.Manufacturer}, {bx.Model}, {bx.IpAddressResolved}");
+            this.printerDevice = printerDevice;
+            AgentSDK.Log.Debug($"Reading => {this.printerDevice.Manufacturer}, {this.printerDevice.Model}, {this.printerDevice.IpAddressResolved}");
         }
 
         /// <summary>
         /// The capability flags are set unconditionally for this model and are not queried from the
         /// device.
         /// </summary>
-        public override void GetIsCopier() => bx.IsCopier = true;
+        public override void GetIsCopier() => printerDevice.IsCopier = true;
 
-        public override void GetIsFax() => bx.IsFax = true;
+        public override void GetIsFax() => printerDevice.IsFax = true;
 
-        public override void GetIsColor() => bx.IsColor = true;
+        public override void GetIsColor() => printerDevice.IsColor = true;
 
-        public override void GetIsDuplex() => bx.IsDuplex = true;
+        public override void GetIsDuplex() => printerDevice.IsDuplex = true;
 
-        public override void GetIsScan() => bx.IsScan = true;
+        public override void GetIsScan() => printerDevice.IsScan = true;
 
         public override string GetFirmwareVersion()
         {
@@ -42,8 +42,8 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.HPMod
             {
                 // Each decoded string loses its first two characters. A string shorter than two
                 // characters throws, and the catch below turns that into an empty result.
-                fwIhc = HexToString(SnmpHelper.GetResponse(".1.3.6.1.4.1.11.2.3.9.4.2.1.1.3.5.0", bx).ToString()).Remove(0, 2);
-                fbdl = HexToString(SnmpHelper.GetResponse(".1.3.6.1.4.1.11.2.3.9.4.2.1.1.3.6.0", bx).ToString()).Remove(0, 2);
+                fwIhc = HexToString(SnmpHelper.GetResponse(".1.3.6.1.4.1.11.2.3.9.4.2.1.1.3.5.0", printerDevice).ToString()).Remove(0, 2);
+                fbdl = HexToString(SnmpHelper.GetResponse(".1.3.6.1.4.1.11.2.3.9.4.2.1.1.3.6.0", printerDevice).ToString()).Remove(0, 2);
                 // The two firmware parts are joined with "¬", so readers of this value must split
                 // on that character.
                 return fwIhc + "¬" + fbdl;
@@ -62,7 +62,7 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.HPMod
 
             Supply supplyIOComponet1, supplyIOComponet2, supplyIOComponet3;
 
-            foreach (Supply supply in bx.SuppliesList)
+            foreach (Supply supply in printerDevice.SuppliesList)
             {
                 // These are independent `if`s, not `else if`, so a later match overwrites an
                 // earlier one. A description containing both "black" and "cyan" ends up as "cyan".
@@ -210,8 +210,8 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.HPMod
             // level. They are added after the loop, so the keyword matching above never touches
             // them.
             supplyIOComponet1 = new Supply();
-            supplyIOComponet1.Description = SnmpHelper.GetResponse(".1.3.6.1.2.1.43.11.1.1.6.1.23", bx).ToString();
-            supplyIOComponet1.StatusRemain = SnmpHelper.GetResponseInt32(".1.3.6.1.2.1.43.11.1.1.9.1.23", bx);
+            supplyIOComponet1.Description = SnmpHelper.GetResponse(".1.3.6.1.2.1.43.11.1.1.6.1.23", printerDevice).ToString();
+            supplyIOComponet1.StatusRemain = SnmpHelper.GetResponseInt32(".1.3.6.1.2.1.43.11.1.1.9.1.23", printerDevice);
             // In Printer MIB convention, -2 means capacity unknown and -3 means some amount
             // remains. These entries therefore report presence, not a percentage.
             supplyIOComponet1.MaxCapacity = -2;
@@ -219,23 +219,23 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.HPMod
             // Only the first of the three entries gets a part number from its description.
             supplyIOComponet1.PartNumber = GetPartNumberFromDescription(supplyIOComponet1.Description);
             supplyIOComponet1.Type = SupplyType.PickupRoller;
-            Statistic.AddSupply(bx, supplyIOComponet1);
+            Statistic.AddSupply(printerDevice, supplyIOComponet1);
 
             supplyIOComponet2 = new Supply();
-            supplyIOComponet2.Description = SnmpHelper.GetResponse(".1.3.6.1.2.1.43.11.1.1.6.1.24", bx).ToString();
-            supplyIOComponet2.StatusRemain = SnmpHelper.GetResponseInt32(".1.3.6.1.2.1.43.11.1.1.9.1.24", bx);
+            supplyIOComponet2.Description = SnmpHelper.GetResponse(".1.3.6.1.2.1.43.11.1.1.6.1.24", printerDevice).ToString();
+            supplyIOComponet2.StatusRemain = SnmpHelper.GetResponseInt32(".1.3.6.1.2.1.43.11.1.1.9.1.24", printerDevice);
             supplyIOComponet2.MaxCapacity = -2;
             supplyIOComponet2.Level = -3;
             supplyIOComponet2.Type = SupplyType.PickupRoller;
-            Statistic.AddSupply(bx, supplyIOComponet2);
+            Statistic.AddSupply(printerDevice, supplyIOComponet2);
 
             supplyIOComponet3 = new Supply();
-            supplyIOComponet3.Description = SnmpHelper.GetResponse(".1.3.6.1.2.1.43.11.1.1.6.1.25", bx).ToString();
-            supplyIOComponet3.StatusRemain = SnmpHelper.GetResponseInt32(".1.3.6.1.2.1.43.11.1.1.9.1.25", bx);
+            supplyIOComponet3.Description = SnmpHelper.GetResponse(".1.3.6.1.2.1.43.11.1.1.6.1.25", printerDevice).ToString();
+            supplyIOComponet3.StatusRemain = SnmpHelper.GetResponseInt32(".1.3.6.1.2.1.43.11.1.1.9.1.25", printerDevice);
             supplyIOComponet3.MaxCapacity = -2;
             supplyIOComponet3.Level = -3;
             supplyIOComponet3.Type = SupplyType.PickupRoller;
-            Statistic.AddSupply(bx, supplyIOComponet3);
+            Statistic.AddSupply(printerDevice, supplyIOComponet3);
         }
 
         public override void LoadCountersList()
@@ -243,75 +243,75 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.HPMod
             // The order matters. The base, HPDefaultModel and HPDuplexEngine loaders must all run
             // before the cleanup loop, or their copies of the replaced counters would survive.
             base.LoadCountersList();
-            // HPDefaultModel and HPDuplexEngine write their counters into the same device `bx`, so
-            // their results end up in bx.CountersList.
-            new HPDefaultModel(bx).LoadCountersList();
-            new HPDuplexEngine(bx).LoadCountersList();
+            // HPDefaultModel and HPDuplexEngine write their counters into the same device `printerDevice`, so
+            // their results end up in printerDevice.CountersList.
+            new HPDefaultModel(printerDevice).LoadCountersList();
+            new HPDuplexEngine(printerDevice).LoadCountersList();
             Counter counterTwoSidedImpressions, counterTwoSidedCopies, counterScanToHost, counterScanImages, counterFaxesTransmitted, counterFaxesReceived, counterBlankImages, counterCopyImpressions, counterPrintableImages;
             // Iterates over a copy because items are removed from CountersList inside the loop.
             // Removing from the list being enumerated would break the enumeration.
-            foreach (Counter counter in bx.CountersList.ToList())
+            foreach (Counter counter in printerDevice.CountersList.ToList())
             {
                 // TwoSidedImpressions, FaxesTransmitted and FaxesReceived from the loaders above
                 // are dropped here. The versions built below replace them, so the removal must
                 // stay after those loaders and before the AddCounter calls.
-                if (counter.Type == CounterType.TwoSidedImpressions) bx.CountersList.Remove(counter);
-                if (counter.Type == CounterType.FaxesTransmitted) bx.CountersList.Remove(counter);
-                if (counter.Type == CounterType.FaxesReceived) bx.CountersList.Remove(counter);
+                if (counter.Type == CounterType.TwoSidedImpressions) printerDevice.CountersList.Remove(counter);
+                if (counter.Type == CounterType.FaxesTransmitted) printerDevice.CountersList.Remove(counter);
+                if (counter.Type == CounterType.FaxesReceived) printerDevice.CountersList.Remove(counter);
             }
             // Every counter below follows one pattern in the device OID. Segment 1 holds Mono,
             // segment 2 holds Color and segment 13 holds Total, and the segment after that selects
             // the counter kind.
             counterTwoSidedImpressions = new Counter(CounterType.TwoSidedImpressions);
-            counterTwoSidedImpressions.Mono = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.11.2.3.9.4.2.1.1.16.1.38.1.2.0", bx);
-            counterTwoSidedImpressions.Color = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.11.2.3.9.4.2.1.1.16.1.38.2.2.0", bx);
-            counterTwoSidedImpressions.Total = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.11.2.3.9.4.2.1.1.16.1.38.13.2.0", bx);
-            Statistic.AddCounter(bx, counterTwoSidedImpressions);
+            counterTwoSidedImpressions.Mono = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.11.2.3.9.4.2.1.1.16.1.38.1.2.0", printerDevice);
+            counterTwoSidedImpressions.Color = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.11.2.3.9.4.2.1.1.16.1.38.2.2.0", printerDevice);
+            counterTwoSidedImpressions.Total = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.11.2.3.9.4.2.1.1.16.1.38.13.2.0", printerDevice);
+            Statistic.AddCounter(printerDevice, counterTwoSidedImpressions);
             // TwoSidedCopies, ScanToHost, ScanImages, BlankImagesTotal, CopyImpressions and
             // PrintableImages are not removed first. Whether duplicates from the earlier loaders
             // remain depends on Statistic.AddCounter.
             counterTwoSidedCopies = new Counter(CounterType.TwoSidedCopies);
-            counterTwoSidedCopies.Mono = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.11.2.3.9.4.2.1.1.16.1.38.1.3.0", bx);
-            counterTwoSidedCopies.Color = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.11.2.3.9.4.2.1.1.16.1.38.2.3.0", bx);
-            counterTwoSidedCopies.Total = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.11.2.3.9.4.2.1.1.16.1.38.13.3.0", bx);
-            Statistic.AddCounter(bx, counterTwoSidedCopies);
+            counterTwoSidedCopies.Mono = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.11.2.3.9.4.2.1.1.16.1.38.1.3.0", printerDevice);
+            counterTwoSidedCopies.Color = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.11.2.3.9.4.2.1.1.16.1.38.2.3.0", printerDevice);
+            counterTwoSidedCopies.Total = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.11.2.3.9.4.2.1.1.16.1.38.13.3.0", printerDevice);
+            Statistic.AddCounter(printerDevice, counterTwoSidedCopies);
             counterScanToHost = new Counter(CounterType.ScanToHost);
-            counterScanToHost.Mono = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.11.2.3.9.4.2.1.1.16.1.38.1.10.0", bx);
-            counterScanToHost.Color = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.11.2.3.9.4.2.1.1.16.1.38.2.10.0", bx);
-            counterScanToHost.Total = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.11.2.3.9.4.2.1.1.16.1.38.13.10.0", bx);
-            Statistic.AddCounter(bx, counterScanToHost);
+            counterScanToHost.Mono = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.11.2.3.9.4.2.1.1.16.1.38.1.10.0", printerDevice);
+            counterScanToHost.Color = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.11.2.3.9.4.2.1.1.16.1.38.2.10.0", printerDevice);
+            counterScanToHost.Total = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.11.2.3.9.4.2.1.1.16.1.38.13.10.0", printerDevice);
+            Statistic.AddCounter(printerDevice, counterScanToHost);
             counterScanImages = new Counter(CounterType.ScanImages);
-            counterScanImages.Mono = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.11.2.3.9.4.2.1.1.16.1.38.1.25.0", bx);
-            counterScanImages.Color = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.11.2.3.9.4.2.1.1.16.1.38.2.25.0", bx);
-            counterScanImages.Total = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.11.2.3.9.4.2.1.1.16.1.38.13.25.0", bx);
-            Statistic.AddCounter(bx, counterScanImages);
+            counterScanImages.Mono = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.11.2.3.9.4.2.1.1.16.1.38.1.25.0", printerDevice);
+            counterScanImages.Color = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.11.2.3.9.4.2.1.1.16.1.38.2.25.0", printerDevice);
+            counterScanImages.Total = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.11.2.3.9.4.2.1.1.16.1.38.13.25.0", printerDevice);
+            Statistic.AddCounter(printerDevice, counterScanImages);
             counterFaxesTransmitted = new Counter(CounterType.FaxesTransmitted);
             // Transmitted faxes are the sum of two device counters, segments 26 and 282, for each
             // of Mono, Color and Total. For example, 100 + 20 gives 120.
-            counterFaxesTransmitted.Mono = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.11.2.3.9.4.2.1.1.16.1.38.1.26.0", bx) + SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.11.2.3.9.4.2.1.1.16.1.38.1.282.0", bx);
-            counterFaxesTransmitted.Color = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.11.2.3.9.4.2.1.1.16.1.38.2.26.0", bx) + SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.11.2.3.9.4.2.1.1.16.1.38.2.282.0", bx);
-            counterFaxesTransmitted.Total = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.11.2.3.9.4.2.1.1.16.1.38.13.26.0", bx) + SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.11.2.3.9.4.2.1.1.16.1.38.13.282.0", bx);
-            Statistic.AddCounter(bx, counterFaxesTransmitted);
+            counterFaxesTransmitted.Mono = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.11.2.3.9.4.2.1.1.16.1.38.1.26.0", printerDevice) + SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.11.2.3.9.4.2.1.1.16.1.38.1.282.0", printerDevice);
+            counterFaxesTransmitted.Color = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.11.2.3.9.4.2.1.1.16.1.38.2.26.0", printerDevice) + SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.11.2.3.9.4.2.1.1.16.1.38.2.282.0", printerDevice);
+            counterFaxesTransmitted.Total = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.11.2.3.9.4.2.1.1.16.1.38.13.26.0", printerDevice) + SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.11.2.3.9.4.2.1.1.16.1.38.13.282.0", printerDevice);
+            Statistic.AddCounter(printerDevice, counterFaxesTransmitted);
             counterFaxesReceived = new Counter(CounterType.FaxesReceived);
-            counterFaxesReceived.Mono = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.11.2.3.9.4.2.1.1.16.1.38.1.27.0", bx);
-            counterFaxesReceived.Color = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.11.2.3.9.4.2.1.1.16.1.38.2.27.0", bx);
-            counterFaxesReceived.Total = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.11.2.3.9.4.2.1.1.16.1.38.13.27.0", bx);
-            Statistic.AddCounter(bx, counterFaxesReceived);
+            counterFaxesReceived.Mono = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.11.2.3.9.4.2.1.1.16.1.38.1.27.0", printerDevice);
+            counterFaxesReceived.Color = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.11.2.3.9.4.2.1.1.16.1.38.2.27.0", printerDevice);
+            counterFaxesReceived.Total = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.11.2.3.9.4.2.1.1.16.1.38.13.27.0", printerDevice);
+            Statistic.AddCounter(printerDevice, counterFaxesReceived);
             counterBlankImages = new Counter(CounterType.BlankImagesTotal);
-            counterBlankImages.Mono = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.11.2.3.9.4.2.1.1.16.1.38.1.101.0", bx);
-            counterBlankImages.Color = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.11.2.3.9.4.2.1.1.16.1.38.2.101.0", bx);
-            counterBlankImages.Total = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.11.2.3.9.4.2.1.1.16.1.38.13.101.0", bx);
-            Statistic.AddCounter(bx, counterBlankImages);
+            counterBlankImages.Mono = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.11.2.3.9.4.2.1.1.16.1.38.1.101.0", printerDevice);
+            counterBlankImages.Color = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.11.2.3.9.4.2.1.1.16.1.38.2.101.0", printerDevice);
+            counterBlankImages.Total = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.11.2.3.9.4.2.1.1.16.1.38.13.101.0", printerDevice);
+            Statistic.AddCounter(printerDevice, counterBlankImages);
             counterCopyImpressions = new Counter(CounterType.CopyImpressions);
-            counterCopyImpressions.Mono = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.11.2.3.9.4.2.1.1.16.1.38.1.258.0", bx);
-            counterCopyImpressions.Color = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.11.2.3.9.4.2.1.1.16.1.38.2.258.0", bx);
-            counterCopyImpressions.Total = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.11.2.3.9.4.2.1.1.16.1.38.13.258.0", bx);
-            Statistic.AddCounter(bx, counterCopyImpressions);
+            counterCopyImpressions.Mono = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.11.2.3.9.4.2.1.1.16.1.38.1.258.0", printerDevice);
+            counterCopyImpressions.Color = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.11.2.3.9.4.2.1.1.16.1.38.2.258.0", printerDevice);
+            counterCopyImpressions.Total = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.11.2.3.9.4.2.1.1.16.1.38.13.258.0", printerDevice);
+            Statistic.AddCounter(printerDevice, counterCopyImpressions);
             counterPrintableImages = new Counter(CounterType.PrintableImages);
-            counterPrintableImages.Mono = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.11.2.3.9.4.2.1.1.16.1.38.1.281.0", bx);
-            counterPrintableImages.Color = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.11.2.3.9.4.2.1.1.16.1.38.2.281.0", bx);
-            counterPrintableImages.Total = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.11.2.3.9.4.2.1.1.16.1.38.13.281.0", bx);
-            Statistic.AddCounter(bx, counterPrintableImages);
+            counterPrintableImages.Mono = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.11.2.3.9.4.2.1.1.16.1.38.1.281.0", printerDevice);
+            counterPrintableImages.Color = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.11.2.3.9.4.2.1.1.16.1.38.2.281.0", printerDevice);
+            counterPrintableImages.Total = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.11.2.3.9.4.2.1.1.16.1.38.13.281.0", printerDevice);
+            Statistic.AddCounter(printerDevice, counterPrintableImages);
        }
     }
 }

@@ -16,33 +16,33 @@ public class HPColorLaserJetFlowE87760 : HPStatistics
 {
     public HPColorLaserJetFlowE87760(PrinterDevice printerDevice)
     {
-        bx = printerDevice;
-        AgentSDK.Log.Debug((string)$"Reading => {bx.Manufacturer}, {bx.Model}, {bx.IpAddressResolved}");
+        this.printerDevice = printerDevice;
+        AgentSDK.Log.Debug((string)$"Reading => {this.printerDevice.Manufacturer}, {this.printerDevice.Model}, {this.printerDevice.IpAddressResolved}");
     }
 
     public override void GetIsCopier()
     {
-        bx.IsCopier = true;
+        printerDevice.IsCopier = true;
     }
 
     public override void GetIsDuplex()
     {
-        bx.IsDuplex = true;
+        printerDevice.IsDuplex = true;
     }
 
     public override void GetIsColor()
     {
-        bx.IsColor = true;
+        printerDevice.IsColor = true;
     }
 
     public override void GetIsFax()
     {
-        bx.IsFax = true;
+        printerDevice.IsFax = true;
     }
 
     public override void GetIsScan()
     {
-        bx.IsScan = true;
+        printerDevice.IsScan = true;
     }
 
     /// <summary>
@@ -56,9 +56,9 @@ public class HPColorLaserJetFlowE87760 : HPStatistics
             // Drops the first two characters, then inserts dashes at positions 4 and 7. For
             // example, "xx20240115" becomes "2024-01-15". A reply shorter than six characters
             // throws and ends in the empty result.
-            string hpHardare = SnmpHelper.GetResponse(".1.3.6.1.4.1.11.2.3.9.4.2.1.1.3.5.0", bx).ToString().Remove(0, 2).Insert(4, "-")
+            string hpHardare = SnmpHelper.GetResponse(".1.3.6.1.4.1.11.2.3.9.4.2.1.1.3.5.0", printerDevice).ToString().Remove(0, 2).Insert(4, "-")
                 .Insert(7, "-");
-            string hpFirmware = SnmpHelper.GetResponse(".1.3.6.1.4.1.11.2.3.9.4.2.1.1.3.6.0", bx).ToString().Remove(0, 2);
+            string hpFirmware = SnmpHelper.GetResponse(".1.3.6.1.4.1.11.2.3.9.4.2.1.1.3.6.0", printerDevice).ToString().Remove(0, 2);
             return hpHardare + "¬" + hpFirmware;
         }
         catch
@@ -74,7 +74,7 @@ public class HPColorLaserJetFlowE87760 : HPStatistics
     public override void LoadSuppliesList()
     {
         base.LoadSuppliesList();
-        foreach (Supply i in bx.SuppliesList)
+        foreach (Supply i in printerDevice.SuppliesList)
         {
             switch (i.Type)
             {
@@ -134,29 +134,29 @@ public class HPColorLaserJetFlowE87760 : HPStatistics
         // Three more supplies are read directly at SNMP rows 23, 24 and 25, because the base list
         // does not yield them. Each gets MaxCapacity -2 and colorant "NoApply".
         Supply supply = new(SupplyType.OtherSupply);
-        supply.Description = SnmpHelper.GetResponse(".1.3.6.1.2.1.43.11.1.1.6.1.23", bx).ToString();
+        supply.Description = SnmpHelper.GetResponse(".1.3.6.1.2.1.43.11.1.1.6.1.23", printerDevice).ToString();
         supply.PartNumber = GetPartNumberFromDescription(supply.Description);
         Supply bkCartridgeTransferUnit = supply;
         // Level and StatusRemain both take the same raw reading.
-        bkCartridgeTransferUnit.Level = (bkCartridgeTransferUnit.StatusRemain = SnmpHelper.GetResponseInt32(".1.3.6.1.2.1.43.11.1.1.9.1.23", bx));
+        bkCartridgeTransferUnit.Level = (bkCartridgeTransferUnit.StatusRemain = SnmpHelper.GetResponseInt32(".1.3.6.1.2.1.43.11.1.1.9.1.23", printerDevice));
         bkCartridgeTransferUnit.MaxCapacity = -2;
         bkCartridgeTransferUnit.ColorantValue = "NoApply";
-        Statistic.AddSupply(bx, bkCartridgeTransferUnit);
+        Statistic.AddSupply(printerDevice, bkCartridgeTransferUnit);
         // Unlike row 23, rows 24 and 25 get no part number.
         supply = new Supply(SupplyType.OtherSupply);
-        supply.Description = SnmpHelper.GetResponse(".1.3.6.1.2.1.43.11.1.1.6.1.24", bx).ToString();
+        supply.Description = SnmpHelper.GetResponse(".1.3.6.1.2.1.43.11.1.1.6.1.24", printerDevice).ToString();
         Supply ytCartridgeTransferUnit = supply;
-        ytCartridgeTransferUnit.Level = (ytCartridgeTransferUnit.StatusRemain = SnmpHelper.GetResponseInt32(".1.3.6.1.2.1.43.11.1.1.9.1.24", bx));
+        ytCartridgeTransferUnit.Level = (ytCartridgeTransferUnit.StatusRemain = SnmpHelper.GetResponseInt32(".1.3.6.1.2.1.43.11.1.1.9.1.24", printerDevice));
         ytCartridgeTransferUnit.MaxCapacity = -2;
         ytCartridgeTransferUnit.ColorantValue = "NoApply";
-        Statistic.AddSupply(bx, ytCartridgeTransferUnit);
+        Statistic.AddSupply(printerDevice, ytCartridgeTransferUnit);
         supply = new Supply(SupplyType.OtherSupply);
-        supply.Description = SnmpHelper.GetResponse(".1.3.6.1.2.1.43.11.1.1.6.1.25", bx).ToString();
+        supply.Description = SnmpHelper.GetResponse(".1.3.6.1.2.1.43.11.1.1.6.1.25", printerDevice).ToString();
         Supply tfCartridgeTransferUnit = supply;
-        tfCartridgeTransferUnit.Level = (tfCartridgeTransferUnit.StatusRemain = SnmpHelper.GetResponseInt32(".1.3.6.1.2.1.43.11.1.1.9.1.25", bx));
+        tfCartridgeTransferUnit.Level = (tfCartridgeTransferUnit.StatusRemain = SnmpHelper.GetResponseInt32(".1.3.6.1.2.1.43.11.1.1.9.1.25", printerDevice));
         tfCartridgeTransferUnit.MaxCapacity = -2;
         tfCartridgeTransferUnit.ColorantValue = "NoApply";
-        Statistic.AddSupply(bx, tfCartridgeTransferUnit);
+        Statistic.AddSupply(printerDevice, tfCartridgeTransferUnit);
     }
 
     /// <summary>
@@ -165,111 +165,111 @@ public class HPColorLaserJetFlowE87760 : HPStatistics
     /// </summary>
     public override void LoadCountersList()
     {
-        new HPDefaultModel(bx).LoadCountersList();
-        new HPDuplexEngine(bx).LoadCountersList();
+        new HPDefaultModel(printerDevice).LoadCountersList();
+        new HPDuplexEngine(printerDevice).LoadCountersList();
         Counter counter = new(CounterType.Copy);
-        counter.Mono = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.11.2.3.9.4.2.1.1.16.1.38.1.2.0", bx);
-        counter.Color = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.11.2.3.9.4.2.1.1.16.1.38.2.2.0", bx);
-        counter.Total = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.11.2.3.9.4.2.1.1.16.1.38.13.2.0", bx);
+        counter.Mono = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.11.2.3.9.4.2.1.1.16.1.38.1.2.0", printerDevice);
+        counter.Color = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.11.2.3.9.4.2.1.1.16.1.38.2.2.0", printerDevice);
+        counter.Total = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.11.2.3.9.4.2.1.1.16.1.38.13.2.0", printerDevice);
         // When the per-colour total is zero or negative, the total falls back to a second OID, and
         // Mono and Color are cleared so they cannot disagree with the fallback total.
         if (counter.Total <= 0)
         {
-            counter.Total = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.11.2.3.9.4.2.1.4.1.8.5.1.2.0", bx);
+            counter.Total = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.11.2.3.9.4.2.1.4.1.8.5.1.2.0", printerDevice);
             counter.Color = (counter.Mono = 0);
         }
-        Statistic.AddCounter(bx, counter);
+        Statistic.AddCounter(printerDevice, counter);
         counter = new Counter(CounterType.Fax);
         // Here the Mono, Color and Total OIDs come from rows 1, 2 and 13, the same order used by
         // the other counters.
-        counter.Mono = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.11.2.3.9.4.2.1.1.16.1.38.1.3.0", bx);
-        counter.Color = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.11.2.3.9.4.2.1.1.16.1.38.2.3.0", bx);
-        counter.Total = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.11.2.3.9.4.2.1.1.16.1.38.13.3.0", bx);
+        counter.Mono = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.11.2.3.9.4.2.1.1.16.1.38.1.3.0", printerDevice);
+        counter.Color = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.11.2.3.9.4.2.1.1.16.1.38.2.3.0", printerDevice);
+        counter.Total = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.11.2.3.9.4.2.1.1.16.1.38.13.3.0", printerDevice);
         if (counter.Total <= 0)
         {
-            counter.Total = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.11.2.3.9.4.2.1.4.1.8.5.1.3.0", bx);
+            counter.Total = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.11.2.3.9.4.2.1.4.1.8.5.1.3.0", printerDevice);
             counter.Color = (counter.Mono = 0);
         }
-        Statistic.AddCounter(bx, counter);
+        Statistic.AddCounter(printerDevice, counter);
         counter = new Counter(CounterType.TotalImpMono);
-        counter.Mono = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.11.2.3.9.4.2.1.1.16.1.38.1.10.0", bx);
-        counter.Color = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.11.2.3.9.4.2.1.1.16.1.38.2.10.0", bx);
-        counter.Total = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.11.2.3.9.4.2.1.1.16.1.38.13.10.0", bx);
+        counter.Mono = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.11.2.3.9.4.2.1.1.16.1.38.1.10.0", printerDevice);
+        counter.Color = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.11.2.3.9.4.2.1.1.16.1.38.2.10.0", printerDevice);
+        counter.Total = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.11.2.3.9.4.2.1.1.16.1.38.13.10.0", printerDevice);
         if (counter.Total <= 0)
         {
-            counter.Total = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.11.2.3.9.4.2.1.4.1.8.5.1.10.0", bx);
+            counter.Total = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.11.2.3.9.4.2.1.4.1.8.5.1.10.0", printerDevice);
             counter.Color = (counter.Mono = 0);
         }
-        Statistic.AddCounter(bx, counter);
+        Statistic.AddCounter(printerDevice, counter);
         counter = new Counter(CounterType.LargeFormatCopy);
-        counter.Mono = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.11.2.3.9.4.2.1.1.16.1.38.1.25.0", bx);
-        counter.Color = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.11.2.3.9.4.2.1.1.16.1.38.2.25.0", bx);
-        counter.Total = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.11.2.3.9.4.2.1.1.16.1.38.13.25.0", bx);
+        counter.Mono = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.11.2.3.9.4.2.1.1.16.1.38.1.25.0", printerDevice);
+        counter.Color = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.11.2.3.9.4.2.1.1.16.1.38.2.25.0", printerDevice);
+        counter.Total = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.11.2.3.9.4.2.1.1.16.1.38.13.25.0", printerDevice);
         if (counter.Total <= 0)
         {
-            counter.Total = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.11.2.3.9.4.2.1.4.1.8.5.1.25.0", bx);
+            counter.Total = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.11.2.3.9.4.2.1.4.1.8.5.1.25.0", printerDevice);
             counter.Color = (counter.Mono = 0);
         }
-        Statistic.AddCounter(bx, counter);
+        Statistic.AddCounter(printerDevice, counter);
         counter = new Counter(CounterType.LargeFormatCopyMono);
-        counter.Mono = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.11.2.3.9.4.2.1.1.16.1.38.1.26.0", bx);
-        counter.Color = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.11.2.3.9.4.2.1.1.16.1.38.2.26.0", bx);
-        counter.Total = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.11.2.3.9.4.2.1.1.16.1.38.13.26.0", bx);
+        counter.Mono = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.11.2.3.9.4.2.1.1.16.1.38.1.26.0", printerDevice);
+        counter.Color = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.11.2.3.9.4.2.1.1.16.1.38.2.26.0", printerDevice);
+        counter.Total = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.11.2.3.9.4.2.1.1.16.1.38.13.26.0", printerDevice);
         if (counter.Total <= 0)
         {
-            counter.Total = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.11.2.3.9.4.2.1.4.1.8.5.1.26.0", bx);
+            counter.Total = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.11.2.3.9.4.2.1.4.1.8.5.1.26.0", printerDevice);
             counter.Color = (counter.Mono = 0);
         }
-        Statistic.AddCounter(bx, counter);
+        Statistic.AddCounter(printerDevice, counter);
         counter = new Counter(CounterType.LargeFormatCopyColor);
-        counter.Mono = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.11.2.3.9.4.2.1.1.16.1.38.1.27.0", bx);
-        counter.Color = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.11.2.3.9.4.2.1.1.16.1.38.2.27.0", bx);
-        counter.Total = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.11.2.3.9.4.2.1.1.16.1.38.13.27.0", bx);
+        counter.Mono = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.11.2.3.9.4.2.1.1.16.1.38.1.27.0", printerDevice);
+        counter.Color = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.11.2.3.9.4.2.1.1.16.1.38.2.27.0", printerDevice);
+        counter.Total = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.11.2.3.9.4.2.1.1.16.1.38.13.27.0", printerDevice);
         if (counter.Total <= 0)
         {
-            counter.Total = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.11.2.3.9.4.2.1.4.1.8.5.1.27.0", bx);
+            counter.Total = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.11.2.3.9.4.2.1.4.1.8.5.1.27.0", printerDevice);
             counter.Color = (counter.Mono = 0);
         }
-        Statistic.AddCounter(bx, counter);
+        Statistic.AddCounter(printerDevice, counter);
         counter = new Counter(CounterType.CopyAutoDuplexSidesCounted);
-        counter.Mono = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.11.2.3.9.4.2.1.1.16.1.38.1.101.0", bx);
-        counter.Color = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.11.2.3.9.4.2.1.1.16.1.38.2.101.0", bx);
-        counter.Total = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.11.2.3.9.4.2.1.1.16.1.38.13.101.0", bx);
+        counter.Mono = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.11.2.3.9.4.2.1.1.16.1.38.1.101.0", printerDevice);
+        counter.Color = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.11.2.3.9.4.2.1.1.16.1.38.2.101.0", printerDevice);
+        counter.Total = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.11.2.3.9.4.2.1.1.16.1.38.13.101.0", printerDevice);
         if (counter.Total <= 0)
         {
-            counter.Total = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.11.2.3.9.4.2.1.4.1.8.5.1.101.0", bx);
+            counter.Total = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.11.2.3.9.4.2.1.4.1.8.5.1.101.0", printerDevice);
             counter.Color = (counter.Mono = 0);
         }
-        Statistic.AddCounter(bx, counter);
+        Statistic.AddCounter(printerDevice, counter);
         counter = new Counter(CounterType.PrintImpMono);
-        counter.Mono = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.11.2.3.9.4.2.1.1.16.1.38.1.258.0", bx);
-        counter.Color = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.11.2.3.9.4.2.1.1.16.1.38.2.258.0", bx);
+        counter.Mono = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.11.2.3.9.4.2.1.1.16.1.38.1.258.0", printerDevice);
+        counter.Color = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.11.2.3.9.4.2.1.1.16.1.38.2.258.0", printerDevice);
         // The print counters take Total as Mono plus Color rather than reading a total OID. For
         // example, 1200 mono and 300 colour gives 1500. In the fallback, Mono and Color are left
         // as they were read.
         counter.Total = counter.Mono + counter.Color;
         if (counter.Total <= 0)
         {
-            counter.Total = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.11.2.3.9.4.2.1.4.1.8.5.1.258.0", bx);
+            counter.Total = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.11.2.3.9.4.2.1.4.1.8.5.1.258.0", printerDevice);
         }
-        Statistic.AddCounter(bx, counter);
+        Statistic.AddCounter(printerDevice, counter);
         counter = new Counter(CounterType.PrintImpDuplex);
-        counter.Mono = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.11.2.3.9.4.2.1.1.16.1.38.1.281.0", bx);
-        counter.Color = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.11.2.3.9.4.2.1.1.16.1.38.2.281.0", bx);
+        counter.Mono = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.11.2.3.9.4.2.1.1.16.1.38.1.281.0", printerDevice);
+        counter.Color = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.11.2.3.9.4.2.1.1.16.1.38.2.281.0", printerDevice);
         counter.Total = counter.Mono + counter.Color;
         if (counter.Total <= 0)
         {
-            counter.Total = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.11.2.3.9.4.2.1.4.1.8.5.1.281.0", bx);
+            counter.Total = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.11.2.3.9.4.2.1.4.1.8.5.1.281.0", printerDevice);
         }
-        Statistic.AddCounter(bx, counter);
+        Statistic.AddCounter(printerDevice, counter);
         counter = new Counter(CounterType.PrintImpDuplexMono);
-        counter.Mono = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.11.2.3.9.4.2.1.1.16.1.38.1.282.0", bx);
-        counter.Color = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.11.2.3.9.4.2.1.1.16.1.38.2.282.0", bx);
+        counter.Mono = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.11.2.3.9.4.2.1.1.16.1.38.1.282.0", printerDevice);
+        counter.Color = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.11.2.3.9.4.2.1.1.16.1.38.2.282.0", printerDevice);
         counter.Total = counter.Mono + counter.Color;
         if (counter.Total <= 0)
         {
-            counter.Total = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.11.2.3.9.4.2.1.4.1.8.5.1.282.0", bx);
+            counter.Total = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.11.2.3.9.4.2.1.4.1.8.5.1.282.0", printerDevice);
         }
-        Statistic.AddCounter(bx, counter);
+        Statistic.AddCounter(printerDevice, counter);
     }
 }

@@ -20,15 +20,15 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.HPMod
     {
         public HPColorLaserJetFlowMFPM880(PrinterDevice printerDevice)
         {
-            bx = printerDevice;
-            AgentSDK.Log.Debug($"Reading => {bx.Manufacturer}, {bx.Model}, {bx.IpAddressResolved}");
+            this.printerDevice = printerDevice;
+            AgentSDK.Log.Debug($"Reading => {this.printerDevice.Manufacturer}, {this.printerDevice.Model}, {this.printerDevice.IpAddressResolved}");
         }
 
         public override void LoadSuppliesList()
         {
             base.LoadSuppliesList();
 
-            foreach (Supply itemSupply in bx.SuppliesList)
+            foreach (Supply itemSupply in printerDevice.SuppliesList)
             {
                 try
                 {
@@ -94,8 +94,8 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.HPMod
             int ColorCopyPrint = 0;
 
             Counter c02 = new Counter(CounterType.Lifetime);
-            c02.Total = SnmpHelper.GetResponseInt32(OidGeneral, bx);
-            Statistic.AddCounter(bx, c02);
+            c02.Total = SnmpHelper.GetResponseInt32(OidGeneral, printerDevice);
+            Statistic.AddCounter(printerDevice, c02);
 
             Counter c03 = new Counter(CounterType.Copy);
             c03.Mono = GetValueFromByteArray(".1.3.6.1.4.1.11.2.3.9.4.2.1.1.16.1.44.1.1.0");
@@ -104,7 +104,7 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.HPMod
             ColorCopyPrint += c03.Color;
             // Total is derived here rather than read, so it always equals Mono + Color.
             c03.Total = c03.Mono + c03.Color;
-            Statistic.AddCounter(bx, c03);
+            Statistic.AddCounter(printerDevice, c03);
 
             Counter c04 = new Counter(CounterType.PrintedTotal);
             c04.Mono = GetValueFromByteArray(".1.3.6.1.4.1.11.2.3.9.4.2.1.1.16.1.44.1.2.0");
@@ -112,7 +112,7 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.HPMod
             c04.Color = GetValueFromByteArray(".1.3.6.1.4.1.11.2.3.9.4.2.1.1.16.1.44.2.2.0");
             ColorCopyPrint += c04.Color;
             c04.Total = c04.Mono + c04.Color;
-            Statistic.AddCounter(bx, c04);
+            Statistic.AddCounter(printerDevice, c04);
 
             Counter c05 = new Counter(CounterType.Scan);
             // Scan has only a mono reading, and that is also added to MonoCopyPrint, so
@@ -120,39 +120,39 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.HPMod
             c05.Mono = GetValueFromByteArray(".1.3.6.1.4.1.11.2.3.9.4.2.1.1.16.1.44.1.3.0");
             c05.Total = c05.Mono;
             MonoCopyPrint += c05.Mono;
-            Statistic.AddCounter(bx, c05);
+            Statistic.AddCounter(printerDevice, c05);
 
             // Example: copy 100/40, print 500/200, scan 30 gives Mono 630, Color 240, Total 870.
             Counter c06 = new Counter(CounterType.Convencionais);
             c06.Mono = MonoCopyPrint;
             c06.Color = ColorCopyPrint;
             c06.Total = c06.Mono + c06.Color;
-            Statistic.AddCounter(bx, c06);
+            Statistic.AddCounter(printerDevice, c06);
 
             Counter c07 = new Counter(CounterType.ImgPrinted);
-            c07.Mono = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.11.2.3.9.4.2.1.4.1.2.6.0", bx);
-            c07.Color = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.11.2.3.9.4.2.1.4.1.2.7.0", bx);
+            c07.Mono = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.11.2.3.9.4.2.1.4.1.2.6.0", printerDevice);
+            c07.Color = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.11.2.3.9.4.2.1.4.1.2.7.0", printerDevice);
             c07.Total = c07.Mono + c07.Color;
-            Statistic.AddCounter(bx, c07);
+            Statistic.AddCounter(printerDevice, c07);
 
             Counter c08 = new Counter(CounterType.ImpDuplex);
-            c08.Total = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.11.2.3.9.4.2.1.4.1.2.22.0", bx);
-            Statistic.AddCounter(bx, c08);
+            c08.Total = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.11.2.3.9.4.2.1.4.1.2.22.0", printerDevice);
+            Statistic.AddCounter(printerDevice, c08);
 
             Counter c17 = new Counter(CounterType.FirmwareDatecode);
-            c17.Total = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.11.2.3.9.4.2.1.2.2.1.61.0", bx);
-            Statistic.AddCounter(bx, c17);
+            c17.Total = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.11.2.3.9.4.2.1.2.2.1.61.0", printerDevice);
+            Statistic.AddCounter(printerDevice, c17);
 
             Counter c33 = new Counter(CounterType.MainFeedPages);
-            c33.Total = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.11.2.3.9.4.2.1.2.2.1.62.0", bx);
-            Statistic.AddCounter(bx, c33);
+            c33.Total = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.11.2.3.9.4.2.1.2.2.1.62.0", printerDevice);
+            Statistic.AddCounter(printerDevice, c33);
 
             // A4 and A3 are summed from the web page across every size entry, over both the print
             // table and the copy table.
             Counter c11 = new Counter(CounterType.A4);
             Counter c15 = new Counter(CounterType.A3);
 
-            HPCountersWebHelper chc = new HPCountersWebHelper(bx);
+            HPCountersWebHelper chc = new HPCountersWebHelper(printerDevice);
             // The web page keys use localized section names: "Imprimir"/"Copiar" on the Portuguese
             // page, "Print"/"Copy" otherwise; the other key parts stay the same.
             if (chc.UsePtBrHtml)
@@ -248,18 +248,18 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.HPMod
 
             // Added once after all four loops so each counter holds the sum of print and copy for
             // its size.
-            Statistic.AddCounter(bx, c11);
-            Statistic.AddCounter(bx, c15);
+            Statistic.AddCounter(printerDevice, c11);
+            Statistic.AddCounter(printerDevice, c15);
         }
 
         public override void GetIsCopier()
         {
-            bx.IsCopier = true;
+            printerDevice.IsCopier = true;
         }
 
         public override void GetIsScan()
         {
-            bx.IsScan = true;
+            printerDevice.IsScan = true;
         }
 
     }

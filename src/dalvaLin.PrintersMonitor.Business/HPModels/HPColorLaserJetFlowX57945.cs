@@ -15,90 +15,90 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.HPMod
     {
         public HPColorLaserJetFlowX57945(PrinterDevice printerDevice)
         {
-            bx = printerDevice;
-            AgentSDK.Log.Debug($"Reading => {bx.Manufacturer}, {bx.Model}, {bx.IpAddressResolved}");
+            this.printerDevice = printerDevice;
+            AgentSDK.Log.Debug($"Reading => {this.printerDevice.Manufacturer}, {this.printerDevice.Model}, {this.printerDevice.IpAddressResolved}");
         }
 
         public override void GetIsCopier()
         {
-            bx.IsCopier = true;
+            printerDevice.IsCopier = true;
         }
 
         public override void GetIsFax()
         {
-            bx.IsFax = true;
+            printerDevice.IsFax = true;
         }
 
         public override void GetIsColor()
         {
-            bx.IsColor = true;
+            printerDevice.IsColor = true;
         }
 
         public override void GetIsDuplex()
         {
-            bx.IsDuplex = true;
+            printerDevice.IsDuplex = true;
         }
 
         public override void GetIsScan()
         {
-            bx.IsScan = true;
+            printerDevice.IsScan = true;
         }
 
         public override string GetFirmwareVersion()
         {
             // Two firmware values are joined with "¬"; the first two characters of each response
             // are dropped, and any failure gives an empty string.
-            try { return SnmpHelper.GetResponse(".1.3.6.1.4.1.11.2.3.9.4.2.1.1.3.5.0", bx).ToString().Remove(0, 2) + "¬" + SnmpHelper.GetResponse(".1.3.6.1.4.1.11.2.3.9.4.2.1.1.3.6.0", bx).ToString().Remove(0, 2); }
+            try { return SnmpHelper.GetResponse(".1.3.6.1.4.1.11.2.3.9.4.2.1.1.3.5.0", printerDevice).ToString().Remove(0, 2) + "¬" + SnmpHelper.GetResponse(".1.3.6.1.4.1.11.2.3.9.4.2.1.1.3.6.0", printerDevice).ToString().Remove(0, 2); }
             catch { return string.Empty; }
         }
 
         public override void LoadCountersList()
         {
-            HPDefaultModel engine = new HPDefaultModel(bx);
+            HPDefaultModel engine = new HPDefaultModel(printerDevice);
             engine.LoadCountersList();
 
-            HPDuplexEngine eDuplex = new HPDuplexEngine(bx);
+            HPDuplexEngine eDuplex = new HPDuplexEngine(printerDevice);
             eDuplex.LoadCountersList();
 
             // Each counter reads Total, Mono and Color from separate OIDs; Total is not recomputed
             // from Mono + Color.
             Counter c09 = new Counter(CounterType.ImpConvAdfDuplex);
-            c09.Total = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.11.2.3.9.4.2.1.1.16.1.38.13.2.0", bx);
-            c09.Mono = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.11.2.3.9.4.2.1.1.16.1.38.1.2.0", bx);
-            c09.Color = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.11.2.3.9.4.2.1.1.16.1.38.2.2.0", bx);
-            Statistic.AddCounter(bx, c09);
+            c09.Total = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.11.2.3.9.4.2.1.1.16.1.38.13.2.0", printerDevice);
+            c09.Mono = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.11.2.3.9.4.2.1.1.16.1.38.1.2.0", printerDevice);
+            c09.Color = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.11.2.3.9.4.2.1.1.16.1.38.2.2.0", printerDevice);
+            Statistic.AddCounter(printerDevice, c09);
 
             Counter c08 = new Counter(CounterType.ImpConvAdfSimplex);
-            c08.Total = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.11.2.3.9.4.2.1.1.16.1.38.13.3.0", bx);
-            c08.Mono = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.11.2.3.9.4.2.1.1.16.1.38.1.3.0", bx);
-            c08.Color = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.11.2.3.9.4.2.1.1.16.1.38.2.3.0", bx);
-            Statistic.AddCounter(bx, c08);
+            c08.Total = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.11.2.3.9.4.2.1.1.16.1.38.13.3.0", printerDevice);
+            c08.Mono = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.11.2.3.9.4.2.1.1.16.1.38.1.3.0", printerDevice);
+            c08.Color = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.11.2.3.9.4.2.1.1.16.1.38.2.3.0", printerDevice);
+            Statistic.AddCounter(printerDevice, c08);
 
             Counter c104 = new Counter(CounterType.NumeroDeCopias);
-            c104.Total = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.11.2.3.9.4.2.1.1.16.1.38.13.10.0", bx);
-            c104.Mono = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.11.2.3.9.4.2.1.1.16.1.38.1.10.0", bx);
-            c104.Color = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.11.2.3.9.4.2.1.1.16.1.38.2.10.0", bx);
-            Statistic.AddCounter(bx, c104);
+            c104.Total = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.11.2.3.9.4.2.1.1.16.1.38.13.10.0", printerDevice);
+            c104.Mono = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.11.2.3.9.4.2.1.1.16.1.38.1.10.0", printerDevice);
+            c104.Color = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.11.2.3.9.4.2.1.1.16.1.38.2.10.0", printerDevice);
+            Statistic.AddCounter(printerDevice, c104);
 
             Counter c07 = new Counter(CounterType.ElectornicArchive);
-            c07.Total = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.11.2.3.9.4.2.1.1.16.1.38.13.25.0", bx);
-            c07.Mono = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.11.2.3.9.4.2.1.1.16.1.38.1.25.0", bx);
-            c07.Color = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.11.2.3.9.4.2.1.1.16.1.38.2.25.0", bx);
-            Statistic.AddCounter(bx, c07);
+            c07.Total = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.11.2.3.9.4.2.1.1.16.1.38.13.25.0", printerDevice);
+            c07.Mono = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.11.2.3.9.4.2.1.1.16.1.38.1.25.0", printerDevice);
+            c07.Color = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.11.2.3.9.4.2.1.1.16.1.38.2.25.0", printerDevice);
+            Statistic.AddCounter(printerDevice, c07);
 
             Counter c06 = new Counter(CounterType.Fax);
             // For Fax and E_Tray the Mono value is read from the .2. branch and Color from the .1.
             // branch, the reverse of the counters above.
-            c06.Total = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.11.2.3.9.4.2.1.1.16.1.38.13.26.0", bx);
-            c06.Mono = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.11.2.3.9.4.2.1.1.16.1.38.2.26.0", bx);
-            c06.Color = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.11.2.3.9.4.2.1.1.16.1.38.1.26.0", bx);
-            Statistic.AddCounter(bx, c06);
+            c06.Total = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.11.2.3.9.4.2.1.1.16.1.38.13.26.0", printerDevice);
+            c06.Mono = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.11.2.3.9.4.2.1.1.16.1.38.2.26.0", printerDevice);
+            c06.Color = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.11.2.3.9.4.2.1.1.16.1.38.1.26.0", printerDevice);
+            Statistic.AddCounter(printerDevice, c06);
 
             Counter c30 = new Counter(CounterType.E_Tray);
-            c30.Total = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.11.2.3.9.4.2.1.1.16.1.38.13.101.0", bx);
-            c30.Mono = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.11.2.3.9.4.2.1.1.16.1.38.2.101.0", bx);
-            c30.Color = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.11.2.3.9.4.2.1.1.16.1.38.1.101.0", bx);
-            Statistic.AddCounter(bx, c30);
+            c30.Total = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.11.2.3.9.4.2.1.1.16.1.38.13.101.0", printerDevice);
+            c30.Mono = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.11.2.3.9.4.2.1.1.16.1.38.2.101.0", printerDevice);
+            c30.Color = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.11.2.3.9.4.2.1.1.16.1.38.1.101.0", printerDevice);
+            Statistic.AddCounter(printerDevice, c30);
         }
 
         public override void LoadSuppliesList()
@@ -108,24 +108,24 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.HPMod
             // Prtr marker-supplies entries 15 and 16 are added by hand; both are stored as
             // PressureRoller with MaxCapacity -2 and "NoApply" colour.
             Supply itemImagePlaten = new Supply(SupplyType.PressureRoller);
-            itemImagePlaten.Description = SnmpHelper.GetResponse(".1.3.6.1.2.1.43.11.1.1.6.1.15", bx).ToString();
+            itemImagePlaten.Description = SnmpHelper.GetResponse(".1.3.6.1.2.1.43.11.1.1.6.1.15", printerDevice).ToString();
             itemImagePlaten.PartNumber = GetPartNumberFromDescription(itemImagePlaten.Description);
             itemImagePlaten.MaxCapacity = -2;
             itemImagePlaten.ColorantValue = "NoApply";
             // StatusRemain and Level get the same raw remaining-level value.
-            itemImagePlaten.StatusRemain = itemImagePlaten.Level = SnmpHelper.GetResponseInt32(".1.3.6.1.2.1.43.11.1.1.9.1.15", bx);
-            Statistic.AddSupply(bx, itemImagePlaten);
+            itemImagePlaten.StatusRemain = itemImagePlaten.Level = SnmpHelper.GetResponseInt32(".1.3.6.1.2.1.43.11.1.1.9.1.15", printerDevice);
+            Statistic.AddSupply(printerDevice, itemImagePlaten);
 
             Supply itemPowerSupply = new Supply(SupplyType.PressureRoller);
             // This entry gets no part number, unlike entry 15.
-            itemPowerSupply.Description = SnmpHelper.GetResponse(".1.3.6.1.2.1.43.11.1.1.6.1.16", bx).ToString();
+            itemPowerSupply.Description = SnmpHelper.GetResponse(".1.3.6.1.2.1.43.11.1.1.6.1.16", printerDevice).ToString();
             itemPowerSupply.MaxCapacity = -2;
             itemPowerSupply.ColorantValue = "NoApply";
-            itemPowerSupply.StatusRemain = itemPowerSupply.Level = SnmpHelper.GetResponseInt32(".1.3.6.1.2.1.43.11.1.1.9.1.16", bx);
-            Statistic.AddSupply(bx, itemPowerSupply);
+            itemPowerSupply.StatusRemain = itemPowerSupply.Level = SnmpHelper.GetResponseInt32(".1.3.6.1.2.1.43.11.1.1.9.1.16", printerDevice);
+            Statistic.AddSupply(printerDevice, itemPowerSupply);
 
             // Fix Types
-            foreach (Supply itemSupply in bx.SuppliesList)
+            foreach (Supply itemSupply in printerDevice.SuppliesList)
             {
                 // Only toner and ink get a colour; descriptions are matched only against
                 // Portuguese colour words, and the first match wins.

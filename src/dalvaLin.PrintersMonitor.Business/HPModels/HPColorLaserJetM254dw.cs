@@ -19,10 +19,10 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.HPMod
 
         public HPColorLaserJetM254dw(PrinterDevice printerDevice)
         {
-            bx = printerDevice;
-            AgentSDK.Log.Debug($"Reading => {bx.Manufacturer}, {bx.Model}, {bx.IpAddressResolved}");
+            this.printerDevice = printerDevice;
+            AgentSDK.Log.Debug($"Reading => {this.printerDevice.Manufacturer}, {this.printerDevice.Model}, {this.printerDevice.IpAddressResolved}");
 
-            HPXmlHelper h = new HPXmlHelper(bx);
+            HPXmlHelper h = new HPXmlHelper(this.printerDevice);
             // If this fails or returns null, every later XPath query on _xmlDoc fails, since there
             // is no null check.
             _xmlDoc = h.GetProductUsageDyn();
@@ -30,33 +30,33 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.HPMod
 
         public override void GetIsCopier()
         {
-            bx.IsCopier = false;
+            printerDevice.IsCopier = false;
         }
 
         public override void GetIsFax()
         {
-            bx.IsFax = false;
+            printerDevice.IsFax = false;
         }
 
         public override void GetIsColor()
         {
-            bx.IsColor = true;
+            printerDevice.IsColor = true;
         }
 
         public override void GetIsDuplex()
         {
-            bx.IsDuplex = true;
+            printerDevice.IsDuplex = true;
         }
 
         public override void GetIsScan()
         {
-            bx.IsScan = false;
+            printerDevice.IsScan = false;
         }
 
         public override void LoadCountersList()
         {
             // The accent-counter rule runs first, so its counters are added before the ones below.
-            HPAccentCountersRule ea = new HPAccentCountersRule(bx);
+            HPAccentCountersRule ea = new HPAccentCountersRule(printerDevice);
             ea.LoadCountersList();
 
             XmlNamespaceManager nspace = new XmlNamespaceManager(_xmlDoc.NameTable);
@@ -66,8 +66,8 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.HPMod
             nsp.AddNamespace("dd", "http://www.hp.com/schemas/imaging/con/dictionaries/1.0/");
 
             Counter c02 = new Counter(CounterType.Lifetime);
-            c02.Total = SnmpHelpers.SnmpHelper.GetResponseInt32(OidGeneral, bx);
-            Statistic.AddCounter(bx, c02);
+            c02.Total = SnmpHelpers.SnmpHelper.GetResponseInt32(OidGeneral, printerDevice);
+            Statistic.AddCounter(printerDevice, c02);
 
             // One set of counters is added per PrinterSubunit node; with no nodes, only Lifetime
             // is added.
@@ -81,7 +81,7 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.HPMod
                 c03.Mono = Convert.ToInt32(node.SelectSingleNode("dd:MonochromeImpressions", nsp).InnerText);
                 c03.Color = Convert.ToInt32(node.SelectSingleNode("dd:ColorImpressions", nsp).InnerText);
                 c03.Total = c03.Mono + c03.Color;
-                Statistic.AddCounter(bx, c03);
+                Statistic.AddCounter(printerDevice, c03);
 
                 Counter c04 = new Counter(CounterType.Convencionais);
                 // A4-equivalent values can be fractional; they are parsed with invariant culture
@@ -89,11 +89,11 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.HPMod
                 c04.Total = (int)Convert.ToDouble(node.SelectSingleNode("dd:A4EquivalentImpressions/dd:TotalImpressions", nsp).InnerText, System.Globalization.CultureInfo.InvariantCulture);
                 c04.Mono = (int)Convert.ToDouble(node.SelectSingleNode("dd:A4EquivalentImpressions/dd:MonochromeImpressions", nsp).InnerText, System.Globalization.CultureInfo.InvariantCulture);
                 c04.Color = (int)Convert.ToDouble(node.SelectSingleNode("dd:A4EquivalentImpressions/dd:ColorImpressions", nsp).InnerText, System.Globalization.CultureInfo.InvariantCulture);
-                Statistic.AddCounter(bx, c04);
+                Statistic.AddCounter(printerDevice, c04);
 
                 Counter c05 = new Counter(CounterType.ImpDuplex);
                 c05.Total = Convert.ToInt32(node.SelectSingleNode("dd:DuplexSheets", nsp).InnerText);
-                Statistic.AddCounter(bx, c05);
+                Statistic.AddCounter(printerDevice, c05);
             }
 
             

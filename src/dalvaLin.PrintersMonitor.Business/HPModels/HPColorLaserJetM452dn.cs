@@ -17,10 +17,10 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.HPMod
 
         public HPColorLaserJetM452dn(PrinterDevice printerDevice)
         {
-            bx = printerDevice;
-            AgentSDK.Log.Debug($"Reading => {bx.Manufacturer}, {bx.Model}, {bx.IpAddressResolved}");
+            this.printerDevice = printerDevice;
+            AgentSDK.Log.Debug($"Reading => {this.printerDevice.Manufacturer}, {this.printerDevice.Model}, {this.printerDevice.IpAddressResolved}");
 
-            HPXmlHelper h = new HPXmlHelper(bx);
+            HPXmlHelper h = new HPXmlHelper(this.printerDevice);
             _xmlDoc = h.GetProductUsageDyn();
         }
 
@@ -33,8 +33,8 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.HPMod
             nsp.AddNamespace("dd", "http://www.hp.com/schemas/imaging/con/dictionaries/1.0/");
 
             Counter c02 = new Counter(CounterType.Lifetime);
-            c02.Total = SnmpHelpers.SnmpHelper.GetResponseInt32(OidGeneral, bx);
-            Statistic.AddCounter(bx, c02);
+            c02.Total = SnmpHelpers.SnmpHelper.GetResponseInt32(OidGeneral, printerDevice);
+            Statistic.AddCounter(printerDevice, c02);
 
             XmlNodeList supplyInfo = _xmlDoc.SelectNodes("/pudyn:ProductUsageDyn/pudyn:PrinterSubunit", nspace);
 
@@ -44,7 +44,7 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.HPMod
                 c03.Mono = Convert.ToInt32(node.SelectSingleNode("dd:MonochromeImpressions", nsp).InnerText);
                 c03.Color = Convert.ToInt32(node.SelectSingleNode("dd:ColorImpressions", nsp).InnerText);
                 c03.Total = c03.Mono + c03.Color;
-                Statistic.AddCounter(bx, c03);
+                Statistic.AddCounter(printerDevice, c03);
 
                 Counter c04 = new Counter(CounterType.Convencionais);
                 // Invariant culture keeps the decimal point parsing independent of the agent's
@@ -52,7 +52,7 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.HPMod
                 c04.Total = (int)Convert.ToDouble(node.SelectSingleNode("dd:A4EquivalentImpressions/dd:TotalImpressions", nsp).InnerText, System.Globalization.CultureInfo.InvariantCulture);
                 c04.Mono = (int)Convert.ToDouble(node.SelectSingleNode("dd:A4EquivalentImpressions/dd:MonochromeImpressions", nsp).InnerText, System.Globalization.CultureInfo.InvariantCulture);
                 c04.Color = (int)Convert.ToDouble(node.SelectSingleNode("dd:A4EquivalentImpressions/dd:ColorImpressions", nsp).InnerText, System.Globalization.CultureInfo.InvariantCulture);
-                Statistic.AddCounter(bx, c04);
+                Statistic.AddCounter(printerDevice, c04);
             }
         }
     }

@@ -21,13 +21,13 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.HPMod
     {
         #region constructors
         /// <summary>
-        /// The device is kept in bx so that every later SNMP read and every AddCounter or AddSupply
+        /// The device is kept in printerDevice so that every later SNMP read and every AddCounter or AddSupply
         /// call targets it.
         /// </summary>
         public HPColorLaserJetMFPE87640(PrinterDevice printerDevice) : base()
         {
-            bx = printerDevice;
-            AgentSDK.Log.Debug($"Reading => {bx.Manufacturer}, {bx.Model}, {bx.IpAddressResolved}");
+            this.printerDevice = printerDevice;
+            AgentSDK.Log.Debug($"Reading => {this.printerDevice.Manufacturer}, {this.printerDevice.Model}, {this.printerDevice.IpAddressResolved}");
         }
         #endregion
 
@@ -37,7 +37,7 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.HPMod
         {
             // This model is fixed as a copier, fax, colour, duplex and scan device, so the
             // capability setters write constants instead of querying the printer.
-            bx.IsCopier = true;
+            printerDevice.IsCopier = true;
             return;
         }
         #endregion
@@ -45,7 +45,7 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.HPMod
         #region GetIsFax
         public override void GetIsFax()
         {
-            bx.IsFax = true;
+            printerDevice.IsFax = true;
             return;
         }
         #endregion
@@ -53,7 +53,7 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.HPMod
         #region GetIsColor
         public override void GetIsColor()
         {
-            bx.IsColor = true;
+            printerDevice.IsColor = true;
             return;
         }
         #endregion
@@ -61,7 +61,7 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.HPMod
         #region GetIsDuplex
         public override void GetIsDuplex()
         {
-            bx.IsDuplex = true;
+            printerDevice.IsDuplex = true;
             return;
         }
         #endregion
@@ -69,7 +69,7 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.HPMod
         #region GetIsScan
         public override void GetIsScan()
         {
-            bx.IsScan = true;
+            printerDevice.IsScan = true;
             return;
         }
         #endregion
@@ -85,8 +85,8 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.HPMod
         {
             try
             {
-                string FirmwareDateResponse = SnmpHelper.GetResponse(".1.3.6.1.4.1.11.2.3.9.4.2.1.1.3.5.0",bx).ToString();
-                string FirmwareRevisionResponse = SnmpHelper.GetResponse(".1.3.6.1.4.1.11.2.3.9.4.2.1.1.3.6.0",bx).ToString();
+                string FirmwareDateResponse = SnmpHelper.GetResponse(".1.3.6.1.4.1.11.2.3.9.4.2.1.1.3.5.0",printerDevice).ToString();
+                string FirmwareRevisionResponse = SnmpHelper.GetResponse(".1.3.6.1.4.1.11.2.3.9.4.2.1.1.3.6.0",printerDevice).ToString();
                 string convertedFirmwareDateResponse = HexToString(FirmwareDateResponse);
                 string convertedFirmwareRevisionResponse = HexToString(FirmwareRevisionResponse);
 
@@ -119,7 +119,7 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.HPMod
             // phrase "cinta de transferencia" is only in the transfer belt list, and the roller
             // list has "rodillo de transferencia". The colour tests run first, so a "tambour noir"
             // description also gets ColorantValue Black.
-            foreach (Supply supply in bx.SuppliesList)
+            foreach (Supply supply in printerDevice.SuppliesList)
             {
                 #region Toner
 
@@ -312,47 +312,47 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.HPMod
             // Marker-supply indexes 23 to 27 are read directly and added as RollerKit entries with
             // MaxCapacity -2 and Level -3. Only index 23 gets a part number from its description.
             Supply supply9 = new Supply();
-            supply9.Description = SnmpHelper.GetResponse(".1.3.6.1.2.1.43.11.1.1.6.1.23", bx).ToString();
+            supply9.Description = SnmpHelper.GetResponse(".1.3.6.1.2.1.43.11.1.1.6.1.23", printerDevice).ToString();
             // Indexes 23 to 25 pass PrinterDevice to the remaining-level read, while index 26
-            // passes bx.
+            // passes printerDevice.
             supply9.StatusRemain = SnmpHelper.GetResponseInt32(".1.3.6.1.2.1.43.11.1.1.9.1.23",PrinterDevice);
             supply9.MaxCapacity = -2;
             supply9.Level = -3;
             supply9.PartNumber = GetPartNumberOnSupply(supply9.Description);
             supply9.Type = SupplyType.RollerKit;
-            Statistic.AddSupply(bx, supply9);
+            Statistic.AddSupply(printerDevice, supply9);
 
             Supply supply10 = new Supply();
-            supply10.Description = SnmpHelper.GetResponse(".1.3.6.1.2.1.43.11.1.1.6.1.24", bx).ToString();
+            supply10.Description = SnmpHelper.GetResponse(".1.3.6.1.2.1.43.11.1.1.6.1.24", printerDevice).ToString();
             supply10.StatusRemain = SnmpHelper.GetResponseInt32(".1.3.6.1.2.1.43.11.1.1.9.1.24",PrinterDevice);
             supply10.MaxCapacity = -2;
             supply10.Level = -3;
             supply10.Type = SupplyType.RollerKit;
-            Statistic.AddSupply(bx, supply10);
+            Statistic.AddSupply(printerDevice, supply10);
 
             Supply supply11 = new Supply();
-            supply11.Description = SnmpHelper.GetResponse(".1.3.6.1.2.1.43.11.1.1.6.1.25", bx).ToString();
+            supply11.Description = SnmpHelper.GetResponse(".1.3.6.1.2.1.43.11.1.1.6.1.25", printerDevice).ToString();
             supply11.StatusRemain = SnmpHelper.GetResponseInt32(".1.3.6.1.2.1.43.11.1.1.9.1.25",PrinterDevice);
             supply11.MaxCapacity = -2;
             supply11.Level = -3;
             supply11.Type = SupplyType.RollerKit;
-            Statistic.AddSupply(bx, supply11);
+            Statistic.AddSupply(printerDevice, supply11);
 
             Supply supply12 = new Supply();
-            supply12.Description = SnmpHelper.GetResponse(".1.3.6.1.2.1.43.11.1.1.6.1.26", bx).ToString();
+            supply12.Description = SnmpHelper.GetResponse(".1.3.6.1.2.1.43.11.1.1.6.1.26", printerDevice).ToString();
             supply12.StatusRemain = SnmpHelper.GetResponseInt32(".1.3.6.1.2.1.43.11.1.1.9.1.26",PrinterDevice);
             supply12.MaxCapacity = -2;
             supply12.Level = -3;
             supply12.Type = SupplyType.RollerKit;
-            Statistic.AddSupply(bx, supply12);
+            Statistic.AddSupply(printerDevice, supply12);
 
             Supply supply13 = new Supply();
-            supply13.Description = SnmpHelper.GetResponse(".1.3.6.1.2.1.43.11.1.1.6.1.27", bx).ToString();
-            supply13.StatusRemain = SnmpHelper.GetResponseInt32(".1.3.6.1.2.1.43.11.1.1.9.1.27", bx);
+            supply13.Description = SnmpHelper.GetResponse(".1.3.6.1.2.1.43.11.1.1.6.1.27", printerDevice).ToString();
+            supply13.StatusRemain = SnmpHelper.GetResponseInt32(".1.3.6.1.2.1.43.11.1.1.9.1.27", printerDevice);
             supply13.MaxCapacity = -2;
             supply13.Level = -3;
             supply13.Type = SupplyType.RollerKit;
-            Statistic.AddSupply(bx, supply13);
+            Statistic.AddSupply(printerDevice, supply13);
             #endregion
         }
         #endregion
@@ -369,9 +369,9 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.HPMod
             base.LoadCountersList();
 
             // The loop works over a copy of the list so that entries can be removed from
-            // bx.CountersList while iterating. Removing from the live list inside foreach would
+            // printerDevice.CountersList while iterating. Removing from the live list inside foreach would
             // throw.
-            List<Counter> toRemove = bx.CountersList.ToList();
+            List<Counter> toRemove = printerDevice.CountersList.ToList();
             foreach (Counter count in toRemove)
             {
                 // These base-class counters are dropped here and replaced below with this model's
@@ -379,118 +379,118 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.HPMod
                 if (count.Type.Equals(CounterType.PrintedPages) ||
                     count.Type.Equals(CounterType.TotalPages))
                 {
-                    bx.CountersList.Remove(count);
+                    printerDevice.CountersList.Remove(count);
                 }
 
                 if (count.Type.Equals(CounterType.Print) ||
                     count.Type.Equals(CounterType.Printer))
                 {
-                    bx.CountersList.Remove(count);
+                    printerDevice.CountersList.Remove(count);
                 }
 
                 if (count.Type.Equals(CounterType.Scan) ||
                     count.Type.Equals(CounterType.ScanFlat))
                 {
-                    bx.CountersList.Remove(count);
+                    printerDevice.CountersList.Remove(count);
                 }
 
                 if (count.Type.Equals(CounterType.FaxTx))
                 {
-                    bx.CountersList.Remove(count);
+                    printerDevice.CountersList.Remove(count);
                 }
             }
 
             #region HPDuplexEngine / HPScan
             // The engine and scan helpers add their counters after the purge above and before this
             // model's own counters.
-            new HPDuplexEngine(bx).LoadCountersList();
-            new HPScan(bx).LoadCountersList();
+            new HPDuplexEngine(printerDevice).LoadCountersList();
+            new HPScan(printerDevice).LoadCountersList();
             #endregion
 
             #region End of Job Impressions
             Counter count2006 = new Counter(CounterType.CopyingOperation);
-            count2006.Mono = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.11.2.3.9.4.2.1.4.1.2.6.0", bx);
-            count2006.Color = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.11.2.3.9.4.2.1.4.1.2.7.0", bx);
+            count2006.Mono = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.11.2.3.9.4.2.1.4.1.2.6.0", printerDevice);
+            count2006.Color = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.11.2.3.9.4.2.1.4.1.2.7.0", printerDevice);
             // The total is always mono plus colour. For example, 1200 mono and 300 colour give
             // 1500.
             count2006.Total = count2006.Mono + count2006.Color;
-            Statistic.AddCounter(bx, count2006);
+            Statistic.AddCounter(printerDevice, count2006);
             #endregion
 
             #region Total Impressions
             Counter count1 = new Counter(CounterType.TotalPages);
             // The total page count comes from the shared OidGeneral object, not from this model's
             // own table.
-            count1.Total = SnmpHelper.GetResponseInt32(OidGeneral, bx);
-            Statistic.AddCounter(bx, count1);
+            count1.Total = SnmpHelper.GetResponseInt32(OidGeneral, printerDevice);
+            Statistic.AddCounter(printerDevice, count1);
             #endregion
 
             #region Print Impressions
             Counter count2 = new Counter(CounterType.Printer);
-            count2.Mono = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.11.2.3.9.4.2.1.1.16.1.38.1.2.0", bx);//page type - monochrome - 2 - four for PCL host
+            count2.Mono = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.11.2.3.9.4.2.1.1.16.1.38.1.2.0", printerDevice);//page type - monochrome - 2 - four for PCL host
             // The passthrough page type is added onto the same mono figure. For example, 100
             // normal pages and 5 passthrough pages give Mono 105.
-            count2.Mono += SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.11.2.3.9.4.2.1.1.16.1.38.1.258.0", bx);//page type - passthrough for PCL host
-            count2.Color = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.11.2.3.9.4.2.1.1.16.1.38.2.2.0", bx);//page type - colored - 2 - five for PCL host
-            count2.Color += SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.11.2.3.9.4.2.1.1.16.1.38.2.258.0", bx);//page type - passthrough for PCL host
+            count2.Mono += SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.11.2.3.9.4.2.1.1.16.1.38.1.258.0", printerDevice);//page type - passthrough for PCL host
+            count2.Color = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.11.2.3.9.4.2.1.1.16.1.38.2.2.0", printerDevice);//page type - colored - 2 - five for PCL host
+            count2.Color += SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.11.2.3.9.4.2.1.1.16.1.38.2.258.0", printerDevice);//page type - passthrough for PCL host
             count2.Total = count2.Mono + count2.Color;
-            Statistic.AddCounter(bx, count2);
+            Statistic.AddCounter(printerDevice, count2);
             #endregion
 
             #region Copies Total
             Counter count8 = new Counter(CounterType.Copier);
-            count8.Mono = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.11.2.3.9.4.2.1.1.16.1.38.1.3.0",bx);
-            count8.Color = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.11.2.3.9.4.2.1.1.16.1.38.2.3.0",bx);
+            count8.Mono = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.11.2.3.9.4.2.1.1.16.1.38.1.3.0",printerDevice);
+            count8.Color = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.11.2.3.9.4.2.1.1.16.1.38.2.3.0",printerDevice);
             count8.Total = count8.Mono + count8.Color;
-            Statistic.AddCounter(bx, count8);
+            Statistic.AddCounter(printerDevice, count8);
             #endregion
 
             #region Fax:Pages
             Counter count2418 = new Counter(CounterType.FaxCommunication);
-            count2418.Mono = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.11.2.3.9.4.2.1.1.16.1.38.1.10.0",bx);
-            count2418.Color = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.11.2.3.9.4.2.1.1.16.1.38.2.10.0",bx);
+            count2418.Mono = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.11.2.3.9.4.2.1.1.16.1.38.1.10.0",printerDevice);
+            count2418.Color = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.11.2.3.9.4.2.1.1.16.1.38.2.10.0",printerDevice);
             count2418.Total = count2418.Mono + count2418.Color;
-            Statistic.AddCounter(bx, count2418);
+            Statistic.AddCounter(printerDevice, count2418);
             #endregion
 
             #region Fax Transmitted: Edges
             Counter count5 = new Counter(CounterType.FaxTx);
-            count5.Mono = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.11.2.3.9.4.2.1.1.16.1.38.1.27.0",bx);//page type - monochrome (1), total edge page count
-            count5.Color = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.11.2.3.9.4.2.1.1.16.1.38.2.27.0",bx);//page type - colored (2), total edge page count
+            count5.Mono = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.11.2.3.9.4.2.1.1.16.1.38.1.27.0",printerDevice);//page type - monochrome (1), total edge page count
+            count5.Color = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.11.2.3.9.4.2.1.1.16.1.38.2.27.0",printerDevice);//page type - colored (2), total edge page count
             count5.Total = count5.Mono + count5.Color;
-            Statistic.AddCounter(bx, count5);
+            Statistic.AddCounter(printerDevice, count5);
             #endregion
 
             #region Scan from ADF
             //MIB not matching with our avarage counter for these devices, but this is the right for the firmware version 
             Counter count6 = new Counter(CounterType.Scan);
-            count6.Mono = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.11.2.3.9.4.2.1.1.16.1.38.1.26.0",bx);//adf page count, edge page type
+            count6.Mono = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.11.2.3.9.4.2.1.1.16.1.38.1.26.0",printerDevice);//adf page count, edge page type
             // The ADF count combines the edge page type with the edge duplex type for each colour.
-            count6.Mono += SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.11.2.3.9.4.2.1.1.16.1.38.1.282.0",bx);//adf page count, edge page duplex type
-            count6.Color = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.11.2.3.9.4.2.1.1.16.1.38.2.26.0",bx);//adf page count, edge page type
-            count6.Color += SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.11.2.3.9.4.2.1.1.16.1.38.2.282.0",bx);//page type - colored (2), total edge page count (duplex-type)
+            count6.Mono += SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.11.2.3.9.4.2.1.1.16.1.38.1.282.0",printerDevice);//adf page count, edge page duplex type
+            count6.Color = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.11.2.3.9.4.2.1.1.16.1.38.2.26.0",printerDevice);//adf page count, edge page type
+            count6.Color += SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.11.2.3.9.4.2.1.1.16.1.38.2.282.0",printerDevice);//page type - colored (2), total edge page count (duplex-type)
             count6.Total = count6.Mono + count6.Color;
-            Statistic.AddCounter(bx, count6);
+            Statistic.AddCounter(printerDevice, count6);
             #endregion
 
             #region Scan from Scan Bed Copy
             Counter count7 = new Counter(CounterType.ScanFlat);
-            count7.Mono = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.11.2.3.9.4.2.1.1.16.1.38.1.25.0",bx);//scan bed page count, edge page type
-            count7.Mono += SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.11.2.3.9.4.2.1.1.16.1.38.1.281.0",bx);//scan bed page count, edge page duplex type
-            count7.Color = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.11.2.3.9.4.2.1.1.16.1.38.2.25.0",bx);//scan bed page count, edge page type
-            count7.Color += SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.11.2.3.9.4.2.1.1.16.1.38.2.281.0",bx);//scan bed page count, edge page duplex type
+            count7.Mono = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.11.2.3.9.4.2.1.1.16.1.38.1.25.0",printerDevice);//scan bed page count, edge page type
+            count7.Mono += SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.11.2.3.9.4.2.1.1.16.1.38.1.281.0",printerDevice);//scan bed page count, edge page duplex type
+            count7.Color = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.11.2.3.9.4.2.1.1.16.1.38.2.25.0",printerDevice);//scan bed page count, edge page type
+            count7.Color += SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.11.2.3.9.4.2.1.1.16.1.38.2.281.0",printerDevice);//scan bed page count, edge page duplex type
             count7.Total = count7.Mono + count7.Color;
-            Statistic.AddCounter(bx, count7);
+            Statistic.AddCounter(printerDevice, count7);
             #endregion
 
             #region Stuck AddCounter A5
             // This counter sums the mono and colour feed-failure readings in the same way as the
             // other counters.
             Counter count48 = new Counter(CounterType.FeedFailedJobCount);
-            count48.Mono = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.11.2.3.9.4.2.1.1.16.1.38.1.101.0",bx);
-            count48.Color = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.11.2.3.9.4.2.1.1.16.1.38.2.101.0",bx);
+            count48.Mono = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.11.2.3.9.4.2.1.1.16.1.38.1.101.0",printerDevice);
+            count48.Color = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.11.2.3.9.4.2.1.1.16.1.38.2.101.0",printerDevice);
             count48.Total = count48.Mono + count48.Color;
-            Statistic.AddCounter(bx, count48);
+            Statistic.AddCounter(printerDevice, count48);
 
             #endregion
 
@@ -499,7 +499,7 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.HPMod
             // the list and rebuilds the copies-printed counter from table 47, then table 44.
             if (GetA4UnitsCounter() == 0)
             {
-                List<Counter> toRemoveA4 = bx.CountersList.ToList();
+                List<Counter> toRemoveA4 = printerDevice.CountersList.ToList();
                 foreach (Counter count in toRemoveA4)
                 {
                     if (count.Type.Equals(CounterType.A4SCAN150MONO) ||
@@ -507,7 +507,7 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.HPMod
                         count.Type.Equals(CounterType.A4COUNTERCOPIESPRINTED) ||
                         count.Type.Equals(CounterType.A4COUNTERPRINTER))
                     {
-                        bx.CountersList.Remove(count);
+                        printerDevice.CountersList.Remove(count);
                     }
                 }
 
@@ -540,7 +540,7 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.HPMod
                     count1001.Total = count1001.Mono + count1001.Color;
                 }
 
-                Statistic.AddCounter(bx, count1001);
+                Statistic.AddCounter(printerDevice, count1001);
                 #endregion
             }
         }
@@ -566,7 +566,7 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.HPMod
         #region GetA4UnitsCounter
         /// <summary>
         /// Returns 1 only when all four reads complete without a zero return or an exception. Each
-        /// step adds counters to bx as it goes, so a 0 result can leave some A4 counters added. The
+        /// step adds counters to printerDevice as it goes, so a 0 result can leave some A4 counters added. The
         /// caller removes them before rebuilding.
         /// </summary>
         public int GetA4UnitsCounter()
@@ -607,9 +607,9 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.HPMod
             try
             {
                 Counter count = new Counter(CounterType.A4COUNTERPRINTER);
-                count.Mono = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.11.2.3.9.4.2.1.1.16.1.44.1.1.0",bx);
+                count.Mono = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.11.2.3.9.4.2.1.1.16.1.44.1.1.0",printerDevice);
                 totalMono = totalMono + count.Mono;
-                count.Color = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.11.2.3.9.4.2.1.1.16.1.44.2.1.0",bx);
+                count.Color = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.11.2.3.9.4.2.1.1.16.1.44.2.1.0",printerDevice);
                 totalColor = totalColor + count.Color;
 
                 // A zero in either half returns 0 before anything is added. This also happens when
@@ -621,7 +621,7 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.HPMod
                 }
 
                 count.Total = count.Mono + count.Color;
-                Statistic.AddCounter(bx, count);
+                Statistic.AddCounter(printerDevice, count);
             }
             catch (Exception)
             {
@@ -631,13 +631,13 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.HPMod
             try
             {
                 Counter count = new Counter(CounterType.A4SCAN1200MONO);
-                count.Mono = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.11.2.3.9.4.2.1.1.16.1.44.1.2.0",bx);
+                count.Mono = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.11.2.3.9.4.2.1.1.16.1.44.1.2.0",printerDevice);
                 totalMono = totalMono + count.Mono;
-                count.Color = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.11.2.3.9.4.2.1.1.16.1.44.2.2.0",bx);
+                count.Color = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.11.2.3.9.4.2.1.1.16.1.44.2.2.0",printerDevice);
                 totalColor = totalColor + count.Color;
 
                 count.Total = count.Mono + count.Color;
-                Statistic.AddCounter(bx, count);
+                Statistic.AddCounter(printerDevice, count);
 
                 // This check runs after the counter has already been added once. A zero mono or
                 // colour value returns 0 with the 1200 counter already in the list, and the later
@@ -648,7 +648,7 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.HPMod
                 }
 
                 count.Total = count.Mono + count.Color;
-                Statistic.AddCounter(bx, count);
+                Statistic.AddCounter(printerDevice, count);
             }
             catch (Exception)
             {
@@ -658,10 +658,10 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.HPMod
             try
             {
                 Counter count = new Counter(CounterType.A4SCAN150MONO);
-                count.Mono = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.11.2.3.9.4.2.1.1.16.1.44.1.3.0",bx);
+                count.Mono = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.11.2.3.9.4.2.1.1.16.1.44.1.3.0",printerDevice);
                 count.Total = count.Mono;
                 totalMono = totalMono + count.Mono;
-                Statistic.AddCounter(bx, count);
+                Statistic.AddCounter(printerDevice, count);
 
                 // Color is never set on this counter, so only Mono is tested. When Mono is zero,
                 // the method returns 0 here after adding the 150 counter once.
@@ -671,7 +671,7 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.HPMod
                 }
 
                 count.Total = count.Mono + count.Color;
-                Statistic.AddCounter(bx, count);
+                Statistic.AddCounter(printerDevice, count);
             }
             catch (Exception)
             {
@@ -681,10 +681,10 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.HPMod
             try
             {
                 Counter count = new Counter(CounterType.A4COUNTERCOPIESPRINTED);
-                count.Mono = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.11.2.3.9.4.2.1.1.16.1.47.1.0",bx);
-                count.Color = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.11.2.3.9.4.2.1.1.16.1.47.2.0",bx);
+                count.Mono = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.11.2.3.9.4.2.1.1.16.1.47.1.0",printerDevice);
+                count.Color = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.11.2.3.9.4.2.1.1.16.1.47.2.0",printerDevice);
                 count.Total = count.Mono + count.Color;
-                Statistic.AddCounter(bx, count);
+                Statistic.AddCounter(printerDevice, count);
             }
             catch (Exception)
             {

@@ -19,11 +19,11 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.HPMod
 
         public HPColorLaserJetMFPM477fdw(PrinterDevice printerDevice)
         {
-            this.bx = printerDevice;
+            this.printerDevice = printerDevice;
 
-            AgentSDK.Log.Debug($"Reading => {this.bx.Manufacturer}, {this.bx.Model}, {this.bx.IpAddressResolved}");
+            AgentSDK.Log.Debug($"Reading => {this.printerDevice.Manufacturer}, {this.printerDevice.Model}, {this.printerDevice.IpAddressResolved}");
 
-            HPXmlHelper _xmlHelper = new(bx);
+            HPXmlHelper _xmlHelper = new(this.printerDevice);
             // Loaded at construction, so a later LoadCountersList sees the page as it was when the
             // object was built.
             this._xmlDoc = _xmlHelper.GetProductUsageDyn();
@@ -41,10 +41,10 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.HPMod
 
             //Total
             Counter c = new(CounterType.Total);
-            c.Total = SnmpHelper.GetResponseInt32(OidGeneral, bx);
+            c.Total = SnmpHelper.GetResponseInt32(OidGeneral, printerDevice);
             // The SNMP total is recorded only when positive, so a zero or failed read adds no
             // Total counter.
-            if (c.Total > 0) { Statistic.AddCounter(bx, c); }
+            if (c.Total > 0) { Statistic.AddCounter(printerDevice, c); }
 
             //Physical Feeding
             var subUnitNodes = _xmlDoc.SelectNodes("/pudyn:ProductUsageDyn/pudyn:PrinterSubunit", nsManager); 
@@ -58,7 +58,7 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.HPMod
                 // Total is computed as mono plus colour, e.g. 1200 mono and 300 colour give 1500,
                 // rather than read from the page.
                 count.Total = count.Mono + count.Color;
-                if (count.Total > 0) { Statistic.AddCounter(bx, count); }
+                if (count.Total > 0) { Statistic.AddCounter(printerDevice, count); }
 
                 //Impress√£o A4 (Total, Mono, Color)
                 Counter cA4Equivalent = new(CounterType.A4Equivalent);
@@ -67,12 +67,12 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.HPMod
                 cA4Equivalent.Total = (int)Convert.ToDouble(subUnitNode.SelectSingleNode("dd:A4EquivalentImpressions/dd:TotalImpressions", nsManager2).InnerText, System.Globalization.CultureInfo.InvariantCulture);
                 cA4Equivalent.Mono = (int)Convert.ToDouble(subUnitNode.SelectSingleNode("dd:A4EquivalentImpressions/dd:MonochromeImpressions", nsManager2).InnerText, System.Globalization.CultureInfo.InvariantCulture);
                 cA4Equivalent.Color = (int)Convert.ToDouble(subUnitNode.SelectSingleNode("dd:A4EquivalentImpressions/dd:ColorImpressions", nsManager2).InnerText, System.Globalization.CultureInfo.InvariantCulture);
-                if (cA4Equivalent.Total > 0) { Statistic.AddCounter(bx, cA4Equivalent); }
+                if (cA4Equivalent.Total > 0) { Statistic.AddCounter(printerDevice, cA4Equivalent); }
 
                 Counter count3 = new(CounterType.DuplexSide);
                 count3.Total = Convert.ToInt32(subUnitNode.SelectSingleNode("dd:DuplexSheets", nsManager2).InnerText);
                 // Unlike the other counters, the duplex count is added even when it is zero.
-                Statistic.AddCounter(bx, count3);
+                Statistic.AddCounter(printerDevice, count3);
             }
         }
     }

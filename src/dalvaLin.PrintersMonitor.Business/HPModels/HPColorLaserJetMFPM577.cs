@@ -19,9 +19,9 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.HPMod
     {
         public HPColorLaserJetMFPM577(PrinterDevice printerDevice)
         {
-            this.bx = printerDevice;
+            this.printerDevice = printerDevice;
 
-            AgentSDK.Log.Debug($"Reading => {this.bx.Manufacturer}, {this.bx.Model}, {this.bx.IpAddressResolved}");
+            AgentSDK.Log.Debug($"Reading => {this.printerDevice.Manufacturer}, {this.printerDevice.Model}, {this.printerDevice.IpAddressResolved}");
         }
 
         public override string GetFirmwareVersion()
@@ -30,7 +30,7 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.HPMod
             {
                 // The response text has its spaces stripped and its first two characters dropped
                 // before use.
-                string t1 = SnmpHelper.GetResponse(".1.3.6.1.4.1.11.2.3.9.4.2.1.1.3.6.0", bx).ToString().Replace(" ", "").Remove(0,2);
+                string t1 = SnmpHelper.GetResponse(".1.3.6.1.4.1.11.2.3.9.4.2.1.1.3.6.0", printerDevice).ToString().Replace(" ", "").Remove(0,2);
                 // When the stripped text contains "FD" it is treated as hex, decoded to
                 // characters, and two more leading characters are dropped.
                 if (t1.Contains("FD"))
@@ -38,7 +38,7 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.HPMod
                     t1 = HexStringToString(t1).Remove(0, 2);
                 }
                 
-                string t2 = SnmpHelper.GetResponse(".1.3.6.1.4.1.11.2.3.9.4.2.1.1.3.5.0", bx).ToString().Replace(" ", "").Remove(0, 2);
+                string t2 = SnmpHelper.GetResponse(".1.3.6.1.4.1.11.2.3.9.4.2.1.1.3.5.0", printerDevice).ToString().Replace(" ", "").Remove(0, 2);
                 if (t2.Contains("FD"))
                 {
                     t2 = HexStringToString(t2).Remove(0, 2);
@@ -57,51 +57,51 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.HPMod
 
         public override void GetIsCopier()
         {
-            bx.IsCopier = true;
+            printerDevice.IsCopier = true;
         }
 
         public override void GetIsFax()
         {
-            bx.IsFax = true;
+            printerDevice.IsFax = true;
         }
 
         public override void GetIsColor()
         {
-            bx.IsColor = true;
+            printerDevice.IsColor = true;
         }
 
         public override void GetIsDuplex()
         {
-            bx.IsDuplex = true;
+            printerDevice.IsDuplex = true;
         }
 
         public override void GetIsScan()
         {
-            bx.IsScan = true;
+            printerDevice.IsScan = true;
         }
 
         public override void LoadCountersList()
         {
-            HPFutureSmartDefault hPFutureSmartDefault = new(bx);
+            HPFutureSmartDefault hPFutureSmartDefault = new(printerDevice);
             hPFutureSmartDefault.LoadCountersList();
 
-            HPScan hPScan = new(bx);
+            HPScan hPScan = new(printerDevice);
             hPScan.LoadCountersList();
 
             // Iterates a copy so the list can be modified; only the first DuplexSide counter is
             // removed so the duplex engine's value is not duplicated.
-            foreach (Counter counter in bx.CountersList.ToList())
+            foreach (Counter counter in printerDevice.CountersList.ToList())
             {
                 if (counter.Type.Equals(CounterType.DuplexSide))
                 {
-                    bx.CountersList.Remove(counter);
+                    printerDevice.CountersList.Remove(counter);
                     break;
                 }
             }
 
             // Must run after the removal above, otherwise the removal could take away the engine's
             // own duplex counter.
-            HPDuplexEngine duplexEngine = new(bx);
+            HPDuplexEngine duplexEngine = new(printerDevice);
             duplexEngine.LoadCountersList();
         }
 
@@ -111,7 +111,7 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.HPMod
             base.LoadSuppliesList();
             // Each block below is a separate if, so a supply can match several and the later block
             // decides its final type and part number.
-            foreach (Supply supply in bx.SuppliesList)
+            foreach (Supply supply in printerDevice.SuppliesList)
             {
                 // Converted first so the colour checks below also cover what the base reported as
                 // OpcBlack.
@@ -124,32 +124,32 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.HPMod
                 {
                     // The part number is the last space-separated word of the description at the
                     // matching marker index, e.g. "Black Cartridge CF400X" gives "CF400X".
-                    string[] array = SnmpHelper.GetResponse(".1.3.6.1.2.1.43.11.1.1.6.1.1", bx).ToString().Split(" ".ToCharArray());
+                    string[] array = SnmpHelper.GetResponse(".1.3.6.1.2.1.43.11.1.1.6.1.1", printerDevice).ToString().Split(" ".ToCharArray());
                     supply.PartNumber = array[array.Length - 1];
                 }
 
                 if (supply.Type == SupplyType.Cartridge && supply.ColorantValue.ToLower() == "cyan")
                 {
-                    string[] array2 = SnmpHelper.GetResponse(".1.3.6.1.2.1.43.11.1.1.6.1.2", bx).ToString().Split(" ".ToCharArray());
+                    string[] array2 = SnmpHelper.GetResponse(".1.3.6.1.2.1.43.11.1.1.6.1.2", printerDevice).ToString().Split(" ".ToCharArray());
                     supply.PartNumber = array2[array2.Length - 1];
                 }
 
                 if (supply.Type == SupplyType.Cartridge && supply.ColorantValue.ToLower() == "magenta")
                 {
-                    string[] array3 = SnmpHelper.GetResponse(".1.3.6.1.2.1.43.11.1.1.6.1.3", bx).ToString().Split(" ".ToCharArray());
+                    string[] array3 = SnmpHelper.GetResponse(".1.3.6.1.2.1.43.11.1.1.6.1.3", printerDevice).ToString().Split(" ".ToCharArray());
                     supply.PartNumber = array3[array3.Length - 1];
                 }
 
                 if (supply.Type == SupplyType.Cartridge && supply.ColorantValue.ToLower() == "yellow")
                 {
-                    string[] array4 = SnmpHelper.GetResponse(".1.3.6.1.2.1.43.11.1.1.6.1.4", bx).ToString().Split(" ".ToCharArray());
+                    string[] array4 = SnmpHelper.GetResponse(".1.3.6.1.2.1.43.11.1.1.6.1.4", printerDevice).ToString().Split(" ".ToCharArray());
                     supply.PartNumber = array4[array4.Length - 1];
                 }
                 
                 // Matched on the Portuguese description text the device reports.
                 if (supply.Description.ToLower().Contains("kit aliment. documentos"))
                 {                    
-                    string[] array = SnmpHelper.GetResponse(".1.3.6.1.2.1.43.11.1.1.6.1.7", bx).ToString().Split(" ".ToCharArray());
+                    string[] array = SnmpHelper.GetResponse(".1.3.6.1.2.1.43.11.1.1.6.1.7", printerDevice).ToString().Split(" ".ToCharArray());
                     supply.PartNumber = array[array.Length - 1];
                     supply.Type = SupplyType.OtherDeveloper;
                 }
@@ -162,7 +162,7 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.HPMod
                 if (supply.Description.ToLower().Contains("coleta de toner"))
                 {
                     supply.Type = SupplyType.WasteToner;
-                    string[] array5 = SnmpHelper.GetResponse(".1.3.6.1.2.1.43.11.1.1.6.1.6", bx).ToString().Split(" ".ToCharArray());
+                    string[] array5 = SnmpHelper.GetResponse(".1.3.6.1.2.1.43.11.1.1.6.1.6", printerDevice).ToString().Split(" ".ToCharArray());
                     supply.PartNumber = array5[array5.Length - 1];
                 }
 

@@ -17,44 +17,44 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.HPMod
     {
         public HPColorLaserJetMFPM680(PrinterDevice printerDevice)
         {
-            this.bx = printerDevice;
+            this.printerDevice = printerDevice;
 
-            AgentSDK.Log.Debug($"Reading => {this.bx.Manufacturer}, {this.bx.Model}, {this.bx.IpAddressResolved}");
+            AgentSDK.Log.Debug($"Reading => {this.printerDevice.Manufacturer}, {this.printerDevice.Model}, {this.printerDevice.IpAddressResolved}");
         }
 
         public override void GetIsCopier()
         {
-            bx.IsCopier = true;
+            printerDevice.IsCopier = true;
         }
 
         public override void GetIsFax()
         {
-            bx.IsFax = true;
+            printerDevice.IsFax = true;
         }
 
         public override void GetIsColor()
         {
-            bx.IsColor = true;
+            printerDevice.IsColor = true;
         }
 
         public override void GetIsDuplex()
         {
-            bx.IsDuplex = true;
+            printerDevice.IsDuplex = true;
         }
 
         public override void GetIsScan()
         {
-            bx.IsScan = true;
+            printerDevice.IsScan = true;
         }
 
         public override void LoadSuppliesList()
         {
-            HPFutureSmartDefault smartDefault = new(bx);
+            HPFutureSmartDefault smartDefault = new(printerDevice);
             // Uses the FutureSmart supplies reader, not the base class, before remapping types.
             smartDefault.LoadSuppliesList();
 
             // The remaps are independent, so each supply's type changes at most once.
-            foreach (Supply supply in bx.SuppliesList)
+            foreach (Supply supply in printerDevice.SuppliesList)
             {
                 if (supply.Type == SupplyType.TransferKit)
                 {
@@ -80,21 +80,21 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.HPMod
 
         public override void LoadCountersList()
         {
-            HPDefaultModel hPDefaultModel = new(bx);
+            HPDefaultModel hPDefaultModel = new(printerDevice);
             hPDefaultModel.LoadCountersList();
 
             // Drops only the first DuplexSide counter from the default model so the duplex engine
             // below supplies it instead.
-            foreach (Counter counter in bx.CountersList.ToList())
+            foreach (Counter counter in printerDevice.CountersList.ToList())
             {
                 if (counter.Type.Equals(CounterType.DuplexSide))
                 {
-                    bx.CountersList.Remove(counter);
+                    printerDevice.CountersList.Remove(counter);
                     break;
                 }
             }
 
-            HPDuplexEngine duplexEngine = new(bx);
+            HPDuplexEngine duplexEngine = new(printerDevice);
             duplexEngine.LoadCountersList();
         }
     }

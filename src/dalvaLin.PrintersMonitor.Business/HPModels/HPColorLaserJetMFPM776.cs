@@ -17,34 +17,34 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.HPMod
     {
         public HPColorLaserJetMFPM776(PrinterDevice printerDevice)
         {
-            this.bx = printerDevice;
+            this.printerDevice = printerDevice;
 
-            AgentSDK.Log.Debug($"Reading => {this.bx.Manufacturer}, {this.bx.Model}, {this.bx.IpAddressResolved}");
+            AgentSDK.Log.Debug($"Reading => {this.printerDevice.Manufacturer}, {this.printerDevice.Model}, {this.printerDevice.IpAddressResolved}");
         }
 
         public override void GetIsCopier()
         {
-            bx.IsCopier = true;
+            printerDevice.IsCopier = true;
         }
 
         public override void GetIsFax()
         {
-            bx.IsFax = true;
+            printerDevice.IsFax = true;
         }
 
         public override void GetIsColor()
         {
-            bx.IsColor = true;
+            printerDevice.IsColor = true;
         }
 
         public override void GetIsDuplex()
         {
-            bx.IsDuplex = true;
+            printerDevice.IsDuplex = true;
         }
 
         public override void GetIsScan()
         {
-            bx.IsScan = true;
+            printerDevice.IsScan = true;
         }
         public override string GetFirmwareVersion()
         {
@@ -52,8 +52,8 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.HPMod
             {
                 // Data code comes first and revision second, joined by "¬"; two leading characters
                 // are removed from each decoded value.
-                string fd = HexToString(SnmpHelper.GetResponse(".1.3.6.1.4.1.11.2.3.9.4.2.1.1.3.5.0", bx)).ToString().Remove(0, 2);
-                string fr = HexToString(SnmpHelper.GetResponse(".1.3.6.1.4.1.11.2.3.9.4.2.1.1.3.6.0", bx)).ToString().Remove(0, 2);
+                string fd = HexToString(SnmpHelper.GetResponse(".1.3.6.1.4.1.11.2.3.9.4.2.1.1.3.5.0", printerDevice)).ToString().Remove(0, 2);
+                string fr = HexToString(SnmpHelper.GetResponse(".1.3.6.1.4.1.11.2.3.9.4.2.1.1.3.6.0", printerDevice)).ToString().Remove(0, 2);
                 return fd + "¬" + fr;
             }
             catch
@@ -67,7 +67,7 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.HPMod
             base.LoadSuppliesList();
 
             // Iterates a copy because supplies are added to the list later in this method.
-            foreach (Supply supply in bx.SuppliesList.ToList())
+            foreach (Supply supply in printerDevice.SuppliesList.ToList())
             {
                 // Matching is case-insensitive substring search on the description, so a
                 // description with both a cartridge and a transfer word ends up as OtherResource.
@@ -98,8 +98,8 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.HPMod
                 }
             }
 
-            string description1 = SnmpHelper.GetResponse(".1.3.6.1.2.1.43.11.1.1.6.1.14", bx).ToString();
-            int statusRemain1 = SnmpHelper.GetResponseInt32(".1.3.6.1.2.1.43.11.1.1.9.1.14", bx);
+            string description1 = SnmpHelper.GetResponse(".1.3.6.1.2.1.43.11.1.1.6.1.14", printerDevice).ToString();
+            int statusRemain1 = SnmpHelper.GetResponseInt32(".1.3.6.1.2.1.43.11.1.1.9.1.14", printerDevice);
             // Marker index 14 is added as an extra supply whose level equals its remaining status;
             // MaxCapacity -2 and "NoApply" are stored as given.
             Supply supply1 = new Supply(SupplyType.OtherDeveloper)
@@ -111,27 +111,27 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.HPMod
                 MaxCapacity = -2,
                 ColorantValue = "NoApply"
             };
-            Statistic.AddSupply(bx, supply1);
+            Statistic.AddSupply(printerDevice, supply1);
 
-            int statusRemain2 = SnmpHelper.GetResponseInt32(".1.3.6.1.2.1.43.11.1.1.9.1.15", bx);
+            int statusRemain2 = SnmpHelper.GetResponseInt32(".1.3.6.1.2.1.43.11.1.1.9.1.15", printerDevice);
             // Marker index 15 gets no part number, unlike index 14.
             Supply supply2 = new Supply(SupplyType.OtherDeveloper)
             {
-                Description = SnmpHelper.GetResponse(".1.3.6.1.2.1.43.11.1.1.6.1.15", bx).ToString(),
+                Description = SnmpHelper.GetResponse(".1.3.6.1.2.1.43.11.1.1.6.1.15", printerDevice).ToString(),
                 StatusRemain = statusRemain2,
                 Level = statusRemain2,
                 MaxCapacity = -2,
                 ColorantValue = "NoApply"
             };
-            Statistic.AddSupply(bx, supply2);
+            Statistic.AddSupply(printerDevice, supply2);
         }
 
         public override void LoadCountersList()
         {
-            HPDefaultModel hPDefaultModel = new(bx);
+            HPDefaultModel hPDefaultModel = new(printerDevice);
             hPDefaultModel.LoadCountersList();
 
-            HPDuplexEngine duplexEngine = new(bx);
+            HPDuplexEngine duplexEngine = new(printerDevice);
             duplexEngine.LoadCountersList();
         }
 

@@ -16,51 +16,51 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.HPMod
     {
         public HPColorLaserjetE55040(PrinterDevice printerDevice)
         {
-            bx = printerDevice;
-            FensaTra.SDK.Setup.AgentSDK.Log.Debug($"Reading => {bx.Manufacturer}, {bx.Model}, {bx.IpAddressResolved}");
+            this.printerDevice = printerDevice;
+            FensaTra.SDK.Setup.AgentSDK.Log.Debug($"Reading => {this.printerDevice.Manufacturer}, {this.printerDevice.Model}, {this.printerDevice.IpAddressResolved}");
         }
 
         public override void GetIsCopier()
         {
-            bx.IsCopier = false;
+            printerDevice.IsCopier = false;
         }
 
         public override void GetIsFax()
         {
-            bx.IsFax = false;
+            printerDevice.IsFax = false;
         }
 
         public override void GetIsColor()
         {
-            bx.IsColor = true;
+            printerDevice.IsColor = true;
         }
 
         public override void GetIsDuplex()
         {
-            bx.IsDuplex = true;
+            printerDevice.IsDuplex = true;
         }
 
         public override void GetIsScan()
         {
-            bx.IsScan = false;
+            printerDevice.IsScan = false;
         }
 
         public override string GetFirmwareVersion()
         {
             //Return format: Major Version¬Minor Version
-            return HexToString(SnmpHelper.GetResponse(".1.3.6.1.4.1.11.2.3.9.4.2.1.1.3.5.0", bx).ToString()).Remove(0, 2) + "¬" + HexToString(SnmpHelper.GetResponse(".1.3.6.1.4.1.11.2.3.9.4.2.1.1.3.6.0", bx).ToString()).Remove(0, 2);
+            return HexToString(SnmpHelper.GetResponse(".1.3.6.1.4.1.11.2.3.9.4.2.1.1.3.5.0", printerDevice).ToString()).Remove(0, 2) + "¬" + HexToString(SnmpHelper.GetResponse(".1.3.6.1.4.1.11.2.3.9.4.2.1.1.3.6.0", printerDevice).ToString()).Remove(0, 2);
         }
 
         public override void LoadCountersList()
         {
-            new HPDefaultModel(bx).LoadCountersList();
+            new HPDefaultModel(printerDevice).LoadCountersList();
 
             //Clean and remove as engine is not reliable for this model
-            foreach (Counter counter in bx.CountersList.ToList())
+            foreach (Counter counter in printerDevice.CountersList.ToList())
             {
                 if (counter.Type.Equals(CounterType.BlackEngine))
                 {
-                    bx.CountersList.Remove(counter);
+                    printerDevice.CountersList.Remove(counter);
                     break;
                 }
             }
@@ -68,37 +68,37 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.HPMod
             //Counters
             // print
             Counter counterPrint = new Counter(CounterType.TotalB);
-            counterPrint.Total = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.11.2.3.9.4.2.1.4.1.8.5.1.2.0", bx);
+            counterPrint.Total = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.11.2.3.9.4.2.1.4.1.8.5.1.2.0", printerDevice);
             counterPrint.Color = 0;
             counterPrint.Mono = 0;
-            Statistic.AddCounter(bx, counterPrint);
+            Statistic.AddCounter(printerDevice, counterPrint);
             //copy
             Counter counterCopy = new Counter(CounterType.Total_Legal);
-            counterCopy.Total = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.11.2.3.9.4.2.1.4.1.8.5.1.3.0", bx);
+            counterCopy.Total = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.11.2.3.9.4.2.1.4.1.8.5.1.3.0", printerDevice);
             counterCopy.Color = 0;
             counterCopy.Mono = 0;
-            Statistic.AddCounter(bx, counterCopy);
+            Statistic.AddCounter(printerDevice, counterCopy);
             // printed_faxes
             Counter counterPrintedFaxes = new Counter(CounterType.Total_A5);
-            counterPrintedFaxes.Total = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.11.2.3.9.4.2.1.4.1.8.5.1.25.0", bx);
+            counterPrintedFaxes.Total = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.11.2.3.9.4.2.1.4.1.8.5.1.25.0", printerDevice);
             counterPrintedFaxes.Color = 0;
             counterPrintedFaxes.Mono = 0;
-            Statistic.AddCounter(bx, counterPrintedFaxes);
+            Statistic.AddCounter(printerDevice, counterPrintedFaxes);
             // transmitted_faxes
             Counter counterTransmittedFaxes = new Counter(CounterType.Total_A4);
-            counterTransmittedFaxes.Total = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.11.2.3.9.4.2.1.4.1.8.5.1.26.0", bx);
+            counterTransmittedFaxes.Total = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.11.2.3.9.4.2.1.4.1.8.5.1.26.0", printerDevice);
             counterTransmittedFaxes.Color = 0;
             counterTransmittedFaxes.Mono = 0;
-            Statistic.AddCounter(bx, counterTransmittedFaxes);
+            Statistic.AddCounter(printerDevice, counterTransmittedFaxes);
             //Total Sheets B/W
             Counter TotalSheetsBW = new Counter(CounterType.TotalSheetsBW);
-            TotalSheetsBW.Total = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.11.2.3.9.4.2.1.4.1.8.5.1.101.0", bx);
+            TotalSheetsBW.Total = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.11.2.3.9.4.2.1.4.1.8.5.1.101.0", printerDevice);
             TotalSheetsBW.Color = 0;
             TotalSheetsBW.Mono = 0;
-            Statistic.AddCounter(bx, TotalSheetsBW);
+            Statistic.AddCounter(printerDevice, TotalSheetsBW);
 
             //Load Duplex engine
-            new HPDuplexEngine(bx).LoadCountersList();
+            new HPDuplexEngine(printerDevice).LoadCountersList();
         }
 
         public override void LoadSuppliesList()
@@ -106,7 +106,7 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.HPMod
             base.LoadSuppliesList();            
 
             //Check tipo supplies
-            foreach (Supply supply in bx.SuppliesList)
+            foreach (Supply supply in printerDevice.SuppliesList)
             {
                 //Fill part numbers
                 supply.PartNumber = GetPartNumber(supply);

@@ -16,33 +16,33 @@ public class HPColorLaserjetFlowMFPE52645 : HPStatistics
 {
     public HPColorLaserjetFlowMFPE52645(PrinterDevice printerDevice)
     {
-        bx = printerDevice;
-        AgentSDK.Log.Debug((string)$"Reading => {bx.Manufacturer}, {bx.Model}, {bx.IpAddressResolved}");
+        this.printerDevice = printerDevice;
+        AgentSDK.Log.Debug((string)$"Reading => {this.printerDevice.Manufacturer}, {this.printerDevice.Model}, {this.printerDevice.IpAddressResolved}");
     }
 
     public override void GetIsCopier()
     {
-        bx.IsCopier = true;
+        printerDevice.IsCopier = true;
     }
 
     public override void GetIsFax()
     {
-        bx.IsFax = true;
+        printerDevice.IsFax = true;
     }
 
     public override void GetIsColor()
     {
-        bx.IsColor = false;
+        printerDevice.IsColor = false;
     }
 
     public override void GetIsDuplex()
     {
-        bx.IsDuplex = true;
+        printerDevice.IsDuplex = true;
     }
 
     public override void GetIsScan()
     {
-        bx.IsScan = true;
+        printerDevice.IsScan = true;
     }
 
     /// <summary>
@@ -51,7 +51,7 @@ public class HPColorLaserjetFlowMFPE52645 : HPStatistics
     /// </summary>
     public override string GetFirmwareVersion()
     {
-        return HexToString(SnmpHelper.GetResponse(".1.3.6.1.4.1.11.2.3.9.4.2.1.1.3.5.0", bx).ToString()).Remove(0, 2) + "¬" + HexToString(SnmpHelper.GetResponse(".1.3.6.1.4.1.11.2.3.9.4.2.1.1.3.6.0", bx).ToString()).Remove(0, 2);
+        return HexToString(SnmpHelper.GetResponse(".1.3.6.1.4.1.11.2.3.9.4.2.1.1.3.5.0", printerDevice).ToString()).Remove(0, 2) + "¬" + HexToString(SnmpHelper.GetResponse(".1.3.6.1.4.1.11.2.3.9.4.2.1.1.3.6.0", printerDevice).ToString()).Remove(0, 2);
     }
 
     /// <summary>
@@ -61,7 +61,7 @@ public class HPColorLaserjetFlowMFPE52645 : HPStatistics
     public override void LoadSuppliesList()
     {
         base.LoadSuppliesList();
-        foreach (Supply item in bx.SuppliesList)
+        foreach (Supply item in printerDevice.SuppliesList)
         {
             // Document feeder kits are matched by phrase in several languages. They get a part
             // number and are set to OtherSupply.
@@ -76,7 +76,7 @@ public class HPColorLaserjetFlowMFPE52645 : HPStatistics
                 // Trailing NUL characters are removed before a hex-decoded value from another OID
                 // is appended after "¬". The part number is taken from the description before it
                 // is changed.
-                item.Description = item.Description.TrimEnd('\0') + "¬" + HexToString(SnmpHelper.GetResponse(".1.3.6.1.4.1.11.2.3.9.4.2.1.4.1.10.1.1.2.1.0", bx).ToString()).Remove(0, 2);
+                item.Description = item.Description.TrimEnd('\0') + "¬" + HexToString(SnmpHelper.GetResponse(".1.3.6.1.4.1.11.2.3.9.4.2.1.4.1.10.1.1.2.1.0", printerDevice).ToString()).Remove(0, 2);
             }
             if (item.Description.ToLower().Contains("limpar cilindros") || item.Description.ToLower().Contains("limpiar rodillos") || item.Description.ToLower().Contains("rolos limpos") || item.Description.ToLower().Contains("clean rollers") || item.Description.ToLower().Contains("schone rollen") || item.Description.ToLower().Contains("czyste rolki") || item.Description.ToLower().Contains("netejar rodets") || item.Description.ToLower().Contains("rulli puliti") || item.Description.ToLower().Contains("rouleaux propres"))
             {
@@ -90,27 +90,27 @@ public class HPColorLaserjetFlowMFPE52645 : HPStatistics
     /// </summary>
     public override void LoadCountersList()
     {
-        new HPDefaultModel(bx).LoadCountersList();
-        new HPDuplexEngine(bx).LoadCountersList();
-        new HPScan(bx).LoadCountersList();
+        new HPDefaultModel(printerDevice).LoadCountersList();
+        new HPDuplexEngine(printerDevice).LoadCountersList();
+        new HPScan(printerDevice).LoadCountersList();
         Counter cnt = new(CounterType.Copy);
-        cnt.Total = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.11.2.3.9.4.2.1.4.1.8.5.1.2.0", bx);
-        Statistic.AddCounter(bx, cnt);
+        cnt.Total = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.11.2.3.9.4.2.1.4.1.8.5.1.2.0", printerDevice);
+        Statistic.AddCounter(printerDevice, cnt);
         cnt = new Counter(CounterType.Fax);
-        cnt.Total = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.11.2.3.9.4.2.1.4.1.8.5.1.3.0", bx);
-        Statistic.AddCounter(bx, cnt);
+        cnt.Total = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.11.2.3.9.4.2.1.4.1.8.5.1.3.0", printerDevice);
+        Statistic.AddCounter(printerDevice, cnt);
         cnt = new Counter(CounterType.TotalImpMono);
-        cnt.Total = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.11.2.3.9.4.2.1.4.1.8.5.1.10.0", bx);
-        Statistic.AddCounter(bx, cnt);
+        cnt.Total = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.11.2.3.9.4.2.1.4.1.8.5.1.10.0", printerDevice);
+        Statistic.AddCounter(printerDevice, cnt);
         cnt = new Counter(CounterType.LargeFormatCopyMono);
-        cnt.Total = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.11.2.3.9.4.2.1.4.1.8.5.1.26.0", bx);
-        Statistic.AddCounter(bx, cnt);
+        cnt.Total = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.11.2.3.9.4.2.1.4.1.8.5.1.26.0", printerDevice);
+        Statistic.AddCounter(printerDevice, cnt);
         cnt = new Counter(CounterType.LargeFormatCopy);
-        cnt.Total = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.11.2.3.9.4.2.1.4.1.8.5.1.25.0", bx);
-        Statistic.AddCounter(bx, cnt);
+        cnt.Total = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.11.2.3.9.4.2.1.4.1.8.5.1.25.0", printerDevice);
+        Statistic.AddCounter(printerDevice, cnt);
         cnt = new Counter(CounterType.CopyAutoDuplexSidesCounted);
-        cnt.Total = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.11.2.3.9.4.2.1.4.1.8.5.1.101.0", bx);
-        Statistic.AddCounter(bx, cnt);
+        cnt.Total = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.11.2.3.9.4.2.1.4.1.8.5.1.101.0", printerDevice);
+        Statistic.AddCounter(printerDevice, cnt);
     }
 
     /// <summary>

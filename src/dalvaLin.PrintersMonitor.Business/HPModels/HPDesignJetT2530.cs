@@ -14,22 +14,22 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.HPMod
         private HPPlotterXmlEngine _engine;
         public HPDesignJetT2530(PrinterDevice printerDevice)
         {
-            bx = printerDevice;
+            this.printerDevice = printerDevice;
 
-            AgentSDK.Log.Debug($"Reading => {bx.Manufacturer}, {bx.Model}, {bx.IpAddressResolved}");
+            AgentSDK.Log.Debug($"Reading => {this.printerDevice.Manufacturer}, {this.printerDevice.Model}, {this.printerDevice.IpAddressResolved}");
 
-            _engine = new HPPlotterXmlEngine(bx);
+            _engine = new HPPlotterXmlEngine(this.printerDevice);
         }
 
-        public override void GetIsCopier() => bx.IsCopier = false;
+        public override void GetIsCopier() => printerDevice.IsCopier = false;
 
-        public override void GetIsFax() => bx.IsFax = false;
+        public override void GetIsFax() => printerDevice.IsFax = false;
 
-        public override void GetIsColor() => bx.IsColor = true;
+        public override void GetIsColor() => printerDevice.IsColor = true;
 
-        public override void GetIsDuplex() => bx.IsDuplex = false;
+        public override void GetIsDuplex() => printerDevice.IsDuplex = false;
 
-        public override void GetIsScan() => bx.IsScan = false;
+        public override void GetIsScan() => printerDevice.IsScan = false;
 
         public override string GetFirmwareVersion()
         {
@@ -38,8 +38,8 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.HPMod
 
             try
             {
-                var pfront_panel = SnmpHelper.GetResponse(front_panel, bx).ToString();
-                var pservice_panel = SnmpHelper.GetResponse(service_panel, bx).ToString();
+                var pfront_panel = SnmpHelper.GetResponse(front_panel, printerDevice).ToString();
+                var pservice_panel = SnmpHelper.GetResponse(service_panel, printerDevice).ToString();
 
                 // The first two characters of each decoded string are dropped. Both values are
                 // joined with "¬", and any SNMP or decoding failure returns an empty string.

@@ -24,30 +24,30 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.HPMod
 
         public HPDesignJetT2600(PrinterDevice printerDevice)
         {
-            bx = printerDevice;
+            this.printerDevice = printerDevice;
 
-            AgentSDK.Log.Debug($"Reading => {bx.Manufacturer}, {bx.Model}, {bx.IpAddressResolved}");
+            AgentSDK.Log.Debug($"Reading => {this.printerDevice.Manufacturer}, {this.printerDevice.Model}, {this.printerDevice.IpAddressResolved}");
 
-            var xmlHelper = new HPXmlHelper(bx);
+            var xmlHelper = new HPXmlHelper(this.printerDevice);
             _xmlDoc = xmlHelper.GetProductUsageDyn();
             _xmlDocProductConfigDyn = xmlHelper.GetProductConfigDyn();
             _xmlDocConsumableConfigDyn = xmlHelper.GetConsumableConfigDyn();
         }
 
-        public override void GetIsCopier() => bx.IsCopier = false;
+        public override void GetIsCopier() => printerDevice.IsCopier = false;
 
-        public override void GetIsDuplex() => bx.IsDuplex = false;
+        public override void GetIsDuplex() => printerDevice.IsDuplex = false;
 
-        public override void GetIsColor() => bx.IsColor = true;
+        public override void GetIsColor() => printerDevice.IsColor = true;
 
-        public override void GetIsFax() => bx.IsFax = false;
+        public override void GetIsFax() => printerDevice.IsFax = false;
 
-        public override void GetIsScan() => bx.IsScan = true;
+        public override void GetIsScan() => printerDevice.IsScan = true;
 
         public override string GetFirmwareVersion()
         {
             //firmware
-            var retornoFirmware = SnmpHelper.GetResponse(".1.3.6.1.2.1.1.1.0", bx).ToString();
+            var retornoFirmware = SnmpHelper.GetResponse(".1.3.6.1.2.1.1.1.0", printerDevice).ToString();
             // Takes the fifth comma-separated field of the system description and drops its first
             // seven characters; fewer fields or a shorter field throws, as nothing catches it.
             var temp = retornoFirmware.Split(',')[4].Remove(0, 7);
@@ -119,25 +119,25 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.HPMod
                 supply.PartNumber = selectNode.SelectSingleNode("dd:ProductNumber", xmlNamespaceManager2).InnerText;
                 supply.StatusRemain = Convert.ToInt32(selectNode.SelectSingleNode("dd:ConsumablePercentageLevelRemaining", xmlNamespaceManager2).InnerText);
 
-                Statistic.AddSupply(bx, supply);
+                Statistic.AddSupply(printerDevice, supply);
             }
         }
 
         public override void LoadCountersList()
         {
-            new HPDefaultModel(bx).LoadCountersList();
+            new HPDefaultModel(printerDevice).LoadCountersList();
 
             var multiplyFactor = 16;
 
             // ToList takes a copy so removing from CountersList while looping is allowed. Area
             // counters from the default model are dropped and replaced by the XML values below.
-            foreach (var counter in bx.CountersList.ToList())
+            foreach (var counter in printerDevice.CountersList.ToList())
             {
                 if (counter.Type == CounterType.AreaCounter)
-                    bx.CountersList.Remove(counter);
+                    printerDevice.CountersList.Remove(counter);
 
                 if (counter.Type == CounterType.PlottedArea)
-                    bx.CountersList.Remove(counter);
+                    printerDevice.CountersList.Remove(counter);
 
                 if (counter.Type == CounterType.PlottingByLinear)
                 {
@@ -154,7 +154,7 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.HPMod
                     decimal result3 = decimal.Divide(counter.Color, multiplyFactor);
                     countertemp.Color = (int)Math.Round(result3);
 
-                    Statistic.AddCounter(bx, countertemp);
+                    Statistic.AddCounter(printerDevice, countertemp);
                 }
             }
 
@@ -174,11 +174,11 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.HPMod
                     // printer subunit adds a counter pair, and a subunit without the node is
                     // skipped.
                     countertemp.Total = (int)Convert.ToDouble(selectNode.SelectSingleNode("dd:TotalImpressions", xmlNamespaceManager2).InnerText, CultureInfo.InvariantCulture);
-                    Statistic.AddCounter(bx, countertemp);
+                    Statistic.AddCounter(printerDevice, countertemp);
 
                     var counterMl = new Counter(CounterType.UsoArea);
                     counterMl.Total = countertemp.Total;
-                    Statistic.AddCounter(bx, counterMl);
+                    Statistic.AddCounter(printerDevice, counterMl);
                 }
                 catch
                 {

@@ -22,31 +22,31 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.HPMod
         /// </summary>
         public HPDesignJetT2600dr(PrinterDevice printerDevice)
         {
-            bx = printerDevice;
+            this.printerDevice = printerDevice;
 
-            AgentSDK.Log.Debug($"Reading => {bx.Manufacturer}, {bx.Model}, {bx.IpAddressResolved}");
+            AgentSDK.Log.Debug($"Reading => {this.printerDevice.Manufacturer}, {this.printerDevice.Model}, {this.printerDevice.IpAddressResolved}");
 
-            var xmlHelper = new HPXmlHelper(bx);
+            var xmlHelper = new HPXmlHelper(this.printerDevice);
 
             _xmlDoc = xmlHelper.GetProductUsageDyn();
         }
 
-        public override void GetIsCopier() => bx.IsCopier = false;
+        public override void GetIsCopier() => printerDevice.IsCopier = false;
 
-        public override void GetIsFax() => bx.IsFax = false;
+        public override void GetIsFax() => printerDevice.IsFax = false;
 
-        public override void GetIsColor() => bx.IsColor = true;
+        public override void GetIsColor() => printerDevice.IsColor = true;
 
-        public override void GetIsDuplex() => bx.IsDuplex = false;
+        public override void GetIsDuplex() => printerDevice.IsDuplex = false;
 
-        public override void GetIsScan() => bx.IsScan = true;
+        public override void GetIsScan() => printerDevice.IsScan = true;
 
         public override string GetFirmwareVersion()
         {
             try
             {
                 //chamando OID que retorn o firmware no formato (FW: B2.03.3926;   SRVC: B2.03.3924;   MODEL: H5M86B)
-                var result = SnmpHelper.GetResponse(".1.3.6.1.4.1.11.2.3.9.1.1.7.0", bx).ToString().ToLower();
+                var result = SnmpHelper.GetResponse(".1.3.6.1.4.1.11.2.3.9.1.1.7.0", printerDevice).ToString().ToLower();
                 // IndexOf("fw:") gives -1 when it is absent, so start becomes 2; a missing ";"
                 // makes Substring throw, which returns empty.
                 var start = result.IndexOf("fw:") + 3;
@@ -61,11 +61,11 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.HPMod
 
         public override void LoadSuppliesList()
         {
-            new HPPlotterXmlEngine(bx).LoadSuppliesList();
+            new HPPlotterXmlEngine(printerDevice).LoadSuppliesList();
 
             // Only the first ink supply found gets -2 capacity because of the break; the other
             // inks keep the engine's value.
-            foreach (var item in bx.SuppliesList.ToList())
+            foreach (var item in printerDevice.SuppliesList.ToList())
             {
                 if (item.Type == SupplyType.Ink)
                 {
@@ -77,14 +77,14 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.HPMod
 
         public override void LoadCountersList()
         {
-            new HPDefaultModel(bx).LoadCountersList();
+            new HPDefaultModel(printerDevice).LoadCountersList();
 
             var multiplyFactor = 16;
 
-            foreach (var counter in bx.CountersList.ToList())
+            foreach (var counter in printerDevice.CountersList.ToList())
             {
                 if (counter.Type == CounterType.MonochromePercentage)
-                    bx.CountersList.Remove(counter);
+                    printerDevice.CountersList.Remove(counter);
 
                 else if (counter.Type == CounterType.PlottingByLinear)
                 {
@@ -99,7 +99,7 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.HPMod
                     countertemp.Mono = (int)Math.Round(result2);
                     countertemp.Color = (int)Math.Round(result3);
 
-                    Statistic.AddCounter(bx, countertemp);
+                    Statistic.AddCounter(printerDevice, countertemp);
                 }
             }
 
@@ -114,7 +114,7 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.HPMod
                 {
                     var countertemp = new Counter(CounterType.UsoArea);
                     countertemp.Total = (int)Convert.ToDouble(selectNode.SelectSingleNode("dd:TotalImpressions", xmlNamespaceManager2).InnerText, CultureInfo.InvariantCulture);
-                    Statistic.AddCounter(bx, countertemp);
+                    Statistic.AddCounter(printerDevice, countertemp);
                     // Stops after the first subunit that parses, so only one area counter is
                     // added; subunits that fail are skipped until one succeeds.
                     return;

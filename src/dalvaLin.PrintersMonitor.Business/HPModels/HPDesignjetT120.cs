@@ -21,12 +21,12 @@ public class HPDesignjetT120 : HPStatistics
 
     public HPDesignjetT120(PrinterDevice printerDevice)
     {
-        bx = printerDevice;
-        AgentSDK.Log.Debug($"Reading => {bx.Manufacturer}, {bx.Model}, {bx.IpAddressResolved}");
+        this.printerDevice = printerDevice;
+        AgentSDK.Log.Debug($"Reading => {this.printerDevice.Manufacturer}, {this.printerDevice.Model}, {this.printerDevice.IpAddressResolved}");
 
         // All three XML documents are fetched once, here in the constructor. Later calls read
         // these cached copies, not the live device.
-        var hPXmlHelper = new HPXmlHelper(bx);
+        var hPXmlHelper = new HPXmlHelper(this.printerDevice);
         _xmlDoc = hPXmlHelper.GetProductUsageDyn();
         _xmlDocConsumableConfigDyn = hPXmlHelper.GetConsumableConfigDyn();
         _xmlDocProductConfigDyn = hPXmlHelper.GetProductConfigDyn();
@@ -34,7 +34,7 @@ public class HPDesignjetT120 : HPStatistics
 
     public override void GetIsColor()
     {
-        bx.IsColor = true;
+        printerDevice.IsColor = true;
     }
 
     public override void LoadCountersList()
@@ -46,8 +46,8 @@ public class HPDesignjetT120 : HPStatistics
         var counter = new Counter(CounterType.LifeTotal);
         // The lifetime total comes from SNMP and is added before the per-subunit counters from the
         // usage XML.
-        counter.Total = SnmpHelper.GetResponseInt32(OidGeneral, bx);
-        Statistic.AddCounter(bx, counter);
+        counter.Total = SnmpHelper.GetResponseInt32(OidGeneral, printerDevice);
+        Statistic.AddCounter(printerDevice, counter);
         foreach (XmlNode item in _xmlDoc.SelectNodes("/pudyn:ProductUsageDyn/pudyn:PrinterSubunit", nsmgr))
         {
             counter = new Counter(CounterType.ProductUsage);
@@ -56,7 +56,7 @@ public class HPDesignjetT120 : HPStatistics
             // Total is the sum of the mono and colour impressions, not a value read from the
             // device.
             counter.Total = counter.Mono + counter.Color;
-            Statistic.AddCounter(bx, counter);
+            Statistic.AddCounter(printerDevice, counter);
             Counter counter2 = new Counter(CounterType.A4EquivalentImpressions);
             // A4-equivalent counts may be fractional. They are parsed with the invariant culture
             // so "." is always the decimal separator, and then truncated. For example, "1234.7"
@@ -64,7 +64,7 @@ public class HPDesignjetT120 : HPStatistics
             counter2.Total = (int)Convert.ToDouble(item.SelectSingleNode("dd:A4EquivalentImpressions/dd:TotalImpressions", nsmgr2).InnerText, System.Globalization.CultureInfo.InvariantCulture);
             counter2.Mono = (int)Convert.ToDouble(item.SelectSingleNode("dd:A4EquivalentImpressions/dd:MonochromeImpressions", nsmgr2).InnerText, System.Globalization.CultureInfo.InvariantCulture);
             counter2.Color = (int)Convert.ToDouble(item.SelectSingleNode("dd:A4EquivalentImpressions/dd:ColorImpressions", nsmgr2).InnerText, System.Globalization.CultureInfo.InvariantCulture);
-            Statistic.AddCounter(bx, counter2);
+            Statistic.AddCounter(printerDevice, counter2);
         }
     }
 
@@ -97,7 +97,7 @@ public class HPDesignjetT120 : HPStatistics
             Supply supply = new Supply();
             try
             {
-                object response = SnmpHelper.GetResponse(OidDescriptionInitial + num.ToString(), bx);
+                object response = SnmpHelper.GetResponse(OidDescriptionInitial + num.ToString(), printerDevice);
 
                 // A plain string response is used as it is. An OctetString response is converted
                 // from hex first. Both are then passed through the same character replacements.
@@ -132,24 +132,24 @@ public class HPDesignjetT120 : HPStatistics
                 break;
             }
 
-            Statistic.AddSupply(bx, supply);
+            Statistic.AddSupply(printerDevice, supply);
             num++;
         }
 
         string asd = ".1.3.6.1.2.1.43.11.1.1.3.1.";
         // The SNMP row number is the list position plus one. This relies on SuppliesList holding
         // exactly the rows added by the loop above, in the same order.
-        for (int i = 0; i < bx.SuppliesList.Count; i++)
+        for (int i = 0; i < printerDevice.SuppliesList.Count; i++)
         {
-            Supply supply2 = bx.SuppliesList[i];
-            supply2.ColorantIndex = SnmpHelper.GetResponseInt32(asd + Convert.ToString(i + 1), bx);
+            Supply supply2 = printerDevice.SuppliesList[i];
+            supply2.ColorantIndex = SnmpHelper.GetResponseInt32(asd + Convert.ToString(i + 1), printerDevice);
             supply2.ClientControlID = "1.3.6.1.2.1.43.11.1.1.6.1." + Convert.ToString(i + 1);
         }
 
         string asd2 = ".1.3.6.1.2.1.43.12.1.1.4.1.";
-        for (int j = 0; j < bx.SuppliesList.Count; j++)
+        for (int j = 0; j < printerDevice.SuppliesList.Count; j++)
         {
-            Supply supply3 = bx.SuppliesList[j];
+            Supply supply3 = printerDevice.SuppliesList[j];
             // A colorant index of 0 means the row has no colorant entry. In that case the colour
             // is guessed from English, Spanish or Portuguese words in the description.
             if (supply3.ColorantIndex == 0)
@@ -185,7 +185,7 @@ public class HPDesignjetT120 : HPStatistics
                 Supply supply4 = supply3;
                 string oid = asd2;
                 int num2 = supply3.ColorantIndex;
-                supply4.ColorantValue = SnmpHelper.GetResponse(oid + num2.ToString(), bx).ToString().Trim();
+                supply4.ColorantValue = SnmpHelper.GetResponse(oid + num2.ToString(), printerDevice).ToString().Trim();
                 if (supply3.ColorantValue.ToLower().IndexOf("black") > -1 || supply3.ColorantValue.ToLower().Contains("negro") || supply3.ColorantValue.ToLower().Contains("preto"))
                 {
                     supply3.ColorantValue = "black";
@@ -219,16 +219,16 @@ public class HPDesignjetT120 : HPStatistics
         string asd4 = ".1.3.6.1.2.1.43.11.1.1.7.1.";
         // Capacity, type, level and unit come from the same 1-based supplies row as the
         // description. Each read is a separate SNMP request per supply.
-        for (int k = 0; k < bx.SuppliesList.Count; k++)
+        for (int k = 0; k < printerDevice.SuppliesList.Count; k++)
         {
-            Supply supply5 = bx.SuppliesList[k];
-            supply5.MaxCapacity = SnmpHelper.GetResponseInt32(text + Convert.ToString(k + 1), bx);
-            supply5.Type = (SupplyType)SnmpHelper.GetResponseInt32(asd3 + Convert.ToString(k + 1), bx);
-            supply5.Level = SnmpHelper.GetResponseInt32(text2 + Convert.ToString(k + 1), bx);
-            supply5.Unit = SnmpHelper.GetResponseInt32(asd4 + Convert.ToString(k + 1), bx);
+            Supply supply5 = printerDevice.SuppliesList[k];
+            supply5.MaxCapacity = SnmpHelper.GetResponseInt32(text + Convert.ToString(k + 1), printerDevice);
+            supply5.Type = (SupplyType)SnmpHelper.GetResponseInt32(asd3 + Convert.ToString(k + 1), printerDevice);
+            supply5.Level = SnmpHelper.GetResponseInt32(text2 + Convert.ToString(k + 1), printerDevice);
+            supply5.Unit = SnmpHelper.GetResponseInt32(asd4 + Convert.ToString(k + 1), printerDevice);
         }
 
-        foreach (Supply supply6 in bx.SuppliesList)
+        foreach (Supply supply6 in printerDevice.SuppliesList)
         {
             try
             {
@@ -334,9 +334,9 @@ public class HPDesignjetT120 : HPStatistics
             }
         }
 
-        for (int m = 0; m < bx.SuppliesList.Count; m++)
+        for (int m = 0; m < printerDevice.SuppliesList.Count; m++)
         {
-            bx.SuppliesList[m].SerialNumber = GetSerialNumberFromSupply(m + 1);
+            printerDevice.SuppliesList[m].SerialNumber = GetSerialNumberFromSupply(m + 1);
         }
 
         // Any failure while reading or matching the consumable XML is swallowed. Supplies already
@@ -380,7 +380,7 @@ public class HPDesignjetT120 : HPStatistics
                     }
                 }
 
-                foreach (Supply supplies in bx.SuppliesList)
+                foreach (Supply supplies in printerDevice.SuppliesList)
                 {
                     // Rows are matched on Type and colorant name, ignoring case, because the XML
                     // labels give "Black" while the SNMP pass stores "black". Every SNMP row that
@@ -414,7 +414,7 @@ public class HPDesignjetT120 : HPStatistics
         {
             // The first two characters of the returned value are dropped. A response shorter than
             // two characters, or a failed request, gives an empty serial.
-            return SnmpHelper.GetResponse(".1.3.6.1.4.1.11.2.3.9.4.2.1.4.1.10.1.1.3." + supplyID + ".0", bx).ToString().Substring(2);
+            return SnmpHelper.GetResponse(".1.3.6.1.4.1.11.2.3.9.4.2.1.4.1.10.1.1.3." + supplyID + ".0", printerDevice).ToString().Substring(2);
         }
         catch
         {

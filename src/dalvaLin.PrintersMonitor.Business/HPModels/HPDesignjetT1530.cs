@@ -26,24 +26,24 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.HPMod
         /// </summary>
         public HPDesignjetT1530(PrinterDevice printerDevice)
         {
-            bx = printerDevice;
+            this.printerDevice = printerDevice;
 
-            AgentSDK.Log.Debug($"Reading => {bx.Manufacturer}, {bx.Model}, {bx.IpAddressResolved}");
+            AgentSDK.Log.Debug($"Reading => {this.printerDevice.Manufacturer}, {this.printerDevice.Model}, {this.printerDevice.IpAddressResolved}");
 
-            var xmlHelper = new HPXmlHelper(bx);
+            var xmlHelper = new HPXmlHelper(this.printerDevice);
             _xmlDoc = xmlHelper.GetProductUsageDyn();
             _xmlDocConsumableConfigDyn = xmlHelper.GetConsumableConfigDyn();
         }
 
-        public override void GetIsCopier() => bx.IsCopier = false;
+        public override void GetIsCopier() => printerDevice.IsCopier = false;
 
-        public override void GetIsFax() => bx.IsFax = false;
+        public override void GetIsFax() => printerDevice.IsFax = false;
 
-        public override void GetIsColor() => bx.IsColor = true;
+        public override void GetIsColor() => printerDevice.IsColor = true;
 
-        public override void GetIsDuplex() => bx.IsDuplex = false;
+        public override void GetIsDuplex() => printerDevice.IsDuplex = false;
 
-        public override void GetIsScan() => bx.IsScan = false;
+        public override void GetIsScan() => printerDevice.IsScan = false;
 
         /// <summary>
         /// Only the usage entry whose media key is "1000" and whose total area is in square inches
@@ -79,17 +79,17 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.HPMod
                         // square inches reaches.
                         countertempo.Total = Convert.ToInt32(Convert.ToDouble(milimetros));
 
-                        Statistic.AddCounter(bx, countertempo);
+                        Statistic.AddCounter(printerDevice, countertempo);
 
                         var countertempomm = new Counter(CounterType.PlottingByArea);
                         countertempomm.Total = Convert.ToInt32(Convert.ToDouble(milimetros));
 
-                        Statistic.AddCounter(bx, countertempomm);
+                        Statistic.AddCounter(printerDevice, countertempomm);
 
                         var countertempoMetro = new Counter(CounterType.UsoLinear);
                         countertempoMetro.Total = Convert.ToInt32(Convert.ToDouble(metros));
 
-                        Statistic.AddCounter(bx, countertempoMetro);
+                        Statistic.AddCounter(printerDevice, countertempoMetro);
 
 
                         // Square metres divided by 0.06237, so 6.4516 square metres gives about
@@ -98,12 +98,12 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.HPMod
                         var countertempoConversao = new Counter(CounterType.PlottingByLinear);
                         countertempoConversao.Total = Convert.ToInt32(Convert.ToDouble(conversao));
 
-                        Statistic.AddCounter(bx, countertempoConversao);
+                        Statistic.AddCounter(printerDevice, countertempoConversao);
 
                         var countertempoPolegadaLinear = new Counter(CounterType.UsageLinearIn);
                         countertempoPolegadaLinear.Total = Convert.ToInt32(Convert.ToDouble(polegadalineal));
 
-                        Statistic.AddCounter(bx, countertempoPolegadaLinear);
+                        Statistic.AddCounter(printerDevice, countertempoPolegadaLinear);
                     }
                 }
             }
@@ -113,7 +113,7 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.HPMod
         {
             // The reply text is lowercased so "FW:" matches; if "fw:" or a following ";" is
             // absent, IndexOf returns -1 and Substring throws, since this method has no catch.
-            var result = SnmpHelper.GetResponse(".1.3.6.1.4.1.11.2.3.9.1.1.7.0", bx).ToString().ToLower();
+            var result = SnmpHelper.GetResponse(".1.3.6.1.4.1.11.2.3.9.1.1.7.0", printerDevice).ToString().ToLower();
             var start = result.IndexOf("fw:") + 3;
             var end = result.IndexOf(";", start);
             return result.Substring(start, end - start);
@@ -135,7 +135,7 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.HPMod
 
                 try
                 {
-                    var descriptSupply = SnmpHelper.GetResponse(OidDescriptionInitial + numero.ToString(), bx);
+                    var descriptSupply = SnmpHelper.GetResponse(OidDescriptionInitial + numero.ToString(), printerDevice);
 
                     if (descriptSupply is string)
                     {
@@ -164,23 +164,23 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.HPMod
 
                 if (supply.Description.Length == 0) break;
 
-                Statistic.AddSupply(bx, supply);
+                Statistic.AddSupply(printerDevice, supply);
 
                 numero++;
             }
 
             // capturando a cor
             string colorantindex_oid = ".1.3.6.1.2.1.43.11.1.1.3.1.";
-            foreach (var supply in bx.SuppliesList)
+            foreach (var supply in printerDevice.SuppliesList)
             {
                 // IndexOf finds the first equal entry, so the row index is only right while no two
                 // entries in SuppliesList compare equal.
-                supply.ColorantIndex = SnmpHelper.GetResponseInt32(colorantindex_oid + Convert.ToString(bx.SuppliesList.IndexOf(supply) + 1), bx);
-                supply.ClientControlID = $"1.3.6.1.2.1.43.11.1.1.6.1.{Convert.ToString(bx.SuppliesList.IndexOf(supply) + 1)}";
+                supply.ColorantIndex = SnmpHelper.GetResponseInt32(colorantindex_oid + Convert.ToString(printerDevice.SuppliesList.IndexOf(supply) + 1), printerDevice);
+                supply.ClientControlID = $"1.3.6.1.2.1.43.11.1.1.6.1.{Convert.ToString(printerDevice.SuppliesList.IndexOf(supply) + 1)}";
             }
 
             string descvalue_oid = ".1.3.6.1.2.1.43.12.1.1.4.1.";
-            foreach (var supply in bx.SuppliesList)
+            foreach (var supply in printerDevice.SuppliesList)
             {
                 // Colorant index 0 means no colorant row, so the colour is guessed from the
                 // description; the first three tests read ColorantValue as it stands before any
@@ -208,7 +208,7 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.HPMod
                 {
                     try
                     {
-                        supply.ColorantValue = SnmpHelper.GetResponse(descvalue_oid + supply.ColorantIndex.ToString(), bx).ToString().Trim();
+                        supply.ColorantValue = SnmpHelper.GetResponse(descvalue_oid + supply.ColorantIndex.ToString(), printerDevice).ToString().Trim();
 
                         if (supply.ColorantValue.ToLower().IndexOf("matteblack") > -1)
                             supply.ColorantValue = "MatteBlack";
@@ -242,17 +242,17 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.HPMod
             string oid_Unit = ".1.3.6.1.2.1.43.11.1.1.7.1.";
             string oid_Type = ".1.3.6.1.2.1.43.11.1.1.5.1.";
 
-            foreach (var supply in bx.SuppliesList)
+            foreach (var supply in printerDevice.SuppliesList)
             {
                 // Capacity, type, level and unit are read from the same row index used for the
                 // description.
-                supply.MaxCapacity = SnmpHelper.GetResponseInt32(oid_MaxCapacity + Convert.ToString(bx.SuppliesList.IndexOf(supply) + 1), bx);
-                supply.Type = (SupplyType)SnmpHelper.GetResponseInt32(oid_Type + Convert.ToString(bx.SuppliesList.IndexOf(supply) + 1), bx);
-                supply.Level = SnmpHelper.GetResponseInt32(oid_Level + Convert.ToString(bx.SuppliesList.IndexOf(supply) + 1), bx);
-                supply.Unit = SnmpHelper.GetResponseInt32(oid_Unit + Convert.ToString(bx.SuppliesList.IndexOf(supply) + 1), bx);
+                supply.MaxCapacity = SnmpHelper.GetResponseInt32(oid_MaxCapacity + Convert.ToString(printerDevice.SuppliesList.IndexOf(supply) + 1), printerDevice);
+                supply.Type = (SupplyType)SnmpHelper.GetResponseInt32(oid_Type + Convert.ToString(printerDevice.SuppliesList.IndexOf(supply) + 1), printerDevice);
+                supply.Level = SnmpHelper.GetResponseInt32(oid_Level + Convert.ToString(printerDevice.SuppliesList.IndexOf(supply) + 1), printerDevice);
+                supply.Unit = SnmpHelper.GetResponseInt32(oid_Unit + Convert.ToString(printerDevice.SuppliesList.IndexOf(supply) + 1), printerDevice);
             }
 
-            foreach (var item in bx.SuppliesList)
+            foreach (var item in printerDevice.SuppliesList)
             {
                 //Percent
                 if (item.Unit == (int)SupplyUnit.Percent)
@@ -427,7 +427,7 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.HPMod
 
             // Runs after every status is computed, so -2 replaces capacity only in the stored
             // result and does not affect the calculation.
-            foreach (var item in bx.SuppliesList)
+            foreach (var item in printerDevice.SuppliesList)
             {
                 item.MaxCapacity = -2;
             }
@@ -458,7 +458,7 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.HPMod
                         supply.StatusRemain = Convert.ToInt32(selectNode.SelectSingleNode("dd:ConsumablePercentageLevelRemaining", xmlNamespaceManager2).InnerText);
                     }
 
-                    foreach (var item in bx.SuppliesList)
+                    foreach (var item in printerDevice.SuppliesList)
                     {
                         // Every device supply with the same part number takes this entry's serial,
                         // and Level is overwritten with the percentage remaining.

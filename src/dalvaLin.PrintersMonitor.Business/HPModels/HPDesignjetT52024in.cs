@@ -24,11 +24,11 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.HPMod
         /// documents already in memory.
         /// </summary>
         public HPDesignjetT52024in(PrinterDevice printerDevice) {
-            this.bx = printerDevice;
+            this.printerDevice = printerDevice;
 
-            FensaTra.SDK.Setup.AgentSDK.Log.Debug($"Reading => {this.bx.Manufacturer}, {this.bx.Model}, {this.bx.IpAddressResolved}");
+            FensaTra.SDK.Setup.AgentSDK.Log.Debug($"Reading => {this.printerDevice.Manufacturer}, {this.printerDevice.Model}, {this.printerDevice.IpAddressResolved}");
 
-            var hpXml = new HPXmlHelper(this.bx);                        
+            var hpXml = new HPXmlHelper(this.printerDevice);                        
             
             this._xmlDoc = hpXml.GetProductUsageDyn();
             this._xmlDocConsumableConfigDyn = hpXml.GetConsumableConfigDyn();
@@ -45,8 +45,8 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.HPMod
             xnmChild.AddNamespace("dd", "http://www.hp.com/schemas/imaging/con/dictionaries/1.0/");
             
             var counterGeneral = new Counter(CounterType.Page_Impressions);
-            counterGeneral.Total = SnmpHelper.GetResponseInt32(OidGeneral, this.bx);
-            this.Statistic.AddCounter(this.bx, counterGeneral);
+            counterGeneral.Total = SnmpHelper.GetResponseInt32(OidGeneral, this.printerDevice);
+            this.Statistic.AddCounter(this.printerDevice, counterGeneral);
 
             // One Print and one Impressions counter are added per PrinterSubunit node. If there is
             // no node, only the SNMP general counter is recorded.
@@ -56,13 +56,13 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.HPMod
                 // they always carry the same total.
                 var counterPrint = new Counter(CounterType.Print);
                 counterPrint.Total = Convert.ToInt32(node.SelectSingleNode("dd:TotalImpressions", xnmChild).InnerText);
-                this.Statistic.AddCounter(this.bx, counterPrint);
+                this.Statistic.AddCounter(this.printerDevice, counterPrint);
 
                 var counterImpression = new Counter(CounterType.Impressions);
                 counterImpression.Total = Convert.ToInt32(node.SelectSingleNode("dd:TotalImpressions", xnmChild).InnerText);
                 counterImpression.Mono = Convert.ToInt32(node.SelectSingleNode("dd:MonochromeImpressions", xnmChild).InnerText);
                 counterImpression.Color = Convert.ToInt32(node.SelectSingleNode("dd:ColorImpressions", xnmChild).InnerText);
-                this.Statistic.AddCounter(this.bx, counterImpression);                
+                this.Statistic.AddCounter(this.printerDevice, counterImpression);                
             }                       
         }        
 
@@ -73,7 +73,7 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.HPMod
             while (true) {
                 Supply supplyLocal = new Supply();                                
                 try {
-                    var itemOid = SnmpHelper.GetResponse(OidDescriptionInitial + i.ToString(), this.bx);
+                    var itemOid = SnmpHelper.GetResponse(OidDescriptionInitial + i.ToString(), this.printerDevice);
                     if (itemOid is string) {
                         supplyLocal.Description = itemOid.ToString();
                         // Maps characters the device returns in place of accented letters back to
@@ -94,7 +94,7 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.HPMod
                     break;
                 
                 //cria objetos supply com dados gerais
-                this.Statistic.AddSupply(this.bx, supplyLocal);
+                this.Statistic.AddSupply(this.printerDevice, supplyLocal);
                 
                 // Only a non-empty row advances the index, so the list position i-1 always matches
                 // SNMP row i.
@@ -105,17 +105,17 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.HPMod
             string OidIndexColorant = ".1.3.6.1.2.1.43.11.1.1.3.1.";
             // List position i2 maps to SNMP row i2+1. This relies on the discovery loop having
             // added rows in order with no gaps.
-            for (int i2 = 0; i2 < bx.SuppliesList.Count; i2++) {
-                Supply supplyLocal2 = (Supply)bx.SuppliesList[i2];
-                supplyLocal2.ColorantIndex = SnmpHelper.GetResponseInt32(OidIndexColorant + Convert.ToString(i2 + 1), bx);
+            for (int i2 = 0; i2 < printerDevice.SuppliesList.Count; i2++) {
+                Supply supplyLocal2 = (Supply)printerDevice.SuppliesList[i2];
+                supplyLocal2.ColorantIndex = SnmpHelper.GetResponseInt32(OidIndexColorant + Convert.ToString(i2 + 1), printerDevice);
                 // Records the description OID for this row so later lookups can address the same
                 // supply.
                 supplyLocal2.ClientControlID = "1.3.6.1.2.1.43.11.1.1.6.1." + Convert.ToString(i2 + 1);
             }
 
             string OidColorantValue = ".1.3.6.1.2.1.43.12.1.1.4.1.";
-            for (int i3 = 0; i3 < bx.SuppliesList.Count; i3++) {
-                Supply supplyLocal3 = (Supply)bx.SuppliesList[i3];
+            for (int i3 = 0; i3 < printerDevice.SuppliesList.Count; i3++) {
+                Supply supplyLocal3 = (Supply)printerDevice.SuppliesList[i3];
                 // A colorant index of 0 means the row names no colorant entry. In that case the
                 // colour is guessed from English, Spanish or Portuguese words in the description.
                 switch (supplyLocal3.ColorantIndex) {
@@ -135,7 +135,7 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.HPMod
                     // through the same keyword matching. Any read failure falls back to "NoApply".
                     default:
                         try {
-                            supplyLocal3.ColorantValue = SnmpHelper.GetResponse(OidColorantValue + supplyLocal3.ColorantIndex.ToString(), bx).ToString().Trim();
+                            supplyLocal3.ColorantValue = SnmpHelper.GetResponse(OidColorantValue + supplyLocal3.ColorantIndex.ToString(), printerDevice).ToString().Trim();
                             // Colour names are stored in lower case here. The XML merge later
                             // compares them case-insensitively against capitalised names.
                             if (supplyLocal3.ColorantValue.ToLower().IndexOf("black") > -1 || supplyLocal3.ColorantValue.ToLower().Contains("negro") || supplyLocal3.ColorantValue.ToLower().Contains("preto"))
@@ -173,21 +173,21 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.HPMod
 
             // Level, capacity, type and unit are read per row with the same i2+1 offset used
             // above.
-            for (int i2 = 0; i2 < bx.SuppliesList.Count; i2++) {
-                Supply supplyLocal2 = (Supply)bx.SuppliesList[i2];
+            for (int i2 = 0; i2 < printerDevice.SuppliesList.Count; i2++) {
+                Supply supplyLocal2 = (Supply)printerDevice.SuppliesList[i2];
                 //Carregando propriedades via multiplos OIDs
                 /*NÚMERO MÁXIMO DE UNIDADES QUE UM DETERMINADO SUPRIMENTO PODE PREENCHER*/
-                supplyLocal2.MaxCapacity = SnmpHelper.GetResponseInt32(OidMaxCapacity + Convert.ToString(i2 + 1), bx);
+                supplyLocal2.MaxCapacity = SnmpHelper.GetResponseInt32(OidMaxCapacity + Convert.ToString(i2 + 1), printerDevice);
                 /*TIPO DE SUPRIMENTO (SUPPLYTYPE)*/
-                supplyLocal2.Type = (SupplyType)SnmpHelper.GetResponseInt32(OidType + Convert.ToString(i2 + 1), bx);
+                supplyLocal2.Type = (SupplyType)SnmpHelper.GetResponseInt32(OidType + Convert.ToString(i2 + 1), printerDevice);
                 /*NÍVEL ATUAL DA QUANTIDADE RESTANTE DO SUPRIMENTO EM RELAÇÃO AO TOTAL MÁXIMO QUE UM DETERMINADO SUPRIMENTO PODE PREENCHER*/
-                supplyLocal2.Level = SnmpHelper.GetResponseInt32(OidLevel + Convert.ToString(i2 + 1), bx);
+                supplyLocal2.Level = SnmpHelper.GetResponseInt32(OidLevel + Convert.ToString(i2 + 1), printerDevice);
                 /*UNIDADE DE MEDIÇÃO*/
-                supplyLocal2.Unit = SnmpHelper.GetResponseInt32(OidUnit + Convert.ToString(i2 + 1), bx);
+                supplyLocal2.Unit = SnmpHelper.GetResponseInt32(OidUnit + Convert.ToString(i2 + 1), printerDevice);
             }
 
             //Calculo do percentual de suprimento para cada item
-            foreach (Supply supplyLocal in bx.SuppliesList) {
+            foreach (Supply supplyLocal in printerDevice.SuppliesList) {
                 try {
                     // The part number is taken as the last space-separated word of the
                     // description. If there is no space, LastIndexOf gives -1, Substring throws,
@@ -317,8 +317,8 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.HPMod
 
             // Serial numbers are read per row from a vendor OID. A failed read leaves an empty
             // string.
-            for (int i2 = 0; i2 < bx.SuppliesList.Count; i2++) {
-                Supply supplyLocal2 = (Supply)bx.SuppliesList[i2];                
+            for (int i2 = 0; i2 < printerDevice.SuppliesList.Count; i2++) {
+                Supply supplyLocal2 = (Supply)printerDevice.SuppliesList[i2];                
                 supplyLocal2.SerialNumber = GetSerialNumberFromSupply(i2 + 1);
             }
 
@@ -372,7 +372,7 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.HPMod
 
                     // Every SNMP supply with the same type and colour takes the XML serial and
                     // part number.
-                    foreach (Supply supplyLocal in this.bx.SuppliesList) {
+                    foreach (Supply supplyLocal in this.printerDevice.SuppliesList) {
                         if (supplyLocal.Type == supply.Type && supplyLocal.ColorantValue.ToLower() == supply.ColorantValue.ToLower()) {
                             supplyLocal.SerialNumber = supply.SerialNumber;
                             supplyLocal.PartNumber = supply.PartNumber;
@@ -395,7 +395,7 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.HPMod
         /// </summary>
         private string GetSerialNumberFromSupply(Int32 supplyID) {
             try {
-                return SnmpHelper.GetResponse(".1.3.6.1.4.1.11.2.3.9.4.2.1.4.1.10.1.1.3." + supplyID.ToString() + ".0", this.bx).ToString().Substring(2);
+                return SnmpHelper.GetResponse(".1.3.6.1.4.1.11.2.3.9.4.2.1.4.1.10.1.1.3." + supplyID.ToString() + ".0", this.printerDevice).ToString().Substring(2);
             } catch {
                 return string.Empty;
             }

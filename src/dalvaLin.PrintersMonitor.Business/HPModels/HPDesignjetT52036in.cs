@@ -24,11 +24,11 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.HPMod
         /// documents already in memory.
         /// </summary>
         public HPDesignjetT52036in(PrinterDevice printerDevice) {
-            this.bx = printerDevice;
+            this.printerDevice = printerDevice;
 
-            FensaTra.SDK.Setup.AgentSDK.Log.Debug($"Reading => {this.bx.Manufacturer}, {this.bx.Model}, {this.bx.IpAddressResolved}");
+            FensaTra.SDK.Setup.AgentSDK.Log.Debug($"Reading => {this.printerDevice.Manufacturer}, {this.printerDevice.Model}, {this.printerDevice.IpAddressResolved}");
 
-            var hpXml = new HPXmlHelper(this.bx);
+            var hpXml = new HPXmlHelper(this.printerDevice);
 
             this._xmlDoc = hpXml.GetProductUsageDyn();
             this._xmlDocConsumableConfigDyn = hpXml.GetConsumableConfigDyn();
@@ -44,8 +44,8 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.HPMod
             xnmChild.AddNamespace("dd", "http://www.hp.com/schemas/imaging/con/dictionaries/1.0/");
 
             var counterGeneral = new Counter(CounterType.Page_Impressions);
-            counterGeneral.Total = SnmpHelper.GetResponseInt32(OidGeneral, this.bx);
-            this.Statistic.AddCounter(this.bx, counterGeneral);
+            counterGeneral.Total = SnmpHelper.GetResponseInt32(OidGeneral, this.printerDevice);
+            this.Statistic.AddCounter(this.printerDevice, counterGeneral);
 
             // Two counters are added per PrinterSubunit node. With no node, only the SNMP general
             // counter is recorded.
@@ -57,7 +57,7 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.HPMod
                 // The Print total is derived rather than read, e.g. 1200 mono + 800 colour gives
                 // 2000.
                 counterImpression.Total = counterImpression.Mono + counterImpression.Color;
-                this.Statistic.AddCounter(this.bx, counterImpression);
+                this.Statistic.AddCounter(this.printerDevice, counterImpression);
 
                 var counterPrint = new Counter(CounterType.Impressions);
                 // A4-equivalent values can be fractional. They are parsed with the invariant
@@ -66,7 +66,7 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.HPMod
                 counterPrint.Total = (int)Convert.ToDouble(node.SelectSingleNode("dd:A4EquivalentImpressions/dd:TotalImpressions", xnmChild).InnerText, CultureInfo.InvariantCulture);
                 counterPrint.Mono = (int)Convert.ToDouble(node.SelectSingleNode("dd:A4EquivalentImpressions/dd:MonochromeImpressions", xnmChild).InnerText, CultureInfo.InvariantCulture);
                 counterPrint.Color = (int)Convert.ToDouble(node.SelectSingleNode("dd:A4EquivalentImpressions/dd:ColorImpressions", xnmChild).InnerText, CultureInfo.InvariantCulture);                
-                this.Statistic.AddCounter(this.bx, counterPrint);
+                this.Statistic.AddCounter(this.printerDevice, counterPrint);
             }                        
         }
 
@@ -78,7 +78,7 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.HPMod
                 Supply supplyLocal = new Supply();                                
                 
                 try {
-                    var itemOid = SnmpHelper.GetResponse(OidDescriptionInitial + i.ToString(), this.bx);
+                    var itemOid = SnmpHelper.GetResponse(OidDescriptionInitial + i.ToString(), this.printerDevice);
                     if (itemOid is string) {
                         supplyLocal.Description = itemOid.ToString();
                         // Maps characters the device returns in place of accented letters back to
@@ -99,7 +99,7 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.HPMod
                     break;
 
                 //cria objetos supply com dados gerais
-                this.Statistic.AddSupply(this.bx, supplyLocal);
+                this.Statistic.AddSupply(this.printerDevice, supplyLocal);
 
                 // Only a non-empty row advances the index, keeping list position i-1 aligned with
                 // SNMP row i.
@@ -110,15 +110,15 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.HPMod
             string OidIndexColorant = ".1.3.6.1.2.1.43.11.1.1.3.1.";
             // List position i2 maps to SNMP row i2+1. This relies on the discovery loop adding
             // rows in order with no gaps.
-            for (int i2 = 0; i2 < bx.SuppliesList.Count; i2++) {
-                Supply supplyLocal2 = (Supply)bx.SuppliesList[i2];
-                supplyLocal2.ColorantIndex = SnmpHelper.GetResponseInt32(OidIndexColorant + Convert.ToString(i2 + 1), bx);
+            for (int i2 = 0; i2 < printerDevice.SuppliesList.Count; i2++) {
+                Supply supplyLocal2 = (Supply)printerDevice.SuppliesList[i2];
+                supplyLocal2.ColorantIndex = SnmpHelper.GetResponseInt32(OidIndexColorant + Convert.ToString(i2 + 1), printerDevice);
                 supplyLocal2.ClientControlID = "1.3.6.1.2.1.43.11.1.1.6.1." + Convert.ToString(i2 + 1);
             }
 
             string OidColorantValue = ".1.3.6.1.2.1.43.12.1.1.4.1.";
-            for (int i3 = 0; i3 < bx.SuppliesList.Count; i3++) {
-                Supply supplyLocal3 = (Supply)bx.SuppliesList[i3];
+            for (int i3 = 0; i3 < printerDevice.SuppliesList.Count; i3++) {
+                Supply supplyLocal3 = (Supply)printerDevice.SuppliesList[i3];
                 // An index of 0 means no colorant entry, so the colour is guessed from description
                 // words in English, Spanish or Portuguese.
                 switch (supplyLocal3.ColorantIndex) {
@@ -138,7 +138,7 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.HPMod
                     // back to "NoApply".
                     default:
                         try {
-                            supplyLocal3.ColorantValue = SnmpHelper.GetResponse(OidColorantValue + supplyLocal3.ColorantIndex.ToString(), bx).ToString().Trim();
+                            supplyLocal3.ColorantValue = SnmpHelper.GetResponse(OidColorantValue + supplyLocal3.ColorantIndex.ToString(), printerDevice).ToString().Trim();
                             // Colour names are stored in lower case here. The XML merge compares
                             // them case-insensitively.
                             if (supplyLocal3.ColorantValue.ToLower().IndexOf("black") > -1 || supplyLocal3.ColorantValue.ToLower().Contains("negro") || supplyLocal3.ColorantValue.ToLower().Contains("preto"))
@@ -175,21 +175,21 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.HPMod
             string OidUnit = ".1.3.6.1.2.1.43.11.1.1.7.1.";
 
             // Capacity, type, level and unit are read per row with the same i2+1 offset.
-            for (int i2 = 0; i2 < bx.SuppliesList.Count; i2++) {
-                Supply supplyLocal2 = (Supply)bx.SuppliesList[i2];
+            for (int i2 = 0; i2 < printerDevice.SuppliesList.Count; i2++) {
+                Supply supplyLocal2 = (Supply)printerDevice.SuppliesList[i2];
                 //Carregando propriedades via multiplos OIDs
                 /*NÚMERO MÁXIMO DE UNIDADES QUE UM DETERMINADO SUPRIMENTO PODE PREENCHER*/
-                supplyLocal2.MaxCapacity = SnmpHelper.GetResponseInt32(OidMaxCapacity + Convert.ToString(i2 + 1), bx);
+                supplyLocal2.MaxCapacity = SnmpHelper.GetResponseInt32(OidMaxCapacity + Convert.ToString(i2 + 1), printerDevice);
                 /*TIPO DE SUPRIMENTO (SUPPLYTYPE)*/
-                supplyLocal2.Type = (SupplyType)SnmpHelper.GetResponseInt32(OidType + Convert.ToString(i2 + 1), bx);
+                supplyLocal2.Type = (SupplyType)SnmpHelper.GetResponseInt32(OidType + Convert.ToString(i2 + 1), printerDevice);
                 /*NÍVEL ATUAL DA QUANTIDADE RESTANTE DO SUPRIMENTO EM RELAÇÃO AO TOTAL MÁXIMO QUE UM DETERMINADO SUPRIMENTO PODE PREENCHER*/
-                supplyLocal2.Level = SnmpHelper.GetResponseInt32(OidLevel + Convert.ToString(i2 + 1), bx);
+                supplyLocal2.Level = SnmpHelper.GetResponseInt32(OidLevel + Convert.ToString(i2 + 1), printerDevice);
                 /*UNIDADE DE MEDIÇÃO*/
-                supplyLocal2.Unit = SnmpHelper.GetResponseInt32(OidUnit + Convert.ToString(i2 + 1), bx);
+                supplyLocal2.Unit = SnmpHelper.GetResponseInt32(OidUnit + Convert.ToString(i2 + 1), printerDevice);
             }
 
             //Calculo do percentual de suprimento para cada item
-            foreach (Supply supplyLocal in bx.SuppliesList) {
+            foreach (Supply supplyLocal in printerDevice.SuppliesList) {
                 try {
                     // The last space-separated word is taken as the part number. With no space,
                     // Substring(-1) throws and PartNumber becomes empty.
@@ -317,8 +317,8 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.HPMod
 
             // Serial numbers are read per row from a vendor OID, giving an empty string on
             // failure.
-            for (int i2 = 0; i2 < bx.SuppliesList.Count; i2++) {
-                Supply supplyLocal2 = (Supply)bx.SuppliesList[i2];                
+            for (int i2 = 0; i2 < printerDevice.SuppliesList.Count; i2++) {
+                Supply supplyLocal2 = (Supply)printerDevice.SuppliesList[i2];                
                 supplyLocal2.SerialNumber = GetSerialNumberFromSupply(i2 + 1);
             }
 
@@ -368,7 +368,7 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.HPMod
                                 break;
                         }
                     }
-                    foreach (Supply supplyLocal in bx.SuppliesList) {
+                    foreach (Supply supplyLocal in printerDevice.SuppliesList) {
                         // Matching is on supply type plus case-insensitive colour. Every matching
                         // SNMP row is updated.
                         if (supplyLocal.Type == supply.Type && supplyLocal.ColorantValue.ToLower() == supply.ColorantValue.ToLower()) {
@@ -392,7 +392,7 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.HPMod
         /// </summary>
         private string GetSerialNumberFromSupply(Int32 supplyID) {
             try {
-                return SnmpHelper.GetResponse(".1.3.6.1.4.1.11.2.3.9.4.2.1.4.1.10.1.1.3." + supplyID.ToString() + ".0", this.bx).ToString().Substring(2);
+                return SnmpHelper.GetResponse(".1.3.6.1.4.1.11.2.3.9.4.2.1.4.1.10.1.1.3." + supplyID.ToString() + ".0", this.printerDevice).ToString().Substring(2);
             } catch {
                 return string.Empty;
             }

@@ -19,8 +19,8 @@ public class HPLaser107w : HPStatistics
 
     public HPLaser107w(PrinterDevice printerDevice)
     {
-        this.staticsPrinter = printerDevice;
-        AgentSDK.Log.Debug($"Reading => {this.staticsPrinter.Manufacturer}, {this.staticsPrinter.Model}, {this.staticsPrinter.IpAddressResolved}");
+        this.printerDevice = printerDevice;
+        AgentSDK.Log.Debug($"Reading => {this.printerDevice.Manufacturer}, {this.printerDevice.Model}, {this.printerDevice.IpAddressResolved}");
     }
 
     #endregion
@@ -29,27 +29,27 @@ public class HPLaser107w : HPStatistics
 
     public override void GetIsCopier()
     {
-        this.staticsPrinter.IsCopier = false;
+        this.printerDevice.IsCopier = false;
     }
 
     public override void GetIsDuplex()
     {
-        this.staticsPrinter.IsDuplex = true;
+        this.printerDevice.IsDuplex = true;
     }
 
     public override void GetIsColor()
     {
-        this.staticsPrinter.IsColor = false;
+        this.printerDevice.IsColor = false;
     }
 
     public override void GetIsFax()
     {
-        this.staticsPrinter.IsFax = false;
+        this.printerDevice.IsFax = false;
     }
 
     public override void GetIsScan()
     {
-        this.staticsPrinter.IsScan = false;
+        this.printerDevice.IsScan = false;
     }
 
     public override string GetFirmwareVersion()
@@ -58,7 +58,7 @@ public class HPLaser107w : HPStatistics
         {
             // Firmware is taken from the system description: the text between the first and last
             // ';', with runs of spaces collapsed and inner ';' changed to '¬'.
-            string tempDescription = SnmpHelper.GetResponse(".1.3.6.1.2.1.1.1.0", this.staticsPrinter).ToString();
+            string tempDescription = SnmpHelper.GetResponse(".1.3.6.1.2.1.1.1.0", this.printerDevice).ToString();
 
             int firstIndex = tempDescription.IndexOf(';') + 1;
             int lastIndex = tempDescription.LastIndexOf(';');
@@ -85,11 +85,11 @@ public class HPLaser107w : HPStatistics
         base.LoadSuppliesList();
         // The loop relies on base.LoadSuppliesList having filled SuppliesList first; it changes
         // those entries in place.
-        foreach (var item in this.staticsPrinter.SuppliesList)
+        foreach (var item in this.printerDevice.SuppliesList)
         {
             if (item.Type == SupplyType.TonerK)
             {
-                string tempPartnumberToner = SnmpHelper.GetResponse(".1.3.6.1.2.1.43.11.1.1.6.1.1", this.staticsPrinter).ToString();
+                string tempPartnumberToner = SnmpHelper.GetResponse(".1.3.6.1.2.1.43.11.1.1.6.1.1", this.printerDevice).ToString();
                 // The toner serial is the text after the first '-'; with no '-', IndexOf gives -1,
                 // so firstIndex is 0 and the whole string is kept.
                 int firstIndex = tempPartnumberToner.IndexOf('-') + 1;
@@ -117,7 +117,7 @@ public class HPLaser107w : HPStatistics
 
     public override void LoadCountersList()
     {
-        new SamsungDefaultEngine(this.staticsPrinter).LoadCountersList();
+        new SamsungDefaultEngine(this.printerDevice).LoadCountersList();
     }
 
     #endregion

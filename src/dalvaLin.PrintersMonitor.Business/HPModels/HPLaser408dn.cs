@@ -19,8 +19,8 @@ public class HPLaser408dn : HPStatistics
 
     public HPLaser408dn(PrinterDevice printerDevice)
     {
-        this.staticsPrinter = printerDevice;
-        AgentSDK.Log.Debug($"Reading => {this.staticsPrinter.Manufacturer}, {this.staticsPrinter.Model}, {this.staticsPrinter.IpAddressResolved}");
+        this.printerDevice = printerDevice;
+        AgentSDK.Log.Debug($"Reading => {this.printerDevice.Manufacturer}, {this.printerDevice.Model}, {this.printerDevice.IpAddressResolved}");
     }
 
     #endregion
@@ -29,36 +29,36 @@ public class HPLaser408dn : HPStatistics
 
     public override void GetIsCopier()
     {
-        this.staticsPrinter.IsCopier = false;
+        this.printerDevice.IsCopier = false;
     }
 
     public override void GetIsFax()
     {
-        this.staticsPrinter.IsFax = false;
+        this.printerDevice.IsFax = false;
     }
 
     public override void GetIsColor()
     {
-        this.staticsPrinter.IsColor = false;
+        this.printerDevice.IsColor = false;
     }
 
     public override void GetIsDuplex()
     {
-        this.staticsPrinter.IsDuplex = true;
+        this.printerDevice.IsDuplex = true;
     }
 
     public override void GetIsScan()
     {
-        this.staticsPrinter.IsScan = false;
+        this.printerDevice.IsScan = false;
     }
 
     public override string GetFirmwareVersion()
     {
         try
         {
-            var version1 = SnmpHelper.GetResponse(".1.3.6.1.2.1.25.6.3.1.2.1", this.staticsPrinter).ToString().Trim();
-            var version2 = SnmpHelper.GetResponse(".1.3.6.1.2.1.25.6.3.1.2.2", this.staticsPrinter).ToString();
-            var version3 = SnmpHelper.GetResponse(".1.3.6.1.2.1.25.6.3.1.2.3", this.staticsPrinter).ToString();
+            var version1 = SnmpHelper.GetResponse(".1.3.6.1.2.1.25.6.3.1.2.1", this.printerDevice).ToString().Trim();
+            var version2 = SnmpHelper.GetResponse(".1.3.6.1.2.1.25.6.3.1.2.2", this.printerDevice).ToString();
+            var version3 = SnmpHelper.GetResponse(".1.3.6.1.2.1.25.6.3.1.2.3", this.printerDevice).ToString();
 
             // Each version keeps only the text after the last "dn". With no "dn", LastIndexOf
             // gives -1, so the +2 drops the first character instead of failing.
@@ -79,7 +79,7 @@ public class HPLaser408dn : HPStatistics
     public override void LoadSuppliesList()
     {
         base.LoadSuppliesList();
-        foreach (var item in this.staticsPrinter.SuppliesList)
+        foreach (var item in this.printerDevice.SuppliesList)
         {
             // The checks are independent ifs, not else-ifs, and each also tests the current Type,
             // so an entry already re-typed to Fuser is not then moved to Tray1Kit.
@@ -93,15 +93,15 @@ public class HPLaser408dn : HPStatistics
             }
             if (item.Description.ToLower().Contains("black toner") && item.Type == SupplyType.TonerK)
             {
-                item.SerialNumber = SnmpHelper.GetResponse(".1.3.6.1.2.1.43.11.1.1.6.1.1", this.staticsPrinter).ToString();
+                item.SerialNumber = SnmpHelper.GetResponse(".1.3.6.1.2.1.43.11.1.1.6.1.1", this.printerDevice).ToString();
                 // The serial keeps what follows the first '-'; with none, the whole trimmed string
                 // is kept.
                 item.SerialNumber = item.SerialNumber[(item.SerialNumber.ToLower().IndexOf("-") + 1)..].Trim();
-                item.PartNumber = SnmpHelper.GetResponse(".1.3.6.1.4.1.11.2.3.9.4.2.1.4.1.10.1.1.1.0", this.staticsPrinter).ToString();
+                item.PartNumber = SnmpHelper.GetResponse(".1.3.6.1.4.1.11.2.3.9.4.2.1.4.1.10.1.1.1.0", this.printerDevice).ToString();
             }
             if (item.Description.ToLower().Contains("black imaging") && item.Type == SupplyType.Drum)
             {
-                item.SerialNumber = SnmpHelper.GetResponse(".1.3.6.1.2.1.43.11.1.1.6.1.2", this.staticsPrinter).ToString();
+                item.SerialNumber = SnmpHelper.GetResponse(".1.3.6.1.2.1.43.11.1.1.6.1.2", this.printerDevice).ToString();
                 item.SerialNumber = item.SerialNumber[(item.SerialNumber.ToLower().IndexOf("-") + 1)..].Trim();
             }
         }
@@ -109,7 +109,7 @@ public class HPLaser408dn : HPStatistics
 
     public override void LoadCountersList()
     {
-        new SamsungDefaultEngine(this.staticsPrinter).LoadCountersList();
+        new SamsungDefaultEngine(this.printerDevice).LoadCountersList();
     }
 
     #endregion

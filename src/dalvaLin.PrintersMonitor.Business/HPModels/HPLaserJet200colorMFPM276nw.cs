@@ -26,42 +26,42 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.HPMod
         /// </summary>
         public HPLaserJet200colorMFPM276nw(PrinterDevice printerDevice)
         {
-            bx = printerDevice;
-            AgentSDK.Log.Debug($"Reading => {bx.Manufacturer}, {bx.Model}, {bx.IpAddressResolved}");
-            HPXmlHelper hpXmlHelper = new HPXmlHelper(bx);
+            this.printerDevice = printerDevice;
+            AgentSDK.Log.Debug($"Reading => {this.printerDevice.Manufacturer}, {this.printerDevice.Model}, {this.printerDevice.IpAddressResolved}");
+            HPXmlHelper hpXmlHelper = new HPXmlHelper(this.printerDevice);
             _xmlDoc = hpXmlHelper.GetProductUsageDyn();
             _xmlDocConsumableConfigDyn = hpXmlHelper.GetConsumableConfigDyn();
         }
 
         public override void GetIsCopier()
         {
-            bx.IsCopier = true;
+            printerDevice.IsCopier = true;
         }
 
         public override void GetIsFax()
         {
-            bx.IsFax = true;
+            printerDevice.IsFax = true;
         }
 
         public override void GetIsColor()
         {
-            bx.IsColor = true;
+            printerDevice.IsColor = true;
         }
 
         public override void GetIsDuplex()
         {
-            bx.IsDuplex = false;
+            printerDevice.IsDuplex = false;
         }
         public override void GetIsScan()
         {
-            bx.IsScan = true;
+            printerDevice.IsScan = true;
         }
 
         public override string GetSerialNumber()
         {
             // Unlike HPLaserJet2200, this call is not wrapped in a try, so an SNMP failure
             // propagates to the caller.
-            return SnmpHelper.GetResponse(".1.3.6.1.2.1.43.5.1.1.17.1", bx).ToString();
+            return SnmpHelper.GetResponse(".1.3.6.1.2.1.43.5.1.1.17.1", printerDevice).ToString();
         }
 
         public override void LoadCountersList()
@@ -75,8 +75,8 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.HPMod
             xmlnsManager2.AddNamespace("dd", "http://www.hp.com/schemas/imaging/con/dictionaries/1.0/");
 
             Counter counterPage = new Counter(CounterType.TotalPages);
-            counterPage.Total = SnmpHelper.GetResponseInt32(OidGeneral, bx);
-            Statistic.AddCounter(bx, counterPage);
+            counterPage.Total = SnmpHelper.GetResponseInt32(OidGeneral, printerDevice);
+            Statistic.AddCounter(printerDevice, counterPage);
 
             foreach (XmlNode node in _xmlDoc.SelectNodes("/pudyn:ProductUsageDyn/pudyn:PrinterSubunit", xmlnsManager))
             {
@@ -88,7 +88,7 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.HPMod
                 // The engine total is computed from mono plus colour rather than read from the
                 // XML. For example, 1200 mono and 300 colour give 1500.
                 counterLifeTime.Total = counterLifeTime.Mono + counterLifeTime.Color;
-                Statistic.AddCounter(bx, counterLifeTime);
+                Statistic.AddCounter(printerDevice, counterLifeTime);
 
                 Counter counterPageA4 = new Counter(CounterType.EquivalentA4);
                 // A4-equivalent values can be fractional. They are parsed with the invariant
@@ -97,7 +97,7 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.HPMod
                 counterPageA4.Total = (int)Convert.ToDouble(node.SelectSingleNode("dd:A4EquivalentImpressions/dd:TotalImpressions", xmlnsManager2).InnerText, CultureInfo.InvariantCulture);
                 counterPageA4.Mono = (int)Convert.ToDouble(node.SelectSingleNode("dd:A4EquivalentImpressions/dd:MonochromeImpressions", xmlnsManager2).InnerText, CultureInfo.InvariantCulture);
                 counterPageA4.Color = (int)Convert.ToDouble(node.SelectSingleNode("dd:A4EquivalentImpressions/dd:ColorImpressions", xmlnsManager2).InnerText, CultureInfo.InvariantCulture);
-                Statistic.AddCounter(bx, counterPageA4);
+                Statistic.AddCounter(printerDevice, counterPageA4);
             }
 
             // Scan counts are summed over all scanner subunits. Both counters are added even when
@@ -109,8 +109,8 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.HPMod
                 counterScanADF.Total += Convert.ToInt32(node.SelectSingleNode("dd:AdfImages", xmlnsManager2).InnerText);
                 counterScanFlatbed.Total += Convert.ToInt32(node.SelectSingleNode("dd:FlatbedImages", xmlnsManager2).InnerText);
             }
-            Statistic.AddCounter(bx, counterScanADF);
-            Statistic.AddCounter(bx, counterScanFlatbed);
+            Statistic.AddCounter(printerDevice, counterScanADF);
+            Statistic.AddCounter(printerDevice, counterScanFlatbed);
 
         }
 
@@ -128,7 +128,7 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.HPMod
 
                 try
                 {
-                    object ret = SnmpHelper.GetResponse($"{OidDescriptionInitial}{count}", base.bx);
+                    object ret = SnmpHelper.GetResponse($"{OidDescriptionInitial}{count}", base.printerDevice);
 
 
                     if (ret is string)
@@ -155,7 +155,7 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.HPMod
                 if (supply.Description.Length == 0)
                     break;
 
-                Statistic.AddSupply(base.bx, supply);
+                Statistic.AddSupply(base.printerDevice, supply);
                 count++;
             }
 
@@ -167,10 +167,10 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.HPMod
 
             // List position i is paired with SNMP row i + 1. This stays correct only while the
             // list is filled in the same order as the probe loop above.
-            for (int i = 0; i < base.bx.SuppliesList.Count; i++)
+            for (int i = 0; i < base.printerDevice.SuppliesList.Count; i++)
             {
-                Supply supply = base.bx.SuppliesList[i];
-                supply.ColorantIndex = SnmpHelper.GetResponseInt32($"{colorSupplySnmpOID}{Convert.ToString(i + 1)}", base.bx);
+                Supply supply = base.printerDevice.SuppliesList[i];
+                supply.ColorantIndex = SnmpHelper.GetResponseInt32($"{colorSupplySnmpOID}{Convert.ToString(i + 1)}", base.printerDevice);
                 supply.ClientControlID = $"1.3.6.1.2.1.43.11.1.1.6.1.{Convert.ToString(i + 1)}";
             }
 
@@ -179,9 +179,9 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.HPMod
             #region LoadColorantValue
 
             string colorantValueSnmpOID = ".1.3.6.1.2.1.43.12.1.1.4.1.";
-            for (int i = 0; i < base.bx.SuppliesList.Count; i++)
+            for (int i = 0; i < base.printerDevice.SuppliesList.Count; i++)
             {
-                Supply supply = base.bx.SuppliesList[i];
+                Supply supply = base.printerDevice.SuppliesList[i];
                 // A ColorantIndex of 0 means there is no colorant row to read, so the colour is
                 // guessed from words in the description. These are English, Spanish and Portuguese
                 // colour names. The first matching branch wins, so black is tested before the
@@ -215,7 +215,7 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.HPMod
                     // "NoApply" instead.
                     try
                     {
-                        supply.ColorantValue = SnmpHelper.GetResponse($"{colorantValueSnmpOID}{supply.ColorantIndex.ToString()}", base.bx).ToString().Trim();
+                        supply.ColorantValue = SnmpHelper.GetResponse($"{colorantValueSnmpOID}{supply.ColorantIndex.ToString()}", base.printerDevice).ToString().Trim();
 
                         if (supply.ColorantValue.ToLower().IndexOf("black") > -1 || supply.ColorantValue.ToLower().Contains("negro") || supply.ColorantValue.ToLower().Contains("preto"))
                         {
@@ -257,18 +257,18 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.HPMod
             
 
             // Capacity, type, level and unit are all read by the same row index, i + 1.
-            for (int i = 0; i < base.bx.SuppliesList.Count; i++)
+            for (int i = 0; i < base.printerDevice.SuppliesList.Count; i++)
             {
-                Supply supply = base.bx.SuppliesList[i];
-                supply.MaxCapacity = SnmpHelper.GetResponseInt32($"{maxCapacitySnmpOID}{Convert.ToString(i + 1)}", bx);
-                supply.Type = (SupplyType)(SnmpHelper.GetResponseInt32($"{typeSnmpOID}{Convert.ToString(i + 1)}", bx));
-                supply.Level = SnmpHelper.GetResponseInt32($"{levelSnmpOID}{Convert.ToString(i + 1)}", bx);
-                supply.Unit = SnmpHelper.GetResponseInt32($"{unitSnmpOID}{Convert.ToString(i + 1)}", bx);
+                Supply supply = base.printerDevice.SuppliesList[i];
+                supply.MaxCapacity = SnmpHelper.GetResponseInt32($"{maxCapacitySnmpOID}{Convert.ToString(i + 1)}", printerDevice);
+                supply.Type = (SupplyType)(SnmpHelper.GetResponseInt32($"{typeSnmpOID}{Convert.ToString(i + 1)}", printerDevice));
+                supply.Level = SnmpHelper.GetResponseInt32($"{levelSnmpOID}{Convert.ToString(i + 1)}", printerDevice);
+                supply.Unit = SnmpHelper.GetResponseInt32($"{unitSnmpOID}{Convert.ToString(i + 1)}", printerDevice);
             }
 
             #endregion
 
-            foreach (Supply supply in this.bx.SuppliesList)
+            foreach (Supply supply in this.printerDevice.SuppliesList)
             {
                 try
                 {
@@ -407,8 +407,8 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.HPMod
             }
 
             //Coletar SEMPRE no final desta STACK função
-            for (int i = 0; i < base.bx.SuppliesList.Count; i++)
-                base.bx.SuppliesList[i].SerialNumber = GetSerialNumberFromSupply(i + 1);
+            for (int i = 0; i < base.printerDevice.SuppliesList.Count; i++)
+                base.printerDevice.SuppliesList[i].SerialNumber = GetSerialNumberFromSupply(i + 1);
 
             // Any missing element or unparsable value in the consumable XML ends the whole merge
             // silently. The SNMP-based supplies filled in above stay as they are.
@@ -463,7 +463,7 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.HPMod
                         #endregion
                     }
 
-                    foreach (Supply storedSupply in this.bx.SuppliesList)
+                    foreach (Supply storedSupply in this.printerDevice.SuppliesList)
                     {
                         // Each XML entry takes its values from the SNMP supply of the same Type
                         // and colour, compared case-insensitively. If several stored supplies
@@ -490,7 +490,7 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.HPMod
                 // The first two characters of the SNMP reply are dropped. Any failure, including a
                 // reply shorter than two characters, yields an empty serial instead of an
                 // exception.
-                return SnmpHelper.GetResponse($".1.3.6.1.4.1.11.2.3.9.4.2.1.4.1.10.1.1.3.{supplyID.ToString()}.0", bx).ToString().Substring(2);
+                return SnmpHelper.GetResponse($".1.3.6.1.4.1.11.2.3.9.4.2.1.4.1.10.1.1.3.{supplyID.ToString()}.0", printerDevice).ToString().Substring(2);
             }
             catch
             {

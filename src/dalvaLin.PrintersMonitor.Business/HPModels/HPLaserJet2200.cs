@@ -14,15 +14,15 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.HPMod
     {
         public HPLaserJet2200(PrinterDevice printerDevice)
         {
-            bx = printerDevice;
-            AgentSDK.Log.Debug($"Reading => {bx.Manufacturer}, {bx.Model}, {bx.IpAddressResolved}");
+            this.printerDevice = printerDevice;
+            AgentSDK.Log.Debug($"Reading => {this.printerDevice.Manufacturer}, {this.printerDevice.Model}, {this.printerDevice.IpAddressResolved}");
         }
 
         public override string GetSerialNumber()
         {
             try
             {
-                return SnmpHelper.GetResponse(".1.3.6.1.4.1.11.2.4.3.1.25.0", bx).ToString();
+                return SnmpHelper.GetResponse(".1.3.6.1.4.1.11.2.4.3.1.25.0", printerDevice).ToString();
             }
             catch
             {
@@ -36,7 +36,7 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.HPMod
             {
                 // The first 30 characters of the reply are removed. A reply of fewer than 30
                 // characters throws, and an empty version is returned.
-                return SnmpHelper.GetResponse(".1.3.6.1.4.1.11.2.4.3.1.12.1.2.6", bx).ToString().Remove(0, 30);
+                return SnmpHelper.GetResponse(".1.3.6.1.4.1.11.2.4.3.1.12.1.2.6", printerDevice).ToString().Remove(0, 30);
             }
             catch
             {
@@ -51,7 +51,7 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.HPMod
             // overridden.
             base.LoadSuppliesList();
 
-            foreach (Supply current in base.bx.SuppliesList)
+            foreach (Supply current in base.printerDevice.SuppliesList)
             {
                 if (current.Type == SupplyType.TonerCartridge)
                 {
@@ -66,23 +66,23 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.HPMod
         public override void LoadCountersList()
         {
             Counter counterPage = new Counter(CounterType.TotalPages);
-            counterPage.Total = SnmpHelper.GetResponseInt32(OidGeneral, bx);
+            counterPage.Total = SnmpHelper.GetResponseInt32(OidGeneral, printerDevice);
 
-            Statistic.AddCounter(base.bx, counterPage);
+            Statistic.AddCounter(base.printerDevice, counterPage);
 
             Counter counterEngine = new Counter(CounterType.Engine);
-            counterEngine.Total = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.11.2.3.9.4.2.1.4.1.2.5.0", bx);
+            counterEngine.Total = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.11.2.3.9.4.2.1.4.1.2.5.0", printerDevice);
             // All engine pages are counted as mono, so Mono mirrors Total.
             counterEngine.Mono = counterEngine.Total;
-            Statistic.AddCounter(base.bx, counterEngine);
+            Statistic.AddCounter(base.printerDevice, counterEngine);
 
 
             Counter counterCopier = new Counter(CounterType.Copier);
-            counterCopier.Total = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.11.2.3.9.4.2.1.4.1.2.22.0", base.bx);
+            counterCopier.Total = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.11.2.3.9.4.2.1.4.1.2.22.0", base.printerDevice);
             // Copier pages are likewise counted entirely as mono.
             counterCopier.Mono = counterCopier.Total;
 
-            Statistic.AddCounter(base.bx, counterCopier);
+            Statistic.AddCounter(base.printerDevice, counterCopier);
         }
 
 

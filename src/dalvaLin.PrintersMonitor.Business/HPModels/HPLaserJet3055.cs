@@ -15,15 +15,15 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.HPMod
     {
         public HPLaserjet3055(PrinterDevice printerDevice)
         {
-            bx = printerDevice;
-            AgentSDK.Log.Debug($"Reading => {bx.Manufacturer}, {bx.Model}, {bx.IpAddressResolved}");
+            this.printerDevice = printerDevice;
+            AgentSDK.Log.Debug($"Reading => {this.printerDevice.Manufacturer}, {this.printerDevice.Model}, {this.printerDevice.IpAddressResolved}");
         }
 
         public override void LoadSuppliesList()
         {
             // The supply is added before the loop so the loop below has at least this entry to
             // fill.
-            Statistic.AddSupply(bx, new Supply()
+            Statistic.AddSupply(printerDevice, new Supply()
             {
                 Description = "Toner"
             });
@@ -37,15 +37,15 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.HPMod
 
             // The loop runs over every entry in SuppliesList, not only the one added above, and
             // the SNMP row index is always the list position plus one.
-            for (int i = 0; i < bx.SuppliesList.Count; i++)
+            for (int i = 0; i < printerDevice.SuppliesList.Count; i++)
             {
-                var supply = bx.SuppliesList[i];
-                supply.MaxCapacity = SnmpHelper.GetResponseInt32(CARTMAXCAP + Convert.ToString(i + 1), bx);
+                var supply = printerDevice.SuppliesList[i];
+                supply.MaxCapacity = SnmpHelper.GetResponseInt32(CARTMAXCAP + Convert.ToString(i + 1), printerDevice);
                 // The raw integer from the device is cast straight to SupplyType, so a value with
                 // no matching enum member still passes through unchanged.
-                supply.Type = (SupplyType)SnmpHelper.GetResponseInt32(COLOR + Convert.ToString(i + 1), bx);
-                supply.Level = SnmpHelper.GetResponseInt32(TONERLEVEL + Convert.ToString(i + 1), bx);
-                supply.Unit = SnmpHelper.GetResponseInt32(UNIT + Convert.ToString(i + 1), bx);
+                supply.Type = (SupplyType)SnmpHelper.GetResponseInt32(COLOR + Convert.ToString(i + 1), printerDevice);
+                supply.Level = SnmpHelper.GetResponseInt32(TONERLEVEL + Convert.ToString(i + 1), printerDevice);
+                supply.Unit = SnmpHelper.GetResponseInt32(UNIT + Convert.ToString(i + 1), printerDevice);
 
                 // Every supply gets the same colorant here, whatever Type the device reported.
                 supply.ColorantValue = "black";
@@ -57,21 +57,21 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.HPMod
             Counter aux = new Counter(CounterType.Print);
             // Print and PrintedPages both read OidGeneral, so their totals come from the same SNMP
             // value.
-            aux.Total = SnmpHelper.GetResponseInt32(OidGeneral, bx);
-            Statistic.AddCounter(bx, aux);
+            aux.Total = SnmpHelper.GetResponseInt32(OidGeneral, printerDevice);
+            Statistic.AddCounter(printerDevice, aux);
 
             Counter aux2 = new Counter(CounterType.PrintedPages);
             // With no colour counter read, the whole total is counted as mono.
-            aux2.Total = aux2.Mono = SnmpHelper.GetResponseInt32(OidGeneral, bx);
-            Statistic.AddCounter(bx, aux2);
+            aux2.Total = aux2.Mono = SnmpHelper.GetResponseInt32(OidGeneral, printerDevice);
+            Statistic.AddCounter(printerDevice, aux2);
 
             Counter aux3 = new Counter(CounterType.Scan);
-            aux3.Total = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.11.2.3.9.4.2.1.2.2.1.44.0", bx);
-            Statistic.AddCounter(bx, aux3);
+            aux3.Total = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.11.2.3.9.4.2.1.2.2.1.44.0", printerDevice);
+            Statistic.AddCounter(printerDevice, aux3);
 
             Counter aux4 = new Counter(CounterType.Fax);
-            aux4.Total = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.11.2.3.9.4.2.1.3.7.1.32.0", bx);
-            Statistic.AddCounter(bx, aux4);
+            aux4.Total = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.11.2.3.9.4.2.1.3.7.1.32.0", printerDevice);
+            Statistic.AddCounter(printerDevice, aux4);
         }
     }
 }

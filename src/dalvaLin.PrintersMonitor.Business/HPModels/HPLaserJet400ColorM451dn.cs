@@ -19,18 +19,18 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.HPMod
 
         public HPLaserJet400ColorM451dn(PrinterDevice printerDevice)
         {
-            bx = printerDevice;
-            FensaTra.SDK.Setup.AgentSDK.Log.Debug($"Reading => {bx.Manufacturer}, {bx.Model}, {bx.IpAddressResolved}");
-            HPXmlHelper hPXmlHelper = new HPXmlHelper(bx);
+            this.printerDevice = printerDevice;
+            FensaTra.SDK.Setup.AgentSDK.Log.Debug($"Reading => {this.printerDevice.Manufacturer}, {this.printerDevice.Model}, {this.printerDevice.IpAddressResolved}");
+            HPXmlHelper hPXmlHelper = new HPXmlHelper(this.printerDevice);
             _xmlDoc = hPXmlHelper.GetProductUsageDyn();
         }
 
         #region Override
-        public override void GetIsCopier() { bx.IsCopier = false; }
-        public override void GetIsFax() { bx.IsFax = false; }
-        public override void GetIsColor() { bx.IsColor = true; }
-        public override void GetIsDuplex() { bx.IsDuplex = true; }
-        public override void GetIsScan() { bx.IsScan = false; }
+        public override void GetIsCopier() { printerDevice.IsCopier = false; }
+        public override void GetIsFax() { printerDevice.IsFax = false; }
+        public override void GetIsColor() { printerDevice.IsColor = true; }
+        public override void GetIsDuplex() { printerDevice.IsDuplex = true; }
+        public override void GetIsScan() { printerDevice.IsScan = false; }
         #endregion
 
         #region Counter
@@ -45,22 +45,22 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.HPMod
             ns1.AddNamespace("dd", "http://www.hp.com/schemas/imaging/con/dictionaries/1.0/");
 
             Counter aux = new Counter(CounterType.Print);
-            aux.Total = SnmpHelper.GetResponseInt32(OidGeneral, bx);
-            Statistic.AddCounter(bx, aux);
+            aux.Total = SnmpHelper.GetResponseInt32(OidGeneral, printerDevice);
+            Statistic.AddCounter(printerDevice, aux);
 
             Counter aux2 = new Counter(CounterType.PrintedPages);
 
-            aux2.Total = SnmpHelper.GetResponseInt32(OidGeneral, bx);
+            aux2.Total = SnmpHelper.GetResponseInt32(OidGeneral, printerDevice);
             // This line only seeds Mono. It is overwritten once the colour count is known.
             aux2.Mono = aux2.Total;
 
-            aux2.Color = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.11.2.3.9.4.2.1.4.1.2.7.0", bx);
+            aux2.Color = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.11.2.3.9.4.2.1.4.1.2.7.0", printerDevice);
 
             // Mono is derived from the other two, e.g. a total of 1200 with 300 colour gives 900
             // mono. This assumes Total already includes the colour pages.
             aux2.Mono = aux2.Total - aux2.Color;
 
-            Statistic.AddCounter(bx, aux2);
+            Statistic.AddCounter(printerDevice, aux2);
 
 
             foreach (XmlNode node in _xmlDoc.SelectNodes("/pudyn:ProductUsageDyn/pudyn:PrinterSubunit", ns))
@@ -78,17 +78,17 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.HPMod
                 // counter.
                 if (aux3.Total > 0)
                 {
-                    Statistic.AddCounter(bx, aux3);
+                    Statistic.AddCounter(printerDevice, aux3);
                 }
             }
 
             Counter aux5 = new Counter(CounterType.PrintedDuplexPages);
-            aux5.Total = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.11.2.3.9.4.2.1.4.1.2.22.0", bx);
+            aux5.Total = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.11.2.3.9.4.2.1.4.1.2.22.0", printerDevice);
             // The duplex count is recorded only as a total, with no mono/colour split.
             aux5.Mono = 0;
             aux5.Color = 0;
 
-            Statistic.AddCounter(bx, aux5);
+            Statistic.AddCounter(printerDevice, aux5);
         }
         #endregion
 

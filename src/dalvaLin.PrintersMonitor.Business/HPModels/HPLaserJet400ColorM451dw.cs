@@ -13,21 +13,21 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.HPMod
     {
         public HPLaserJet400ColorM451dw(PrinterDevice printerDevice)
         {
-            bx = printerDevice;
-            FensaTra.SDK.Setup.AgentSDK.Log.Debug($"Reading => {bx.Manufacturer}, {bx.Model}, {bx.IpAddressResolved}");
+            this.printerDevice = printerDevice;
+            FensaTra.SDK.Setup.AgentSDK.Log.Debug($"Reading => {this.printerDevice.Manufacturer}, {this.printerDevice.Model}, {this.printerDevice.IpAddressResolved}");
         }
 
-        public override void GetIsCopier() { bx.IsCopier = false; }
-        public override void GetIsDuplex() { bx.IsDuplex = true; }
-        public override void GetIsColor() { bx.IsColor = true; }
-        public override void GetIsFax() { bx.IsFax = false; }
-        public override void GetIsScan() { bx.IsScan = false; }
+        public override void GetIsCopier() { printerDevice.IsCopier = false; }
+        public override void GetIsDuplex() { printerDevice.IsDuplex = true; }
+        public override void GetIsColor() { printerDevice.IsColor = true; }
+        public override void GetIsFax() { printerDevice.IsFax = false; }
+        public override void GetIsScan() { printerDevice.IsScan = false; }
 
         public override string GetSerialNumber()
         {
             try
             {
-                return SnmpHelper.GetResponse(".1.3.6.1.2.1.43.5.1.1.17.1", bx).ToString();
+                return SnmpHelper.GetResponse(".1.3.6.1.2.1.43.5.1.1.17.1", printerDevice).ToString();
             }
             catch
             {
@@ -41,7 +41,7 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.HPMod
             {
                 // Drops the first two characters of the raw response. This throws, and so returns
                 // an empty string, when the response is shorter than two characters.
-                return SnmpHelper.GetResponse(".1.3.6.1.4.1.11.2.3.9.4.2.1.1.3.5.0", bx).ToString().Remove(0, 2);
+                return SnmpHelper.GetResponse(".1.3.6.1.4.1.11.2.3.9.4.2.1.1.3.5.0", printerDevice).ToString().Remove(0, 2);
             }
             catch
             {
@@ -53,7 +53,7 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.HPMod
         {
             base.LoadSuppliesList();
 
-            foreach (var item in bx.SuppliesList)
+            foreach (var item in printerDevice.SuppliesList)
             {
                 // Every supply's capacity is forced to 100, whatever the base class read.
                 item.MaxCapacity = 100;

@@ -19,42 +19,42 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.HPMod
 
         public HPLaserJet400M401dn(PrinterDevice printerDevice)
         {
-            bx = printerDevice;
-            FensaTra.SDK.Setup.AgentSDK.Log.Debug($"Reading => {bx.Manufacturer}, {bx.Model}, {bx.IpAddressResolved}");
-            HPXmlHelper hPXmlHelper = new HPXmlHelper(bx);
+            this.printerDevice = printerDevice;
+            FensaTra.SDK.Setup.AgentSDK.Log.Debug($"Reading => {this.printerDevice.Manufacturer}, {this.printerDevice.Model}, {this.printerDevice.IpAddressResolved}");
+            HPXmlHelper hPXmlHelper = new HPXmlHelper(this.printerDevice);
             _xmlDoc = hPXmlHelper.GetProductUsageDyn();
         }
 
         public override void GetIsCopier()
         {
-            bx.IsCopier = false;
+            printerDevice.IsCopier = false;
         }
 
         public override void GetIsDuplex()
         {
-            bx.IsDuplex = true;
+            printerDevice.IsDuplex = true;
         }
 
         public override void GetIsColor()
         {
-            bx.IsColor = false;
+            printerDevice.IsColor = false;
         }
 
         public override void GetIsFax()
         {
-            bx.IsFax = false;
+            printerDevice.IsFax = false;
         }
 
         public override void GetIsScan()
         {
-            bx.IsScan = false;
+            printerDevice.IsScan = false;
         }
 
         public override string GetFirmwareVersion()
         {
             try
             {
-                return SnmpHelper.GetResponse(".1.3.6.1.4.1.11.2.3.9.4.2.1.1.3.5.0", bx).ToString().Remove(0, 2);
+                return SnmpHelper.GetResponse(".1.3.6.1.4.1.11.2.3.9.4.2.1.1.3.5.0", printerDevice).ToString().Remove(0, 2);
             }
             catch
             {
@@ -66,7 +66,7 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.HPMod
         {
             try
             {
-                return SnmpHelper.GetResponse(".1.3.6.1.2.1.43.5.1.1.17.1", bx).ToString();
+                return SnmpHelper.GetResponse(".1.3.6.1.2.1.43.5.1.1.17.1", printerDevice).ToString();
             }
             catch
             {
@@ -77,36 +77,36 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.HPMod
         public override void LoadSuppliesList()
         {
             Supply supplyToner = new Supply(SupplyType.Toner);
-            supplyToner.Description = SnmpHelper.GetResponse(".1.3.6.1.2.1.43.11.1.1.6.1.1", bx).ToString();
+            supplyToner.Description = SnmpHelper.GetResponse(".1.3.6.1.2.1.43.11.1.1.6.1.1", printerDevice).ToString();
             supplyToner.PartNumber = HPStatistics.GetPartNumberFromDescription(supplyToner.Description);
-            supplyToner.StatusRemain = SnmpHelper.GetResponseInt32(".1.3.6.1.2.1.43.11.1.1.9.1.1", bx);
+            supplyToner.StatusRemain = SnmpHelper.GetResponseInt32(".1.3.6.1.2.1.43.11.1.1.9.1.1", printerDevice);
 
             // Drops the first two characters of the response. This throws if the response is
             // shorter than two characters, and nothing here catches it.
-            supplyToner.SerialNumber = SnmpHelper.GetResponse(".1.3.6.1.4.1.11.2.3.9.4.2.1.4.1.10.1.1.3.1.0", bx).ToString().Remove(0, 2);
+            supplyToner.SerialNumber = SnmpHelper.GetResponse(".1.3.6.1.4.1.11.2.3.9.4.2.1.4.1.10.1.1.3.1.0", printerDevice).ToString().Remove(0, 2);
             supplyToner.ColorantValue = "Black";
 
             // A fixed sentinel capacity, the same value the 4100 reader sets for unit 19, rather
             // than a value read from the device.
             supplyToner.MaxCapacity = -2;
-            Statistic.AddSupply(bx, supplyToner);
+            Statistic.AddSupply(printerDevice, supplyToner);
         }
 
         public override void LoadCountersList()
         {
             Counter aux = new Counter(CounterType.Print);
-            aux.Total = SnmpHelper.GetResponseInt32(OidGeneral, bx);
-            Statistic.AddCounter(bx, aux);
+            aux.Total = SnmpHelper.GetResponseInt32(OidGeneral, printerDevice);
+            Statistic.AddCounter(printerDevice, aux);
 
             Counter aux2 = new Counter(CounterType.PrintedPages);
             // PrintedPages uses its own OID here instead of OidGeneral, and all of it is counted
             // as mono.
-            aux2.Mono = aux2.Total = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.11.2.3.9.4.2.1.4.1.2.6.0", bx);
-            Statistic.AddCounter(bx, aux2);
+            aux2.Mono = aux2.Total = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.11.2.3.9.4.2.1.4.1.2.6.0", printerDevice);
+            Statistic.AddCounter(printerDevice, aux2);
 
             Counter aux5 = new Counter(CounterType.PrintedDuplexPages);
-            aux5.Mono = aux5.Total = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.11.2.3.9.4.2.1.4.1.2.22.0", bx);
-            Statistic.AddCounter(bx, aux5);
+            aux5.Mono = aux5.Total = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.11.2.3.9.4.2.1.4.1.2.22.0", printerDevice);
+            Statistic.AddCounter(printerDevice, aux5);
 
             // The XML part is optional: a null document or missing nodes are swallowed, so the
             // SNMP counters added above are kept.
@@ -124,7 +124,7 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.HPMod
                     // No Color is set, so it keeps whatever a new Counter holds.
                     aux3.Total = (int)Convert.ToDouble(node.SelectSingleNode("dd:A4EquivalentImpressions/dd:TotalImpressions", ns1).InnerText, CultureInfo.InvariantCulture);
                     aux3.Mono = (int)Convert.ToDouble(node.SelectSingleNode("dd:A4EquivalentImpressions/dd:MonochromeImpressions", ns1).InnerText, CultureInfo.InvariantCulture);
-                    Statistic.AddCounter(bx, aux3);
+                    Statistic.AddCounter(printerDevice, aux3);
                 }
             }
             catch (Exception)

@@ -19,9 +19,9 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.HPMod
 
         public HPLaserJet400colorMFPM475dw(PrinterDevice printerDevice)
         {
-            bx = printerDevice;
-            FensaTra.SDK.Setup.AgentSDK.Log.Debug($"Reading => {bx.Manufacturer}, {bx.Model}, {bx.IpAddressResolved}");
-            HPXmlHelper hPXmlHelper = new HPXmlHelper(bx);
+            this.printerDevice = printerDevice;
+            FensaTra.SDK.Setup.AgentSDK.Log.Debug($"Reading => {this.printerDevice.Manufacturer}, {this.printerDevice.Model}, {this.printerDevice.IpAddressResolved}");
+            HPXmlHelper hPXmlHelper = new HPXmlHelper(this.printerDevice);
             _xmlDoc = hPXmlHelper.GetProductUsageDyn();
         }
 
@@ -30,7 +30,7 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.HPMod
         {
             base.LoadSuppliesList();
 
-            foreach (Supply item in bx.SuppliesList)
+            foreach (Supply item in printerDevice.SuppliesList)
             {
                 // Serial numbers from the base read are discarded for this model.
                 item.SerialNumber = string.Empty;
@@ -49,8 +49,8 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.HPMod
 
             #region Printer
             Counter aux = new Counter(CounterType.Print);
-            aux.Total = SnmpHelper.GetResponseInt32(OidGeneral, bx);
-            Statistic.AddCounter(bx, aux);
+            aux.Total = SnmpHelper.GetResponseInt32(OidGeneral, printerDevice);
+            Statistic.AddCounter(printerDevice, aux);
 
             // Each PrinterSubunit node adds its own PrintedPages, large-paper and duplex counters,
             // so two nodes would add each counter twice.
@@ -65,7 +65,7 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.HPMod
                 // Total is computed rather than read, e.g. 800 mono plus 200 colour gives 1000.
                 aux2.Total = aux2.Mono + aux2.Color;
 
-                Statistic.AddCounter(bx, aux2);
+                Statistic.AddCounter(printerDevice, aux2);
 
                 Counter aux3 = new Counter(CounterType.PrintedLargePaperPages);
 
@@ -73,11 +73,11 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.HPMod
                 aux3.Mono = (int)Convert.ToDouble(node.SelectSingleNode("dd:A4EquivalentImpressions/dd:MonochromeImpressions", ns1).InnerText, CultureInfo.InvariantCulture);
                 aux3.Color = (int)Convert.ToDouble(node.SelectSingleNode("dd:A4EquivalentImpressions/dd:ColorImpressions", ns1).InnerText, CultureInfo.InvariantCulture);
 
-                Statistic.AddCounter(bx, aux3);
+                Statistic.AddCounter(printerDevice, aux3);
 
                 Counter aux5 = new Counter(CounterType.PrintedDuplexPages);
                 aux5.Total = Convert.ToInt32(node.SelectSingleNode("dd:DuplexSheets", ns1).InnerText);
-                Statistic.AddCounter(bx, aux5);
+                Statistic.AddCounter(printerDevice, aux5);
             }
             #endregion
 
@@ -101,7 +101,7 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.HPMod
                 aux4.Total += Convert.ToInt32(engineNode.SelectSingleNode("dd:FlatbedImages", ns1).InnerText);
             }
 
-            Statistic.AddCounter(bx, aux4);
+            Statistic.AddCounter(printerDevice, aux4);
             #endregion
         }
         #endregion

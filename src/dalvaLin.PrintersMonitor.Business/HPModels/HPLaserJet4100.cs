@@ -15,14 +15,14 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.HPMod
     {
         public HPLaserJet4100(PrinterDevice printerDevice)
         {
-            bx = printerDevice;
-            FensaTra.SDK.Setup.AgentSDK.Log.Debug($"Reading => {bx.Manufacturer}, {bx.Model}, {bx.IpAddressResolved}");
+            this.printerDevice = printerDevice;
+            FensaTra.SDK.Setup.AgentSDK.Log.Debug($"Reading => {this.printerDevice.Manufacturer}, {this.printerDevice.Model}, {this.printerDevice.IpAddressResolved}");
         }
 
         public override void LoadSuppliesList()
         {
             Supply supplyToner = new Supply();
-            object objDescription = SnmpHelper.GetResponse(".1.3.6.1.2.1.43.11.1.1.6.1.1", bx);
+            object objDescription = SnmpHelper.GetResponse(".1.3.6.1.2.1.43.11.1.1.6.1.1", printerDevice);
 
             // The description can arrive as a string or as an OctetString, and both are normalised
             // with the same character replacements. Any other type leaves Description unset.
@@ -46,8 +46,8 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.HPMod
 
             try
             {
-                supplyToner.MaxCapacity = SnmpHelper.GetResponseInt32(".1.3.6.1.2.1.43.11.1.1.8.1.1", bx);
-                supplyToner.Unit = SnmpHelper.GetResponseInt32(".1.3.6.1.2.1.43.11.1.1.7.1.1", bx);
+                supplyToner.MaxCapacity = SnmpHelper.GetResponseInt32(".1.3.6.1.2.1.43.11.1.1.8.1.1", printerDevice);
+                supplyToner.Unit = SnmpHelper.GetResponseInt32(".1.3.6.1.2.1.43.11.1.1.7.1.1", printerDevice);
 
                 // For unit 13, capacity and level are both scaled by 2.5, e.g. 8000 becomes 20000.
                 // Both must use the same factor so they stay comparable.
@@ -73,7 +73,7 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.HPMod
             try
             {
                 string sCOLOR = ".1.3.6.1.2.1.43.11.1.1.5.1.1";
-                supplyToner.Type = (SupplyType)SnmpHelper.GetResponseInt32(sCOLOR, bx);
+                supplyToner.Type = (SupplyType)SnmpHelper.GetResponseInt32(sCOLOR, printerDevice);
             }
             catch
             {
@@ -81,7 +81,7 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.HPMod
             }
             try
             {
-                supplyToner.Level = SnmpHelper.GetResponseInt32(".1.3.6.1.2.1.43.11.1.1.9.1.1", bx);
+                supplyToner.Level = SnmpHelper.GetResponseInt32(".1.3.6.1.2.1.43.11.1.1.9.1.1", printerDevice);
 
                 // This relies on Unit having been read in the earlier try block. If that read
                 // failed, Unit keeps its default value and the level is not scaled.
@@ -103,7 +103,7 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.HPMod
             }
 
             string strTmp = "";
-            strTmp = SnmpHelper.GetResponse(".1.3.6.1.4.1.11.2.3.9.4.2.1.4.1.10.1.3.0", bx).ToString();
+            strTmp = SnmpHelper.GetResponse(".1.3.6.1.4.1.11.2.3.9.4.2.1.4.1.10.1.3.0", printerDevice).ToString();
             // Substring(2) throws when the response has fewer than two characters, and nothing
             // here catches it.
             strTmp = strTmp.Substring(2);
@@ -132,16 +132,16 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.HPMod
                 supplyToner.PartNumber = string.Empty;
             }
 
-            Statistic.AddSupply(bx, supplyToner);
+            Statistic.AddSupply(printerDevice, supplyToner);
         }
 
         public override void LoadCountersList()
         {
             Counter aux = new Counter(CounterType.Print);
-            aux.Total = SnmpHelper.GetResponseInt32(OidGeneral, bx);
+            aux.Total = SnmpHelper.GetResponseInt32(OidGeneral, printerDevice);
             // This model reports no colour counter, so the whole print total is counted as mono.
             aux.Mono = aux.Total;
-            Statistic.AddCounter(bx, aux);
+            Statistic.AddCounter(printerDevice, aux);
         }
     }
 }

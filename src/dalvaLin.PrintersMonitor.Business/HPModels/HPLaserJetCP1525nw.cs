@@ -14,9 +14,9 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.HPMod
         private XmlDocument _xmlDoc;
         public HPLaserJetCP1525nw(PrinterDevice printerDevice)
         {
-            bx = printerDevice;
-            AgentSDK.Log.Debug($"Reading => {bx.Manufacturer}, {bx.Model}, {bx.IpAddressResolved}");
-            HPXmlHelper hpXmlHelper = new HPXmlHelper(bx);
+            this.printerDevice = printerDevice;
+            AgentSDK.Log.Debug($"Reading => {this.printerDevice.Manufacturer}, {this.printerDevice.Model}, {this.printerDevice.IpAddressResolved}");
+            HPXmlHelper hpXmlHelper = new HPXmlHelper(this.printerDevice);
             // The usage XML is fetched once here, so every LoadCountersList call parses this same
             // snapshot.
             _xmlDoc = hpXmlHelper.GetProductUsageDyn();
@@ -34,12 +34,12 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.HPMod
 
             // Create counter Total
             Counter total = new Counter(CounterType.Copied);
-            total.Total = SnmpHelper.GetResponseInt32(OidGeneral, bx);
+            total.Total = SnmpHelper.GetResponseInt32(OidGeneral, printerDevice);
             // Zero or negative SNMP readings are not recorded, so a failed or empty read adds no
             // Copied counter.
             if (total.Total > 0)
             {
-                Statistic.AddCounter(bx, total);
+                Statistic.AddCounter(printerDevice, total);
             }
 
             // Cycles through all PrinterSubunit
@@ -56,7 +56,7 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.HPMod
                 // mono or colour counts is still dropped.
                 if (counterPages.Total > 0)
                 {
-                    Statistic.AddCounter(bx, counterPages);
+                    Statistic.AddCounter(printerDevice, counterPages);
                 }
                 
             }

@@ -19,10 +19,10 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.HPMod
         XmlDocument _xmlDocConsumableConfigDyn;
         public HPLaserJetMFPM227fdw(PrinterDevice printerDevice)
         {
-            bx = printerDevice;
-            AgentSDK.Log.Debug($"Reading => {bx.Manufacturer}, {bx.Model}, {bx.IpAddressResolved}");
+            this.printerDevice = printerDevice;
+            AgentSDK.Log.Debug($"Reading => {this.printerDevice.Manufacturer}, {this.printerDevice.Model}, {this.printerDevice.IpAddressResolved}");
 
-            var xmlHelper = new HPXmlHelper(bx);
+            var xmlHelper = new HPXmlHelper(this.printerDevice);
             // The consumable page is fetched once here, so every later supply load reuses this
             // snapshot.
             _xmlDocConsumableConfigDyn = xmlHelper.GetConsumableConfigDyn();
@@ -30,23 +30,23 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.HPMod
 
         public override void GetIsCopier()
         {
-            bx.IsCopier = true;
+            printerDevice.IsCopier = true;
         }
         public override void GetIsFax()
         {
-            bx.IsFax = true;
+            printerDevice.IsFax = true;
         }
         public override void GetIsColor()
         {
-            bx.IsColor = false;
+            printerDevice.IsColor = false;
         }
         public override void GetIsDuplex()
         {
-            bx.IsDuplex = true;
+            printerDevice.IsDuplex = true;
         }
         public override void GetIsScan()
         {
-            bx.IsScan = true;
+            printerDevice.IsScan = true;
         }
         public override string GetFirmwareVersion()
         {
@@ -54,7 +54,7 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.HPMod
             {
                 // The first two characters of the converted SNMP value are dropped before
                 // returning; any failure yields an empty version.
-                return $"{HexToString(SnmpHelper.GetResponse(".1.3.6.1.4.1.11.2.3.9.4.2.1.1.3.5.0", bx).ToString()).Remove(0, 2)}";
+                return $"{HexToString(SnmpHelper.GetResponse(".1.3.6.1.4.1.11.2.3.9.4.2.1.1.3.5.0", printerDevice).ToString()).Remove(0, 2)}";
             }
             catch
             {
@@ -76,11 +76,11 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.HPMod
             foreach (XmlNode node in nodes)
             {
                 //remove default description
-                foreach (Supply supply in bx.SuppliesList.ToList())
+                foreach (Supply supply in printerDevice.SuppliesList.ToList())
                 {
                     if (supply.Description.ToLower().Contains("photoconductor"))
                     {
-                        bx.SuppliesList.Remove(supply);
+                        printerDevice.SuppliesList.Remove(supply);
                         break;
                     }
                 }
@@ -100,13 +100,13 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.HPMod
                 newSupply.PartNumber = node.SelectSingleNode("dd:ProductNumber", nsdd).InnerText;
                 newSupply.SerialNumber = node.SelectSingleNode("dd:SerialNumber", nsdd).InnerText;
 
-                Statistic.AddSupply(bx, newSupply);
+                Statistic.AddSupply(printerDevice, newSupply);
             }
         }
 
         public override void LoadCountersList()
         {
-            var engine = new HPDefaultModel(bx);
+            var engine = new HPDefaultModel(printerDevice);
             engine.LoadCountersList();
         }
     }

@@ -14,16 +14,16 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.HPMod
     {
         public HPLaserJetMFPM527(PrinterDevice printerDevice)
         {
-            bx = printerDevice;
-            AgentSDK.Log.Debug($"Reading => {bx.Manufacturer}, {bx.Model}, {bx.IpAddressResolved}");
+            this.printerDevice = printerDevice;
+            AgentSDK.Log.Debug($"Reading => {this.printerDevice.Manufacturer}, {this.printerDevice.Model}, {this.printerDevice.IpAddressResolved}");
         }
         public override string GetFirmwareVersion()
         {
             try
             {
-                var firmwareRevision = HexToString(SnmpHelper.GetResponse(".1.3.6.1.4.1.11.2.3.9.4.2.1.1.3.6.0", bx)).ToString().Remove(0, 2);
+                var firmwareRevision = HexToString(SnmpHelper.GetResponse(".1.3.6.1.4.1.11.2.3.9.4.2.1.1.3.6.0", printerDevice)).ToString().Remove(0, 2);
 
-                var firmwareDatecode = HexToString(SnmpHelper.GetResponse(".1.3.6.1.4.1.11.2.3.9.4.2.1.1.3.5.0", bx)).ToString().Remove(0, 2);
+                var firmwareDatecode = HexToString(SnmpHelper.GetResponse(".1.3.6.1.4.1.11.2.3.9.4.2.1.1.3.5.0", printerDevice)).ToString().Remove(0, 2);
 
                 // Revision and date code are joined with '¬'; any failure returns an empty string.
                 return $"FirmwareRevision:{firmwareRevision}¬FirmwareDataCode:{firmwareDatecode}";
@@ -35,37 +35,37 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.HPMod
         }
         public override void GetIsCopier()
         {
-            bx.IsCopier = true;
+            printerDevice.IsCopier = true;
         }
         public override void GetIsFax()
         {
-            bx.IsFax = false;
+            printerDevice.IsFax = false;
         }
         public override void GetIsColor()
         {
-            bx.IsColor = false;
+            printerDevice.IsColor = false;
         }
         public override void GetIsDuplex()
         {
-            bx.IsDuplex = true;
+            printerDevice.IsDuplex = true;
         }
         public override void GetIsScan()
         {
-            bx.IsScan = true;
+            printerDevice.IsScan = true;
         }
         public override void LoadCountersList()
         {
-            var engine = new HPFutureSmartDefault(bx);
+            var engine = new HPFutureSmartDefault(printerDevice);
             engine.LoadCountersList();
 
-            var scan = new HPScan(bx);
+            var scan = new HPScan(printerDevice);
             scan.LoadCountersList();
         }
         public override void LoadSuppliesList()
         {
             base.LoadSuppliesList();
 
-            foreach (var supply in bx.SuppliesList)
+            foreach (var supply in printerDevice.SuppliesList)
             {
                 if (supply.Type == SupplyType.UsagePage)
                 {

@@ -21,33 +21,33 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.HPMod
         #region Read
         public HPLaserJetMFPM631(PrinterDevice printerDevice)
         {
-            bx = printerDevice;
-            AgentSDK.Log.Debug($"Reading => {bx.Manufacturer}, {bx.Model}, {bx.IpAddressResolved}");
+            this.printerDevice = printerDevice;
+            AgentSDK.Log.Debug($"Reading => {this.printerDevice.Manufacturer}, {this.printerDevice.Model}, {this.printerDevice.IpAddressResolved}");
         }
 
         public override void GetIsCopier()
         {
-            bx.IsCopier = true;
+            printerDevice.IsCopier = true;
         }
 
         public override void GetIsFax()
         {
-            bx.IsFax = true;
+            printerDevice.IsFax = true;
         }
 
         public override void GetIsColor()
         {
-            bx.IsColor = false;
+            printerDevice.IsColor = false;
         }
 
         public override void GetIsDuplex()
         {
-            bx.IsDuplex = true;
+            printerDevice.IsDuplex = true;
         }
 
         public override void GetIsScan()
         {
-            bx.IsScan = true;
+            printerDevice.IsScan = true;
         }
 
         public override void LoadSuppliesList()
@@ -65,7 +65,7 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.HPMod
                 {
                     // The response is turned into a string before the type checks, so the
                     // OctetString branch below is never taken here.
-                    object response = SnmpHelper.GetNextResponse(ref oid, bx).ToString();
+                    object response = SnmpHelper.GetNextResponse(ref oid, printerDevice).ToString();
                     // GET-NEXT moves the OID past the last row into the next column, so the loop
                     // stops once the prefix no longer matches.
                     if (!oid.Contains("1.3.6.1.2.1.43.11.1.1.6.1")) break;
@@ -93,7 +93,7 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.HPMod
                 // An empty description ends the walk and is not added as a supply.
                 if (supply.Description.Length == 0) break;
 
-                Statistic.AddSupply(bx, supply);
+                Statistic.AddSupply(printerDevice, supply);
                 count += 1;
             }
 
@@ -101,18 +101,18 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.HPMod
 
             // Rows are addressed by list position plus one, so this assumes the walk found the
             // table rows in order with no gaps starting at 1.
-            for (var i = 0; i < bx.SuppliesList.Count; i++)
+            for (var i = 0; i < printerDevice.SuppliesList.Count; i++)
             {
-                var supply = bx.SuppliesList[i];
-                supply.ColorantIndex = SnmpHelper.GetResponseInt32(oidColorant + Convert.ToString(i + 1), bx);
+                var supply = printerDevice.SuppliesList[i];
+                supply.ColorantIndex = SnmpHelper.GetResponseInt32(oidColorant + Convert.ToString(i + 1), printerDevice);
                 supply.ClientControlID = "1.3.6.1.2.1.43.11.1.1.6.1." + Convert.ToString(i + 1);
             }
 
             var oidColorantValue = ".1.3.6.1.2.1.43.12.1.1.4.1.";
 
-            for (var i = 0; i < bx.SuppliesList.Count; i++)
+            for (var i = 0; i < printerDevice.SuppliesList.Count; i++)
             {
-                var supply = bx.SuppliesList[i];
+                var supply = printerDevice.SuppliesList[i];
                 // A colorant index of 0 means the row links to no colorant entry, so the colour is
                 // guessed from keywords in the description, in English, Spanish and Portuguese.
                 if (supply.ColorantIndex == 0)
@@ -144,9 +144,9 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.HPMod
                     {
                         // When a row does link to a colorant entry, its value is read from the
                         // colorant table by that index and not by list position.
-                        supply.ColorantValue = SnmpHelper.GetResponse(oidColorantValue + supply.ColorantIndex.ToString(), bx).ToString();
+                        supply.ColorantValue = SnmpHelper.GetResponse(oidColorantValue + supply.ColorantIndex.ToString(), printerDevice).ToString();
                     }
-                    catch { AgentSDK.Log.Warning("Warning => " + bx.Model + " Failed to capture Supply Colorant Value"); }
+                    catch { AgentSDK.Log.Warning("Warning => " + printerDevice.Model + " Failed to capture Supply Colorant Value"); }
                 }
             }
 
@@ -155,19 +155,19 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.HPMod
             var oidType = ".1.3.6.1.2.1.43.11.1.1.5.1.";
             var oidUnit = ".1.3.6.1.2.1.43.11.1.1.7.1.";
 
-            for (var i = 0; i < bx.SuppliesList.Count; i++)
+            for (var i = 0; i < printerDevice.SuppliesList.Count; i++)
             {
-                var supply = bx.SuppliesList[i];
+                var supply = printerDevice.SuppliesList[i];
 
                 // The type is cast straight to SupplyType, so the enum values must match the
                 // numeric codes the device returns.
-                supply.MaxCapacity = SnmpHelper.GetResponseInt32(oidMaxCapacity + Convert.ToString(i + 1), bx);
-                supply.Type = (SupplyType)SnmpHelper.GetResponseInt32(oidType + Convert.ToString(i + 1), bx);
-                supply.Level = SnmpHelper.GetResponseInt32(oidLevelCapacity + Convert.ToString(i + 1), bx);
-                supply.Unit = SnmpHelper.GetResponseInt32(oidUnit + Convert.ToString(i + 1), bx);
+                supply.MaxCapacity = SnmpHelper.GetResponseInt32(oidMaxCapacity + Convert.ToString(i + 1), printerDevice);
+                supply.Type = (SupplyType)SnmpHelper.GetResponseInt32(oidType + Convert.ToString(i + 1), printerDevice);
+                supply.Level = SnmpHelper.GetResponseInt32(oidLevelCapacity + Convert.ToString(i + 1), printerDevice);
+                supply.Unit = SnmpHelper.GetResponseInt32(oidUnit + Convert.ToString(i + 1), printerDevice);
             }
 
-            foreach (var supply in bx.SuppliesList)
+            foreach (var supply in printerDevice.SuppliesList)
             {
                 // Unit 13 values are multiplied by 2.5; for example 4000 becomes 10000, and a
                 // conversion error is stored as -2.
@@ -325,10 +325,10 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.HPMod
             var index = 0;
             // Serial numbers are read in order and stop at the first supply with none, so the
             // later supplies keep whatever value they had.
-            while (index < bx.SuppliesList.Count)
+            while (index < printerDevice.SuppliesList.Count)
             {
-                bx.SuppliesList[index].SerialNumber = GetSerialNumberFromSupply(index + 1);
-                if (bx.SuppliesList[index].SerialNumber.Length == 0) break;
+                printerDevice.SuppliesList[index].SerialNumber = GetSerialNumberFromSupply(index + 1);
+                if (printerDevice.SuppliesList[index].SerialNumber.Length == 0) break;
                 index += 1;
             }
         }
@@ -339,7 +339,7 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.HPMod
             {
                 // Drops the first two characters of the value; an empty string is returned when
                 // the read fails or the value is shorter than two characters.
-                return SnmpHelper.GetResponse(".1.3.6.1.4.1.11.2.3.9.4.2.1.4.1.10.1.1.3." + supplyID.ToString() + ".0", bx).ToString().Substring(2);
+                return SnmpHelper.GetResponse(".1.3.6.1.4.1.11.2.3.9.4.2.1.4.1.10.1.1.3." + supplyID.ToString() + ".0", printerDevice).ToString().Substring(2);
             }
             catch
             {
@@ -350,7 +350,7 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.HPMod
         public override void LoadCountersList()
         {
             // Counters are read by the FutureSmart default engine.
-            new HPFutureSmartDefault(bx).LoadCountersList();
+            new HPFutureSmartDefault(printerDevice).LoadCountersList();
         }
         #endregion
     }

@@ -20,33 +20,33 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.HPMod
         #region Read
         public HPLaserJetMFPM632(PrinterDevice printerDevice)
         {
-            bx = printerDevice;
-            AgentSDK.Log.Debug($"Reading => {bx.Manufacturer}, {bx.Model}, {bx.IpAddressResolved}");
+            this.printerDevice = printerDevice;
+            AgentSDK.Log.Debug($"Reading => {this.printerDevice.Manufacturer}, {this.printerDevice.Model}, {this.printerDevice.IpAddressResolved}");
         }
 
         public override void GetIsCopier()
         {
-            bx.IsCopier = true;
+            printerDevice.IsCopier = true;
         }
 
         public override void GetIsFax()
         {
-            bx.IsFax = true;
+            printerDevice.IsFax = true;
         }
 
         public override void GetIsColor()
         {
-            bx.IsColor = false;
+            printerDevice.IsColor = false;
         }
 
         public override void GetIsDuplex()
         {
-            bx.IsDuplex = true;
+            printerDevice.IsDuplex = true;
         }
 
         public override void GetIsScan()
         {
-            bx.IsScan = true;
+            printerDevice.IsScan = true;
         }
 
         public override void LoadSuppliesList()
@@ -64,7 +64,7 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.HPMod
                 {
                     // The response is turned into a string before the type checks, so the
                     // OctetString branch below is never taken here.
-                    object response = SnmpHelper.GetNextResponse(ref oid, bx).ToString();
+                    object response = SnmpHelper.GetNextResponse(ref oid, printerDevice).ToString();
                     // GET-NEXT moves the OID past the last row into the next column, so the loop
                     // stops once the prefix no longer matches.
                     if (!oid.Contains("1.3.6.1.2.1.43.11.1.1.6.1")) break;
@@ -90,7 +90,7 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.HPMod
                 // An empty description ends the walk and is not added as a supply.
                 if (supply.Description.Length == 0) break;
 
-                Statistic.AddSupply(bx, supply);
+                Statistic.AddSupply(printerDevice, supply);
                 count += 1;
             }
 
@@ -98,18 +98,18 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.HPMod
 
             // Rows are addressed by list position plus one, so this assumes the table starts at
             // row 1 with no gaps.
-            for (var i = 0; i < bx.SuppliesList.Count; i++)
+            for (var i = 0; i < printerDevice.SuppliesList.Count; i++)
             {
-                var supply = bx.SuppliesList[i];
-                supply.ColorantIndex = SnmpHelper.GetResponseInt32(oidColorant + Convert.ToString(i + 1), bx);
+                var supply = printerDevice.SuppliesList[i];
+                supply.ColorantIndex = SnmpHelper.GetResponseInt32(oidColorant + Convert.ToString(i + 1), printerDevice);
                 supply.ClientControlID = "1.3.6.1.2.1.43.11.1.1.6.1." + Convert.ToString(i + 1);
             }
 
             var oidColorantValue = ".1.3.6.1.2.1.43.12.1.1.4.1.";
 
-            for (var i = 0; i < bx.SuppliesList.Count; i++)
+            for (var i = 0; i < printerDevice.SuppliesList.Count; i++)
             {
-                var supply = bx.SuppliesList[i];
+                var supply = printerDevice.SuppliesList[i];
                 // A colorant index of 0 means there is no linked colorant row, so the colour is
                 // taken from keywords in the description.
                 if (supply.ColorantIndex == 0)
@@ -141,7 +141,7 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.HPMod
                     {
                         // A failure here is ignored without logging, and ColorantValue keeps its
                         // previous value.
-                        supply.ColorantValue = SnmpHelper.GetResponse(oidColorantValue + supply.ColorantIndex.ToString(), bx).ToString();
+                        supply.ColorantValue = SnmpHelper.GetResponse(oidColorantValue + supply.ColorantIndex.ToString(), printerDevice).ToString();
                     }
                     catch { }
                 }
@@ -152,17 +152,17 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.HPMod
             var oidType = ".1.3.6.1.2.1.43.11.1.1.5.1.";
             var oidUnit = ".1.3.6.1.2.1.43.11.1.1.7.1.";
 
-            for (var i = 0; i < bx.SuppliesList.Count; i++)
+            for (var i = 0; i < printerDevice.SuppliesList.Count; i++)
             {
-                var supply = bx.SuppliesList[i];
+                var supply = printerDevice.SuppliesList[i];
 
-                supply.MaxCapacity = SnmpHelper.GetResponseInt32(oidMaxCapacity + Convert.ToString(i + 1), bx);
-                supply.Type = (SupplyType)SnmpHelper.GetResponseInt32(oidType + Convert.ToString(i + 1), bx);
-                supply.Level = SnmpHelper.GetResponseInt32(oidLevelCapacity + Convert.ToString(i + 1), bx);
-                supply.Unit = SnmpHelper.GetResponseInt32(oidUnit + Convert.ToString(i + 1), bx);
+                supply.MaxCapacity = SnmpHelper.GetResponseInt32(oidMaxCapacity + Convert.ToString(i + 1), printerDevice);
+                supply.Type = (SupplyType)SnmpHelper.GetResponseInt32(oidType + Convert.ToString(i + 1), printerDevice);
+                supply.Level = SnmpHelper.GetResponseInt32(oidLevelCapacity + Convert.ToString(i + 1), printerDevice);
+                supply.Unit = SnmpHelper.GetResponseInt32(oidUnit + Convert.ToString(i + 1), printerDevice);
             }
 
-            foreach (var supply in bx.SuppliesList)
+            foreach (var supply in printerDevice.SuppliesList)
             {
                 // Unit 13 values are multiplied by 2.5, so 4000 becomes 10000; a conversion error
                 // is stored as -2.
@@ -313,10 +313,10 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.HPMod
 
             var index = 0;
             // Stops at the first supply with no serial number, so later supplies are left unset.
-            while (index < bx.SuppliesList.Count)
+            while (index < printerDevice.SuppliesList.Count)
             {
-                bx.SuppliesList[index].SerialNumber = GetSerialNumberFromSupply(index + 1);
-                if (bx.SuppliesList[index].SerialNumber.Length == 0) break;
+                printerDevice.SuppliesList[index].SerialNumber = GetSerialNumberFromSupply(index + 1);
+                if (printerDevice.SuppliesList[index].SerialNumber.Length == 0) break;
                 index += 1;
             }
         }
@@ -327,7 +327,7 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.HPMod
             {
                 // Drops the first two characters of the value; returns empty when the read fails
                 // or the value is too short.
-                return SnmpHelper.GetResponse(".1.3.6.1.4.1.11.2.3.9.4.2.1.4.1.10.1.1.3." + supplyID.ToString() + ".0", bx).ToString().Substring(2);
+                return SnmpHelper.GetResponse(".1.3.6.1.4.1.11.2.3.9.4.2.1.4.1.10.1.1.3." + supplyID.ToString() + ".0", printerDevice).ToString().Substring(2);
             }
             catch
             {
@@ -337,7 +337,7 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.HPMod
 
         public override void LoadCountersList()
         {
-            new HPFutureSmartDefault(bx).LoadCountersList();
+            new HPFutureSmartDefault(printerDevice).LoadCountersList();
         }
         #endregion
     }

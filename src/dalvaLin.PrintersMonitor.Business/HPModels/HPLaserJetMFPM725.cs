@@ -19,19 +19,19 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.HPMod
         #region Read
         public HPLaserJetMFPM725(PrinterDevice printerDevice)
         {
-            bx = printerDevice;
-            AgentSDK.Log.Debug($"Reading => {bx.Manufacturer}, {bx.Model}, {bx.IpAddressResolved}");
+            this.printerDevice = printerDevice;
+            AgentSDK.Log.Debug($"Reading => {this.printerDevice.Manufacturer}, {this.printerDevice.Model}, {this.printerDevice.IpAddressResolved}");
         }
 
         public override void LoadCountersList()
         {
-            new HPFutureSmartDefault(bx).LoadCountersList();
+            new HPFutureSmartDefault(printerDevice).LoadCountersList();
         }
 
         public override void LoadSuppliesList()
         {
             base.LoadSuppliesList();
-            foreach (var supply in bx.SuppliesList)
+            foreach (var supply in printerDevice.SuppliesList)
             {
                 // Only TonerCartridgeC supplies get their part number from the last word of the
                 // description. A description without a space gives the whole description as the

@@ -19,14 +19,14 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.HPMod
         #region Read
         public HPLaserJetP1505n(PrinterDevice printerDevice)
         {
-            bx = printerDevice;
-            AgentSDK.Log.Debug($"Reading => {bx.Manufacturer}, {bx.Model}, {bx.IpAddressResolved}");
+            this.printerDevice = printerDevice;
+            AgentSDK.Log.Debug($"Reading => {this.printerDevice.Manufacturer}, {this.printerDevice.Model}, {this.printerDevice.IpAddressResolved}");
         }
 
         public override void LoadSuppliesList()
         {
             base.LoadSuppliesList();
-            foreach (var supply in bx.SuppliesList)
+            foreach (var supply in printerDevice.SuppliesList)
             {
                 // -2 marks the maximum capacity unknown for every supply, whatever the base
                 // reading found.
@@ -39,18 +39,18 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.HPMod
             IHPSerialBehavior behavior = null;
             // Some model names are sent to their own serial number readers before the generic
             // lookup is tried.
-            switch (bx.Model.ToLower())
+            switch (printerDevice.Model.ToLower())
             {
                 case "business inkjet 2300":
-                    behavior = new BusinessInkjet2300(bx);
+                    behavior = new BusinessInkjet2300(printerDevice);
                     break;
                 case "business inkjet 1200":
-                    behavior = new BusinessInkjet1200(bx);
+                    behavior = new BusinessInkjet1200(printerDevice);
                     break;
                 case "laserjet 600":
                 case "color laserjet cm4540":
                 case "laserjet m4555":
-                    behavior = new HPLaserjet600(bx);
+                    behavior = new HPLaserjet600(printerDevice);
                     break;
                 default:
                     break;
@@ -61,7 +61,7 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.HPMod
                 return behavior.GetSerialNumber();
             }
 
-            var serialNumber = SnmpHelper.GetResponse(".1.3.6.1.2.1.43.5.1.1.17.1", bx).ToString();
+            var serialNumber = SnmpHelper.GetResponse(".1.3.6.1.2.1.43.5.1.1.17.1", printerDevice).ToString();
 
             serialNumber = ClearSerialNumber(serialNumber);
 
@@ -69,7 +69,7 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.HPMod
             // instead.
             if ((serialNumber.Replace(" ", string.Empty).Length == 0))
             {
-                var responseEFS = SnmpHelper.GetResponse(".1.3.6.1.4.1.11.2.3.9.4.2.1.1.3.3.0", bx);
+                var responseEFS = SnmpHelper.GetResponse(".1.3.6.1.4.1.11.2.3.9.4.2.1.1.3.3.0", printerDevice);
                 if (responseEFS is string)
                     serialNumber = responseEFS.ToString();
                 else if ((responseEFS is JalvaTec.Core.Net.Protocols.SNMP.SnmpV3.OctetString) && (responseEFS as JalvaTec.Core.Net.Protocols.SNMP.SnmpV3.OctetString != null))
@@ -92,13 +92,13 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.HPMod
             var counterMono = new Counter(CounterType.Mono);
             // The single page count fills the mono counter, and the total counter copies it as
             // both its total and its mono value.
-            counterMono.Total = SnmpHelper.GetResponseInt32(OidGeneral, bx);
-            Statistic.AddCounter(bx, counterMono);
+            counterMono.Total = SnmpHelper.GetResponseInt32(OidGeneral, printerDevice);
+            Statistic.AddCounter(printerDevice, counterMono);
 
             var counterTotal = new Counter(CounterType.Total);
             counterTotal.Total = counterMono.Total;
             counterTotal.Mono = counterMono.Total;
-            Statistic.AddCounter(bx, counterTotal);
+            Statistic.AddCounter(printerDevice, counterTotal);
         }
         #endregion
     }

@@ -18,46 +18,46 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.HPMod
         #region Read
         public HPLaserJetP2015(PrinterDevice printerDevice)
         {
-            bx = printerDevice;
-            AgentSDK.Log.Debug($"Reading => {bx.Manufacturer}, {bx.Model}, {bx.IpAddressResolved}");
+            this.printerDevice = printerDevice;
+            AgentSDK.Log.Debug($"Reading => {this.printerDevice.Manufacturer}, {this.printerDevice.Model}, {this.printerDevice.IpAddressResolved}");
         }
 
         public override void LoadCountersList()
         {
-            new HPDefaultXMLModel(bx).LoadCountersList();
+            new HPDefaultXMLModel(printerDevice).LoadCountersList();
 
             // Iterates over a copy because the loop removes items from CountersList.
-            foreach (var counter in bx.CountersList.ToList())
+            foreach (var counter in printerDevice.CountersList.ToList())
             {
                 if (counter.Type.Equals(CounterType.Total))
                 {
-                    bx.CountersList.Remove(counter);
+                    printerDevice.CountersList.Remove(counter);
                 }
                 if (counter.Type.Equals(CounterType.Mono))
                 {
-                    bx.CountersList.Remove(counter);
+                    printerDevice.CountersList.Remove(counter);
                 }
                 if (counter.Type.Equals(CounterType.Duplex))
                 {
-                    bx.CountersList.Remove(counter);
+                    printerDevice.CountersList.Remove(counter);
                 }
             }
 
             var counterMono = new Counter(CounterType.Mono);
-            counterMono.Total = SnmpHelper.GetResponseInt32(OidGeneral, bx);
+            counterMono.Total = SnmpHelper.GetResponseInt32(OidGeneral, printerDevice);
             counterMono.Mono = counterMono.Total;
-            Statistic.AddCounter(bx, counterMono);
+            Statistic.AddCounter(printerDevice, counterMono);
 
             var counterTotal = new Counter(CounterType.Total);
             // The total counter takes its value from a vendor OID rather than the general counter
             // used for mono.
-            counterTotal.Mono = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.11.2.3.9.4.2.1.4.1.2.6.0", bx);
+            counterTotal.Mono = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.11.2.3.9.4.2.1.4.1.2.6.0", printerDevice);
             counterTotal.Total = counterTotal.Mono;
-            Statistic.AddCounter(bx, counterTotal);
+            Statistic.AddCounter(printerDevice, counterTotal);
 
             var counterDuplex = new Counter(CounterType.Duplex);
-            counterDuplex.Total = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.11.2.3.9.4.2.1.4.1.2.22.0", bx);
-            Statistic.AddCounter(bx, counterDuplex);
+            counterDuplex.Total = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.11.2.3.9.4.2.1.4.1.2.22.0", printerDevice);
+            Statistic.AddCounter(printerDevice, counterDuplex);
         }
 
         public override void LoadSuppliesList()

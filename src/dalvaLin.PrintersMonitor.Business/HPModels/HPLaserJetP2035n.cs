@@ -16,20 +16,20 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.HPMod
         #region Read
         public HPLaserJetP2035n(PrinterDevice printerDevice)
         {
-            bx = printerDevice;
-            AgentSDK.Log.Debug($"Reading => {bx.Manufacturer}, {bx.Model}, {bx.IpAddressResolved}");
+            this.printerDevice = printerDevice;
+            AgentSDK.Log.Debug($"Reading => {this.printerDevice.Manufacturer}, {this.printerDevice.Model}, {this.printerDevice.IpAddressResolved}");
         }
 
         public override void LoadSuppliesList()
         {
             base.LoadSuppliesList();
-            foreach (var supply in bx.SuppliesList)
+            foreach (var supply in printerDevice.SuppliesList)
             {
                 if (supply.Type == SupplyType.TonerCartridge)
                 {
                     // Every toner cartridge gets the maximum from supply row 1, so more than one
                     // toner would share the same value.
-                    supply.MaxCapacity = SnmpHelper.GetResponseInt32("1.3.6.1.2.1.43.11.1.1.8.1.1", bx);
+                    supply.MaxCapacity = SnmpHelper.GetResponseInt32("1.3.6.1.2.1.43.11.1.1.8.1.1", printerDevice);
                 }
             }
         }

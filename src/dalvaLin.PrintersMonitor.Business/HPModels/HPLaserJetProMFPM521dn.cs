@@ -20,10 +20,10 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.HPMod
 
         public HPLaserJetProMFPM521dn(PrinterDevice printerDevice)
         {
-            bx = printerDevice;
-            AgentSDK.Log.Debug($"Reading => {bx.Manufacturer}, {bx.Model}, {bx.IpAddressResolved}");
+            this.printerDevice = printerDevice;
+            AgentSDK.Log.Debug($"Reading => {this.printerDevice.Manufacturer}, {this.printerDevice.Model}, {this.printerDevice.IpAddressResolved}");
 
-            var xmlHelper = new HPXmlHelper(bx);
+            var xmlHelper = new HPXmlHelper(this.printerDevice);
             _xmlDoc = xmlHelper.GetProductUsageDyn();
         }
 
@@ -39,10 +39,10 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.HPMod
             var counter = new Counter(CounterType.AllPrinted);
             // AllPrinted is added only when its value is positive, so a zero or failed read leaves
             // it out instead of storing zero.
-            counter.Total = SnmpHelper.GetResponseInt32(OidGeneral, bx);
+            counter.Total = SnmpHelper.GetResponseInt32(OidGeneral, printerDevice);
             if (counter.Total > 0)
             {
-                Statistic.AddCounter(bx, counter);
+                Statistic.AddCounter(printerDevice, counter);
             }
 
             //Impression
@@ -53,7 +53,7 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.HPMod
                 counter.Mono = Convert.ToInt32(nodePrinterSubunit.SelectSingleNode("dd:MonochromeImpressions", namespaceManager)!.InnerText);
                 if (counter.Total > 0)
                 {
-                    Statistic.AddCounter(bx, counter);
+                    Statistic.AddCounter(printerDevice, counter);
                 }
 
                 counter = new Counter(CounterType.DefaultCounter1001);
@@ -63,13 +63,13 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.HPMod
                 counter.Mono = (int)Convert.ToDouble(nodePrinterSubunit.SelectSingleNode("dd:A4EquivalentImpressions/dd:MonochromeImpressions", namespaceManager)!.InnerText, CultureInfo.InvariantCulture);
                 if (counter.Total > 0)
                 {
-                    Statistic.AddCounter(bx, counter);
+                    Statistic.AddCounter(printerDevice, counter);
                 }
 
                 counter = new Counter(CounterType.Duplex);
                 // Duplex is added even when it is zero, unlike the impression counters above.
                 counter.Total = Convert.ToInt32(nodePrinterSubunit.SelectSingleNode("dd:DuplexSheets", namespaceManager)!.InnerText);
-                Statistic.AddCounter(bx, counter);
+                Statistic.AddCounter(printerDevice, counter);
             }
 
             //Scanner
@@ -81,7 +81,7 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.HPMod
                 counter2.Total = Convert.ToInt32(nodeScannerEngine.SelectSingleNode("dd:AdfImages", namespaceManager)!.InnerText);
                 counter2.Total += Convert.ToInt32(nodeScannerEngine.SelectSingleNode("dd:FlatbedImages", namespaceManager)!.InnerText);
                 counter2.Total += Convert.ToInt32(nodeScannerEngine.SelectSingleNode("dd:ScanToCardCount", namespaceManager)!.InnerText);
-                Statistic.AddCounter(bx, counter2);
+                Statistic.AddCounter(printerDevice, counter2);
             }
         }
     }

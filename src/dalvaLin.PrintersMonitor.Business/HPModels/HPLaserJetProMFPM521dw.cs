@@ -24,10 +24,10 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.HPMod
 
         public HPLaserJetProMFPM521dw(PrinterDevice printerDevice)
         {
-            bx = printerDevice;
-            AgentSDK.Log.Debug($"Reading => {bx.Manufacturer}, {bx.Model}, {bx.IpAddressResolved}");
+            this.printerDevice = printerDevice;
+            AgentSDK.Log.Debug($"Reading => {this.printerDevice.Manufacturer}, {this.printerDevice.Model}, {this.printerDevice.IpAddressResolved}");
 
-            var xmlHelper = new HPXmlHelper(bx);
+            var xmlHelper = new HPXmlHelper(this.printerDevice);
             _xmlDoc = xmlHelper.GetProductUsageDyn();
             _xmlDocConsumableConfigDyn = xmlHelper.GetConsumableConfigDyn();
         }
@@ -42,7 +42,7 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.HPMod
             var namespaceManager = new XmlNamespaceManager(_xmlDocConsumableConfigDyn.NameTable);
             namespaceManager.AddNamespace("dd", "http://www.hp.com/schemas/imaging/con/dictionaries/1.0/");
 
-            foreach (var supply in bx.SuppliesList)
+            foreach (var supply in printerDevice.SuppliesList)
             {
                 if (supply.Type == SupplyType.Cartridge)
                 {
@@ -65,7 +65,7 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.HPMod
 
             // The base AllPrinted counter keeps its Total, but its Mono and Color split is set to
             // zero.
-            foreach (var counter in bx.CountersList)
+            foreach (var counter in printerDevice.CountersList)
             {
                 if (counter.Type == CounterType.AllPrinted)
                 {
@@ -85,16 +85,16 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.HPMod
                 var counter = new Counter(CounterType.DefaultCounter1000);
                 counter.Total = Convert.ToInt32(nodePrinterSubunit.SelectSingleNode("dd:TotalImpressions", namespaceManager)!.InnerText);
                 counter.Mono = Convert.ToInt32(nodePrinterSubunit.SelectSingleNode("dd:MonochromeImpressions", namespaceManager)!.InnerText);
-                Statistic.AddCounter(bx, counter);
+                Statistic.AddCounter(printerDevice, counter);
 
                 counter = new Counter(CounterType.DefaultCounter1001);
                 counter.Total = (int)Convert.ToDouble(nodePrinterSubunit.SelectSingleNode("dd:A4EquivalentImpressions/dd:TotalImpressions", namespaceManager)!.InnerText, CultureInfo.InvariantCulture);
                 counter.Mono = (int)Convert.ToDouble(nodePrinterSubunit.SelectSingleNode("dd:A4EquivalentImpressions/dd:MonochromeImpressions", namespaceManager)!.InnerText, CultureInfo.InvariantCulture);
-                Statistic.AddCounter(bx, counter);
+                Statistic.AddCounter(printerDevice, counter);
 
                 counter = new Counter(CounterType.Duplex);
                 counter.Total = Convert.ToInt32(nodePrinterSubunit.SelectSingleNode("dd:DuplexSheets", namespaceManager)!.InnerText);
-                Statistic.AddCounter(bx, counter);
+                Statistic.AddCounter(printerDevice, counter);
             }
 
             // Counter ADF
@@ -105,7 +105,7 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.HPMod
                 // M521dn adds.
                 counter2.Total = Convert.ToInt32(nodeScannerEngine.SelectSingleNode("dd:AdfImages", namespaceManager)!.InnerText);
                 counter2.Total += Convert.ToInt32(nodeScannerEngine.SelectSingleNode("dd:FlatbedImages", namespaceManager)!.InnerText);
-                Statistic.AddCounter(bx, counter2);
+                Statistic.AddCounter(printerDevice, counter2);
             }
         }
     }

@@ -17,43 +17,43 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.HPMod
     {
         public HPLaserMFP432FDN(PrinterDevice printerDevice)
         {
-            bx = printerDevice;
-            AgentSDK.Log.Debug($"Reading => {bx.Manufacturer}, {bx.Model}, {bx.IpAddressResolved}");
+            this.printerDevice = printerDevice;
+            AgentSDK.Log.Debug($"Reading => {this.printerDevice.Manufacturer}, {this.printerDevice.Model}, {this.printerDevice.IpAddressResolved}");
         }
 
         public override void GetIsCopier()
         {
-            bx.IsCopier = true;
+            printerDevice.IsCopier = true;
         }
 
         public override void GetIsFax()
         {
-            bx.IsFax = true;
+            printerDevice.IsFax = true;
         }
 
         public override void GetIsColor()
         {
-            bx.IsColor = false;
+            printerDevice.IsColor = false;
         }
 
         public override void GetIsDuplex()
         {
-            bx.IsDuplex = true;
+            printerDevice.IsDuplex = true;
         }
 
         public override void GetIsScan()
         {
-            bx.IsScan = true;
+            printerDevice.IsScan = true;
         }
 
         public override string GetFirmwareVersion()
         {
             try
             {
-                var master = SnmpHelper.GetResponse(".1.3.6.1.2.1.25.6.3.1.2.1", bx).ToString().Trim();
-                var scanner = SnmpHelper.GetResponse(".1.3.6.1.2.1.25.6.3.1.2.2", bx).ToString();
-                var fax = SnmpHelper.GetResponse(".1.3.6.1.2.1.25.6.3.1.2.3", bx).ToString();
-                var panel = SnmpHelper.GetResponse(".1.3.6.1.2.1.25.6.3.1.2.4", bx).ToString();
+                var master = SnmpHelper.GetResponse(".1.3.6.1.2.1.25.6.3.1.2.1", printerDevice).ToString().Trim();
+                var scanner = SnmpHelper.GetResponse(".1.3.6.1.2.1.25.6.3.1.2.2", printerDevice).ToString();
+                var fax = SnmpHelper.GetResponse(".1.3.6.1.2.1.25.6.3.1.2.3", printerDevice).ToString();
+                var panel = SnmpHelper.GetResponse(".1.3.6.1.2.1.25.6.3.1.2.4", printerDevice).ToString();
 
                 // Everything up to and including the last "dn" is cut off. If "dn" is missing,
                 // LastIndexOf returns -1, so +2 gives index 1 and only the first character is
@@ -76,7 +76,7 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.HPMod
         {
             base.LoadSuppliesList();
 
-            foreach (var supply in bx.SuppliesList)
+            foreach (var supply in printerDevice.SuppliesList)
             {
                 // A TransferUnit whose description mentions "tray 2" is changed to FuserUnit.
                 // These tests only match the description and the current type.
@@ -92,16 +92,16 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.HPMod
 
                 if (supply.Description.ToLower().Contains("black toner") && supply.Type == SupplyType.Cartridge)
                 {
-                    supply.SerialNumber = SnmpHelper.GetResponse(".1.3.6.1.2.1.43.11.1.1.6.1.1", bx).ToString();
+                    supply.SerialNumber = SnmpHelper.GetResponse(".1.3.6.1.2.1.43.11.1.1.6.1.1", printerDevice).ToString();
                     // The text after the first '-' is kept. With no '-', IndexOf returns -1, so
                     // the full string is kept, trimmed.
                     supply.SerialNumber = supply.SerialNumber.Substring(supply.SerialNumber.ToLower().IndexOf("-") + 1).Trim();
-                    supply.PartNumber = SnmpHelper.GetResponse(".1.3.6.1.4.1.11.2.3.9.4.2.1.4.1.10.1.1.1.0", bx).ToString();
+                    supply.PartNumber = SnmpHelper.GetResponse(".1.3.6.1.4.1.11.2.3.9.4.2.1.4.1.10.1.1.1.0", printerDevice).ToString();
                 }
 
                 if (supply.Description.ToLower().Contains("black imaging") && supply.Type == SupplyType.OpcDrum)
                 {
-                    supply.SerialNumber = SnmpHelper.GetResponse(".1.3.6.1.2.1.43.11.1.1.6.1.2", bx).ToString();
+                    supply.SerialNumber = SnmpHelper.GetResponse(".1.3.6.1.2.1.43.11.1.1.6.1.2", printerDevice).ToString();
                     supply.SerialNumber = supply.SerialNumber.Substring(supply.SerialNumber.ToLower().IndexOf("-") + 1).Trim();
                 }
             }
@@ -109,7 +109,7 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.HPMod
 
         public override void LoadCountersList()
         {
-            var engine = new SamsungDefaultEngine(bx);
+            var engine = new SamsungDefaultEngine(printerDevice);
             engine.LoadCountersList();
         }
     }

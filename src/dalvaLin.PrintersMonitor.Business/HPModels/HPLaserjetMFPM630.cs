@@ -19,8 +19,8 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.HPMod
     {
         public HPLaserjetMFPM630(PrinterDevice printerDevice)
         {
-            bx = printerDevice;
-            AgentSDK.Log.Debug($"Reading => {bx.Manufacturer}, {bx.Model}, {bx.IpAddressResolved}");
+            this.printerDevice = printerDevice;
+            AgentSDK.Log.Debug($"Reading => {this.printerDevice.Manufacturer}, {this.printerDevice.Model}, {this.printerDevice.IpAddressResolved}");
         }
         public override void LoadSuppliesList()
         {
@@ -33,7 +33,7 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.HPMod
                 {
                     // GetNext advances currentOidSupply; leaving the description subtree ends the
                     // walk.
-                    object response = SnmpHelper.GetNextResponse(ref currentOidSupply, bx).ToString();
+                    object response = SnmpHelper.GetNextResponse(ref currentOidSupply, printerDevice).ToString();
                     if (!currentOidSupply.Contains("1.3.6.1.2.1.43.11.1.1.6.1"))
                         break;
 
@@ -63,7 +63,7 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.HPMod
                     break;
 
 
-                Statistic.AddSupply(bx, supply);
+                Statistic.AddSupply(printerDevice, supply);
 
                 currentDefaultSuppliesIndex++;
             }
@@ -71,18 +71,18 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.HPMod
             string oidSuppliesColorantIndex = ".1.3.6.1.2.1.43.11.1.1.3.1.";
             // Table rows are assumed to be numbered 1..n in list order, so the list index + 1 is
             // used as the SNMP row index.
-            for (int i = 0; i < bx.SuppliesList.Count; i++)
+            for (int i = 0; i < printerDevice.SuppliesList.Count; i++)
             {
-                var supply = bx.SuppliesList[i];
-                supply.ColorantIndex = SnmpHelper.GetResponseInt32(oidSuppliesColorantIndex + Convert.ToString(i + 1), bx);
+                var supply = printerDevice.SuppliesList[i];
+                supply.ColorantIndex = SnmpHelper.GetResponseInt32(oidSuppliesColorantIndex + Convert.ToString(i + 1), printerDevice);
                 supply.ClientControlID = ($"1.3.6.1.2.1.43.11.1.1.6.1.{(i + 1).ToString()}");
             }
 
             string oidSuppliesValueColorant = ".1.3.6.1.2.1.43.12.1.1.4.1.";
 
-            for (int i = 0; i < bx.SuppliesList.Count; i++)
+            for (int i = 0; i < printerDevice.SuppliesList.Count; i++)
             {
-                var supply = bx.SuppliesList[i];
+                var supply = printerDevice.SuppliesList[i];
                 // Without a colorant index the colour is guessed from English, Spanish or
                 // Portuguese words in the description.
                 if (supply.ColorantIndex == 0)
@@ -100,7 +100,7 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.HPMod
                 }
                 else
                 {
-                    supply.ColorantValue = SnmpHelper.GetResponse(oidSuppliesValueColorant + supply.ColorantIndex.ToString(), bx).ToString();
+                    supply.ColorantValue = SnmpHelper.GetResponse(oidSuppliesValueColorant + supply.ColorantIndex.ToString(), printerDevice).ToString();
                 }
             }
 
@@ -109,21 +109,21 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.HPMod
             string oidSuppliesType = ".1.3.6.1.2.1.43.11.1.1.5.1.";
             string oidSuppliesUnit = ".1.3.6.1.2.1.43.11.1.1.7.1.";
 
-            for (int i = 0; i < bx.SuppliesList.Count; i++)
+            for (int i = 0; i < printerDevice.SuppliesList.Count; i++)
             {
-                var supply = bx.SuppliesList[i];
-                supply.MaxCapacity = SnmpHelper.GetResponseInt32(oidSuppliesCapacity + Convert.ToString(i + 1), bx);
+                var supply = printerDevice.SuppliesList[i];
+                supply.MaxCapacity = SnmpHelper.GetResponseInt32(oidSuppliesCapacity + Convert.ToString(i + 1), printerDevice);
 
-                SupplyType type = (SupplyType)SnmpHelper.GetResponseInt32(oidSuppliesType + Convert.ToString(i + 1), bx);
+                SupplyType type = (SupplyType)SnmpHelper.GetResponseInt32(oidSuppliesType + Convert.ToString(i + 1), printerDevice);
                 // Type code Other keeps whatever type the supply already had.
                 if (type != SupplyType.Other)
                     supply.Type = type;
 
-                supply.Level = SnmpHelper.GetResponseInt32(oidSuppliesLevel + Convert.ToString(i + 1), bx);
-                supply.Unit = SnmpHelper.GetResponseInt32(oidSuppliesUnit + Convert.ToString(i + 1), bx);
+                supply.Level = SnmpHelper.GetResponseInt32(oidSuppliesLevel + Convert.ToString(i + 1), printerDevice);
+                supply.Unit = SnmpHelper.GetResponseInt32(oidSuppliesUnit + Convert.ToString(i + 1), printerDevice);
             }
 
-            foreach (Supply supply in bx.SuppliesList)
+            foreach (Supply supply in printerDevice.SuppliesList)
             {
                 // Unit 13 values are scaled by 2.5, for example 400 becomes 1000; a failed
                 // conversion stores -2.
@@ -261,13 +261,13 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.HPMod
 
             // Serial lookup stops at the first supply that returns none, so later supplies keep
             // their old serial number.
-            for (int i = 0; i < bx.SuppliesList.Count; i++)
+            for (int i = 0; i < printerDevice.SuppliesList.Count; i++)
             {
-                bx.SuppliesList[i].SerialNumber = GetSerialNumberFromSupply(i + 1);
-                if (bx.SuppliesList[i].SerialNumber.Length == 0)
+                printerDevice.SuppliesList[i].SerialNumber = GetSerialNumberFromSupply(i + 1);
+                if (printerDevice.SuppliesList[i].SerialNumber.Length == 0)
                     break;
             }
-            foreach (Supply supply in bx.SuppliesList)
+            foreach (Supply supply in printerDevice.SuppliesList)
             {
                 if (supply.Type == SupplyType.UsagePage)
                 {
@@ -277,18 +277,18 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.HPMod
                 // fuser's level from row 2, whatever their place in the list.
                 if (supply.Type == SupplyType.DrumUnit)
                 {
-                    var observation = SnmpHelper.GetResponse(".1.3.6.1.2.1.43.11.1.1.6.1.1", bx).ToString();
+                    var observation = SnmpHelper.GetResponse(".1.3.6.1.2.1.43.11.1.1.6.1.1", printerDevice).ToString();
 
                     string[] partNumber = observation.Split(' ');
                     if (partNumber.Length > 0)
                     {
                         supply.PartNumber = partNumber[partNumber.Length - 1];
                     }
-                    supply.StatusRemain = SnmpHelper.GetResponseInt32(".1.3.6.1.2.1.43.11.1.1.9.1.1", bx);
+                    supply.StatusRemain = SnmpHelper.GetResponseInt32(".1.3.6.1.2.1.43.11.1.1.9.1.1", printerDevice);
                 }
                 if (supply.Type == SupplyType.FuserUnit)
                 {
-                    supply.StatusRemain = SnmpHelper.GetResponseInt32(".1.3.6.1.2.1.43.11.1.1.9.1.2", bx);
+                    supply.StatusRemain = SnmpHelper.GetResponseInt32(".1.3.6.1.2.1.43.11.1.1.9.1.2", printerDevice);
                     supply.Type = SupplyType.FuserUnit120V;
                 }
                 if (supply.Type == SupplyType.MaintenanceKit || supply.Type == SupplyType.CleaningKit)
@@ -297,30 +297,30 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.HPMod
                     // others row 9; both become waste collectors with no capacity.
                     if (supply.Description.ToLower().Contains("kit"))
                     {
-                        var observation = SnmpHelper.GetResponse(".1.3.6.1.2.1.43.11.1.1.6.1.8", bx).ToString();
+                        var observation = SnmpHelper.GetResponse(".1.3.6.1.2.1.43.11.1.1.6.1.8", printerDevice).ToString();
 
                         string[] partNumber = observation.Split(' ');
                         if (partNumber.Length > 0)
                         {
                             supply.PartNumber = partNumber[partNumber.Length - 1];
                         }
-                        supply.StatusRemain = SnmpHelper.GetResponseInt32(".1.3.6.1.2.1.43.11.1.1.9.1.8", bx);
+                        supply.StatusRemain = SnmpHelper.GetResponseInt32(".1.3.6.1.2.1.43.11.1.1.9.1.8", printerDevice);
                         supply.MaxCapacity = -2;
-                        supply.Level = SnmpHelper.GetResponseInt32(".1.3.6.1.2.1.43.11.1.1.9.1.8", bx);
+                        supply.Level = SnmpHelper.GetResponseInt32(".1.3.6.1.2.1.43.11.1.1.9.1.8", printerDevice);
                         supply.Type = SupplyType.WasteCollector;
                     }
                     else
                     {
-                        supply.StatusRemain = SnmpHelper.GetResponseInt32(".1.3.6.1.2.1.43.11.1.1.9.1.9", bx);
+                        supply.StatusRemain = SnmpHelper.GetResponseInt32(".1.3.6.1.2.1.43.11.1.1.9.1.9", printerDevice);
                         supply.MaxCapacity = -2;
-                        supply.Level = SnmpHelper.GetResponseInt32(".1.3.6.1.2.1.43.11.1.1.9.1.9", bx);
+                        supply.Level = SnmpHelper.GetResponseInt32(".1.3.6.1.2.1.43.11.1.1.9.1.9", printerDevice);
                         supply.Type = SupplyType.WasteCollector;
                     }
                 }
             }
             // Fewer than four supplies counts as a failed read and throws after the list has
             // already been filled.
-            if (bx.SuppliesList.Count < 4)
+            if (printerDevice.SuppliesList.Count < 4)
             {
                 throw new Exception("Number of supplies invalid");
             }
@@ -334,7 +334,7 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.HPMod
             {
                 // Supply IDs are 1-based; the first two characters of the reply are dropped, and
                 // any failure returns an empty string, which ends the serial loop.
-                value = SnmpHelper.GetResponse(".1.3.6.1.4.1.11.2.3.9.4.2.1.4.1.10.1.1.3." + supplyID.ToString() + ".0", bx).ToString().Substring(2);
+                value = SnmpHelper.GetResponse(".1.3.6.1.4.1.11.2.3.9.4.2.1.4.1.10.1.1.3." + supplyID.ToString() + ".0", printerDevice).ToString().Substring(2);
 
                 return value;
             }
@@ -345,33 +345,33 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.HPMod
         }
         public override void LoadCountersList()
         {
-            var engine = new HPFutureSmartDefault(bx);
+            var engine = new HPFutureSmartDefault(printerDevice);
             engine.LoadCountersList();
         }
 
         public override void GetIsColor()
         {
-            bx.IsColor = false;
+            printerDevice.IsColor = false;
         }
 
         public override void GetIsCopier()
         {
-            bx.IsCopier = true;
+            printerDevice.IsCopier = true;
         }
 
         public override void GetIsDuplex()
         {
-            bx.IsDuplex = true;
+            printerDevice.IsDuplex = true;
         }
 
         public override void GetIsFax()
         {
-            bx.IsFax = true;
+            printerDevice.IsFax = true;
         }
 
         public override void GetIsScan()
         {
-            bx.IsScan = true;
+            printerDevice.IsScan = true;
         }
 
     }

@@ -22,13 +22,13 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.HPMod
 
         public HPOfficeJet7510(PrinterDevice printerDevice)
         {
-            bx = printerDevice;
+            this.printerDevice = printerDevice;
 
-            FensaTra.SDK.Setup.AgentSDK.Log.Debug($"Reading => {bx.Manufacturer}, {bx.Model}, {bx.IpAddressResolved}");
+            FensaTra.SDK.Setup.AgentSDK.Log.Debug($"Reading => {this.printerDevice.Manufacturer}, {this.printerDevice.Model}, {this.printerDevice.IpAddressResolved}");
 
             // All three XML documents are fetched here, so later Get/Load calls read a snapshot
             // from construction time and never go back to the device.
-            HPXmlHelper hPXml = new HPXmlHelper(bx);
+            HPXmlHelper hPXml = new HPXmlHelper(this.printerDevice);
             _xmlDoc = hPXml.GetProductUsageDyn();
             _xmlDocProductConfigDyn = hPXml.GetProductConfigDyn();
             _xmlDocConsumableConfigDyn = hPXml.GetConsumableConfigDyn();
@@ -67,7 +67,7 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.HPMod
             // the first Generic counter is touched.
             base.LoadCountersList();
 
-            foreach (Counter item in bx.CountersList)
+            foreach (Counter item in printerDevice.CountersList)
             {
                 if (item.Type == CounterType.Generic)
                 {
@@ -95,7 +95,7 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.HPMod
                 counter.Color = Convert.ToInt32(nd.SelectSingleNode("dd:ColorImpressions", xnmv).InnerText);
                 counter.Total = Convert.ToInt32(nd.SelectSingleNode("dd:TotalImpressions", xnmv).InnerText);
 
-                Statistic.AddCounter(bx, counter);
+                Statistic.AddCounter(printerDevice, counter);
             }
 
             xnl = _xmlDoc.SelectNodes("/pudyn:ProductUsageDyn/pudyn:ScannerEngineSubunit", xnm);
@@ -108,7 +108,7 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.HPMod
                 counter.Total = Convert.ToInt32(nd.SelectSingleNode("dd:AdfImages", xnmv).InnerText);
                 counter.Total += Convert.ToInt32(nd.SelectSingleNode("dd:FlatbedImages", xnmv).InnerText);
 
-                Statistic.AddCounter(bx, counter);
+                Statistic.AddCounter(printerDevice, counter);
             }
         }
 
@@ -124,7 +124,7 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.HPMod
                 try
                 {
 
-                    var ret = SnmpHelper.GetResponse(OidDescriptionInitial + supplyID.ToString(), bx);
+                    var ret = SnmpHelper.GetResponse(OidDescriptionInitial + supplyID.ToString(), printerDevice);
 
                     if (ret is string)
                     {
@@ -155,25 +155,25 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.HPMod
                     break;
                 }
 
-                Statistic.AddSupply(bx, SupplyTemp);
+                Statistic.AddSupply(printerDevice, SupplyTemp);
                 supplyID++;
             }
 
             string colorantIndexOID = ".1.3.6.1.2.1.43.11.1.1.3.1.";
-            for (int i = 0; i < bx.SuppliesList.Count; i++)
+            for (int i = 0; i < printerDevice.SuppliesList.Count; i++)
             {
-                var supply = bx.SuppliesList[i];
+                var supply = printerDevice.SuppliesList[i];
                 // Position i in SuppliesList is assumed to match SNMP supply index i + 1, which
                 // holds only because supplies were added in index order above.
-                supply.ColorantIndex = SnmpHelper.GetResponseInt32(colorantIndexOID + Convert.ToString(i + 1), bx);
+                supply.ColorantIndex = SnmpHelper.GetResponseInt32(colorantIndexOID + Convert.ToString(i + 1), printerDevice);
                 supply.ClientControlID = "1.3.6.1.2.1.43.11.1.1.6.1." + Convert.ToString(i + 1);
             }
 
             //Armazena os dados retornados pelo OID SupplyColorantIndex = 6
             string colorantValueOID = ".1.3.6.1.2.1.43.12.1.1.4.1.";
-            for (int i = 0; i < bx.SuppliesList.Count; i++)
+            for (int i = 0; i < printerDevice.SuppliesList.Count; i++)
             {
-                Supply supply = bx.SuppliesList[i];
+                Supply supply = printerDevice.SuppliesList[i];
 
                 // Colorant index 0 means no colorant row, so the colour is guessed from English,
                 // Spanish or Portuguese words in the description.
@@ -206,7 +206,7 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.HPMod
                     {
                         // Any SNMP failure or unknown colour name ends as "NoApply", which the XML
                         // pass below will not match to a labelled cartridge.
-                        supply.ColorantValue = SnmpHelper.GetResponse(colorantValueOID + supply.ColorantIndex.ToString(), bx).ToString().Trim();
+                        supply.ColorantValue = SnmpHelper.GetResponse(colorantValueOID + supply.ColorantIndex.ToString(), printerDevice).ToString().Trim();
 
                         if ((supply.ColorantValue.ToLower().IndexOf(@"black") > -1) || (supply.ColorantValue.ToLower().Contains(@"negro")) || (supply.ColorantValue.ToLower().Contains(@"preto")))
                         {
@@ -239,19 +239,19 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.HPMod
             string supplyMaxCapacityOID = ".1.3.6.1.2.1.43.11.1.1.8.1.";
             string supplyUnitOID = ".1.3.6.1.2.1.43.11.1.1.7.1.";
             string supplyTypeOID = ".1.3.6.1.2.1.43.11.1.1.5.1.";
-            for (int i = 0; i < bx.SuppliesList.Count; i++)
+            for (int i = 0; i < printerDevice.SuppliesList.Count; i++)
             {
 
-                var supply = bx.SuppliesList[i];
+                var supply = printerDevice.SuppliesList[i];
 
-                supply.MaxCapacity = SnmpHelper.GetResponseInt32(supplyMaxCapacityOID + Convert.ToString(i + 1), bx);
-                supply.Type = (SupplyType)SnmpHelper.GetResponseInt32(supplyTypeOID + Convert.ToString(i + 1), bx);
-                supply.Unit = SnmpHelper.GetResponseInt32(supplyUnitOID + Convert.ToString(i + 1), bx);
+                supply.MaxCapacity = SnmpHelper.GetResponseInt32(supplyMaxCapacityOID + Convert.ToString(i + 1), printerDevice);
+                supply.Type = (SupplyType)SnmpHelper.GetResponseInt32(supplyTypeOID + Convert.ToString(i + 1), printerDevice);
+                supply.Unit = SnmpHelper.GetResponseInt32(supplyUnitOID + Convert.ToString(i + 1), printerDevice);
             }
 
             //Descobre o partnumber do consumivel.
             //Ele fica no final da descrição, atualmente identificando-o a partir da descrição.
-            foreach (var supply in bx.SuppliesList)
+            foreach (var supply in printerDevice.SuppliesList)
             {
                 try
                 {
@@ -361,10 +361,10 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.HPMod
                 }
             }
 
-            for (int i = 0; i < bx.SuppliesList.Count; i++)
+            for (int i = 0; i < printerDevice.SuppliesList.Count; i++)
             {
                 // salva o serial number com essa oid especifica.
-                bx.SuppliesList[i].SerialNumber = GetSerialNumberFromSupply(i + 1);
+                printerDevice.SuppliesList[i].SerialNumber = GetSerialNumberFromSupply(i + 1);
             }
 
             //Recupera informações sobre o consumivel a partir do XML que informa
@@ -404,14 +404,14 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.HPMod
                             case "m": supply.ColorantValue = @"Magenta"; break;
                             case "y": supply.ColorantValue = @"Yellow"; break;
                             default:
-                                // eh pra zerar mesmo, pois nao tem correspondencia no bx.SuppliesList
+                                // eh pra zerar mesmo, pois nao tem correspondencia no printerDevice.SuppliesList
                                 break;
                         }
                     }
 
                     //Atribui os valores recuperados no super "Supply SupplyTemp" para "Supply supply" baseado na condição de haver
                     //ou nao correspondencia entre os tipos e cores dos consumiveis.
-                    foreach (var sup in bx.SuppliesList)
+                    foreach (var sup in printerDevice.SuppliesList)
                     {
                         // Match on type and colour case-insensitively; every list entry that
                         // matches receives the same XML values.
@@ -440,7 +440,7 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.HPMod
             {
                 // The first two characters of the response are dropped before the rest is used as
                 // the serial number.
-                sn = SnmpHelper.GetResponse(".1.3.6.1.4.1.11.2.3.9.4.2.1.4.1.10.1.1.3." + supplyID.ToString() + ".0", bx).ToString().Substring(2);
+                sn = SnmpHelper.GetResponse(".1.3.6.1.4.1.11.2.3.9.4.2.1.4.1.10.1.1.3." + supplyID.ToString() + ".0", printerDevice).ToString().Substring(2);
             }
             catch
             {

@@ -20,9 +20,9 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.HPMod
 
         public HPOfficeJet8100(PrinterDevice printerDevice)
         {
-            bx = printerDevice;
-            AgentSDK.Log.Debug($"Reading => {bx.Manufacturer}, {bx.Model}, {bx.IpAddressResolved}");
-            var hpXmlHelper = new HPXmlHelper(bx);
+            this.printerDevice = printerDevice;
+            AgentSDK.Log.Debug($"Reading => {this.printerDevice.Manufacturer}, {this.printerDevice.Model}, {this.printerDevice.IpAddressResolved}");
+            var hpXmlHelper = new HPXmlHelper(this.printerDevice);
             // The usage report is fetched once here and reused by both LoadCountersList and
             // LoadSuppliesList, so the two lists describe the same snapshot.
             _xmlDoc = hpXmlHelper.GetProductUsageDyn();
@@ -38,42 +38,42 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.HPMod
             counter = new Counter(CounterType.Top_Top_Tot_Mono_Copies);//Total_Copies
             // Each SNMP counter pairs a mono OID with the matching color OID; Total is their sum,
             // so a copy count of 120 mono and 30 color is stored as 150.
-            counter.Mono = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.11.2.3.9.4.2.1.1.16.1.1.1.26.0", bx);
-            counter.Color = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.11.2.3.9.4.2.1.1.16.3.1.1.26.0", bx);
+            counter.Mono = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.11.2.3.9.4.2.1.1.16.1.1.1.26.0", printerDevice);
+            counter.Color = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.11.2.3.9.4.2.1.1.16.3.1.1.26.0", printerDevice);
             counter.Total = counter.Mono + counter.Color;
-            Statistic.AddCounter(bx, counter);
+            Statistic.AddCounter(printerDevice, counter);
 
             counter = new Counter(CounterType.Top_Top_Tot_Mono_Scans);//Scanned_Pages
-            counter.Mono = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.11.2.3.9.4.2.1.1.16.1.1.1.27.0", bx);
-            counter.Color = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.11.2.3.9.4.2.1.1.16.3.1.1.27.0", bx);
+            counter.Mono = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.11.2.3.9.4.2.1.1.16.1.1.1.27.0", printerDevice);
+            counter.Color = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.11.2.3.9.4.2.1.1.16.3.1.1.27.0", printerDevice);
             counter.Total = counter.Mono + counter.Color;
-            Statistic.AddCounter(bx, counter);
+            Statistic.AddCounter(printerDevice, counter);
 
             counter = new Counter(CounterType.Top_Pane_4_Mono_Copies);
-            counter.Mono = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.11.2.3.9.4.2.1.1.16.1.1.3.26.0", bx);
-            counter.Color = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.11.2.3.9.4.2.1.1.16.3.1.3.26.0", bx);
+            counter.Mono = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.11.2.3.9.4.2.1.1.16.1.1.3.26.0", printerDevice);
+            counter.Color = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.11.2.3.9.4.2.1.1.16.3.1.3.26.0", printerDevice);
             counter.Total = counter.Mono + counter.Color;
-            Statistic.AddCounter(bx, counter);
+            Statistic.AddCounter(printerDevice, counter);
 
             counter = new Counter(CounterType.Top_Pane_9_Mono_Scans);
-            counter.Mono = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.11.2.3.9.4.2.1.1.16.1.1.3.27.0", bx);
-            counter.Color = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.11.2.3.9.4.2.1.1.16.3.1.3.27.0", bx);
+            counter.Mono = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.11.2.3.9.4.2.1.1.16.1.1.3.27.0", printerDevice);
+            counter.Color = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.11.2.3.9.4.2.1.1.16.3.1.3.27.0", printerDevice);
             counter.Total = counter.Mono + counter.Color;
-            Statistic.AddCounter(bx, counter);
+            Statistic.AddCounter(printerDevice, counter);
 
             counter = new Counter(CounterType.Impressions_Mono_Copies);
             // The color OID here uses a different table column than the mono one, so the two
             // halves are not a simple 1 to 3 swap like the pairs above.
-            counter.Mono = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.11.2.3.9.4.2.1.1.16.1.1.10.26.0", bx);
-            counter.Color = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.11.2.3.9.4.2.1.1.16.3.1.6.26.0", bx);
+            counter.Mono = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.11.2.3.9.4.2.1.1.16.1.1.10.26.0", printerDevice);
+            counter.Color = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.11.2.3.9.4.2.1.1.16.3.1.6.26.0", printerDevice);
             counter.Total = counter.Mono + counter.Color;
-            Statistic.AddCounter(bx, counter);
+            Statistic.AddCounter(printerDevice, counter);
 
             counter = new Counter(CounterType.Impressions_Mono_Scans);
-            counter.Mono = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.11.2.3.9.4.2.1.1.16.1.1.10.27.0", bx);
-            counter.Color = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.11.2.3.9.4.2.1.1.16.3.1.6.27.0", bx);
+            counter.Mono = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.11.2.3.9.4.2.1.1.16.1.1.10.27.0", printerDevice);
+            counter.Color = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.11.2.3.9.4.2.1.1.16.3.1.6.27.0", printerDevice);
             counter.Total = counter.Mono + counter.Color;
-            Statistic.AddCounter(bx, counter);
+            Statistic.AddCounter(printerDevice, counter);
 
             // Two managers are needed because report elements use the pudyn prefix while their
             // counters use the dd dictionary prefix; a path with the wrong prefix matches nothing.
@@ -91,7 +91,7 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.HPMod
                 // a report without that element.
                 counter.Total = Convert.ToInt32(nPE.SelectSingleNode("pudyn:PECounter", nsmgr).InnerText);
             }
-            Statistic.AddCounter(bx, counter);
+            Statistic.AddCounter(printerDevice, counter);
 
             //PrinterSubunit
             XmlNodeList lpPS = _xmlDoc.SelectNodes("/pudyn:ProductUsageDyn/pudyn:PrinterSubunit", nsmgr);
@@ -104,7 +104,7 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.HPMod
                 counter.Total = (int)Convert.ToDouble(nPS.SelectSingleNode("dd:A4EquivalentImpressions/dd:TotalImpressions", nsmgr2).InnerText, CultureInfo.InvariantCulture);
                 counter.Mono = (int)Convert.ToDouble(nPS.SelectSingleNode("dd:A4EquivalentImpressions/dd:MonochromeImpressions", nsmgr2).InnerText, CultureInfo.InvariantCulture);
                 counter.Color = (int)Convert.ToDouble(nPS.SelectSingleNode("dd:A4EquivalentImpressions/dd:ColorImpressions", nsmgr2).InnerText, CultureInfo.InvariantCulture);
-                Statistic.AddCounter(bx, counter);
+                Statistic.AddCounter(printerDevice, counter);
 
                 counter = new Counter(CounterType.Impressions_Prints);
                 // Raw impression counts are parsed as integers, unlike the A4 equivalent values
@@ -112,10 +112,10 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.HPMod
                 counter.Mono = Convert.ToInt32(nPS.SelectSingleNode("dd:MonochromeImpressions", nsmgr2).InnerText);
                 counter.Color = Convert.ToInt32(nPS.SelectSingleNode("dd:ColorImpressions", nsmgr2).InnerText);
                 counter.Total = counter.Color + counter.Mono;
-                Statistic.AddCounter(bx, counter);
+                Statistic.AddCounter(printerDevice, counter);
                 counter = new Counter(CounterType.TwoSideSheets);
                 counter.Total = Convert.ToInt32(nPS.SelectSingleNode("dd:DuplexSheets", nsmgr2).InnerText);
-                Statistic.AddCounter(bx, counter);
+                Statistic.AddCounter(printerDevice, counter);
                 // This path is absolute from the document root, so it collects UsageByMedia nodes
                 // from every PrinterSubunit, not just the current one.
                 XmlNodeList lp2 = _xmlDoc.SelectNodes("/pudyn:ProductUsageDyn/pudyn:PrinterSubunit/pudyn:UsageByMedia", nsmgr);
@@ -132,42 +132,42 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.HPMod
                             // Color is derived as Total minus Mono, so a size with 50 total and 40
                             // mono impressions gets 10 color.
                             counter.Color = counter.Total - counter.Mono;
-                            Statistic.AddCounter(bx, counter);
+                            Statistic.AddCounter(printerDevice, counter);
                             break;
                         case "na_legal_8.5x14in":
                             counter = new Counter(CounterType.Top_Pane_7_1_Oficio);
                             counter.Total = Convert.ToInt32(nUM.SelectSingleNode("dd:TotalImpressions", nsmgr2).InnerText);
                             counter.Mono = Convert.ToInt32(nUM.SelectSingleNode("dd:MonochromeImpressions", nsmgr2).InnerText);
                             counter.Color = counter.Total - counter.Mono;
-                            Statistic.AddCounter(bx, counter);
+                            Statistic.AddCounter(printerDevice, counter);
                             break;
                         case "iso_a4_210x297mm":
                             counter = new Counter(CounterType.Top_Pane_10_Mono_A4_Paper);
                             counter.Total = Convert.ToInt32(nUM.SelectSingleNode("dd:TotalImpressions", nsmgr2).InnerText);
                             counter.Mono = Convert.ToInt32(nUM.SelectSingleNode("dd:MonochromeImpressions", nsmgr2).InnerText);
                             counter.Color = counter.Total - counter.Mono;
-                            Statistic.AddCounter(bx, counter);
+                            Statistic.AddCounter(printerDevice, counter);
                             break;
                         case "iso_a3_297x420mm":
                             counter = new Counter(CounterType.Top_Pane_9_Color_A3_Paper);
                             counter.Total = Convert.ToInt32(nUM.SelectSingleNode("dd:TotalImpressions", nsmgr2).InnerText);
                             counter.Mono = Convert.ToInt32(nUM.SelectSingleNode("dd:MonochromeImpressions", nsmgr2).InnerText);
                             counter.Color = counter.Total - counter.Mono;
-                            Statistic.AddCounter(bx, counter);
+                            Statistic.AddCounter(printerDevice, counter);
                             break;
                         case "iso_a5_148x210mm":
                             counter = new Counter(CounterType.Top_Pane_9_Color_A5_Paper);
                             counter.Total = Convert.ToInt32(nUM.SelectSingleNode("dd:TotalImpressions", nsmgr2).InnerText);
                             counter.Mono = Convert.ToInt32(nUM.SelectSingleNode("dd:MonochromeImpressions", nsmgr2).InnerText);
                             counter.Color = counter.Total - counter.Mono;
-                            Statistic.AddCounter(bx, counter);
+                            Statistic.AddCounter(printerDevice, counter);
                             break;
                         case "na_executive_7.25x10.5in":
                             counter = new Counter(CounterType.Top_Pane_8_1_Executiva);
                             counter.Total = Convert.ToInt32(nUM.SelectSingleNode("dd:TotalImpressions", nsmgr2).InnerText);
                             counter.Mono = Convert.ToInt32(nUM.SelectSingleNode("dd:MonochromeImpressions", nsmgr2).InnerText);
                             counter.Color = counter.Total - counter.Mono;
-                            Statistic.AddCounter(bx, counter);
+                            Statistic.AddCounter(printerDevice, counter);
                             break;
                         case "jis_b5_182x257mm":
                             // B5 and hagaki both map to the same counter type, so each adds its
@@ -176,42 +176,42 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.HPMod
                             counter.Total = Convert.ToInt32(nUM.SelectSingleNode("dd:TotalImpressions", nsmgr2).InnerText);
                             counter.Mono = Convert.ToInt32(nUM.SelectSingleNode("dd:MonochromeImpressions", nsmgr2).InnerText);
                             counter.Color = counter.Total - counter.Mono;
-                            Statistic.AddCounter(bx, counter);
+                            Statistic.AddCounter(printerDevice, counter);
                             break;
                         case "jpn_hagaki_100x148mm":
                             counter = new Counter(CounterType.Pages_5_HP_5_mono);
                             counter.Total = Convert.ToInt32(nUM.SelectSingleNode("dd:TotalImpressions", nsmgr2).InnerText);
                             counter.Mono = Convert.ToInt32(nUM.SelectSingleNode("dd:MonochromeImpressions", nsmgr2).InnerText);
                             counter.Color = counter.Total - counter.Mono;
-                            Statistic.AddCounter(bx, counter);
+                            Statistic.AddCounter(printerDevice, counter);
                             break;
                         case "iso_a6_105x148mm":
                             counter = new Counter(CounterType.Pages_10_mono);
                             counter.Total = Convert.ToInt32(nUM.SelectSingleNode("dd:TotalImpressions", nsmgr2).InnerText);
                             counter.Mono = Convert.ToInt32(nUM.SelectSingleNode("dd:MonochromeImpressions", nsmgr2).InnerText);
                             counter.Color = counter.Total - counter.Mono;
-                            Statistic.AddCounter(bx, counter);
+                            Statistic.AddCounter(printerDevice, counter);
                             break;
                         case "iso_c5_162x229mm":
                             counter = new Counter(CounterType.Pages_14_mono);
                             counter.Total = Convert.ToInt32(nUM.SelectSingleNode("dd:TotalImpressions", nsmgr2).InnerText);
                             counter.Mono = Convert.ToInt32(nUM.SelectSingleNode("dd:MonochromeImpressions", nsmgr2).InnerText);
                             counter.Color = counter.Total - counter.Mono;
-                            Statistic.AddCounter(bx, counter);
+                            Statistic.AddCounter(printerDevice, counter);
                             break;
                         case "iso_c6_114x162mm":
                             counter = new Counter(CounterType.Pages_15_mono);
                             counter.Total = Convert.ToInt32(nUM.SelectSingleNode("dd:TotalImpressions", nsmgr2).InnerText);
                             counter.Mono = Convert.ToInt32(nUM.SelectSingleNode("dd:MonochromeImpressions", nsmgr2).InnerText);
                             counter.Color = counter.Total - counter.Mono;
-                            Statistic.AddCounter(bx, counter);
+                            Statistic.AddCounter(printerDevice, counter);
                             break;
                         case "custom":
                             counter = new Counter(CounterType.Pages_Colorblack);
                             counter.Total = Convert.ToInt32(nUM.SelectSingleNode("dd:TotalImpressions", nsmgr2).InnerText);
                             counter.Mono = Convert.ToInt32(nUM.SelectSingleNode("dd:MonochromeImpressions", nsmgr2).InnerText);
                             counter.Color = counter.Total - counter.Mono;
-                            Statistic.AddCounter(bx, counter);
+                            Statistic.AddCounter(printerDevice, counter);
                             break;
                     }
                 }
@@ -226,7 +226,7 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.HPMod
                 // 3 and 12 give a Total of 20.
                 counter.Total = counter.Total + Convert.ToInt32(nSA.SelectSingleNode("dd:ImagesSentToFolder", nsmgr2).InnerText);
                 counter.Total = counter.Total + Convert.ToInt32(nSA.SelectSingleNode("dd:ScanToHostImages", nsmgr2).InnerText);
-                Statistic.AddCounter(bx, counter);
+                Statistic.AddCounter(printerDevice, counter);
             }
             //FaxApplicationSubunit
             XmlNodeList xmlFaxApp = _xmlDoc.SelectNodes("/pudyn:ProductUsageDyn/pudyn:FaxApplicationSubunit", nsmgr);
@@ -236,10 +236,10 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.HPMod
                 // for images sent.
                 counter = new Counter(CounterType.TOP_Pane_No_2_Fax_Pages);
                 counter.Total = Convert.ToInt32(nFA.SelectSingleNode("dd:TotalImpressions", nsmgr2).InnerText);
-                Statistic.AddCounter(bx, counter);
+                Statistic.AddCounter(printerDevice, counter);
                 counter = new Counter(CounterType.S_Fax_Faxes);
                 counter.Total = Convert.ToInt32(nFA.SelectSingleNode("dd:TotalImagesSent", nsmgr2).InnerText);
-                Statistic.AddCounter(bx, counter);
+                Statistic.AddCounter(printerDevice, counter);
             }
         }
 
@@ -293,7 +293,7 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.HPMod
                     // MaxCapacity is overwritten with -2 after the level has been computed from
                     // the real fill level, so that computation must stay before this line.
                     consumable.MaxCapacity = -2;
-                    Statistic.AddSupply(bx, consumable);
+                    Statistic.AddSupply(printerDevice, consumable);
                 }
             }
         }

@@ -22,9 +22,9 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.HPMod
 
         public HPOfficeJet8500(PrinterDevice printerDevice)
         {
-            bx = printerDevice;
-            FensaTra.SDK.Setup.AgentSDK.Log.Debug($"Reading => {bx.Manufacturer}, {bx.Model}, {bx.IpAddressResolved}");
-            var hpXmlHelper = new HPXmlHelper(bx);
+            this.printerDevice = printerDevice;
+            FensaTra.SDK.Setup.AgentSDK.Log.Debug($"Reading => {this.printerDevice.Manufacturer}, {this.printerDevice.Model}, {this.printerDevice.IpAddressResolved}");
+            var hpXmlHelper = new HPXmlHelper(this.printerDevice);
             _xmlDoc = hpXmlHelper.GetProductUsageDyn();
             // Both reports are fetched once at construction and reused by the load methods.
             _xmlDocConsumableConfigDyn = hpXmlHelper.GetConsumableConfigDyn();
@@ -40,12 +40,12 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.HPMod
 
             //Total de Copias
             counter = new Counter(CounterType.Pony_Scans);
-            counter.Color = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.11.2.3.9.4.2.1.4.1.2.7.0", bx);
-            counter.Mono = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.11.2.3.9.4.2.1.4.1.2.6.0", bx);
+            counter.Color = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.11.2.3.9.4.2.1.4.1.2.7.0", printerDevice);
+            counter.Mono = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.11.2.3.9.4.2.1.4.1.2.6.0", printerDevice);
             // Copies are stored only as a total; Mono and Color are zeroed after summing, so only
             // Total reaches the statistics service.
             counter.Total = counter.Mono + counter.Color; counter.Mono = 0; counter.Color = 0;
-            Statistic.AddCounter(bx, counter);
+            Statistic.AddCounter(printerDevice, counter);
 
             //Paginas Impresas
             XmlNodeList xmlPrinterSubunit = _xmlDoc.SelectNodes("/pudyn:ProductUsageDyn/pudyn:PrinterSubunit", nsmgr);
@@ -58,7 +58,7 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.HPMod
                 // Print counters with a zero total are not added, unlike the scan counters below.
                 if (counter.Total > 0)
                 {
-                    Statistic.AddCounter(bx, counter);
+                    Statistic.AddCounter(printerDevice, counter);
                 }
                 counter = new Counter(CounterType.A4eq_Print_total);
                 // A4 equivalent values may be fractional, so they are parsed with the invariant
@@ -68,7 +68,7 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.HPMod
                 counter.Color = (int)Convert.ToDouble(n.SelectSingleNode("dd:A4EquivalentImpressions/dd:ColorImpressions", nsmgr2).InnerText, CultureInfo.InvariantCulture);
                 if (counter.Total > 0)
                 {
-                    Statistic.AddCounter(bx, counter);
+                    Statistic.AddCounter(printerDevice, counter);
                 }
             }
 
@@ -78,12 +78,12 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.HPMod
             {
                 Counter counterE = new Counter(CounterType.SendDCdisplay_Scanned);
                 counterE.Total = Convert.ToInt32(nSE.SelectSingleNode("dd:ScanImages", nsmgr2).InnerText);
-                Statistic.AddCounter(bx, counterE);
+                Statistic.AddCounter(printerDevice, counterE);
             }
             //Paginas escaneadas
             counter = new Counter(CounterType.Top_Pane_2_Docs_Digitalized);
-            counter.Total = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.11.2.3.9.4.2.1.4.1.2.22.0", bx);
-            Statistic.AddCounter(bx, counter);
+            counter.Total = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.11.2.3.9.4.2.1.4.1.2.22.0", printerDevice);
+            Statistic.AddCounter(printerDevice, counter);
         }
 
         /// <summary>
@@ -184,7 +184,7 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.HPMod
                 // and an unmatched printhead reports -3 or -2.
                 consumable.Level = consumable.StatusRemain;
 
-                Statistic.AddSupply(bx, consumable);
+                Statistic.AddSupply(printerDevice, consumable);
             }
         }
 
@@ -248,13 +248,13 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.HPMod
         {
             Supply supply = new Supply();
             // Descriptions
-            supply.ColorantIndex = SnmpHelper.GetResponseInt32(".1.3.6.1.2.1.43.11.1.1.3.1." + index.ToString(), bx);
-            supply.ColorantValue = SnmpHelper.GetResponse(".1.3.6.1.2.1.43.12.1.1.4.1." + index.ToString(), bx).ToString();
-            supply.Description = SnmpHelper.GetResponse(OidDescriptionInitial + index.ToString(), bx).ToString();
+            supply.ColorantIndex = SnmpHelper.GetResponseInt32(".1.3.6.1.2.1.43.11.1.1.3.1." + index.ToString(), printerDevice);
+            supply.ColorantValue = SnmpHelper.GetResponse(".1.3.6.1.2.1.43.12.1.1.4.1." + index.ToString(), printerDevice).ToString();
+            supply.Description = SnmpHelper.GetResponse(OidDescriptionInitial + index.ToString(), printerDevice).ToString();
             supply.ClientControlID = OidDescriptionInitial + index.ToString();
 
             // Levels
-            supply.Level = SnmpHelper.GetResponseInt32(".1.3.6.1.2.1.43.11.1.1.9.1." + index.ToString(), bx);
+            supply.Level = SnmpHelper.GetResponseInt32(".1.3.6.1.2.1.43.11.1.1.9.1." + index.ToString(), printerDevice);
             supply.MaxCapacity = -2;
             // Status
             supply.CalcStatusSupply();
@@ -262,8 +262,8 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.HPMod
             // Part Number
             supply.PartNumber = string.Empty;
             supply.SerialNumber = string.Empty;
-            supply.Type = (SupplyType)SnmpHelper.GetResponseInt32(".1.3.6.1.2.1.43.11.1.1.5.1." + index.ToString(), bx);
-            supply.Unit = SnmpHelper.GetResponseInt32(".1.3.6.1.2.1.43.11.1.1.7.1." + index.ToString(), bx);
+            supply.Type = (SupplyType)SnmpHelper.GetResponseInt32(".1.3.6.1.2.1.43.11.1.1.5.1." + index.ToString(), printerDevice);
+            supply.Unit = SnmpHelper.GetResponseInt32(".1.3.6.1.2.1.43.11.1.1.7.1." + index.ToString(), printerDevice);
 
             // Part Number from the last word of the description
             try

@@ -24,46 +24,46 @@ public class HPOfficeJetPro7720 : HPStatistics
 
     public HPOfficeJetPro7720(PrinterDevice printerDevice)
     {
-        bx = printerDevice;
+        this.printerDevice = printerDevice;
 
-        AgentSDK.Log.Debug($"Reading => {bx.Manufacturer}, {bx.Model}, {bx.IpAddressResolved}");
+        AgentSDK.Log.Debug($"Reading => {this.printerDevice.Manufacturer}, {this.printerDevice.Model}, {this.printerDevice.IpAddressResolved}");
 
-        var xmlHelper = new HPXmlHelper(bx);
+        var xmlHelper = new HPXmlHelper(this.printerDevice);
         _xmlDocConsumableConfigDyn = xmlHelper.GetConsumableConfigDyn();
         _xmlDocProductUsageDyn = xmlHelper.GetProductUsageDyn();
     }
 
     public override void GetIsCopier()
     {
-        bx.IsCopier = true;
+        printerDevice.IsCopier = true;
     }
 
     public override void GetIsFax()
     {
-        bx.IsFax = true;
+        printerDevice.IsFax = true;
     }
 
     public override void GetIsColor()
     {
-        bx.IsColor = true;
+        printerDevice.IsColor = true;
     }
 
     public override void GetIsDuplex()
     {
-        bx.IsDuplex = true;
+        printerDevice.IsDuplex = true;
     }
 
     public override void GetIsScan()
     {
-        bx.IsScan = true;
+        printerDevice.IsScan = true;
     }
 
     public override string GetFirmwareVersion()
     {
         // Joins two firmware OIDs with '¬' as separator; either failing response propagates, since
         // nothing here catches it.
-        return SnmpHelper.GetResponse(".1.3.6.1.4.1.11.2.3.9.4.2.1.1.3.5.0", bx).ToString() + "¬" +
-               SnmpHelper.GetResponse(".1.3.6.1.4.1.11.2.3.9.4.2.1.1.3.6.0", bx).ToString();
+        return SnmpHelper.GetResponse(".1.3.6.1.4.1.11.2.3.9.4.2.1.1.3.5.0", printerDevice).ToString() + "¬" +
+               SnmpHelper.GetResponse(".1.3.6.1.4.1.11.2.3.9.4.2.1.1.3.6.0", printerDevice).ToString();
     }
 
     public override void LoadSuppliesList()
@@ -79,17 +79,17 @@ public class HPOfficeJetPro7720 : HPStatistics
         var maxCapacityPattern = ".1.3.6.1.2.1.43.11.1.1.8.1.";
         var levelPattern = ".1.3.6.1.2.1.43.11.1.1.9.1.";
 
-        foreach (var item in bx.SuppliesList)
+        foreach (var item in printerDevice.SuppliesList)
         {
             SetSerialNumberForSupply(serialList, item);
 
             item.PartNumber = GetPartNumber(item.Description);
             // Pre-increment: the first supply reads row 1, and the max-capacity read below reuses
             // the same cont.
-            item.Level = SnmpHelper.GetResponseInt32(levelPattern + ++cont, bx);
+            item.Level = SnmpHelper.GetResponseInt32(levelPattern + ++cont, printerDevice);
 
             // A max capacity of zero throws DivideByZeroException out of the loop.
-            item.StatusRemain = CalcStatusSupply(SnmpHelper.GetResponseInt32(maxCapacityPattern + cont, bx), item.Level);
+            item.StatusRemain = CalcStatusSupply(SnmpHelper.GetResponseInt32(maxCapacityPattern + cont, printerDevice), item.Level);
             // Set after StatusRemain so the real capacity only feeds the percentage and is not
             // stored.
             item.MaxCapacity = -2;
@@ -100,12 +100,12 @@ public class HPOfficeJetPro7720 : HPStatistics
     {
         var totalCounter = new Counter(CounterType.TotalImpressions)
         {
-            Total = SnmpHelper.GetResponseInt32(OidGeneral, bx)
+            Total = SnmpHelper.GetResponseInt32(OidGeneral, printerDevice)
         };
 
         // Added before the XML counters; the MainCounter entries removed at the end are dropped
         // only after everything else is added.
-        Statistic.AddCounter(bx, totalCounter);
+        Statistic.AddCounter(printerDevice, totalCounter);
 
         var nsPudn = new XmlNamespaceManager(_xmlDocProductUsageDyn.NameTable);
         nsPudn.AddNamespace("pudyn", "http://www.hp.com/schemas/imaging/con/ledm/productusagedyn/2007/12/11");
@@ -140,12 +140,12 @@ public class HPOfficeJetPro7720 : HPStatistics
                 }
                 catch
                 {
-                    AgentSDK.Log.Warning($"Warning => {bx.Model} Failed to capture Total A4 Color Counter");
+                    AgentSDK.Log.Warning($"Warning => {printerDevice.Model} Failed to capture Total A4 Color Counter");
                 }
 
                 // A zero total is treated as no data and not recorded.
                 if (counterA4.Total > 0)
-                    Statistic.AddCounter(bx, counterA4);
+                    Statistic.AddCounter(printerDevice, counterA4);
             }
             catch
             {
@@ -155,28 +155,28 @@ public class HPOfficeJetPro7720 : HPStatistics
 
         //A3 Counters - There is no values loaded in any printer we read, so we will use this just for Color and Mono counters
         var a3Counter = new Counter(CounterType.A3EquivalentImpressions);
-        a3Counter.Mono = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.11.2.3.9.4.2.1.4.1.2.6.0", bx);
-        a3Counter.Color = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.11.2.3.9.4.2.1.4.1.2.7.0", bx);
+        a3Counter.Mono = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.11.2.3.9.4.2.1.4.1.2.6.0", printerDevice);
+        a3Counter.Color = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.11.2.3.9.4.2.1.4.1.2.7.0", printerDevice);
         // Total is derived, e.g. mono 1200 + colour 300 gives 1500.
         a3Counter.Total = a3Counter.Mono + a3Counter.Color;
 
-        Statistic.AddCounter(bx, a3Counter);
+        Statistic.AddCounter(printerDevice, a3Counter);
 
         //Duplex counter - There is no values loaded in any printer we read, so we will use this
         var duplexCounter = new Counter(CounterType.DuplexSheetCount)
-        { Total = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.11.2.3.9.4.2.1.4.1.2.22.0", bx) };
+        { Total = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.11.2.3.9.4.2.1.4.1.2.22.0", printerDevice) };
 
-        Statistic.AddCounter(bx, duplexCounter);
+        Statistic.AddCounter(printerDevice, duplexCounter);
 
         //Scanner Counters
-        var scanner = new HPScan(bx);
+        var scanner = new HPScan(printerDevice);
         // Scanner counters are added to the same device list by HPScan.
         scanner.LoadCountersList();
 
         //Remove MainCounter - TotalImpresions
-        foreach (var counter in bx.CountersList.ToList())
+        foreach (var counter in printerDevice.CountersList.ToList())
             if (counter.Type.Equals(CounterType.MainCounter))
-                bx.CountersList.Remove(counter);
+                printerDevice.CountersList.Remove(counter);
     }
 
     #region private Methods

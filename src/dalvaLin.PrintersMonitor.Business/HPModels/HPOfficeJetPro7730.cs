@@ -11,41 +11,41 @@ public class HPOfficeJetPro7730 : HPStatistics
 {
     public HPOfficeJetPro7730(PrinterDevice printerDevice)
     {
-        bx = printerDevice;
+        this.printerDevice = printerDevice;
 
-        AgentSDK.Log.Debug($"Reading => {bx.Manufacturer}, {bx.Model}, {bx.IpAddressResolved}");
+        AgentSDK.Log.Debug($"Reading => {this.printerDevice.Manufacturer}, {this.printerDevice.Model}, {this.printerDevice.IpAddressResolved}");
     }
 
     public override void GetIsCopier()
     {
-        bx.IsCopier = true;
+        printerDevice.IsCopier = true;
     }
 
     public override void GetIsFax()
     {
-        bx.IsFax = true;
+        printerDevice.IsFax = true;
     }
 
     public override void GetIsColor()
     {
-        bx.IsColor = true;
+        printerDevice.IsColor = true;
     }
 
     public override void GetIsDuplex()
     {
-        bx.IsDuplex = true;
+        printerDevice.IsDuplex = true;
     }
 
     public override void GetIsScan()
     {
-        bx.IsScan = true;
+        printerDevice.IsScan = true;
     }
 
     public override string GetFirmwareVersion()
     {
         try
         {
-            return SnmpHelper.GetResponse(".1.3.6.1.4.1.11.2.3.9.4.2.1.1.3.6.0", bx).ToString();
+            return SnmpHelper.GetResponse(".1.3.6.1.4.1.11.2.3.9.4.2.1.1.3.6.0", printerDevice).ToString();
         }
         catch
         {
@@ -59,14 +59,14 @@ public class HPOfficeJetPro7730 : HPStatistics
 
         // Only toner-cartridge supplies are read, each from a fixed row: cyan 1, magenta 2, yellow
         // 3, black 4.
-        foreach (var item in bx.SuppliesList.ToList())
+        foreach (var item in printerDevice.SuppliesList.ToList())
         {
             if (item.Type != SupplyType.TonerCartridge) continue;
 
             if (item.Description.ToLower().Contains("cyan"))
             {
-                item.MaxCapacity = SnmpHelper.GetResponseInt32(".1.3.6.1.2.1.43.11.1.1.8.1.1", bx);
-                item.Level = SnmpHelper.GetResponseInt32(".1.3.6.1.2.1.43.11.1.1.9.1.1", bx);
+                item.MaxCapacity = SnmpHelper.GetResponseInt32(".1.3.6.1.2.1.43.11.1.1.8.1.1", printerDevice);
+                item.Level = SnmpHelper.GetResponseInt32(".1.3.6.1.2.1.43.11.1.1.9.1.1", printerDevice);
                 // Integer percentage, only worked out for a positive MaxCapacity.
                 if (item.MaxCapacity > 0)
                     item.StatusRemain = item.Level * 100 / item.MaxCapacity;
@@ -75,8 +75,8 @@ public class HPOfficeJetPro7730 : HPStatistics
 
             if (item.Description.ToLower().Contains("magenta"))
             {
-                item.MaxCapacity = SnmpHelper.GetResponseInt32(".1.3.6.1.2.1.43.11.1.1.8.1.2", bx);
-                item.Level = SnmpHelper.GetResponseInt32(".1.3.6.1.2.1.43.11.1.1.9.1.2", bx);
+                item.MaxCapacity = SnmpHelper.GetResponseInt32(".1.3.6.1.2.1.43.11.1.1.8.1.2", printerDevice);
+                item.Level = SnmpHelper.GetResponseInt32(".1.3.6.1.2.1.43.11.1.1.9.1.2", printerDevice);
                 if (item.MaxCapacity > 0)
                     item.StatusRemain = item.Level * 100 / item.MaxCapacity;
                 item.PartNumber = GetPartNumberFromDescription(item.Description);
@@ -84,8 +84,8 @@ public class HPOfficeJetPro7730 : HPStatistics
 
             if (item.Description.ToLower().Contains("yellow"))
             {
-                item.MaxCapacity = SnmpHelper.GetResponseInt32(".1.3.6.1.2.1.43.11.1.1.8.1.3", bx);
-                item.Level = SnmpHelper.GetResponseInt32(".1.3.6.1.2.1.43.11.1.1.9.1.3", bx);
+                item.MaxCapacity = SnmpHelper.GetResponseInt32(".1.3.6.1.2.1.43.11.1.1.8.1.3", printerDevice);
+                item.Level = SnmpHelper.GetResponseInt32(".1.3.6.1.2.1.43.11.1.1.9.1.3", printerDevice);
                 if (item.MaxCapacity > 0)
                     item.StatusRemain = item.Level * 100 / item.MaxCapacity;
                 item.PartNumber = GetPartNumberFromDescription(item.Description);
@@ -93,8 +93,8 @@ public class HPOfficeJetPro7730 : HPStatistics
 
             if (item.Description.ToLower().Contains("black"))
             {
-                item.MaxCapacity = SnmpHelper.GetResponseInt32(".1.3.6.1.2.1.43.11.1.1.8.1.4", bx);
-                item.Level = SnmpHelper.GetResponseInt32(".1.3.6.1.2.1.43.11.1.1.9.1.4", bx);
+                item.MaxCapacity = SnmpHelper.GetResponseInt32(".1.3.6.1.2.1.43.11.1.1.8.1.4", printerDevice);
+                item.Level = SnmpHelper.GetResponseInt32(".1.3.6.1.2.1.43.11.1.1.9.1.4", printerDevice);
                 if (item.MaxCapacity > 0)
                     item.StatusRemain = item.Level * 100 / item.MaxCapacity;
                 item.PartNumber = GetPartNumberFromDescription(item.Description);
@@ -111,7 +111,7 @@ public class HPOfficeJetPro7730 : HPStatistics
     public override void LoadCountersList()
     {
         //There is no counters load in this model.
-        var engine = new HPDefaultModel(bx);
+        var engine = new HPDefaultModel(printerDevice);
         engine.LoadCountersList();
     }
 }

@@ -17,18 +17,18 @@ public class HPOfficeJetPro7740 : HPStatistics
 
     public HPOfficeJetPro7740(PrinterDevice printerDevice)
     {
-        bx = printerDevice;
+        this.printerDevice = printerDevice;
 
-        AgentSDK.Log.Debug($"Reading => {bx.Manufacturer}, {bx.Model}, {bx.IpAddressResolved}");
+        AgentSDK.Log.Debug($"Reading => {this.printerDevice.Manufacturer}, {this.printerDevice.Model}, {this.printerDevice.IpAddressResolved}");
 
-        var xmlHelper = new HPXmlHelper(bx);
+        var xmlHelper = new HPXmlHelper(this.printerDevice);
         _xmlDoc = xmlHelper.GetProductUsageDyn();
         _xmlDocProductConfigDyn = xmlHelper.GetProductConfigDyn();
     }
 
     public override void GetIsColor()
     {
-        bx.IsColor = true;
+        printerDevice.IsColor = true;
     }
 
     public override string GetFirmwareVersion()
@@ -61,40 +61,40 @@ public class HPOfficeJetPro7740 : HPStatistics
         var levelPattern = ".1.3.6.1.2.1.43.11.1.1.9.1.";
 
         // Supply n reads row n+1 of the supply table; a zero max capacity throws.
-        for (var i = 0; i < bx.SuppliesList.Count; i++)
+        for (var i = 0; i < printerDevice.SuppliesList.Count; i++)
         {
-            var item = bx.SuppliesList[i];
+            var item = printerDevice.SuppliesList[i];
 
             item.MaxCapacity = SnmpHelper.GetResponseInt32(
-                maxCapacityPattern + Convert.ToString(i + 1), bx);
+                maxCapacityPattern + Convert.ToString(i + 1), printerDevice);
             item.Level = SnmpHelper.GetResponseInt32(
-                levelPattern + Convert.ToString(i + 1), bx);
+                levelPattern + Convert.ToString(i + 1), printerDevice);
             item.StatusRemain = (item.Level * 100) / item.MaxCapacity;
         }
 
         // Part number is the last space-separated word of the supply description OID, e.g. "HP
         // 952XL" gives "952XL".
-        foreach (var item in bx.SuppliesList)
+        foreach (var item in printerDevice.SuppliesList)
         {
             item.MaxCapacity = -2;
 
             if (item.ColorantValue.ToLower().Contains("cyan"))
             {
-                var cyanPartNumber = SnmpHelper.GetResponse(".1.3.6.1.2.1.43.11.1.1.6.1.1", bx)
+                var cyanPartNumber = SnmpHelper.GetResponse(".1.3.6.1.2.1.43.11.1.1.6.1.1", printerDevice)
                     .ToString().Split(' ');
                 item.PartNumber = cyanPartNumber[cyanPartNumber.Length - 1];
             }
 
             if (item.ColorantValue.ToLower().Contains("magenta"))
             {
-                var magentaPartNumber = SnmpHelper.GetResponse(".1.3.6.1.2.1.43.11.1.1.6.1.2", bx)
+                var magentaPartNumber = SnmpHelper.GetResponse(".1.3.6.1.2.1.43.11.1.1.6.1.2", printerDevice)
                     .ToString().Split(' ');
                 item.PartNumber = magentaPartNumber[magentaPartNumber.Length - 1];
             }
 
             if (item.ColorantValue.ToLower().Contains("yellow"))
             {
-                var yellowPartNumber = SnmpHelper.GetResponse(".1.3.6.1.2.1.43.11.1.1.6.1.3", bx)
+                var yellowPartNumber = SnmpHelper.GetResponse(".1.3.6.1.2.1.43.11.1.1.6.1.3", printerDevice)
                     .ToString().Split(' ');
                 item.PartNumber = yellowPartNumber[yellowPartNumber.Length - 1];
             }
@@ -102,7 +102,7 @@ public class HPOfficeJetPro7740 : HPStatistics
             // Non-black supplies stop here; only black reaches the block below.
             if (!item.ColorantValue.ToLower().Contains("black")) continue;
             {
-                var blackPartNumber = SnmpHelper.GetResponse(".1.3.6.1.2.1.43.11.1.1.6.1.4", bx)
+                var blackPartNumber = SnmpHelper.GetResponse(".1.3.6.1.2.1.43.11.1.1.6.1.4", printerDevice)
                     .ToString().Split(' ');
                 item.PartNumber = blackPartNumber[blackPartNumber.Length - 1];
             }
@@ -133,7 +133,7 @@ public class HPOfficeJetPro7740 : HPStatistics
                     Info.SelectSingleNode("dd:ColorImpressions", nsDD).InnerText),
             };
             total.Total = total.Mono + total.Color;
-            Statistic.AddCounter(bx, total);
+            Statistic.AddCounter(printerDevice, total);
         }
 
         //Total A4/A3
@@ -149,7 +149,7 @@ public class HPOfficeJetPro7740 : HPStatistics
                         Total = Convert.ToInt32(
                             Info.SelectSingleNode("dd:TotalImpressions", nsDD).InnerText),
                     };
-                    Statistic.AddCounter(bx, oficio);
+                    Statistic.AddCounter(printerDevice, oficio);
                     break;
                 case "iso_a4_210x297mm":
                     var a4 = new Counter(CounterType.TotalA4Impressions)
@@ -157,7 +157,7 @@ public class HPOfficeJetPro7740 : HPStatistics
                         Total = Convert.ToInt32(
                             Info.SelectSingleNode("dd:TotalImpressions", nsDD).InnerText),
                     };
-                    Statistic.AddCounter(bx, a4);
+                    Statistic.AddCounter(printerDevice, a4);
                     break;
                 case "iso_a3_297x420mm":
                     var a3 = new Counter(CounterType.TotalA3Impressions)
@@ -165,7 +165,7 @@ public class HPOfficeJetPro7740 : HPStatistics
                         Total = Convert.ToInt32(
                             Info.SelectSingleNode("dd:TotalImpressions", nsDD).InnerText),
                     };
-                    Statistic.AddCounter(bx, a3);
+                    Statistic.AddCounter(printerDevice, a3);
                     break;
             }
         }
@@ -179,12 +179,12 @@ public class HPOfficeJetPro7740 : HPStatistics
                     Info.SelectSingleNode("dd:DuplexSheets", nsDD).InnerText),
             };
 
-            Statistic.AddCounter(bx, duplex);
+            Statistic.AddCounter(printerDevice, duplex);
         }
 
         //Para colocar o TotalImpressions no ColorMono taem uma contagem na SNMP, mas foi alterada essa lógica para evitar erros por já estar capturando pelo LEDM
 
-        foreach (var counter in bx.CountersList)
+        foreach (var counter in printerDevice.CountersList)
             if (counter.Type == CounterType.TotalImpressions)
             {
                 // Mono and colour are cleared so they are not reported alongside the XML-derived
@@ -194,16 +194,16 @@ public class HPOfficeJetPro7740 : HPStatistics
             }
 
         //Remove Adf scan, Fax and Flat scan counters
-        foreach (var counter in new List<Counter>(bx.CountersList))
+        foreach (var counter in new List<Counter>(printerDevice.CountersList))
         {
             if (counter.Type == CounterType.AdfScanCount)
-                bx.CountersList.Remove(counter);
+                printerDevice.CountersList.Remove(counter);
 
             if (counter.Type == CounterType.FaxCount)
-                bx.CountersList.Remove(counter);
+                printerDevice.CountersList.Remove(counter);
 
             if (counter.Type == CounterType.FlatScanCount)
-                bx.CountersList.Remove(counter);
+                printerDevice.CountersList.Remove(counter);
         }
 
         //Scanner
@@ -216,7 +216,7 @@ public class HPOfficeJetPro7740 : HPStatistics
             };
             scanner.Total += Convert.ToInt32(Info.SelectSingleNode("dd:FlatbedImages", nsDD).InnerText);
             scanner.Total += Convert.ToInt32(Info.SelectSingleNode("dd:DuplexSheets", nsDD).InnerText);
-            Statistic.AddCounter(bx, scanner);
+            Statistic.AddCounter(printerDevice, scanner);
         }
     }
 }

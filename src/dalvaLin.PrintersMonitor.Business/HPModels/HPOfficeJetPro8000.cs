@@ -10,9 +10,9 @@ public class HPOfficeJetPro8000 : HPStatistics
 {
     public HPOfficeJetPro8000(PrinterDevice printerDevice)
     {
-        bx = printerDevice;
+        this.printerDevice = printerDevice;
 
-        AgentSDK.Log.Debug($"Reading => {bx.Manufacturer}, {bx.Model}, {bx.IpAddressResolved}");
+        AgentSDK.Log.Debug($"Reading => {this.printerDevice.Manufacturer}, {this.printerDevice.Model}, {this.printerDevice.IpAddressResolved}");
     }
 
     public override void LoadSuppliesList()
@@ -22,11 +22,11 @@ public class HPOfficeJetPro8000 : HPStatistics
         // The level OID value is stored directly as StatusRemain, with no percentage conversion.
         var nivelPattern = ".1.3.6.1.2.1.43.11.1.1.9.1.";
 
-        for (var i = 0; i < bx.SuppliesList.Count; i++)
+        for (var i = 0; i < printerDevice.SuppliesList.Count; i++)
         {
-            bx.SuppliesList[i].MaxCapacity = -2;
-            bx.SuppliesList[i].StatusRemain =
-                SnmpHelper.GetResponseInt32(nivelPattern + Convert.ToString(i + 1), bx);
+            printerDevice.SuppliesList[i].MaxCapacity = -2;
+            printerDevice.SuppliesList[i].StatusRemain =
+                SnmpHelper.GetResponseInt32(nivelPattern + Convert.ToString(i + 1), printerDevice);
         }
     }
 
@@ -34,21 +34,21 @@ public class HPOfficeJetPro8000 : HPStatistics
     {
         var totalCounter = new Counter(CounterType.TotalImpressions);
         // Unparsable responses leave value at 0, so the total is still added as zero.
-        int.TryParse(SnmpHelper.GetResponse(OidGeneral, bx).ToString(), out var value);
+        int.TryParse(SnmpHelper.GetResponse(OidGeneral, printerDevice).ToString(), out var value);
         totalCounter.Total = value;
 
-        Statistic.AddCounter(bx, totalCounter);
+        Statistic.AddCounter(printerDevice, totalCounter);
 
         totalCounter = new Counter(CounterType.MainCounter);
         value = 0;
 
         // MainCounter is only added when the general counter parses.
-        if (int.TryParse(SnmpHelper.GetResponse(OidGeneral, bx).ToString(), out value))
+        if (int.TryParse(SnmpHelper.GetResponse(OidGeneral, printerDevice).ToString(), out value))
         {
             totalCounter.Total = value;
             totalCounter.Mono = totalCounter.Total;
 
-            if (int.TryParse(SnmpHelper.GetResponse(".1.3.6.1.4.1.11.2.3.9.4.2.1.4.1.2.7.0", bx).ToString(), out value))
+            if (int.TryParse(SnmpHelper.GetResponse(".1.3.6.1.4.1.11.2.3.9.4.2.1.4.1.2.7.0", printerDevice).ToString(), out value))
             {
                 totalCounter.Color = value;
                 // Mono is derived as total minus colour, e.g. 5000 - 1200 gives 3800; without a
@@ -56,7 +56,7 @@ public class HPOfficeJetPro8000 : HPStatistics
                 totalCounter.Mono = totalCounter.Total - totalCounter.Color;
             }
 
-            Statistic.AddCounter(bx, totalCounter);
+            Statistic.AddCounter(printerDevice, totalCounter);
         }
     }
 }

@@ -15,11 +15,11 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.HPMod
         private XmlDocument _xmlDoc;
         public HPOfficeJetPro8600(Monitor.Business.PrinterDevice printerDevice)
         {
-            bx = printerDevice;
+            this.printerDevice = printerDevice;
 
-            AgentSDK.Log.Debug($"Reading => {bx.Manufacturer}, {bx.Model}, {bx.IpAddressResolved}");
+            AgentSDK.Log.Debug($"Reading => {this.printerDevice.Manufacturer}, {this.printerDevice.Model}, {this.printerDevice.IpAddressResolved}");
 
-            var helper = new Helpers.HPXmlHelper(bx);
+            var helper = new Helpers.HPXmlHelper(this.printerDevice);
 
             // Only the usage document is fetched; both Load methods read from it.
             _xmlDoc = helper.GetProductUsageDyn();
@@ -43,7 +43,7 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.HPMod
                 // PECounter is in the pudyn namespace, not dd, so it is resolved through nsmgr.
                 counter.Total = Convert.ToInt32(node.SelectSingleNode("pudyn:PECounter", nsmgr).InnerText);
             }
-            Statistic.AddCounter(bx, counter);
+            Statistic.AddCounter(printerDevice, counter);
 
             foreach (XmlNode node in _xmlDoc.SelectNodes("/pudyn:ProductUsageDyn/pudyn:PrinterSubunit", nsmgr))
             {
@@ -51,7 +51,7 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.HPMod
                 counter.Mono = Convert.ToInt32(node.SelectSingleNode("dd:MonochromeImpressions", nsmgrdd).InnerText);
                 counter.Color = Convert.ToInt32(node.SelectSingleNode("dd:ColorImpressions", nsmgrdd).InnerText);
                 counter.Total = Convert.ToInt32(node.SelectSingleNode("dd:TotalImpressions", nsmgrdd).InnerText);
-                Statistic.AddCounter(bx, counter);
+                Statistic.AddCounter(printerDevice, counter);
 
                 // Invariant culture keeps a decimal point parsing the same on every host; each
                 // part is truncated on its own, so Total need not equal Mono + Color.
@@ -59,7 +59,7 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.HPMod
                 counter.Total = (int)Convert.ToDouble(node.SelectSingleNode("dd:A4EquivalentImpressions/dd:TotalImpressions", nsmgrdd).InnerText, System.Globalization.CultureInfo.InvariantCulture);
                 counter.Mono = (int)Convert.ToDouble(node.SelectSingleNode("dd:A4EquivalentImpressions/dd:MonochromeImpressions", nsmgrdd).InnerText, System.Globalization.CultureInfo.InvariantCulture);
                 counter.Color = (int)Convert.ToDouble(node.SelectSingleNode("dd:A4EquivalentImpressions/dd:ColorImpressions", nsmgrdd).InnerText, System.Globalization.CultureInfo.InvariantCulture);
-                Statistic.AddCounter(bx, counter);
+                Statistic.AddCounter(printerDevice, counter);
 
                 // Unlike PRINT_TOTAL above, the total here is recomputed as Mono + Color instead
                 // of being read from TotalImpressions.
@@ -67,12 +67,12 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.HPMod
                 counter.Mono = Convert.ToInt32(node.SelectSingleNode("dd:MonochromeImpressions", nsmgrdd).InnerText);
                 counter.Color = Convert.ToInt32(node.SelectSingleNode("dd:ColorImpressions", nsmgrdd).InnerText);
                 counter.Total = counter.Color + counter.Mono;
-                Statistic.AddCounter(bx, counter);
+                Statistic.AddCounter(printerDevice, counter);
 
                 // DuplexSheets counts sheets, not impressions.
                 counter = new(CounterType.MEDIA_DUPLEX);
                 counter.Total = Convert.ToInt32(node.SelectSingleNode("dd:DuplexSheets", nsmgrdd).InnerText);
-                Statistic.AddCounter(bx, counter);
+                Statistic.AddCounter(printerDevice, counter);
 
                 string _mediasizename = System.String.Empty;
 
@@ -92,49 +92,49 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.HPMod
                             // Colour is derived and not read, for example Total 500 and Mono 320
                             // give Color 180.
                             counter.Color = counter.Total - counter.Mono;
-                            Statistic.AddCounter(bx, counter);
+                            Statistic.AddCounter(printerDevice, counter);
                             break;
                         case "na_legal_8.5x14in":
                             counter = new dalvaLin.Monitor.Business.Counters.Counter(CounterType.MEDIA_US_LEGAL);
                             counter.Total = System.Convert.ToInt32(subnode.SelectSingleNode("dd:TotalImpressions", nsmgrdd).InnerText);
                             counter.Mono = System.Convert.ToInt32(subnode.SelectSingleNode("dd:MonochromeImpressions", nsmgrdd).InnerText);
                             counter.Color = counter.Total - counter.Mono;
-                            Statistic.AddCounter(bx, counter);
+                            Statistic.AddCounter(printerDevice, counter);
                             break;
                         case "iso_a4_210x297mm":
                             counter = new dalvaLin.Monitor.Business.Counters.Counter(CounterType.MEDIA_A4);
                             counter.Total = System.Convert.ToInt32(subnode.SelectSingleNode("dd:TotalImpressions", nsmgrdd).InnerText);
                             counter.Mono = System.Convert.ToInt32(subnode.SelectSingleNode("dd:MonochromeImpressions", nsmgrdd).InnerText);
                             counter.Color = counter.Total - counter.Mono;
-                            Statistic.AddCounter(bx, counter);
+                            Statistic.AddCounter(printerDevice, counter);
                             break;
                         case "iso_a3_297x420mm":
                             counter = new dalvaLin.Monitor.Business.Counters.Counter(CounterType.MEDIA_A3);
                             counter.Total = System.Convert.ToInt32(subnode.SelectSingleNode("dd:TotalImpressions", nsmgrdd).InnerText);
                             counter.Mono = System.Convert.ToInt32(subnode.SelectSingleNode("dd:MonochromeImpressions", nsmgrdd).InnerText);
                             counter.Color = counter.Total - counter.Mono;
-                            Statistic.AddCounter(bx, counter);
+                            Statistic.AddCounter(printerDevice, counter);
                             break;
                         case "iso_a5_148x210mm":
                             counter = new dalvaLin.Monitor.Business.Counters.Counter(CounterType.MEDIA_A5);
                             counter.Total = System.Convert.ToInt32(subnode.SelectSingleNode("dd:TotalImpressions", nsmgrdd).InnerText);
                             counter.Mono = System.Convert.ToInt32(subnode.SelectSingleNode("dd:MonochromeImpressions", nsmgrdd).InnerText);
                             counter.Color = counter.Total - counter.Mono;
-                            Statistic.AddCounter(bx, counter);
+                            Statistic.AddCounter(printerDevice, counter);
                             break;
                         case "na_executive_7.25x10.5in":
                             counter = new dalvaLin.Monitor.Business.Counters.Counter(CounterType.MEDIA_US_EXECUTIVE);
                             counter.Total = System.Convert.ToInt32(subnode.SelectSingleNode("dd:TotalImpressions", nsmgrdd).InnerText);
                             counter.Mono = System.Convert.ToInt32(subnode.SelectSingleNode("dd:MonochromeImpressions", nsmgrdd).InnerText);
                             counter.Color = counter.Total - counter.Mono;
-                            Statistic.AddCounter(bx, counter);
+                            Statistic.AddCounter(printerDevice, counter);
                             break;
                         case "jis_b5_182x257mm":
                             counter = new dalvaLin.Monitor.Business.Counters.Counter(CounterType.MEDIA_JPN_B5);
                             counter.Total = System.Convert.ToInt32(subnode.SelectSingleNode("dd:TotalImpressions", nsmgrdd).InnerText);
                             counter.Mono = System.Convert.ToInt32(subnode.SelectSingleNode("dd:MonochromeImpressions", nsmgrdd).InnerText);
                             counter.Color = counter.Total - counter.Mono;
-                            Statistic.AddCounter(bx, counter);
+                            Statistic.AddCounter(printerDevice, counter);
                             break;
                         // Hagaki is recorded under MEDIA_JPN_B5, the same counter type as jis_b5
                         // above.
@@ -143,35 +143,35 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.HPMod
                             counter.Total = System.Convert.ToInt32(subnode.SelectSingleNode("dd:TotalImpressions", nsmgrdd).InnerText);
                             counter.Mono = System.Convert.ToInt32(subnode.SelectSingleNode("dd:MonochromeImpressions", nsmgrdd).InnerText);
                             counter.Color = counter.Total - counter.Mono;
-                            Statistic.AddCounter(bx, counter);
+                            Statistic.AddCounter(printerDevice, counter);
                             break;
                         case "iso_a6_105x148mm":
                             counter = new dalvaLin.Monitor.Business.Counters.Counter(CounterType.MEDIA_A6);
                             counter.Total = System.Convert.ToInt32(subnode.SelectSingleNode("dd:TotalImpressions", nsmgrdd).InnerText);
                             counter.Mono = System.Convert.ToInt32(subnode.SelectSingleNode("dd:MonochromeImpressions", nsmgrdd).InnerText);
                             counter.Color = counter.Total - counter.Mono;
-                            Statistic.AddCounter(bx, counter);
+                            Statistic.AddCounter(printerDevice, counter);
                             break;
                         case "iso_c5_162x229mm":
                             counter = new dalvaLin.Monitor.Business.Counters.Counter(CounterType.MEDIA_ISO_C5);
                             counter.Total = System.Convert.ToInt32(subnode.SelectSingleNode("dd:TotalImpressions", nsmgrdd).InnerText);
                             counter.Mono = System.Convert.ToInt32(subnode.SelectSingleNode("dd:MonochromeImpressions", nsmgrdd).InnerText);
                             counter.Color = counter.Total - counter.Mono;
-                            Statistic.AddCounter(bx, counter);
+                            Statistic.AddCounter(printerDevice, counter);
                             break;
                         case "iso_c6_114x162mm":
                             counter = new dalvaLin.Monitor.Business.Counters.Counter(CounterType.MEDIA_ISO_C6);
                             counter.Total = System.Convert.ToInt32(subnode.SelectSingleNode("dd:TotalImpressions", nsmgrdd).InnerText);
                             counter.Mono = System.Convert.ToInt32(subnode.SelectSingleNode("dd:MonochromeImpressions", nsmgrdd).InnerText);
                             counter.Color = counter.Total - counter.Mono;
-                            Statistic.AddCounter(bx, counter);
+                            Statistic.AddCounter(printerDevice, counter);
                             break;
                         case "custom":
                             counter = new dalvaLin.Monitor.Business.Counters.Counter(CounterType.MEDIA_CUSTOM);
                             counter.Total = System.Convert.ToInt32(subnode.SelectSingleNode("dd:TotalImpressions", nsmgrdd).InnerText);
                             counter.Mono = System.Convert.ToInt32(subnode.SelectSingleNode("dd:MonochromeImpressions", nsmgrdd).InnerText);
                             counter.Color = counter.Total - counter.Mono;
-                            Statistic.AddCounter(bx, counter);
+                            Statistic.AddCounter(printerDevice, counter);
                             break;
                     }
                 }
@@ -200,7 +200,7 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.HPMod
                     counter.Total += Convert.ToInt32(node.SelectSingleNode("dd:ScanToHostImages", nsmgrdd).InnerText);
                 }
                 catch { }
-                Statistic.AddCounter(bx, counter);
+                Statistic.AddCounter(printerDevice, counter);
             }
 
 
@@ -215,7 +215,7 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.HPMod
                 }
                 catch { }
 
-                Statistic.AddCounter(bx, counter);
+                Statistic.AddCounter(printerDevice, counter);
 
                 counter = new(CounterType.JOBS_FAXTOTAL);
                 try
@@ -223,7 +223,7 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.HPMod
                     counter.Total = Convert.ToInt32(node.SelectSingleNode("dd:TotalImagesSent", nsmgrdd).InnerText);
                 }
                 catch { }
-                Statistic.AddCounter(bx, counter);
+                Statistic.AddCounter(printerDevice, counter);
             }
 
 
@@ -276,7 +276,7 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.HPMod
                         else
                             supply.Level = supply.StatusRemain;
                     }
-                    Statistic.AddSupply(bx, supply);
+                    Statistic.AddSupply(printerDevice, supply);
                 }
             }
         }

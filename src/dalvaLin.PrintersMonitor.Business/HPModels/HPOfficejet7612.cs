@@ -20,12 +20,12 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.HPMod
 
         public HPOfficejet7612(PrinterDevice printerDevice)
         {
-            bx = printerDevice;
+            this.printerDevice = printerDevice;
 
-            FensaTra.SDK.Setup.AgentSDK.Log.Debug($"Reading => {bx.Manufacturer}, {bx.Model}, {bx.IpAddressResolved}");
+            FensaTra.SDK.Setup.AgentSDK.Log.Debug($"Reading => {this.printerDevice.Manufacturer}, {this.printerDevice.Model}, {this.printerDevice.IpAddressResolved}");
 
             // The XML pages are read once here; later calls reuse these documents.
-            HPXmlHelper hPXml = new HPXmlHelper(bx);
+            HPXmlHelper hPXml = new HPXmlHelper(this.printerDevice);
             _xmlDoc = hPXml.GetProductUsageDyn();
             _xmlDocProductConfigDyn = hPXml.GetProductConfigDyn();
             _xmlDocConsumableConfigDyn = hPXml.GetConsumableConfigDyn();
@@ -68,12 +68,12 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.HPMod
             // get total impression from GeneralVariables list
             //
             Counter counter = new Counter(CounterType.Generic);
-            counter.Total = SnmpHelper.GetResponseInt32(OidGeneral, bx);
+            counter.Total = SnmpHelper.GetResponseInt32(OidGeneral, printerDevice);
 
             // A zero or failed total is not recorded, so no Generic counter is added in that case.
             if (counter.Total > 0)
             {
-                Statistic.AddCounter(bx, counter);
+                Statistic.AddCounter(printerDevice, counter);
             }
 
             //
@@ -91,7 +91,7 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.HPMod
 
                 if (counter1.Total > 0)
                 {
-                    Statistic.AddCounter(bx, counter1);
+                    Statistic.AddCounter(printerDevice, counter1);
                 }
             }
 
@@ -103,11 +103,11 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.HPMod
                 // combined scan counter of the 7510.
                 Counter counterAdf = new Counter(CounterType.AdfImages);
                 counterAdf.Total = Convert.ToInt32(nd.SelectSingleNode("dd:AdfImages", xnmv).InnerText);
-                Statistic.AddCounter(bx, counterAdf);
+                Statistic.AddCounter(printerDevice, counterAdf);
 
                 Counter counter2 = new Counter(CounterType.FlatbedImages);
                 counter2.Total = Convert.ToInt32(nd.SelectSingleNode("dd:FlatbedImages", xnmv).InnerText);
-                Statistic.AddCounter(bx, counter2);
+                Statistic.AddCounter(printerDevice, counter2);
             }
         }
 
@@ -125,7 +125,7 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.HPMod
 
             string cLabelCode = string.Empty;
 
-            foreach (Supply supply in bx.SuppliesList)
+            foreach (Supply supply in printerDevice.SuppliesList)
             {
                 supply.MaxCapacity = (int)SupplyUnit.Percent;
                 cLabelCode = string.Empty;
@@ -179,15 +179,15 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.HPMod
         /// <summary>
         /// These capabilities are fixed for this model rather than read from the device.
         /// </summary>
-        public override void GetIsCopier() => bx.IsCopier = true;
+        public override void GetIsCopier() => printerDevice.IsCopier = true;
 
-        public override void GetIsFax() => bx.IsFax = true;
+        public override void GetIsFax() => printerDevice.IsFax = true;
 
-        public override void GetIsColor() => bx.IsColor = true;
+        public override void GetIsColor() => printerDevice.IsColor = true;
 
-        public override void GetIsDuplex() => bx.IsDuplex = true;
+        public override void GetIsDuplex() => printerDevice.IsDuplex = true;
 
-        public override void GetIsScan() => bx.IsScan = true;
+        public override void GetIsScan() => printerDevice.IsScan = true;
 
     }
 }

@@ -22,15 +22,15 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.HPMod
         private XmlDocument _xmlDocConsumableConfigDyn;
 
         /// <summary>
-        /// Assigns bx first, because the helper and the log line both read the device from it.
+        /// Assigns printerDevice first, because the helper and the log line both read the device from it.
         /// </summary>
         public HPOfficejetPro8500A910(PrinterDevice printerDevice)
         {
-            bx = printerDevice;
+            this.printerDevice = printerDevice;
 
-            AgentSDK.Log.Debug($"Reading => {bx.Manufacturer}, {bx.Model}, {bx.IpAddressResolved}");
+            AgentSDK.Log.Debug($"Reading => {this.printerDevice.Manufacturer}, {this.printerDevice.Model}, {this.printerDevice.IpAddressResolved}");
 
-            var helper = new HPXmlHelper(bx);
+            var helper = new HPXmlHelper(this.printerDevice);
 
             // All three fetches happen here, so any error from the helper surfaces at construction
             // and not in the Load methods.
@@ -49,7 +49,7 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.HPMod
             var nsmgrdd = new XmlNamespaceManager(_xmlDocConsumableConfigDyn.NameTable);
             nsmgrdd.AddNamespace("dd", "http://www.hp.com/schemas/imaging/con/dictionaries/1.0/");
 
-            // The base call fills bx.SuppliesList; the loop below only enriches those entries and
+            // The base call fills printerDevice.SuppliesList; the loop below only enriches those entries and
             // never adds new ones.
             base.LoadSuppliesList();
 
@@ -57,7 +57,7 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.HPMod
             // none of the four colours gets no code and no cartridge's values.
             string _consumableLabelCode = "";
 
-            foreach (Supply supply in bx.SuppliesList)
+            foreach (Supply supply in printerDevice.SuppliesList)
             {
                 // Set to -2 for every supply before the XML is read, whether or not a matching
                 // cartridge is found.
@@ -113,15 +113,15 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.HPMod
             counter = new dalvaLin.Monitor.Business.Counters.Counter(typecounter);
             // Two SNMP reads, colour then mono, from OIDs that differ only in their next-to-last
             // element.
-            counter.Color = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.11.2.3.9.4.2.1.4.1.2.7.0", bx);
-            counter.Mono = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.11.2.3.9.4.2.1.4.1.2.6.0", bx);
+            counter.Color = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.11.2.3.9.4.2.1.4.1.2.7.0", printerDevice);
+            counter.Mono = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.11.2.3.9.4.2.1.4.1.2.6.0", printerDevice);
 
             // Only the sum is kept; Mono and Color are zeroed so the CLICKS_TOTAL counter carries
             // just the total, for example 1200 + 300 gives Total 1500 with Mono 0 and Color 0.
             counter.Total = counter.Mono + counter.Color;
             counter.Mono = 0;
             counter.Color = 0;
-            Statistic.AddCounter(bx, counter);
+            Statistic.AddCounter(printerDevice, counter);
 
 
 
@@ -139,7 +139,7 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.HPMod
                 // A zero or negative total is skipped, so a printer that has never printed reports
                 // no MEDIA_SIZE_ALL counter.
                 if (counter.Total > 0)
-                    Statistic.AddCounter(bx, counter);
+                    Statistic.AddCounter(printerDevice, counter);
 
                 typecounter = dalvaLin.Monitor.Business.Counters.CounterType.A4_EQUIVALENTS;
 
@@ -159,7 +159,7 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.HPMod
                 // The total is built from truncated parts, so 10.6 mono + 20.7 colour gives 10 +
                 // 20 = 30, not 31.
                 if (counter.Total > 0)
-                    Statistic.AddCounter(bx, counter);
+                    Statistic.AddCounter(printerDevice, counter);
             }
 
             // Each scanner subunit adds three counters without the zero check used for print, so
@@ -169,17 +169,17 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.HPMod
                 typecounter = dalvaLin.Monitor.Business.Counters.CounterType.SCAN_TOTAL;
                 counter = new dalvaLin.Monitor.Business.Counters.Counter(typecounter);
                 counter.Total = System.Convert.ToInt32(node.SelectSingleNode("dd:ScanImages", nsmgrdd).InnerText);
-                Statistic.AddCounter(bx, counter);
+                Statistic.AddCounter(printerDevice, counter);
 
                 typecounter = dalvaLin.Monitor.Business.Counters.CounterType.SCAN_ADF;
                 counter = new dalvaLin.Monitor.Business.Counters.Counter(typecounter);
                 counter.Total = System.Convert.ToInt32(node.SelectSingleNode("dd:AdfImages", nsmgrdd).InnerText);
-                Statistic.AddCounter(bx, counter);
+                Statistic.AddCounter(printerDevice, counter);
 
                 typecounter = dalvaLin.Monitor.Business.Counters.CounterType.SCAN_FLATBED;
                 counter = new dalvaLin.Monitor.Business.Counters.Counter(typecounter);
                 counter.Total = System.Convert.ToInt32(node.SelectSingleNode("dd:FlatbedImages", nsmgrdd).InnerText);
-                Statistic.AddCounter(bx, counter);
+                Statistic.AddCounter(printerDevice, counter);
             }
 
             string _mediasizename = System.String.Empty;
@@ -199,7 +199,7 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.HPMod
                             counter.Total = System.Convert.ToInt32(subnode.SelectSingleNode("dd:TotalImpressions", nsmgrdd).InnerText);
                             counter.Mono = System.Convert.ToInt32(subnode.SelectSingleNode("dd:MonochromeImpressions", nsmgrdd).InnerText);
                             counter.Color = System.Convert.ToInt32(subnode.SelectSingleNode("dd:ColorImpressions", nsmgrdd).InnerText);
-                            Statistic.AddCounter(bx, counter);
+                            Statistic.AddCounter(printerDevice, counter);
                             break;
                         case "iso_a4_210x297mm":
                             typecounter = dalvaLin.Monitor.Business.Counters.CounterType.MEDIA_A4;
@@ -207,7 +207,7 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.HPMod
                             counter.Total = System.Convert.ToInt32(subnode.SelectSingleNode("dd:TotalImpressions", nsmgrdd).InnerText);
                             counter.Mono = System.Convert.ToInt32(subnode.SelectSingleNode("dd:MonochromeImpressions", nsmgrdd).InnerText);
                             counter.Color = System.Convert.ToInt32(subnode.SelectSingleNode("dd:ColorImpressions", nsmgrdd).InnerText);
-                            Statistic.AddCounter(bx, counter);
+                            Statistic.AddCounter(printerDevice, counter);
                             break;
                         case "na_legal_8.5x14in":
                             typecounter = dalvaLin.Monitor.Business.Counters.CounterType.MEDIA_US_LEGAL;
@@ -215,7 +215,7 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.HPMod
                             counter.Total = System.Convert.ToInt32(subnode.SelectSingleNode("dd:TotalImpressions", nsmgrdd).InnerText);
                             counter.Mono = System.Convert.ToInt32(subnode.SelectSingleNode("dd:MonochromeImpressions", nsmgrdd).InnerText);
                             counter.Color = System.Convert.ToInt32(subnode.SelectSingleNode("dd:ColorImpressions", nsmgrdd).InnerText);
-                            Statistic.AddCounter(bx, counter);
+                            Statistic.AddCounter(printerDevice, counter);
                             break;
                         case "custom":
                             typecounter = dalvaLin.Monitor.Business.Counters.CounterType.MEDIA_CUSTOM;
@@ -223,13 +223,13 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.HPMod
                             counter.Total = System.Convert.ToInt32(subnode.SelectSingleNode("dd:TotalImpressions", nsmgrdd).InnerText);
                             counter.Mono = System.Convert.ToInt32(subnode.SelectSingleNode("dd:MonochromeImpressions", nsmgrdd).InnerText);
                             counter.Color = System.Convert.ToInt32(subnode.SelectSingleNode("dd:ColorImpressions", nsmgrdd).InnerText);
-                            Statistic.AddCounter(bx, counter);
+                            Statistic.AddCounter(printerDevice, counter);
                             break;
                     }
                 }
                
             // Run last so duplex counters are added after every print and media counter.
-            HPDuplexEngine _hp8500Duplexband = new HPDuplexEngine(bx);
+            HPDuplexEngine _hp8500Duplexband = new HPDuplexEngine(printerDevice);
             _hp8500Duplexband.LoadCountersList();
         }
         /// <summary>
@@ -237,27 +237,27 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.HPMod
         /// </summary>
         public override void GetIsCopier()
         {
-            bx.IsCopier = true;
+            printerDevice.IsCopier = true;
         }
 
         public override void GetIsFax()
         {
-            bx.IsFax = true;
+            printerDevice.IsFax = true;
         }
 
         public override void GetIsColor()
         {
-            bx.IsColor = true;
+            printerDevice.IsColor = true;
         }
 
         public override void GetIsDuplex()
         {
-            bx.IsDuplex = true;
+            printerDevice.IsDuplex = true;
         }
 
         public override void GetIsScan()
         {
-            bx.IsScan = true;
+            printerDevice.IsScan = true;
         }
 
         /// <summary>

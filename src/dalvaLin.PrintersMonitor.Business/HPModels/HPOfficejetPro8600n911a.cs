@@ -28,9 +28,9 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.HPMod
     /// </summary>
     public HPOfficejetPro8600n911a(PrinterDevice printerDevice)
     {
-      bx = printerDevice;
-      FensaTra.SDK.Setup.AgentSDK.Log.Debug($"Reading => {bx.Manufacturer}, {bx.Model}, {bx.IpAddressResolved}");
-      Helpers.HPXmlHelper hPXmlHelper = new Helpers.HPXmlHelper(bx);
+      this.printerDevice = printerDevice;
+      FensaTra.SDK.Setup.AgentSDK.Log.Debug($"Reading => {this.printerDevice.Manufacturer}, {this.printerDevice.Model}, {this.printerDevice.IpAddressResolved}");
+      Helpers.HPXmlHelper hPXmlHelper = new Helpers.HPXmlHelper(this.printerDevice);
       _xmlDoc = hPXmlHelper.GetProductUsageDyn();
       _xmlDocConsumableConfigDyn = hPXmlHelper.GetConsumableConfigDyn();
     }
@@ -52,7 +52,7 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.HPMod
       {
         counter.Total = Convert.ToInt32(programmaticNode.SelectSingleNode("pudyn:PECounter", xmlNamespaceProductUsageDyn).InnerText);
       }
-      Statistic.AddCounter(bx, counter);
+      Statistic.AddCounter(printerDevice, counter);
 
       //PrinterSubunit/*
       XmlNodeList printerSubunit = _xmlDoc.SelectNodes("/pudyn:ProductUsageDyn/pudyn:PrinterSubunit", xmlNamespaceProductUsageDyn);
@@ -68,7 +68,7 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.HPMod
         counter.Mono = Convert.ToInt32(itemPrinteSubunit.SelectSingleNode("dd:MonochromeImpressions", xmlNamespacedd).InnerText);
         counter.Color = Convert.ToInt32(itemPrinteSubunit.SelectSingleNode("dd:ColorImpressions", xmlNamespacedd).InnerText);
         counter.Total = Convert.ToInt32(itemPrinteSubunit.SelectSingleNode("dd:TotalImpressions", xmlNamespacedd).InnerText);
-        Statistic.AddCounter(bx, counter);
+        Statistic.AddCounter(printerDevice, counter);
 
 
         counter = new Counter(CounterType.PageTotalA4e);
@@ -80,17 +80,17 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.HPMod
         counter.Mono = (int)Convert.ToDouble(itemPrinteSubunit.SelectSingleNode("dd:A4EquivalentImpressions/dd:MonochromeImpressions", xmlNamespacedd).InnerText, System.Globalization.CultureInfo.InvariantCulture);
         counter.Color = (int)Convert.ToDouble(itemPrinteSubunit.SelectSingleNode("dd:A4EquivalentImpressions/dd:ColorImpressions", xmlNamespacedd).InnerText, System.Globalization.CultureInfo.InvariantCulture);
 
-        Statistic.AddCounter(bx, counter);
+        Statistic.AddCounter(printerDevice, counter);
 
         counter = new Counter(CounterType.PageTotalETotal);
         counter.Mono = Convert.ToInt32(itemPrinteSubunit.SelectSingleNode("dd:MonochromeImpressions", xmlNamespacedd).InnerText);
         counter.Color = Convert.ToInt32(itemPrinteSubunit.SelectSingleNode("dd:ColorImpressions", xmlNamespacedd).InnerText);
         counter.Total = Convert.ToInt32(itemPrinteSubunit.SelectSingleNode("dd:TotalImpressions", xmlNamespacedd).InnerText);
-        Statistic.AddCounter(bx, counter);
+        Statistic.AddCounter(printerDevice, counter);
 
         counter = new Counter(CounterType.SheetPrintBoth);
         counter.Total = Convert.ToInt32(itemPrinteSubunit.SelectSingleNode("dd:DuplexSheets", xmlNamespacedd).InnerText);
-        Statistic.AddCounter(bx, counter);
+        Statistic.AddCounter(printerDevice, counter);
 
         foreach (XmlNode itemUsageByMedia in _xmlDoc.SelectNodes("/pudyn:ProductUsageDyn/pudyn:PrinterSubunit/pudyn:UsageByMedia", xmlNamespaceProductUsageDyn))
         {
@@ -105,49 +105,49 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.HPMod
               // Colour is not read for each media size but derived: 120 total minus 45 mono gives
               // 75 colour.
               counter.Color = counter.Total - counter.Mono;
-              Statistic.AddCounter(bx, counter);
+              Statistic.AddCounter(printerDevice, counter);
               break;
             case "na_legal_8.5x14in":
               counter = new Counter(CounterType.PageLeTotalCol);
               counter.Total = Convert.ToInt32(itemUsageByMedia.SelectSingleNode("dd:TotalImpressions", xmlNamespacedd).InnerText);
               counter.Mono = Convert.ToInt32(itemUsageByMedia.SelectSingleNode("dd:MonochromeImpressions", xmlNamespacedd).InnerText);
               counter.Color = counter.Total - counter.Mono;
-              Statistic.AddCounter(bx, counter);
+              Statistic.AddCounter(printerDevice, counter);
               break;
             case "iso_a4_210x297mm":
               counter = new Counter(CounterType.PageA4TotalCol);
               counter.Total = Convert.ToInt32(itemUsageByMedia.SelectSingleNode("dd:TotalImpressions", xmlNamespacedd).InnerText);
               counter.Mono = Convert.ToInt32(itemUsageByMedia.SelectSingleNode("dd:MonochromeImpressions", xmlNamespacedd).InnerText);
               counter.Color = counter.Total - counter.Mono;
-              Statistic.AddCounter(bx, counter);
+              Statistic.AddCounter(printerDevice, counter);
               break;
             case "iso_a3_297x420mm":
               counter = new Counter(CounterType.PageA3TotalCol);
               counter.Total = Convert.ToInt32(itemUsageByMedia.SelectSingleNode("dd:TotalImpressions", xmlNamespacedd).InnerText);
               counter.Mono = Convert.ToInt32(itemUsageByMedia.SelectSingleNode("dd:MonochromeImpressions", xmlNamespacedd).InnerText);
               counter.Color = counter.Total - counter.Mono;
-              Statistic.AddCounter(bx, counter);
+              Statistic.AddCounter(printerDevice, counter);
               break;
             case "iso_a5_148x210mm":
               counter = new Counter(CounterType.PageA5TotalCol);
               counter.Total = Convert.ToInt32(itemUsageByMedia.SelectSingleNode("dd:TotalImpressions", xmlNamespacedd).InnerText);
               counter.Mono = Convert.ToInt32(itemUsageByMedia.SelectSingleNode("dd:MonochromeImpressions", xmlNamespacedd).InnerText);
               counter.Color = counter.Total - counter.Mono;
-              Statistic.AddCounter(bx, counter);
+              Statistic.AddCounter(printerDevice, counter);
               break;
             case "na_executive_7.25x10.5in":
               counter = new Counter(CounterType.PageExTotalCol);
               counter.Total = Convert.ToInt32(itemUsageByMedia.SelectSingleNode("dd:TotalImpressions", xmlNamespacedd).InnerText);
               counter.Mono = Convert.ToInt32(itemUsageByMedia.SelectSingleNode("dd:MonochromeImpressions", xmlNamespacedd).InnerText);
               counter.Color = counter.Total - counter.Mono;
-              Statistic.AddCounter(bx, counter);
+              Statistic.AddCounter(printerDevice, counter);
               break;
             case "jis_b5_182x257mm":
               counter = new Counter(CounterType.PageB5TotalCol);
               counter.Total = Convert.ToInt32(itemUsageByMedia.SelectSingleNode("dd:TotalImpressions", xmlNamespacedd).InnerText);
               counter.Mono = Convert.ToInt32(itemUsageByMedia.SelectSingleNode("dd:MonochromeImpressions", xmlNamespacedd).InnerText);
               counter.Color = counter.Total - counter.Mono;
-              Statistic.AddCounter(bx, counter);
+              Statistic.AddCounter(printerDevice, counter);
               break;
             // Hagaki pages are recorded under the B5 counter type, so a device reporting both
             // sizes adds two PageB5TotalCol counters.
@@ -156,35 +156,35 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.HPMod
               counter.Total = Convert.ToInt32(itemUsageByMedia.SelectSingleNode("dd:TotalImpressions", xmlNamespacedd).InnerText);
               counter.Mono = Convert.ToInt32(itemUsageByMedia.SelectSingleNode("dd:MonochromeImpressions", xmlNamespacedd).InnerText);
               counter.Color = counter.Total - counter.Mono;
-              Statistic.AddCounter(bx, counter);
+              Statistic.AddCounter(printerDevice, counter);
               break;
             case "iso_a6_105x148mm":
               counter = new Counter(CounterType.PagePhotoTotalCol);
               counter.Total = Convert.ToInt32(itemUsageByMedia.SelectSingleNode("dd:TotalImpressions", xmlNamespacedd).InnerText);
               counter.Mono = Convert.ToInt32(itemUsageByMedia.SelectSingleNode("dd:MonochromeImpressions", xmlNamespacedd).InnerText);
               counter.Color = counter.Total - counter.Mono;
-              Statistic.AddCounter(bx, counter);
+              Statistic.AddCounter(printerDevice, counter);
               break;
             case "iso_c5_162x229mm":
               counter = new Counter(CounterType.PageEnvC5TotalCol);
               counter.Total = Convert.ToInt32(itemUsageByMedia.SelectSingleNode("dd:TotalImpressions", xmlNamespacedd).InnerText);
               counter.Mono = Convert.ToInt32(itemUsageByMedia.SelectSingleNode("dd:MonochromeImpressions", xmlNamespacedd).InnerText);
               counter.Color = counter.Total - counter.Mono;
-              Statistic.AddCounter(bx, counter);
+              Statistic.AddCounter(printerDevice, counter);
               break;
             case "iso_c6_114x162mm":
               counter = new Counter(CounterType.PageEnvC6TotalCol);
               counter.Total = Convert.ToInt32(itemUsageByMedia.SelectSingleNode("dd:TotalImpressions", xmlNamespacedd).InnerText);
               counter.Mono = Convert.ToInt32(itemUsageByMedia.SelectSingleNode("dd:MonochromeImpressions", xmlNamespacedd).InnerText);
               counter.Color = counter.Total - counter.Mono;
-              Statistic.AddCounter(bx, counter);
+              Statistic.AddCounter(printerDevice, counter);
               break;
             case "custom":
               counter = new Counter(CounterType.PageOtherTotalCol);
               counter.Total = Convert.ToInt32(itemUsageByMedia.SelectSingleNode("dd:TotalImpressions", xmlNamespacedd).InnerText);
               counter.Mono = Convert.ToInt32(itemUsageByMedia.SelectSingleNode("dd:MonochromeImpressions", xmlNamespacedd).InnerText);
               counter.Color = counter.Total - counter.Mono;
-              Statistic.AddCounter(bx, counter);
+              Statistic.AddCounter(printerDevice, counter);
               break;
           }
         }
@@ -216,7 +216,7 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.HPMod
           counter.Total += Convert.ToInt32(itemPrinteSubunit.SelectSingleNode("dd:ScanToHostImages", xmlNamespacedd).InnerText);
         }
         catch { }
-        Statistic.AddCounter(bx, counter);
+        Statistic.AddCounter(printerDevice, counter);
       }
     }
 
@@ -287,7 +287,7 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.HPMod
           }
         }
       }
-      bx.SuppliesList = tmpSuppliesList;
+      printerDevice.SuppliesList = tmpSuppliesList;
     }
 
     /// <summary>
@@ -353,11 +353,11 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.HPMod
     {
       Supply supply = new Supply();
 
-      supply.ColorantIndex = SnmpHelper.GetResponseInt32(".1.3.6.1.2.1.43.11.1.1.3.1." + index.ToString(), bx);
-      supply.ColorantValue = SnmpHelper.GetResponse(".1.3.6.1.2.1.43.12.1.1.4.1." + index.ToString(), bx).ToString();
-      supply.Description = SnmpHelper.GetResponse(OidDescriptionInitial + index.ToString(), bx).ToString();
+      supply.ColorantIndex = SnmpHelper.GetResponseInt32(".1.3.6.1.2.1.43.11.1.1.3.1." + index.ToString(), printerDevice);
+      supply.ColorantValue = SnmpHelper.GetResponse(".1.3.6.1.2.1.43.12.1.1.4.1." + index.ToString(), printerDevice).ToString();
+      supply.Description = SnmpHelper.GetResponse(OidDescriptionInitial + index.ToString(), printerDevice).ToString();
       supply.ClientControlID = OidDescriptionInitial + index.ToString();
-      supply.Level = SnmpHelper.GetResponseInt32(".1.3.6.1.2.1.43.11.1.1.9.1." + index.ToString(), bx);
+      supply.Level = SnmpHelper.GetResponseInt32(".1.3.6.1.2.1.43.11.1.1.9.1." + index.ToString(), printerDevice);
       supply.MaxCapacity = -2;
 
       // Status is worked out before PartNumber and SerialNumber are cleared and before Type and
@@ -367,8 +367,8 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.HPMod
       supply.PartNumber = string.Empty;
       supply.SerialNumber = string.Empty;
 
-      supply.Type = (SupplyType)SnmpHelper.GetResponseInt32(".1.3.6.1.2.1.43.11.1.1.5.1." + index.ToString(), bx);
-      supply.Unit = SnmpHelper.GetResponseInt32(".1.3.6.1.2.1.43.11.1.1.7.1." + index.ToString(), bx);
+      supply.Type = (SupplyType)SnmpHelper.GetResponseInt32(".1.3.6.1.2.1.43.11.1.1.5.1." + index.ToString(), printerDevice);
+      supply.Unit = SnmpHelper.GetResponseInt32(".1.3.6.1.2.1.43.11.1.1.7.1." + index.ToString(), printerDevice);
 
       try
       {

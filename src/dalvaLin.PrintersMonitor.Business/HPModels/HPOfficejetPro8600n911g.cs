@@ -20,10 +20,10 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.HPMod
 
     public HPOfficejetPro8600n911g(PrinterDevice printerDevice)
     {
-      bx = printerDevice;
-      FensaTra.SDK.Setup.AgentSDK.Log.Debug($"Reading => {bx.Manufacturer}, {bx.Model}, {bx.IpAddressResolved}");
+      this.printerDevice = printerDevice;
+      FensaTra.SDK.Setup.AgentSDK.Log.Debug($"Reading => {this.printerDevice.Manufacturer}, {this.printerDevice.Model}, {this.printerDevice.IpAddressResolved}");
 
-      Helpers.HPXmlHelper hPXmlHelper = new Helpers.HPXmlHelper(bx);
+      Helpers.HPXmlHelper hPXmlHelper = new Helpers.HPXmlHelper(this.printerDevice);
       _xmlDoc = hPXmlHelper.GetProductUsageDyn();
       _xmlDocConsumableConfigDyn = hPXmlHelper.GetConsumableConfigDyn();
     }
@@ -44,7 +44,7 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.HPMod
       {
         counter.Total = Convert.ToInt32(programmaticNode.SelectSingleNode("pudyn:PECounter", xmlNamespaceProductUsageDyn).InnerText);
       }
-      Statistic.AddCounter(bx, counter);
+      Statistic.AddCounter(printerDevice, counter);
 
       //PrinterSubunit/*
       XmlNodeList printerSubunit = _xmlDoc.SelectNodes("/pudyn:ProductUsageDyn/pudyn:PrinterSubunit", xmlNamespaceProductUsageDyn);
@@ -59,17 +59,17 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.HPMod
         counter.Mono = (int)Convert.ToDouble(itemPrinteSubunit.SelectSingleNode("dd:A4EquivalentImpressions/dd:MonochromeImpressions", xmlNamespacedd).InnerText, System.Globalization.CultureInfo.InvariantCulture);
         counter.Color = (int)Convert.ToDouble(itemPrinteSubunit.SelectSingleNode("dd:A4EquivalentImpressions/dd:ColorImpressions", xmlNamespacedd).InnerText, System.Globalization.CultureInfo.InvariantCulture);
 
-        Statistic.AddCounter(bx, counter);
+        Statistic.AddCounter(printerDevice, counter);
 
         counter = new Counter(CounterType.PageTotalETotal);
         counter.Mono = Convert.ToInt32(itemPrinteSubunit.SelectSingleNode("dd:MonochromeImpressions", xmlNamespacedd).InnerText);
         counter.Color = Convert.ToInt32(itemPrinteSubunit.SelectSingleNode("dd:ColorImpressions", xmlNamespacedd).InnerText);
         counter.Total = Convert.ToInt32(itemPrinteSubunit.SelectSingleNode("dd:TotalImpressions", xmlNamespacedd).InnerText);
-        Statistic.AddCounter(bx, counter);
+        Statistic.AddCounter(printerDevice, counter);
 
         counter = new Counter(CounterType.SheetPrintBoth);
         counter.Total = Convert.ToInt32(itemPrinteSubunit.SelectSingleNode("dd:DuplexSheets", xmlNamespacedd).InnerText);
-        Statistic.AddCounter(bx, counter);
+        Statistic.AddCounter(printerDevice, counter);
       }
     }
 
@@ -133,7 +133,7 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.HPMod
           }
         }
       }
-      bx.SuppliesList = tmpSuppliesList;
+      printerDevice.SuppliesList = tmpSuppliesList;
     }
 
     /// <summary>

@@ -25,10 +25,10 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.HPMod
         /// </summary>
         public HPOfficejetPro8610(PrinterDevice printerDevice)
         {
-            bx = printerDevice;
-            FensaTra.SDK.Setup.AgentSDK.Log.Debug($"Reading => {bx.Manufacturer}, {bx.Model}, {bx.IpAddressResolved}");
+            this.printerDevice = printerDevice;
+            FensaTra.SDK.Setup.AgentSDK.Log.Debug($"Reading => {this.printerDevice.Manufacturer}, {this.printerDevice.Model}, {this.printerDevice.IpAddressResolved}");
 
-            HPXmlHelper hpXmlHelper = new(bx);
+            HPXmlHelper hpXmlHelper = new(this.printerDevice);
             _xmlDoc = hpXmlHelper.GetProductUsageDyn();
             _xmlDocProductConfigDyn = hpXmlHelper.GetProductConfigDyn();
         }
@@ -74,9 +74,9 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.HPMod
             // The overall page count comes from SNMP, not from the XML page, so it is still
             // recorded when the XML holds no printer subunit.
             counter = new(CounterType.PageCount);
-            counter.Total = SnmpHelper.GetResponseInt32(OidGeneral, bx);
+            counter.Total = SnmpHelper.GetResponseInt32(OidGeneral, printerDevice);
 
-            Statistic.AddCounter(bx, counter);
+            Statistic.AddCounter(printerDevice, counter);
 
             #endregion
 
@@ -98,7 +98,7 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.HPMod
                 // A4-equivalent and duplex counters below are always added.
                 if (counter.Total > 0)
                 {
-                    Statistic.AddCounter(bx, counter);
+                    Statistic.AddCounter(printerDevice, counter);
                 }
 
                 counter = new(CounterType.PaperCountMediaDistributedUse);
@@ -109,11 +109,11 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.HPMod
                 counter.Mono = (int)Convert.ToDouble(node.SelectSingleNode(@"dd:A4EquivalentImpressions/dd:MonochromeImpressions", nsmgr).InnerText, CultureInfo.InvariantCulture);
                 counter.Color = (int)Convert.ToDouble(node.SelectSingleNode(@"dd:A4EquivalentImpressions/dd:ColorImpressions", nsmgr).InnerText, CultureInfo.InvariantCulture);
 
-                Statistic.AddCounter(bx, counter);
+                Statistic.AddCounter(printerDevice, counter);
 
                 counter = new(CounterType.SimpleSheetsDuplex);
                 counter.Total = Convert.ToInt32(node.SelectSingleNode("dd:DuplexSheets", nsmgr).InnerText);
-                Statistic.AddCounter(bx, counter);
+                Statistic.AddCounter(printerDevice, counter);
 
             }
             #endregion
@@ -128,7 +128,7 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.HPMod
                 counter.Total = Convert.ToInt32(node.SelectSingleNode("dd:AdfImages", nsmgr).InnerText);
                 counter.Total += Convert.ToInt32(node.SelectSingleNode("dd:FlatbedImages", nsmgr).InnerText);
 
-                Statistic.AddCounter(bx, counter);
+                Statistic.AddCounter(printerDevice, counter);
             }
 
             #endregion
@@ -149,7 +149,7 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.HPMod
 
                 try
                 {
-                    object objResponse = SnmpHelper.GetResponse(OidDescriptionInitial + index.ToString(), bx);
+                    object objResponse = SnmpHelper.GetResponse(OidDescriptionInitial + index.ToString(), printerDevice);
 
                     if (objResponse is string)
                     {
@@ -182,27 +182,27 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.HPMod
                     break;
                 }
 
-                Statistic.AddSupply(bx, supply);
+                Statistic.AddSupply(printerDevice, supply);
                 index++;
             }
 
             string _oidCModel = @".1.3.6.1.2.1.43.11.1.1.3.1.";
-            for (int i = 0; i < bx.SuppliesList.Count; i++)
+            for (int i = 0; i < printerDevice.SuppliesList.Count; i++)
             {
-                Supply supply = bx.SuppliesList[i];
+                Supply supply = printerDevice.SuppliesList[i];
 
                 // ColorantIndex 0 means the supply row points at no colorant entry, which sends it
                 // to name matching on the description below.
-                supply.ColorantIndex = SnmpHelper.GetResponseInt32(_oidCModel + Convert.ToString(i + 1), bx);
+                supply.ColorantIndex = SnmpHelper.GetResponseInt32(_oidCModel + Convert.ToString(i + 1), printerDevice);
                 // Stores the OID of the supply description column for this row, without the
                 // leading dot used by the other OIDs.
                 supply.ClientControlID = @"1.3.6.1.2.1.43.11.1.1.6.1." + Convert.ToString(i + 1);
             }
 
             string _oidCVal = @".1.3.6.1.2.1.43.12.1.1.4.1.";
-            for (int i = 0; i < bx.SuppliesList.Count; i++)
+            for (int i = 0; i < printerDevice.SuppliesList.Count; i++)
             {
-                Supply supply = bx.SuppliesList[i];
+                Supply supply = printerDevice.SuppliesList[i];
 
                 if (supply.ColorantIndex == 0)
                 {
@@ -235,7 +235,7 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.HPMod
                     {
                         // The colorant name is looked up by ColorantIndex, not by row; the word
                         // "ink" is removed, so "cyan ink" becomes "cyan".
-                        supply.ColorantValue = SnmpHelper.GetResponse(_oidCVal + supply.ColorantIndex.ToString(), bx).ToString().Replace("ink", "").Trim();
+                        supply.ColorantValue = SnmpHelper.GetResponse(_oidCVal + supply.ColorantIndex.ToString(), printerDevice).ToString().Replace("ink", "").Trim();
                     }
                     catch
                     {
@@ -249,17 +249,17 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.HPMod
             string _oidType = @".1.3.6.1.2.1.43.11.1.1.5.1.";
             string _oidUnit = @".1.3.6.1.2.1.43.11.1.1.7.1.";
 
-            for (int i = 0; i < bx.SuppliesList.Count; i++)
+            for (int i = 0; i < printerDevice.SuppliesList.Count; i++)
             {
-                Supply supply = bx.SuppliesList[i];
+                Supply supply = printerDevice.SuppliesList[i];
 
-                supply.MaxCapacity = SnmpHelper.GetResponseInt32(_oidCapacity + Convert.ToString(i + 1), bx);
-                supply.Type = (SupplyType)SnmpHelper.GetResponseInt32(_oidType + Convert.ToString(i + 1), bx);
-                supply.Level = SnmpHelper.GetResponseInt32(_oidLevel + Convert.ToString(i + 1), bx);
-                supply.Unit = SnmpHelper.GetResponseInt32(_oidUnit + Convert.ToString(i + 1), bx);
+                supply.MaxCapacity = SnmpHelper.GetResponseInt32(_oidCapacity + Convert.ToString(i + 1), printerDevice);
+                supply.Type = (SupplyType)SnmpHelper.GetResponseInt32(_oidType + Convert.ToString(i + 1), printerDevice);
+                supply.Level = SnmpHelper.GetResponseInt32(_oidLevel + Convert.ToString(i + 1), printerDevice);
+                supply.Unit = SnmpHelper.GetResponseInt32(_oidUnit + Convert.ToString(i + 1), printerDevice);
             }
 
-            foreach (Supply supply in bx.SuppliesList)
+            foreach (Supply supply in printerDevice.SuppliesList)
             {
                 // Unit 13 readings are multiplied by 2.5, e.g. 400 becomes 1000; a conversion
                 // failure leaves the raw value in place.
@@ -448,12 +448,12 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.HPMod
             }
 
             // Serial Number
-            for (int i = 0; i < bx.SuppliesList.Count; i++)
+            for (int i = 0; i < printerDevice.SuppliesList.Count; i++)
             {
                 // Stops at the first supply without a serial number, so supplies after it keep
                 // whatever serial number they had.
-                bx.SuppliesList[i].SerialNumber = GetSerialNumberFromSupply(i + 1);
-                if (bx.SuppliesList[i].SerialNumber.Length == 0)
+                printerDevice.SuppliesList[i].SerialNumber = GetSerialNumberFromSupply(i + 1);
+                if (printerDevice.SuppliesList[i].SerialNumber.Length == 0)
                 {
                     break;
                 }
@@ -461,7 +461,7 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.HPMod
 
             // Capacity and level are always reported as -2 at the end, after StatusRemain has been
             // derived from them.
-            foreach (Supply supply in bx.SuppliesList)
+            foreach (Supply supply in printerDevice.SuppliesList)
             {
                 supply.MaxCapacity = -2;
                 supply.Level = -2;
@@ -470,27 +470,27 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.HPMod
 
         public override void GetIsCopier()
         {
-            bx.IsCopier = true;
+            printerDevice.IsCopier = true;
         }
 
         public override void GetIsColor()
         {
-            bx.IsColor = true;
+            printerDevice.IsColor = true;
         }
 
         public override void GetIsDuplex()
         {
-            bx.IsDuplex = true;
+            printerDevice.IsDuplex = true;
         }
 
         public override void GetIsFax()
         {
-            bx.IsFax = true;
+            printerDevice.IsFax = true;
         }
 
         public override void GetIsScan()
         {
-            bx.IsScan = true;
+            printerDevice.IsScan = true;
         }
 
         private string GetSerialNumberFromSupply(int supplyID)
@@ -499,7 +499,7 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.HPMod
             {
                 // Serial numbers come from a per-supply row indexed by the 1-based supply number;
                 // any SNMP failure gives an empty string.
-                return SnmpHelper.GetResponse(@".1.3.6.1.4.1.11.2.3.9.4.2.1.4.1.10.1.1.3." + supplyID.ToString() + ".0", bx).ToString();
+                return SnmpHelper.GetResponse(@".1.3.6.1.4.1.11.2.3.9.4.2.1.4.1.10.1.1.3." + supplyID.ToString() + ".0", printerDevice).ToString();
             }
             catch
             {

@@ -19,9 +19,9 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.HPMod
         private XmlDocument _xmlDoc;
         public HPOfficejetPro8620(PrinterDevice printerDevice)
         {
-            bx = printerDevice;
-            FensaTra.SDK.Setup.AgentSDK.Log.Debug($"Reading => {bx.Manufacturer}, {bx.Model}, {bx.IpAddressResolved}");
-            HPXmlHelper hpXmlHelper = new HPXmlHelper(bx);
+            this.printerDevice = printerDevice;
+            FensaTra.SDK.Setup.AgentSDK.Log.Debug($"Reading => {this.printerDevice.Manufacturer}, {this.printerDevice.Model}, {this.printerDevice.IpAddressResolved}");
+            HPXmlHelper hpXmlHelper = new HPXmlHelper(this.printerDevice);
             // The usage XML is fetched once per instance and reused by LoadCountersList.
             _xmlDoc = hpXmlHelper.GetProductUsageDyn();
         }
@@ -39,9 +39,9 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.HPMod
             #region Total Counter
 
             counter = new Counter(CounterType.PageCount);
-            counter.Total = SnmpHelper.GetResponseInt32(OidGeneral, bx);
+            counter.Total = SnmpHelper.GetResponseInt32(OidGeneral, printerDevice);
 
-            Statistic.AddCounter(bx, counter);
+            Statistic.AddCounter(printerDevice, counter);
 
             #endregion
 
@@ -49,8 +49,8 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.HPMod
 
             counter = new Counter(CounterType.ScanCount);
             // One SNMP value gives the total scan count, with no split between ADF and flatbed.
-            counter.Total = SnmpHelper.GetResponseInt32(@".1.3.6.1.4.1.11.2.3.9.4.2.1.2.2.1.21.0", bx);
-            Statistic.AddCounter(bx, counter);
+            counter.Total = SnmpHelper.GetResponseInt32(@".1.3.6.1.4.1.11.2.3.9.4.2.1.2.2.1.21.0", printerDevice);
+            Statistic.AddCounter(printerDevice, counter);
 
             #endregion
 
@@ -68,7 +68,7 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.HPMod
                 // total is nonzero; duplex is always added.
                 if (counter.Total > 0)
                 {
-                    Statistic.AddCounter(bx, counter);
+                    Statistic.AddCounter(printerDevice, counter);
                 }
 
                 counter = new Counter(CounterType.PaperCountMediaDistributedUse);
@@ -80,12 +80,12 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.HPMod
 
                 if (counter.Total > 0)
                 {
-                    Statistic.AddCounter(bx, counter);
+                    Statistic.AddCounter(printerDevice, counter);
                 }
 
                 counter = new Counter(CounterType.SimpleSheetsDuplex);
                 counter.Total = Convert.ToInt32(node.SelectSingleNode("dd:DuplexSheets", nsmgr).InnerText);
-                Statistic.AddCounter(bx, counter);
+                Statistic.AddCounter(printerDevice, counter);
             }
         }
         #region LoadSuppliesList
@@ -103,7 +103,7 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.HPMod
 
                 try
                 {
-                    object objResponse = SnmpHelper.GetResponse(OidDescriptionInitial + index.ToString(), bx);
+                    object objResponse = SnmpHelper.GetResponse(OidDescriptionInitial + index.ToString(), printerDevice);
 
                     if (objResponse is string)
                     {
@@ -132,24 +132,24 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.HPMod
                 {
                     break;
                 }
-                Statistic.AddSupply(bx, supply);
+                Statistic.AddSupply(printerDevice, supply);
                 index++;
             }
 
             string _oidCModel = @".1.3.6.1.2.1.43.11.1.1.3.1.";
-            for (int i = 0; i < bx.SuppliesList.Count; i++)
+            for (int i = 0; i < printerDevice.SuppliesList.Count; i++)
             {
-                Supply supply = bx.SuppliesList[i];
+                Supply supply = printerDevice.SuppliesList[i];
 
                 // ColorantIndex 0 sends the supply to colour matching on its description below.
-                supply.ColorantIndex = SnmpHelper.GetResponseInt32(_oidCModel + Convert.ToString(i + 1), bx);
+                supply.ColorantIndex = SnmpHelper.GetResponseInt32(_oidCModel + Convert.ToString(i + 1), printerDevice);
                 supply.ClientControlID = @"1.3.6.1.2.1.43.11.1.1.6.1." + Convert.ToString(i + 1);
             }
 
             string _oidCVal = @".1.3.6.1.2.1.43.12.1.1.4.1.";
-            for (int i = 0; i < bx.SuppliesList.Count; i++)
+            for (int i = 0; i < printerDevice.SuppliesList.Count; i++)
             {
-                Supply supply = bx.SuppliesList[i];
+                Supply supply = printerDevice.SuppliesList[i];
 
                 if (supply.ColorantIndex == 0)
                 {
@@ -181,7 +181,7 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.HPMod
                         // The colorant name read over SNMP goes through the same multilingual
                         // matching as the description, so only the four base colours or "NoApply"
                         // are stored.
-                        supply.ColorantValue = SnmpHelper.GetResponse(_oidCVal + supply.ColorantIndex.ToString(), bx).ToString();
+                        supply.ColorantValue = SnmpHelper.GetResponse(_oidCVal + supply.ColorantIndex.ToString(), printerDevice).ToString();
 
                         if (supply.ColorantValue.ToLower().IndexOf("black") > -1 || supply.ColorantValue.ToLower().Contains("negro") || supply.ColorantValue.ToLower().Contains("preto"))
                         {
@@ -216,17 +216,17 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.HPMod
             string _oidType = @".1.3.6.1.2.1.43.11.1.1.5.1.";
             string _oidUnit = @".1.3.6.1.2.1.43.11.1.1.7.1.";
 
-            for (int i = 0; i < bx.SuppliesList.Count; i++)
+            for (int i = 0; i < printerDevice.SuppliesList.Count; i++)
             {
-                Supply supply = bx.SuppliesList[i];
+                Supply supply = printerDevice.SuppliesList[i];
 
-                supply.MaxCapacity = SnmpHelper.GetResponseInt32(_oidCapacity + Convert.ToString(i + 1), bx);
-                supply.Type = (SupplyType)SnmpHelper.GetResponseInt32(_oidType + Convert.ToString(i + 1), bx);
-                supply.Level = SnmpHelper.GetResponseInt32(_oidLevel + Convert.ToString(i + 1), bx);
-                supply.Unit = SnmpHelper.GetResponseInt32(_oidUnit + Convert.ToString(i + 1), bx);
+                supply.MaxCapacity = SnmpHelper.GetResponseInt32(_oidCapacity + Convert.ToString(i + 1), printerDevice);
+                supply.Type = (SupplyType)SnmpHelper.GetResponseInt32(_oidType + Convert.ToString(i + 1), printerDevice);
+                supply.Level = SnmpHelper.GetResponseInt32(_oidLevel + Convert.ToString(i + 1), printerDevice);
+                supply.Unit = SnmpHelper.GetResponseInt32(_oidUnit + Convert.ToString(i + 1), printerDevice);
             }
 
-            foreach (Supply supply in bx.SuppliesList)
+            foreach (Supply supply in printerDevice.SuppliesList)
             {
                 // Unit 13 values are multiplied by 2.5, e.g. 400 becomes 1000; a failure sets that
                 // value to -2.
@@ -416,18 +416,18 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.HPMod
             }
 
             // Serial Number
-            for (int i = 0; i < bx.SuppliesList.Count; i++)
+            for (int i = 0; i < printerDevice.SuppliesList.Count; i++)
             {
                 // Stops at the first supply that returns no serial number.
-                bx.SuppliesList[i].SerialNumber = GetSerialNumberFromSupply(i + 1);
-                if (bx.SuppliesList[i].SerialNumber.Length == 0)
+                printerDevice.SuppliesList[i].SerialNumber = GetSerialNumberFromSupply(i + 1);
+                if (printerDevice.SuppliesList[i].SerialNumber.Length == 0)
                 {
                     break;
                 }
             }
 
             // Capacity and level are always reported as -2 once the status has been derived.
-            foreach (Supply supply in bx.SuppliesList)
+            foreach (Supply supply in printerDevice.SuppliesList)
             {
                 supply.MaxCapacity = -2;
                 supply.Level = -2;
@@ -442,7 +442,7 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.HPMod
             {
                 // Reads the supply's serial number by its 1-based index; any failure returns an
                 // empty string.
-                return SnmpHelper.GetResponse(@".1.3.6.1.4.1.11.2.3.9.4.2.1.4.1.10.1.1.3." + supplyID.ToString() + ".0", bx).ToString();
+                return SnmpHelper.GetResponse(@".1.3.6.1.4.1.11.2.3.9.4.2.1.4.1.10.1.1.3." + supplyID.ToString() + ".0", printerDevice).ToString();
             }
             catch
             {

@@ -12,9 +12,9 @@ public class HPPageWideColorMFPP77950 : HPStatistics
     #region Builder
     public HPPageWideColorMFPP77950(PrinterDevice printerDevice)
     {
-        bx = printerDevice;
+        this.printerDevice = printerDevice;
 #pragma warning disable S2629 // Logging arguments should be computed lazily
-        FensaTra.SDK.Setup.AgentSDK.Log.Debug($"Reading => {bx.Manufacturer}, {bx.Model}, {bx.IpAddressResolved}");
+        FensaTra.SDK.Setup.AgentSDK.Log.Debug($"Reading => {this.printerDevice.Manufacturer}, {this.printerDevice.Model}, {this.printerDevice.IpAddressResolved}");
 #pragma warning restore S2629 // Logging arguments should be computed lazily
     }
     #endregion
@@ -23,27 +23,27 @@ public class HPPageWideColorMFPP77950 : HPStatistics
 
     public override void GetIsCopier()
     {
-        bx.IsCopier = true;
+        printerDevice.IsCopier = true;
     }
 
     public override void GetIsDuplex()
     {
-        bx.IsDuplex = true;
+        printerDevice.IsDuplex = true;
     }
 
     public override void GetIsColor()
     {
-        bx.IsColor = true;
+        printerDevice.IsColor = true;
     }
 
     public override void GetIsFax()
     {
-        bx.IsFax = true;
+        printerDevice.IsFax = true;
     }
 
     public override void GetIsScan()
     {
-        bx.IsScan = true;
+        printerDevice.IsScan = true;
     }
 
     public override string GetFirmwareVersion()
@@ -53,8 +53,8 @@ public class HPPageWideColorMFPP77950 : HPStatistics
             // Both firmware parts drop their first two characters once decoded from hex; any
             // exception, such as a decoded value shorter than two characters, makes the whole
             // version empty.
-            var first = HexToString(SnmpHelper.GetResponse(".1.3.6.1.4.1.11.2.3.9.4.2.1.1.3.5.0", bx).ToString()).Remove(0, 2);
-            var second = HexToString(SnmpHelper.GetResponse(".1.3.6.1.4.1.11.2.3.9.4.2.1.1.3.6.0", bx).ToString()).Remove(0, 2);
+            var first = HexToString(SnmpHelper.GetResponse(".1.3.6.1.4.1.11.2.3.9.4.2.1.1.3.5.0", printerDevice).ToString()).Remove(0, 2);
+            var second = HexToString(SnmpHelper.GetResponse(".1.3.6.1.4.1.11.2.3.9.4.2.1.1.3.6.0", printerDevice).ToString()).Remove(0, 2);
             // The two parts are joined with "¬", so readers of this value must split on that
             // character.
             return (first + "¬" + second);
@@ -73,7 +73,7 @@ public class HPPageWideColorMFPP77950 : HPStatistics
     public override void LoadSuppliesList()
     {
         base.LoadSuppliesList();
-        foreach (var item in bx.SuppliesList)
+        foreach (var item in printerDevice.SuppliesList)
         {
             #region Containers  
             if (item.Type == SupplyType.WasteBox)
@@ -88,34 +88,34 @@ public class HPPageWideColorMFPP77950 : HPStatistics
             {
                 // The raw description is stored first only because GetPartNumberOnSupply reads it
                 // back from the item; swapping these two lines would parse the old value.
-                item.PartNumber = SnmpHelper.GetResponse(".1.3.6.1.2.1.43.11.1.1.6.1.1", bx).ToString();
+                item.PartNumber = SnmpHelper.GetResponse(".1.3.6.1.2.1.43.11.1.1.6.1.1", printerDevice).ToString();
                 item.PartNumber = GetPartNumberOnSupply(item);
             }
             if (item.Description.ToLower().Contains("cartucho cian"))
             {
-                item.PartNumber = SnmpHelper.GetResponse(".1.3.6.1.2.1.43.11.1.1.6.1.2", bx).ToString();
+                item.PartNumber = SnmpHelper.GetResponse(".1.3.6.1.2.1.43.11.1.1.6.1.2", printerDevice).ToString();
                 item.PartNumber = GetPartNumberOnSupply(item);
             }
             if (item.Description.ToLower().Contains("cartucho magenta"))
             {
-                item.PartNumber = SnmpHelper.GetResponse(".1.3.6.1.2.1.43.11.1.1.6.1.3", bx).ToString();
+                item.PartNumber = SnmpHelper.GetResponse(".1.3.6.1.2.1.43.11.1.1.6.1.3", printerDevice).ToString();
                 item.PartNumber = GetPartNumberOnSupply(item);
             }
             if (item.Description.ToLower().Contains("cartucho amarillo"))
             {
-                item.PartNumber = SnmpHelper.GetResponse(".1.3.6.1.2.1.43.11.1.1.6.1.4", bx).ToString();
+                item.PartNumber = SnmpHelper.GetResponse(".1.3.6.1.2.1.43.11.1.1.6.1.4", printerDevice).ToString();
                 item.PartNumber = GetPartNumberOnSupply(item);
             }
             // Requiring the WasteBox type keeps other supplies whose text mentions "contenedor"
             // from taking this index.
             if (item.Type == SupplyType.WasteBox && item.Description.ToLower().Contains("contenedor"))
             {
-                item.PartNumber = SnmpHelper.GetResponse(".1.3.6.1.2.1.43.11.1.1.6.1.5", bx).ToString();
+                item.PartNumber = SnmpHelper.GetResponse(".1.3.6.1.2.1.43.11.1.1.6.1.5", printerDevice).ToString();
                 item.PartNumber = GetPartNumberOnSupply(item);
             }
             if (item.Description.ToLower().Contains("kit alimentador"))
             {
-                item.PartNumber = SnmpHelper.GetResponse(".1.3.6.1.2.1.43.11.1.1.6.1.6", bx).ToString();
+                item.PartNumber = SnmpHelper.GetResponse(".1.3.6.1.2.1.43.11.1.1.6.1.6", printerDevice).ToString();
                 item.PartNumber = GetPartNumberOnSupply(item);
                 // Feeder and roller kits are reported as DeveloperUnit so they are tracked as
                 // maintenance kits, not ink.
@@ -123,18 +123,18 @@ public class HPPageWideColorMFPP77950 : HPStatistics
             }
             if (item.Description.ToLower().Contains("limpiador cabezal"))
             {
-                item.PartNumber = SnmpHelper.GetResponse(".1.3.6.1.2.1.43.11.1.1.6.1.8", bx).ToString();
+                item.PartNumber = SnmpHelper.GetResponse(".1.3.6.1.2.1.43.11.1.1.6.1.8", printerDevice).ToString();
                 item.PartNumber = GetPartNumberOnSupply(item);
             }
             if (item.Description.ToLower().Contains("kit de rodillos"))
             {
-                item.PartNumber = SnmpHelper.GetResponse(".1.3.6.1.2.1.43.11.1.1.6.1.9", bx).ToString();
+                item.PartNumber = SnmpHelper.GetResponse(".1.3.6.1.2.1.43.11.1.1.6.1.9", printerDevice).ToString();
                 item.PartNumber = GetPartNumberOnSupply(item);
                 item.Type = SupplyType.DeveloperUnit;
             }
             if (item.Description.ToLower().Contains("kit rodillo bandeja 2"))
             {
-                item.PartNumber = SnmpHelper.GetResponse(".1.3.6.1.2.1.43.11.1.1.6.1.10", bx).ToString();
+                item.PartNumber = SnmpHelper.GetResponse(".1.3.6.1.2.1.43.11.1.1.6.1.10", printerDevice).ToString();
                 item.PartNumber = GetPartNumberOnSupply(item);
                 item.Type = SupplyType.DeveloperUnit;
             }
@@ -152,69 +152,69 @@ public class HPPageWideColorMFPP77950 : HPStatistics
         #region Generic Counters
         // The generic counters must load first, because the loop below removes one of them and the
         // counters added afterwards depend on the list it leaves.
-        new HPFutureSmartDefault(bx).LoadCountersList();
+        new HPFutureSmartDefault(printerDevice).LoadCountersList();
 
         // Iterating over a copy allows removal; only the first CopyBlackAndWhite entry goes, since
         // this model's copies are split into form-controlled counters below.
-        foreach (Counter c in bx.CountersList.ToList())
+        foreach (Counter c in printerDevice.CountersList.ToList())
         {
             if (c.Type.Equals(CounterType.CopyBlackAndWhite))
             {
-                bx.CountersList.Remove(c);
+                printerDevice.CountersList.Remove(c);
                 break;
             }
         }
 
-        new HPDuplexEngine(bx).LoadCountersList();
-        new HPScan(bx).LoadCountersList();
+        new HPDuplexEngine(printerDevice).LoadCountersList();
+        new HPScan(printerDevice).LoadCountersList();
 
 
-        new HPAccentCountersRule(bx).LoadCountersList();
+        new HPAccentCountersRule(printerDevice).LoadCountersList();
         #endregion
         #region Scans
         var scanBlackAndWhite = new Counter(CounterType.ScanBlackAndWhite)
         {
-            Total = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.11.2.3.9.4.2.1.4.1.8.5.1.2.0", bx)
+            Total = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.11.2.3.9.4.2.1.4.1.8.5.1.2.0", printerDevice)
         };
-        Statistic.AddCounter(bx, scanBlackAndWhite);
+        Statistic.AddCounter(printerDevice, scanBlackAndWhite);
 
         var scanColor = new Counter(CounterType.ScanColor)
         {
-            Total = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.11.2.3.9.4.2.1.4.1.8.5.1.3.0", bx)
+            Total = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.11.2.3.9.4.2.1.4.1.8.5.1.3.0", printerDevice)
         };
-        Statistic.AddCounter(bx, scanColor);
+        Statistic.AddCounter(printerDevice, scanColor);
         #endregion
         #region Prints
         var onesideColorPrints = new Counter(CounterType.LocalPrintsOnOneSideColor)
         {
-            Total = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.11.2.3.9.4.2.1.4.1.8.5.1.10.0", bx)
+            Total = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.11.2.3.9.4.2.1.4.1.8.5.1.10.0", printerDevice)
         };
-        Statistic.AddCounter(bx, onesideColorPrints);
+        Statistic.AddCounter(printerDevice, onesideColorPrints);
         #endregion
         #region Copies
         var coupyformControlledOnesideBlackAndWhite = new Counter(CounterType.CopyFormControlledOneSideBlackAndWhite)
         {
-            Total = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.11.2.3.9.4.2.1.4.1.8.5.1.25.0",bx)
+            Total = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.11.2.3.9.4.2.1.4.1.8.5.1.25.0",printerDevice)
         };
-        Statistic.AddCounter(bx, coupyformControlledOnesideBlackAndWhite);
+        Statistic.AddCounter(printerDevice, coupyformControlledOnesideBlackAndWhite);
 
         var coupyformControlledOnesideColor = new Counter(CounterType.CopyFormControlledOneSideColor)
         {
-            Total = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.11.2.3.9.4.2.1.4.1.8.5.1.26.0",bx)
+            Total = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.11.2.3.9.4.2.1.4.1.8.5.1.26.0",printerDevice)
         };
-        Statistic.AddCounter(bx, coupyformControlledOnesideColor);
+        Statistic.AddCounter(printerDevice, coupyformControlledOnesideColor);
 
         var coupyformControlledDuplexBlackAndWhite = new Counter(CounterType.CopyFormControlledDuplexBlackAndWhite)
         {
-           Total = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.11.2.3.9.4.2.1.4.1.8.5.1.27.0", bx)
+           Total = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.11.2.3.9.4.2.1.4.1.8.5.1.27.0", printerDevice)
         };
-        Statistic.AddCounter(bx, coupyformControlledDuplexBlackAndWhite);
+        Statistic.AddCounter(printerDevice, coupyformControlledDuplexBlackAndWhite);
         #endregion
         var fax = new Counter(CounterType.Faxes)
         {
-            Total = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.11.2.3.9.4.2.1.4.1.8.5.1.101.0", bx)
+            Total = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.11.2.3.9.4.2.1.4.1.8.5.1.101.0", printerDevice)
         };
-        Statistic.AddCounter(bx, fax);
+        Statistic.AddCounter(printerDevice, fax);
     }
     /// <summary>
     /// Keeps the text after the first "HP", trimmed. If "HP" is missing, IndexOf gives -1 and the

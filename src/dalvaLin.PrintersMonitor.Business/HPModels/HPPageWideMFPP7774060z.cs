@@ -26,9 +26,9 @@ public class HPPageWideMFPP7774060z : HPStatistics
     /// </summary>
     public HPPageWideMFPP7774060z(PrinterDevice printerDevice)
     {
-        bx = printerDevice;
-        AgentSDK.Log.Debug($"Reading => {bx.Manufacturer}, {bx.Model}, {bx.IpAddressResolved}");
-        HPXmlHelper xmlHelper = new HPXmlHelper(bx);
+        this.printerDevice = printerDevice;
+        AgentSDK.Log.Debug($"Reading => {this.printerDevice.Manufacturer}, {this.printerDevice.Model}, {this.printerDevice.IpAddressResolved}");
+        HPXmlHelper xmlHelper = new HPXmlHelper(this.printerDevice);
         _xmlDoc = xmlHelper.GetProductUsageDyn();
         _xmlDocProductConfigDyn = xmlHelper.GetProductConfigDyn();
         _xmlDocConsumableConfigDyn = xmlHelper.GetConsumableConfigDyn();
@@ -62,20 +62,20 @@ public class HPPageWideMFPP7774060z : HPStatistics
     {
         base.LoadCountersList();
 
-        new HPAccentCountersRule(bx).LoadCountersList();
+        new HPAccentCountersRule(printerDevice).LoadCountersList();
 
 
-        // The list is copied so that counters can be removed from bx.CountersList while iterating.
+        // The list is copied so that counters can be removed from printerDevice.CountersList while iterating.
         // Counter types removed here are rebuilt below from the usage XML, apart from the base
         // ones, which are dropped.
-        foreach (Counter counter in new List<Counter>(bx.CountersList))
+        foreach (Counter counter in new List<Counter>(printerDevice.CountersList))
         {
             // The black-and-white print counter is kept but its values are zeroed.
             if (counter.Type == CounterType.PrintColor_BlackAndWhiteCount)
                 counter.Mono = counter.Color = 0;
 
             if (counter.Type == CounterType.GeneralCounter || counter.Type == CounterType.PrintColor || counter.Type == CounterType.PrintPageOnly || counter.Type == CounterType.Duplex || counter.Type == CounterType.Scan)
-                bx.CountersList.Remove(counter);
+                printerDevice.CountersList.Remove(counter);
         }
 
         // Any missing node or parse failure ends counter reading silently, keeping only the
@@ -98,7 +98,7 @@ public class HPPageWideMFPP7774060z : HPStatistics
                 counter.Color = Convert.ToInt32(item.SelectSingleNode("dd:ColorImpressions", dictionaryNamespaces).InnerText);
                 counter.Total = counter.Mono + counter.Color;
 
-                Statistic.AddCounter(bx, counter);
+                Statistic.AddCounter(printerDevice, counter);
 
                 counter = new Counter(CounterType.MonoAndColorA4Equivalent);
                 // A4-equivalent values are parsed with the invariant culture and truncated toward
@@ -107,11 +107,11 @@ public class HPPageWideMFPP7774060z : HPStatistics
                 counter.Mono = (int)Convert.ToDouble(item.SelectSingleNode("dd:A4EquivalentImpressions/dd:MonochromeImpressions", dictionaryNamespaces).InnerText, CultureInfo.InvariantCulture);
                 counter.Color = (int)Convert.ToDouble(item.SelectSingleNode("dd:A4EquivalentImpressions/dd:ColorImpressions", dictionaryNamespaces).InnerText, CultureInfo.InvariantCulture);
 
-                Statistic.AddCounter(bx, counter);
+                Statistic.AddCounter(printerDevice, counter);
 
                 counter = new Counter(CounterType.Duplex);
                 counter.Total = Convert.ToInt32(item.SelectSingleNode("dd:DuplexSheets", dictionaryNamespaces).InnerText);
-                Statistic.AddCounter(bx, counter);
+                Statistic.AddCounter(printerDevice, counter);
             }
 
 
@@ -121,7 +121,7 @@ public class HPPageWideMFPP7774060z : HPStatistics
             {
                 Counter counter = new Counter(CounterType.Scan);
                 counter.Total = Convert.ToInt32(item.SelectSingleNode("dd:ScanImages", dictionaryNamespaces).InnerText);
-                Statistic.AddCounter(bx, counter);
+                Statistic.AddCounter(printerDevice, counter);
             }
         }
         catch
@@ -133,7 +133,7 @@ public class HPPageWideMFPP7774060z : HPStatistics
     {
         #region Description
 
-        bx.SuppliesList = new List<Supply>();
+        printerDevice.SuppliesList = new List<Supply>();
         int supplyID = 1;
         // Supplies are probed by index starting at 1 until a read fails or returns an empty
         // description. The list is built in that order, so list position i corresponds to SNMP
@@ -143,7 +143,7 @@ public class HPPageWideMFPP7774060z : HPStatistics
             Supply supply = new Supply();
             try
             {
-                var objDesc = SnmpHelper.GetResponse(OidDescriptionInitial + supplyID.ToString(), bx);
+                var objDesc = SnmpHelper.GetResponse(OidDescriptionInitial + supplyID.ToString(), printerDevice);
 
                 if (objDesc is string)
                 {
@@ -171,7 +171,7 @@ public class HPPageWideMFPP7774060z : HPStatistics
             if (supply.Description.Length == 0)
                 break;
 
-            Statistic.AddSupply(bx, supply);
+            Statistic.AddSupply(printerDevice, supply);
             supplyID++;
         }
         #endregion
@@ -179,10 +179,10 @@ public class HPPageWideMFPP7774060z : HPStatistics
         #region Identify Supply Type : ColorantIndex
         string snmpOID_ColorantIndex = ".1.3.6.1.2.1.43.11.1.1.3.1.";
 
-        for (int i = 0; i < bx.SuppliesList.Count; i++)
+        for (int i = 0; i < printerDevice.SuppliesList.Count; i++)
         {
-            Supply supply = bx.SuppliesList[i];
-            supply.ColorantIndex = SnmpHelper.GetResponseInt32(snmpOID_ColorantIndex + Convert.ToString(i + 1), bx);
+            Supply supply = printerDevice.SuppliesList[i];
+            supply.ColorantIndex = SnmpHelper.GetResponseInt32(snmpOID_ColorantIndex + Convert.ToString(i + 1), printerDevice);
             supply.ClientControlID = "1.3.6.1.2.1.43.11.1.1.6.1." + Convert.ToString(i + 1);
         }
         #endregion
@@ -191,9 +191,9 @@ public class HPPageWideMFPP7774060z : HPStatistics
 
         string snmpOID_ColorantValue = ".1.3.6.1.2.1.43.12.1.1.4.1.";
 
-        for (int i = 0; i < bx.SuppliesList.Count; i++)
+        for (int i = 0; i < printerDevice.SuppliesList.Count; i++)
         {
-            Supply supply = bx.SuppliesList[i];
+            Supply supply = printerDevice.SuppliesList[i];
 
             // A colorant index of 0 means there is no colorant table entry to read, so the colour
             // is guessed from English, Spanish or Portuguese words in the description. Unmatched
@@ -226,7 +226,7 @@ public class HPPageWideMFPP7774060z : HPStatistics
                 try
                 {
                     // The colorant table is indexed by ColorantIndex, not by the supply position.
-                    supply.ColorantValue = SnmpHelper.GetResponse(snmpOID_ColorantValue + supply.ColorantIndex.ToString(), bx).ToString().Trim();
+                    supply.ColorantValue = SnmpHelper.GetResponse(snmpOID_ColorantValue + supply.ColorantIndex.ToString(), printerDevice).ToString().Trim();
 
                     if (supply.ColorantValue.ToLower().IndexOf("black") > -1 || supply.ColorantValue.ToLower().Contains("negro") || supply.ColorantValue.ToLower().Contains("preto"))
                     {
@@ -267,18 +267,18 @@ public class HPPageWideMFPP7774060z : HPStatistics
         string snmpOID_SupplyType = ".1.3.6.1.2.1.43.11.1.1.5.1.";
         string snmpOID_UnitImpRemain = ".1.3.6.1.2.1.43.11.1.1.7.1.";
 
-        for (int i = 0; i < bx.SuppliesList.Count; i++)
+        for (int i = 0; i < printerDevice.SuppliesList.Count; i++)
         {
-            Supply supply = bx.SuppliesList[i];
-            supply.MaxCapacity = SnmpHelper.GetResponseInt32(snmpOID_MaximumSupplyCapacity + Convert.ToString(i + 1), bx);
-            supply.Type = (SupplyType)SnmpHelper.GetResponseInt32(snmpOID_SupplyType + Convert.ToString(i + 1), bx);
-            supply.Level = SnmpHelper.GetResponseInt32(snmpOID_RemainingSupply + Convert.ToString(i + 1), bx);
-            supply.Unit = SnmpHelper.GetResponseInt32(snmpOID_UnitImpRemain + Convert.ToString(i + 1), bx);
+            Supply supply = printerDevice.SuppliesList[i];
+            supply.MaxCapacity = SnmpHelper.GetResponseInt32(snmpOID_MaximumSupplyCapacity + Convert.ToString(i + 1), printerDevice);
+            supply.Type = (SupplyType)SnmpHelper.GetResponseInt32(snmpOID_SupplyType + Convert.ToString(i + 1), printerDevice);
+            supply.Level = SnmpHelper.GetResponseInt32(snmpOID_RemainingSupply + Convert.ToString(i + 1), printerDevice);
+            supply.Unit = SnmpHelper.GetResponseInt32(snmpOID_UnitImpRemain + Convert.ToString(i + 1), printerDevice);
         }
         #endregion
 
 
-        foreach (Supply supply in bx.SuppliesList)
+        foreach (Supply supply in printerDevice.SuppliesList)
         {
             #region PartNumber CE255A = 6000, CE255X = 12000, HP Monochrome
 
@@ -359,9 +359,9 @@ public class HPPageWideMFPP7774060z : HPStatistics
             #endregion
         }
 
-        for (int i = 0; i < bx.SuppliesList.Count; i++)
+        for (int i = 0; i < printerDevice.SuppliesList.Count; i++)
         {
-            bx.SuppliesList[i].SerialNumber = GetSerialNumberFromSupply(i + 1);
+            printerDevice.SuppliesList[i].SerialNumber = GetSerialNumberFromSupply(i + 1);
         }
 
         #region ConsumableConfig
@@ -409,7 +409,7 @@ public class HPPageWideMFPP7774060z : HPStatistics
                     }
                 }
 
-                foreach (Supply supply in bx.SuppliesList)
+                foreach (Supply supply in printerDevice.SuppliesList)
                 {
                     // A supply matches when both its SNMP supply type and its colour agree with
                     // the consumable. ColorantValue on the SNMP side is lower case ("black"),
@@ -444,7 +444,7 @@ public class HPPageWideMFPP7774060z : HPStatistics
         {
             // The first two characters of the SNMP reply are dropped. A reply shorter than two
             // characters throws, and the method then returns an empty string.
-            return SnmpHelper.GetResponse(".1.3.6.1.4.1.11.2.3.9.4.2.1.4.1.10.1.1.3." + supplyID.ToString() + ".0", bx).ToString().Substring(2);
+            return SnmpHelper.GetResponse(".1.3.6.1.4.1.11.2.3.9.4.2.1.4.1.10.1.1.3." + supplyID.ToString() + ".0", printerDevice).ToString().Substring(2);
         }
         catch
         {

@@ -35,11 +35,11 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.HPMod
         /// </summary>
         public HPPageWideManagedMFPP77740dn(PrinterDevice printerDevice)
         {
-            this.bx = printerDevice;
+            this.printerDevice = printerDevice;
 
-            AgentSDK.Log.Debug($"Reading => {bx.Manufacturer}, {bx.Model}, {bx.IpAddressResolved}");
+            AgentSDK.Log.Debug($"Reading => {this.printerDevice.Manufacturer}, {this.printerDevice.Model}, {this.printerDevice.IpAddressResolved}");
 
-            HPXmlHelper xmlHelper = new HPXmlHelper(bx);
+            HPXmlHelper xmlHelper = new HPXmlHelper(this.printerDevice);
             this._xmlDoc = xmlHelper.GetProductUsageDyn();
             this._xmlDocProductConfigDyn = xmlHelper.GetProductConfigDyn();
             this._xmlDocConsumableConfigDyn = xmlHelper.GetConsumableConfigDyn();
@@ -84,11 +84,11 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.HPMod
             base.LoadCountersList();
             // This runs after the base load so it can add to or adjust the list the base just
             // built. The cleanup below then sees both sets.
-            new dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.HPModels.Engines.HPFourthAccentCountersRule(bx).LoadCountersList();
+            new dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.HPModels.Engines.HPFourthAccentCountersRule(printerDevice).LoadCountersList();
 
             // The loop iterates over a copy because it removes items from the live list; removing
             // while enumerating the live list would throw.
-            System.Collections.Generic.List<Counter> zeroedCounters = new System.Collections.Generic.List<Counter>(base.bx.CountersList);
+            System.Collections.Generic.List<Counter> zeroedCounters = new System.Collections.Generic.List<Counter>(base.printerDevice.CountersList);
             foreach (Counter count in zeroedCounters)
             {
                 if (count.Type == CounterType.Printer)
@@ -106,7 +106,7 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.HPMod
                     || count.Type == CounterType.PrinterTwoSide
                     || count.Type == CounterType.ScannerADFFlatbed)
                 {
-                    base.bx.CountersList.Remove(count);
+                    base.printerDevice.CountersList.Remove(count);
                 }
             }
 
@@ -128,7 +128,7 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.HPMod
                     count.Mono = Convert.ToInt32(xmlNode.SelectSingleNode("dd:MonochromeImpressions", nsValue).InnerText);
                     count.Color = Convert.ToInt32(xmlNode.SelectSingleNode("dd:ColorImpressions", nsValue).InnerText);
                     count.Total = count.Mono + count.Color;
-                    Statistic.AddCounter(bx, count);
+                    Statistic.AddCounter(printerDevice, count);
 
                     // The A4-equivalent values can carry decimals, so they are parsed with the
                     // invariant culture and truncated. For example, "1534.7" becomes 1534 whatever
@@ -137,13 +137,13 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.HPMod
                     count.Total = (int)Convert.ToDouble(xmlNode.SelectSingleNode("dd:A4EquivalentImpressions/dd:TotalImpressions", nsValue).InnerText, System.Globalization.CultureInfo.InvariantCulture);
                     count.Mono = (int)Convert.ToDouble(xmlNode.SelectSingleNode("dd:A4EquivalentImpressions/dd:MonochromeImpressions", nsValue).InnerText, System.Globalization.CultureInfo.InvariantCulture);
                     count.Color = (int)Convert.ToDouble(xmlNode.SelectSingleNode("dd:A4EquivalentImpressions/dd:ColorImpressions", nsValue).InnerText, System.Globalization.CultureInfo.InvariantCulture);
-                    Statistic.AddCounter(bx, count);
+                    Statistic.AddCounter(printerDevice, count);
 
                     count = new Counter(CounterType.PrinterTwoSide);
                     // Only the total is set for duplex sheets. Mono and color keep their
                     // constructor defaults.
                     count.Total = Convert.ToInt32(xmlNode.SelectSingleNode("dd:DuplexSheets", nsValue).InnerText);
-                    Statistic.AddCounter(bx, count);
+                    Statistic.AddCounter(printerDevice, count);
                 }
 
                 foreach (XmlNode xmlNode in _xmlDoc.SelectNodes("/pudyn:ProductUsageDyn/pudyn:ScannerEngineSubunit", ns))
@@ -154,7 +154,7 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.HPMod
                     count.Total = Convert.ToInt32(xmlNode.SelectSingleNode("dd:AdfImages", nsValue).InnerText)
                         + Convert.ToInt32(xmlNode.SelectSingleNode("dd:DuplexSheets", nsValue).InnerText)
                         + Convert.ToInt32(xmlNode.SelectSingleNode("dd:FlatbedImages", nsValue).InnerText);
-                    Statistic.AddCounter(bx, count);
+                    Statistic.AddCounter(printerDevice, count);
                 }
             }
             catch
@@ -168,7 +168,7 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.HPMod
         /// </summary>
         public override void LoadSuppliesList()
         {
-            base.bx.SuppliesList = new List<Supply>();
+            base.printerDevice.SuppliesList = new List<Supply>();
 
             int supplyInt = 1;
             while (true)
@@ -179,7 +179,7 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.HPMod
                 string supplyDescInitial = OidDescriptionInitial + supplyInt;
                 try
                 {
-                    object description = SnmpHelper.GetResponse(supplyDescInitial, base.bx);
+                    object description = SnmpHelper.GetResponse(supplyDescInitial, base.printerDevice);
 
                     if (description is string)
                     {
@@ -211,25 +211,25 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.HPMod
                     break;
                 }
 
-                Statistic.AddSupply(bx, supply);
+                Statistic.AddSupply(printerDevice, supply);
                 supplyInt++;
             }
 
             string snmpColorantIndex = ".1.3.6.1.2.1.43.11.1.1.3.1.";
-            for (int i = 0; i < bx.SuppliesList.Count; i++)
+            for (int i = 0; i < printerDevice.SuppliesList.Count; i++)
             {
-                Supply supply = bx.SuppliesList[i];
+                Supply supply = printerDevice.SuppliesList[i];
                 // A colorant index of 0 means the supply has no colorant table entry. That case is
                 // handled by matching words in the description instead.
-                supply.ColorantIndex = SnmpHelper.GetResponseInt32(snmpColorantIndex + Convert.ToString(i + 1), base.bx);
+                supply.ColorantIndex = SnmpHelper.GetResponseInt32(snmpColorantIndex + Convert.ToString(i + 1), base.printerDevice);
 
                 supply.ClientControlID = "1.3.6.1.2.1.43.11.1.1.6.1." + Convert.ToString(i + 1);
             }
 
             string snmpColorantValue = ".1.3.6.1.2.1.43.12.1.1.4.1.";
-            for (int i = 0; i < bx.SuppliesList.Count; i++)
+            for (int i = 0; i < printerDevice.SuppliesList.Count; i++)
             {
-                Supply supply = bx.SuppliesList[i];
+                Supply supply = printerDevice.SuppliesList[i];
 
                 //CHECK WHEN COLOR NAME IS NOT IN THE SUPPLY DESCRIPTION
                 if (supply.ColorantIndex == 0)
@@ -268,7 +268,7 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.HPMod
                     // This looks up the colorant table entry by the supply's colorant index, not
                     // by its list position. If the read fails, the ColorantValue already held is
                     // left as it is.
-                    supply.ColorantValue = SnmpHelper.GetResponse(snmpColorantValue + supply.ColorantIndex.ToString(), base.bx).ToString().Trim();
+                    supply.ColorantValue = SnmpHelper.GetResponse(snmpColorantValue + supply.ColorantIndex.ToString(), base.printerDevice).ToString().Trim();
 
                     if (supply.ColorantValue.ToLower().IndexOf("black") > -1 || supply.ColorantValue.ToLower().Contains("negro") || supply.ColorantValue.ToLower().Contains("preto"))
                     {
@@ -307,17 +307,17 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.HPMod
             string snmpTonerUnit = ".1.3.6.1.2.1.43.11.1.1.7.1.";
             // Capacity, type, level and unit are read by list position, using the same i + 1
             // suffix as the descriptions.
-            for (int i = 0; i < bx.SuppliesList.Count; i++)
+            for (int i = 0; i < printerDevice.SuppliesList.Count; i++)
             {
-                Supply supply = bx.SuppliesList[i];
-                supply.MaxCapacity = SnmpHelper.GetResponseInt32(snmpMaxCapacity + Convert.ToString(i + 1), base.bx);
+                Supply supply = printerDevice.SuppliesList[i];
+                supply.MaxCapacity = SnmpHelper.GetResponseInt32(snmpMaxCapacity + Convert.ToString(i + 1), base.printerDevice);
 
-                supply.Type = (SupplyType)SnmpHelper.GetResponseInt32(snmpType + Convert.ToString(i + 1), base.bx);
-                supply.Level = SnmpHelper.GetResponseInt32(snmpLevel + Convert.ToString(i + 1), base.bx);
-                supply.Unit = SnmpHelper.GetResponseInt32(snmpTonerUnit + Convert.ToString(i + 1), base.bx);
+                supply.Type = (SupplyType)SnmpHelper.GetResponseInt32(snmpType + Convert.ToString(i + 1), base.printerDevice);
+                supply.Level = SnmpHelper.GetResponseInt32(snmpLevel + Convert.ToString(i + 1), base.printerDevice);
+                supply.Unit = SnmpHelper.GetResponseInt32(snmpTonerUnit + Convert.ToString(i + 1), base.printerDevice);
             }
 
-            foreach (Supply supply in base.bx.SuppliesList)
+            foreach (Supply supply in base.printerDevice.SuppliesList)
             {
                 try
                 {
@@ -459,9 +459,9 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.HPMod
 
 
 
-            for (int i = 0; i < bx.SuppliesList.Count; i++)
+            for (int i = 0; i < printerDevice.SuppliesList.Count; i++)
             {
-                Supply supply = bx.SuppliesList[i];
+                Supply supply = printerDevice.SuppliesList[i];
                 // Serial numbers from SNMP are looked up by position. The consumable page below
                 // can overwrite them for supplies it matches.
                 supply.SerialNumber = GetSerialNumberFromSupply(i + 1);
@@ -518,7 +518,7 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.HPMod
                     }
 
                     //verifica Ink Cartridge com menos suprimento, pois a HP compacta na listagem capacidade maxima para rolos de papel ou exibe capacidade máxima de 600 páginas.
-                    foreach (Supply supplyExist in bx.SuppliesList)
+                    foreach (Supply supplyExist in printerDevice.SuppliesList)
                     {
                         if (supplyExist.Type == supply.Type && supplyExist.ColorantValue.ToLower() == supply.ColorantValue.ToLower())
                         {
@@ -552,7 +552,7 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.HPMod
             {
                 // The first two characters of the returned value are dropped before it is used as
                 // the serial number.
-                return SnmpHelper.GetResponse(oidSerie, base.bx).ToString().Substring(2);
+                return SnmpHelper.GetResponse(oidSerie, base.printerDevice).ToString().Substring(2);
             }
             catch
             {

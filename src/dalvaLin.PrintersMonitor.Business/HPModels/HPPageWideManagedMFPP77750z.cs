@@ -25,11 +25,11 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.HPMod
         /// </summary>
         public HPPageWideManagedMFPP77750z(PrinterDevice printerDevice)
         {
-            this.bx = printerDevice;
+            this.printerDevice = printerDevice;
 
-            AgentSDK.Log.Debug($"Reading => {bx.Manufacturer}, {bx.Model}, {bx.IpAddressResolved}");
+            AgentSDK.Log.Debug($"Reading => {this.printerDevice.Manufacturer}, {this.printerDevice.Model}, {this.printerDevice.IpAddressResolved}");
 
-            HPXmlHelper xmlHelper = new HPXmlHelper(bx);
+            HPXmlHelper xmlHelper = new HPXmlHelper(this.printerDevice);
             this._xmlDoc = xmlHelper.GetProductUsageDyn();
         }
 
@@ -38,32 +38,32 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.HPMod
         {
             // The firmware version is read from a vendor OID. If the device gives no response, the
             // exception reaches the caller.
-            return SnmpHelper.GetResponse(".1.3.6.1.4.1.11.2.3.9.4.2.1.1.3.6.0", bx).ToString();
+            return SnmpHelper.GetResponse(".1.3.6.1.4.1.11.2.3.9.4.2.1.1.3.6.0", printerDevice).ToString();
         }
 
         public override void GetIsCopier()
         {
-            base.bx.IsCopier = true;
+            base.printerDevice.IsCopier = true;
         }
 
         public override void GetIsFax()
         {
-            bx.IsFax = true;
+            printerDevice.IsFax = true;
         }
 
         public override void GetIsColor()
         {
-            base.bx.IsColor = true;
+            base.printerDevice.IsColor = true;
         }
 
         public override void GetIsDuplex()
         {
-            bx.IsDuplex = true;
+            printerDevice.IsDuplex = true;
         }
 
         public override void GetIsScan()
         {
-            base.bx.IsScan = true;
+            base.printerDevice.IsScan = true;
         }
 
         /// <summary>
@@ -74,7 +74,7 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.HPMod
         {
             base.LoadSuppliesList();
 
-            foreach (Supply supply in bx.SuppliesList)
+            foreach (Supply supply in printerDevice.SuppliesList)
             {
                 supply.MaxCapacity = -2;
             }
@@ -85,7 +85,7 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.HPMod
             base.LoadCountersList();
 
             //Zero empty printer counters 
-            List<Counter> zeroedCounters = new List<Counter>(bx.CountersList);
+            List<Counter> zeroedCounters = new List<Counter>(printerDevice.CountersList);
             // The loop works on a snapshot so that entries can be removed from the live list
             // during the loop.
             foreach (Counter count in zeroedCounters)
@@ -99,12 +99,12 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.HPMod
                 // page below.
                 if (count.Type == CounterType.ScannerADF)
                 {
-                    bx.CountersList.Remove(count);
+                    printerDevice.CountersList.Remove(count);
                 }
 
                 if (count.Type == CounterType.PrinterTwoSide)
                 {
-                    bx.CountersList.Remove(count);
+                    printerDevice.CountersList.Remove(count);
                 }
             }
 
@@ -124,7 +124,7 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.HPMod
                     count.Mono = Convert.ToInt32(xmlNode.SelectSingleNode("dd:MonochromeImpressions", nsValue).InnerText);
                     count.Color = Convert.ToInt32(xmlNode.SelectSingleNode("dd:ColorImpressions", nsValue).InnerText);
                     count.Total = count.Mono + count.Color;
-                    Statistic.AddCounter(bx, count);
+                    Statistic.AddCounter(printerDevice, count);
 
                     count = new Counter(CounterType.PrinterOneSide);
                     // The A4-equivalent values are parsed with the invariant culture and
@@ -132,11 +132,11 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.HPMod
                     count.Total = (int)Convert.ToDouble(xmlNode.SelectSingleNode("dd:A4EquivalentImpressions/dd:TotalImpressions", nsValue).InnerText, System.Globalization.CultureInfo.InvariantCulture);
                     count.Mono = (int)Convert.ToDouble(xmlNode.SelectSingleNode("dd:A4EquivalentImpressions/dd:MonochromeImpressions", nsValue).InnerText, System.Globalization.CultureInfo.InvariantCulture);
                     count.Color = (int)Convert.ToDouble(xmlNode.SelectSingleNode("dd:A4EquivalentImpressions/dd:ColorImpressions", nsValue).InnerText, System.Globalization.CultureInfo.InvariantCulture);
-                    Statistic.AddCounter(bx, count);
+                    Statistic.AddCounter(printerDevice, count);
 
                     count = new Counter(CounterType.PrinterTwoSide);
                     count.Total = Convert.ToInt32(xmlNode.SelectSingleNode("dd:DuplexSheets", nsValue).InnerText);
-                    Statistic.AddCounter(bx, count);
+                    Statistic.AddCounter(printerDevice, count);
                 }
             }
             catch

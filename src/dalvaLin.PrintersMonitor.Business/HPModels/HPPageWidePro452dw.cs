@@ -21,10 +21,10 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.HPMod
 
         public HPPageWidePro452dw(PrinterDevice printerDevice)
         {
-            bx = printerDevice;
-            FensaTra.SDK.Setup.AgentSDK.Log.Debug($"Reading => {bx.Manufacturer}, {bx.Model}, {bx.IpAddressResolved}");
+            this.printerDevice = printerDevice;
+            FensaTra.SDK.Setup.AgentSDK.Log.Debug($"Reading => {this.printerDevice.Manufacturer}, {this.printerDevice.Model}, {this.printerDevice.IpAddressResolved}");
             {
-                var hpHandler = new HPXmlHelper(bx);
+                var hpHandler = new HPXmlHelper(this.printerDevice);
                 // Both status documents are fetched once, here, so every later counter and supply
                 // read uses this same snapshot rather than fetching again.
                 _xmlDoc = hpHandler.GetProductUsageDyn();
@@ -36,39 +36,39 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.HPMod
         {
             // Firmware is read from a vendor-specific OID. The call throws if the response is
             // null.
-            return SnmpHelper.GetResponse(".1.3.6.1.4.1.11.2.3.9.4.2.1.1.3.6.0", bx).ToString();
+            return SnmpHelper.GetResponse(".1.3.6.1.4.1.11.2.3.9.4.2.1.1.3.6.0", printerDevice).ToString();
         }
 
         public override void GetIsCopier()
         {
             // Capability flags are fixed for this model rather than queried from the device.
-            bx.IsCopier = false;
+            printerDevice.IsCopier = false;
         }
 
         public override void GetIsFax()
         {
-            bx.IsFax = false;
+            printerDevice.IsFax = false;
         }
 
         public override void GetIsColor()
         {
-            bx.IsColor = true;
+            printerDevice.IsColor = true;
         }
 
         public override void GetIsDuplex()
         {
-            bx.IsDuplex = true;
+            printerDevice.IsDuplex = true;
         }
 
         public override void GetIsScan()
         {
-            bx.IsScan = true;
+            printerDevice.IsScan = true;
         }
 
         public override void LoadCountersList()
         {
             base.LoadCountersList();
-            foreach (var item in bx.CountersList)
+            foreach (var item in printerDevice.CountersList)
             {
                 if (item.Type == CounterType.TotalMonoAndColor)
                 {
@@ -92,7 +92,7 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.HPMod
                     counter.Total = Convert.ToInt32(lstNodes.SelectSingleNode("dd:TotalImpressions", nsMgr1).InnerText);
                     counter.Mono = Convert.ToInt32(lstNodes.SelectSingleNode("dd:MonochromeImpressions", nsMgr1).InnerText);
                     counter.Color = Convert.ToInt32(lstNodes.SelectSingleNode("dd:ColorImpressions", nsMgr1).InnerText);
-                    Statistic.AddCounter(bx, counter);
+                    Statistic.AddCounter(printerDevice, counter);
                     counter = new Counter(CounterType.A3EquivalentCounts);
                     // A4-equivalent values may be decimal. They are parsed with the invariant
                     // culture so a "." decimal point works on any system locale, then truncated,
@@ -100,12 +100,12 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.HPMod
                     counter.Total = (int)Convert.ToDouble(lstNodes.SelectSingleNode("dd:A4EquivalentImpressions/dd:TotalImpressions", nsMgr1).InnerText, CultureInfo.InvariantCulture);
                     counter.Mono = (int)Convert.ToDouble(lstNodes.SelectSingleNode("dd:A4EquivalentImpressions/dd:MonochromeImpressions", nsMgr1).InnerText, CultureInfo.InvariantCulture);
                     counter.Color = (int)Convert.ToDouble(lstNodes.SelectSingleNode("dd:A4EquivalentImpressions/dd:ColorImpressions", nsMgr1).InnerText, CultureInfo.InvariantCulture);
-                    Statistic.AddCounter(bx, counter);
+                    Statistic.AddCounter(printerDevice, counter);
                     counter = new Counter(CounterType.DoubleSidedImpressions);
                     // Only the total is filled for duplex. Mono and Color are left at their
                     // defaults.
                     counter.Total = Convert.ToInt32(lstNodes.SelectSingleNode("dd:DuplexSheets", nsMgr1).InnerText);
-                    Statistic.AddCounter(bx, counter);
+                    Statistic.AddCounter(printerDevice, counter);
                     // This path is absolute from the document root, so it returns the UsageByMedia
                     // nodes of every subunit, not only those under lstNodes.
                     foreach (XmlNode subNodes in lstNodes.SelectNodes("/pudyn:ProductUsageDyn/pudyn:PrinterSubunit/pudyn:UsageByMedia", nsMgr))
@@ -121,7 +121,7 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.HPMod
                                 counter.Color = Convert.ToInt32(subNodes.SelectSingleNode("dd:ColorImpressions", nsMgr1).InnerText);
                                 // Paper sizes with no impressions are not recorded.
                                 if (counter.Total > 0)
-                                    Statistic.AddCounter(bx, counter);
+                                    Statistic.AddCounter(printerDevice, counter);
                                 break;
                             case "na_legal_8.5x14in":
                                 counter = new Counter(CounterType.Legal);
@@ -129,7 +129,7 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.HPMod
                                 counter.Mono = Convert.ToInt32(subNodes.SelectSingleNode("dd:MonochromeImpressions", nsMgr1).InnerText);
                                 counter.Color = Convert.ToInt32(subNodes.SelectSingleNode("dd:ColorImpressions", nsMgr1).InnerText);
                                 if (counter.Total > 0)
-                                    Statistic.AddCounter(bx, counter);
+                                    Statistic.AddCounter(printerDevice, counter);
                                 break;
                             case "iso_a4_210x297mm":
                                 counter = new Counter(CounterType.A4);
@@ -137,7 +137,7 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.HPMod
                                 counter.Mono = Convert.ToInt32(subNodes.SelectSingleNode("dd:MonochromeImpressions", nsMgr1).InnerText);
                                 counter.Color = Convert.ToInt32(subNodes.SelectSingleNode("dd:ColorImpressions", nsMgr1).InnerText);
                                 if (counter.Total > 0)
-                                    Statistic.AddCounter(bx, counter);
+                                    Statistic.AddCounter(printerDevice, counter);
                                 break;
                         }
                     }
@@ -155,7 +155,7 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.HPMod
                 var supply = new Supply();
                 try
                 {
-                    var response = SnmpHelper.GetResponse(OidDescriptionInitial + cnt, bx);
+                    var response = SnmpHelper.GetResponse(OidDescriptionInitial + cnt, printerDevice);
                     // Replies come either as plain strings or as octet strings that need hex
                     // decoding. The same character substitutions are applied to both.
                     if (response is string)
@@ -181,26 +181,26 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.HPMod
                 // after it.
                 if (supply.Description.Length == 0)
                     break;
-                Statistic.AddSupply(bx, supply);
+                Statistic.AddSupply(printerDevice, supply);
                 cnt++;
             }
 
             var OidColorantIndexInitial = ".1.3.6.1.2.1.43.11.1.1.3.1.";
             // The colorant index links a supply to its row in the colorant table. Zero means no
             // link, and the colour is then guessed from the description.
-            for (var i = 0; i < bx.SuppliesList.Count; i++)
+            for (var i = 0; i < printerDevice.SuppliesList.Count; i++)
             {
-                var item = bx.SuppliesList[i];
-                item.ColorantIndex = SnmpHelper.GetResponseInt32(OidColorantIndexInitial + Convert.ToString(i + 1), bx);
+                var item = printerDevice.SuppliesList[i];
+                item.ColorantIndex = SnmpHelper.GetResponseInt32(OidColorantIndexInitial + Convert.ToString(i + 1), printerDevice);
                 // ClientControlID stores the level OID of this supply, built from the same 1-based
                 // index.
                 item.ClientControlID = "1.3.6.1.2.1.43.11.1.1.6.1." + Convert.ToString(i + 1);
             }
 
             var OidColorantValueInitial = ".1.3.6.1.2.1.43.12.1.1.4.1.";
-            for (var i = 0; i < bx.SuppliesList.Count; i++)
+            for (var i = 0; i < printerDevice.SuppliesList.Count; i++)
             {
-                var item = bx.SuppliesList[i];
+                var item = printerDevice.SuppliesList[i];
                 if (item.ColorantIndex == 0)
                 {
                     try
@@ -228,7 +228,7 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.HPMod
                 {
                     try
                     {
-                        item.ColorantValue = SnmpHelper.GetResponse(OidColorantValueInitial + item.ColorantIndex, bx).ToString().Trim();
+                        item.ColorantValue = SnmpHelper.GetResponse(OidColorantValueInitial + item.ColorantIndex, printerDevice).ToString().Trim();
                         if ((item.ColorantValue.ToLower().IndexOf("black") > -1) || (item.ColorantValue.ToLower().Contains("negro")) || (item.ColorantValue.ToLower().Contains("preto")))
                             item.ColorantValue = "black";
                         else if (((item.ColorantValue.ToLower().IndexOf("cyan") > -1)) || (item.ColorantValue.ToLower().Contains("ciano")))
@@ -253,16 +253,16 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.HPMod
             var OidUnit = ".1.3.6.1.2.1.43.11.1.1.7.1.";
             // All four values are read by the same 1-based index, so they describe the same supply
             // row.
-            for (var i = 0; i < bx.SuppliesList.Count; i++)
+            for (var i = 0; i < printerDevice.SuppliesList.Count; i++)
             {
-                var item = bx.SuppliesList[i];
-                item.MaxCapacity = SnmpHelper.GetResponseInt32(OidMaxCapacity + Convert.ToString(i + 1), bx);
-                item.Type = (SupplyType)SnmpHelper.GetResponseInt32(OidType + Convert.ToString(i + 1), bx);
-                item.Level = SnmpHelper.GetResponseInt32(OidCurrentLevel + Convert.ToString(i + 1), bx);
-                item.Unit = SnmpHelper.GetResponseInt32(OidUnit + Convert.ToString(i + 1), bx);
+                var item = printerDevice.SuppliesList[i];
+                item.MaxCapacity = SnmpHelper.GetResponseInt32(OidMaxCapacity + Convert.ToString(i + 1), printerDevice);
+                item.Type = (SupplyType)SnmpHelper.GetResponseInt32(OidType + Convert.ToString(i + 1), printerDevice);
+                item.Level = SnmpHelper.GetResponseInt32(OidCurrentLevel + Convert.ToString(i + 1), printerDevice);
+                item.Unit = SnmpHelper.GetResponseInt32(OidUnit + Convert.ToString(i + 1), printerDevice);
             }
 
-            foreach (var item in bx.SuppliesList)
+            foreach (var item in printerDevice.SuppliesList)
             {
                 try
                 {
@@ -403,9 +403,9 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.HPMod
 
             // Serial numbers come from a vendor OID using the same 1-based supply index. They may
             // later be overwritten by the XML pass.
-            for (var i = 0; i < bx.SuppliesList.Count; i++)
+            for (var i = 0; i < printerDevice.SuppliesList.Count; i++)
             {
-                bx.SuppliesList[i].SerialNumber = GetSerialNumberFromSupply(i + 1);
+                printerDevice.SuppliesList[i].SerialNumber = GetSerialNumberFromSupply(i + 1);
             }
 
             // Any failure in the XML pass is swallowed, so the SNMP-derived values set above stay
@@ -456,7 +456,7 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.HPMod
                         }
                     }
 
-                    foreach (var item in bx.SuppliesList)
+                    foreach (var item in printerDevice.SuppliesList)
                     {
                         if ((item.Type == supply.Type) && (item.ColorantValue.ToLower() == supply.ColorantValue.ToLower()))
                         {
@@ -485,7 +485,7 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.HPMod
             {
                 // The first two characters of the reply are dropped. A reply shorter than two
                 // characters throws and yields an empty serial.
-                return SnmpHelper.GetResponse(".1.3.6.1.4.1.11.2.3.9.4.2.1.4.1.10.1.1.3." + supplyID.ToString() + ".0", bx).ToString().Substring(2);
+                return SnmpHelper.GetResponse(".1.3.6.1.4.1.11.2.3.9.4.2.1.4.1.10.1.1.3." + supplyID.ToString() + ".0", printerDevice).ToString().Substring(2);
             }
             catch
             {

@@ -21,9 +21,9 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.HPMod
 
         public HPPageWidePro477dw(PrinterDevice printerDevice)
         {
-            bx = printerDevice;
-            AgentSDK.Log.Debug($"Reading => {bx.Manufacturer}, {bx.Model}, {bx.IpAddressResolved}");
-            var result = new HPXmlHelper(bx);
+            this.printerDevice = printerDevice;
+            AgentSDK.Log.Debug($"Reading => {this.printerDevice.Manufacturer}, {this.printerDevice.Model}, {this.printerDevice.IpAddressResolved}");
+            var result = new HPXmlHelper(this.printerDevice);
             _xmlDoc = result.GetProductUsageDyn();
             _xmlDocProductConfigDyn = result.GetProductConfigDyn();
             _xmlDocConsumableConfigDyn = result.GetConsumableConfigDyn();
@@ -31,27 +31,27 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.HPMod
 
         public override void GetIsCopier()
         {
-            bx.IsCopier = true;
+            printerDevice.IsCopier = true;
         }
 
         public override void GetIsFax()
         {
-            bx.IsFax = true;
+            printerDevice.IsFax = true;
         }
 
         public override void GetIsColor()
         {
-            bx.IsColor = true;
+            printerDevice.IsColor = true;
         }
 
         public override void GetIsDuplex()
         {
-            bx.IsDuplex = true;
+            printerDevice.IsDuplex = true;
         }
 
         public override void GetIsScan()
         {
-            bx.IsScan = true;
+            printerDevice.IsScan = true;
         }
 
         public override string GetFirmwareVersion()
@@ -72,27 +72,27 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.HPMod
 
         public override void LoadCountersList()
         {
-            var hpAccentCountersRule = new HPAccentCountersRule(bx);
+            var hpAccentCountersRule = new HPAccentCountersRule(printerDevice);
             hpAccentCountersRule.LoadCountersList();
             var nsmgr = new XmlNamespaceManager(_xmlDoc.NameTable);
             nsmgr.AddNamespace("pudyn", "http://www.hp.com/schemas/imaging/con/ledm/productusagedyn/2007/12/11");
             var nsmgr2 = new XmlNamespaceManager(_xmlDoc.NameTable);
             nsmgr2.AddNamespace("dd", "http://www.hp.com/schemas/imaging/con/dictionaries/1.0/");
             var counter = new Counter(CounterType.Total);
-            counter.Total = SnmpHelper.GetResponseInt32(OidGeneral, bx);
-            Statistic.AddCounter(bx, counter);
+            counter.Total = SnmpHelper.GetResponseInt32(OidGeneral, printerDevice);
+            Statistic.AddCounter(printerDevice, counter);
             foreach (XmlNode item in _xmlDoc.SelectNodes("/pudyn:ProductUsageDyn/pudyn:PrinterSubunit", nsmgr))
             {
                 counter = new Counter(CounterType.PageEngine);
                 counter.Mono = Convert.ToInt32(item.SelectSingleNode("dd:MonochromeImpressions", nsmgr2).InnerText);
                 counter.Color = Convert.ToInt32(item.SelectSingleNode("dd:ColorImpressions", nsmgr2).InnerText);
                 counter.Total = counter.Mono + counter.Color;
-                Statistic.AddCounter(bx, counter);
+                Statistic.AddCounter(printerDevice, counter);
                 counter = new Counter(CounterType.PageEngineA4);
                 counter.Total = (int)Convert.ToDouble(item.SelectSingleNode("dd:A4EquivalentImpressions/dd:TotalImpressions", nsmgr2).InnerText, CultureInfo.InvariantCulture);
                 counter.Mono = (int)Convert.ToDouble(item.SelectSingleNode("dd:A4EquivalentImpressions/dd:MonochromeImpressions", nsmgr2).InnerText, CultureInfo.InvariantCulture);
                 counter.Color = (int)Convert.ToDouble(item.SelectSingleNode("dd:A4EquivalentImpressions/dd:ColorImpressions", nsmgr2).InnerText, CultureInfo.InvariantCulture);
-                Statistic.AddCounter(bx, counter);
+                Statistic.AddCounter(printerDevice, counter);
             }
         }
 
@@ -104,7 +104,7 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.HPMod
                 var supply = new Supply();
                 try
                 {
-                    object response = SnmpHelper.GetResponse(OidDescriptionInitial + num.ToString(), bx);
+                    object response = SnmpHelper.GetResponse(OidDescriptionInitial + num.ToString(), printerDevice);
                     if (response is string)
                     {
                         supply.Description = response.ToString();
@@ -127,20 +127,20 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.HPMod
                 {
                     break;
                 }
-                Statistic.AddSupply(bx, supply);
+                Statistic.AddSupply(printerDevice, supply);
                 num++;
             }
             var oidsuppliescolorantindex = ".1.3.6.1.2.1.43.11.1.1.3.1.";
-            for (int i = 0; i < bx.SuppliesList.Count; i++)
+            for (int i = 0; i < printerDevice.SuppliesList.Count; i++)
             {
-                var supplyItem = bx.SuppliesList[i];
-                supplyItem.ColorantIndex = SnmpHelper.GetResponseInt32(oidsuppliescolorantindex + Convert.ToString(i + 1), bx);
+                var supplyItem = printerDevice.SuppliesList[i];
+                supplyItem.ColorantIndex = SnmpHelper.GetResponseInt32(oidsuppliescolorantindex + Convert.ToString(i + 1), printerDevice);
                 supplyItem.ClientControlID = "1.3.6.1.2.1.43.11.1.1.6.1." + Convert.ToString(i + 1);
             }
             var oidsuppliescolorantvalue = ".1.3.6.1.2.1.43.12.1.1.4.1.";
-            for (int j = 0; j < bx.SuppliesList.Count; j++)
+            for (int j = 0; j < printerDevice.SuppliesList.Count; j++)
             {
-                var supply2 = bx.SuppliesList[j];
+                var supply2 = printerDevice.SuppliesList[j];
                 if (supply2.ColorantIndex == 0)
                 {
                     if (supply2.Description.ToLower().IndexOf("black") > -1 || supply2.Description.ToLower().Contains("negro") || supply2.Description.ToLower().Contains("preto"))
@@ -168,7 +168,7 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.HPMod
                 }
                 try
                 {
-                    supply2.ColorantValue = SnmpHelper.GetResponse(oidsuppliescolorantvalue + supply2.ColorantIndex.ToString(), bx).ToString().Trim();
+                    supply2.ColorantValue = SnmpHelper.GetResponse(oidsuppliescolorantvalue + supply2.ColorantIndex.ToString(), printerDevice).ToString().Trim();
                     if (supply2.ColorantValue.ToLower().IndexOf("black") > -1 || supply2.ColorantValue.ToLower().Contains("negro") || supply2.ColorantValue.ToLower().Contains("preto"))
                     {
                         supply2.ColorantValue = "black";
@@ -199,15 +199,15 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.HPMod
             var oidsuppliesLevel = ".1.3.6.1.2.1.43.11.1.1.9.1.";
             var oidsuppliestype = ".1.3.6.1.2.1.43.11.1.1.5.1.";
             var oidsuppliesunit = ".1.3.6.1.2.1.43.11.1.1.7.1.";
-            for (int k = 0; k < bx.SuppliesList.Count; k++)
+            for (int k = 0; k < printerDevice.SuppliesList.Count; k++)
             {
-                var supply3 = bx.SuppliesList[k];
-                supply3.MaxCapacity = SnmpHelper.GetResponseInt32(oidsuppliesMaxCapacity + Convert.ToString(k + 1), bx);
-                supply3.Type = (SupplyType)SnmpHelper.GetResponseInt32(oidsuppliestype + Convert.ToString(k + 1), bx);
-                supply3.Level = SnmpHelper.GetResponseInt32(oidsuppliesLevel + Convert.ToString(k + 1), bx);
-                supply3.Unit = SnmpHelper.GetResponseInt32(oidsuppliesunit + Convert.ToString(k + 1), bx);
+                var supply3 = printerDevice.SuppliesList[k];
+                supply3.MaxCapacity = SnmpHelper.GetResponseInt32(oidsuppliesMaxCapacity + Convert.ToString(k + 1), printerDevice);
+                supply3.Type = (SupplyType)SnmpHelper.GetResponseInt32(oidsuppliestype + Convert.ToString(k + 1), printerDevice);
+                supply3.Level = SnmpHelper.GetResponseInt32(oidsuppliesLevel + Convert.ToString(k + 1), printerDevice);
+                supply3.Unit = SnmpHelper.GetResponseInt32(oidsuppliesunit + Convert.ToString(k + 1), printerDevice);
             }
-            foreach (var supply4 in bx.SuppliesList)
+            foreach (var supply4 in printerDevice.SuppliesList)
             {
                 try
                 {
@@ -335,9 +335,9 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.HPMod
                     supply4.CalcStatusSupply();
                 }
             }
-            for (int m = 0; m < bx.SuppliesList.Count; m++)
+            for (int m = 0; m < printerDevice.SuppliesList.Count; m++)
             {
-                bx.SuppliesList[m].SerialNumber = GetSerialNumberFromSupply(m + 1);
+                printerDevice.SuppliesList[m].SerialNumber = GetSerialNumberFromSupply(m + 1);
             }
             try
             {
@@ -374,7 +374,7 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.HPMod
                                 break;
                         }
                     }
-                    foreach (var item2 in bx.SuppliesList)
+                    foreach (var item2 in printerDevice.SuppliesList)
                     {
                         if (item2.Type == supply5.Type && item2.ColorantValue.ToLower() == supply5.ColorantValue.ToLower())
                         {
@@ -396,7 +396,7 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.HPMod
             string serial = ".1.3.6.1.4.1.11.2.3.9.4.2.1.4.1.10.1.1.3." + supplyID.ToString() + ".0";
             try
             {
-                return SnmpHelper.GetResponse(serial, bx).ToString().Substring(2);
+                return SnmpHelper.GetResponse(serial, printerDevice).ToString().Substring(2);
             }
             catch
             {

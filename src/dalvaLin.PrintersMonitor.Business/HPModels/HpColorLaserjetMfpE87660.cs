@@ -19,9 +19,9 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.HPMod
     {
         public HPColorLaserJetMFPE87660(PrinterDevice printerDevice)
         {
-            _deviceData = printerDevice;
+            this.printerDevice = printerDevice;
 
-            AgentSDK.Log.Debug($"Reading => {_deviceData.Manufacturer}, {_deviceData.Model}, {_deviceData.IpAddressResolved}");
+            AgentSDK.Log.Debug($"Reading => {this.printerDevice.Manufacturer}, {this.printerDevice.Model}, {this.printerDevice.IpAddressResolved}");
         }
 
 
@@ -31,27 +31,27 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.HPMod
         /// </summary>
         public override void GetIsCopier()
         {
-            _deviceData.IsCopier = true;
+            printerDevice.IsCopier = true;
         }
 
         public override void GetIsFax()
         {
-            _deviceData.IsFax = true;
+            printerDevice.IsFax = true;
         }
 
         public override void GetIsColor()
         {
-            _deviceData.IsColor = true;
+            printerDevice.IsColor = true;
         }
 
         public override void GetIsDuplex()
         {
-            _deviceData.IsDuplex = true;
+            printerDevice.IsDuplex = true;
         }
 
         public override void GetIsScan()
         {
-            _deviceData.IsScan = true;
+            printerDevice.IsScan = true;
         }
 
         /// <summary>
@@ -65,8 +65,8 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.HPMod
             {
                 // Both lookups sit in one try, so if either fails the whole version is empty
                 // rather than half-filled.
-                return HexToString(SnmpHelper.GetResponse(".1.3.6.1.4.1.11.2.3.9.4.2.1.1.3.5.0",_deviceData).ToString()).Remove(0,2) + "¬" +
-                       HexToString(SnmpHelper.GetResponse(".1.3.6.1.4.1.11.2.3.9.4.2.1.1.3.6.0",_deviceData).ToString()).Remove(0,2);
+                return HexToString(SnmpHelper.GetResponse(".1.3.6.1.4.1.11.2.3.9.4.2.1.1.3.5.0",printerDevice).ToString()).Remove(0,2) + "¬" +
+                       HexToString(SnmpHelper.GetResponse(".1.3.6.1.4.1.11.2.3.9.4.2.1.1.3.6.0",printerDevice).ToString()).Remove(0,2);
             }
             catch
             {
@@ -85,7 +85,7 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.HPMod
             // Each check is an independent if, not else-if, so a description matching several
             // groups is changed by each in turn and the last match wins for Type and
             // ColorantValue.
-            foreach (Supply supply in _deviceData.SuppliesList) 
+            foreach (Supply supply in printerDevice.SuppliesList) 
             {
                 #region customizations
 
@@ -373,31 +373,31 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.HPMod
         /// </summary>
         public override void LoadCountersList()
         {
-            var hpDefaultModel = new HPDefaultModel(_deviceData);
+            var hpDefaultModel = new HPDefaultModel(printerDevice);
             hpDefaultModel.LoadCountersList();
 
-            var hpDuplexEngine = new HPDuplexEngine(_deviceData);
+            var hpDuplexEngine = new HPDuplexEngine(printerDevice);
             hpDuplexEngine.LoadCountersList();
 
             // Iterates over a copy from ToList() because the original list is changed inside the
             // loop.
-            foreach (Counter item in _deviceData.CountersList.ToList())
+            foreach (Counter item in printerDevice.CountersList.ToList())
             {
                 if (item.Type.Equals(CounterType.PageCount))                            // Total
-                    _deviceData.CountersList.Remove(item);
+                    printerDevice.CountersList.Remove(item);
                 if (item.Type.Equals(CounterType.Maintenance_Total))                    // Maintenance
-                    _deviceData.CountersList.Remove(item);
+                    printerDevice.CountersList.Remove(item);
                 if (item.Type.Equals(CounterType.Print_Total))                          // PrintTotal
-                    _deviceData.CountersList.Remove(item);
+                    printerDevice.CountersList.Remove(item);
                 if (item.Type.Equals(CounterType.IMAGING_EQUIVALENT_OF_8_IPM_IMPRIMEES_TOTAL))
-                    _deviceData.CountersList.Remove(item);
+                    printerDevice.CountersList.Remove(item);
                 if (item.Type.Equals(CounterType.IMAGING_EQUIVALENT_OF_8_IPM_IMPRIMEES))
-                    _deviceData.CountersList.Remove(item);
+                    printerDevice.CountersList.Remove(item);
             }
 
             // Builds the A4/letter equivalent only if the engines above did not already add one,
             // so no duplicate counter of this type is added.
-            var imagingA4 = _deviceData.CountersList.Where(x => x.Type.Equals(CounterType.IMAGING_EQUIVALENT_OF_8_IPM_IMPRIMEES_A4_LETTER)).FirstOrDefault();
+            var imagingA4 = printerDevice.CountersList.Where(x => x.Type.Equals(CounterType.IMAGING_EQUIVALENT_OF_8_IPM_IMPRIMEES_A4_LETTER)).FirstOrDefault();
             if (imagingA4 == null)
             {
                 var modifiedEquivalentPages = new Counter(CounterType.IMAGING_EQUIVALENT_OF_8_IPM_IMPRIMEES_A4_LETTER);
@@ -406,7 +406,7 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.HPMod
                 // Total is the sum of the two readings, e.g. Mono 1200 and Color 800 give 2000.
                 modifiedEquivalentPages.Total = modifiedEquivalentPages.Mono + modifiedEquivalentPages.Color;
 
-                Statistic.AddCounter(_deviceData, modifiedEquivalentPages);
+                Statistic.AddCounter(printerDevice, modifiedEquivalentPages);
             }
         }
 

@@ -21,11 +21,11 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.HPMod
 
         public HPColorLaserJetMFPM277dw(PrinterDevice printerDevice)
         {
-            _deviceData = printerDevice;
+            this.printerDevice = printerDevice;
 
-            AgentSDK.Log.Debug($"Reading => {_deviceData.Manufacturer}, {_deviceData.Model}, {_deviceData.IpAddressResolved}");
+            AgentSDK.Log.Debug($"Reading => {this.printerDevice.Manufacturer}, {this.printerDevice.Model}, {this.printerDevice.IpAddressResolved}");
 
-            HPXmlHelper xmlHelper = new HPXmlHelper(_deviceData);
+            HPXmlHelper xmlHelper = new HPXmlHelper(this.printerDevice);
             // The document is loaded at construction, so LoadCountersList works on the data as it
             // was then.
             _xmlDoc = xmlHelper.GetProductUsageDyn();
@@ -43,11 +43,11 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.HPMod
 
             // Total Life Counter
             var totalLifeCount = new Counter(CounterType.Impressions);
-            totalLifeCount.Total = SnmpHelper.GetResponseInt32(OidGeneral,_deviceData);
+            totalLifeCount.Total = SnmpHelper.GetResponseInt32(OidGeneral,printerDevice);
             // A zero or negative lifetime count is not stored.
             if (totalLifeCount.Total > 0)
             {
-                Statistic.AddCounter(_deviceData, totalLifeCount);
+                Statistic.AddCounter(printerDevice, totalLifeCount);
             }
 
             XmlNodeList printerList = _xmlDoc.SelectNodes("/pudyn:ProductUsageDyn/pudyn:PrinterSubunit", ns);
@@ -63,7 +63,7 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.HPMod
                 TotalPrints.Color = Convert.ToInt32(printer.SelectSingleNode("dd:ColorImpressions", nsdd_pudyn).InnerText);
                 if (TotalPrints.Total > 0)
                 {
-                    Statistic.AddCounter(_deviceData, TotalPrints);
+                    Statistic.AddCounter(printerDevice, TotalPrints);
                 }
 
                 // Half-size A4 Equivalent
@@ -76,14 +76,14 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.HPMod
 
                 if (TotalA4Equivalent.Total > 0)
                 {
-                    Statistic.AddCounter(_deviceData, TotalA4Equivalent);
+                    Statistic.AddCounter(printerDevice, TotalA4Equivalent);
                 }
 
                 var DuplexesPrinted = new Counter(CounterType.Duplex);
                 DuplexesPrinted.Total = Convert.ToInt32(printer.SelectSingleNode("dd:DuplexSheets", nsdd_pudyn).InnerText);
 
                 // Stored even when zero, unlike the other counters.
-                Statistic.AddCounter(_deviceData, DuplexesPrinted);
+                Statistic.AddCounter(printerDevice, DuplexesPrinted);
             }
         }
     }

@@ -22,11 +22,11 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.HPMod
 
         public HPColorLaserJetMFPM476dw(PrinterDevice printerDevice)
         {
-            _deviceData = printerDevice;
+            this.printerDevice = printerDevice;
 
-            AgentSDK.Log.Debug($"Reading => {_deviceData.Manufacturer}, {_deviceData.Model}, {_deviceData.IpAddressResolved}");
+            AgentSDK.Log.Debug($"Reading => {this.printerDevice.Manufacturer}, {this.printerDevice.Model}, {this.printerDevice.IpAddressResolved}");
 
-            HPXmlHelper xmlHelper = new HPXmlHelper(_deviceData);
+            HPXmlHelper xmlHelper = new HPXmlHelper(this.printerDevice);
             _xmlDoc = xmlHelper.GetProductUsageDyn();
         }
 
@@ -38,7 +38,7 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.HPMod
         {
             base.LoadSuppliesList();
 
-            foreach (Supply supply in _deviceData.SuppliesList)
+            foreach (Supply supply in printerDevice.SuppliesList)
             {
                 supply.SerialNumber = string.Empty;
             }
@@ -58,11 +58,11 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.HPMod
 
             // Total Life Counter
             var totalLifeCount = new Counter(CounterType.Impressions);
-            totalLifeCount.Total = SnmpHelper.GetResponseInt32(OidGeneral, _deviceData);
+            totalLifeCount.Total = SnmpHelper.GetResponseInt32(OidGeneral, printerDevice);
             // Lifetime counter is kept only when positive.
             if (totalLifeCount.Total > 0)
             {
-                Statistic.AddCounter(_deviceData, totalLifeCount);
+                Statistic.AddCounter(printerDevice, totalLifeCount);
             }
 
             XmlNodeList printerList = _xmlDoc.SelectNodes("/pudyn:ProductUsageDyn/pudyn:PrinterSubunit", ns);
@@ -78,7 +78,7 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.HPMod
                 TotalPrints.Color = Convert.ToInt32(printer.SelectSingleNode("dd:ColorImpressions", nsdd_pudyn).InnerText);
                 if (TotalPrints.Total > 0)
                 {
-                    Statistic.AddCounter(_deviceData, TotalPrints);
+                    Statistic.AddCounter(printerDevice, TotalPrints);
                 }
 
                 // Half-size A4 Equivalent
@@ -91,7 +91,7 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.HPMod
 
                 if (TotalA4Equivalent.Total > 0)
                 {
-                    Statistic.AddCounter(_deviceData, TotalA4Equivalent);
+                    Statistic.AddCounter(printerDevice, TotalA4Equivalent);
                 }
 
                 // Total Duplexes 
@@ -99,7 +99,7 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.HPMod
                 DuplexesPrinted.Total = Convert.ToInt32(printer.SelectSingleNode("dd:DuplexSheets", nsdd_pudyn).InnerText);
 
                 // Duplex sheets are stored even when zero.
-                Statistic.AddCounter(_deviceData, DuplexesPrinted);
+                Statistic.AddCounter(printerDevice, DuplexesPrinted);
             }
          }
     }

@@ -21,11 +21,11 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.HPMod
 
         public HPColorLaserjetMFPM476nw(PrinterDevice printerDevice)
         {
-            _deviceData = printerDevice;
+            this.printerDevice = printerDevice;
 
-            AgentSDK.Log.Debug($"Reading => {_deviceData.Manufacturer}, {_deviceData.Model}, {_deviceData.IpAddressResolved}");
+            AgentSDK.Log.Debug($"Reading => {this.printerDevice.Manufacturer}, {this.printerDevice.Model}, {this.printerDevice.IpAddressResolved}");
 
-            HPXmlHelper xmlHelper = new HPXmlHelper(_deviceData);
+            HPXmlHelper xmlHelper = new HPXmlHelper(this.printerDevice);
             _xmlDoc = xmlHelper.GetProductUsageDyn();
         }
 
@@ -40,9 +40,9 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.HPMod
 
             // Total Life Counter
             var totalLifeCount = new Counter(CounterType.Impressions);
-            totalLifeCount.Total = SnmpHelper.GetResponseInt32(OidGeneral, _deviceData);
+            totalLifeCount.Total = SnmpHelper.GetResponseInt32(OidGeneral, printerDevice);
             // Stored without a positive check, so a zero lifetime count is also recorded.
-            Statistic.AddCounter(_deviceData, totalLifeCount);
+            Statistic.AddCounter(printerDevice, totalLifeCount);
 
 
             XmlNodeList printerList = _xmlDoc.SelectNodes("/pudyn:ProductUsageDyn/pudyn:PrinterSubunit", ns);
@@ -64,7 +64,7 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.HPMod
                 catch { }
                 if (TotalPrints.Total > 0)
                 {
-                    Statistic.AddCounter(_deviceData, TotalPrints);
+                    Statistic.AddCounter(printerDevice, TotalPrints);
                 }
 
                 // A4 or Letter
@@ -78,7 +78,7 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.HPMod
                 catch { }
                 if (TotalA4Equivalent.Total > 0)
                 {
-                    Statistic.AddCounter(_deviceData, TotalA4Equivalent);
+                    Statistic.AddCounter(printerDevice, TotalA4Equivalent);
                 }
             }
 
@@ -98,7 +98,7 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.HPMod
                         MediumFormat.Total = Convert.ToInt32(media.SelectSingleNode("dd:TotalImpressions", nsdd_pudyn).InnerText);
                         // A counter is added for every consumable that has this entry, so several
                         // consumables give several SheetCount_A4_Letter counters.
-                        Statistic.AddCounter(_deviceData, MediumFormat);
+                        Statistic.AddCounter(printerDevice, MediumFormat);
                     }
                 }
             }

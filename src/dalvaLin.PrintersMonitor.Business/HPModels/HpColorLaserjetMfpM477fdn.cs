@@ -20,11 +20,11 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.HPMod
 
         public HPColorLaserJetMFPM477fdn(PrinterDevice printerDevice)
         {
-            _deviceData = printerDevice;
+            this.printerDevice = printerDevice;
 
-            AgentSDK.Log.Debug($"Reading => {_deviceData.Manufacturer}, {_deviceData.Model}, {_deviceData.IpAddressResolved}");
+            AgentSDK.Log.Debug($"Reading => {this.printerDevice.Manufacturer}, {this.printerDevice.Model}, {this.printerDevice.IpAddressResolved}");
 
-            HPXmlHelper xmlHelper = new HPXmlHelper(_deviceData);
+            HPXmlHelper xmlHelper = new HPXmlHelper(this.printerDevice);
             _xmlDoc = xmlHelper.GetProductUsageDyn();
         }
 
@@ -38,9 +38,9 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.HPMod
 
             // Total Life Counter
             var totalLifeCount = new Counter(CounterType.Impressions);
-            totalLifeCount.Total = SnmpHelper.GetResponseInt32(OidGeneral,_deviceData);
+            totalLifeCount.Total = SnmpHelper.GetResponseInt32(OidGeneral,printerDevice);
             // Added even when zero or negative.
-            Statistic.AddCounter(_deviceData, totalLifeCount);
+            Statistic.AddCounter(printerDevice, totalLifeCount);
 
             XmlNodeList printerList = _xmlDoc.SelectNodes("/pudyn:ProductUsageDyn/pudyn:PrinterSubunit", ns);
 
@@ -53,7 +53,7 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.HPMod
                 // Derived total, e.g. Mono 5000 and Color 3000 give 8000; the device's own
                 // TotalImpressions is not read.
                 TotalPrints.Total = TotalPrints.Mono + TotalPrints.Color;
-                Statistic.AddCounter(_deviceData, TotalPrints);
+                Statistic.AddCounter(printerDevice, TotalPrints);
 
                 // Half-size A4 Equivalent
                 var TotalA4Equivalent = new Counter(CounterType.IMAGING_EQUIVALENT_OF_8_IPM_IMPRIMEES_A4_LETTER);
@@ -61,12 +61,12 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.HPMod
                 TotalA4Equivalent.Mono = (int)Convert.ToDouble(printer.SelectSingleNode("dd:A4EquivalentImpressions/dd:MonochromeImpressions", nsdd_pudyn).InnerText, CultureInfo.InvariantCulture);
                 TotalA4Equivalent.Color = (int)Convert.ToDouble(printer.SelectSingleNode("dd:A4EquivalentImpressions/dd:ColorImpressions", nsdd_pudyn).InnerText, CultureInfo.InvariantCulture);
                 // No positive check here, so all counters of this model are stored even when zero.
-                Statistic.AddCounter(_deviceData, TotalA4Equivalent);
+                Statistic.AddCounter(printerDevice, TotalA4Equivalent);
 
                 // Total Duplexes 
                 var DuplexesPrinted = new Counter( CounterType.Duplex);
                 DuplexesPrinted.Total = Convert.ToInt32(printer.SelectSingleNode("dd:DuplexSheets", nsdd_pudyn).InnerText);
-                Statistic.AddCounter(_deviceData, DuplexesPrinted);
+                Statistic.AddCounter(printerDevice, DuplexesPrinted);
             }
         }
     }

@@ -12,53 +12,53 @@ public class InfotecIS2215 : InfotecStatistics
 {
     public InfotecIS2215(PrinterDevice printerDevice)
     {
-        bx = printerDevice;
-        FensaTra.SDK.Setup.AgentSDK.Log.Debug($"Reading => {bx.Manufacturer}, {bx.Model}, {bx.IpAddressResolved}");
+        this.printerDevice = printerDevice;
+        FensaTra.SDK.Setup.AgentSDK.Log.Debug($"Reading => {this.printerDevice.Manufacturer}, {this.printerDevice.Model}, {this.printerDevice.IpAddressResolved}");
     }
 
     public override void GetIsCopier()
     {
-        bx.IsCopier = true;
+        printerDevice.IsCopier = true;
     }
 
     public override void GetIsFax()
     {
-        bx.IsFax = true;
+        printerDevice.IsFax = true;
     }
 
     public override void GetIsColor()
     {
-        bx.IsColor = false;
+        printerDevice.IsColor = false;
     }
 
     public override void GetIsDuplex()
     {
-        bx.IsDuplex = true;
+        printerDevice.IsDuplex = true;
     }
 
     public override void GetIsScan()
     {
-        bx.IsScan = true;
+        printerDevice.IsScan = true;
     }
 
     public override string GetFirmwareVersion()
     {
         // Firmware is two SNMP values joined by "¬": web interface, then control board. No
         // exception is caught here, so an SNMP failure propagates.
-        var versionWebInterface = SnmpHelper.GetResponse(".1.3.6.1.4.1.367.3.2.1.1.1.2.0", bx).ToString();
-        var versionControlBoard = SnmpHelper.GetResponse(".1.3.6.1.4.1.367.3.2.1.6.1.1.4.1", bx).ToString();
+        var versionWebInterface = SnmpHelper.GetResponse(".1.3.6.1.4.1.367.3.2.1.1.1.2.0", printerDevice).ToString();
+        var versionControlBoard = SnmpHelper.GetResponse(".1.3.6.1.4.1.367.3.2.1.6.1.1.4.1", printerDevice).ToString();
         return versionWebInterface + "¬" + versionControlBoard;
     }
 
     public override string GetSerialNumber()
     {
-        return SnmpHelper.GetResponse(".1.3.6.1.4.1.367.3.2.1.2.1.4.0", bx).ToString();
+        return SnmpHelper.GetResponse(".1.3.6.1.4.1.367.3.2.1.2.1.4.0", printerDevice).ToString();
     }
 
     public override void LoadCountersList()
     {
         // A separate Ricoh engine instance does all counter reading for this model.
-        new RicohDefaultEngine(bx).LoadCountersList();
+        new RicohDefaultEngine(printerDevice).LoadCountersList();
     }
 
     public override void LoadSuppliesList()

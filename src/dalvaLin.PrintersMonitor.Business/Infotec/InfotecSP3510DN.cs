@@ -20,37 +20,37 @@ public class InfotecSP3510DN : InfotecStatistics
 
     public InfotecSP3510DN(PrinterDevice printerDevice)
     {
-        bx = printerDevice;
-        FensaTra.SDK.Setup.AgentSDK.Log.Debug($"Reading => {bx.Manufacturer}, {bx.Model}, {bx.IpAddressResolved}");
+        this.printerDevice = printerDevice;
+        FensaTra.SDK.Setup.AgentSDK.Log.Debug($"Reading => {this.printerDevice.Manufacturer}, {this.printerDevice.Model}, {this.printerDevice.IpAddressResolved}");
         // Both pages are fetched over plain HTTP at the resolved IP with the English language
         // parameter.
-        _urlSupplies = "http://" + bx.IpAddressResolved + "/main.asp?Lang=en-us";
-        _urlCounters = "http://" + bx.IpAddressResolved + "/counter.asp?Lang=en-us";
+        _urlSupplies = "http://" + this.printerDevice.IpAddressResolved + "/main.asp?Lang=en-us";
+        _urlCounters = "http://" + this.printerDevice.IpAddressResolved + "/counter.asp?Lang=en-us";
     }
 
     public override void GetIsCopier()
     {
-        bx.IsCopier = false;
+        printerDevice.IsCopier = false;
     }
 
     public override void GetIsDuplex()
     {
-        bx.IsDuplex = true;
+        printerDevice.IsDuplex = true;
     }
 
     public override void GetIsColor()
     {
-        bx.IsColor = false;
+        printerDevice.IsColor = false;
     }
 
     public override void GetIsScan()
     {
-        bx.IsScan = false;
+        printerDevice.IsScan = false;
     }
 
     public override void GetIsFax()
     {
-        bx.IsFax = false;
+        printerDevice.IsFax = false;
     }
 
     public override string GetFirmwareVersion()
@@ -60,7 +60,7 @@ public class InfotecSP3510DN : InfotecStatistics
             // The version is cut from the system description, from the first "v"
             // (case-insensitive) up to the first "/". If either marker is missing or "/" comes
             // first, Substring throws and an empty string is returned.
-            var v = SnmpHelper.GetResponse(".1.3.6.1.2.1.1.1.0", bx).ToString();
+            var v = SnmpHelper.GetResponse(".1.3.6.1.2.1.1.1.0", printerDevice).ToString();
             var start = v.ToLower().IndexOf("v");
             var end = v.IndexOf("/");
             return v.Substring(start, end - start).Trim();
@@ -75,7 +75,7 @@ public class InfotecSP3510DN : InfotecStatistics
     {
         try
         {
-            return SnmpHelper.GetResponse(".1.3.6.1.4.1.367.3.2.1.2.1.4.0", bx).ToString().Trim();
+            return SnmpHelper.GetResponse(".1.3.6.1.4.1.367.3.2.1.2.1.4.0", printerDevice).ToString().Trim();
         }
         catch (Exception)
         {
@@ -88,15 +88,15 @@ public class InfotecSP3510DN : InfotecStatistics
         base.LoadSuppliesList();
         bool connected;
         // Only the first toner cartridge gets the level, because of the break.
-        foreach (var item in bx.SuppliesList.Where(w => w.Type == SupplyType.TonerCartridge))
+        foreach (var item in printerDevice.SuppliesList.Where(w => w.Type == SupplyType.TonerCartridge))
         {
-            item.Level = item.StatusRemain = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.367.3.2.1.2.24.1.1.5.1", bx);
+            item.Level = item.StatusRemain = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.367.3.2.1.2.24.1.1.5.1", printerDevice);
             break;
         }
 
         var urlWeb = new HtmlHelper();
         FensaTra.SDK.Setup.AgentSDK.Log
-            .Debug($"{bx.Model} ({bx.IpAddressResolved}) using parser web supplies loader. Url: {_urlSupplies}");
+            .Debug($"{printerDevice.Model} ({printerDevice.IpAddressResolved}) using parser web supplies loader. Url: {_urlSupplies}");
         try
         {
             connected = urlWeb.Download(_urlSupplies);
@@ -150,7 +150,7 @@ public class InfotecSP3510DN : InfotecStatistics
 
             // Each section sits in its own empty catch. A parse failure drops only that supply,
             // and a section with no level found is still added.
-            Statistic.AddSupply(bx, newSupply);
+            Statistic.AddSupply(printerDevice, newSupply);
         }
         catch
         {
@@ -183,7 +183,7 @@ public class InfotecSP3510DN : InfotecStatistics
                     newSupply.Level = newSupply.StatusRemain = urlWeb.ValueBuffer;
             }
 
-            Statistic.AddSupply(bx, newSupply);
+            Statistic.AddSupply(printerDevice, newSupply);
         }
         catch
         {
@@ -215,7 +215,7 @@ public class InfotecSP3510DN : InfotecStatistics
                     newSupply.Level = newSupply.StatusRemain = urlWeb.ValueBuffer;
             }
 
-            Statistic.AddSupply(bx, newSupply);
+            Statistic.AddSupply(printerDevice, newSupply);
         }
         catch
         {
@@ -227,11 +227,11 @@ public class InfotecSP3510DN : InfotecStatistics
         base.LoadCountersList();
         // The first black-and-white print impression total is copied into a device counter. With
         // no such counter, none is added.
-        foreach (var item in bx.CountersList.Where(w => w.Type == CounterType.BlackWhitePrintImpression))
+        foreach (var item in printerDevice.CountersList.Where(w => w.Type == CounterType.BlackWhitePrintImpression))
         {
             var punchcounter = new Counter(CounterType.BlackWhiteAtDevice);
             punchcounter.Total = punchcounter.Mono = item.Total;
-            Statistic.AddCounter(bx, punchcounter);
+            Statistic.AddCounter(printerDevice, punchcounter);
             break;
         }
 
@@ -255,6 +255,6 @@ public class InfotecSP3510DN : InfotecStatistics
         {
         }
 
-        Statistic.AddCounter(bx, duplexcounter);
+        Statistic.AddCounter(printerDevice, duplexcounter);
     }
 }

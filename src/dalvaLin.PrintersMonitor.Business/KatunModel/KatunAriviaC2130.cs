@@ -15,36 +15,36 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.Katun
     {
         public KatunAriviaC2130(PrinterDevice printerDevice)
         {
-            bx = printerDevice;
+            this.printerDevice = printerDevice;
             AgentSDK.Log.Debug(
-                $"Reading => {bx.Manufacturer}, {bx.Model}, {bx.IpAddressResolved}");
+                $"Reading => {this.printerDevice.Manufacturer}, {this.printerDevice.Model}, {this.printerDevice.IpAddressResolved}");
         }
 
         #region Overriden methods
 
         public override void GetIsCopier()
         {
-            bx.IsCopier = true;
+            printerDevice.IsCopier = true;
         }
 
         public override void GetIsFax()
         {
-            bx.IsFax = false;
+            printerDevice.IsFax = false;
         }
 
         public override void GetIsColor()
         {
-            bx.IsColor = true;
+            printerDevice.IsColor = true;
         }
 
         public override void GetIsDuplex()
         {
-            bx.IsDuplex = true;
+            printerDevice.IsDuplex = true;
         }
 
         public override void GetIsScan()
         {
-            bx.IsScan = true;
+            printerDevice.IsScan = true;
         }
 
         public override string GetFirmwareVersion()
@@ -53,7 +53,7 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.Katun
             {
                 // Each "; " separator in the firmware string becomes "¬" before the value is
                 // returned.
-                return SnmpHelper.GetResponse(".1.3.6.1.4.1.297.1.111.1.31.10.0", bx).ToString().Replace("; ", "¬");
+                return SnmpHelper.GetResponse(".1.3.6.1.4.1.297.1.111.1.31.10.0", printerDevice).ToString().Replace("; ", "¬");
 
             }
             catch
@@ -71,7 +71,7 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.Katun
         public override void LoadSuppliesList()
         {
             base.LoadSuppliesList();
-            foreach (var supply in bx.SuppliesList)
+            foreach (var supply in printerDevice.SuppliesList)
             {
                 var descr = supply.Description.ToLower();
                 // "bias" is tested before "belt", so a description containing both words becomes
@@ -104,21 +104,21 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.Katun
             // The base counters are loaded first, then the model-specific ones are added to them.
             base.LoadCountersList();
             var countBlackPrints = new Counter(CounterType.CopyA4);
-            countBlackPrints.Color = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.297.1.111.1.43.1.1.2.7", bx);
-            countBlackPrints.Mono = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.297.1.111.1.43.1.1.2.8", bx);
+            countBlackPrints.Color = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.297.1.111.1.43.1.1.2.7", printerDevice);
+            countBlackPrints.Mono = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.297.1.111.1.43.1.1.2.8", printerDevice);
             // Total is Mono plus Color; for example, Mono 300 and Color 120 give Total 420.
             countBlackPrints.Total = countBlackPrints.Mono + countBlackPrints.Color;
-            Statistic.AddCounter(bx, countBlackPrints);
+            Statistic.AddCounter(printerDevice, countBlackPrints);
 
             var countColorPrints = new Counter(CounterType.CopyA3);
-            countColorPrints.Color = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.297.1.111.1.43.1.1.2.28", bx);
-            countColorPrints.Mono = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.297.1.111.1.43.1.1.2.29", bx);
+            countColorPrints.Color = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.297.1.111.1.43.1.1.2.28", printerDevice);
+            countColorPrints.Mono = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.297.1.111.1.43.1.1.2.29", printerDevice);
             countColorPrints.Total = countColorPrints.Mono + countColorPrints.Color;
-            Statistic.AddCounter(bx, countColorPrints);
+            Statistic.AddCounter(printerDevice, countColorPrints);
 
             var countBlackA4A3 = new Counter(CounterType.ScanToFile);
-            countBlackA4A3.Total = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.297.1.111.1.43.1.1.2.21", bx);
-            Statistic.AddCounter(bx, countBlackA4A3);
+            countBlackA4A3.Total = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.297.1.111.1.43.1.1.2.21", printerDevice);
+            Statistic.AddCounter(printerDevice, countBlackA4A3);
         }
         #endregion
     }

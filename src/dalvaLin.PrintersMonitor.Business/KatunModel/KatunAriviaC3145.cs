@@ -14,39 +14,39 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.Katun
         readonly Manufacturers.KatunModel.Engines.KatunCModelsEngine _katunCModelsEngine;
         public KatunAriviaC3145(PrinterDevice printerDevice)
         {
-            bx = printerDevice;
+            this.printerDevice = printerDevice;
             // The engine gets the same PrinterDevice, so its results are written to the device
-            // held in bx.
+            // held in printerDevice.
             _katunCModelsEngine = new KatunModel.Engines.KatunCModelsEngine(printerDevice);
             AgentSDK.Log.Debug(
-                $"Reading => {bx.Manufacturer}, {bx.Model}, {bx.IpAddressResolved}");
+                $"Reading => {this.printerDevice.Manufacturer}, {this.printerDevice.Model}, {this.printerDevice.IpAddressResolved}");
         }
 
         #region Overriden methods
 
         public override void GetIsCopier()
         {
-            bx.IsCopier = true;
+            printerDevice.IsCopier = true;
         }
 
         public override void GetIsFax()
         {
-            bx.IsFax = true;
+            printerDevice.IsFax = true;
         }
 
         public override void GetIsColor()
         {
-            bx.IsColor = true;
+            printerDevice.IsColor = true;
         }
 
         public override void GetIsDuplex()
         {
-            bx.IsDuplex = true;
+            printerDevice.IsDuplex = true;
         }
 
         public override void GetIsScan()
         {
-            bx.IsScan = true;
+            printerDevice.IsScan = true;
         }
 
         public override string GetFirmwareVersion()
@@ -55,7 +55,7 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.Katun
             {
                 // Each "; " separator is replaced with "¬"; on any failure an empty string is
                 // returned.
-                return SnmpHelper.GetResponse(".1.3.6.1.4.1.297.1.111.1.31.10.0", bx).ToString().Replace("; ", "¬");
+                return SnmpHelper.GetResponse(".1.3.6.1.4.1.297.1.111.1.31.10.0", printerDevice).ToString().Replace("; ", "¬");
 
             }
             catch

@@ -17,33 +17,33 @@ public class KatunAriviaC4165 : KatunStatistics
 {
     public KatunAriviaC4165(PrinterDevice printerDevice)
     {
-        bx = printerDevice;
-        FensaTra.SDK.Setup.AgentSDK.Log.Debug($"Reading => {bx.Manufacturer}, {bx.Model}, {bx.IpAddressResolved}");
+        this.printerDevice = printerDevice;
+        FensaTra.SDK.Setup.AgentSDK.Log.Debug($"Reading => {this.printerDevice.Manufacturer}, {this.printerDevice.Model}, {this.printerDevice.IpAddressResolved}");
     }
 
     public override void GetIsCopier()
     {
-        bx.IsCopier = true;
+        printerDevice.IsCopier = true;
     }
 
     public override void GetIsFax()
     {
-        bx.IsFax = true;
+        printerDevice.IsFax = true;
     }
 
     public override void GetIsColor()
     {
-        bx.IsColor = true;
+        printerDevice.IsColor = true;
     }
 
     public override void GetIsDuplex()
     {
-        bx.IsDuplex = true;
+        printerDevice.IsDuplex = true;
     }
 
     public override void GetIsScan()
     {
-        bx.IsScan = true;
+        printerDevice.IsScan = true;
     }
 
     public override string GetFirmwareVersion()
@@ -52,7 +52,7 @@ public class KatunAriviaC4165 : KatunStatistics
         {
             // "; " separators in the reply become "¬", the same separator the Infotec readers
             // place between firmware parts. Any failure yields an empty string.
-            return SnmpHelper.GetResponse(".1.3.6.1.4.1.297.1.111.1.31.10.0", bx).ToString().Replace("; ", "¬");
+            return SnmpHelper.GetResponse(".1.3.6.1.4.1.297.1.111.1.31.10.0", printerDevice).ToString().Replace("; ", "¬");
         }
         catch (Exception)
         {
@@ -67,7 +67,7 @@ public class KatunAriviaC4165 : KatunStatistics
         // Colour is taken from the toner description by case-insensitive match. Black is tested
         // first, so a description naming several colours gets the first match in that order. A
         // description with no match keeps its colorant unchanged.
-        foreach (var item in bx.SuppliesList.Where(w => w.Type.Equals(SupplyType.Toner)))
+        foreach (var item in printerDevice.SuppliesList.Where(w => w.Type.Equals(SupplyType.Toner)))
         {
             var tonerid = item.Description.ToLower();
             if (tonerid.Contains("black"))
@@ -87,21 +87,21 @@ public class KatunAriviaC4165 : KatunStatistics
         // The device counter is the sum of the colour (.2.7) and mono (.2.8) readings, e.g. 1200
         // colour + 3400 mono gives a total of 4600.
         var bkecounter = new Counter(CounterType.BlackWhiteAtDevice);
-        bkecounter.Color = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.297.1.111.1.43.1.1.2.7", bx);
-        bkecounter.Mono = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.297.1.111.1.43.1.1.2.8", bx);
+        bkecounter.Color = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.297.1.111.1.43.1.1.2.7", printerDevice);
+        bkecounter.Mono = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.297.1.111.1.43.1.1.2.8", printerDevice);
         bkecounter.Total = bkecounter.Mono + bkecounter.Color;
-        Statistic.AddCounter(bx, bkecounter);
+        Statistic.AddCounter(printerDevice, bkecounter);
 
         // The copy counter pairs .2.28 (colour) with .2.29 (mono) the same way.
         var copyCounter = new Counter(CounterType.BWAndColorACopierArtight);
-        copyCounter.Color = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.297.1.111.1.43.1.1.2.28", bx);
-        copyCounter.Mono = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.297.1.111.1.43.1.1.2.29", bx);
+        copyCounter.Color = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.297.1.111.1.43.1.1.2.28", printerDevice);
+        copyCounter.Mono = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.297.1.111.1.43.1.1.2.29", printerDevice);
         copyCounter.Total = copyCounter.Mono + copyCounter.Color;
-        Statistic.AddCounter(bx, copyCounter);
+        Statistic.AddCounter(printerDevice, copyCounter);
 
         var scanCounter = new Counter(CounterType.ScanImpression);
         // Scans have only a total, with no mono/colour split.
-        scanCounter.Total = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.297.1.111.1.43.1.1.2.21", bx);
-        Statistic.AddCounter(bx, scanCounter);
+        scanCounter.Total = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.297.1.111.1.43.1.1.2.21", printerDevice);
+        Statistic.AddCounter(printerDevice, scanCounter);
     }
 }

@@ -17,40 +17,40 @@ public class KatunAriviaM3135 : KatunStatistics
 {
     public KatunAriviaM3135(PrinterDevice printerDevice)
     {
-        bx = printerDevice;
-        FensaTra.SDK.Setup.AgentSDK.Log.Debug($"Reading => {bx.Manufacturer}, {bx.Model}, {bx.IpAddressResolved}");
+        this.printerDevice = printerDevice;
+        FensaTra.SDK.Setup.AgentSDK.Log.Debug($"Reading => {this.printerDevice.Manufacturer}, {this.printerDevice.Model}, {this.printerDevice.IpAddressResolved}");
     }
 
     public override void GetIsCopier()
     {
-        bx.IsCopier = true;
+        printerDevice.IsCopier = true;
     }
 
     public override void GetIsFax()
     {
-        bx.IsFax = true;
+        printerDevice.IsFax = true;
     }
 
     public override void GetIsColor()
     {
-        bx.IsColor = false;
+        printerDevice.IsColor = false;
     }
 
     public override void GetIsDuplex()
     {
-        bx.IsDuplex = true;
+        printerDevice.IsDuplex = true;
     }
 
     public override void GetIsScan()
     {
-        bx.IsScan = true;
+        printerDevice.IsScan = true;
     }
 
     public override string GetFirmwareVersion()
     {
         try
         {
-            return SnmpHelper.GetResponse(".1.3.6.1.4.1.297.1.111.1.31.10.0", bx).ToString().Replace("; ", "¬");
+            return SnmpHelper.GetResponse(".1.3.6.1.4.1.297.1.111.1.31.10.0", printerDevice).ToString().Replace("; ", "¬");
         }
         catch (Exception)
         {
@@ -63,12 +63,12 @@ public class KatunAriviaM3135 : KatunStatistics
         base.LoadSuppliesList();
 
         // A mono device, so every toner is labelled Black without looking at its description.
-        foreach (var item in bx.SuppliesList.Where(w => w.Type.Equals(SupplyType.Toner)))
+        foreach (var item in printerDevice.SuppliesList.Where(w => w.Type.Equals(SupplyType.Toner)))
             item.ColorantValue = "Black";
 
         // Drum entries are re-typed as ImageUnit. This runs after the base load, so it sees the
         // entries the base added.
-        foreach (var item in bx.SuppliesList.Where(w => w.Type.Equals(SupplyType.Drum)))
+        foreach (var item in printerDevice.SuppliesList.Where(w => w.Type.Equals(SupplyType.Drum)))
             item.Type = SupplyType.ImageUnit;
     }
 
@@ -78,15 +78,15 @@ public class KatunAriviaM3135 : KatunStatistics
 
         var bkecounter = new Counter(CounterType.BlackWhiteAtDevice);
         // Total and Mono both hold the single mono reading, since there is no colour part.
-        bkecounter.Total = bkecounter.Mono = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.297.1.111.1.43.1.1.2.8", bx);
-        Statistic.AddCounter(bx, bkecounter);
+        bkecounter.Total = bkecounter.Mono = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.297.1.111.1.43.1.1.2.8", printerDevice);
+        Statistic.AddCounter(printerDevice, bkecounter);
 
         var copyCounter = new Counter(CounterType.BWAndColorACopierArtight);
-        copyCounter.Total = copyCounter.Mono = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.297.1.111.1.43.1.1.2.29", bx);
-        Statistic.AddCounter(bx, copyCounter);
+        copyCounter.Total = copyCounter.Mono = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.297.1.111.1.43.1.1.2.29", printerDevice);
+        Statistic.AddCounter(printerDevice, copyCounter);
 
         var scanCounter = new Counter(CounterType.ScanImpression);
-        scanCounter.Total = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.297.1.111.1.43.1.1.2.21", bx);
-        Statistic.AddCounter(bx, scanCounter);
+        scanCounter.Total = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.297.1.111.1.43.1.1.2.21", printerDevice);
+        Statistic.AddCounter(printerDevice, scanCounter);
     }
 }

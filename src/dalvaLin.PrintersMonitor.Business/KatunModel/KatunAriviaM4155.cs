@@ -16,40 +16,40 @@ public class KatunAriviaM4155 : KatunStatistics
 {
     public KatunAriviaM4155(PrinterDevice printerDevice)
     {
-        bx = printerDevice;
-        FensaTra.SDK.Setup.AgentSDK.Log.Debug($"Reading => {bx.Manufacturer}, {bx.Model}, {bx.IpAddressResolved}");
+        this.printerDevice = printerDevice;
+        FensaTra.SDK.Setup.AgentSDK.Log.Debug($"Reading => {this.printerDevice.Manufacturer}, {this.printerDevice.Model}, {this.printerDevice.IpAddressResolved}");
     }
 
     public override void GetIsCopier()
     {
-        bx.IsCopier = true;
+        printerDevice.IsCopier = true;
     }
 
     public override void GetIsFax()
     {
-        bx.IsFax = true;
+        printerDevice.IsFax = true;
     }
 
     public override void GetIsColor()
     {
-        bx.IsColor = false;
+        printerDevice.IsColor = false;
     }
 
     public override void GetIsDuplex()
     {
-        bx.IsDuplex = true;
+        printerDevice.IsDuplex = true;
     }
 
     public override void GetIsScan()
     {
-        bx.IsScan = true;
+        printerDevice.IsScan = true;
     }
 
     public override string GetFirmwareVersion()
     {
         try
         {
-            return SnmpHelper.GetResponse(".1.3.6.1.4.1.297.1.111.1.31.10.0", bx).ToString().Replace("; ", "¬");
+            return SnmpHelper.GetResponse(".1.3.6.1.4.1.297.1.111.1.31.10.0", printerDevice).ToString().Replace("; ", "¬");
         }
         catch (Exception)
         {
@@ -62,7 +62,7 @@ public class KatunAriviaM4155 : KatunStatistics
         base.LoadSuppliesList();
         // Only the first toner entry is labelled Black because of the break. Any further toner
         // entries keep their colorant.
-        foreach (var item in bx.SuppliesList.Where(w => w.Type.Equals(SupplyType.Toner)))
+        foreach (var item in printerDevice.SuppliesList.Where(w => w.Type.Equals(SupplyType.Toner)))
         {
             item.ColorantValue = "Black";
             break;
@@ -72,6 +72,6 @@ public class KatunAriviaM4155 : KatunStatistics
     public override void LoadCountersList()
     {
         // A fresh engine on the same device adds the counters, so its base load also runs.
-        new KatunMModelsEngine(bx).LoadCountersList();
+        new KatunMModelsEngine(printerDevice).LoadCountersList();
     }
 }

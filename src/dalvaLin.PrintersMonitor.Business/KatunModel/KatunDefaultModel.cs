@@ -11,7 +11,7 @@ public class KatunDefaultModel : KatunStatistics
 {
     public KatunDefaultModel(PrinterDevice printerDevice)
     {
-        bx = printerDevice;
+        this.printerDevice = printerDevice;
     }
 
     public override string GetFirmwareVersion()

@@ -22,10 +22,10 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.Konic
         /// </summary>
         public Bizhub20(PrinterDevice printerDevice)
         {
-            // The record is kept in bx, which every Load and Get override below reads and writes;
+            // The record is kept in printerDevice, which every Load and Get override below reads and writes;
             // it must be set before the log line uses it.
-            bx = printerDevice;
-            AgentSDK.Log.Debug($"Reading => {bx.Manufacturer}, {bx.Model}, {bx.IpAddressResolved}");
+            this.printerDevice = printerDevice;
+            AgentSDK.Log.Debug($"Reading => {this.printerDevice.Manufacturer}, {this.printerDevice.Model}, {this.printerDevice.IpAddressResolved}");
         }
 
         #endregion
@@ -40,11 +40,11 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.Konic
         {
             // The supply list is first filled by the HL5340D reader, then adjusted here for this
             // model.
-            new HL5340D(bx).LoadSuppliesList();
+            new HL5340D(printerDevice).LoadSuppliesList();
             // This copy takes the removals, so the loop can run over the original list without
             // changing the collection it enumerates.
-            var newSuppliesList = new List<Supply>(bx.SuppliesList);
-            foreach (var supply in bx.SuppliesList)
+            var newSuppliesList = new List<Supply>(printerDevice.SuppliesList);
+            foreach (var supply in printerDevice.SuppliesList)
             {
                 // Any supply whose description contains "unit", in any letter case, is dropped
                 // from the final list.
@@ -60,7 +60,7 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.Konic
 
             // Replacing the list reference publishes the filtered list; the items in it are the
             // same objects as before.
-            bx.SuppliesList = newSuppliesList;
+            printerDevice.SuppliesList = newSuppliesList;
         }
 
         /// <summary>
@@ -72,58 +72,58 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.Konic
             // The management control counter is read from OidGeneral, which is inherited from
             // KonicaStatistics.
             var generalCounter = new Counter(CounterType.MANAGEMENT_CONTROL);
-            generalCounter.Total = SnmpHelper.GetResponseInt32(OidGeneral, bx);
-            Statistic.AddCounter(bx, generalCounter);
+            generalCounter.Total = SnmpHelper.GetResponseInt32(OidGeneral, printerDevice);
+            Statistic.AddCounter(printerDevice, generalCounter);
 
             generalCounter = new Counter(CounterType.BLACK_AND_WHITE_IMPRESSIONS);
-            generalCounter.Total = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.2435.2.3.9.4.2.1.5.5.52.21.1.3.1", bx);
+            generalCounter.Total = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.2435.2.3.9.4.2.1.5.5.52.21.1.3.1", printerDevice);
             // On this model the black and white counters copy Total into Mono, so both fields hold
             // the same value.
             generalCounter.Mono = generalCounter.Total;
-            Statistic.AddCounter(bx, generalCounter);
+            Statistic.AddCounter(printerDevice, generalCounter);
 
             generalCounter = new Counter(CounterType.BLACK_AND_WHITE_COPY);
-            generalCounter.Total = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.2435.2.3.9.4.2.1.5.5.52.21.1.3.2", bx);
+            generalCounter.Total = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.2435.2.3.9.4.2.1.5.5.52.21.1.3.2", printerDevice);
             generalCounter.Mono = generalCounter.Total;
-            Statistic.AddCounter(bx, generalCounter);
+            Statistic.AddCounter(printerDevice, generalCounter);
 
             generalCounter = new Counter(CounterType.BLACK_AND_WHITE_FAX);
-            generalCounter.Total = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.2435.2.3.9.4.2.1.5.5.52.21.1.3.3", bx);
+            generalCounter.Total = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.2435.2.3.9.4.2.1.5.5.52.21.1.3.3", printerDevice);
             generalCounter.Mono = generalCounter.Total;
-            Statistic.AddCounter(bx, generalCounter);
+            Statistic.AddCounter(printerDevice, generalCounter);
 
             // The print, fax, scan and copy counters below set only Total and leave Mono unset.
             generalCounter = new Counter(CounterType.TOTAL_PRINTS);
-            generalCounter.Total = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.2435.2.3.9.4.2.1.5.5.52.1.1.3.1", bx);
-            Statistic.AddCounter(bx, generalCounter);
+            generalCounter.Total = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.2435.2.3.9.4.2.1.5.5.52.1.1.3.1", printerDevice);
+            Statistic.AddCounter(printerDevice, generalCounter);
 
             generalCounter = new Counter(CounterType.FAX_PAGES);
-            generalCounter.Total = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.2435.2.3.9.4.2.1.5.5.52.1.1.3.3", bx);
-            Statistic.AddCounter(bx, generalCounter);
+            generalCounter.Total = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.2435.2.3.9.4.2.1.5.5.52.1.1.3.3", printerDevice);
+            Statistic.AddCounter(printerDevice, generalCounter);
 
             generalCounter = new Counter(CounterType.SCAN_PAGES);
-            generalCounter.Total = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.2435.2.3.9.4.2.1.5.5.52.1.1.3.5", bx);
-            Statistic.AddCounter(bx, generalCounter);
+            generalCounter.Total = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.2435.2.3.9.4.2.1.5.5.52.1.1.3.5", printerDevice);
+            Statistic.AddCounter(printerDevice, generalCounter);
 
             generalCounter = new Counter(CounterType.SCAN_JOBS);
-            generalCounter.Total = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.2435.2.3.9.4.2.1.5.5.52.1.1.3.6", bx);
-            Statistic.AddCounter(bx, generalCounter);
+            generalCounter.Total = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.2435.2.3.9.4.2.1.5.5.52.1.1.3.6", printerDevice);
+            Statistic.AddCounter(printerDevice, generalCounter);
 
             generalCounter = new Counter(CounterType.RECEIVE_PAGE_COUNTER);
-            generalCounter.Total = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.2435.2.3.9.4.2.1.5.5.52.1.1.3.4", bx);
-            Statistic.AddCounter(bx, generalCounter);
+            generalCounter.Total = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.2435.2.3.9.4.2.1.5.5.52.1.1.3.4", printerDevice);
+            Statistic.AddCounter(printerDevice, generalCounter);
 
             generalCounter = new Counter(CounterType.NUMBER_OF_COPIES);
-            generalCounter.Total = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.2435.2.3.9.4.2.1.5.5.52.1.1.3.2", bx);
-            Statistic.AddCounter(bx, generalCounter);
+            generalCounter.Total = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.2435.2.3.9.4.2.1.5.5.52.1.1.3.2", printerDevice);
+            Statistic.AddCounter(printerDevice, generalCounter);
 
             // TOTAL_SCAN adds three separate reads together, starting from the value the new
             // Counter already holds. For example, 100 + 40 + 5 gives a Total of 145.
             generalCounter = new Counter(CounterType.TOTAL_SCAN);
-            generalCounter.Total += SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.2435.2.3.9.4.2.1.5.5.54.2.2.1.3.1", bx);
-            generalCounter.Total += SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.2435.2.3.9.4.2.1.5.5.54.2.2.1.3.2", bx);
-            generalCounter.Total += SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.2435.2.3.9.4.2.1.5.5.54.2.2.1.3.3", bx);
-            Statistic.AddCounter(bx, generalCounter);
+            generalCounter.Total += SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.2435.2.3.9.4.2.1.5.5.54.2.2.1.3.1", printerDevice);
+            generalCounter.Total += SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.2435.2.3.9.4.2.1.5.5.54.2.2.1.3.2", printerDevice);
+            generalCounter.Total += SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.2435.2.3.9.4.2.1.5.5.54.2.2.1.3.3", printerDevice);
+            Statistic.AddCounter(printerDevice, generalCounter);
         }
 
         #endregion

@@ -19,10 +19,10 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.Konic
         /// </summary>
         public Bizhub283(PrinterDevice printerDevice)
         {
-            // The record is kept in bx, which the overrides below update; it must be set before
+            // The record is kept in printerDevice, which the overrides below update; it must be set before
             // the log line uses it.
-            bx = printerDevice;
-            AgentSDK.Log.Debug($"Reading => {bx.Manufacturer}, {bx.Model}, {bx.IpAddressResolved}");
+            this.printerDevice = printerDevice;
+            AgentSDK.Log.Debug($"Reading => {this.printerDevice.Manufacturer}, {this.printerDevice.Model}, {this.printerDevice.IpAddressResolved}");
         }
 
         #endregion
@@ -36,7 +36,7 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.Konic
         public override void LoadCountersList()
         {
             // Counters come entirely from the shared KonicaMono reader.
-            new KonicaMono(bx).LoadCountersList();
+            new KonicaMono(printerDevice).LoadCountersList();
         }
 
         /// <summary>
@@ -47,7 +47,7 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.Konic
         {
             // The base reader builds the list first, and only then are the values turned around.
             base.LoadSuppliesList();
-            foreach (var item in bx.SuppliesList)
+            foreach (var item in printerDevice.SuppliesList)
             {
                 // Every supply whose description lacks "toner" has its level inverted, so a
                 // reading of 30 becomes 70. No range check follows here.

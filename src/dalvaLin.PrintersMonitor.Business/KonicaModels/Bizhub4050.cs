@@ -28,10 +28,10 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.Konic
             {
                 printerDevice.Model = "bizhub 4050";
             }
-            // The record is kept in bx only after the renaming, so the log line and all readers
+            // The record is kept in printerDevice only after the renaming, so the log line and all readers
             // use the corrected names.
-            bx = printerDevice;
-            AgentSDK.Log.Debug($"Reading => {bx.Manufacturer}, {bx.Model}, {bx.IpAddressResolved}");
+            this.printerDevice = printerDevice;
+            AgentSDK.Log.Debug($"Reading => {this.printerDevice.Manufacturer}, {this.printerDevice.Model}, {this.printerDevice.IpAddressResolved}");
         }
         #endregion
 
@@ -42,25 +42,25 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.Konic
         /// </summary>
         public override void GetIsCopier()
         {
-            bx.IsCopier = true;
+            printerDevice.IsCopier = true;
         }
         public override void GetIsFax()
         {
-            bx.IsFax = true;
+            printerDevice.IsFax = true;
         }
         public override void GetIsColor()
         {
-            bx.IsColor = false;
+            printerDevice.IsColor = false;
         }
 
         public override void GetIsDuplex()
         {
-            bx.IsDuplex = true;
+            printerDevice.IsDuplex = true;
         }
 
         public override void GetIsScan()
         {
-            bx.IsScan = true;
+            printerDevice.IsScan = true;
         }
         /// <summary>
         /// The firmware text has five entries, each a pair of values read from matching rows 1 to 5
@@ -73,11 +73,11 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.Konic
                 // Each pair is joined by a space, and the pairs are separated by "¬". Only the
                 // last value has its trailing whitespace trimmed.
                 return
-                    $"{SnmpHelper.GetResponse(".1.3.6.1.4.1.18334.1.1.1.5.5.1.1.2.1", bx).ToString()} {SnmpHelper.GetResponse(".1.3.6.1.4.1.18334.1.1.1.5.5.1.1.3.1", bx).ToString()}¬" +
-                    $"{SnmpHelper.GetResponse(".1.3.6.1.4.1.18334.1.1.1.5.5.1.1.2.2", bx).ToString()} {SnmpHelper.GetResponse(".1.3.6.1.4.1.18334.1.1.1.5.5.1.1.3.2", bx).ToString()}¬" +
-                    $"{SnmpHelper.GetResponse(".1.3.6.1.4.1.18334.1.1.1.5.5.1.1.2.3", bx).ToString()} {SnmpHelper.GetResponse(".1.3.6.1.4.1.18334.1.1.1.5.5.1.1.3.3", bx).ToString()}¬" +
-                    $"{SnmpHelper.GetResponse(".1.3.6.1.4.1.18334.1.1.1.5.5.1.1.2.4", bx).ToString()} {SnmpHelper.GetResponse(".1.3.6.1.4.1.18334.1.1.1.5.5.1.1.3.4", bx).ToString()}¬" +
-                    $"{SnmpHelper.GetResponse(".1.3.6.1.4.1.18334.1.1.1.5.5.1.1.2.5", bx).ToString()} {SnmpHelper.GetResponse(".1.3.6.1.4.1.18334.1.1.1.5.5.1.1.3.5", bx).ToString().TrimEnd()}";
+                    $"{SnmpHelper.GetResponse(".1.3.6.1.4.1.18334.1.1.1.5.5.1.1.2.1", printerDevice).ToString()} {SnmpHelper.GetResponse(".1.3.6.1.4.1.18334.1.1.1.5.5.1.1.3.1", printerDevice).ToString()}¬" +
+                    $"{SnmpHelper.GetResponse(".1.3.6.1.4.1.18334.1.1.1.5.5.1.1.2.2", printerDevice).ToString()} {SnmpHelper.GetResponse(".1.3.6.1.4.1.18334.1.1.1.5.5.1.1.3.2", printerDevice).ToString()}¬" +
+                    $"{SnmpHelper.GetResponse(".1.3.6.1.4.1.18334.1.1.1.5.5.1.1.2.3", printerDevice).ToString()} {SnmpHelper.GetResponse(".1.3.6.1.4.1.18334.1.1.1.5.5.1.1.3.3", printerDevice).ToString()}¬" +
+                    $"{SnmpHelper.GetResponse(".1.3.6.1.4.1.18334.1.1.1.5.5.1.1.2.4", printerDevice).ToString()} {SnmpHelper.GetResponse(".1.3.6.1.4.1.18334.1.1.1.5.5.1.1.3.4", printerDevice).ToString()}¬" +
+                    $"{SnmpHelper.GetResponse(".1.3.6.1.4.1.18334.1.1.1.5.5.1.1.2.5", printerDevice).ToString()} {SnmpHelper.GetResponse(".1.3.6.1.4.1.18334.1.1.1.5.5.1.1.3.5", printerDevice).ToString().TrimEnd()}";
             }
             catch
             {
@@ -95,7 +95,7 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.Konic
             // The base reader fills the list first; the loop below only changes the Type of
             // matching entries and keeps them all.
             base.LoadSuppliesList();
-            foreach (var supply in bx.SuppliesList)
+            foreach (var supply in printerDevice.SuppliesList)
             {
                 // Each description is lowercased and must match one of these names in full. A
                 // description not listed keeps the type the base reader gave it.
@@ -155,33 +155,33 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.Konic
             // The management control counter is read from OidGeneral, which is inherited from
             // KonicaStatistics.
             var generalCounter = new Counter(CounterType.MANAGEMENT_CONTROL);
-            generalCounter.Total = SnmpHelper.GetResponseInt32(OidGeneral, bx);
-            Statistic.AddCounter(bx, generalCounter);
+            generalCounter.Total = SnmpHelper.GetResponseInt32(OidGeneral, printerDevice);
+            Statistic.AddCounter(printerDevice, generalCounter);
 
             generalCounter = new Counter(CounterType.DUPLEX_IMPRESSION);
-            generalCounter.Total = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.18334.1.1.1.5.7.2.1.3.0", bx);
-            Statistic.AddCounter(bx, generalCounter);
+            generalCounter.Total = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.18334.1.1.1.5.7.2.1.3.0", printerDevice);
+            Statistic.AddCounter(printerDevice, generalCounter);
 
             // The flag records whether AddCounter accepted at least one of the three fax counters.
             bool addedFlag = false;
 
             generalCounter = new Counter(CounterType.FAX_SENT);
-            generalCounter.Total = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.18334.1.1.1.5.7.2.3.1.7.0", bx);
-            if (Statistic.AddCounter(bx, generalCounter))
+            generalCounter.Total = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.18334.1.1.1.5.7.2.3.1.7.0", printerDevice);
+            if (Statistic.AddCounter(printerDevice, generalCounter))
             {
                 addedFlag = true;
             }
 
             generalCounter = new Counter(CounterType.FAX_RECEIVED);
-            generalCounter.Total = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.18334.1.1.1.5.7.2.3.1.9.0", bx);
-            if(Statistic.AddCounter(bx, generalCounter))
+            generalCounter.Total = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.18334.1.1.1.5.7.2.3.1.9.0", printerDevice);
+            if(Statistic.AddCounter(printerDevice, generalCounter))
             {
                 addedFlag = true;
             }
 
             generalCounter = new Counter(CounterType.NUMBER_OF_FAXES);
-            generalCounter.Total = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.18334.1.1.1.5.7.2.3.1.10.0", bx);
-            if (Statistic.AddCounter(bx, generalCounter))
+            generalCounter.Total = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.18334.1.1.1.5.7.2.3.1.10.0", printerDevice);
+            if (Statistic.AddCounter(printerDevice, generalCounter))
             {
                 addedFlag = true;
             }
@@ -193,35 +193,35 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.Konic
                     int scanCountTotal;
                     // The reply is parsed as text, so an answer that is not a number counts as
                     // failed rather than throwing.
-                    bool isScanCountTotalOK = int.TryParse(SnmpHelper.GetResponse(".1.3.6.1.4.1.18334.1.1.1.5.7.2.3.1.5.1", bx).ToString(), out scanCountTotal);
+                    bool isScanCountTotalOK = int.TryParse(SnmpHelper.GetResponse(".1.3.6.1.4.1.18334.1.1.1.5.7.2.3.1.5.1", printerDevice).ToString(), out scanCountTotal);
 
                     // A scan total is added only when it parsed and is above zero, so a zero or
                     // failed read adds no counter at all.
                     if (isScanCountTotalOK && scanCountTotal > 0)
                     {
                         generalCounter.Total = scanCountTotal;
-                        Statistic.AddCounter(bx, generalCounter);
+                        Statistic.AddCounter(printerDevice, generalCounter);
                     }
             }
 
             // The printed pages are summed over rows 1 to 4 of the table, column 2. For example,
             // 1000 + 0 + 0 + 0 gives 1000, and Mono copies the sum.
             generalCounter = new Counter(CounterType.BLACK_AND_WHITE_IMPRESSIONS);
-            generalCounter.Total = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.18334.1.1.1.5.7.2.2.1.5.1.2", bx);
-            generalCounter.Total += SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.18334.1.1.1.5.7.2.2.1.5.2.2", bx);
-            generalCounter.Total += SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.18334.1.1.1.5.7.2.2.1.5.3.2", bx);
-            generalCounter.Total += SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.18334.1.1.1.5.7.2.2.1.5.4.2", bx);
+            generalCounter.Total = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.18334.1.1.1.5.7.2.2.1.5.1.2", printerDevice);
+            generalCounter.Total += SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.18334.1.1.1.5.7.2.2.1.5.2.2", printerDevice);
+            generalCounter.Total += SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.18334.1.1.1.5.7.2.2.1.5.3.2", printerDevice);
+            generalCounter.Total += SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.18334.1.1.1.5.7.2.2.1.5.4.2", printerDevice);
             generalCounter.Mono = generalCounter.Total;
-            Statistic.AddCounter(bx, generalCounter);
+            Statistic.AddCounter(printerDevice, generalCounter);
 
             // Copies are summed the same way over rows 1 to 4, column 1, and Mono copies the sum.
             generalCounter = new Counter(CounterType.BLACK_AND_WHITE_COPY);
-            generalCounter.Total = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.18334.1.1.1.5.7.2.2.1.5.1.1", bx);
-            generalCounter.Total += SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.18334.1.1.1.5.7.2.2.1.5.2.1", bx);
-            generalCounter.Total += SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.18334.1.1.1.5.7.2.2.1.5.3.1", bx);
-            generalCounter.Total += SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.18334.1.1.1.5.7.2.2.1.5.4.1", bx);
+            generalCounter.Total = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.18334.1.1.1.5.7.2.2.1.5.1.1", printerDevice);
+            generalCounter.Total += SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.18334.1.1.1.5.7.2.2.1.5.2.1", printerDevice);
+            generalCounter.Total += SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.18334.1.1.1.5.7.2.2.1.5.3.1", printerDevice);
+            generalCounter.Total += SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.18334.1.1.1.5.7.2.2.1.5.4.1", printerDevice);
             generalCounter.Mono = generalCounter.Total;
-            Statistic.AddCounter(bx, generalCounter);
+            Statistic.AddCounter(printerDevice, generalCounter);
         }
 
         #endregion

@@ -18,10 +18,10 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.Konic
         /// </summary>
         public BizhubC280(PrinterDevice printerDevice)
         {
-            // The record is kept in bx, which the overrides below update; it must be set before
+            // The record is kept in printerDevice, which the overrides below update; it must be set before
             // the log line uses it.
-            bx = printerDevice;
-            AgentSDK.Log.Debug($"Reading => {bx.Manufacturer}, {bx.Model}, {bx.IpAddressResolved}");
+            this.printerDevice = printerDevice;
+            AgentSDK.Log.Debug($"Reading => {this.printerDevice.Manufacturer}, {this.printerDevice.Model}, {this.printerDevice.IpAddressResolved}");
         }
 
         #endregion
@@ -37,7 +37,7 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.Konic
             // The base reader builds the list first; the loop below changes only the StatusRemain
             // of the listed supply types.
             base.LoadSuppliesList();
-            foreach (var item in bx.SuppliesList)
+            foreach (var item in printerDevice.SuppliesList)
             {
                 // Levels are inverted only for these five types; toner and drum levels stay as the
                 // base reader gave them.
@@ -65,7 +65,7 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.Konic
         public override void LoadCountersList()
         {
             // Counters come entirely from the shared KonicaColor reader.
-            new KonicaColor(bx).LoadCountersList();
+            new KonicaColor(printerDevice).LoadCountersList();
         }
 
         #endregion

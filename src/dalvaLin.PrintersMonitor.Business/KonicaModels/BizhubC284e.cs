@@ -13,9 +13,9 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.Konic
     {
         public BizhubC284e(PrinterDevice printerDevice) : base()
         {
-            bx = printerDevice;
+            this.printerDevice = printerDevice;
 
-            AgentSDK.Log.Debug($"Reading => {bx.Manufacturer}, {bx.Model}, {bx.IpAddressResolved}");
+            AgentSDK.Log.Debug($"Reading => {this.printerDevice.Manufacturer}, {this.printerDevice.Model}, {this.printerDevice.IpAddressResolved}");
         }
 
         public override void LoadCountersList()
@@ -26,7 +26,7 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.Konic
 
             // TryParse yields false for an empty or non-numeric SNMP reply, so a missing value
             // just leaves the counter out, and zero or negative readings are dropped as well.
-            if (int.TryParse(SnmpHelper.GetResponse(OidGeneral, bx).ToString(), out int value))
+            if (int.TryParse(SnmpHelper.GetResponse(OidGeneral, printerDevice).ToString(), out int value))
             {
                 if (value > 0)
                 {
@@ -41,7 +41,7 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.Konic
 
             // Each of the three values below is stored only when it is above zero. The PageCost
             // counter is kept only if Total is set, even when Mono or Color were read.
-            if (int.TryParse(SnmpHelper.GetResponse(".1.3.6.1.4.1.18334.1.1.1.5.7.2.1.3.0", bx).ToString(), out value))
+            if (int.TryParse(SnmpHelper.GetResponse(".1.3.6.1.4.1.18334.1.1.1.5.7.2.1.3.0", printerDevice).ToString(), out value))
             {
                 if (value > 0)
                 {
@@ -49,7 +49,7 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.Konic
                 }
             }
 
-            if (int.TryParse(SnmpHelper.GetResponse(".1.3.6.1.4.1.18334.1.1.1.5.7.2.2.1.6.1.1", bx).ToString(), out value))
+            if (int.TryParse(SnmpHelper.GetResponse(".1.3.6.1.4.1.18334.1.1.1.5.7.2.2.1.6.1.1", printerDevice).ToString(), out value))
             {
                 if (value > 0)
                 {
@@ -57,7 +57,7 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.Konic
                 }
             }
 
-            if (int.TryParse(SnmpHelper.GetResponse(".1.3.6.1.4.1.18334.1.1.1.5.7.2.2.1.6.2.1", bx).ToString(), out value))
+            if (int.TryParse(SnmpHelper.GetResponse(".1.3.6.1.4.1.18334.1.1.1.5.7.2.2.1.6.2.1", printerDevice).ToString(), out value))
             {
                 if (value > 0)
                 {
@@ -78,7 +78,7 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.Konic
 
             // Any of the three job-cost entries being above zero sets flag and suppresses the
             // monochrome copy counter further down.
-            if (int.TryParse(SnmpHelper.GetResponse(".1.3.6.1.4.1.18334.1.1.1.5.7.2.3.1.7.0", bx).ToString(), out value))
+            if (int.TryParse(SnmpHelper.GetResponse(".1.3.6.1.4.1.18334.1.1.1.5.7.2.3.1.7.0", printerDevice).ToString(), out value))
             {
                 if (value > 0)
                 {
@@ -90,7 +90,7 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.Konic
 
             counter = new Counter(CounterType.PSqryJobCostMix);
 
-            if (int.TryParse(SnmpHelper.GetResponse(".1.3.6.1.4.1.18334.1.1.1.5.7.2.3.1.9.0", bx).ToString(), out value))
+            if (int.TryParse(SnmpHelper.GetResponse(".1.3.6.1.4.1.18334.1.1.1.5.7.2.3.1.9.0", printerDevice).ToString(), out value))
             {
                 if (value > 0)
                 {
@@ -102,7 +102,7 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.Konic
 
             counter = new Counter(CounterType.PSqryJobCostTwin);
 
-            if (int.TryParse(SnmpHelper.GetResponse(".1.3.6.1.4.1.18334.1.1.1.5.7.2.3.1.10.0", bx).ToString(), out value))
+            if (int.TryParse(SnmpHelper.GetResponse(".1.3.6.1.4.1.18334.1.1.1.5.7.2.3.1.10.0", printerDevice).ToString(), out value))
             {
                 if (value > 0)
                 {
@@ -118,7 +118,7 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.Konic
                 // This is reached only when none of the three job-cost entries was above zero.
                 counter = new Counter(CounterType.GetCounterBlackCopy);
 
-                if (int.TryParse(SnmpHelper.GetResponse(".1.3.6.1.4.1.18334.1.1.1.5.7.2.1.5.0", bx).ToString(), out value))
+                if (int.TryParse(SnmpHelper.GetResponse(".1.3.6.1.4.1.18334.1.1.1.5.7.2.1.5.0", printerDevice).ToString(), out value))
                 {
                     if (value > 0)
                     {
@@ -134,7 +134,7 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.Konic
             
             // Total is the sum of the .1.2, .2.2, .3.2 and .4.2 entries, counting only the
             // positive ones.
-            if (int.TryParse(SnmpHelper.GetResponse(".1.3.6.1.4.1.18334.1.1.1.5.7.2.2.1.5.1.2", bx).ToString(), out value))
+            if (int.TryParse(SnmpHelper.GetResponse(".1.3.6.1.4.1.18334.1.1.1.5.7.2.2.1.5.1.2", printerDevice).ToString(), out value))
             {
                 if (value > 0)
                 {
@@ -142,7 +142,7 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.Konic
                 }
             }
 
-            if (int.TryParse(SnmpHelper.GetResponse(".1.3.6.1.4.1.18334.1.1.1.5.7.2.2.1.5.2.2", bx).ToString(), out value))
+            if (int.TryParse(SnmpHelper.GetResponse(".1.3.6.1.4.1.18334.1.1.1.5.7.2.2.1.5.2.2", printerDevice).ToString(), out value))
             {
                 if (value > 0)
                 {
@@ -150,7 +150,7 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.Konic
                 }
             }
 
-            if (int.TryParse(SnmpHelper.GetResponse(".1.3.6.1.4.1.18334.1.1.1.5.7.2.2.1.5.3.2", bx).ToString(), out value))
+            if (int.TryParse(SnmpHelper.GetResponse(".1.3.6.1.4.1.18334.1.1.1.5.7.2.2.1.5.3.2", printerDevice).ToString(), out value))
             {
                 if (value > 0)
                 {
@@ -158,7 +158,7 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.Konic
                 }
             }
 
-            if (int.TryParse(SnmpHelper.GetResponse(".1.3.6.1.4.1.18334.1.1.1.5.7.2.2.1.5.4.2", bx).ToString(), out value))
+            if (int.TryParse(SnmpHelper.GetResponse(".1.3.6.1.4.1.18334.1.1.1.5.7.2.2.1.5.4.2", printerDevice).ToString(), out value))
             {
                 if (value > 0)
                 {
@@ -169,7 +169,7 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.Konic
             // Color repeats the .2.2, .3.2 and .4.2 reads without .1.2, so Mono ends up as the
             // .1.2 value. For example, .1.2=100, .2.2=30, .3.2=20 and .4.2=10 give Total 160,
             // Color 60 and Mono 100.
-            if (int.TryParse(SnmpHelper.GetResponse(".1.3.6.1.4.1.18334.1.1.1.5.7.2.2.1.5.2.2", bx).ToString(), out value))
+            if (int.TryParse(SnmpHelper.GetResponse(".1.3.6.1.4.1.18334.1.1.1.5.7.2.2.1.5.2.2", printerDevice).ToString(), out value))
             {
                 if (value > 0)
                 {
@@ -177,7 +177,7 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.Konic
                 }
             }
 
-            if (int.TryParse(SnmpHelper.GetResponse(".1.3.6.1.4.1.18334.1.1.1.5.7.2.2.1.5.3.2", bx).ToString(), out value))
+            if (int.TryParse(SnmpHelper.GetResponse(".1.3.6.1.4.1.18334.1.1.1.5.7.2.2.1.5.3.2", printerDevice).ToString(), out value))
             {
                 if (value > 0)
                 {
@@ -185,7 +185,7 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.Konic
                 }
             }
 
-            if (int.TryParse(SnmpHelper.GetResponse(".1.3.6.1.4.1.18334.1.1.1.5.7.2.2.1.5.4.2", bx).ToString(), out value))
+            if (int.TryParse(SnmpHelper.GetResponse(".1.3.6.1.4.1.18334.1.1.1.5.7.2.2.1.5.4.2", printerDevice).ToString(), out value))
             {
                 if (value > 0)
                 {
@@ -206,7 +206,7 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.Konic
 
             counter = new Counter(CounterType.FUTotal);
 
-            if (int.TryParse(SnmpHelper.GetResponse(".1.3.6.1.4.1.18334.1.1.1.5.7.2.3.1.9.1", bx).ToString(), out value))
+            if (int.TryParse(SnmpHelper.GetResponse(".1.3.6.1.4.1.18334.1.1.1.5.7.2.3.1.9.1", printerDevice).ToString(), out value))
             {
                 if (value > 0)
                 {
@@ -223,7 +223,7 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.Konic
 
             counter = new Counter(CounterType.TotalSinglesided); // FUColor
 
-            if (int.TryParse(SnmpHelper.GetResponse(".1.3.6.1.4.1.18334.1.1.1.5.7.2.3.1.10.1", bx).ToString(), out value))
+            if (int.TryParse(SnmpHelper.GetResponse(".1.3.6.1.4.1.18334.1.1.1.5.7.2.3.1.10.1", printerDevice).ToString(), out value))
             {
                 if (value > 0)
                 {
@@ -246,7 +246,7 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.Konic
             
             // Total adds the positive .1.1, .2.1, .3.1 and .4.1 entries, the same pattern as the
             // color block above but at column 1.
-            if (int.TryParse(SnmpHelper.GetResponse(".1.3.6.1.4.1.18334.1.1.1.5.7.2.2.1.5.1.1", bx).ToString(), out value))
+            if (int.TryParse(SnmpHelper.GetResponse(".1.3.6.1.4.1.18334.1.1.1.5.7.2.2.1.5.1.1", printerDevice).ToString(), out value))
             {
                 if (value > 0)
                 {
@@ -254,7 +254,7 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.Konic
                 }
             }
 
-            if (int.TryParse(SnmpHelper.GetResponse(".1.3.6.1.4.1.18334.1.1.1.5.7.2.2.1.5.2.1", bx).ToString(), out value))
+            if (int.TryParse(SnmpHelper.GetResponse(".1.3.6.1.4.1.18334.1.1.1.5.7.2.2.1.5.2.1", printerDevice).ToString(), out value))
             {
                 if (value > 0)
                 {
@@ -262,7 +262,7 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.Konic
                 }
             }
 
-            if (int.TryParse(SnmpHelper.GetResponse(".1.3.6.1.4.1.18334.1.1.1.5.7.2.2.1.5.3.1", bx).ToString(), out value))
+            if (int.TryParse(SnmpHelper.GetResponse(".1.3.6.1.4.1.18334.1.1.1.5.7.2.2.1.5.3.1", printerDevice).ToString(), out value))
             {
                 if (value > 0)
                 {
@@ -274,7 +274,7 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.Konic
             // simplex is then not added, and a non-positive reading is copied here as it stands.
             counterSimplex.Total = value;
 
-            if (int.TryParse(SnmpHelper.GetResponse(".1.3.6.1.4.1.18334.1.1.1.5.7.2.2.1.5.4.1", bx).ToString(), out value))
+            if (int.TryParse(SnmpHelper.GetResponse(".1.3.6.1.4.1.18334.1.1.1.5.7.2.2.1.5.4.1", printerDevice).ToString(), out value))
             {
                 if (value > 0)
                 {
@@ -284,7 +284,7 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.Konic
             // Duplex likewise takes the raw .4.1 result, which is 0 when the parse fails.
             counterDuplex.Total = value;
             
-            if (int.TryParse(SnmpHelper.GetResponse(".1.3.6.1.4.1.18334.1.1.1.5.7.2.2.1.5.2.1", bx).ToString(), out value))
+            if (int.TryParse(SnmpHelper.GetResponse(".1.3.6.1.4.1.18334.1.1.1.5.7.2.2.1.5.2.1", printerDevice).ToString(), out value))
             {
                 if (value > 0)
                 {
@@ -294,12 +294,12 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.Konic
 
             // Unlike the reads above, these two are added to Color with no check for a positive
             // value.
-            if (int.TryParse(SnmpHelper.GetResponse(".1.3.6.1.4.1.18334.1.1.1.5.7.2.2.1.5.3.1", bx).ToString(), out value))
+            if (int.TryParse(SnmpHelper.GetResponse(".1.3.6.1.4.1.18334.1.1.1.5.7.2.2.1.5.3.1", printerDevice).ToString(), out value))
             {
                 counter.Color += value;
             }
 
-            if (int.TryParse(SnmpHelper.GetResponse(".1.3.6.1.4.1.18334.1.1.1.5.7.2.2.1.5.4.1", bx).ToString(), out value))
+            if (int.TryParse(SnmpHelper.GetResponse(".1.3.6.1.4.1.18334.1.1.1.5.7.2.2.1.5.4.1", printerDevice).ToString(), out value))
             {
                 counter.Color += value;
             }
@@ -332,7 +332,7 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.Konic
             // is known.
             for (int i = 1; i <= numberOfJobResources; i++)
             {
-                if (int.TryParse(SnmpHelper.GetResponse($".1.3.6.1.4.1.18334.1.1.1.5.7.2.4.1.4.1.{i}", bx).ToString(), out value))
+                if (int.TryParse(SnmpHelper.GetResponse($".1.3.6.1.4.1.18334.1.1.1.5.7.2.4.1.4.1.{i}", printerDevice).ToString(), out value))
                 {
                     
                     // The type code picks the counter kind, and the count is read from column 5 at
@@ -343,7 +343,7 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.Konic
                         case "1":
                             counter = new Counter(CounterType.JobCopy);
 
-                            if (int.TryParse(SnmpHelper.GetResponse($".1.3.6.1.4.1.18334.1.1.1.5.7.2.4.1.5.1.{i}", bx).ToString(), out value))
+                            if (int.TryParse(SnmpHelper.GetResponse($".1.3.6.1.4.1.18334.1.1.1.5.7.2.4.1.5.1.{i}", printerDevice).ToString(), out value))
                             {
                                 counter.Total = value;
 
@@ -357,7 +357,7 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.Konic
                         case "259":
                             counter = new Counter(CounterType.JobCopyA3);
 
-                            if (int.TryParse(SnmpHelper.GetResponse($".1.3.6.1.4.1.18334.1.1.1.5.7.2.4.1.5.1.{i}", bx).ToString(), out value))
+                            if (int.TryParse(SnmpHelper.GetResponse($".1.3.6.1.4.1.18334.1.1.1.5.7.2.4.1.5.1.{i}", printerDevice).ToString(), out value))
                             {
                                 counter.Total = value;
 
@@ -371,7 +371,7 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.Konic
                         case "260":
                             counter = new Counter(CounterType.JobCopyA4);
 
-                            if (int.TryParse(SnmpHelper.GetResponse($".1.3.6.1.4.1.18334.1.1.1.5.7.2.4.1.5.1.{i}", bx).ToString(), out value))
+                            if (int.TryParse(SnmpHelper.GetResponse($".1.3.6.1.4.1.18334.1.1.1.5.7.2.4.1.5.1.{i}", printerDevice).ToString(), out value))
                             {
                                 counter.Total = value;
 
@@ -385,7 +385,7 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.Konic
                         case "261":
                             counter = new Counter(CounterType.JobCopyA5);
 
-                            if (int.TryParse(SnmpHelper.GetResponse($".1.3.6.1.4.1.18334.1.1.1.5.7.2.4.1.5.1.{i}", bx).ToString(), out value))
+                            if (int.TryParse(SnmpHelper.GetResponse($".1.3.6.1.4.1.18334.1.1.1.5.7.2.4.1.5.1.{i}", printerDevice).ToString(), out value))
                             {
                                 counter.Total = value;
 
@@ -399,7 +399,7 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.Konic
                         case "516":
                             counter = new Counter(CounterType.JobPrintColor);
 
-                            if (int.TryParse(SnmpHelper.GetResponse($".1.3.6.1.4.1.18334.1.1.1.5.7.2.4.1.5.1.{i}", bx).ToString(), out value))
+                            if (int.TryParse(SnmpHelper.GetResponse($".1.3.6.1.4.1.18334.1.1.1.5.7.2.4.1.5.1.{i}", printerDevice).ToString(), out value))
                             {
                                 counter.Total = value;
 
@@ -413,7 +413,7 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.Konic
                         case "517":
                             counter = new Counter(CounterType.JobPrintMono);
 
-                            if (int.TryParse(SnmpHelper.GetResponse($".1.3.6.1.4.1.18334.1.1.1.5.7.2.4.1.5.1.{i}", bx).ToString(), out value))
+                            if (int.TryParse(SnmpHelper.GetResponse($".1.3.6.1.4.1.18334.1.1.1.5.7.2.4.1.5.1.{i}", printerDevice).ToString(), out value))
                             {
                                 counter.Total = value;
 
@@ -427,7 +427,7 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.Konic
                         case "1541": // Finisher Paper Count: This counter increments according to the total number of sheets output by the finisher.
                             counter = new Counter(CounterType.JobInk);
 
-                            if (int.TryParse(SnmpHelper.GetResponse($".1.3.6.1.4.1.18334.1.1.1.5.7.2.4.1.5.1.{i}", bx).ToString(), out value))
+                            if (int.TryParse(SnmpHelper.GetResponse($".1.3.6.1.4.1.18334.1.1.1.5.7.2.4.1.5.1.{i}", printerDevice).ToString(), out value))
                             {
                                 // The counter is freshly created, so += starts from zero and acts
                                 // the same as an assignment.
@@ -443,7 +443,7 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.Konic
                         case "1540": // Finisher Sheet Count: This counter increments according to the total number of sheets output by the finisher.
                             counter = new Counter(CounterType.JobDistributed);
 
-                            if (int.TryParse(SnmpHelper.GetResponse($".1.3.6.1.4.1.18334.1.1.1.5.7.2.4.1.5.1.{i}", bx).ToString(), out value))
+                            if (int.TryParse(SnmpHelper.GetResponse($".1.3.6.1.4.1.18334.1.1.1.5.7.2.4.1.5.1.{i}", printerDevice).ToString(), out value))
                             {
                                 counter.Total += value;
 
@@ -457,7 +457,7 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.Konic
                         case "1551": // Finisher Bind Count: This counter increments according to the total number of sheets Bind by the finisher
                             counter = new Counter(CounterType.JobBind);
 
-                            if (int.TryParse(SnmpHelper.GetResponse($".1.3.6.1.4.1.18334.1.1.1.5.7.2.4.1.5.1.{i}", bx).ToString(), out value))
+                            if (int.TryParse(SnmpHelper.GetResponse($".1.3.6.1.4.1.18334.1.1.1.5.7.2.4.1.5.1.{i}", printerDevice).ToString(), out value))
                             {
                                 counter.Total = value;
 
@@ -471,7 +471,7 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.Konic
                         case "1547": // Finisher Staple Count: This counter increments according to the total number of sheets punched by the finisher.
                             counter = new Counter(CounterType.JobStaple);
 
-                            if (int.TryParse(SnmpHelper.GetResponse($".1.3.6.1.4.1.18334.1.1.1.5.7.2.4.1.5.1.{i}", bx).ToString(), out value))
+                            if (int.TryParse(SnmpHelper.GetResponse($".1.3.6.1.4.1.18334.1.1.1.5.7.2.4.1.5.1.{i}", printerDevice).ToString(), out value))
                             {
                                 counter.Total = value;
 
@@ -485,7 +485,7 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.Konic
                         case "1559": // Finisher Punch Count: This counter increments according to the total number of sheets punched by the finisher
                             counter = new Counter(CounterType.JobPunch);
 
-                            if (int.TryParse(SnmpHelper.GetResponse($".1.3.6.1.4.1.18334.1.1.1.5.7.2.4.1.5.1.{i}", bx).ToString(), out value))
+                            if (int.TryParse(SnmpHelper.GetResponse($".1.3.6.1.4.1.18334.1.1.1.5.7.2.4.1.5.1.{i}", printerDevice).ToString(), out value))
                             {
                                 counter.Total = value;
 
@@ -498,7 +498,7 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.Konic
 
                         case "1553":  // Finisher Folding Count: This counter increments according to the total number of sheets that were folded at the fold station of a Finisher
                             counter = new Counter(CounterType.JobFold);
-                            if (int.TryParse(SnmpHelper.GetResponse($".1.3.6.1.4.1.18334.1.1.1.5.7.2.4.1.5.1.{i}", bx).ToString(), out value))
+                            if (int.TryParse(SnmpHelper.GetResponse($".1.3.6.1.4.1.18334.1.1.1.5.7.2.4.1.5.1.{i}", printerDevice).ToString(), out value))
                             {
                                 counter.Total = value;
 
@@ -514,7 +514,7 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.Konic
 
             // === === === === === === === === === === === === === === === === === === === === === === === === === === === === === === === 
 
-            bx.CountersList = counterList;
+            printerDevice.CountersList = counterList;
 
             // (Fullcolor Sheets = Duplex + Simplex)
 
@@ -523,10 +523,10 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.Konic
             // These counters go through Statistic.AddCounter after the list above has been stored
             // on the device. GetResponseInt32 values are used without a positive check, so zero
             // counters are passed on too.
-            counter.Mono = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.18334.1.1.1.5.7.2.2.1.7.1.2", bx);
-            counter.Color = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.18334.1.1.1.5.7.2.2.1.7.2.2", bx);
+            counter.Mono = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.18334.1.1.1.5.7.2.2.1.7.1.2", printerDevice);
+            counter.Color = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.18334.1.1.1.5.7.2.2.1.7.2.2", printerDevice);
             counter.Total = counter.Color + counter.Mono;
-            Statistic.AddCounter(bx, counter);
+            Statistic.AddCounter(printerDevice, counter);
 
             // (Multi & Full color Sheets = Duplex + Simplex)
 
@@ -534,17 +534,17 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.Konic
 
             // Column 7 holds the sheet counts, with .1 as mono and .2 as color. Suffix .1 here
             // sums all sheets, while .2 above covers the full-color ones.
-            counter.Mono = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.18334.1.1.1.5.7.2.2.1.7.1.1", bx) ;
-            counter.Color = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.18334.1.1.1.5.7.2.2.1.7.2.1", bx);
+            counter.Mono = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.18334.1.1.1.5.7.2.2.1.7.1.1", printerDevice) ;
+            counter.Color = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.18334.1.1.1.5.7.2.2.1.7.2.1", printerDevice);
             counter.Total = counter.Color + counter.Mono;
-            Statistic.AddCounter(bx, counter);
+            Statistic.AddCounter(printerDevice, counter);
 
             // (Scan Total)
 
             counter = new Counter(CounterType.TotalPagesScan);
             // The scan total is a single read, handed over with no check on its value.
-            counter.Total = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.18334.1.1.1.5.7.2.3.1.6.1", bx);
-            Statistic.AddCounter(bx, counter);
+            counter.Total = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.18334.1.1.1.5.7.2.3.1.6.1", printerDevice);
+            Statistic.AddCounter(printerDevice, counter);
         }
     }
 }

@@ -12,8 +12,8 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.Konic
     {
         public BizhubC452(Monitor.Business.PrinterDevice printerDevice)
         {
-            bx = printerDevice;
-            AgentSDK.Log.Debug($"Reading => {bx.Manufacturer}, {bx.Model}, {bx.IpAddressResolved}");
+            this.printerDevice = printerDevice;
+            AgentSDK.Log.Debug($"Reading => {this.printerDevice.Manufacturer}, {this.printerDevice.Model}, {this.printerDevice.IpAddressResolved}");
         }
 
         public override void LoadCountersList()
@@ -23,7 +23,7 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.Konic
             Counter counter = new(CounterType.Copies);
             // The response is turned into text and parsed, so a non-numeric or failed reply leaves
             // the Total unset instead of throwing.
-            if (int.TryParse(SnmpHelper.GetResponse(OidGeneral, bx).ToString(), out Int32 result_int))
+            if (int.TryParse(SnmpHelper.GetResponse(OidGeneral, printerDevice).ToString(), out Int32 result_int))
                 if (result_int > 0)
                     counter.Total = result_int;
             // Copies is added even when nothing was read, unlike the counters below, which need a
@@ -31,13 +31,13 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.Konic
             counters_list.Add(counter);
 
             counter = new Counter(CounterType.FaxSent);
-            if (int.TryParse(SnmpHelper.GetResponse(".1.3.6.1.4.1.18334.1.1.1.5.7.2.1.3.0", bx).ToString(), out result_int))
+            if (int.TryParse(SnmpHelper.GetResponse(".1.3.6.1.4.1.18334.1.1.1.5.7.2.1.3.0", printerDevice).ToString(), out result_int))
                 if (result_int > 0)
                     counter.Total = result_int;
-            if (int.TryParse(SnmpHelper.GetResponse(".1.3.6.1.4.1.18334.1.1.1.5.7.2.2.1.6.1.1", bx).ToString(), out result_int))
+            if (int.TryParse(SnmpHelper.GetResponse(".1.3.6.1.4.1.18334.1.1.1.5.7.2.2.1.6.1.1", printerDevice).ToString(), out result_int))
                 if (result_int > 0)
                     counter.Mono = result_int;
-            if (int.TryParse(SnmpHelper.GetResponse(".1.3.6.1.4.1.18334.1.1.1.5.7.2.2.1.6.2.1", bx).ToString(), out result_int))
+            if (int.TryParse(SnmpHelper.GetResponse(".1.3.6.1.4.1.18334.1.1.1.5.7.2.2.1.6.2.1", printerDevice).ToString(), out result_int))
                 if (result_int > 0)
                     counter.Color = result_int;
             // Only Total decides inclusion, so mono and color values read without a total are
@@ -50,7 +50,7 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.Konic
             bool isScans = false;
 
             counter = new Counter(CounterType.ScannerIScanned);
-            if (int.TryParse(SnmpHelper.GetResponse(".1.3.6.1.4.1.18334.1.1.1.5.7.2.3.1.7.0", bx).ToString(), out result_int))
+            if (int.TryParse(SnmpHelper.GetResponse(".1.3.6.1.4.1.18334.1.1.1.5.7.2.3.1.7.0", printerDevice).ToString(), out result_int))
                 if (result_int > 0)
                 {
                     isScans = true;
@@ -59,7 +59,7 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.Konic
                     counters_list.Add(counter);
                 }
             counter = new Counter(CounterType.ScannerJobEmail);
-            if (int.TryParse(SnmpHelper.GetResponse(".1.3.6.1.4.1.18334.1.1.1.5.7.2.3.1.9.0", bx).ToString(), out result_int))
+            if (int.TryParse(SnmpHelper.GetResponse(".1.3.6.1.4.1.18334.1.1.1.5.7.2.3.1.9.0", printerDevice).ToString(), out result_int))
                 if (result_int > 0)
                 {
                     isScans = true;
@@ -67,7 +67,7 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.Konic
                     counters_list.Add(counter);
                 }
             counter = new Counter(CounterType.ScannerJobLan);
-            if (int.TryParse(SnmpHelper.GetResponse(".1.3.6.1.4.1.18334.1.1.1.5.7.2.3.1.10.0", bx).ToString(), out result_int))
+            if (int.TryParse(SnmpHelper.GetResponse(".1.3.6.1.4.1.18334.1.1.1.5.7.2.3.1.10.0", printerDevice).ToString(), out result_int))
                 if (result_int > 0)
                 {
                     isScans = true;
@@ -79,7 +79,7 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.Konic
             if (!isScans)
             {
                 counter = new Counter(CounterType.TotalScans);
-                if (int.TryParse(SnmpHelper.GetResponse(".1.3.6.1.4.1.18334.1.1.1.5.7.2.1.5.0", bx).ToString(), out result_int))
+                if (int.TryParse(SnmpHelper.GetResponse(".1.3.6.1.4.1.18334.1.1.1.5.7.2.1.5.0", printerDevice).ToString(), out result_int))
                     if (result_int > 0)
                     {
                         counter.Total = result_int;
@@ -91,25 +91,25 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.Konic
             // indexes .2 to .4, and mono is what remains. Example: 1000 + 200 + 50 + 0 gives Total
             // 1250, Color 250, Mono 1000.
             counter = new Counter(CounterType.LifeCount);
-            if (int.TryParse(SnmpHelper.GetResponse(".1.3.6.1.4.1.18334.1.1.1.5.7.2.2.1.5.1.2", bx).ToString(), out result_int))
+            if (int.TryParse(SnmpHelper.GetResponse(".1.3.6.1.4.1.18334.1.1.1.5.7.2.2.1.5.1.2", printerDevice).ToString(), out result_int))
                 if (result_int > 0)
                     counter.Total = result_int;
-            if (int.TryParse(SnmpHelper.GetResponse(".1.3.6.1.4.1.18334.1.1.1.5.7.2.2.1.5.2.2", bx).ToString(), out result_int))
+            if (int.TryParse(SnmpHelper.GetResponse(".1.3.6.1.4.1.18334.1.1.1.5.7.2.2.1.5.2.2", printerDevice).ToString(), out result_int))
                 if (result_int > 0)
                     counter.Total += result_int;
-            if (int.TryParse(SnmpHelper.GetResponse(".1.3.6.1.4.1.18334.1.1.1.5.7.2.2.1.5.3.2", bx).ToString(), out result_int))
+            if (int.TryParse(SnmpHelper.GetResponse(".1.3.6.1.4.1.18334.1.1.1.5.7.2.2.1.5.3.2", printerDevice).ToString(), out result_int))
                 if (result_int > 0)
                     counter.Total += result_int;
-            if (int.TryParse(SnmpHelper.GetResponse(".1.3.6.1.4.1.18334.1.1.1.5.7.2.2.1.5.4.2", bx).ToString(), out result_int))
+            if (int.TryParse(SnmpHelper.GetResponse(".1.3.6.1.4.1.18334.1.1.1.5.7.2.2.1.5.4.2", printerDevice).ToString(), out result_int))
                 if (result_int > 0)
                     counter.Total += result_int;
-            if (int.TryParse(SnmpHelper.GetResponse(".1.3.6.1.4.1.18334.1.1.1.5.7.2.2.1.5.2.2", bx).ToString(), out result_int))
+            if (int.TryParse(SnmpHelper.GetResponse(".1.3.6.1.4.1.18334.1.1.1.5.7.2.2.1.5.2.2", printerDevice).ToString(), out result_int))
                 if (result_int > 0)
                     counter.Color = result_int;
-            if (int.TryParse(SnmpHelper.GetResponse(".1.3.6.1.4.1.18334.1.1.1.5.7.2.2.1.5.3.2", bx).ToString(), out result_int))
+            if (int.TryParse(SnmpHelper.GetResponse(".1.3.6.1.4.1.18334.1.1.1.5.7.2.2.1.5.3.2", printerDevice).ToString(), out result_int))
                 if (result_int > 0)
                     counter.Color += result_int;
-            if (int.TryParse(SnmpHelper.GetResponse(".1.3.6.1.4.1.18334.1.1.1.5.7.2.2.1.5.4.2", bx).ToString(), out result_int))
+            if (int.TryParse(SnmpHelper.GetResponse(".1.3.6.1.4.1.18334.1.1.1.5.7.2.2.1.5.4.2", printerDevice).ToString(), out result_int))
                 if (result_int > 0)
                     counter.Color += result_int;
             // If Total stays zero while Color is positive, Mono turns negative, but the counter is
@@ -119,14 +119,14 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.Konic
                 counters_list.Add(counter);
 
             counter = new Counter(CounterType.ScannerTotal);
-            if (int.TryParse(SnmpHelper.GetResponse(".1.3.6.1.4.1.18334.1.1.1.5.7.2.3.1.9.1", bx).ToString(), out result_int))
+            if (int.TryParse(SnmpHelper.GetResponse(".1.3.6.1.4.1.18334.1.1.1.5.7.2.3.1.9.1", printerDevice).ToString(), out result_int))
                 if (result_int > 0)
                     counter.Total = result_int;
             if (counter.Total > 0)
                 counters_list.Add(counter);
 
             counter = new Counter(CounterType.Faxes);
-            if (int.TryParse(SnmpHelper.GetResponse(".1.3.6.1.4.1.18334.1.1.1.5.7.2.3.1.10.1", bx).ToString(), out result_int))
+            if (int.TryParse(SnmpHelper.GetResponse(".1.3.6.1.4.1.18334.1.1.1.5.7.2.3.1.10.1", printerDevice).ToString(), out result_int))
                 if (result_int > 0)
                 {
                     counter.Total = result_int;
@@ -138,26 +138,26 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.Konic
             // Same split as LifeCount but on column .1. Here the Color additions for indexes .3
             // and .4 are not limited to positive values.
             counter = new Counter(CounterType.Impressions);
-            if (int.TryParse(SnmpHelper.GetResponse(".1.3.6.1.4.1.18334.1.1.1.5.7.2.2.1.5.1.1", bx).ToString(), out result_int))
+            if (int.TryParse(SnmpHelper.GetResponse(".1.3.6.1.4.1.18334.1.1.1.5.7.2.2.1.5.1.1", printerDevice).ToString(), out result_int))
                 if (result_int > 0)
                     counter.Total = result_int;
-            if (int.TryParse(SnmpHelper.GetResponse(".1.3.6.1.4.1.18334.1.1.1.5.7.2.2.1.5.2.1", bx).ToString(), out result_int))
+            if (int.TryParse(SnmpHelper.GetResponse(".1.3.6.1.4.1.18334.1.1.1.5.7.2.2.1.5.2.1", printerDevice).ToString(), out result_int))
                 if (result_int > 0)
                     counter.Total += result_int;
-            if (int.TryParse(SnmpHelper.GetResponse(".1.3.6.1.4.1.18334.1.1.1.5.7.2.2.1.5.3.1", bx).ToString(), out result_int))
+            if (int.TryParse(SnmpHelper.GetResponse(".1.3.6.1.4.1.18334.1.1.1.5.7.2.2.1.5.3.1", printerDevice).ToString(), out result_int))
                 if (result_int > 0)
                     counter.Total += result_int;
-            if (int.TryParse(SnmpHelper.GetResponse(".1.3.6.1.4.1.18334.1.1.1.5.7.2.2.1.5.4.1", bx).ToString(), out result_int))
+            if (int.TryParse(SnmpHelper.GetResponse(".1.3.6.1.4.1.18334.1.1.1.5.7.2.2.1.5.4.1", printerDevice).ToString(), out result_int))
                 if (result_int > 0)
                     counter.Total += result_int;
 
-            if (int.TryParse(SnmpHelper.GetResponse(".1.3.6.1.4.1.18334.1.1.1.5.7.2.2.1.5.2.1", bx).ToString(), out result_int))
+            if (int.TryParse(SnmpHelper.GetResponse(".1.3.6.1.4.1.18334.1.1.1.5.7.2.2.1.5.2.1", printerDevice).ToString(), out result_int))
                 if (result_int > 0)
                     counter.Color = result_int;
 
-            if (int.TryParse(SnmpHelper.GetResponse(".1.3.6.1.4.1.18334.1.1.1.5.7.2.2.1.5.3.1", bx).ToString(), out result_int))
+            if (int.TryParse(SnmpHelper.GetResponse(".1.3.6.1.4.1.18334.1.1.1.5.7.2.2.1.5.3.1", printerDevice).ToString(), out result_int))
                 counter.Color += result_int;
-            if (int.TryParse(SnmpHelper.GetResponse(".1.3.6.1.4.1.18334.1.1.1.5.7.2.2.1.5.4.1", bx).ToString(), out result_int))
+            if (int.TryParse(SnmpHelper.GetResponse(".1.3.6.1.4.1.18334.1.1.1.5.7.2.2.1.5.4.1", printerDevice).ToString(), out result_int))
                 counter.Color += result_int;
 
             counter.Mono = counter.Total - counter.Color;
@@ -169,7 +169,7 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.Konic
             // or whose reply fails to parse, are skipped.
             for (var i = 1; i <= 10; i++)
             {
-                if (int.TryParse(SnmpHelper.GetResponse($".1.3.6.1.4.1.18334.1.1.1.5.7.2.4.1.4.1.{i}", bx).ToString(), out result_int))
+                if (int.TryParse(SnmpHelper.GetResponse($".1.3.6.1.4.1.18334.1.1.1.5.7.2.4.1.4.1.{i}", printerDevice).ToString(), out result_int))
                 {
                     // The parsed number is turned back into text for matching, so a reply such as
                     // "0260" still matches "260".
@@ -177,7 +177,7 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.Konic
                     {
                         case "1":
                             counter = new Counter(CounterType.MPTray);
-                            if ((int.TryParse(SnmpHelper.GetResponse($".1.3.6.1.4.1.18334.1.1.1.5.7.2.4.1.5.1.{i}", bx).ToString(), out result_int)))
+                            if ((int.TryParse(SnmpHelper.GetResponse($".1.3.6.1.4.1.18334.1.1.1.5.7.2.4.1.5.1.{i}", printerDevice).ToString(), out result_int)))
                             {
                                 counter.Total = result_int;
                                 if (counter.Total > 0)
@@ -187,7 +187,7 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.Konic
                             break;
                         case "260":
                             counter = new Counter(CounterType.Tray6);
-                            if ((int.TryParse(SnmpHelper.GetResponse($".1.3.6.1.4.1.18334.1.1.1.5.7.2.4.1.5.1.{i}", bx).ToString(), out result_int)))
+                            if ((int.TryParse(SnmpHelper.GetResponse($".1.3.6.1.4.1.18334.1.1.1.5.7.2.4.1.5.1.{i}", printerDevice).ToString(), out result_int)))
                             {
                                 counter.Total = result_int;
                                 if (counter.Total > 0)
@@ -197,7 +197,7 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.Konic
                             break;
                         case "259":
                             counter = new Counter(CounterType.Tray5);
-                            if ((int.TryParse(SnmpHelper.GetResponse($".1.3.6.1.4.1.18334.1.1.1.5.7.2.4.1.5.1.{i}", bx).ToString(), out result_int)))
+                            if ((int.TryParse(SnmpHelper.GetResponse($".1.3.6.1.4.1.18334.1.1.1.5.7.2.4.1.5.1.{i}", printerDevice).ToString(), out result_int)))
                             {
                                 counter.Total = result_int;
                                 if (counter.Total > 0)
@@ -207,7 +207,7 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.Konic
                             break;
                         case "261":
                             counter = new Counter(CounterType.Tray7);
-                            if ((int.TryParse(SnmpHelper.GetResponse($".1.3.6.1.4.1.18334.1.1.1.5.7.2.4.1.5.1.{i}", bx).ToString(), out result_int)))
+                            if ((int.TryParse(SnmpHelper.GetResponse($".1.3.6.1.4.1.18334.1.1.1.5.7.2.4.1.5.1.{i}", printerDevice).ToString(), out result_int)))
                             {
                                 counter.Total = result_int;
                                 if (counter.Total > 0)
@@ -217,7 +217,7 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.Konic
                             break;
                         case "516":
                             counter = new Counter(CounterType.Finisher);
-                            if ((int.TryParse(SnmpHelper.GetResponse($".1.3.6.1.4.1.18334.1.1.1.5.7.2.4.1.5.1.{i}", bx).ToString(), out result_int)))
+                            if ((int.TryParse(SnmpHelper.GetResponse($".1.3.6.1.4.1.18334.1.1.1.5.7.2.4.1.5.1.{i}", printerDevice).ToString(), out result_int)))
                             {
                                 counter.Total = result_int;
                                 if (counter.Total > 0)
@@ -227,7 +227,7 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.Konic
                             break;
                         case "517":
                             counter = new Counter(CounterType.StaplerSaddle);
-                            if ((int.TryParse(SnmpHelper.GetResponse($".1.3.6.1.4.1.18334.1.1.1.5.7.2.4.1.5.1.{i}", bx).ToString(), out result_int)))
+                            if ((int.TryParse(SnmpHelper.GetResponse($".1.3.6.1.4.1.18334.1.1.1.5.7.2.4.1.5.1.{i}", printerDevice).ToString(), out result_int)))
                             {
                                 counter.Total = result_int;
                                 if (counter.Total > 0)
@@ -237,7 +237,7 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.Konic
                             break;
                         case "1541":
                             counter = new Counter(CounterType.Total1541BW);
-                            if ((int.TryParse(SnmpHelper.GetResponse($".1.3.6.1.4.1.18334.1.1.1.5.7.2.4.1.5.1.{i}", bx).ToString(), out result_int)))
+                            if ((int.TryParse(SnmpHelper.GetResponse($".1.3.6.1.4.1.18334.1.1.1.5.7.2.4.1.5.1.{i}", printerDevice).ToString(), out result_int)))
                             {
                                 // The counter is new, so += behaves the same as =.
                                 counter.Total += result_int;
@@ -248,7 +248,7 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.Konic
                             break;
                         case "1540":
                             counter = new Counter(CounterType.Sheets);
-                            if ((int.TryParse(SnmpHelper.GetResponse($".1.3.6.1.4.1.18334.1.1.1.5.7.2.4.1.5.1.{i}", bx).ToString(), out result_int)))
+                            if ((int.TryParse(SnmpHelper.GetResponse($".1.3.6.1.4.1.18334.1.1.1.5.7.2.4.1.5.1.{i}", printerDevice).ToString(), out result_int)))
                             {
                                 counter.Total += result_int;
                                 if (counter.Total > 0)
@@ -258,7 +258,7 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.Konic
                             break;
                         case "1551":
                             counter = new Counter(CounterType.ColumnA);
-                            if ((int.TryParse(SnmpHelper.GetResponse($".1.3.6.1.4.1.18334.1.1.1.5.7.2.4.1.5.1.{i}", bx).ToString(), out result_int)))
+                            if ((int.TryParse(SnmpHelper.GetResponse($".1.3.6.1.4.1.18334.1.1.1.5.7.2.4.1.5.1.{i}", printerDevice).ToString(), out result_int)))
                             {
                                 counter.Total = result_int;
                                 if (counter.Total > 0)
@@ -268,7 +268,7 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.Konic
                             break;
                         case "1547":
                             counter = new Counter(CounterType.Saddle);
-                            if ((int.TryParse(SnmpHelper.GetResponse($".1.3.6.1.4.1.18334.1.1.1.5.7.2.4.1.5.1.{i}", bx).ToString(), out result_int)))
+                            if ((int.TryParse(SnmpHelper.GetResponse($".1.3.6.1.4.1.18334.1.1.1.5.7.2.4.1.5.1.{i}", printerDevice).ToString(), out result_int)))
                             {
                                 counter.Total = result_int;
                                 if (counter.Total > 0)
@@ -278,7 +278,7 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.Konic
                             break;
                         case "1559":
                             counter = new Counter(CounterType.FoldingBooklet);
-                            if ((int.TryParse(SnmpHelper.GetResponse($".1.3.6.1.4.1.18334.1.1.1.5.7.2.4.1.5.1.{i}", bx).ToString(), out result_int)))
+                            if ((int.TryParse(SnmpHelper.GetResponse($".1.3.6.1.4.1.18334.1.1.1.5.7.2.4.1.5.1.{i}", printerDevice).ToString(), out result_int)))
                             {
                                 counter.Total = result_int;
                                 if (counter.Total > 0)
@@ -288,7 +288,7 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.Konic
                             break;
                         case "1553":
                             counter = new Counter(CounterType.Roller);
-                            if ((int.TryParse(SnmpHelper.GetResponse($".1.3.6.1.4.1.18334.1.1.1.5.7.2.4.1.5.1.{i}", bx).ToString(), out result_int)))
+                            if ((int.TryParse(SnmpHelper.GetResponse($".1.3.6.1.4.1.18334.1.1.1.5.7.2.4.1.5.1.{i}", printerDevice).ToString(), out result_int)))
                             {
                                 counter.Total = result_int;
                                 if (counter.Total > 0)
@@ -305,35 +305,35 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.Konic
             // The list replaces the device's counters here. The counters below go through
             // Statistic.AddCounter, so they must come after this assignment to stay in the final
             // set.
-            bx.CountersList = counters_list;
+            printerDevice.CountersList = counters_list;
 
             //Counters 72, Monochrome Copies by Size
             counter = new Counter(CounterType.MonochromeCopiesBySize);
             // A failed reply from GetResponseInt32 flows into Mono and Color unchecked. Color adds
             // indexes .2 and .4 but skips .3, which the totals above include.
-            counter.Mono = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.18334.1.1.1.5.7.2.2.1.7.1.2", bx);
-            counter.Color = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.18334.1.1.1.5.7.2.2.1.7.2.2", bx);
-            counter.Color += SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.18334.1.1.1.5.7.2.2.1.7.4.2", bx);
+            counter.Mono = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.18334.1.1.1.5.7.2.2.1.7.1.2", printerDevice);
+            counter.Color = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.18334.1.1.1.5.7.2.2.1.7.2.2", printerDevice);
+            counter.Color += SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.18334.1.1.1.5.7.2.2.1.7.4.2", printerDevice);
             counter.Total = counter.Mono + counter.Color;
-            Statistic.AddCounter(bx, counter);
+            Statistic.AddCounter(printerDevice, counter);
 
             //Counters 65, Copies by Size
             counter = new Counter(CounterType.CopiesBySize);
-            counter.Mono = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.18334.1.1.1.5.7.2.2.1.7.1.1", bx);
-            counter.Color = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.18334.1.1.1.5.7.2.2.1.7.2.1", bx);
-            counter.Color += SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.18334.1.1.1.5.7.2.2.1.7.4.1", bx);
+            counter.Mono = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.18334.1.1.1.5.7.2.2.1.7.1.1", printerDevice);
+            counter.Color = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.18334.1.1.1.5.7.2.2.1.7.2.1", printerDevice);
+            counter.Color += SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.18334.1.1.1.5.7.2.2.1.7.4.1", printerDevice);
             counter.Total = counter.Mono + counter.Color;
-            Statistic.AddCounter(bx, counter);
+            Statistic.AddCounter(printerDevice, counter);
 
             //Counters 81, Faxes Received (Comm)
             counter = new Counter(CounterType.FaxesReceived);
-            counter.Total = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.18334.1.1.1.5.7.2.3.1.6.1", bx);
-            Statistic.AddCounter(bx, counter);
+            counter.Total = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.18334.1.1.1.5.7.2.3.1.6.1", printerDevice);
+            Statistic.AddCounter(printerDevice, counter);
 
             //Counters 79, Faxes Sent (Comm)
             counter = new Counter(CounterType.FaxesSent);
-            counter.Total = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.18334.1.1.1.5.7.2.3.1.8.1", bx);
-            Statistic.AddCounter(bx, counter);
+            counter.Total = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.18334.1.1.1.5.7.2.3.1.8.1", printerDevice);
+            Statistic.AddCounter(printerDevice, counter);
         }
     }
 }

@@ -15,33 +15,33 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.Konic
 
       public KonicaBizhub300i(Monitor.Business.PrinterDevice printerDevice)
       {
-         bx = printerDevice;
-         FensaTra.SDK.Setup.AgentSDK.Log.Debug($"Reading => {bx.Manufacturer}, {bx.Model}, {bx.IpAddressResolved}");
+         this.printerDevice = printerDevice;
+         FensaTra.SDK.Setup.AgentSDK.Log.Debug($"Reading => {this.printerDevice.Manufacturer}, {this.printerDevice.Model}, {this.printerDevice.IpAddressResolved}");
       }
 
       public override void GetIsCopier()
       {
-         bx.IsCopier = true;
+         printerDevice.IsCopier = true;
       }
 
       public override void GetIsFax()
       {
-         bx.IsFax = true;
+         printerDevice.IsFax = true;
       }
 
       public override void GetIsColor()
       {
-         bx.IsColor = false;
+         printerDevice.IsColor = false;
       }
 
       public override void GetIsDuplex()
       {
-         bx.IsDuplex = true;
+         printerDevice.IsDuplex = true;
       }
 
       public override void GetIsScan()
       {
-         bx.IsScan = true;
+         printerDevice.IsScan = true;
       }
 
       /// <summary>
@@ -54,16 +54,16 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.Konic
          {
             // Any failed read in the chain throws, and the catch then returns an empty string, so
             // one missing row drops the whole firmware string.
-            return (SnmpHelper.GetResponse(".1.3.6.1.4.1.18334.1.1.1.5.5.1.1.2.1", bx).ToString() + " " + SnmpHelper.GetResponse(".1.3.6.1.4.1.18334.1.1.1.5.5.1.1.3.1", bx).ToString() + "¬" +
-                 SnmpHelper.GetResponse(".1.3.6.1.4.1.18334.1.1.1.5.5.1.1.2.2", bx).ToString() + " " + SnmpHelper.GetResponse(".1.3.6.1.4.1.18334.1.1.1.5.5.1.1.3.2", bx).ToString() + "¬" +
-                 SnmpHelper.GetResponse(".1.3.6.1.4.1.18334.1.1.1.5.5.1.1.2.3", bx).ToString() + " " + SnmpHelper.GetResponse(".1.3.6.1.4.1.18334.1.1.1.5.5.1.1.3.3", bx).ToString() + "¬" +
-                 SnmpHelper.GetResponse(".1.3.6.1.4.1.18334.1.1.1.5.5.1.1.2.4", bx).ToString() + " " + SnmpHelper.GetResponse(".1.3.6.1.4.1.18334.1.1.1.5.5.1.1.3.4", bx).ToString() + "¬" +
-                 SnmpHelper.GetResponse(".1.3.6.1.4.1.18334.1.1.1.5.5.1.1.2.5", bx).ToString() + " " + SnmpHelper.GetResponse(".1.3.6.1.4.1.18334.1.1.1.5.5.1.1.3.5", bx).ToString() + "¬" +
-                 SnmpHelper.GetResponse(".1.3.6.1.4.1.18334.1.1.1.5.5.1.1.2.6", bx).ToString() + " " + SnmpHelper.GetResponse(".1.3.6.1.4.1.18334.1.1.1.5.5.1.1.3.6", bx).ToString() + "¬" +
-                 SnmpHelper.GetResponse(".1.3.6.1.4.1.18334.1.1.1.5.5.1.1.2.7", bx).ToString() + " " + SnmpHelper.GetResponse(".1.3.6.1.4.1.18334.1.1.1.5.5.1.1.3.7", bx).ToString() + "¬" +
-                 SnmpHelper.GetResponse(".1.3.6.1.4.1.18334.1.1.1.5.5.1.1.2.8", bx).ToString() + " " + SnmpHelper.GetResponse(".1.3.6.1.4.1.18334.1.1.1.5.5.1.1.3.8", bx).ToString() + "¬" +
-                 SnmpHelper.GetResponse(".1.3.6.1.4.1.18334.1.1.1.5.5.1.1.2.9", bx).ToString() + " " + SnmpHelper.GetResponse(".1.3.6.1.4.1.18334.1.1.1.5.5.1.1.3.9", bx).ToString() + "¬" +
-                 SnmpHelper.GetResponse(".1.3.6.1.4.1.18334.1.1.1.5.5.1.1.2.10", bx).ToString() + " " + SnmpHelper.GetResponse(".1.3.6.1.4.1.18334.1.1.1.5.5.1.1.3.10", bx).ToString()).Replace("\"", "");
+            return (SnmpHelper.GetResponse(".1.3.6.1.4.1.18334.1.1.1.5.5.1.1.2.1", printerDevice).ToString() + " " + SnmpHelper.GetResponse(".1.3.6.1.4.1.18334.1.1.1.5.5.1.1.3.1", printerDevice).ToString() + "¬" +
+                 SnmpHelper.GetResponse(".1.3.6.1.4.1.18334.1.1.1.5.5.1.1.2.2", printerDevice).ToString() + " " + SnmpHelper.GetResponse(".1.3.6.1.4.1.18334.1.1.1.5.5.1.1.3.2", printerDevice).ToString() + "¬" +
+                 SnmpHelper.GetResponse(".1.3.6.1.4.1.18334.1.1.1.5.5.1.1.2.3", printerDevice).ToString() + " " + SnmpHelper.GetResponse(".1.3.6.1.4.1.18334.1.1.1.5.5.1.1.3.3", printerDevice).ToString() + "¬" +
+                 SnmpHelper.GetResponse(".1.3.6.1.4.1.18334.1.1.1.5.5.1.1.2.4", printerDevice).ToString() + " " + SnmpHelper.GetResponse(".1.3.6.1.4.1.18334.1.1.1.5.5.1.1.3.4", printerDevice).ToString() + "¬" +
+                 SnmpHelper.GetResponse(".1.3.6.1.4.1.18334.1.1.1.5.5.1.1.2.5", printerDevice).ToString() + " " + SnmpHelper.GetResponse(".1.3.6.1.4.1.18334.1.1.1.5.5.1.1.3.5", printerDevice).ToString() + "¬" +
+                 SnmpHelper.GetResponse(".1.3.6.1.4.1.18334.1.1.1.5.5.1.1.2.6", printerDevice).ToString() + " " + SnmpHelper.GetResponse(".1.3.6.1.4.1.18334.1.1.1.5.5.1.1.3.6", printerDevice).ToString() + "¬" +
+                 SnmpHelper.GetResponse(".1.3.6.1.4.1.18334.1.1.1.5.5.1.1.2.7", printerDevice).ToString() + " " + SnmpHelper.GetResponse(".1.3.6.1.4.1.18334.1.1.1.5.5.1.1.3.7", printerDevice).ToString() + "¬" +
+                 SnmpHelper.GetResponse(".1.3.6.1.4.1.18334.1.1.1.5.5.1.1.2.8", printerDevice).ToString() + " " + SnmpHelper.GetResponse(".1.3.6.1.4.1.18334.1.1.1.5.5.1.1.3.8", printerDevice).ToString() + "¬" +
+                 SnmpHelper.GetResponse(".1.3.6.1.4.1.18334.1.1.1.5.5.1.1.2.9", printerDevice).ToString() + " " + SnmpHelper.GetResponse(".1.3.6.1.4.1.18334.1.1.1.5.5.1.1.3.9", printerDevice).ToString() + "¬" +
+                 SnmpHelper.GetResponse(".1.3.6.1.4.1.18334.1.1.1.5.5.1.1.2.10", printerDevice).ToString() + " " + SnmpHelper.GetResponse(".1.3.6.1.4.1.18334.1.1.1.5.5.1.1.3.10", printerDevice).ToString()).Replace("\"", "");
          }
          catch
          {
@@ -80,15 +80,15 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.Konic
 
          var s = new Supply(SupplyType.Waste)
          {
-            Description = SnmpHelper.GetResponse(".1.3.6.1.2.1.43.11.1.1.6.1.4", bx).ToString(),
-            MaxCapacity = SnmpHelper.GetResponseInt32(".1.3.6.1.2.1.43.11.1.1.8.1.4", bx),
-            StatusRemain = SnmpHelper.GetResponseInt32(".1.3.6.1.2.1.43.11.1.1.9.1.4", bx)
+            Description = SnmpHelper.GetResponse(".1.3.6.1.2.1.43.11.1.1.6.1.4", printerDevice).ToString(),
+            MaxCapacity = SnmpHelper.GetResponseInt32(".1.3.6.1.2.1.43.11.1.1.8.1.4", printerDevice),
+            StatusRemain = SnmpHelper.GetResponseInt32(".1.3.6.1.2.1.43.11.1.1.9.1.4", printerDevice)
          };
          // Level is the remaining value as reported, so it is not scaled against MaxCapacity.
          s.Level = s.StatusRemain;
          s.ColorantValue = "NoApply";
 
-         Statistic.AddSupply(bx, s);
+         Statistic.AddSupply(printerDevice, s);
       }
 
       /// <summary>
@@ -97,16 +97,16 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.Konic
       /// </summary>
       public override void LoadCountersList()
       {
-         new KonicaDefaultEngine(bx).LoadCountersList();
+         new KonicaDefaultEngine(printerDevice).LoadCountersList();
 
          // Iterates a copy so that removing from the live list does not break the enumeration.
-         foreach (var c in bx.CountersList.ToList())
+         foreach (var c in printerDevice.CountersList.ToList())
          {
             if (c.Type == CounterType.CopierCopies)
             {
                // Bizhub 300i, para copias contabiliza como COPIAS con DCM301, pero nosotros calculamos
                // el valor por el engine.
-               bx.CountersList.Remove(c);
+               printerDevice.CountersList.Remove(c);
                // Only the first CopierCopies counter is removed. Any further duplicate would stay.
                break;
             }
@@ -115,9 +115,9 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.Konic
          // Mono print pages come from a single vendor OID. Total and Mono are both set to that
          // value.
          var cDevice = new Monitor.Business.Counters.Counter(Monitor.Business.Counters.CounterType.PrintNumberOfPagesPrintedMono);
-         cDevice.Total = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.18334.1.1.1.5.7.2.4.1.5.1.3", bx);
+         cDevice.Total = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.18334.1.1.1.5.7.2.4.1.5.1.3", printerDevice);
          cDevice.Mono = cDevice.Total;
-         Statistic.AddCounter(bx, cDevice);
+         Statistic.AddCounter(printerDevice, cDevice);
       }
    }
 }

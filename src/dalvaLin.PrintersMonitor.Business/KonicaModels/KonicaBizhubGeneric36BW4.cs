@@ -12,13 +12,13 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.Konic
     {
         public KonicaBizhubGeneric36BW4(Monitor.Business.PrinterDevice printerDevice)
         {
-            bx = printerDevice;
-            FensaTra.SDK.Setup.AgentSDK.Log.Debug($"Reading => {bx.Manufacturer}, {bx.Model}, {bx.IpAddressResolved}");
+            this.printerDevice = printerDevice;
+            FensaTra.SDK.Setup.AgentSDK.Log.Debug($"Reading => {this.printerDevice.Manufacturer}, {this.printerDevice.Model}, {this.printerDevice.IpAddressResolved}");
         }
 
         public override void LoadCountersList()
         {
-            new KonicaDefaultEngine(bx).LoadCountersList();
+            new KonicaDefaultEngine(printerDevice).LoadCountersList();
         }
 
         public override void LoadSuppliesList()
@@ -27,7 +27,7 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.Konic
 
             // Checks run in sequence, so a description matching several keywords keeps the last
             // one, with "roller" winning over "dust" and "ozone".
-            foreach (var x in bx.SuppliesList.ToList())
+            foreach (var x in printerDevice.SuppliesList.ToList())
             {
                 if (x.Description.ToLower().Contains("ozone"))
                     x.Type = SupplyType.ImagingUnitOzoneFilter;

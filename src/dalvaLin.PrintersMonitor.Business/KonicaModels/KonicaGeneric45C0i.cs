@@ -14,40 +14,40 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.Konic
 
       public KonicaGeneric45C0i(Monitor.Business.PrinterDevice printerDevice)
       {
-         bx = printerDevice;
-         FensaTra.SDK.Setup.AgentSDK.Log.Debug($"Reading => {bx.Manufacturer}, {bx.Model}, {bx.IpAddressResolved}");
+         this.printerDevice = printerDevice;
+         FensaTra.SDK.Setup.AgentSDK.Log.Debug($"Reading => {this.printerDevice.Manufacturer}, {this.printerDevice.Model}, {this.printerDevice.IpAddressResolved}");
       }
 
       public override void GetIsCopier()
       {
-         bx.IsCopier = true;
+         printerDevice.IsCopier = true;
       }
 
       public override void GetIsDuplex()
       {
-         bx.IsDuplex = true;
+         printerDevice.IsDuplex = true;
       }
 
       public override void GetIsColor()
       {
-         bx.IsColor = true;
+         printerDevice.IsColor = true;
       }
 
       public override void GetIsFax()
       {
-         bx.IsFax = true;
+         printerDevice.IsFax = true;
       }
 
       public override void GetIsScan()
       {
-         bx.IsScan = true;
+         printerDevice.IsScan = true;
       }
 
       public override string GetFirmwareVersion()
       {
          try
          {
-            return SnmpHelper.GetResponse(".1.3.6.1.2.1.43.15.1.1.6.1.1", bx).ToString();
+            return SnmpHelper.GetResponse(".1.3.6.1.2.1.43.15.1.1.6.1.1", printerDevice).ToString();
          }
          catch
          {
@@ -60,7 +60,7 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.Konic
          base.LoadSuppliesList();
          // Descriptions are matched in several languages because the device reports them in its
          // configured language. The checks use lowercase substring matching.
-         foreach (var x in bx.SuppliesList.ToList())
+         foreach (var x in printerDevice.SuppliesList.ToList())
          {
             if (x.Description.ToLower().Contains("belt unit") ||
                 x.Description.ToLower().Contains("unidade de cinto") ||
@@ -104,17 +104,17 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.Konic
 
       public override void LoadCountersList()
       {
-         new KonicaDefaultEngine(bx).LoadCountersList();
+         new KonicaDefaultEngine(printerDevice).LoadCountersList();
 
          // Both CopierCopies and TotalScans are removed from a copy of the list, so every
          // duplicate of either type is dropped.
-         foreach (var c in bx.CountersList.ToList())
+         foreach (var c in printerDevice.CountersList.ToList())
          {
             if (c.Type == CounterType.CopierCopies)
-               bx.CountersList.Remove(c);
+               printerDevice.CountersList.Remove(c);
 
             if (c.Type == CounterType.TotalScans)
-               bx.CountersList.Remove(c);
+               printerDevice.CountersList.Remove(c);
          }
       }
    }

@@ -10,20 +10,20 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.Konic
    {
       public KonicaMinolta215(Monitor.Business.PrinterDevice printerDevice)
       {
-         bx = printerDevice;
-         FensaTra.SDK.Setup.AgentSDK.Log.Debug($"Reading => {bx.Manufacturer}, {bx.Model}, {bx.IpAddressResolved}");
+         this.printerDevice = printerDevice;
+         FensaTra.SDK.Setup.AgentSDK.Log.Debug($"Reading => {this.printerDevice.Manufacturer}, {this.printerDevice.Model}, {this.printerDevice.IpAddressResolved}");
       }
 
       public override void LoadCountersList()
       {
-         new KonicaDefaultEngine(bx).LoadCountersList();
+         new KonicaDefaultEngine(printerDevice).LoadCountersList();
       }
 
       public override void LoadSuppliesList()
       {
          base.LoadSuppliesList();
 
-         foreach (var s in bx.SuppliesList)
+         foreach (var s in printerDevice.SuppliesList)
          {
             s.ColorantValue = "Black";
          }
@@ -35,9 +35,9 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.Konic
       /// </summary>
       public override string GetFirmwareVersion()
       {
-         return SnmpHelper.GetResponse(".1.3.6.1.4.1.18334.1.1.1.5.5.1.1.3.1", bx).ToString() + "¬" +
-                   SnmpHelper.GetResponse(".1.3.6.1.4.1.18334.1.1.1.5.5.1.1.3.2", bx).ToString() + "¬" +
-                   SnmpHelper.GetResponse(".1.3.6.1.4.1.18334.1.1.1.5.5.1.1.3.3", bx).ToString();
+         return SnmpHelper.GetResponse(".1.3.6.1.4.1.18334.1.1.1.5.5.1.1.3.1", printerDevice).ToString() + "¬" +
+                   SnmpHelper.GetResponse(".1.3.6.1.4.1.18334.1.1.1.5.5.1.1.3.2", printerDevice).ToString() + "¬" +
+                   SnmpHelper.GetResponse(".1.3.6.1.4.1.18334.1.1.1.5.5.1.1.3.3", printerDevice).ToString();
       }
    }
 }

@@ -14,28 +14,28 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.Konic
 
       public KonicaMinoltaAccurioPressC3080P(Monitor.Business.PrinterDevice printerDevice)
       {
-         bx = printerDevice;
-         FensaTra.SDK.Setup.AgentSDK.Log.Debug($"Reading => {bx.Manufacturer}, {bx.Model}, {bx.IpAddressResolved}");
+         this.printerDevice = printerDevice;
+         FensaTra.SDK.Setup.AgentSDK.Log.Debug($"Reading => {this.printerDevice.Manufacturer}, {this.printerDevice.Model}, {this.printerDevice.IpAddressResolved}");
       }
 
       public override void GetIsCopier()
       {
-         bx.IsCopier = false;
+         printerDevice.IsCopier = false;
       }
 
       public override void GetIsFax()
       {
-         bx.IsFax = false;
+         printerDevice.IsFax = false;
       }
 
       public override void GetIsColor()
       {
-         bx.IsColor = true;
+         printerDevice.IsColor = true;
       }
 
       public override void GetIsDuplex()
       {
-         bx.IsDuplex = true;
+         printerDevice.IsDuplex = true;
       }
 
       /// <summary>
@@ -44,7 +44,7 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.Konic
       public override void GetIsScan()
       {
          // Problema en RCP, el scanner no se cuenta
-         bx.IsScan = false;
+         printerDevice.IsScan = false;
          return;
       }
 
@@ -56,16 +56,16 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.Konic
       {
          try
          {
-            return "Image Control I1 " + SnmpHelper.GetResponse(".1.3.6.1.4.1.18334.1.1.1.5.5.1.1.3.1", bx).ToString() + "¬" +
-                "Image Control I2 " + SnmpHelper.GetResponse(".1.3.6.1.4.1.18334.1.1.1.5.5.1.1.3.2", bx).ToString() + "¬" +
-                "Image Control I3 " + SnmpHelper.GetResponse(".1.3.6.1.4.1.18334.1.1.1.5.5.1.1.3.3", bx).ToString() + "¬" +
-                "Image Control I4 " + SnmpHelper.GetResponse(".1.3.6.1.4.1.18334.1.1.1.5.5.1.1.3.4", bx).ToString() + "¬" +
-                "Image Control I5 " + SnmpHelper.GetResponse(".1.3.6.1.4.1.18334.1.1.1.5.5.1.1.3.5", bx).ToString() + "¬" +
-                "Tonic T " + SnmpHelper.GetResponse(".1.3.6.1.4.1.18334.1.1.1.5.5.1.1.3.10", bx).ToString() + "¬" +
-                "Printer Control C " + SnmpHelper.GetResponse(".1.3.6.1.4.1.18334.1.1.1.5.5.1.1.3.11", bx).ToString() + "¬" +
-                "Controller P1 " + SnmpHelper.GetResponse(".1.3.6.1.4.1.18334.1.1.1.5.5.1.1.3.35", bx).ToString() + "¬" +
-                "Controller P2 " + SnmpHelper.GetResponse(".1.3.6.1.4.1.18334.1.1.1.5.5.1.1.3.36", bx).ToString() + "¬" +
-                "Browser W " + SnmpHelper.GetResponse(".1.3.6.1.4.1.18334.1.1.1.5.5.1.1.3.37", bx).ToString();
+            return "Image Control I1 " + SnmpHelper.GetResponse(".1.3.6.1.4.1.18334.1.1.1.5.5.1.1.3.1", printerDevice).ToString() + "¬" +
+                "Image Control I2 " + SnmpHelper.GetResponse(".1.3.6.1.4.1.18334.1.1.1.5.5.1.1.3.2", printerDevice).ToString() + "¬" +
+                "Image Control I3 " + SnmpHelper.GetResponse(".1.3.6.1.4.1.18334.1.1.1.5.5.1.1.3.3", printerDevice).ToString() + "¬" +
+                "Image Control I4 " + SnmpHelper.GetResponse(".1.3.6.1.4.1.18334.1.1.1.5.5.1.1.3.4", printerDevice).ToString() + "¬" +
+                "Image Control I5 " + SnmpHelper.GetResponse(".1.3.6.1.4.1.18334.1.1.1.5.5.1.1.3.5", printerDevice).ToString() + "¬" +
+                "Tonic T " + SnmpHelper.GetResponse(".1.3.6.1.4.1.18334.1.1.1.5.5.1.1.3.10", printerDevice).ToString() + "¬" +
+                "Printer Control C " + SnmpHelper.GetResponse(".1.3.6.1.4.1.18334.1.1.1.5.5.1.1.3.11", printerDevice).ToString() + "¬" +
+                "Controller P1 " + SnmpHelper.GetResponse(".1.3.6.1.4.1.18334.1.1.1.5.5.1.1.3.35", printerDevice).ToString() + "¬" +
+                "Controller P2 " + SnmpHelper.GetResponse(".1.3.6.1.4.1.18334.1.1.1.5.5.1.1.3.36", printerDevice).ToString() + "¬" +
+                "Browser W " + SnmpHelper.GetResponse(".1.3.6.1.4.1.18334.1.1.1.5.5.1.1.3.37", printerDevice).ToString();
          }
          catch
          {
@@ -81,7 +81,7 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.Konic
          // match the reported prefix.
          var tonerTag = "toner";
 
-         foreach (var x in bx.SuppliesList.ToList())
+         foreach (var x in printerDevice.SuppliesList.ToList())
          {
             if (x.Type == SupplyType.Toner)
             {
@@ -99,12 +99,12 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.Konic
 
       public override void LoadCountersList()
       {
-         new KonicaDefaultEngine(bx).LoadCountersList();
+         new KonicaDefaultEngine(printerDevice).LoadCountersList();
 
          try
          {
-            var cImpressions = bx.CountersList.Find(x => x.Type == Monitor.Business.Counters.CounterType.DeviceTotalImpressions);
-            var cTotal = bx.CountersList.Find(x => x.Type == Monitor.Business.Counters.CounterType.CopierImpressionsTotalMono);
+            var cImpressions = printerDevice.CountersList.Find(x => x.Type == Monitor.Business.Counters.CounterType.DeviceTotalImpressions);
+            var cTotal = printerDevice.CountersList.Find(x => x.Type == Monitor.Business.Counters.CounterType.CopierImpressionsTotalMono);
             // The engine cycles are the device impressions minus the mono copier impressions. For
             // example, 120000 - 20000 = 100000, stored as both Total and Color. If either counter
             // is missing, the null dereference is swallowed and no engine counter is added.
@@ -114,7 +114,7 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.Konic
             var cEngine = new Monitor.Business.Counters.Counter(Monitor.Business.Counters.CounterType.EngineCyclesTotal);
             cEngine.Total = total;
             cEngine.Color = total;
-            Statistic.AddCounter(bx, cEngine);
+            Statistic.AddCounter(printerDevice, cEngine);
          }
          catch { }
       }

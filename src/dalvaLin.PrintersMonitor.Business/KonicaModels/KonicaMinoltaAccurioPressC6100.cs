@@ -13,8 +13,8 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.Konic
    {
       public KonicaMinoltaAccurioPressC6100(Monitor.Business.PrinterDevice printerDevice)
       {
-         bx = printerDevice;
-         FensaTra.SDK.Setup.AgentSDK.Log.Debug($"Reading => {bx.Manufacturer}, {bx.Model}, {bx.IpAddressResolved}");
+         this.printerDevice = printerDevice;
+         FensaTra.SDK.Setup.AgentSDK.Log.Debug($"Reading => {this.printerDevice.Manufacturer}, {this.printerDevice.Model}, {this.printerDevice.IpAddressResolved}");
       }
 
       /// <summary>
@@ -25,13 +25,13 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.Konic
       {
          try
          {
-            string image1 = "Image Controle I1 " + SnmpHelper.GetResponse(".1.3.6.1.4.1.18334.1.1.1.5.5.1.1.3.1", bx).ToString();
-            string image2 = "Image Control I2 " + SnmpHelper.GetResponse(".1.3.6.1.4.1.18334.1.1.1.5.5.1.1.3.2", bx).ToString();
-            string image3 = "Image Control I3 " + SnmpHelper.GetResponse(".1.3.6.1.4.1.18334.1.1.1.5.5.1.1.3.3", bx).ToString();
-            string image4 = "Image Control I4 " + SnmpHelper.GetResponse(".1.3.6.1.4.1.18334.1.1.1.5.5.1.1.3.4", bx).ToString();
-            string image5 = "Image Control I5 " + SnmpHelper.GetResponse(".1.3.6.1.4.1.18334.1.1.1.5.5.1.1.3.5", bx).ToString();
-            string tonic = "Tonic T " + SnmpHelper.GetResponse(".1.3.6.1.4.1.18334.1.1.1.5.5.1.1.3.10", bx).ToString();
-            string printer = "Printer Control " + SnmpHelper.GetResponse(".1.3.6.1.4.1.18334.1.1.1.5.5.1.1.3.11", bx).ToString();
+            string image1 = "Image Controle I1 " + SnmpHelper.GetResponse(".1.3.6.1.4.1.18334.1.1.1.5.5.1.1.3.1", printerDevice).ToString();
+            string image2 = "Image Control I2 " + SnmpHelper.GetResponse(".1.3.6.1.4.1.18334.1.1.1.5.5.1.1.3.2", printerDevice).ToString();
+            string image3 = "Image Control I3 " + SnmpHelper.GetResponse(".1.3.6.1.4.1.18334.1.1.1.5.5.1.1.3.3", printerDevice).ToString();
+            string image4 = "Image Control I4 " + SnmpHelper.GetResponse(".1.3.6.1.4.1.18334.1.1.1.5.5.1.1.3.4", printerDevice).ToString();
+            string image5 = "Image Control I5 " + SnmpHelper.GetResponse(".1.3.6.1.4.1.18334.1.1.1.5.5.1.1.3.5", printerDevice).ToString();
+            string tonic = "Tonic T " + SnmpHelper.GetResponse(".1.3.6.1.4.1.18334.1.1.1.5.5.1.1.3.10", printerDevice).ToString();
+            string printer = "Printer Control " + SnmpHelper.GetResponse(".1.3.6.1.4.1.18334.1.1.1.5.5.1.1.3.11", printerDevice).ToString();
 
             return image1 + "¬" + image2 + "¬" + image3 + "¬" + image4 + "¬" + image5 + "¬" + tonic + "¬" + printer;
          }
@@ -43,27 +43,27 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.Konic
 
       public override void GetIsColor()
       {
-         bx.IsColor = true;
+         printerDevice.IsColor = true;
       }
 
       public override void GetIsDuplex()
       {
-         bx.IsDuplex = true;
+         printerDevice.IsDuplex = true;
       }
 
       public override void GetIsFax()
       {
-         bx.IsFax = false;
+         printerDevice.IsFax = false;
       }
 
       public override void GetIsScan()
       {
-         bx.IsScan = false;
+         printerDevice.IsScan = false;
       }
 
       public override void GetIsCopier()
       {
-         bx.IsCopier = false;
+         printerDevice.IsCopier = false;
       }
 
       public override void LoadSuppliesList()
@@ -72,7 +72,7 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.Konic
 
          // Every supply is turned into a TonerCartridge unless it is a waste toner bag or its
          // description contains "detail", and this happens regardless of its original type.
-         foreach (var x in bx.SuppliesList.ToList())
+         foreach (var x in printerDevice.SuppliesList.ToList())
          {
             if (!x.Description.ToLower().Contains("detail"))
             {
@@ -86,12 +86,12 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.Konic
 
       public override void LoadCountersList()
       {
-         new KonicaDefaultEngine(bx).LoadCountersList();
+         new KonicaDefaultEngine(printerDevice).LoadCountersList();
 
          try
          {
-            var cImpressions = bx.CountersList.Find(x => x.Type == Monitor.Business.Counters.CounterType.DeviceTotalImpressions);
-            var cTotal = bx.CountersList.Find(x => x.Type == Monitor.Business.Counters.CounterType.CopierImpressionsTotalMono);
+            var cImpressions = printerDevice.CountersList.Find(x => x.Type == Monitor.Business.Counters.CounterType.DeviceTotalImpressions);
+            var cTotal = printerDevice.CountersList.Find(x => x.Type == Monitor.Business.Counters.CounterType.CopierImpressionsTotalMono);
             // Engine cycles are DeviceTotalImpressions minus CopierImpressionsTotalMono. For
             // example, 50000 - 8000 = 42000. If either counter is absent, the exception is
             // swallowed and no counter is added.
@@ -100,7 +100,7 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.Konic
             var cEngine = new Monitor.Business.Counters.Counter(Monitor.Business.Counters.CounterType.EngineCyclesTotal);
             cEngine.Total = total;
             cEngine.Color = total;
-            Statistic.AddCounter(bx, cEngine);
+            Statistic.AddCounter(printerDevice, cEngine);
          }
          catch { }
       }

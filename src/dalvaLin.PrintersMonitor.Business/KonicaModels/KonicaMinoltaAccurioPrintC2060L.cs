@@ -14,23 +14,23 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.Konic
 
       public KonicaMinoltaAccurioPrintC2060L(Monitor.Business.PrinterDevice printerDevice)
       {
-         bx = printerDevice;
-         FensaTra.SDK.Setup.AgentSDK.Log.Debug($"Reading => {bx.Manufacturer}, {bx.Model}, {bx.IpAddressResolved}");
+         this.printerDevice = printerDevice;
+         FensaTra.SDK.Setup.AgentSDK.Log.Debug($"Reading => {this.printerDevice.Manufacturer}, {this.printerDevice.Model}, {this.printerDevice.IpAddressResolved}");
       }
       public override void LoadCountersList()
       {
-         new KonicaDefaultEngine(bx).LoadCountersList();
+         new KonicaDefaultEngine(printerDevice).LoadCountersList();
 
          // Iterates a snapshot so that the removals are allowed, and all three print page types
          // are removed, including duplicates.
-         foreach (var c in new List<Counter>(this.bx.CountersList))
+         foreach (var c in new List<Counter>(this.printerDevice.CountersList))
          {
             if (c.Type == CounterType.PrintNumberOfPagesPrintedMono || c.Type == CounterType.PrintNumberOfPagesPrintedColor || c.Type == CounterType.PrintNumberOfPagesPrintedSingleSided)
-               bx.CountersList.Remove(c);
+               printerDevice.CountersList.Remove(c);
          }
 
-         var cEnginePaper = this.bx.CountersList.Find(x => x.Type == CounterType.CopierImpressionsTotalMono);
-         var cImpressao = this.bx.CountersList.Find(x => x.Type == CounterType.DeviceTotalImpressions);
+         var cEnginePaper = this.printerDevice.CountersList.Find(x => x.Type == CounterType.CopierImpressionsTotalMono);
+         var cImpressao = this.printerDevice.CountersList.Find(x => x.Type == CounterType.DeviceTotalImpressions);
 
          // There is no guard here, so if either counter is missing this throws out of
          // LoadCountersList. For example, 30000 - 5000 = 25000 engine cycles.
@@ -38,14 +38,14 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.Konic
          var cEngineToner = new Counter(CounterType.EngineCyclesTotal);
          cEngineToner.Total = value;
          cEngineToner.Color = value;
-         Statistic.AddCounter(this.bx, cEngineToner);
+         Statistic.AddCounter(this.printerDevice, cEngineToner);
       }
 
       public override void LoadSuppliesList()
       {
          base.LoadSuppliesList();
 
-         foreach (var x in bx.SuppliesList)
+         foreach (var x in printerDevice.SuppliesList)
          {
             if (x.Type == SupplyType.Toner)
             {

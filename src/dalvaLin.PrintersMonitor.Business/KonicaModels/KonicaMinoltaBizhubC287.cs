@@ -21,9 +21,9 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.Konic
         {
             // Set before logging and before any load call, since every read is made through this
             // field.
-            bx = printerDevice;
+            this.printerDevice = printerDevice;
 
-            AgentSDK.Log.Debug($"Reading => {bx.Manufacturer}, {bx.Model}, {bx.IpAddressResolved}");
+            AgentSDK.Log.Debug($"Reading => {this.printerDevice.Manufacturer}, {this.printerDevice.Model}, {this.printerDevice.IpAddressResolved}");
         }
 
         #endregion Public Constructor
@@ -35,7 +35,7 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.Konic
         public override void LoadCountersList()
         {
             // The engine gets the same device object, so whatever it loads lands on that device.
-            KonicaDefaultEngine konica = new KonicaDefaultEngine(bx);
+            KonicaDefaultEngine konica = new KonicaDefaultEngine(printerDevice);
 
             konica.LoadCountersList();
         }

@@ -19,9 +19,9 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.Konic
         /// <param name="printerDevice">Informações da impressora que será lida.</param>
         public KonicaMinoltaBizhubC3100p(PrinterDevice printerDevice)
         {
-            bx = printerDevice;
+            this.printerDevice = printerDevice;
 
-            AgentSDK.Log.Debug($"Reading => {bx.Manufacturer}, {bx.Model}, {bx.IpAddressResolved}");
+            AgentSDK.Log.Debug($"Reading => {this.printerDevice.Manufacturer}, {this.printerDevice.Model}, {this.printerDevice.IpAddressResolved}");
         }
 
         #endregion Public Constructor
@@ -32,7 +32,7 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.Konic
         /// </summary>
         public override void LoadCountersList()
         {
-            KonicaDefaultEngine konica = new KonicaDefaultEngine(bx);
+            KonicaDefaultEngine konica = new KonicaDefaultEngine(printerDevice);
 
             konica.LoadCountersList();
         }
@@ -47,7 +47,7 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.Konic
             base.LoadSuppliesList();
 
             //Ajustes para o modelo pois na impressora "Imaging Unit" e "Drum Unit" são a mesma coisa
-            foreach (Supply item in bx.SuppliesList)
+            foreach (Supply item in printerDevice.SuppliesList)
             {
                 // Lower-casing makes the match ignore case, and Contains matches the phrase
                 // anywhere in the description, so "Imaging Unit K" matches too.

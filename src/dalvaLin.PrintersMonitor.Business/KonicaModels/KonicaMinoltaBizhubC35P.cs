@@ -20,9 +20,9 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.Konic
         /// <param name="printerDevice">Informações da impressora que será lida.</param>
         public KonicaMinoltaBizhubC35P(PrinterDevice printerDevice)
         {
-            bx = printerDevice;
+            this.printerDevice = printerDevice;
 
-            AgentSDK.Log.Debug($"Reading => {bx.Manufacturer}, {bx.Model}, {bx.IpAddressResolved}");
+            AgentSDK.Log.Debug($"Reading => {this.printerDevice.Manufacturer}, {this.printerDevice.Model}, {this.printerDevice.IpAddressResolved}");
         }
 
         #endregion Public Constructor
@@ -40,7 +40,7 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.Konic
             // OidGeneral comes from the base class. A reply that is not a number, or is zero or
             // less, leaves Total at its default. This counter is added even then, unlike the ones
             // below.
-            if (int.TryParse(SnmpHelper.GetResponse(OidGeneral, bx).ToString(), out int value) && value > 0)
+            if (int.TryParse(SnmpHelper.GetResponse(OidGeneral, printerDevice).ToString(), out int value) && value > 0)
             {
                 counter.Total = value;
             }
@@ -51,44 +51,44 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.Konic
 
             // Plain assignment here, then += on the next reads. This read must stay first, or it
             // would overwrite what the others added.
-            if (int.TryParse(SnmpHelper.GetResponse(".1.3.6.1.4.1.18334.1.1.1.5.7.2.2.1.7.1.1", bx).ToString(), out value) && value > 0)
+            if (int.TryParse(SnmpHelper.GetResponse(".1.3.6.1.4.1.18334.1.1.1.5.7.2.2.1.7.1.1", printerDevice).ToString(), out value) && value > 0)
             {
                 counter.Mono = value;
             }
 
-            if (int.TryParse(SnmpHelper.GetResponse(".1.3.6.1.4.1.18334.1.1.1.5.7.2.2.1.7.1.2", bx).ToString(), out value) && value > 0)
+            if (int.TryParse(SnmpHelper.GetResponse(".1.3.6.1.4.1.18334.1.1.1.5.7.2.2.1.7.1.2", printerDevice).ToString(), out value) && value > 0)
             {
                 counter.Mono += value;
             }
 
             // Colour adds up six OIDs. Any that fails to parse or is not positive is skipped, so a
             // partial sum is still kept.
-            if (int.TryParse(SnmpHelper.GetResponse(".1.3.6.1.4.1.18334.1.1.1.5.7.2.2.1.7.2.1", bx).ToString(), out value) && value > 0)
+            if (int.TryParse(SnmpHelper.GetResponse(".1.3.6.1.4.1.18334.1.1.1.5.7.2.2.1.7.2.1", printerDevice).ToString(), out value) && value > 0)
             {
                 counter.Color = value;
             }
 
-            if (int.TryParse(SnmpHelper.GetResponse(".1.3.6.1.4.1.18334.1.1.1.5.7.2.2.1.7.2.2", bx).ToString(), out value) && value > 0)
+            if (int.TryParse(SnmpHelper.GetResponse(".1.3.6.1.4.1.18334.1.1.1.5.7.2.2.1.7.2.2", printerDevice).ToString(), out value) && value > 0)
             {
                 counter.Color += value;
             }
 
-            if (int.TryParse(SnmpHelper.GetResponse(".1.3.6.1.4.1.18334.1.1.1.5.7.2.2.1.7.3.1", bx).ToString(), out value) && value > 0)
+            if (int.TryParse(SnmpHelper.GetResponse(".1.3.6.1.4.1.18334.1.1.1.5.7.2.2.1.7.3.1", printerDevice).ToString(), out value) && value > 0)
             {
                 counter.Color += value;
             }
 
-            if (int.TryParse(SnmpHelper.GetResponse(".1.3.6.1.4.1.18334.1.1.1.5.7.2.2.1.7.3.2", bx).ToString(), out value) && value > 0)
+            if (int.TryParse(SnmpHelper.GetResponse(".1.3.6.1.4.1.18334.1.1.1.5.7.2.2.1.7.3.2", printerDevice).ToString(), out value) && value > 0)
             {
                 counter.Color += value;
             }
 
-            if (int.TryParse(SnmpHelper.GetResponse(".1.3.6.1.4.1.18334.1.1.1.5.7.2.2.1.7.4.1", bx).ToString(), out value) && value > 0)
+            if (int.TryParse(SnmpHelper.GetResponse(".1.3.6.1.4.1.18334.1.1.1.5.7.2.2.1.7.4.1", printerDevice).ToString(), out value) && value > 0)
             {
                 counter.Color += value;
             }
 
-            if (int.TryParse(SnmpHelper.GetResponse(".1.3.6.1.4.1.18334.1.1.1.5.7.2.2.1.7.4.2", bx).ToString(), out value) && value > 0)
+            if (int.TryParse(SnmpHelper.GetResponse(".1.3.6.1.4.1.18334.1.1.1.5.7.2.2.1.7.4.2", printerDevice).ToString(), out value) && value > 0)
             {
                 counter.Color += value;
             }
@@ -106,17 +106,17 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.Konic
             counter = new Counter(CounterType.A4_Total_Copy);
 
             // Here Total is read directly, not summed, so Mono and Color may not add up to it.
-            if (int.TryParse(SnmpHelper.GetResponse(".1.3.6.1.4.1.18334.1.1.1.5.7.2.1.3.0", bx).ToString(), out value) && value > 0)
+            if (int.TryParse(SnmpHelper.GetResponse(".1.3.6.1.4.1.18334.1.1.1.5.7.2.1.3.0", printerDevice).ToString(), out value) && value > 0)
             {
                 counter.Total = value;
             }
 
-            if (int.TryParse(SnmpHelper.GetResponse(".1.3.6.1.4.1.18334.1.1.1.5.7.2.2.1.6.1.1", bx).ToString(), out value) && value > 0)
+            if (int.TryParse(SnmpHelper.GetResponse(".1.3.6.1.4.1.18334.1.1.1.5.7.2.2.1.6.1.1", printerDevice).ToString(), out value) && value > 0)
             {
                 counter.Mono = value;
             }
 
-            if (int.TryParse(SnmpHelper.GetResponse(".1.3.6.1.4.1.18334.1.1.1.5.7.2.2.1.6.2.1", bx).ToString(), out value) && value > 0)
+            if (int.TryParse(SnmpHelper.GetResponse(".1.3.6.1.4.1.18334.1.1.1.5.7.2.2.1.6.2.1", printerDevice).ToString(), out value) && value > 0)
             {
                 counter.Color = value;
             }
@@ -133,7 +133,7 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.Konic
 
             counter = new Counter(CounterType.Hours_Printer);
 
-            if (int.TryParse(SnmpHelper.GetResponse(".1.3.6.1.4.1.18334.1.1.1.5.7.2.3.1.7.0", bx).ToString(), out value) && value > 0)
+            if (int.TryParse(SnmpHelper.GetResponse(".1.3.6.1.4.1.18334.1.1.1.5.7.2.3.1.7.0", printerDevice).ToString(), out value) && value > 0)
             {
                 schlackKey = true;
                 counter.Total = value;
@@ -142,7 +142,7 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.Konic
 
             counter = new Counter(CounterType.Hours_Copier);
 
-            if (int.TryParse(SnmpHelper.GetResponse(".1.3.6.1.4.1.18334.1.1.1.5.7.2.3.1.9.0", bx).ToString(), out value) && value > 0)
+            if (int.TryParse(SnmpHelper.GetResponse(".1.3.6.1.4.1.18334.1.1.1.5.7.2.3.1.9.0", printerDevice).ToString(), out value) && value > 0)
             {
                 schlackKey = true;
                 counter.Total = value;
@@ -151,7 +151,7 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.Konic
 
             counter = new Counter(CounterType.Hours_Scanner);
 
-            if (int.TryParse(SnmpHelper.GetResponse(".1.3.6.1.4.1.18334.1.1.1.5.7.2.3.1.10.0", bx).ToString(), out value) && value > 0)
+            if (int.TryParse(SnmpHelper.GetResponse(".1.3.6.1.4.1.18334.1.1.1.5.7.2.3.1.10.0", printerDevice).ToString(), out value) && value > 0)
             {
                 schlackKey = true;
                 counter.Total = value;
@@ -164,7 +164,7 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.Konic
             {
                 counter = new Counter(CounterType.Hours_Device);
 
-                if (int.TryParse(SnmpHelper.GetResponse(".1.3.6.1.4.1.18334.1.1.1.5.7.2.1.5.0", bx).ToString(), out value) && value > 0)
+                if (int.TryParse(SnmpHelper.GetResponse(".1.3.6.1.4.1.18334.1.1.1.5.7.2.1.5.0", printerDevice).ToString(), out value) && value > 0)
                 {
                     counter.Total = value;
                     listWithCounter.Add(counter);
@@ -174,7 +174,7 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.Konic
             counter = new Counter(CounterType.Color_Prints_S);
 
             // Zero or unreadable values leave Total at zero, so the guard below skips the counter.
-            if (int.TryParse(SnmpHelper.GetResponse(".1.3.6.1.4.1.18334.1.1.1.5.7.2.3.1.9.1", bx).ToString(), out value) && value > 0)
+            if (int.TryParse(SnmpHelper.GetResponse(".1.3.6.1.4.1.18334.1.1.1.5.7.2.3.1.9.1", printerDevice).ToString(), out value) && value > 0)
             {
                 counter.Total = value;
             }
@@ -187,7 +187,7 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.Konic
             counter = new Counter(CounterType.Mono_Prints_S);
 
             //Lê S em preto e branco.
-            if (int.TryParse(SnmpHelper.GetResponse(".1.3.6.1.4.1.18334.1.1.1.5.7.2.3.1.10.1", bx).ToString(), out value) && value > 0)
+            if (int.TryParse(SnmpHelper.GetResponse(".1.3.6.1.4.1.18334.1.1.1.5.7.2.3.1.10.1", printerDevice).ToString(), out value) && value > 0)
             {
                 counter.Total = value;
             }
@@ -200,9 +200,9 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.Konic
             // Declared separately so the loop below, which reuses counter, cannot touch it.
             var OidGeneralCounter = new Counter(CounterType.Total_Printed_Pages);
             //Lê páginas impressas.
-            OidGeneralCounter.Mono = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.18334.1.1.1.5.7.2.2.1.5.1.1", bx);
+            OidGeneralCounter.Mono = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.18334.1.1.1.5.7.2.2.1.5.1.1", printerDevice);
 
-            OidGeneralCounter.Color = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.18334.1.1.1.5.7.2.2.1.5.2.1", bx);
+            OidGeneralCounter.Color = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.18334.1.1.1.5.7.2.2.1.5.2.1", printerDevice);
 
             // Example: Mono 1200 and Color 300 give Total 1500.
             OidGeneralCounter.Total = OidGeneralCounter.Mono + OidGeneralCounter.Color;
@@ -218,7 +218,7 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.Konic
             {
                 // A slot that does not answer with a number is skipped, and so is a code not
                 // listed in the switch.
-                if (int.TryParse(SnmpHelper.GetResponse($".1.3.6.1.4.1.18334.1.1.1.5.7.2.4.1.4.1.{i}", bx).ToString(), out value))
+                if (int.TryParse(SnmpHelper.GetResponse($".1.3.6.1.4.1.18334.1.1.1.5.7.2.4.1.4.1.{i}", printerDevice).ToString(), out value))
                 {
                     switch (value.ToString())
                     {
@@ -228,7 +228,7 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.Konic
 
                             // value is overwritten here. From this point the switch code is gone
                             // and value holds the count.
-                            if (int.TryParse(SnmpHelper.GetResponse($".1.3.6.1.4.1.18334.1.1.1.5.7.2.4.1.5.1.{i}", bx).ToString(), out value))
+                            if (int.TryParse(SnmpHelper.GetResponse($".1.3.6.1.4.1.18334.1.1.1.5.7.2.4.1.5.1.{i}", printerDevice).ToString(), out value))
                             {
                                 counter.Total = value;
 
@@ -246,7 +246,7 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.Konic
                         case "260":
                             counter = new Counter(CounterType.Total_Print_A3_Color);
 
-                            if (int.TryParse(SnmpHelper.GetResponse($".1.3.6.1.4.1.18334.1.1.1.5.7.2.4.1.5.1.{i}", bx).ToString(), out value))
+                            if (int.TryParse(SnmpHelper.GetResponse($".1.3.6.1.4.1.18334.1.1.1.5.7.2.4.1.5.1.{i}", printerDevice).ToString(), out value))
                             {
                                 counter.Total = value;
 
@@ -259,7 +259,7 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.Konic
                         case "259":
                             counter = new Counter(CounterType.Total_Print_A4_Color);
 
-                            if (int.TryParse(SnmpHelper.GetResponse($".1.3.6.1.4.1.18334.1.1.1.5.7.2.4.1.5.1.{i}", bx).ToString(), out value))
+                            if (int.TryParse(SnmpHelper.GetResponse($".1.3.6.1.4.1.18334.1.1.1.5.7.2.4.1.5.1.{i}", printerDevice).ToString(), out value))
                             {
                                 counter.Total = value;
 
@@ -273,7 +273,7 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.Konic
                         case "261":
                             counter = new Counter(CounterType.Total_Print_A4_Fullcolor);
 
-                            if (int.TryParse(SnmpHelper.GetResponse($".1.3.6.1.4.1.18334.1.1.1.5.7.2.4.1.5.1.{i}", bx).ToString(), out value))
+                            if (int.TryParse(SnmpHelper.GetResponse($".1.3.6.1.4.1.18334.1.1.1.5.7.2.4.1.5.1.{i}", printerDevice).ToString(), out value))
                             {
                                 counter.Total = value;
 
@@ -286,7 +286,7 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.Konic
                         case "516":
                             counter = new Counter(CounterType.Total_Print_A0_Color);
 
-                            if (int.TryParse(SnmpHelper.GetResponse($".1.3.6.1.4.1.18334.1.1.1.5.7.2.4.1.5.1.{i}", bx).ToString(), out value))
+                            if (int.TryParse(SnmpHelper.GetResponse($".1.3.6.1.4.1.18334.1.1.1.5.7.2.4.1.5.1.{i}", printerDevice).ToString(), out value))
                             {
                                 counter.Total = value;
 
@@ -299,7 +299,7 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.Konic
                         case "517":
                             counter = new Counter(CounterType.Total_Print_A0_Fullcolor);
 
-                            if (int.TryParse(SnmpHelper.GetResponse($".1.3.6.1.4.1.18334.1.1.1.5.7.2.4.1.5.1.{i}", bx).ToString(), out value))
+                            if (int.TryParse(SnmpHelper.GetResponse($".1.3.6.1.4.1.18334.1.1.1.5.7.2.4.1.5.1.{i}", printerDevice).ToString(), out value))
                             {
                                 counter.Total = value;
 
@@ -312,7 +312,7 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.Konic
                         case "1541":
                             counter = new Counter(CounterType.Total_Print_A0);
 
-                            if (int.TryParse(SnmpHelper.GetResponse($".1.3.6.1.4.1.18334.1.1.1.5.7.2.4.1.5.1.{i}", bx).ToString(), out value))
+                            if (int.TryParse(SnmpHelper.GetResponse($".1.3.6.1.4.1.18334.1.1.1.5.7.2.4.1.5.1.{i}", printerDevice).ToString(), out value))
                             {
                                 // The counter is new, so += gives the same result as assignment.
                                 counter.Total += value;
@@ -328,7 +328,7 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.Konic
                             // earlier, so the list can hold two entries of this type.
                             counter = new Counter(CounterType.Total_Print_A3);
 
-                            if (int.TryParse(SnmpHelper.GetResponse($".1.3.6.1.4.1.18334.1.1.1.5.7.2.4.1.5.1.{i}", bx).ToString(), out value))
+                            if (int.TryParse(SnmpHelper.GetResponse($".1.3.6.1.4.1.18334.1.1.1.5.7.2.4.1.5.1.{i}", printerDevice).ToString(), out value))
                             {
                                 counter.Total += value;
 
@@ -342,7 +342,7 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.Konic
                         case "1551":
                             counter = new Counter(CounterType.Total_Print_A4);
 
-                            if (int.TryParse(SnmpHelper.GetResponse($".1.3.6.1.4.1.18334.1.1.1.5.7.2.4.1.5.1.{i}", bx).ToString(), out value))
+                            if (int.TryParse(SnmpHelper.GetResponse($".1.3.6.1.4.1.18334.1.1.1.5.7.2.4.1.5.1.{i}", printerDevice).ToString(), out value))
                             {
                                 counter.Total = value;
 
@@ -356,7 +356,7 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.Konic
                         case "1547":
                             counter = new Counter(CounterType.Total_Print_A4_Large);
 
-                            if (int.TryParse(SnmpHelper.GetResponse($".1.3.6.1.4.1.18334.1.1.1.5.7.2.4.1.5.1.{i}", bx).ToString(), out value))
+                            if (int.TryParse(SnmpHelper.GetResponse($".1.3.6.1.4.1.18334.1.1.1.5.7.2.4.1.5.1.{i}", printerDevice).ToString(), out value))
                             {
                                 counter.Total = value;
 
@@ -370,7 +370,7 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.Konic
                         case "1559":
                             counter = new Counter(CounterType.Total_Print_A5);
 
-                            if (int.TryParse(SnmpHelper.GetResponse($".1.3.6.1.4.1.18334.1.1.1.5.7.2.4.1.5.1.{i}", bx).ToString(), out value))
+                            if (int.TryParse(SnmpHelper.GetResponse($".1.3.6.1.4.1.18334.1.1.1.5.7.2.4.1.5.1.{i}", printerDevice).ToString(), out value))
                             {
                                 counter.Total = value;
 
@@ -384,7 +384,7 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.Konic
                         case "1553":
                             counter = new Counter(CounterType.Total_Print_Mono);
 
-                            if (int.TryParse(SnmpHelper.GetResponse($".1.3.6.1.4.1.18334.1.1.1.5.7.2.4.1.5.1.{i}", bx).ToString(), out value))
+                            if (int.TryParse(SnmpHelper.GetResponse($".1.3.6.1.4.1.18334.1.1.1.5.7.2.4.1.5.1.{i}", printerDevice).ToString(), out value))
                             {
                                 counter.Total = value;
 
@@ -401,7 +401,7 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.Konic
 
             // Replaces the device's list outright. Counters from an earlier load are not merged
             // in.
-            bx.CountersList = listWithCounter;
+            printerDevice.CountersList = listWithCounter;
         }
         #endregion Public Methods
     }

@@ -7,65 +7,65 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.Konic
 
 /// <summary>
 /// Counter reader for the Minolta282. It reads fixed SNMP OIDs and a ten-row paper-size table, and
-/// adds each counter to Statistic under device bx.
+/// adds each counter to Statistic under device printerDevice.
 /// </summary>
 public class Minolta282 : KonicaStatistics
 {
     public Minolta282(PrinterDevice printerDevice)
     {
-        // bx must be set before the log line below, which reads its manufacturer, model and
+        // printerDevice must be set before the log line below, which reads its manufacturer, model and
         // resolved address.
-        bx = printerDevice;
-        AgentSDK.Log.Debug($"Reading => {bx.Manufacturer}, {bx.Model}, {bx.IpAddressResolved}");
+        this.printerDevice = printerDevice;
+        AgentSDK.Log.Debug($"Reading => {this.printerDevice.Manufacturer}, {this.printerDevice.Model}, {this.printerDevice.IpAddressResolved}");
     }
 
     public override void LoadCountersList()
     {
         var counter = new Counter(CounterType.PagesPrints)
         {
-            Total = SnmpHelper.GetResponseInt32(OidGeneral, bx)
+            Total = SnmpHelper.GetResponseInt32(OidGeneral, printerDevice)
         };
-        Statistic.AddCounter(bx, counter);
+        Statistic.AddCounter(printerDevice, counter);
 
         counter = new Counter(CounterType.ClicksAdf)
         {
-            Total = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.18334.1.1.1.5.7.2.1.3.0", bx)
+            Total = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.18334.1.1.1.5.7.2.1.3.0", printerDevice)
         };
-        Statistic.AddCounter(bx, counter);
+        Statistic.AddCounter(printerDevice, counter);
 
         #region Copies
         //Copiadora BN (Porta de interface 1)
         counter = new Counter(CounterType.CopyMono)
         {
-            Total = Convert.ToInt32(SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.18334.1.1.1.5.7.2.2.1.7.1.1", bx))
+            Total = Convert.ToInt32(SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.18334.1.1.1.5.7.2.2.1.7.1.1", printerDevice))
         };
         counter.Mono = counter.Total;
-        Statistic.AddCounter(bx, counter);
+        Statistic.AddCounter(printerDevice, counter);
         //Copiadora Colors (Porta de interface 1)
         counter = new Counter(CounterType.CopyColor)
         {
-            Total = Convert.ToInt32(SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.18334.1.1.1.5.7.2.2.1.7.1.2", bx))
+            Total = Convert.ToInt32(SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.18334.1.1.1.5.7.2.2.1.7.1.2", printerDevice))
         };
         counter.Mono = counter.Total;
-        Statistic.AddCounter(bx, counter);
+        Statistic.AddCounter(printerDevice, counter);
         #endregion
 
         #region Prints
         //Impressoras BN (Porta Rede)
         counter = new Counter(CounterType.PrintsNetMono)
         {
-            Total = Convert.ToInt32(SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.18334.1.1.1.5.7.2.3.1.6.1", bx))
+            Total = Convert.ToInt32(SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.18334.1.1.1.5.7.2.3.1.6.1", printerDevice))
         };
         counter.Mono = counter.Total;
-        Statistic.AddCounter(bx, counter);
+        Statistic.AddCounter(printerDevice, counter);
 
         //Impressoras Colors (Porta Rede)
         counter = new Counter(CounterType.PrintsNetColor)
         {
-            Total = Convert.ToInt32(SnmpHelper.GetResponseInt32("1.3.6.1.4.1.18334.1.1.1.5.7.2.3.1.7.1", bx))
+            Total = Convert.ToInt32(SnmpHelper.GetResponseInt32("1.3.6.1.4.1.18334.1.1.1.5.7.2.3.1.7.1", printerDevice))
         };
         counter.Mono = counter.Total;
-        Statistic.AddCounter(bx, counter);
+        Statistic.AddCounter(printerDevice, counter);
 
         // This stays false unless at least one of the three scan counters below is accepted by
         // Statistic.AddCounter.
@@ -75,11 +75,11 @@ public class Minolta282 : KonicaStatistics
         //Varredura (Porta interna)
         counter = new Counter(CounterType.ImagesScanned)
         {
-            Total = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.18334.1.1.1.5.7.2.3.1.7.0", bx)
+            Total = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.18334.1.1.1.5.7.2.3.1.7.0", printerDevice)
         };
         // AddCounter's result decides whether a scan counter was accepted. If any of the three is
         // accepted, the Digitalization fallback below is skipped.
-        if (Statistic.AddCounter(bx, counter))
+        if (Statistic.AddCounter(printerDevice, counter))
         {
             isFullFunction = true;
         }
@@ -87,9 +87,9 @@ public class Minolta282 : KonicaStatistics
         //Varredura-Fax (Porta interna)
         counter = new Counter(CounterType.ImagesFaxScanned)
         {
-            Total = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.18334.1.1.1.5.7.2.3.1.9.0", bx)
+            Total = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.18334.1.1.1.5.7.2.3.1.9.0", printerDevice)
         };
-        if (Statistic.AddCounter(bx, counter))
+        if (Statistic.AddCounter(printerDevice, counter))
         {
             isFullFunction = true;
         }
@@ -97,9 +97,9 @@ public class Minolta282 : KonicaStatistics
         //Varredura-PaperButler (Porta interna)
         counter = new Counter(CounterType.ImagesPaperButlerScanned)
         {
-            Total = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.18334.1.1.1.5.7.2.3.1.10.0", bx)
+            Total = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.18334.1.1.1.5.7.2.3.1.10.0", printerDevice)
         };
-        if (Statistic.AddCounter(bx, counter))
+        if (Statistic.AddCounter(printerDevice, counter))
         {
             isFullFunction = true;
         }
@@ -112,13 +112,13 @@ public class Minolta282 : KonicaStatistics
             counter = new Counter(CounterType.Digitalization);
             // The raw response is parsed as text. A response that is not an integer adds no
             // counter.
-            if (int.TryParse(SnmpHelper.GetResponse(".1.3.6.1.4.1.18334.1.1.1.5.7.2.1.5.0", bx).ToString(), out int total))
+            if (int.TryParse(SnmpHelper.GetResponse(".1.3.6.1.4.1.18334.1.1.1.5.7.2.1.5.0", printerDevice).ToString(), out int total))
             {
                 // A zero or negative total is dropped, so no Digitalization counter is added.
                 if (total > 0)
                 {
                     counter.Total = total;
-                    Statistic.AddCounter(bx, counter);
+                    Statistic.AddCounter(printerDevice, counter);
                 }
             }
         }
@@ -127,25 +127,25 @@ public class Minolta282 : KonicaStatistics
         //Folhas
         counter = new Counter(CounterType.SheetsPrint)
         {
-            Total = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.18334.1.1.1.5.7.2.2.1.5.1.2", bx) +
-            SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.18334.1.1.1.5.7.2.2.1.5.2.2", bx) +
-            SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.18334.1.1.1.5.7.2.2.1.5.3.2", bx) +
-            SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.18334.1.1.1.5.7.2.2.1.5.4.2", bx),
+            Total = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.18334.1.1.1.5.7.2.2.1.5.1.2", printerDevice) +
+            SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.18334.1.1.1.5.7.2.2.1.5.2.2", printerDevice) +
+            SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.18334.1.1.1.5.7.2.2.1.5.3.2", printerDevice) +
+            SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.18334.1.1.1.5.7.2.2.1.5.4.2", printerDevice),
         };
         counter.Mono = counter.Total;
-        Statistic.AddCounter(bx, counter);
+        Statistic.AddCounter(printerDevice, counter);
 
         // Same four rows as above, but the column ending in 1. For example, rows of 10, 20, 0 and
         // 5 give a total of 35.
         counter = new Counter(CounterType.SheetsCopy)
         {
-            Total = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.18334.1.1.1.5.7.2.2.1.5.1.1", bx) +
-            SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.18334.1.1.1.5.7.2.2.1.5.2.1", bx) +
-            SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.18334.1.1.1.5.7.2.2.1.5.3.1", bx) +
-            SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.18334.1.1.1.5.7.2.2.1.5.4.1", bx)
+            Total = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.18334.1.1.1.5.7.2.2.1.5.1.1", printerDevice) +
+            SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.18334.1.1.1.5.7.2.2.1.5.2.1", printerDevice) +
+            SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.18334.1.1.1.5.7.2.2.1.5.3.1", printerDevice) +
+            SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.18334.1.1.1.5.7.2.2.1.5.4.1", printerDevice)
         };
         counter.Mono = counter.Total;
-        Statistic.AddCounter(bx, counter);
+        Statistic.AddCounter(printerDevice, counter);
 
         #region Tamanhos
         // Paper-size table. Column 4 of each row holds a size code and column 5 of the same row
@@ -154,7 +154,7 @@ public class Minolta282 : KonicaStatistics
         // Row indices run from 1 to 10 inclusive. Rows beyond 10 are never read.
         for (int i = 1; i <= 10; i++)
         {
-            var response = Convert.ToInt32(SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.18334.1.1.1.5.7.2.4.1.4.1." + i, bx));
+            var response = Convert.ToInt32(SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.18334.1.1.1.5.7.2.4.1.4.1." + i, printerDevice));
             if (Int32.TryParse(response.ToString(), out size))
             {
                 // Only the listed size codes produce a counter. Any other code, including 0 for an
@@ -167,106 +167,106 @@ public class Minolta282 : KonicaStatistics
                         //SRA3
                         counter = new Counter(CounterType.Size_SRA3)
                         {
-                            Total = response = Convert.ToInt32(SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.18334.1.1.1.5.7.2.4.1.5.1." + i, bx))
+                            Total = response = Convert.ToInt32(SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.18334.1.1.1.5.7.2.4.1.5.1." + i, printerDevice))
                         };
                         counter.Mono = counter.Total;
-                        Statistic.AddCounter(bx, counter);
+                        Statistic.AddCounter(printerDevice, counter);
                         break;
                     case 260:
                         //A3
                         counter = new Counter(CounterType.Size_A3)
                         {
-                            Total = response = Convert.ToInt32(SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.18334.1.1.1.5.7.2.4.1.5.1." + i, bx))
+                            Total = response = Convert.ToInt32(SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.18334.1.1.1.5.7.2.4.1.5.1." + i, printerDevice))
                         };
                         counter.Mono = counter.Total;
-                        Statistic.AddCounter(bx, counter);
+                        Statistic.AddCounter(printerDevice, counter);
                         break;
                     case 259:
                         //A4
                         counter = new Counter(CounterType.Size_A4)
                         {
-                            Total = response = Convert.ToInt32(SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.18334.1.1.1.5.7.2.4.1.5.1." + i, bx))
+                            Total = response = Convert.ToInt32(SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.18334.1.1.1.5.7.2.4.1.5.1." + i, printerDevice))
                         };
                         counter.Mono = counter.Total;
-                        Statistic.AddCounter(bx, counter);
+                        Statistic.AddCounter(printerDevice, counter);
                         break;
                     case 261:
                         //A5
                         counter = new Counter(CounterType.Size_A5)
                         {
-                            Total = response = Convert.ToInt32(SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.18334.1.1.1.5.7.2.4.1.5.1." + i, bx))
+                            Total = response = Convert.ToInt32(SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.18334.1.1.1.5.7.2.4.1.5.1." + i, printerDevice))
                         };
                         counter.Mono = counter.Total;
-                        Statistic.AddCounter(bx, counter);
+                        Statistic.AddCounter(printerDevice, counter);
                         break;
                     case 516:
                         //Letter 
                         counter = new Counter(CounterType.Size_21x28)
                         {
-                            Total = response = Convert.ToInt32(SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.18334.1.1.1.5.7.2.4.1.5.1." + i, bx))
+                            Total = response = Convert.ToInt32(SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.18334.1.1.1.5.7.2.4.1.5.1." + i, printerDevice))
                         };
                         counter.Mono = counter.Total;
-                        Statistic.AddCounter(bx, counter);
+                        Statistic.AddCounter(printerDevice, counter);
                         break;
                     case 517:
                         //Legal 
                         counter = new Counter(CounterType.Size_Folio)
                         {
-                            Total = response = Convert.ToInt32(SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.18334.1.1.1.5.7.2.4.1.5.1." + i, bx))
+                            Total = response = Convert.ToInt32(SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.18334.1.1.1.5.7.2.4.1.5.1." + i, printerDevice))
                         };
                         counter.Mono = counter.Total;
-                        Statistic.AddCounter(bx, counter);
+                        Statistic.AddCounter(printerDevice, counter);
                         break;
                     case 1541:
                         //B4
                         counter = new Counter(CounterType.Size_B4)
                         {
-                            Total = response = Convert.ToInt32(SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.18334.1.1.1.5.7.2.4.1.5.1." + i, bx))
+                            Total = response = Convert.ToInt32(SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.18334.1.1.1.5.7.2.4.1.5.1." + i, printerDevice))
                         };
                         counter.Mono = counter.Total;
-                        Statistic.AddCounter(bx, counter);
+                        Statistic.AddCounter(printerDevice, counter);
                         break;
                     case 1540:
                         //B5
                         counter = new Counter(CounterType.Size_B5)
                         {
-                            Total = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.18334.1.1.1.5.7.2.4.1.5.1." + i, bx)
+                            Total = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.18334.1.1.1.5.7.2.4.1.5.1." + i, printerDevice)
                         };
-                        Statistic.AddCounter(bx, counter);
+                        Statistic.AddCounter(printerDevice, counter);
                         break;
                     case 1551:
                         counter = new Counter(CounterType.Size_Postcard)
                         {
-                            Total = response = Convert.ToInt32(SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.18334.1.1.1.5.7.2.4.1.5.1." + i, bx))
+                            Total = response = Convert.ToInt32(SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.18334.1.1.1.5.7.2.4.1.5.1." + i, printerDevice))
                         };
                         counter.Mono = counter.Total;
-                        Statistic.AddCounter(bx, counter);
+                        Statistic.AddCounter(printerDevice, counter);
                         break;
                     case 1547:
                         counter = new Counter(CounterType.Size_B4Long_20x16)
                         {
-                            Total = response = Convert.ToInt32(SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.18334.1.1.1.5.7.2.4.1.5.1." + i, bx))
+                            Total = response = Convert.ToInt32(SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.18334.1.1.1.5.7.2.4.1.5.1." + i, printerDevice))
                         };
                         counter.Mono = counter.Total;
-                        Statistic.AddCounter(bx, counter);
+                        Statistic.AddCounter(printerDevice, counter);
                         break;
                     case 1559:
                         //otherSize / SpecialsSized
                         counter = new Counter(CounterType.Size_OtherSize_SpecialSize)
                         {
-                            Total = response = Convert.ToInt32(SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.18334.1.1.1.5.7.2.4.1.5.1." + i, bx))
+                            Total = response = Convert.ToInt32(SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.18334.1.1.1.5.7.2.4.1.5.1." + i, printerDevice))
                         };
                         counter.Mono = counter.Total;
-                        Statistic.AddCounter(bx, counter);
+                        Statistic.AddCounter(printerDevice, counter);
                         break;
                     case 1553:
                         //B3
                         counter = new Counter(CounterType.Size_B3)
                         {
-                            Total = response = Convert.ToInt32(SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.18334.1.1.1.5.7.2.4.1.5.1." + i, bx))
+                            Total = response = Convert.ToInt32(SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.18334.1.1.1.5.7.2.4.1.5.1." + i, printerDevice))
                         };
                         counter.Mono = counter.Total;
-                        Statistic.AddCounter(bx, counter);
+                        Statistic.AddCounter(printerDevice, counter);
                         break;
                 }
             }

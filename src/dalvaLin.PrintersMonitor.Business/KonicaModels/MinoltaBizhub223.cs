@@ -14,64 +14,64 @@ public class MinoltaBizhub223 : KonicaStatistics
 {
     public MinoltaBizhub223(PrinterDevice printerDevice)
     {
-        // Set before logging, because the log line reads bx.
-        bx = printerDevice;
-        AgentSDK.Log.Debug($"Reading => {bx.Manufacturer}, {bx.Model}, {bx.IpAddressResolved}");
+        // Set before logging, because the log line reads printerDevice.
+        this.printerDevice = printerDevice;
+        AgentSDK.Log.Debug($"Reading => {this.printerDevice.Manufacturer}, {this.printerDevice.Model}, {this.printerDevice.IpAddressResolved}");
     }
 
     public override void LoadCountersList()
     {
         var counter = new Counter(CounterType.PagesPrints)
         {
-            Total = SnmpHelper.GetResponseInt32(OidGeneral, bx)
+            Total = SnmpHelper.GetResponseInt32(OidGeneral, printerDevice)
         };
 
-        Statistic.AddCounter(bx, counter);
+        Statistic.AddCounter(printerDevice, counter);
 
         #region Copies
         counter = new Counter(CounterType.CopyColor)
         {
-            Total = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.18334.1.1.1.5.7.2.2.1.7.1.2", bx)
+            Total = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.18334.1.1.1.5.7.2.2.1.7.1.2", printerDevice)
         };
         counter.Mono = counter.Total;
 
-        Statistic.AddCounter(bx, counter);
+        Statistic.AddCounter(printerDevice, counter);
 
         counter = new Counter(CounterType.CopyMono)
         {
-            Total = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.18334.1.1.1.5.7.2.2.1.7.1.1", bx)
+            Total = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.18334.1.1.1.5.7.2.2.1.7.1.1", printerDevice)
         };
         counter.Mono = counter.Total;
-        Statistic.AddCounter(bx, counter);
+        Statistic.AddCounter(printerDevice, counter);
         #endregion Copies
 
         #region Prints
         counter = new Counter(CounterType.PrintsNetMono)
         {
-            Total = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.18334.1.1.1.5.7.2.3.1.6.1", bx)
+            Total = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.18334.1.1.1.5.7.2.3.1.6.1", printerDevice)
         };
         counter.Mono = counter.Total;
-        Statistic.AddCounter(bx, counter);
+        Statistic.AddCounter(printerDevice, counter);
 
         counter = new Counter(CounterType.FaxPrints)
         {
-            Total = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.18334.1.1.1.5.7.2.3.1.9.1", bx)
+            Total = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.18334.1.1.1.5.7.2.3.1.9.1", printerDevice)
         };
         counter.Mono = counter.Total;
-        Statistic.AddCounter(bx, counter);
+        Statistic.AddCounter(printerDevice, counter);
 
         counter = new Counter(CounterType.SheetsFax)
         {
-            Total = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.18334.1.1.1.5.7.2.3.1.10.1", bx)
+            Total = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.18334.1.1.1.5.7.2.3.1.10.1", printerDevice)
         };
         counter.Mono = counter.Total;
-        Statistic.AddCounter(bx, counter);
+        Statistic.AddCounter(printerDevice, counter);
 
         counter = new Counter(CounterType.ClicksAdf)
         {
-            Total = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.18334.1.1.1.5.7.2.1.3.0", bx)
+            Total = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.18334.1.1.1.5.7.2.1.3.0", printerDevice)
         };
-        Statistic.AddCounter(bx, counter);
+        Statistic.AddCounter(printerDevice, counter);
 
         // Becomes true if any of the three scan counters is accepted. This suppresses the
         // Digitalization fallback.
@@ -80,27 +80,27 @@ public class MinoltaBizhub223 : KonicaStatistics
         #region Scanned
         counter = new Counter(CounterType.ImagesScanned)
         {
-            Total = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.18334.1.1.1.5.7.2.3.1.7.0", bx)
+            Total = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.18334.1.1.1.5.7.2.3.1.7.0", printerDevice)
         };
-        if (Statistic.AddCounter(bx, counter))
+        if (Statistic.AddCounter(printerDevice, counter))
         {
             isFullFunction = true;
         }
 
         counter = new Counter(CounterType.ImagesFaxScanned)
         {
-            Total = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.18334.1.1.1.5.7.2.3.1.9.0", bx)
+            Total = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.18334.1.1.1.5.7.2.3.1.9.0", printerDevice)
         };
-        if (Statistic.AddCounter(bx, counter))
+        if (Statistic.AddCounter(printerDevice, counter))
         {
             isFullFunction = true;
         }
 
         counter = new Counter(CounterType.ImagesPaperButlerScanned)
         {
-            Total = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.18334.1.1.1.5.7.2.3.1.10.0", bx)
+            Total = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.18334.1.1.1.5.7.2.3.1.10.0", printerDevice)
         };
-        if (Statistic.AddCounter(bx, counter))
+        if (Statistic.AddCounter(printerDevice, counter))
         {
             isFullFunction = true;
         }
@@ -112,12 +112,12 @@ public class MinoltaBizhub223 : KonicaStatistics
         {
             counter = new Counter(CounterType.Digitalization);
             // Non-numeric responses and totals of 0 or less add nothing.
-            if (int.TryParse(SnmpHelper.GetResponse(".1.3.6.1.4.1.18334.1.1.1.5.7.2.1.5.0", bx).ToString(), out int total))
+            if (int.TryParse(SnmpHelper.GetResponse(".1.3.6.1.4.1.18334.1.1.1.5.7.2.1.5.0", printerDevice).ToString(), out int total))
             {
                 if (total > 0)
                 {
                     counter.Total = total;
-                    Statistic.AddCounter(bx, counter);
+                    Statistic.AddCounter(printerDevice, counter);
                 }
             }
         }
@@ -127,32 +127,32 @@ public class MinoltaBizhub223 : KonicaStatistics
         // column ending in 1.
         counter = new Counter(CounterType.SheetsPrint)
         {
-            Total = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.18334.1.1.1.5.7.2.2.1.5.1.2", bx) +
-            SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.18334.1.1.1.5.7.2.2.1.5.2.2", bx) +
-            SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.18334.1.1.1.5.7.2.2.1.5.3.2", bx) +
-            SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.18334.1.1.1.5.7.2.2.1.5.4.2", bx),
+            Total = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.18334.1.1.1.5.7.2.2.1.5.1.2", printerDevice) +
+            SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.18334.1.1.1.5.7.2.2.1.5.2.2", printerDevice) +
+            SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.18334.1.1.1.5.7.2.2.1.5.3.2", printerDevice) +
+            SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.18334.1.1.1.5.7.2.2.1.5.4.2", printerDevice),
         };
         counter.Mono = counter.Total;
-        Statistic.AddCounter(bx, counter);
+        Statistic.AddCounter(printerDevice, counter);
 
         counter = new Counter(CounterType.SheetsCopy)
         {
-            Total = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.18334.1.1.1.5.7.2.2.1.5.1.1", bx) +
-            SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.18334.1.1.1.5.7.2.2.1.5.2.1", bx) +
-            SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.18334.1.1.1.5.7.2.2.1.5.3.1", bx) +
-            SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.18334.1.1.1.5.7.2.2.1.5.4.1", bx)
+            Total = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.18334.1.1.1.5.7.2.2.1.5.1.1", printerDevice) +
+            SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.18334.1.1.1.5.7.2.2.1.5.2.1", printerDevice) +
+            SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.18334.1.1.1.5.7.2.2.1.5.3.1", printerDevice) +
+            SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.18334.1.1.1.5.7.2.2.1.5.4.1", printerDevice)
         };
         counter.Mono = counter.Total;
-        Statistic.AddCounter(bx, counter);
+        Statistic.AddCounter(printerDevice, counter);
     }
 
     public override void LoadSuppliesList()
     {
-        // The base call must run first, because it fills bx.SuppliesList, which the loop below
+        // The base call must run first, because it fills printerDevice.SuppliesList, which the loop below
         // rewrites.
         base.LoadSuppliesList();
 
-        foreach (var item in bx.SuppliesList)
+        foreach (var item in printerDevice.SuppliesList)
         {
             #region DrumContent
             // For every supply except the drum, the level is inverted. A reported 30 becomes

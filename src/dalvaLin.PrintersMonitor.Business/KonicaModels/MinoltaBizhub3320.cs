@@ -13,10 +13,10 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.Konic
     {
         public MinoltaBizhub3320(PrinterDevice printerDevice)
         {
-            // Every SNMP query in this class goes through bx, so it must be set before
+            // Every SNMP query in this class goes through printerDevice, so it must be set before
             // LoadCountersList runs.
-            bx = printerDevice;
-            AgentSDK.Log.Debug($"Reading => {bx.Manufacturer}, {bx.Model}, {bx.IpAddressResolved}");
+            this.printerDevice = printerDevice;
+            AgentSDK.Log.Debug($"Reading => {this.printerDevice.Manufacturer}, {this.printerDevice.Model}, {this.printerDevice.IpAddressResolved}");
         }
 
         private enum GeneralCountersType
@@ -130,7 +130,7 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.Konic
 
         /// <summary>
         /// Walks the tray, paper-size, scan and general SNMP tables in that order, then adds the
-        /// resulting counters to bx. The merge step runs after the paper-size walk and before the
+        /// resulting counters to printerDevice. The merge step runs after the paper-size walk and before the
         /// scan walk.
         /// </summary>
         public override void LoadCountersList()
@@ -145,17 +145,17 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.Konic
 
             // The Scan counter's total is the value at OidGeneral. The TotalPicked row later
             // subtracts from this same value, so it must be read first.
-            falsoScanListTotalCounter.Total = SnmpHelper.GetResponseInt32(OidGeneral, bx);
+            falsoScanListTotalCounter.Total = SnmpHelper.GetResponseInt32(OidGeneral, printerDevice);
 
             //Informações por bandeja
             for (int i = 1; i < 100; i++)
             {
                 // The tray table is walked by index from 1 up. The first index whose type fails to
                 // parse as an int ends the walk, so a gap in the indices hides every row after it.
-                if (int.TryParse(SnmpHelper.GetResponse(".1.3.6.1.4.1.641.6.4.2.1.1.2.1." + i, bx).ToString(), out int bandeja))
+                if (int.TryParse(SnmpHelper.GetResponse(".1.3.6.1.4.1.641.6.4.2.1.1.2.1." + i, printerDevice).ToString(), out int bandeja))
                 {
 
-                    int paperGeneralCountUnit = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.641.6.4.2.1.1.3.1." + i, bx);
+                    int paperGeneralCountUnit = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.641.6.4.2.1.1.3.1." + i, printerDevice);
 
                     // Each row counts only when its type and its unit both match. A matching type
                     // reported in another unit is ignored.
@@ -165,7 +165,7 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.Konic
                         // difference is doubled. Example: a general total of 1000 and 700 picked
                         // sheets give (1000 - 700) * 2 = 600. A negative general total or more
                         // picked sheets than the total makes this negative.
-                        situacaoPaperCounter.Total = (falsoScanListTotalCounter.Total - SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.641.6.4.2.1.1.4.1." + i, bx)) * 2;
+                        situacaoPaperCounter.Total = (falsoScanListTotalCounter.Total - SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.641.6.4.2.1.1.4.1." + i, printerDevice)) * 2;
                         continue;
                     }
                     else if (bandeja == (int)PaperGeneralCountType.PrintMono && paperGeneralCountUnit == (int)PaperGeneralCountUnits.Sides)
@@ -173,54 +173,54 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.Konic
                         // Mono uses += because the BlankPrint row adds into the same field. Color
                         // is assigned, so a repeated PrintColor row replaces the earlier value
                         // instead of adding to it.
-                        totalCounter.Mono += SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.641.6.4.2.1.1.4.1." + i, bx);
+                        totalCounter.Mono += SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.641.6.4.2.1.1.4.1." + i, printerDevice);
                         continue;
                     }
                     else if (bandeja == (int)PaperGeneralCountType.PrintColor && paperGeneralCountUnit == (int)PaperGeneralCountUnits.Sides)
                     {
-                        totalCounter.Color = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.641.6.4.2.1.1.4.1." + i, bx);
+                        totalCounter.Color = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.641.6.4.2.1.1.4.1." + i, printerDevice);
                         continue;
                     }
                     else if (bandeja == (int)PaperGeneralCountType.CopyMono && paperGeneralCountUnit == (int)PaperGeneralCountUnits.Sides)
                     {
                         // Mono uses += because the BlankCopy row adds into the same field. Color
                         // is assigned, so a repeated CopyColor row replaces the earlier value.
-                        copyCounter.Mono += SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.641.6.4.2.1.1.4.1." + i, bx);
+                        copyCounter.Mono += SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.641.6.4.2.1.1.4.1." + i, printerDevice);
                         continue;
                     }
                     else if (bandeja == (int)PaperGeneralCountType.CopyColor && paperGeneralCountUnit == (int)PaperGeneralCountUnits.Sides)
                     {
-                        copyCounter.Color = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.641.6.4.2.1.1.4.1." + i, bx);
+                        copyCounter.Color = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.641.6.4.2.1.1.4.1." + i, printerDevice);
                         continue;
                     }
                     else if (bandeja == (int)PaperGeneralCountType.FaxMono && paperGeneralCountUnit == (int)PaperGeneralCountUnits.Sides)
                     {
                         // Mono uses += because the BlankFax row adds into the same field. Color is
                         // assigned, so a repeated FaxColor row replaces the earlier value.
-                        faxCounter.Mono += SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.641.6.4.2.1.1.4.1." + i, bx);
+                        faxCounter.Mono += SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.641.6.4.2.1.1.4.1." + i, printerDevice);
                         continue;
                     }
                     else if (bandeja == (int)PaperGeneralCountType.FaxColor && paperGeneralCountUnit == (int)PaperGeneralCountUnits.Sides)
                     {
-                        faxCounter.Color = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.641.6.4.2.1.1.4.1." + i, bx);
+                        faxCounter.Color = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.641.6.4.2.1.1.4.1." + i, printerDevice);
                         continue;
                     }
                     else if (bandeja == (int)PaperGeneralCountType.BlankPrint && paperGeneralCountUnit == (int)PaperGeneralCountUnits.Sides)
                     {
                         // Blank filler pages for print are counted as mono print sides.
-                        totalCounter.Mono += SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.641.6.4.2.1.1.4.1." + i, bx);
+                        totalCounter.Mono += SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.641.6.4.2.1.1.4.1." + i, printerDevice);
                         continue;
                     }
                     else if (bandeja == (int)PaperGeneralCountType.BlankCopy && paperGeneralCountUnit == (int)PaperGeneralCountUnits.Sides)
                     {
                         // Blank filler pages for copy are counted as mono copy sides.
-                        copyCounter.Mono += SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.641.6.4.2.1.1.4.1." + i, bx);
+                        copyCounter.Mono += SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.641.6.4.2.1.1.4.1." + i, printerDevice);
                         continue;
                     }
                     else if (bandeja == (int)PaperGeneralCountType.BlankFax && paperGeneralCountUnit == (int)PaperGeneralCountUnits.Sides)
                     {
                         // Blank filler pages for fax are counted as mono fax sides.
-                        faxCounter.Mono += SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.641.6.4.2.1.1.4.1." + i, bx);
+                        faxCounter.Mono += SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.641.6.4.2.1.1.4.1." + i, printerDevice);
                         continue;
                     }
                 }
@@ -237,11 +237,11 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.Konic
             copyCounter.Total = copyCounter.Mono + copyCounter.Color;
             faxCounter.Total = faxCounter.Mono + faxCounter.Color;
 
-            Statistic.AddCounter(bx, totalCounter);
-            Statistic.AddCounter(bx, copyCounter);
-            Statistic.AddCounter(bx, faxCounter);
-            Statistic.AddCounter(bx, situacaoPaperCounter);
-            Statistic.AddCounter(bx, falsoScanListTotalCounter);
+            Statistic.AddCounter(printerDevice, totalCounter);
+            Statistic.AddCounter(printerDevice, copyCounter);
+            Statistic.AddCounter(printerDevice, faxCounter);
+            Statistic.AddCounter(printerDevice, situacaoPaperCounter);
+            Statistic.AddCounter(printerDevice, falsoScanListTotalCounter);
 
             // Informações por tamanho de papel
             for (int i = 1; i < 200; i++)
@@ -249,19 +249,19 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.Konic
 
                 // Unlike the tray walk, a row that fails to parse here is skipped and the loop
                 // goes on to index 199. Each skipped row still costs one SNMP request.
-                if (int.TryParse(SnmpHelper.GetResponse(".1.3.6.1.4.1.641.6.4.2.2.1.2.1." + i, bx).ToString(), out int papel))
+                if (int.TryParse(SnmpHelper.GetResponse(".1.3.6.1.4.1.641.6.4.2.2.1.2.1." + i, printerDevice).ToString(), out int papel))
                 {
                     // Several size IDs share one counter type, so the same type can be added more
                     // than once. The merge pass below combines those entries.
                     Counter paperSizeCounter = new Counter(GetCounterTypeFromIDLexmark(papel));
-                    paperSizeCounter.Mono = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.641.6.4.2.2.1.6.1." + i, bx);
+                    paperSizeCounter.Mono = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.641.6.4.2.2.1.6.1." + i, printerDevice);
                     // Color per paper size is read only for color devices. On mono devices it
                     // stays at the Counter's initial value when the total is summed.
-                    if (bx.IsColor)
-                        paperSizeCounter.Color = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.641.6.4.2.2.1.7.1." + i, bx);
+                    if (printerDevice.IsColor)
+                        paperSizeCounter.Color = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.641.6.4.2.2.1.7.1." + i, printerDevice);
                     paperSizeCounter.Total = paperSizeCounter.Mono + paperSizeCounter.Color;
 
-                    Statistic.AddCounter(bx, paperSizeCounter);
+                    Statistic.AddCounter(printerDevice, paperSizeCounter);
                 }
             }
 
@@ -270,10 +270,10 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.Konic
             // summary therefore holds one merged copy per original entry, and duplicates are
             // dropped below. Example: two A4 entries of 10 and 5 give two summary entries of 15
             // each.
-            foreach (var counter in bx.CountersList)
+            foreach (var counter in printerDevice.CountersList)
             {
                 Counter counterMonoColor = new Counter();
-                foreach (var item in bx.CountersList)
+                foreach (var item in printerDevice.CountersList)
                 {
                     if (counter.Type == item.Type)
                     {
@@ -286,17 +286,17 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.Konic
                 countersSummary.Add(counterMonoColor);
             }
 
-            // The list is replaced here, so anything added to bx.CountersList before this point
+            // The list is replaced here, so anything added to printerDevice.CountersList before this point
             // survives only in merged form. Counters added after this point (scan and fax-sent)
             // are not merged.
-            bx.CountersList = [];
+            printerDevice.CountersList = [];
             foreach (var counter01 in countersSummary)
             {
                 // Only the first merged counter of each type is kept, so types that appeared
                 // several times in the summary end up listed once.
-                if (!bx.CountersList.Exists(e => e.Type == counter01.Type))
+                if (!printerDevice.CountersList.Exists(e => e.Type == counter01.Type))
                 {
-                    bx.CountersList.Add(counter01);
+                    printerDevice.CountersList.Add(counter01);
                 }
             }
             //*******************************************************
@@ -306,15 +306,15 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.Konic
 
             for (int i = 1; i < 200; i++)
             {// Informações por tipo de digitalização
-                if (int.TryParse(SnmpHelper.GetResponse(".1.3.6.1.4.1.641.6.4.3.1.1.2.1." + i, bx).ToString(), out int tipodigitalizacao))
+                if (int.TryParse(SnmpHelper.GetResponse(".1.3.6.1.4.1.641.6.4.3.1.1.2.1." + i, printerDevice).ToString(), out int tipodigitalizacao))
                 {
                     if (tipodigitalizacao == (int)ScanCountType.CopyADF || tipodigitalizacao == (int)ScanCountType.CopyDuplex || tipodigitalizacao == (int)ScanCountType.CopyFlatbed)
                     {
-                        scanToOCR.Total += SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.641.6.4.3.1.1.4.1." + i, bx);
+                        scanToOCR.Total += SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.641.6.4.3.1.1.4.1." + i, printerDevice);
                     }
                     else if (tipodigitalizacao == (int)ScanCountType.FaxADF || tipodigitalizacao == (int)ScanCountType.FaxDuplex || tipodigitalizacao == (int)ScanCountType.FaxFlatbed)
                     {
-                        scanToFax.Total += SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.641.6.4.3.1.1.4.1." + i, bx);
+                        scanToFax.Total += SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.641.6.4.3.1.1.4.1." + i, printerDevice);
                     }
                     else if (tipodigitalizacao == (int)ScanCountType.ScanToLocalHost
                          || tipodigitalizacao == (int)ScanCountType.ScanToLocalHostDuplex
@@ -327,7 +327,7 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.Konic
                          || tipodigitalizacao == (int)ScanCountType.ScanToNetFlatbed)
 
                     {
-                        scanToAttachament.Total += SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.641.6.4.3.1.1.4.1." + i, bx);
+                        scanToAttachament.Total += SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.641.6.4.3.1.1.4.1." + i, printerDevice);
                     }
                     else
                     {
@@ -344,19 +344,19 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.Konic
                     if (i == 1)
                     {
                         Counter paperSizeCounter = new Counter(CounterType.CopyScanToMemoryCard);
-                        paperSizeCounter.Total = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.641.2.1.5.11.0", bx);
-                        paperSizeCounter.Total += SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.641.2.1.5.12.0", bx);
-                        paperSizeCounter.Total += SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.641.2.1.5.13.0", bx);
-                        Statistic.AddCounter(bx, paperSizeCounter);
+                        paperSizeCounter.Total = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.641.2.1.5.11.0", printerDevice);
+                        paperSizeCounter.Total += SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.641.2.1.5.12.0", printerDevice);
+                        paperSizeCounter.Total += SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.641.2.1.5.13.0", printerDevice);
+                        Statistic.AddCounter(printerDevice, paperSizeCounter);
                     }
                     else
                     {
                         // Reached only once at least one scan row parsed and the table has run
                         // out. If all 199 rows parse, the loop ends without a break and these
                         // three counters are never added.
-                        Statistic.AddCounter(bx, scanToAttachament);
-                        Statistic.AddCounter(bx, scanToFax);
-                        Statistic.AddCounter(bx, scanToOCR);
+                        Statistic.AddCounter(printerDevice, scanToAttachament);
+                        Statistic.AddCounter(printerDevice, scanToFax);
+                        Statistic.AddCounter(printerDevice, scanToOCR);
                     }
                     break;
                 }
@@ -372,17 +372,17 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.Konic
             // still added with its initial total.
             for (int i = 1; i < 30; i++)
             {// Informações gerais
-                if (int.TryParse(SnmpHelper.GetResponse(".1.3.6.1.4.1.641.6.4.1.1.1.2.1." + i, bx).ToString(), out int geralInformation))
+                if (int.TryParse(SnmpHelper.GetResponse(".1.3.6.1.4.1.641.6.4.1.1.1.2.1." + i, printerDevice).ToString(), out int geralInformation))
                 {
                     if (geralInformation == (int)GeneralCountersType.FaxesSent)
                     {
-                        faxSent.Total = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.641.6.4.1.1.1.4.1." + i, bx);
+                        faxSent.Total = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.641.6.4.1.1.1.4.1." + i, printerDevice);
                         break;
                     }
                 }
             }
 
-            Statistic.AddCounter(bx, faxSent);
+            Statistic.AddCounter(printerDevice, faxSent);
         }
 
         /// <summary>

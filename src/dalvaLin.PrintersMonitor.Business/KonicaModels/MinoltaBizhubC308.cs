@@ -13,36 +13,36 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.Konic
 {
     /// <summary>
     /// Device reader for this model: capability flags are fixed, while firmware, supply types and
-    /// counters are read over SNMP from the device held in bx.
+    /// counters are read over SNMP from the device held in printerDevice.
     /// </summary>
     public class MinoltaBizhubC308 : KonicaStatistics
     {
         public MinoltaBizhubC308(PrinterDevice printerDevice)
         {
-            // bx must be set before anything else runs, since every override reads and writes this
+            // printerDevice must be set before anything else runs, since every override reads and writes this
             // device.
-            bx = printerDevice;
+            this.printerDevice = printerDevice;
 
-            AgentSDK.Log.Debug($"Reading => {bx.Manufacturer}, {bx.Model}, {bx.IpAddressResolved}");
+            AgentSDK.Log.Debug($"Reading => {this.printerDevice.Manufacturer}, {this.printerDevice.Model}, {this.printerDevice.IpAddressResolved}");
         }
 
         /// <summary>
         /// These flags are set unconditionally and not queried from the device, so every unit of
         /// this model reports copier, fax, colour, duplex and scan.
         /// </summary>
-        public override void GetIsCopier() => bx.IsCopier = true;
+        public override void GetIsCopier() => printerDevice.IsCopier = true;
 
 
-        public override void GetIsFax() => bx.IsFax = true;
+        public override void GetIsFax() => printerDevice.IsFax = true;
 
 
-        public override void GetIsColor() => bx.IsColor = true;
+        public override void GetIsColor() => printerDevice.IsColor = true;
 
 
-        public override void GetIsDuplex() => bx.IsDuplex = true;
+        public override void GetIsDuplex() => printerDevice.IsDuplex = true;
 
 
-        public override void GetIsScan() => bx.IsScan = true;
+        public override void GetIsScan() => printerDevice.IsScan = true;
 
 
         /// <summary>
@@ -55,18 +55,18 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.Konic
             {
                 // Row 10's version has all its spaces removed; the other rows are kept as read.
                 // Any failed lookup abandons the whole string.
-                return $"{SnmpHelper.GetResponse(".1.3.6.1.4.1.18334.1.1.1.5.5.1.1.2.1", bx).ToString()} {SnmpHelper.GetResponse(".1.3.6.1.4.1.18334.1.1.1.5.5.1.1.3.1", bx).ToString()}¬" +
-                       $"{SnmpHelper.GetResponse(".1.3.6.1.4.1.18334.1.1.1.5.5.1.1.2.2", bx).ToString()} {SnmpHelper.GetResponse(".1.3.6.1.4.1.18334.1.1.1.5.5.1.1.3.2", bx).ToString()}¬" +
-                       $"{SnmpHelper.GetResponse(".1.3.6.1.4.1.18334.1.1.1.5.5.1.1.2.3", bx).ToString()} {SnmpHelper.GetResponse(".1.3.6.1.4.1.18334.1.1.1.5.5.1.1.3.3", bx).ToString()}¬" +
-                       $"{SnmpHelper.GetResponse(".1.3.6.1.4.1.18334.1.1.1.5.5.1.1.2.4", bx).ToString()} {SnmpHelper.GetResponse(".1.3.6.1.4.1.18334.1.1.1.5.5.1.1.3.4", bx).ToString()}¬" +
-                       $"{SnmpHelper.GetResponse(".1.3.6.1.4.1.18334.1.1.1.5.5.1.1.2.5", bx).ToString()} {SnmpHelper.GetResponse(".1.3.6.1.4.1.18334.1.1.1.5.5.1.1.3.5", bx).ToString()}¬" +
-                       $"{SnmpHelper.GetResponse(".1.3.6.1.4.1.18334.1.1.1.5.5.1.1.2.6", bx).ToString()} {SnmpHelper.GetResponse(".1.3.6.1.4.1.18334.1.1.1.5.5.1.1.3.6", bx).ToString()}¬" +
-                       $"{SnmpHelper.GetResponse(".1.3.6.1.4.1.18334.1.1.1.5.5.1.1.2.7", bx).ToString()} {SnmpHelper.GetResponse(".1.3.6.1.4.1.18334.1.1.1.5.5.1.1.3.7", bx).ToString()}¬" +
-                       $"{SnmpHelper.GetResponse(".1.3.6.1.4.1.18334.1.1.1.5.5.1.1.2.8", bx).ToString()} {SnmpHelper.GetResponse(".1.3.6.1.4.1.18334.1.1.1.5.5.1.1.3.8", bx).ToString()}¬" +
-                       $"{SnmpHelper.GetResponse(".1.3.6.1.4.1.18334.1.1.1.5.5.1.1.2.9", bx).ToString()} {SnmpHelper.GetResponse(".1.3.6.1.4.1.18334.1.1.1.5.5.1.1.3.9", bx).ToString()}¬" +
-                       $"{SnmpHelper.GetResponse(".1.3.6.1.4.1.18334.1.1.1.5.5.1.1.2.10", bx).ToString()} {SnmpHelper.GetResponse(".1.3.6.1.4.1.18334.1.1.1.5.5.1.1.3.10", bx).ToString().Replace(" ", "")}¬" +
-                       $"{SnmpHelper.GetResponse(".1.3.6.1.4.1.18334.1.1.1.5.5.1.1.2.11", bx).ToString()} {SnmpHelper.GetResponse(".1.3.6.1.4.1.18334.1.1.1.5.5.1.1.3.11", bx).ToString()}¬" +
-                       $"{SnmpHelper.GetResponse(".1.3.6.1.4.1.18334.1.1.1.5.5.1.1.2.12", bx).ToString()} {SnmpHelper.GetResponse(".1.3.6.1.4.1.18334.1.1.1.5.5.1.1.3.12", bx).ToString()}".ToString();
+                return $"{SnmpHelper.GetResponse(".1.3.6.1.4.1.18334.1.1.1.5.5.1.1.2.1", printerDevice).ToString()} {SnmpHelper.GetResponse(".1.3.6.1.4.1.18334.1.1.1.5.5.1.1.3.1", printerDevice).ToString()}¬" +
+                       $"{SnmpHelper.GetResponse(".1.3.6.1.4.1.18334.1.1.1.5.5.1.1.2.2", printerDevice).ToString()} {SnmpHelper.GetResponse(".1.3.6.1.4.1.18334.1.1.1.5.5.1.1.3.2", printerDevice).ToString()}¬" +
+                       $"{SnmpHelper.GetResponse(".1.3.6.1.4.1.18334.1.1.1.5.5.1.1.2.3", printerDevice).ToString()} {SnmpHelper.GetResponse(".1.3.6.1.4.1.18334.1.1.1.5.5.1.1.3.3", printerDevice).ToString()}¬" +
+                       $"{SnmpHelper.GetResponse(".1.3.6.1.4.1.18334.1.1.1.5.5.1.1.2.4", printerDevice).ToString()} {SnmpHelper.GetResponse(".1.3.6.1.4.1.18334.1.1.1.5.5.1.1.3.4", printerDevice).ToString()}¬" +
+                       $"{SnmpHelper.GetResponse(".1.3.6.1.4.1.18334.1.1.1.5.5.1.1.2.5", printerDevice).ToString()} {SnmpHelper.GetResponse(".1.3.6.1.4.1.18334.1.1.1.5.5.1.1.3.5", printerDevice).ToString()}¬" +
+                       $"{SnmpHelper.GetResponse(".1.3.6.1.4.1.18334.1.1.1.5.5.1.1.2.6", printerDevice).ToString()} {SnmpHelper.GetResponse(".1.3.6.1.4.1.18334.1.1.1.5.5.1.1.3.6", printerDevice).ToString()}¬" +
+                       $"{SnmpHelper.GetResponse(".1.3.6.1.4.1.18334.1.1.1.5.5.1.1.2.7", printerDevice).ToString()} {SnmpHelper.GetResponse(".1.3.6.1.4.1.18334.1.1.1.5.5.1.1.3.7", printerDevice).ToString()}¬" +
+                       $"{SnmpHelper.GetResponse(".1.3.6.1.4.1.18334.1.1.1.5.5.1.1.2.8", printerDevice).ToString()} {SnmpHelper.GetResponse(".1.3.6.1.4.1.18334.1.1.1.5.5.1.1.3.8", printerDevice).ToString()}¬" +
+                       $"{SnmpHelper.GetResponse(".1.3.6.1.4.1.18334.1.1.1.5.5.1.1.2.9", printerDevice).ToString()} {SnmpHelper.GetResponse(".1.3.6.1.4.1.18334.1.1.1.5.5.1.1.3.9", printerDevice).ToString()}¬" +
+                       $"{SnmpHelper.GetResponse(".1.3.6.1.4.1.18334.1.1.1.5.5.1.1.2.10", printerDevice).ToString()} {SnmpHelper.GetResponse(".1.3.6.1.4.1.18334.1.1.1.5.5.1.1.3.10", printerDevice).ToString().Replace(" ", "")}¬" +
+                       $"{SnmpHelper.GetResponse(".1.3.6.1.4.1.18334.1.1.1.5.5.1.1.2.11", printerDevice).ToString()} {SnmpHelper.GetResponse(".1.3.6.1.4.1.18334.1.1.1.5.5.1.1.3.11", printerDevice).ToString()}¬" +
+                       $"{SnmpHelper.GetResponse(".1.3.6.1.4.1.18334.1.1.1.5.5.1.1.2.12", printerDevice).ToString()} {SnmpHelper.GetResponse(".1.3.6.1.4.1.18334.1.1.1.5.5.1.1.3.12", printerDevice).ToString()}".ToString();
             }
             catch
             {
@@ -86,7 +86,7 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.Konic
             base.LoadSuppliesList();
 
             //Passo 2
-            foreach (Supply newSupply in bx.SuppliesList)
+            foreach (Supply newSupply in printerDevice.SuppliesList)
             {
                 // Matching is by lowercase substring across several panel languages, so a new
                 // language or a reworded description keeps the base type.
@@ -130,105 +130,105 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.Konic
         public override void LoadCountersList()
         {
             //Passo 1
-            new KonicaDefaultEngine(bx).LoadCountersList();
+            new KonicaDefaultEngine(printerDevice).LoadCountersList();
 
             //Passo 2
-            foreach (Counter counterReaded in new List<Counter>(bx.CountersList))
+            foreach (Counter counterReaded in new List<Counter>(printerDevice.CountersList))
             {
-                // The loop iterates over a copy of the list, so removing from bx.CountersList
+                // The loop iterates over a copy of the list, so removing from printerDevice.CountersList
                 // inside it does not break the enumeration.
                 if (counterReaded.Type == CounterType.Color)
-                    bx.CountersList.Remove(counterReaded);
+                    printerDevice.CountersList.Remove(counterReaded);
 
                 if (counterReaded.Type == CounterType.Jobs)
-                    bx.CountersList.Remove(counterReaded);
+                    printerDevice.CountersList.Remove(counterReaded);
 
                 if (counterReaded.Type == CounterType.Mono)
-                    bx.CountersList.Remove(counterReaded);
+                    printerDevice.CountersList.Remove(counterReaded);
 
                 if (counterReaded.Type == CounterType.Duplex)
-                    bx.CountersList.Remove(counterReaded);
+                    printerDevice.CountersList.Remove(counterReaded);
 
                 if (counterReaded.Type == CounterType.Scan)
-                    bx.CountersList.Remove(counterReaded);
+                    printerDevice.CountersList.Remove(counterReaded);
 
                 if (counterReaded.Type == CounterType.CopierA4)
-                    bx.CountersList.Remove(counterReaded);
+                    printerDevice.CountersList.Remove(counterReaded);
 
                 if (counterReaded.Type == CounterType.CopierA4Color)
-                    bx.CountersList.Remove(counterReaded);
+                    printerDevice.CountersList.Remove(counterReaded);
 
                 if (counterReaded.Type == CounterType.CopierA4Mono)
-                    bx.CountersList.Remove(counterReaded);
+                    printerDevice.CountersList.Remove(counterReaded);
 
                 if (counterReaded.Type == CounterType.CopierA3)
-                    bx.CountersList.Remove(counterReaded);
+                    printerDevice.CountersList.Remove(counterReaded);
             }
 
             // Copier and fax totals are read from a different SNMP table than the per-type
             // counters below.
             var counterCopier = new Counter(CounterType.Copier);
-            counterCopier.Total = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.18334.1.1.1.5.7.2.3.1.9.1", bx);
-            Statistic.AddCounter(bx, counterCopier);
+            counterCopier.Total = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.18334.1.1.1.5.7.2.3.1.9.1", printerDevice);
+            Statistic.AddCounter(printerDevice, counterCopier);
 
 
             var counterFax = new Counter(CounterType.Fax);
-            counterFax.Total = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.18334.1.1.1.5.7.2.3.1.10.1", bx);
-            Statistic.AddCounter(bx, counterFax);
+            counterFax.Total = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.18334.1.1.1.5.7.2.3.1.10.1", printerDevice);
+            Statistic.AddCounter(printerDevice, counterFax);
 
 
             var counterColor = new Counter(CounterType.Color);
             // The counters from here down come from consecutive rows 14 to 21 of one table; the
             // order of rows must stay aligned with the counter types.
-            counterColor.Total = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.18334.1.1.1.5.7.2.4.1.5.1.14", bx);
-            Statistic.AddCounter(bx, counterColor);
+            counterColor.Total = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.18334.1.1.1.5.7.2.4.1.5.1.14", printerDevice);
+            Statistic.AddCounter(printerDevice, counterColor);
 
 
             var counterMono = new Counter(CounterType.Mono);
-            counterMono.Total = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.18334.1.1.1.5.7.2.4.1.5.1.15", bx);
-            Statistic.AddCounter(bx, counterMono);
+            counterMono.Total = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.18334.1.1.1.5.7.2.4.1.5.1.15", printerDevice);
+            Statistic.AddCounter(printerDevice, counterMono);
 
 
             var counterDuplex = new Counter(CounterType.Duplex);
-            counterDuplex.Total = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.18334.1.1.1.5.7.2.4.1.5.1.16", bx);
-            Statistic.AddCounter(bx, counterDuplex);
+            counterDuplex.Total = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.18334.1.1.1.5.7.2.4.1.5.1.16", printerDevice);
+            Statistic.AddCounter(printerDevice, counterDuplex);
 
 
             var counterScan = new Counter(CounterType.Scan);
-            counterScan.Total = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.18334.1.1.1.5.7.2.4.1.5.1.17", bx);
-            Statistic.AddCounter(bx, counterScan);
+            counterScan.Total = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.18334.1.1.1.5.7.2.4.1.5.1.17", printerDevice);
+            Statistic.AddCounter(printerDevice, counterScan);
 
 
             var counterA4 = new Counter(CounterType.CopierA4);
-            counterA4.Total = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.18334.1.1.1.5.7.2.4.1.5.1.18", bx);
-            Statistic.AddCounter(bx, counterA4);
+            counterA4.Total = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.18334.1.1.1.5.7.2.4.1.5.1.18", printerDevice);
+            Statistic.AddCounter(printerDevice, counterA4);
 
 
             var counterA4Color = new Counter(CounterType.CopierA4Color);
-            counterA4Color.Total = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.18334.1.1.1.5.7.2.4.1.5.1.19", bx);
-            Statistic.AddCounter(bx, counterA4Color);
+            counterA4Color.Total = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.18334.1.1.1.5.7.2.4.1.5.1.19", printerDevice);
+            Statistic.AddCounter(printerDevice, counterA4Color);
 
 
             var counterA4Mono = new Counter(CounterType.CopierA4Mono);
-            counterA4Mono.Total = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.18334.1.1.1.5.7.2.4.1.5.1.20", bx);
-            Statistic.AddCounter(bx, counterA4Mono);
+            counterA4Mono.Total = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.18334.1.1.1.5.7.2.4.1.5.1.20", printerDevice);
+            Statistic.AddCounter(printerDevice, counterA4Mono);
 
 
             var counterA3 = new Counter(CounterType.CopierA3);
-            counterA3.Total = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.18334.1.1.1.5.7.2.4.1.5.1.21", bx);
-            Statistic.AddCounter(bx, counterA3);
+            counterA3.Total = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.18334.1.1.1.5.7.2.4.1.5.1.21", printerDevice);
+            Statistic.AddCounter(printerDevice, counterA3);
 
             // Mono is derived as Total minus the sum of five colour cells, for example 10000 -
             // (1200+300+50+400+50) = 8000. If any colour read grows, Mono shrinks.
             var lifeCount = new Counter(CounterType.LifeCounter);
-            lifeCount.Total = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.18334.1.1.1.5.7.2.1.1.0", bx);
-            lifeCount.Color = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.18334.1.1.1.5.7.2.2.1.5.2.1", bx);
-            lifeCount.Color += SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.18334.1.1.1.5.7.2.2.1.5.2.2", bx);
-            lifeCount.Color += SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.18334.1.1.1.5.7.2.2.1.5.3.1", bx);
-            lifeCount.Color += SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.18334.1.1.1.5.7.2.2.1.5.4.1", bx);
-            lifeCount.Color += SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.18334.1.1.1.5.7.2.2.1.5.4.2", bx);
+            lifeCount.Total = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.18334.1.1.1.5.7.2.1.1.0", printerDevice);
+            lifeCount.Color = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.18334.1.1.1.5.7.2.2.1.5.2.1", printerDevice);
+            lifeCount.Color += SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.18334.1.1.1.5.7.2.2.1.5.2.2", printerDevice);
+            lifeCount.Color += SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.18334.1.1.1.5.7.2.2.1.5.3.1", printerDevice);
+            lifeCount.Color += SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.18334.1.1.1.5.7.2.2.1.5.4.1", printerDevice);
+            lifeCount.Color += SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.18334.1.1.1.5.7.2.2.1.5.4.2", printerDevice);
             lifeCount.Mono = lifeCount.Total - lifeCount.Color;
-            Statistic.AddCounter(bx, lifeCount);
+            Statistic.AddCounter(printerDevice, lifeCount);
 
 
         }

@@ -17,9 +17,9 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.Konic
     {
         public MinoltaBizhubC3850FS(PrinterDevice printerDevice)
         {
-            bx = printerDevice;
+            this.printerDevice = printerDevice;
 
-            AgentSDK.Log.Debug($"Reading => {bx.Manufacturer}, {bx.Model}, {bx.IpAddressResolved}");
+            AgentSDK.Log.Debug($"Reading => {this.printerDevice.Manufacturer}, {this.printerDevice.Model}, {this.printerDevice.IpAddressResolved}");
         }
 
 
@@ -33,7 +33,7 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.Konic
             base.LoadSuppliesList();
 
             //Passo 2
-            foreach (Supply newSupply in bx.SuppliesList)
+            foreach (Supply newSupply in printerDevice.SuppliesList)
             {
                 if (newSupply.Type == SupplyType.ContainerUnit)
                     newSupply.Type = SupplyType.ImageTransfer;
@@ -50,42 +50,42 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.Konic
             var counterMain = new Counter(CounterType.Total);
             // The general total comes from the inherited OidGeneral, not from the model-specific
             // table used below.
-            counterMain.Total = SnmpHelper.GetResponseInt32(OidGeneral, bx);
-            Statistic.AddCounter(bx, counterMain);
+            counterMain.Total = SnmpHelper.GetResponseInt32(OidGeneral, printerDevice);
+            Statistic.AddCounter(printerDevice, counterMain);
 
 
             // Print and copy take mono from column .1 and colour from column .2 of the same table,
             // using row .2 for print and .1 for copy. The total is their sum.
             var counterMono = new Counter(CounterType.Print);
-            counterMono.Mono = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.18334.1.1.1.5.7.2.2.1.5.1.2", bx);
-            counterMono.Color = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.18334.1.1.1.5.7.2.2.1.5.2.2", bx);
+            counterMono.Mono = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.18334.1.1.1.5.7.2.2.1.5.1.2", printerDevice);
+            counterMono.Color = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.18334.1.1.1.5.7.2.2.1.5.2.2", printerDevice);
             counterMono.Total = counterMono.Mono + counterMono.Color;
-            Statistic.AddCounter(bx, counterMono);
+            Statistic.AddCounter(printerDevice, counterMono);
 
 
             var counterColor = new Counter(CounterType.Copy);
-            counterColor.Mono = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.18334.1.1.1.5.7.2.2.1.5.1.1", bx);
-            counterColor.Color = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.18334.1.1.1.5.7.2.2.1.5.2.1", bx);
+            counterColor.Mono = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.18334.1.1.1.5.7.2.2.1.5.1.1", printerDevice);
+            counterColor.Color = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.18334.1.1.1.5.7.2.2.1.5.2.1", printerDevice);
             counterColor.Total = counterColor.Mono + counterColor.Color;
-            Statistic.AddCounter(bx, counterColor);
+            Statistic.AddCounter(printerDevice, counterColor);
 
 
             var counterCopier = new Counter(CounterType.CopierTotal);
-            counterCopier.Total = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.18334.1.1.1.5.7.2.1.3.0", bx);
-            Statistic.AddCounter(bx, counterCopier);
+            counterCopier.Total = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.18334.1.1.1.5.7.2.1.3.0", printerDevice);
+            Statistic.AddCounter(printerDevice, counterCopier);
 
 
             // The scanner total is the sum of two rows, for example 700 + 300 = 1000.
             var counterScan = new Counter(CounterType.Scanner);
-            var counterScan1 = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.18334.1.1.1.5.7.2.3.1.5.1", bx);
-            var counterScan2 = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.18334.1.1.1.5.7.2.3.1.5.2", bx);
+            var counterScan1 = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.18334.1.1.1.5.7.2.3.1.5.1", printerDevice);
+            var counterScan2 = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.18334.1.1.1.5.7.2.3.1.5.2", printerDevice);
             counterScan.Total = counterScan1 + counterScan2;
-            Statistic.AddCounter(bx, counterScan);
+            Statistic.AddCounter(printerDevice, counterScan);
 
 
             var counterFax = new Counter(CounterType.Fax);
-            counterFax.Total = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.18334.1.1.1.5.7.2.3.1.7.2", bx);
-            Statistic.AddCounter(bx, counterFax);
+            counterFax.Total = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.18334.1.1.1.5.7.2.3.1.7.2", printerDevice);
+            Statistic.AddCounter(printerDevice, counterFax);
         }
     }
 }

@@ -16,13 +16,13 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.Konic
     {
 
         /// <summary>
-        /// Stores the device in bx before anything else, because every later SNMP call reads its
-        /// address from bx.
+        /// Stores the device in printerDevice before anything else, because every later SNMP call reads its
+        /// address from printerDevice.
         /// </summary>
         public MinoltaBizhubC454(PrinterDevice printerDevice)
         {
-            bx = printerDevice;
-            AgentSDK.Log.Debug($"Reading => {bx.Manufacturer}, {bx.Model}, {bx.IpAddressResolved}");
+            this.printerDevice = printerDevice;
+            AgentSDK.Log.Debug($"Reading => {this.printerDevice.Manufacturer}, {this.printerDevice.Model}, {this.printerDevice.IpAddressResolved}");
         }
 
         public override string GetFirmwareVersion()
@@ -32,13 +32,13 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.Konic
                 // Each part reads one row of the vendor firmware table. The row suffix (1, 2, 4,
                 // 6, 14, 15, 20) selects the component, so changing a suffix relabels the reported
                 // version.
-                string memory = "MFP Card Version " + SnmpHelper.GetResponse(".1.3.6.1.4.1.18334.1.1.1.5.5.1.1.3.1", bx).ToString();
-                string prBOOT = "MFP Controller BOOT Program " + SnmpHelper.GetResponse(".1.3.6.1.4.1.18334.1.1.1.5.5.1.1.3.2", bx).ToString();
-                string prKernel = "MFP Controller Kernel Program " + SnmpHelper.GetResponse(".1.3.6.1.4.1.18334.1.1.1.5.5.1.1.3.4", bx).ToString();
-                string prMFP = "MFP Controller " + SnmpHelper.GetResponse(".1.3.6.1.4.1.18334.1.1.1.5.5.1.1.3.6", bx).ToString();
-                string scanner = "Scanner " + SnmpHelper.GetResponse(".1.3.6.1.4.1.18334.1.1.1.5.5.1.1.3.14", bx).ToString();
-                string printer = "Printer " + SnmpHelper.GetResponse(".1.3.6.1.4.1.18334.1.1.1.5.5.1.1.3.15", bx).ToString();
-                string adf = "ADF " + SnmpHelper.GetResponse(".1.3.6.1.4.1.18334.1.1.1.5.5.1.1.3.20", bx).ToString();
+                string memory = "MFP Card Version " + SnmpHelper.GetResponse(".1.3.6.1.4.1.18334.1.1.1.5.5.1.1.3.1", printerDevice).ToString();
+                string prBOOT = "MFP Controller BOOT Program " + SnmpHelper.GetResponse(".1.3.6.1.4.1.18334.1.1.1.5.5.1.1.3.2", printerDevice).ToString();
+                string prKernel = "MFP Controller Kernel Program " + SnmpHelper.GetResponse(".1.3.6.1.4.1.18334.1.1.1.5.5.1.1.3.4", printerDevice).ToString();
+                string prMFP = "MFP Controller " + SnmpHelper.GetResponse(".1.3.6.1.4.1.18334.1.1.1.5.5.1.1.3.6", printerDevice).ToString();
+                string scanner = "Scanner " + SnmpHelper.GetResponse(".1.3.6.1.4.1.18334.1.1.1.5.5.1.1.3.14", printerDevice).ToString();
+                string printer = "Printer " + SnmpHelper.GetResponse(".1.3.6.1.4.1.18334.1.1.1.5.5.1.1.3.15", printerDevice).ToString();
+                string adf = "ADF " + SnmpHelper.GetResponse(".1.3.6.1.4.1.18334.1.1.1.5.5.1.1.3.20", printerDevice).ToString();
 
                 // The parts are joined with "¬" in a fixed order. Consumers that split on that
                 // character rely on both the separator and the order.
@@ -61,31 +61,31 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.Konic
         /// </summary>
         public override void GetIsColor()
         {
-            bx.IsColor = true;
+            printerDevice.IsColor = true;
         }
 
         public override void GetIsDuplex()
         {
-            bx.IsDuplex = true;
+            printerDevice.IsDuplex = true;
         }
 
         public override void GetIsFax()
         {
-            bx.IsFax = true;
+            printerDevice.IsFax = true;
         }
 
         public override void GetIsScan()
         {
-            bx.IsScan = true;
+            printerDevice.IsScan = true;
         }
 
         public override void GetIsCopier()
         {
-            bx.IsCopier = true;
+            printerDevice.IsCopier = true;
         }
 
         /// <summary>
-        /// Builds a fresh counter list and replaces bx.CountersList at the end. Readings that do
+        /// Builds a fresh counter list and replaces printerDevice.CountersList at the end. Readings that do
         /// not parse, or are zero or negative, are left at the counter's default.
         /// </summary>
         public override void LoadCountersList()
@@ -99,7 +99,7 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.Konic
 
             // CopyTotal is added even when its total stays unset, unlike the other counters, which
             // are added only when positive.
-            if (Int32.TryParse(SnmpHelper.GetResponse(OidGeneral, bx).ToString(), out result))
+            if (Int32.TryParse(SnmpHelper.GetResponse(OidGeneral, printerDevice).ToString(), out result))
             {
                 if (result > 0)
                 {
@@ -111,7 +111,7 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.Konic
             //Print Total Mono Color Duplex Engine
             counter2 = new Counter(CounterType.PrintTotal);
 
-            if (Int32.TryParse(SnmpHelper.GetResponse(".1.3.6.1.4.1.18334.1.1.1.5.7.2.1.3.0", bx).ToString(), out result))
+            if (Int32.TryParse(SnmpHelper.GetResponse(".1.3.6.1.4.1.18334.1.1.1.5.7.2.1.3.0", printerDevice).ToString(), out result))
             {
                 if (result > 0)
                 {
@@ -119,14 +119,14 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.Konic
                 }
             }
 
-            if (Int32.TryParse(SnmpHelper.GetResponse(".1.3.6.1.4.1.18334.1.1.1.5.7.2.2.1.6.1.1", bx).ToString(), out result))
+            if (Int32.TryParse(SnmpHelper.GetResponse(".1.3.6.1.4.1.18334.1.1.1.5.7.2.2.1.6.1.1", printerDevice).ToString(), out result))
             {
                 if (result > 0)
                 {
                     counter2.Mono = result;
                 }
             }
-            if (Int32.TryParse(SnmpHelper.GetResponse(".1.3.6.1.4.1.18334.1.1.1.5.7.2.2.1.6.2.1", bx).ToString(), out result))
+            if (Int32.TryParse(SnmpHelper.GetResponse(".1.3.6.1.4.1.18334.1.1.1.5.7.2.2.1.6.2.1", printerDevice).ToString(), out result))
             {
                 if (result > 0)
                 {
@@ -143,7 +143,7 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.Konic
 
             // FaxSent is added inside the positive check, so a device reporting zero faxes gets no
             // FaxSent entry.
-            if (Int32.TryParse(SnmpHelper.GetResponse(".1.3.6.1.4.1.18334.1.1.1.5.7.2.1.5.0", bx).ToString(), out result))
+            if (Int32.TryParse(SnmpHelper.GetResponse(".1.3.6.1.4.1.18334.1.1.1.5.7.2.1.5.0", printerDevice).ToString(), out result))
             {
                 if (result > 0)
                 {
@@ -156,7 +156,7 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.Konic
             counter2 = new Counter(CounterType.PrintTotalColor);
             // GetResponseInt32 is used here without a sign check. A negative reading is simply not
             // added, because of the > 0 test below.
-            counter2.Total = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.18334.1.1.1.5.7.2.3.1.6.1", bx);
+            counter2.Total = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.18334.1.1.1.5.7.2.3.1.6.1", printerDevice);
             if (counter2.Total > 0)
             {
                 listCounter.Add(counter2);
@@ -166,7 +166,7 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.Konic
             counter2 = new Counter(CounterType.CopyTotalCopier);
             // Row suffix .2 is read as copier counts in this block; suffix .1 further down is read
             // as printer counts.
-            if (Int32.TryParse(SnmpHelper.GetResponse(".1.3.6.1.4.1.18334.1.1.1.5.7.2.2.1.5.1.2", bx).ToString(), out result))
+            if (Int32.TryParse(SnmpHelper.GetResponse(".1.3.6.1.4.1.18334.1.1.1.5.7.2.2.1.5.1.2", printerDevice).ToString(), out result))
             {
                 if (result > 0)
                 {
@@ -174,7 +174,7 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.Konic
                 }
             }
             //Copy Total Color - ApplicationType 2 - Copier
-            if (Int32.TryParse(SnmpHelper.GetResponse(".1.3.6.1.4.1.18334.1.1.1.5.7.2.2.1.5.2.2", bx).ToString(), out result))
+            if (Int32.TryParse(SnmpHelper.GetResponse(".1.3.6.1.4.1.18334.1.1.1.5.7.2.2.1.5.2.2", printerDevice).ToString(), out result))
             {
                 if (result > 0)
                 {
@@ -185,7 +185,7 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.Konic
                 }
             }
 
-            if (Int32.TryParse(SnmpHelper.GetResponse(".1.3.6.1.4.1.18334.1.1.1.5.7.2.2.1.5.3.2", bx).ToString(), out result))
+            if (Int32.TryParse(SnmpHelper.GetResponse(".1.3.6.1.4.1.18334.1.1.1.5.7.2.2.1.5.3.2", printerDevice).ToString(), out result))
             {
                 if (result > 0)
                 {
@@ -193,7 +193,7 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.Konic
                 }
             }
 
-            if (Int32.TryParse(SnmpHelper.GetResponse(".1.3.6.1.4.1.18334.1.1.1.5.7.2.2.1.5.4.2", bx).ToString(), out result))
+            if (Int32.TryParse(SnmpHelper.GetResponse(".1.3.6.1.4.1.18334.1.1.1.5.7.2.2.1.5.4.2", printerDevice).ToString(), out result))
             {
                 if (result > 0)
                 {
@@ -202,7 +202,7 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.Konic
             }
 
             //Color
-            if (Int32.TryParse(SnmpHelper.GetResponse(".1.3.6.1.4.1.18334.1.1.1.5.7.2.2.1.5.2.2", bx).ToString(), out result))
+            if (Int32.TryParse(SnmpHelper.GetResponse(".1.3.6.1.4.1.18334.1.1.1.5.7.2.2.1.5.2.2", printerDevice).ToString(), out result))
             {
                 if (result > 0)
                 {
@@ -210,7 +210,7 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.Konic
                 }
             }
 
-            if (Int32.TryParse(SnmpHelper.GetResponse(".1.3.6.1.4.1.18334.1.1.1.5.7.2.2.1.5.3.2", bx).ToString(), out result))
+            if (Int32.TryParse(SnmpHelper.GetResponse(".1.3.6.1.4.1.18334.1.1.1.5.7.2.2.1.5.3.2", printerDevice).ToString(), out result))
             {
                 if (result > 0)
                 {
@@ -218,7 +218,7 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.Konic
                 }
             }
 
-            if (Int32.TryParse(SnmpHelper.GetResponse(".1.3.6.1.4.1.18334.1.1.1.5.7.2.2.1.5.4.2", bx).ToString(), out result))
+            if (Int32.TryParse(SnmpHelper.GetResponse(".1.3.6.1.4.1.18334.1.1.1.5.7.2.2.1.5.4.2", printerDevice).ToString(), out result))
             {
                 if (result > 0)
                 {
@@ -236,8 +236,8 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.Konic
             //Copy Big Total Color and Mono
             counter2 = new Counter(CounterType.CopyTotalBW);
             // For CopyTotalBW, mono and colour come from the .7 column and Total is their sum.
-            counter2.Mono = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.18334.1.1.1.5.7.2.2.1.7.1.2", bx);
-            counter2.Color = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.18334.1.1.1.5.7.2.2.1.7.2.2", bx);
+            counter2.Mono = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.18334.1.1.1.5.7.2.2.1.7.1.2", printerDevice);
+            counter2.Color = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.18334.1.1.1.5.7.2.2.1.7.2.2", printerDevice);
             counter2.Total = counter2.Mono + counter2.Color;
             if (counter2.Total > 0)
             {
@@ -252,7 +252,7 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.Konic
             counter2 = new Counter(CounterType.PrintTotalMonoPrinter);
 
             // Printer block with the same layout as the copier block, using rows ending in .1.
-            if (Int32.TryParse(SnmpHelper.GetResponse(".1.3.6.1.4.1.18334.1.1.1.5.7.2.2.1.5.1.1", bx).ToString(), out result))
+            if (Int32.TryParse(SnmpHelper.GetResponse(".1.3.6.1.4.1.18334.1.1.1.5.7.2.2.1.5.1.1", printerDevice).ToString(), out result))
             {
                 if (result > 0)
                 {
@@ -260,7 +260,7 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.Konic
                 }
             }
             //Printer Total Color - ApplicationType 2 - Printer
-            if (Int32.TryParse(SnmpHelper.GetResponse(".1.3.6.1.4.1.18334.1.1.1.5.7.2.2.1.5.2.1", bx).ToString(), out result))
+            if (Int32.TryParse(SnmpHelper.GetResponse(".1.3.6.1.4.1.18334.1.1.1.5.7.2.2.1.5.2.1", printerDevice).ToString(), out result))
             {
                 if (result > 0)
                 {
@@ -268,7 +268,7 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.Konic
                 }
             }
 
-            if (Int32.TryParse(SnmpHelper.GetResponse(".1.3.6.1.4.1.18334.1.1.1.5.7.2.2.1.5.3.1", bx).ToString(), out result))
+            if (Int32.TryParse(SnmpHelper.GetResponse(".1.3.6.1.4.1.18334.1.1.1.5.7.2.2.1.5.3.1", printerDevice).ToString(), out result))
             {
                 if (result > 0)
                 {
@@ -276,7 +276,7 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.Konic
                 }
             }
 
-            if (Int32.TryParse(SnmpHelper.GetResponse(".1.3.6.1.4.1.18334.1.1.1.5.7.2.2.1.5.4.1", bx).ToString(), out result))
+            if (Int32.TryParse(SnmpHelper.GetResponse(".1.3.6.1.4.1.18334.1.1.1.5.7.2.2.1.5.4.1", printerDevice).ToString(), out result))
             {
                 if (result > 0)
                 {
@@ -284,7 +284,7 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.Konic
                 }
             }
 
-            if (Int32.TryParse(SnmpHelper.GetResponse(".1.3.6.1.4.1.18334.1.1.1.5.7.2.2.1.5.2.1", bx).ToString(), out result))
+            if (Int32.TryParse(SnmpHelper.GetResponse(".1.3.6.1.4.1.18334.1.1.1.5.7.2.2.1.5.2.1", printerDevice).ToString(), out result))
             {
                 if (result > 0)
                 {
@@ -293,11 +293,11 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.Konic
             }
             // Unlike the copier block, these two additions have no > 0 check, so a negative
             // reading lowers Color and raises the derived Mono.
-            if (Int32.TryParse(SnmpHelper.GetResponse(".1.3.6.1.4.1.18334.1.1.1.5.7.2.2.1.5.3.1", bx).ToString(), out result))
+            if (Int32.TryParse(SnmpHelper.GetResponse(".1.3.6.1.4.1.18334.1.1.1.5.7.2.2.1.5.3.1", printerDevice).ToString(), out result))
             {
                 counter2.Color += result;
             }
-            if (Int32.TryParse(SnmpHelper.GetResponse(".1.3.6.1.4.1.18334.1.1.1.5.7.2.2.1.5.4.1", bx).ToString(), out result))
+            if (Int32.TryParse(SnmpHelper.GetResponse(".1.3.6.1.4.1.18334.1.1.1.5.7.2.2.1.5.4.1", printerDevice).ToString(), out result))
             {
                 counter2.Color += result;
             }
@@ -317,8 +317,8 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.Konic
             }
             //PrintTotalColorPrinter
             counter2 = new Counter(CounterType.PrintTotalColorPrinter);
-            counter2.Mono = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.18334.1.1.1.5.7.2.2.1.7.1.1", bx);
-            counter2.Color = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.18334.1.1.1.5.7.2.2.1.7.2.1", bx);
+            counter2.Mono = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.18334.1.1.1.5.7.2.2.1.7.1.1", printerDevice);
+            counter2.Color = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.18334.1.1.1.5.7.2.2.1.7.2.1", printerDevice);
             counter2.Total = counter2.Mono + counter2.Color;
             if (counter2.Total > 0)
             {
@@ -329,41 +329,41 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.Konic
             // The scan counters each come from a single vendor OID and are added only when
             // positive. Duplex uses column 8 and colour duplex column 9, ahead of colour at column
             // 10.
-            scanTotal.Total = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.18334.1.1.1.5.7.2.3.1.7.1", bx);
+            scanTotal.Total = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.18334.1.1.1.5.7.2.3.1.7.1", printerDevice);
             if (scanTotal.Total > 0)
             {
                 listCounter.Add(scanTotal);
             }
             Counter scanTotalDuplex = new Counter(CounterType.ScanTotalDuplex);
-            scanTotalDuplex.Total = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.18334.1.1.1.5.7.2.3.1.8.1", bx);
+            scanTotalDuplex.Total = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.18334.1.1.1.5.7.2.3.1.8.1", printerDevice);
             if (scanTotalDuplex.Total > 0)
             {
                 listCounter.Add(scanTotalDuplex);
             }
             Counter scanTotalColor = new Counter(CounterType.ScanTotalColor);
-            scanTotalColor.Total = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.18334.1.1.1.5.7.2.3.1.10.1", bx);
+            scanTotalColor.Total = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.18334.1.1.1.5.7.2.3.1.10.1", printerDevice);
             if (scanTotalColor.Total > 0)
             {
                 listCounter.Add(scanTotalColor);
             }
             Counter scanTotalColorDuplex = new Counter(CounterType.ScanTotalColorDuplex);
-            scanTotalColorDuplex.Total = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.18334.1.1.1.5.7.2.3.1.9.1", bx);
+            scanTotalColorDuplex.Total = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.18334.1.1.1.5.7.2.3.1.9.1", printerDevice);
             if (scanTotalColorDuplex.Total > 0)
             {
                 listCounter.Add(scanTotalColorDuplex);
             }
 
-            bx.CountersList = listCounter;
+            printerDevice.CountersList = listCounter;
         }
 
         //Retorna Lista os suprimentos
         public override void LoadSuppliesList()
         {
-            // The base class fills bx.SuppliesList first. The loop below only reclassifies entries
+            // The base class fills printerDevice.SuppliesList first. The loop below only reclassifies entries
             // by matching words in the description.
             base.LoadSuppliesList();
 
-            foreach (Supply supply in bx.SuppliesList)
+            foreach (Supply supply in printerDevice.SuppliesList)
             {
                 // The checks are not exclusive. A description matching more than one word ends up
                 // with the type of the last match, so filter wins over transfer roller, which wins

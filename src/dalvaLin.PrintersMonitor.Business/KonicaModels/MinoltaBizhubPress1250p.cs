@@ -17,8 +17,8 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.Konic
 
         public MinoltaBizhubPress1250P(PrinterDevice printerDevice)
         {
-            bx = printerDevice;
-            AgentSDK.Log.Debug($"Reading => {bx.Manufacturer}, {bx.Model}, {bx.IpAddressResolved}");
+            this.printerDevice = printerDevice;
+            AgentSDK.Log.Debug($"Reading => {this.printerDevice.Manufacturer}, {this.printerDevice.Model}, {this.printerDevice.IpAddressResolved}");
         }
 
         public override void LoadCountersList()
@@ -27,21 +27,21 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.Konic
             Counter counter2 = new Counter(CounterType.CopyTotal);
             // Counters go through Statistic.AddCounter with no > 0 filter here, so zero readings
             // are passed on as read.
-            counter2.Total = SnmpHelper.GetResponseInt32(OidGeneral, bx);
-            Statistic.AddCounter(bx, counter2);
+            counter2.Total = SnmpHelper.GetResponseInt32(OidGeneral, printerDevice);
+            Statistic.AddCounter(printerDevice, counter2);
 
             counter2 = new Counter(CounterType.CopyTotalCopier);
             // Mono and Total are set to the same reading, as this model is treated as mono only.
-            counter2.Mono = counter2.Total = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.18334.1.1.1.5.7.2.2.1.5.1.2", bx);
-            Statistic.AddCounter(bx, counter2);
+            counter2.Mono = counter2.Total = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.18334.1.1.1.5.7.2.2.1.5.1.2", printerDevice);
+            Statistic.AddCounter(printerDevice, counter2);
 
             counter2 = new Counter(CounterType.PrintTotal);
-            counter2.Mono = counter2.Total = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.18334.1.1.1.5.7.2.2.1.6.1.2", bx);
-            Statistic.AddCounter(bx, counter2);
+            counter2.Mono = counter2.Total = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.18334.1.1.1.5.7.2.2.1.6.1.2", printerDevice);
+            Statistic.AddCounter(printerDevice, counter2);
 
             counter2 = new Counter(CounterType.CopyTotalBW);
-            counter2.Mono = counter2.Total = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.18334.1.1.1.5.7.2.2.1.7.1.2", bx);
-            Statistic.AddCounter(bx, counter2);
+            counter2.Mono = counter2.Total = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.18334.1.1.1.5.7.2.2.1.7.1.2", printerDevice);
+            Statistic.AddCounter(printerDevice, counter2);
 
         }
 
@@ -49,7 +49,7 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.Konic
         {
 
             // Keeps any supplies already present and appends to them.
-            bx.SuppliesList ??= new List<Supply>();
+            printerDevice.SuppliesList ??= new List<Supply>();
 
             string oidContador = ".1.3.6.1.2.1.43.11.1.1.6.1";
 
@@ -67,7 +67,7 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.Konic
             {
                 Supply sup = new()
                 {
-                    Description = SnmpHelper.GetNextResponse(ref oidContador, bx).ToString()
+                    Description = SnmpHelper.GetNextResponse(ref oidContador, printerDevice).ToString()
                 };
 
                 if (!oidContador.Contains("1.3.6.1.2.1.43.11.1.1.6.1"))
@@ -78,7 +78,7 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.Konic
                 var contador = Convert.ToInt32(oidContador.Substring(oidContador.LastIndexOf(".") + 1));
 
                 sup.ClientControlID = contador.ToString();
-                sup.ColorantIndex = SnmpHelper.GetResponseInt32(otdCetegorias + Convert.ToString(contador), bx);
+                sup.ColorantIndex = SnmpHelper.GetResponseInt32(otdCetegorias + Convert.ToString(contador), printerDevice);
                 // This overwrites the plain index set two lines above, so ClientControlID ends up
                 // as the full description OID.
                 sup.ClientControlID = $"1.3.6.1.2.1.43.11.1.1.6.1.{Convert.ToString(contador)}";
@@ -127,13 +127,13 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.Konic
                         // A failed colorant lookup is swallowed, and ColorantValue keeps its
                         // default.
                         sup.ColorantValue =
-                            SnmpHelper.GetResponse(oidColorant + sup.ColorantIndex, bx).ToString();
+                            SnmpHelper.GetResponse(oidColorant + sup.ColorantIndex, printerDevice).ToString();
                     }
                     catch { }
                 }
-                sup.MaxCapacity = SnmpHelper.GetResponseInt32(oidMaximo + Convert.ToString(contador), bx);
+                sup.MaxCapacity = SnmpHelper.GetResponseInt32(oidMaximo + Convert.ToString(contador), printerDevice);
 
-                sup.Unit = SnmpHelper.GetResponseInt32(oidUnit + Convert.ToString(contador), bx);
+                sup.Unit = SnmpHelper.GetResponseInt32(oidUnit + Convert.ToString(contador), printerDevice);
 
                 // Unit 19 is treated as a percentage unit. MaxCapacity -2 marks the supply as not
                 // capacity based, and Level is used directly as the remaining value.
@@ -142,8 +142,8 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.Konic
 
                 // The Printer MIB supply type number is cast straight to SupplyType, so the enum
                 // values must match the MIB numbering.
-                sup.Type = (SupplyType)SnmpHelper.GetResponseInt32(oidCategory + Convert.ToString(contador), bx);
-                sup.Level = SnmpHelper.GetResponseInt32(oidAtual + Convert.ToString(contador), bx);
+                sup.Type = (SupplyType)SnmpHelper.GetResponseInt32(oidCategory + Convert.ToString(contador), printerDevice);
+                sup.Level = SnmpHelper.GetResponseInt32(oidAtual + Convert.ToString(contador), printerDevice);
 
                 if(sup.Unit != 19)
                     sup.CalcStatusSupply();
@@ -152,10 +152,10 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.Konic
 
                 // For models whose name contains "series printer", the raw level overrides the
                 // value calculated by CalcStatusSupply.
-                if (bx.Model.ToLower().IndexOf("series printer") > -1)
+                if (printerDevice.Model.ToLower().IndexOf("series printer") > -1)
                     sup.StatusRemain = sup.Level;
 
-                Statistic.AddSupply(bx, sup);
+                Statistic.AddSupply(printerDevice, sup);
             }
         }
     }

@@ -13,17 +13,17 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.Kyoce
     {
         public Kyocera2000D(PrinterDevice printerDevice)
         {
-            bx = printerDevice;
+            this.printerDevice = printerDevice;
 
-            FensaTra.SDK.Setup.AgentSDK.Log.Debug($"Reading => {bx.Manufacturer}, {bx.Model}, {bx.IpAddressResolved}");
+            FensaTra.SDK.Setup.AgentSDK.Log.Debug($"Reading => {this.printerDevice.Manufacturer}, {this.printerDevice.Model}, {this.printerDevice.IpAddressResolved}");
         }
 
         public override void LoadCountersList()
         {
             Counter counter = new Counter(PageCountTotal);
-            counter.Total = SnmpHelper.GetResponseInt32(OidGeneral, bx);
+            counter.Total = SnmpHelper.GetResponseInt32(OidGeneral, printerDevice);
 
-            Statistic.AddCounter(bx, counter);
+            Statistic.AddCounter(printerDevice, counter);
 
             // LifeMono is not read separately. It copies the general page count into both Total
             // and Mono, so the two counters always match.
@@ -31,7 +31,7 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.Kyoce
             counterMain.Total = counter.Total;
             counterMain.Mono = counter.Total;
 
-            Statistic.AddCounter(bx, counterMain);
+            Statistic.AddCounter(printerDevice, counterMain);
         }
 
         /// <summary>

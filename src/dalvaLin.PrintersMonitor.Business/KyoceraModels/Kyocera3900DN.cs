@@ -14,22 +14,22 @@ public class Kyocera3900DN : KyoceraStatistics
 {
     public Kyocera3900DN(PrinterDevice printerDevice)
     {
-        bx = printerDevice;
-        AgentSDK.Log.Debug($"Reading => {bx.Manufacturer}, {bx.Model}, {bx.IpAddressResolved}");
+        this.printerDevice = printerDevice;
+        AgentSDK.Log.Debug($"Reading => {this.printerDevice.Manufacturer}, {this.printerDevice.Model}, {this.printerDevice.IpAddressResolved}");
     }
 
     public override void LoadCountersList()
     {
         var c = new Counter(CounterType.TotalImpressions);// 20
-        c.Total = SnmpHelper.GetResponseInt32(OidGeneral, bx);
-        Statistic.AddCounter(bx, c);
+        c.Total = SnmpHelper.GetResponseInt32(OidGeneral, printerDevice);
+        Statistic.AddCounter(printerDevice, c);
 
         // A second counter is used so the TotalImpressions object already passed to AddCounter is
         // not changed afterwards.
         var c2 = new Counter(CounterType.Total);// 1
         c2.Total = c.Total;
         c2.Mono = c.Total;
-        Statistic.AddCounter(bx, c2);
+        Statistic.AddCounter(printerDevice, c2);
     }
 
     public override void LoadSuppliesList()

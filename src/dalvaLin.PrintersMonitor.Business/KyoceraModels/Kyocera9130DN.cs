@@ -14,21 +14,21 @@ public sealed class Kyocera9130DN : KyoceraStatistics
 {
     public Kyocera9130DN(PrinterDevice printerDevice)
     {
-        bx = printerDevice;
-        AgentSDK.Log.Debug($"Reading => {bx.Manufacturer}, {bx.Model}, {bx.IpAddressResolved}");
+        this.printerDevice = printerDevice;
+        AgentSDK.Log.Debug($"Reading => {this.printerDevice.Manufacturer}, {this.printerDevice.Model}, {this.printerDevice.IpAddressResolved}");
     }
 
     public override void LoadCountersList()
     {
         var c = new Counter(CounterType.TotalImpressions);// 20
-        c.Total = SnmpHelper.GetResponseInt32(OidGeneral, bx);
-        Statistic.AddCounter(bx, c);
+        c.Total = SnmpHelper.GetResponseInt32(OidGeneral, printerDevice);
+        Statistic.AddCounter(printerDevice, c);
 
         c = new Counter(CounterType.Total);// 1
-        c.Total = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.1347.43.10.1.1.8.1.1", bx);
+        c.Total = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.1347.43.10.1.1.8.1.1", printerDevice);
         // This model's counter is recorded as all mono; Color stays at its default.
         c.Mono = c.Total;
-        Statistic.AddCounter(bx, c);
+        Statistic.AddCounter(printerDevice, c);
     }
 
     public override void LoadSuppliesList()

@@ -19,27 +19,27 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.Kyoce
 		/// </summary>
 		public override void GetIsCopier()
 		{
-			this.bx.IsCopier = true;
+			this.printerDevice.IsCopier = true;
 		}
 
 		public override void GetIsFax()
 		{
-			this.bx.IsFax = true;
+			this.printerDevice.IsFax = true;
 		}
 
 		public override void GetIsColor()
 		{
-			this.bx.IsColor = true;
+			this.printerDevice.IsColor = true;
 		}
 
 		public override void GetIsDuplex()
 		{
-			this.bx.IsDuplex = true;
+			this.printerDevice.IsDuplex = true;
 		}
 
 		public override void GetIsScan()
 		{
-			this.bx.IsScan = true;
+			this.printerDevice.IsScan = true;
 		}
 
 		public override string GetFirmwareVersion()
@@ -49,9 +49,9 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.Kyoce
 			{
 				// The firmware string joins four values with '¬' in the order 1, 2, 3, 7; readers
 				// that split on '¬' rely on this order.
-				string text = SnmpHelper.GetResponse(".1.3.6.1.4.1.1347.42.5.4.1.5.1", this.bx).ToString() + "¬" + SnmpHelper.GetResponse(".1.3.6.1.4.1.1347.42.5.4.1.5.2", this.bx).ToString() + "¬" + SnmpHelper.GetResponse(".1.3.6.1.4.1.1347.42.5.4.1.5.3", this.bx).ToString();
+				string text = SnmpHelper.GetResponse(".1.3.6.1.4.1.1347.42.5.4.1.5.1", this.printerDevice).ToString() + "¬" + SnmpHelper.GetResponse(".1.3.6.1.4.1.1347.42.5.4.1.5.2", this.printerDevice).ToString() + "¬" + SnmpHelper.GetResponse(".1.3.6.1.4.1.1347.42.5.4.1.5.3", this.printerDevice).ToString();
 				string text2 = text;
-				text = text2 + "¬" + SnmpHelper.GetResponse(".1.3.6.1.4.1.1347.42.5.4.1.5.7", this.bx).ToString();
+				text = text2 + "¬" + SnmpHelper.GetResponse(".1.3.6.1.4.1.1347.42.5.4.1.5.7", this.printerDevice).ToString();
 				result = text;
 			}
 			catch
@@ -66,7 +66,7 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.Kyoce
 		public override void LoadSuppliesList()
 		{
 			base.LoadSuppliesList();
-			using (List<Supply>.Enumerator enumerator = this.bx.SuppliesList.GetEnumerator())
+			using (List<Supply>.Enumerator enumerator = this.printerDevice.SuppliesList.GetEnumerator())
 			{
 				while (enumerator.MoveNext())
 				{
@@ -76,19 +76,19 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.Kyoce
 					// colorant keep the part number they already have.
 					if (supply.ColorantValue.Equals("cyan", StringComparison.InvariantCultureIgnoreCase))
 					{
-						supply.PartNumber = SnmpHelper.GetResponse(".1.3.6.1.2.1.43.11.1.1.6.1.1", this.bx).ToString();
+						supply.PartNumber = SnmpHelper.GetResponse(".1.3.6.1.2.1.43.11.1.1.6.1.1", this.printerDevice).ToString();
 					}
 					else if (supply.ColorantValue.Equals("magenta", StringComparison.InvariantCultureIgnoreCase))
 					{
-						supply.PartNumber = SnmpHelper.GetResponse(".1.3.6.1.2.1.43.11.1.1.6.1.2", this.bx).ToString();
+						supply.PartNumber = SnmpHelper.GetResponse(".1.3.6.1.2.1.43.11.1.1.6.1.2", this.printerDevice).ToString();
 					}
 					else if (supply.ColorantValue.Equals("yellow", StringComparison.InvariantCultureIgnoreCase))
 					{
-						supply.PartNumber = SnmpHelper.GetResponse(".1.3.6.1.2.1.43.11.1.1.6.1.3", this.bx).ToString();
+						supply.PartNumber = SnmpHelper.GetResponse(".1.3.6.1.2.1.43.11.1.1.6.1.3", this.printerDevice).ToString();
 					}
 					else if (supply.ColorantValue.Equals("black", StringComparison.InvariantCultureIgnoreCase))
 					{
-						supply.PartNumber = SnmpHelper.GetResponse(".1.3.6.1.2.1.43.11.1.1.6.1.4", this.bx).ToString();
+						supply.PartNumber = SnmpHelper.GetResponse(".1.3.6.1.2.1.43.11.1.1.6.1.4", this.printerDevice).ToString();
 					}
 				}
 			}
@@ -97,7 +97,7 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.Kyoce
 		public override void LoadCountersList()
 		{
 			base.LoadCountersList();
-			foreach (Counter counter in this.bx.CountersList)
+			foreach (Counter counter in this.printerDevice.CountersList)
 			{
 				if (counter.Type.Equals(CounterType.TotalPages_1_1))
 				{
@@ -115,45 +115,45 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.Kyoce
 			// 5_18. These counters set Total only.
 			Counter counter2 = new Counter(CounterType.TotalPages_5_13)
 			{
-				Total = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.1347.42.2.1.1.1.10.1.1", this.bx)
+				Total = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.1347.42.2.1.1.1.10.1.1", this.printerDevice)
 			};
-			Statistic.AddCounter(this.bx, counter2);
+			Statistic.AddCounter(this.printerDevice, counter2);
 			counter2 = new Counter(CounterType.TotalPages_5_14)
 			{
-				Total = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.1347.42.2.1.1.1.11.1.1", this.bx)
+				Total = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.1347.42.2.1.1.1.11.1.1", this.printerDevice)
 			};
-			Statistic.AddCounter(this.bx, counter2);
+			Statistic.AddCounter(this.printerDevice, counter2);
 			counter2 = new Counter(CounterType.TotalPages_5_15)
 			{
-				Total = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.1347.42.2.1.1.1.12.1.1", this.bx)
+				Total = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.1347.42.2.1.1.1.12.1.1", this.printerDevice)
 			};
-			Statistic.AddCounter(this.bx, counter2);
+			Statistic.AddCounter(this.printerDevice, counter2);
 			counter2 = new Counter(CounterType.TotalPages_5_16)
 			{
-				Total = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.1347.42.2.1.1.1.10.1.3", this.bx)
+				Total = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.1347.42.2.1.1.1.10.1.3", this.printerDevice)
 			};
-			Statistic.AddCounter(this.bx, counter2);
+			Statistic.AddCounter(this.printerDevice, counter2);
 			counter2 = new Counter(CounterType.TotalPages_5_17)
 			{
-				Total = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.1347.42.2.1.1.1.11.1.3", this.bx)
+				Total = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.1347.42.2.1.1.1.11.1.3", this.printerDevice)
 			};
-			Statistic.AddCounter(this.bx, counter2);
+			Statistic.AddCounter(this.printerDevice, counter2);
 			counter2 = new Counter(CounterType.TotalPages_5_18)
 			{
-				Total = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.1347.42.2.1.1.1.12.1.3", this.bx)
+				Total = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.1347.42.2.1.1.1.12.1.3", this.printerDevice)
 			};
-			Statistic.AddCounter(this.bx, counter2);
+			Statistic.AddCounter(this.printerDevice, counter2);
 			counter2 = new Counter(CounterType.LifeCount)
 			{
-				Total = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.1347.42.2.5.1.1.2.1", this.bx)
+				Total = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.1347.42.2.5.1.1.2.1", this.printerDevice)
 			};
-			Statistic.AddCounter(this.bx, counter2);
+			Statistic.AddCounter(this.printerDevice, counter2);
 		}
 
 		public KyoceraCS2552ci(dalvaLin.Monitor.Business.PrinterDevice printerDevice)
 		{
-			this.bx = printerDevice;
-			AgentSDK.Log.Debug(string.Format("Reading => {0}, {1}, {2}", this.bx.Manufacturer, this.bx.Model, this.bx.IpAddressResolved));
+			this.printerDevice = printerDevice;
+			AgentSDK.Log.Debug(string.Format("Reading => {0}, {1}, {2}", this.printerDevice.Manufacturer, this.printerDevice.Model, this.printerDevice.IpAddressResolved));
 		}
 	}
 }

@@ -14,27 +14,27 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.Kyoce
 	{
 		public override void GetIsColor()
 		{
-			this.bx.IsColor = true;
+			this.printerDevice.IsColor = true;
 		}
 
 		public override void GetIsCopier()
 		{
-			this.bx.IsCopier = true;
+			this.printerDevice.IsCopier = true;
 		}
 
 		public override void GetIsDuplex()
 		{
-			this.bx.IsDuplex = true;
+			this.printerDevice.IsDuplex = true;
 		}
 
 		public override void GetIsFax()
 		{
-			this.bx.IsFax = true;
+			this.printerDevice.IsFax = true;
 		}
 
 		public override void GetIsScan()
 		{
-			this.bx.IsScan = true;
+			this.printerDevice.IsScan = true;
 		}
 
 		public override string GetFirmwareVersion()
@@ -76,7 +76,7 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.Kyoce
 		{
 			base.LoadCountersList();
 			int total = 0;
-			using (List<Counter>.Enumerator enumerator = this.bx.CountersList.GetEnumerator())
+			using (List<Counter>.Enumerator enumerator = this.printerDevice.CountersList.GetEnumerator())
 			{
 				while (enumerator.MoveNext())
 				{
@@ -108,23 +108,23 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.Kyoce
 			{
 				Total = total
 			};
-			Statistic.AddCounter(this.bx, counter2);
+			Statistic.AddCounter(this.printerDevice, counter2);
 			counter2 = new Counter(CounterType.LifeCount)
 			{
-				Total = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.1347.42.2.5.1.1.2.1", this.bx)
+				Total = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.1347.42.2.5.1.1.2.1", this.printerDevice)
 			};
-			Statistic.AddCounter(this.bx, counter2);
+			Statistic.AddCounter(this.printerDevice, counter2);
 		}
 
 		private string GetResponseSnmp(string oid)
 		{
-			return SnmpHelper.GetResponse(oid, this.bx).ToString();
+			return SnmpHelper.GetResponse(oid, this.printerDevice).ToString();
 		}
 
 		public KyoceraCS3252ci(dalvaLin.Monitor.Business.PrinterDevice printerDevice)
 		{
-			this.bx = printerDevice;
-			AgentSDK.Log.Debug(string.Format("Reading => {0}, {1}, {2}", this.bx.Manufacturer, this.bx.Model, this.bx.IpAddressResolved));
+			this.printerDevice = printerDevice;
+			AgentSDK.Log.Debug(string.Format("Reading => {0}, {1}, {2}", this.printerDevice.Manufacturer, this.printerDevice.Model, this.printerDevice.IpAddressResolved));
 		}
 	}
 }

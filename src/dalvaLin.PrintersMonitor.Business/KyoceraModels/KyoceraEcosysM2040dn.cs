@@ -14,32 +14,32 @@ public class KyoceraEcosysM2040dn : KyoceraStatistics
 {
     public KyoceraEcosysM2040dn(PrinterDevice printerDevice)
     {
-        bx = printerDevice;
+        this.printerDevice = printerDevice;
 
-        AgentSDK.Log.Debug($"Reading => {bx.Manufacturer}, {bx.Model}, {bx.IpAddressResolved}");
+        AgentSDK.Log.Debug($"Reading => {this.printerDevice.Manufacturer}, {this.printerDevice.Model}, {this.printerDevice.IpAddressResolved}");
     }
     public override void GetIsCopier()
     {
-        bx.IsCopier = true;
+        printerDevice.IsCopier = true;
     }
     public override void GetIsFax()
     {
-        bx.IsFax = true;
+        printerDevice.IsFax = true;
     }
 
     public override void GetIsColor()
     {
-        bx.IsColor = false;
+        printerDevice.IsColor = false;
     }
 
     public override void GetIsDuplex()
     {
-        bx.IsDuplex = true;
+        printerDevice.IsDuplex = true;
     }
 
     public override void GetIsScan()
     {
-        bx.IsScan = true;
+        printerDevice.IsScan = true;
     }
 
     public override string GetFirmwareVersion()
@@ -47,9 +47,9 @@ public class KyoceraEcosysM2040dn : KyoceraStatistics
         try
         {
             // Three firmware fields joined with "¬", one fewer than the M2035dn.
-            return GetResponse(".1.3.6.1.4.1.1347.42.5.4.1.5.1", bx).ToString() + "¬" +
-                GetResponse(".1.3.6.1.4.1.1347.42.5.4.1.5.2", bx).ToString() + "¬" +
-                GetResponse(".1.3.6.1.4.1.1347.42.5.4.1.5.3", bx).ToString();
+            return GetResponse(".1.3.6.1.4.1.1347.42.5.4.1.5.1", printerDevice).ToString() + "¬" +
+                GetResponse(".1.3.6.1.4.1.1347.42.5.4.1.5.2", printerDevice).ToString() + "¬" +
+                GetResponse(".1.3.6.1.4.1.1347.42.5.4.1.5.3", printerDevice).ToString();
         }
         catch
         {
@@ -63,13 +63,13 @@ public class KyoceraEcosysM2040dn : KyoceraStatistics
 
         // Only the first black toner cartridge gets the part number; the break stops any further
         // match.
-        foreach (var item in bx.SuppliesList)
+        foreach (var item in printerDevice.SuppliesList)
         {
             if (item.Type == SupplyType.TonerCartridge && item.ColorantValue.ToLower() == "black")
             {
                 // Overwrites any part number set by the base with the standard Printer MIB supply
                 // description at index 1.1.
-                item.PartNumber = GetResponse(".1.3.6.1.2.1.43.11.1.1.6.1.1", bx).ToString();
+                item.PartNumber = GetResponse(".1.3.6.1.2.1.43.11.1.1.6.1.1", printerDevice).ToString();
                 break;
             }
         }
@@ -81,14 +81,14 @@ public class KyoceraEcosysM2040dn : KyoceraStatistics
 
         // ToList iterates over a snapshot so that Remove on the live list does not break
         // enumeration.
-        foreach (var counter in bx.CountersList.ToList())
+        foreach (var counter in printerDevice.CountersList.ToList())
         {
             if (counter.Type == CounterType.Copier_All ||
                 counter.Type == CounterType.Copier_Mono)
             {
                 // Base copier counters are dropped so the re-read versions below are not added
                 // twice.
-                bx.CountersList.Remove(counter);
+                printerDevice.CountersList.Remove(counter);
             }
             else if (counter.Type == CounterType.Copier_Color)
             {
@@ -109,25 +109,25 @@ public class KyoceraEcosysM2040dn : KyoceraStatistics
         // Copier_All
         var counterCopierAll = new Counter(CounterType.Copier_All)
         {
-            Total = GetResponseInt32(".1.3.6.1.4.1.1347.42.3.1.1.1.1.2", bx)
+            Total = GetResponseInt32(".1.3.6.1.4.1.1347.42.3.1.1.1.1.2", printerDevice)
         };
         counterCopierAll.Mono = counterCopierAll.Total;
-        Statistic.AddCounter(bx, counterCopierAll);
+        Statistic.AddCounter(printerDevice, counterCopierAll);
 
         // CopierMono
         var counterCopierMono = new Counter(CounterType.Copier_Mono)
         {
-            Total = GetResponseInt32(".1.3.6.1.4.1.1347.42.3.1.1.1.1.1", bx)
+            Total = GetResponseInt32(".1.3.6.1.4.1.1347.42.3.1.1.1.1.1", printerDevice)
         };
         counterCopierMono.Mono = counterCopierMono.Total;
-        Statistic.AddCounter(bx, counterCopierMono);
+        Statistic.AddCounter(printerDevice, counterCopierMono);
 
         // CopyMono
         var counterCopyMono = new Counter(CounterType.Copy_Mono)
         {
-            Total = GetResponseInt32(".1.3.6.1.4.1.1347.42.2.5.1.1.2.1", bx)
+            Total = GetResponseInt32(".1.3.6.1.4.1.1347.42.2.5.1.1.2.1", printerDevice)
         };
         counterCopyMono.Mono = counterCopyMono.Total;
-        Statistic.AddCounter(bx, counterCopyMono);
+        Statistic.AddCounter(printerDevice, counterCopyMono);
     }
 }

@@ -15,33 +15,33 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.Kyoce
     {
         public KyoceraEcosysM2540dn(PrinterDevice printerDevice)
         {
-            p = printerDevice;
-            FensaTra.SDK.Setup.AgentSDK.Log.Debug($"Reading => {p.Manufacturer}, {p.Model}, {p.IpAddressResolved}");
+            this.printerDevice = printerDevice;
+            FensaTra.SDK.Setup.AgentSDK.Log.Debug($"Reading => {this.printerDevice.Manufacturer}, {this.printerDevice.Model}, {this.printerDevice.IpAddressResolved}");
         }
 
         public override void GetIsCopier()
         {
-            p.IsCopier = true;
+            printerDevice.IsCopier = true;
         }
 
         public override void GetIsFax()
         {
-            p.IsFax = true;
+            printerDevice.IsFax = true;
         }
 
         public override void GetIsColor()
         {
-            p.IsColor = false;
+            printerDevice.IsColor = false;
         }
 
         public override void GetIsDuplex()
         {
-            p.IsDuplex = true;
+            printerDevice.IsDuplex = true;
         }
 
         public override void GetIsScan()
         {
-            p.IsScan = true;
+            printerDevice.IsScan = true;
         }
 
         public override string GetFirmwareVersion()
@@ -50,7 +50,7 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.Kyoce
             {
                 // Two firmware entries joined with "¬", e.g. "A" and "B" give "A¬B". If either
                 // read throws, the whole string falls back to empty instead of a partial value.
-                return SnmpHelper.GetResponse(".1.3.6.1.4.1.1347.42.5.4.1.5.1", p).ToString() + "¬" + SnmpHelper.GetResponse(".1.3.6.1.4.1.1347.42.5.4.1.5.2", p).ToString();
+                return SnmpHelper.GetResponse(".1.3.6.1.4.1.1347.42.5.4.1.5.1", printerDevice).ToString() + "¬" + SnmpHelper.GetResponse(".1.3.6.1.4.1.1347.42.5.4.1.5.2", printerDevice).ToString();
             }
             catch
             {
@@ -62,13 +62,13 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.Kyoce
         {
             base.LoadSuppliesList();
 
-            foreach (var supply in p.SuppliesList)
+            foreach (var supply in printerDevice.SuppliesList)
             {
                 if (supply.Type == SupplyType.Toner)
                 {
                     // Every toner supply gets the same part number, read from the first entry of
                     // the standard printer MIB table, so a second toner would share it.
-                    supply.PartNumber = SnmpHelper.GetResponse(".1.3.6.1.2.1.43.11.1.1.6.1.1", p).ToString();
+                    supply.PartNumber = SnmpHelper.GetResponse(".1.3.6.1.2.1.43.11.1.1.6.1.1", printerDevice).ToString();
                 }
             }
         }
@@ -90,7 +90,7 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.Kyoce
             // created; calling it later would leave them unchanged.
             base.LoadCountersList();
 
-            foreach (Counter counter in p.CountersList)
+            foreach (Counter counter in printerDevice.CountersList)
             {
                 if (counter.Type.Equals(CounterType.PagesCopied))
                 {
@@ -108,53 +108,53 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.Kyoce
 
             Counter TotalPages = new(CounterType.PagesPrinted)
             {
-                Total = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.1347.42.3.1.1.1.1.1", p)
+                Total = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.1347.42.3.1.1.1.1.1", printerDevice)
             };
             TotalPages.Mono = TotalPages.Total;
-            Statistic.AddCounter(p, TotalPages);
+            Statistic.AddCounter(printerDevice, TotalPages);
 
             Counter CopyTotalPages = new(CounterType.CopyPages)
             {
-                Total = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.1347.42.3.1.1.1.1.2", p)
+                Total = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.1347.42.3.1.1.1.1.2", printerDevice)
             };
             CopyTotalPages.Mono = CopyTotalPages.Total;
-            Statistic.AddCounter(p, CopyTotalPages);
+            Statistic.AddCounter(printerDevice, CopyTotalPages);
 
             Counter ScannedPagesProcessed = new(CounterType.ScannedPages)
             {
-                Total = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.1347.42.2.5.1.1.2.1", p)
+                Total = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.1347.42.2.5.1.1.2.1", printerDevice)
             };
             ScannedPagesProcessed.Mono = ScannedPagesProcessed.Total;
-            Statistic.AddCounter(p, ScannedPagesProcessed);
+            Statistic.AddCounter(printerDevice, ScannedPagesProcessed);
 
             // Holds a coverage reading under the PagesCopied type; it gets no Mono value because
             // it is not a page count.
             Counter PagesAverageCoverage = new(CounterType.PagesCopied)
             {
-                Total = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.1347.42.3.1.3.1.1.4", p)
+                Total = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.1347.42.3.1.3.1.1.4", printerDevice)
             };
-            Statistic.AddCounter(p, PagesAverageCoverage);
+            Statistic.AddCounter(printerDevice, PagesAverageCoverage);
 
             Counter MonoPagePrinted = new(CounterType.MonoPagesCopied)
             {
-                Total = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.1347.42.2.1.1.1.6.1.3", p)
+                Total = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.1347.42.2.1.1.1.6.1.3", printerDevice)
             };
             MonoPagePrinted.Mono = MonoPagePrinted.Total;
-            Statistic.AddCounter(p, MonoPagePrinted);
+            Statistic.AddCounter(printerDevice, MonoPagePrinted);
 
             Counter MonoCopiedPage = new(CounterType.MonoPagesCopiedDuplex)
             {
-                Total = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.1347.42.2.1.1.1.6.1.5", p)
+                Total = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.1347.42.2.1.1.1.6.1.5", printerDevice)
             };
             MonoCopiedPage.Mono = MonoCopiedPage.Total;
-            Statistic.AddCounter(p, MonoCopiedPage);
+            Statistic.AddCounter(printerDevice, MonoCopiedPage);
 
             Counter MonoScannedPagesProcessed = new(CounterType.MonoPagesScannedDuplex)
             {
-                Total = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.1347.42.2.1.1.1.6.1.6", p)
+                Total = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.1347.42.2.1.1.1.6.1.6", printerDevice)
             };
             MonoScannedPagesProcessed.Mono = MonoScannedPagesProcessed.Total;
-            Statistic.AddCounter(p, MonoScannedPagesProcessed);
+            Statistic.AddCounter(printerDevice, MonoScannedPagesProcessed);
         }
     }
 }

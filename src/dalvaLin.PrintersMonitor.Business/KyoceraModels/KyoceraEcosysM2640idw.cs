@@ -15,33 +15,33 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.Kyoce
     {
         public KyoceraEcosysM2640idw(PrinterDevice printerDevice)
         {
-            p = printerDevice;
-            FensaTra.SDK.Setup.AgentSDK.Log.Debug($"Reading => {p.Manufacturer}, {p.Model}, {p.IpAddressResolved}");
+            this.printerDevice = printerDevice;
+            FensaTra.SDK.Setup.AgentSDK.Log.Debug($"Reading => {this.printerDevice.Manufacturer}, {this.printerDevice.Model}, {this.printerDevice.IpAddressResolved}");
         }
 
         public override void GetIsCopier()
         {
-            p.IsCopier = true;
+            printerDevice.IsCopier = true;
         }
 
         public override void GetIsFax()
         {
-            p.IsFax = true;
+            printerDevice.IsFax = true;
         }
 
         public override void GetIsColor()
         {
-            p.IsColor = false;
+            printerDevice.IsColor = false;
         }
 
         public override void GetIsDuplex()
         {
-            p.IsDuplex = true;
+            printerDevice.IsDuplex = true;
         }
 
         public override void GetIsScan()
         {
-            p.IsScan = true;
+            printerDevice.IsScan = true;
         }
 
         public override string GetFirmwareVersion()
@@ -51,12 +51,12 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.Kyoce
                 // Six firmware entries joined with "¬", in index order. Any failed read makes the
                 // result empty.
                 return
-                   SnmpHelper.GetResponse(".1.3.6.1.4.1.1347.42.5.4.1.5.1", p).ToString() + "¬" +
-                   SnmpHelper.GetResponse(".1.3.6.1.4.1.1347.42.5.4.1.5.2", p).ToString() + "¬" +
-                   SnmpHelper.GetResponse(".1.3.6.1.4.1.1347.42.5.4.1.5.3", p).ToString() + "¬" +
-                   SnmpHelper.GetResponse(".1.3.6.1.4.1.1347.42.5.4.1.5.4", p).ToString() + "¬" +
-                   SnmpHelper.GetResponse(".1.3.6.1.4.1.1347.42.5.4.1.5.5", p).ToString() + "¬" +
-                   SnmpHelper.GetResponse(".1.3.6.1.4.1.1347.42.5.4.1.5.6", p).ToString();
+                   SnmpHelper.GetResponse(".1.3.6.1.4.1.1347.42.5.4.1.5.1", printerDevice).ToString() + "¬" +
+                   SnmpHelper.GetResponse(".1.3.6.1.4.1.1347.42.5.4.1.5.2", printerDevice).ToString() + "¬" +
+                   SnmpHelper.GetResponse(".1.3.6.1.4.1.1347.42.5.4.1.5.3", printerDevice).ToString() + "¬" +
+                   SnmpHelper.GetResponse(".1.3.6.1.4.1.1347.42.5.4.1.5.4", printerDevice).ToString() + "¬" +
+                   SnmpHelper.GetResponse(".1.3.6.1.4.1.1347.42.5.4.1.5.5", printerDevice).ToString() + "¬" +
+                   SnmpHelper.GetResponse(".1.3.6.1.4.1.1347.42.5.4.1.5.6", printerDevice).ToString();
             }
 
             catch
@@ -69,14 +69,14 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.Kyoce
         {
             base.LoadSuppliesList();
 
-            foreach (var supply in p.SuppliesList)
+            foreach (var supply in printerDevice.SuppliesList)
             {
                 // Only a toner whose colorant is "black" receives the part number, and the loop
                 // stops at the first match. A null ColorantValue on a toner entry would throw
                 // here.
                 if (supply.Type == SupplyType.Toner && supply.ColorantValue.ToLower() == "black")
                 {
-                    supply.PartNumber = SnmpHelper.GetResponse(".1.3.6.1.2.1.43.11.1.1.6.1.1", p).ToString();
+                    supply.PartNumber = SnmpHelper.GetResponse(".1.3.6.1.2.1.43.11.1.1.6.1.1", printerDevice).ToString();
                     break;
                 }
             }
@@ -96,7 +96,7 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.Kyoce
 
             // The loop iterates over a copy of the list and stops after the first PagesCopied
             // entry, so any further PagesCopied entries keep their original type.
-            foreach (Counter counter in p.CountersList.ToList())
+            foreach (Counter counter in printerDevice.CountersList.ToList())
             {
                 if (counter.Type.Equals(CounterType.PagesCopied))
                 {
@@ -107,25 +107,25 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.Kyoce
 
             Counter CopyTotalPages = new(CounterType.CopyPages)
             {
-                Total = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.1347.42.3.1.1.1.1.2", p)
+                Total = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.1347.42.3.1.1.1.1.2", printerDevice)
             };
             CopyTotalPages.Mono = CopyTotalPages.Total;
-            Statistic.AddCounter(p, CopyTotalPages);
+            Statistic.AddCounter(printerDevice, CopyTotalPages);
 
 
             Counter TotalPages = new(CounterType.PagesPrinted)
             {
-                Total = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.1347.42.3.1.1.1.1.1", p)
+                Total = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.1347.42.3.1.1.1.1.1", printerDevice)
             };
             TotalPages.Mono = TotalPages.Total;
-            Statistic.AddCounter(p, TotalPages);
+            Statistic.AddCounter(printerDevice, TotalPages);
 
             Counter ScannedPagesProcessed = new(CounterType.ScannedPages)
             {
-                Total = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.1347.42.2.5.1.1.2.1", p)
+                Total = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.1347.42.2.5.1.1.2.1", printerDevice)
             };
             ScannedPagesProcessed.Mono = ScannedPagesProcessed.Total;
-            Statistic.AddCounter(p, ScannedPagesProcessed);
+            Statistic.AddCounter(printerDevice, ScannedPagesProcessed);
         }
 
     }

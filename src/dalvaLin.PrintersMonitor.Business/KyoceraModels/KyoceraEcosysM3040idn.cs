@@ -14,33 +14,33 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.Kyoce
     {
         public KyoceraEcosysM3040idn(PrinterDevice printerDevice)
         {
-            p = printerDevice;
-            FensaTra.SDK.Setup.AgentSDK.Log.Debug($"Reading => {p.Manufacturer}, {p.Model}, {p.IpAddressResolved}");
+            this.printerDevice = printerDevice;
+            FensaTra.SDK.Setup.AgentSDK.Log.Debug($"Reading => {this.printerDevice.Manufacturer}, {this.printerDevice.Model}, {this.printerDevice.IpAddressResolved}");
         }
 
         public override void GetIsCopier()
         {
-            p.IsCopier = true;
+            printerDevice.IsCopier = true;
         }
 
         public override void GetIsFax()
         {
-            p.IsFax = true;
+            printerDevice.IsFax = true;
         }
 
         public override void GetIsColor()
         {
-            p.IsColor = false;
+            printerDevice.IsColor = false;
         }
 
         public override void GetIsDuplex()
         {
-            p.IsDuplex = true;
+            printerDevice.IsDuplex = true;
         }
 
         public override void GetIsScan()
         {
-            p.IsScan = true;
+            printerDevice.IsScan = true;
         }
 
         public override string GetFirmwareVersion()
@@ -49,11 +49,11 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.Kyoce
             {
                 // Five firmware entries joined with "¬". Any failed read makes the result empty.
                 return         
-                 SnmpHelper.GetResponse(".1.3.6.1.4.1.1347.42.5.4.1.5.1", p).ToString() + "¬" +
-                 SnmpHelper.GetResponse(".1.3.6.1.4.1.1347.42.5.4.1.5.2", p).ToString() + "¬"  +
-                 SnmpHelper.GetResponse(".1.3.6.1.4.1.1347.42.5.4.1.5.3", p).ToString() + "¬" +
-                 SnmpHelper.GetResponse(".1.3.6.1.4.1.1347.42.5.4.1.5.4", p).ToString() + "¬" +
-                 SnmpHelper.GetResponse(".1.3.6.1.4.1.1347.42.5.4.1.5.5", p).ToString()  ;
+                 SnmpHelper.GetResponse(".1.3.6.1.4.1.1347.42.5.4.1.5.1", printerDevice).ToString() + "¬" +
+                 SnmpHelper.GetResponse(".1.3.6.1.4.1.1347.42.5.4.1.5.2", printerDevice).ToString() + "¬"  +
+                 SnmpHelper.GetResponse(".1.3.6.1.4.1.1347.42.5.4.1.5.3", printerDevice).ToString() + "¬" +
+                 SnmpHelper.GetResponse(".1.3.6.1.4.1.1347.42.5.4.1.5.4", printerDevice).ToString() + "¬" +
+                 SnmpHelper.GetResponse(".1.3.6.1.4.1.1347.42.5.4.1.5.5", printerDevice).ToString()  ;
             }
 
             catch
@@ -78,10 +78,10 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.Kyoce
             // created in this method.
             Counter PageCount = new(CounterType.TotalPages)
             {
-                Total = SnmpHelper.GetResponseInt32(OidGeneral, p)
+                Total = SnmpHelper.GetResponseInt32(OidGeneral, printerDevice)
             };
 
-            if (!p.IsColor)
+            if (!printerDevice.IsColor)
             {
                 // On a mono device Mono starts equal to Total, so the nine readings below are
                 // added on top of it.
@@ -92,7 +92,7 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.Kyoce
             // 1000 plus readings summing to 200 gives Mono 1200.
             for (int i = 1; i <= 9; i++)
             {
-                PageCount.Mono += SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.1347.42.2.1.1.1.7.1." + i.ToString(), p);
+                PageCount.Mono += SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.1347.42.2.1.1.1.7.1." + i.ToString(), printerDevice);
             }
             
             // A positive gap becomes the Color count, e.g. Total 1000 and Mono 900 give Color 100.
@@ -107,135 +107,135 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.Kyoce
             }
 
 
-            Statistic.AddCounter(p, PageCount);
+            Statistic.AddCounter(printerDevice, PageCount);
 
             Counter CopyCount = new(CounterType.CopyPages)
             {
-                Mono = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.1347.42.3.1.1.1.1.2", p)
+                Mono = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.1347.42.3.1.1.1.1.2", printerDevice)
             };
             // Copy, print and scan totals are read into Mono and mirrored into Total, the reverse
             // of the other models, but the stored values end up the same.
             CopyCount.Total = CopyCount.Mono;
-            Statistic.AddCounter(p, CopyCount);
+            Statistic.AddCounter(printerDevice, CopyCount);
 
             Counter PrintCountTotal = new(CounterType.PagesPrinted)
             {
-                Mono = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.1347.42.3.1.1.1.1.1", p)
+                Mono = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.1347.42.3.1.1.1.1.1", printerDevice)
             };
             PrintCountTotal.Total = PrintCountTotal.Mono;
-            Statistic.AddCounter(p, PrintCountTotal);
+            Statistic.AddCounter(printerDevice, PrintCountTotal);
 
             Counter PrintCountBlack = new(CounterType.MonoPagesPrinted)
             {
-                Mono = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.1347.42.3.1.2.1.1.3.1", p)
+                Mono = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.1347.42.3.1.2.1.1.3.1", printerDevice)
             };
 
             // Two further table entries are summed into Color before the total is formed.
-            PrintCountBlack.Color = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.1347.42.3.1.2.1.1.3.3", p)  ;
-            PrintCountBlack.Color += SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.1347.42.3.1.2.1.1.3.2", p) ;
+            PrintCountBlack.Color = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.1347.42.3.1.2.1.1.3.3", printerDevice)  ;
+            PrintCountBlack.Color += SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.1347.42.3.1.2.1.1.3.2", printerDevice) ;
 
             // Total is Mono plus Color, then Mono is overwritten with that total, so the final
             // counter is reported entirely as mono.
             PrintCountBlack.Total = PrintCountBlack.Mono + PrintCountBlack.Color;
             PrintCountBlack.Mono = PrintCountBlack.Total;
-            Statistic.AddCounter(p, PrintCountBlack);
+            Statistic.AddCounter(printerDevice, PrintCountBlack);
 
 
             // This is a usage figure rather than a page count, so only Total is set.
             Counter PageAverageCoverage = new(CounterType.UsageRate)
             {
-                Total = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.1347.42.3.1.3.1.1.2", p)
+                Total = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.1347.42.3.1.3.1.1.2", printerDevice)
             };
-            Statistic.AddCounter(p, PageAverageCoverage);
+            Statistic.AddCounter(printerDevice, PageAverageCoverage);
 
             Counter ReceivedAndPrintPages = new(CounterType.FaxPagesPrinted)
             {
-                Total = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.1347.42.3.1.4.1.1.3", p)
+                Total = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.1347.42.3.1.4.1.1.3", printerDevice)
             };
-            Statistic.AddCounter(p, ReceivedAndPrintPages);
+            Statistic.AddCounter(printerDevice, ReceivedAndPrintPages);
 
             // The value stored as ScannedPagesCopied is the sum of two fax-table entries, indices
             // 4 and 1.
             Counter FaxTotalPageCount = new(CounterType.ScannedPagesCopied)
             {
-                Total = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.1347.42.3.1.4.1.1.4", p)
+                Total = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.1347.42.3.1.4.1.1.4", printerDevice)
             };
 
-            FaxTotalPageCount.Total += SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.1347.42.3.1.4.1.1.1", p);
-            Statistic.AddCounter(p, FaxTotalPageCount);
+            FaxTotalPageCount.Total += SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.1347.42.3.1.4.1.1.1", printerDevice);
+            Statistic.AddCounter(printerDevice, FaxTotalPageCount);
 
             Counter ScannedPagesProcessed = new(CounterType.ScannedPages)
             {
-                Mono = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.1347.42.2.5.1.1.2.1", p)
+                Mono = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.1347.42.2.5.1.1.2.1", printerDevice)
             };
             ScannedPagesProcessed.Total = ScannedPagesProcessed.Mono;
-            Statistic.AddCounter(p, ScannedPagesProcessed);
+            Statistic.AddCounter(printerDevice, ScannedPagesProcessed);
 
             Counter MonoPagePrinted = new(CounterType.PagesPrinting)
             {
-                Total = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.1347.42.2.1.1.1.6.1.1", p)
+                Total = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.1347.42.2.1.1.1.6.1.1", printerDevice)
             };
             MonoPagePrinted.Mono = MonoPagePrinted.Total;
-            Statistic.AddCounter(p, MonoPagePrinted);
+            Statistic.AddCounter(printerDevice, MonoPagePrinted);
 
 
             Counter MonoScannedPagesProcessed = new(CounterType.MonoPagesScanned)
             {
-                Total = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.1347.42.2.1.1.1.6.1.2", p)
+                Total = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.1347.42.2.1.1.1.6.1.2", printerDevice)
             };
             MonoScannedPagesProcessed.Mono = MonoScannedPagesProcessed.Total;
-            Statistic.AddCounter(p, MonoScannedPagesProcessed);
+            Statistic.AddCounter(printerDevice, MonoScannedPagesProcessed);
 
 
             Counter MonoCopiedPage = new(CounterType.MonoPagesCopied)
             {
-                Total = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.1347.42.2.1.1.1.6.1.3", p)
+                Total = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.1347.42.2.1.1.1.6.1.3", printerDevice)
             };
             MonoCopiedPage.Mono = MonoCopiedPage.Total;
-            Statistic.AddCounter(p, MonoCopiedPage);
+            Statistic.AddCounter(printerDevice, MonoCopiedPage);
 
             Counter MonoPageDuplexPrinted = new(CounterType.MonoPagesPrintedDuplex)
             {
-                Total = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.1347.42.2.1.1.1.6.1.4", p)
+                Total = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.1347.42.2.1.1.1.6.1.4", printerDevice)
             };
             MonoPageDuplexPrinted.Mono = MonoPageDuplexPrinted.Total;
-            Statistic.AddCounter(p, MonoPageDuplexPrinted);
+            Statistic.AddCounter(printerDevice, MonoPageDuplexPrinted);
 
             Counter MonoCopiedPageDuplex = new(CounterType.MonoPagesCopiedDuplex)
             {
-                Total = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.1347.42.2.1.1.1.6.1.5", p)
+                Total = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.1347.42.2.1.1.1.6.1.5", printerDevice)
             };
             MonoCopiedPageDuplex.Mono = MonoCopiedPageDuplex.Total;
-            Statistic.AddCounter(p, MonoCopiedPageDuplex);
+            Statistic.AddCounter(printerDevice, MonoCopiedPageDuplex);
 
             Counter MonoScannedPagesProcessedDuplex = new(CounterType.MonoPagesScannedDuplex)
             {
-                Total = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.1347.42.2.1.1.1.6.1.6", p)
+                Total = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.1347.42.2.1.1.1.6.1.6", printerDevice)
             };
             MonoScannedPagesProcessedDuplex.Mono = MonoScannedPagesProcessedDuplex.Total;
-            Statistic.AddCounter(p, MonoScannedPagesProcessedDuplex);
+            Statistic.AddCounter(printerDevice, MonoScannedPagesProcessedDuplex);
 
             Counter ProcessedPagesForFaxPrinting = new(CounterType.MonoFaxPrinted)
             {
-                Total = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.1347.42.2.1.1.1.6.1.7", p)
+                Total = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.1347.42.2.1.1.1.6.1.7", printerDevice)
             };
             ProcessedPagesForFaxPrinting.Mono = ProcessedPagesForFaxPrinting.Total;
-            Statistic.AddCounter(p, ProcessedPagesForFaxPrinting);
+            Statistic.AddCounter(printerDevice, ProcessedPagesForFaxPrinting);
 
             Counter ReceivedAndPrintedPages = new(CounterType.MonoFaxPrintedDuplex)
             {
-                Total = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.1347.42.2.1.1.1.6.1.8", p)
+                Total = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.1347.42.2.1.1.1.6.1.8", printerDevice)
             };
             // Indices 8 and 9 are summed into one counter, and both values are reported as mono.
-            ReceivedAndPrintedPages.Total += SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.1347.42.2.1.1.1.6.1.9", p);
+            ReceivedAndPrintedPages.Total += SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.1347.42.2.1.1.1.6.1.9", printerDevice);
             ReceivedAndPrintedPages.Mono = ReceivedAndPrintedPages.Total;
-            Statistic.AddCounter(p, ReceivedAndPrintedPages);
+            Statistic.AddCounter(printerDevice, ReceivedAndPrintedPages);
         }
 
         public override void LoadSuppliesList()
         {
             base.LoadSuppliesList();
-            foreach (var supply in p.SuppliesList)
+            foreach (var supply in printerDevice.SuppliesList)
             {
                 // The match is case-insensitive on "tk", and only supplies without a part number
                 // are changed. The description minus its last character becomes the part number,

@@ -14,8 +14,8 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.Kyoce
     {
         public KyoceraEcosysM3145dn(PrinterDevice printerDevice)
         {
-            p = printerDevice;
-            FensaTra.SDK.Setup.AgentSDK.Log.Debug($"Reading => {p.Manufacturer}, {p.Model}, {p.IpAddressResolved}");
+            this.printerDevice = printerDevice;
+            FensaTra.SDK.Setup.AgentSDK.Log.Debug($"Reading => {this.printerDevice.Manufacturer}, {this.printerDevice.Model}, {this.printerDevice.IpAddressResolved}");
         }
 
         public override string GetFirmwareVersion()
@@ -28,7 +28,7 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.Kyoce
             // 14 fields. A read that throws is not caught here.
             for (int i = 1; i <= 14; i++)
             {
-                firmware += SnmpHelper.GetResponse(receivedFirmware + i.ToString(), p)?.ToString();
+                firmware += SnmpHelper.GetResponse(receivedFirmware + i.ToString(), printerDevice)?.ToString();
                 if (i != 14)
                 {
                     firmware += "¬";
@@ -40,39 +40,39 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.Kyoce
 
         public override void GetIsCopier()
         {
-            p.IsCopier = true;
+            printerDevice.IsCopier = true;
         }
 
         public override void GetIsFax()
         {
-            p.IsFax = false;
+            printerDevice.IsFax = false;
         }
 
         public override void GetIsColor()
         {
-            p.IsColor = false;
+            printerDevice.IsColor = false;
         }
 
         public override void GetIsDuplex()
         {
-            p.IsDuplex = true;
+            printerDevice.IsDuplex = true;
         }
 
         public override void GetIsScan()
         {
-            p.IsScan = true;
+            printerDevice.IsScan = true;
         }
 
         public override void LoadSuppliesList()
         {
             base.LoadSuppliesList();
 
-            foreach (var supply in p.SuppliesList)
+            foreach (var supply in printerDevice.SuppliesList)
             {
                 if (supply.Type.Equals(SupplyType.Toner))
                 {
                     // Every toner supply gets the first part number from the printer MIB table.
-                    supply.PartNumber = SnmpHelper.GetResponse(".1.3.6.1.2.1.43.11.1.1.6.1.1", p).ToString();
+                    supply.PartNumber = SnmpHelper.GetResponse(".1.3.6.1.2.1.43.11.1.1.6.1.1", printerDevice).ToString();
                 }
             }
         }
@@ -81,7 +81,7 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.Kyoce
         {
             base.LoadCountersList();
 
-            foreach (Counter counter in p.CountersList)
+            foreach (Counter counter in printerDevice.CountersList)
             {
                 if (counter.Type.Equals(CounterType.PagesPrinting))
                 {
@@ -93,30 +93,30 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.Kyoce
             // One fax-table entry is reported as ScannedPagesCopied with Total only.
             Counter PrintCountBlack = new(CounterType.ScannedPagesCopied)
             {
-                Total = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.1347.42.3.1.4.1.1.1", p)
+                Total = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.1347.42.3.1.4.1.1.1", printerDevice)
             };
-            Statistic.AddCounter(p, PrintCountBlack);
+            Statistic.AddCounter(printerDevice, PrintCountBlack);
 
             Counter TotalPages = new(CounterType.PagesPrinted)
             {
-                Total = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.1347.42.3.1.1.1.1.1", p)
+                Total = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.1347.42.3.1.1.1.1.1", printerDevice)
             };
             TotalPages.Mono = TotalPages.Total;
-            Statistic.AddCounter(p, TotalPages);
+            Statistic.AddCounter(printerDevice, TotalPages);
 
             Counter CopyTotalPages = new(CounterType.CopyPages)
             {
-                Total = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.1347.42.3.1.1.1.1.2", p)
+                Total = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.1347.42.3.1.1.1.1.2", printerDevice)
             };
             CopyTotalPages.Mono = CopyTotalPages.Total;
-            Statistic.AddCounter(p, CopyTotalPages);
+            Statistic.AddCounter(printerDevice, CopyTotalPages);
 
             Counter ScannedPagesProcessed = new(CounterType.ScannedPages)
             {
-                Total = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.1347.42.2.5.1.1.2.1", p)
+                Total = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.1347.42.2.5.1.1.2.1", printerDevice)
             };
             ScannedPagesProcessed.Mono = ScannedPagesProcessed.Total;
-            Statistic.AddCounter(p, ScannedPagesProcessed);
+            Statistic.AddCounter(printerDevice, ScannedPagesProcessed);
         }
     }
 }

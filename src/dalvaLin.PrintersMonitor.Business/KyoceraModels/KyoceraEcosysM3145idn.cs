@@ -14,44 +14,44 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.Kyoce
     {
         public KyoceraEcosysM3145idn(PrinterDevice printerDevice)
         {
-            p = printerDevice;
-            FensaTra.SDK.Setup.AgentSDK.Log.Debug($"Reading => {p.Manufacturer}, {p.Model}, {p.IpAddressResolved}");
+            this.printerDevice = printerDevice;
+            FensaTra.SDK.Setup.AgentSDK.Log.Debug($"Reading => {this.printerDevice.Manufacturer}, {this.printerDevice.Model}, {this.printerDevice.IpAddressResolved}");
         }
 
         public override void GetIsCopier()
         {
-            p.IsCopier = true;
+            printerDevice.IsCopier = true;
         }
 
         public override void GetIsFax()
         {
-            p.IsFax = true;
+            printerDevice.IsFax = true;
         }
 
         public override void GetIsColor()
         {
-            p.IsColor = false;
+            printerDevice.IsColor = false;
         }
 
         public override void GetIsDuplex()
         {
-            p.IsDuplex = true;
+            printerDevice.IsDuplex = true;
         }
 
         public override void GetIsScan()
         {
-            p.IsScan = true;
+            printerDevice.IsScan = true;
         }
 
         public override void LoadSuppliesList()
         {
             base.LoadSuppliesList();
 
-            foreach (var supply in p.SuppliesList)
+            foreach (var supply in printerDevice.SuppliesList)
             {
                 if (supply.Type == SupplyType.Toner)
                 {
-                    supply.PartNumber = SnmpHelper.GetResponse(".1.3.6.1.2.1.43.11.1.1.6.1.1", p).ToString();
+                    supply.PartNumber = SnmpHelper.GetResponse(".1.3.6.1.2.1.43.11.1.1.6.1.1", printerDevice).ToString();
                 }
             }
         }
@@ -60,7 +60,7 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.Kyoce
         {
             base.LoadCountersList();
 
-            foreach (Counter counter in p.CountersList)
+            foreach (Counter counter in printerDevice.CountersList)
             {
                 // PagesCopied entries from the base list are renamed, and the printing total is
                 // treated as entirely mono.
@@ -77,31 +77,31 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.Kyoce
 
             Counter CopyTotalPages = new(CounterType.CopyPages)
             {
-                Total = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.1347.42.3.1.1.1.1.2", p)
+                Total = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.1347.42.3.1.1.1.1.2", printerDevice)
             };
             CopyTotalPages.Mono = CopyTotalPages.Total;
-            Statistic.AddCounter(p, CopyTotalPages);
+            Statistic.AddCounter(printerDevice, CopyTotalPages);
 
             Counter TotalPages = new(CounterType.PagesPrinted)
             {
-                Total = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.1347.42.3.1.1.1.1.1", p)
+                Total = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.1347.42.3.1.1.1.1.1", printerDevice)
             };
             TotalPages.Mono = TotalPages.Total;
-            Statistic.AddCounter(p, TotalPages);
+            Statistic.AddCounter(printerDevice, TotalPages);
 
             Counter ScannedPagesProcessed = new(CounterType.ScannedPages)
             {
-                Total = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.1347.42.2.5.1.1.2.1", p)
+                Total = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.1347.42.2.5.1.1.2.1", printerDevice)
             };
             ScannedPagesProcessed.Mono = ScannedPagesProcessed.Total;
-            Statistic.AddCounter(p, ScannedPagesProcessed);
+            Statistic.AddCounter(printerDevice, ScannedPagesProcessed);
 
             // Read from a separate enterprise subtree and stored as FaxPages with Total only.
             Counter PageAverageCoverage = new(CounterType.FaxPages)
             {
-                Total = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.1347.46.10.1.1.5.3", p)
+                Total = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.1347.46.10.1.1.5.3", printerDevice)
             };
-            Statistic.AddCounter(p, PageAverageCoverage);
+            Statistic.AddCounter(printerDevice, PageAverageCoverage);
         }
     }
 }

@@ -6,18 +6,18 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.Kyoce
 
 /// <summary>
 /// Statistics reader for the Ecosys M3540idn; capability flags are fixed values, while firmware,
-/// supplies and counters are read over SNMP from the device held in bx.
+/// supplies and counters are read over SNMP from the device held in printerDevice.
 /// </summary>
 public class KyoceraEcosysM3540idn : KyoceraStatistics
 {
     /// <summary>
-    /// bx must be set here, before the log call reads its fields, because every other method reads
+    /// printerDevice must be set here, before the log call reads its fields, because every other method reads
     /// and writes the device through it.
     /// </summary>
     public KyoceraEcosysM3540idn(PrinterDevice printerDevice)
     {
-        bx = printerDevice;
-        FensaTra.SDK.Setup.AgentSDK.Log.Debug($"Reading => {bx.Manufacturer}, {bx.Model}, {bx.IpAddressResolved}");
+        this.printerDevice = printerDevice;
+        FensaTra.SDK.Setup.AgentSDK.Log.Debug($"Reading => {this.printerDevice.Manufacturer}, {this.printerDevice.Model}, {this.printerDevice.IpAddressResolved}");
     }
 
     /// <summary>
@@ -26,27 +26,27 @@ public class KyoceraEcosysM3540idn : KyoceraStatistics
     /// </summary>
     public override void GetIsCopier()
     {
-        bx.IsCopier = true;
+        printerDevice.IsCopier = true;
     }
 
     public override void GetIsFax()
     {
-        bx.IsFax = true;
+        printerDevice.IsFax = true;
     }
 
     public override void GetIsColor()
     {
-        bx.IsColor = false;
+        printerDevice.IsColor = false;
     }
 
     public override void GetIsDuplex()
     {
-        bx.IsDuplex = true;
+        printerDevice.IsDuplex = true;
     }
 
     public override void GetIsScan()
     {
-        bx.IsScan = true;
+        printerDevice.IsScan = true;
     }
 
     /// <summary>
@@ -62,7 +62,7 @@ public class KyoceraEcosysM3540idn : KyoceraStatistics
         // behind.
         for (var i = 1; i <= 6; i++)
         {
-            firmwareVersion += $"{SnmpHelper.GetResponse(firmwareOid + i.ToString(), bx)}¬";
+            firmwareVersion += $"{SnmpHelper.GetResponse(firmwareOid + i.ToString(), printerDevice)}¬";
         }
 
         // Cuts the last "¬" so the result has no trailing separator; this is safe because the loop
@@ -79,7 +79,7 @@ public class KyoceraEcosysM3540idn : KyoceraStatistics
         base.LoadSuppliesList();
 
         // Realizar Tarefas Particulares do Modelo
-        foreach (var supply in bx.SuppliesList)
+        foreach (var supply in printerDevice.SuppliesList)
         {
             // A toner description containing "tk", in any case, is used as the part number only
             // when no part number is set yet, so a value set by the base class is kept.
@@ -98,58 +98,58 @@ public class KyoceraEcosysM3540idn : KyoceraStatistics
     {
         // Total Printed
         var counter = new Counter(CounterType.TotalPrinted);
-        counter.Total = SnmpHelper.GetResponseInt32(OidGeneral, bx);
-        Statistic.AddCounter(bx, counter);
+        counter.Total = SnmpHelper.GetResponseInt32(OidGeneral, printerDevice);
+        Statistic.AddCounter(printerDevice, counter);
 
         // Total Printed Mono
         counter = new Counter(CounterType.TotalPrintedMono);
-        counter.Total = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.1347.42.3.1.1.1.1.1", bx);
+        counter.Total = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.1347.42.3.1.1.1.1.1", printerDevice);
         // Mono mirrors Total for the mono-only counters because this model has no colour counts.
         counter.Mono = counter.Total;
-        Statistic.AddCounter(bx, counter);
+        Statistic.AddCounter(printerDevice, counter);
         // PrintTotalBW
         counter = new Counter(CounterType.PrintTotalBlackWhite);
-        counter.Total = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.1347.42.3.1.1.1.1.2", bx);
+        counter.Total = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.1347.42.3.1.1.1.1.2", printerDevice);
         counter.Mono = counter.Total;
-        Statistic.AddCounter(bx, counter);
+        Statistic.AddCounter(printerDevice, counter);
         // TotalPrintedDuplex
         counter = new Counter(CounterType.TotalPrintedDuplex);
-        counter.Total = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.1347.42.3.1.1.1.1.4", bx);
+        counter.Total = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.1347.42.3.1.1.1.1.4", printerDevice);
         counter.Mono = counter.Total;
-        Statistic.AddCounter(bx, counter);
+        Statistic.AddCounter(printerDevice, counter);
         // TotalUsage
         counter = new Counter(CounterType.TotalUsage);
-        counter.Total = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.1347.42.2.5.1.1.2.1", bx);
-        Statistic.AddCounter(bx, counter);
+        counter.Total = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.1347.42.2.5.1.1.2.1", printerDevice);
+        Statistic.AddCounter(printerDevice, counter);
 
         // SENT FAXES
         counter = new Counter(CounterType.FaxSent);
-        counter.Total = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.1347.42.3.1.3.1.1.2", bx);
-        Statistic.AddCounter(bx, counter);
+        counter.Total = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.1347.42.3.1.3.1.1.2", printerDevice);
+        Statistic.AddCounter(printerDevice, counter);
         // RECEIVED FAXES
         counter = new Counter(CounterType.FaxReceived);
-        counter.Total = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.1347.42.3.1.3.1.1.4", bx);
-        Statistic.AddCounter(bx, counter);
+        counter.Total = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.1347.42.3.1.3.1.1.4", printerDevice);
+        Statistic.AddCounter(printerDevice, counter);
         // FAXES PRINTED
         counter = new Counter(CounterType.PrintFaxBlackWhite);
-        counter.Total = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.1347.42.3.1.4.1.1.1", bx);
-        Statistic.AddCounter(bx, counter);
+        counter.Total = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.1347.42.3.1.4.1.1.1", printerDevice);
+        Statistic.AddCounter(printerDevice, counter);
 
         // Copy Total Plain Box 2
         counter = new Counter(CounterType.CopyTotalPlainB2);
-        counter.Total = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.1347.42.2.1.1.1.6.1.1", bx);
-        Statistic.AddCounter(bx, counter);
+        counter.Total = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.1347.42.2.1.1.1.6.1.1", printerDevice);
+        Statistic.AddCounter(printerDevice, counter);
         // Copy Total Origin Doc
         counter = new Counter(CounterType.CopyTotalOriginDoc);
-        counter.Total = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.1347.42.2.1.1.1.6.1.3", bx);
-        Statistic.AddCounter(bx, counter);
+        counter.Total = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.1347.42.2.1.1.1.6.1.3", printerDevice);
+        Statistic.AddCounter(printerDevice, counter);
         // Print Reports
         counter = new Counter(CounterType.PrintReports);
-        counter.Total = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.1347.42.2.1.1.1.6.1.6", bx);
-        Statistic.AddCounter(bx, counter);
+        counter.Total = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.1347.42.2.1.1.1.6.1.6", printerDevice);
+        Statistic.AddCounter(printerDevice, counter);
         // Copy Total Third Box
         counter = new Counter(CounterType.CopyTotalThirdBox);
-        counter.Total = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.1347.42.2.1.1.1.6.1.2", bx);
-        Statistic.AddCounter(bx, counter);
+        counter.Total = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.1347.42.2.1.1.1.6.1.2", printerDevice);
+        Statistic.AddCounter(printerDevice, counter);
     }
 }

@@ -14,18 +14,18 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.Kyoce
     {
         public KyoceraFS1370DN(PrinterDevice printerDevice)
         {
-            bx = printerDevice;
+            this.printerDevice = printerDevice;
 
-            FensaTra.SDK.Setup.AgentSDK.Log.Debug($"Reading => {bx.Manufacturer}, {bx.Model}, {bx.IpAddressResolved}");
+            FensaTra.SDK.Setup.AgentSDK.Log.Debug($"Reading => {this.printerDevice.Manufacturer}, {this.printerDevice.Model}, {this.printerDevice.IpAddressResolved}");
         }
 
         public override void LoadCountersList()
         {
             // For this model the page count sets only Total, with no mono copy.
             Counter counter = new Counter(PageCountTotal);
-            counter.Total = SnmpHelper.GetResponseInt32(OidGeneral, bx);
+            counter.Total = SnmpHelper.GetResponseInt32(OidGeneral, printerDevice);
 
-            Statistic.AddCounter(bx, counter);
+            Statistic.AddCounter(printerDevice, counter);
 
             counter = new Counter(CounterType.LifeMono);
 
@@ -33,12 +33,12 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.Kyoce
             // types. Rows 10 and above are left out.
             for (var i = 1; i <= 9; i++)
             {
-                counter.Total += SnmpHelper.GetResponseInt32($".1.3.6.1.4.1.1347.42.2.1.1.1.6.1.{i}", bx);
+                counter.Total += SnmpHelper.GetResponseInt32($".1.3.6.1.4.1.1347.42.2.1.1.1.6.1.{i}", printerDevice);
             }
 
             for (var i = 1; i <= 9; i++)
             {
-                counter.Mono += SnmpHelper.GetResponseInt32($".1.3.6.1.4.1.1347.42.2.1.1.1.7.1.{i}", bx);
+                counter.Mono += SnmpHelper.GetResponseInt32($".1.3.6.1.4.1.1347.42.2.1.1.1.7.1.{i}", printerDevice);
             }
 
             // If the mono sum is zero or negative, it is treated as missing, and mono falls back
@@ -50,67 +50,67 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.Kyoce
 
             for (var i = 1; i <= 9; i++)
             {
-                counter.Color += SnmpHelper.GetResponseInt32($".1.3.6.1.4.1.1347.42.2.1.1.1.8.1.{i}", bx);
+                counter.Color += SnmpHelper.GetResponseInt32($".1.3.6.1.4.1.1347.42.2.1.1.1.8.1.{i}", printerDevice);
             }
 
-            Statistic.AddCounter(bx, counter);
+            Statistic.AddCounter(printerDevice, counter);
 
             // These counters are tied to rows one lower than on the FS-1320D. For example,
             // copy-machine is row 1 here but row 3 there.
             counter = new Counter(CounterType.PrintCopyMachine);
-            counter.Total = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.1347.42.2.1.1.1.6.1.1", bx);
+            counter.Total = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.1347.42.2.1.1.1.6.1.1", printerDevice);
             counter.Mono = counter.Total;
 
-            Statistic.AddCounter(bx, counter);
+            Statistic.AddCounter(printerDevice, counter);
 
             counter = new Counter(CounterType.PrintReport);
-            counter.Total = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.1347.42.2.1.1.1.6.1.2", bx);
+            counter.Total = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.1347.42.2.1.1.1.6.1.2", printerDevice);
             counter.Mono = counter.Total;
 
-            Statistic.AddCounter(bx, counter);
+            Statistic.AddCounter(printerDevice, counter);
 
             counter = new Counter(CounterType.PrintCopyDocs);
-            counter.Total = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.1347.42.2.1.1.1.6.1.3", bx);
+            counter.Total = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.1347.42.2.1.1.1.6.1.3", printerDevice);
             counter.Mono = counter.Total;
 
-            Statistic.AddCounter(bx, counter);
+            Statistic.AddCounter(printerDevice, counter);
 
             counter = new Counter(CounterType.PrintFax);
-            counter.Total = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.1347.42.2.1.1.1.6.1.4", bx);
+            counter.Total = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.1347.42.2.1.1.1.6.1.4", printerDevice);
             counter.Mono = counter.Total;
 
-            Statistic.AddCounter(bx, counter);
+            Statistic.AddCounter(printerDevice, counter);
 
             counter = new Counter(CounterType.PrintFile);
-            counter.Total = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.1347.42.2.1.1.1.6.1.5", bx);
+            counter.Total = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.1347.42.2.1.1.1.6.1.5", printerDevice);
             counter.Mono = counter.Total;
 
-            Statistic.AddCounter(bx, counter);
+            Statistic.AddCounter(printerDevice, counter);
 
             counter = new Counter(CounterType.PrintPCL);
-            counter.Total = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.1347.42.2.1.1.1.6.1.6", bx);
+            counter.Total = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.1347.42.2.1.1.1.6.1.6", printerDevice);
             counter.Mono = counter.Total;
 
-            Statistic.AddCounter(bx, counter);
+            Statistic.AddCounter(printerDevice, counter);
 
             counter = new Counter(CounterType.PrintPS);
-            counter.Total = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.1347.42.2.1.1.1.6.1.7", bx);
+            counter.Total = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.1347.42.2.1.1.1.6.1.7", printerDevice);
             counter.Mono = counter.Total;
 
-            Statistic.AddCounter(bx, counter);
+            Statistic.AddCounter(printerDevice, counter);
 
             // Duplex uses row 9 only, and row 8 is not read on this model.
             counter = new Counter(CounterType.PrintDuplex);
-            counter.Total = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.1347.42.2.1.1.1.6.1.9", bx);
+            counter.Total = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.1347.42.2.1.1.1.6.1.9", printerDevice);
             counter.Mono = counter.Total;
 
-            Statistic.AddCounter(bx, counter);
+            Statistic.AddCounter(printerDevice, counter);
         }
 
         public override void LoadSuppliesList()
         {
             base.LoadSuppliesList();
-            foreach (Supply suppItem in bx.SuppliesList)
+            foreach (Supply suppItem in printerDevice.SuppliesList)
             {
                 if (suppItem.Description.ToLower().Contains("tk") && string.IsNullOrEmpty(suppItem.PartNumber))
                 {

@@ -12,8 +12,8 @@ public class KyoceraFS3540 : KyoceraStatistics
 {
     public KyoceraFS3540(PrinterDevice printerDevice)
     {
-        bx = printerDevice;
-        AgentSDK.Log.Debug($"Reading => {bx.Manufacturer}, {bx.Model}, {bx.IpAddressResolved}");
+        this.printerDevice = printerDevice;
+        AgentSDK.Log.Debug($"Reading => {this.printerDevice.Manufacturer}, {this.printerDevice.Model}, {this.printerDevice.IpAddressResolved}");
     }
 
 
@@ -24,74 +24,74 @@ public class KyoceraFS3540 : KyoceraStatistics
     public override void LoadCountersList()
     {
         var counter = new Counter(CounterType.TotalPrintsCount);
-        counter.Total = SnmpHelper.GetResponseInt32(OidGeneral, bx);
+        counter.Total = SnmpHelper.GetResponseInt32(OidGeneral, printerDevice);
         ApplyMonoAndAdd(counter, true);
 
         counter = new Counter(CounterType.Prints);
-        counter.Total = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.1347.42.3.1.1.1.1.1", bx);
+        counter.Total = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.1347.42.3.1.1.1.1.1", printerDevice);
         ApplyMonoAndAdd(counter, true);
 
         counter = new Counter(CounterType.ScanTotal);
-        counter.Total = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.1347.42.3.1.1.1.1.2", bx);
+        counter.Total = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.1347.42.3.1.1.1.1.2", printerDevice);
         ApplyMonoAndAdd(counter, true);
 
         counter = new Counter(CounterType.CopiesTotal);
-        counter.Total = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.1347.42.3.1.1.1.1.4", bx);
+        counter.Total = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.1347.42.3.1.1.1.1.4", printerDevice);
         ApplyMonoAndAdd(counter, false);
 
         counter = new Counter(CounterType.FaxesPrintedTotal);
-        counter.Total = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.1347.42.3.1.3.1.1.2", bx);
+        counter.Total = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.1347.42.3.1.3.1.1.2", printerDevice);
         ApplyMonoAndAdd(counter, false);
 
         counter = new Counter(CounterType.DispatchReportsTotal);
-        counter.Total = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.1347.42.3.1.4.1.1.4", bx);
+        counter.Total = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.1347.42.3.1.4.1.1.4", printerDevice);
         ApplyMonoAndAdd(counter, false);
 
         counter = new Counter(CounterType.FaxesSentTotal);
-        counter.Total = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.1347.42.3.1.4.1.1.1", bx);
+        counter.Total = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.1347.42.3.1.4.1.1.1", printerDevice);
         ApplyMonoAndAdd(counter, false);
 
         // From here each table row is read from column 6 only, and Total is copied into Mono
         // inline. Row 8 is skipped, and LostUsedTotalCounter takes row 9.
         counter = new Counter(CounterType.PrintTotalCounter);
-        counter.Total = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.1347.42.2.1.1.1.6.1.1", bx);
+        counter.Total = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.1347.42.2.1.1.1.6.1.1", printerDevice);
         counter.Mono = counter.Total; //Quando a impressora não possui contador mono e color, soma o total de impressões no MONO
-        Statistic.AddCounter(bx, counter);
+        Statistic.AddCounter(printerDevice, counter);
 
         counter = new Counter(CounterType.LargeTotalCounter);
-        counter.Total = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.1347.42.2.1.1.1.6.1.2", bx);
+        counter.Total = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.1347.42.2.1.1.1.6.1.2", printerDevice);
         counter.Mono = counter.Total;
-        Statistic.AddCounter(bx, counter);
+        Statistic.AddCounter(printerDevice, counter);
 
         counter = new Counter(CounterType.EmailTotalCounter);
-        counter.Total = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.1347.42.2.1.1.1.6.1.3", bx);
+        counter.Total = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.1347.42.2.1.1.1.6.1.3", printerDevice);
         counter.Mono = counter.Total;
-        Statistic.AddCounter(bx, counter);
+        Statistic.AddCounter(printerDevice, counter);
 
         counter = new Counter(CounterType.StarTotalCounter);
-        counter.Total = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.1347.42.2.1.1.1.6.1.4", bx);
+        counter.Total = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.1347.42.2.1.1.1.6.1.4", printerDevice);
         counter.Mono = counter.Total;
-        Statistic.AddCounter(bx, counter);
+        Statistic.AddCounter(printerDevice, counter);
 
         counter = new Counter(CounterType.PcTotalCounter);
-        counter.Total = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.1347.42.2.1.1.1.6.1.5", bx);
+        counter.Total = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.1347.42.2.1.1.1.6.1.5", printerDevice);
         counter.Mono = counter.Total;
-        Statistic.AddCounter(bx, counter);
+        Statistic.AddCounter(printerDevice, counter);
 
         counter = new Counter(CounterType.BookTotalCounter);
-        counter.Total = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.1347.42.2.1.1.1.6.1.6", bx);
+        counter.Total = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.1347.42.2.1.1.1.6.1.6", printerDevice);
         counter.Mono = counter.Total;
-        Statistic.AddCounter(bx, counter);
+        Statistic.AddCounter(printerDevice, counter);
 
         counter = new Counter(CounterType.GrayscaleIJCatchTotalCounter);
-        counter.Total = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.1347.42.2.1.1.1.6.1.7", bx);
+        counter.Total = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.1347.42.2.1.1.1.6.1.7", printerDevice);
         counter.Mono = counter.Total;
-        Statistic.AddCounter(bx, counter);
+        Statistic.AddCounter(printerDevice, counter);
 
         counter = new Counter(CounterType.LostUsedTotalCounter);
-        counter.Total = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.1347.42.2.1.1.1.6.1.9", bx);
+        counter.Total = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.1347.42.2.1.1.1.6.1.9", printerDevice);
         counter.Mono = counter.Total;
-        Statistic.AddCounter(bx, counter);
+        Statistic.AddCounter(printerDevice, counter);
     }
 
 
@@ -112,6 +112,6 @@ public class KyoceraFS3540 : KyoceraStatistics
             counter.Mono = counter.Total;
         }
 
-        Statistic.AddCounter(bx, counter);
+        Statistic.AddCounter(printerDevice, counter);
     }
 }

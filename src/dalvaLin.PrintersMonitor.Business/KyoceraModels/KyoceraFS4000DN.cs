@@ -12,16 +12,16 @@ public class KyoceraFS4000DN : KyoceraStatistics
 {
     public KyoceraFS4000DN(PrinterDevice printerDevice)
     {
-        bx = printerDevice;
-        AgentSDK.Log.Debug($"Reading => {bx.Manufacturer}, {bx.Model}, {bx.IpAddressResolved}");
+        this.printerDevice = printerDevice;
+        AgentSDK.Log.Debug($"Reading => {this.printerDevice.Manufacturer}, {this.printerDevice.Model}, {this.printerDevice.IpAddressResolved}");
     }
 
 
     public override void LoadCountersList()
     {
         var counter = new Counter(CounterType.TotalPrintsCount);
-        counter.Total = SnmpHelper.GetResponseInt32(OidGeneral, bx);
+        counter.Total = SnmpHelper.GetResponseInt32(OidGeneral, printerDevice);
         counter.Mono = counter.Total;
-        Statistic.AddCounter(bx, counter);
+        Statistic.AddCounter(printerDevice, counter);
     }
 }

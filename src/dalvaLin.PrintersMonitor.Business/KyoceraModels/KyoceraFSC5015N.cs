@@ -13,10 +13,10 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.Kyoce
     {
         public KyoceraFSC5015N(PrinterDevice printerDevice)
         {
-            // bx must be set before any read, because every SNMP query and AddCounter call below
+            // printerDevice must be set before any read, because every SNMP query and AddCounter call below
             // uses it as the target device.
-            bx = printerDevice;
-            AgentSDK.Log.Debug($"Reading => {bx.Manufacturer}, {bx.Model}, {bx.IpAddressResolved}");
+            this.printerDevice = printerDevice;
+            AgentSDK.Log.Debug($"Reading => {this.printerDevice.Manufacturer}, {this.printerDevice.Model}, {this.printerDevice.IpAddressResolved}");
         }
 
         public override void LoadCountersList()
@@ -25,26 +25,26 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.Kyoce
             Counter counter = new(CounterType.Counter)
             {
                 Total = SnmpHelper
-                    .GetResponseInt32(OidGeneral, bx)
+                    .GetResponseInt32(OidGeneral, printerDevice)
             };
             // The General counter comes from OidGeneral in the base class, so all three models
             // report it the same way.
-            Statistic.AddCounter(bx, counter);
+            Statistic.AddCounter(printerDevice, counter);
 
             //***************** FUNÇÕES totais, coloridas e monocromáticas **********            
             
             counter = new Counter(CounterType.Print)
             {
                 Mono = SnmpHelper
-                .GetResponseInt32(".1.3.6.1.4.1.1347.42.2.2.1.1.3.1.1", bx),
+                .GetResponseInt32(".1.3.6.1.4.1.1347.42.2.2.1.1.3.1.1", printerDevice),
 
                 Color = SnmpHelper
-                .GetResponseInt32(".1.3.6.1.4.1.1347.42.2.2.1.1.3.1.2", bx),
+                .GetResponseInt32(".1.3.6.1.4.1.1347.42.2.2.1.1.3.1.2", printerDevice),
             };
             // Total is derived here because this model gives no combined print value, e.g. 1200
             // mono + 300 colour gives 1500.
             counter.Total = counter.Mono + counter.Color;
-            Statistic.AddCounter(bx, counter);
+            Statistic.AddCounter(printerDevice, counter);
 
             /***************** FUNÇÕES  **********
              * Father: 1.3.6.1.4.1.1347.42.2.1.1.1.     
@@ -61,71 +61,71 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.Kyoce
             //Print Total
             counter = new Counter(CounterType.PrintTotal)
             {
-                Total = SnmpHelper.GetResponseInt32 (".1.3.6.1.4.1.1347.42.2.1.1.1.6.1.1", bx)
+                Total = SnmpHelper.GetResponseInt32 (".1.3.6.1.4.1.1347.42.2.1.1.1.6.1.1", printerDevice)
             };
             // This branch of the tree has no mono/colour split, so the whole total is booked as
             // mono and Color is never set.
             counter.Mono = counter.Total; // o modelo n tem desinição de página so cor logo tudo é preto e branco 
-            Statistic.AddCounter(bx, counter);
+            Statistic.AddCounter(printerDevice, counter);
 
             // Copy
             counter = new Counter(CounterType.Copy)
             {
-                Total = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.1347.42.2.1.1.1.6.1.2", bx)
+                Total = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.1347.42.2.1.1.1.6.1.2", printerDevice)
             };
             // Same as print: the function total is booked entirely as mono.
             counter.Mono = counter.Total;
-            Statistic.AddCounter(bx, counter);
+            Statistic.AddCounter(printerDevice, counter);
 
             // //FaxSend  //FaxRecv
             counter = new Counter(CounterType.Fax)
             {
-                Total = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.1347.42.2.1.1.1.6.1.3", bx)
+                Total = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.1347.42.2.1.1.1.6.1.3", printerDevice)
             };
             counter.Mono = counter.Total;
-            Statistic.AddCounter(bx, counter);
+            Statistic.AddCounter(printerDevice, counter);
 
             // //Scan
             counter = new Counter(CounterType.Scan)
             {
-                Total = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.1347.42.2.1.1.1.6.1.4", bx)
+                Total = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.1347.42.2.1.1.1.6.1.4", printerDevice)
             };
             counter.Mono = counter.Total;
-            Statistic.AddCounter(bx, counter);
+            Statistic.AddCounter(printerDevice, counter);
 
             // // Other
             counter = new Counter(CounterType.Other)
             {
-                Total = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.1347.42.2.1.1.1.6.1.5", bx)
+                Total = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.1347.42.2.1.1.1.6.1.5", printerDevice)
             };
             // Every remaining function copies Total into Mono for the same reason.
             counter.Mono = counter.Total;
-            Statistic.AddCounter(bx, counter);
+            Statistic.AddCounter(printerDevice, counter);
 
             // FW Mode
             counter = new Counter(CounterType.FWMode)
             {
-                Total = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.1347.42.2.1.1.1.6.1.6", bx)
+                Total = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.1347.42.2.1.1.1.6.1.6", printerDevice)
             };
             counter.Mono = counter.Total;
-            Statistic.AddCounter(bx, counter);
+            Statistic.AddCounter(printerDevice, counter);
             
             // ScrAdf
             counter = new Counter(CounterType.ScrAdf)
             {
-                Total = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.1347.42.2.1.1.1.6.1.7", bx)
+                Total = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.1347.42.2.1.1.1.6.1.7", printerDevice)
             };
             counter.Mono = counter.Total;
-            Statistic.AddCounter(bx, counter);
+            Statistic.AddCounter(printerDevice, counter);
 
             // ScrFw
             counter = new Counter(CounterType.ScrFw)
             {
-                Total = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.1347.42.2.1.1.1.6.1.9", bx)
+                Total = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.1347.42.2.1.1.1.6.1.9", printerDevice)
             };
             // Index 8 is skipped because it is blank on this model, so ScrFw reads only index 9.
             counter.Mono = counter.Total;
-            Statistic.AddCounter(bx, counter);
+            Statistic.AddCounter(printerDevice, counter);
         }
 
         /// <summary>

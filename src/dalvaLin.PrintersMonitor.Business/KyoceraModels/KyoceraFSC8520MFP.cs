@@ -10,15 +10,15 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.Kyoce
     {
         public KyoceraFSC8520MFP(PrinterDevice printerDevice)
         {
-            bx = printerDevice;
-            AgentSDK.Log.Debug($"Reading => {bx.Manufacturer}, {bx.Model}, {bx.IpAddressResolved}");
+            this.printerDevice = printerDevice;
+            AgentSDK.Log.Debug($"Reading => {this.printerDevice.Manufacturer}, {this.printerDevice.Model}, {this.printerDevice.IpAddressResolved}");
         }
 
         public override void LoadCountersList()
         {
             // The base class reads the counters first, and this loop then adjusts what it added.
             base.LoadCountersList();
-            foreach (var item in bx.CountersList)
+            foreach (var item in printerDevice.CountersList)
             {
                 if (item.Type == CounterType.TotalImpressions)
                 {
@@ -33,7 +33,7 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.Kyoce
         public override void LoadSuppliesList()
         {
             base.LoadSuppliesList();
-            foreach (var item in bx.SuppliesList)
+            foreach (var item in printerDevice.SuppliesList)
             {
                 // Base-supplied part numbers are kept. Only entries with an empty part number and
                 // "tk" in the description are derived here.

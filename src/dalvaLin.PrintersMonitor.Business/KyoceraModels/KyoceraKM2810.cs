@@ -15,14 +15,14 @@ public class KyoceraKM2810 : KyoceraStatistics
 {
     public KyoceraKM2810(PrinterDevice printerDevice)
     {
-        bx = printerDevice;
-        FensaTra.SDK.Setup.AgentSDK.Log.Debug($"Reading => {bx.Manufacturer}, {bx.Model}, {bx.IpAddressResolved}");
+        this.printerDevice = printerDevice;
+        FensaTra.SDK.Setup.AgentSDK.Log.Debug($"Reading => {this.printerDevice.Manufacturer}, {this.printerDevice.Model}, {this.printerDevice.IpAddressResolved}");
     }
     
     public override void LoadCountersList()
     {
-        // The KM1820 instance gets the same bx, so the counters it adds land on this device.
-        new KyoceraKM1820(bx).LoadCountersList();
+        // The KM1820 instance gets the same printerDevice, so the counters it adds land on this device.
+        new KyoceraKM1820(printerDevice).LoadCountersList();
     }
 
     /// <summary>
@@ -39,7 +39,7 @@ public class KyoceraKM2810 : KyoceraStatistics
             Supply supply = new Supply();
             try
             {
-                var value = SnmpHelper.GetResponse(OidDescriptionInitial + index, bx);
+                var value = SnmpHelper.GetResponse(OidDescriptionInitial + index, printerDevice);
                 var tempValue = value as string;
                 if (tempValue != null)
                 {
@@ -67,25 +67,25 @@ public class KyoceraKM2810 : KyoceraStatistics
             {
                 // An empty description alone does not end the scan. The next row is checked first,
                 // so a blank entry in the middle is still added.
-                if (SnmpHelper.GetResponse(".1.3.6.1.2.1.43.11.1.1.3.1." + Convert.ToString(index + 1), bx).ToString() == "")
+                if (SnmpHelper.GetResponse(".1.3.6.1.2.1.43.11.1.1.3.1." + Convert.ToString(index + 1), printerDevice).ToString() == "")
                 {
                     break;
                 }
             }
 
-            Statistic.AddSupply(bx, supply);
+            Statistic.AddSupply(printerDevice, supply);
             index++;
         }
 
         string oidColorantIndex = ".1.3.6.1.2.1.43.11.1.1.3.1.";
-        for (int i = 0; i < bx.SuppliesList.Count; i++)
+        for (int i = 0; i < printerDevice.SuppliesList.Count; i++)
         {
-            Supply supply = bx.SuppliesList[i];
+            Supply supply = printerDevice.SuppliesList[i];
             try
             {
                 // If this read fails, ColorantIndex is set to 0, which sends the supply to the
                 // keyword guess in the next loop.
-                supply.ColorantIndex = SnmpHelper.GetResponseInt32(oidColorantIndex + Convert.ToString(i + 1), bx);
+                supply.ColorantIndex = SnmpHelper.GetResponseInt32(oidColorantIndex + Convert.ToString(i + 1), printerDevice);
                 supply.ClientControlID = "1.3.6.1.2.1.43.11.1.1.6.1."+ Convert.ToString(i + 1);
             }
             catch
@@ -95,9 +95,9 @@ public class KyoceraKM2810 : KyoceraStatistics
         }
 
         string oidColorantValue = ".1.3.6.1.2.1.43.12.1.1.4.1.";
-        for (int i = 0; i < bx.SuppliesList.Count; i++)
+        for (int i = 0; i < printerDevice.SuppliesList.Count; i++)
         {
-            Supply supply = bx.SuppliesList[i];
+            Supply supply = printerDevice.SuppliesList[i];
             try
             {
                 // Index 0 means no colorant row exists. The colour is then taken from the
@@ -134,7 +134,7 @@ public class KyoceraKM2810 : KyoceraStatistics
 
                 try
                 {
-                    supply.ColorantValue = SnmpHelper.GetResponse(oidColorantValue + supply.ColorantIndex.ToString(), bx).ToString();
+                    supply.ColorantValue = SnmpHelper.GetResponse(oidColorantValue + supply.ColorantIndex.ToString(), printerDevice).ToString();
                     // An empty colorant name on index 1 is treated as black. A failed read leaves
                     // ColorantValue as it was.
                     if ((supply.ColorantValue == string.Empty) && (supply.ColorantIndex == 1))
@@ -157,13 +157,13 @@ public class KyoceraKM2810 : KyoceraStatistics
         string oidLevel = ".1.3.6.1.2.1.43.11.1.1.9.1.";
         string oidSupplyType = ".1.3.6.1.2.1.43.11.1.1.5.1.";
         string oidUnit = ".1.3.6.1.2.1.43.11.1.1.7.1.";
-        for (int i = 0; i < bx.SuppliesList.Count; i++)
+        for (int i = 0; i < printerDevice.SuppliesList.Count; i++)
         {
-            Supply supply = bx.SuppliesList[i];
+            Supply supply = printerDevice.SuppliesList[i];
             try
             {
-                supply.MaxCapacity = SnmpHelper.GetResponseInt32(oidMaximumCapacity + Convert.ToString(i + 1), bx);
-                supply.Unit = SnmpHelper.GetResponseInt32(oidUnit + Convert.ToString(i + 1), bx);
+                supply.MaxCapacity = SnmpHelper.GetResponseInt32(oidMaximumCapacity + Convert.ToString(i + 1), printerDevice);
+                supply.Unit = SnmpHelper.GetResponseInt32(oidUnit + Convert.ToString(i + 1), printerDevice);
                 // A unit of 19 makes MaxCapacity -2 and copies Level into StatusRemain as is, with
                 // no calculation.
                 if (supply.Unit == 19)
@@ -179,7 +179,7 @@ public class KyoceraKM2810 : KyoceraStatistics
 
             try
             {
-                supply.Type = (SupplyType)SnmpHelper.GetResponseInt32(oidSupplyType + Convert.ToString(i + 1), bx);
+                supply.Type = (SupplyType)SnmpHelper.GetResponseInt32(oidSupplyType + Convert.ToString(i + 1), printerDevice);
             }
             catch
             {
@@ -188,7 +188,7 @@ public class KyoceraKM2810 : KyoceraStatistics
 
             try
             {
-                supply.Level = SnmpHelper.GetResponseInt32(oidLevel + Convert.ToString(i + 1), bx);
+                supply.Level = SnmpHelper.GetResponseInt32(oidLevel + Convert.ToString(i + 1), printerDevice);
             }
             catch
             {

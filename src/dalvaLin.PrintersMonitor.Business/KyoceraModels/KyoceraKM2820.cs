@@ -13,52 +13,52 @@ public class KyoceraKM2820 : KyoceraStatistics
 {
     public KyoceraKM2820(PrinterDevice printerDevice)
     {
-        bx = printerDevice;
-        FensaTra.SDK.Setup.AgentSDK.Log.Debug($"Reading => {bx.Manufacturer}, {bx.Model}, {bx.IpAddressResolved}");
+        this.printerDevice = printerDevice;
+        FensaTra.SDK.Setup.AgentSDK.Log.Debug($"Reading => {this.printerDevice.Manufacturer}, {this.printerDevice.Model}, {this.printerDevice.IpAddressResolved}");
     }
     
     public override void LoadCountersList()
     {
         Counter counter = new Counter(CounterType.Copy);
-        counter.Total = SnmpHelper.GetResponseInt32(OidGeneral, bx);
+        counter.Total = SnmpHelper.GetResponseInt32(OidGeneral, printerDevice);
         // Unlike the KM2560, Copy sets Mono here as well.
         counter.Mono = counter.Total;
-        Statistic.AddCounter(bx, counter);
+        Statistic.AddCounter(printerDevice, counter);
 
         counter = new Counter(CounterType.Page);
-        counter.Total = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.1347.42.3.1.1.1.1.2", bx);
+        counter.Total = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.1347.42.3.1.1.1.1.2", printerDevice);
         counter.Mono = counter.Total;
-        Statistic.AddCounter(bx, counter);
+        Statistic.AddCounter(printerDevice, counter);
 
         counter = new Counter(CounterType.Print);
-        counter.Total = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.1347.42.3.1.1.1.1.1", bx);
+        counter.Total = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.1347.42.3.1.1.1.1.1", printerDevice);
         counter.Mono = counter.Total;
-        Statistic.AddCounter(bx, counter);
+        Statistic.AddCounter(printerDevice, counter);
 
         counter = new Counter(CounterType.Scan);
-        counter.Total = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.1347.42.3.1.1.1.1.4", bx);
+        counter.Total = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.1347.42.3.1.1.1.1.4", printerDevice);
         counter.Mono = counter.Total;
-        Statistic.AddCounter(bx, counter);
+        Statistic.AddCounter(printerDevice, counter);
 
         counter = new Counter(CounterType.PrintableList);
-        counter.Total = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.1347.42.3.1.3.1.1.2", bx);
-        Statistic.AddCounter(bx, counter);
+        counter.Total = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.1347.42.3.1.3.1.1.2", printerDevice);
+        Statistic.AddCounter(printerDevice, counter);
 
         counter = new Counter(CounterType.CopiableList);
-        counter.Total = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.1347.42.3.1.4.1.1.3", bx);
-        Statistic.AddCounter(bx, counter);
+        counter.Total = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.1347.42.3.1.4.1.1.3", printerDevice);
+        Statistic.AddCounter(printerDevice, counter);
 
         counter = new Counter(CounterType.PrintableList2);
-        counter.Total = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.1347.42.3.1.3.1.1.4", bx);
-        Statistic.AddCounter(bx, counter);
+        counter.Total = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.1347.42.3.1.3.1.1.4", printerDevice);
+        Statistic.AddCounter(printerDevice, counter);
 
         counter = new Counter(CounterType.ScannableList);
-        counter.Total = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.1347.42.3.1.4.1.1.1", bx);
-        Statistic.AddCounter(bx, counter);
+        counter.Total = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.1347.42.3.1.4.1.1.1", printerDevice);
+        Statistic.AddCounter(printerDevice, counter);
 
         counter = new Counter(CounterType.ScannableList2);
-        counter.Total = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.1347.42.2.1.1.1.6.1.9", bx);
-        Statistic.AddCounter(bx, counter);
+        counter.Total = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.1347.42.2.1.1.1.6.1.9", printerDevice);
+        Statistic.AddCounter(printerDevice, counter);
 
         string page = null;
         int index = 1;
@@ -67,7 +67,7 @@ public class KyoceraKM2820 : KyoceraStatistics
         // index chooses the counter type, and the value is read from the matching .6.1 index.
         while (true)
         {
-            page = SnmpHelper.GetResponse(".1.3.6.1.4.1.1347.42.2.1.1.1.2.1." + index.ToString(), bx).ToString();
+            page = SnmpHelper.GetResponse(".1.3.6.1.4.1.1347.42.2.1.1.1.2.1." + index.ToString(), printerDevice).ToString();
             if (String.IsNullOrEmpty(page))
             {
                 break;
@@ -104,12 +104,12 @@ public class KyoceraKM2820 : KyoceraStatistics
                 // overwritten with the other2 value rather than summed, and index is advanced
                 // before the continue.
                 case "other2":
-                    foreach (var c in bx.CountersList)
+                    foreach (var c in printerDevice.CountersList)
                     {
                         if (c.Type == CounterType.OthersB5)
                         {
                             counter = c;
-                            counter.Total = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.1347.42.2.1.1.1.6.1." + index.ToString(), bx);
+                            counter.Total = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.1347.42.2.1.1.1.6.1." + index.ToString(), printerDevice);
                             counter.Mono = counter.Total;
                             break;
                         }
@@ -122,9 +122,9 @@ public class KyoceraKM2820 : KyoceraStatistics
                     continue;
             }
 
-            counter.Total = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.1347.42.2.1.1.1.6.1." + index.ToString(), bx);
+            counter.Total = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.1347.42.2.1.1.1.6.1." + index.ToString(), printerDevice);
             counter.Mono = counter.Total;
-            Statistic.AddCounter(bx, counter);
+            Statistic.AddCounter(printerDevice, counter);
             index++;
         }
     }
@@ -132,6 +132,6 @@ public class KyoceraKM2820 : KyoceraStatistics
     public override void LoadSuppliesList()
     {
         // Supplies are read the same way as on the KM2810.
-        new KyoceraKM2810(bx).LoadSuppliesList();
+        new KyoceraKM2810(printerDevice).LoadSuppliesList();
     }
 }

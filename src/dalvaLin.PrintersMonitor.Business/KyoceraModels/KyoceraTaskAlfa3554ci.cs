@@ -14,29 +14,29 @@ public class KyoceraTaskAlfa3554ci : KyoceraStatistics
 {
     public KyoceraTaskAlfa3554ci(PrinterDevice printerDevice)
     {
-        this.bx = printerDevice;
-        AgentSDK.Log.Debug("Reading => " + this.bx.Manufacturer + ", " + this.bx.Model + ", " + this.bx.IpAddressResolved);
+        this.printerDevice = printerDevice;
+        AgentSDK.Log.Debug("Reading => " + this.printerDevice.Manufacturer + ", " + this.printerDevice.Model + ", " + this.printerDevice.IpAddressResolved);
     }
 
     public override void GetIsCopier()
     {
-        this.bx.IsCopier = true;
+        this.printerDevice.IsCopier = true;
     }
     public override void GetIsDuplex()
     {
-        this.bx.IsDuplex = true;
+        this.printerDevice.IsDuplex = true;
     }
     public override void GetIsColor()
     {
-        this.bx.IsColor = true;
+        this.printerDevice.IsColor = true;
     }
     public override void GetIsFax()
     {
-        this.bx.IsFax = true;
+        this.printerDevice.IsFax = true;
     }
     public override void GetIsScan()
     {
-        this.bx.IsScan = true;
+        this.printerDevice.IsScan = true;
     }
     public override string GetFirmwareVersion()
     {
@@ -44,10 +44,10 @@ public class KyoceraTaskAlfa3554ci : KyoceraStatistics
         {
             // The four firmware parts are joined with '¬'. If any read throws, the whole result
             // becomes an empty string.
-            return $"{SnmpHelper.GetResponse(".1.3.6.1.4.1.1347.42.5.4.1.5.1", this.bx).ToString()}¬" +
-                    $"{SnmpHelper.GetResponse(".1.3.6.1.4.1.1347.42.5.4.1.5.2", this.bx).ToString()}¬" +
-                    $"{SnmpHelper.GetResponse(".1.3.6.1.4.1.1347.42.5.4.1.5.3", this.bx).ToString()}¬" +
-                    $"{SnmpHelper.GetResponse(".1.3.6.1.4.1.1347.42.5.4.1.5.4", this.bx).ToString()}";
+            return $"{SnmpHelper.GetResponse(".1.3.6.1.4.1.1347.42.5.4.1.5.1", this.printerDevice).ToString()}¬" +
+                    $"{SnmpHelper.GetResponse(".1.3.6.1.4.1.1347.42.5.4.1.5.2", this.printerDevice).ToString()}¬" +
+                    $"{SnmpHelper.GetResponse(".1.3.6.1.4.1.1347.42.5.4.1.5.3", this.printerDevice).ToString()}¬" +
+                    $"{SnmpHelper.GetResponse(".1.3.6.1.4.1.1347.42.5.4.1.5.4", this.printerDevice).ToString()}";
         }
         catch
         {
@@ -58,7 +58,7 @@ public class KyoceraTaskAlfa3554ci : KyoceraStatistics
     {
         base.LoadSuppliesList();
 
-        foreach (var supply in this.bx.SuppliesList)
+        foreach (var supply in this.printerDevice.SuppliesList)
         {
             if (supply.Type == SupplyType.TonerCartridge)
             {
@@ -71,23 +71,23 @@ public class KyoceraTaskAlfa3554ci : KyoceraStatistics
                 {
                     // Capacity and part number come from the same index (1 to 4 for cyan, magenta,
                     // yellow and black), which keeps the two fields paired to the same cartridge.
-                    supply.MaxCapacity = SnmpHelper.GetResponseInt32(".1.3.6.1.2.1.43.11.1.1.8.1.1", this.bx);
-                    supply.PartNumber = SnmpHelper.GetResponse(".1.3.6.1.2.1.43.11.1.1.6.1.1", this.bx).ToString();
+                    supply.MaxCapacity = SnmpHelper.GetResponseInt32(".1.3.6.1.2.1.43.11.1.1.8.1.1", this.printerDevice);
+                    supply.PartNumber = SnmpHelper.GetResponse(".1.3.6.1.2.1.43.11.1.1.6.1.1", this.printerDevice).ToString();
                 }
                 else if (colorValue.Contains("magenta"))
                 {
-                    supply.MaxCapacity = SnmpHelper.GetResponseInt32(".1.3.6.1.2.1.43.11.1.1.8.1.2", this.bx);
-                    supply.PartNumber = SnmpHelper.GetResponse(".1.3.6.1.2.1.43.11.1.1.6.1.2", this.bx).ToString();
+                    supply.MaxCapacity = SnmpHelper.GetResponseInt32(".1.3.6.1.2.1.43.11.1.1.8.1.2", this.printerDevice);
+                    supply.PartNumber = SnmpHelper.GetResponse(".1.3.6.1.2.1.43.11.1.1.6.1.2", this.printerDevice).ToString();
                 }
                 else if (colorValue.Contains("yellow"))
                 {
-                    supply.MaxCapacity = SnmpHelper.GetResponseInt32(".1.3.6.1.2.1.43.11.1.1.8.1.3", this.bx);
-                    supply.PartNumber = SnmpHelper.GetResponse(".1.3.6.1.2.1.43.11.1.1.6.1.3", this.bx).ToString();
+                    supply.MaxCapacity = SnmpHelper.GetResponseInt32(".1.3.6.1.2.1.43.11.1.1.8.1.3", this.printerDevice);
+                    supply.PartNumber = SnmpHelper.GetResponse(".1.3.6.1.2.1.43.11.1.1.6.1.3", this.printerDevice).ToString();
                 }
                 else if (colorValue.Contains("black"))
                 {
-                    supply.MaxCapacity = SnmpHelper.GetResponseInt32(".1.3.6.1.2.1.43.11.1.1.8.1.4", this.bx);
-                    supply.PartNumber = SnmpHelper.GetResponse(".1.3.6.1.2.1.43.11.1.1.6.1.4", this.bx).ToString();
+                    supply.MaxCapacity = SnmpHelper.GetResponseInt32(".1.3.6.1.2.1.43.11.1.1.8.1.4", this.printerDevice);
+                    supply.PartNumber = SnmpHelper.GetResponse(".1.3.6.1.2.1.43.11.1.1.6.1.4", this.printerDevice).ToString();
                 }
             }
         }
@@ -99,7 +99,7 @@ public class KyoceraTaskAlfa3554ci : KyoceraStatistics
 
         // Only fields and types are changed here and no items are removed, so iterating the live
         // list directly is safe.
-        foreach (var c in this.bx.CountersList)
+        foreach (var c in this.printerDevice.CountersList)
         {
             if (c.Type == CounterType.TotalPrintedPages)
             {
@@ -115,7 +115,7 @@ public class KyoceraTaskAlfa3554ci : KyoceraStatistics
 
         //total impresiones
         Counter counter = new Counter(CounterType.TotalImageImpressionsCounter);
-        counter.Total = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.1347.42.2.5.1.1.2.1", this.bx);
-        Statistic.AddCounter(this.bx, counter);                     
+        counter.Total = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.1347.42.2.5.1.1.2.1", this.printerDevice);
+        Statistic.AddCounter(this.printerDevice, counter);                     
     }
 }

@@ -18,33 +18,33 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.Kyoce
 		/// </summary>
 		public KyoceraTaskAlfa356ci(PrinterDevice printerDevice)
 		{
-			printDv = printerDevice;
-			AgentSDK.Log.Debug($"Reading => {printDv.Manufacturer}, {printDv.Model}, {printDv.IpAddressResolved}");
+			this.printerDevice = printerDevice;
+			AgentSDK.Log.Debug($"Reading => {this.printerDevice.Manufacturer}, {this.printerDevice.Model}, {this.printerDevice.IpAddressResolved}");
 		}
 
 		public override void GetIsCopier()
 		{
-			printDv.IsCopier = true;
+			printerDevice.IsCopier = true;
 		}
 
 		public override void GetIsDuplex()
 		{
-			printDv.IsDuplex = true;
+			printerDevice.IsDuplex = true;
 		}
 
 		public override void GetIsColor()
 		{
-			printDv.IsColor = true;
+			printerDevice.IsColor = true;
 		}
 
 		public override void GetIsFax()
 		{
-			printDv.IsFax = true;
+			printerDevice.IsFax = true;
 		}
 
 		public override void GetIsScan()
 		{
-			printDv.IsScan = true;
+			printerDevice.IsScan = true;
 		}
 
 		public override string GetFirmwareVersion()
@@ -53,7 +53,7 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.Kyoce
 			{
 				// Four firmware parts are joined with "¬" as separator, each behind a label. Any
 				// failed read discards all four and yields an empty string.
-				return "System:" + SnmpHelper.GetResponse(".1.3.6.1.4.1.1347.42.5.4.1.5.1", printDv).ToString() + "¬Mechanism:" + SnmpHelper.GetResponse(".1.3.6.1.4.1.1347.42.5.4.1.5.2", printDv).ToString() + "¬Panel:" + SnmpHelper.GetResponse(".1.3.6.1.4.1.1347.42.5.4.1.5.3", printDv).ToString() + "¬Internet Browser:" + SnmpHelper.GetResponse(".1.3.6.1.4.1.1347.42.5.4.1.5.6", printDv).ToString();
+				return "System:" + SnmpHelper.GetResponse(".1.3.6.1.4.1.1347.42.5.4.1.5.1", printerDevice).ToString() + "¬Mechanism:" + SnmpHelper.GetResponse(".1.3.6.1.4.1.1347.42.5.4.1.5.2", printerDevice).ToString() + "¬Panel:" + SnmpHelper.GetResponse(".1.3.6.1.4.1.1347.42.5.4.1.5.3", printerDevice).ToString() + "¬Internet Browser:" + SnmpHelper.GetResponse(".1.3.6.1.4.1.1347.42.5.4.1.5.6", printerDevice).ToString();
 			}
 			catch
 			{
@@ -67,7 +67,7 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.Kyoce
 		public override void LoadSuppliesList()
 		{
 			base.LoadSuppliesList();
-			foreach (Supply supplies in printDv.SuppliesList)
+			foreach (Supply supplies in printerDevice.SuppliesList)
 			{
 				// A supply whose description contains "tk" in any case and has no part number
 				// takes its description as the part number. Part numbers that are already set are
@@ -86,111 +86,111 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.Kyoce
 		public override void LoadCountersList()
 		{
 			Counter counter = new Counter(CounterType.TotalPrintsPlusCopies);
-			counter.Total = SnmpHelper.GetResponseInt32(OidGeneral, printDv);
-			Statistic.AddCounter(printDv, counter);
+			counter.Total = SnmpHelper.GetResponseInt32(OidGeneral, printerDevice);
+			Statistic.AddCounter(printerDevice, counter);
 			Counter counter2 = new Counter(CounterType.Copies);
-			counter2.Mono = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.1347.42.3.1.2.1.1.2.1", printDv);
-			counter2.Color = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.1347.42.3.1.2.1.1.2.3", printDv);
-			counter2.Color += SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.1347.42.3.1.2.1.1.2.2", printDv);
+			counter2.Mono = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.1347.42.3.1.2.1.1.2.1", printerDevice);
+			counter2.Color = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.1347.42.3.1.2.1.1.2.3", printerDevice);
+			counter2.Color += SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.1347.42.3.1.2.1.1.2.2", printerDevice);
 			// Colour sums two OIDs, indexes 3 and 2, and Total is Mono + Colour. For example Mono
 			// 1200 and Colour 300 + 50 give Total 1550. The same pattern is used for Prints and
 			// Scans.
 			counter2.Total = counter2.Mono + counter2.Color;
-			Statistic.AddCounter(printDv, counter2);
+			Statistic.AddCounter(printerDevice, counter2);
 			Counter counter3 = new Counter(CounterType.Prints);
-			counter3.Mono = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.1347.42.3.1.2.1.1.1.1", printDv);
-			counter3.Color = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.1347.42.3.1.2.1.1.1.3", printDv);
-			counter3.Color += SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.1347.42.3.1.2.1.1.1.2", printDv);
+			counter3.Mono = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.1347.42.3.1.2.1.1.1.1", printerDevice);
+			counter3.Color = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.1347.42.3.1.2.1.1.1.3", printerDevice);
+			counter3.Color += SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.1347.42.3.1.2.1.1.1.2", printerDevice);
 			counter3.Total = counter3.Mono + counter3.Color;
-			Statistic.AddCounter(printDv, counter3);
+			Statistic.AddCounter(printerDevice, counter3);
 			Counter counter4 = new Counter(CounterType.Scans);
-			counter4.Mono = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.1347.42.3.1.2.1.1.3.1", printDv);
-			counter4.Color = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.1347.42.3.1.2.1.1.3.3", printDv);
-			counter4.Color += SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.1347.42.3.1.2.1.1.3.2", printDv);
+			counter4.Mono = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.1347.42.3.1.2.1.1.3.1", printerDevice);
+			counter4.Color = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.1347.42.3.1.2.1.1.3.3", printerDevice);
+			counter4.Color += SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.1347.42.3.1.2.1.1.3.2", printerDevice);
 			counter4.Total = counter4.Mono + counter4.Color;
-			Statistic.AddCounter(printDv, counter4);
+			Statistic.AddCounter(printerDevice, counter4);
 			Counter counter5 = new Counter(CounterType.FaxImpression);
-			counter5.Total = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.1347.42.2.5.1.1.2.1", printDv);
-			Statistic.AddCounter(printDv, counter5);
+			counter5.Total = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.1347.42.2.5.1.1.2.1", printerDevice);
+			Statistic.AddCounter(printerDevice, counter5);
 			Counter counter6 = new Counter(CounterType.SentFax);
-			counter6.Total = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.1347.42.3.1.3.1.1.2", printDv);
-			Statistic.AddCounter(printDv, counter6);
+			counter6.Total = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.1347.42.3.1.3.1.1.2", printerDevice);
+			Statistic.AddCounter(printerDevice, counter6);
 			Counter counter7 = new Counter(CounterType.ScanToEmail);
-			counter7.Total = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.1347.42.3.1.4.1.1.3", printDv);
-			Statistic.AddCounter(printDv, counter7);
+			counter7.Total = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.1347.42.3.1.4.1.1.3", printerDevice);
+			Statistic.AddCounter(printerDevice, counter7);
 			Counter counter8 = new Counter(CounterType.Scan);
-			counter8.Total = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.1347.42.3.1.4.1.1.4", printDv);
+			counter8.Total = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.1347.42.3.1.4.1.1.4", printerDevice);
 			// The Scan total adds sub-index 4 and sub-index 1 of the same table.
-			counter8.Total += SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.1347.42.3.1.4.1.1.1", printDv);
-			Statistic.AddCounter(printDv, counter8);
+			counter8.Total += SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.1347.42.3.1.4.1.1.1", printerDevice);
+			Statistic.AddCounter(printerDevice, counter8);
 			Counter counter9 = new Counter(CounterType.Fax);
 			// In the fax and list table, column 6 holds the total, 7 mono and 8 colour. The last
 			// index selects the counter kind, and Total is read from the device rather than
 			// summed.
-			counter9.Total = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.1347.42.2.1.1.1.6.1.1", printDv);
-			counter9.Mono = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.1347.42.2.1.1.1.7.1.1", printDv);
-			counter9.Color = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.1347.42.2.1.1.1.8.1.1", printDv);
-			Statistic.AddCounter(printDv, counter9);
+			counter9.Total = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.1347.42.2.1.1.1.6.1.1", printerDevice);
+			counter9.Mono = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.1347.42.2.1.1.1.7.1.1", printerDevice);
+			counter9.Color = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.1347.42.2.1.1.1.8.1.1", printerDevice);
+			Statistic.AddCounter(printerDevice, counter9);
 			Counter counter10 = new Counter(CounterType.FaxPrintPaper);
-			counter10.Total = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.1347.42.2.1.1.1.6.1.2", printDv);
-			counter10.Mono = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.1347.42.2.1.1.1.7.1.2", printDv);
-			counter10.Color = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.1347.42.2.1.1.1.8.1.2", printDv);
-			Statistic.AddCounter(printDv, counter10);
+			counter10.Total = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.1347.42.2.1.1.1.6.1.2", printerDevice);
+			counter10.Mono = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.1347.42.2.1.1.1.7.1.2", printerDevice);
+			counter10.Color = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.1347.42.2.1.1.1.8.1.2", printerDevice);
+			Statistic.AddCounter(printerDevice, counter10);
 			Counter counter11 = new Counter(CounterType.Lists);
-			counter11.Total = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.1347.42.2.1.1.1.6.1.3", printDv);
-			counter11.Mono = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.1347.42.2.1.1.1.7.1.3", printDv);
-			counter11.Color = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.1347.42.2.1.1.1.8.1.3", printDv);
-			Statistic.AddCounter(printDv, counter11);
+			counter11.Total = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.1347.42.2.1.1.1.6.1.3", printerDevice);
+			counter11.Mono = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.1347.42.2.1.1.1.7.1.3", printerDevice);
+			counter11.Color = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.1347.42.2.1.1.1.8.1.3", printerDevice);
+			Statistic.AddCounter(printerDevice, counter11);
 			Counter counter12 = new Counter(CounterType.Report);
-			counter12.Total = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.1347.42.2.1.1.1.6.1.4", printDv);
-			counter12.Mono = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.1347.42.2.1.1.1.7.1.4", printDv);
-			counter12.Color = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.1347.42.2.1.1.1.8.1.4", printDv);
-			Statistic.AddCounter(printDv, counter12);
+			counter12.Total = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.1347.42.2.1.1.1.6.1.4", printerDevice);
+			counter12.Mono = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.1347.42.2.1.1.1.7.1.4", printerDevice);
+			counter12.Color = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.1347.42.2.1.1.1.8.1.4", printerDevice);
+			Statistic.AddCounter(printerDevice, counter12);
 			Counter counter13 = new Counter(CounterType.NetworkFax);
-			counter13.Total = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.1347.42.2.1.1.1.6.1.5", printDv);
-			counter13.Mono = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.1347.42.2.1.1.1.7.1.5", printDv);
-			counter13.Color = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.1347.42.2.1.1.1.8.1.5", printDv);
-			Statistic.AddCounter(printDv, counter13);
+			counter13.Total = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.1347.42.2.1.1.1.6.1.5", printerDevice);
+			counter13.Mono = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.1347.42.2.1.1.1.7.1.5", printerDevice);
+			counter13.Color = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.1347.42.2.1.1.1.8.1.5", printerDevice);
+			Statistic.AddCounter(printerDevice, counter13);
 			Counter counter14 = new Counter(CounterType.NumberOfSentPagesFromMailboxPCScanData);
-			counter14.Total = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.1347.42.2.1.1.1.6.1.6", printDv);
-			counter14.Mono = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.1347.42.2.1.1.1.7.1.6", printDv);
-			counter14.Color = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.1347.42.2.1.1.1.8.1.6", printDv);
-			Statistic.AddCounter(printDv, counter14);
+			counter14.Total = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.1347.42.2.1.1.1.6.1.6", printerDevice);
+			counter14.Mono = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.1347.42.2.1.1.1.7.1.6", printerDevice);
+			counter14.Color = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.1347.42.2.1.1.1.8.1.6", printerDevice);
+			Statistic.AddCounter(printerDevice, counter14);
 			Counter counter15 = new Counter(CounterType.FaxTransmission);
-			counter15.Total = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.1347.42.2.1.1.1.6.1.7", printDv);
-			counter15.Mono = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.1347.42.2.1.1.1.7.1.7", printDv);
-			counter15.Color = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.1347.42.2.1.1.1.8.1.7", printDv);
-			Statistic.AddCounter(printDv, counter15);
+			counter15.Total = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.1347.42.2.1.1.1.6.1.7", printerDevice);
+			counter15.Mono = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.1347.42.2.1.1.1.7.1.7", printerDevice);
+			counter15.Color = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.1347.42.2.1.1.1.8.1.7", printerDevice);
+			Statistic.AddCounter(printerDevice, counter15);
 			Counter counter16 = new Counter(CounterType.Network);
 			// Network merges rows 8 and 9 column by column, and NetworkJobs below merges rows 11
 			// and 10 the same way.
-			counter16.Total = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.1347.42.2.1.1.1.6.1.8", printDv);
-			counter16.Total += SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.1347.42.2.1.1.1.6.1.9", printDv);
-			counter16.Mono = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.1347.42.2.1.1.1.7.1.8", printDv);
-			counter16.Mono += SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.1347.42.2.1.1.1.7.1.9", printDv);
-			counter16.Color = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.1347.42.2.1.1.1.8.1.8", printDv);
-			counter16.Color += SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.1347.42.2.1.1.1.8.1.9", printDv);
-			Statistic.AddCounter(printDv, counter16);
+			counter16.Total = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.1347.42.2.1.1.1.6.1.8", printerDevice);
+			counter16.Total += SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.1347.42.2.1.1.1.6.1.9", printerDevice);
+			counter16.Mono = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.1347.42.2.1.1.1.7.1.8", printerDevice);
+			counter16.Mono += SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.1347.42.2.1.1.1.7.1.9", printerDevice);
+			counter16.Color = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.1347.42.2.1.1.1.8.1.8", printerDevice);
+			counter16.Color += SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.1347.42.2.1.1.1.8.1.9", printerDevice);
+			Statistic.AddCounter(printerDevice, counter16);
 			Counter counter17 = new Counter(CounterType.NetworkJobs);
-			counter17.Total = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.1347.42.2.1.1.1.6.1.11", printDv);
-			counter17.Total += SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.1347.42.2.1.1.1.6.1.10", printDv);
-			counter17.Mono = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.1347.42.2.1.1.1.7.1.11", printDv);
-			counter17.Mono += SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.1347.42.2.1.1.1.7.1.10", printDv);
-			counter17.Color = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.1347.42.2.1.1.1.8.1.11", printDv);
-			counter17.Color += SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.1347.42.2.1.1.1.8.1.10", printDv);
-			Statistic.AddCounter(printDv, counter17);
+			counter17.Total = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.1347.42.2.1.1.1.6.1.11", printerDevice);
+			counter17.Total += SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.1347.42.2.1.1.1.6.1.10", printerDevice);
+			counter17.Mono = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.1347.42.2.1.1.1.7.1.11", printerDevice);
+			counter17.Mono += SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.1347.42.2.1.1.1.7.1.10", printerDevice);
+			counter17.Color = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.1347.42.2.1.1.1.8.1.11", printerDevice);
+			counter17.Color += SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.1347.42.2.1.1.1.8.1.10", printerDevice);
+			Statistic.AddCounter(printerDevice, counter17);
 			// Colour levels are read between the counter groups, so counters added after this call
 			// come after that read.
 			GetSpecificColorLevel();
 			Counter counter18 = new Counter(CounterType.PCFax);
-			counter18.Total = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.1347.42.2.1.1.1.10.1.1", printDv);
-			Statistic.AddCounter(printDv, counter18);
+			counter18.Total = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.1347.42.2.1.1.1.10.1.1", printerDevice);
+			Statistic.AddCounter(printerDevice, counter18);
 			Counter counter19 = new Counter(CounterType.ScanToUsbTransfers);
-			counter19.Total = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.1347.42.2.1.1.1.11.1.1", printDv);
-			Statistic.AddCounter(printDv, counter19);
+			counter19.Total = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.1347.42.2.1.1.1.11.1.1", printerDevice);
+			Statistic.AddCounter(printerDevice, counter19);
 			Counter counter20 = new Counter(CounterType.ScanToNetworkTransfers);
-			counter20.Total = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.1347.42.2.1.1.1.12.1.1", printDv);
-			Statistic.AddCounter(printDv, counter20);
+			counter20.Total = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.1347.42.2.1.1.1.12.1.1", printerDevice);
+			Statistic.AddCounter(printerDevice, counter20);
 		}
 	}
 }

@@ -14,33 +14,33 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.Kyoce
 	{
 		public KyoceraTaskAlfa4012i(PrinterDevice printerDevice)
 		{
-			printDv = printerDevice;
-			AgentSDK.Log.Debug($"Reading => {printDv.Manufacturer}, {printDv.Model}, {printDv.IpAddressResolved}");
+			this.printerDevice = printerDevice;
+			AgentSDK.Log.Debug($"Reading => {this.printerDevice.Manufacturer}, {this.printerDevice.Model}, {this.printerDevice.IpAddressResolved}");
 		}
 
 		public override void GetIsCopier()
 		{
-			printDv.IsCopier = true;
+			printerDevice.IsCopier = true;
 		}
 
 		public override void GetIsFax()
 		{
-			printDv.IsFax = true;
+			printerDevice.IsFax = true;
 		}
 
 		public override void GetIsColor()
 		{
-			printDv.IsColor = false;
+			printerDevice.IsColor = false;
 		}
 
 		public override void GetIsDuplex()
 		{
-			printDv.IsDuplex = true;
+			printerDevice.IsDuplex = true;
 		}
 
 		public override void GetIsScan()
 		{
-			printDv.IsScan = true;
+			printerDevice.IsScan = true;
 		}
 
 		/// <summary>
@@ -52,11 +52,11 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.Kyoce
 		{
 			base.LoadSuppliesList();
 			string text = "";
-			foreach (Supply supplies in printDv.SuppliesList)
+			foreach (Supply supplies in printerDevice.SuppliesList)
 			{
 				if (supplies.Type == SupplyType.Toner)
 				{
-					text = SnmpHelper.GetResponse(".1.3.6.1.2.1.43.11.1.1.6.1.1", printDv).ToString();
+					text = SnmpHelper.GetResponse(".1.3.6.1.2.1.43.11.1.1.6.1.1", printerDevice).ToString();
 					supplies.Description = "Toner Black " + text;
 					supplies.PartNumber = text;
 				}
@@ -71,18 +71,18 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.Kyoce
 		{
 			base.LoadCountersList();
 			Counter counter = new Counter(CounterType.FaxImpression);
-			counter.Total = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.1347.42.2.5.1.1.2.1", printDv);
+			counter.Total = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.1347.42.2.5.1.1.2.1", printerDevice);
 			counter.Mono = counter.Total;
-			Statistic.AddCounter(printDv, counter);
+			Statistic.AddCounter(printerDevice, counter);
 			Counter counter2 = new Counter(CounterType.Copies);
-			counter2.Total = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.1347.42.3.1.1.1.1.2", printDv);
+			counter2.Total = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.1347.42.3.1.1.1.1.2", printerDevice);
 			counter2.Mono = counter2.Total;
-			Statistic.AddCounter(printDv, counter2);
+			Statistic.AddCounter(printerDevice, counter2);
 			Counter counter3 = new Counter(CounterType.Prints);
-			counter3.Total = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.1347.42.3.1.1.1.1.1", printDv);
+			counter3.Total = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.1347.42.3.1.1.1.1.1", printerDevice);
 			counter3.Mono = counter3.Total;
-			Statistic.AddCounter(printDv, counter3);
-			foreach (Counter counters in printDv.CountersList)
+			Statistic.AddCounter(printerDevice, counter3);
+			foreach (Counter counters in printerDevice.CountersList)
 			{
 				if (counters.Type == CounterType.TotalPrintsPlusCopies)
 				{

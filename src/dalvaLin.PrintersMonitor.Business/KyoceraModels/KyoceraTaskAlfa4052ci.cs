@@ -14,33 +14,33 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.Kyoce
 	{
 		public KyoceraTaskAlfa4052ci(PrinterDevice printerDevice)
 		{
-			printDv = printerDevice;
-			AgentSDK.Log.Debug($"Reading => {printDv.Manufacturer}, {printDv.Model}, {printDv.IpAddressResolved}");
+			this.printerDevice = printerDevice;
+			AgentSDK.Log.Debug($"Reading => {this.printerDevice.Manufacturer}, {this.printerDevice.Model}, {this.printerDevice.IpAddressResolved}");
 		}
 
 		public override void GetIsCopier()
 		{
-			printDv.IsCopier = true;
+			printerDevice.IsCopier = true;
 		}
 
 		public override void GetIsFax()
 		{
-			printDv.IsFax = true;
+			printerDevice.IsFax = true;
 		}
 
 		public override void GetIsColor()
 		{
-			printDv.IsColor = true;
+			printerDevice.IsColor = true;
 		}
 
 		public override void GetIsDuplex()
 		{
-			printDv.IsDuplex = true;
+			printerDevice.IsDuplex = true;
 		}
 
 		public override void GetIsScan()
 		{
-			printDv.IsScan = true;
+			printerDevice.IsScan = true;
 		}
 
 		public override string GetFirmwareVersion()
@@ -49,7 +49,7 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.Kyoce
 			{
 				// Eight firmware parts are joined with "¬" and no labels, so consumers depend on
 				// position. Indexes 6 to 10 are skipped. Any failed read returns an empty string.
-				return SnmpHelper.GetResponse(".1.3.6.1.4.1.1347.42.5.4.1.5.1", printDv).ToString() + "¬" + SnmpHelper.GetResponse(".1.3.6.1.4.1.1347.42.5.4.1.5.2", printDv).ToString() + "¬" + SnmpHelper.GetResponse(".1.3.6.1.4.1.1347.42.5.4.1.5.3", printDv).ToString() + "¬" + SnmpHelper.GetResponse(".1.3.6.1.4.1.1347.42.5.4.1.5.4", printDv).ToString() + "¬" + SnmpHelper.GetResponse(".1.3.6.1.4.1.1347.42.5.4.1.5.5", printDv).ToString() + "¬" + SnmpHelper.GetResponse(".1.3.6.1.4.1.1347.42.5.4.1.5.11", printDv).ToString() + "¬" + SnmpHelper.GetResponse(".1.3.6.1.4.1.1347.42.5.4.1.5.12", printDv).ToString() + "¬" + SnmpHelper.GetResponse(".1.3.6.1.4.1.1347.42.5.4.1.5.13", printDv).ToString();
+				return SnmpHelper.GetResponse(".1.3.6.1.4.1.1347.42.5.4.1.5.1", printerDevice).ToString() + "¬" + SnmpHelper.GetResponse(".1.3.6.1.4.1.1347.42.5.4.1.5.2", printerDevice).ToString() + "¬" + SnmpHelper.GetResponse(".1.3.6.1.4.1.1347.42.5.4.1.5.3", printerDevice).ToString() + "¬" + SnmpHelper.GetResponse(".1.3.6.1.4.1.1347.42.5.4.1.5.4", printerDevice).ToString() + "¬" + SnmpHelper.GetResponse(".1.3.6.1.4.1.1347.42.5.4.1.5.5", printerDevice).ToString() + "¬" + SnmpHelper.GetResponse(".1.3.6.1.4.1.1347.42.5.4.1.5.11", printerDevice).ToString() + "¬" + SnmpHelper.GetResponse(".1.3.6.1.4.1.1347.42.5.4.1.5.12", printerDevice).ToString() + "¬" + SnmpHelper.GetResponse(".1.3.6.1.4.1.1347.42.5.4.1.5.13", printerDevice).ToString();
 			}
 			catch
 			{
@@ -60,7 +60,7 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.Kyoce
 		public override void LoadSuppliesList()
 		{
 			base.LoadSuppliesList();
-			foreach (Supply supplies in printDv.SuppliesList)
+			foreach (Supply supplies in printerDevice.SuppliesList)
 			{
 				if (supplies.Type == SupplyType.Toner)
 				{
@@ -74,63 +74,63 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.Kyoce
 		{
 			base.LoadCountersList();
 			// Iterates over a copy because items are removed from the live list inside the loop.
-			foreach (Counter item in printDv.CountersList.ToList())
+			foreach (Counter item in printerDevice.CountersList.ToList())
 			{
 				if (item.Type == CounterType.TotalPrintsPlusCopies)
 				{
 					// Base TotalPrintsPlusCopies, ReceivedFax and Scan entries are dropped and
 					// then re-added below from model-specific OIDs, so each type appears once.
-					printDv.CountersList.Remove(item);
+					printerDevice.CountersList.Remove(item);
 				}
 				if (item.Type == CounterType.ReceivedFax)
 				{
-					printDv.CountersList.Remove(item);
+					printerDevice.CountersList.Remove(item);
 				}
 				if (item.Type == CounterType.Scan)
 				{
-					printDv.CountersList.Remove(item);
+					printerDevice.CountersList.Remove(item);
 				}
 			}
 			Counter counter = new Counter(CounterType.TotalPrintsPlusCopies);
-			counter.Total = SnmpHelper.GetResponseInt32(OidGeneral, printDv);
-			Statistic.AddCounter(printDv, counter);
+			counter.Total = SnmpHelper.GetResponseInt32(OidGeneral, printerDevice);
+			Statistic.AddCounter(printerDevice, counter);
 			Counter counter2 = new Counter(CounterType.ReceivedFax);
-			counter2.Total = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.1347.42.3.1.3.1.1.3", printDv);
-			Statistic.AddCounter(printDv, counter2);
+			counter2.Total = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.1347.42.3.1.3.1.1.3", printerDevice);
+			Statistic.AddCounter(printerDevice, counter2);
 			Counter counter3 = new Counter(CounterType.Scan);
-			counter3.Total = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.1347.42.3.1.4.1.1.1", printDv);
-			Statistic.AddCounter(printDv, counter3);
+			counter3.Total = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.1347.42.3.1.4.1.1.1", printerDevice);
+			Statistic.AddCounter(printerDevice, counter3);
 			Counter counter4 = new Counter(CounterType.TotalScansAndFaxes);
 			// TotalScansAndFaxes = scans + received faxes + sent faxes, reading the Scan and
 			// ReceivedFax OIDs a second time. For example 400 + 30 + 20 gives 450.
-			counter4.Total = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.1347.42.3.1.4.1.1.1", printDv);
-			counter4.Total += SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.1347.42.3.1.3.1.1.3", printDv);
-			counter4.Total += SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.1347.42.3.1.3.1.1.2", printDv);
-			Statistic.AddCounter(printDv, counter4);
+			counter4.Total = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.1347.42.3.1.4.1.1.1", printerDevice);
+			counter4.Total += SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.1347.42.3.1.3.1.1.3", printerDevice);
+			counter4.Total += SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.1347.42.3.1.3.1.1.2", printerDevice);
+			Statistic.AddCounter(printerDevice, counter4);
 			Counter counter5 = new Counter(CounterType.FaxImpression);
-			counter5.Total = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.1347.42.2.5.1.1.2.1", printDv);
-			Statistic.AddCounter(printDv, counter5);
+			counter5.Total = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.1347.42.2.5.1.1.2.1", printerDevice);
+			Statistic.AddCounter(printerDevice, counter5);
 			Counter counter6 = new Counter(CounterType.MailBoxParameters);
 			// Index 1 of columns 10, 11 and 12 feeds the MailBoxParameters, StatusLcd and
 			// JobLogList counters, while index 3 of the same columns feeds PCFax and the two scan
 			// transfer counters.
-			counter6.Total = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.1347.42.2.1.1.1.10.1.1", printDv);
-			Statistic.AddCounter(printDv, counter6);
+			counter6.Total = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.1347.42.2.1.1.1.10.1.1", printerDevice);
+			Statistic.AddCounter(printerDevice, counter6);
 			Counter counter7 = new Counter(CounterType.StatusLcd);
-			counter7.Total = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.1347.42.2.1.1.1.11.1.1", printDv);
-			Statistic.AddCounter(printDv, counter7);
+			counter7.Total = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.1347.42.2.1.1.1.11.1.1", printerDevice);
+			Statistic.AddCounter(printerDevice, counter7);
 			Counter counter8 = new Counter(CounterType.JobLogList);
-			counter8.Total = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.1347.42.2.1.1.1.12.1.1", printDv);
-			Statistic.AddCounter(printDv, counter8);
+			counter8.Total = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.1347.42.2.1.1.1.12.1.1", printerDevice);
+			Statistic.AddCounter(printerDevice, counter8);
 			Counter counter9 = new Counter(CounterType.PCFax);
-			counter9.Total = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.1347.42.2.1.1.1.10.1.3", printDv);
-			Statistic.AddCounter(printDv, counter9);
+			counter9.Total = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.1347.42.2.1.1.1.10.1.3", printerDevice);
+			Statistic.AddCounter(printerDevice, counter9);
 			Counter counter10 = new Counter(CounterType.ScanToUsbTransfers);
-			counter10.Total = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.1347.42.2.1.1.1.11.1.3", printDv);
-			Statistic.AddCounter(printDv, counter10);
+			counter10.Total = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.1347.42.2.1.1.1.11.1.3", printerDevice);
+			Statistic.AddCounter(printerDevice, counter10);
 			Counter counter11 = new Counter(CounterType.ScanToNetworkTransfers);
-			counter11.Total = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.1347.42.2.1.1.1.12.1.3", printDv);
-			Statistic.AddCounter(printDv, counter11);
+			counter11.Total = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.1347.42.2.1.1.1.12.1.3", printerDevice);
+			Statistic.AddCounter(printerDevice, counter11);
 		}
 	}
 }

@@ -16,8 +16,8 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.Kyoce
     {
         public KyoceraTaskAlfa5003i(PrinterDevice printerDevice)
         {
-            bx = printerDevice;
-            AgentSDK.Log.Debug($"Reading => {bx.Manufacturer}, {bx.Model}, {bx.IpAddressResolved}");
+            this.printerDevice = printerDevice;
+            AgentSDK.Log.Debug($"Reading => {this.printerDevice.Manufacturer}, {this.printerDevice.Model}, {this.printerDevice.IpAddressResolved}");
         }
 
         public override string GetFirmwareVersion()
@@ -28,7 +28,7 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.Kyoce
             var strCurrentVersion = "";
             for (int i = 1; i <= 15; i++)
             {
-                strCurrentVersion += SnmpHelper.GetResponse(oid + i, bx)?.ToString();
+                strCurrentVersion += SnmpHelper.GetResponse(oid + i, printerDevice)?.ToString();
                 if (i != 15)
                 {
                     strCurrentVersion += "¬";
@@ -40,39 +40,39 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.Kyoce
 
         public override void GetIsCopier()
         {
-            bx.IsCopier = true;
+            printerDevice.IsCopier = true;
         }
 
         public override void GetIsFax()
         {
-            bx.IsFax = true;
+            printerDevice.IsFax = true;
         }
 
         public override void GetIsColor()
         {
-            bx.IsColor = false;
+            printerDevice.IsColor = false;
         }
 
         public override void GetIsDuplex()
         {
-            bx.IsDuplex = true;
+            printerDevice.IsDuplex = true;
         }
 
         public override void GetIsScan()
         {
-            bx.IsScan = true;
+            printerDevice.IsScan = true;
         }
 
         public override void LoadSuppliesList()
         {
             base.LoadSuppliesList();
-            foreach (var item in bx.SuppliesList)
+            foreach (var item in printerDevice.SuppliesList)
             {
                 if (item.Type.Equals(SupplyType.Toner))
                 {
                     // Every toner entry gets the part number from the same first-row description,
                     // so all toners share one value.
-                    item.PartNumber = SnmpHelper.GetResponse(".1.3.6.1.2.1.43.11.1.1.6.1.1", bx).ToString();
+                    item.PartNumber = SnmpHelper.GetResponse(".1.3.6.1.2.1.43.11.1.1.6.1.1", printerDevice).ToString();
                 }
             }
         }
@@ -83,11 +83,11 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.Kyoce
 
             // The loop runs over a copy, which lets entries be removed from CountersList without
             // breaking the enumeration.
-            foreach (var counter in bx.CountersList.ToList())
+            foreach (var counter in printerDevice.CountersList.ToList())
             {
                 if (counter.Type.Equals(CounterType.NonFunctionPageCount))
                 {
-                    bx.CountersList.Remove(counter);
+                    printerDevice.CountersList.Remove(counter);
                 }
                 if (counter.Type.Equals(CounterType.BlackAndWhite) || counter.Type.Equals(CounterType.ColorFullPage))
                 {
@@ -100,32 +100,32 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.Kyoce
             {
                 // Only the .1 entry is read here. The 4551ci model reads .4 for the same counter
                 // type.
-                allCounter.Total = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.1347.42.3.1.4.1.1.1", bx);
+                allCounter.Total = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.1347.42.3.1.4.1.1.1", printerDevice);
             }
-            Statistic.AddCounter(bx, allCounter);
+            Statistic.AddCounter(printerDevice, allCounter);
 
             Counter modPrinter = new(CounterType.PageCount);
             {
-                modPrinter.Total = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.1347.42.3.1.1.1.1.1", bx);
+                modPrinter.Total = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.1347.42.3.1.1.1.1.1", printerDevice);
                 // Mono mirrors Total on each added counter, which fits a device that has no colour
                 // pages.
                 modPrinter.Mono = modPrinter.Total;
             }
-            Statistic.AddCounter(bx, modPrinter);
+            Statistic.AddCounter(printerDevice, modPrinter);
 
             Counter hugeSizeCounter = new(CounterType.TotalPrints);
             {
-                hugeSizeCounter.Total = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.1347.42.3.1.1.1.1.2", bx);
+                hugeSizeCounter.Total = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.1347.42.3.1.1.1.1.2", printerDevice);
                 hugeSizeCounter.Mono = hugeSizeCounter.Total;
             }
-            Statistic.AddCounter(bx, hugeSizeCounter);
+            Statistic.AddCounter(printerDevice, hugeSizeCounter);
 
             Counter jobCount = new(CounterType.NumberOfPrintedJobs);
             {
-                jobCount.Total = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.1347.42.2.5.1.1.2.1", bx);
+                jobCount.Total = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.1347.42.2.5.1.1.2.1", printerDevice);
                 jobCount.Mono = jobCount.Total;
             }
-            Statistic.AddCounter(bx, jobCount);
+            Statistic.AddCounter(printerDevice, jobCount);
         }
 
     }

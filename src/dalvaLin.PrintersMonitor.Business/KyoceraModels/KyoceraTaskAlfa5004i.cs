@@ -12,33 +12,33 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.Kyoce
     {
         public KyoceraTaskAlfa5004i(PrinterDevice printerDevice) 
         {
-            bx = printerDevice;
-            FensaTra.SDK.Setup.AgentSDK.Log.Debug($"Reading => {bx.Manufacturer}, {bx.Model}, {bx.IpAddressResolved}");
+            this.printerDevice = printerDevice;
+            FensaTra.SDK.Setup.AgentSDK.Log.Debug($"Reading => {this.printerDevice.Manufacturer}, {this.printerDevice.Model}, {this.printerDevice.IpAddressResolved}");
         }
 
         public override void GetIsCopier()
         {
-            bx.IsCopier = true;
+            printerDevice.IsCopier = true;
         }
 
         public override void GetIsFax()
         {
-            bx.IsFax = true;
+            printerDevice.IsFax = true;
         }
 
         public override void GetIsColor()
         {
-            bx.IsColor = false;
+            printerDevice.IsColor = false;
         }
 
         public override void GetIsDuplex()
         {
-            bx.IsDuplex = true;
+            printerDevice.IsDuplex = true;
         }
 
         public override void GetIsScan()
         {
-            bx.IsScan = true;
+            printerDevice.IsScan = true;
         }
 
         public override string GetFirmwareVersion()
@@ -47,7 +47,7 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.Kyoce
             {
                 // Two firmware components joined with "¬"; any failure in either read yields an
                 // empty string instead of a partial value.
-                return SnmpHelper.GetResponse(".1.3.6.1.4.1.1347.43.5.4.1.5.1.1", bx).ToString() + "¬" + SnmpHelper.GetResponse(".1.3.6.1.4.1.1347.43.5.4.1.5.1.2", bx).ToString();
+                return SnmpHelper.GetResponse(".1.3.6.1.4.1.1347.43.5.4.1.5.1.1", printerDevice).ToString() + "¬" + SnmpHelper.GetResponse(".1.3.6.1.4.1.1347.43.5.4.1.5.1.2", printerDevice).ToString();
             }
             catch
             {
@@ -60,11 +60,11 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.Kyoce
             // Runs after the base list is built so the part number overrides whatever the base
             // set.
             base.LoadSuppliesList();
-            foreach (var supply in bx.SuppliesList)
+            foreach (var supply in printerDevice.SuppliesList)
             {
                 if (supply.Type == SupplyType.Toner)
                 {
-                    supply.PartNumber = SnmpHelper.GetResponse(".1.3.6.1.2.1.43.11.1.1.6.1.1", bx).ToString();
+                    supply.PartNumber = SnmpHelper.GetResponse(".1.3.6.1.2.1.43.11.1.1.6.1.1", printerDevice).ToString();
                     // Only the first toner entry gets the part number; further toner supplies keep
                     // their base values.
                     break;
@@ -78,30 +78,30 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.Kyoce
             // place.
             base.LoadCountersList();
 
-            foreach (var item in bx.CountersList)
+            foreach (var item in printerDevice.CountersList)
             {
                 // The base HistoryPageLogged entry is retyped as Scan5 and given this model's own
                 // total; if absent, no Scan5 counter is produced.
                 if (item.Type == CounterType.HistoryPageLogged)
                 {
                     item.Type = CounterType.Scan5;
-                    item.Total = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.1347.42.3.1.4.1.1.1", bx);
+                    item.Total = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.1347.42.3.1.4.1.1.1", printerDevice);
                     break;
                 }
             }
 
             var socPrintLogged = new Counter(CounterType.Page);
             // Total and Mono share one reading because this model is reported as mono only.
-            socPrintLogged.Total = socPrintLogged.Mono = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.1347.42.3.1.1.1.1.1", bx);
-            Statistic.AddCounter(bx, socPrintLogged);
+            socPrintLogged.Total = socPrintLogged.Mono = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.1347.42.3.1.1.1.1.1", printerDevice);
+            Statistic.AddCounter(printerDevice, socPrintLogged);
 
             var socCopyLogged = new Counter(CounterType.PageLogged);
-            socCopyLogged.Total = socCopyLogged.Mono = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.1347.42.3.1.1.1.1.2", bx);
-            Statistic.AddCounter(bx, socCopyLogged);
+            socCopyLogged.Total = socCopyLogged.Mono = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.1347.42.3.1.1.1.1.2", printerDevice);
+            Statistic.AddCounter(printerDevice, socCopyLogged);
 
             var lidcounter3 = new Counter(CounterType.LIDCounter3);
-            lidcounter3.Total = lidcounter3.Mono = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.1347.42.2.5.1.1.2.1", bx);
-            Statistic.AddCounter(bx, lidcounter3);
+            lidcounter3.Total = lidcounter3.Mono = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.1347.42.2.5.1.1.2.1", printerDevice);
+            Statistic.AddCounter(printerDevice, lidcounter3);
         }
     }
 }

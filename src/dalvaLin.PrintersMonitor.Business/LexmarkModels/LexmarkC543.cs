@@ -10,19 +10,19 @@ public class LexmarkC543 : LexmarkStatistics
 {
     public LexmarkC543(PrinterDevice printerDevice)
     {
-        this.bx = printerDevice;
-        AgentSDK.Log.Debug($"Reading => {bx.Manufacturer}, {bx.Model}, {bx.IpAddressResolved}");
+        this.printerDevice = printerDevice;
+        AgentSDK.Log.Debug($"Reading => {this.printerDevice.Manufacturer}, {this.printerDevice.Model}, {this.printerDevice.IpAddressResolved}");
     }
 
-    public override void GetIsCopier() => this.bx.IsCopier = false;
+    public override void GetIsCopier() => this.printerDevice.IsCopier = false;
 
-    public override void GetIsDuplex() => this.bx.IsDuplex = true;
+    public override void GetIsDuplex() => this.printerDevice.IsDuplex = true;
 
-    public override void GetIsColor() => this.bx.IsColor = true;
+    public override void GetIsColor() => this.printerDevice.IsColor = true;
 
-    public override void GetIsFax() => this.bx.IsFax = false;
+    public override void GetIsFax() => this.printerDevice.IsFax = false;
 
-    public override void GetIsScan() => this.bx.IsScan = false;
+    public override void GetIsScan() => this.printerDevice.IsScan = false;
 
     public override string GetFirmwareVersion()
     {
@@ -30,7 +30,7 @@ public class LexmarkC543 : LexmarkStatistics
         {
             return SnmpHelper.GetResponse(
                 ".1.3.6.1.4.1.641.2.1.2.1.4.1",
-                this.bx)
+                this.printerDevice)
                 .ToString();
         }
         catch
@@ -42,7 +42,7 @@ public class LexmarkC543 : LexmarkStatistics
     public override void LoadSuppliesList()
     {
         base.LoadSuppliesList();
-        foreach (Supply supplies in this.bx.SuppliesList)
+        foreach (Supply supplies in this.printerDevice.SuppliesList)
         {
             string lower = supplies.Description.ToLower();
             
@@ -68,10 +68,10 @@ public class LexmarkC543 : LexmarkStatistics
 
         Counter counter = new Counter(CounterType.Total);
 
-        counter.Mono = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.641.2.1.5.2.0", this.bx);
-        counter.Color = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.641.2.1.5.3.0", this.bx);
+        counter.Mono = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.641.2.1.5.2.0", this.printerDevice);
+        counter.Color = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.641.2.1.5.3.0", this.printerDevice);
         counter.Total = counter.Mono + counter.Color;
 
-        this.Statistic.AddCounter(this.bx, counter);
+        this.Statistic.AddCounter(this.printerDevice, counter);
     }
 }

@@ -9,20 +9,20 @@ public class LexmarkC544 : LexmarkStatistics
 {
     public LexmarkC544(PrinterDevice printerDevice)
     {
-        this.bx = printerDevice;
-        AgentSDK.Log.Debug($"Reading => {bx.Manufacturer}, {bx.Model}, {bx.IpAddressResolved}");
+        this.printerDevice = printerDevice;
+        AgentSDK.Log.Debug($"Reading => {this.printerDevice.Manufacturer}, {this.printerDevice.Model}, {this.printerDevice.IpAddressResolved}");
     }
 
     public override void LoadCountersList()
     {
         Counter counter = new Counter(CounterType.PagesLifeTime);
-        counter.Total = SnmpHelper.GetResponseInt32(OidGeneral, bx);
-        this.Statistic.AddCounter(bx, counter);
+        counter.Total = SnmpHelper.GetResponseInt32(OidGeneral, printerDevice);
+        this.Statistic.AddCounter(printerDevice, counter);
 
         counter = new Counter(CounterType.Total);
-        counter.Mono = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.641.2.1.5.2.0", this.bx);
-        counter.Color = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.641.2.1.5.3.0", this.bx);
+        counter.Mono = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.641.2.1.5.2.0", this.printerDevice);
+        counter.Color = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.641.2.1.5.3.0", this.printerDevice);
         counter.Total = counter.Mono + counter.Color;
-        this.Statistic.AddCounter(this.bx, counter);
+        this.Statistic.AddCounter(this.printerDevice, counter);
     }
 }

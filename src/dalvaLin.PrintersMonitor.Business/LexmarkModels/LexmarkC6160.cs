@@ -8,14 +8,14 @@ public class LexmarkC6160 : LexmarkStatistics
 {
     public LexmarkC6160(PrinterDevice printerDevice)
     {
-        this.bx = printerDevice;
-        AgentSDK.Log.Debug($"Reading => {bx.Manufacturer}, {bx.Model}, {bx.IpAddressResolved}");
+        this.printerDevice = printerDevice;
+        AgentSDK.Log.Debug($"Reading => {this.printerDevice.Manufacturer}, {this.printerDevice.Model}, {this.printerDevice.IpAddressResolved}");
     }
 
     public override void LoadSuppliesList()
     {
         base.LoadSuppliesList();
-        foreach (Supply supplies in this.bx.SuppliesList)
+        foreach (Supply supplies in this.printerDevice.SuppliesList)
         {
             if (supplies.Description.ToLower().Contains(
                     "fotocondutor") ||

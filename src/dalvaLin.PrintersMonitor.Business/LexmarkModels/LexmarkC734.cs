@@ -17,12 +17,12 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.Lexma
 
         public LexmarkC734(PrinterDevice printerDevice)
         {
-            this.bx = printerDevice;
+            this.printerDevice = printerDevice;
 
             _urlDeviceStatistics =
                 $"http://{printerDevice.IpAddressResolved}/cgi-bin/dynamic/printer/login.html?login_type=password_only&accid=13&goto=%2Fcgi%2Dbin%2Fdynamic%2Freports_and_information.html";
 
-            AgentSDK.Log.Debug($"Reading => {bx.Manufacturer}, {bx.Model}, {bx.IpAddressResolved}");
+            AgentSDK.Log.Debug($"Reading => {this.printerDevice.Manufacturer}, {this.printerDevice.Model}, {this.printerDevice.IpAddressResolved}");
         }
 
         public override void LoadSuppliesList()
@@ -35,16 +35,16 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.Lexma
             string html = string.Empty;
             try
             {
-                html = DoAuth(this.bx.IpAddressResolved);
+                html = DoAuth(this.printerDevice.IpAddressResolved);
             }
             catch
             {
                 _urlDeviceStatistics =
-                    $"http://{this.bx.IpAddressResolved}/cgi-bin/dynamic/printer/config/reports/devicestatistics.html";
+                    $"http://{this.printerDevice.IpAddressResolved}/cgi-bin/dynamic/printer/config/reports/devicestatistics.html";
                 AgentSDK.Log.Debug(
-                    $"{this.bx.Model} ({this.bx.IpAddressResolved}) using parser web counters loader. Url: {_urlDeviceStatistics}");
-                Events.HtmlHelpers.HttpInspector httpInspector = new(_urlDeviceStatistics, this.bx.HttpCredential.UserName,
-                    this.bx.HttpCredential.Password);
+                    $"{this.printerDevice.Model} ({this.printerDevice.IpAddressResolved}) using parser web counters loader. Url: {_urlDeviceStatistics}");
+                Events.HtmlHelpers.HttpInspector httpInspector = new(_urlDeviceStatistics, this.printerDevice.HttpCredential.UserName,
+                    this.printerDevice.HttpCredential.Password);
                 try
                 {
                     html = httpInspector.RequestHTML();
@@ -55,7 +55,7 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.Lexma
                 }
             }
 
-            this.bx.CountersList = GetCountersListHtmlParserInPortuguese(html);
+            this.printerDevice.CountersList = GetCountersListHtmlParserInPortuguese(html);
         }
 
         #region parser
@@ -88,13 +88,13 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.Lexma
                 if (counter.Total > 0)
                     list.Add(counter);
                 counter = new Counter(CounterType.PagesLifeTime);
-                counter.Total = SnmpHelper.GetResponseInt32(LexmarkStatistics.OidGeneral, this.bx);
+                counter.Total = SnmpHelper.GetResponseInt32(LexmarkStatistics.OidGeneral, this.printerDevice);
                 list.Add(counter);
             }
             catch
             {
                 base.LoadCountersList();
-                return this.bx.CountersList;
+                return this.printerDevice.CountersList;
             }
 
             try
@@ -234,7 +234,7 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.Lexma
 
             string str = "";
             string body = "login_type=password_only&goto=%2Fcgi-bin%2Fdynamic%2Freports_and_information.html" +
-                          "&accid=13&password=" + Uri.EscapeDataString(this.bx.HttpCredential.Password ?? string.Empty);
+                          "&accid=13&password=" + Uri.EscapeDataString(this.printerDevice.HttpCredential.Password ?? string.Empty);
             StringBuilder stringBuilder = new StringBuilder();
             stringBuilder.Append("POST /cgi-bin/posttest/printer/login.html HTTP/1.1\r\n");
             stringBuilder.Append(

@@ -25,12 +25,12 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.Lexma
         /// </summary>
         public LexmarkC736(PrinterDevice printerDevice)
         {
-            bx = printerDevice;
+            this.printerDevice = printerDevice;
 
             _urlGeneralSettings = "http://" + printerDevice.IpAddressResolved + "/cgi-bin/dynamic/config/gen/general.html";
             _urlDeviceStatistics = "http://" + printerDevice.IpAddressResolved + "/cgi-bin/dynamic/config/reports/devicestatistics.html";
 
-            AgentSDK.Log.Debug($"Reading => {bx.Manufacturer}, {bx.Model}, {bx.IpAddressResolved}");
+            AgentSDK.Log.Debug($"Reading => {this.printerDevice.Manufacturer}, {this.printerDevice.Model}, {this.printerDevice.IpAddressResolved}");
         }
 
         /// <summary>
@@ -44,19 +44,19 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.Lexma
 
         /// <summary>
         /// Loads the general settings page, detects the page language from it and fills
-        /// bx.CountersList with the matching parser; an unsupported language throws
+        /// printerDevice.CountersList with the matching parser; an unsupported language throws
         /// LanguagueException instead of leaving the list empty.
         /// </summary>
         public override void LoadCountersList()
         {
-            HttpInspector httpInspector = new HttpInspector(_urlGeneralSettings, bx.HttpCredential.UserName, bx.HttpCredential.Password);
+            HttpInspector httpInspector = new HttpInspector(_urlGeneralSettings, printerDevice.HttpCredential.UserName, printerDevice.HttpCredential.Password);
             //language fixed on English: english was the language with more features to read
             httpInspector.Cookies = new Cookie[] { new Cookie("lexlang", "16") };
 
             string html = string.Empty;
             string rawHtml = string.Empty;
 
-            AgentSDK.Log.Debug($"{bx.Model} ({bx.IpAddressResolved}) using parser web counters loader. Url: {_urlGeneralSettings}");
+            AgentSDK.Log.Debug($"{printerDevice.Model} ({printerDevice.IpAddressResolved}) using parser web counters loader. Url: {_urlGeneralSettings}");
 
             try
             {
@@ -77,15 +77,15 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.Lexma
             switch (GetLanguageHtmlParser(html))
             {
                 case Language.EN_EN:
-                    bx.CountersList = GetCountersListHtmlParserInEnglish(html);
+                    printerDevice.CountersList = GetCountersListHtmlParserInEnglish(html);
                     break;
                 case Language.ES_ES:
-                    bx.CountersList = GetCountersListHtmlParserInEspanol(rawHtml);
+                    printerDevice.CountersList = GetCountersListHtmlParserInEspanol(rawHtml);
                     break;
                 // The Portuguese parser may itself fall back to the network query and return
-                // whatever the base class put in bx.CountersList.
+                // whatever the base class put in printerDevice.CountersList.
                 case Language.PT_BR:
-                    bx.CountersList = GetCountersListHtmlParserInPortuguese(html);
+                    printerDevice.CountersList = GetCountersListHtmlParserInPortuguese(html);
                     break;
                 case Language.Unknown:
                     throw new LanguagueException("It will not be possible to perform the parser to search the list of counters because the HMTL page of the device is in non-approved language.");
@@ -147,9 +147,9 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.Lexma
                 // base class network query and that list is returned instead of a partial HTML
                 // result.
                 base.LoadCountersList(); //Get counters with SNMP
-                // Returns bx.CountersList as the base class left it, so LoadCountersList assigns
-                // the same list back to bx.
-                return bx.CountersList;
+                // Returns printerDevice.CountersList as the base class left it, so LoadCountersList assigns
+                // the same list back to printerDevice.
+                return printerDevice.CountersList;
             }
 
 

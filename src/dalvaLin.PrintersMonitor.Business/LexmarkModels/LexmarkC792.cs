@@ -15,13 +15,13 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.Lexma
 		: LexmarkStatistics
 	{
 		/// <summary>
-		/// The device is kept in bx before the log line because the log reads its manufacturer,
+		/// The device is kept in printerDevice before the log line because the log reads its manufacturer,
 		/// model and resolved address.
 		/// </summary>
 		public LexmarkC792(PrinterDevice printerDevice)
 		{
-			bx = printerDevice;
-			AgentSDK.Log.Debug($"Reading => {bx.Manufacturer}, {bx.Model}, {bx.IpAddressResolved}");
+			this.printerDevice = printerDevice;
+			AgentSDK.Log.Debug($"Reading => {this.printerDevice.Manufacturer}, {this.printerDevice.Model}, {this.printerDevice.IpAddressResolved}");
 		}
 
 		#region Methods
@@ -36,19 +36,19 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.Lexma
 			Counter counter = new Counter(CounterType.TotalOfPaper);
 
 			//Informa o OID de obtenção de dados
-			counter.Total = SnmpHelper.GetResponseInt32(OidGeneral, bx);
+			counter.Total = SnmpHelper.GetResponseInt32(OidGeneral, printerDevice);
 
 			//Adiciona o snmpP_InformacaoContador
-			Statistic.AddCounter(bx, counter);
+			Statistic.AddCounter(printerDevice, counter);
 
 			//Parser web
 			HtmlHelper htmlHelper = new HtmlHelper();
 			bool downloadStatus = false;
 
 			//Chama o download para a impressora específica
-			string myURL = "http://" + bx.IpAddressResolved + "/cgi-bin/dynamic/printer/config/reports/devicestatistics.html";
+			string myURL = "http://" + printerDevice.IpAddressResolved + "/cgi-bin/dynamic/printer/config/reports/devicestatistics.html";
 
-			AgentSDK.Log.Debug($"{bx.Model} ({bx.IpAddressResolved}) using parser web counters loader. Url: {myURL}");
+			AgentSDK.Log.Debug($"{printerDevice.Model} ({printerDevice.IpAddressResolved}) using parser web counters loader. Url: {myURL}");
 			try
 			{
 				// The catch below only rethrows, so a failed download reaches the caller and no
@@ -75,7 +75,7 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.Lexma
 					{
 						Total = (2 * (counter.Total - htmlHelper.ValueBuffer))
 					};
-					Statistic.AddCounter(bx, newPrintedPages);
+					Statistic.AddCounter(printerDevice, newPrintedPages);
 				}
 
 				// These are markers, not tables, until they are found in the page. If a marker is
@@ -127,7 +127,7 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.Lexma
 				//Totalizator
 				counterImpressions.Total = counterImpressions.Mono + counterImpressions.Color;
 
-				Statistic.AddCounter(bx, counterImpressions);
+				Statistic.AddCounter(printerDevice, counterImpressions);
 
 				#endregion
 
@@ -180,7 +180,7 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.Lexma
 				//Totalizator
 				counterImpressions.Total = counterImpressions.Mono + counterImpressions.Color;
 
-				Statistic.AddCounter(bx, counterImpressions);
+				Statistic.AddCounter(printerDevice, counterImpressions);
 
 				#endregion
 
@@ -219,7 +219,7 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.Lexma
 				//Totalizator
 				counterImpressions.Total = counterImpressions.Mono + counterImpressions.Color;
 
-				Statistic.AddCounter(bx, counterImpressions);
+				Statistic.AddCounter(printerDevice, counterImpressions);
 
 				#endregion
 
@@ -247,7 +247,7 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.Lexma
 				//Totalizator
 				counterImpressions.Total = counterImpressions.Mono + counterImpressions.Color;
 
-				Statistic.AddCounter(bx, counterImpressions);
+				Statistic.AddCounter(printerDevice, counterImpressions);
 				#endregion
 
 

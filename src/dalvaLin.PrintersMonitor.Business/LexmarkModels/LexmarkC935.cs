@@ -20,8 +20,8 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.Lexma
 
 		public LexmarkC935(PrinterDevice printerDevice)
 		{
-			bx = printerDevice;
-			AgentSDK.Log.Debug($"Reading => {bx.Manufacturer}, {bx.Model}, {bx.IpAddressResolved}");
+			this.printerDevice = printerDevice;
+			AgentSDK.Log.Debug($"Reading => {this.printerDevice.Manufacturer}, {this.printerDevice.Model}, {this.printerDevice.IpAddressResolved}");
 
 			// These URLs use AddressName, while the log lines use IpAddressResolved.
 			_urlGeneralSettings = "http://" + printerDevice.AddressName + "/cgi-bin/dynamic/config/gen/general.html";
@@ -35,12 +35,12 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.Lexma
 			string html = string.Empty;
 
 			//Chama o download para a impressora específica
-			AgentSDK.Log.Debug($"{bx.Model} ({bx.IpAddressResolved}) using parser web counters loader. Url: {_urlDeviceStatistics}");
+			AgentSDK.Log.Debug($"{printerDevice.Model} ({printerDevice.IpAddressResolved}) using parser web counters loader. Url: {_urlDeviceStatistics}");
 			try
 			{
 				// The request sends the device's HTTP credentials. The catch only rethrows, so a
 				// failed request never reaches the parser.
-				HttpInspector httpHelper = new HttpInspector(_urlDeviceStatistics, bx.HttpCredential.UserName, bx.HttpCredential.Password);
+				HttpInspector httpHelper = new HttpInspector(_urlDeviceStatistics, printerDevice.HttpCredential.UserName, printerDevice.HttpCredential.Password);
 				html = httpHelper.RequestHTML();
 			}
 			catch
@@ -49,7 +49,7 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.Lexma
 			}
 
 			//Chama o parser específico para este modelo
-			bx.CountersList = GetCountersListHtmlParserInPortuguese(html);
+			printerDevice.CountersList = GetCountersListHtmlParserInPortuguese(html);
 			#endregion
 		}
 
@@ -102,10 +102,10 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.Lexma
 			}
 			catch
 			{
-				// The fallback fills bx.CountersList by the base logic, and that list is returned,
+				// The fallback fills printerDevice.CountersList by the base logic, and that list is returned,
 				// so the caller assigns it back to itself.
 				base.LoadCountersList();
-				return bx.CountersList;
+				return printerDevice.CountersList;
 			}
 			#endregion
 
@@ -612,7 +612,7 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.Lexma
 			{
 				// This is the only paper-size section that logs a failure. The other sections skip
 				// it silently.
-				AgentSDK.Log.Warning("Warning => " + bx.Model + " Failed to capture Excutive Counter by Parser Web");
+				AgentSDK.Log.Warning("Warning => " + printerDevice.Model + " Failed to capture Excutive Counter by Parser Web");
 			}
 			//Carta
 			//Tem que tratar de duas formas: 

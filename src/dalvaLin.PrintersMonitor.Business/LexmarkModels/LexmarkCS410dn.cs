@@ -25,8 +25,8 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.Lexma
         private string _urlDeviceStatistics;
         public LexmarkCS410dn(PrinterDevice printerDevice)
         {
-            this.bx = printerDevice;
-            FensaTra.SDK.Setup.AgentSDK.Log.Debug($"Reading => {bx.Manufacturer}, {bx.Model}, {bx.IpAddressResolved}");
+            this.printerDevice = printerDevice;
+            FensaTra.SDK.Setup.AgentSDK.Log.Debug($"Reading => {this.printerDevice.Manufacturer}, {this.printerDevice.Model}, {this.printerDevice.IpAddressResolved}");
             _urlDeviceStatistics = "http://" + printerDevice.IpAddressResolved + "/cgi-bin/dynamic/printer/config/reports/devicestatistics.html";
         }
 
@@ -34,7 +34,7 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.Lexma
         {
            // Appends to the device's existing list rather than replacing it, so calling this twice
            // duplicates entries.
-           bx.CountersList.AddRange(GetCountersListHtmlParserInPortuguese());
+           printerDevice.CountersList.AddRange(GetCountersListHtmlParserInPortuguese());
         }
 
         /// <summary>
@@ -51,7 +51,7 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.Lexma
             Events.HtmlHelpers.HttpInspector manager = new Events.HtmlHelpers.HttpInspector(_urlDeviceStatistics, cookies.ToArray());
             
 
-            FensaTra.SDK.Setup.AgentSDK.Log.Debug($"{bx.Model} ({bx.IpAddressResolved}) using parser web counters loader. Url: {_urlDeviceStatistics}");
+            FensaTra.SDK.Setup.AgentSDK.Log.Debug($"{printerDevice.Model} ({printerDevice.IpAddressResolved}) using parser web counters loader. Url: {_urlDeviceStatistics}");
             try
             {
                 countersReport = manager.RequestHTML();
@@ -497,7 +497,7 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.Lexma
                 }
                 catch
                 {
-                    FensaTra.SDK.Setup.AgentSDK.Log.Warning("Warning => " + bx.Model + " Failed to capture A5 Mono");
+                    FensaTra.SDK.Setup.AgentSDK.Log.Warning("Warning => " + printerDevice.Model + " Failed to capture A5 Mono");
                 }
                 // The remaining A5 media types are read through HtmlParser over the same mono
                 // slice. A value is added only when GetValueAtRigthOf reports a match, and
@@ -814,7 +814,7 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.Lexma
             }
             catch
             {
-                FensaTra.SDK.Setup.AgentSDK.Log.Warning("Warning => " + bx.Model + " Failed to capture ScanToCopy by ParserWeb");
+                FensaTra.SDK.Setup.AgentSDK.Log.Warning("Warning => " + printerDevice.Model + " Failed to capture ScanToCopy by ParserWeb");
             }
 
             try
@@ -823,7 +823,7 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.Lexma
             }
             catch
             {
-                FensaTra.SDK.Setup.AgentSDK.Log.Warning("Warning => " + bx.Model + " Failed to capture ScanToFax by ParserWeb");
+                FensaTra.SDK.Setup.AgentSDK.Log.Warning("Warning => " + printerDevice.Model + " Failed to capture ScanToFax by ParserWeb");
             }
 
 
@@ -835,7 +835,7 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.Lexma
             }
             catch
             {
-                FensaTra.SDK.Setup.AgentSDK.Log.Warning("Warning => " + bx.Model + " Failed to capture ScanToStorage by ParserWeb");
+                FensaTra.SDK.Setup.AgentSDK.Log.Warning("Warning => " + printerDevice.Model + " Failed to capture ScanToStorage by ParserWeb");
             }
             try
             {
@@ -845,7 +845,7 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.Lexma
             }
             catch
             {
-                FensaTra.SDK.Setup.AgentSDK.Log.Warning("Warning => " + bx.Model + " Failed to capture ScanToStorage by ParserWeb");
+                FensaTra.SDK.Setup.AgentSDK.Log.Warning("Warning => " + printerDevice.Model + " Failed to capture ScanToStorage by ParserWeb");
             }
             try
             {
@@ -853,7 +853,7 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.Lexma
             }
             catch
             {
-                FensaTra.SDK.Setup.AgentSDK.Log.Warning("Warning => " + bx.Model + " Failed to capture ScanToStorage by ParserWeb");
+                FensaTra.SDK.Setup.AgentSDK.Log.Warning("Warning => " + printerDevice.Model + " Failed to capture ScanToStorage by ParserWeb");
             }
             #endregion
 

@@ -11,33 +11,33 @@ public class LexmarkCS720 : LexmarkStatistics
 {
 	public LexmarkCS720(PrinterDevice printerDevice)
 	{
-		bx = printerDevice;
-		AgentSDK.Log.Debug($"Reading => {bx.Manufacturer}, {bx.Model}, {bx.IpAddressResolved}");
+		this.printerDevice = printerDevice;
+		AgentSDK.Log.Debug($"Reading => {this.printerDevice.Manufacturer}, {this.printerDevice.Model}, {this.printerDevice.IpAddressResolved}");
 	}
 
 	public override void GetIsColor()
 	{
-		bx.IsColor = true;
+		printerDevice.IsColor = true;
 	}
 
 	public override void GetIsDuplex()
 	{
-		bx.IsDuplex = true;
+		printerDevice.IsDuplex = true;
 	}
 
 	public override void GetIsCopier()
 	{
-		bx.IsCopier = false;
+		printerDevice.IsCopier = false;
 	}
 
 	public override void GetIsFax()
 	{
-		bx.IsFax = false;
+		printerDevice.IsFax = false;
 	}
 
 	public override void GetIsScan()
 	{
-		bx.IsScan = false;
+		printerDevice.IsScan = false;
 	}
 
 	public override void LoadSuppliesList()
@@ -45,7 +45,7 @@ public class LexmarkCS720 : LexmarkStatistics
 		base.LoadSuppliesList();
 		// Only supplies still typed Other are reclassified, so a type the base reader set is never
 		// overwritten.
-		foreach (var suppliesList in bx.SuppliesList)
+		foreach (var suppliesList in printerDevice.SuppliesList)
 		{
 			// Substrings cover imaging-unit descriptions in several languages; all three checks
 			// give the same type.

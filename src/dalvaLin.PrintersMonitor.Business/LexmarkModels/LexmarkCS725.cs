@@ -11,14 +11,14 @@ public class LexmarkCS725 : LexmarkStatistics
 {
 	public LexmarkCS725(PrinterDevice printerDevice)
 	{
-		bx = printerDevice;
-		AgentSDK.Log.Debug($"Reading => {bx.Manufacturer}, {bx.Model}, {bx.IpAddressResolved}");
+		this.printerDevice = printerDevice;
+		AgentSDK.Log.Debug($"Reading => {this.printerDevice.Manufacturer}, {this.printerDevice.Model}, {this.printerDevice.IpAddressResolved}");
 	}
 
 	public override void LoadSuppliesList()
 	{
 		base.LoadSuppliesList();
-		foreach (var suppliesList in bx.SuppliesList)
+		foreach (var suppliesList in printerDevice.SuppliesList)
 		{
 			// Matches on description alone, so any base type is overwritten when an imaging phrase
 			// appears.

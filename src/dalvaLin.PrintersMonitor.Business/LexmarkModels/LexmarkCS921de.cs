@@ -13,33 +13,33 @@ public class LexmarkCS921de : LexmarkStatistics
 {
 	public LexmarkCS921de(PrinterDevice printerDevice)
 	{
-		bx = printerDevice;
-		AgentSDK.Log.Debug($"Reading => {bx.Manufacturer}, {bx.Model}, {bx.IpAddressResolved}");
+		this.printerDevice = printerDevice;
+		AgentSDK.Log.Debug($"Reading => {this.printerDevice.Manufacturer}, {this.printerDevice.Model}, {this.printerDevice.IpAddressResolved}");
 	}
 
 	public override void GetIsCopier()
 	{
-		bx.IsCopier = false;
+		printerDevice.IsCopier = false;
 	}
 
 	public override void GetIsFax()
 	{
-		bx.IsFax = false;
+		printerDevice.IsFax = false;
 	}
 
 	public override void GetIsColor()
 	{
-		bx.IsColor = true;
+		printerDevice.IsColor = true;
 	}
 
 	public override void GetIsDuplex()
 	{
-		bx.IsDuplex = true;
+		printerDevice.IsDuplex = true;
 	}
 
 	public override void GetIsScan()
 	{
-		bx.IsScan = false;
+		printerDevice.IsScan = false;
 	}
 
 	/// <summary>
@@ -53,7 +53,7 @@ public class LexmarkCS921de : LexmarkStatistics
 		var text3 = ".1.3.6.1.4.1.641.6.3.3.1.7.1.";
 		for (var i = 1; i <= 9; i++)
 		{
-			text = text + SnmpHelper.GetResponse(text2 + $"{i}", bx).ToString() + " " + SnmpHelper.GetResponse(text3 + $"{i}", bx).ToString() + "¬";
+			text = text + SnmpHelper.GetResponse(text2 + $"{i}", printerDevice).ToString() + " " + SnmpHelper.GetResponse(text3 + $"{i}", printerDevice).ToString() + "¬";
 		}
 		// With nine entries the string always ends in "¬", so dropping the last character leaves
 		// e.g. "a 1¬b 2".
@@ -63,7 +63,7 @@ public class LexmarkCS921de : LexmarkStatistics
 	public override void LoadSuppliesList()
 	{
 		base.LoadSuppliesList();
-		foreach (var suppliesList in bx.SuppliesList)
+		foreach (var suppliesList in printerDevice.SuppliesList)
 		{
 			// Order matters: retyping here decides which of the later type-based blocks also run
 			// for the same supply.
@@ -74,20 +74,20 @@ public class LexmarkCS921de : LexmarkStatistics
 				// since each overwrites capacity and level.
 				if (suppliesList.Description.ToLower().Contains("hcf"))
 				{
-					suppliesList.MaxCapacity = SnmpHelper.GetResponseInt32(".1.3.6.1.2.1.43.11.1.1.8.1.1", bx);
-					suppliesList.Level = SnmpHelper.GetResponseInt32(".1.3.6.1.2.1.43.11.1.1.9.1.1", bx);
+					suppliesList.MaxCapacity = SnmpHelper.GetResponseInt32(".1.3.6.1.2.1.43.11.1.1.8.1.1", printerDevice);
+					suppliesList.Level = SnmpHelper.GetResponseInt32(".1.3.6.1.2.1.43.11.1.1.9.1.1", printerDevice);
 					CalcStatusSupply(suppliesList);
 				}
 				if (suppliesList.Description.ToLower().Contains("mfp"))
 				{
-					suppliesList.MaxCapacity = SnmpHelper.GetResponseInt32(".1.3.6.1.2.1.43.11.1.1.8.1.2", bx);
-					suppliesList.Level = SnmpHelper.GetResponseInt32(".1.3.6.1.2.1.43.11.1.1.9.1.2", bx);
+					suppliesList.MaxCapacity = SnmpHelper.GetResponseInt32(".1.3.6.1.2.1.43.11.1.1.8.1.2", printerDevice);
+					suppliesList.Level = SnmpHelper.GetResponseInt32(".1.3.6.1.2.1.43.11.1.1.9.1.2", printerDevice);
 					CalcStatusSupply(suppliesList);
 				}
 				if (suppliesList.Description.ToLower().Contains("300"))
 				{
-					suppliesList.MaxCapacity = SnmpHelper.GetResponseInt32(".1.3.6.1.2.1.43.11.1.1.8.1.3", bx);
-					suppliesList.Level = SnmpHelper.GetResponseInt32(".1.3.6.1.2.1.43.11.1.1.9.1.3", bx);
+					suppliesList.MaxCapacity = SnmpHelper.GetResponseInt32(".1.3.6.1.2.1.43.11.1.1.8.1.3", printerDevice);
+					suppliesList.Level = SnmpHelper.GetResponseInt32(".1.3.6.1.2.1.43.11.1.1.9.1.3", printerDevice);
 					CalcStatusSupply(suppliesList);
 				}
 			}
@@ -98,14 +98,14 @@ public class LexmarkCS921de : LexmarkStatistics
 				// marker 4, not 7.
 				if (suppliesList.ColorantValue.ToLower().Contains("black"))
 				{
-					suppliesList.MaxCapacity = SnmpHelper.GetResponseInt32(".1.3.6.1.2.1.43.11.1.1.8.1.4", bx);
-					suppliesList.Level = SnmpHelper.GetResponseInt32(".1.3.6.1.2.1.43.11.1.1.9.1.4", bx);
+					suppliesList.MaxCapacity = SnmpHelper.GetResponseInt32(".1.3.6.1.2.1.43.11.1.1.8.1.4", printerDevice);
+					suppliesList.Level = SnmpHelper.GetResponseInt32(".1.3.6.1.2.1.43.11.1.1.9.1.4", printerDevice);
 					CalcStatusSupply(suppliesList);
 				}
 				else if (suppliesList.Description.ToLower().Contains("color developer"))
 				{
-					suppliesList.MaxCapacity = SnmpHelper.GetResponseInt32(".1.3.6.1.2.1.43.11.1.1.8.1.7", bx);
-					suppliesList.Level = SnmpHelper.GetResponseInt32(".1.3.6.1.2.1.43.11.1.1.9.1.7", bx);
+					suppliesList.MaxCapacity = SnmpHelper.GetResponseInt32(".1.3.6.1.2.1.43.11.1.1.8.1.7", printerDevice);
+					suppliesList.Level = SnmpHelper.GetResponseInt32(".1.3.6.1.2.1.43.11.1.1.9.1.7", printerDevice);
 					CalcStatusSupply(suppliesList);
 				}
 			}
@@ -115,26 +115,26 @@ public class LexmarkCS921de : LexmarkStatistics
 			{
 				if (suppliesList.ColorantValue.ToLower().Contains("black"))
 				{
-					suppliesList.MaxCapacity = SnmpHelper.GetResponseInt32(".1.3.6.1.2.1.43.11.1.1.8.1.5", bx);
-					suppliesList.Level = SnmpHelper.GetResponseInt32(".1.3.6.1.2.1.43.11.1.1.9.1.5", bx);
+					suppliesList.MaxCapacity = SnmpHelper.GetResponseInt32(".1.3.6.1.2.1.43.11.1.1.8.1.5", printerDevice);
+					suppliesList.Level = SnmpHelper.GetResponseInt32(".1.3.6.1.2.1.43.11.1.1.9.1.5", printerDevice);
 					CalcStatusSupply(suppliesList);
 				}
 				if (suppliesList.ColorantValue.ToLower().Contains("cyan"))
 				{
-					suppliesList.MaxCapacity = SnmpHelper.GetResponseInt32(".1.3.6.1.2.1.43.11.1.1.8.1.8", bx);
-					suppliesList.Level = SnmpHelper.GetResponseInt32(".1.3.6.1.2.1.43.11.1.1.9.1.8", bx);
+					suppliesList.MaxCapacity = SnmpHelper.GetResponseInt32(".1.3.6.1.2.1.43.11.1.1.8.1.8", printerDevice);
+					suppliesList.Level = SnmpHelper.GetResponseInt32(".1.3.6.1.2.1.43.11.1.1.9.1.8", printerDevice);
 					CalcStatusSupply(suppliesList);
 				}
 				if (suppliesList.ColorantValue.ToLower().Contains("magenta"))
 				{
-					suppliesList.MaxCapacity = SnmpHelper.GetResponseInt32(".1.3.6.1.2.1.43.11.1.1.8.1.11", bx);
-					suppliesList.Level = SnmpHelper.GetResponseInt32(".1.3.6.1.2.1.43.11.1.1.9.1.11", bx);
+					suppliesList.MaxCapacity = SnmpHelper.GetResponseInt32(".1.3.6.1.2.1.43.11.1.1.8.1.11", printerDevice);
+					suppliesList.Level = SnmpHelper.GetResponseInt32(".1.3.6.1.2.1.43.11.1.1.9.1.11", printerDevice);
 					CalcStatusSupply(suppliesList);
 				}
 				if (suppliesList.ColorantValue.ToLower().Contains("yellow"))
 				{
-					suppliesList.MaxCapacity = SnmpHelper.GetResponseInt32(".1.3.6.1.2.1.43.11.1.1.8.1.14", bx);
-					suppliesList.Level = SnmpHelper.GetResponseInt32(".1.3.6.1.2.1.43.11.1.1.9.1.14", bx);
+					suppliesList.MaxCapacity = SnmpHelper.GetResponseInt32(".1.3.6.1.2.1.43.11.1.1.8.1.14", printerDevice);
+					suppliesList.Level = SnmpHelper.GetResponseInt32(".1.3.6.1.2.1.43.11.1.1.9.1.14", printerDevice);
 					CalcStatusSupply(suppliesList);
 				}
 			}
@@ -142,41 +142,41 @@ public class LexmarkCS921de : LexmarkStatistics
 			{
 				if (suppliesList.ColorantValue.ToLower().Contains("black"))
 				{
-					suppliesList.MaxCapacity = SnmpHelper.GetResponseInt32(".1.3.6.1.2.1.43.11.1.1.8.1.6", bx);
-					suppliesList.Level = SnmpHelper.GetResponseInt32(".1.3.6.1.2.1.43.11.1.1.9.1.6", bx);
+					suppliesList.MaxCapacity = SnmpHelper.GetResponseInt32(".1.3.6.1.2.1.43.11.1.1.8.1.6", printerDevice);
+					suppliesList.Level = SnmpHelper.GetResponseInt32(".1.3.6.1.2.1.43.11.1.1.9.1.6", printerDevice);
 					CalcStatusSupply(suppliesList);
 				}
 				if (suppliesList.ColorantValue.ToLower().Contains("cyan"))
 				{
-					suppliesList.MaxCapacity = SnmpHelper.GetResponseInt32(".1.3.6.1.2.1.43.11.1.1.8.1.9", bx);
-					suppliesList.Level = SnmpHelper.GetResponseInt32(".1.3.6.1.2.1.43.11.1.1.9.1.9", bx);
+					suppliesList.MaxCapacity = SnmpHelper.GetResponseInt32(".1.3.6.1.2.1.43.11.1.1.8.1.9", printerDevice);
+					suppliesList.Level = SnmpHelper.GetResponseInt32(".1.3.6.1.2.1.43.11.1.1.9.1.9", printerDevice);
 					CalcStatusSupply(suppliesList);
 				}
 				if (suppliesList.ColorantValue.ToLower().Contains("magenta"))
 				{
-					suppliesList.MaxCapacity = SnmpHelper.GetResponseInt32(".1.3.6.1.2.1.43.11.1.1.8.1.12", bx);
-					suppliesList.Level = SnmpHelper.GetResponseInt32(".1.3.6.1.2.1.43.11.1.1.9.1.12", bx);
+					suppliesList.MaxCapacity = SnmpHelper.GetResponseInt32(".1.3.6.1.2.1.43.11.1.1.8.1.12", printerDevice);
+					suppliesList.Level = SnmpHelper.GetResponseInt32(".1.3.6.1.2.1.43.11.1.1.9.1.12", printerDevice);
 					CalcStatusSupply(suppliesList);
 				}
 				if (suppliesList.ColorantValue.ToLower().Contains("yellow"))
 				{
-					suppliesList.MaxCapacity = SnmpHelper.GetResponseInt32(".1.3.6.1.2.1.43.11.1.1.8.1.15", bx);
-					suppliesList.Level = SnmpHelper.GetResponseInt32(".1.3.6.1.2.1.43.11.1.1.9.1.15", bx);
+					suppliesList.MaxCapacity = SnmpHelper.GetResponseInt32(".1.3.6.1.2.1.43.11.1.1.8.1.15", printerDevice);
+					suppliesList.Level = SnmpHelper.GetResponseInt32(".1.3.6.1.2.1.43.11.1.1.9.1.15", printerDevice);
 					CalcStatusSupply(suppliesList);
 				}
 			}
 			if (suppliesList.Description.ToLower().Contains("fuser kit"))
 			{
 				suppliesList.Type = SupplyType.FuserKit;
-				suppliesList.MaxCapacity = SnmpHelper.GetResponseInt32(".1.3.6.1.2.1.43.11.1.1.8.1.10", bx);
-				suppliesList.Level = SnmpHelper.GetResponseInt32(".1.3.6.1.2.1.43.11.1.1.9.1.10", bx);
+				suppliesList.MaxCapacity = SnmpHelper.GetResponseInt32(".1.3.6.1.2.1.43.11.1.1.8.1.10", printerDevice);
+				suppliesList.Level = SnmpHelper.GetResponseInt32(".1.3.6.1.2.1.43.11.1.1.9.1.10", printerDevice);
 				CalcStatusSupply(suppliesList);
 			}
 			// Waste box keeps the base type and only takes its readings from marker 13.
 			if (suppliesList.Type.Equals(SupplyType.WasteBox))
 			{
-				suppliesList.MaxCapacity = SnmpHelper.GetResponseInt32(".1.3.6.1.2.1.43.11.1.1.8.1.13", bx);
-				suppliesList.Level = SnmpHelper.GetResponseInt32(".1.3.6.1.2.1.43.11.1.1.9.1.13", bx);
+				suppliesList.MaxCapacity = SnmpHelper.GetResponseInt32(".1.3.6.1.2.1.43.11.1.1.8.1.13", printerDevice);
+				suppliesList.Level = SnmpHelper.GetResponseInt32(".1.3.6.1.2.1.43.11.1.1.9.1.13", printerDevice);
 				CalcStatusSupply(suppliesList);
 			}
 		}

@@ -12,33 +12,33 @@ public class LexmarkCS923de : LexmarkStatistics
 {
 	public LexmarkCS923de(PrinterDevice printerDevice)
 	{
-		bx = printerDevice;
-		AgentSDK.Log.Debug($"Reading => {bx.Manufacturer}, {bx.Model}, {bx.IpAddressResolved}");
+		this.printerDevice = printerDevice;
+		AgentSDK.Log.Debug($"Reading => {this.printerDevice.Manufacturer}, {this.printerDevice.Model}, {this.printerDevice.IpAddressResolved}");
 	}
 
 	public override void GetIsCopier()
 	{
-		bx.IsCopier = false;
+		printerDevice.IsCopier = false;
 	}
 
 	public override void GetIsDuplex()
 	{
-		bx.IsDuplex = true;
+		printerDevice.IsDuplex = true;
 	}
 
 	public override void GetIsColor()
 	{
-		bx.IsColor = true;
+		printerDevice.IsColor = true;
 	}
 
 	public override void GetIsFax()
 	{
-		bx.IsFax = false;
+		printerDevice.IsFax = false;
 	}
 
 	public override void GetIsScan()
 	{
-		bx.IsScan = false;
+		printerDevice.IsScan = false;
 	}
 
 	/// <summary>
@@ -52,7 +52,7 @@ public class LexmarkCS923de : LexmarkStatistics
 		var text3 = "";
 		for (var i = 1; i <= 10; i++)
 		{
-			text3 = text3 + SnmpHelper.GetResponse(text + $"{i}", bx).ToString() + ": " + SnmpHelper.GetResponse(text2 + $"{i}", bx).ToString() + "¬";
+			text3 = text3 + SnmpHelper.GetResponse(text + $"{i}", printerDevice).ToString() + ": " + SnmpHelper.GetResponse(text2 + $"{i}", printerDevice).ToString() + "¬";
 		}
 		return text3.Remove(text3.Length - 1, 1);
 	}
@@ -67,7 +67,7 @@ public class LexmarkCS923de : LexmarkStatistics
 		base.LoadSuppliesList();
 		// Checks run in order and do not stop early, so a description with both "maintenance kit"
 		// and "fuser kit" ends as FuserKit.
-		foreach (var suppliesList in bx.SuppliesList)
+		foreach (var suppliesList in printerDevice.SuppliesList)
 		{
 			if (suppliesList.Description.ToLower().Contains("maintenance kit"))
 			{

@@ -10,8 +10,8 @@ public class LexmarkCX421adn : LexmarkStatistics
 {
 	public LexmarkCX421adn(PrinterDevice printerDevice)
 	{
-		bx = printerDevice;
-		AgentSDK.Log.Debug($"Reading => {bx.Manufacturer}, {bx.Model}, {bx.IpAddressResolved}");
+		this.printerDevice = printerDevice;
+		AgentSDK.Log.Debug($"Reading => {this.printerDevice.Manufacturer}, {this.printerDevice.Model}, {this.printerDevice.IpAddressResolved}");
 	}
 
 	/// <summary>
@@ -26,7 +26,7 @@ public class LexmarkCX421adn : LexmarkStatistics
 			var response2 = ".1.3.6.1.4.1.641.6.3.3.1.7.1.";
 			var firmwareVersions = "";
 			for (var i = 1; i <= 10; i++)
-				firmwareVersions += SnmpHelper.GetResponse($"{response1}{i}", bx).ToString() + " " + SnmpHelper.GetResponse($"{response2}{i}", bx).ToString() + "¬";
+				firmwareVersions += SnmpHelper.GetResponse($"{response1}{i}", printerDevice).ToString() + " " + SnmpHelper.GetResponse($"{response2}{i}", printerDevice).ToString() + "¬";
 			return firmwareVersions.Remove(firmwareVersions.Length - 1);
 		}
 		catch
@@ -41,7 +41,7 @@ public class LexmarkCX421adn : LexmarkStatistics
 	public override void LoadCountersList()
 	{
 		base.LoadCountersList();
-		new LexmarkScan(bx).LoadCountersList();
+		new LexmarkScan(printerDevice).LoadCountersList();
 	}
 
 	public override void LoadSuppliesList()
@@ -49,7 +49,7 @@ public class LexmarkCX421adn : LexmarkStatistics
 		base.LoadSuppliesList();
 		// Both checks run; a description with both phrases ends as FuserUnit because that check
 		// comes second.
-		foreach (var suppliesList in bx.SuppliesList)
+		foreach (var suppliesList in printerDevice.SuppliesList)
 		{
 			if (suppliesList.Description.ToLower().Contains("transfer module"))
 			{

@@ -14,33 +14,33 @@ public class LexmarkCX522ade : LexmarkStatistics
 {
 	public LexmarkCX522ade(PrinterDevice printerDevice)
 	{
-		bx = printerDevice;
-		AgentSDK.Log.Debug($"Reading => {bx.Manufacturer}, {bx.Model}, {bx.IpAddressResolved}");
+		this.printerDevice = printerDevice;
+		AgentSDK.Log.Debug($"Reading => {this.printerDevice.Manufacturer}, {this.printerDevice.Model}, {this.printerDevice.IpAddressResolved}");
 	}
 
 	public override void GetIsCopier()
 	{
-		bx.IsCopier = true;
+		printerDevice.IsCopier = true;
 	}
 
 	public override void GetIsDuplex()
 	{
-		bx.IsDuplex = true;
+		printerDevice.IsDuplex = true;
 	}
 
 	public override void GetIsColor()
 	{
-		bx.IsColor = true;
+		printerDevice.IsColor = true;
 	}
 
 	public override void GetIsFax()
 	{
-		bx.IsFax = true;
+		printerDevice.IsFax = true;
 	}
 
 	public override void GetIsScan()
 	{
-		bx.IsScan = true;
+		printerDevice.IsScan = true;
 	}
 
 	/// <summary>
@@ -53,10 +53,10 @@ public class LexmarkCX522ade : LexmarkStatistics
 		var response2 = ".1.3.6.1.4.1.641.6.3.3.1.7.1.";
 		try
 		{
-			var text = SnmpHelper.GetResponse($"{response}{1}", bx)?.ToString() + " " + SnmpHelper.GetResponse($"{response2}{1}", bx)?.ToString();
+			var text = SnmpHelper.GetResponse($"{response}{1}", printerDevice)?.ToString() + " " + SnmpHelper.GetResponse($"{response2}{1}", printerDevice)?.ToString();
 			for (var i = 2; i <= 7; i++)
 			{
-				text = text + "¬" + SnmpHelper.GetResponse($"{response}{i}", bx)?.ToString() + " " + SnmpHelper.GetResponse($"{response2}{i}", bx)?.ToString();
+				text = text + "¬" + SnmpHelper.GetResponse($"{response}{i}", printerDevice)?.ToString() + " " + SnmpHelper.GetResponse($"{response2}{i}", printerDevice)?.ToString();
 			}
 			return text;
 		}
@@ -69,7 +69,7 @@ public class LexmarkCX522ade : LexmarkStatistics
 	public override void LoadSuppliesList()
 	{
 		base.LoadSuppliesList();
-		foreach (var suppliesList in bx.SuppliesList)
+		foreach (var suppliesList in printerDevice.SuppliesList)
 		{
 			// continue skips the transfer-module check, so a maintenance kit is never retyped as
 			// ImageTransferKit.
@@ -88,6 +88,6 @@ public class LexmarkCX522ade : LexmarkStatistics
 	public override void LoadCountersList()
 	{
 		base.LoadCountersList();
-		new LexmarkScan(bx).LoadCountersList();
+		new LexmarkScan(printerDevice).LoadCountersList();
 	}
 }

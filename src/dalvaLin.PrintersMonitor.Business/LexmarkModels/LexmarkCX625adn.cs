@@ -12,14 +12,14 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.Lexma
 
         public LexmarkCX625adn(PrinterDevice printerDevice)
         {
-            bx = printerDevice;
+            this.printerDevice = printerDevice;
 
-            AgentSDK.Log.Debug($"Reading => {bx.Manufacturer}, {bx.Model}, {bx.IpAddressResolved}");
+            AgentSDK.Log.Debug($"Reading => {this.printerDevice.Manufacturer}, {this.printerDevice.Model}, {this.printerDevice.IpAddressResolved}");
         }
 
         public override void GetIsDuplex()
         {
-            bx.IsDuplex = true;
+            printerDevice.IsDuplex = true;
         }
         
         public override string GetFirmwareVersion()
@@ -45,7 +45,7 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.Lexma
             {
                 // No try/catch here, so a failed read propagates to the caller instead of yielding
                 // an empty string.
-                fw += item.Key + " " + SnmpHelper.GetResponse(oid + item.Value, bx).ToString();
+                fw += item.Key + " " + SnmpHelper.GetResponse(oid + item.Value, printerDevice).ToString();
             }
 
             return fw;
@@ -57,7 +57,7 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.Lexma
 
             // Checks below are independent ifs, so one supply can match several and the later type
             // assignment wins.
-            foreach (var s in bx.SuppliesList)
+            foreach (var s in printerDevice.SuppliesList)
             {
                 //MarkerSupplyPrintCartridge
                 if (s.Type.Equals(Monitor.Business.Supplies.SupplyType.MarkerSupplyPrintCartridge))
@@ -66,29 +66,29 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.Lexma
                     {
                         // Part numbers use column 7; index per colour is 1, 2, 5, 8 for black,
                         // cyan, magenta, yellow.
-                        s.PartNumber = SnmpHelper.GetResponse(".1.3.6.1.4.1.641.6.4.4.1.1.7.1.1", bx).ToString();
+                        s.PartNumber = SnmpHelper.GetResponse(".1.3.6.1.4.1.641.6.4.4.1.1.7.1.1", printerDevice).ToString();
                     }
 
                     if (s.ColorantValue.ToLower().Equals("cyan"))
                     {
-                        s.PartNumber = SnmpHelper.GetResponse(".1.3.6.1.4.1.641.6.4.4.1.1.7.1.2", bx).ToString();
+                        s.PartNumber = SnmpHelper.GetResponse(".1.3.6.1.4.1.641.6.4.4.1.1.7.1.2", printerDevice).ToString();
                     }
 
                     if (s.ColorantValue.ToLower().Equals("magenta"))
                     {
-                        s.PartNumber = SnmpHelper.GetResponse(".1.3.6.1.4.1.641.6.4.4.1.1.7.1.5", bx).ToString();
+                        s.PartNumber = SnmpHelper.GetResponse(".1.3.6.1.4.1.641.6.4.4.1.1.7.1.5", printerDevice).ToString();
                     }
 
                     if (s.ColorantValue.ToLower().Equals("yellow"))
                     {
-                        s.PartNumber = SnmpHelper.GetResponse(".1.3.6.1.4.1.641.6.4.4.1.1.7.1.8", bx).ToString();
+                        s.PartNumber = SnmpHelper.GetResponse(".1.3.6.1.4.1.641.6.4.4.1.1.7.1.8", printerDevice).ToString();
                     }                    
                 }
                 //MarkerSupplyOpKit
                 if (s.Type.Equals(Monitor.Business.Supplies.SupplyType.MarkerSupplyOpcKit))
                 {
                     // The OPC kit takes index 4, which sits between the cartridge indexes.
-                    s.PartNumber = SnmpHelper.GetResponse(".1.3.6.1.4.1.641.6.4.4.1.1.7.1.4", bx).ToString();
+                    s.PartNumber = SnmpHelper.GetResponse(".1.3.6.1.4.1.641.6.4.4.1.1.7.1.4", printerDevice).ToString();
                 }
 
                 //MarkerSupplyTransferUnit
@@ -110,7 +110,7 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.Lexma
         {
             base.LoadCountersList();
 
-            Engines.LexmarkScan scan = new(bx);
+            Engines.LexmarkScan scan = new(printerDevice);
             scan.LoadCountersList();
         }
     }

@@ -11,34 +11,34 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.Lexma
 
         public LexmarkCX725(PrinterDevice printerDevice)
         {
-            bx = printerDevice;
+            this.printerDevice = printerDevice;
 
-            AgentSDK.Log.Debug($"Reading => {bx.Manufacturer}, {bx.Model}, {bx.IpAddressResolved}");
+            AgentSDK.Log.Debug($"Reading => {this.printerDevice.Manufacturer}, {this.printerDevice.Model}, {this.printerDevice.IpAddressResolved}");
         }
 
         public override void GetIsColor()
         {
-            bx.IsColor = true;
+            printerDevice.IsColor = true;
         }
 
         public override void GetIsCopier()
         {
-            bx.IsCopier = true;
+            printerDevice.IsCopier = true;
         }
 
         public override void GetIsDuplex()
         {
-            bx.IsDuplex = true;
+            printerDevice.IsDuplex = true;
         }
 
         public override void GetIsFax()
         {
-            bx.IsFax = true;
+            printerDevice.IsFax = true;
         }
 
         public override void GetIsScan()
         {
-            bx.IsScan = true;
+            printerDevice.IsScan = true;
         }
 
         public override string GetFirmwareVersion()
@@ -46,17 +46,17 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.Lexma
             // Eleven name/value pairs joined with "¬"; without a try block any failed read
             // propagates.
             return
-               SnmpHelper.GetResponse(".1.3.6.1.4.1.641.6.3.3.1.6.1.1", bx).ToString() + " " + SnmpHelper.GetResponse(".1.3.6.1.4.1.641.6.3.3.1.7.1.1", bx).ToString() + "¬"
-               + SnmpHelper.GetResponse(".1.3.6.1.4.1.641.6.3.3.1.6.1.2", bx).ToString() + " " + SnmpHelper.GetResponse(".1.3.6.1.4.1.641.6.3.3.1.7.1.2", bx).ToString() + "¬"
-               + SnmpHelper.GetResponse(".1.3.6.1.4.1.641.6.3.3.1.6.1.3", bx).ToString() + " " + SnmpHelper.GetResponse(".1.3.6.1.4.1.641.6.3.3.1.7.1.3", bx).ToString() + "¬"
-               + SnmpHelper.GetResponse(".1.3.6.1.4.1.641.6.3.3.1.6.1.4", bx).ToString() + " " + SnmpHelper.GetResponse(".1.3.6.1.4.1.641.6.3.3.1.7.1.4", bx).ToString() + "¬"
-               + SnmpHelper.GetResponse(".1.3.6.1.4.1.641.6.3.3.1.6.1.5", bx).ToString() + " " + SnmpHelper.GetResponse(".1.3.6.1.4.1.641.6.3.3.1.7.1.5", bx).ToString() + "¬"
-               + SnmpHelper.GetResponse(".1.3.6.1.4.1.641.6.3.3.1.6.1.6", bx).ToString() + " " + SnmpHelper.GetResponse(".1.3.6.1.4.1.641.6.3.3.1.7.1.6", bx).ToString() + "¬"
-               + SnmpHelper.GetResponse(".1.3.6.1.4.1.641.6.3.3.1.6.1.7", bx).ToString() + " " + SnmpHelper.GetResponse(".1.3.6.1.4.1.641.6.3.3.1.7.1.7", bx).ToString() + "¬"
-               + SnmpHelper.GetResponse(".1.3.6.1.4.1.641.6.3.3.1.6.1.8", bx).ToString() + " " + SnmpHelper.GetResponse(".1.3.6.1.4.1.641.6.3.3.1.7.1.8", bx).ToString() + "¬"
-               + SnmpHelper.GetResponse(".1.3.6.1.4.1.641.6.3.3.1.6.1.9", bx).ToString() + " " + SnmpHelper.GetResponse(".1.3.6.1.4.1.641.6.3.3.1.7.1.9", bx).ToString() + "¬"
-               + SnmpHelper.GetResponse(".1.3.6.1.4.1.641.6.3.3.1.6.1.10", bx).ToString() + " " + SnmpHelper.GetResponse(".1.3.6.1.4.1.641.6.3.3.1.7.1.10", bx).ToString() + "¬"
-               + SnmpHelper.GetResponse(".1.3.6.1.4.1.641.6.3.3.1.6.1.11", bx).ToString() + " " + SnmpHelper.GetResponse(".1.3.6.1.4.1.641.6.3.3.1.7.1.11", bx).ToString();
+               SnmpHelper.GetResponse(".1.3.6.1.4.1.641.6.3.3.1.6.1.1", printerDevice).ToString() + " " + SnmpHelper.GetResponse(".1.3.6.1.4.1.641.6.3.3.1.7.1.1", printerDevice).ToString() + "¬"
+               + SnmpHelper.GetResponse(".1.3.6.1.4.1.641.6.3.3.1.6.1.2", printerDevice).ToString() + " " + SnmpHelper.GetResponse(".1.3.6.1.4.1.641.6.3.3.1.7.1.2", printerDevice).ToString() + "¬"
+               + SnmpHelper.GetResponse(".1.3.6.1.4.1.641.6.3.3.1.6.1.3", printerDevice).ToString() + " " + SnmpHelper.GetResponse(".1.3.6.1.4.1.641.6.3.3.1.7.1.3", printerDevice).ToString() + "¬"
+               + SnmpHelper.GetResponse(".1.3.6.1.4.1.641.6.3.3.1.6.1.4", printerDevice).ToString() + " " + SnmpHelper.GetResponse(".1.3.6.1.4.1.641.6.3.3.1.7.1.4", printerDevice).ToString() + "¬"
+               + SnmpHelper.GetResponse(".1.3.6.1.4.1.641.6.3.3.1.6.1.5", printerDevice).ToString() + " " + SnmpHelper.GetResponse(".1.3.6.1.4.1.641.6.3.3.1.7.1.5", printerDevice).ToString() + "¬"
+               + SnmpHelper.GetResponse(".1.3.6.1.4.1.641.6.3.3.1.6.1.6", printerDevice).ToString() + " " + SnmpHelper.GetResponse(".1.3.6.1.4.1.641.6.3.3.1.7.1.6", printerDevice).ToString() + "¬"
+               + SnmpHelper.GetResponse(".1.3.6.1.4.1.641.6.3.3.1.6.1.7", printerDevice).ToString() + " " + SnmpHelper.GetResponse(".1.3.6.1.4.1.641.6.3.3.1.7.1.7", printerDevice).ToString() + "¬"
+               + SnmpHelper.GetResponse(".1.3.6.1.4.1.641.6.3.3.1.6.1.8", printerDevice).ToString() + " " + SnmpHelper.GetResponse(".1.3.6.1.4.1.641.6.3.3.1.7.1.8", printerDevice).ToString() + "¬"
+               + SnmpHelper.GetResponse(".1.3.6.1.4.1.641.6.3.3.1.6.1.9", printerDevice).ToString() + " " + SnmpHelper.GetResponse(".1.3.6.1.4.1.641.6.3.3.1.7.1.9", printerDevice).ToString() + "¬"
+               + SnmpHelper.GetResponse(".1.3.6.1.4.1.641.6.3.3.1.6.1.10", printerDevice).ToString() + " " + SnmpHelper.GetResponse(".1.3.6.1.4.1.641.6.3.3.1.7.1.10", printerDevice).ToString() + "¬"
+               + SnmpHelper.GetResponse(".1.3.6.1.4.1.641.6.3.3.1.6.1.11", printerDevice).ToString() + " " + SnmpHelper.GetResponse(".1.3.6.1.4.1.641.6.3.3.1.7.1.11", printerDevice).ToString();
         }
 
         public override void LoadSuppliesList()
@@ -65,7 +65,7 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.Lexma
 
             // Supplies are classified by description text in several languages, since this model
             // reports localized names.
-            foreach (var supl in bx.SuppliesList)
+            foreach (var supl in printerDevice.SuppliesList)
             {
                 // Imaging units are recorded as OPC kits; their serial comes from index 1 only
                 // when the base left it empty.
@@ -74,7 +74,7 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.Lexma
                     supl.Type = Monitor.Business.Supplies.SupplyType.MarkerSupplyOpcKit;
 
                     if (supl.SerialNumber == string.Empty)
-                        supl.SerialNumber = SnmpHelper.GetResponse(".1.3.6.1.4.1.641.6.4.4.1.1.6.1.1", bx).ToString();
+                        supl.SerialNumber = SnmpHelper.GetResponse(".1.3.6.1.4.1.641.6.4.4.1.1.6.1.1", printerDevice).ToString();
                 }
                 
                 // Any description containing "kit" also becomes an OPC kit with no colorant; this
@@ -87,7 +87,7 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.Lexma
 
                     // Serial index 3 here, so a kit that already got index 1 above keeps it.
                     if (supl.SerialNumber == string.Empty)
-                        supl.SerialNumber = SnmpHelper.GetResponse(".1.3.6.1.4.1.641.6.4.4.1.1.6.1.3", bx).ToString();
+                        supl.SerialNumber = SnmpHelper.GetResponse(".1.3.6.1.4.1.641.6.4.4.1.1.6.1.3", printerDevice).ToString();
                 }
 
                 // Black
@@ -96,7 +96,7 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.Lexma
                     // Black cartridge serial comes from index 2 when the localized description
                     // matches.
                     if (supl.Description.ToLower().Contains("black cartridge") || supl.Description.ToLower().Contains("cartucho negro") || supl.Description.ToLower().Contains("cartucho preto") || supl.Description.ToLower().Contains("czarny nabój") || supl.Description.ToLower().Contains("sort patron") || supl.Description.ToLower().Contains("svart patron") || supl.Description.ToLower().Contains("cartutx negre") || supl.Description.ToLower().Contains("cartuccia nera") || supl.Description.ToLower().Contains("cartouche noire"))
-                        supl.SerialNumber = SnmpHelper.GetResponse(".1.3.6.1.4.1.641.6.4.4.1.1.6.1.2", bx).ToString();
+                        supl.SerialNumber = SnmpHelper.GetResponse(".1.3.6.1.4.1.641.6.4.4.1.1.6.1.2", printerDevice).ToString();
                 }
 
                 // Cyan
@@ -104,7 +104,7 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.Lexma
                 {
                     // Cyan uses index 4, unlike the CX532adwe which reads cyan from index 3.
                     if (supl.Description.ToLower().Contains("cyan cartridge") || supl.Description.ToLower().Contains("cartucho cian") || supl.Description.ToLower().Contains("cartucho de ciano") || supl.Description.ToLower().Contains("cyjan wkład") || supl.Description.ToLower().Contains("cyan patron") || supl.Description.ToLower().Contains("cyan patron") || supl.Description.ToLower().Contains("cartutx cian") || supl.Description.ToLower().Contains("cartuccia ciano") || supl.Description.ToLower().Contains("cartouche cyan"))
-                        supl.SerialNumber = SnmpHelper.GetResponse(".1.3.6.1.4.1.641.6.4.4.1.1.6.1.4", bx).ToString();
+                        supl.SerialNumber = SnmpHelper.GetResponse(".1.3.6.1.4.1.641.6.4.4.1.1.6.1.4", printerDevice).ToString();
                 }
 
                 // Magenta
@@ -112,7 +112,7 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.Lexma
                 {
                     // Magenta uses index 7.
                     if (supl.Description.ToLower().Contains("magenta cartridge") || supl.Description.ToLower().Contains("cartucho magenta") || supl.Description.ToLower().Contains("cartucho magenta") || supl.Description.ToLower().Contains("wkład w kolorze magenta") || supl.Description.ToLower().Contains("magenta patron") || supl.Description.ToLower().Contains("magenta patron") || supl.Description.ToLower().Contains("cartutx magenta") || supl.Description.ToLower().Contains("cartuccia magenta") || supl.Description.ToLower().Contains("cartouche magenta"))
-                        supl.SerialNumber = SnmpHelper.GetResponse(".1.3.6.1.4.1.641.6.4.4.1.1.6.1.7", bx).ToString();
+                        supl.SerialNumber = SnmpHelper.GetResponse(".1.3.6.1.4.1.641.6.4.4.1.1.6.1.7", printerDevice).ToString();
                 }
 
                 // Yellow
@@ -120,7 +120,7 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.Lexma
                 {
                     // Yellow uses index 9.
                     if (supl.Description.ToLower().Contains("yellow cartridge") || supl.Description.ToLower().Contains("cartucho amarillo") || supl.Description.ToLower().Contains("cartucho amarelo") || supl.Description.ToLower().Contains("żółty wkład") || supl.Description.ToLower().Contains("gul patron") || supl.Description.ToLower().Contains("gul patron") || supl.Description.ToLower().Contains("cartutx groc") || supl.Description.ToLower().Contains("cartuccia gialla") || supl.Description.ToLower().Contains("cartouche jaune"))
-                        supl.SerialNumber = SnmpHelper.GetResponse(".1.3.6.1.4.1.641.6.4.4.1.1.6.1.9", bx).ToString();
+                        supl.SerialNumber = SnmpHelper.GetResponse(".1.3.6.1.4.1.641.6.4.4.1.1.6.1.9", printerDevice).ToString();
                 }
 
                 // Transfer module
@@ -142,28 +142,28 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.Lexma
             base.LoadCountersList();
 
             // Iterates over a copy so removing counters from the live list is allowed.
-            foreach (var counter in bx.CountersList.ToList())
+            foreach (var counter in printerDevice.CountersList.ToList())
             {
                 // Remove reserved counters for CX725dhe
                 if (counter.Type == Monitor.Business.Counters.CounterType.NoColorPages)
                 {
-                    bx.CountersList.Remove(counter);
+                    printerDevice.CountersList.Remove(counter);
                 }
                 if (counter.Type == Monitor.Business.Counters.CounterType.NoColorCopies)
                 {
-                    bx.CountersList.Remove(counter);
+                    printerDevice.CountersList.Remove(counter);
                 }
 
                 if (counter.Type == Monitor.Business.Counters.CounterType.Total)
                 {
                     // The base total is replaced with this model's own counter read directly over
                     // SNMP.
-                    counter.Total = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.641.6.4.2.1.1.4.1.4", bx);
+                    counter.Total = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.641.6.4.2.1.1.4.1.4", printerDevice);
                 }
             }
 
             // Scan counters are added after removal so they are not filtered by the loop above.
-            Engines.LexmarkScan scan = new(bx);
+            Engines.LexmarkScan scan = new(printerDevice);
             scan.LoadCountersList();
         }
     }

@@ -15,34 +15,34 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.Lexma
     {
         public LexmarkCX735adse(PrinterDevice printerDevice)
         {
-            bx = printerDevice;
+            this.printerDevice = printerDevice;
             AgentSDK.Log.Debug(
-                $"Reading => {bx.Manufacturer}, {bx.Model}, {bx.IpAddressResolved}");
+                $"Reading => {this.printerDevice.Manufacturer}, {this.printerDevice.Model}, {this.printerDevice.IpAddressResolved}");
 
         }
         public override void GetIsColor()
         {
-            bx.IsColor = true;
+            printerDevice.IsColor = true;
         }
 
         public override void GetIsCopier()
         {
-            bx.IsCopier = true;
+            printerDevice.IsCopier = true;
         }
 
         public override void GetIsDuplex()
         {
-            bx.IsDuplex = true;
+            printerDevice.IsDuplex = true;
         }
 
         public override void GetIsFax()
         {
-            bx.IsFax = true;
+            printerDevice.IsFax = true;
         }
 
         public override void GetIsScan()
         {
-            bx.IsScan = true;
+            printerDevice.IsScan = true;
         }
 
         public override string GetFirmwareVersion()
@@ -50,30 +50,30 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.Lexma
             // Concatenates pairs 1 to 12 of the two columns, each pair as "name version" joined by
             // "¬", with no trailing separator. Every pair costs two SNMP round trips, 24 in all,
             // and any failing or null response breaks the whole string.
-            return SnmpHelper.GetResponse(".1.3.6.1.4.1.641.6.3.3.1.6.1.1", bx).ToString() + " " +
-                   SnmpHelper.GetResponse(".1.3.6.1.4.1.641.6.3.3.1.7.1.1", bx).ToString() + "¬" +
-                   SnmpHelper.GetResponse(".1.3.6.1.4.1.641.6.3.3.1.6.1.2", bx).ToString() + " " +
-                   SnmpHelper.GetResponse(".1.3.6.1.4.1.641.6.3.3.1.7.1.2", bx).ToString() + "¬" +
-                   SnmpHelper.GetResponse(".1.3.6.1.4.1.641.6.3.3.1.6.1.3", bx).ToString() + " " +
-                   SnmpHelper.GetResponse(".1.3.6.1.4.1.641.6.3.3.1.7.1.3", bx).ToString() + "¬" +
-                   SnmpHelper.GetResponse(".1.3.6.1.4.1.641.6.3.3.1.6.1.4", bx).ToString() + " " +
-                   SnmpHelper.GetResponse(".1.3.6.1.4.1.641.6.3.3.1.7.1.4", bx).ToString() + "¬" +
-                   SnmpHelper.GetResponse(".1.3.6.1.4.1.641.6.3.3.1.6.1.5", bx).ToString() + " " +
-                   SnmpHelper.GetResponse(".1.3.6.1.4.1.641.6.3.3.1.7.1.5", bx).ToString() + "¬" +
-                   SnmpHelper.GetResponse(".1.3.6.1.4.1.641.6.3.3.1.6.1.6", bx).ToString() + " " +
-                   SnmpHelper.GetResponse(".1.3.6.1.4.1.641.6.3.3.1.7.1.6", bx).ToString() + "¬" +
-                   SnmpHelper.GetResponse(".1.3.6.1.4.1.641.6.3.3.1.6.1.7", bx).ToString() + " " +
-                   SnmpHelper.GetResponse(".1.3.6.1.4.1.641.6.3.3.1.7.1.7", bx).ToString() + "¬" +
-                   SnmpHelper.GetResponse(".1.3.6.1.4.1.641.6.3.3.1.6.1.8", bx).ToString() + " " +
-                   SnmpHelper.GetResponse(".1.3.6.1.4.1.641.6.3.3.1.7.1.8", bx).ToString() + "¬" +
-                   SnmpHelper.GetResponse(".1.3.6.1.4.1.641.6.3.3.1.6.1.9", bx).ToString() + " " +
-                   SnmpHelper.GetResponse(".1.3.6.1.4.1.641.6.3.3.1.7.1.9", bx).ToString() + "¬" +
-                   SnmpHelper.GetResponse(".1.3.6.1.4.1.641.6.3.3.1.6.1.10", bx).ToString() + " " +
-                   SnmpHelper.GetResponse(".1.3.6.1.4.1.641.6.3.3.1.7.1.10", bx).ToString() + "¬" +
-                   SnmpHelper.GetResponse(".1.3.6.1.4.1.641.6.3.3.1.6.1.11", bx).ToString() + " " +
-                   SnmpHelper.GetResponse(".1.3.6.1.4.1.641.6.3.3.1.7.1.11", bx).ToString() + "¬" +
-                   SnmpHelper.GetResponse(".1.3.6.1.4.1.641.6.3.3.1.6.1.12", bx).ToString() + " " +
-                   SnmpHelper.GetResponse(".1.3.6.1.4.1.641.6.3.3.1.7.1.12", bx).ToString();
+            return SnmpHelper.GetResponse(".1.3.6.1.4.1.641.6.3.3.1.6.1.1", printerDevice).ToString() + " " +
+                   SnmpHelper.GetResponse(".1.3.6.1.4.1.641.6.3.3.1.7.1.1", printerDevice).ToString() + "¬" +
+                   SnmpHelper.GetResponse(".1.3.6.1.4.1.641.6.3.3.1.6.1.2", printerDevice).ToString() + " " +
+                   SnmpHelper.GetResponse(".1.3.6.1.4.1.641.6.3.3.1.7.1.2", printerDevice).ToString() + "¬" +
+                   SnmpHelper.GetResponse(".1.3.6.1.4.1.641.6.3.3.1.6.1.3", printerDevice).ToString() + " " +
+                   SnmpHelper.GetResponse(".1.3.6.1.4.1.641.6.3.3.1.7.1.3", printerDevice).ToString() + "¬" +
+                   SnmpHelper.GetResponse(".1.3.6.1.4.1.641.6.3.3.1.6.1.4", printerDevice).ToString() + " " +
+                   SnmpHelper.GetResponse(".1.3.6.1.4.1.641.6.3.3.1.7.1.4", printerDevice).ToString() + "¬" +
+                   SnmpHelper.GetResponse(".1.3.6.1.4.1.641.6.3.3.1.6.1.5", printerDevice).ToString() + " " +
+                   SnmpHelper.GetResponse(".1.3.6.1.4.1.641.6.3.3.1.7.1.5", printerDevice).ToString() + "¬" +
+                   SnmpHelper.GetResponse(".1.3.6.1.4.1.641.6.3.3.1.6.1.6", printerDevice).ToString() + " " +
+                   SnmpHelper.GetResponse(".1.3.6.1.4.1.641.6.3.3.1.7.1.6", printerDevice).ToString() + "¬" +
+                   SnmpHelper.GetResponse(".1.3.6.1.4.1.641.6.3.3.1.6.1.7", printerDevice).ToString() + " " +
+                   SnmpHelper.GetResponse(".1.3.6.1.4.1.641.6.3.3.1.7.1.7", printerDevice).ToString() + "¬" +
+                   SnmpHelper.GetResponse(".1.3.6.1.4.1.641.6.3.3.1.6.1.8", printerDevice).ToString() + " " +
+                   SnmpHelper.GetResponse(".1.3.6.1.4.1.641.6.3.3.1.7.1.8", printerDevice).ToString() + "¬" +
+                   SnmpHelper.GetResponse(".1.3.6.1.4.1.641.6.3.3.1.6.1.9", printerDevice).ToString() + " " +
+                   SnmpHelper.GetResponse(".1.3.6.1.4.1.641.6.3.3.1.7.1.9", printerDevice).ToString() + "¬" +
+                   SnmpHelper.GetResponse(".1.3.6.1.4.1.641.6.3.3.1.6.1.10", printerDevice).ToString() + " " +
+                   SnmpHelper.GetResponse(".1.3.6.1.4.1.641.6.3.3.1.7.1.10", printerDevice).ToString() + "¬" +
+                   SnmpHelper.GetResponse(".1.3.6.1.4.1.641.6.3.3.1.6.1.11", printerDevice).ToString() + " " +
+                   SnmpHelper.GetResponse(".1.3.6.1.4.1.641.6.3.3.1.7.1.11", printerDevice).ToString() + "¬" +
+                   SnmpHelper.GetResponse(".1.3.6.1.4.1.641.6.3.3.1.6.1.12", printerDevice).ToString() + " " +
+                   SnmpHelper.GetResponse(".1.3.6.1.4.1.641.6.3.3.1.7.1.12", printerDevice).ToString();
         }
 
         /// <summary>
@@ -85,7 +85,7 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.Lexma
         {
             base.LoadSuppliesList();
 
-            foreach (var supply in bx.SuppliesList)
+            foreach (var supply in printerDevice.SuppliesList)
             {
                 // The branches form an else-if chain, so a supply matched by description here
                 // never reaches the serial-number branches below. Order matters: a description
@@ -113,7 +113,7 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.Lexma
                                                                     supply.ColorantValue.ToLower() == "preto"))
                 {
                     supply.SerialNumber = SnmpHelper.GetResponse(
-                        ".1.3.6.1.4.1.641.6.4.4.1.1.6.1.2", bx).ToString();
+                        ".1.3.6.1.4.1.641.6.4.4.1.1.6.1.2", printerDevice).ToString();
                 }
                 else if (supply.Type == SupplyType.Toner)
                 {
@@ -125,26 +125,26 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.Lexma
                         supply.ColorantValue.ToLower() == "preto")
                     {
                         supply.SerialNumber = SnmpHelper.GetResponse(
-                            ".1.3.6.1.4.1.641.6.4.4.1.1.6.1.3", bx).ToString();
+                            ".1.3.6.1.4.1.641.6.4.4.1.1.6.1.3", printerDevice).ToString();
                     }
                     else if (supply.ColorantValue.ToLower() == "cyan" ||
                         supply.ColorantValue.ToLower() == "cian" ||
                         supply.ColorantValue.ToLower() == "ciano")
                     {
                         supply.SerialNumber = SnmpHelper.GetResponse(
-                            ".1.3.6.1.4.1.641.6.4.4.1.1.6.1.5", bx).ToString();
+                            ".1.3.6.1.4.1.641.6.4.4.1.1.6.1.5", printerDevice).ToString();
                     }
                     else if(supply.ColorantValue.ToLower() == "magenta")
                     {
                         supply.SerialNumber = SnmpHelper.GetResponse(
-                            ".1.3.6.1.4.1.641.6.4.4.1.1.6.1.7", bx).ToString();
+                            ".1.3.6.1.4.1.641.6.4.4.1.1.6.1.7", printerDevice).ToString();
                     }
                     else if(supply.ColorantValue.ToLower() == "yellow" || 
                         supply.ColorantValue.ToLower() == "amarillo" ||
                         supply.ColorantValue.ToLower() == "amarelo")
                     {
                         supply.SerialNumber = SnmpHelper.GetResponse(
-                            ".1.3.6.1.4.1.641.6.4.4.1.1.6.1.10", bx).ToString();
+                            ".1.3.6.1.4.1.641.6.4.4.1.1.6.1.10", printerDevice).ToString();
                     }
                 }
                 else if (supply.Description.ToLower().Contains("imaging kit") ||
@@ -152,7 +152,7 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.Lexma
                          supply.Description.ToLower().Contains("kit de imagem"))
                 {
                     supply.SerialNumber = SnmpHelper.GetResponse(
-                        ".1.3.6.1.4.1.641.6.4.4.1.1.6.1.4", bx).ToString();
+                        ".1.3.6.1.4.1.641.6.4.4.1.1.6.1.4", printerDevice).ToString();
                 }
             }
         }
@@ -164,7 +164,7 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.Lexma
         {
             base.LoadCountersList();
 
-            var engine = new LexmarkScan(bx);
+            var engine = new LexmarkScan(printerDevice);
             engine.LoadCountersList();
         }
     }

@@ -15,15 +15,15 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.Lexma
     {
         public LexmarkCX860(PrinterDevice printerDevice)
         {
-            bx = printerDevice;
+            this.printerDevice = printerDevice;
             AgentSDK.Log.Debug(
-                $"Reading => {bx.Manufacturer}, {bx.Model}, {bx.IpAddressResolved}");
+                $"Reading => {this.printerDevice.Manufacturer}, {this.printerDevice.Model}, {this.printerDevice.IpAddressResolved}");
         }
         public override void LoadSuppliesList()
         {
             base.LoadSuppliesList();
 
-            foreach (var supply in bx.SuppliesList)
+            foreach (var supply in printerDevice.SuppliesList)
             {
                 // The checks are sequential ifs, not else-if, so a later branch can overwrite the
                 // type and serial set by an earlier one. A photoconductor whose description also
@@ -39,19 +39,19 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.Lexma
                     {
                         case "black":
                             supply.SerialNumber = SnmpHelper.GetResponse(
-                                ".1.3.6.1.4.1.641.6.4.4.1.1.6.1.3", bx).ToString();
+                                ".1.3.6.1.4.1.641.6.4.4.1.1.6.1.3", printerDevice).ToString();
                             break;
                         case "cyan":
                             supply.SerialNumber = SnmpHelper.GetResponse(
-                                ".1.3.6.1.4.1.641.6.4.4.1.1.6.1.6", bx).ToString();
+                                ".1.3.6.1.4.1.641.6.4.4.1.1.6.1.6", printerDevice).ToString();
                             break;
                         case "magenta":
                             supply.SerialNumber = SnmpHelper.GetResponse(
-                                ".1.3.6.1.4.1.641.6.4.4.1.1.6.1.11", bx).ToString();
+                                ".1.3.6.1.4.1.641.6.4.4.1.1.6.1.11", printerDevice).ToString();
                             break;
                         case "yellow":
                             supply.SerialNumber = SnmpHelper.GetResponse(
-                                ".1.3.6.1.4.1.641.6.4.4.1.1.6.1.15", bx).ToString();
+                                ".1.3.6.1.4.1.641.6.4.4.1.1.6.1.15", printerDevice).ToString();
                             break;
                     }
                 }
@@ -67,19 +67,19 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.Lexma
                     {
                         case "black":
                             supply.SerialNumber = SnmpHelper.GetResponse(
-                                ".1.3.6.1.4.1.641.6.4.4.1.1.6.1.2", bx).ToString();
+                                ".1.3.6.1.4.1.641.6.4.4.1.1.6.1.2", printerDevice).ToString();
                             break;
                         case "cyan":
                             supply.SerialNumber = SnmpHelper.GetResponse(
-                                ".1.3.6.1.4.1.641.6.4.4.1.1.6.1.5", bx).ToString();
+                                ".1.3.6.1.4.1.641.6.4.4.1.1.6.1.5", printerDevice).ToString();
                             break;
                         case "magenta":
                             supply.SerialNumber = SnmpHelper.GetResponse(
-                                ".1.3.6.1.4.1.641.6.4.4.1.1.6.1.10", bx).ToString();
+                                ".1.3.6.1.4.1.641.6.4.4.1.1.6.1.10", printerDevice).ToString();
                             break;
                         case "yellow":
                             supply.SerialNumber = SnmpHelper.GetResponse(
-                                ".1.3.6.1.4.1.641.6.4.4.1.1.6.1.14", bx).ToString();
+                                ".1.3.6.1.4.1.641.6.4.4.1.1.6.1.14", printerDevice).ToString();
                             break;
                     }
                 }
@@ -92,19 +92,19 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.Lexma
                     {
                         case "black":
                             supply.SerialNumber = SnmpHelper.GetResponse(
-                                ".1.3.6.1.4.1.641.6.4.4.1.1.6.1.4", bx).ToString();
+                                ".1.3.6.1.4.1.641.6.4.4.1.1.6.1.4", printerDevice).ToString();
                             break;
                         case "cyan":
                             supply.SerialNumber = SnmpHelper.GetResponse(
-                                ".1.3.6.1.4.1.641.6.4.4.1.1.6.1.7", bx).ToString();
+                                ".1.3.6.1.4.1.641.6.4.4.1.1.6.1.7", printerDevice).ToString();
                             break;
                         case "magenta":
                             supply.SerialNumber = SnmpHelper.GetResponse(
-                                ".1.3.6.1.4.1.641.6.4.4.1.1.6.1.12", bx).ToString();
+                                ".1.3.6.1.4.1.641.6.4.4.1.1.6.1.12", printerDevice).ToString();
                             break;
                         case "yellow":
                             supply.SerialNumber = SnmpHelper.GetResponse(
-                                ".1.3.6.1.4.1.641.6.4.4.1.1.6.1.16", bx).ToString();
+                                ".1.3.6.1.4.1.641.6.4.4.1.1.6.1.16", printerDevice).ToString();
                             break;
                     }
                 }
@@ -112,7 +112,7 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.Lexma
                 if (supply.Type == SupplyType.Fuser)
                 {
                     supply.SerialNumber = SnmpHelper.GetResponse(
-                        ".1.3.6.1.4.1.641.6.4.4.1.1.6.1.8", bx).ToString();
+                        ".1.3.6.1.4.1.641.6.4.4.1.1.6.1.8", printerDevice).ToString();
                 }
 
                 // On this model the transfer belt is reported as the waste bin, while the
@@ -132,7 +132,7 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.Lexma
         {
             base.LoadCountersList();
 
-            var engine = new LexmarkScan(bx);
+            var engine = new LexmarkScan(printerDevice);
             engine.LoadCountersList();
         }
     }

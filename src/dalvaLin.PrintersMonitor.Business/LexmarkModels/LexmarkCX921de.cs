@@ -14,34 +14,34 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.Lexma
     {
         public LexmarkCX921de(PrinterDevice printerDevice)
         {
-            bx = printerDevice;
+            this.printerDevice = printerDevice;
             AgentSDK.Log.Debug(
-                $"Reading => {bx.Manufacturer}, {bx.Model}, {bx.IpAddressResolved}");
+                $"Reading => {this.printerDevice.Manufacturer}, {this.printerDevice.Model}, {this.printerDevice.IpAddressResolved}");
         }
 
         public override void GetIsCopier()
         {
-            bx.IsCopier = true;
+            printerDevice.IsCopier = true;
         }
 
         public override void GetIsDuplex()
         {
-            bx.IsDuplex = true;
+            printerDevice.IsDuplex = true;
         }
 
         public override void GetIsColor()
         {
-            bx.IsColor = true;
+            printerDevice.IsColor = true;
         }
 
         public override void GetIsFax()
         {
-            bx.IsFax = true;
+            printerDevice.IsFax = true;
         }
 
         public override void GetIsScan()
         {
-            bx.IsScan = true;
+            printerDevice.IsScan = true;
         }
 
         public override string GetFirmwareVersion()
@@ -56,7 +56,7 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.Lexma
             // sequence.
             for (int i = 1; i <= 10; i++)
             {
-                output += SnmpHelper.GetResponse(oid + i, bx).ToString() + ": " + SnmpHelper.GetResponse(oidCode + i, bx).ToString() + "¬";
+                output += SnmpHelper.GetResponse(oid + i, printerDevice).ToString() + ": " + SnmpHelper.GetResponse(oidCode + i, printerDevice).ToString() + "¬";
             }
 
             // Drops the "¬" left after the tenth entry; the string is never empty here, so the
@@ -68,7 +68,7 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.Lexma
         {
             base.LoadSuppliesList();
 
-            foreach (var supply in bx.SuppliesList)
+            foreach (var supply in printerDevice.SuppliesList)
             {
                 // The checks run in order, so "photoconductor" overrides a developer match and
                 // both override "maintenance".
@@ -93,7 +93,7 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.Lexma
         {
             base.LoadCountersList();
 
-            var engine = new LexmarkScan(bx);
+            var engine = new LexmarkScan(printerDevice);
             engine.LoadCountersList();
         }
 

@@ -16,12 +16,12 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.Lexma
     public partial class LexmarkCX923de : LexmarkStatistics
     {
         /// <summary>
-        /// The device is stored before any read, because every method below reads bx.
+        /// The device is stored before any read, because every method below reads printerDevice.
         /// </summary>
         public LexmarkCX923de(PrinterDevice printerDevice)
         {
-            bx = printerDevice;
-            AgentSDK.Log.Debug($"Reading => {bx.Manufacturer}, {bx.Model}, {bx.IpAddressResolved}");
+            this.printerDevice = printerDevice;
+            AgentSDK.Log.Debug($"Reading => {this.printerDevice.Manufacturer}, {this.printerDevice.Model}, {this.printerDevice.IpAddressResolved}");
         }
             
         /// <summary>
@@ -134,25 +134,25 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.Lexma
         /// </summary>
         public override void GetIsCopier()
         {
-            bx.IsCopier = true;
+            printerDevice.IsCopier = true;
         }
         public override void GetIsFax() 
         {
-            bx.IsFax = true;
+            printerDevice.IsFax = true;
         }
         
         public override void GetIsColor() 
         {
-            bx.IsColor = true;
+            printerDevice.IsColor = true;
         }
         
         public override void GetIsDuplex()
         {
-            bx.IsDuplex = true;
+            printerDevice.IsDuplex = true;
         }
         public override void GetIsScan()
         {
-            bx.IsScan = true;
+            printerDevice.IsScan = true;
         }
 
         public override String GetFirmwareVersion() 
@@ -164,17 +164,17 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.Lexma
                 // The firmware string is built from eleven entries. Each entry joins the value
                 // from column 6 and the value from column 7 of the same row with a space. Entries
                 // are separated by "¬", so a reader splits on that character to recover the rows.
-                string response = SnmpHelper.GetResponse(".1.3.6.1.4.1.641.6.3.3.1.6.1.1", bx).ToString() + " "+ SnmpHelper.GetResponse(".1.3.6.1.4.1.641.6.3.3.1.7.1.1", bx).ToString();
-                response += "¬" + SnmpHelper.GetResponse(".1.3.6.1.4.1.641.6.3.3.1.6.1.2", bx).ToString() + " " + SnmpHelper.GetResponse(".1.3.6.1.4.1.641.6.3.3.1.7.1.2", bx).ToString();
-                response += "¬" + SnmpHelper.GetResponse(".1.3.6.1.4.1.641.6.3.3.1.6.1.3", bx).ToString() + " " + SnmpHelper.GetResponse(".1.3.6.1.4.1.641.6.3.3.1.7.1.3", bx).ToString();
-                response += "¬" + SnmpHelper.GetResponse(".1.3.6.1.4.1.641.6.3.3.1.6.1.4", bx).ToString() + " " + SnmpHelper.GetResponse(".1.3.6.1.4.1.641.6.3.3.1.7.1.4", bx).ToString();
-                response += "¬" + SnmpHelper.GetResponse(".1.3.6.1.4.1.641.6.3.3.1.6.1.5", bx).ToString() + " " + SnmpHelper.GetResponse(".1.3.6.1.4.1.641.6.3.3.1.7.1.5", bx).ToString();
-                response += "¬" + SnmpHelper.GetResponse(".1.3.6.1.4.1.641.6.3.3.1.6.1.6", bx).ToString() + " " + SnmpHelper.GetResponse(".1.3.6.1.4.1.641.6.3.3.1.7.1.6", bx).ToString();
-                response += "¬" + SnmpHelper.GetResponse(".1.3.6.1.4.1.641.6.3.3.1.6.1.7", bx).ToString() + " " + SnmpHelper.GetResponse(".1.3.6.1.4.1.641.6.3.3.1.7.1.7", bx).ToString();
-                response += "¬" + SnmpHelper.GetResponse(".1.3.6.1.4.1.641.6.3.3.1.6.1.8", bx).ToString() + " " + SnmpHelper.GetResponse(".1.3.6.1.4.1.641.6.3.3.1.7.1.8", bx).ToString();
-                response += "¬" + SnmpHelper.GetResponse(".1.3.6.1.4.1.641.6.3.3.1.6.1.9", bx).ToString() + " " + SnmpHelper.GetResponse(".1.3.6.1.4.1.641.6.3.3.1.7.1.9", bx).ToString();
-                response += "¬" + SnmpHelper.GetResponse(".1.3.6.1.4.1.641.6.3.3.1.6.1.10", bx).ToString() + " " + SnmpHelper.GetResponse(".1.3.6.1.4.1.641.6.3.3.1.7.1.10", bx).ToString();
-                response += "¬" + SnmpHelper.GetResponse(".1.3.6.1.4.1.641.6.3.3.1.6.1.11", bx).ToString() + " " + SnmpHelper.GetResponse(".1.3.6.1.4.1.641.6.3.3.1.7.1.11", bx).ToString();
+                string response = SnmpHelper.GetResponse(".1.3.6.1.4.1.641.6.3.3.1.6.1.1", printerDevice).ToString() + " "+ SnmpHelper.GetResponse(".1.3.6.1.4.1.641.6.3.3.1.7.1.1", printerDevice).ToString();
+                response += "¬" + SnmpHelper.GetResponse(".1.3.6.1.4.1.641.6.3.3.1.6.1.2", printerDevice).ToString() + " " + SnmpHelper.GetResponse(".1.3.6.1.4.1.641.6.3.3.1.7.1.2", printerDevice).ToString();
+                response += "¬" + SnmpHelper.GetResponse(".1.3.6.1.4.1.641.6.3.3.1.6.1.3", printerDevice).ToString() + " " + SnmpHelper.GetResponse(".1.3.6.1.4.1.641.6.3.3.1.7.1.3", printerDevice).ToString();
+                response += "¬" + SnmpHelper.GetResponse(".1.3.6.1.4.1.641.6.3.3.1.6.1.4", printerDevice).ToString() + " " + SnmpHelper.GetResponse(".1.3.6.1.4.1.641.6.3.3.1.7.1.4", printerDevice).ToString();
+                response += "¬" + SnmpHelper.GetResponse(".1.3.6.1.4.1.641.6.3.3.1.6.1.5", printerDevice).ToString() + " " + SnmpHelper.GetResponse(".1.3.6.1.4.1.641.6.3.3.1.7.1.5", printerDevice).ToString();
+                response += "¬" + SnmpHelper.GetResponse(".1.3.6.1.4.1.641.6.3.3.1.6.1.6", printerDevice).ToString() + " " + SnmpHelper.GetResponse(".1.3.6.1.4.1.641.6.3.3.1.7.1.6", printerDevice).ToString();
+                response += "¬" + SnmpHelper.GetResponse(".1.3.6.1.4.1.641.6.3.3.1.6.1.7", printerDevice).ToString() + " " + SnmpHelper.GetResponse(".1.3.6.1.4.1.641.6.3.3.1.7.1.7", printerDevice).ToString();
+                response += "¬" + SnmpHelper.GetResponse(".1.3.6.1.4.1.641.6.3.3.1.6.1.8", printerDevice).ToString() + " " + SnmpHelper.GetResponse(".1.3.6.1.4.1.641.6.3.3.1.7.1.8", printerDevice).ToString();
+                response += "¬" + SnmpHelper.GetResponse(".1.3.6.1.4.1.641.6.3.3.1.6.1.9", printerDevice).ToString() + " " + SnmpHelper.GetResponse(".1.3.6.1.4.1.641.6.3.3.1.7.1.9", printerDevice).ToString();
+                response += "¬" + SnmpHelper.GetResponse(".1.3.6.1.4.1.641.6.3.3.1.6.1.10", printerDevice).ToString() + " " + SnmpHelper.GetResponse(".1.3.6.1.4.1.641.6.3.3.1.7.1.10", printerDevice).ToString();
+                response += "¬" + SnmpHelper.GetResponse(".1.3.6.1.4.1.641.6.3.3.1.6.1.11", printerDevice).ToString() + " " + SnmpHelper.GetResponse(".1.3.6.1.4.1.641.6.3.3.1.7.1.11", printerDevice).ToString();
 
                 return response;
             }
@@ -187,10 +187,10 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.Lexma
         /// </summary>
         public override void LoadSuppliesList()
         {
-            LexmarkMX711 lexmark = new LexmarkMX711(bx);
+            LexmarkMX711 lexmark = new LexmarkMX711(printerDevice);
             lexmark.LoadSuppliesList();
 
-            foreach (Supply item in bx.SuppliesList)
+            foreach (Supply item in printerDevice.SuppliesList)
             {
                 // kit de imagem
                 if (item.Description.ToLower().Contains("photoconductor"))
@@ -230,17 +230,17 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.Lexma
             Counter simplex = new(CounterType.Simplex);
 
             // adição dos contadores gerais
-            simplex.Total = SnmpHelper.GetResponseInt32(OidGeneral, bx); ;
+            simplex.Total = SnmpHelper.GetResponseInt32(OidGeneral, printerDevice); ;
             // The general paper-count table is walked from row 1 up to row 99. The first row whose
             // type is not numeric ends the walk, so a gap in the table hides every row after it.
             for (int i = 1; i < 100; i++)
             {
-                string type = SnmpHelper.GetResponse(".1.3.6.1.4.1.641.6.4.2.1.1.2.1." + i.ToString(), bx).ToString();
+                string type = SnmpHelper.GetResponse(".1.3.6.1.4.1.641.6.4.2.1.1.2.1." + i.ToString(), printerDevice).ToString();
                 if (int.TryParse(type, out int x))
                 {
                     // The unit is read once per row. Each case below only takes the row's value
                     // when the unit matches, so the same type reported in other units is ignored.
-                    var unit = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.641.6.4.2.1.1.3.1." + i.ToString(), bx);
+                    var unit = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.641.6.4.2.1.1.3.1." + i.ToString(), printerDevice);
                     switch (x)
                     {
                         case (int)PaperGeneralCountType.TotalPicked:
@@ -249,7 +249,7 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.Lexma
                                 // The total picked count is only used when it is in sheets. It is
                                 // combined with simplex.Total, which must already be read above
                                 // this loop.
-                                var y = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.641.6.4.2.1.1.4.1." + i.ToString(), bx);
+                                var y = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.641.6.4.2.1.1.4.1." + i.ToString(), printerDevice);
                                 if (y > 0)
                                     duplex.Total = (simplex.Total - y)*2;
                                 else
@@ -261,41 +261,41 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.Lexma
                         // earlier one instead of adding to it.
                         case (int)PaperGeneralCountType.PrintMono:
                             if (unit == (int)PaperGeneralCountUnits.Sides)
-                                totalPage.Mono += SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.641.6.4.2.1.1.4.1." + i.ToString(), bx);
+                                totalPage.Mono += SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.641.6.4.2.1.1.4.1." + i.ToString(), printerDevice);
                             break;
                         case (int)PaperGeneralCountType.PrintColor:
                             if (unit == (int)PaperGeneralCountUnits.Sides)
-                                totalPage.Color = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.641.6.4.2.1.1.4.1." + i.ToString(), bx);
+                                totalPage.Color = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.641.6.4.2.1.1.4.1." + i.ToString(), printerDevice);
                             break;
                         case (int)PaperGeneralCountType.CopyMono:
                             if (unit == (int)PaperGeneralCountUnits.Sides)
-                                copies.Mono += SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.641.6.4.2.1.1.4.1." + i.ToString(), bx);
+                                copies.Mono += SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.641.6.4.2.1.1.4.1." + i.ToString(), printerDevice);
                             break;
                         case (int)PaperGeneralCountType.CopyColor:
                             if (unit == (int)PaperGeneralCountUnits.Sides)
-                                copies.Color = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.641.6.4.2.1.1.4.1." + i.ToString(), bx);
+                                copies.Color = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.641.6.4.2.1.1.4.1." + i.ToString(), printerDevice);
                             break;
                         case (int)PaperGeneralCountType.FaxMono:
                             if (unit == (int)PaperGeneralCountUnits.Sides)
-                                faxes.Mono += SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.641.6.4.2.1.1.4.1." + i.ToString(), bx);
+                                faxes.Mono += SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.641.6.4.2.1.1.4.1." + i.ToString(), printerDevice);
                             break;
                         case (int)PaperGeneralCountType.FaxColor:
                             if (unit == (int)PaperGeneralCountUnits.Sides)
-                                faxes.Color = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.641.6.4.2.1.1.4.1." + i.ToString(), bx);
+                                faxes.Color = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.641.6.4.2.1.1.4.1." + i.ToString(), printerDevice);
                             break;
                         // Blank sides count as mono pages. For example, 500 mono sides and 20
                         // blank sides give totalPage.Mono 520.
                         case (int)PaperGeneralCountType.BlankPrint:
                             if (unit == (int)PaperGeneralCountUnits.Sides)
-                                totalPage.Mono += SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.641.6.4.2.1.1.4.1." + i.ToString(), bx);
+                                totalPage.Mono += SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.641.6.4.2.1.1.4.1." + i.ToString(), printerDevice);
                             break;
                         case (int)PaperGeneralCountType.BlankCopy:
                             if (unit == (int)PaperGeneralCountUnits.Sides)
-                                copies.Mono += SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.641.6.4.2.1.1.4.1." + i.ToString(), bx);
+                                copies.Mono += SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.641.6.4.2.1.1.4.1." + i.ToString(), printerDevice);
                             break;
                         case (int)PaperGeneralCountType.BlankFax:
                             if (unit == (int)PaperGeneralCountUnits.Sides)
-                                faxes.Mono += SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.641.6.4.2.1.1.4.1." + i.ToString(), bx);
+                                faxes.Mono += SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.641.6.4.2.1.1.4.1." + i.ToString(), printerDevice);
                             break;
 
                     }
@@ -308,44 +308,44 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.Lexma
             totalPage.Total = totalPage.Mono + totalPage.Color;
             copies.Total = copies.Mono + copies.Color;
             faxes.Total = faxes.Mono + faxes.Color;
-            Statistic.AddCounter(bx, totalPage);
-            Statistic.AddCounter(bx, copies);
-            Statistic.AddCounter(bx, faxes);
-            Statistic.AddCounter(bx, duplex);
-            Statistic.AddCounter(bx, simplex);
+            Statistic.AddCounter(printerDevice, totalPage);
+            Statistic.AddCounter(printerDevice, copies);
+            Statistic.AddCounter(printerDevice, faxes);
+            Statistic.AddCounter(printerDevice, duplex);
+            Statistic.AddCounter(printerDevice, simplex);
             #endregion
             #region contadores de scan
             // Unlike the general loop, this one does not stop at a non-numeric row. It checks all
             // 199 rows and skips the rows it cannot parse.
             for (int i = 1; i < 200; i++)
             {
-                string spec = SnmpHelper.GetResponse(".1.3.6.1.4.1.641.6.4.2.2.1.2.1." + i.ToString(), bx).ToString();
+                string spec = SnmpHelper.GetResponse(".1.3.6.1.4.1.641.6.4.2.2.1.2.1." + i.ToString(), printerDevice).ToString();
                 if (int.TryParse(spec, out int x))
                 {
                     // Several device ids map to the same CounterType, and every unknown id becomes
                     // OtherSpecify. This loop can therefore add more than one counter of a type;
                     // the merge below combines them.
                     Counter counter = new Counter(GetCounterTypeFromIDLexmark(x)); //Papper Size
-                    counter.Mono = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.641.6.4.2.2.1.6.1." + i.ToString(), bx);
+                    counter.Mono = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.641.6.4.2.2.1.6.1." + i.ToString(), printerDevice);
                     // On a device with IsColor false, Color keeps the counter's initial value and
                     // Total comes from Mono plus that value.
-                    if (bx.IsColor)
-                        counter.Color = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.641.6.4.2.2.1.7.1." + i.ToString(), bx);
+                    if (printerDevice.IsColor)
+                        counter.Color = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.641.6.4.2.2.1.7.1." + i.ToString(), printerDevice);
                     counter.Total = counter.Mono + counter.Color;
-                    Statistic.AddCounter(bx, counter);
+                    Statistic.AddCounter(printerDevice, counter);
                 }
             }
             #region Normaliza process 
-            // This merges all counters of the same type in bx.CountersList, including the general
+            // This merges all counters of the same type in printerDevice.CountersList, including the general
             // counters added above. For each entry it sums every entry of that type. It then keeps
             // only the first result per type. For example, two A4 counters with totals 100 and 50
             // become one A4 counter with total 150.
             List<Counter> counters = new List<Counter>();
             // Loop duplicate type
-            foreach (Counter item in bx.CountersList)
+            foreach (Counter item in printerDevice.CountersList)
             {
                 Counter val = new Counter();
-                foreach (Counter item2 in bx.CountersList)
+                foreach (Counter item2 in printerDevice.CountersList)
                 {
                     if (item.Type == item2.Type)
                     {
@@ -359,11 +359,11 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.Lexma
             }
             // The list is replaced, not edited in place, because it is being read by the loops
             // above.
-            bx.CountersList = new List<Counter>();
+            printerDevice.CountersList = new List<Counter>();
             foreach (var item in counters)
             {
-                if (!bx.CountersList.Exists((e) => e.Type == item.Type))
-                    bx.CountersList.Add(item);
+                if (!printerDevice.CountersList.Exists((e) => e.Type == item.Type))
+                    printerDevice.CountersList.Add(item);
             }
             #endregion
             #endregion
@@ -376,31 +376,31 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.Lexma
             // its initial total is still added.
             for (int i = 1; i < 30; i++)
             {
-                if (int.TryParse(SnmpHelper.GetResponse(".1.3.6.1.4.1.641.6.4.1.1.1.2.1." + i.ToString(), bx).ToString(), out int x))
+                if (int.TryParse(SnmpHelper.GetResponse(".1.3.6.1.4.1.641.6.4.1.1.1.2.1." + i.ToString(), printerDevice).ToString(), out int x))
                 {
                     if (x == (int)GeneralCountersType.FaxesSent)
                     {
-                        fax.Total = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.641.6.4.1.1.1.4.1." + i.ToString(), bx);
+                        fax.Total = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.641.6.4.1.1.1.4.1." + i.ToString(), printerDevice);
                         break;
                     }
                 }
             }
-            Statistic.AddCounter(bx, fax);
+            Statistic.AddCounter(printerDevice, fax);
             #endregion
             #region Scans
             // All Scans set imediate to scan counter
-            new Engines.LexmarkScan(bx).LoadCountersList();
+            new Engines.LexmarkScan(printerDevice).LoadCountersList();
             #endregion
             #region Digitalizações
             Counter digitalizadoTotal = new(CounterType.DigitalizedPages);
             // Sum all scanned
-            foreach (Counter item in new List<Counter>(bx.CountersList))
+            foreach (Counter item in new List<Counter>(printerDevice.CountersList))
                 if (item.Type == CounterType.CopyScan ||
                     item.Type == CounterType.FaxScan ||
                     item.Type == CounterType.ScanToMailScan ||
                     item.Type == CounterType.DigitizationScan)
                     digitalizadoTotal.Total += item.Total;
-            Statistic.AddCounter(bx, digitalizadoTotal);
+            Statistic.AddCounter(printerDevice, digitalizadoTotal);
             #endregion
         }
 

@@ -9,8 +9,8 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.Lexma
     {
         public LexmarkE352dn(PrinterDevice printerDevice)
         {
-            Bx = printerDevice;
-            AgentSDK.Log.Debug($"Reading => {Bx.Manufacturer}, {Bx.Model}, {Bx.IpAddressResolved}");
+            this.printerDevice = printerDevice;
+            AgentSDK.Log.Debug($"Reading => {this.printerDevice.Manufacturer}, {this.printerDevice.Model}, {this.printerDevice.IpAddressResolved}");
         }
         /// <summary>
         /// Statuses from the supply-status helper are matched to the base supply list by position:
@@ -21,12 +21,12 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.Lexma
         {
             base.LoadSuppliesList();
             {
-                NpapHelper npapHelper = new NpapHelper(Bx.IpAddressResolved);
+                NpapHelper npapHelper = new NpapHelper(printerDevice.IpAddressResolved);
                 var suppliesStatus = npapHelper.GetAllSuppliesStatus();
 
-                for (int i = 0; i < Bx.SuppliesList.Count; i++)
+                for (int i = 0; i < printerDevice.SuppliesList.Count; i++)
                 {
-                    Bx.SuppliesList[i].StatusRemain = suppliesStatus[i];
+                    printerDevice.SuppliesList[i].StatusRemain = suppliesStatus[i];
                 }
             }
         }

@@ -9,8 +9,8 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.Lexma
     {
         public LexmarkE360dn(PrinterDevice printerDevice)
         {
-            Bx = printerDevice;
-            AgentSDK.Log.Debug($"Reading => {Bx.Manufacturer}, {Bx.Model}, {Bx.IpAddressResolved}");
+            this.printerDevice = printerDevice;
+            AgentSDK.Log.Debug($"Reading => {this.printerDevice.Manufacturer}, {this.printerDevice.Model}, {this.printerDevice.IpAddressResolved}");
         }
 
         public override void LoadCountersList()
@@ -18,10 +18,10 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.Lexma
             base.LoadCountersList();
             // The printed total comes from a single SNMP value. Mono and color are not split here.
             var counter = new Counter(CounterType.Printed);
-                counter.Total = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.641.2.1.5.2.0", Bx);
+                counter.Total = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.641.2.1.5.2.0", printerDevice);
             // Runs after the base counters load, so this counter is added next to the base
             // counters and does not replace them.
-            Statistic.AddCounter(Bx, counter);
+            Statistic.AddCounter(printerDevice, counter);
 
         }
     }

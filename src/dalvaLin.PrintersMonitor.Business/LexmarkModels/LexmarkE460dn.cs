@@ -15,31 +15,31 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.Lexma
         private string _urlDeviceStatistics;
         public LexmarkE460dn(PrinterDevice printerDevice)
         {
-            Bx = printerDevice;
+            this.printerDevice = printerDevice;
             // The page is fetched by host name (AddressName), while auth and logging use the
             // resolved IP.
             _urlDeviceStatistics = $"http://{printerDevice.AddressName}/cgi-bin/dynamic/printer/config/reports/devicestatistics.html";
-            AgentSDK.Log.Debug($"Reading => {Bx.Manufacturer}, {Bx.Model}, {Bx.IpAddressResolved}");
+            AgentSDK.Log.Debug($"Reading => {this.printerDevice.Manufacturer}, {this.printerDevice.Model}, {this.printerDevice.IpAddressResolved}");
         }
         public override void GetIsCopier()
         {
-            Bx.IsCopier = false;
+            printerDevice.IsCopier = false;
         }
         public override void GetIsFax()
         {
-            Bx.IsFax = false;
+            printerDevice.IsFax = false;
         }
         public override void GetIsColor()
         {
-            Bx.IsColor = false;
+            printerDevice.IsColor = false;
         }
         public override void GetIsDuplex()
         {
-            Bx.IsDuplex = true;
+            printerDevice.IsDuplex = true;
         }
         public override void GetIsScan()
         {
-            Bx.IsScan = false;
+            printerDevice.IsScan = false;
         }
         public override void LoadCountersList()
         {
@@ -48,13 +48,13 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.Lexma
             {
                 // If either the user name or the password is set, the authenticated fetch is used.
                 // Only when both are empty is the page read anonymously.
-                if (Bx.HttpCredential.UserName != string.Empty || Bx.HttpCredential.Password != string.Empty)
+                if (printerDevice.HttpCredential.UserName != string.Empty || printerDevice.HttpCredential.Password != string.Empty)
                 {
-                    html = DoAuth(Bx.IpAddressResolved);
+                    html = DoAuth(printerDevice.IpAddressResolved);
                 }
                 else
                 {
-                    AgentSDK.Log.Debug($"{Bx.Model} ({Bx.IpAddressResolved}) using parser web counters loader. Url: {_urlDeviceStatistics}");
+                    AgentSDK.Log.Debug($"{printerDevice.Model} ({printerDevice.IpAddressResolved}) using parser web counters loader. Url: {_urlDeviceStatistics}");
                     // The lexlang cookie asks for the language the parser below expects. All the
                     // markers it searches for are Portuguese page text.
                     var http = new HttpInspector(_urlDeviceStatistics, new Cookie[] { new Cookie("lexlang", "16") });
@@ -69,7 +69,7 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.Lexma
             }
             // Replaces the whole counter list with what the parser returns. It runs after the
             // fetch, so a failed fetch leaves the list as it was.
-            Bx.CountersList = GetCountersListHtmlParserInPortuguese(html);
+            printerDevice.CountersList = GetCountersListHtmlParserInPortuguese(html);
 
         }
 
@@ -113,7 +113,7 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.Lexma
                     #region Using NPAP to load NPAP classes supply status
                     // A new helper and status query are made for each matching supply. The last
                     // status entry is always the one used.
-                    NpapHelper npapHelper = new NpapHelper(Bx.IpAddressResolved);
+                    NpapHelper npapHelper = new NpapHelper(printerDevice.IpAddressResolved);
 
                     var suppliesStatus = npapHelper.GetAllSuppliesStatus();
 
@@ -171,7 +171,7 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.Lexma
             catch
             {
                 base.LoadCountersList();
-                return Bx.CountersList;
+                return printerDevice.CountersList;
             }
 
             /// PRINTED COUNTERS

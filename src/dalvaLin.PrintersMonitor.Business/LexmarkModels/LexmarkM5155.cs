@@ -9,28 +9,28 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.Lexma
     {
         public LexmarkM5155(PrinterDevice printerDevice)
         {
-            Bx = printerDevice;
-            AgentSDK.Log.Debug($"Reading => {Bx.Manufacturer}, {Bx.Model}, {Bx.IpAddressResolved}");
+            this.printerDevice = printerDevice;
+            AgentSDK.Log.Debug($"Reading => {this.printerDevice.Manufacturer}, {this.printerDevice.Model}, {this.printerDevice.IpAddressResolved}");
         }
         public override void GetIsCopier()
         {
-            Bx.IsCopier = false;
+            printerDevice.IsCopier = false;
         }
         public override void GetIsFax()
         {
-            Bx.IsFax = false;
+            printerDevice.IsFax = false;
         }
         public override void GetIsColor()
         {
-            Bx.IsColor = false;
+            printerDevice.IsColor = false;
         }
         public override void GetIsDuplex()
         {
-            Bx.IsDuplex = true;
+            printerDevice.IsDuplex = true;
         }
         public override void GetIsScan()
         {
-            Bx.IsScan = false;
+            printerDevice.IsScan = false;
         }
         public override string GetFirmwareVersion()
         {
@@ -41,12 +41,12 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.Lexma
 
             try
             {
-                retVal = SnmpHelper.GetResponse(s1 + (1).ToString(), Bx)?.ToString() + " " + SnmpHelper.GetResponse(s2 + (1).ToString(), Bx)?.ToString();
+                retVal = SnmpHelper.GetResponse(s1 + (1).ToString(), printerDevice)?.ToString() + " " + SnmpHelper.GetResponse(s2 + (1).ToString(), printerDevice)?.ToString();
                 // Same layout as other models, but with indices 1 through 10, so ten "¬"-separated
                 // pairs are returned.
                 for (int i = 2; i <= 10; i++)
                 {
-                    retVal += "¬" + SnmpHelper.GetResponse(s1 + (i).ToString(), Bx)?.ToString() + " " + SnmpHelper.GetResponse(s2 + (i).ToString(), Bx)?.ToString();
+                    retVal += "¬" + SnmpHelper.GetResponse(s1 + (i).ToString(), printerDevice)?.ToString() + " " + SnmpHelper.GetResponse(s2 + (i).ToString(), printerDevice)?.ToString();
                 }
 
                 return retVal;
@@ -60,7 +60,7 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.Lexma
         public override void LoadSuppliesList()
         {
             base.LoadSuppliesList();
-            foreach (var item in Bx.SuppliesList)
+            foreach (var item in printerDevice.SuppliesList)
             {
                 if (item.Type == SupplyType.Toner)
                 {

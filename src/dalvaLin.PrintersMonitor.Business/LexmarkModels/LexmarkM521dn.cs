@@ -9,28 +9,28 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.Lexma
     {
         public LexmarkM521dn(PrinterDevice printerDevice)
         {
-            Bx = printerDevice;
-            AgentSDK.Log.Debug($"Reading => {Bx.Manufacturer}, {Bx.Model}, {Bx.IpAddressResolved}");
+            this.printerDevice = printerDevice;
+            AgentSDK.Log.Debug($"Reading => {this.printerDevice.Manufacturer}, {this.printerDevice.Model}, {this.printerDevice.IpAddressResolved}");
         }
         public override void GetIsCopier()
         {
-            Bx.IsCopier = false;
+            printerDevice.IsCopier = false;
         }
         public override void GetIsFax()
         {
-            Bx.IsFax = false;
+            printerDevice.IsFax = false;
         }
         public override void GetIsColor()
         {
-            Bx.IsColor = false;
+            printerDevice.IsColor = false;
         }
         public override void GetIsDuplex()
         {
-            Bx.IsDuplex = true;
+            printerDevice.IsDuplex = true;
         }
         public override void GetIsScan()
         {
-            Bx.IsScan = false;
+            printerDevice.IsScan = false;
         }
         public override void LoadCountersList()
         {
@@ -40,13 +40,13 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.Lexma
         public override void LoadSuppliesList()
         {
             base.LoadSuppliesList();
-            foreach (var item in Bx.SuppliesList)
+            foreach (var item in printerDevice.SuppliesList)
             {
                 // A status of -3 on any supply drops the whole list, including entries that were
                 // already retyped.
                 if (item.StatusRemain == -3)
                 {
-                    Bx.SuppliesList.Clear();
+                    printerDevice.SuppliesList.Clear();
                     return;
                 }
                 if (item.Type == SupplyType.ImagingKit)

@@ -10,14 +10,14 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.Lexma
     {
         public LexmarkM5255(PrinterDevice printerDevice)
         {
-            Bx = printerDevice;
-            AgentSDK.Log.Debug($"Reading => {Bx.Manufacturer}, {Bx.Model}, {Bx.IpAddressResolved}");
+            this.printerDevice = printerDevice;
+            AgentSDK.Log.Debug($"Reading => {this.printerDevice.Manufacturer}, {this.printerDevice.Model}, {this.printerDevice.IpAddressResolved}");
         }
 
         public override void LoadSuppliesList()
         {
             base.LoadSuppliesList();
-            foreach (var item in Bx.SuppliesList)
+            foreach (var item in printerDevice.SuppliesList)
             {
                 if (item.Description.ToLower().Contains("imaging unit"))
                 {
@@ -33,7 +33,7 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.Lexma
         {
             // Counters come from a separate default-model engine instead of the base loader in
             // this class.
-            LexmarkDefaultModel defaultModel = new(Bx);
+            LexmarkDefaultModel defaultModel = new(printerDevice);
             defaultModel.LoadCountersList();
         }
     }

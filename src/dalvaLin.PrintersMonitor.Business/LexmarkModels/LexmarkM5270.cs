@@ -9,8 +9,8 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.Lexma
     {
         public LexmarkM5270(PrinterDevice printerDevice)
         {
-            Bx = printerDevice;
-            AgentSDK.Log.Debug($"Reading => {Bx.Manufacturer}, {Bx.Model}, {Bx.IpAddressResolved}");
+            this.printerDevice = printerDevice;
+            AgentSDK.Log.Debug($"Reading => {this.printerDevice.Manufacturer}, {this.printerDevice.Model}, {this.printerDevice.IpAddressResolved}");
         }
         public override string GetFirmwareVersion()
         {
@@ -18,7 +18,7 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.Lexma
             {
                 // A null response would throw on ToString, and the catch turns that into an empty
                 // version.
-                return SnmpHelper.GetResponse(".1.3.6.1.4.1.641.1.1.1.0", Bx).ToString();
+                return SnmpHelper.GetResponse(".1.3.6.1.4.1.641.1.1.1.0", printerDevice).ToString();
             }
             catch
             {
@@ -27,28 +27,28 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.Lexma
         }
         public override void GetIsCopier()
         {
-            Bx.IsCopier = false;
+            printerDevice.IsCopier = false;
         }
         public override void GetIsFax()
         {
-            Bx.IsFax = false;
+            printerDevice.IsFax = false;
         }
         public override void GetIsColor()
         {
-            Bx.IsColor = false;
+            printerDevice.IsColor = false;
         }
         public override void GetIsDuplex()
         {
-            Bx.IsDuplex = true;
+            printerDevice.IsDuplex = true;
         }
         public override void GetIsScan()
         {
-            Bx.IsScan = false;
+            printerDevice.IsScan = false;
         }
         public override void LoadSuppliesList()
         {
             base.LoadSuppliesList();
-            foreach (var item in Bx.SuppliesList)
+            foreach (var item in printerDevice.SuppliesList)
             {
                 if (item.Description.ToLower().Contains("imaging"))
                 {

@@ -9,28 +9,28 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.Lexma
     {
         public LexmarkMS415dn(PrinterDevice printerDevice)
         {
-            Bx = printerDevice;
-            AgentSDK.Log.Debug($"Reading => {Bx.Manufacturer}, {Bx.Model}, {Bx.IpAddressResolved}");
+            this.printerDevice = printerDevice;
+            AgentSDK.Log.Debug($"Reading => {this.printerDevice.Manufacturer}, {this.printerDevice.Model}, {this.printerDevice.IpAddressResolved}");
         }
         public override void GetIsCopier()
         {
-            Bx.IsCopier = false;
+            printerDevice.IsCopier = false;
         }
         public override void GetIsFax()
         {
-            Bx.IsFax = false;
+            printerDevice.IsFax = false;
         }
         public override void GetIsColor()
         {
-            Bx.IsColor = false;
+            printerDevice.IsColor = false;
         }
         public override void GetIsDuplex()
         {
-            Bx.IsDuplex = true;
+            printerDevice.IsDuplex = true;
         }
         public override void GetIsScan()
         {
-            Bx.IsScan = false;
+            printerDevice.IsScan = false;
         }
 
         public override void LoadCountersList()
@@ -43,7 +43,7 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.Lexma
         public override void LoadSuppliesList()
         {
             base.LoadSuppliesList();
-            foreach (var item in Bx.SuppliesList)
+            foreach (var item in printerDevice.SuppliesList)
             {
                 // Every supply, not only the toner, is marked black here.
                 item.ColorantValue = "black";
@@ -54,7 +54,7 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.Lexma
         {
             // There is no try/catch here, unlike the other models, so an SNMP failure or a null
             // response reaches the caller.
-            return SnmpHelper.GetResponse(".1.3.6.1.4.1.641.6.3.3.1.7.1.2", Bx).ToString();
+            return SnmpHelper.GetResponse(".1.3.6.1.4.1.641.6.3.3.1.7.1.2", printerDevice).ToString();
         }
     }
 }

@@ -14,8 +14,8 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.Lexma
     {
         public LexmarkMS610dn(Monitor.Business.PrinterDevice printerDevice)
         {
-            bx = printerDevice;
-            AgentSDK.Log.Debug($"Reading => {bx.Manufacturer}, {bx.Model}, {bx.IpAddressResolved}");
+            this.printerDevice = printerDevice;
+            AgentSDK.Log.Debug($"Reading => {this.printerDevice.Manufacturer}, {this.printerDevice.Model}, {this.printerDevice.IpAddressResolved}");
         }
 
         /// <summary>
@@ -25,38 +25,38 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.Lexma
         public override void LoadCountersList()
         {
             var counter = new Counter(CounterType.Print);
-            counter.Total = counter.Mono = SnmpHelper.GetResponseInt32(OidGeneral, bx);
-            Statistic.AddCounter(bx, counter);
+            counter.Total = counter.Mono = SnmpHelper.GetResponseInt32(OidGeneral, printerDevice);
+            Statistic.AddCounter(printerDevice, counter);
 
             // The held-job count is derived from the print total: with a total of 500 and a
             // reading of 300, the delayed count is (500 - 300) * 2 = 400.
-            Int32 piecesOnHold = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.641.6.4.2.1.1.4.1.2", bx);
+            Int32 piecesOnHold = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.641.6.4.2.1.1.4.1.2", printerDevice);
             piecesOnHold = ((counter.Total - piecesOnHold) * 2);
 
             counter = new Counter(CounterType.DelayedPrint);
             counter.Total = counter.Mono = piecesOnHold;
-            Statistic.AddCounter(bx, counter);
+            Statistic.AddCounter(printerDevice, counter);
 
             // Copy mono is the sum of two separate device counters; the total mirrors mono because
             // the device is monochrome.
             counter = new Counter(CounterType.Copy);
-            counter.Mono = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.641.6.4.2.1.1.4.1.9", bx);
-            counter.Mono += SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.641.6.4.2.1.1.4.1.11", bx);
+            counter.Mono = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.641.6.4.2.1.1.4.1.9", printerDevice);
+            counter.Mono += SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.641.6.4.2.1.1.4.1.11", printerDevice);
             counter.Total = counter.Mono;
-            Statistic.AddCounter(bx, counter);
+            Statistic.AddCounter(printerDevice, counter);
 
             // Probes table rows 1 to 199; a row whose size ID does not parse as an integer is
             // skipped, so gaps in the table are tolerated.
             for (int i = 1; i < 200; i++)
             {
-                if (Int32.TryParse(SnmpHelper.GetResponse(".1.3.6.1.4.1.641.6.4.2.2.1.2.1." + i, bx).ToString(), out int lexmarkPaperSizeID))
+                if (Int32.TryParse(SnmpHelper.GetResponse(".1.3.6.1.4.1.641.6.4.2.2.1.2.1." + i, printerDevice).ToString(), out int lexmarkPaperSizeID))
                 {
                     // Unknown size IDs fall back to General, so several sizes can share a type and
                     // rely on the merge below.
                     counter = new Counter(GetCounterTypeFromIDLexmark(lexmarkPaperSizeID));
-                    counter.Mono = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.641.6.4.2.2.1.6.1." + i, bx);
+                    counter.Mono = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.641.6.4.2.2.1.6.1." + i, printerDevice);
                     counter.Total = counter.Mono;
-                    Statistic.AddCounter(bx, counter);
+                    Statistic.AddCounter(printerDevice, counter);
                 }
             }
 
@@ -65,11 +65,11 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.Lexma
 
             // For each counter, sums every entry of the same type. Duplicates produce identical
             // sums, e.g. two A4 rows of 10 and 5 each yield a 15 entry.
-            foreach (var item in bx.CountersList)
+            foreach (var item in printerDevice.CountersList)
             {
                 var newCounter = new Counter();
 
-                foreach (var counterDuplicate in bx.CountersList)
+                foreach (var counterDuplicate in printerDevice.CountersList)
                 {
                     if (item.Type == counterDuplicate.Type)
                     {
@@ -83,10 +83,10 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.Lexma
 
             // Rebuilds the list keeping only the first summed entry per type, so each CounterType
             // appears once.
-            bx.CountersList = new List<Counter>();
+            printerDevice.CountersList = new List<Counter>();
             foreach (var counter01 in originalCounterList)
-                if (!bx.CountersList.Exists(e => e.Type == counter01.Type))
-                    bx.CountersList.Add(counter01);
+                if (!printerDevice.CountersList.Exists(e => e.Type == counter01.Type))
+                    printerDevice.CountersList.Add(counter01);
         }
 
         /// <summary>

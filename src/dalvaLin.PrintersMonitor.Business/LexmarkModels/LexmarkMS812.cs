@@ -14,33 +14,33 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.Lexma
     {
         public LexmarkMS812(Monitor.Business.PrinterDevice printerDevice)
         {
-            bx = printerDevice;
-            AgentSDK.Log.Debug($"Reading => {bx.Manufacturer}, {bx.Model}, {bx.IpAddressResolved}");
+            this.printerDevice = printerDevice;
+            AgentSDK.Log.Debug($"Reading => {this.printerDevice.Manufacturer}, {this.printerDevice.Model}, {this.printerDevice.IpAddressResolved}");
         }
 
         public override void GetIsColor()
         {
-            bx.IsColor = false;
+            printerDevice.IsColor = false;
         }
 
         public override void GetIsCopier()
         {
-            bx.IsCopier = false;
+            printerDevice.IsCopier = false;
         }
 
         public override void GetIsDuplex()
         {
-            bx.IsDuplex = true;
+            printerDevice.IsDuplex = true;
         }
 
         public override void GetIsFax()
         {
-            bx.IsFax = false;
+            printerDevice.IsFax = false;
         }
 
         public override void GetIsScan()
         {
-            bx.IsScan = false;
+            printerDevice.IsScan = false;
         }
 
         /// <summary>
@@ -52,8 +52,8 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.Lexma
             string v = "";
             for (int i = 1; i <= 10; i++)
             {
-                v = v + SnmpHelper.GetResponse(".1.3.6.1.4.1.641.6.3.3.1.6.1." + i, bx).ToString() + " " +
-                        SnmpHelper.GetResponse(".1.3.6.1.4.1.641.6.3.3.1.7.1." + i, bx).ToString();
+                v = v + SnmpHelper.GetResponse(".1.3.6.1.4.1.641.6.3.3.1.6.1." + i, printerDevice).ToString() + " " +
+                        SnmpHelper.GetResponse(".1.3.6.1.4.1.641.6.3.3.1.7.1." + i, printerDevice).ToString();
 
                 if (i < 10)
                     v += "¬";
@@ -75,7 +75,7 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.Lexma
         {
             base.LoadSuppliesList();
 
-            foreach (var supply in bx.SuppliesList)
+            foreach (var supply in printerDevice.SuppliesList)
             {
                 // Toner on this mono device is always labeled Black.
                 if (supply.Type.Equals(SupplyType.Toner))

@@ -20,34 +20,34 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.Lexma
 
         public LexmarkMS826de(Monitor.Business.PrinterDevice printerDevice)
         {
-            bx = printerDevice;
-            AgentSDK.Log.Debug($"Reading => {bx.Manufacturer}, {bx.Model}, {bx.IpAddressResolved}");
-            _lexmarkDefaultModel = new LexmarkDefaultModel(bx);
+            this.printerDevice = printerDevice;
+            AgentSDK.Log.Debug($"Reading => {this.printerDevice.Manufacturer}, {this.printerDevice.Model}, {this.printerDevice.IpAddressResolved}");
+            _lexmarkDefaultModel = new LexmarkDefaultModel(this.printerDevice);
         }
 
         public override void GetIsCopier()
         {
-            bx.IsCopier = false;
+            printerDevice.IsCopier = false;
         }
 
         public override void GetIsFax()
         {
-            bx.IsFax = false;
+            printerDevice.IsFax = false;
         }
 
         public override void GetIsColor()
         {
-            bx.IsColor = false;
+            printerDevice.IsColor = false;
         }
 
         public override void GetIsDuplex()
         {
-            bx.IsDuplex = true;
+            printerDevice.IsDuplex = true;
         }
 
         public override void GetIsScan()
         {
-            bx.IsScan = false;
+            printerDevice.IsScan = false;
         }
 
         /// <summary>
@@ -57,7 +57,7 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.Lexma
         {
             try
             {
-                return SnmpHelper.GetResponse(".1.3.6.1.4.1.641.1.1.1.0", bx).ToString();
+                return SnmpHelper.GetResponse(".1.3.6.1.4.1.641.1.1.1.0", printerDevice).ToString();
             }
             catch
             {
@@ -77,7 +77,7 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.Lexma
         public override void LoadSuppliesList()
         {
             base.LoadSuppliesList();
-            foreach (var supply in bx.SuppliesList)
+            foreach (var supply in printerDevice.SuppliesList)
             {
                 if (supply.Description.ToLower().Contains("maintenance kit"))
                     supply.Type = SupplyType.WasteContainer;

@@ -11,8 +11,8 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.Lexma
     {
         public LexmarkMX511de(PrinterDevice printerDevice)
         {
-            bx = printerDevice;
-            AgentSDK.Log.Debug($"Reading => {bx.Manufacturer}, {bx.Model}, {bx.IpAddressResolved}");
+            this.printerDevice = printerDevice;
+            AgentSDK.Log.Debug($"Reading => {this.printerDevice.Manufacturer}, {this.printerDevice.Model}, {this.printerDevice.IpAddressResolved}");
         }
 
         public override string GetFirmwareVersion()
@@ -37,7 +37,7 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.Lexma
             };
 
             foreach (var version in versions)
-                fwVersion += (version.Value + " " + SnmpHelper.GetResponse(oid + version.Key.ToString(), bx).ToString() + "¬");
+                fwVersion += (version.Value + " " + SnmpHelper.GetResponse(oid + version.Key.ToString(), printerDevice).ToString() + "¬");
 
             fwVersion = fwVersion.Remove(fwVersion.Length - 1, 1).Replace('"', ' ');
             return fwVersion;
@@ -45,35 +45,35 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.Lexma
 
         public override void GetIsCopier()
         {
-            bx.IsCopier = true;
+            printerDevice.IsCopier = true;
         }
 
         public override void GetIsDuplex()
         {
-            bx.IsDuplex = true;
+            printerDevice.IsDuplex = true;
         }
 
         public override void GetIsColor()
         {
-            bx.IsColor = false;
+            printerDevice.IsColor = false;
         }
 
         public override void GetIsFax()
         {
-            bx.IsFax = true;
+            printerDevice.IsFax = true;
         }
 
         public override void GetIsScan()
         {
-            bx.IsScan = true;
+            printerDevice.IsScan = true;
         }
 
         public override void LoadSuppliesList()
         {
-            var smx522adhSupply = new LexmarkC2132(bx);
+            var smx522adhSupply = new LexmarkC2132(printerDevice);
             smx522adhSupply.LoadSuppliesList();
             
-            foreach (var supply in bx.SuppliesList)
+            foreach (var supply in printerDevice.SuppliesList)
             {
                 if (supply.Type.Equals(SupplyType.BlackImageUnit))
                     supply.ColorantValue = "Black";
@@ -85,7 +85,7 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.Lexma
         public override void LoadCountersList()
         {
             base.LoadCountersList();
-            var lexmarkScan = new LexmarkScan(bx);
+            var lexmarkScan = new LexmarkScan(printerDevice);
             lexmarkScan.LoadCountersList();
         }
     }

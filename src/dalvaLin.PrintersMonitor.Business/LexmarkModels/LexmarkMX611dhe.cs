@@ -20,34 +20,34 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.Lexma
 
         public LexmarkMX611dhe(PrinterDevice printerDevice)
         {
-            bx = printerDevice;
-            _urlCounters = "http://" + bx.IpAddressResolved + "/cgi-bin/dynamic/printer/config/reports/devicestatistics.html";
-            AgentSDK.Log.Debug($"Reading => {bx.Manufacturer}, {bx.Model}, {bx.IpAddressResolved}");
+            this.printerDevice = printerDevice;
+            _urlCounters = "http://" + this.printerDevice.IpAddressResolved + "/cgi-bin/dynamic/printer/config/reports/devicestatistics.html";
+            AgentSDK.Log.Debug($"Reading => {this.printerDevice.Manufacturer}, {this.printerDevice.Model}, {this.printerDevice.IpAddressResolved}");
         }
 
         public override void GetIsCopier()
         {
-            bx.IsCopier = true;
+            printerDevice.IsCopier = true;
         }
 
         public override void GetIsFax()
         {
-            bx.IsFax = true;
+            printerDevice.IsFax = true;
         }
 
         public override void GetIsColor()
         {
-            bx.IsColor = false;
+            printerDevice.IsColor = false;
         }
 
         public override void GetIsDuplex()
         {
-            bx.IsDuplex = true;
+            printerDevice.IsDuplex = true;
         }
 
         public override void GetIsScan()
         {
-            bx.IsScan = true;
+            printerDevice.IsScan = true;
         }
 
         public override string GetFirmwareVersion()
@@ -55,32 +55,32 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.Lexma
             try
             {
                 return
-                SnmpHelper.GetResponse(".1.3.6.1.4.1.641.6.3.3.1.6.1.1", bx).ToString() + " " +
-                SnmpHelper.GetResponse(".1.3.6.1.4.1.641.6.3.3.1.7.1.1", bx).ToString() + "¬" +
-                SnmpHelper.GetResponse(".1.3.6.1.4.1.641.6.3.3.1.6.1.2", bx).ToString() + " " +
-                SnmpHelper.GetResponse(".1.3.6.1.4.1.641.6.3.3.1.7.1.2", bx).ToString() + "¬" +
-                SnmpHelper.GetResponse(".1.3.6.1.4.1.641.6.3.3.1.6.1.3", bx).ToString() + " " +
-                SnmpHelper.GetResponse(".1.3.6.1.4.1.641.6.3.3.1.7.1.3", bx).ToString() + "¬" +
-                SnmpHelper.GetResponse(".1.3.6.1.4.1.641.6.3.3.1.6.1.4", bx).ToString() + " " +
-                SnmpHelper.GetResponse(".1.3.6.1.4.1.641.6.3.3.1.7.1.4", bx).ToString() + "¬" +
-                SnmpHelper.GetResponse(".1.3.6.1.4.1.641.6.3.3.1.6.1.5", bx).ToString() + " " +
-                SnmpHelper.GetResponse(".1.3.6.1.4.1.641.6.3.3.1.7.1.5", bx).ToString() + "¬" +
-                SnmpHelper.GetResponse(".1.3.6.1.4.1.641.6.3.3.1.6.1.6", bx).ToString() + " " +
-                SnmpHelper.GetResponse(".1.3.6.1.4.1.641.6.3.3.1.7.1.6", bx).ToString() + "¬" +
-                SnmpHelper.GetResponse(".1.3.6.1.4.1.641.6.3.3.1.6.1.7", bx).ToString() + " " +
-                SnmpHelper.GetResponse(".1.3.6.1.4.1.641.6.3.3.1.7.1.7", bx).ToString() + "¬" +
-                SnmpHelper.GetResponse(".1.3.6.1.4.1.641.6.3.3.1.6.1.8", bx).ToString() + " " +
-                SnmpHelper.GetResponse(".1.3.6.1.4.1.641.6.3.3.1.7.1.8", bx).ToString() + "¬" +
-                SnmpHelper.GetResponse(".1.3.6.1.4.1.641.6.3.3.1.6.1.9", bx).ToString() + " " +
-                SnmpHelper.GetResponse(".1.3.6.1.4.1.641.6.3.3.1.7.1.9", bx).ToString() + "¬" +
-                SnmpHelper.GetResponse(".1.3.6.1.4.1.641.6.3.3.1.6.1.10", bx).ToString() + " " +
-                SnmpHelper.GetResponse(".1.3.6.1.4.1.641.6.3.3.1.7.1.10", bx).ToString() + "¬" +
-                SnmpHelper.GetResponse(".1.3.6.1.4.1.641.6.3.3.1.6.1.11", bx).ToString() + " " +
-                SnmpHelper.GetResponse(".1.3.6.1.4.1.641.6.3.3.1.7.1.11", bx).ToString() + "¬" +
-                SnmpHelper.GetResponse(".1.3.6.1.4.1.641.6.3.3.1.6.1.12", bx).ToString() + " " +
-                SnmpHelper.GetResponse(".1.3.6.1.4.1.641.6.3.3.1.7.1.12", bx).ToString() + "¬" +
-                SnmpHelper.GetResponse(".1.3.6.1.4.1.641.6.3.3.1.6.1.13", bx).ToString() + " " +
-                SnmpHelper.GetResponse(".1.3.6.1.4.1.641.6.3.3.1.7.1.13", bx).ToString().Replace("\"", "");
+                SnmpHelper.GetResponse(".1.3.6.1.4.1.641.6.3.3.1.6.1.1", printerDevice).ToString() + " " +
+                SnmpHelper.GetResponse(".1.3.6.1.4.1.641.6.3.3.1.7.1.1", printerDevice).ToString() + "¬" +
+                SnmpHelper.GetResponse(".1.3.6.1.4.1.641.6.3.3.1.6.1.2", printerDevice).ToString() + " " +
+                SnmpHelper.GetResponse(".1.3.6.1.4.1.641.6.3.3.1.7.1.2", printerDevice).ToString() + "¬" +
+                SnmpHelper.GetResponse(".1.3.6.1.4.1.641.6.3.3.1.6.1.3", printerDevice).ToString() + " " +
+                SnmpHelper.GetResponse(".1.3.6.1.4.1.641.6.3.3.1.7.1.3", printerDevice).ToString() + "¬" +
+                SnmpHelper.GetResponse(".1.3.6.1.4.1.641.6.3.3.1.6.1.4", printerDevice).ToString() + " " +
+                SnmpHelper.GetResponse(".1.3.6.1.4.1.641.6.3.3.1.7.1.4", printerDevice).ToString() + "¬" +
+                SnmpHelper.GetResponse(".1.3.6.1.4.1.641.6.3.3.1.6.1.5", printerDevice).ToString() + " " +
+                SnmpHelper.GetResponse(".1.3.6.1.4.1.641.6.3.3.1.7.1.5", printerDevice).ToString() + "¬" +
+                SnmpHelper.GetResponse(".1.3.6.1.4.1.641.6.3.3.1.6.1.6", printerDevice).ToString() + " " +
+                SnmpHelper.GetResponse(".1.3.6.1.4.1.641.6.3.3.1.7.1.6", printerDevice).ToString() + "¬" +
+                SnmpHelper.GetResponse(".1.3.6.1.4.1.641.6.3.3.1.6.1.7", printerDevice).ToString() + " " +
+                SnmpHelper.GetResponse(".1.3.6.1.4.1.641.6.3.3.1.7.1.7", printerDevice).ToString() + "¬" +
+                SnmpHelper.GetResponse(".1.3.6.1.4.1.641.6.3.3.1.6.1.8", printerDevice).ToString() + " " +
+                SnmpHelper.GetResponse(".1.3.6.1.4.1.641.6.3.3.1.7.1.8", printerDevice).ToString() + "¬" +
+                SnmpHelper.GetResponse(".1.3.6.1.4.1.641.6.3.3.1.6.1.9", printerDevice).ToString() + " " +
+                SnmpHelper.GetResponse(".1.3.6.1.4.1.641.6.3.3.1.7.1.9", printerDevice).ToString() + "¬" +
+                SnmpHelper.GetResponse(".1.3.6.1.4.1.641.6.3.3.1.6.1.10", printerDevice).ToString() + " " +
+                SnmpHelper.GetResponse(".1.3.6.1.4.1.641.6.3.3.1.7.1.10", printerDevice).ToString() + "¬" +
+                SnmpHelper.GetResponse(".1.3.6.1.4.1.641.6.3.3.1.6.1.11", printerDevice).ToString() + " " +
+                SnmpHelper.GetResponse(".1.3.6.1.4.1.641.6.3.3.1.7.1.11", printerDevice).ToString() + "¬" +
+                SnmpHelper.GetResponse(".1.3.6.1.4.1.641.6.3.3.1.6.1.12", printerDevice).ToString() + " " +
+                SnmpHelper.GetResponse(".1.3.6.1.4.1.641.6.3.3.1.7.1.12", printerDevice).ToString() + "¬" +
+                SnmpHelper.GetResponse(".1.3.6.1.4.1.641.6.3.3.1.6.1.13", printerDevice).ToString() + " " +
+                SnmpHelper.GetResponse(".1.3.6.1.4.1.641.6.3.3.1.7.1.13", printerDevice).ToString().Replace("\"", "");
             }
             catch
             {
@@ -91,57 +91,57 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.Lexma
         public override void LoadSuppliesList()
         {
             var supplyBlackToner = new Supply(SupplyType.PrinterTonerCartridge);
-            supplyBlackToner.Description = SnmpHelper.GetResponse(".1.3.6.1.4.1.641.6.4.4.1.1.5.1.1", bx).ToString();
-            supplyBlackToner.Level = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.641.6.4.4.1.1.16.1.1", bx);
-            supplyBlackToner.MaxCapacity = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.641.6.4.4.1.1.14.1.1", bx);
+            supplyBlackToner.Description = SnmpHelper.GetResponse(".1.3.6.1.4.1.641.6.4.4.1.1.5.1.1", printerDevice).ToString();
+            supplyBlackToner.Level = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.641.6.4.4.1.1.16.1.1", printerDevice);
+            supplyBlackToner.MaxCapacity = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.641.6.4.4.1.1.14.1.1", printerDevice);
             supplyBlackToner.StatusRemain = supplyBlackToner.CalcStatusSupply();
             supplyBlackToner.ColorantValue = "Black";
-            supplyBlackToner.SerialNumber = SnmpHelper.GetResponse(".1.3.6.1.4.1.641.6.4.4.1.1.6.1.1", bx).ToString();
-            Statistic.AddSupply(bx, supplyBlackToner);
+            supplyBlackToner.SerialNumber = SnmpHelper.GetResponse(".1.3.6.1.4.1.641.6.4.4.1.1.6.1.1", printerDevice).ToString();
+            Statistic.AddSupply(printerDevice, supplyBlackToner);
 
             var supplyBlackImageUnit = new Supply(SupplyType.BlackImageUnit);
-            supplyBlackImageUnit.Description = SnmpHelper.GetResponse(".1.3.6.1.4.1.641.6.4.4.1.1.5.1.2", bx).ToString();
-            supplyBlackImageUnit.Level = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.641.6.4.4.1.1.16.1.2", bx);
-            supplyBlackImageUnit.MaxCapacity = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.641.6.4.4.1.1.14.1.2", bx);
+            supplyBlackImageUnit.Description = SnmpHelper.GetResponse(".1.3.6.1.4.1.641.6.4.4.1.1.5.1.2", printerDevice).ToString();
+            supplyBlackImageUnit.Level = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.641.6.4.4.1.1.16.1.2", printerDevice);
+            supplyBlackImageUnit.MaxCapacity = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.641.6.4.4.1.1.14.1.2", printerDevice);
             supplyBlackImageUnit.StatusRemain = supplyBlackImageUnit.CalcStatusSupply();
             supplyBlackImageUnit.ColorantValue = "Black";
-            supplyBlackImageUnit.SerialNumber = SnmpHelper.GetResponse(".1.3.6.1.4.1.641.6.4.4.1.1.6.1.2", bx).ToString();
-            Statistic.AddSupply(bx, supplyBlackImageUnit);
+            supplyBlackImageUnit.SerialNumber = SnmpHelper.GetResponse(".1.3.6.1.4.1.641.6.4.4.1.1.6.1.2", printerDevice).ToString();
+            Statistic.AddSupply(printerDevice, supplyBlackImageUnit);
 
             var supplyMaintenance = new Supply(SupplyType.Maintenance);
-            supplyMaintenance.Description = SnmpHelper.GetResponse(".1.3.6.1.4.1.641.6.4.4.1.1.5.1.3", bx).ToString();
-            supplyMaintenance.Level = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.641.6.4.4.1.1.16.1.3", bx);
-            supplyMaintenance.MaxCapacity = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.641.6.4.4.1.1.14.1.3", bx);
+            supplyMaintenance.Description = SnmpHelper.GetResponse(".1.3.6.1.4.1.641.6.4.4.1.1.5.1.3", printerDevice).ToString();
+            supplyMaintenance.Level = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.641.6.4.4.1.1.16.1.3", printerDevice);
+            supplyMaintenance.MaxCapacity = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.641.6.4.4.1.1.14.1.3", printerDevice);
             supplyMaintenance.StatusRemain = supplyMaintenance.CalcStatusSupply();
             supplyMaintenance.ColorantValue = "NoApply";
-            supplyMaintenance.SerialNumber = SnmpHelper.GetResponse(".1.3.6.1.4.1.641.6.4.4.1.1.6.1.3", bx).ToString();
-            Statistic.AddSupply(bx, supplyMaintenance);
+            supplyMaintenance.SerialNumber = SnmpHelper.GetResponse(".1.3.6.1.4.1.641.6.4.4.1.1.6.1.3", printerDevice).ToString();
+            Statistic.AddSupply(printerDevice, supplyMaintenance);
         }
 
         public override void LoadCountersList()
         {
             base.LoadCountersList();
 
-            foreach (var c in bx.CountersList.ToList())
+            foreach (var c in printerDevice.CountersList.ToList())
             {
                 if (c.Type == CounterType.CopyMono)
-                    bx.CountersList.Remove(c);
+                    printerDevice.CountersList.Remove(c);
 
                 if (c.Type == CounterType.UsbDirect)
-                    bx.CountersList.Remove(c);
+                    printerDevice.CountersList.Remove(c);
             }
 
             ServicePointManager.ServerCertificateValidationCallback = OnValidationCallback;
-            bx.HttpCredential ??= new HttpCredential();
+            printerDevice.HttpCredential ??= new HttpCredential();
 
             HtmlHelper htmlHelper = new HtmlHelper();
             try
             {
-                if (bx.HttpCredential.UserName != "" || bx.HttpCredential.Password != "")
-                    htmlHelper.Content = DoAuth(bx.IpAddressResolved);
+                if (printerDevice.HttpCredential.UserName != "" || printerDevice.HttpCredential.Password != "")
+                    htmlHelper.Content = DoAuth(printerDevice.IpAddressResolved);
                 else
                 {
-                    AgentSDK.Log.Debug($"{bx.Model} ({bx.IpAddressResolved}) using parser web counters loader. Url: {_urlCounters}");
+                    AgentSDK.Log.Debug($"{printerDevice.Model} ({printerDevice.IpAddressResolved}) using parser web counters loader. Url: {_urlCounters}");
                     htmlHelper.Download(_urlCounters, true, new Cookie[] { new Cookie("lexlang", "16") });
                 }
             }
@@ -158,27 +158,27 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.Lexma
                 var copiampm = new Counter(CounterType.CopyMono);
                 if (htmlHelper.GetValueAtRigthOf("cópia"))
                     copiampm.Total = htmlHelper.ValueBuffer;
-                Statistic.AddCounter(bx, copiampm);
+                Statistic.AddCounter(printerDevice, copiampm);
 
                 var usbDirect = new Counter(CounterType.UsbDirect);
                 if (htmlHelper.GetValueAtRigthOf("usbdireta"))
                     usbDirect.Total = htmlHelper.ValueBuffer;
-                Statistic.AddCounter(bx, usbDirect);
+                Statistic.AddCounter(printerDevice, usbDirect);
 
                 var copyDejam = new Counter(CounterType.CopyJamDetachTray);
                 if (htmlHelper.GetValueAtRigthOfLastIndex("base"))
                     copyDejam.Total = htmlHelper.ValueBuffer;
-                Statistic.AddCounter(bx, copyDejam);
+                Statistic.AddCounter(printerDevice, copyDejam);
 
                 var totalDuplexDejam = new Counter(CounterType.DuplexJamDetachTray);
                 if (htmlHelper.GetValueAtRigthOfLastIndex("adfduplex"))
                     totalDuplexDejam.Total = htmlHelper.ValueBuffer;
-                Statistic.AddCounter(bx, totalDuplexDejam);
+                Statistic.AddCounter(printerDevice, totalDuplexDejam);
 
                 var totalSimpleDejam = new Counter(CounterType.SimplexJamDetachTray);
                 if (htmlHelper.GetValueAtRigthOfLastIndex("adfsimples"))
                     totalSimpleDejam.Total = htmlHelper.ValueBuffer;
-                Statistic.AddCounter(bx, totalSimpleDejam);
+                Statistic.AddCounter(printerDevice, totalSimpleDejam);
 
                 var pm = new Counter(CounterType.PrintMonoPrintJobsImp);
                 var jtm = new Counter(CounterType.PrintMonoJobSheets);
@@ -186,8 +186,8 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.Lexma
                 {
                     jtm.Total = pm.Total = htmlHelper.ValueBuffer;
                 }
-                Statistic.AddCounter(bx, pm);
-                Statistic.AddCounter(bx, jtm);
+                Statistic.AddCounter(printerDevice, pm);
+                Statistic.AddCounter(printerDevice, jtm);
             }
             catch (Exception)
             {
@@ -201,7 +201,7 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.Lexma
                 return true;
 
             return sender is HttpWebRequest request
-                && string.Equals(request.RequestUri.Host, bx.IpAddressResolved?.ToString(), StringComparison.OrdinalIgnoreCase);
+                && string.Equals(request.RequestUri.Host, printerDevice.IpAddressResolved?.ToString(), StringComparison.OrdinalIgnoreCase);
         }
     }
 }

@@ -16,38 +16,38 @@ public class LexmarkMX632adwe : LexmarkStatistics
     
     public LexmarkMX632adwe(PrinterDevice printerDevice)
     {
-        bx = printerDevice;
-        // The engine shares the same device object, so what it loads lands directly in bx.
-        _lexmarkDefaultModelEngine = new LexmarkDefaultModel(bx);
-        FensaTra.SDK.Setup.AgentSDK.Log.Debug($"Reading => {bx.Manufacturer}, {bx.Model}, {bx.IpAddressResolved}");
+        this.printerDevice = printerDevice;
+        // The engine shares the same device object, so what it loads lands directly in printerDevice.
+        _lexmarkDefaultModelEngine = new LexmarkDefaultModel(this.printerDevice);
+        FensaTra.SDK.Setup.AgentSDK.Log.Debug($"Reading => {this.printerDevice.Manufacturer}, {this.printerDevice.Model}, {this.printerDevice.IpAddressResolved}");
     }
 
     #region Behaviours
 
     public override void GetIsCopier()
     {
-        bx.IsCopier = true;
+        printerDevice.IsCopier = true;
     }
 
     public override void GetIsDuplex()
     {
-        bx.IsDuplex = true;
+        printerDevice.IsDuplex = true;
     }
 
     public override void GetIsColor()
     {
         //Color
-        bx.IsColor = false;
+        printerDevice.IsColor = false;
     }
 
     public override void GetIsFax()
     {
-        bx.IsFax = true;
+        printerDevice.IsFax = true;
     }
 
     public override void GetIsScan()
     {
-        bx.IsScan = true;
+        printerDevice.IsScan = true;
     }
 
     public override string GetFirmwareVersion()
@@ -56,38 +56,38 @@ public class LexmarkMX632adwe : LexmarkStatistics
         {
             // Builds up to eleven "description version" pairs joined by '¬'; a module that does
             // not answer leaves an empty slot, so the list keeps eleven positions.
-            return SnmpHelper.GetResponse(".1.3.6.1.4.1.641.6.3.3.1.6.1.1", bx)?.ToString() + " " +
-                   SnmpHelper.GetResponse(".1.3.6.1.4.1.641.6.3.3.1.7.1.1", bx)?.ToString() +
+            return SnmpHelper.GetResponse(".1.3.6.1.4.1.641.6.3.3.1.6.1.1", printerDevice)?.ToString() + " " +
+                   SnmpHelper.GetResponse(".1.3.6.1.4.1.641.6.3.3.1.7.1.1", printerDevice)?.ToString() +
                    "¬" +
-                   SnmpHelper.GetResponse(".1.3.6.1.4.1.641.6.3.3.1.6.1.2", bx)?.ToString() + " " +
-                   SnmpHelper.GetResponse(".1.3.6.1.4.1.641.6.3.3.1.7.1.2", bx)?.ToString() +
+                   SnmpHelper.GetResponse(".1.3.6.1.4.1.641.6.3.3.1.6.1.2", printerDevice)?.ToString() + " " +
+                   SnmpHelper.GetResponse(".1.3.6.1.4.1.641.6.3.3.1.7.1.2", printerDevice)?.ToString() +
                    "¬" +
-                   SnmpHelper.GetResponse(".1.3.6.1.4.1.641.6.3.3.1.6.1.3", bx)?.ToString() + " " +
-                   SnmpHelper.GetResponse(".1.3.6.1.4.1.641.6.3.3.1.7.1.3", bx)?.ToString() +
+                   SnmpHelper.GetResponse(".1.3.6.1.4.1.641.6.3.3.1.6.1.3", printerDevice)?.ToString() + " " +
+                   SnmpHelper.GetResponse(".1.3.6.1.4.1.641.6.3.3.1.7.1.3", printerDevice)?.ToString() +
                    "¬" +
-                   SnmpHelper.GetResponse(".1.3.6.1.4.1.641.6.3.3.1.6.1.4", bx)?.ToString() + " " +
-                   SnmpHelper.GetResponse(".1.3.6.1.4.1.641.6.3.3.1.7.1.4", bx)?.ToString() +
+                   SnmpHelper.GetResponse(".1.3.6.1.4.1.641.6.3.3.1.6.1.4", printerDevice)?.ToString() + " " +
+                   SnmpHelper.GetResponse(".1.3.6.1.4.1.641.6.3.3.1.7.1.4", printerDevice)?.ToString() +
                    "¬" +
-                   SnmpHelper.GetResponse(".1.3.6.1.4.1.641.6.3.3.1.6.1.5", bx)?.ToString() + " " +
-                   SnmpHelper.GetResponse(".1.3.6.1.4.1.641.6.3.3.1.7.1.5", bx)?.ToString() +
+                   SnmpHelper.GetResponse(".1.3.6.1.4.1.641.6.3.3.1.6.1.5", printerDevice)?.ToString() + " " +
+                   SnmpHelper.GetResponse(".1.3.6.1.4.1.641.6.3.3.1.7.1.5", printerDevice)?.ToString() +
                    "¬" +
-                   SnmpHelper.GetResponse(".1.3.6.1.4.1.641.6.3.3.1.6.1.6", bx)?.ToString() + " " +
-                   SnmpHelper.GetResponse(".1.3.6.1.4.1.641.6.3.3.1.7.1.6", bx)?.ToString() +
+                   SnmpHelper.GetResponse(".1.3.6.1.4.1.641.6.3.3.1.6.1.6", printerDevice)?.ToString() + " " +
+                   SnmpHelper.GetResponse(".1.3.6.1.4.1.641.6.3.3.1.7.1.6", printerDevice)?.ToString() +
                    "¬" +
-                   SnmpHelper.GetResponse(".1.3.6.1.4.1.641.6.3.3.1.6.1.7", bx)?.ToString() + " " +
-                   SnmpHelper.GetResponse(".1.3.6.1.4.1.641.6.3.3.1.7.1.7", bx)?.ToString() +
+                   SnmpHelper.GetResponse(".1.3.6.1.4.1.641.6.3.3.1.6.1.7", printerDevice)?.ToString() + " " +
+                   SnmpHelper.GetResponse(".1.3.6.1.4.1.641.6.3.3.1.7.1.7", printerDevice)?.ToString() +
                    "¬" +
-                   SnmpHelper.GetResponse(".1.3.6.1.4.1.641.6.3.3.1.6.1.8", bx)?.ToString() + " " +
-                   SnmpHelper.GetResponse(".1.3.6.1.4.1.641.6.3.3.1.7.1.8", bx)?.ToString() +
+                   SnmpHelper.GetResponse(".1.3.6.1.4.1.641.6.3.3.1.6.1.8", printerDevice)?.ToString() + " " +
+                   SnmpHelper.GetResponse(".1.3.6.1.4.1.641.6.3.3.1.7.1.8", printerDevice)?.ToString() +
                    "¬" +
-                   SnmpHelper.GetResponse(".1.3.6.1.4.1.641.6.3.3.1.6.1.9", bx)?.ToString() + " " +
-                   SnmpHelper.GetResponse(".1.3.6.1.4.1.641.6.3.3.1.7.1.9", bx)?.ToString() +
+                   SnmpHelper.GetResponse(".1.3.6.1.4.1.641.6.3.3.1.6.1.9", printerDevice)?.ToString() + " " +
+                   SnmpHelper.GetResponse(".1.3.6.1.4.1.641.6.3.3.1.7.1.9", printerDevice)?.ToString() +
                    "¬" +
-                   SnmpHelper.GetResponse(".1.3.6.1.4.1.641.6.3.3.1.6.1.10", bx)?.ToString() + " " +
-                   SnmpHelper.GetResponse(".1.3.6.1.4.1.641.6.3.3.1.7.1.10", bx)?.ToString() +
+                   SnmpHelper.GetResponse(".1.3.6.1.4.1.641.6.3.3.1.6.1.10", printerDevice)?.ToString() + " " +
+                   SnmpHelper.GetResponse(".1.3.6.1.4.1.641.6.3.3.1.7.1.10", printerDevice)?.ToString() +
                    "¬" +
-                   SnmpHelper.GetResponse(".1.3.6.1.4.1.641.6.3.3.1.6.1.11", bx)?.ToString() + " " +
-                   SnmpHelper.GetResponse(".1.3.6.1.4.1.641.6.3.3.1.7.1.11", bx)?.ToString();
+                   SnmpHelper.GetResponse(".1.3.6.1.4.1.641.6.3.3.1.6.1.11", printerDevice)?.ToString() + " " +
+                   SnmpHelper.GetResponse(".1.3.6.1.4.1.641.6.3.3.1.7.1.11", printerDevice)?.ToString();
         }
         catch
         {
@@ -102,17 +102,17 @@ public class LexmarkMX632adwe : LexmarkStatistics
         // entries it created.
         _lexmarkDefaultModelEngine.LoadSuppliesList();
         
-        foreach (var supply in bx.SuppliesList)
+        foreach (var supply in printerDevice.SuppliesList)
         {
             if (supply.Type.Equals(SupplyType.Hold))
             {
                 // This call is not null-guarded, so a device that gives no answer here makes the
                 // method throw rather than leave the serial empty.
-                supply.SerialNumber = SnmpHelper.GetResponse(".1.3.6.1.4.1.641.6.4.4.1.1.6.1.2", bx).ToString();
+                supply.SerialNumber = SnmpHelper.GetResponse(".1.3.6.1.4.1.641.6.4.4.1.1.6.1.2", printerDevice).ToString();
             }
             else if (supply.Type.Equals(SupplyType.Catcher))
             {
-                supply.SerialNumber = SnmpHelper.GetResponse(".1.3.6.1.4.1.641.6.4.4.1.1.6.1.3", bx).ToString();
+                supply.SerialNumber = SnmpHelper.GetResponse(".1.3.6.1.4.1.641.6.4.4.1.1.6.1.3", printerDevice).ToString();
             }
             else if (supply.Type.Equals(SupplyType.Other))
             {
@@ -135,29 +135,29 @@ public class LexmarkMX632adwe : LexmarkStatistics
         
         // Iterates over a copy because counters are removed from the live list inside the loop;
         // removing during direct enumeration would throw.
-        foreach (var counter in bx.CountersList.ToList())
+        foreach (var counter in printerDevice.CountersList.ToList())
         {
             if (counter.Type.Equals(CounterType.CopySimplexDuplex))
             {
-                bx.CountersList.Remove(counter);
+                printerDevice.CountersList.Remove(counter);
             }
             else if (counter.Type.Equals(CounterType.PrintSimplexDuplex))
             {
-                bx.CountersList.Remove(counter);
+                printerDevice.CountersList.Remove(counter);
             }
             else if (counter.Type.Equals(CounterType.PrintMonoSimplexDuplex))
             {
-                bx.CountersList.Remove(counter);
+                printerDevice.CountersList.Remove(counter);
             }
             else if (counter.Type.Equals(CounterType.PrintColorSimplexDuplex))
             {
-                bx.CountersList.Remove(counter);
+                printerDevice.CountersList.Remove(counter);
             }
         }
 
         // Scan counters are added only after the duplex counters are stripped, so none of them can
         // be removed by that loop.
-        var lexmarkScan = new LexmarkScan(bx);
+        var lexmarkScan = new LexmarkScan(printerDevice);
         lexmarkScan.LoadCountersList();
     }
 

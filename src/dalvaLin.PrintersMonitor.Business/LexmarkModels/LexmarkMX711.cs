@@ -129,8 +129,8 @@ public class LexmarkMX711 : LexmarkStatistics
 
     public LexmarkMX711(PrinterDevice printerDevice)
     {
-        bx = printerDevice;
-        AgentSDK.Log.Debug($"Reading => {bx.Manufacturer}, {bx.Model}, {bx.IpAddressResolved}");
+        this.printerDevice = printerDevice;
+        AgentSDK.Log.Debug($"Reading => {this.printerDevice.Manufacturer}, {this.printerDevice.Model}, {this.printerDevice.IpAddressResolved}");
     }
 
     /// <summary>
@@ -146,19 +146,19 @@ public class LexmarkMX711 : LexmarkStatistics
         Counter counter4 = new Counter(CounterType.TotalScanned);
         Counter counter5 = new Counter(CounterType.TotalPicked);
         // Must run before the loop, because the scan total below is derived from it.
-        counter5.Total = SnmpHelper.GetResponseInt32(OidGeneral, bx);
+        counter5.Total = SnmpHelper.GetResponseInt32(OidGeneral, printerDevice);
         // Walks paper counter rows 1 to 99 and stops at the first row whose type is not an
         // integer, so a gap in the table ends the walk early.
         for (int i = 1; i < 100; i++)
         {
-            string s = SnmpHelper.GetResponse(".1.3.6.1.4.1.641.6.4.2.1.1.2.1." + i.ToString(), bx).ToString();
+            string s = SnmpHelper.GetResponse(".1.3.6.1.4.1.641.6.4.2.1.1.2.1." + i.ToString(), printerDevice).ToString();
             int result = 0;
             if (!int.TryParse(s, out result))
             {
                 break;
             }
 
-            int responseInt = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.641.6.4.2.1.1.3.1." + i.ToString(), bx);
+            int responseInt = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.641.6.4.2.1.1.3.1." + i.ToString(), printerDevice);
             int num = result;
             PaperGeneralCountType paperGeneralCountType = PaperGeneralCountType.TotalPicked;
             // GetHashCode on an enum returns its underlying integer, so this is a plain comparison
@@ -169,7 +169,7 @@ public class LexmarkMX711 : LexmarkStatistics
                 PaperGeneralCountUnits paperGeneralCountUnits = PaperGeneralCountUnits.Sheets;
                 if (num2 == paperGeneralCountUnits.GetHashCode())
                 {
-                    int responseInt2 = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.641.6.4.2.1.1.4.1." + i.ToString(), bx);
+                    int responseInt2 = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.641.6.4.2.1.1.4.1." + i.ToString(), printerDevice);
                     // Scanned sides are taken as twice the picked total minus this row's sheet
                     // count; for example 1000 picked and 600 here gives 800. A value of zero or
                     // less sets the total to zero.
@@ -196,7 +196,7 @@ public class LexmarkMX711 : LexmarkStatistics
                 {
                     // Mono uses += because blank print rows are added to the same counter; colour
                     // uses plain assignment, so only the last matching colour row is kept.
-                    counter.Mono += SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.641.6.4.2.1.1.4.1." + i.ToString(), bx);
+                    counter.Mono += SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.641.6.4.2.1.1.4.1." + i.ToString(), printerDevice);
                     continue;
                 }
             }
@@ -209,7 +209,7 @@ public class LexmarkMX711 : LexmarkStatistics
                 PaperGeneralCountUnits paperGeneralCountUnits = PaperGeneralCountUnits.Sides;
                 if (num6 == paperGeneralCountUnits.GetHashCode())
                 {
-                    counter.Color = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.641.6.4.2.1.1.4.1." + i.ToString(), bx);
+                    counter.Color = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.641.6.4.2.1.1.4.1." + i.ToString(), printerDevice);
                     continue;
                 }
             }
@@ -222,7 +222,7 @@ public class LexmarkMX711 : LexmarkStatistics
                 PaperGeneralCountUnits paperGeneralCountUnits = PaperGeneralCountUnits.Sides;
                 if (num8 == paperGeneralCountUnits.GetHashCode())
                 {
-                    counter2.Mono += SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.641.6.4.2.1.1.4.1." + i.ToString(), bx);
+                    counter2.Mono += SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.641.6.4.2.1.1.4.1." + i.ToString(), printerDevice);
                     continue;
                 }
             }
@@ -235,7 +235,7 @@ public class LexmarkMX711 : LexmarkStatistics
                 PaperGeneralCountUnits paperGeneralCountUnits = PaperGeneralCountUnits.Sides;
                 if (num10 == paperGeneralCountUnits.GetHashCode())
                 {
-                    counter2.Color = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.641.6.4.2.1.1.4.1." + i.ToString(), bx);
+                    counter2.Color = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.641.6.4.2.1.1.4.1." + i.ToString(), printerDevice);
                     continue;
                 }
             }
@@ -248,7 +248,7 @@ public class LexmarkMX711 : LexmarkStatistics
                 PaperGeneralCountUnits paperGeneralCountUnits = PaperGeneralCountUnits.Sides;
                 if (num12 == paperGeneralCountUnits.GetHashCode())
                 {
-                    counter3.Mono += SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.641.6.4.2.1.1.4.1." + i.ToString(), bx);
+                    counter3.Mono += SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.641.6.4.2.1.1.4.1." + i.ToString(), printerDevice);
                     continue;
                 }
             }
@@ -261,7 +261,7 @@ public class LexmarkMX711 : LexmarkStatistics
                 PaperGeneralCountUnits paperGeneralCountUnits = PaperGeneralCountUnits.Sides;
                 if (num14 == paperGeneralCountUnits.GetHashCode())
                 {
-                    counter3.Color = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.641.6.4.2.1.1.4.1." + i.ToString(), bx);
+                    counter3.Color = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.641.6.4.2.1.1.4.1." + i.ToString(), printerDevice);
                     continue;
                 }
             }
@@ -274,7 +274,7 @@ public class LexmarkMX711 : LexmarkStatistics
                 PaperGeneralCountUnits paperGeneralCountUnits = PaperGeneralCountUnits.Sides;
                 if (num16 == paperGeneralCountUnits.GetHashCode())
                 {
-                    counter.Mono += SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.641.6.4.2.1.1.4.1." + i.ToString(), bx);
+                    counter.Mono += SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.641.6.4.2.1.1.4.1." + i.ToString(), printerDevice);
                     continue;
                 }
             }
@@ -287,7 +287,7 @@ public class LexmarkMX711 : LexmarkStatistics
                 PaperGeneralCountUnits paperGeneralCountUnits = PaperGeneralCountUnits.Sides;
                 if (num18 == paperGeneralCountUnits.GetHashCode())
                 {
-                    counter2.Mono += SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.641.6.4.2.1.1.4.1." + i.ToString(), bx);
+                    counter2.Mono += SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.641.6.4.2.1.1.4.1." + i.ToString(), printerDevice);
                     continue;
                 }
             }
@@ -304,7 +304,7 @@ public class LexmarkMX711 : LexmarkStatistics
             PaperGeneralCountUnits paperGeneralCountUnits2 = PaperGeneralCountUnits.Sides;
             if (num20 == paperGeneralCountUnits2.GetHashCode())
             {
-                counter3.Mono += SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.641.6.4.2.1.1.4.1." + i.ToString(), bx);
+                counter3.Mono += SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.641.6.4.2.1.1.4.1." + i.ToString(), printerDevice);
             }
         }
 
@@ -313,40 +313,40 @@ public class LexmarkMX711 : LexmarkStatistics
         counter.Total = counter.Mono + counter.Color;
         counter2.Total = counter2.Mono + counter2.Color;
         counter3.Total = counter3.Mono + counter3.Color;
-        Statistic.AddCounter(bx, counter);
-        Statistic.AddCounter(bx, counter2);
-        Statistic.AddCounter(bx, counter3);
-        Statistic.AddCounter(bx, counter4);
-        Statistic.AddCounter(bx, counter5);
+        Statistic.AddCounter(printerDevice, counter);
+        Statistic.AddCounter(printerDevice, counter2);
+        Statistic.AddCounter(printerDevice, counter3);
+        Statistic.AddCounter(printerDevice, counter4);
+        Statistic.AddCounter(printerDevice, counter5);
         // Per paper size rows 1 to 199; unlike the loop above, a non-integer row is skipped rather
         // than ending the walk.
         for (int j = 1; j < 200; j++)
         {
-            if (int.TryParse(SnmpHelper.GetResponse(".1.3.6.1.4.1.641.6.4.2.2.1.2.1." + j.ToString(), bx).ToString(), out var result2))
+            if (int.TryParse(SnmpHelper.GetResponse(".1.3.6.1.4.1.641.6.4.2.2.1.2.1." + j.ToString(), printerDevice).ToString(), out var result2))
             {
                 Counter counter6 = new Counter(GetCounterTypeFromIDLexmark(result2));
-                counter6.Mono = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.641.6.4.2.2.1.6.1." + j.ToString(), bx);
+                counter6.Mono = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.641.6.4.2.2.1.6.1." + j.ToString(), printerDevice);
                 // Colour is read only for colour devices and otherwise stays at the Counter
                 // default, which the total then adds.
-                if (bx.IsColor)
+                if (printerDevice.IsColor)
                 {
-                    counter6.Color = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.641.6.4.2.2.1.7.1." + j.ToString(), bx);
+                    counter6.Color = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.641.6.4.2.2.1.7.1." + j.ToString(), printerDevice);
                 }
 
                 // Several size codes map to the same counter type, so the same type can be added
                 // more than once here.
                 counter6.Total = counter6.Mono + counter6.Color;
-                Statistic.AddCounter(bx, counter6);
+                Statistic.AddCounter(printerDevice, counter6);
             }
         }
 
         // Sums every counter of the same type into one entry; the outer loop gives one summed copy
         // per original entry, so duplicates still appear in the list.
         List<Counter> list = new List<Counter>();
-        foreach (Counter counters in bx.CountersList)
+        foreach (Counter counters in printerDevice.CountersList)
         {
             Counter counter7 = new Counter();
-            foreach (Counter counters2 in bx.CountersList)
+            foreach (Counter counters2 in printerDevice.CountersList)
             {
                 if (counters.Type == counters2.Type)
                 {
@@ -362,12 +362,12 @@ public class LexmarkMX711 : LexmarkStatistics
 
         // Keeps only the first summed entry per type, which removes the duplicates from the step
         // above.
-        bx.CountersList = new List<Counter>();
+        printerDevice.CountersList = new List<Counter>();
         foreach (Counter counter02 in list)
         {
-            if (!bx.CountersList.Exists((Counter e) => e.Type == counter02.Type))
+            if (!printerDevice.CountersList.Exists((Counter e) => e.Type == counter02.Type))
             {
-                bx.CountersList.Add(counter02);
+                printerDevice.CountersList.Add(counter02);
             }
         }
 
@@ -376,28 +376,28 @@ public class LexmarkMX711 : LexmarkStatistics
         // as the printer scanned total, stopping at the first match.
         for (int k = 1; k < 30; k++)
         {
-            if (int.TryParse(SnmpHelper.GetResponse(".1.3.6.1.4.1.641.6.4.1.1.1.2.1." + k.ToString(), bx).ToString(), out var result3))
+            if (int.TryParse(SnmpHelper.GetResponse(".1.3.6.1.4.1.641.6.4.1.1.1.2.1." + k.ToString(), printerDevice).ToString(), out var result3))
             {
                 int num21 = result3;
                 GeneralCountersType generalCountersType = GeneralCountersType.FaxesSent;
                 if (num21 == generalCountersType.GetHashCode())
                 {
-                    counter8.Total = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.641.6.4.1.1.1.4.1." + k.ToString(), bx);
+                    counter8.Total = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.641.6.4.1.1.1.4.1." + k.ToString(), printerDevice);
                     break;
                 }
             }
         }
 
-        Statistic.AddCounter(bx, counter8);
+        Statistic.AddCounter(printerDevice, counter8);
         // Adds scan counters after the merge, so their types are not summed with the ones above.
-        LexmarkScan lexmarkScan = new LexmarkScan(bx);
+        LexmarkScan lexmarkScan = new LexmarkScan(printerDevice);
         lexmarkScan.LoadCountersList();
         // Iterates over a copy because items are removed from the live list inside the loop.
-        foreach (Counter counters3 in new List<Counter>(bx.CountersList))
+        foreach (Counter counters3 in new List<Counter>(printerDevice.CountersList))
         {
             if ((int)counters3.Type == 2327 || (int)counters3.Type == 2329 || (int)counters3.Type == 2328 || (int)counters3.Type == 134)
             {
-                bx.CountersList.Remove(counters3);
+                printerDevice.CountersList.Remove(counters3);
             }
         }
     }
@@ -408,12 +408,12 @@ public class LexmarkMX711 : LexmarkStatistics
     /// </summary>
     public override void LoadSuppliesList()
     {
-        bx.SuppliesList = new List<Supply>();
+        printerDevice.SuppliesList = new List<Supply>();
         string result = ".1.3.6.1.4.1.641.6.4.4.1.1.5.1";
         while (true)
         {
             Supply supply = new Supply();
-            supply.Description = SnmpHelper.GetNextResponse(ref result, bx).ToString();
+            supply.Description = SnmpHelper.GetNextResponse(ref result, printerDevice).ToString();
             // GET-NEXT past the column end returns an OID outside it, which is the only way this
             // loop ends.
             if (!result.Contains("1.3.6.1.4.1.641.6.4.4.1.1.5.1."))
@@ -423,11 +423,11 @@ public class LexmarkMX711 : LexmarkStatistics
 
             int num = Convert.ToInt32(result.Substring(result.LastIndexOf(".") + 1));
             supply.ClientControlID = num.ToString();
-            supply.Type = ConvertSupplyType(SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.641.6.4.4.1.1.3.1." + num.ToString(), bx));
-            supply.ColorantValue = GetColorantValue(SnmpHelper.GetResponse(".1.3.6.1.4.1.641.6.4.4.1.1.4.1." + num.ToString(), bx).ToString());
-            supply.SerialNumber = SnmpHelper.GetResponse(".1.3.6.1.4.1.641.6.4.4.1.1.6.1." + num.ToString(), bx).ToString();
-            supply.MaxCapacity = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.641.6.4.4.1.1.14.1." + num.ToString(), bx);
-            supply.Level = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.641.6.4.4.1.1.16.1." + num.ToString(), bx);
+            supply.Type = ConvertSupplyType(SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.641.6.4.4.1.1.3.1." + num.ToString(), printerDevice));
+            supply.ColorantValue = GetColorantValue(SnmpHelper.GetResponse(".1.3.6.1.4.1.641.6.4.4.1.1.4.1." + num.ToString(), printerDevice).ToString());
+            supply.SerialNumber = SnmpHelper.GetResponse(".1.3.6.1.4.1.641.6.4.4.1.1.6.1." + num.ToString(), printerDevice).ToString();
+            supply.MaxCapacity = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.641.6.4.4.1.1.14.1." + num.ToString(), printerDevice);
+            supply.Level = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.641.6.4.4.1.1.16.1." + num.ToString(), printerDevice);
             supply.CalcStatusSupply();
             // A serial of "0" is stored as empty.
             if (supply.SerialNumber.Equals("0"))
@@ -435,12 +435,12 @@ public class LexmarkMX711 : LexmarkStatistics
                 supply.SerialNumber = string.Empty;
             }
 
-            Statistic.AddSupply(bx, supply);
+            Statistic.AddSupply(printerDevice, supply);
         }
 
         // The ADF or roller check runs second, so a description matching both keyword sets ends as
         // an ADF maintenance kit.
-        foreach (Supply supply in bx.SuppliesList)
+        foreach (Supply supply in printerDevice.SuppliesList)
         {
             if (supply.Description.ToLower().Contains("maintenance") || supply.Description.ToLower().Contains("manutenção"))
             {
@@ -456,12 +456,12 @@ public class LexmarkMX711 : LexmarkStatistics
 
     public override void GetIsDuplex()
     {
-        bx.IsDuplex = true;
+        printerDevice.IsDuplex = true;
     }
 
     public override void GetIsFax()
     {
-        bx.IsFax = false;
+        printerDevice.IsFax = false;
     }
 
     /// <summary>

@@ -16,13 +16,13 @@ public class LexmarkMX722adhe : LexmarkStatistics
 {
     public LexmarkMX722adhe(PrinterDevice printerDevice)
     {
-        bx = printerDevice;
-        AgentSDK.Log.Debug($"Reading => {bx.Manufacturer}, {bx.Model}, {bx.IpAddressResolved}");
+        this.printerDevice = printerDevice;
+        AgentSDK.Log.Debug($"Reading => {this.printerDevice.Manufacturer}, {this.printerDevice.Model}, {this.printerDevice.IpAddressResolved}");
     }
 
     public override void GetIsDuplex()
     {
-        bx.IsDuplex = true;
+        printerDevice.IsDuplex = true;
     }
 
     /// <summary>
@@ -37,18 +37,18 @@ public class LexmarkMX722adhe : LexmarkStatistics
         int i = 1;
         string text = ".1.3.6.1.4.1.641.6.4.4.1.1.6.1.";
         {
-            foreach (Supply item in bx.SuppliesList.ToList())
+            foreach (Supply item in printerDevice.SuppliesList.ToList())
             {
                 if (item.StatusRemain == -3)
                 {
-                    bx.SuppliesList.Clear();
+                    printerDevice.SuppliesList.Clear();
                     break;
                 }
 
                 Supply supply = item;
                 string sID = text;
                 int num = i++;
-                supply.SerialNumber = SnmpHelper.GetResponse(sID + num.ToString(), bx).ToString();
+                supply.SerialNumber = SnmpHelper.GetResponse(sID + num.ToString(), printerDevice).ToString();
                 if (item.Description.ToLower().Contains("imaging unit"))
                 {
                     item.Type = SupplyType.ImagingUnit;
@@ -74,7 +74,7 @@ public class LexmarkMX722adhe : LexmarkStatistics
     public override void LoadCountersList()
     {
         base.LoadCountersList();
-        LexmarkScan lexmarkScan = new LexmarkScan(bx);
+        LexmarkScan lexmarkScan = new LexmarkScan(printerDevice);
         lexmarkScan.LoadCountersList();
     }
 }

@@ -12,14 +12,14 @@ public class LexmarkMX910de : LexmarkStatistics
 {
     public LexmarkMX910de(PrinterDevice printerDevice)
     {
-        bx = printerDevice;
-        AgentSDK.Log.Debug($"Reading => {bx.Manufacturer}, {bx.Model}, {bx.IpAddressResolved}");
+        this.printerDevice = printerDevice;
+        AgentSDK.Log.Debug($"Reading => {this.printerDevice.Manufacturer}, {this.printerDevice.Model}, {this.printerDevice.IpAddressResolved}");
     }
 
     public override void LoadSuppliesList()
     {
         base.LoadSuppliesList();
-        foreach (Supply supply in bx.SuppliesList)
+        foreach (Supply supply in printerDevice.SuppliesList)
         {
             if (supply.Type == SupplyType.Developer)
             {

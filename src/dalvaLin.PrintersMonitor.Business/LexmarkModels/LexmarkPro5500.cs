@@ -124,8 +124,8 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.Lexma
 
         public LexmarkPro5500(PrinterDevice printerDevice)
         {
-            bx = printerDevice;
-            AgentSDK.Log.Debug($"Reading => {bx.Manufacturer}, {bx.Model}, {bx.IpAddressResolved}");
+            this.printerDevice = printerDevice;
+            AgentSDK.Log.Debug($"Reading => {this.printerDevice.Manufacturer}, {this.printerDevice.Model}, {this.printerDevice.IpAddressResolved}");
         }
 
         /// <summary>
@@ -133,19 +133,19 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.Lexma
         /// the device.
         /// </summary>
         public override void GetIsDuplex() =>
-            bx.IsDuplex = true;
+            printerDevice.IsDuplex = true;
 
         public override void GetIsColor() =>
-            bx.IsColor = true;
+            printerDevice.IsColor = true;
 
         public override void GetIsCopier() =>
-            bx.IsCopier = true;
+            printerDevice.IsCopier = true;
 
         public override void GetIsFax() =>
-            bx.IsFax = true;
+            printerDevice.IsFax = true;
 
         public override void GetIsScan() =>
-            bx.IsScan = true;
+            printerDevice.IsScan = true;
 
         public override void LoadCountersList()
         {
@@ -156,7 +156,7 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.Lexma
             Counter CountFrenteVerso = new(CounterType.CountPagePhotocopiesDuplexMFonly);
 
             // OidGeneral is read before the table walk because the duplex figure below needs it.
-            CountFrenteVerso.Total = SnmpHelper.GetResponseInt32(OidGeneral, bx);
+            CountFrenteVerso.Total = SnmpHelper.GetResponseInt32(OidGeneral, printerDevice);
             //1.3.6.1.4.1.641.6.4.2.1.1.2.1.n  valueType
             //1.3.6.1.4.1.641.6.4.2.1.1.3.1.n  valueUnits
             //1.3.6.1.4.1.641.6.4.2.1.1.4.1.n  total
@@ -164,15 +164,15 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.Lexma
             for (int i = 1; i < 100; i++)
             {
                 if (int.TryParse(SnmpHelper.GetResponse(
-                    $".1.3.6.1.4.1.641.6.4.2.1.1.2.1.{i}", bx).ToString(), out int result))
+                    $".1.3.6.1.4.1.641.6.4.2.1.1.2.1.{i}", printerDevice).ToString(), out int result))
                 {
                     int valueUnits = SnmpHelper.GetResponseInt32(
-                        $".1.3.6.1.4.1.641.6.4.2.1.1.3.1.{i}", bx);
+                        $".1.3.6.1.4.1.641.6.4.2.1.1.3.1.{i}", printerDevice);
 
                     if (result == (int)PaperGeneralCountType.TotalPicked && valueUnits == (int)PaperGeneralCountUnits.Sheets)
                     {
                         int count = SnmpHelper.GetResponseInt32(
-                            $".1.3.6.1.4.1.641.6.4.2.1.1.4.1.{i}", bx);
+                            $".1.3.6.1.4.1.641.6.4.2.1.1.4.1.{i}", printerDevice);
 
                         if (count > 0)
                         {
@@ -188,25 +188,25 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.Lexma
                     else if (result == (int)PaperGeneralCountType.PrintColor && valueUnits == (int)PaperGeneralCountUnits.Sides)
                     {
                         counterMF.Color = SnmpHelper.GetResponseInt32(
-                             $".1.3.6.1.4.1.641.6.4.2.1.1.4.1.{i}", bx);
+                             $".1.3.6.1.4.1.641.6.4.2.1.1.4.1.{i}", printerDevice);
                     }
                     else if (result == (int)PaperGeneralCountType.CopyColor && valueUnits == (int)PaperGeneralCountUnits.Sides)
                     {
                         counterMFCopy.Color = SnmpHelper.GetResponseInt32(
-                             $".1.3.6.1.4.1.641.6.4.2.1.1.4.1.{i}", bx);
+                             $".1.3.6.1.4.1.641.6.4.2.1.1.4.1.{i}", printerDevice);
                     }
                     else if (result == (int)PaperGeneralCountType.FaxMono && valueUnits == (int)PaperGeneralCountUnits.Sides)
                     {
                         // This is added to, but line 305 then overwrites counterFax.Mono, so the
                         // value found here is lost.
                         counterFax.Mono += SnmpHelper.GetResponseInt32(
-                             $".1.3.6.1.4.1.641.6.4.2.1.1.4.1.{i}", bx);
+                             $".1.3.6.1.4.1.641.6.4.2.1.1.4.1.{i}", printerDevice);
 
                     }
                     else if (result == (int)PaperGeneralCountType.FaxColor && valueUnits == (int)PaperGeneralCountUnits.Sides)
                     {
                         counterFax.Color = SnmpHelper.GetResponseInt32(
-                             $".1.3.6.1.4.1.641.6.4.2.1.1.4.1.{i}", bx);
+                             $".1.3.6.1.4.1.641.6.4.2.1.1.4.1.{i}", printerDevice);
                     }
                 }
                 else
@@ -218,44 +218,44 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.Lexma
             // The mono values are read at fixed rows 9, 12 and 15 rather than found by type, so
             // they assume that table layout; each total is mono plus the colour found in the walk.
             counterMF.Mono = SnmpHelper.GetResponseInt32(
-                     $".1.3.6.1.4.1.641.6.4.2.1.1.4.1.9", bx);
+                     $".1.3.6.1.4.1.641.6.4.2.1.1.4.1.9", printerDevice);
             counterMF.Total = counterMF.Mono + counterMF.Color;
 
             counterMFCopy.Mono = SnmpHelper.GetResponseInt32(
-                      $".1.3.6.1.4.1.641.6.4.2.1.1.4.1.12", bx);
+                      $".1.3.6.1.4.1.641.6.4.2.1.1.4.1.12", printerDevice);
             counterMFCopy.Total = counterMFCopy.Mono + counterMFCopy.Color;
 
             counterFax.Mono = SnmpHelper.GetResponseInt32(
-                      $".1.3.6.1.4.1.641.6.4.2.1.1.4.1.15", bx);
+                      $".1.3.6.1.4.1.641.6.4.2.1.1.4.1.15", printerDevice);
             counterFax.Total = counterFax.Mono + counterFax.Color;
 
-            Statistic.AddCounter(bx, counterMF);
-            Statistic.AddCounter(bx, counterMFCopy);
-            Statistic.AddCounter(bx, counterFax);
+            Statistic.AddCounter(printerDevice, counterMF);
+            Statistic.AddCounter(printerDevice, counterMFCopy);
+            Statistic.AddCounter(printerDevice, counterFax);
 
-            Statistic.AddCounter(bx, Duplex);
-            Statistic.AddCounter(bx, CountFrenteVerso);
+            Statistic.AddCounter(printerDevice, Duplex);
+            Statistic.AddCounter(printerDevice, CountFrenteVerso);
 
             // This walk does not stop early: all 199 indexes are always queried, and rows whose ID
             // does not parse are skipped.
             for (int i = 1; i < 200; i++)
             {
                 if (int.TryParse(SnmpHelper.GetResponse(
-                    $".1.3.6.1.4.1.641.6.4.2.2.1.2.1.{i}", bx).ToString(), out int paperSizeID))
+                    $".1.3.6.1.4.1.641.6.4.2.2.1.2.1.{i}", printerDevice).ToString(), out int paperSizeID))
                 {
                     // Several IDs map to the same counter type, and unknown IDs fall back to
                     // FrequencyUse10x15cm, so duplicates of one type can be added here.
                     Counter counterPages = new(GetCounterTypeFromIDLexmark(paperSizeID));
                     counterPages.Mono = SnmpHelper.GetResponseInt32(
-                             $".1.3.6.1.4.1.641.6.4.2.2.1.6.1.{i}", bx);
+                             $".1.3.6.1.4.1.641.6.4.2.2.1.6.1.{i}", printerDevice);
                     // IsColor is always true for this model, so the colour column is always read.
-                    if (bx.IsColor)
+                    if (printerDevice.IsColor)
                     {
                         counterPages.Color = SnmpHelper.GetResponseInt32(
-                                 $".1.3.6.1.4.1.641.6.4.2.2.1.7.1.{i}", bx);
+                                 $".1.3.6.1.4.1.641.6.4.2.2.1.7.1.{i}", printerDevice);
                     }
                     counterPages.Total = counterPages.Mono + counterPages.Color;
-                    Statistic.AddCounter(bx, counterPages);
+                    Statistic.AddCounter(printerDevice, counterPages);
                 }
             }
 
@@ -265,10 +265,10 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.Lexma
 
             // Every item is compared with every other, so each type first appears once per
             // occurrence; line 355 keeps only the first.
-            foreach (var item in bx.CountersList)
+            foreach (var item in printerDevice.CountersList)
             {
                 Counter counter = new();
-                foreach (var item2 in bx.CountersList)
+                foreach (var item2 in printerDevice.CountersList)
                 {
                     if (item.Type == item2.Type)
                     {
@@ -282,13 +282,13 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.Lexma
             }
             // The list is cleared and rebuilt with one counter per type, so counters added before
             // this point are merged as well.
-            bx.CountersList = [];
+            printerDevice.CountersList = [];
 
             foreach (var counter01 in counterList)
             {
-                if (!bx.CountersList.Exists(e => e.Type == counter01.Type))
+                if (!printerDevice.CountersList.Exists(e => e.Type == counter01.Type))
                 {
-                    bx.CountersList.Add(counter01);
+                    printerDevice.CountersList.Add(counter01);
                 }
             }
 
@@ -299,7 +299,7 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.Lexma
             for (int i = 1; i < 200; i++)
             {
                 if (int.TryParse(SnmpHelper.GetResponse(
-                    $".1.3.6.1.4.1.641.6.4.3.1.1.2.1.{i}", bx).ToString(), out int scanType))
+                    $".1.3.6.1.4.1.641.6.4.3.1.1.2.1.{i}", printerDevice).ToString(), out int scanType))
                 {
                     // Scan-to-mail jobs are totalled into the CountMailMessagesMFonly counter and
                     // copy and other scan-to jobs into CountPagesScanFlatbedMFonly.
@@ -308,14 +308,14 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.Lexma
                         (scanType == (int)ScanCountType.ScanToMailFlatbed))
                     {
                         countMailTotalAll.Total += SnmpHelper.GetResponseInt32(
-                            $".1.3.6.1.4.1.641.6.4.3.1.1.4.1.{i}", bx);
+                            $".1.3.6.1.4.1.641.6.4.3.1.1.4.1.{i}", printerDevice);
                     }
                     else if ((scanType == (int)ScanCountType.FaxADF) ||
                         (scanType == (int)ScanCountType.FaxDuplex) ||
                         (scanType == (int)ScanCountType.FaxFlatbed))
                     {
                         countFaxTotalAll.Total += SnmpHelper.GetResponseInt32(
-                            $".1.3.6.1.4.1.641.6.4.3.1.1.4.1.{i}", bx);
+                            $".1.3.6.1.4.1.641.6.4.3.1.1.4.1.{i}", printerDevice);
                     }
                     else if ((scanType == (int)ScanCountType.CopyADF) |
                         (scanType == (int)ScanCountType.CopyDuplex) |
@@ -328,7 +328,7 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.Lexma
                         (scanType == (int)ScanCountType.ScanToNetFlatbed))
                     {
                         scanTotalAll.Total += SnmpHelper.GetResponseInt32(
-                            $".1.3.6.1.4.1.641.6.4.3.1.1.4.1.{i}", bx);
+                            $".1.3.6.1.4.1.641.6.4.3.1.1.4.1.{i}", printerDevice);
                     }
                 }
                 else
@@ -339,21 +339,21 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.Lexma
                     {
                         Counter count4 = new(CounterType.CountPrinterPageCount);
                         count4.Total = SnmpHelper.GetResponseInt32(
-                                 $".1.3.6.1.4.1.641.2.1.5.11.0", bx);
+                                 $".1.3.6.1.4.1.641.2.1.5.11.0", printerDevice);
                         count4.Total += SnmpHelper.GetResponseInt32(
-                                 $".1.3.6.1.4.1.641.2.1.5.12.0", bx);
+                                 $".1.3.6.1.4.1.641.2.1.5.12.0", printerDevice);
                         count4.Total += SnmpHelper.GetResponseInt32(
-                                 $".1.3.6.1.4.1.641.2.1.5.13.0", bx);
-                        Statistic.AddCounter(bx, count4);
+                                 $".1.3.6.1.4.1.641.2.1.5.13.0", printerDevice);
+                        Statistic.AddCounter(printerDevice, count4);
                         break;
                     }
                     else
                     {
                         // Scan totals are added only when the walk reaches a non-parsing row; if
                         // all 199 rows parse, the loop ends without adding them.
-                        Statistic.AddCounter(bx, scanTotalAll);
-                        Statistic.AddCounter(bx, countFaxTotalAll);
-                        Statistic.AddCounter(bx, countMailTotalAll);
+                        Statistic.AddCounter(printerDevice, scanTotalAll);
+                        Statistic.AddCounter(printerDevice, countFaxTotalAll);
+                        Statistic.AddCounter(printerDevice, countMailTotalAll);
                         break;
                     }
                 }
@@ -363,19 +363,19 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.Lexma
             for (int i = 1; i < 30; i++)
             {
                 if (int.TryParse(SnmpHelper.GetResponse(
-                        $".1.3.6.1.4.1.641.6.4.1.1.1.2.1.{i}", bx).ToString(), out int generalCounters))
+                        $".1.3.6.1.4.1.641.6.4.1.1.1.2.1.{i}", printerDevice).ToString(), out int generalCounters))
                 {
                     if (generalCounters == (int)GeneralCountersType.FaxesSent)
                     {
                         counterTotalFaxResp.Total = SnmpHelper.GetResponseInt32(
-                        $".1.3.6.1.4.1.641.6.4.1.1.1.4.1.{i}", bx);
+                        $".1.3.6.1.4.1.641.6.4.1.1.1.4.1.{i}", printerDevice);
                         break;
                     }
                 }
             }
             // Added even when no FaxesSent row is found in the first 29 rows, and in that case its
             // Total stays at its default.
-            Statistic.AddCounter(bx, counterTotalFaxResp);
+            Statistic.AddCounter(printerDevice, counterTotalFaxResp);
         }
 
         /// <summary>
@@ -424,7 +424,7 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.Lexma
         {
             // The supplies are read from the vendor table by SNMP, so base.LoadSuppliesList is not
             // called.
-            bx.SuppliesList = [];
+            printerDevice.SuppliesList = [];
             string nextOID = ".1.3.6.1.4.1.641.6.4.4.1.1.5.1";
 
             while (true)
@@ -432,7 +432,7 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.Lexma
                 Supply supply = new();
                 // GetNextResponse moves nextOID forward, and the walk ends once it leaves the
                 // description column .6.4.4.1.1.5.1.
-                supply.Description = SnmpHelper.GetNextResponse(ref nextOID, bx).ToString();
+                supply.Description = SnmpHelper.GetNextResponse(ref nextOID, printerDevice).ToString();
 
                 if (!nextOID.Contains("1.3.6.1.4.1.641.6.4.4.1.1.5.1."))
                 {
@@ -444,12 +444,12 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.Lexma
                 int linkValue = Convert.ToInt32(nextOID[(nextOID.LastIndexOf(".") + 1)..]);
                 supply.ClientControlID = linkValue.ToString();
 
-                supply.Type = ConvertSupplyType(SnmpHelper.GetResponseInt32($".1.3.6.1.4.1.641.6.4.4.1.1.3.1.{linkValue}", bx));
-                supply.ColorantValue = GetColorantValue(SnmpHelper.GetResponse($".1.3.6.1.4.1.641.6.4.4.1.1.4.1.{linkValue}", bx).ToString());
-                supply.SerialNumber = SnmpHelper.GetResponse($".1.3.6.1.4.1.641.6.4.4.1.1.6.1.{linkValue}", bx).ToString();
-                supply.MaxCapacity = SnmpHelper.GetResponseInt32($".1.3.6.1.4.1.641.6.4.4.1.1.14.1.{linkValue}", bx);
+                supply.Type = ConvertSupplyType(SnmpHelper.GetResponseInt32($".1.3.6.1.4.1.641.6.4.4.1.1.3.1.{linkValue}", printerDevice));
+                supply.ColorantValue = GetColorantValue(SnmpHelper.GetResponse($".1.3.6.1.4.1.641.6.4.4.1.1.4.1.{linkValue}", printerDevice).ToString());
+                supply.SerialNumber = SnmpHelper.GetResponse($".1.3.6.1.4.1.641.6.4.4.1.1.6.1.{linkValue}", printerDevice).ToString();
+                supply.MaxCapacity = SnmpHelper.GetResponseInt32($".1.3.6.1.4.1.641.6.4.4.1.1.14.1.{linkValue}", printerDevice);
 
-                supply.Level = SnmpHelper.GetResponseInt32($".1.3.6.1.4.1.641.6.4.4.1.1.16.1.{linkValue}", bx);
+                supply.Level = SnmpHelper.GetResponseInt32($".1.3.6.1.4.1.641.6.4.4.1.1.16.1.{linkValue}", printerDevice);
                 // Level and MaxCapacity must both be set before the status is worked out.
                 supply.CalcStatusSupply();
 
@@ -459,7 +459,7 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.Lexma
                     supply.SerialNumber = string.Empty;
                 }
 
-                Statistic.AddSupply(bx, supply);
+                Statistic.AddSupply(printerDevice, supply);
             }
         }
 

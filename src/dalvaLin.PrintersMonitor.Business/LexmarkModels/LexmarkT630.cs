@@ -14,8 +14,8 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.Lexma
     {
         public LexmarkT630(PrinterDevice printerDevice)
         {
-            bx = printerDevice;
-            AgentSDK.Log.Debug($"Reading => {bx.Manufacturer}, {bx.Model}, {bx.IpAddressResolved}");
+            this.printerDevice = printerDevice;
+            AgentSDK.Log.Debug($"Reading => {this.printerDevice.Manufacturer}, {this.printerDevice.Model}, {this.printerDevice.IpAddressResolved}");
         }
 
         public override void LoadCountersList() =>
@@ -24,8 +24,8 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.Lexma
         public override void LoadSuppliesList()
         {
             base.LoadSuppliesList();
-            var modifiedSupplies = OnSuppliesReceived(bx.SuppliesList);
-            bx.SuppliesList = modifiedSupplies;
+            var modifiedSupplies = OnSuppliesReceived(printerDevice.SuppliesList);
+            printerDevice.SuppliesList = modifiedSupplies;
         }
         public List<Supply> OnSuppliesReceived(List<Supply> supplies)
         {
@@ -33,7 +33,7 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.Lexma
 
             UriBuilder webpage = new()
             {
-                Host = bx.IpAddressResolved,
+                Host = printerDevice.IpAddressResolved,
                 Scheme = "http",
                 Path = "printer/supplies"
             };

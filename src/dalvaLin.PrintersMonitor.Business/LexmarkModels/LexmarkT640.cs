@@ -21,9 +21,9 @@ public class LexmarkT640 : LexmarkStatistics
 
     public LexmarkT640(PrinterDevice printerDevice)
     {
-        bx = printerDevice;
+        this.printerDevice = printerDevice;
         _urlDeviceStatistics = "http://" + printerDevice.IpAddressResolved + "/cgi-bin/dynamic/config/reports/devicestatistics.html";
-        AgentSDK.Log.Debug($"Reading => {bx.Manufacturer}, {bx.Model}, {bx.IpAddressResolved}");
+        AgentSDK.Log.Debug($"Reading => {this.printerDevice.Manufacturer}, {this.printerDevice.Model}, {this.printerDevice.IpAddressResolved}");
     }
 
     /// <summary>
@@ -31,36 +31,36 @@ public class LexmarkT640 : LexmarkStatistics
     /// </summary>
     public override void GetIsColor()
     { 
-        bx.IsColor = false; 
+        printerDevice.IsColor = false; 
     }
 
     public override void GetIsDuplex()
     { 
-        bx.IsDuplex = true; 
+        printerDevice.IsDuplex = true; 
     }
 
     public override void GetIsFax()
     { 
-        bx.IsFax = false; 
+        printerDevice.IsFax = false; 
     }
 
     public override void GetIsScan()
     { 
-        bx.IsScan = false; 
+        printerDevice.IsScan = false; 
     }
 
     public override void GetIsCopier()
     { 
-        bx.IsCopier = false; 
+        printerDevice.IsCopier = false; 
     }
 
     public override void LoadCountersList()
     {
         var html = string.Empty;
 
-        AgentSDK.Log.Debug($"{bx.Model} ({bx.IpAddressResolved}) using parser web counters loader. Url: {_urlDeviceStatistics}");
+        AgentSDK.Log.Debug($"{printerDevice.Model} ({printerDevice.IpAddressResolved}) using parser web counters loader. Url: {_urlDeviceStatistics}");
 
-        var inspector = new HttpInspector(_urlDeviceStatistics, bx.HttpCredential.UserName, bx.HttpCredential.Password);
+        var inspector = new HttpInspector(_urlDeviceStatistics, printerDevice.HttpCredential.UserName, printerDevice.HttpCredential.Password);
         // The parser matches literal page text, so this cookie must keep producing the same page
         // wording.
         inspector.Cookies = new System.Net.Cookie[] { new System.Net.Cookie("lexlang", "16") };
@@ -73,7 +73,7 @@ public class LexmarkT640 : LexmarkStatistics
         {
             throw;
         }
-        bx.CountersList = GetCountersListHtmlParserInPortuguese(html);
+        printerDevice.CountersList = GetCountersListHtmlParserInPortuguese(html);
     }
 
     List<Counter> GetCountersListHtmlParserInPortuguese(string html)
@@ -109,7 +109,7 @@ public class LexmarkT640 : LexmarkStatistics
             // Only a failure of this first block abandons the page. The base loader then fills the
             // list itself, and anything parsed here is discarded.
             base.LoadCountersList();
-            return bx.CountersList;
+            return printerDevice.CountersList;
         }
 
         try
@@ -243,18 +243,18 @@ public class LexmarkT640 : LexmarkStatistics
         // remaining levels on entries that already exist.
         base.LoadSuppliesList();
 
-        NpapHelper npap = new NpapHelper(bx.IpAddressResolved);
+        NpapHelper npap = new NpapHelper(printerDevice.IpAddressResolved);
         List<int> remains = npap.GetAllSuppliesStatus();
         // Remaining levels are matched to supplies by position. The helper's list must be in the
         // same order and at least as long as SuppliesList, or the indexer throws.
-        for (int i = 0; i < bx.SuppliesList.Count; i++)
+        for (int i = 0; i < printerDevice.SuppliesList.Count; i++)
         {
-            bx.SuppliesList[i].StatusRemain = remains[i];
+            printerDevice.SuppliesList[i].StatusRemain = remains[i];
         }
 
         // The maintenance kit is reported as a generic supply, so it is reclassified here as a
         // waste container. "NoApply" marks that it has no colorant.
-        foreach (Supply item in bx.SuppliesList)
+        foreach (Supply item in printerDevice.SuppliesList)
         {
             if ((item.Type == SupplyType.OutrosExpansivos) &&
                 item.Description.ToLower().Contains("maintenance kit"))

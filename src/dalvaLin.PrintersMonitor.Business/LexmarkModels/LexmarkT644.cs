@@ -28,10 +28,10 @@ public class LexmarkT644 : LexmarkStatistics
     public LexmarkT644(PrinterDevice printerDevice)
     {
 
-        // bx is the device record this class reads from and writes to. LoadSuppliesList and
+        // printerDevice is the device record this class reads from and writes to. LoadSuppliesList and
         // LoadCountersList fill its SuppliesList and CountersList in place.
-        base.bx = printerDevice;
-        AgentSDK.Log.Debug($"Reading => {base.bx.Manufacturer}, {base.bx.Model}, {base.bx.IpAddressResolved}");
+        base.printerDevice = printerDevice;
+        AgentSDK.Log.Debug($"Reading => {base.printerDevice.Manufacturer}, {base.printerDevice.Model}, {base.printerDevice.IpAddressResolved}");
         _urlGeneralSettings = "http://" + printerDevice.AddressName + "/cgi-bin/dynamic/config/gen/general.html";
         // Both URLs use AddressName, while the log lines and the NPAP helper use
         // IpAddressResolved.
@@ -47,17 +47,17 @@ public class LexmarkT644 : LexmarkStatistics
         // The base class builds SuppliesList first, so the loop below only sets StatusRemain on
         // entries it created.
         base.LoadSuppliesList();
-        var npap = new NpapHelper(base.bx.IpAddressResolved);
+        var npap = new NpapHelper(base.printerDevice.IpAddressResolved);
         // Statuses are matched to supplies by position. Entry i of this list is taken as the
         // status of SuppliesList[i].
         List<int> suppliesStatusList = npap.GetAllSuppliesStatus();
         // This requires the status list to have at least as many entries as SuppliesList. A
         // shorter list throws ArgumentOutOfRangeException here and stops the load.
-        for (int i = 0; i < base.bx.SuppliesList.Count; i++)
+        for (int i = 0; i < base.printerDevice.SuppliesList.Count; i++)
         {
             // StatusRemain is overwritten for every supply on each call, so nothing from an
             // earlier read survives.
-            base.bx.SuppliesList[i].StatusRemain = suppliesStatusList[i];
+            base.printerDevice.SuppliesList[i].StatusRemain = suppliesStatusList[i];
         }
     }
 
@@ -68,14 +68,14 @@ public class LexmarkT644 : LexmarkStatistics
     public override void LoadCountersList()
     {
         string html = string.Empty;
-        HttpInspector httpInspector = new HttpInspector(_urlDeviceStatistics, base.bx.HttpCredential.UserName, base.bx.HttpCredential.Password);
+        HttpInspector httpInspector = new HttpInspector(_urlDeviceStatistics, base.printerDevice.HttpCredential.UserName, base.printerDevice.HttpCredential.Password);
         // The lexlang cookie is sent with the request. The language is still detected from the
         // returned HTML, so all three parsers are needed whatever page comes back.
         httpInspector.Cookies = new System.Net.Cookie[] 
         { 
             new System.Net.Cookie("lexlang", "16")
         };
-        AgentSDK.Log.Debug($"{base.bx.Model} ({base.bx.IpAddressResolved}) using parser web counters loader. Url: {_urlDeviceStatistics}" );
+        AgentSDK.Log.Debug($"{base.printerDevice.Model} ({base.printerDevice.IpAddressResolved}) using parser web counters loader. Url: {_urlDeviceStatistics}" );
         try
         {
             // A failed request ends the method with the exception, and CountersList is left as it
@@ -90,13 +90,13 @@ public class LexmarkT644 : LexmarkStatistics
         switch (GetLanguageHtmlParser(html))
         {
             case Language.EN_EN:
-                base.bx.CountersList = GetCountersListHtmlParserInEnglish(html);
+                base.printerDevice.CountersList = GetCountersListHtmlParserInEnglish(html);
                 break;
             case Language.ES_ES:
-                base.bx.CountersList = GetCountersListHtmlParserInEspanol(html);
+                base.printerDevice.CountersList = GetCountersListHtmlParserInEspanol(html);
                 break;
             case Language.PT_BR:
-                base.bx.CountersList = GetCountersListHtmlParserInPortuguese(html);
+                base.printerDevice.CountersList = GetCountersListHtmlParserInPortuguese(html);
                 break;
             // An Unknown language raises LanguagueException and leaves CountersList unchanged.
             case Language.Unknown:
@@ -147,7 +147,7 @@ public class LexmarkT644 : LexmarkStatistics
             // found, the base loader fills CountersList and its list is returned in place of this
             // parser's result.
             base.LoadCountersList();
-            return base.bx.CountersList;
+            return base.printerDevice.CountersList;
         }
 
         //COUNTER - BLOCO: "Imprimir"

@@ -39,12 +39,12 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.Lexma
 
         public LexmarkT654(PrinterDevice printerDevice)
         {
-            bx = printerDevice;
+            this.printerDevice = printerDevice;
 
             _urlGeneralSettings = "http://" + printerDevice.AddressName + "/cgi-bin/dynamic/config/gen/general.html";
             _urlDeviceStatistics = "http://" + printerDevice.AddressName + "/cgi-bin/dynamic/printer/config/reports/devicestatistics.html";
 
-            FensaTra.SDK.Setup.AgentSDK.Log.Debug($"Reading => {bx.Manufacturer}, {bx.Model}, {bx.IpAddressResolved}");
+            FensaTra.SDK.Setup.AgentSDK.Log.Debug($"Reading => {this.printerDevice.Manufacturer}, {this.printerDevice.Model}, {this.printerDevice.IpAddressResolved}");
         }
 
         public override void LoadSuppliesList()
@@ -58,9 +58,9 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.Lexma
 
             // Any non-empty user name or password sends the request through DoAuth instead of an
             // unauthenticated fetch.
-            if (bx.HttpCredential.UserName != "" || bx.HttpCredential.Password != "")
+            if (printerDevice.HttpCredential.UserName != "" || printerDevice.HttpCredential.Password != "")
             {
-                html = DoAuth(bx.IpAddressResolved); 
+                html = DoAuth(printerDevice.IpAddressResolved); 
             }
             else
             {
@@ -70,7 +70,7 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.Lexma
                 HttpInspector http = new HttpInspector(this._urlDeviceStatistics, new Cookie[] { new Cookie("lexlang", "16") });
                 html = http.RequestHTML();
             }
-            bx.CountersList = GetCountersListHtmlParserInPortuguese(html);
+            printerDevice.CountersList = GetCountersListHtmlParserInPortuguese(html);
         }
 
         /// <summary>
@@ -112,10 +112,10 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.Lexma
             }
             catch
             {
-                // The base reader fills bx.CountersList and that list is returned as it is. The
+                // The base reader fills printerDevice.CountersList and that list is returned as it is. The
                 // caller then assigns it back to the same property.
                 base.LoadCountersList();
-                return bx.CountersList;
+                return printerDevice.CountersList;
             }
 
             try
@@ -154,7 +154,7 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.Lexma
             }
             catch
             {
-                AgentSDK.Log.Warning("Warning => " + bx.Model + " Failed to capture Print Counter by ParserWeb" );
+                AgentSDK.Log.Warning("Warning => " + printerDevice.Model + " Failed to capture Print Counter by ParserWeb" );
             }
 
             try
@@ -187,7 +187,7 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.Lexma
             }
             catch
             {
-                AgentSDK.Log.Warning("Warning => " + bx.Model + " Failed to capture FaxReceived Counter by Parser Web");
+                AgentSDK.Log.Warning("Warning => " + printerDevice.Model + " Failed to capture FaxReceived Counter by Parser Web");
             }
 
             try
@@ -221,7 +221,7 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.Lexma
             }
             catch
             {
-                AgentSDK.Log.Warning("Warning => " + bx.Model + " Failed to capture Copy Counter by Parser Web");
+                AgentSDK.Log.Warning("Warning => " + printerDevice.Model + " Failed to capture Copy Counter by Parser Web");
             }
 
             // These stay empty when their section is not found, and ParseCounters is then called
@@ -244,7 +244,7 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.Lexma
                 }
                 catch
                 {
-                    AgentSDK.Log.Warning("Warning => " + bx.Model + " Failed to capture Specifi Counter Mono by Parser Web" );
+                    AgentSDK.Log.Warning("Warning => " + printerDevice.Model + " Failed to capture Specifi Counter Mono by Parser Web" );
                 }
 
                 try
@@ -256,7 +256,7 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.Lexma
                 }
                 catch
                 {
-                    AgentSDK.Log.Warning("Warning => " + bx.Model + " Failed to capture Specifi Counter Color by Parser Web");
+                    AgentSDK.Log.Warning("Warning => " + printerDevice.Model + " Failed to capture Specifi Counter Color by Parser Web");
                 }
 
             }
@@ -301,7 +301,7 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.Lexma
             }
             catch 
             {
-                AgentSDK.Log.Warning("Warning => " + bx.Model + " Failed to capture Duplex Counter by Parser Web" ); 
+                AgentSDK.Log.Warning("Warning => " + printerDevice.Model + " Failed to capture Duplex Counter by Parser Web" ); 
             }
 
             try
@@ -322,7 +322,7 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.Lexma
             }
             catch 
             {
-                AgentSDK.Log.Warning("Warning => " + bx.Model + " Failed to capture Scan Counter by Parser Web"); 
+                AgentSDK.Log.Warning("Warning => " + printerDevice.Model + " Failed to capture Scan Counter by Parser Web"); 
             }
 
             return ListCounter;

@@ -24,9 +24,9 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.Lexma
 
         public LexmarkT656(PrinterDevice printerDevice)
         {
-            this.bx = printerDevice;
+            this.printerDevice = printerDevice;
 
-            FensaTra.SDK.Setup.AgentSDK.Log.Debug($"Reading => {bx.Manufacturer}, {bx.Model}, {bx.IpAddressResolved}");
+            FensaTra.SDK.Setup.AgentSDK.Log.Debug($"Reading => {this.printerDevice.Manufacturer}, {this.printerDevice.Model}, {this.printerDevice.IpAddressResolved}");
         }
 
         public override void LoadCountersList()
@@ -37,8 +37,8 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.Lexma
             Counter counter = new Counter(CounterType.Print);
             // One SNMP value fills both Total and Mono, so this print counter never carries a
             // color part.
-            counter.Total = counter.Mono = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.641.2.1.5.2.0", bx);
-            Statistic.AddCounter(bx, counter);
+            counter.Total = counter.Mono = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.641.2.1.5.2.0", printerDevice);
+            Statistic.AddCounter(printerDevice, counter);
 
         }
 
@@ -46,14 +46,14 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.Lexma
         {
             base.LoadSuppliesList();
             //Leaving here because the npap getter is no longer wrapped.
-            NpapHelper helper = new NpapHelper(bx.IpAddressResolved);
+            NpapHelper helper = new NpapHelper(printerDevice.IpAddressResolved);
             // Statuses are applied by index. The list must have at least as many entries as
             // SuppliesList, and each must be in the same order.
             List<int> statuses = helper.GetAllSuppliesStatus();
 
-            for (int i = 0; i < this.bx.SuppliesList.Count; i++)
+            for (int i = 0; i < this.printerDevice.SuppliesList.Count; i++)
             {
-                this.bx.SuppliesList[i].StatusRemain = statuses[i];
+                this.printerDevice.SuppliesList[i].StatusRemain = statuses[i];
             }
         }
 

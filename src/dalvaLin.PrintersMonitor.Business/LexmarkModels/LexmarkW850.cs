@@ -31,11 +31,11 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.Lexma
 
         public LexmarkW850(PrinterDevice printerDevice)
         {
-            bx = printerDevice;
+            this.printerDevice = printerDevice;
 
             _urlDeviceStatistics = "http://" + printerDevice.AddressName + "/cgi-bin/dynamic/printer/config/reports/devicestatistics.html";
 
-            FensaTra.SDK.Setup.AgentSDK.Log.Debug($"Reading => {bx.Manufacturer}, {bx.Model}, {bx.IpAddressResolved}");
+            FensaTra.SDK.Setup.AgentSDK.Log.Debug($"Reading => {this.printerDevice.Manufacturer}, {this.printerDevice.Model}, {this.printerDevice.IpAddressResolved}");
 
         }
 
@@ -50,7 +50,7 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.Lexma
             // The whole page is lowercased here, so every literal searched below must be
             // lowercase.
             string html = http.RequestHTML().ToLower();
-            bx.CountersList = GetCountersListHtmlParserInPortuguese(html);
+            printerDevice.CountersList = GetCountersListHtmlParserInPortuguese(html);
         }
 
         private List<Counter> GetCountersListHtmlParserInPortuguese(String html)
@@ -83,7 +83,7 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.Lexma
             catch
             {
                 base.LoadCountersList();
-                return bx.CountersList;
+                return printerDevice.CountersList;
             }
 
             #endregion
@@ -129,7 +129,7 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.Lexma
             }
             catch
             {
-                FensaTra.SDK.Setup.AgentSDK.Log.Warning("Warning => " + bx.Model + " Failed to capture Print Counter by Parser Web");
+                FensaTra.SDK.Setup.AgentSDK.Log.Warning("Warning => " + printerDevice.Model + " Failed to capture Print Counter by Parser Web");
             }
 
             #endregion
@@ -158,7 +158,7 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.Lexma
             }
             catch
             {
-                FensaTra.SDK.Setup.AgentSDK.Log.Warning("Warning => " + bx.Model + " Failed to capture Fax Counter by Parser Web");
+                FensaTra.SDK.Setup.AgentSDK.Log.Warning("Warning => " + printerDevice.Model + " Failed to capture Fax Counter by Parser Web");
             }
 
             #endregion
@@ -186,7 +186,7 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.Lexma
             }
             catch
             {
-                FensaTra.SDK.Setup.AgentSDK.Log.Warning("Warning => " + bx.Model + " Failed to capture Copy Counter by Parser Web");
+                FensaTra.SDK.Setup.AgentSDK.Log.Warning("Warning => " + printerDevice.Model + " Failed to capture Copy Counter by Parser Web");
             } 
             #endregion
 
@@ -206,7 +206,7 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.Lexma
                 }
                 catch
                 {
-                    FensaTra.SDK.Setup.AgentSDK.Log.Warning("Warning => " + bx.Model + " Failed to capture Specific Counter Mono by Parser Web");
+                    FensaTra.SDK.Setup.AgentSDK.Log.Warning("Warning => " + printerDevice.Model + " Failed to capture Specific Counter Mono by Parser Web");
 
                 }
 
@@ -219,7 +219,7 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.Lexma
                 }
                 catch
                 {
-                    FensaTra.SDK.Setup.AgentSDK.Log.Warning("Warning => " + bx.Model + " Failed to capture Specific Counter Color by Parser Web");
+                    FensaTra.SDK.Setup.AgentSDK.Log.Warning("Warning => " + printerDevice.Model + " Failed to capture Specific Counter Color by Parser Web");
                 }
             }
 

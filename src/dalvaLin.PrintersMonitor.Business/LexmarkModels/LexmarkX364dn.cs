@@ -21,9 +21,9 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.Lexma
 
         public LexmarkX364dn(PrinterDevice printerDevice)
         {
-            this.bx = printerDevice;
+            this.printerDevice = printerDevice;
 
-            FensaTra.SDK.Setup.AgentSDK.Log.Debug($"Reading => {bx.Manufacturer}, {bx.Model}, {bx.IpAddressResolved}");
+            FensaTra.SDK.Setup.AgentSDK.Log.Debug($"Reading => {this.printerDevice.Manufacturer}, {this.printerDevice.Model}, {this.printerDevice.IpAddressResolved}");
         }
 
         public override void LoadSuppliesList()
@@ -34,8 +34,8 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.Lexma
         public override void LoadCountersList()
         {
             // The Lexmark default model is built on the same device, so whatever it loads goes to that
-            // reader's handling of bx. This class adds nothing of its own.
-            Engines.LexmarkDefaultModel x656de = new Engines.LexmarkDefaultModel(bx);
+            // reader's handling of printerDevice. This class adds nothing of its own.
+            Engines.LexmarkDefaultModel x656de = new Engines.LexmarkDefaultModel(printerDevice);
             x656de.LoadCountersList();
         }
 

@@ -18,10 +18,10 @@ public class LexmarkX422 : LexmarkStatistics
 
 	public LexmarkX422(PrinterDevice printerDevice)
 	{
-		bx = printerDevice;
-		_urlGeneralSettings = "http://" + bx.IpAddressResolved + "/cgi-bin/dynamic/config/gen/general.html";
-		_urlDeviceStatistics = "http://" + bx.IpAddressResolved + "/cgi-bin/dynamic/config/reports/devicestatistics.html";
-		AgentSDK.Log.Debug($"Reading => {bx.Manufacturer}, {bx.Model}, {bx.IpAddressResolved}");
+		this.printerDevice = printerDevice;
+		_urlGeneralSettings = "http://" + this.printerDevice.IpAddressResolved + "/cgi-bin/dynamic/config/gen/general.html";
+		_urlDeviceStatistics = "http://" + this.printerDevice.IpAddressResolved + "/cgi-bin/dynamic/config/reports/devicestatistics.html";
+		AgentSDK.Log.Debug($"Reading => {this.printerDevice.Manufacturer}, {this.printerDevice.Model}, {this.printerDevice.IpAddressResolved}");
 	}
 
 	public override void LoadSuppliesList()
@@ -31,19 +31,19 @@ public class LexmarkX422 : LexmarkStatistics
 
 	public override void LoadCountersList()
 	{
-		HttpInspector httpInspector = new HttpInspector(_urlDeviceStatistics, bx.HttpCredential.UserName, bx.HttpCredential.Password);
+		HttpInspector httpInspector = new HttpInspector(_urlDeviceStatistics, printerDevice.HttpCredential.UserName, printerDevice.HttpCredential.Password);
 		try
 		{
 			string response = httpInspector.RequestHTML();
 			// Any failure in the request or in parsing falls back to the network management
 			// queries.
-			bx.CountersList = GetCountersListHtmlParserInPortuguese(response);
+			printerDevice.CountersList = GetCountersListHtmlParserInPortuguese(response);
 		}
 		catch
 		{
 			// The list returned here is always empty; the counters reach the device only through
 			// Statistic.AddCounter.
-			bx.CountersList = GetCounterDefault();
+			printerDevice.CountersList = GetCounterDefault();
 		}
 	}
 
@@ -51,8 +51,8 @@ public class LexmarkX422 : LexmarkStatistics
 	{
 		List<Counter> list = new List<Counter>();
 		Counter counter = new Counter(CounterType.All);
-		counter.Total = SnmpHelper.GetResponseInt32(OidGeneral, bx);
-		Statistic.AddCounter(bx, counter);
+		counter.Total = SnmpHelper.GetResponseInt32(OidGeneral, printerDevice);
+		Statistic.AddCounter(printerDevice, counter);
 		if (counter.Total <= 0)
 		{
 			// Probes up to three counter queries and stops at the first one that returns a
@@ -60,8 +60,8 @@ public class LexmarkX422 : LexmarkStatistics
 			for (int i = 1; i <= 3; i++)
 			{
 				string str = string.Format(".1.3.6.1.4.1.641.2.1.5.{0}.0", i);
-				counter.Total = SnmpHelper.GetResponseInt32(str, bx);
-				Statistic.AddCounter(bx, counter);
+				counter.Total = SnmpHelper.GetResponseInt32(str, printerDevice);
+				Statistic.AddCounter(printerDevice, counter);
 				if (counter.Total > 0)
 				{
 					break;
@@ -70,30 +70,30 @@ public class LexmarkX422 : LexmarkStatistics
 		}
 		// A device that is not colour counts every page as mono; a colour device leaves Mono
 		// unset.
-		if (!bx.IsColor)
+		if (!printerDevice.IsColor)
 		{
 			counter.Mono = counter.Total;
 		}
 		// Copy and fax counters are recorded only when the query returns a positive total.
 		counter = new Counter(CounterType.CopyBlack);
-		counter.Total = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.641.2.1.5.4.7", bx);
+		counter.Total = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.641.2.1.5.4.7", printerDevice);
 		if (counter.Total > 0)
 		{
-			if (!bx.IsColor)
+			if (!printerDevice.IsColor)
 			{
 				counter.Mono = counter.Total;
 			}
-			Statistic.AddCounter(bx, counter);
+			Statistic.AddCounter(printerDevice, counter);
 		}
 		counter = new Counter(CounterType.FaxTransmited);
-		counter.Total = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.641.2.1.5.5.0", bx);
+		counter.Total = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.641.2.1.5.5.0", printerDevice);
 		if (counter.Total > 0)
 		{
-			if (!bx.IsColor)
+			if (!printerDevice.IsColor)
 			{
 				counter.Mono = counter.Total;
 			}
-			Statistic.AddCounter(bx, counter);
+			Statistic.AddCounter(printerDevice, counter);
 		}
 		return list;
 	}
@@ -123,10 +123,10 @@ public class LexmarkX422 : LexmarkStatistics
 		}
 		catch
 		{
-			// The base class fills bx.CountersList, and that list is returned in place of the HTML
+			// The base class fills printerDevice.CountersList, and that list is returned in place of the HTML
 			// result.
 			base.LoadCountersList();
-			return bx.CountersList;
+			return printerDevice.CountersList;
 		}
 		try
 		{
@@ -143,7 +143,7 @@ public class LexmarkX422 : LexmarkStatistics
 		}
 		catch
 		{
-			AgentSDK.Log.Warning("Warning => " + bx.Model + " Failed to capture Print Counter by Parser Web");
+			AgentSDK.Log.Warning("Warning => " + printerDevice.Model + " Failed to capture Print Counter by Parser Web");
 		}
 		try
 		{
@@ -169,7 +169,7 @@ public class LexmarkX422 : LexmarkStatistics
 		}
 		catch
 		{
-			AgentSDK.Log.Warning("Warning => " + bx.Model + " Failed to capture Fax Counter by Parser Web");
+			AgentSDK.Log.Warning("Warning => " + printerDevice.Model + " Failed to capture Fax Counter by Parser Web");
 		}
 		try
 		{
@@ -184,7 +184,7 @@ public class LexmarkX422 : LexmarkStatistics
 		}
 		catch
 		{
-			AgentSDK.Log.Warning("Warning => " + bx.Model + " Failed to capture Copy Counter by Parser Web");
+			AgentSDK.Log.Warning("Warning => " + printerDevice.Model + " Failed to capture Copy Counter by Parser Web");
 		}
 		// The three scan destinations "rede", "usb direta" and "local" all add to ScanNetwork.
 		string value7 = "uso do digitalizador";

@@ -16,9 +16,9 @@ public class LexmarkX463DE : LexmarkStatistics
 
 	public LexmarkX463DE(PrinterDevice printerDevice)
 	{
-		bx = printerDevice;
+		this.printerDevice = printerDevice;
 		_urlDeviceStatistics = "http://" + printerDevice.AddressName + "/cgi-bin/dynamic/printer/config/reports/devicestatistics.html";
-		AgentSDK.Log.Debug($"Reading => {bx.Manufacturer}, {bx.Model}, {bx.IpAddressResolved}");
+		AgentSDK.Log.Debug($"Reading => {this.printerDevice.Manufacturer}, {this.printerDevice.Model}, {this.printerDevice.IpAddressResolved}");
 	}
 
 	public override void LoadSuppliesList()
@@ -32,7 +32,7 @@ public class LexmarkX463DE : LexmarkStatistics
 		HttpInspector httpInspector = new HttpInspector(_urlDeviceStatistics, new Cookie[] { new Cookie("lexlang", "16") });
 		// Unlike the X422, a failed request is not caught here and propagates to the caller.
 		string response = httpInspector.RequestHTML();
-		bx.CountersList = GetCountersListHtmlParserInPortuguese(response);
+		printerDevice.CountersList = GetCountersListHtmlParserInPortuguese(response);
 	}
 
 	private List<Counter> GetCountersListHtmlParserInPortuguese(string html)
@@ -60,7 +60,7 @@ public class LexmarkX463DE : LexmarkStatistics
 		catch
 		{
 			base.LoadCountersList();
-			return bx.CountersList;
+			return printerDevice.CountersList;
 		}
 		try
 		{
@@ -91,7 +91,7 @@ public class LexmarkX463DE : LexmarkStatistics
 		}
 		catch
 		{
-			AgentSDK.Log.Warning("Warning => " + bx.Model + " Failed to capture Print Counter by Parser Web");
+			AgentSDK.Log.Warning("Warning => " + printerDevice.Model + " Failed to capture Print Counter by Parser Web");
 		}
 		try
 		{
@@ -108,7 +108,7 @@ public class LexmarkX463DE : LexmarkStatistics
 		}
 		catch
 		{
-			AgentSDK.Log.Warning("Warning => " + bx.Model + " Failed to capture FaxReceived Counter by Parser Web");
+			AgentSDK.Log.Warning("Warning => " + printerDevice.Model + " Failed to capture FaxReceived Counter by Parser Web");
 		}
 		try
 		{
@@ -125,7 +125,7 @@ public class LexmarkX463DE : LexmarkStatistics
 		}
 		catch
 		{
-			AgentSDK.Log.Warning("Warning => " + bx.Model + " Failed to capture Copy Counter by Parser Web");
+			AgentSDK.Log.Warning("Warning => " + printerDevice.Model + " Failed to capture Copy Counter by Parser Web");
 		}
 		string primaryOccurrency = "";
 		string secondOccurrency = "";
@@ -141,7 +141,7 @@ public class LexmarkX463DE : LexmarkStatistics
 			}
 			catch
 			{
-				AgentSDK.Log.Warning("Warning => " + bx.Model + " Failed to capture Specific Counter Mono by Parser Web");
+				AgentSDK.Log.Warning("Warning => " + printerDevice.Model + " Failed to capture Specific Counter Mono by Parser Web");
 			}
 			try
 			{
@@ -151,7 +151,7 @@ public class LexmarkX463DE : LexmarkStatistics
 			}
 			catch
 			{
-				AgentSDK.Log.Warning("Warning => " + bx.Model + " Failed to capture Specific Counter Color by Parser Web");
+				AgentSDK.Log.Warning("Warning => " + printerDevice.Model + " Failed to capture Specific Counter Color by Parser Web");
 			}
 		}
 		catch

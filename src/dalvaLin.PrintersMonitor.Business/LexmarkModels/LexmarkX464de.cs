@@ -12,8 +12,8 @@ public class LexmarkX464de : LexmarkStatistics, ILexmarkSupplySetter
 {
 	public LexmarkX464de(PrinterDevice printerDevice)
 	{
-		bx = printerDevice;
-		AgentSDK.Log.Debug($"Reading => {bx.Manufacturer}, {bx.Model}, {bx.IpAddressResolved}");
+		this.printerDevice = printerDevice;
+		AgentSDK.Log.Debug($"Reading => {this.printerDevice.Manufacturer}, {this.printerDevice.Model}, {this.printerDevice.IpAddressResolved}");
 	}
 
 	public void SetSupplies(HtmlHelper parser, List<Supply> supplies)

@@ -27,8 +27,8 @@ public sealed class LexmarkX500 : LexmarkStatistics, ILexmarkSupplySetter
 
 	public LexmarkX500(PrinterDevice printerDevice)
 	{
-		bx = printerDevice;
-		AgentSDK.Log.Debug($"Reading => {bx.Manufacturer}, {bx.Model}, {bx.IpAddressResolved}");
+		this.printerDevice = printerDevice;
+		AgentSDK.Log.Debug($"Reading => {this.printerDevice.Manufacturer}, {this.printerDevice.Model}, {this.printerDevice.IpAddressResolved}");
 	}
 
 	public void SetSupplies(HtmlHelper parser, List<Supply> supplies)
@@ -100,21 +100,21 @@ public sealed class LexmarkX500 : LexmarkStatistics, ILexmarkSupplySetter
 	{
 		HTMLSplitter hTMLSplitter = new HTMLSplitter();
 		UriBuilder uriBuilder = new UriBuilder();
-		uriBuilder.Host = bx.IpAddressResolved;
+		uriBuilder.Host = printerDevice.IpAddressResolved;
 		uriBuilder.Scheme = "http";
 		uriBuilder.Path = "counter.asp";
 		uriBuilder.Query = "Lang=en-us";
 		Counter counter = new Counter(CounterType.All);
-		counter.Total = SnmpHelper.GetResponseInt32(OidGeneral, bx);
+		counter.Total = SnmpHelper.GetResponseInt32(OidGeneral, printerDevice);
 		counter.Mono = counter.Total;
 		// When the colour query returns a positive count, Mono becomes Total minus Color,
 		// otherwise every page is mono.
-		counter.Color = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.641.2.1.5.3.0", bx);
+		counter.Color = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.641.2.1.5.3.0", printerDevice);
 		if (counter.Color > 0)
 		{
 			counter.Mono = counter.Total - counter.Color;
 		}
-		Statistic.AddCounter(bx, counter);
+		Statistic.AddCounter(printerDevice, counter);
 		if (!hTMLSplitter.Download(uriBuilder.Uri, forcePost: false, new Cookie[] { HtmlHelper.CreateLangCookie(Enums.LexmarkLangbar.English) }))
 		{
 			return;
@@ -141,7 +141,7 @@ public sealed class LexmarkX500 : LexmarkStatistics, ILexmarkSupplySetter
 			foreach (Counter counter2 in array2)
 			{
 				PassBuffer(passBuffer, num, counter2);
-				Statistic.AddCounter(bx, counter2);
+				Statistic.AddCounter(printerDevice, counter2);
 				num += 3;
 			}
 		}
@@ -154,12 +154,12 @@ public sealed class LexmarkX500 : LexmarkStatistics, ILexmarkSupplySetter
 		counter3.Total = passBuffer[10];
 		if (counter3.Total > 0)
 		{
-			Statistic.AddCounter(bx, counter3);
+			Statistic.AddCounter(printerDevice, counter3);
 		}
 		Counter counter4 = new Counter(CounterType.FaxPrintDuplex);
 		counter4.Total = passBuffer[11];
 		// The second fax value is recorded even when it is zero, unlike the first.
-		Statistic.AddCounter(bx, counter4);
+		Statistic.AddCounter(printerDevice, counter4);
 	}
 
 	public override void LoadSuppliesList()

@@ -21,20 +21,20 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.Lexma
             // Built once per device. The page is fetched over plain HTTP using the resolved
             // address, not the configured host name.
             _urlDeviceStatistics = @"http://" + printerDevice.IpAddressResolved + "/cgi-bin/dynamic/printer/config/reports/devicestatistics.html";
-            bx = printerDevice;
-            AgentSDK.Log.Debug($"Reading => {bx.Manufacturer}, {bx.Model}, {bx.IpAddressResolved}");
+            this.printerDevice = printerDevice;
+            AgentSDK.Log.Debug($"Reading => {this.printerDevice.Manufacturer}, {this.printerDevice.Model}, {this.printerDevice.IpAddressResolved}");
         }
 
         public override void LoadCountersList()
         {
-            HttpInspector httpInspector = new HttpInspector(_urlDeviceStatistics, bx.HttpCredential.UserName, bx.HttpCredential.Password);
+            HttpInspector httpInspector = new HttpInspector(_urlDeviceStatistics, printerDevice.HttpCredential.UserName, printerDevice.HttpCredential.Password);
             string html = httpInspector.RequestHTML();
             // Both labels are looked up in lower case, so a page that only differs in
             // capitalisation is still accepted. If either label is missing, the page is treated as
             // not Portuguese and the method throws. In that case CountersList is left as it was.
             if (html.ToLower().IndexOf("contagem folhas de") > -1 && html.ToLower().IndexOf("imprimir") > -1)
             {
-                bx.CountersList = GetCountersListHtmlParserInPortuguese(html);
+                printerDevice.CountersList = GetCountersListHtmlParserInPortuguese(html);
             }
             else
             {
@@ -86,7 +86,7 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.Lexma
             }
             catch (Exception ex)
             {
-                AgentSDK.Log.Warning("Warning => " + bx.Model + " Failed to capture General Counter by Parser Web");
+                AgentSDK.Log.Warning("Warning => " + printerDevice.Model + " Failed to capture General Counter by Parser Web");
                 // This failure is rethrown, unlike the other blocks. Without the general counter
                 // the whole parse is abandoned, and the counters gathered so far are discarded.
                 throw new System.Exception("Falha ao buscar contador geral via web: " + ex.Message);
@@ -127,7 +127,7 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.Lexma
             }
             catch
             {
-                AgentSDK.Log.Warning("Warning => " + bx.Model + " Failed to capture Print Counter by Parser Web");
+                AgentSDK.Log.Warning("Warning => " + printerDevice.Model + " Failed to capture Print Counter by Parser Web");
             }
             #endregion
 
@@ -167,7 +167,7 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.Lexma
             }
             catch
             {
-                AgentSDK.Log.Warning("Warning => " + bx.Model + " Failed to capture Copy Counter by Parser Web");
+                AgentSDK.Log.Warning("Warning => " + printerDevice.Model + " Failed to capture Copy Counter by Parser Web");
             }
             #endregion
 
@@ -191,7 +191,7 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.Lexma
                 }
                 catch
                 {
-                    AgentSDK.Log.Warning("Warning => " + bx.Model + " Failed to capture Specific Mono Counter by Parser Web");
+                    AgentSDK.Log.Warning("Warning => " + printerDevice.Model + " Failed to capture Specific Mono Counter by Parser Web");
                 }
                 try
                 {
@@ -203,7 +203,7 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.Lexma
                 }
                 catch
                 {
-                    AgentSDK.Log.Warning("Warning => " + bx.Model + " Failed to capture Specific Color Counter by Parser Web");
+                    AgentSDK.Log.Warning("Warning => " + printerDevice.Model + " Failed to capture Specific Color Counter by Parser Web");
                 }
             }
             catch
@@ -319,7 +319,7 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.Lexma
             }
             catch
             {
-                AgentSDK.Log.Warning("Warning => " + bx.Model + " Failed to capture A3 Counter by Parser Web");
+                AgentSDK.Log.Warning("Warning => " + printerDevice.Model + " Failed to capture A3 Counter by Parser Web");
             }
             #endregion
 
@@ -546,7 +546,7 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.Lexma
             }
             catch
             {
-                AgentSDK.Log.Warning("Warning => " + bx.Model + " Failed to capture A4 Counter by Parser Web");
+                AgentSDK.Log.Warning("Warning => " + printerDevice.Model + " Failed to capture A4 Counter by Parser Web");
             }
             #endregion
 
@@ -613,7 +613,7 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.Lexma
             }
             catch
             {
-                AgentSDK.Log.Warning("Warning => " + bx.Model + " Failed to capture A5 Counter by Parser Web");
+                AgentSDK.Log.Warning("Warning => " + printerDevice.Model + " Failed to capture A5 Counter by Parser Web");
             }
             #endregion
 
@@ -700,7 +700,7 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.Lexma
             }
             catch
             {
-                AgentSDK.Log.Warning("Warning => " + bx.Model + " Failed to capture Legal Counter by Parser Web");
+                AgentSDK.Log.Warning("Warning => " + printerDevice.Model + " Failed to capture Legal Counter by Parser Web");
             }
             #endregion
 
@@ -767,7 +767,7 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.Lexma
             }
             catch
             {
-                AgentSDK.Log.Warning("Warning => " + bx.Model + " Failed to capture Executive Counter by Parser Web");
+                AgentSDK.Log.Warning("Warning => " + printerDevice.Model + " Failed to capture Executive Counter by Parser Web");
             }
             #endregion
 
@@ -851,7 +851,7 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.Lexma
             }
             catch
             {
-                AgentSDK.Log.Warning("Warning => " + bx.Model + " Failed to capture Letter Counter by Parser Web");
+                AgentSDK.Log.Warning("Warning => " + printerDevice.Model + " Failed to capture Letter Counter by Parser Web");
             }
             #endregion
 
@@ -898,7 +898,7 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.Lexma
             }
             catch
             {
-                AgentSDK.Log.Warning("Warning => " + bx.Model + " Failed to capture Duplex Counter by Parser Web");
+                AgentSDK.Log.Warning("Warning => " + printerDevice.Model + " Failed to capture Duplex Counter by Parser Web");
             }
             #endregion
 
@@ -932,7 +932,7 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.Lexma
         public override void LoadSuppliesList()
         {
             base.LoadSuppliesList();
-            NpapHelper s = new NpapHelper(bx.IpAddressResolved);
+            NpapHelper s = new NpapHelper(printerDevice.IpAddressResolved);
 
             // The status list is indexed in the same order as SuppliesList, so both must list the
             // supplies in the same sequence.
@@ -940,9 +940,9 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.Lexma
 
             // The loop stops one short of the list's length, so the last supply keeps the status
             // the base class gave it.
-            for (int i = 0; i < bx.SuppliesList.Count - 1; i++)
+            for (int i = 0; i < printerDevice.SuppliesList.Count - 1; i++)
             {
-                bx.SuppliesList[i].StatusRemain = suppliesBySnmpStatus[i];
+                printerDevice.SuppliesList[i].StatusRemain = suppliesBySnmpStatus[i];
             }
         }
     }

@@ -23,8 +23,8 @@ public class LexmarkX644e : LexmarkStatistics
 
     public LexmarkX644e(PrinterDevice printerDevice)
     {
-        this.bx = printerDevice;
-        AgentSDK.Log.Debug($"Reading => {this.bx.Manufacturer}, {this.bx.Model}, {this.bx.IpAddressResolved}");
+        this.printerDevice = printerDevice;
+        AgentSDK.Log.Debug($"Reading => {this.printerDevice.Manufacturer}, {this.printerDevice.Model}, {this.printerDevice.IpAddressResolved}");
         // Both URLs are built from AddressName, not the resolved IP used in the log lines.
         this._urlGeneralSettings = "http://" + printerDevice.AddressName + "/cgi-bin/dynamic/config/gen/general.html";
         this._urlDeviceStatistics = "http://" + printerDevice.AddressName + "/cgi-bin/dynamic/config/reports/devicestatistics.html";
@@ -40,7 +40,7 @@ public class LexmarkX644e : LexmarkStatistics
         httpInspector.Cookies = new System.Net.Cookie[1]
         { new System.Net.Cookie("lexlang", "16")};
 
-        AgentSDK.Log.Debug($"{this.bx.Model} ({this.bx.IpAddressResolved}) using parser web counters loader. Url: {this._urlDeviceStatistics}");
+        AgentSDK.Log.Debug($"{this.printerDevice.Model} ({this.printerDevice.IpAddressResolved}) using parser web counters loader. Url: {this._urlDeviceStatistics}");
 
         try
         {
@@ -58,13 +58,13 @@ public class LexmarkX644e : LexmarkStatistics
         switch (this.GetLanguageHtmlParser(stxHtml))
         {
             case Enums.Language.EN_EN:
-                this.bx.CountersList = this.GetCountersListHtmlParserInEnglish(stxHtml);
+                this.printerDevice.CountersList = this.GetCountersListHtmlParserInEnglish(stxHtml);
                 break;
             case Enums.Language.ES_ES:
-                this.bx.CountersList = this.GetCountersListHtmlParserInEspanol(stxHtml);
+                this.printerDevice.CountersList = this.GetCountersListHtmlParserInEspanol(stxHtml);
                 break;
             case Enums.Language.PT_BR:
-                this.bx.CountersList = this.GetCountersListHtmlParserInPortuguese(stxHtml);
+                this.printerDevice.CountersList = this.GetCountersListHtmlParserInPortuguese(stxHtml);
                 break;
             case Enums.Language.Unknown:
                 // An unrecognised page is an error rather than an empty result, so the previous
@@ -116,7 +116,7 @@ public class LexmarkX644e : LexmarkStatistics
             // If the media side table cannot be found, the base class loader runs instead. Its
             // result in CountersList is returned, so nothing from this parser is used.
             base.LoadCountersList();
-            return this.bx.CountersList;
+            return this.printerDevice.CountersList;
         }
 
         #endregion
@@ -1426,17 +1426,17 @@ public class LexmarkX644e : LexmarkStatistics
     {
         base.LoadSuppliesList();
 
-        NpapHelper helper = new NpapHelper(this.bx.IpAddressResolved);
+        NpapHelper helper = new NpapHelper(this.printerDevice.IpAddressResolved);
         List<int> listStatus = helper.GetAllSuppliesStatus();
 
         try
         {
-            for (int i = 0; i < this.bx.SuppliesList.Count; i++)
+            for (int i = 0; i < this.printerDevice.SuppliesList.Count; i++)
             {
                 // The loop stops early when there are fewer statuses than supplies. The
                 // surrounding catch stops it silently if an index goes out of range.
                 if (i > listStatus.Count) break;
-                this.bx.SuppliesList[i].StatusRemain = listStatus[i];
+                this.printerDevice.SuppliesList[i].StatusRemain = listStatus[i];
             }
         }
         catch { }

@@ -25,12 +25,12 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.Lexma
         /// <param name="printerDevice"></param>
         public LexmarkX850(PrinterDevice printerDevice)
         {
-            bx = printerDevice;
+            this.printerDevice = printerDevice;
             // This page path differs from the one used by LexmarkX850e, so the two classes are not
             // interchangeable.
             _urlDeviceStatistics = "http://" + printerDevice.AddressName + @"/cgi-bin/dynamic/printer/config/reports/devicestatistics.html";
             
-            AgentSDK.Log.Debug($"Reading => {bx.Manufacturer}, {bx.Model}, {bx.IpAddressResolved}");
+            AgentSDK.Log.Debug($"Reading => {this.printerDevice.Manufacturer}, {this.printerDevice.Model}, {this.printerDevice.IpAddressResolved}");
         }
 
         #region Methods
@@ -47,7 +47,7 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.Lexma
             // lowercase to match.
             var contentWebpage = httpInspector.RequestHTML().ToLower();
 
-            bx.CountersList = GetCountersListHtmlParserInPortuguese(contentWebpage);
+            printerDevice.CountersList = GetCountersListHtmlParserInPortuguese(contentWebpage);
         }
 
         private List<Counter> GetCountersListHtmlParserInPortuguese(string html)
@@ -85,10 +85,10 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.Lexma
             }
             catch
             {
-                // This replaces bx.CountersList with the generic reading and returns it,
+                // This replaces printerDevice.CountersList with the generic reading and returns it,
                 // discarding any partial results from this method.
                 base.LoadCountersList();
-                return bx.CountersList;
+                return printerDevice.CountersList;
             }
             #endregion
 
@@ -116,7 +116,7 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.Lexma
             {
                 // A failed section is only logged; the remaining sections still run and the list
                 // simply lacks this counter.
-                AgentSDK.Log.Warning("Warning => " + bx.Model + " Failed to capture Print Counter by Parser Web");
+                AgentSDK.Log.Warning("Warning => " + printerDevice.Model + " Failed to capture Print Counter by Parser Web");
             }
             #endregion
 
@@ -141,7 +141,7 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.Lexma
             }
             catch
             {
-                AgentSDK.Log.Warning("Warning => " + bx.Model + " Failed to capture FaxReceived Counter by Parser Web");
+                AgentSDK.Log.Warning("Warning => " + printerDevice.Model + " Failed to capture FaxReceived Counter by Parser Web");
             }
             #endregion
 
@@ -167,7 +167,7 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.Lexma
             }
             catch
             {
-                AgentSDK.Log.Warning("Warning => " + bx.Model + " Failed to capture Copy Counter by Parser Web");
+                AgentSDK.Log.Warning("Warning => " + printerDevice.Model + " Failed to capture Copy Counter by Parser Web");
             }
             #endregion
 
@@ -187,7 +187,7 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.Lexma
             }
             catch
             {
-                AgentSDK.Log.Warning("Warning => " + bx.Model + " Failed to capture A3 Counter by Parser Web");
+                AgentSDK.Log.Warning("Warning => " + printerDevice.Model + " Failed to capture A3 Counter by Parser Web");
             }
             #endregion
 
@@ -206,7 +206,7 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.Lexma
             }
             catch
             {
-                AgentSDK.Log.Warning("Warning => " + bx.Model + " Failed to capture A4 Counter by Parser Web");
+                AgentSDK.Log.Warning("Warning => " + printerDevice.Model + " Failed to capture A4 Counter by Parser Web");
             }
             #endregion
 

@@ -26,9 +26,9 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.Lexma
         /// <param name="printerDevice"></param>
         public LexmarkX850e(PrinterDevice printerDevice)
         {
-            bx = printerDevice;
+            this.printerDevice = printerDevice;
 
-            AgentSDK.Log.Debug($"Reading => {bx.Manufacturer}, {bx.Model}, {bx.IpAddressResolved}");
+            AgentSDK.Log.Debug($"Reading => {this.printerDevice.Manufacturer}, {this.printerDevice.Model}, {this.printerDevice.IpAddressResolved}");
 
             // This page path lacks the "printer" segment used by LexmarkX850.
             _urlDeviceStatistics = "http://" + printerDevice.AddressName + @"/cgi-bin/dynamic/config/reports/devicestatistics.html";
@@ -48,7 +48,7 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.Lexma
             // The page is lowercased once, so every marker below must be written in lowercase.
             var contentWebpage = httpInspector.RequestHTML().ToLower();
 
-            bx.CountersList = GetCountersListHtmlParserInPortuguese(contentWebpage);
+            printerDevice.CountersList = GetCountersListHtmlParserInPortuguese(contentWebpage);
         }
 
         private List<Counter> GetCountersListHtmlParserInPortuguese(string html)
@@ -86,7 +86,7 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.Lexma
             catch
             {
                 base.LoadCountersList();
-                return bx.CountersList;
+                return printerDevice.CountersList;
             }
             #endregion
 
@@ -112,7 +112,7 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.Lexma
             catch
             {
                 // Failed sections are only logged; later sections still run.
-                AgentSDK.Log.Warning("Warning => " + bx.Model + " Failed to capture Print Counter by Parser Web");
+                AgentSDK.Log.Warning("Warning => " + printerDevice.Model + " Failed to capture Print Counter by Parser Web");
             }
             #endregion
 
@@ -137,7 +137,7 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.Lexma
             }
             catch
             {
-                AgentSDK.Log.Warning("Warning => " + bx.Model + " Failed to capture FaxReceived Counter by Parser Web");
+                AgentSDK.Log.Warning("Warning => " + printerDevice.Model + " Failed to capture FaxReceived Counter by Parser Web");
             }
             #endregion
 
@@ -162,7 +162,7 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.Lexma
             }
             catch
             {
-                AgentSDK.Log.Warning("Warning => " + bx.Model + " Failed to capture Copy Counter by Parser Web");
+                AgentSDK.Log.Warning("Warning => " + printerDevice.Model + " Failed to capture Copy Counter by Parser Web");
             }
             #endregion
 

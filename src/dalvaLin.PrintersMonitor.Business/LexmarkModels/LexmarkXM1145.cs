@@ -15,34 +15,34 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.Lexma
     {
         public LexmarkXM1145(PrinterDevice printerDevice)
         {
-            bx = printerDevice;
+            this.printerDevice = printerDevice;
 
-            AgentSDK.Log.Debug($"Reading => {bx.Manufacturer}, {bx.Model}, {bx.IpAddressResolved}");
+            AgentSDK.Log.Debug($"Reading => {this.printerDevice.Manufacturer}, {this.printerDevice.Model}, {this.printerDevice.IpAddressResolved}");
         }
 
         public override void GetIsColor()
         {
-            bx.IsColor = false;
+            printerDevice.IsColor = false;
         }
 
         public override void GetIsCopier()
         {
-            bx.IsCopier = true;
+            printerDevice.IsCopier = true;
         }
 
         public override void GetIsDuplex()
         {
-            bx.IsDuplex = true;
+            printerDevice.IsDuplex = true;
         }
 
         public override void GetIsFax()
         {
-            bx.IsFax = true;
+            printerDevice.IsFax = true;
         }
 
         public override void GetIsScan()
         {
-            bx.IsScan = true;
+            printerDevice.IsScan = true;
         }
 
         /// <summary>
@@ -58,7 +58,7 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.Lexma
 
             for (int i = 1; i <= _qty; i++)
             {
-                _sret = _sret + SnmpHelper.GetResponse(_oideout1 + i.ToString(), bx).ToString() + " " + SnmpHelper.GetResponse(_oideout2 + i.ToString(), bx).ToString();
+                _sret = _sret + SnmpHelper.GetResponse(_oideout1 + i.ToString(), printerDevice).ToString() + " " + SnmpHelper.GetResponse(_oideout2 + i.ToString(), printerDevice).ToString();
                 if (i != _qty)
                 {
                     _sret += "¬";
@@ -68,9 +68,9 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.Lexma
         }
         public override void LoadSuppliesList()
         {
-            LexmarkGetPrivateSupplies lexmarkGetPrivateSupplies = new LexmarkGetPrivateSupplies(bx);
+            LexmarkGetPrivateSupplies lexmarkGetPrivateSupplies = new LexmarkGetPrivateSupplies(printerDevice);
             lexmarkGetPrivateSupplies.LoadSuppliesList();
-            foreach (var _supply in bx.SuppliesList)
+            foreach (var _supply in printerDevice.SuppliesList)
             {
                 // The imaging unit is typed Opc and given a Black colorant, since this model is
                 // mono only.
@@ -90,7 +90,7 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.Lexma
         {
             // Base counters are loaded first; the scan counters are then added to the same list.
             base.LoadCountersList();
-            LexmarkScan lexmarkScan = new LexmarkScan(bx);
+            LexmarkScan lexmarkScan = new LexmarkScan(printerDevice);
             lexmarkScan.LoadCountersList();
         }
     }

@@ -15,16 +15,16 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.Lexma
     {
         public LexmarkXM1246(PrinterDevice printerDevice)
         {
-            bx = printerDevice;
+            this.printerDevice = printerDevice;
 
-            AgentSDK.Log.Debug($"Reading => {bx.Manufacturer}, {bx.Model}, {bx.IpAddressResolved}");
+            AgentSDK.Log.Debug($"Reading => {this.printerDevice.Manufacturer}, {this.printerDevice.Model}, {this.printerDevice.IpAddressResolved}");
         }
 
         public override void LoadSuppliesList()
         {
-            LexmarkDefaultModel lexmarkDefaultModel = new LexmarkDefaultModel(bx);
+            LexmarkDefaultModel lexmarkDefaultModel = new LexmarkDefaultModel(printerDevice);
             lexmarkDefaultModel.LoadSuppliesList();
-            foreach (var _supply in bx.SuppliesList)
+            foreach (var _supply in printerDevice.SuppliesList)
             {
 
                 // Only the imaging unit is retyped; every other supply keeps the type given by the
@@ -38,7 +38,7 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.Lexma
 
         public override void LoadCountersList()
         {
-            LexmarkDefaultModel lexmarkDefaultModel = new LexmarkDefaultModel(bx);
+            LexmarkDefaultModel lexmarkDefaultModel = new LexmarkDefaultModel(printerDevice);
             lexmarkDefaultModel.LoadCountersList();
         }
     }

@@ -13,39 +13,39 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.Lexma
     {
         public LexmarkXM9145(PrinterDevice printerDevice)
         {
-            this.bx = printerDevice;
+            this.printerDevice = printerDevice;
 
-            FensaTra.SDK.Setup.AgentSDK.Log.Debug($"Reading => {this.bx.Manufacturer}, {this.bx.Model}, {this.bx.IpAddressResolved}");
+            FensaTra.SDK.Setup.AgentSDK.Log.Debug($"Reading => {this.printerDevice.Manufacturer}, {this.printerDevice.Model}, {this.printerDevice.IpAddressResolved}");
         }
 
         public override void GetIsColor()
         {
-            bx.IsColor = false;
+            printerDevice.IsColor = false;
         }
 
         public override void GetIsDuplex()
         {
-            bx.IsDuplex = true;
+            printerDevice.IsDuplex = true;
         }
         public override void GetIsFax()
         {
-            bx.IsFax = true;
+            printerDevice.IsFax = true;
         }
 
         public override void GetIsScan()
         {
-            bx.IsScan = true;
+            printerDevice.IsScan = true;
         }
 
         public override void GetIsCopier()
         {
-            bx.IsCopier = true;
+            printerDevice.IsCopier = true;
         }
 
         public override void LoadSuppliesList()
         {
             base.LoadSuppliesList();
-            foreach(var item in bx.SuppliesList)
+            foreach(var item in printerDevice.SuppliesList)
             {
                 // A serial of "0" counts as no serial and is stored as empty.
                 if(item.SerialNumber == "0")

@@ -16,9 +16,9 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.Lexma
 
         public LexmarkXM9165(PrinterDevice printerDevice)
         {
-            this.bx = printerDevice;
+            this.printerDevice = printerDevice;
 
-            FensaTra.SDK.Setup.AgentSDK.Log.Debug($"Reading => {this.bx.Manufacturer}, {this.bx.Model}, {this.bx.IpAddressResolved}");
+            FensaTra.SDK.Setup.AgentSDK.Log.Debug($"Reading => {this.printerDevice.Manufacturer}, {this.printerDevice.Model}, {this.printerDevice.IpAddressResolved}");
         }
 
         /// <summary>
@@ -34,7 +34,7 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.Lexma
             int numberOfElements = 13;
             for (int i = 1; i <= numberOfElements; i++)
             {
-                firmWare += SnmpHelper.GetResponse(oidRX + i.ToString(), bx).ToString() + " " + SnmpHelper.GetResponse(oidTX + i.ToString(), bx).ToString();
+                firmWare += SnmpHelper.GetResponse(oidRX + i.ToString(), printerDevice).ToString() + " " + SnmpHelper.GetResponse(oidTX + i.ToString(), printerDevice).ToString();
                 if (i != numberOfElements)
                 {
                     firmWare += "¬";                 
@@ -46,39 +46,39 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.Lexma
 
         public override void GetIsCopier()
         {
-            bx.IsCopier = true;
+            printerDevice.IsCopier = true;
         }
 
         public override void GetIsFax()
         {
-            bx.IsFax = true;
+            printerDevice.IsFax = true;
         }
 
         public override void GetIsColor()
         {
-            bx.IsColor = false;
+            printerDevice.IsColor = false;
         }
 
         public override void GetIsDuplex()
         {
-            bx.IsDuplex = true;
+            printerDevice.IsDuplex = true;
         }
         public override void GetIsScan()
         {
-            bx.IsScan = true;
+            printerDevice.IsScan = true;
         }
 
         public override void LoadSuppliesList()
         {
 
-            LexmarkGetPrivateSupplies lexmarkGetPrivateSupplies = new(bx);
+            LexmarkGetPrivateSupplies lexmarkGetPrivateSupplies = new(printerDevice);
             lexmarkGetPrivateSupplies.LoadSuppliesList();
 
             // Must run after the supplies list is built, because serials are matched to supplies
             // by position.
-            GetNpapSerialSupplies(bx);
+            GetNpapSerialSupplies(printerDevice);
 
-            foreach (var item in bx.SuppliesList)
+            foreach (var item in printerDevice.SuppliesList)
             {
                 // Serials shorter than 3 characters, including "0", are treated as missing.
                 if (item.SerialNumber.Length < 3)
@@ -104,7 +104,7 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.Lexma
         {
             base.LoadCountersList();
 
-            LexmarkScan lexmarkScan = new(bx);
+            LexmarkScan lexmarkScan = new(printerDevice);
             lexmarkScan.LoadCountersList();
 
         }

@@ -4,18 +4,18 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.OceMo
     {
         public OceVarioPrint110(Monitor.Business.PrinterDevice printerDevice)
         {
-            bx = printerDevice;
-            FensaTra.SDK.Setup.AgentSDK.Log.Debug($"Reading => {bx.Manufacturer}, {bx.Model}, {bx.IpAddressResolved}");
+            this.printerDevice = printerDevice;
+            FensaTra.SDK.Setup.AgentSDK.Log.Debug($"Reading => {this.printerDevice.Manufacturer}, {this.printerDevice.Model}, {this.printerDevice.IpAddressResolved}");
         }
 
         public override void LoadCountersList()
         {
             // The default engine must fill CountersList first, or the loop below has nothing to
             // adjust.
-            new Engines.OceDefaultModel(bx).LoadCountersList();
+            new Engines.OceDefaultModel(printerDevice).LoadCountersList();
 
             #region Colocar total nos counters mono
-            foreach (Monitor.Business.Counters.Counter ctr in bx.CountersList)
+            foreach (Monitor.Business.Counters.Counter ctr in printerDevice.CountersList)
             {
                 // Only simplex black-and-white flat and ledger counters are touched; every other
                 // counter keeps its loaded Mono value.

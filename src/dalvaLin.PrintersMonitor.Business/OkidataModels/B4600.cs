@@ -20,9 +20,9 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.Okida
 		/// <param name="printerDevice">The printer to be monitored</param>
 		public B4600(PrinterDevice printerDevice)
 		{
-			this.bx = printerDevice;
+			this.printerDevice = printerDevice;
 
-			AgentSDK.Log.Debug($"Reading => {bx.Manufacturer}, {bx.Model}, {bx.IpAddressResolved}");
+			AgentSDK.Log.Debug($"Reading => {this.printerDevice.Manufacturer}, {this.printerDevice.Model}, {this.printerDevice.IpAddressResolved}");
 		}
 
 		#endregion lifecycle
@@ -37,7 +37,7 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.Okida
 
 			try
 			{
-				object response = SnmpHelper.GetResponse(".1.3.6.1.2.1.43.11.1.1.6.1.1", bx);
+				object response = SnmpHelper.GetResponse(".1.3.6.1.2.1.43.11.1.1.6.1.1", printerDevice);
 
 				if (response is string)
 				{
@@ -56,9 +56,9 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.Okida
 
 				spl.ClientControlID = ".1.3.6.1.2.1.43.11.1.1.6.1.1";
 				spl.ColorantValue = "black";
-				spl.MaxCapacity = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.2001.1.1.1.1.100.3.1.1.110.1", bx);
+				spl.MaxCapacity = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.2001.1.1.1.1.100.3.1.1.110.1", printerDevice);
 				spl.Unit = 7;
-				spl.Level = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.2001.1.1.1.1.100.3.1.1.3.1", bx);
+				spl.Level = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.2001.1.1.1.1.100.3.1.1.3.1", printerDevice);
 				if (spl.Level == -3)
 				{
 					spl.Level = -100;
@@ -73,11 +73,11 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.Okida
 					spl.StatusRemain = spl.Level;
 				}
 
-				Statistic.AddSupply(bx, spl);
+				Statistic.AddSupply(printerDevice, spl);
 			}
 			catch
 			{
-				AgentSDK.Log.Warning("Warning => " + bx.Model + " Failed to capture Toner");
+				AgentSDK.Log.Warning("Warning => " + printerDevice.Model + " Failed to capture Toner");
 			}
 
 			// drum
@@ -85,7 +85,7 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.Okida
 
 			try
 			{
-				object response = SnmpHelper.GetResponse(".1.3.6.1.2.1.43.11.1.1.6.1.2", bx);
+				object response = SnmpHelper.GetResponse(".1.3.6.1.2.1.43.11.1.1.6.1.2", printerDevice);
 
 				if (response is string)
 				{
@@ -104,9 +104,9 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.Okida
 
 				spl.ClientControlID = ".1.3.6.1.2.1.43.11.1.1.6.1.2";
 				spl.ColorantValue = "NoApply";
-				spl.MaxCapacity = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.2001.1.1.1.1.100.4.1.1.4.1", bx);
+				spl.MaxCapacity = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.2001.1.1.1.1.100.4.1.1.4.1", printerDevice);
 				spl.Unit = 7;
-				spl.Level = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.2001.1.1.1.1.100.4.1.1.3.1", bx);
+				spl.Level = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.2001.1.1.1.1.100.4.1.1.3.1", printerDevice);
 				if (spl.Level == -3)
 				{
 					spl.Level = -100;
@@ -128,7 +128,7 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.Okida
 					spl.CalcStatusSupply(spl.MaxCapacity, spl.Level);
 				}
 
-				Statistic.AddSupply(bx, spl);
+				Statistic.AddSupply(printerDevice, spl);
 			}
 			catch
 			{

@@ -20,9 +20,9 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.Okida
 		/// <param name="printerDevice"> The printer to be monitored</param>
 		public B6200(PrinterDevice printerDevice)
 		{
-			this.bx = printerDevice;
+			this.printerDevice = printerDevice;
 
-			AgentSDK.Log.Debug($"Reading => {bx.Manufacturer}, {bx.Model}, {bx.IpAddressResolved}");
+			AgentSDK.Log.Debug($"Reading => {this.printerDevice.Manufacturer}, {this.printerDevice.Model}, {this.printerDevice.IpAddressResolved}");
 		}
 
 		#endregion lifecycle
@@ -33,7 +33,7 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.Okida
 			Supply spl = new Supply(SupplyType.Fuser);
 			try
 			{
-				object response = SnmpHelper.GetResponse(".1.3.6.1.2.1.43.11.1.1.6.1.12", bx);
+				object response = SnmpHelper.GetResponse(".1.3.6.1.2.1.43.11.1.1.6.1.12", printerDevice);
 
 				if (response is string)
 				{
@@ -52,9 +52,9 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.Okida
 
 				spl.ClientControlID = ".1.3.6.1.2.1.43.11.1.1.6.1.12";
 				spl.ColorantValue = "NoApply";
-				spl.MaxCapacity = SnmpHelper.GetResponseInt32(".1.3.6.1.2.1.43.11.1.1.8.1.12", bx);
+				spl.MaxCapacity = SnmpHelper.GetResponseInt32(".1.3.6.1.2.1.43.11.1.1.8.1.12", printerDevice);
 				spl.Unit = 7;
-				spl.Level = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.2001.1.1.1.1.100.3.1.1.4.1", bx);
+				spl.Level = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.2001.1.1.1.1.100.3.1.1.4.1", printerDevice);
 				if (spl.Level == -3)
 				{
 					spl.Level = -100;
@@ -69,7 +69,7 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.Okida
 					spl.StatusRemain = spl.Level;
 				}
 
-				Statistic.AddSupply(bx, spl);
+				Statistic.AddSupply(printerDevice, spl);
 			}
 			catch
 			{
@@ -80,7 +80,7 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.Okida
 			spl = new Supply(SupplyType.TonerCartridge);
 			try
 			{
-				object response = SnmpHelper.GetResponse(".1.3.6.1.2.1.43.11.1.1.6.1.25", bx);
+				object response = SnmpHelper.GetResponse(".1.3.6.1.2.1.43.11.1.1.6.1.25", printerDevice);
 
 				if (response is string)
 				{
@@ -99,9 +99,9 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.Okida
 
 				spl.ClientControlID = ".1.3.6.1.2.1.43.11.1.1.6.1.25";
 				spl.ColorantValue = "black";
-				spl.MaxCapacity = SnmpHelper.GetResponseInt32(".1.3.6.1.2.1.43.11.1.1.8.1.25", bx);
+				spl.MaxCapacity = SnmpHelper.GetResponseInt32(".1.3.6.1.2.1.43.11.1.1.8.1.25", printerDevice);
 				spl.Unit = 7;
-				spl.Level = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.2001.1.1.1.1.100.3.1.1.3.1", bx);
+				spl.Level = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.2001.1.1.1.1.100.3.1.1.3.1", printerDevice);
 				if (spl.Level == -3)
 				{
 					spl.Level = -100;
@@ -123,7 +123,7 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.Okida
 					spl.StatusRemain = spl.Level;
 				}
 
-				Statistic.AddSupply(bx, spl);
+				Statistic.AddSupply(printerDevice, spl);
 			}
 			catch
 			{

@@ -20,9 +20,9 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.Okida
 		/// <param name="printerDevice">The printer to be monitored</param>
 		public B6500(PrinterDevice printerDevice)
 		{
-			this.bx = printerDevice;
+			this.printerDevice = printerDevice;
 
-			AgentSDK.Log.Debug($"Reading => {bx.Manufacturer}, {bx.Model}, {bx.IpAddressResolved}");
+			AgentSDK.Log.Debug($"Reading => {this.printerDevice.Manufacturer}, {this.printerDevice.Model}, {this.printerDevice.IpAddressResolved}");
 		}
 
 		#endregion lifecycle
@@ -35,9 +35,9 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.Okida
 			spl.Description = "Fuser";
 			spl.ClientControlID = ".1.3.6.1.2.1.43.11.1.1.6.1.2";
 			spl.ColorantValue = "black";
-			spl.MaxCapacity = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.2001.1.1.1.1.100.6.1.1.4.1", bx);
+			spl.MaxCapacity = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.2001.1.1.1.1.100.6.1.1.4.1", printerDevice);
 			spl.Unit = 7;
-			spl.Level = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.2001.1.1.1.1.100.6.1.1.3.1", bx);
+			spl.Level = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.2001.1.1.1.1.100.6.1.1.3.1", printerDevice);
 			if (spl.Level == -3)
 			{
 				spl.Level = -100;
@@ -57,7 +57,7 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.Okida
 			{
 				spl.CalcStatusSupply(spl.MaxCapacity, spl.Level);
 			}
-			Statistic.AddSupply(bx, spl);
+			Statistic.AddSupply(printerDevice, spl);
 		}
 
 		/// <summary>
@@ -66,18 +66,18 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.Okida
 		public override void LoadCountersList()
 		{
 			Counter cunt = new Counter(CounterType.TotalPages);
-			cunt.Total = SnmpHelper.GetResponseInt32(OidGeneral, bx);
-			Statistic.AddCounter(bx, cunt);
+			cunt.Total = SnmpHelper.GetResponseInt32(OidGeneral, printerDevice);
+			Statistic.AddCounter(printerDevice, cunt);
 
 			Counter jointPagesPrinted = new Counter(CounterType.TotalImpressoes);
-			jointPagesPrinted.Total = SnmpHelper.GetResponseInt32(OidGeneral, bx);
+			jointPagesPrinted.Total = SnmpHelper.GetResponseInt32(OidGeneral, printerDevice);
 			jointPagesPrinted.Mono = jointPagesPrinted.Total;
-			Statistic.AddCounter(bx, jointPagesPrinted);
+			Statistic.AddCounter(printerDevice, jointPagesPrinted);
 
 			Counter impressions = new Counter(CounterType.Impressoes);
-			impressions.Total = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.2001.1.1.1.1.11.1.10.170.1.8.1", bx);
+			impressions.Total = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.2001.1.1.1.1.11.1.10.170.1.8.1", printerDevice);
 			impressions.Mono = impressions.Total;
-			Statistic.AddCounter(bx, impressions);
+			Statistic.AddCounter(printerDevice, impressions);
 		}
 	}
 }

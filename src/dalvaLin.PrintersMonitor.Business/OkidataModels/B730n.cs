@@ -18,9 +18,9 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.Okida
 		/// <param name="printerDevice"> The printer to be monitored</param>
 		public B730n(PrinterDevice printerDevice)
 		{
-			this.bx = printerDevice;
+			this.printerDevice = printerDevice;
 
-			AgentSDK.Log.Debug($"Reading => {bx.Manufacturer}, {bx.Model}, {bx.IpAddressResolved}");
+			AgentSDK.Log.Debug($"Reading => {this.printerDevice.Manufacturer}, {this.printerDevice.Model}, {this.printerDevice.IpAddressResolved}");
 		}
 
 		#endregion lifecycle
@@ -28,7 +28,7 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.Okida
 		public override void LoadCountersList()
 		{
 			// obtem os valores com base no Z013 e força o BlackPages como 0
-			new Z013(bx).LoadCountersList();
+			new Z013(printerDevice).LoadCountersList();
 			foreach (Counter counter in PrinterDevice.CountersList)
 			{
 				if (counter.Type == CounterType.TotalPages)
@@ -41,8 +41,8 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.Okida
 		public override void LoadSuppliesList()
 		{
 			// obtem os valores com base no Es6150 e força o tipo de Drum para Fuser
-			new Es6150(bx).LoadSuppliesList();
-			foreach (Supply supply in bx.SuppliesList)
+			new Es6150(printerDevice).LoadSuppliesList();
+			foreach (Supply supply in printerDevice.SuppliesList)
 			{
 				if (supply.Type == SupplyType.Drum)
 				{

@@ -20,9 +20,9 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.Okida
 		/// <param name="printerDevice"> The printer to be monitored</param>
 		public B930(PrinterDevice printerDevice)
 		{
-			this.bx = printerDevice;
+			this.printerDevice = printerDevice;
 
-			AgentSDK.Log.Debug($"Reading => {bx.Manufacturer}, {bx.Model}, {bx.IpAddressResolved}");
+			AgentSDK.Log.Debug($"Reading => {this.printerDevice.Manufacturer}, {this.printerDevice.Model}, {this.printerDevice.IpAddressResolved}");
 		}
 
 		#endregion lifecycle
@@ -33,7 +33,7 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.Okida
 			Supply spl = new Supply(SupplyType.Toner);
 			try
 			{
-				object response = SnmpHelper.GetResponse(".1.3.6.1.2.1.43.11.1.1.6.1.1", bx);
+				object response = SnmpHelper.GetResponse(".1.3.6.1.2.1.43.11.1.1.6.1.1", printerDevice);
 
 				if (response is string)
 				{
@@ -52,9 +52,9 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.Okida
 
 				spl.ClientControlID = ".1.3.6.1.2.1.43.11.1.1.6.1.1";
 				spl.ColorantValue = "black";
-				spl.MaxCapacity = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.2001.1.1.1.1.100.3.1.1.100.1", bx);
+				spl.MaxCapacity = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.2001.1.1.1.1.100.3.1.1.100.1", printerDevice);
 				spl.Unit = 7;
-				spl.Level = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.2001.1.1.1.1.100.3.1.1.3.1", bx);
+				spl.Level = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.2001.1.1.1.1.100.3.1.1.3.1", printerDevice);
 				if (spl.Level == -3)
 				{
 					spl.Level = -100;
@@ -69,7 +69,7 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.Okida
 					spl.StatusRemain = spl.Level;
 				}
 
-				Statistic.AddSupply(bx, spl);
+				Statistic.AddSupply(printerDevice, spl);
 			}
 			catch
 			{
@@ -83,10 +83,10 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.Okida
 				spl.Description = spl.Description.Replace("?", "ç").Replace("‡", "ç").Replace("Æ", "ã");
 				spl.ClientControlID = ".1.3.6.1.2.1.43.11.1.1.6.1.2";
 				spl.ColorantValue = "NoApply";
-				spl.MaxCapacity = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.2001.1.1.1.1.100.4.1.1.4.1", bx);
+				spl.MaxCapacity = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.2001.1.1.1.1.100.4.1.1.4.1", printerDevice);
 
 				spl.Unit = 19;
-				spl.Level = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.2001.1.1.1.1.100.3.1.1.4.1", bx);
+				spl.Level = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.2001.1.1.1.1.100.3.1.1.4.1", printerDevice);
 				if (spl.Level > spl.MaxCapacity || (spl.Level < 0 && spl.Level != -100))
 				{
 					spl.StatusRemain = 0;
@@ -96,11 +96,11 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.Okida
 					spl.StatusRemain = spl.Level;
 				}
 
-				Statistic.AddSupply(bx, spl);
+				Statistic.AddSupply(printerDevice, spl);
 			}
 			catch
 			{
-				AgentSDK.Log.Warning("Warning => " + bx.Model + " Failed to capture Photoconductor");
+				AgentSDK.Log.Warning("Warning => " + printerDevice.Model + " Failed to capture Photoconductor");
 			}
 		}
 

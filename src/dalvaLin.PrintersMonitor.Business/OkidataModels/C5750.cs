@@ -20,9 +20,9 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.Okida
 		/// <param name="printerDevice">The printer to be monitored</param>
 		public C5750(PrinterDevice printerDevice)
 		{
-			this.bx = printerDevice;
+			this.printerDevice = printerDevice;
 
-			AgentSDK.Log.Debug($"Reading => {bx.Manufacturer}, {bx.Model}, {bx.IpAddressResolved}");
+			AgentSDK.Log.Debug($"Reading => {this.printerDevice.Manufacturer}, {this.printerDevice.Model}, {this.printerDevice.IpAddressResolved}");
 		}
 
 		#endregion lifecycle
@@ -40,7 +40,7 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.Okida
 
 				try
 				{
-					object response = SnmpHelper.GetResponse(OidDescriptionInitial + index.ToString(), bx);
+					object response = SnmpHelper.GetResponse(OidDescriptionInitial + index.ToString(), printerDevice);
 					if (response is string)
 					{
 						spl.Description = response.ToString();
@@ -66,32 +66,32 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.Okida
 					break;
 				}
 
-				Statistic.AddSupply(bx, spl);
+				Statistic.AddSupply(printerDevice, spl);
 				index++;
 			}
 
 			// MIB OID to get the "colourant index" that's within table "prtMarkerSuppliesTable"
 			string prtMarkerSuppliesColorantIndexBase = ".1.3.6.1.2.1.43.11.1.1.3.1.";
-			for (int i = 0; i < bx.SuppliesList.Count; i++)
+			for (int i = 0; i < printerDevice.SuppliesList.Count; i++)
 			{
-				Supply spl = ((Supply)(bx.SuppliesList[i]));
-				spl.ColorantIndex = SnmpHelper.GetResponseInt32(prtMarkerSuppliesColorantIndexBase + System.Convert.ToString(i + 1), bx);
+				Supply spl = ((Supply)(printerDevice.SuppliesList[i]));
+				spl.ColorantIndex = SnmpHelper.GetResponseInt32(prtMarkerSuppliesColorantIndexBase + System.Convert.ToString(i + 1), printerDevice);
 				spl.ClientControlID = OidDescriptionInitial + System.Convert.ToString(i + 1);
 			}
 
 			// MIB OID to get the "color instance" from "colourant index" that's within table "prtMarkerColorantTable"
 			string prtMarkerColorantValueBase = ".1.3.6.1.2.1.43.12.1.1.4.1.";
 
-			for (int i = 0; i < bx.SuppliesList.Count; i++)
+			for (int i = 0; i < printerDevice.SuppliesList.Count; i++)
 			{
-				Supply spl = ((Supply)(bx.SuppliesList[i]));
+				Supply spl = ((Supply)(printerDevice.SuppliesList[i]));
 				if (spl.ColorantIndex == 0)
 				{
 					spl.ColorantValue = "NoApply";
 				}
 				else
 				{
-					spl.ColorantValue = SnmpHelper.GetResponse(prtMarkerColorantValueBase + spl.ColorantIndex.ToString(), bx).ToString();
+					spl.ColorantValue = SnmpHelper.GetResponse(prtMarkerColorantValueBase + spl.ColorantIndex.ToString(), printerDevice).ToString();
 				}
 			}
 
@@ -103,15 +103,15 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.Okida
 
 			for (int i = 0; i < 4; i++)
 			{
-				Supply spl = ((Supply)(bx.SuppliesList[i]));
+				Supply spl = ((Supply)(printerDevice.SuppliesList[i]));
 
 				//carga valor máximo de toner
-				spl.MaxCapacity = SnmpHelper.GetResponseInt32(maxValueOid + System.Convert.ToString(i + 1), bx);
+				spl.MaxCapacity = SnmpHelper.GetResponseInt32(maxValueOid + System.Convert.ToString(i + 1), printerDevice);
 				spl.Unit = 7;
 				spl.Type = SupplyType.Toner;
 
 				spl.Type = SupplyType.Unknown;
-				spl.Level = SnmpHelper.GetResponseInt32(levelValueOid + System.Convert.ToString(i + 1), bx);
+				spl.Level = SnmpHelper.GetResponseInt32(levelValueOid + System.Convert.ToString(i + 1), printerDevice);
 				if (spl.Level == -3)
 				{
 					spl.Level = -100;
@@ -148,14 +148,14 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.Okida
 
 			for (int i = 0; i <= 3; i++)
 			{
-				Supply spl = ((Supply)(bx.SuppliesList[i + 4]));
+				Supply spl = ((Supply)(printerDevice.SuppliesList[i + 4]));
 
 				//carga valor máximo do cilindro
-				spl.MaxCapacity = SnmpHelper.GetResponseInt32(maxValueOid + System.Convert.ToString(i + 1), bx);
+				spl.MaxCapacity = SnmpHelper.GetResponseInt32(maxValueOid + System.Convert.ToString(i + 1), printerDevice);
 				spl.Unit = 7;
 				spl.Type = SupplyType.Drum;
 
-				spl.Level = SnmpHelper.GetResponseInt32(levelValueOid + System.Convert.ToString(i + 1), bx);
+				spl.Level = SnmpHelper.GetResponseInt32(levelValueOid + System.Convert.ToString(i + 1), printerDevice);
 				if (spl.Level == -3)
 				{
 					spl.Level = -100;
@@ -172,26 +172,26 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.Okida
 			}
 
 			//DEVICE C5750 VALUES END
-			if (bx.SuppliesList.Count > 7)
+			if (printerDevice.SuppliesList.Count > 7)
 			{
 				maxValueOid = ".1.3.6.1.2.1.43.11.1.1.8.1.";
 				levelValueOid = ".1.3.6.1.2.1.43.11.1.1.9.1.";
 				string prtMarkerSuppliesTypeOid = ".1.3.6.1.2.1.43.11.1.1.5.1.";
 
 				//Carga MaxValue Waste,Cleaner,Fuser
-				for (int i = 8; i <= 10 && i < bx.SuppliesList.Count; i++)
+				for (int i = 8; i <= 10 && i < printerDevice.SuppliesList.Count; i++)
 				{
-					Supply spl = ((Supply)(bx.SuppliesList[i]));
+					Supply spl = ((Supply)(printerDevice.SuppliesList[i]));
 
 					//load MaxCapacity
-					spl.MaxCapacity = SnmpHelper.GetResponseInt32(maxValueOid + System.Convert.ToString(i + 1), bx);
+					spl.MaxCapacity = SnmpHelper.GetResponseInt32(maxValueOid + System.Convert.ToString(i + 1), printerDevice);
 					spl.Unit = 7;
 
 					// loads the Type of Suply (Waste, Cleaner, Fuser, and Other)
-					spl.Type = (SupplyType)SnmpHelper.GetResponseInt32(prtMarkerSuppliesTypeOid + System.Convert.ToString(i + 1), bx);
+					spl.Type = (SupplyType)SnmpHelper.GetResponseInt32(prtMarkerSuppliesTypeOid + System.Convert.ToString(i + 1), printerDevice);
 
 					//load supply value
-					spl.Level = SnmpHelper.GetResponseInt32(levelValueOid + System.Convert.ToString(i + 1), bx);
+					spl.Level = SnmpHelper.GetResponseInt32(levelValueOid + System.Convert.ToString(i + 1), printerDevice);
 					if (spl.Level == -3)
 					{
 						spl.Level = -100;

@@ -9,7 +9,7 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.Okida
 
 /// <summary>
 /// Reads counters and supplies for the ES9541 over SNMP, writing results into the device held in
-/// bx.
+/// printerDevice.
 /// </summary>
 public class ES9541 : OkidataStatistics
 {
@@ -17,8 +17,8 @@ public class ES9541 : OkidataStatistics
 
     public ES9541(PrinterDevice printerDevice)
     {
-        bx = printerDevice;
-        AgentSDK.Log.Debug($"Reading => {bx.Manufacturer}, {bx.Model}, {bx.IpAddressResolved}");
+        this.printerDevice = printerDevice;
+        AgentSDK.Log.Debug($"Reading => {this.printerDevice.Manufacturer}, {this.printerDevice.Model}, {this.printerDevice.IpAddressResolved}");
     }
 
     #endregion
@@ -33,89 +33,89 @@ public class ES9541 : OkidataStatistics
     public override void LoadCountersList()
     {  
         Counter ctMain = new Counter(CounterType.CE);
-        ctMain.Total = SnmpHelper.GetResponseInt32(OidGeneral, bx);
-        Statistic.AddCounter(bx, ctMain);
+        ctMain.Total = SnmpHelper.GetResponseInt32(OidGeneral, printerDevice);
+        Statistic.AddCounter(printerDevice, ctMain);
  
         ctMain = new Counter(CounterType.PRINT);
 
         // Colour print sums two counters; the ...170.1.2.1 value read here is counted again under
         // C_TRAY1 below.
-        ctMain.Color = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.2001.1.1.1.1.11.1.10.170.1.3.1", bx);
-        ctMain.Color += SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.2001.1.1.1.1.11.1.10.170.1.2.1", bx);
+        ctMain.Color = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.2001.1.1.1.1.11.1.10.170.1.3.1", printerDevice);
+        ctMain.Color += SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.2001.1.1.1.1.11.1.10.170.1.2.1", printerDevice);
         // Mono print likewise sums two OIDs, and ...170.1.4.1 and ...170.1.5.1 reappear in C_TRAY1
         // and C_TRAY2.
-        ctMain.Mono = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.2001.1.1.1.1.11.1.10.170.1.5.1", bx);
-        ctMain.Mono += SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.2001.1.1.1.1.11.1.10.170.1.4.1", bx);
+        ctMain.Mono = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.2001.1.1.1.1.11.1.10.170.1.5.1", printerDevice);
+        ctMain.Mono += SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.2001.1.1.1.1.11.1.10.170.1.4.1", printerDevice);
         // Example: Mono 1200 and Color 300 give Total 1500.
         ctMain.Total = ctMain.Mono + ctMain.Color;
-        Statistic.AddCounter(bx, ctMain);
+        Statistic.AddCounter(printerDevice, ctMain);
  
         ctMain = new Counter(CounterType.COPY);
-        ctMain.Color = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.2001.1.1.1.1.11.1.10.170.1.6.1", bx);
-        ctMain.Mono = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.2001.1.1.1.1.11.1.10.170.1.7.1", bx);
+        ctMain.Color = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.2001.1.1.1.1.11.1.10.170.1.6.1", printerDevice);
+        ctMain.Mono = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.2001.1.1.1.1.11.1.10.170.1.7.1", printerDevice);
         ctMain.Total = ctMain.Mono + ctMain.Color;
-        Statistic.AddCounter(bx, ctMain);
+        Statistic.AddCounter(printerDevice, ctMain);
 
         #region Additional Counters
 
         // C_TRAY1 colour is the sum of three OIDs, two of which are also reported alone as
         // COLOR_PRINTER_USAGE and COLOR_RECEIVED_FAX_USAGE.
         ctMain = new Counter(CounterType.C_TRAY1);
-        ctMain.Color = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.2001.1.1.1.1.11.1.10.170.1.2.1", bx);
-        ctMain.Color += SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.2001.1.1.1.1.11.1.10.170.1.33.1", bx);
-        ctMain.Color += SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.2001.1.1.1.1.11.1.10.170.1.35.1", bx);
-        ctMain.Mono = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.2001.1.1.1.1.11.1.10.170.1.4.1", bx);
+        ctMain.Color = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.2001.1.1.1.1.11.1.10.170.1.2.1", printerDevice);
+        ctMain.Color += SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.2001.1.1.1.1.11.1.10.170.1.33.1", printerDevice);
+        ctMain.Color += SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.2001.1.1.1.1.11.1.10.170.1.35.1", printerDevice);
+        ctMain.Mono = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.2001.1.1.1.1.11.1.10.170.1.4.1", printerDevice);
         ctMain.Total = ctMain.Mono + ctMain.Color;
-        Statistic.AddCounter(bx, ctMain);
+        Statistic.AddCounter(printerDevice, ctMain);
 
         ctMain = new Counter(CounterType.C_TRAY2);
         // C_TRAY2 colour uses ...170.1.3.1 (index 1), like the other reads here.
-        ctMain.Color = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.2001.1.1.1.1.11.1.10.170.1.3.1", bx);
-        ctMain.Color += SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.2001.1.1.1.1.11.1.10.170.1.34.1", bx);
-        ctMain.Color += SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.2001.1.1.1.1.11.1.10.170.1.36.1", bx);
-        ctMain.Mono = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.2001.1.1.1.1.11.1.10.170.1.5.1", bx);
+        ctMain.Color = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.2001.1.1.1.1.11.1.10.170.1.3.1", printerDevice);
+        ctMain.Color += SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.2001.1.1.1.1.11.1.10.170.1.34.1", printerDevice);
+        ctMain.Color += SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.2001.1.1.1.1.11.1.10.170.1.36.1", printerDevice);
+        ctMain.Mono = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.2001.1.1.1.1.11.1.10.170.1.5.1", printerDevice);
         ctMain.Total = ctMain.Mono + ctMain.Color;
-        Statistic.AddCounter(bx, ctMain);
+        Statistic.AddCounter(printerDevice, ctMain);
 
         ctMain = new Counter(CounterType.COLOR_PRINTER_USAGE);
-        ctMain.Total = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.2001.1.1.1.1.11.1.10.170.1.33.1", bx);
-        Statistic.AddCounter(bx, ctMain);
+        ctMain.Total = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.2001.1.1.1.1.11.1.10.170.1.33.1", printerDevice);
+        Statistic.AddCounter(printerDevice, ctMain);
 
         ctMain = new Counter(CounterType.COLOR_COPIER_USAGE);
-        ctMain.Total = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.2001.1.1.1.1.11.1.10.170.1.34.1", bx);
-        Statistic.AddCounter(bx, ctMain);
+        ctMain.Total = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.2001.1.1.1.1.11.1.10.170.1.34.1", printerDevice);
+        Statistic.AddCounter(printerDevice, ctMain);
 
         ctMain = new Counter(CounterType.COLOR_RECEIVED_FAX_USAGE);
-        ctMain.Total = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.2001.1.1.1.1.11.1.10.170.1.35.1", bx);
-        Statistic.AddCounter(bx, ctMain);
+        ctMain.Total = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.2001.1.1.1.1.11.1.10.170.1.35.1", printerDevice);
+        Statistic.AddCounter(printerDevice, ctMain);
 
         ctMain = new Counter(CounterType.COLOR_FAX_USAGE);
-        ctMain.Total = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.2001.1.1.1.1.11.1.10.170.1.36.1", bx);
-        Statistic.AddCounter(bx, ctMain);
+        ctMain.Total = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.2001.1.1.1.1.11.1.10.170.1.36.1", printerDevice);
+        Statistic.AddCounter(printerDevice, ctMain);
 
         ctMain = new Counter(CounterType.MONO_PRINTER_USAGE);
-        ctMain.Total = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.2001.1.1.1.1.11.1.10.170.1.37.1", bx);
-        Statistic.AddCounter(bx, ctMain);
+        ctMain.Total = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.2001.1.1.1.1.11.1.10.170.1.37.1", printerDevice);
+        Statistic.AddCounter(printerDevice, ctMain);
 
         ctMain = new Counter(CounterType.MONO_COPIER_USAGE);
-        ctMain.Total = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.2001.1.1.1.1.11.1.10.170.1.38.1", bx);
-        Statistic.AddCounter(bx, ctMain);
+        ctMain.Total = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.2001.1.1.1.1.11.1.10.170.1.38.1", printerDevice);
+        Statistic.AddCounter(printerDevice, ctMain);
 
         ctMain = new Counter(CounterType.FLATBED_SCANS_ON_COPIER);
-        ctMain.Total = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.2001.1.1.1.1.11.1.10.180.1", bx);
-        Statistic.AddCounter(bx, ctMain);
+        ctMain.Total = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.2001.1.1.1.1.11.1.10.180.1", printerDevice);
+        Statistic.AddCounter(printerDevice, ctMain);
 
         ctMain = new Counter(CounterType.ADF_SCANS_ON_COPIER);
-        ctMain.Total = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.2001.1.1.1.1.11.1.10.180.2", bx);
-        Statistic.AddCounter(bx, ctMain);
+        ctMain.Total = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.2001.1.1.1.1.11.1.10.180.2", printerDevice);
+        Statistic.AddCounter(printerDevice, ctMain);
 
         ctMain = new Counter(CounterType.FLATBED_SCANS_ON_FAX);
-        ctMain.Total = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.2001.1.1.1.1.11.1.10.190.1", bx);
-        Statistic.AddCounter(bx, ctMain);
+        ctMain.Total = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.2001.1.1.1.1.11.1.10.190.1", printerDevice);
+        Statistic.AddCounter(printerDevice, ctMain);
 
         ctMain = new Counter(CounterType.ADF_SCANS_ON_FAX);
-        ctMain.Total = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.2001.1.1.1.1.11.1.10.190.2", bx);
-        Statistic.AddCounter(bx, ctMain);
+        ctMain.Total = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.2001.1.1.1.1.11.1.10.190.2", printerDevice);
+        Statistic.AddCounter(printerDevice, ctMain);
         #endregion
     }
 
@@ -134,7 +134,7 @@ public class ES9541 : OkidataStatistics
             Supply supply = new Supply();
             try
             {
-                var SpDesc = SnmpHelper.GetResponse(OidDescriptionInitial + index.ToString(), bx);
+                var SpDesc = SnmpHelper.GetResponse(OidDescriptionInitial + index.ToString(), printerDevice);
                 
                 if (SpDesc is System.String)
                 {
@@ -159,7 +159,7 @@ public class ES9541 : OkidataStatistics
             // An empty description marks the end of the table, so nothing after it is added.
             if (supply.Description.Length == 0)
                 break;
-            Statistic.AddSupply(bx, supply);
+            Statistic.AddSupply(printerDevice, supply);
             index++;
         }
         #endregion
@@ -168,12 +168,12 @@ public class ES9541 : OkidataStatistics
         string OidColorantIndex = ".1.3.6.1.2.1.43.11.1.1.3.1.";
         // Supplies are matched to table rows by position: list entry i uses SNMP index i + 1, so
         // the list must hold only the supplies added above, in order.
-        for (var i = 0; i < bx.SuppliesList.Count; i++)
+        for (var i = 0; i < printerDevice.SuppliesList.Count; i++)
         {
-            Supply supply = bx.SuppliesList[i];
+            Supply supply = printerDevice.SuppliesList[i];
             try
             {
-                supply.ColorantIndex = SnmpHelper.GetResponseInt32(OidColorantIndex + System.Convert.ToString(i + 1), bx);
+                supply.ColorantIndex = SnmpHelper.GetResponseInt32(OidColorantIndex + System.Convert.ToString(i + 1), printerDevice);
                 supply.ClientControlID = OidDescriptionInitial + System.Convert.ToString(i + 1);
             }
             catch
@@ -187,14 +187,14 @@ public class ES9541 : OkidataStatistics
 
         #region Get Colorant Value
         string OidColorantValue = ".1.3.6.1.2.1.43.12.1.1.4.1.";
-        for (var i = 0; i < bx.SuppliesList.Count; i++)
+        for (var i = 0; i < printerDevice.SuppliesList.Count; i++)
         {
-            Supply supply = bx.SuppliesList[i];
+            Supply supply = printerDevice.SuppliesList[i];
             try
             {
                 // The colorant value is looked up by the colorant index read from the device, not
                 // by the supply position.
-                supply.ColorantValue = supply.ColorantIndex == 0 ? "NoApply" : SnmpHelper.GetResponse(OidColorantValue + supply.ColorantIndex.ToString(), bx).ToString();
+                supply.ColorantValue = supply.ColorantIndex == 0 ? "NoApply" : SnmpHelper.GetResponse(OidColorantValue + supply.ColorantIndex.ToString(), printerDevice).ToString();
             }
             catch
             {
@@ -208,22 +208,22 @@ public class ES9541 : OkidataStatistics
         string oidMaxCapacity = ".1.3.6.1.4.1.2001.1.1.1.1.100.3.1.1.100.";
         string oidType = ".1.3.6.1.2.1.43.11.1.1.5.1.";
 
-        for (var i = 0; i < bx.SuppliesList.Count; i++)
+        for (var i = 0; i < printerDevice.SuppliesList.Count; i++)
         {
-            Supply supply = bx.SuppliesList[i];
+            Supply supply = printerDevice.SuppliesList[i];
             // Capacity first comes from the vendor OID with Unit 7; for non-INK supplies or a
             // capacity of 0 or less it is re-read from the printer MIB with Unit 19.
-            supply.MaxCapacity = SnmpHelper.GetResponseInt32(oidMaxCapacity + System.Convert.ToString(i + 1), bx);
+            supply.MaxCapacity = SnmpHelper.GetResponseInt32(oidMaxCapacity + System.Convert.ToString(i + 1), printerDevice);
             supply.Unit = 7;
-            supply.Type = (SupplyType)SnmpHelper.GetResponseInt32(oidType + System.Convert.ToString(i + 1), bx);
+            supply.Type = (SupplyType)SnmpHelper.GetResponseInt32(oidType + System.Convert.ToString(i + 1), printerDevice);
             if (supply.MaxCapacity <= 0 || supply.Type != SupplyType.INK)
             {
-                supply.MaxCapacity = SnmpHelper.GetResponseInt32(".1.3.6.1.2.1.43.11.1.1.8.1." + System.Convert.ToString(i + 1), bx);
+                supply.MaxCapacity = SnmpHelper.GetResponseInt32(".1.3.6.1.2.1.43.11.1.1.8.1." + System.Convert.ToString(i + 1), printerDevice);
                 supply.Unit = 19;
             }
             // Level readings are normalised: -3 becomes -100, and any value below -3 other than
             // -100 becomes -2.
-            supply.Level = SnmpHelper.GetResponseInt32(".1.3.6.1.2.1.43.11.1.1.9.1." + System.Convert.ToString(i + 1), bx);
+            supply.Level = SnmpHelper.GetResponseInt32(".1.3.6.1.2.1.43.11.1.1.9.1." + System.Convert.ToString(i + 1), printerDevice);
             // This Razon is invalid, is only for the OKI printers
             if (supply.Level < -3 && supply.Level != -100)
             {
@@ -242,7 +242,7 @@ public class ES9541 : OkidataStatistics
             // becomes 7.
             if (supply.Level <= 0)
             {
-                supply.Level = SnmpHelper.GetResponseInt32(".1.3.6.1.2.1.43.11.1.1.9.1." + System.Convert.ToString(i + 1), bx);
+                supply.Level = SnmpHelper.GetResponseInt32(".1.3.6.1.2.1.43.11.1.1.9.1." + System.Convert.ToString(i + 1), printerDevice);
                 if (supply.Level < -3 && supply.Level != -100)
                 {
                     supply.Level = -2;
@@ -276,7 +276,7 @@ public class ES9541 : OkidataStatistics
             }
             // Runs inside the outer loop, so every OTHER supply is retyped as WASTEK on each pass;
             // the result is the same as doing it once.
-            foreach (Supply sp in bx.SuppliesList)
+            foreach (Supply sp in printerDevice.SuppliesList)
             {
                 if (sp.Type == SupplyType.OTHER)
                 {

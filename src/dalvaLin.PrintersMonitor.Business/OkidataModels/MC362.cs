@@ -15,8 +15,8 @@ public class MC362 : OkidataStatistics
 
     public MC362(PrinterDevice printerDevice)
     {
-        bx = printerDevice;
-        AgentSDK.Log.Debug($"Reading => {bx.Manufacturer}, {bx.Model}, {bx.IpAddressResolved}");
+        this.printerDevice = printerDevice;
+        AgentSDK.Log.Debug($"Reading => {this.printerDevice.Manufacturer}, {this.printerDevice.Model}, {this.printerDevice.IpAddressResolved}");
     }
 
     #endregion
@@ -29,20 +29,20 @@ public class MC362 : OkidataStatistics
     public override void LoadCountersList()
     {
         Counter ctMain = new Counter(CounterType.CE);
-        ctMain.Total = SnmpHelper.GetResponseInt32(OidGeneral, bx);
-        Statistic.AddCounter(bx, ctMain);
+        ctMain.Total = SnmpHelper.GetResponseInt32(OidGeneral, printerDevice);
+        Statistic.AddCounter(printerDevice, ctMain);
 
         ctMain = new Counter(CounterType.PRINT);
-        ctMain.Color = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.2001.1.1.1.1.11.1.10.170.1.3.3", bx);
-        ctMain.Mono = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.2001.1.1.1.1.11.1.10.170.1.5.3", bx);
+        ctMain.Color = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.2001.1.1.1.1.11.1.10.170.1.3.3", printerDevice);
+        ctMain.Mono = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.2001.1.1.1.1.11.1.10.170.1.5.3", printerDevice);
         ctMain.Total = ctMain.Mono + ctMain.Color;
-        Statistic.AddCounter(bx, ctMain);
+        Statistic.AddCounter(printerDevice, ctMain);
 
         ctMain = new Counter(CounterType.COPY);
-        ctMain.Color = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.2001.1.1.1.1.11.1.10.170.1.6.3", bx);
-        ctMain.Mono = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.2001.1.1.1.1.11.1.10.170.1.7.3", bx);
+        ctMain.Color = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.2001.1.1.1.1.11.1.10.170.1.6.3", printerDevice);
+        ctMain.Mono = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.2001.1.1.1.1.11.1.10.170.1.7.3", printerDevice);
         ctMain.Total = ctMain.Mono + ctMain.Color;
-        Statistic.AddCounter(bx, ctMain);
+        Statistic.AddCounter(printerDevice, ctMain);
     }
     #endregion
 }

@@ -16,8 +16,8 @@ public class Mb480 : OkidataStatistics
 
     public Mb480(PrinterDevice printerDevice)
     {
-        bx = printerDevice;
-        FensaTra.SDK.Setup.AgentSDK.Log.Debug($"Reading => {bx.Manufacturer}, {bx.Model}, {bx.IpAddressResolved}");
+        this.printerDevice = printerDevice;
+        FensaTra.SDK.Setup.AgentSDK.Log.Debug($"Reading => {this.printerDevice.Manufacturer}, {this.printerDevice.Model}, {this.printerDevice.IpAddressResolved}");
     }
 
     #endregion
@@ -25,11 +25,11 @@ public class Mb480 : OkidataStatistics
     #region Methods
     public override void LoadCountersList()
     {
-        // C610 writes its counters into the same device, so bx.CountersList holds them after this
+        // C610 writes its counters into the same device, so printerDevice.CountersList holds them after this
         // call.
-        var cnt = new C610(bx);
+        var cnt = new C610(printerDevice);
         cnt.LoadCountersList();
-        foreach (Counter t in bx.CountersList)
+        foreach (Counter t in printerDevice.CountersList)
         {
             if(t.Type == CounterType.CE) 
             {
@@ -47,7 +47,7 @@ public class Mb480 : OkidataStatistics
         // Any failure while reading the ink supply is logged and the ink entry is not added.
         try
         {
-            var SpDesc = SnmpHelper.GetResponse(".1.3.6.1.2.1.43.11.1.1.6.1.1", bx);
+            var SpDesc = SnmpHelper.GetResponse(".1.3.6.1.2.1.43.11.1.1.6.1.1", printerDevice);
             if (SpDesc is System.String)
             {
                 supplyInk.Description = SpDesc.ToString();
@@ -63,9 +63,9 @@ public class Mb480 : OkidataStatistics
             }
             supplyInk.ClientControlID = ".1.3.6.1.2.1.43.11.1.1.6.1.1";
             supplyInk.ColorantValue = "black";
-            supplyInk.MaxCapacity = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.2001.1.1.1.1.100.3.1.1.110.1", bx);
+            supplyInk.MaxCapacity = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.2001.1.1.1.1.100.3.1.1.110.1", printerDevice);
             supplyInk.Unit = 7;
-            supplyInk.Level = SnmpHelper.GetResponseInt32(".1.3.6.1.2.1.43.11.1.1.9.1.1", bx);
+            supplyInk.Level = SnmpHelper.GetResponseInt32(".1.3.6.1.2.1.43.11.1.1.9.1.1", printerDevice);
             // This Razon is invalid, is only for the OKI printers
             if (supplyInk.Level < -3 && supplyInk.Level != -100)
             {
@@ -80,7 +80,7 @@ public class Mb480 : OkidataStatistics
 
             if (supplyInk.Level <= 0)
             {
-                supplyInk.Level = SnmpHelper.GetResponseInt32(".1.3.6.1.2.1.43.11.1.1.9.1.1", bx);
+                supplyInk.Level = SnmpHelper.GetResponseInt32(".1.3.6.1.2.1.43.11.1.1.9.1.1", printerDevice);
                 if (supplyInk.Level < -3 && supplyInk.Level != -100)
                 {
                     supplyInk.Level = -2;
@@ -106,11 +106,11 @@ public class Mb480 : OkidataStatistics
                 supplyInk.StatusRemain = supplyInk.Level;
             }
             supplyInk.Type = SupplyType.INK;
-            Statistic.AddSupply(bx, supplyInk);
+            Statistic.AddSupply(printerDevice, supplyInk);
         }
         catch
         {
-            FensaTra.SDK.Setup.AgentSDK.Log.Warning("Warning => " + bx.Model + " Failed to capture Supplies");
+            FensaTra.SDK.Setup.AgentSDK.Log.Warning("Warning => " + printerDevice.Model + " Failed to capture Supplies");
         }
         #endregion
         #region Waste
@@ -119,7 +119,7 @@ public class Mb480 : OkidataStatistics
         Supply supplyWaste = new Supply();
         try
         {
-            var SpDesc = SnmpHelper.GetResponse(".1.3.6.1.2.1.43.11.1.1.6.1.2", bx);
+            var SpDesc = SnmpHelper.GetResponse(".1.3.6.1.2.1.43.11.1.1.6.1.2", printerDevice);
             if (SpDesc as OctetString != null)
             {
                 supplyWaste.Description = HexToString(SpDesc);
@@ -133,10 +133,10 @@ public class Mb480 : OkidataStatistics
             supplyWaste.ColorantValue = "NoApply";
             // This text decides the counting direction: when it contains "down", the level is
             // turned into an amount used.
-            string down = SnmpHelper.GetResponse(".1.3.6.1.4.1.2001.1.1.1.1.100.4.1.1.6.1", bx).ToString();
-            supplyWaste.MaxCapacity = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.2001.1.1.1.1.100.4.1.1.4.1", bx);
+            string down = SnmpHelper.GetResponse(".1.3.6.1.4.1.2001.1.1.1.1.100.4.1.1.6.1", printerDevice).ToString();
+            supplyWaste.MaxCapacity = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.2001.1.1.1.1.100.4.1.1.4.1", printerDevice);
             supplyWaste.Unit = 7;
-            supplyWaste.Level = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.2001.1.1.1.1.100.4.1.1.3.1", bx);
+            supplyWaste.Level = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.2001.1.1.1.1.100.4.1.1.3.1", printerDevice);
             if (down.ToLower().Contains("down") && supplyWaste.Level >= 0)
             {
                 // Example: MaxCapacity 5000 and reading 1200 give Level 3800.
@@ -164,7 +164,7 @@ public class Mb480 : OkidataStatistics
             {
                 supplyWaste.CalcStatusSupply(supplyWaste.MaxCapacity, supplyWaste.Level, false);
             }
-            Statistic.AddSupply(bx, supplyWaste);
+            Statistic.AddSupply(printerDevice, supplyWaste);
         }
         catch { }
         #endregion

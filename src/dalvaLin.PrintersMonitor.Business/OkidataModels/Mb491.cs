@@ -16,8 +16,8 @@ public class Mb491 : OkidataStatistics
 
     public Mb491(PrinterDevice printerDevice)
     {
-        bx = printerDevice;
-        FensaTra.SDK.Setup.AgentSDK.Log.Debug($"Reading => {bx.Manufacturer}, {bx.Model}, {bx.IpAddressResolved}");
+        this.printerDevice = printerDevice;
+        FensaTra.SDK.Setup.AgentSDK.Log.Debug($"Reading => {this.printerDevice.Manufacturer}, {this.printerDevice.Model}, {this.printerDevice.IpAddressResolved}");
     }
 
     #endregion
@@ -27,16 +27,16 @@ public class Mb491 : OkidataStatistics
 
     public override void LoadCountersList()
     {
-        var cnt = new C610(bx);
+        var cnt = new C610(printerDevice);
         cnt.LoadCountersList();
         
         Counter ctMain = new Counter(CounterType.PRINT);
         // Mono and Total are both set to one OID, so this PRINT counter has no colour part.
-        ctMain.Mono = ctMain.Total = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.2001.1.1.1.1.11.1.10.170.1.5.1", bx);
-        Statistic.AddCounter(bx, ctMain);
+        ctMain.Mono = ctMain.Total = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.2001.1.1.1.1.11.1.10.170.1.5.1", printerDevice);
+        Statistic.AddCounter(printerDevice, ctMain);
 
         // Clears Mono and Color on every CE counter, keeping only its Total.
-        foreach (Counter t in bx.CountersList)
+        foreach (Counter t in printerDevice.CountersList)
         {
             if (t.Type == CounterType.CE)
             {
@@ -48,15 +48,15 @@ public class Mb491 : OkidataStatistics
 
     public override void LoadSuppliesList()
     {
-        var cnt = new C610(bx);
+        var cnt = new C610(printerDevice);
         cnt.LoadSuppliesList();
-        foreach (Supply sp in bx.SuppliesList)
+        foreach (Supply sp in printerDevice.SuppliesList)
         {
             if (sp.Type == SupplyType.INK)
             {
                 // Convert.ToInt32 throws if the reply cannot be turned into a number, and the
                 // exception leaves this method.
-                sp.MaxCapacity = Convert.ToInt32(SnmpHelper.GetResponse(".1.3.6.1.4.1.2001.1.1.1.1.100.3.1.1.110.1", bx));
+                sp.MaxCapacity = Convert.ToInt32(SnmpHelper.GetResponse(".1.3.6.1.4.1.2001.1.1.1.1.100.3.1.1.110.1", printerDevice));
             }
         }
     }

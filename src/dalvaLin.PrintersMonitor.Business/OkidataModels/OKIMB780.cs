@@ -5,20 +5,20 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.Okida
 
 /// <summary>
 /// Counter loader for this model. It reads the device statistics page and turns its Portuguese
-/// labels into Counter objects on bx.CountersList.
+/// labels into Counter objects on printerDevice.CountersList.
 /// </summary>
 public class OKIMB780 : OkidataStatistics
 {
     private string _urlDeviceStatistics;
 
     /// <summary>
-    /// bx has to be set before anything else, because both loaders and the log lines read from it.
+    /// printerDevice has to be set before anything else, because both loaders and the log lines read from it.
     /// </summary>
     public OKIMB780(Monitor.Business.PrinterDevice printerDevice)
     {
-        bx = printerDevice;
+        this.printerDevice = printerDevice;
 
-        FensaTra.SDK.Setup.AgentSDK.Log.Debug($"Reading => {bx.Manufacturer}, {bx.Model}, {bx.IpAddressResolved}");
+        FensaTra.SDK.Setup.AgentSDK.Log.Debug($"Reading => {this.printerDevice.Manufacturer}, {this.printerDevice.Model}, {this.printerDevice.IpAddressResolved}");
 
         // Plain HTTP on the default port. The same path is requested by hand in DoAuth, so keep
         // the two in step if it changes.
@@ -39,13 +39,13 @@ public class OKIMB780 : OkidataStatistics
     {
         var content = "";
 
-        FensaTra.SDK.Setup.AgentSDK.Log.Debug($"{bx.Model} ({bx.IpAddressResolved}) using parser web counter loader. Url: {_urlDeviceStatistics}");
+        FensaTra.SDK.Setup.AgentSDK.Log.Debug($"{printerDevice.Model} ({printerDevice.IpAddressResolved}) using parser web counter loader. Url: {_urlDeviceStatistics}");
 
         try
         {
             // Every model behave so different that I have decided to login the easy way... ;-)
-            if (bx.HttpCredential.UserName != "")
-                content = DoAuth(bx.IpAddressResolved);
+            if (printerDevice.HttpCredential.UserName != "")
+                content = DoAuth(printerDevice.IpAddressResolved);
 
             else
             {
@@ -63,7 +63,7 @@ public class OKIMB780 : OkidataStatistics
 
         // Parsing runs only after content was fetched. An empty page makes the first IndexOf
         // return -1, and the next search then throws out of this method.
-        bx.CountersList = GetCountersListHtmlParserInPortuguese(content);
+        printerDevice.CountersList = GetCountersListHtmlParserInPortuguese(content);
     }
 
     /// <summary>
@@ -1084,7 +1084,7 @@ public class OKIMB780 : OkidataStatistics
         // and Envelope.
         try
         {
-            FensaTra.SDK.Setup.AgentSDK.Log.Warning($"Warning => {bx.Model} Failed to capture Supplies");
+            FensaTra.SDK.Setup.AgentSDK.Log.Warning($"Warning => {printerDevice.Model} Failed to capture Supplies");
 
             initialPosition = strTBCPapers.IndexOf("Carta-Papel comum</p></td><td><p>") + "Carta-Papel comum</p></td><td><p>".Length;
             finalPosition = strTBCPapers.IndexOf("</p></td>", initialPosition);
@@ -1265,7 +1265,7 @@ public class OKIMB780 : OkidataStatistics
         sb.Append($"User-Agent: Mozilla/4.0 (compatible; MSIE 8.0; Windows NT 6.1; Trident/4.0; GTB6; SLCC2; .NET CLR 2.0.50727; .NET CLR 3.5.30729; .NET CLR 3.0.30729; Media Center PC 6.0; OfficeLiveConnector.1.4; OfficeLivePatch.1.3; InfoPath.2; FDM; MS-RTC LM 8; MS-RTC EA 2) chromeframe/5.0.342.0\r\n");
         sb.Append($"Accept-Encoding: gzip, deflate\r\n");
         sb.Append($"Host: {ip}\r\n");
-        var body = $"login_type=password_only&goto=%2Fcgi-bin%2Fdynamic%2Freports_and_information.html&accid=13&password={bx.HttpCredential.Password}";
+        var body = $"login_type=password_only&goto=%2Fcgi-bin%2Fdynamic%2Freports_and_information.html&accid=13&password={printerDevice.HttpCredential.Password}";
         // Content-Length is the byte count of the body that follows.
         sb.Append($"Content-Length: {System.Text.Encoding.UTF8.GetByteCount(body)}\r\n");
         sb.Append($"Connection: close\r\n");

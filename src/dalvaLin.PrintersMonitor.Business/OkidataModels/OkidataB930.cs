@@ -14,8 +14,8 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.Okida
     {
         public OkidataB930(dalvaLin.Monitor.Business.PrinterDevice printerDevice)
         {
-            bx = printerDevice;
-            AgentSDK.Log.Debug($"Reading => {bx.Manufacturer}, {bx.Model}, {bx.IpAddressResolved}");
+            this.printerDevice = printerDevice;
+            AgentSDK.Log.Debug($"Reading => {this.printerDevice.Manufacturer}, {this.printerDevice.Model}, {this.printerDevice.IpAddressResolved}");
         }
 
         public override void LoadSuppliesList()
@@ -29,7 +29,7 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.Okida
                     // Descriptions are walked from index 1 upward; the first failed read or empty
                     // description ends the list, so a gap in the device's indices hides every
                     // later supply.
-                    var result = SnmpHelper.GetResponse($"{OidDescriptionInitial}{index}", bx);
+                    var result = SnmpHelper.GetResponse($"{OidDescriptionInitial}{index}", printerDevice);
                     if (result is string)
                     {
                         supply.Description = result.ToString();
@@ -64,20 +64,20 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.Okida
                     break;
                 }
 
-                Statistic.AddSupply(bx, supply);
+                Statistic.AddSupply(printerDevice, supply);
                 index += 1;
             }
 
             //ColorantIndex
             string OID = ".1.3.6.1.2.1.43.11.1.1.3.1.";
-            for (int index2 = 0; index2 < bx.SuppliesList.Count; index2++)
+            for (int index2 = 0; index2 < printerDevice.SuppliesList.Count; index2++)
             {
-                Supply supply = bx.SuppliesList[index2];
+                Supply supply = printerDevice.SuppliesList[index2];
                 try
                 {
                     // Supplies are matched to SNMP indices by list position plus one, so this
                     // assumes the list holds only the entries added by the walk above, in order.
-                    supply.ColorantIndex = SnmpHelper.GetResponseInt32(OID + Convert.ToString(index2 + 1), bx);
+                    supply.ColorantIndex = SnmpHelper.GetResponseInt32(OID + Convert.ToString(index2 + 1), printerDevice);
                 }
                 catch
                 {
@@ -89,9 +89,9 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.Okida
 
             //ColorantValue
             OID = ".1.3.6.1.2.1.43.12.1.1.4.1.";            
-            for (int index2 = 0; index2 < bx.SuppliesList.Count; index2++)
+            for (int index2 = 0; index2 < printerDevice.SuppliesList.Count; index2++)
             {
-                Supply supply = bx.SuppliesList[index2];
+                Supply supply = printerDevice.SuppliesList[index2];
                 try
                 {
                     if (supply.ColorantIndex == 0)
@@ -102,7 +102,7 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.Okida
                     {
                         // The colorant lookup is keyed by the colorant index read above, not by
                         // the supply position.
-                        supply.ColorantValue = SnmpHelper.GetResponse(OID + supply.ColorantIndex.ToString(), bx).ToString();
+                        supply.ColorantValue = SnmpHelper.GetResponse(OID + supply.ColorantIndex.ToString(), printerDevice).ToString();
                     }
                 }
                 catch
@@ -115,13 +115,13 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.Okida
             string OIDMAXCAPACITY = ".1.3.6.1.4.1.2001.1.1.1.1.100.3.1.1.100.";
             string OIDREMAIN = ".1.3.6.1.2.1.43.11.1.1.9.1.";
             string OIDTYPE = ".1.3.6.1.2.1.43.11.1.1.5.1.";
-            for (int i = 0; i < bx.SuppliesList.Count; i++)
+            for (int i = 0; i < printerDevice.SuppliesList.Count; i++)
             {
-                Supply supply = bx.SuppliesList[i];
+                Supply supply = printerDevice.SuppliesList[i];
 
                 try
                 {
-                    supply.MaxCapacity = SnmpHelper.GetResponseInt32(OIDMAXCAPACITY + Convert.ToString(i + 1), bx);
+                    supply.MaxCapacity = SnmpHelper.GetResponseInt32(OIDMAXCAPACITY + Convert.ToString(i + 1), printerDevice);
                     if (supply.MaxCapacity == 0)
                     {
                         // A reported capacity of zero becomes -2, while a failed read becomes
@@ -137,7 +137,7 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.Okida
 
                 try
                 {
-                    supply.Type = (SupplyType)SnmpHelper.GetResponseInt32(OIDTYPE + Convert.ToString(i + 1), bx);
+                    supply.Type = (SupplyType)SnmpHelper.GetResponseInt32(OIDTYPE + Convert.ToString(i + 1), printerDevice);
                 }
                 catch
                 {
@@ -146,7 +146,7 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.Okida
 
                 try
                 {
-                    supply.Level = SnmpHelper.GetResponseInt32(OIDREMAIN + Convert.ToString(i + 1), bx);
+                    supply.Level = SnmpHelper.GetResponseInt32(OIDREMAIN + Convert.ToString(i + 1), printerDevice);
                 }
                 catch
                 {

@@ -14,8 +14,8 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.Okida
     {
         public OkidataC3530(Monitor.Business.PrinterDevice printerDevice)
         {
-            bx = printerDevice;
-            AgentSDK.Log.Debug($"Reading => {bx.Manufacturer}, {bx.Model}, {bx.IpAddressResolved}");
+            this.printerDevice = printerDevice;
+            AgentSDK.Log.Debug($"Reading => {this.printerDevice.Manufacturer}, {this.printerDevice.Model}, {this.printerDevice.IpAddressResolved}");
         }
 
         public override void LoadCountersList()
@@ -24,35 +24,35 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.Okida
             Counter counter = new(CounterType.Total);
             // These two reads are not wrapped, so a failure on either propagates out of the method
             // and no counters after it are added.
-            counter.Total = SnmpHelper.GetResponseInt32(OidGeneral, bx);
-            counter.Color = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.2001.1.1.1.1.11.1.10.140.0", bx);
+            counter.Total = SnmpHelper.GetResponseInt32(OidGeneral, printerDevice);
+            counter.Color = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.2001.1.1.1.1.11.1.10.140.0", printerDevice);
             // Mono is derived rather than read: a total of 1200 with 300 color gives 900 mono.
             counter.Mono = counter.Total - counter.Color;
-            Statistic.AddCounter(bx, counter);
+            Statistic.AddCounter(printerDevice, counter);
 
             //total de páginas (impressões)            
             counter = new(CounterType.Print);
-            counter.Color = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.2001.1.1.4.2.1.1.11.0", bx);
-            counter.Mono = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.2001.1.1.4.2.1.1.12.0", bx);
+            counter.Color = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.2001.1.1.4.2.1.1.11.0", printerDevice);
+            counter.Mono = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.2001.1.1.4.2.1.1.12.0", printerDevice);
             // Here the total is summed from the two reads, so the print total can differ from the
             // general total above.
             counter.Total = counter.Mono + counter.Color;
-            Statistic.AddCounter(bx, counter);
+            Statistic.AddCounter(printerDevice, counter);
 
             //mono impressões
             counter = new(CounterType.Mono);
-            counter.Total = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.2001.1.1.4.2.1.2.10.0", bx);
-            Statistic.AddCounter(bx, counter);
+            counter.Total = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.2001.1.1.4.2.1.2.10.0", printerDevice);
+            Statistic.AddCounter(printerDevice, counter);
 
             //color impressões
             counter = new(CounterType.Color);
-            counter.Total = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.2001.1.1.4.2.1.2.20.0", bx);
-            Statistic.AddCounter(bx, counter);
+            counter.Total = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.2001.1.1.4.2.1.2.20.0", printerDevice);
+            Statistic.AddCounter(printerDevice, counter);
 
             //total impressões
             counter = new(CounterType.Fax);
-            counter.Total = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.2001.1.1.4.2.1.3.10.0", bx);
-            Statistic.AddCounter(bx, counter);
+            counter.Total = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.2001.1.1.4.2.1.3.10.0", printerDevice);
+            Statistic.AddCounter(printerDevice, counter);
         }
 
         public override void LoadSuppliesList()
@@ -65,7 +65,7 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.Okida
                 {
                     // The walk stops at the first failing or empty description, so supplies past a
                     // gap in the device's indices are never listed.
-                    var result = SnmpHelper.GetResponse($"{OidDescriptionInitial}{index}", bx);
+                    var result = SnmpHelper.GetResponse($"{OidDescriptionInitial}{index}", printerDevice);
                     if (result is string)
                     {
                         supply.Description = result.ToString();
@@ -98,20 +98,20 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.Okida
                     break;
                 }
 
-                Statistic.AddSupply(bx, supply);
+                Statistic.AddSupply(printerDevice, supply);
                 index += 1;
             }
 
             //ColorantIndex
             string OID = ".1.3.6.1.2.1.43.11.1.1.3.1.";
-            for (int index2 = 0; index2 < bx.SuppliesList.Count; index2++)
+            for (int index2 = 0; index2 < printerDevice.SuppliesList.Count; index2++)
             {
-                Supply supply = bx.SuppliesList[index2];
+                Supply supply = printerDevice.SuppliesList[index2];
                 try
                 {
                     // The SNMP index is the list position plus one, which relies on the list
                     // containing only the supplies added above, in order.
-                    supply.ColorantIndex = SnmpHelper.GetResponseInt32(OID + Convert.ToString(index2 + 1), bx);
+                    supply.ColorantIndex = SnmpHelper.GetResponseInt32(OID + Convert.ToString(index2 + 1), printerDevice);
                 }
                 catch
                 {
@@ -122,9 +122,9 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.Okida
 
             //ColorantValue
             OID = ".1.3.6.1.2.1.43.12.1.1.4.1.";
-            for (int index2 = 0; index2 < bx.SuppliesList.Count; index2++)
+            for (int index2 = 0; index2 < printerDevice.SuppliesList.Count; index2++)
             {
-                Supply supply = bx.SuppliesList[index2];
+                Supply supply = printerDevice.SuppliesList[index2];
                 try
                 {
                     if (supply.ColorantIndex == 0)
@@ -135,7 +135,7 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.Okida
                     {
                         // The colorant value is looked up by colorant index, not by supply
                         // position.
-                        supply.ColorantValue = SnmpHelper.GetResponse(OID + supply.ColorantIndex.ToString(), bx).ToString();
+                        supply.ColorantValue = SnmpHelper.GetResponse(OID + supply.ColorantIndex.ToString(), printerDevice).ToString();
                     }
                 }
                 catch
@@ -148,13 +148,13 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.Okida
             string OIDMAXCAPACITY = ".1.3.6.1.4.1.2001.1.1.1.1.100.3.1.1.100.";
             string OIDREMAIN = ".1.3.6.1.2.1.43.11.1.1.9.1.";
             string OIDTYPE = ".1.3.6.1.2.1.43.11.1.1.5.1.";
-            for (int i = 0; i < bx.SuppliesList.Count; i++)
+            for (int i = 0; i < printerDevice.SuppliesList.Count; i++)
             {
-                Supply supply = bx.SuppliesList[i];
+                Supply supply = printerDevice.SuppliesList[i];
 
                 try
                 {
-                    supply.MaxCapacity = SnmpHelper.GetResponseInt32(OIDMAXCAPACITY + Convert.ToString(i + 1), bx);
+                    supply.MaxCapacity = SnmpHelper.GetResponseInt32(OIDMAXCAPACITY + Convert.ToString(i + 1), printerDevice);
                     if (supply.MaxCapacity == 0)
                     {
                         // Zero capacity maps to -2 and a failed read to -999, keeping "no capacity
@@ -169,7 +169,7 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.Okida
 
                 try
                 {
-                    supply.Type = (SupplyType)SnmpHelper.GetResponseInt32(OIDTYPE + Convert.ToString(i + 1), bx);
+                    supply.Type = (SupplyType)SnmpHelper.GetResponseInt32(OIDTYPE + Convert.ToString(i + 1), printerDevice);
                 }
                 catch
                 {
@@ -178,7 +178,7 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.Okida
 
                 try
                 {
-                    supply.Level = SnmpHelper.GetResponseInt32(OIDREMAIN + Convert.ToString(i + 1), bx);
+                    supply.Level = SnmpHelper.GetResponseInt32(OIDREMAIN + Convert.ToString(i + 1), printerDevice);
                 }
                 catch
                 {

@@ -14,8 +14,8 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.Okida
     {
         public OkidataC711(dalvaLin.Monitor.Business.PrinterDevice printerDevice)
         {
-            bx = printerDevice;
-            AgentSDK.Log.Debug($"Reading => {bx.Manufacturer}, {bx.Model}, {bx.IpAddressResolved}");
+            this.printerDevice = printerDevice;
+            AgentSDK.Log.Debug($"Reading => {this.printerDevice.Manufacturer}, {this.printerDevice.Model}, {this.printerDevice.IpAddressResolved}");
         }
 
         public override void LoadSuppliesList()
@@ -24,7 +24,7 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.Okida
 
             //condição criada pois o belt na ES4191 para imprimir 300 mil quando chega no fim da vida útil ele zera no snmp
             //quando o belt chega no fim de vida o ago para de imprimir entao forçaremos o belt zerar quando ele chegar no fim de vida util também para cliente não ficar confuso
-            foreach (Supply supply in bx.SuppliesList)
+            foreach (Supply supply in printerDevice.SuppliesList)
             {
                 // Waste containers and transfer kits with no colorant get their status recomputed
                 // with the extra flag set to false, overriding the shared result.
@@ -67,96 +67,96 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.Okida
             //total de páginas
             Counter counter = new(CounterType.Total);
             // Calls that pass a trailing 0 use that as a fallback; the scan reads below pass none.
-            counter.Total = SnmpHelper.GetResponseInt32(OidGeneral, bx, 0);
-            Statistic.AddCounter(bx, counter);
+            counter.Total = SnmpHelper.GetResponseInt32(OidGeneral, printerDevice, 0);
+            Statistic.AddCounter(printerDevice, counter);
 
             //total de impressões 
             //.1.3.6.1.4.1.2001.1.1.1.1.11.1.10.170.1.3.1 (C711)
             counter = new(CounterType.PrintTotal);
-            counter.Color = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.2001.1.1.1.1.11.1.10.170.1.3.1", bx, 0);
-            counter.Mono = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.2001.1.1.1.1.11.1.10.170.1.5.1", bx, 0);
+            counter.Color = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.2001.1.1.1.1.11.1.10.170.1.3.1", printerDevice, 0);
+            counter.Mono = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.2001.1.1.1.1.11.1.10.170.1.5.1", printerDevice, 0);
             counter.Total = counter.Mono + counter.Color;
-            Statistic.AddCounter(bx, counter);
+            Statistic.AddCounter(printerDevice, counter);
 
             //modificação SHEETS        
             Counter tCounter = new(CounterType.Sheets);
-            tCounter.Color = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.2001.1.1.1.1.11.1.10.150.1.3.3", bx, 0);
-            tCounter.Mono = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.2001.1.1.1.1.11.1.10.150.1.4.3", bx, 0);
+            tCounter.Color = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.2001.1.1.1.1.11.1.10.150.1.3.3", printerDevice, 0);
+            tCounter.Mono = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.2001.1.1.1.1.11.1.10.150.1.4.3", printerDevice, 0);
             tCounter.Total = tCounter.Mono + tCounter.Color;
 
-            Statistic.AddCounter(bx, tCounter);
+            Statistic.AddCounter(printerDevice, tCounter);
 
 
             //Duplex
             //caso tenha impresso nao atualizará pois precisamos atualizar apenas a partir da info da leitura necessária imprimir pelo menos 1 vez em cada modo para atualizar os contadores
             //mono modo duplex
             Counter dCounter = new(CounterType.DuplexSheets);
-            dCounter.Color = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.2001.1.1.1.1.11.1.10.150.1.7.3", bx, 0);
-            dCounter.Color += SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.2001.1.1.1.1.11.1.10.150.1.8.3", bx, 0);
+            dCounter.Color = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.2001.1.1.1.1.11.1.10.150.1.7.3", printerDevice, 0);
+            dCounter.Color += SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.2001.1.1.1.1.11.1.10.150.1.8.3", printerDevice, 0);
             // Duplex sheets are the total sheets minus the two simplex readings, doubled into
             // sides: 500 total minus 300 and 100 gives 100, times 2 is 200. This relies on the
             // sheets counter being read first.
             dCounter.Color = (tCounter.Color - dCounter.Color) * 2;
 
-            dCounter.Mono = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.2001.1.1.1.1.11.1.10.150.1.9.3", bx, 0);
-            dCounter.Mono += SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.2001.1.1.1.1.11.1.10.150.1.10.3", bx, 0);
+            dCounter.Mono = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.2001.1.1.1.1.11.1.10.150.1.9.3", printerDevice, 0);
+            dCounter.Mono += SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.2001.1.1.1.1.11.1.10.150.1.10.3", printerDevice, 0);
             // Same derivation for mono; as the comment above says, the values only update once
             // each mode has printed.
             dCounter.Mono = (tCounter.Mono - dCounter.Mono) * 2;
 
             dCounter.Total = dCounter.Mono + dCounter.Color;
-            Statistic.AddCounter(bx, dCounter);
+            Statistic.AddCounter(printerDevice, dCounter);
 
             //scan
             counter = new(CounterType.Scan);
             // These scan reads pass no fallback, unlike the others in this method.
-            counter.Color = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.2001.1.1.1.1.11.1.10.170.1.6.1", bx);
-            counter.Mono = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.2001.1.1.1.1.11.1.10.170.1.7.1", bx);
+            counter.Color = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.2001.1.1.1.1.11.1.10.170.1.6.1", printerDevice);
+            counter.Mono = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.2001.1.1.1.1.11.1.10.170.1.7.1", printerDevice);
             counter.Total = counter.Mono + counter.Color;
-            Statistic.AddCounter(bx, counter);
+            Statistic.AddCounter(printerDevice, counter);
 
             //color1Sided
             counter = new(CounterType.ColorSingleSide);
-            counter.Color = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.2001.1.1.1.1.11.1.10.170.1.14.1", bx, 0);
-            counter.Mono = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.2001.1.1.1.1.11.1.10.170.1.16.1", bx, 0);
+            counter.Color = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.2001.1.1.1.1.11.1.10.170.1.14.1", printerDevice, 0);
+            counter.Mono = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.2001.1.1.1.1.11.1.10.170.1.16.1", printerDevice, 0);
             counter.Total = counter.Mono + counter.Color;
-            Statistic.AddCounter(bx, counter);
+            Statistic.AddCounter(printerDevice, counter);
 
             //monoSingleSide
             counter = new(CounterType.MonoSingleSide);
-            counter.Color = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.2001.1.1.1.1.11.1.10.170.1.15.1", bx, 0);
-            counter.Mono = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.2001.1.1.1.1.11.1.10.170.1.17.1", bx, 0);
+            counter.Color = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.2001.1.1.1.1.11.1.10.170.1.15.1", printerDevice, 0);
+            counter.Mono = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.2001.1.1.1.1.11.1.10.170.1.17.1", printerDevice, 0);
             counter.Total = counter.Mono + counter.Color;
-            Statistic.AddCounter(bx, counter);
+            Statistic.AddCounter(printerDevice, counter);
 
             //color2Side
             counter = new(CounterType.ColorDuplex);
-            counter.Color = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.2001.1.1.1.1.11.1.10.170.1.18.1", bx, 0);
-            counter.Mono = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.2001.1.1.1.1.11.1.10.170.1.20.1", bx, 0);
+            counter.Color = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.2001.1.1.1.1.11.1.10.170.1.18.1", printerDevice, 0);
+            counter.Mono = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.2001.1.1.1.1.11.1.10.170.1.20.1", printerDevice, 0);
             counter.Total = counter.Mono + counter.Color;
-            Statistic.AddCounter(bx, counter);
+            Statistic.AddCounter(printerDevice, counter);
 
             //dupColor2side
             counter = new(CounterType.MonoDuplex);
-            counter.Color = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.2001.1.1.1.1.11.1.10.170.1.19.1", bx, 0);
-            counter.Mono = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.2001.1.1.1.1.11.1.10.170.1.21.1", bx, 0);
+            counter.Color = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.2001.1.1.1.1.11.1.10.170.1.19.1", printerDevice, 0);
+            counter.Mono = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.2001.1.1.1.1.11.1.10.170.1.21.1", printerDevice, 0);
             counter.Total = counter.Mono + counter.Color;
-            Statistic.AddCounter(bx, counter);
+            Statistic.AddCounter(printerDevice, counter);
 
             //copyMono
             counter = new(CounterType.CopiesMono);
-            counter.Total = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.2001.1.1.1.1.11.1.10.170.1.22.1", bx, 0);
-            Statistic.AddCounter(bx, counter);
+            counter.Total = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.2001.1.1.1.1.11.1.10.170.1.22.1", printerDevice, 0);
+            Statistic.AddCounter(printerDevice, counter);
 
             //copyColor
             counter = new(CounterType.CopiesColor);
-            counter.Total = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.2001.1.1.1.1.11.1.10.170.1.23.1", bx, 0);
-            Statistic.AddCounter(bx, counter);
+            counter.Total = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.2001.1.1.1.1.11.1.10.170.1.23.1", printerDevice, 0);
+            Statistic.AddCounter(printerDevice, counter);
 
             //fax
             counter = new(CounterType.Fax);
-            counter.Total = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.2001.1.1.1.1.11.1.10.170.1.24.1", bx, 0);
-            Statistic.AddCounter(bx, counter);
+            counter.Total = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.2001.1.1.1.1.11.1.10.170.1.24.1", printerDevice, 0);
+            Statistic.AddCounter(printerDevice, counter);
         }
     }
 }

@@ -14,8 +14,8 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.Okida
     {
         public OkidataC9850(dalvaLin.Monitor.Business.PrinterDevice printerDevice)
         {
-            bx = printerDevice;
-            AgentSDK.Log.Debug($"Reading => {bx.Manufacturer}, {bx.Model}, {bx.IpAddressResolved}");
+            this.printerDevice = printerDevice;
+            AgentSDK.Log.Debug($"Reading => {this.printerDevice.Manufacturer}, {this.printerDevice.Model}, {this.printerDevice.IpAddressResolved}");
         }
 
         public override void LoadSuppliesList()
@@ -28,7 +28,7 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.Okida
                 {
                     // Supplies are enumerated from index 1 until a read fails or returns an empty
                     // description, so an index gap cuts the list short.
-                    var result = SnmpHelper.GetResponse($"{OidDescriptionInitial}{index}", bx);
+                    var result = SnmpHelper.GetResponse($"{OidDescriptionInitial}{index}", printerDevice);
                     if (result is string)
                     {
                         supply.Description = result.ToString();
@@ -61,20 +61,20 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.Okida
                     break;
                 }
 
-                Statistic.AddSupply(bx, supply);
+                Statistic.AddSupply(printerDevice, supply);
                 index += 1;
             }
 
             //ColorantIndex
             string OID = ".1.3.6.1.2.1.43.11.1.1.3.1.";
-            for (int index2 = 0; index2 < bx.SuppliesList.Count; index2++)
+            for (int index2 = 0; index2 < printerDevice.SuppliesList.Count; index2++)
             {
-                Supply supply = bx.SuppliesList[index2];
+                Supply supply = printerDevice.SuppliesList[index2];
                 try
                 {
                     // The list position plus one is used as the SNMP index, assuming the list
                     // holds exactly the walked supplies in order.
-                    supply.ColorantIndex = SnmpHelper.GetResponseInt32(OID + Convert.ToString(index2 + 1), bx);
+                    supply.ColorantIndex = SnmpHelper.GetResponseInt32(OID + Convert.ToString(index2 + 1), printerDevice);
                 }
                 catch
                 {
@@ -84,14 +84,14 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.Okida
 
             //ColorantValue
             OID = ".1.3.6.1.2.1.43.12.1.1.4.1.";
-            for (int index2 = 0; index2 < bx.SuppliesList.Count; index2++)
+            for (int index2 = 0; index2 < printerDevice.SuppliesList.Count; index2++)
             {
-                Supply supply = bx.SuppliesList[index2];
+                Supply supply = printerDevice.SuppliesList[index2];
                 try
                 {
                     // Index zero, whether read from the device or set by the failure fallback,
                     // skips the lookup and records "NoApply".
-                    supply.ColorantValue = supply.ColorantIndex == 0 ? "NoApply" : SnmpHelper.GetResponse(OID + supply.ColorantIndex.ToString(), bx).ToString();
+                    supply.ColorantValue = supply.ColorantIndex == 0 ? "NoApply" : SnmpHelper.GetResponse(OID + supply.ColorantIndex.ToString(), printerDevice).ToString();
                 }
                 catch
                 {
@@ -103,13 +103,13 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.Okida
             string OIDMAXCAPACITY = ".1.3.6.1.4.1.2001.1.1.1.1.100.3.1.1.100.";
             string OIDREMAIN = ".1.3.6.1.2.1.43.11.1.1.9.1.";
             string OIDTYPE = ".1.3.6.1.2.1.43.11.1.1.5.1.";
-            for (int i = 0; i < bx.SuppliesList.Count; i++)
+            for (int i = 0; i < printerDevice.SuppliesList.Count; i++)
             {
-                Supply supply = bx.SuppliesList[i];
+                Supply supply = printerDevice.SuppliesList[i];
 
                 try
                 {
-                    supply.MaxCapacity = SnmpHelper.GetResponseInt32(OIDMAXCAPACITY + Convert.ToString(i + 1), bx);
+                    supply.MaxCapacity = SnmpHelper.GetResponseInt32(OIDMAXCAPACITY + Convert.ToString(i + 1), printerDevice);
                     if (supply.MaxCapacity == 0)
                     {
                         // Zero becomes -2 meaning "no capacity reported", while -999 in the catch
@@ -124,7 +124,7 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.Okida
 
                 try
                 {
-                    supply.Type = (SupplyType)SnmpHelper.GetResponseInt32(OIDTYPE + Convert.ToString(i + 1), bx);
+                    supply.Type = (SupplyType)SnmpHelper.GetResponseInt32(OIDTYPE + Convert.ToString(i + 1), printerDevice);
                 }
                 catch
                 {
@@ -133,7 +133,7 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.Okida
 
                 try
                 {
-                    supply.Level = SnmpHelper.GetResponseInt32(OIDREMAIN + Convert.ToString(i + 1), bx);
+                    supply.Level = SnmpHelper.GetResponseInt32(OIDREMAIN + Convert.ToString(i + 1), printerDevice);
                 }
                 catch
                 {

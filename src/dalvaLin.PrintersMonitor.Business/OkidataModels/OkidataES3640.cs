@@ -13,8 +13,8 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.Okida
     {
         public OkidataES3640(dalvaLin.Monitor.Business.PrinterDevice printerDevice)
         {
-            bx = printerDevice;
-            AgentSDK.Log.Debug($"Reading => {bx.Manufacturer}, {bx.Model}, {bx.IpAddressResolved}");
+            this.printerDevice = printerDevice;
+            AgentSDK.Log.Debug($"Reading => {this.printerDevice.Manufacturer}, {this.printerDevice.Model}, {this.printerDevice.IpAddressResolved}");
         }
 
         public override void LoadSuppliesList()
@@ -25,7 +25,7 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.Okida
                 Supply supply = new Supply();
                 try
                 {
-                    var result = SnmpHelper.GetResponse($"{OidDescriptionInitial}{index}", bx);
+                    var result = SnmpHelper.GetResponse($"{OidDescriptionInitial}{index}", printerDevice);
                     if (result is string)
                     {
                         supply.Description = result.ToString();
@@ -83,7 +83,7 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.Okida
                     break;
                 }
 
-                Statistic.AddSupply(bx, supply);
+                Statistic.AddSupply(printerDevice, supply);
                 index += 1;
             }
 
@@ -92,13 +92,13 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.Okida
             string OIDREMAIN = ".1.3.6.1.2.1.43.11.1.1.9.1.";
             string OIDTYPE = ".1.3.6.1.2.1.43.11.1.1.5.1.";
             string OIDUnit = ".1.3.6.1.2.1.43.11.1.1.7.1.";
-            for (int i = 0; i < bx.SuppliesList.Count; i++)
+            for (int i = 0; i < printerDevice.SuppliesList.Count; i++)
             {
-                Supply supply = bx.SuppliesList[i];
+                Supply supply = printerDevice.SuppliesList[i];
 
                 try
                 {
-                    supply.MaxCapacity = SnmpHelper.GetResponseInt32(OIDMAXCAPACITY + Convert.ToString(i + 1), bx);
+                    supply.MaxCapacity = SnmpHelper.GetResponseInt32(OIDMAXCAPACITY + Convert.ToString(i + 1), printerDevice);
                     if (supply.MaxCapacity == 0)
                     {
                         supply.MaxCapacity = -2;
@@ -112,7 +112,7 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.Okida
                         // primary read, every later supply in the loop uses the alternate point
                         // too.
                         OIDMAXCAPACITY = ".1.3.6.1.2.1.43.11.1.1.8.1.";
-                        supply.MaxCapacity = SnmpHelper.GetResponseInt32(OIDMAXCAPACITY + Convert.ToString(i + 1), bx);
+                        supply.MaxCapacity = SnmpHelper.GetResponseInt32(OIDMAXCAPACITY + Convert.ToString(i + 1), printerDevice);
                         if (supply.MaxCapacity == 0)
                         {
                             supply.MaxCapacity = -2;
@@ -126,7 +126,7 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.Okida
 
                 try
                 {
-                    supply.Type = (SupplyType)SnmpHelper.GetResponseInt32(OIDTYPE + Convert.ToString(i + 1), bx);
+                    supply.Type = (SupplyType)SnmpHelper.GetResponseInt32(OIDTYPE + Convert.ToString(i + 1), printerDevice);
                 }
                 catch
                 {
@@ -135,7 +135,7 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.Okida
 
                 try
                 {
-                    supply.Level = SnmpHelper.GetResponseInt32(OIDREMAIN + Convert.ToString(i + 1), bx);
+                    supply.Level = SnmpHelper.GetResponseInt32(OIDREMAIN + Convert.ToString(i + 1), printerDevice);
                 }
                 catch
                 {
@@ -144,7 +144,7 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.Okida
 
                 try
                 {
-                    supply.Unit = SnmpHelper.GetResponseInt32(OIDUnit + Convert.ToString(i + 1), bx);
+                    supply.Unit = SnmpHelper.GetResponseInt32(OIDUnit + Convert.ToString(i + 1), printerDevice);
                 }
                 catch
                 {

@@ -13,21 +13,21 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.Okida
     {
         public Z001(PrinterDevice printerDevice)
         {
-            bx = printerDevice;
-            AgentSDK.Log.Debug($"Reading => {bx.Manufacturer}, {bx.Model}, {bx.IpAddressResolved}");
+            this.printerDevice = printerDevice;
+            AgentSDK.Log.Debug($"Reading => {this.printerDevice.Manufacturer}, {this.printerDevice.Model}, {this.printerDevice.IpAddressResolved}");
         }
 
         public override void LoadCountersList()
         {
             // Meter Total
             Counter c = new Counter(CounterType.MeterTotal);
-            c.Total = SnmpHelper.GetResponseInt32(OidGeneral , bx);
+            c.Total = SnmpHelper.GetResponseInt32(OidGeneral , printerDevice);
             // ES30 (Mono) ES40, ES30 Color
-            if(!bx.IsColor)
+            if(!printerDevice.IsColor)
             {
                 c.Mono = c.Total;
             }
-            Statistic.AddCounter(bx , c);
+            Statistic.AddCounter(printerDevice , c);
         }
         #region Supplies
         public override void LoadSuppliesList()

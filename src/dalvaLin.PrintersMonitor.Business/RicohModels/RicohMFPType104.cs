@@ -18,8 +18,8 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.Ricoh
         /// </summary>
         public RicohMFPType104(PrinterDevice printerDevice)
         {
-            bx = printerDevice;
-            FensaTra.SDK.Setup.AgentSDK.Log.Debug($"Reading => {bx.Manufacturer}, {bx.Model}, {bx.IpAddressResolved}");
+            this.printerDevice = printerDevice;
+            FensaTra.SDK.Setup.AgentSDK.Log.Debug($"Reading => {this.printerDevice.Manufacturer}, {this.printerDevice.Model}, {this.printerDevice.IpAddressResolved}");
         }
 
         /// <summary>
@@ -29,8 +29,8 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.Ricoh
         public override void LoadCountersList()
         {
             Counter total = new(CounterType.Total);
-            total.Total = SnmpHelper.GetResponseInt32(OidGeneral, bx);
-            Statistic.AddCounter(bx, total);
+            total.Total = SnmpHelper.GetResponseInt32(OidGeneral, printerDevice);
+            Statistic.AddCounter(printerDevice, total);
 
             // Each prefix below is a table column. The row index i is appended to it, so all five
             // reads in one pass refer to the same row.
@@ -58,10 +58,10 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.Ricoh
             {
                 // The value in this column picks the switch case and so which counter a row feeds.
                 // Any value not handled below, including 4, is ignored.
-                int printEnableCounter = SnmpHelper.GetResponseInt32(printEnable + i.ToString(), bx);
-                int printChannelType = SnmpHelper.GetResponseInt32(printChannelTypeSupplied + i.ToString(), bx);
-                int printColorType = SnmpHelper.GetResponseInt32(printColor + i.ToString(), bx);
-                int printFuncType = SnmpHelper.GetResponseInt32(printFuncSupplied + i.ToString(), bx);
+                int printEnableCounter = SnmpHelper.GetResponseInt32(printEnable + i.ToString(), printerDevice);
+                int printChannelType = SnmpHelper.GetResponseInt32(printChannelTypeSupplied + i.ToString(), printerDevice);
+                int printColorType = SnmpHelper.GetResponseInt32(printColor + i.ToString(), printerDevice);
+                int printFuncType = SnmpHelper.GetResponseInt32(printFuncSupplied + i.ToString(), printerDevice);
 
                 // Inside each case, channel type 1 adds only to the case's own counter. The second
                 // channel type (2, or 3 for case 3) also adds to the counter held in
@@ -78,7 +78,7 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.Ricoh
                             {
                                 // The page count is fetched only after the codes match, which
                                 // saves a request for rows that would be discarded anyway.
-                                int pageCounter = SnmpHelper.GetResponseInt32(printPageCount + i.ToString(), bx);
+                                int pageCounter = SnmpHelper.GetResponseInt32(printPageCount + i.ToString(), printerDevice);
                                 printTotalMono.Mono = printTotalMono.Mono + pageCounter;
 
                                 // Function type 2 also adds the same pages to the counter held in
@@ -91,7 +91,7 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.Ricoh
 
                             if (printColorType == 1)
                             {
-                                int pageCounter = SnmpHelper.GetResponseInt32(printPageCount + i.ToString(), bx);
+                                int pageCounter = SnmpHelper.GetResponseInt32(printPageCount + i.ToString(), printerDevice);
                                 printTotalMono.Color = printTotalMono.Color + pageCounter;
 
                                 if (printFuncType == 2)
@@ -105,7 +105,7 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.Ricoh
                         {
                             if (printColorType == 3)
                             {
-                                int pageCounter = SnmpHelper.GetResponseInt32(printPageCount + i.ToString(), bx);
+                                int pageCounter = SnmpHelper.GetResponseInt32(printPageCount + i.ToString(), printerDevice);
                                 printTotalColor.Mono = printTotalColor.Mono + pageCounter;
                                 printTotalMono.Mono = printTotalMono.Mono + pageCounter;
 
@@ -117,7 +117,7 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.Ricoh
 
                             if (printColorType == 1)
                             {
-                                int pageCounter = SnmpHelper.GetResponseInt32(printPageCount + i.ToString(), bx);
+                                int pageCounter = SnmpHelper.GetResponseInt32(printPageCount + i.ToString(), printerDevice);
                                 printTotalColor.Color = printTotalColor.Color + pageCounter;
                                 printTotalMono.Color = printTotalMono.Color + pageCounter;
 
@@ -134,7 +134,7 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.Ricoh
                         {
                             if (printColorType == 3)
                             {
-                                int pageCounter = SnmpHelper.GetResponseInt32(printPageCount + i.ToString(), bx);
+                                int pageCounter = SnmpHelper.GetResponseInt32(printPageCount + i.ToString(), printerDevice);
                                 printTotalCopies.Mono = printTotalCopies.Mono + pageCounter;
 
                                 if (printFuncType == 2)
@@ -144,7 +144,7 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.Ricoh
                             }
                             if (printColorType == 1)
                             {
-                                int pageCounter = SnmpHelper.GetResponseInt32(printPageCount + i.ToString(), bx);
+                                int pageCounter = SnmpHelper.GetResponseInt32(printPageCount + i.ToString(), printerDevice);
                                 printTotalCopies.Color = printTotalCopies.Color + pageCounter;
 
                                 if (printFuncType == 2)
@@ -159,7 +159,7 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.Ricoh
                         {
                             if (printColorType == 3)
                             {
-                                int pageCounter = SnmpHelper.GetResponseInt32(printPageCount + i.ToString(), bx);
+                                int pageCounter = SnmpHelper.GetResponseInt32(printPageCount + i.ToString(), printerDevice);
                                 printTotalColor.Mono = printTotalColor.Mono + pageCounter;
                                 printTotalCopies.Mono = printTotalCopies.Mono + pageCounter;
 
@@ -170,7 +170,7 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.Ricoh
                             }
                             if (printColorType == 1)
                             {
-                                int pageCounter = SnmpHelper.GetResponseInt32(printPageCount + i.ToString(), bx);
+                                int pageCounter = SnmpHelper.GetResponseInt32(printPageCount + i.ToString(), printerDevice);
                                 printTotalColor.Color = printTotalColor.Color + pageCounter;
                                 printTotalCopies.Color = printTotalCopies.Color + pageCounter;
 
@@ -189,7 +189,7 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.Ricoh
                         {
                             if (printColorType == 3)
                             {
-                                int pageCounter = SnmpHelper.GetResponseInt32(printPageCount + i.ToString(), bx);
+                                int pageCounter = SnmpHelper.GetResponseInt32(printPageCount + i.ToString(), printerDevice);
                                 printTotalScans.Mono = printTotalScans.Mono + pageCounter;
 
                                 if (printFuncType == 2)
@@ -199,7 +199,7 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.Ricoh
                             }
                             if (printColorType == 1)
                             {
-                                int pageCounter = SnmpHelper.GetResponseInt32(printPageCount + i.ToString(), bx);
+                                int pageCounter = SnmpHelper.GetResponseInt32(printPageCount + i.ToString(), printerDevice);
                                 printTotalScans.Color = printTotalScans.Color + pageCounter;
 
                                 if (printFuncType == 2)
@@ -213,7 +213,7 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.Ricoh
                         {
                             if (printColorType == 3)
                             {
-                                int pageCounter = SnmpHelper.GetResponseInt32(printPageCount + i.ToString(), bx);
+                                int pageCounter = SnmpHelper.GetResponseInt32(printPageCount + i.ToString(), printerDevice);
                                 printTotalColor.Mono = printTotalColor.Mono + pageCounter;
                                 printTotalScans.Mono = printTotalScans.Mono + pageCounter;
 
@@ -224,7 +224,7 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.Ricoh
                             }
                             if (printColorType == 1)
                             {
-                                int pageCounter = SnmpHelper.GetResponseInt32(printPageCount + i.ToString(), bx);
+                                int pageCounter = SnmpHelper.GetResponseInt32(printPageCount + i.ToString(), printerDevice);
                                 printTotalColor.Color = printTotalColor.Color + pageCounter;
                                 printTotalScans.Color = printTotalScans.Color + pageCounter;
 
@@ -244,11 +244,11 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.Ricoh
                         {
                             if (printColorType == 3)
                             {
-                                printTotalFaxes.Mono = printTotalFaxes.Mono + SnmpHelper.GetResponseInt32(printPageCount + i.ToString(), bx);
+                                printTotalFaxes.Mono = printTotalFaxes.Mono + SnmpHelper.GetResponseInt32(printPageCount + i.ToString(), printerDevice);
                             }
                             if (printColorType == 1)
                             {
-                                printTotalFaxes.Color = printTotalFaxes.Color + SnmpHelper.GetResponseInt32(printPageCount + i.ToString(), bx);
+                                printTotalFaxes.Color = printTotalFaxes.Color + SnmpHelper.GetResponseInt32(printPageCount + i.ToString(), printerDevice);
                             }
 
                         }
@@ -256,13 +256,13 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.Ricoh
                         {
                             if (printColorType == 3)
                             {
-                                printTotalColor.Mono = printTotalColor.Mono + SnmpHelper.GetResponseInt32(printPageCount + i.ToString(), bx);
-                                printTotalFaxes.Mono = printTotalFaxes.Mono + SnmpHelper.GetResponseInt32(printPageCount + i.ToString(), bx);
+                                printTotalColor.Mono = printTotalColor.Mono + SnmpHelper.GetResponseInt32(printPageCount + i.ToString(), printerDevice);
+                                printTotalFaxes.Mono = printTotalFaxes.Mono + SnmpHelper.GetResponseInt32(printPageCount + i.ToString(), printerDevice);
                             }
                             if (printColorType == 1)
                             {
-                                printTotalColor.Color = printTotalColor.Color + SnmpHelper.GetResponseInt32(printPageCount + i.ToString(), bx);
-                                printTotalFaxes.Color = printTotalFaxes.Color + SnmpHelper.GetResponseInt32(printPageCount + i.ToString(), bx);
+                                printTotalColor.Color = printTotalColor.Color + SnmpHelper.GetResponseInt32(printPageCount + i.ToString(), printerDevice);
+                                printTotalFaxes.Color = printTotalFaxes.Color + SnmpHelper.GetResponseInt32(printPageCount + i.ToString(), printerDevice);
                             }
 
                         }
@@ -272,7 +272,7 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.Ricoh
                         {
                             if (printColorType == 3)
                             {
-                                int pageCounter = SnmpHelper.GetResponseInt32(printPageCount + i.ToString(), bx);
+                                int pageCounter = SnmpHelper.GetResponseInt32(printPageCount + i.ToString(), printerDevice);
                                 printTotalPrintedPages.Mono = printTotalPrintedPages.Mono + pageCounter;
 
                                 if (printFuncType == 2)
@@ -282,7 +282,7 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.Ricoh
                             }
                             if (printColorType == 1)
                             {
-                                int pageCounter = SnmpHelper.GetResponseInt32(printPageCount + i.ToString(), bx);
+                                int pageCounter = SnmpHelper.GetResponseInt32(printPageCount + i.ToString(), printerDevice);
                                 printTotalPrintedPages.Color = printTotalPrintedPages.Color + pageCounter;
 
                                 if (printFuncType == 2)
@@ -296,7 +296,7 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.Ricoh
                         {
                             if (printColorType == 3)
                             {
-                                int pageCounter = SnmpHelper.GetResponseInt32(printPageCount + i.ToString(), bx);
+                                int pageCounter = SnmpHelper.GetResponseInt32(printPageCount + i.ToString(), printerDevice);
                                 printTotalColor.Mono = printTotalColor.Mono + pageCounter;
                                 printTotalPrintedPages.Mono = printTotalPrintedPages.Mono + pageCounter;
 
@@ -307,7 +307,7 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.Ricoh
                             }
                             if (printColorType == 1)
                             {
-                                int pageCounter = SnmpHelper.GetResponseInt32(printPageCount + i.ToString(), bx);
+                                int pageCounter = SnmpHelper.GetResponseInt32(printPageCount + i.ToString(), printerDevice);
                                 printTotalColor.Color = printTotalColor.Color + pageCounter;
                                 printTotalPrintedPages.Color = printTotalPrintedPages.Color + pageCounter;
 
@@ -337,13 +337,13 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.Ricoh
 
             // The general total was added before the loop, so these seven counters follow it in
             // this order.
-            Statistic.AddCounter(bx, printTotalMono);
-            Statistic.AddCounter(bx, printTotalCopies);
-            Statistic.AddCounter(bx, printTotalScans);
-            Statistic.AddCounter(bx, printTotalPrintedPages);
-            Statistic.AddCounter(bx, printTotalColor);
-            Statistic.AddCounter(bx, printTotalDuplex);
-            Statistic.AddCounter(bx, printTotalFaxes);
+            Statistic.AddCounter(printerDevice, printTotalMono);
+            Statistic.AddCounter(printerDevice, printTotalCopies);
+            Statistic.AddCounter(printerDevice, printTotalScans);
+            Statistic.AddCounter(printerDevice, printTotalPrintedPages);
+            Statistic.AddCounter(printerDevice, printTotalColor);
+            Statistic.AddCounter(printerDevice, printTotalDuplex);
+            Statistic.AddCounter(printerDevice, printTotalFaxes);
         }
 
         /// <summary>
@@ -353,7 +353,7 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.Ricoh
         public override void LoadSuppliesList()
         {
             base.LoadSuppliesList();
-            foreach (Supply item in bx.SuppliesList)
+            foreach (Supply item in printerDevice.SuppliesList)
             {
                 if (item.Type == SupplyType.Toner && item.Description.ToLower().Contains("s/n"))
                 {

@@ -8,8 +8,8 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.Ricoh
 
         public RicohMP2352(PrinterDevice printerDevice)
         {
-            bx = printerDevice;
-            FensaTra.SDK.Setup.AgentSDK.Log.Debug($"Reading => {bx.Manufacturer}, {bx.Model}, {bx.IpAddressResolved}");
+            this.printerDevice = printerDevice;
+            FensaTra.SDK.Setup.AgentSDK.Log.Debug($"Reading => {this.printerDevice.Manufacturer}, {this.printerDevice.Model}, {this.printerDevice.IpAddressResolved}");
         }
 
         /// <summary>
@@ -18,9 +18,9 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.Ricoh
         /// </summary>
         public override string GetFirmwareVersion()
         {
-            return "System:" + SnmpHelper.GetResponse(".1.3.6.1.4.1.367.3.2.1.1.1.2.0", bx).ToString()
-                + "¬NIB:" + SnmpHelper.GetResponse(".1.3.6.1.4.1.367.3.2.1.6.1.1.4.1", bx).ToString()
-                + "¬Web image monitor:" + SnmpHelper.GetResponse(".1.3.6.1.4.1.367.3.2.1.2.16.29.2.1.1.1", bx).ToString();
+            return "System:" + SnmpHelper.GetResponse(".1.3.6.1.4.1.367.3.2.1.1.1.2.0", printerDevice).ToString()
+                + "¬NIB:" + SnmpHelper.GetResponse(".1.3.6.1.4.1.367.3.2.1.6.1.1.4.1", printerDevice).ToString()
+                + "¬Web image monitor:" + SnmpHelper.GetResponse(".1.3.6.1.4.1.367.3.2.1.2.16.29.2.1.1.1", printerDevice).ToString();
         }
 
     }

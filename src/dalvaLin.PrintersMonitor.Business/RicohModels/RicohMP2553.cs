@@ -12,33 +12,33 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.Ricoh
 
         public RicohMP2553(PrinterDevice printerDevice)
         {
-            bx = printerDevice;
-            FensaTra.SDK.Setup.AgentSDK.Log.Debug($"Reading => {bx.Manufacturer}, {bx.Model}, {bx.IpAddressResolved}");
+            this.printerDevice = printerDevice;
+            FensaTra.SDK.Setup.AgentSDK.Log.Debug($"Reading => {this.printerDevice.Manufacturer}, {this.printerDevice.Model}, {this.printerDevice.IpAddressResolved}");
         }
 
         public override void GetIsColor()
         {
-            bx.IsColor = false;
+            printerDevice.IsColor = false;
         }
 
         public override void GetIsDuplex()
         {
-            bx.IsDuplex = true;
+            printerDevice.IsDuplex = true;
         }
 
         public override void GetIsFax()
         {
-            bx.IsFax = true;
+            printerDevice.IsFax = true;
         }
 
         public override void GetIsScan()
         {
-            bx.IsScan = true;
+            printerDevice.IsScan = true;
         }
 
         public override void GetIsCopier()
         {
-            bx.IsCopier = true;
+            printerDevice.IsCopier = true;
         }
 
         /// <summary>
@@ -47,14 +47,14 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.Ricoh
         /// </summary>
         public override string GetFirmwareVersion()
         {
-            return SnmpHelper.GetResponse(".1.3.6.1.4.1.367.3.2.1.1.1.2.0", bx).ToString()
-                + "¬" + SnmpHelper.GetResponse(".1.3.6.1.4.1.367.3.2.1.6.1.1.4.1", bx).ToString();
+            return SnmpHelper.GetResponse(".1.3.6.1.4.1.367.3.2.1.1.1.2.0", printerDevice).ToString()
+                + "¬" + SnmpHelper.GetResponse(".1.3.6.1.4.1.367.3.2.1.6.1.1.4.1", printerDevice).ToString();
         }
 
         public override void LoadCountersList()
         {
             // A new engine is built for each call, and it reads this device's counters itself.
-            var engine = new RicohDefaultEngine(bx);
+            var engine = new RicohDefaultEngine(printerDevice);
             engine.LoadCountersList();
         }
 

@@ -16,8 +16,8 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.Ricoh
     {
         public RicohMP3002(PrinterDevice printerDevice)
         {
-            bx = printerDevice;
-            AgentSDK.Log.Debug($"Reading => {bx.Manufacturer}, {bx.Model}, {bx.IpAddressResolved}");
+            this.printerDevice = printerDevice;
+            AgentSDK.Log.Debug($"Reading => {this.printerDevice.Manufacturer}, {this.printerDevice.Model}, {this.printerDevice.IpAddressResolved}");
         }
 
         /// <summary>
@@ -39,46 +39,46 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.Ricoh
         public override void LoadCountersList()
         {
             Counter auxCounter = new Counter(CounterType.Total);
-            auxCounter.Total = SnmpHelper.GetResponseInt32(RicohStatistics.OidGeneral, bx);
-            auxCounter.Mono = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.367.3.2.1.2.19.5.1.9.22", bx); //"Print + Scan";
+            auxCounter.Total = SnmpHelper.GetResponseInt32(RicohStatistics.OidGeneral, printerDevice);
+            auxCounter.Mono = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.367.3.2.1.2.19.5.1.9.22", printerDevice); //"Print + Scan";
             // Must run after Total and Mono are set, since it reads both.
             SetDiference(auxCounter);
-            Statistic.AddCounter(bx, auxCounter);
+            Statistic.AddCounter(printerDevice, auxCounter);
 
             auxCounter = new Counter(CounterType.CopyTotal);
-            auxCounter.Color = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.367.3.2.1.2.19.5.1.9.19", bx); // "Send / Transfer";
-            auxCounter.Mono = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.367.3.2.1.2.19.5.1.9.20", bx); // "Back-End Fax";
+            auxCounter.Color = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.367.3.2.1.2.19.5.1.9.19", printerDevice); // "Send / Transfer";
+            auxCounter.Mono = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.367.3.2.1.2.19.5.1.9.20", printerDevice); // "Back-End Fax";
             // Total here is the sum of the two reads, so it follows any change to either OID.
             auxCounter.Total = auxCounter.Mono + auxCounter.Color;
-            Statistic.AddCounter(bx, auxCounter);
+            Statistic.AddCounter(printerDevice, auxCounter);
 
             auxCounter = new Counter(CounterType.PrintTotal);
-            auxCounter.Color = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.367.3.2.1.2.19.5.1.9.17", bx); //"Print: Color";
-            auxCounter.Mono = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.367.3.2.1.2.19.5.1.9.18", bx); //"Print: Mono";
+            auxCounter.Color = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.367.3.2.1.2.19.5.1.9.17", printerDevice); //"Print: Color";
+            auxCounter.Mono = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.367.3.2.1.2.19.5.1.9.18", printerDevice); //"Print: Mono";
             auxCounter.Total = auxCounter.Mono + auxCounter.Color;
-            Statistic.AddCounter(bx, auxCounter);
+            Statistic.AddCounter(printerDevice, auxCounter);
 
             auxCounter = new Counter(CounterType.ScanTotal);
-            auxCounter.Total = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.367.3.2.1.2.19.5.1.9.6", bx); //"Copier";
-            auxCounter.Mono = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.367.3.2.1.2.19.5.1.9.7", bx); // "Copier: Mono";
+            auxCounter.Total = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.367.3.2.1.2.19.5.1.9.6", printerDevice); //"Copier";
+            auxCounter.Mono = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.367.3.2.1.2.19.5.1.9.7", printerDevice); // "Copier: Mono";
             // No clamp here: if the Mono read exceeds the Total read, Color becomes negative.
             auxCounter.Color = auxCounter.Total - auxCounter.Mono;
-            Statistic.AddCounter(bx, auxCounter);
+            Statistic.AddCounter(printerDevice, auxCounter);
 
             auxCounter = new Counter(CounterType.CopyPrint);
             // Only Total is set; Mono and Color keep whatever the Counter constructor gives.
-            auxCounter.Total = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.367.3.2.1.2.19.5.1.9.47", bx); //"Transmitted TX Pages";
-            Statistic.AddCounter(bx, auxCounter);
+            auxCounter.Total = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.367.3.2.1.2.19.5.1.9.47", printerDevice); //"Transmitted TX Pages";
+            Statistic.AddCounter(printerDevice, auxCounter);
 
             auxCounter = new Counter(CounterType.FaxTotal);
-            auxCounter.Color = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.367.3.2.1.2.19.5.1.9.74", bx);// "Received Color Pages";
-            auxCounter.Mono = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.367.3.2.1.2.19.5.1.9.75", bx); //"Received Mono Pages";
+            auxCounter.Color = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.367.3.2.1.2.19.5.1.9.74", printerDevice);// "Received Color Pages";
+            auxCounter.Mono = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.367.3.2.1.2.19.5.1.9.75", printerDevice); //"Received Mono Pages";
             auxCounter.Total = auxCounter.Mono + auxCounter.Color;
-            Statistic.AddCounter(bx, auxCounter);
+            Statistic.AddCounter(printerDevice, auxCounter);
 
             auxCounter = new Counter(CounterType.Scanner);
-            auxCounter.Total = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.367.3.2.1.2.19.5.1.9.69", bx); //"Document Server";
-            Statistic.AddCounter(bx, auxCounter);
+            auxCounter.Total = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.367.3.2.1.2.19.5.1.9.69", printerDevice); //"Document Server";
+            Statistic.AddCounter(printerDevice, auxCounter);
         }
 
         public override void LoadSuppliesList()

@@ -15,8 +15,8 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.Ricoh
     {
         public RicohMP4001(PrinterDevice printerDevice)
         {
-            bx = printerDevice;
-            AgentSDK.Log.Debug($"Reading => {bx.Manufacturer}, {bx.Model}, {bx.IpAddressResolved}");
+            this.printerDevice = printerDevice;
+            AgentSDK.Log.Debug($"Reading => {this.printerDevice.Manufacturer}, {this.printerDevice.Model}, {this.printerDevice.IpAddressResolved}");
         }
 
         public override void LoadCountersList()
@@ -41,17 +41,17 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.Ricoh
 
                 // The raw SNMP integer is cast straight to SupplyType; values outside the enum
                 // stay as plain numbers.
-                supply.Type = (SupplyType)SnmpHelper.GetResponseInt32(".1.3.6.1.2.1.43.11.1.1.5.1." + id, bx);
-                supply.ColorantIndex = SnmpHelper.GetResponseInt32(".1.3.6.1.2.1.43.11.1.1.3.1." + id, bx);
-                supply.Unit = SnmpHelper.GetResponseInt32(".1.3.6.1.2.1.43.11.1.1.7.1." + id, bx);
-                supply.ColorantIndex = SnmpHelper.GetResponseInt32(".1.3.6.1.2.1.43.11.1.1.3.1." + id, bx);
+                supply.Type = (SupplyType)SnmpHelper.GetResponseInt32(".1.3.6.1.2.1.43.11.1.1.5.1." + id, printerDevice);
+                supply.ColorantIndex = SnmpHelper.GetResponseInt32(".1.3.6.1.2.1.43.11.1.1.3.1." + id, printerDevice);
+                supply.Unit = SnmpHelper.GetResponseInt32(".1.3.6.1.2.1.43.11.1.1.7.1." + id, printerDevice);
+                supply.ColorantIndex = SnmpHelper.GetResponseInt32(".1.3.6.1.2.1.43.11.1.1.3.1." + id, printerDevice);
                 supply.ColorantValue = GetColor(supply);
                 // Unit must be read before MaxCapacity and Level, because both scale or override
                 // on it.
                 supply.MaxCapacity = GetMaxCapacity(supply, id);
                 supply.Level = GetLevel(supply, id);
 
-                int aux = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.367.3.2.1.2.24.1.1.5." + id, bx);
+                int aux = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.367.3.2.1.2.24.1.1.5." + id, printerDevice);
                 // A vendor percentage in 1..100 overrides the level; 0 or out-of-range falls back
                 // to CalcStatusSupply.
                 if (aux > 0 && aux <= 100)
@@ -66,7 +66,7 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.Ricoh
                     supply.CalcStatusSupply();
                 }
 
-                Statistic.AddSupply(bx, supply);
+                Statistic.AddSupply(printerDevice, supply);
             }
         }
         /// <summary>
@@ -83,7 +83,7 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.Ricoh
             {
                 try
                 {
-                    var a = SnmpHelper.GetNextResponse(ref oid, bx);
+                    var a = SnmpHelper.GetNextResponse(ref oid, printerDevice);
 
                     if (a != null)
                     {
@@ -107,7 +107,7 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.Ricoh
         /// </summary>
         private string GetDescription(int id, out string serial)
         {
-            string description = SnmpHelper.GetResponse(OidDescriptionInitial + id, bx).ToString();
+            string description = SnmpHelper.GetResponse(OidDescriptionInitial + id, printerDevice).ToString();
             // Replaces specific characters in the description with 'ç' and 'ã'.
             description = description.Replace("?", "ç").Replace("‡", "ç").Replace("Æ", "ã");
             string serialValue = ";sn";
@@ -146,7 +146,7 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.Ricoh
 
         private int GetMaxCapacity(Supply supply, int id)
         {
-            int total = SnmpHelper.GetResponseInt32(".1.3.6.1.2.1.43.11.1.1.8.1." + id, bx);
+            int total = SnmpHelper.GetResponseInt32(".1.3.6.1.2.1.43.11.1.1.8.1." + id, printerDevice);
 
             // Gram readings are multiplied by 3.09 and truncated, e.g. 1000 g becomes 3090.
             if (supply.Unit == 13 /* grams */)
@@ -163,7 +163,7 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.Ricoh
 
         private int GetLevel(Supply supply, int id)
         {
-            int level = SnmpHelper.GetResponseInt32(".1.3.6.1.2.1.43.11.1.1.9.1." + id, bx);
+            int level = SnmpHelper.GetResponseInt32(".1.3.6.1.2.1.43.11.1.1.9.1." + id, printerDevice);
             if (supply.Unit == 13 /* grams */)
             {
                 // Uses the same 3.09 factor as capacity so level and capacity stay in the same

@@ -14,8 +14,8 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.Ricoh
     {
         public RicohMP5001(PrinterDevice printerDevice)
         {
-            bx = printerDevice;
-            AgentSDK.Log.Debug($"Reading => {bx.Manufacturer}, {bx.Model}, {bx.IpAddressResolved}");
+            this.printerDevice = printerDevice;
+            AgentSDK.Log.Debug($"Reading => {this.printerDevice.Manufacturer}, {this.printerDevice.Model}, {this.printerDevice.IpAddressResolved}");
         }
 
         public override void LoadCountersList()
@@ -23,39 +23,39 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.Ricoh
             Counter auxCounter = new Counter(CounterType.Total);
             // Only Total is set for the general counter; Mono is not filled here, unlike
             // RicohMP5002.
-            auxCounter.Total = SnmpHelper.GetResponseInt32(OidGeneral, bx); //"Print"; 
-            Statistic.AddCounter(bx, auxCounter);
+            auxCounter.Total = SnmpHelper.GetResponseInt32(OidGeneral, printerDevice); //"Print"; 
+            Statistic.AddCounter(printerDevice, auxCounter);
 
             auxCounter = new Counter(CounterType.CopyTotal);
             // One read fills both Mono and Total.
-            auxCounter.Mono = auxCounter.Total = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.367.3.2.1.2.19.5.1.9.6", bx); //"Copier;
-            Statistic.AddCounter(bx, auxCounter);
+            auxCounter.Mono = auxCounter.Total = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.367.3.2.1.2.19.5.1.9.6", printerDevice); //"Copier;
+            Statistic.AddCounter(printerDevice, auxCounter);
 
             auxCounter = new Counter(CounterType.PrintTotal);
-            auxCounter.Mono = auxCounter.Total = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.367.3.2.1.2.19.5.1.9.2", bx); //"Printer (Mono)";
-            Statistic.AddCounter(bx, auxCounter);
+            auxCounter.Mono = auxCounter.Total = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.367.3.2.1.2.19.5.1.9.2", printerDevice); //"Printer (Mono)";
+            Statistic.AddCounter(printerDevice, auxCounter);
 
             auxCounter = new Counter(CounterType.ScanTotal);
             // The chained assignment writes only Total; Mono is left unset.
-            auxCounter.Total = auxCounter.Total = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.367.3.2.1.2.19.5.1.9.4", bx); //"Scanner (Mono)";
-            Statistic.AddCounter(bx, auxCounter);
+            auxCounter.Total = auxCounter.Total = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.367.3.2.1.2.19.5.1.9.4", printerDevice); //"Scanner (Mono)";
+            Statistic.AddCounter(printerDevice, auxCounter);
 
             auxCounter = new Counter(CounterType.Received);
-            auxCounter.Mono = auxCounter.Total = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.367.3.2.1.2.19.5.1.9.9", bx); //"Received Mono Pages";
-            Statistic.AddCounter(bx, auxCounter);
+            auxCounter.Mono = auxCounter.Total = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.367.3.2.1.2.19.5.1.9.9", printerDevice); //"Received Mono Pages";
+            Statistic.AddCounter(printerDevice, auxCounter);
 
             auxCounter = new Counter(CounterType.CopyPrint);
-            auxCounter.Mono = auxCounter.Total = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.367.3.2.1.2.19.5.1.9.10", bx); //"Document Server";
-            Statistic.AddCounter(bx, auxCounter);
+            auxCounter.Mono = auxCounter.Total = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.367.3.2.1.2.19.5.1.9.10", printerDevice); //"Document Server";
+            Statistic.AddCounter(printerDevice, auxCounter);
 
             auxCounter = new Counter(CounterType.FaxTotal);
             // Fax OIDs here are 30 and 29, different from RicohMP301 (27/26) and RicohMP5002
             // (28/27).
-            auxCounter.Mono = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.367.3.2.1.2.19.5.1.9.30", bx); //"Back-End Fax";
-            auxCounter.Color = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.367.3.2.1.2.19.5.1.9.29", bx); //"Paper Fax (Mono)";
+            auxCounter.Mono = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.367.3.2.1.2.19.5.1.9.30", printerDevice); //"Back-End Fax";
+            auxCounter.Color = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.367.3.2.1.2.19.5.1.9.29", printerDevice); //"Paper Fax (Mono)";
             // Total is the sum of the two fax reads.
             auxCounter.Total = auxCounter.Mono + auxCounter.Color;
-            Statistic.AddCounter(bx, auxCounter);
+            Statistic.AddCounter(printerDevice, auxCounter);
         }
         public override void LoadSuppliesList()
         {

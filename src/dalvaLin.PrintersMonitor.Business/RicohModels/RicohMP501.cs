@@ -14,19 +14,19 @@ public class RicohMP501 : RicohStatistics
 {
     public RicohMP501(PrinterDevice printerDevice)
     {
-        bx = printerDevice;
-        AgentSDK.Log.Debug($"Reading => {bx.Manufacturer}, {bx.Model}, {bx.IpAddressResolved}");
+        this.printerDevice = printerDevice;
+        AgentSDK.Log.Debug($"Reading => {this.printerDevice.Manufacturer}, {this.printerDevice.Model}, {this.printerDevice.IpAddressResolved}");
     }
 
-    public override void GetIsColor() => bx.IsColor = false;
+    public override void GetIsColor() => printerDevice.IsColor = false;
 
-    public override void GetIsDuplex() => bx.IsDuplex = true;
+    public override void GetIsDuplex() => printerDevice.IsDuplex = true;
 
-    public override void GetIsFax() => bx.IsFax = true;
+    public override void GetIsFax() => printerDevice.IsFax = true;
 
-    public override void GetIsScan() => bx.IsScan = true;
+    public override void GetIsScan() => printerDevice.IsScan = true;
 
-    public override void GetIsCopier() => bx.IsCopier = true;
+    public override void GetIsCopier() => printerDevice.IsCopier = true;
 
     /// <summary>
     /// The base list must be loaded first, because the loop only overwrites supplies that the base
@@ -36,12 +36,12 @@ public class RicohMP501 : RicohStatistics
     {
         base.LoadSuppliesList();
 
-        foreach (Supply supply in bx.SuppliesList)
+        foreach (Supply supply in printerDevice.SuppliesList)
         {
             if (supply.Type.Equals(SupplyType.WasteToner))
             {
                 // Level and StatusRemain both take the same raw reading, with no scaling applied.
-                supply.Level = supply.StatusRemain = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.367.3.2.1.2.24.1.1.5.1", bx);
+                supply.Level = supply.StatusRemain = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.367.3.2.1.2.24.1.1.5.1", printerDevice);
             }
         }
     }
@@ -54,9 +54,9 @@ public class RicohMP501 : RicohStatistics
     {
         try
         {
-            return "System: " + SnmpHelper.GetResponse("1.3.6.1.4.1.367.3.2.1.1.1.2.0", bx) + "¬" +
-                   "Web: " + SnmpHelper.GetResponse(".1.3.6.1.4.1.367.3.2.1.2.23.1.2.1.1.3", bx) + "¬" +
-                   "NIB: " + SnmpHelper.GetResponse(".1.3.6.1.4.1.367.3.2.1.6.1.1.4.1", bx);
+            return "System: " + SnmpHelper.GetResponse("1.3.6.1.4.1.367.3.2.1.1.1.2.0", printerDevice) + "¬" +
+                   "Web: " + SnmpHelper.GetResponse(".1.3.6.1.4.1.367.3.2.1.2.23.1.2.1.1.3", printerDevice) + "¬" +
+                   "NIB: " + SnmpHelper.GetResponse(".1.3.6.1.4.1.367.3.2.1.6.1.1.4.1", printerDevice);
         }
         catch
         {

@@ -12,8 +12,8 @@ public class RicohMP5200DN : RicohStatistics
 {
     public RicohMP5200DN(PrinterDevice printerDevice)
     {
-        bx = printerDevice;
-        AgentSDK.Log.Debug($"Reading => {bx.Manufacturer}, {bx.Model}, {bx.IpAddressResolved}");
+        this.printerDevice = printerDevice;
+        AgentSDK.Log.Debug($"Reading => {this.printerDevice.Manufacturer}, {this.printerDevice.Model}, {this.printerDevice.IpAddressResolved}");
     }
 
     /// <summary>
@@ -22,22 +22,22 @@ public class RicohMP5200DN : RicohStatistics
     public override void LoadCountersList()
     {
         Counter c = new(CounterType.TotalSize);
-        c.Mono = c.Total = SnmpHelper.GetResponseInt32(OidGeneral, bx);
-        Statistic.AddCounter(bx, c);
+        c.Mono = c.Total = SnmpHelper.GetResponseInt32(OidGeneral, printerDevice);
+        Statistic.AddCounter(printerDevice, c);
 
         c = new(CounterType.Copy);
         // Copy reads table index 2, while RicohMP9002 reads index 2 for Fax, so indices are not
         // shared between models.
-        c.Mono = c.Total = SnmpHelper.GetResponseInt32(@"1.3.6.1.4.1.367.3.2.1.2.19.5.1.9.2", bx);
-        Statistic.AddCounter(bx, c);
+        c.Mono = c.Total = SnmpHelper.GetResponseInt32(@"1.3.6.1.4.1.367.3.2.1.2.19.5.1.9.2", printerDevice);
+        Statistic.AddCounter(printerDevice, c);
 
         c = new(CounterType.FaxSend);
-        c.Mono = c.Total = SnmpHelper.GetResponseInt32(@"1.3.6.1.4.1.367.3.2.1.2.19.5.1.9.5", bx);
-        Statistic.AddCounter(bx, c);
+        c.Mono = c.Total = SnmpHelper.GetResponseInt32(@"1.3.6.1.4.1.367.3.2.1.2.19.5.1.9.5", printerDevice);
+        Statistic.AddCounter(printerDevice, c);
 
         c = new(CounterType.Scan);
-        c.Mono = c.Total = SnmpHelper.GetResponseInt32(@"1.3.6.1.4.1.367.3.2.1.2.19.5.1.9.6", bx);
-        Statistic.AddCounter(bx, c);
+        c.Mono = c.Total = SnmpHelper.GetResponseInt32(@"1.3.6.1.4.1.367.3.2.1.2.19.5.1.9.6", printerDevice);
+        Statistic.AddCounter(printerDevice, c);
     }
 
     public override void LoadSuppliesList()

@@ -13,26 +13,26 @@ public class RicohMPC2004ex : RicohStatistics
 {
     public RicohMPC2004ex(PrinterDevice printerDevice)
     {
-        bx = printerDevice;
-        AgentSDK.Log.Debug($"Reading => {bx.Manufacturer}, {bx.Model}, {bx.IpAddressResolved}");
+        this.printerDevice = printerDevice;
+        AgentSDK.Log.Debug($"Reading => {this.printerDevice.Manufacturer}, {this.printerDevice.Model}, {this.printerDevice.IpAddressResolved}");
     }
 
-    public override void GetIsColor() => bx.IsColor = true;
+    public override void GetIsColor() => printerDevice.IsColor = true;
 
-    public override void GetIsDuplex() => bx.IsDuplex = true;
+    public override void GetIsDuplex() => printerDevice.IsDuplex = true;
 
-    public override void GetIsFax() => bx.IsFax = true;
+    public override void GetIsFax() => printerDevice.IsFax = true;
 
-    public override void GetIsScan() => bx.IsScan = true;
+    public override void GetIsScan() => printerDevice.IsScan = true;
 
-    public override void GetIsCopier() => bx.IsCopier = true;
+    public override void GetIsCopier() => printerDevice.IsCopier = true;
 
     public override string GetFirmwareVersion()
     {
         // Unlike the other models, the two firmware parts get no labels, so only their order tells
         // them apart.
-        return SnmpHelper.GetResponse(@".1.3.6.1.4.1.367.3.2.1.1.1.2.0", bx) + "¬" +
-               SnmpHelper.GetResponse(@".1.3.6.1.4.1.367.3.2.1.6.1.1.4.1", bx);
+        return SnmpHelper.GetResponse(@".1.3.6.1.4.1.367.3.2.1.1.1.2.0", printerDevice) + "¬" +
+               SnmpHelper.GetResponse(@".1.3.6.1.4.1.367.3.2.1.6.1.1.4.1", printerDevice);
     }
 
 
@@ -43,9 +43,9 @@ public class RicohMPC2004ex : RicohStatistics
 
         Counter counter = new(CounterType.DuplexTotal)
         {
-            Total = SnmpHelper.GetResponseInt32(@".1.3.6.1.4.1.367.3.2.1.2.19.5.1.9.23", bx)
+            Total = SnmpHelper.GetResponseInt32(@".1.3.6.1.4.1.367.3.2.1.2.19.5.1.9.23", printerDevice)
         };
-        Statistic.AddCounter(bx, counter);
+        Statistic.AddCounter(printerDevice, counter);
 
     }
 

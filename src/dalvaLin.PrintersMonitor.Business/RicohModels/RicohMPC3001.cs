@@ -12,26 +12,26 @@ public class RicohMPC3001 : RicohStatistics
 {
     public RicohMPC3001(PrinterDevice printerDevice)
     {
-        bx = printerDevice;
-        AgentSDK.Log.Debug($"Reading => {bx.Manufacturer}, {bx.Model}, {bx.IpAddressResolved}");
+        this.printerDevice = printerDevice;
+        AgentSDK.Log.Debug($"Reading => {this.printerDevice.Manufacturer}, {this.printerDevice.Model}, {this.printerDevice.IpAddressResolved}");
     }
 
 
     public override void LoadCountersList()
     {
-        RicohCounterHelper helper = new(bx);
+        RicohCounterHelper helper = new(printerDevice);
 
         Counter c = new(CounterType.TotalSize);
         c.Total = helper.GetCounter(10);
         c.Mono = helper.GetCounter(609);
         c.Color = helper.GetCounter(608);
-        Statistic.AddCounter(bx, c);
+        Statistic.AddCounter(printerDevice, c);
 
         c = new(CounterType.Copy);
         c.Total = helper.GetCounter(400);
         c.Mono = helper.GetCounter(607);
         c.Color = helper.GetCounter(606);
-        Statistic.AddCounter(bx, c);
+        Statistic.AddCounter(printerDevice, c);
 
         c = new(CounterType.Fax);
         c.Mono = helper.GetCounter(605);
@@ -39,29 +39,29 @@ public class RicohMPC3001 : RicohStatistics
         // Fax, Print and the printer totals derive Total from Mono + Color, while TotalSize and
         // Copy read Total directly.
         c.Total = c.Mono + c.Color;
-        Statistic.AddCounter(bx, c);
+        Statistic.AddCounter(printerDevice, c);
 
         c = new(CounterType.Print);
         c.Mono = helper.GetCounter(300);
         c.Color = helper.GetCounter(361);
         c.Total = c.Mono + c.Color;
-        Statistic.AddCounter(bx, c);
+        Statistic.AddCounter(printerDevice, c);
 
         c = new(CounterType.TotalPrinter);
         c.Total = c.Mono = helper.GetCounter(872);
-        Statistic.AddCounter(bx, c);
+        Statistic.AddCounter(printerDevice, c);
 
         c = new(CounterType.TotalPrinterMono);
         c.Mono = helper.GetCounter(871);
         c.Color = helper.GetCounter(870);
         c.Total = c.Mono + c.Color;
-        Statistic.AddCounter(bx, c);
+        Statistic.AddCounter(printerDevice, c);
 
         c = new(CounterType.TotalPrinterColor);
         c.Mono = helper.GetCounter(874);
         c.Color = helper.GetCounter(873);
         c.Total = c.Mono + c.Color;
-        Statistic.AddCounter(bx, c);
+        Statistic.AddCounter(printerDevice, c);
 
         c = new(CounterType.PrinterFunction);
         c.Total = helper.GetCounter(700);
@@ -74,18 +74,18 @@ public class RicohMPC3001 : RicohStatistics
             c.Mono = 0;
             c.Color = 0;
         }
-        Statistic.AddCounter(bx, c);
+        Statistic.AddCounter(printerDevice, c);
 
         c = new(CounterType.Scan);
         c.Total = helper.GetCounter(701);
-        Statistic.AddCounter(bx, c);
+        Statistic.AddCounter(printerDevice, c);
 
         // On a device not flagged as color, every counter except the two printer color/mono splits
         // gets Mono = Total. This runs after all the adds so it covers them all, which assumes
-        // bx.IsColor is already set.
-        if (!bx.IsColor)
+        // printerDevice.IsColor is already set.
+        if (!printerDevice.IsColor)
         {
-            foreach (Counter _c in bx.CountersList)
+            foreach (Counter _c in printerDevice.CountersList)
             {
                 if (_c.Type != CounterType.TotalPrinterColor && _c.Type != CounterType.TotalPrinterMono)
                 {

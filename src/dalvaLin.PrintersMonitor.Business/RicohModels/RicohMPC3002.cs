@@ -12,8 +12,8 @@ public class RicohMPC3002 : RicohStatistics
 {
     public RicohMPC3002(PrinterDevice printerDevice)
     {
-        bx = printerDevice;
-        AgentSDK.Log.Debug($"Reading => {bx.Manufacturer}, {bx.Model}, {bx.IpAddressResolved}");
+        this.printerDevice = printerDevice;
+        AgentSDK.Log.Debug($"Reading => {this.printerDevice.Manufacturer}, {this.printerDevice.Model}, {this.printerDevice.IpAddressResolved}");
     }
 
     public override string GetFirmwareVersion()
@@ -22,8 +22,8 @@ public class RicohMPC3002 : RicohStatistics
         {
             // In this model the NIB part comes before the System part, which is the reverse of the
             // other models.
-            return SnmpHelper.GetResponse(@".1.3.6.1.4.1.367.3.2.1.6.1.1.4.1", bx) + "¬" +
-                   SnmpHelper.GetResponse(@".1.3.6.1.4.1.367.3.2.1.1.1.2.0", bx);
+            return SnmpHelper.GetResponse(@".1.3.6.1.4.1.367.3.2.1.6.1.1.4.1", printerDevice) + "¬" +
+                   SnmpHelper.GetResponse(@".1.3.6.1.4.1.367.3.2.1.1.1.2.0", printerDevice);
         }
         catch
         {
@@ -33,25 +33,25 @@ public class RicohMPC3002 : RicohStatistics
 
     public override void LoadCountersList()
     {
-        RicohDefaultEngineColorLevel defaultEngine = new(bx);
+        RicohDefaultEngineColorLevel defaultEngine = new(printerDevice);
         defaultEngine.LoadCountersList();
 
-        RicohA3FullColor a3FullColor = new(bx);
+        RicohA3FullColor a3FullColor = new(printerDevice);
         a3FullColor.LoadCountersList();
 
         // Only the first PrinterFunction is removed. The break is needed because removing an item
         // during foreach would throw on the next step.
-        foreach (Counter? counter in bx.CountersList)
+        foreach (Counter? counter in printerDevice.CountersList)
         {
             if (counter.Type == CounterType.PrinterFunction)
             {
-                bx.CountersList.Remove(counter);
+                printerDevice.CountersList.Remove(counter);
                 break;
             }
         }
 
         Counter printerFunction = new(CounterType.PrinterFunction);
-        printerFunction.Total = SnmpHelper.GetResponseInt32(@".1.3.6.1.4.1.367.3.2.1.2.19.5.1.9.46", bx);
-        Statistic.AddCounter(bx, printerFunction);
+        printerFunction.Total = SnmpHelper.GetResponseInt32(@".1.3.6.1.4.1.367.3.2.1.2.19.5.1.9.46", printerDevice);
+        Statistic.AddCounter(printerDevice, printerFunction);
     }
 }

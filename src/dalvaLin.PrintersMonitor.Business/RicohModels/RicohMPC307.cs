@@ -10,33 +10,33 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.Ricoh
     {
         public RicohMPC307(PrinterDevice printerDevice)
         {
-            bx = printerDevice;
-            AgentSDK.Log.Debug($"Reading => {bx.Manufacturer}, {bx.Model}, {bx.IpAddressResolved}");
+            this.printerDevice = printerDevice;
+            AgentSDK.Log.Debug($"Reading => {this.printerDevice.Manufacturer}, {this.printerDevice.Model}, {this.printerDevice.IpAddressResolved}");
         }
 
         public override void GetIsCopier()
         {
-            bx.IsCopier = true;
+            printerDevice.IsCopier = true;
         }
 
         public override void GetIsFax()
         {
-            bx.IsFax = true;
+            printerDevice.IsFax = true;
         }
 
         public override void GetIsColor()
         {
-            bx.IsColor = true;
+            printerDevice.IsColor = true;
         }
 
         public override void GetIsDuplex()
         {
-            bx.IsDuplex = true;
+            printerDevice.IsDuplex = true;
         }
 
         public override void GetIsScan()
         {
-            bx.IsScan = true;
+            printerDevice.IsScan = true;
         }
 
         #region Supply
@@ -53,25 +53,25 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.Ricoh
 
         public override void LoadCountersList()
         {
-            var helper = new RicohDefaultEngine(bx);
+            var helper = new RicohDefaultEngine(printerDevice);
             helper.LoadCountersList();
 
-            var hp = new RicohDefaultHelper(bx);
+            var hp = new RicohDefaultHelper(printerDevice);
             var counter = new Counter(CounterType.DuplexTotalScaned);
             counter.Total = hp.GetCounter(854);
             counter.Color = counter.Total;
-            Statistic.AddCounter(bx, counter);
+            Statistic.AddCounter(printerDevice, counter);
 
             counter = new Counter(CounterType.SimplexTotalScaned);
             counter.Total = hp.GetCounter(855);
             counter.Color = counter.Total;
-            Statistic.AddCounter(bx, counter);
+            Statistic.AddCounter(printerDevice, counter);
 
             //DADF Scanned Pages
             counter = new Counter(CounterType.DadfTotalScanned);
             counter.Total = hp.GetCounter(856);
             counter.Color = counter.Total;
-            Statistic.AddCounter(bx, counter);
+            Statistic.AddCounter(printerDevice, counter);
         }
 
         #endregion

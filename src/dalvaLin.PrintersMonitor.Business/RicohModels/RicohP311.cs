@@ -23,41 +23,41 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.Ricoh
 
         public RicohP311(PrinterDevice printerDevice)
         {
-            bx = printerDevice;
+            this.printerDevice = printerDevice;
             _urlCounters = $"https://{printerDevice.IpAddressResolved}/counter.asp?Lang=en-us";
-            AgentSDK.Log.Debug($"Reading => {bx.Manufacturer}, {bx.Model}, {bx.IpAddressResolved}");
+            AgentSDK.Log.Debug($"Reading => {this.printerDevice.Manufacturer}, {this.printerDevice.Model}, {this.printerDevice.IpAddressResolved}");
         }
         #region Device Attributes
 
         public override void GetIsColor()
         {
-            bx.IsColor = false;
+            printerDevice.IsColor = false;
         }
 
         public override void GetIsCopier()
         {
-            bx.IsCopier = false;
+            printerDevice.IsCopier = false;
         }
 
         public override void GetIsDuplex()
         {
-            bx.IsDuplex = true;
+            printerDevice.IsDuplex = true;
         }
 
         public override void GetIsFax()
         {
-            bx.IsFax = false;
+            printerDevice.IsFax = false;
         }
 
         public override void GetIsScan()
         {
-            bx.IsScan = false;
+            printerDevice.IsScan = false;
         }
         public override string GetFirmwareVersion()
         {
             try
             {
-                var fw1 = SnmpHelper.GetResponse(".1.3.6.1.4.1.367.3.2.1.1.1.2.0", bx).ToString();
+                var fw1 = SnmpHelper.GetResponse(".1.3.6.1.4.1.367.3.2.1.1.1.2.0", printerDevice).ToString();
                 return $"{fw1}";
             }
             catch
@@ -71,10 +71,10 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.Ricoh
 
         public override void LoadCountersList()
         {            
-            var helper = new RicohDefaultEngine(bx);
+            var helper = new RicohDefaultEngine(printerDevice);
             helper.LoadCountersList();
 
-            foreach (var item in bx.CountersList.ToList())
+            foreach (var item in printerDevice.CountersList.ToList())
             {
                 if (item.Type == CounterType.Page)
                 {
@@ -86,7 +86,7 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.Ricoh
             try
             {
                 string html = string.Empty;
-                AgentSDK.Log.Debug($"{bx.Model} ({bx.IpAddressResolved}) using parser web to loader Duplex counter. Url: {_urlCounters}");
+                AgentSDK.Log.Debug($"{printerDevice.Model} ({printerDevice.IpAddressResolved}) using parser web to loader Duplex counter. Url: {_urlCounters}");
                 var web = new HttpInspector(_urlCounters);
                 try
                 {
@@ -111,7 +111,7 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.Ricoh
                     Counter counter = new Counter(CounterType.PrintDuplex);
                     counter.Total = ppvl;
                     counter.Mono = counter.Total;
-                    Statistic.AddCounter(bx, counter);
+                    Statistic.AddCounter(printerDevice, counter);
                 }
             }
             catch { }

@@ -13,40 +13,40 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.Ricoh
     {
         public RicohPC301W(PrinterDevice printerDevice)
         {
-            bx = printerDevice;
-            AgentSDK.Log.Debug($"Reading => {bx.Manufacturer}, {bx.Model}, {bx.IpAddressResolved}");
+            this.printerDevice = printerDevice;
+            AgentSDK.Log.Debug($"Reading => {this.printerDevice.Manufacturer}, {this.printerDevice.Model}, {this.printerDevice.IpAddressResolved}");
         }
 
         #region Device Attributes
 
         public override void GetIsCopier()
         {
-            bx.IsCopier = false;
+            printerDevice.IsCopier = false;
         }
 
         public override void GetIsFax()
         {
-            bx.IsFax = false;
+            printerDevice.IsFax = false;
         }
 
         public override void GetIsColor()
         {
-            bx.IsColor = true;
+            printerDevice.IsColor = true;
         }
 
         public override void GetIsDuplex()
         {
-            bx.IsDuplex = true;
+            printerDevice.IsDuplex = true;
         }
 
         public override void GetIsScan()
         {
-            bx.IsScan = false;
+            printerDevice.IsScan = false;
         }
 
         public override string GetFirmwareVersion()
         {
-            return SnmpHelper.GetResponse(".1.3.6.1.4.1.367.3.2.1.1.1.2.0", bx).ToString();
+            return SnmpHelper.GetResponse(".1.3.6.1.4.1.367.3.2.1.1.1.2.0", printerDevice).ToString();
         }
 
         #endregion
@@ -55,7 +55,7 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.Ricoh
 
         public override void LoadCountersList()
         {
-            var helper = new RicohDefaultEngine(bx);
+            var helper = new RicohDefaultEngine(printerDevice);
             helper.LoadCountersList();
         }
 
@@ -66,12 +66,12 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.Ricoh
         {
             base.LoadSuppliesList();
             var oid = ".1.3.6.1.4.1.367.3.2.1.2.24.1.1.5.";
-            for (var i = 0; i < bx.SuppliesList.Count; i++)
+            for (var i = 0; i < printerDevice.SuppliesList.Count; i++)
             {
-                Supply s = bx.SuppliesList[i];
+                Supply s = printerDevice.SuppliesList[i];
                 if (s.Type != SupplyType.Drum)
                 {
-                    s.StatusRemain = SnmpHelper.GetResponseInt32(oid + (i + 1).ToString(), bx);
+                    s.StatusRemain = SnmpHelper.GetResponseInt32(oid + (i + 1).ToString(), printerDevice);
                 }
             }
         }

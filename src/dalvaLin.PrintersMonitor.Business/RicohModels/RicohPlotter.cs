@@ -14,9 +14,9 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.Ricoh
     {
         public RicohPlotter(PrinterDevice printerDevice)
         {
-            bx = printerDevice;            
+            this.printerDevice = printerDevice;            
 
-            AgentSDK.Log.Debug($"Engine: Ricoh 10 requested from printer => {bx.Model} with ip => {bx.IpAddressResolved}");
+            AgentSDK.Log.Debug($"Engine: Ricoh 10 requested from printer => {this.printerDevice.Model} with ip => {this.printerDevice.IpAddressResolved}");
         }
 
         public override void LoadCountersList()
@@ -25,39 +25,39 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.Ricoh
             // For the first four counters the device reports a single value, so Mono is set to the
             // same number as Total.
             Counter c1 = new Counter(CounterType.LargeBlackOnly);
-            c1.Total = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.367.3.2.1.2.19.5.1.9.1", bx);
+            c1.Total = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.367.3.2.1.2.19.5.1.9.1", printerDevice);
             c1.Mono = c1.Total;
-            Statistic.AddCounter(bx, c1);
+            Statistic.AddCounter(printerDevice, c1);
 
             Counter c2 = new Counter(CounterType.BigColorPrints);
-            c2.Total = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.367.3.2.1.2.19.5.1.9.3", bx);
+            c2.Total = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.367.3.2.1.2.19.5.1.9.3", printerDevice);
             c2.Mono = c2.Total;
-            Statistic.AddCounter(bx, c2);
+            Statistic.AddCounter(printerDevice, c2);
 
             Counter c3 = new Counter(CounterType.LargeMono);
-            c3.Total = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.367.3.2.1.2.19.5.1.9.5", bx);
+            c3.Total = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.367.3.2.1.2.19.5.1.9.5", printerDevice);
             c3.Mono = c3.Total;
-            Statistic.AddCounter(bx, c3);
+            Statistic.AddCounter(printerDevice, c3);
 
             Counter c4 = new Counter(CounterType.LargeColor);
-            c4.Total = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.367.3.2.1.2.19.5.1.9.10", bx);
+            c4.Total = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.367.3.2.1.2.19.5.1.9.10", printerDevice);
             c4.Mono = c4.Total;
-            Statistic.AddCounter(bx, c4);
+            Statistic.AddCounter(printerDevice, c4);
 
 
             // The three ModuleB counters set only Total, so their Mono and Color keep whatever the
             // Counter constructor gives them.
             Counter c5 = new Counter(CounterType.ModuleBMonoCopies);
-            c5.Total = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.367.3.2.1.2.19.5.1.9.37", bx);
-            Statistic.AddCounter(bx, c5);
+            c5.Total = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.367.3.2.1.2.19.5.1.9.37", printerDevice);
+            Statistic.AddCounter(printerDevice, c5);
 
             Counter c6 = new Counter(CounterType.ModuleBMonoPrints);
-            c6.Total = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.367.3.2.1.2.19.5.1.9.38", bx);
-            Statistic.AddCounter(bx, c6);
+            c6.Total = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.367.3.2.1.2.19.5.1.9.38", printerDevice);
+            Statistic.AddCounter(printerDevice, c6);
 
             Counter c7 = new Counter(CounterType.ModuleBColorPrints);
-            c7.Total = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.367.3.2.1.2.19.5.1.9.39", bx);
-            Statistic.AddCounter(bx, c7);            
+            c7.Total = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.367.3.2.1.2.19.5.1.9.39", printerDevice);
+            Statistic.AddCounter(printerDevice, c7);            
         }
 
         public override void LoadSuppliesList()

@@ -12,9 +12,9 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.Ricoh
     {
         public RicohPro8100S(PrinterDevice printerDevice)
         {
-            bx = printerDevice;
+            this.printerDevice = printerDevice;
             
-            AgentSDK.Log.Debug($"Reading => {bx.Manufacturer}, {bx.Model}, {bx.IpAddressResolved}");
+            AgentSDK.Log.Debug($"Reading => {this.printerDevice.Manufacturer}, {this.printerDevice.Model}, {this.printerDevice.IpAddressResolved}");
         }    
         
         public override void LoadCountersList()
@@ -29,30 +29,30 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.Ricoh
         public override void LoadSuppliesList()
         {            
             //Black Toner
-            bx.SuppliesList = new List<Supply>();
+            printerDevice.SuppliesList = new List<Supply>();
             // Description and remaining level are read from the private Ricoh supply table at
             // index 1; " K1" is added to tell it apart from the second black toner.
             Supply sBlack = new Supply(SupplyType.Toner);
-            sBlack.Description = SnmpHelper.GetResponse(".1.3.6.1.4.1.367.3.2.1.2.24.1.1.3.1", bx).ToString();
+            sBlack.Description = SnmpHelper.GetResponse(".1.3.6.1.4.1.367.3.2.1.2.24.1.1.3.1", printerDevice).ToString();
             sBlack.Description += " K1";
-            sBlack.StatusRemain = Convert.ToInt32(SnmpHelper.GetResponse(".1.3.6.1.4.1.367.3.2.1.2.24.1.1.5.1", bx));
+            sBlack.StatusRemain = Convert.ToInt32(SnmpHelper.GetResponse(".1.3.6.1.4.1.367.3.2.1.2.24.1.1.5.1", printerDevice));
             // The fixed value -2 is used here as MaxCapacity, and Level copies the remaining value
             // as it is reported.
             sBlack.MaxCapacity = -2;
             sBlack.ColorantValue = "Black";
             sBlack.Level = sBlack.StatusRemain;
-            Statistic.AddSupply(bx, sBlack);
+            Statistic.AddSupply(printerDevice, sBlack);
             
             // This is the second black toner at index 2, tagged " K2" and stored the same way as
             // the first.
             Supply sWm = new Supply(SupplyType.Toner);
-            sWm.Description = SnmpHelper.GetResponse(".1.3.6.1.4.1.367.3.2.1.2.24.1.1.3.2", bx).ToString();
+            sWm.Description = SnmpHelper.GetResponse(".1.3.6.1.4.1.367.3.2.1.2.24.1.1.3.2", printerDevice).ToString();
             sWm.Description += " K2";
-            sWm.StatusRemain = Convert.ToInt32(SnmpHelper.GetResponse(".1.3.6.1.4.1.367.3.2.1.2.24.1.1.5.2", bx));
+            sWm.StatusRemain = Convert.ToInt32(SnmpHelper.GetResponse(".1.3.6.1.4.1.367.3.2.1.2.24.1.1.5.2", printerDevice));
             sWm.MaxCapacity = -2;
             sWm.ColorantValue = "Black";
             sWm.Level = sWm.StatusRemain;
-            Statistic.AddSupply(bx, sWm);
+            Statistic.AddSupply(printerDevice, sWm);
 
         }
     }

@@ -10,8 +10,8 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.Ricoh
     {
         public RicohSP221sf(PrinterDevice printerDevice)
         {
-            bx = printerDevice;
-            AgentSDK.Log.Debug($"Reading => {bx.Manufacturer}, {bx.Model}, {bx.IpAddressResolved}");
+            this.printerDevice = printerDevice;
+            AgentSDK.Log.Debug($"Reading => {this.printerDevice.Manufacturer}, {this.printerDevice.Model}, {this.printerDevice.IpAddressResolved}");
         }
         
         public override void LoadCountersList()
@@ -19,28 +19,28 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.Ricoh
             // The general counter starts with Total only; SetGeneralColorCounters later adds the
             // Mono and Color of the other counters into it.
             Counter c = new Counter(CounterType.LargeBlackOnly);
-            c.Total = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.367.3.2.1.2.19.5.1.9.1", bx); ;
-            Statistic.AddCounter(bx, c);
+            c.Total = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.367.3.2.1.2.19.5.1.9.1", printerDevice); ;
+            Statistic.AddCounter(printerDevice, c);
             
             c = new Counter(CounterType.LargeMono);
             // Index 3 is stored as Color and index 2 as Mono, and Total is their sum.
-            c.Color = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.367.3.2.1.2.19.5.1.9.3", bx) ;
-            c.Mono = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.367.3.2.1.2.19.5.1.9.2", bx) ;
+            c.Color = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.367.3.2.1.2.19.5.1.9.3", printerDevice) ;
+            c.Mono = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.367.3.2.1.2.19.5.1.9.2", printerDevice) ;
             
             c.Total = c.Mono + c.Color;
-            Statistic.AddCounter(bx, c);
+            Statistic.AddCounter(printerDevice, c);
             
             c = new Counter(CounterType.BigColorPrints);
-            c.Total = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.367.3.2.1.2.19.4.0", bx) ;
-            c.Mono = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.367.3.2.1.2.19.5.1.9.4", bx) ;
+            c.Total = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.367.3.2.1.2.19.4.0", printerDevice) ;
+            c.Mono = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.367.3.2.1.2.19.5.1.9.4", printerDevice) ;
             // Color is derived by subtraction, for example 5000 total minus 4200 mono gives 800;
             // it goes negative if Mono is higher.
             c.Color = c.Total - c.Mono;
-            Statistic.AddCounter(bx, c);
+            Statistic.AddCounter(printerDevice, c);
             
             c = new Counter(CounterType.LargeBothAdfPrints);
-            c.Total = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.367.3.2.1.2.19.3.0", bx) ;
-            Statistic.AddCounter(bx, c);
+            c.Total = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.367.3.2.1.2.19.3.0", printerDevice) ;
+            Statistic.AddCounter(printerDevice, c);
 
             //General Color
             SetGeneralColorCounters();
@@ -53,13 +53,13 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.Ricoh
             for (int i = 1; i <= 5; i++)
             {
                 Supply s = new Supply();
-                s.ColorantIndex = SnmpHelper.GetResponseInt32(".1.3.6.1.2.1.43.11.1.1.3.1." + i, bx);
+                s.ColorantIndex = SnmpHelper.GetResponseInt32(".1.3.6.1.2.1.43.11.1.1.3.1." + i, printerDevice);
                 s.ClientControlID = OidDescriptionInitial + i;
                 s.ColorantValue =
-                    SnmpHelper.GetResponse(".1.3.6.1.2.1.43.12.1.1.4.1." + i, bx).ToString();
-                s.Description = SnmpHelper.GetResponse(OidDescriptionInitial + i, bx).ToString();
+                    SnmpHelper.GetResponse(".1.3.6.1.2.1.43.12.1.1.4.1." + i, printerDevice).ToString();
+                s.Description = SnmpHelper.GetResponse(OidDescriptionInitial + i, printerDevice).ToString();
 
-                s.StatusRemain = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.367.3.2.1.2.24.1.1.5." + i, bx);
+                s.StatusRemain = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.367.3.2.1.2.24.1.1.5." + i, printerDevice);
                 s.PartNumber = string.Empty;
                 s.MaxCapacity = GetMaxCapacityByIndex(s);
 
@@ -68,9 +68,9 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.Ricoh
                 s.Level = s.StatusRemain * s.MaxCapacity / 100;
                 s.SerialNumber = string.Empty;
                 // Type and Unit are cast straight from the raw Printer-MIB integers.
-                s.Type = (SupplyType)SnmpHelper.GetResponseInt32(".1.3.6.1.2.1.43.11.1.1.5.1." + i, bx);
-                s.Unit = SnmpHelper.GetResponseInt32(".1.3.6.1.2.1.43.11.1.1.7.1." + i, bx);
-                Statistic.AddSupply(bx, s);
+                s.Type = (SupplyType)SnmpHelper.GetResponseInt32(".1.3.6.1.2.1.43.11.1.1.5.1." + i, printerDevice);
+                s.Unit = SnmpHelper.GetResponseInt32(".1.3.6.1.2.1.43.11.1.1.7.1." + i, printerDevice);
+                Statistic.AddSupply(printerDevice, s);
             }
         }
         
@@ -80,30 +80,30 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.Ricoh
          /// </summary>
          private void SetGeneralColorCounters()
         {
-            for (int i = 0; i < bx.CountersList.Count - 1; i++)
+            for (int i = 0; i < printerDevice.CountersList.Count - 1; i++)
             {
-                for(int j = 0; j < bx.CountersList.Count; j++)
+                for(int j = 0; j < printerDevice.CountersList.Count; j++)
                 {
-                    if(bx.CountersList[i].Type == CounterType.LargeBlackOnly)
+                    if(printerDevice.CountersList[i].Type == CounterType.LargeBlackOnly)
                     {
-                        if (bx.CountersList[j].Type == CounterType.BigColorPrints)
+                        if (printerDevice.CountersList[j].Type == CounterType.BigColorPrints)
                         {
                             // LargeBlackOnly never matches itself here, so its own Mono and Color
                             // are not added twice.
-                            bx.CountersList[i].Mono += bx.CountersList[j].Mono;
-                            bx.CountersList[i].Color += bx.CountersList[j].Color;
+                            printerDevice.CountersList[i].Mono += printerDevice.CountersList[j].Mono;
+                            printerDevice.CountersList[i].Color += printerDevice.CountersList[j].Color;
                         }
 
-                        if (bx.CountersList[j].Type == CounterType.LargeMono)
+                        if (printerDevice.CountersList[j].Type == CounterType.LargeMono)
                         {
-                           bx.CountersList[i].Mono += bx.CountersList[j].Mono;
-                           bx.CountersList[i].Color += bx.CountersList[j].Color;
+                           printerDevice.CountersList[i].Mono += printerDevice.CountersList[j].Mono;
+                           printerDevice.CountersList[i].Color += printerDevice.CountersList[j].Color;
                         }
                         
-                        if (bx.CountersList[j].Type == CounterType.LargeBothAdfPrints)
+                        if (printerDevice.CountersList[j].Type == CounterType.LargeBothAdfPrints)
                         {
-                            bx.CountersList[i].Mono += bx.CountersList[j].Mono;
-                            bx.CountersList[i].Color += bx.CountersList[j].Color;
+                            printerDevice.CountersList[i].Mono += printerDevice.CountersList[j].Mono;
+                            printerDevice.CountersList[i].Color += printerDevice.CountersList[j].Color;
                         }
                     }                    
                 }

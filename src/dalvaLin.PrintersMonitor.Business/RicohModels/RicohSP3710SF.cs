@@ -14,39 +14,39 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.Ricoh
 
         public RicohSP3710SF(PrinterDevice printerDevice)
         {
-            bx = printerDevice;
-            AgentSDK.Log.Debug($"Reading => {bx.Manufacturer}, {bx.Model}, {bx.IpAddressResolved}");
-            _urlCounters = "http://" + bx.IpAddressResolved + "/counter.asp?Lang=br";
+            this.printerDevice = printerDevice;
+            AgentSDK.Log.Debug($"Reading => {this.printerDevice.Manufacturer}, {this.printerDevice.Model}, {this.printerDevice.IpAddressResolved}");
+            _urlCounters = "http://" + this.printerDevice.IpAddressResolved + "/counter.asp?Lang=br";
         }
 
         public override void GetIsColor()
         {
-            bx.IsColor = false;
+            printerDevice.IsColor = false;
         }
 
         public override void GetIsCopier()
         {
-            bx.IsCopier = true;
+            printerDevice.IsCopier = true;
         }
 
         public override void GetIsDuplex()
         {
-            bx.IsDuplex = true;
+            printerDevice.IsDuplex = true;
         }
 
         public override void GetIsFax()
         {
-            bx.IsFax = true;
+            printerDevice.IsFax = true;
         }
 
         public override void GetIsScan()
         {
-            bx.IsScan = true;
+            printerDevice.IsScan = true;
         }
 
         public override string GetFirmwareVersion()
         {
-            return SnmpHelper.GetResponse(".1.3.6.1.4.1.367.3.2.1.1.1.2.0", bx).ToString();
+            return SnmpHelper.GetResponse(".1.3.6.1.4.1.367.3.2.1.1.1.2.0", printerDevice).ToString();
         }
 
         public override void LoadSuppliesList()
@@ -54,12 +54,12 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.Ricoh
             base.LoadSuppliesList();
 
             // Only toner entries get the SNMP level; Level and StatusRemain hold the same value.
-            foreach (Supply supply in bx.SuppliesList)
+            foreach (Supply supply in printerDevice.SuppliesList)
             {
 
 
                 if (supply.Type.Equals(SupplyType.Toner))
-                    supply.Level = supply.StatusRemain = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.367.3.2.1.2.24.1.1.5.1", bx);
+                    supply.Level = supply.StatusRemain = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.367.3.2.1.2.24.1.1.5.1", printerDevice);
 
 
             }
@@ -70,21 +70,21 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.Ricoh
             base.LoadCountersList();
 
 
-            foreach (var counter in bx.CountersList)
+            foreach (var counter in printerDevice.CountersList)
             {
 
 
                 // Only an existing mono print counter from the base list is overwritten; if none
                 // exists, no new counter is created.
                 if (counter.Type.Equals(CounterType.PeriodoImpressaoPB))
-                    counter.Total = counter.Mono = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.367.3.2.1.2.19.5.1.9.2", bx);
+                    counter.Total = counter.Mono = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.367.3.2.1.2.19.5.1.9.2", printerDevice);
 
             }
 
             //SCAN
             var content = String.Empty;
 
-            AgentSDK.Log.Debug($"{bx.Model} ({bx.IpAddressResolved}) using parser web to loader Scand and Duplex counters. Url: {_urlCounters}");
+            AgentSDK.Log.Debug($"{printerDevice.Model} ({printerDevice.IpAddressResolved}) using parser web to loader Scand and Duplex counters. Url: {_urlCounters}");
             var httpInspector = new HttpInspector(_urlCounters);
             try
             {
@@ -159,7 +159,7 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.Ricoh
 
                 // The counter is added only once all three values have parsed; any failure above
                 // skips the scan counter without a trace.
-                Statistic.AddCounter(bx, counter);
+                Statistic.AddCounter(printerDevice, counter);
             }
             catch
             {
@@ -192,7 +192,7 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.Ricoh
                 else
                     counter.Total = Convert.ToInt32(parser.Content.Replace("duplextotal:", ""));
 
-                Statistic.AddCounter(bx, counter);
+                Statistic.AddCounter(printerDevice, counter);
             }
             catch
             {

@@ -17,8 +17,8 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.Ricoh
 
         public RicohSP377DNwX(PrinterDevice printerDevice)
         {
-            bx = printerDevice;
-            AgentSDK.Log.Debug($"Reading => {bx.Manufacturer}, {bx.Model}, {bx.IpAddressResolved}");
+            this.printerDevice = printerDevice;
+            AgentSDK.Log.Debug($"Reading => {this.printerDevice.Manufacturer}, {this.printerDevice.Model}, {this.printerDevice.IpAddressResolved}");
 
             _urlSupplies = "http://" + printerDevice.IpAddressResolved + "/main.asp?Lang=en-us";
             _urlCounters = "http://" + printerDevice.IpAddressResolved + "/counter.asp?Lang=en-us";
@@ -26,32 +26,32 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.Ricoh
 
         public override void GetIsDuplex()
         {
-            bx.IsDuplex = true;
+            printerDevice.IsDuplex = true;
         }
 
         public override void GetIsFax()
         {
-            bx.IsFax = false;
+            printerDevice.IsFax = false;
         }
 
         public override void GetIsColor()
         {
-            bx.IsColor = false;
+            printerDevice.IsColor = false;
         }
 
         public override void GetIsCopier()
         {
-            bx.IsCopier = false;
+            printerDevice.IsCopier = false;
         }
 
         public override void GetIsScan()
         {
-            bx.IsScan = false;
+            printerDevice.IsScan = false;
         }
 
         public override string GetFirmwareVersion()
         {
-            return SnmpHelper.GetResponse(".1.3.6.1.4.1.367.3.2.1.1.1.2.0", bx).ToString();
+            return SnmpHelper.GetResponse(".1.3.6.1.4.1.367.3.2.1.1.1.2.0", printerDevice).ToString();
         }
 
         public override void LoadSuppliesList()
@@ -63,7 +63,7 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.Ricoh
 
             // Supplies are parsed from the counter page, not from _urlSupplies; the substrings
             // searched below have to appear in that page.
-            AgentSDK.Log.Debug($"{bx.Model} ({bx.IpAddressResolved}) using parser web supplies loader. Url: {_urlCounters}");
+            AgentSDK.Log.Debug($"{printerDevice.Model} ({printerDevice.IpAddressResolved}) using parser web supplies loader. Url: {_urlCounters}");
             var httpInspector = new HttpInspector(_urlCounters);
 
             try
@@ -105,7 +105,7 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.Ricoh
                     // capacity, on both success and failure.
                     supply.MaxCapacity = -2;
 
-                    Statistic.AddSupply(bx, supply);
+                    Statistic.AddSupply(printerDevice, supply);
                 }
             }
             catch
@@ -118,7 +118,7 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.Ricoh
                 supply.Description = "Fusing Unit";
                 supply.MaxCapacity = -2;
 
-                Statistic.AddSupply(bx, supply);
+                Statistic.AddSupply(printerDevice, supply);
 
             }
             //transfer roller
@@ -146,7 +146,7 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.Ricoh
                     supply.Description = "Transfer Roller";
                     supply.MaxCapacity = -2;
 
-                    Statistic.AddSupply(bx, supply);
+                    Statistic.AddSupply(printerDevice, supply);
                 }
             }
             catch
@@ -159,7 +159,7 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.Ricoh
                 supply.Description = "Transfer Roller";
                 supply.MaxCapacity = -2;
 
-                Statistic.AddSupply(bx, supply);
+                Statistic.AddSupply(printerDevice, supply);
 
             }
 
@@ -187,7 +187,7 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.Ricoh
                     supply.Description = "Paper Feed Roller";
                     supply.MaxCapacity = -2;
 
-                    Statistic.AddSupply(bx, supply);
+                    Statistic.AddSupply(printerDevice, supply);
                 }
             }
             catch
@@ -200,18 +200,18 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.Ricoh
                 supply.Description = "Paper Feed Roller";
                 supply.MaxCapacity = -2;
 
-                Statistic.AddSupply(bx, supply);
+                Statistic.AddSupply(printerDevice, supply);
 
             }
 
-            foreach (Supply supply in bx.SuppliesList)
+            foreach (Supply supply in printerDevice.SuppliesList)
             {
 
 
                 // ColorantValue is lower-cased before the check; a null value throws and stops the
                 // loop.
                 if (supply.Type == SupplyType.Toner && supply.ColorantValue.ToLower().Equals("black"))
-                    supply.StatusRemain = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.367.3.2.1.2.24.1.1.5.1", bx);
+                    supply.StatusRemain = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.367.3.2.1.2.24.1.1.5.1", printerDevice);
 
 
             }
@@ -221,7 +221,7 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.Ricoh
         {
             var content = string.Empty;
 
-            AgentSDK.Log.Debug($"{bx.Model} ({bx.IpAddressResolved}) using parser web to loader Duplex counters. Url: {_urlCounters}");
+            AgentSDK.Log.Debug($"{printerDevice.Model} ({printerDevice.IpAddressResolved}) using parser web to loader Duplex counters. Url: {_urlCounters}");
             var httpInspector = new HttpInspector(_urlCounters);
 
             try
@@ -253,23 +253,23 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.Ricoh
                 var counter = new Counter(CounterType.TotalDeFolhasFrenteVerso);
                 counter.Total = valor;
                 counter.Mono = counter.Total;
-                Statistic.AddCounter(bx, counter);
+                Statistic.AddCounter(printerDevice, counter);
 
             }
 
             // The total and mono SNMP counters come after the web parse, so a parse failure above
             // means they are never added.
             var counterTotal = new Counter(CounterType.PeriodoImpressaoTotal);
-            counterTotal.Total = SnmpHelper.GetResponseInt32(OidGeneral, bx);
+            counterTotal.Total = SnmpHelper.GetResponseInt32(OidGeneral, printerDevice);
 
-            Statistic.AddCounter(bx, counterTotal);
+            Statistic.AddCounter(printerDevice, counterTotal);
 
 
             var counterMono = new Counter(CounterType.PeriodoImpressaoPB);
-            counterMono.Total = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.367.3.2.1.2.19.5.1.9.1", bx);
+            counterMono.Total = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.367.3.2.1.2.19.5.1.9.1", printerDevice);
             counterMono.Mono = counterMono.Total;
 
-            Statistic.AddCounter(bx, counterMono);
+            Statistic.AddCounter(printerDevice, counterMono);
         }
 
         public int FormatParserCounter(string valor)

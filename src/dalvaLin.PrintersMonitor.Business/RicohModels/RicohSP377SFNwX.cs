@@ -16,23 +16,23 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.Ricoh
 
         public RicohSP377SFNwX(PrinterDevice printerDevice)
         {
-            bx = printerDevice;
+            this.printerDevice = printerDevice;
 
-            _urlCounters = "http://" + bx.IpAddressResolved + "/counter.asp";
-            AgentSDK.Log.Debug($"Reading => {bx.Manufacturer}, {bx.Model}, {bx.IpAddressResolved}");
+            _urlCounters = "http://" + this.printerDevice.IpAddressResolved + "/counter.asp";
+            AgentSDK.Log.Debug($"Reading => {this.printerDevice.Manufacturer}, {this.printerDevice.Model}, {this.printerDevice.IpAddressResolved}");
         }
 
 
         public override string GetFirmwareVersion()
         {
-            return SnmpHelper.GetResponse(".1.3.6.1.4.1.367.3.2.1.1.1.2.0", bx).ToString();
+            return SnmpHelper.GetResponse(".1.3.6.1.4.1.367.3.2.1.1.1.2.0", printerDevice).ToString();
         }
 
         public override void LoadCountersList()
         {
             var content = string.Empty;
 
-            AgentSDK.Log.Debug($"{bx.Model} ({bx.IpAddressResolved}) using parser web counters loader. Url: {_urlCounters}");
+            AgentSDK.Log.Debug($"{printerDevice.Model} ({printerDevice.IpAddressResolved}) using parser web counters loader. Url: {_urlCounters}");
             var httpInspector = new HttpInspector(_urlCounters);
 
             try
@@ -99,7 +99,7 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.Ricoh
                 //mono
                 counter.Mono = Convert.ToInt32(parser.Content);
 
-                Statistic.AddCounter(bx, counter);
+                Statistic.AddCounter(printerDevice, counter);
             }
             catch
             {
@@ -128,7 +128,7 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.Ricoh
                 else
                     counter.Total = Convert.ToInt32(parser.Content.Replace("duplextotal:", ""));
 
-                Statistic.AddCounter(bx, counter);
+                Statistic.AddCounter(printerDevice, counter);
             }
             catch
             {
@@ -158,7 +158,7 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.Ricoh
                     var counter = new Counter(CounterType.PeriodoImpressaoTotal);
                     counter.Total = total;
                     counter.Mono = counter.Total;
-                    Statistic.AddCounter(bx, counter);
+                    Statistic.AddCounter(printerDevice, counter);
                 }
             }
             catch
@@ -196,7 +196,7 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.Ricoh
                     var counter = new Counter(CounterType.PaginasFax);
                     counter.Total = total;
                     counter.Mono = counter.Total;
-                    Statistic.AddCounter(bx, counter);
+                    Statistic.AddCounter(printerDevice, counter);
                 }
             }
             catch
@@ -232,7 +232,7 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.Ricoh
                     var counter = new Counter(CounterType.PeriodoImpressaoPB);
                     counter.Total = total;
                     counter.Mono = counter.Total;
-                    Statistic.AddCounter(bx, counter);
+                    Statistic.AddCounter(printerDevice, counter);
                 }
             }
             catch
@@ -266,7 +266,7 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.Ricoh
                     var counter = new Counter(CounterType.PeriodoCopiaTotal);
                     counter.Total = total;
                     counter.Mono = counter.Total;
-                    Statistic.AddCounter(bx, counter);
+                    Statistic.AddCounter(printerDevice, counter);
                 }
             }
             catch
@@ -300,14 +300,14 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.Ricoh
 
             //no dados no html
 
-            foreach (Supply supply in bx.SuppliesList)
+            foreach (Supply supply in printerDevice.SuppliesList)
             {
 
 
                 // Only the black toner gets the SNMP level, and only StatusRemain is updated;
                 // Level keeps its base value.
                 if (supply.Type == SupplyType.Toner && supply.ColorantValue.ToLower().Equals("black"))
-                    supply.StatusRemain = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.367.3.2.1.2.24.1.1.5.1", bx);
+                    supply.StatusRemain = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.367.3.2.1.2.24.1.1.5.1", printerDevice);
 
 
             }

@@ -13,20 +13,20 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.Ricoh
     {
         public RicohSP4100N(PrinterDevice printerDevice)
         {
-            bx = printerDevice;
-            AgentSDK.Log.Debug($"Reading => {bx.Manufacturer}, {bx.Model}, {bx.IpAddressResolved}");
+            this.printerDevice = printerDevice;
+            AgentSDK.Log.Debug($"Reading => {this.printerDevice.Manufacturer}, {this.printerDevice.Model}, {this.printerDevice.IpAddressResolved}");
         }
 
         public override void LoadSuppliesList()
         {
             base.LoadSuppliesList();
 
-            foreach (Supply supply in bx.SuppliesList)
+            foreach (Supply supply in printerDevice.SuppliesList)
             {
 
 
                 if (supply.Type == SupplyType.Toner)
-                    supply.Level = supply.StatusRemain = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.367.3.2.1.2.24.1.1.5.1", bx);
+                    supply.Level = supply.StatusRemain = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.367.3.2.1.2.24.1.1.5.1", printerDevice);
 
 
             }
@@ -37,18 +37,18 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.Ricoh
             var c = new Counter(CounterType.PeriodoImpressaoTotal);
             // All three counters are read over SNMP, each as a mono-only value with Mono equal to
             // Total.
-            c.Mono = c.Total = SnmpHelper.GetResponseInt32(OidGeneral, bx);
-            Statistic.AddCounter(bx, c);
+            c.Mono = c.Total = SnmpHelper.GetResponseInt32(OidGeneral, printerDevice);
+            Statistic.AddCounter(printerDevice, c);
 
             c = new Counter(CounterType.PeriodoImpressaoPB);
-            c.Mono = c.Total = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.367.3.2.1.2.19.5.1.9.2", bx);
-            Statistic.AddCounter(bx, c);
+            c.Mono = c.Total = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.367.3.2.1.2.19.5.1.9.2", printerDevice);
+            Statistic.AddCounter(printerDevice, c);
 
 
             c = new Counter(CounterType.TotalDeFolhasFrenteVerso);
-            c.Mono = c.Total = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.367.3.2.1.2.19.5.1.9.5", bx);
+            c.Mono = c.Total = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.367.3.2.1.2.19.5.1.9.5", printerDevice);
 
-            Statistic.AddCounter(bx, c);
+            Statistic.AddCounter(printerDevice, c);
         }
 
         /// <summary>

@@ -12,41 +12,41 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.Ricoh
     {
         public RicohSP4510SF(PrinterDevice printerDevice)
         {
-            bx = printerDevice;
-            AgentSDK.Log.Debug($"Reading => {bx.Manufacturer}, {bx.Model}, {bx.IpAddressResolved}");
+            this.printerDevice = printerDevice;
+            AgentSDK.Log.Debug($"Reading => {this.printerDevice.Manufacturer}, {this.printerDevice.Model}, {this.printerDevice.IpAddressResolved}");
         }
 
         public override void GetIsColor()
         {
-            bx.IsColor = false;
+            printerDevice.IsColor = false;
         }
 
         public override void GetIsCopier()
         {
-            bx.IsCopier = true;
+            printerDevice.IsCopier = true;
         }
 
         public override void GetIsFax()
         {
-            bx.IsFax = true;
+            printerDevice.IsFax = true;
         }
 
         public override void GetIsScan()
         {
-            bx.IsScan = true;
+            printerDevice.IsScan = true;
         }
 
         public override void GetIsDuplex()
         {
-            bx.IsDuplex = true;
+            printerDevice.IsDuplex = true;
         }
 
         public override string GetFirmwareVersion()
         {
             try
             {
-                return "System: " + SnmpHelper.GetResponse(".1.3.6.1.4.1.367.3.2.1.1.1.2.0", bx).ToString() + "¬" + "NIB: " +
-                       SnmpHelper.GetResponse(".1.3.6.1.4.1.367.3.2.1.6.1.1.4.1", bx).ToString();
+                return "System: " + SnmpHelper.GetResponse(".1.3.6.1.4.1.367.3.2.1.1.1.2.0", printerDevice).ToString() + "¬" + "NIB: " +
+                       SnmpHelper.GetResponse(".1.3.6.1.4.1.367.3.2.1.6.1.1.4.1", printerDevice).ToString();
             }
             catch
             {
@@ -60,8 +60,8 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.Ricoh
 
             var content = String.Empty;
             // This page is the source of both the maintenance kit and the drum readings.
-            var _urlSupplies = "http://" + bx.IpAddressResolved + "/web/guest/en/webprinter/supply.cgi";
-            AgentSDK.Log.Debug($"{bx.Model} ({bx.IpAddressResolved}) using parser web supplies loader. Url: {_urlSupplies}");
+            var _urlSupplies = "http://" + printerDevice.IpAddressResolved + "/web/guest/en/webprinter/supply.cgi";
+            AgentSDK.Log.Debug($"{printerDevice.Model} ({printerDevice.IpAddressResolved}) using parser web supplies loader. Url: {_urlSupplies}");
             var httpInspector = new HttpInspector(_urlSupplies);
 
             try
@@ -103,7 +103,7 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.Ricoh
                         Type = SupplyType.MaintenanceKit
                     };
 
-                    Statistic.AddSupply(bx, supply);
+                    Statistic.AddSupply(printerDevice, supply);
                 };
             }
             catch
@@ -152,7 +152,7 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.Ricoh
                         ColorantValue = "Black"
                     };
 
-                    Statistic.AddSupply(bx, supply);
+                    Statistic.AddSupply(printerDevice, supply);
                 };
             }
             catch

@@ -9,11 +9,11 @@ class RicohSP5100 : RicohStatistics
 {
     public RicohSP5100(PrinterDevice printerDevice)
     {
-        bx = printerDevice;        
+        this.printerDevice = printerDevice;        
         // The model name is overwritten from the device before the debug line, so the log shows
         // the reported model, not the discovered one.
-        bx.Model = SnmpHelper.GetResponse(".1.3.6.1.4.1.236.11.5.1.1.1.1.0", bx).ToString();        
-        FensaTra.SDK.Setup.AgentSDK.Log.Debug($"Reading => {bx.Manufacturer}, {bx.Model}, {bx.IpAddressResolved}");
+        this.printerDevice.Model = SnmpHelper.GetResponse(".1.3.6.1.4.1.236.11.5.1.1.1.1.0", this.printerDevice).ToString();        
+        FensaTra.SDK.Setup.AgentSDK.Log.Debug($"Reading => {this.printerDevice.Manufacturer}, {this.printerDevice.Model}, {this.printerDevice.IpAddressResolved}");
     }
 
     public override void LoadCountersList()
@@ -22,21 +22,21 @@ class RicohSP5100 : RicohStatistics
         // below are reported.
         Counter pageCount = new(CounterType.LifeCount)
         {
-            Total = SnmpHelper.GetResponseInt32(OidGeneral, bx)
+            Total = SnmpHelper.GetResponseInt32(OidGeneral, printerDevice)
         };
-        Statistic.AddCounter(bx, pageCount);
+        Statistic.AddCounter(printerDevice, pageCount);
 
         pageCount = new(CounterType.ColorCopyCount);
         // Only one copy figure is read, so Mono and Total hold the same value.
-        pageCount.Mono = pageCount.Total = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.236.11.5.1.1.9.2.0", bx);
-        Statistic.AddCounter(bx, pageCount);
+        pageCount.Mono = pageCount.Total = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.236.11.5.1.1.9.2.0", printerDevice);
+        Statistic.AddCounter(printerDevice, pageCount);
     }
 
     public override void LoadSuppliesList()
     {
         base.LoadSuppliesList();
 
-        foreach (Supply supply in bx.SuppliesList)
+        foreach (Supply supply in printerDevice.SuppliesList)
         {
             // Using greater than zero means a dash in the first position is ignored, so a
             // description that starts with "-" yields no serial.

@@ -10,8 +10,8 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.Ricoh
     {
         public RicohSP5210sr(PrinterDevice printerDevice)
         {
-            bx = printerDevice;
-            AgentSDK.Log.Debug($"Reading => {bx.Manufacturer}, {bx.Model}, {bx.IpAddressResolved}");
+            this.printerDevice = printerDevice;
+            AgentSDK.Log.Debug($"Reading => {this.printerDevice.Manufacturer}, {this.printerDevice.Model}, {this.printerDevice.IpAddressResolved}");
         }
 
         /// <summary>
@@ -23,47 +23,47 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.Ricoh
             // 1. Geral
             Counter pageCount = new Counter(CounterType.LifeCount);
             // Single-figure counters copy the reading into both Mono and Total.
-            pageCount.Mono = pageCount.Total = SnmpHelper.GetResponseInt32(OidGeneral, bx);
-            Statistic.AddCounter(bx, pageCount);
+            pageCount.Mono = pageCount.Total = SnmpHelper.GetResponseInt32(OidGeneral, printerDevice);
+            Statistic.AddCounter(printerDevice, pageCount);
 
             // 2. Copier
             pageCount = new Counter(CounterType.ColorCopyCount);
-            pageCount.Mono = pageCount.Total = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.367.3.2.1.2.19.5.1.9.6", bx);
-            Statistic.AddCounter(bx, pageCount);
+            pageCount.Mono = pageCount.Total = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.367.3.2.1.2.19.5.1.9.6", printerDevice);
+            Statistic.AddCounter(printerDevice, pageCount);
 
             // 3. Print
             pageCount = new Counter(CounterType.PrintBlackCount);
-            pageCount.Mono = pageCount.Total = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.367.3.2.1.2.19.5.1.9.2", bx);
-            Statistic.AddCounter(bx, pageCount);
+            pageCount.Mono = pageCount.Total = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.367.3.2.1.2.19.5.1.9.2", printerDevice);
+            Statistic.AddCounter(printerDevice, pageCount);
 
             // 4. Scan
             pageCount = new Counter(CounterType.ScansCount);
-            pageCount.Mono = pageCount.Total = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.367.3.2.1.2.19.5.1.9.4", bx);
-            Statistic.AddCounter(bx, pageCount);
+            pageCount.Mono = pageCount.Total = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.367.3.2.1.2.19.5.1.9.4", printerDevice);
+            Statistic.AddCounter(printerDevice, pageCount);
 
             // 5. Netwok
             pageCount = new Counter(CounterType.NetworkCount);
-            pageCount.Mono = pageCount.Total = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.367.3.2.1.2.19.5.1.9.9", bx);
-            Statistic.AddCounter(bx, pageCount);
+            pageCount.Mono = pageCount.Total = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.367.3.2.1.2.19.5.1.9.9", printerDevice);
+            Statistic.AddCounter(printerDevice, pageCount);
 
             // 6. Copy Simple
             pageCount = new Counter(CounterType.MonoCopyCount);
-            pageCount.Mono = pageCount.Total = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.367.3.2.1.2.19.5.1.9.10", bx);
-            Statistic.AddCounter(bx, pageCount);
+            pageCount.Mono = pageCount.Total = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.367.3.2.1.2.19.5.1.9.10", printerDevice);
+            Statistic.AddCounter(printerDevice, pageCount);
 
             // 7. Copy Double 
             pageCount = new Counter(CounterType.DuplexCopyCount);
-            pageCount.Mono = pageCount.Total = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.367.3.2.1.2.19.5.1.9.27", bx);
-            Statistic.AddCounter(bx, pageCount);
+            pageCount.Mono = pageCount.Total = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.367.3.2.1.2.19.5.1.9.27", printerDevice);
+            Statistic.AddCounter(printerDevice, pageCount);
 
             // 08. Print Color            
             pageCount = new Counter(CounterType.ColorCount);
-            pageCount.Color = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.367.3.2.1.2.19.5.1.9.28", bx);
-            pageCount.Mono = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.367.3.2.1.2.19.5.1.9.29", bx);
+            pageCount.Color = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.367.3.2.1.2.19.5.1.9.28", printerDevice);
+            pageCount.Mono = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.367.3.2.1.2.19.5.1.9.29", printerDevice);
             // Total is the sum of the two separate readings, so two readings of 40 and 60 give a
             // Total of 100.
             pageCount.Total = pageCount.Mono + pageCount.Color;
-            Statistic.AddCounter(bx, pageCount);
+            Statistic.AddCounter(printerDevice, pageCount);
         }
 
         public override void LoadSuppliesList()
@@ -80,38 +80,38 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.Ricoh
     {
         public RicohSP5300(PrinterDevice printerDevice)
         {
-            bx = printerDevice;
-            AgentSDK.Log.Debug($"Reading => {bx.Manufacturer}, {bx.Model}, {bx.IpAddressResolved}");
+            this.printerDevice = printerDevice;
+            AgentSDK.Log.Debug($"Reading => {this.printerDevice.Manufacturer}, {this.printerDevice.Model}, {this.printerDevice.IpAddressResolved}");
         }
         public override void GetIsColor()
         {
-            bx.IsColor = false;
+            printerDevice.IsColor = false;
         }
 
         public override void GetIsCopier()
         {
-            bx.IsCopier = false;
+            printerDevice.IsCopier = false;
         }
 
         public override void GetIsDuplex()
         {
-            bx.IsDuplex = true;
+            printerDevice.IsDuplex = true;
         }
 
         public override void GetIsFax()
         {
-            bx.IsFax = false;
+            printerDevice.IsFax = false;
         }
 
         public override void GetIsScan()
         {
-            bx.IsScan = false;
+            printerDevice.IsScan = false;
         }
 
         public override string GetFirmwareVersion()
         {
-            string firmwarePanel = SnmpHelper.GetResponse(".1.3.6.1.4.1.367.3.2.1.6.1.1.4.1", bx).ToString();
-            string firmwaremain = SnmpHelper.GetResponse(".1.3.6.1.4.1.367.3.2.1.1.1.2.0", bx).ToString();
+            string firmwarePanel = SnmpHelper.GetResponse(".1.3.6.1.4.1.367.3.2.1.6.1.1.4.1", printerDevice).ToString();
+            string firmwaremain = SnmpHelper.GetResponse(".1.3.6.1.4.1.367.3.2.1.1.1.2.0", printerDevice).ToString();
             // The panel and main firmware versions are joined with "¬", so readers of this value
             // must split on that character.
             return firmwarePanel + "¬" + firmwaremain;
@@ -121,7 +121,7 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.Ricoh
         {
             base.LoadSuppliesList();
 
-            foreach (Supply t in bx.SuppliesList)
+            foreach (Supply t in printerDevice.SuppliesList)
             {
                 if (t.Type.Equals(SupplyType.DrumKit))
                 {
@@ -131,7 +131,7 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.Ricoh
                 // vendor reading; other toner entries keep the base values.
                 if (t.Type.Equals(SupplyType.TonerCartridge) && t.Description.ToLower().Equals("toner"))
                 {
-                    t.StatusRemain = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.367.3.2.1.2.24.1.1.5.1", bx);
+                    t.StatusRemain = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.367.3.2.1.2.24.1.1.5.1", printerDevice);
                 }
             }
         }

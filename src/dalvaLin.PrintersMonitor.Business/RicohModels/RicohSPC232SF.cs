@@ -11,8 +11,8 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.Ricoh
     {
         public RicohSPC232SF(PrinterDevice printerDevice)
         {
-            bx = printerDevice;
-            AgentSDK.Log.Debug($"Reading => {bx.Manufacturer}, {bx.Model}, {bx.IpAddressResolved}");
+            this.printerDevice = printerDevice;
+            AgentSDK.Log.Debug($"Reading => {this.printerDevice.Manufacturer}, {this.printerDevice.Model}, {this.printerDevice.IpAddressResolved}");
         }
 
         /// <summary>
@@ -27,7 +27,7 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.Ricoh
                 string Oid = "1.3.6.1.4.1.367.3.2.1.2.24.1.1.5.{0}";
                 // The OID is stored without a leading dot as the supply's control ID.
                 publicSupplies[i].ClientControlID = string.Format(Oid, indexOf);
-                int level = SnmpHelper.GetResponseInt32(string.Format(Oid, indexOf), bx);
+                int level = SnmpHelper.GetResponseInt32(string.Format(Oid, indexOf), this.printerDevice);
 
                 // Readings of zero or below, and above 100, are treated as invalid and leave the
                 // supply unchanged.

@@ -21,38 +21,38 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.Ricoh
 
         public RicohSPC430DN(PrinterDevice printerDevice)
         {            
-            printerDeviceTemp = printerDevice;
+            this.printerDevice = printerDevice;
             // The supply page path includes a "pt" segment, and the parsing below searches for
             // Portuguese labels such as "unidade", "preto", "Cor" and "outros", so the page must
             // be served in that language.
-            _urlSupplies = "http://" + printerDeviceTemp.IpAddressResolved + "/web/guest/pt/webprinter/supply.cgi";
+            _urlSupplies = "http://" + this.printerDevice.IpAddressResolved + "/web/guest/pt/webprinter/supply.cgi";
 
-            AgentSDK.Log.Debug($"Reading => {printerDeviceTemp.Manufacturer}, {printerDeviceTemp.Model}, {printerDeviceTemp.IpAddressResolved}");
+            AgentSDK.Log.Debug($"Reading => {this.printerDevice.Manufacturer}, {this.printerDevice.Model}, {this.printerDevice.IpAddressResolved}");
         }
 
         public override void GetIsCopier()
         {
-            printerDeviceTemp.IsCopier = false;
+            printerDevice.IsCopier = false;
         }
 
         public override void GetIsDuplex()
         {
-            printerDeviceTemp.IsDuplex = true;
+            printerDevice.IsDuplex = true;
         }
 
         public override void GetIsColor()
         {
-            printerDeviceTemp.IsColor = true;
+            printerDevice.IsColor = true;
         }
 
         public override void GetIsFax()
         {
-            printerDeviceTemp.IsFax = true;
+            printerDevice.IsFax = true;
         }
 
         public override void GetIsScan()
         {
-            printerDeviceTemp.IsScan = false;
+            printerDevice.IsScan = false;
         }
 
         public override void LoadCountersList()
@@ -61,38 +61,38 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.Ricoh
 
             Counter cPageCounter = new Counter(CounterType.Life);
             // Life counter, read from the OID kept by the base class.
-            cPageCounter.Total = SnmpHelper.GetResponseInt32(OidGeneral, this.printerDeviceTemp);
-            Statistic.AddCounter(printerDeviceTemp, cPageCounter);
+            cPageCounter.Total = SnmpHelper.GetResponseInt32(OidGeneral, this.printerDevice);
+            Statistic.AddCounter(printerDevice, cPageCounter);
 
             #endregion
 
             #region Total Pages
 
             Counter cPrintCounter = new Counter(CounterType.Print);
-            cPrintCounter.Total = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.367.3.2.1.2.19.5.1.9.2", this.printerDeviceTemp);
-            cPrintCounter.Mono = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.367.3.2.1.2.19.5.1.9.3", this.printerDeviceTemp);
+            cPrintCounter.Total = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.367.3.2.1.2.19.5.1.9.2", this.printerDevice);
+            cPrintCounter.Mono = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.367.3.2.1.2.19.5.1.9.3", this.printerDevice);
             // Colour pages are derived, not read. Example: total 12000 and mono 9000 give colour
             // 3000. If the mono reading exceeds the total, the result is negative.
             cPrintCounter.Color = cPrintCounter.Total - cPrintCounter.Mono;
 
-            Statistic.AddCounter(printerDeviceTemp, cPrintCounter);
+            Statistic.AddCounter(printerDevice, cPrintCounter);
             #endregion
 
             #region Pages Duplex
 
             Counter cDoubleSided = new Counter(CounterType.DoubleSided);
-            cDoubleSided.Total = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.367.3.2.1.2.19.5.1.9.33", this.printerDeviceTemp);
+            cDoubleSided.Total = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.367.3.2.1.2.19.5.1.9.33", this.printerDevice);
 
-            Statistic.AddCounter(printerDeviceTemp, cDoubleSided);
+            Statistic.AddCounter(printerDevice, cDoubleSided);
 
             #endregion
 
             #region Total Pages Copy
 
             Counter cCopyCounter = new Counter(CounterType.Copy);
-            cCopyCounter.Total = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.367.3.2.1.2.19.5.1.9.34", this.printerDeviceTemp);
+            cCopyCounter.Total = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.367.3.2.1.2.19.5.1.9.34", this.printerDevice);
 
-            Statistic.AddCounter(printerDeviceTemp, cCopyCounter);
+            Statistic.AddCounter(printerDevice, cCopyCounter);
             #endregion
         }
 
@@ -116,7 +116,7 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.Ricoh
                 supply = new Supply();
                 try
                 {
-                    returnTemp = SnmpHelper.GetResponse(OidStrDevice + oidComplement.ToString(), this.printerDeviceTemp);
+                    returnTemp = SnmpHelper.GetResponse(OidStrDevice + oidComplement.ToString(), this.printerDevice);
 
                     if (returnTemp is string)
                     {
@@ -153,7 +153,7 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.Ricoh
                     break;
                 }
 
-                Statistic.AddSupply(printerDeviceTemp, supply);
+                Statistic.AddSupply(printerDevice, supply);
 
                 oidComplement++;
             }
@@ -164,14 +164,14 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.Ricoh
             string OidColorantIndex = ".1.3.6.1.2.1.43.11.1.1.3.1.";
             // Entry i of SuppliesList is paired with SNMP index i + 1. This pairing relies on the
             // list holding only the supplies added by the loop above, in that order.
-            for (int i = 0; i < printerDeviceTemp.SuppliesList.Count; i++)
+            for (int i = 0; i < printerDevice.SuppliesList.Count; i++)
             {
-                Supply supplyCageamento = printerDeviceTemp.SuppliesList[i];
+                Supply supplyCageamento = printerDevice.SuppliesList[i];
 
                 try
                 {
                     /** Get Colorant Index **/
-                    supplyCageamento.ColorantIndex = SnmpHelper.GetResponseInt32(OidColorantIndex + Convert.ToString(i + 1), this.printerDeviceTemp);
+                    supplyCageamento.ColorantIndex = SnmpHelper.GetResponseInt32(OidColorantIndex + Convert.ToString(i + 1), this.printerDevice);
                     supplyCageamento.ClientControlID = OidStrDevice + Convert.ToString(i + 1);
                 }
                 catch
@@ -186,7 +186,7 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.Ricoh
 
             string OidColorantValue = ".1.3.6.1.2.1.43.12.1.1.4.1.";
 
-            foreach (Supply supplyCageamento in printerDeviceTemp.SuppliesList)
+            foreach (Supply supplyCageamento in printerDevice.SuppliesList)
             {
                 try
                 {
@@ -221,7 +221,7 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.Ricoh
 
                     // The colorant name is looked up through the index the printer reported, not
                     // through the supply's own position.
-                    supplyCageamento.ColorantValue = SnmpHelper.GetResponse(OidColorantValue + supplyCageamento.ColorantIndex, this.printerDeviceTemp).ToString();
+                    supplyCageamento.ColorantValue = SnmpHelper.GetResponse(OidColorantValue + supplyCageamento.ColorantIndex, this.printerDevice).ToString();
                 }
                 catch
                 {
@@ -237,15 +237,15 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.Ricoh
             string oidType = ".1.3.6.1.2.1.43.11.1.1.5.1.";
             string oidUnit = ".1.3.6.1.2.1.43.11.1.1.7.1.";
 
-            for (int i = 0; i < printerDeviceTemp.SuppliesList.Count; i++)
+            for (int i = 0; i < printerDevice.SuppliesList.Count; i++)
             {
-                Supply supplyCageamento = printerDeviceTemp.SuppliesList[i];
+                Supply supplyCageamento = printerDevice.SuppliesList[i];
                 // -2 is the value every supply in these files gets for MaxCapacity.
                 supplyCageamento.MaxCapacity = -2;
                 // This loop has no try/catch, so one failed unit or type read aborts
                 // LoadSuppliesList before any levels are read.
-                supplyCageamento.Unit = SnmpHelper.GetResponseInt32(oidUnit + Convert.ToString(i + 1), this.printerDeviceTemp);
-                supplyCageamento.Type = (SupplyType)SnmpHelper.GetResponseInt32(oidType + Convert.ToString(i + 1), this.printerDeviceTemp);
+                supplyCageamento.Unit = SnmpHelper.GetResponseInt32(oidUnit + Convert.ToString(i + 1), this.printerDevice);
+                supplyCageamento.Type = (SupplyType)SnmpHelper.GetResponseInt32(oidType + Convert.ToString(i + 1), this.printerDevice);
             }
 
             #endregion Loading Others Results
@@ -255,13 +255,13 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.Ricoh
 
             // Must run after Type is set above, because ReadLevel looks for the waste toner supply
             // by its type.
-            ReadLevel(printerDeviceTemp.SuppliesList, printerDeviceTemp.Model);
+            ReadLevel(printerDevice.SuppliesList, printerDevice.Model);
 
             #region Reading html supplies
 
             tonerObservation = string.Empty;
 
-            AgentSDK.Log.Debug($"{printerDeviceTemp.Model} ({printerDeviceTemp.IpAddressResolved}) using parser web supplies loader. Url: {_urlSupplies}");
+            AgentSDK.Log.Debug($"{printerDevice.Model} ({printerDevice.IpAddressResolved}) using parser web supplies loader. Url: {_urlSupplies}");
 
 
             // A failed page request is rethrown, so none of the web page supplies are added for
@@ -325,7 +325,7 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.Ricoh
                     }
                 }
 
-                Statistic.AddSupply(printerDeviceTemp, supplyCopyKit);
+                Statistic.AddSupply(printerDevice, supplyCopyKit);
             }
             catch
             {
@@ -362,7 +362,7 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.Ricoh
                     }
                 }
 
-                Statistic.AddSupply(printerDeviceTemp, supplyCopyKit);
+                Statistic.AddSupply(printerDevice, supplyCopyKit);
             }
             catch
             {
@@ -405,7 +405,7 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.Ricoh
                     }
                 }
 
-                Statistic.AddSupply(printerDeviceTemp, supplyTransferUnit);
+                Statistic.AddSupply(printerDevice, supplyTransferUnit);
             }
             catch
             {
@@ -443,7 +443,7 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.Ricoh
                     }
                 }
 
-                Statistic.AddSupply(printerDeviceTemp, supplyFuserUnit);
+                Statistic.AddSupply(printerDevice, supplyFuserUnit);
             }
             catch
             {
@@ -537,14 +537,14 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.Ricoh
 
             for (int i = 0; i < supplies.Count; i++)
             {
-                RicohToner paperSupply = new RicohToner(this.printerDeviceTemp);
+                RicohToner paperSupply = new RicohToner(this.printerDevice);
                 paperSupply.ClientControlID = ".1.3.6.1.4.1.367.3.2.1.2.24.1.1.3." + (i + 1);
-                paperSupply.Description = SnmpHelper.GetResponse(".1.3.6.1.4.1.367.3.2.1.2.24.1.1.3." + (i + 1), this.printerDeviceTemp).ToString();
+                paperSupply.Description = SnmpHelper.GetResponse(".1.3.6.1.4.1.367.3.2.1.2.24.1.1.3." + (i + 1), this.printerDevice).ToString();
 
                 int paperRemainingTry;
 
                 // A non-numeric level is not assigned, so the RicohToner keeps its default level.
-                if (int.TryParse(SnmpHelper.GetResponse(".1.3.6.1.4.1.367.3.2.1.2.24.1.1.5." + (i + 1), this.printerDeviceTemp).ToString(), out paperRemainingTry))
+                if (int.TryParse(SnmpHelper.GetResponse(".1.3.6.1.4.1.367.3.2.1.2.24.1.1.5." + (i + 1), this.printerDevice).ToString(), out paperRemainingTry))
                 {
                     paperSupply.Level = paperRemainingTry;
                 }

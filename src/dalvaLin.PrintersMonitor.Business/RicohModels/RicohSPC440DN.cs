@@ -18,46 +18,46 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.Ricoh
 
         public RicohSPC440DN(PrinterDevice printerDevice)
         {
-            printerDeviceTemp = printerDevice;
+            this.printerDevice = printerDevice;
             // The supply page path includes a "br" segment. The parsing below accepts both English
             // and Portuguese labels.
-            _urlSupplies = "http://" + printerDeviceTemp.IpAddressResolved + "/web/guest/br/webprinter/supply.cgi";
+            _urlSupplies = "http://" + this.printerDevice.IpAddressResolved + "/web/guest/br/webprinter/supply.cgi";
 
-            AgentSDK.Log.Debug($"Reading => {printerDeviceTemp.Manufacturer}, {printerDeviceTemp.Model}, {printerDeviceTemp.IpAddressResolved}");
+            AgentSDK.Log.Debug($"Reading => {this.printerDevice.Manufacturer}, {this.printerDevice.Model}, {this.printerDevice.IpAddressResolved}");
 
         }
 
         public override void GetIsCopier()
         {
-            printerDeviceTemp.IsCopier = false;
+            printerDevice.IsCopier = false;
         }
 
         public override void GetIsDuplex()
         {
-            printerDeviceTemp.IsDuplex = true;
+            printerDevice.IsDuplex = true;
         }
 
         public override void GetIsColor()
         {
-            printerDeviceTemp.IsColor = true;
+            printerDevice.IsColor = true;
         }
 
         public override void GetIsFax()
         {
-            printerDeviceTemp.IsFax = false;
+            printerDevice.IsFax = false;
         }
 
         public override void GetIsScan()
         {
-            printerDeviceTemp.IsScan = false;
+            printerDevice.IsScan = false;
         }
 
         public override string GetFirmwareVersion()
         {
             try
             {
-                string cm = SnmpHelper.GetResponse(".1.3.6.1.4.1.367.3.2.1.1.1.2.0", this.printerDeviceTemp).ToString();
-                string scanner = SnmpHelper.GetResponse(".1.3.6.1.4.1.367.3.2.1.6.1.1.4.1", this.printerDeviceTemp).ToString();
+                string cm = SnmpHelper.GetResponse(".1.3.6.1.4.1.367.3.2.1.1.1.2.0", this.printerDevice).ToString();
+                string scanner = SnmpHelper.GetResponse(".1.3.6.1.4.1.367.3.2.1.6.1.1.4.1", this.printerDevice).ToString();
 
                 // Two firmware parts are joined with "¬". If either read throws, an empty string
                 // is returned.
@@ -71,7 +71,7 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.Ricoh
 
         public override void LoadCountersList()
         {
-            Engines.RicohDefaultEngineColorLevel counters = new Engines.RicohDefaultEngineColorLevel(this.printerDeviceTemp);
+            Engines.RicohDefaultEngineColorLevel counters = new Engines.RicohDefaultEngineColorLevel(this.printerDevice);
             counters.LoadCountersList();
 
         }
@@ -87,7 +87,7 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.Ricoh
             #endregion
 
             #region Loading Supplies Data     
-            foreach (Supply supplyXerox in printerDeviceTemp.SuppliesList)
+            foreach (Supply supplyXerox in printerDevice.SuppliesList)
             {
                 // This chain maps each colour to a fixed prtMarkerSuppliesLevel index 1 to 5
                 // instead of the supply's own position, so it relies on the printer listing
@@ -98,23 +98,23 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.Ricoh
                 }
                 else if (supplyXerox.ColorantValue.ToLower() == "black") //Black Toner Supply
                 {
-                    supplyXerox.Level = supplyXerox.StatusRemain = SnmpHelper.GetResponseInt32(".1.3.6.1.2.1.43.11.1.1.9.1.1", this.printerDeviceTemp);
+                    supplyXerox.Level = supplyXerox.StatusRemain = SnmpHelper.GetResponseInt32(".1.3.6.1.2.1.43.11.1.1.9.1.1", this.printerDevice);
                 }
                 else if (supplyXerox.Type == SupplyType.WasteTonner)
                 {
-                    supplyXerox.Level = supplyXerox.StatusRemain = SnmpHelper.GetResponseInt32(".1.3.6.1.2.1.43.11.1.1.9.1.2", this.printerDeviceTemp);
+                    supplyXerox.Level = supplyXerox.StatusRemain = SnmpHelper.GetResponseInt32(".1.3.6.1.2.1.43.11.1.1.9.1.2", this.printerDevice);
                 }
                 else if (supplyXerox.ColorantValue.ToLower() == "cyan") //Cyan Toner Supply
                 {
-                    supplyXerox.Level = supplyXerox.StatusRemain = SnmpHelper.GetResponseInt32(".1.3.6.1.2.1.43.11.1.1.9.1.3", this.printerDeviceTemp);
+                    supplyXerox.Level = supplyXerox.StatusRemain = SnmpHelper.GetResponseInt32(".1.3.6.1.2.1.43.11.1.1.9.1.3", this.printerDevice);
                 }
                 else if (supplyXerox.ColorantValue.ToLower() == "magenta") //Magenta Toner Supply
                 {
-                    supplyXerox.Level = supplyXerox.StatusRemain = SnmpHelper.GetResponseInt32(".1.3.6.1.2.1.43.11.1.1.9.1.4", this.printerDeviceTemp);
+                    supplyXerox.Level = supplyXerox.StatusRemain = SnmpHelper.GetResponseInt32(".1.3.6.1.2.1.43.11.1.1.9.1.4", this.printerDevice);
                 }
                 else if (supplyXerox.ColorantValue.ToLower() == "yellow") //Yellow Toner Supply
                 {
-                    supplyXerox.Level = supplyXerox.StatusRemain = SnmpHelper.GetResponseInt32(".1.3.6.1.2.1.43.11.1.1.9.1.5", this.printerDeviceTemp);
+                    supplyXerox.Level = supplyXerox.StatusRemain = SnmpHelper.GetResponseInt32(".1.3.6.1.2.1.43.11.1.1.9.1.5", this.printerDevice);
                 }
             }
 
@@ -122,7 +122,7 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.Ricoh
 
             string html = string.Empty;
 
-            AgentSDK.Log.Debug($"{printerDeviceTemp.Model} ({printerDeviceTemp.IpAddressResolved}) using parser web supplies loader. Url: {_urlSupplies}");
+            AgentSDK.Log.Debug($"{printerDevice.Model} ({printerDevice.IpAddressResolved}) using parser web supplies loader. Url: {_urlSupplies}");
 
 
             HttpInspector http = new HttpInspector(_urlSupplies);
@@ -192,7 +192,7 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.Ricoh
                     copyKit.MaxCapacity = -2;
                     copyKit.ColorantValue = "Black";
                     copyKit.Level = copyKit.StatusRemain = GetStatusPercent(newWidthWireTonner);
-                    Statistic.AddSupply(printerDeviceTemp, copyKit);
+                    Statistic.AddSupply(printerDevice, copyKit);
                 }
             }
             catch
@@ -242,7 +242,7 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.Ricoh
                     copyKit.MaxCapacity = -2;
                     copyKit.ColorantValue = "NoApply";
                     copyKit.Level = copyKit.StatusRemain = GetStatusPercent(newWidthWireTonner);
-                    Statistic.AddSupply(printerDeviceTemp, copyKit);
+                    Statistic.AddSupply(printerDevice, copyKit);
                 }
             }
             catch
@@ -298,7 +298,7 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.Ricoh
                     suppliesTransferUnitIntermediate.MaxCapacity = -2;
                     suppliesTransferUnitIntermediate.ColorantValue = "NoApply";
                     suppliesTransferUnitIntermediate.Level = suppliesTransferUnitIntermediate.StatusRemain = GetStatusPercent(unitTransferIntermediateWidth);
-                    Statistic.AddSupply(printerDeviceTemp, suppliesTransferUnitIntermediate);
+                    Statistic.AddSupply(printerDevice, suppliesTransferUnitIntermediate);
                 }
             }
             catch
@@ -355,7 +355,7 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.Ricoh
                     supplyFusorKit.MaxCapacity = -2;
                     supplyFusorKit.ColorantValue = "NoApply";
                     supplyFusorKit.Level = supplyFusorKit.StatusRemain = GetStatusPercent(fuserImageUnitTransferWidth);
-                    Statistic.AddSupply(printerDeviceTemp, supplyFusorKit);
+                    Statistic.AddSupply(printerDevice, supplyFusorKit);
                 }
 
             }

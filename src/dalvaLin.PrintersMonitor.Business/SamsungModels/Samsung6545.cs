@@ -16,9 +16,9 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.Samsu
         private string _urlCounters;
         public Samsung6545(PrinterDevice printerDevice)
         {
-            bx = printerDevice;
+            this.printerDevice = printerDevice;
             _urlCounters = "http://" + printerDevice.IpAddressResolved + "/Information/billing_counters.htm";
-            AgentSDK.Log.Debug($"Reading => {bx.Manufacturer}, {bx.Model}, {bx.IpAddressResolved}");
+            AgentSDK.Log.Debug($"Reading => {this.printerDevice.Manufacturer}, {this.printerDevice.Model}, {this.printerDevice.IpAddressResolved}");
         }
 
         public override string GetFirmwareVersion()
@@ -27,7 +27,7 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.Samsu
             {
                 // The two firmware values are joined with '¬'. Any failure, including a null
                 // response, yields an empty string.
-                return SnmpHelper.GetResponse(".1.3.6.1.4.1.236.11.5.1.1.1.2.0", bx).ToString() + "¬" + SnmpHelper.GetResponse(".1.3.6.1.4.1.236.11.5.1.12.2.16.0", bx).ToString();
+                return SnmpHelper.GetResponse(".1.3.6.1.4.1.236.11.5.1.1.1.2.0", printerDevice).ToString() + "¬" + SnmpHelper.GetResponse(".1.3.6.1.4.1.236.11.5.1.12.2.16.0", printerDevice).ToString();
             }
             catch
             {
@@ -45,8 +45,8 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.Samsu
             // loader is used instead of the HTML scraping.
             if (TestLink(jsonPathCounters))
             {
-                AgentSDK.Log.Debug(bx.Model + " using SCX483x's counters loader");
-                new SamsungSCX483x(bx).LoadCountersList();
+                AgentSDK.Log.Debug(printerDevice.Model + " using SCX483x's counters loader");
+                new SamsungSCX483x(printerDevice).LoadCountersList();
                 return;
             }
 
@@ -60,7 +60,7 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.Samsu
 
                 //Html from http://x.x.x.x/Information/billing_counters.htm
                 HttpInspector httpInspector = new HttpInspector(_urlCounters);
-                AgentSDK.Log.Debug($"{bx.Model} ({bx.IpAddressResolved}) using parser web counters loader. Url: {_urlCounters}");
+                AgentSDK.Log.Debug($"{printerDevice.Model} ({printerDevice.IpAddressResolved}) using parser web counters loader. Url: {_urlCounters}");
                 html = httpInspector.RequestHTML();
                 int indexIni = 0;
                 int indexFin = 0;
@@ -85,10 +85,10 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.Samsu
                 Counter counter = new Counter();
                 counter = new Counter(CounterType.Total);
                 // The total comes from SNMP, not from the page.
-                counter.Total = SnmpHelper.GetResponseInt32(OidGeneral, bx);
+                counter.Total = SnmpHelper.GetResponseInt32(OidGeneral, printerDevice);
                 counter.Mono = 0;
                 counter.Color = 0;
-                Statistic.AddCounter(bx, counter);
+                Statistic.AddCounter(printerDevice, counter);
 
                 //Copies Mono
                 counter = new Counter(CounterType.Copy);
@@ -98,14 +98,14 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.Samsu
                 indexIni = s.ToLower().IndexOf("black copied impressions") + "Black Copied Impressions\t\t\t\t\t\t&nbsp;:</td>\t\t\t\t\t\t<td class=\"valueFont\">".Length + 4;
                 indexFin = s.ToLower().IndexOf("</td>", indexIni);
                 counter.Total = counter.Mono = Convert.ToInt32(s.Substring(indexIni, indexFin - indexIni));
-                Statistic.AddCounter(bx, counter);
+                Statistic.AddCounter(printerDevice, counter);
 
                 //Prints Mono
                 counter = new Counter(CounterType.Print);
                 indexIni = s.ToLower().IndexOf("black printed impressions") + "Black Printed Impressions\t\t\t\t\t\t&nbsp;:</td>\t\t\t\t\t\t<td class=\"valueFont\">".Length + 4;
                 indexFin = s.ToLower().IndexOf("</td>", indexIni);
                 counter.Total = counter.Mono = Convert.ToInt32(s.Substring(indexIni, indexFin - indexIni));
-                Statistic.AddCounter(bx, counter);
+                Statistic.AddCounter(printerDevice, counter);
 
                 //Fax Received
                 counter = new Counter(CounterType.Received);
@@ -114,14 +114,14 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.Samsu
                 indexIni = s.ToLower().IndexOf("fax images received") + "&nbsp;: </td>\");\t\t\t\t\t\t\tdocument.writeln( \"<td class=valueFont>".Length + 21;
                 indexFin = s.ToLower().IndexOf("</td>", indexIni);
                 counter.Total = Convert.ToInt32(s.Substring(indexIni, indexFin - indexIni).Trim());
-                Statistic.AddCounter(bx, counter);
+                Statistic.AddCounter(printerDevice, counter);
 
                 //Fax Sent
                 counter = new Counter(CounterType.FaxSent);
                 indexIni = s.ToLower().IndexOf("analog fax images sent") + "Analog Fax Images Sent&nbsp;: </td>\");\t\t\t\t\t\t  \tdocument.writeln( \"<td class=valueFont> ".Length;
                 indexFin = s.ToLower().IndexOf("</td>", indexIni);
                 counter.Total = Convert.ToInt32(s.Substring(indexIni, indexFin - indexIni).Trim());
-                Statistic.AddCounter(bx, counter);
+                Statistic.AddCounter(printerDevice, counter);
 
                 //Scan
                 counter = new Counter(CounterType.Scan);
@@ -129,7 +129,7 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.Samsu
                 // instead of throwing.
                 counter.Total = GetInHtml(s, "adf scan page count");
                 counter.Total += GetInHtml(s, "platen scan page count");
-                Statistic.AddCounter(bx, counter);
+                Statistic.AddCounter(printerDevice, counter);
 
                 //Duplex
                 counter = new Counter(CounterType.Duplex);
@@ -137,7 +137,7 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.Samsu
                 indexFin = s.ToLower().IndexOf("</td>", indexIni);
                 counter.Total = counter.Mono = Convert.ToInt32(s.Substring(indexIni, indexFin - indexIni).Trim());
                 counter.Mono = counter.Total;
-                Statistic.AddCounter(bx, counter);
+                Statistic.AddCounter(printerDevice, counter);
             }
             catch
             {
@@ -150,7 +150,7 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.Samsu
         public override void LoadSuppliesList()
         {
             base.LoadSuppliesList();
-            foreach (Supply supply in bx.SuppliesList)
+            foreach (Supply supply in printerDevice.SuppliesList)
             {
                 if (supply.Type == SupplyType.Developer)
                     supply.ColorantValue = "NoApply";
@@ -204,7 +204,7 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.Samsu
             {
                 try
                 {
-                    wc.DownloadData("http://" + bx.IpAddressResolved + linkPath);
+                    wc.DownloadData("http://" + printerDevice.IpAddressResolved + linkPath);
                 }
                 catch
                 {
@@ -220,11 +220,11 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.Samsu
         /// </summary>
         private void GetCountersFromDefaultEngine()
         {
-            Engines.SamsungDefaultEngine m = new Engines.SamsungDefaultEngine(bx);
+            Engines.SamsungDefaultEngine m = new Engines.SamsungDefaultEngine(printerDevice);
             m.LoadCountersList();
 
             // Zeroes Mono and Color only on the first Scan counter found, leaving its Total.
-            foreach (var counter in bx.CountersList)
+            foreach (var counter in printerDevice.CountersList)
             {
                 if (counter.Type == CounterType.Scan)
                 {

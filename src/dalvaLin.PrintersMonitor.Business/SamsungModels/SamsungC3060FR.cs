@@ -10,8 +10,8 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.Samsu
     {
         public SamsungC3060FR(PrinterDevice printerDevice)
         {
-            bx = printerDevice;
-            AgentSDK.Log.Debug($"Reading => {bx.Manufacturer}, {bx.Model}, {bx.IpAddressResolved}");
+            this.printerDevice = printerDevice;
+            AgentSDK.Log.Debug($"Reading => {this.printerDevice.Manufacturer}, {this.printerDevice.Model}, {this.printerDevice.IpAddressResolved}");
         }
 
         /// <summary>
@@ -19,27 +19,27 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.Samsu
         /// </summary>
         public override void GetIsCopier()
         {
-            bx.IsCopier = true;
+            printerDevice.IsCopier = true;
         }
 
         public override void GetIsFax()
         {
-            bx.IsFax = true;
+            printerDevice.IsFax = true;
         }
 
         public override void GetIsColor()
         {
-            bx.IsColor = true;
+            printerDevice.IsColor = true;
         }
 
         public override void GetIsDuplex()
         {
-            bx.IsDuplex = true;
+            printerDevice.IsDuplex = true;
         }
 
         public override void GetIsScan()
         {
-            bx.IsScan = true;
+            printerDevice.IsScan = true;
         }
 
         /// <summary>
@@ -47,10 +47,10 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.Samsu
         /// </summary>
         public override void LoadSuppliesList()
         {
-            Engines.SamsungDefaultEngine m = new Engines.SamsungDefaultEngine(bx);
+            Engines.SamsungDefaultEngine m = new Engines.SamsungDefaultEngine(printerDevice);
             m.LoadSuppliesList();
 
-            foreach (Supply supply in bx.SuppliesList)
+            foreach (Supply supply in printerDevice.SuppliesList)
             {
                 if (supply.Description.ToLower().Contains("transfer unit"))
                 {
@@ -80,23 +80,23 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.Samsu
                 if (supply.Type == SupplyType.Toner)
                 {
                     if (supply.ColorantValue.ToLower() == "cyan")
-                        supply.PartNumber = SnmpHelper.GetResponse(".1.3.6.1.4.1.236.11.5.11.53.61.5.2.1.6.1.1", bx).ToString();
+                        supply.PartNumber = SnmpHelper.GetResponse(".1.3.6.1.4.1.236.11.5.11.53.61.5.2.1.6.1.1", printerDevice).ToString();
 
                     if (supply.ColorantValue.ToLower() == "magenta")
-                        supply.PartNumber = SnmpHelper.GetResponse(".1.3.6.1.4.1.236.11.5.11.53.61.5.2.1.6.1.2", bx).ToString();
+                        supply.PartNumber = SnmpHelper.GetResponse(".1.3.6.1.4.1.236.11.5.11.53.61.5.2.1.6.1.2", printerDevice).ToString();
 
                     if (supply.ColorantValue.ToLower() == "yellow")
-                        supply.PartNumber = SnmpHelper.GetResponse(".1.3.6.1.4.1.236.11.5.11.53.61.5.2.1.6.1.3", bx).ToString();
+                        supply.PartNumber = SnmpHelper.GetResponse(".1.3.6.1.4.1.236.11.5.11.53.61.5.2.1.6.1.3", printerDevice).ToString();
 
                     if (supply.ColorantValue.ToLower() == "black")
-                        supply.PartNumber = SnmpHelper.GetResponse(".1.3.6.1.4.1.236.11.5.11.53.61.5.2.1.6.1.4", bx).ToString();
+                        supply.PartNumber = SnmpHelper.GetResponse(".1.3.6.1.4.1.236.11.5.11.53.61.5.2.1.6.1.4", printerDevice).ToString();
                 }
             }
         }
 
         public override void LoadCountersList()
         {
-            Engines.SamsungDefaultEngine m = new Engines.SamsungDefaultEngine(bx);
+            Engines.SamsungDefaultEngine m = new Engines.SamsungDefaultEngine(printerDevice);
             m.LoadCountersList();
         }
     }

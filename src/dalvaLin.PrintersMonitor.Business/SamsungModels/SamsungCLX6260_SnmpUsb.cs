@@ -16,48 +16,48 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.Samsu
 
         public SamsungCLX6260_SnmpUsb(PrinterDevice printerDevice)
         {
-            bx = printerDevice;
+            this.printerDevice = printerDevice;
 
-            AgentSDK.Log.Debug($"Reading => {bx.Manufacturer}, {bx.Model}, {bx.IpAddressResolved}");
+            AgentSDK.Log.Debug($"Reading => {this.printerDevice.Manufacturer}, {this.printerDevice.Model}, {this.printerDevice.IpAddressResolved}");
         }
 
         public override void GetIsCopier()
         {
-            bx.IsCopier = true;
+            printerDevice.IsCopier = true;
         }
 
         public override void GetIsFax()
         {
-            bx.IsFax = true;
+            printerDevice.IsFax = true;
         }
 
         public override void GetIsColor()
         {
-            bx.IsColor = true;
+            printerDevice.IsColor = true;
         }
 
         public override void GetIsDuplex()
         {
-            bx.IsDuplex = true;
+            printerDevice.IsDuplex = true;
         }
 
         public override void GetIsScan()
         {
-            bx.IsScan = true;
+            printerDevice.IsScan = true;
         }
 
         /// <summary>
-        /// The default engine fills bx.SuppliesList first, and the loop below then corrects types
+        /// The default engine fills printerDevice.SuppliesList first, and the loop below then corrects types
         /// and part numbers in place.
         /// </summary>
         public override void LoadSuppliesList()
         {
-            var samsungEngine = new SamsungDefaultEngine(bx);
+            var samsungEngine = new SamsungDefaultEngine(printerDevice);
             samsungEngine.LoadSuppliesList();
 
             // These checks are separate ifs rather than an else chain, so a later match overrides
             // an earlier one. The toner checks run last and see the type as changed above.
-            foreach (var supply in bx.SuppliesList)
+            foreach (var supply in printerDevice.SuppliesList)
             {
                 // Any description that contains "t2", "tray1" or "fuser" is taken out of the Toner
                 // type, so it never reaches the part number lookups below.
@@ -113,7 +113,7 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.Samsu
         {
             try
             {
-                return SnmpHelper.GetResponse(OidDescriptionInitial + indexOid, bx).ToString().Remove(0, countRemove).Remove(8, 21);
+                return SnmpHelper.GetResponse(OidDescriptionInitial + indexOid, printerDevice).ToString().Remove(0, countRemove).Remove(8, 21);
             }
             catch
             { return string.Empty; }
@@ -121,7 +121,7 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.Samsu
 
         public override void LoadCountersList()
         {
-            var samsungEngine = new SamsungDefaultEngine(bx);
+            var samsungEngine = new SamsungDefaultEngine(printerDevice);
             samsungEngine.LoadCountersList();
         }
 

@@ -17,9 +17,9 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.Samsu
 
         public SamsungCLX8385X(PrinterDevice printerDevice)
         {
-            bx = printerDevice;
+            this.printerDevice = printerDevice;
 
-            AgentSDK.Log.Debug($"Reading => {bx.Manufacturer}, {bx.Model}, {bx.IpAddressResolved}");
+            AgentSDK.Log.Debug($"Reading => {this.printerDevice.Manufacturer}, {this.printerDevice.Model}, {this.printerDevice.IpAddressResolved}");
         }
 
         #region Loads
@@ -32,23 +32,23 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.Samsu
 
             counter = new Counter(CounterType.PrinterEngine)
             {
-                Total = SnmpHelper.GetResponseInt32(OidGeneral, bx)
+                Total = SnmpHelper.GetResponseInt32(OidGeneral, printerDevice)
             };
 
-            Statistic.AddCounter(bx, counter);
+            Statistic.AddCounter(printerDevice, counter);
 
             // {0} is replaced with the resolved IP address. The log line below prints the
             // template, not the final URL.
             var pageOid = "http://{0}/Information/billing_counters.htm";
 
-            AgentSDK.Log.Debug($"{bx.Model} ({bx.IpAddressResolved}) using parser web counters loader. Url: {pageOid}");
+            AgentSDK.Log.Debug($"{printerDevice.Model} ({printerDevice.IpAddressResolved}) using parser web counters loader. Url: {pageOid}");
 
             try
             {
                 HtmlHelper htmlHelper = new HtmlHelper();
 
                 // If the download fails, only the PrinterEngine counter is added.
-                if (htmlHelper.Download(string.Format(pageOid, bx.IpAddressResolved)))
+                if (htmlHelper.Download(string.Format(pageOid, printerDevice.IpAddressResolved)))
                 {
                     counter = new Counter(CounterType.BlackAndWhite);
 
@@ -66,7 +66,7 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.Samsu
                         counter.Color = counter.Total - counter.Mono;
                     }
                     
-                    Statistic.AddCounter(bx, counter);
+                    Statistic.AddCounter(printerDevice, counter);
 
                     counter = new Counter(CounterType.Copies);
 
@@ -78,7 +78,7 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.Samsu
 
                     counter.Total = counter.Mono + counter.Color;
                     
-                    Statistic.AddCounter(bx, counter);
+                    Statistic.AddCounter(printerDevice, counter);
 
                     counter = new Counter(CounterType.ScansSent);
 
@@ -88,28 +88,28 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.Samsu
                     if (htmlHelper.GetValueAtRigthOf("platenscan"))
                         counter.Total += htmlHelper.ValueBuffer;
 
-                    Statistic.AddCounter(bx, counter);
+                    Statistic.AddCounter(printerDevice, counter);
 
                     counter = new Counter(CounterType.FacsimileSent);
 
                     if (htmlHelper.GetValueAtRigthOf("faximagessent"))
                         counter.Total = htmlHelper.ValueBuffer;
                     
-                    Statistic.AddCounter(bx, counter);
+                    Statistic.AddCounter(printerDevice, counter);
 
                     counter = new Counter(CounterType.FacsimileReceived);
 
                     if (htmlHelper.GetValueAtRigthOf("faximagesreceived"))
                         counter.Total = htmlHelper.ValueBuffer;
                     
-                    Statistic.AddCounter(bx, counter);
+                    Statistic.AddCounter(printerDevice, counter);
 
                     counter = new Counter(CounterType.BlackAndWhite2SidedImpressions);
 
                     if (htmlHelper.GetValueAtRigthOf("2sidedsheets"))
                         counter.Total = htmlHelper.ValueBuffer * 2;
                     
-                    Statistic.AddCounter(bx, counter);
+                    Statistic.AddCounter(printerDevice, counter);
                 }
             }
             catch

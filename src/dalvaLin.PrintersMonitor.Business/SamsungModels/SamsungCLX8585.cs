@@ -10,9 +10,9 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.Samsu
 
         public SamsungCLX8385(PrinterDevice printerDevice)
         {
-            bx = printerDevice;
+            this.printerDevice = printerDevice;
 
-            AgentSDK.Log.Debug($"Reading => {bx.Manufacturer}, {bx.Model}, {bx.IpAddressResolved}");
+            AgentSDK.Log.Debug($"Reading => {this.printerDevice.Manufacturer}, {this.printerDevice.Model}, {this.printerDevice.IpAddressResolved}");
         }
 
         /// <summary>
@@ -34,7 +34,7 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.Samsu
             int value;
             // An unparseable or failed SNMP reply leaves the previous value unchanged. This
             // applies to every TryParse below, so a missing OID adds nothing.
-            if (int.TryParse(SnmpHelper.GetResponse(OidGeneral, bx).ToString(), out value))
+            if (int.TryParse(SnmpHelper.GetResponse(OidGeneral, printerDevice).ToString(), out value))
                 counterCopier.Total = value;
 
             #endregion
@@ -45,13 +45,13 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.Samsu
             // does not parse, and otherwise it is overwritten by that value.
             counter = new Counter(CounterType.BlackAndWhite);
 
-            if (int.TryParse(SnmpHelper.GetResponse(".1.3.6.1.4.1.236.11.5.11.53.11.2.1.7.1.1", bx).ToString(), out value))
+            if (int.TryParse(SnmpHelper.GetResponse(".1.3.6.1.4.1.236.11.5.11.53.11.2.1.7.1.1", printerDevice).ToString(), out value))
                 counter.Mono = value;
 
-            if (int.TryParse(SnmpHelper.GetResponse(".1.3.6.1.4.1.236.11.5.11.53.11.2.1.7.1.3", bx).ToString(), out value))
+            if (int.TryParse(SnmpHelper.GetResponse(".1.3.6.1.4.1.236.11.5.11.53.11.2.1.7.1.3", printerDevice).ToString(), out value))
                 counter.Mono += value;
 
-            if (int.TryParse(SnmpHelper.GetResponse(".1.3.6.1.4.1.236.11.5.11.53.11.2.1.7.1.7", bx).ToString(), out value))
+            if (int.TryParse(SnmpHelper.GetResponse(".1.3.6.1.4.1.236.11.5.11.53.11.2.1.7.1.7", printerDevice).ToString(), out value))
                 counter.Mono += value;
 
             // Added into the engine counter before counter is replaced by the Copies counter, so
@@ -62,19 +62,19 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.Samsu
 
             #region Color Counter
 
-            if (int.TryParse(SnmpHelper.GetResponse(".1.3.6.1.4.1.236.11.5.11.53.11.2.1.7.1.33", bx).ToString(), out value))
+            if (int.TryParse(SnmpHelper.GetResponse(".1.3.6.1.4.1.236.11.5.11.53.11.2.1.7.1.33", printerDevice).ToString(), out value))
                 counter.Color = value;
 
-            if (int.TryParse(SnmpHelper.GetResponse(".1.3.6.1.4.1.236.11.5.11.53.11.2.1.7.1.34", bx).ToString(), out value))
+            if (int.TryParse(SnmpHelper.GetResponse(".1.3.6.1.4.1.236.11.5.11.53.11.2.1.7.1.34", printerDevice).ToString(), out value))
                 counter.Color += value;
 
-            if (int.TryParse(SnmpHelper.GetResponse(".1.3.6.1.4.1.236.11.5.11.53.11.2.1.7.1.35", bx).ToString(), out value))
+            if (int.TryParse(SnmpHelper.GetResponse(".1.3.6.1.4.1.236.11.5.11.53.11.2.1.7.1.35", printerDevice).ToString(), out value))
                 counter.Color += value;
 
-            if (int.TryParse(SnmpHelper.GetResponse(".1.3.6.1.4.1.236.11.5.11.53.11.2.1.7.1.36", bx).ToString(), out value))
+            if (int.TryParse(SnmpHelper.GetResponse(".1.3.6.1.4.1.236.11.5.11.53.11.2.1.7.1.36", printerDevice).ToString(), out value))
                 counter.Color += value;
 
-            if (int.TryParse(SnmpHelper.GetResponse(".1.3.6.1.4.1.236.11.5.11.53.11.2.1.7.1.39", bx).ToString(), out value))
+            if (int.TryParse(SnmpHelper.GetResponse(".1.3.6.1.4.1.236.11.5.11.53.11.2.1.7.1.39", printerDevice).ToString(), out value))
                 counter.Color += value;
 
             counterCopier.Color += counter.Color;
@@ -84,31 +84,31 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.Samsu
             // For example, Mono 1000 plus Color 250 gives Total 1250.
             counter.Total = counter.Mono + counter.Color;
 
-            Statistic.AddCounter(bx, counter);
+            Statistic.AddCounter(printerDevice, counter);
 
             #region Copies
 
             counter = new Counter(CounterType.Copies);
 
-            if (int.TryParse(SnmpHelper.GetResponse(".1.3.6.1.4.1.236.11.5.11.53.11.2.1.7.1.11", bx).ToString(), out value))
+            if (int.TryParse(SnmpHelper.GetResponse(".1.3.6.1.4.1.236.11.5.11.53.11.2.1.7.1.11", printerDevice).ToString(), out value))
                 counter.Mono = value;
 
-            if (int.TryParse(SnmpHelper.GetResponse(".1.3.6.1.4.1.236.11.5.11.53.11.2.1.7.1.15", bx).ToString(), out value))
+            if (int.TryParse(SnmpHelper.GetResponse(".1.3.6.1.4.1.236.11.5.11.53.11.2.1.7.1.15", printerDevice).ToString(), out value))
                 counter.Mono += value;
 
             counterCopier.Mono += counter.Mono;
 
-            if (int.TryParse(SnmpHelper.GetResponse(".1.3.6.1.4.1.236.11.5.11.53.11.2.1.7.1.43", bx).ToString(), out value))
+            if (int.TryParse(SnmpHelper.GetResponse(".1.3.6.1.4.1.236.11.5.11.53.11.2.1.7.1.43", printerDevice).ToString(), out value))
                 counter.Color = value;
 
-            if (int.TryParse(SnmpHelper.GetResponse(".1.3.6.1.4.1.236.11.5.11.53.11.2.1.7.1.47", bx).ToString(), out value))
+            if (int.TryParse(SnmpHelper.GetResponse(".1.3.6.1.4.1.236.11.5.11.53.11.2.1.7.1.47", printerDevice).ToString(), out value))
                 counter.Color += value;
 
             counterCopier.Color += counter.Color;
 
             counter.Total = counter.Mono + counter.Color;
 
-            Statistic.AddCounter(bx, counter);
+            Statistic.AddCounter(printerDevice, counter);
 
             #endregion
 
@@ -116,20 +116,20 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.Samsu
 
             // These values go only into the engine counter. No separate large format counter is
             // added.
-            if (int.TryParse(SnmpHelper.GetResponse(".1.3.6.1.4.1.236.11.5.11.53.11.2.1.7.1.27", bx).ToString(), out value))
+            if (int.TryParse(SnmpHelper.GetResponse(".1.3.6.1.4.1.236.11.5.11.53.11.2.1.7.1.27", printerDevice).ToString(), out value))
                 counterCopier.Mono += value;
 
-            if (int.TryParse(SnmpHelper.GetResponse(".1.3.6.1.4.1.236.11.5.11.53.11.2.1.7.1.31", bx).ToString(), out value))
+            if (int.TryParse(SnmpHelper.GetResponse(".1.3.6.1.4.1.236.11.5.11.53.11.2.1.7.1.31", printerDevice).ToString(), out value))
                 counterCopier.Mono += value;
 
 
-            if (int.TryParse(SnmpHelper.GetResponse(".1.3.6.1.4.1.236.11.5.11.53.11.2.1.7.1.57", bx).ToString(), out value))
+            if (int.TryParse(SnmpHelper.GetResponse(".1.3.6.1.4.1.236.11.5.11.53.11.2.1.7.1.57", printerDevice).ToString(), out value))
                 counterCopier.Color += value;
 
-            if (int.TryParse(SnmpHelper.GetResponse(".1.3.6.1.4.1.236.11.5.11.53.11.2.1.7.1.59", bx).ToString(), out value))
+            if (int.TryParse(SnmpHelper.GetResponse(".1.3.6.1.4.1.236.11.5.11.53.11.2.1.7.1.59", printerDevice).ToString(), out value))
                 counterCopier.Color += value;
 
-            Statistic.AddCounter(bx, counterCopier);
+            Statistic.AddCounter(printerDevice, counterCopier);
 
             #endregion
         }

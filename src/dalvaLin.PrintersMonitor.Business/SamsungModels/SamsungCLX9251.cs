@@ -25,11 +25,11 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.Samsu
 
         public SamsungCLX9251(PrinterDevice printerDevice)
         {
-            bx = printerDevice;
+            this.printerDevice = printerDevice;
             // Built once from the address resolved when the device was constructed.
-            _urlCounters = "http://" + bx.IpAddressResolved + "/sws.application/information/countersView.sws";
+            _urlCounters = "http://" + this.printerDevice.IpAddressResolved + "/sws.application/information/countersView.sws";
 
-            AgentSDK.Log.Debug($"Reading => {bx.Manufacturer}, {bx.Model}, {bx.IpAddressResolved}");
+            AgentSDK.Log.Debug($"Reading => {this.printerDevice.Manufacturer}, {this.printerDevice.Model}, {this.printerDevice.IpAddressResolved}");
         }
 
         #region Loads
@@ -44,7 +44,7 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.Samsu
             {
                 HttpInspector q = new HttpInspector(_urlCounters);
 
-                AgentSDK.Log.Debug($"{bx.Model} ({bx.IpAddressResolved}) using parser web counters loader. Url: {_urlCounters}");
+                AgentSDK.Log.Debug($"{printerDevice.Model} ({printerDevice.IpAddressResolved}) using parser web counters loader. Url: {_urlCounters}");
 
                 // Normalizing the HTML here is what lets markers such as "<spanstyle=" and
                 // "15%\"align=" match.
@@ -108,7 +108,7 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.Samsu
             counter.Mono = GetValueFromLine(5, printTotalBlack);
             counter.Color = GetValueFromLine(5, printTotalColor);
 
-            Statistic.AddCounter(bx, counter);
+            Statistic.AddCounter(printerDevice, counter);
 
             #endregion
 
@@ -121,7 +121,7 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.Samsu
             counter.Mono = GetValueFromLine(1, printTotalBlack) + GetValueFromLine(4, printTotalBlack);
             counter.Color = GetValueFromLine(1, printTotalColor) + GetValueFromLine(4, printTotalColor);
 
-            Statistic.AddCounter(bx, counter);
+            Statistic.AddCounter(printerDevice, counter);
 
             #endregion
 
@@ -133,7 +133,7 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.Samsu
             counter.Mono = GetValueFromLine(2, printTotalBlack);
             counter.Color = GetValueFromLine(2, printTotalColor);
 
-            Statistic.AddCounter(bx, counter);
+            Statistic.AddCounter(printerDevice, counter);
 
             #endregion
 
@@ -145,7 +145,7 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.Samsu
             counter.Mono = GetValueFromLine(3, printTotalBlack);
             counter.Color = GetValueFromLine(3, printTotalColor);
 
-            Statistic.AddCounter(bx, counter);
+            Statistic.AddCounter(printerDevice, counter);
 
             #endregion
 
@@ -157,7 +157,7 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.Samsu
             counter.Color = GetValueFromLine(5, printLargeColorA4);
             counter.Total = counter.Mono + counter.Color;
 
-            Statistic.AddCounter(bx, counter);
+            Statistic.AddCounter(printerDevice, counter);
 
             #endregion
 
@@ -169,7 +169,7 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.Samsu
             counter.Color = GetValueFromLine(5, printSendColor);
             counter.Total = counter.Mono + counter.Color;
 
-            Statistic.AddCounter(bx, counter);
+            Statistic.AddCounter(printerDevice, counter);
 
             #endregion
 
@@ -193,7 +193,7 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.Samsu
             counter.Mono = GetValueFromLine(5, totalCopyBlackA4);
             counter.Color = GetValueFromLine(5, totalLargeColorA4);
 
-            Statistic.AddCounter(bx, counter);
+            Statistic.AddCounter(printerDevice, counter);
 
             #endregion
 
@@ -212,7 +212,7 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.Samsu
             // the load.
             counter.Total = Convert.ToInt32(totalSendFax.Substring(indexBuffer, e - indexBuffer));
             
-            Statistic.AddCounter(bx, counter);
+            Statistic.AddCounter(printerDevice, counter);
 
             #endregion
 
@@ -227,7 +227,7 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.Samsu
             var indexValue = totalPagesSendFax.LastIndexOf("align=\"center\">") + "align=\"center\">".Length;
             e = totalPagesSendFax.IndexOf("</td>", indexValue);
             counter.Total = Convert.ToInt32(totalPagesSendFax.Substring(indexValue, e - indexValue));
-            Statistic.AddCounter(bx, counter);
+            Statistic.AddCounter(printerDevice, counter);
 
             #endregion
         }
@@ -259,47 +259,47 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.Samsu
             base.LoadSuppliesList();
             // Exactly one branch can match each supply. Toner maps black, cyan, yellow and magenta
             // to OIDs 1 to 4, and Ink maps them to OIDs 5 to 8.
-            foreach (var supply in bx.SuppliesList)
+            foreach (var supply in printerDevice.SuppliesList)
             {
                 if (supply.ColorantValue.ToLower() == "black" && supply.Type == SupplyType.Toner)
                 {
                     supply.PartNumber = SnmpHelper.GetResponse(".1.3.6.1.4.1.236.11.5.11.53.61.5.2.1.19.1.1",
-                        bx).ToString();
+                        printerDevice).ToString();
                 }
                 else if (supply.ColorantValue.ToLower() == "cyan" && supply.Type == SupplyType.Toner)
                 {
                     supply.PartNumber = SnmpHelper.GetResponse(".1.3.6.1.4.1.236.11.5.11.53.61.5.2.1.19.1.2",
-                        bx).ToString();
+                        printerDevice).ToString();
                 }
                 else if (supply.ColorantValue.ToLower() == "yellow" && supply.Type == SupplyType.Toner)
                 {
                     supply.PartNumber = SnmpHelper.GetResponse(".1.3.6.1.4.1.236.11.5.11.53.61.5.2.1.19.1.3",
-                        bx).ToString();
+                        printerDevice).ToString();
                 }
                 else if (supply.ColorantValue.ToLower() == "magenta" && supply.Type == SupplyType.Toner)
                 {
                     supply.PartNumber = SnmpHelper.GetResponse(".1.3.6.1.4.1.236.11.5.11.53.61.5.2.1.19.1.4",
-                        bx).ToString();
+                        printerDevice).ToString();
                 }
                 else if (supply.ColorantValue.ToLower() == "black" && supply.Type == SupplyType.Ink)
                 {
                     supply.PartNumber = SnmpHelper.GetResponse(".1.3.6.1.4.1.236.11.5.11.53.61.5.2.1.19.1.5",
-                        bx).ToString();
+                        printerDevice).ToString();
                 }
                 else if (supply.ColorantValue.ToLower() == "cyan" && supply.Type == SupplyType.Ink)
                 {
                     supply.PartNumber = SnmpHelper.GetResponse(".1.3.6.1.4.1.236.11.5.11.53.61.5.2.1.19.1.6",
-                        bx).ToString();
+                        printerDevice).ToString();
                 }
                 else if (supply.ColorantValue.ToLower() == "yellow" && supply.Type == SupplyType.Ink)
                 {
                     supply.PartNumber = SnmpHelper.GetResponse(".1.3.6.1.4.1.236.11.5.11.53.61.5.2.1.19.1.7",
-                        bx).ToString();
+                        printerDevice).ToString();
                 }
                 else if (supply.ColorantValue.ToLower() == "magenta" && supply.Type == SupplyType.Ink)
                 {
                     supply.PartNumber = SnmpHelper.GetResponse(".1.3.6.1.4.1.236.11.5.11.53.61.5.2.1.19.1.8",
-                        bx).ToString();
+                        printerDevice).ToString();
                 }
             }
         }

@@ -16,9 +16,9 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.Samsu
 
         public SamsungK4250RX(PrinterDevice printerDevice)
         {
-            bx = printerDevice;
+            this.printerDevice = printerDevice;
 
-            AgentSDK.Log.Debug($"Reading => {bx.Manufacturer}, {bx.Model}, {bx.IpAddressResolved}");
+            AgentSDK.Log.Debug($"Reading => {this.printerDevice.Manufacturer}, {this.printerDevice.Model}, {this.printerDevice.IpAddressResolved}");
         }
 
         #region Overrides
@@ -37,7 +37,7 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.Samsu
 
             // OID: 1.3.6.1.4.1.236.11.5.11.53.31.2.1.4.20
             // Value: K4200_3200_SMB_Ver. 1.00.02 (03.12.09) 
-            string engineFW = SnmpHelper.GetResponse(".1.3.6.1.4.1.236.11.5.11.53.31.2.1.4.20", bx).ToString();
+            string engineFW = SnmpHelper.GetResponse(".1.3.6.1.4.1.236.11.5.11.53.31.2.1.4.20", printerDevice).ToString();
 
             // OID: 1.3.6.1.2.1.25.6.3.1.2.8
             // Value: UI Version: K4250RX_4400_SMB_ProductKorea_CP_0685:Plugin1 Version: K4200_3200_SMB_Ver:
@@ -50,12 +50,12 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.Samsu
         
         public override void GetIsDuplex()
         {
-            bx.IsDuplex = true;
+            printerDevice.IsDuplex = true;
         }
 
         public override void LoadCountersList()
         {
-            var samsungEngine = new SamsungDefaultEngine(bx);
+            var samsungEngine = new SamsungDefaultEngine(printerDevice);
             samsungEngine.LoadCountersList();
         }
 
@@ -67,7 +67,7 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.Samsu
         {
             base.LoadSuppliesList();
 
-            foreach (var supply in bx.SuppliesList)
+            foreach (var supply in printerDevice.SuppliesList)
             {
                 if (supply.Type == SupplyType.OpcKit || supply.Type == SupplyType.MarkingSupply)
                 {
@@ -101,24 +101,24 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.Samsu
                 {
                     // Every toner gets the same OID, whatever its color. Every ink supply gets one
                     // other fixed OID.
-                    supply.PartNumber = SnmpHelper.GetResponse(".1.3.6.1.4.1.236.11.5.11.53.61.5.2.1.19.1.4", bx).ToString();
+                    supply.PartNumber = SnmpHelper.GetResponse(".1.3.6.1.4.1.236.11.5.11.53.61.5.2.1.19.1.4", printerDevice).ToString();
                 }
 
                 if (supply.Type == SupplyType.Ink)
                 {
-                    supply.PartNumber = SnmpHelper.GetResponse(".1.3.6.1.4.1.236.11.5.11.53.61.5.2.1.19.1.8", bx).ToString();
+                    supply.PartNumber = SnmpHelper.GetResponse(".1.3.6.1.4.1.236.11.5.11.53.61.5.2.1.19.1.8", printerDevice).ToString();
                 }
             }
         }
 
         public override void GetIsCopier()
         {
-            bx.IsCopier = true;
+            printerDevice.IsCopier = true;
         }
 
         public override void GetIsScan()
         {
-            bx.IsScan = true;
+            printerDevice.IsScan = true;
         }
 
         #endregion
@@ -141,7 +141,7 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.Samsu
             // OID: 1.3.6.1.2.1.25.6.3.1.2.2
             // Value: Main Firmware: K4250RX_4600_SMB_102_PMK_0967:Framework Version: STD_Ver_27_May_2014_K4250RX
 
-            string[] lines = SnmpHelper.GetResponse(oid, bx).ToString().Split(new[] { splitValue }, System.StringSplitOptions.None);
+            string[] lines = SnmpHelper.GetResponse(oid, printerDevice).ToString().Split(new[] { splitValue }, System.StringSplitOptions.None);
 
             return lines[lines.Length - 1].Trim();
         }

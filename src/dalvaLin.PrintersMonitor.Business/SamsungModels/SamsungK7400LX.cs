@@ -15,9 +15,9 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.Samsu
 
         public SamsungK7400LX(PrinterDevice printerDevice)
         {
-            bx = printerDevice;
+            this.printerDevice = printerDevice;
 
-            AgentSDK.Log.Debug($"Reading => {bx.Manufacturer}, {bx.Model}, {bx.IpAddressResolved}");
+            AgentSDK.Log.Debug($"Reading => {this.printerDevice.Manufacturer}, {this.printerDevice.Model}, {this.printerDevice.IpAddressResolved}");
         }
 
         #region Loads
@@ -30,22 +30,22 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.Samsu
 
             // The loop breaks right after Remove, because going on after changing the list would
             // invalidate the enumerator. Only the first ScansSent is removed.
-            foreach (var c in this.bx.CountersList)
+            foreach (var c in this.printerDevice.CountersList)
             {
                 if (c.Type == CounterType.ScansSent)
                 {
-                    this.bx.CountersList.Remove(c);
+                    this.printerDevice.CountersList.Remove(c);
                     break;
                 }
             }
 
             counter = new Counter(CounterType.BrochureCopies);
             // OID .51 is Mono and OID .50 is Color. For example, 120 plus 30 gives Total 150.
-            counter.Mono = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.236.11.5.11.53.11.2.1.7.1.51", bx);
-            counter.Color = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.236.11.5.11.53.11.2.1.7.1.50", bx);
+            counter.Mono = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.236.11.5.11.53.11.2.1.7.1.51", printerDevice);
+            counter.Color = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.236.11.5.11.53.11.2.1.7.1.50", printerDevice);
             counter.Total = counter.Mono + counter.Color;
 
-            Statistic.AddCounter(bx, counter);
+            Statistic.AddCounter(printerDevice, counter);
         }
 
         #endregion

@@ -12,33 +12,33 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.Samsu
     {
         public SamsungM332x382x402x_SnmpUsb(Monitor.Business.PrinterDevice printerDevice)
         {
-            bx = printerDevice;
-            AgentSDK.Log.Debug($"Reading => {bx.Manufacturer}, {bx.Model}, {bx.IpAddressResolved}");
+            this.printerDevice = printerDevice;
+            AgentSDK.Log.Debug($"Reading => {this.printerDevice.Manufacturer}, {this.printerDevice.Model}, {this.printerDevice.IpAddressResolved}");
         }
 
         public override void GetIsCopier()
         {
-            bx.IsCopier = false;
+            printerDevice.IsCopier = false;
         }
 
         public override void GetIsFax()
         {
-            bx.IsFax = false;
+            printerDevice.IsFax = false;
         }
 
         public override void GetIsColor()
         {
-            bx.IsColor = false;
+            printerDevice.IsColor = false;
         }
 
         public override void GetIsDuplex()
         {
-            bx.IsDuplex = true;
+            printerDevice.IsDuplex = true;
         }
 
         public override void GetIsScan()
         {
-            bx.IsScan = false;
+            printerDevice.IsScan = false;
         }
 
         /// <summary>
@@ -49,7 +49,7 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.Samsu
         {
             base.LoadSuppliesList();
 
-            foreach (var supply in bx.SuppliesList)
+            foreach (var supply in printerDevice.SuppliesList)
             {
                 // ColorantValue is lowered without a null check, so a supply with no colourant
                 // throws here.
@@ -59,7 +59,7 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.Samsu
                     // because the second Remove drops 21 characters from index 9. For a
                     // 36-character value that keeps characters 6 to 14 plus whatever trails after
                     // the 21 removed; a value shorter than 36 characters leaves the part number as it was.
-                    var tonerDescription = SnmpHelper.GetResponse(".1.3.6.1.2.1.43.11.1.1.6.1.1", bx).ToString();
+                    var tonerDescription = SnmpHelper.GetResponse(".1.3.6.1.2.1.43.11.1.1.6.1.1", printerDevice).ToString();
                     if (tonerDescription.Length >= 36)
                         supply.PartNumber = tonerDescription.Remove(0, 6).Remove(9, 21);
                 }
@@ -93,7 +93,7 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.Samsu
         /// </summary>
         public override void LoadCountersList()
         {
-            var countersLoader = new SamsungDefaultEngine(bx);
+            var countersLoader = new SamsungDefaultEngine(printerDevice);
             countersLoader.LoadCountersList();
         }
 

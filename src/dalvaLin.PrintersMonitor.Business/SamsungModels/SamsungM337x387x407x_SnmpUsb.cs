@@ -12,8 +12,8 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.Samsu
     {
         public SamsungM337x387x407x_SnmpUsb(Monitor.Business.PrinterDevice printerDevice)
         {
-            bx = printerDevice;
-            AgentSDK.Log.Debug($"Reading => {bx.Manufacturer}, {bx.Model}, {bx.IpAddressResolved}");
+            this.printerDevice = printerDevice;
+            AgentSDK.Log.Debug($"Reading => {this.printerDevice.Manufacturer}, {this.printerDevice.Model}, {this.printerDevice.IpAddressResolved}");
         }
         /// <summary>
         /// Same relabelling as the 332x/382x/402x family: part number from a fixed slice of the
@@ -23,13 +23,13 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.Samsu
         {
             base.LoadSuppliesList();
 
-            foreach (var supply in bx.SuppliesList)
+            foreach (var supply in printerDevice.SuppliesList)
             {
                 if (supply.ColorantValue.ToLower().Equals("black") && supply.Type == SupplyType.TonerCart)
                 {
                     // A value shorter than 36 characters leaves the part number as it was, since the
                     // second Remove needs 21 characters from index 9.
-                    var tonerDescription = SnmpHelper.GetResponse(".1.3.6.1.2.1.43.11.1.1.6.1.1", bx).ToString();
+                    var tonerDescription = SnmpHelper.GetResponse(".1.3.6.1.2.1.43.11.1.1.6.1.1", printerDevice).ToString();
                     if (tonerDescription.Length >= 36)
                         supply.PartNumber = tonerDescription.Remove(0, 6).Remove(9, 21);
                 }
@@ -60,33 +60,33 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.Samsu
         /// </summary>
         public override void LoadCountersList()
         {
-            var countersLoader = new SamsungDefaultEngine(bx);
+            var countersLoader = new SamsungDefaultEngine(printerDevice);
             countersLoader.LoadCountersList();
         }
 
         public override void GetIsColor()
         {
-            bx.IsColor = false;
+            printerDevice.IsColor = false;
         }
 
         public override void GetIsDuplex()
         {
-            bx.IsDuplex = true;
+            printerDevice.IsDuplex = true;
         }
 
         public override void GetIsScan()
         {
-            bx.IsScan = true;
+            printerDevice.IsScan = true;
         }
 
         public override void GetIsFax()
         {
-            bx.IsFax = true;
+            printerDevice.IsFax = true;
         }
 
         public override void GetIsCopier()
         {
-            bx.IsCopier = true;
+            printerDevice.IsCopier = true;
         }
     }
 }

@@ -19,36 +19,36 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.Samsu
         string _urlCounters;
         public SamsungM4080FX(Monitor.Business.PrinterDevice printerDevice)
         {
-            bx = printerDevice;
+            this.printerDevice = printerDevice;
             // Counter page address built once from the resolved IP; plain HTTP with fixed query
             // parameters.
-            _urlCounters = "http://" + bx.IpAddressResolved + "/sws.application/information/countersView.sws?ruiFw_id=Counters&ruiFw_pid=Information&ruiFw_title=Conts uso.com";
-            AgentSDK.Log.Debug($"Reading => {bx.Manufacturer}, {bx.Model}, {bx.IpAddressResolved}");
+            _urlCounters = "http://" + this.printerDevice.IpAddressResolved + "/sws.application/information/countersView.sws?ruiFw_id=Counters&ruiFw_pid=Information&ruiFw_title=Conts uso.com";
+            AgentSDK.Log.Debug($"Reading => {this.printerDevice.Manufacturer}, {this.printerDevice.Model}, {this.printerDevice.IpAddressResolved}");
         }
 
         public override void GetIsCopier()
         {
-            bx.IsCopier = true;
+            printerDevice.IsCopier = true;
         }
 
         public override void GetIsFax()
         {
-            bx.IsFax = true;
+            printerDevice.IsFax = true;
         }
 
         public override void GetIsColor()
         {
-            bx.IsColor = false;
+            printerDevice.IsColor = false;
         }
 
         public override void GetIsDuplex()
         {
-            bx.IsDuplex = true;
+            printerDevice.IsDuplex = true;
         }
 
         public override void GetIsScan()
         {
-            bx.IsScan = true;
+            printerDevice.IsScan = true;
         }
 
         /// <summary>
@@ -58,11 +58,11 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.Samsu
         {
             base.LoadSuppliesList();
 
-            foreach (var supply in bx.SuppliesList)
+            foreach (var supply in printerDevice.SuppliesList)
             {
                 if (supply.Type == SupplyType.TonerCart)
                 {
-                    supply.PartNumber = SnmpHelper.GetResponse(".1.3.6.1.4.1.236.11.5.11.53.61.5.2.1.19.1.1", bx).ToString();
+                    supply.PartNumber = SnmpHelper.GetResponse(".1.3.6.1.4.1.236.11.5.11.53.61.5.2.1.19.1.1", printerDevice).ToString();
                 }
 
                 if (supply.Description.ToLower().Contains("transfer roller"))
@@ -93,10 +93,10 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.Samsu
         /// </summary>
         public override void LoadCountersList()
         {
-            var countersLoader = new SamsungDefaultEngine(bx);
+            var countersLoader = new SamsungDefaultEngine(printerDevice);
             countersLoader.LoadCountersList();
 
-            AgentSDK.Log.Debug($"{bx.Model} ({bx.IpAddressResolved}) using parser web counters loader. Url: {_urlCounters}");
+            AgentSDK.Log.Debug($"{printerDevice.Model} ({printerDevice.IpAddressResolved}) using parser web counters loader. Url: {_urlCounters}");
 
             try
             {
@@ -127,7 +127,7 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.Samsu
                     var c = new Counter(CounterType.Total);
                     c.Total = total;
 
-                    Statistic.AddCounter(bx, c);
+                    Statistic.AddCounter(printerDevice, c);
                 }
 
                 // Second span ends at the first row close, so the black value comes from the first
@@ -146,7 +146,7 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.Samsu
                     var cb = new Counter(CounterType.EquivalentImpressionsBlack);
                     cb.Total = blackVal;
 
-                    Statistic.AddCounter(bx, cb);
+                    Statistic.AddCounter(printerDevice, cb);
                 }
             }
             catch

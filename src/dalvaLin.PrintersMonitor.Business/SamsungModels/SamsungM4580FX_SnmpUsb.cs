@@ -12,47 +12,47 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.Samsu
     {
         public SamsungM4580FX_SnmpUsb(Monitor.Business.PrinterDevice printerDevice)
         {
-            bx = printerDevice;
-            AgentSDK.Log.Debug($"Reading => {bx.Manufacturer}, {bx.Model}, {bx.IpAddressResolved}");
+            this.printerDevice = printerDevice;
+            AgentSDK.Log.Debug($"Reading => {this.printerDevice.Manufacturer}, {this.printerDevice.Model}, {this.printerDevice.IpAddressResolved}");
         }
 
         public override void GetIsCopier()
         {
-            bx.IsCopier = true;
+            printerDevice.IsCopier = true;
         }
 
         public override void GetIsFax()
         {
-            bx.IsFax = true;
+            printerDevice.IsFax = true;
         }
 
         public override void GetIsColor()
         {
-            bx.IsColor = false;
+            printerDevice.IsColor = false;
         }
 
         public override void GetIsDuplex()
         {
-            bx.IsDuplex = true;
+            printerDevice.IsDuplex = true;
         }
 
         public override void GetIsScan()
         {
-            bx.IsScan = true;
+            printerDevice.IsScan = true;
         }
 
         public override void LoadSuppliesList()
         {
-            var supplyLoader = new SamsungDefaultEngine(bx);
+            var supplyLoader = new SamsungDefaultEngine(printerDevice);
             supplyLoader.LoadSuppliesList();
 
-            foreach (var supply in bx.SuppliesList)
+            foreach (var supply in printerDevice.SuppliesList)
             {
                 if (supply.Type == SupplyType.TonerCart)
                 {
                     // Drops the first six characters and everything from index 9 on, leaving
                     // characters 6 to 14. A value shorter than 15 characters leaves the part number as it was.
-                    var tonerDescription = SnmpHelper.GetResponse(".1.3.6.1.2.1.43.11.1.1.6.1.1", bx).ToString();
+                    var tonerDescription = SnmpHelper.GetResponse(".1.3.6.1.2.1.43.11.1.1.6.1.1", printerDevice).ToString();
                     if (tonerDescription.Length >= 15)
                         supply.PartNumber = tonerDescription.Remove(0, 6).Remove(9);
                 }
@@ -74,7 +74,7 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.Samsu
 
         public override void LoadCountersList()
         {
-            var countersLoader = new SamsungDefaultEngine(bx);
+            var countersLoader = new SamsungDefaultEngine(printerDevice);
             countersLoader.LoadCountersList();
         }
     }

@@ -15,25 +15,25 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.Samsu
     {
         public SamsungM5360RX(Monitor.Business.PrinterDevice printerDevice)
         {
-            bx = printerDevice;
-            AgentSDK.Log.Debug($"Reading => {bx.Manufacturer}, {bx.Model}, {bx.IpAddressResolved}");
+            this.printerDevice = printerDevice;
+            AgentSDK.Log.Debug($"Reading => {this.printerDevice.Manufacturer}, {this.printerDevice.Model}, {this.printerDevice.IpAddressResolved}");
         }
 
         public override void LoadSuppliesList()
         {
             base.LoadSuppliesList();
 
-            foreach (var supply in bx.SuppliesList)
+            foreach (var supply in printerDevice.SuppliesList)
             {
                 // Fetched only when the base left the part number empty, so a base value is kept.
                 if (supply.Type.Equals(SupplyType.TonerCart) && string.IsNullOrEmpty(supply.PartNumber))
                 {
-                    supply.PartNumber = SnmpHelper.GetResponse(".1.3.6.1.4.1.236.11.5.11.53.61.5.2.1.19.1.4", bx).ToString();
+                    supply.PartNumber = SnmpHelper.GetResponse(".1.3.6.1.4.1.236.11.5.11.53.61.5.2.1.19.1.4", printerDevice).ToString();
                 }
 
                 if (supply.Type.Equals(SupplyType.Drum) && string.IsNullOrEmpty(supply.PartNumber))
                 {
-                    supply.PartNumber = SnmpHelper.GetResponse(".1.3.6.1.4.1.236.11.5.11.53.61.5.2.1.19.1.8", bx).ToString();
+                    supply.PartNumber = SnmpHelper.GetResponse(".1.3.6.1.4.1.236.11.5.11.53.61.5.2.1.19.1.8", printerDevice).ToString();
                 }
 
                 if (supply.Description.ToLower().Contains("transfer"))
@@ -64,11 +64,11 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.Samsu
 
             // Iterates over a snapshot copy so removing items from the live list does not break
             // enumeration.
-            foreach (var item in bx.CountersList.ToList())
+            foreach (var item in printerDevice.CountersList.ToList())
             {
                 if (item.Type == CounterType.EquivalentImpressionsMono)
                 {
-                    bx.CountersList.Remove(item);
+                    printerDevice.CountersList.Remove(item);
                 }
             }
 
@@ -76,11 +76,11 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.Samsu
             // 1200 plus 0 gives 1200.
             var counter = new Counter(CounterType.EquivalentImpressions)
             {
-                Mono = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.236.11.5.11.53.11.2.1.7.1.35", bx),
-                Color = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.236.11.5.11.53.11.2.1.7.1.34", bx)
+                Mono = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.236.11.5.11.53.11.2.1.7.1.35", printerDevice),
+                Color = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.236.11.5.11.53.11.2.1.7.1.34", printerDevice)
             };
             counter.Total = counter.Mono + counter.Color;
-            Statistic.AddCounter(bx, counter);
+            Statistic.AddCounter(printerDevice, counter);
         }
 
         public override string GetMacAddress(Monitor.Business.PrinterDevice printerDevice)
@@ -90,27 +90,27 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.Samsu
 
         public override void GetIsColor()
         {
-            bx.IsColor = false;
+            printerDevice.IsColor = false;
         }
 
         public override void GetIsScan()
         {
-            bx.IsScan = true;
+            printerDevice.IsScan = true;
         }
 
         public override void GetIsCopier()
         {
-            bx.IsCopier = true;
+            printerDevice.IsCopier = true;
         }
 
         public override void GetIsDuplex()
         {
-            bx.IsDuplex = true;
+            printerDevice.IsDuplex = true;
         }
 
         public override void GetIsFax()
         {
-            bx.IsFax = true;
+            printerDevice.IsFax = true;
         }
     }
 }

@@ -15,20 +15,20 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.Samsu
     {
         public SamsungM5360RX_SnmpUsb(Monitor.Business.PrinterDevice printerDevice)
         {
-            bx = printerDevice;
-            AgentSDK.Log.Debug($"Reading => {bx.Manufacturer}, {bx.Model}, {bx.IpAddressResolved}");
+            this.printerDevice = printerDevice;
+            AgentSDK.Log.Debug($"Reading => {this.printerDevice.Manufacturer}, {this.printerDevice.Model}, {this.printerDevice.IpAddressResolved}");
         }
 
         public override void LoadSuppliesList()
         {
             base.LoadSuppliesList();
 
-            foreach (var supply in bx.SuppliesList)
+            foreach (var supply in printerDevice.SuppliesList)
             {
                 // Part number is fetched only when the base returned none.
                 if (supply.Type.Equals(SupplyType.TonerCart) && string.IsNullOrEmpty(supply.PartNumber))
                 {
-                    supply.PartNumber = SnmpHelper.GetResponse(".1.3.6.1.4.1.236.11.5.11.53.61.5.2.1.19.1.1", bx).ToString();
+                    supply.PartNumber = SnmpHelper.GetResponse(".1.3.6.1.4.1.236.11.5.11.53.61.5.2.1.19.1.1", printerDevice).ToString();
                 }
 
                 if (supply.Description.ToLower().Contains("t2 roller") || supply.Description.ToLower().Contains("tray1 roller"))
@@ -50,22 +50,22 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.Samsu
             base.LoadCountersList();
 
             // Copies the list first so removing entries during iteration is allowed.
-            foreach (var item in bx.CountersList.ToList())
+            foreach (var item in printerDevice.CountersList.ToList())
             {
                 if (item.Type == CounterType.EquivalentImpressionsMono)
                 {
-                    bx.CountersList.Remove(item);
+                    printerDevice.CountersList.Remove(item);
                 }
             }
 
             // The total is mono (.35) plus colour (.34); int addition wraps on overflow.
             var counter = new Counter(CounterType.EquivalentImpressions)
             {
-                Mono = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.236.11.5.11.53.11.2.1.7.1.35", bx),
-                Color = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.236.11.5.11.53.11.2.1.7.1.34", bx)
+                Mono = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.236.11.5.11.53.11.2.1.7.1.35", printerDevice),
+                Color = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.236.11.5.11.53.11.2.1.7.1.34", printerDevice)
             };
             counter.Total = counter.Mono + counter.Color;
-            Statistic.AddCounter(bx, counter);
+            Statistic.AddCounter(printerDevice, counter);
         }
 
         public override string GetMacAddress(Monitor.Business.PrinterDevice printerDevice)
@@ -75,27 +75,27 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.Samsu
 
         public override void GetIsColor()
         {
-            bx.IsColor = false;
+            printerDevice.IsColor = false;
         }
 
         public override void GetIsScan()
         {
-            bx.IsScan = true;
+            printerDevice.IsScan = true;
         }
 
         public override void GetIsCopier()
         {
-            bx.IsCopier = true;
+            printerDevice.IsCopier = true;
         }
 
         public override void GetIsDuplex()
         {
-            bx.IsDuplex = true;
+            printerDevice.IsDuplex = true;
         }
 
         public override void GetIsFax()
         {
-            bx.IsFax = true;
+            printerDevice.IsFax = true;
         }
     }
 }

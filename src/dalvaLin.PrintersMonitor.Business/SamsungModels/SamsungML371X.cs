@@ -17,8 +17,8 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.Samsu
     {
         public SamsungML371X(PrinterDevice printerDevice)
         {
-            bx = printerDevice;
-            FensaTra.SDK.Setup.AgentSDK.Log.Debug($"Reading => {bx.Manufacturer}, {bx.Model}, {bx.IpAddressResolved}");
+            this.printerDevice = printerDevice;
+            FensaTra.SDK.Setup.AgentSDK.Log.Debug($"Reading => {this.printerDevice.Manufacturer}, {this.printerDevice.Model}, {this.printerDevice.IpAddressResolved}");
         }
 
         /// <summary>
@@ -28,7 +28,7 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.Samsu
         public override void LoadSuppliesList()
         {
             //Utilizando o SLM3325ND como modelo base para obtenção dos enums dos suprimentos
-            SamsungSLM3325ND samsumgSLM3325DND = new SamsungSLM3325ND(bx);
+            SamsungSLM3325ND samsumgSLM3325DND = new SamsungSLM3325ND(printerDevice);
 
             samsumgSLM3325DND.LoadSuppliesList();
 
@@ -41,17 +41,17 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.Samsu
             // the download throws.
             Counter counter = new Counter(CounterType.PageCount)
             {
-                Total = SnmpHelper.GetResponseInt32(OidGeneral, bx)
+                Total = SnmpHelper.GetResponseInt32(OidGeneral, printerDevice)
             };
-            Statistic.AddCounter(bx, counter);
+            Statistic.AddCounter(printerDevice, counter);
 
             //carregar pelo WEB counters
             WebClient wc = new WebClient();
             string content = null;
             try
             {
-                string url = "http://" + bx.IpAddressResolved + "/sws/app/information/counters/counters.json";
-                FensaTra.SDK.Setup.AgentSDK.Log.Debug($"{bx.Model} ({bx.IpAddressResolved}) using parser web counters loader. Url: {url}");
+                string url = "http://" + printerDevice.IpAddressResolved + "/sws/app/information/counters/counters.json";
+                FensaTra.SDK.Setup.AgentSDK.Log.Debug($"{printerDevice.Model} ({printerDevice.IpAddressResolved}) using parser web counters loader. Url: {url}");
                 // Any download failure is rethrown to the caller. The WebClient is disposed in
                 // finally either way.
                 content = wc.DownloadString(url);
@@ -74,7 +74,7 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.Samsu
                 {
                     Total = Get(content, "GXI_BILLING_REPORT_TOTAL_IMP_CNT")
                 };
-                Statistic.AddCounter(bx, counter);
+                Statistic.AddCounter(printerDevice, counter);
 
                 // The device reports no mono/colour split, so the same key fills both Mono and
                 // Total.
@@ -83,34 +83,34 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.Samsu
                     Mono = Get(content, "GXI_BILLING_PRINT_TOTAL_IMP_CNT"),
                     Total = Get(content, "GXI_BILLING_PRINT_TOTAL_IMP_CNT")
                 };
-                Statistic.AddCounter(bx, counter);
+                Statistic.AddCounter(printerDevice, counter);
 
                 counter = new Counter(CounterType.CopyMono)
                 {
                     Mono = Get(content, "GXI_BILLING_COPY_TOTAL_IMP_CNT"),
                     Total = Get(content, "GXI_BILLING_COPY_TOTAL_IMP_CNT")
                 };
-                Statistic.AddCounter(bx, counter);
+                Statistic.AddCounter(printerDevice, counter);
 
                 counter = new Counter(CounterType.FaxMono)
                 {
                     Mono = Get(content, "GXI_BILLING_FAX_TOTAL_IMP_CNT"),
                     Total = Get(content, "GXI_BILLING_FAX_TOTAL_IMP_CNT")
                 };
-                Statistic.AddCounter(bx, counter);
+                Statistic.AddCounter(printerDevice, counter);
 
                 counter = new Counter(CounterType.DuplexMono)
                 {
                     Mono = Get(content, "GXI_BILLING_DUPLEX_BW_TOTAL_CNT"),
                     Total = Get(content, "GXI_BILLING_DUPLEX_BW_TOTAL_CNT")
                 };
-                Statistic.AddCounter(bx, counter);
+                Statistic.AddCounter(printerDevice, counter);
 
                 counter = new Counter(CounterType.FaxSent)
                 {
                     Total = Get(content, "GXI_BILLING_EMBEDDED_FAX_SENT_CNT")
                 };
-                Statistic.AddCounter(bx, counter);
+                Statistic.AddCounter(printerDevice, counter);
 
             }
         }

@@ -17,30 +17,30 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.Samsu
         /// </summary>
         public SamsungML375x(PrinterDevice printerDevice)
         {
-            bx = printerDevice;
+            this.printerDevice = printerDevice;
            
-            FensaTra.SDK.Setup.AgentSDK.Log.Debug($"Reading => {bx.Manufacturer}, {bx.Model}, {bx.IpAddressResolved}");
+            FensaTra.SDK.Setup.AgentSDK.Log.Debug($"Reading => {this.printerDevice.Manufacturer}, {this.printerDevice.Model}, {this.printerDevice.IpAddressResolved}");
         }
         public override void GetIsCopier()
         {
-            bx.IsCopier = false;
+            printerDevice.IsCopier = false;
         }
         public override void GetIsFax()
         {
-            bx.IsFax = false;
+            printerDevice.IsFax = false;
         }
         public override void GetIsColor()
         {
-            bx.IsColor = false;
+            printerDevice.IsColor = false;
         }
         public override void GetIsDuplex()
         {
             // Duplex is the only capability reported as present.
-            bx.IsDuplex = true;
+            printerDevice.IsDuplex = true;
         }
         public override void GetIsScan()
         {
-            bx.IsScan = false;
+            printerDevice.IsScan = false;
         }
 
         public override string GetFirmwareVersion()
@@ -48,7 +48,7 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.Samsu
             // Joins three SNMP firmware strings with '¬', lowercases the result and removes the
             // series name from it. Each GetResponse result is used with ToString, so a null
             // response would throw.
-            return (SnmpHelper.GetResponse(".1.3.6.1.4.1.236.11.5.1.1.1.2.0", bx).ToString().Trim() + "¬" + SnmpHelper.GetResponse(".1.3.6.1.2.1.25.6.3.1.2.2", bx).ToString().Trim() + "¬" + SnmpHelper.GetResponse(".1.3.6.1.2.1.25.6.3.1.2.3", bx).ToString().Trim()).ToLower().Replace("samsung ml-375x series", "").Trim();
+            return (SnmpHelper.GetResponse(".1.3.6.1.4.1.236.11.5.1.1.1.2.0", printerDevice).ToString().Trim() + "¬" + SnmpHelper.GetResponse(".1.3.6.1.2.1.25.6.3.1.2.2", printerDevice).ToString().Trim() + "¬" + SnmpHelper.GetResponse(".1.3.6.1.2.1.25.6.3.1.2.3", printerDevice).ToString().Trim()).ToLower().Replace("samsung ml-375x series", "").Trim();
         }
         public override void LoadSuppliesList()
         {
@@ -58,7 +58,7 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.Samsu
 
             /*Ajuste refletindo código legado para identificar pickup roller*/
 
-            foreach (var supp in bx.SuppliesList)
+            foreach (var supp in printerDevice.SuppliesList)
             {
                 // Both the tray 1 roller and the tray 1 torque limiter are counted as pickup
                 // rollers. The match is case-insensitive and substring-based.
@@ -71,7 +71,7 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.Samsu
         public override void LoadCountersList()
         {
             // Counters come entirely from the default Samsung engine.
-            SamsungDefaultEngine samsungDefaultEngine = new SamsungDefaultEngine(bx);
+            SamsungDefaultEngine samsungDefaultEngine = new SamsungDefaultEngine(printerDevice);
             samsungDefaultEngine.LoadCountersList();
         }
     }

@@ -13,20 +13,20 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.Samsu
     {
         public SamsungML451x(PrinterDevice printerDevice)
         {
-            bx = printerDevice;
-            FensaTra.SDK.Setup.AgentSDK.Log.Debug($"Reading => {bx.Manufacturer}, {bx.Model}, {bx.IpAddressResolved}");
+            this.printerDevice = printerDevice;
+            FensaTra.SDK.Setup.AgentSDK.Log.Debug($"Reading => {this.printerDevice.Manufacturer}, {this.printerDevice.Model}, {this.printerDevice.IpAddressResolved}");
         }
 
         public override void LoadCountersList()
         {
-            SamsungSCX483x samsumgSCX483x = new SamsungSCX483x(bx);
+            SamsungSCX483x samsumgSCX483x = new SamsungSCX483x(printerDevice);
             samsumgSCX483x.LoadCountersList();
         }
         public override void LoadSuppliesList()
         {
             base.LoadSuppliesList();
 
-            foreach (Supply supp in bx.SuppliesList)
+            foreach (Supply supp in printerDevice.SuppliesList)
             {
                 // Developer entries are reported as drums.
                 if (supp.Type == SupplyType.r_developer)
@@ -35,27 +35,27 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.Samsu
             }
 
             //AJUSTE ML-458X
-            if (bx.IsColor)
+            if (printerDevice.IsColor)
             {
-                foreach (Supply s in bx.SuppliesList)
+                foreach (Supply s in printerDevice.SuppliesList)
                 {
                     // Each toner is matched by its exact colorant string and gets its part number
                     // from a separate SNMP read, so one request is made per matching toner.
                     if (s.Type == SupplyType.r_tonner && s.ColorantValue == "Cyan")
                     {
-                        s.PartNumber = SnmpHelper.GetResponse(".1.3.6.1.4.1.236.11.5.11.53.61.5.2.1.5.1.1", bx).ToString();
+                        s.PartNumber = SnmpHelper.GetResponse(".1.3.6.1.4.1.236.11.5.11.53.61.5.2.1.5.1.1", printerDevice).ToString();
                     }
                     if (s.Type == SupplyType.r_tonner && s.ColorantValue == "Magenta")
                     {
-                        s.PartNumber = SnmpHelper.GetResponse(".1.3.6.1.4.1.236.11.5.11.53.61.5.2.1.5.1.2", bx).ToString();
+                        s.PartNumber = SnmpHelper.GetResponse(".1.3.6.1.4.1.236.11.5.11.53.61.5.2.1.5.1.2", printerDevice).ToString();
                     }
                     if (s.Type == SupplyType.r_tonner && s.ColorantValue == "Yellow")
                     {
-                        s.PartNumber = SnmpHelper.GetResponse(".1.3.6.1.4.1.236.11.5.11.53.61.5.2.1.5.1.3", bx).ToString();
+                        s.PartNumber = SnmpHelper.GetResponse(".1.3.6.1.4.1.236.11.5.11.53.61.5.2.1.5.1.3", printerDevice).ToString();
                     }
                     if (s.Type == SupplyType.r_tonner && s.ColorantValue == "Black")
                     {
-                        s.PartNumber = SnmpHelper.GetResponse(".1.3.6.1.4.1.236.11.5.11.53.61.5.2.1.5.1.4", bx).ToString();
+                        s.PartNumber = SnmpHelper.GetResponse(".1.3.6.1.4.1.236.11.5.11.53.61.5.2.1.5.1.4", printerDevice).ToString();
                     }
                 }
             }

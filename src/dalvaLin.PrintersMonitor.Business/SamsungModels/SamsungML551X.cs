@@ -18,16 +18,16 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.Samsu
     {
         public SamsungML551X(PrinterDevice printerDevice)
         {
-            bx = printerDevice;
-            FensaTra.SDK.Setup.AgentSDK.Log.Debug($"Reading => {bx.Manufacturer}, {bx.Model}, {bx.IpAddressResolved}");
+            this.printerDevice = printerDevice;
+            FensaTra.SDK.Setup.AgentSDK.Log.Debug($"Reading => {this.printerDevice.Manufacturer}, {this.printerDevice.Model}, {this.printerDevice.IpAddressResolved}");
         }
 
         public override string GetFirmwareVersion()
         {
             // Ajuste coforme código legado
-            var firmareVersion = SnmpHelper.GetResponse(".1.3.6.1.2.1.25.6.3.1.2.1", bx).ToString().Remove(0, 28);
-            var firmwareVersion2 = SnmpHelper.GetResponse(".1.3.6.1.2.1.25.6.3.1.2.2", bx).ToString().Remove(0, 28);
-            var firmwareVersion3 = SnmpHelper.GetResponse(".1.3.6.1.2.1.25.6.3.1.2.3", bx).ToString().Remove(0, 28);
+            var firmareVersion = SnmpHelper.GetResponse(".1.3.6.1.2.1.25.6.3.1.2.1", printerDevice).ToString().Remove(0, 28);
+            var firmwareVersion2 = SnmpHelper.GetResponse(".1.3.6.1.2.1.25.6.3.1.2.2", printerDevice).ToString().Remove(0, 28);
+            var firmwareVersion3 = SnmpHelper.GetResponse(".1.3.6.1.2.1.25.6.3.1.2.3", printerDevice).ToString().Remove(0, 28);
 
             return firmareVersion + "¬" + firmwareVersion2 + "¬" + firmwareVersion3;
         }
@@ -35,29 +35,29 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.Samsu
         {
             // The default engine runs first. The counters it adds for the types below are then
             // removed and rebuilt from the web data.
-            SamsungDefaultEngine samsumgDefault = new SamsungDefaultEngine(bx);
+            SamsungDefaultEngine samsumgDefault = new SamsungDefaultEngine(printerDevice);
             samsumgDefault.LoadCountersList();
 
             //remover valores incorretos contabilizados por padrão
-            foreach (var item in bx.CountersList.ToList())
+            foreach (var item in printerDevice.CountersList.ToList())
             {
                 if (item.Type == CounterType.PageCount)
-                    bx.CountersList.Remove(item);
+                    printerDevice.CountersList.Remove(item);
 
                 if (item.Type == CounterType.CopyMono)
-                    bx.CountersList.Remove(item);
+                    printerDevice.CountersList.Remove(item);
 
                 if (item.Type == CounterType.DuplexMono)
-                    bx.CountersList.Remove(item);
+                    printerDevice.CountersList.Remove(item);
 
                 if (item.Type == CounterType.ScanMono)
-                    bx.CountersList.Remove(item);
+                    printerDevice.CountersList.Remove(item);
 
                 if (item.Type == CounterType.FaxMono)
-                    bx.CountersList.Remove(item);
+                    printerDevice.CountersList.Remove(item);
 
                 if (item.Type == CounterType.FaxSent)
-                    bx.CountersList.Remove(item);
+                    printerDevice.CountersList.Remove(item);
             }
 
 
@@ -66,8 +66,8 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.Samsu
             string content = null;
             try
             {
-                string url = "http://" + bx.IpAddressResolved + "/sws/app/information/counters/counters.json";
-                FensaTra.SDK.Setup.AgentSDK.Log.Debug($"{bx.Model} ({bx.IpAddressResolved}) using parser web counters loader. Url: {url}");
+                string url = "http://" + printerDevice.IpAddressResolved + "/sws/app/information/counters/counters.json";
+                FensaTra.SDK.Setup.AgentSDK.Log.Debug($"{printerDevice.Model} ({printerDevice.IpAddressResolved}) using parser web counters loader. Url: {url}");
                 // Any download failure is rethrown to the caller. The default counters have
                 // already been pruned at that point, so the removed types stay missing.
                 content = wc.DownloadString(url);
@@ -87,7 +87,7 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.Samsu
                 {
                     Total = Get(content, "GXI_BILLING_SEND_TO_TOTAL_CNT")
                 };
-                Statistic.AddCounter(bx, counter);
+                Statistic.AddCounter(printerDevice, counter);
 
                 // Copy total is the sum of simplex and duplex copies. Example: 100 simplex plus 20
                 // duplex gives Mono 120. On a colour device the colour sum is added to Total.
@@ -95,7 +95,7 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.Samsu
                 {
                     Mono = Get(content, "GXI_BILLING_SIMPLEX_BW_COPY_CNT") + Get(content, "GXI_BILLING_DUPLEX_BW_COPY_CNT")
                 };
-                if (bx.IsColor)
+                if (printerDevice.IsColor)
                 {
                     counter.Color = Get(content, "GXI_BILLING_SIMPLEX_COLOR_COPY_CNT") + Get(content, "GXI_BILLING_DUPLEX_COLOR_COPY_CNT");
                     // Total is Mono plus Color only for colour devices. Otherwise Color stays
@@ -106,20 +106,20 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.Samsu
                 {
                     counter.Total = counter.Mono;
                 }
-                Statistic.AddCounter(bx, counter);
+                Statistic.AddCounter(printerDevice, counter);
 
                 counter = new Counter(CounterType.FaxMono)
                 {
                     Mono = Get(content, "GXI_BILLING_FAX_TOTAL_IMP_CNT"),
                     Total = Get(content, "GXI_BILLING_FAX_TOTAL_IMP_CNT")
                 };
-                Statistic.AddCounter(bx, counter);
+                Statistic.AddCounter(printerDevice, counter);
 
                 counter = new Counter(CounterType.DuplexMono)
                 {
                     Mono = Get(content, "GXI_BILLING_DUPLEX_BW_TOTAL_CNT"),
                 };
-                if (bx.IsColor)
+                if (printerDevice.IsColor)
                 {
                     counter.Color = Get(content, "GXI_BILLING_DUPLEX_COLOR_TOTAL_CNT");
                     counter.Total = counter.Mono + counter.Color;
@@ -128,21 +128,21 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.Samsu
                 {
                     counter.Total = counter.Mono;
                 }
-                Statistic.AddCounter(bx, counter);
+                Statistic.AddCounter(printerDevice, counter);
 
                 counter = new Counter(CounterType.FaxSent)
                 {
                     Total = Get(content, "GXI_BILLING_EMBEDDED_FAX_SENT_CNT")
                 };
-                Statistic.AddCounter(bx, counter);
+                Statistic.AddCounter(printerDevice, counter);
 
                 // PageCount is read from SNMP again here, after the web values, instead of keeping
                 // the default engine's value.
                 counter = new Counter(CounterType.PageCount)
                 {
-                    Total = SnmpHelper.GetResponseInt32(OidGeneral, bx)
+                    Total = SnmpHelper.GetResponseInt32(OidGeneral, printerDevice)
                 };
-                Statistic.AddCounter(bx, counter);
+                Statistic.AddCounter(printerDevice, counter);
             }
         }
         /// <summary>
@@ -189,7 +189,7 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.Samsu
 
             // The checks below are not exclusive. A later match overwrites the type set by an
             // earlier one, so "tray 1" wins over everything else.
-            foreach (Supply supp in bx.SuppliesList.ToList())
+            foreach (Supply supp in printerDevice.SuppliesList.ToList())
             {
                 // Descriptions are matched in several languages because the device reports them in
                 // its configured language.

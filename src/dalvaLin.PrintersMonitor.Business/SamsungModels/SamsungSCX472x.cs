@@ -18,29 +18,29 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.Samsu
         #region IHardwareInformation
         public SamsungSCX472x(PrinterDevice printerDevice)
         {
-            bx = printerDevice;
-            FensaTra.SDK.Setup.AgentSDK.Log.Debug($"Reading => {bx.Manufacturer}, {bx.Model}, {bx.IpAddressResolved}");
+            this.printerDevice = printerDevice;
+            FensaTra.SDK.Setup.AgentSDK.Log.Debug($"Reading => {this.printerDevice.Manufacturer}, {this.printerDevice.Model}, {this.printerDevice.IpAddressResolved}");
         }
 
         public override void GetIsColor()
         {
-            bx.IsColor = false;
+            printerDevice.IsColor = false;
         }
         public override void GetIsDuplex()
         {
-            bx.IsDuplex = true;
+            printerDevice.IsDuplex = true;
         }
         public override void GetIsCopier()
         {
-            bx.IsCopier = true;
+            printerDevice.IsCopier = true;
         }
         public override void GetIsFax()
         {
-            bx.IsFax = true;
+            printerDevice.IsFax = true;
         }
         public override void GetIsScan()
         {
-            bx.IsScan = true;
+            printerDevice.IsScan = true;
         }
         #endregion
 
@@ -57,9 +57,9 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.Samsu
             {
                 // Uses the port from HttpCredential, so HttpCredential must be set for this
                 // device.
-                var wc = new HttpInspector("http://" + bx.IpAddressResolved + ":" + bx.HttpCredential.Port.ToString() + "/sws/app/information/counters/counters.json");
+                var wc = new HttpInspector("http://" + printerDevice.IpAddressResolved + ":" + printerDevice.HttpCredential.Port.ToString() + "/sws/app/information/counters/counters.json");
 
-                FensaTra.SDK.Setup.AgentSDK.Log.Debug($"{bx.Model} ({bx.IpAddressResolved}) using parser web counters loader. Url: {wc.ToString()}");
+                FensaTra.SDK.Setup.AgentSDK.Log.Debug($"{printerDevice.Model} ({printerDevice.IpAddressResolved}) using parser web counters loader. Url: {wc.ToString()}");
                 content = wc.RequestHTML();
 
             }
@@ -78,13 +78,13 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.Samsu
                 {
                     Total = Get(content, "GXI_BILLING_DADF_SCAN_PAGE_CNT"),
                 };
-                Statistic.AddCounter(bx, scanPageCounter);
+                Statistic.AddCounter(printerDevice, scanPageCounter);
 
                 Counter copyCounter = new Counter(CounterType.ScanPlaten)
                 {
                     Total = Get(content, "GXI_BILLING_PLATEN_SCAN_PAGE_CNT"),
                 };
-                Statistic.AddCounter(bx, copyCounter);
+                Statistic.AddCounter(printerDevice, copyCounter);
             }
         }
         public override void LoadSuppliesList()
@@ -93,7 +93,7 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.Samsu
 
             /*Ajustes em nivel de suprimentos refletindo no código legado */
 
-            foreach (var supp in bx.SuppliesList)
+            foreach (var supp in printerDevice.SuppliesList)
             {
                 //se type VERY_FEW update remain for -2
                 if (supp.StatusRemain < 0)

@@ -16,8 +16,8 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.Samsu
     {
         public SamsungSCX483x(PrinterDevice printerDevice)
         {
-            bx = printerDevice;
-            FensaTra.SDK.Setup.AgentSDK.Log.Debug($"Reading => {bx.Manufacturer}, {bx.Model}, {bx.IpAddressResolved}");
+            this.printerDevice = printerDevice;
+            FensaTra.SDK.Setup.AgentSDK.Log.Debug($"Reading => {this.printerDevice.Manufacturer}, {this.printerDevice.Model}, {this.printerDevice.IpAddressResolved}");
         }
 
         /// <summary>
@@ -31,9 +31,9 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.Samsu
             try
             {
                 // The URL includes HttpCredential.Port, so HttpCredential must be set.
-                var wc = new HttpInspector("http://" + bx.IpAddressResolved + ":" + bx.HttpCredential.Port.ToString() + "/sws/app/information/counters/counters.json");
+                var wc = new HttpInspector("http://" + printerDevice.IpAddressResolved + ":" + printerDevice.HttpCredential.Port.ToString() + "/sws/app/information/counters/counters.json");
 
-                FensaTra.SDK.Setup.AgentSDK.Log.Debug($"{bx.Model} ({bx.IpAddressResolved}) using parser web counters loader. Url: {wc.ToString()}");
+                FensaTra.SDK.Setup.AgentSDK.Log.Debug($"{printerDevice.Model} ({printerDevice.IpAddressResolved}) using parser web counters loader. Url: {wc.ToString()}");
                 content = wc.RequestHTML();
             }
             catch
@@ -50,7 +50,7 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.Samsu
                 {
                     Total = Get(content, "GXI_BILLING_SEND_TO_TOTAL_CNT")
                 };
-                Statistic.AddCounter(bx, counter);
+                Statistic.AddCounter(printerDevice, counter);
 
                 // Print total is simplex plus duplex black-and-white. Example: 500 plus 80 gives
                 // 580. Colour counts are added only when IsColor is set.
@@ -58,7 +58,7 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.Samsu
                 {
                     Mono = Get(content, "GXI_BILLING_SIMPLEX_BW_PRINT_CNT") + Get(content, "GXI_BILLING_DUPLEX_BW_PRINT_CNT")
                 };
-                if (bx.IsColor)
+                if (printerDevice.IsColor)
                 {
                     counter.Color = Get(content, "GXI_BILLING_SIMPLEX_COLOR_PRINT_CNT") + Get(content, "GXI_BILLING_DUPLEX_COLOR_PRINT_CNT");
                     counter.Total = counter.Mono + counter.Color;
@@ -67,13 +67,13 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.Samsu
                 {
                     counter.Total = counter.Mono;
                 }
-                Statistic.AddCounter(bx, counter);
+                Statistic.AddCounter(printerDevice, counter);
 
                 counter = new Counter(CounterType.CopyMono)
                 {
                     Mono = Get(content, "GXI_BILLING_SIMPLEX_BW_COPY_CNT") + Get(content, "GXI_BILLING_DUPLEX_BW_COPY_CNT")
                 };
-                if (bx.IsColor)
+                if (printerDevice.IsColor)
                 {
                     counter.Color = Get(content, "GXI_BILLING_SIMPLEX_COLOR_COPY_CNT") + Get(content, "GXI_BILLING_DUPLEX_COLOR_COPY_CNT");
                     counter.Total = counter.Mono + counter.Color;
@@ -82,14 +82,14 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.Samsu
                 {
                     counter.Total = counter.Mono;
                 }
-                Statistic.AddCounter(bx, counter);
+                Statistic.AddCounter(printerDevice, counter);
 
                 counter = new Counter(CounterType.FaxMono)
                 {
                     Mono = Get(content, "GXI_BILLING_FAX_TOTAL_IMP_CNT"),
                     Total = Get(content, "GXI_BILLING_FAX_TOTAL_IMP_CNT")
                 };
-                Statistic.AddCounter(bx, counter);
+                Statistic.AddCounter(printerDevice, counter);
 
                 // Duplex Mono uses the combined black-and-white duplex key, not the print or copy
                 // split.
@@ -97,7 +97,7 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.Samsu
                 {
                     Mono = Get(content, "GXI_BILLING_DUPLEX_BW_TOTAL_CNT")
                 };
-                if (bx.IsColor)
+                if (printerDevice.IsColor)
                 {
                     counter.Color = Get(content, "GXI_BILLING_DUPLEX_COLOR_TOTAL_CNT");
                     counter.Total = counter.Mono + counter.Color;
@@ -106,13 +106,13 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.Samsu
                 {
                     counter.Total = counter.Mono;
                 }
-                Statistic.AddCounter(bx, counter);
+                Statistic.AddCounter(printerDevice, counter);
 
                 counter = new Counter(CounterType.FaxSent)
                 {
                     Total = Get(content, "GXI_BILLING_EMBEDDED_FAX_SENT_CNT")
                 };
-                Statistic.AddCounter(bx, counter);
+                Statistic.AddCounter(printerDevice, counter);
 
                 // Report Total and Mono come from different keys, so Total can exceed Mono.
                 counter = new Counter(CounterType.ReportMono)
@@ -120,14 +120,14 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.Samsu
                     Total = Get(content, "GXI_BILLING_REPORT_TOTAL_IMP_CNT"),
                     Mono = Get(content, "GXI_BILLING_SIMPLEX_BW_REPORT_CNT")
                 };
-                Statistic.AddCounter(bx, counter);
+                Statistic.AddCounter(printerDevice, counter);
 
                 // The page count comes last, read from SNMP rather than from the web body.
                 counter = new Counter(CounterType.PageCount)
                 {
-                    Total = SnmpHelper.GetResponseInt32(OidGeneral, bx)
+                    Total = SnmpHelper.GetResponseInt32(OidGeneral, printerDevice)
                 };
-                Statistic.AddCounter(bx, counter);
+                Statistic.AddCounter(printerDevice, counter);
             }
         }
 

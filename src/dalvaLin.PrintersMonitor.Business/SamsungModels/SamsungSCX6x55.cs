@@ -18,9 +18,9 @@ public class SamsungSCX6x55 : SamsungStatistics
     private string _urlCounters;
     public SamsungSCX6x55(PrinterDevice printerDevice)
     {
-        bx = printerDevice;
+        this.printerDevice = printerDevice;
         _urlCounters = $"http://{printerDevice.IpAddressResolved}/Information/billing_counters.htm";
-        AgentSDK.Log.Debug($"Reading => {bx.Manufacturer}, {bx.Model}, {bx.IpAddressResolved}");
+        AgentSDK.Log.Debug($"Reading => {this.printerDevice.Manufacturer}, {this.printerDevice.Model}, {this.printerDevice.IpAddressResolved}");
     }
     /// <summary>
     /// Any failure (timeout, 404, refused) counts as "not available"; a successful download of any
@@ -32,7 +32,7 @@ public class SamsungSCX6x55 : SamsungStatistics
         {
             try
             {
-                client.DownloadData($"http://{bx.IpAddressResolved}{linkPath}");
+                client.DownloadData($"http://{printerDevice.IpAddressResolved}{linkPath}");
                 return true;
             }
             catch
@@ -48,7 +48,7 @@ public class SamsungSCX6x55 : SamsungStatistics
         // parsing below runs.
         if (TestLink(linkPath))
         {
-            new SamsungSCX483x(bx).LoadCountersList();
+            new SamsungSCX483x(printerDevice).LoadCountersList();
             return;
         }
 
@@ -58,7 +58,7 @@ public class SamsungSCX6x55 : SamsungStatistics
         string nameInHtml = "";
         try
         {
-            AgentSDK.Log.Debug($"{bx.Model} ({bx.IpAddressResolved}) using parser web counters loader. Url: {_urlCounters}");
+            AgentSDK.Log.Debug($"{printerDevice.Model} ({printerDevice.IpAddressResolved}) using parser web counters loader. Url: {_urlCounters}");
             var inspector = new HttpInspector(_urlCounters);
             resp = inspector.RequestHTML();
 
@@ -82,8 +82,8 @@ public class SamsungSCX6x55 : SamsungStatistics
         // Total comes from SNMP, not the web page, so it is recorded even if every HTML counter
         // below fails.
         c = new Counter(CounterType.Total);
-        c.Total = c.Mono = SnmpHelper.GetResponseInt32(OidGeneral, bx);
-        Statistic.AddCounter(bx, c);
+        c.Total = c.Mono = SnmpHelper.GetResponseInt32(OidGeneral, printerDevice);
+        Statistic.AddCounter(printerDevice, c);
 
         try
         {
@@ -94,7 +94,7 @@ public class SamsungSCX6x55 : SamsungStatistics
             tagIndexTo = nameInHtml.ToLower().IndexOf("</td>", tagIndex);
 
             c.Total = c.Mono = Convert.ToInt32(nameInHtml.Substring(tagIndex, tagIndexTo - tagIndex));
-            Statistic.AddCounter(bx, c);
+            Statistic.AddCounter(printerDevice, c);
         }
         catch
         {
@@ -107,7 +107,7 @@ public class SamsungSCX6x55 : SamsungStatistics
             tagIndexTo = nameInHtml.ToLower().IndexOf("</td>", tagIndex);
 
             c.Total = c.Mono = Convert.ToInt32(nameInHtml.Substring(tagIndex, tagIndexTo - tagIndex));
-            Statistic.AddCounter(bx, c);
+            Statistic.AddCounter(printerDevice, c);
         }
         catch
         {
@@ -122,7 +122,7 @@ public class SamsungSCX6x55 : SamsungStatistics
             tagIndexTo = nameInHtml.ToLower().IndexOf("</td>", tagIndex);
 
             c.Total = Convert.ToInt32(nameInHtml.Substring(tagIndex, tagIndexTo - tagIndex).Trim());
-            Statistic.AddCounter(bx, c);
+            Statistic.AddCounter(printerDevice, c);
         }
         catch
         {
@@ -135,7 +135,7 @@ public class SamsungSCX6x55 : SamsungStatistics
             tagIndexTo = nameInHtml.ToLower().IndexOf("</td>", tagIndex);
 
             c.Total = Convert.ToInt32(nameInHtml.Substring(tagIndex, tagIndexTo - tagIndex).Trim());
-            Statistic.AddCounter(bx, c);
+            Statistic.AddCounter(printerDevice, c);
         }
         catch
         {
@@ -149,7 +149,7 @@ public class SamsungSCX6x55 : SamsungStatistics
             c.Total = GetInHtml(nameInHtml, "adf scan page count");
             c.Total += GetInHtml(nameInHtml, "platen scan page count");
 
-            Statistic.AddCounter(bx, c);
+            Statistic.AddCounter(printerDevice, c);
         }
         catch
         {
@@ -165,7 +165,7 @@ public class SamsungSCX6x55 : SamsungStatistics
             nameInHtml.Substring(tagIndex, tagIndexTo - tagIndex).Trim();
             c.Total = Convert.ToInt32(nameInHtml.Substring(tagIndex, tagIndexTo - tagIndex).Trim());
             c.Mono = c.Total;
-            Statistic.AddCounter(bx, c);
+            Statistic.AddCounter(printerDevice, c);
         }
         catch
         {
@@ -173,7 +173,7 @@ public class SamsungSCX6x55 : SamsungStatistics
 
 
         //Clear 1bit counters
-        foreach (var c_1bit in bx.CountersList)
+        foreach (var c_1bit in printerDevice.CountersList)
         {
             if (c_1bit.Type == CounterType.Total)
             {
@@ -222,7 +222,7 @@ public class SamsungSCX6x55 : SamsungStatistics
     public override void LoadSuppliesList()
     {
         base.LoadSuppliesList();
-        foreach (Monitor.Business.Supplies.Supply supply in bx.SuppliesList)
+        foreach (Monitor.Business.Supplies.Supply supply in printerDevice.SuppliesList)
         {
             if (supply.Type == Monitor.Business.Supplies.SupplyType.Fuser)
             {

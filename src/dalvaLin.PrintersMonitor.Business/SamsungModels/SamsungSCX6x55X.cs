@@ -16,9 +16,9 @@ public class SamsungSCX6x55X : SamsungStatistics
 {
     public SamsungSCX6x55X(Monitor.Business.PrinterDevice printerDevice)
     {
-        bx = printerDevice;
+        this.printerDevice = printerDevice;
         _urlCounters = $"http://{printerDevice.IpAddressResolved}/Information/billing_counters.htm";
-        AgentSDK.Log.Debug($"Reading => {bx.Manufacturer}, {bx.Model}, {bx.IpAddressResolved}");
+        AgentSDK.Log.Debug($"Reading => {this.printerDevice.Manufacturer}, {this.printerDevice.Model}, {this.printerDevice.IpAddressResolved}");
     }
     string _urlCounters;
         
@@ -28,7 +28,7 @@ public class SamsungSCX6x55X : SamsungStatistics
         {
             try
             {
-                client.DownloadData($"http://{bx.IpAddressResolved}{linkPath}");
+                client.DownloadData($"http://{printerDevice.IpAddressResolved}{linkPath}");
                 return true;
             }
             catch
@@ -42,21 +42,21 @@ public class SamsungSCX6x55X : SamsungStatistics
         string linkPath = "/sws/app/information/counters/counters.json";
         if (TestLink(linkPath))
         {
-            AgentSDK.Log.Debug($"{bx.Model} using SCX483x's counters loader");
-            new SamsungSCX483x(bx).LoadCountersList();
+            AgentSDK.Log.Debug($"{printerDevice.Model} using SCX483x's counters loader");
+            new SamsungSCX483x(printerDevice).LoadCountersList();
             return;
         }
 
         string resp = "";
         // Starts from an empty list so counters from a previous load aren't kept. The JSON path
         // above returns before this reset.
-        bx.CountersList = new List<Counter>();
+        printerDevice.CountersList = new List<Counter>();
         int tagIndex = 0;
         int tagIndexTo = 0;
         string nameInHtml = "";
         try
         {
-            AgentSDK.Log.Debug($"{bx.Model} ({bx.IpAddressResolved}) using parser web counters loader. Url: {_urlCounters}");
+            AgentSDK.Log.Debug($"{printerDevice.Model} ({printerDevice.IpAddressResolved}) using parser web counters loader. Url: {_urlCounters}");
             var inspector = new HttpInspector(_urlCounters);
             resp = inspector.RequestHTML();
 
@@ -76,8 +76,8 @@ public class SamsungSCX6x55X : SamsungStatistics
         Counter c = new Counter();
         c = new Counter(CounterType.Total);
         // Total comes from SNMP, so it is recorded even when the page parsing fails.
-        c.Total = c.Mono = SnmpHelper.GetResponseInt32(OidGeneral, bx);
-        Statistic.AddCounter(bx, c);
+        c.Total = c.Mono = SnmpHelper.GetResponseInt32(OidGeneral, printerDevice);
+        Statistic.AddCounter(printerDevice, c);
 
         try
         {
@@ -88,7 +88,7 @@ public class SamsungSCX6x55X : SamsungStatistics
             tagIndexTo = nameInHtml.ToLower().IndexOf("</td>", tagIndex);
 
             copy.Total = copy.Mono = Convert.ToInt32(nameInHtml.Substring(tagIndex, tagIndexTo - tagIndex));
-            Statistic.AddCounter(bx, copy);
+            Statistic.AddCounter(printerDevice, copy);
         }
         catch
         {
@@ -101,7 +101,7 @@ public class SamsungSCX6x55X : SamsungStatistics
             tagIndexTo = nameInHtml.ToLower().IndexOf("</td>", tagIndex);
 
             print.Total = print.Mono = Convert.ToInt32(nameInHtml.Substring(tagIndex, tagIndexTo - tagIndex));
-            Statistic.AddCounter(bx, print);
+            Statistic.AddCounter(printerDevice, print);
         }
         catch
         {
@@ -116,7 +116,7 @@ public class SamsungSCX6x55X : SamsungStatistics
             tagIndexTo = nameInHtml.ToLower().IndexOf("</td>", tagIndex);
 
             fax.Total = Convert.ToInt32(nameInHtml.Substring(tagIndex, tagIndexTo - tagIndex).Trim());
-            Statistic.AddCounter(bx, fax);
+            Statistic.AddCounter(printerDevice, fax);
         }
         catch
         {
@@ -129,7 +129,7 @@ public class SamsungSCX6x55X : SamsungStatistics
             tagIndexTo = nameInHtml.ToLower().IndexOf("</td>", tagIndex);
 
             fax.Total = Convert.ToInt32(nameInHtml.Substring(tagIndex, tagIndexTo - tagIndex).Trim());
-            Statistic.AddCounter(bx, fax);
+            Statistic.AddCounter(printerDevice, fax);
         }
         catch
         {
@@ -142,7 +142,7 @@ public class SamsungSCX6x55X : SamsungStatistics
             c_ScanToNetwork.Total = GetInHtml(nameInHtml, "adf scan page count");
             c_ScanToNetwork.Total += GetInHtml(nameInHtml, "platen scan page count");
 
-            Statistic.AddCounter(bx, c_ScanToNetwork);
+            Statistic.AddCounter(printerDevice, c_ScanToNetwork);
         }
         catch
         {
@@ -158,14 +158,14 @@ public class SamsungSCX6x55X : SamsungStatistics
             nameInHtml.Substring(tagIndex, tagIndexTo - tagIndex).Trim();
             duplex.Total = Convert.ToInt32(nameInHtml.Substring(tagIndex, tagIndexTo - tagIndex).Trim());
             duplex.Mono = duplex.Total;
-            Statistic.AddCounter(bx, duplex);
+            Statistic.AddCounter(printerDevice, duplex);
         }
         catch
         {
         }
 
         //Clear 1bit counters
-        foreach (var c_1bit in bx.CountersList)
+        foreach (var c_1bit in printerDevice.CountersList)
         {
             if (c_1bit.Type == CounterType.Total)
             {
@@ -213,7 +213,7 @@ public class SamsungSCX6x55X : SamsungStatistics
     public override void LoadSuppliesList()
     {
         base.LoadSuppliesList();
-        foreach (Supply supply in bx.SuppliesList)
+        foreach (Supply supply in printerDevice.SuppliesList)
         {
             if (supply.Type == SupplyType.Fuser)
             {

@@ -14,8 +14,8 @@ public class SamsungSCX8128 : SamsungStatistics
 {
     public SamsungSCX8128(Monitor.Business.PrinterDevice printerDevice)
     {
-        bx = printerDevice;
-        AgentSDK.Log.Debug($"Reading => {bx.Manufacturer}, {bx.Model}, {bx.IpAddressResolved}");
+        this.printerDevice = printerDevice;
+        AgentSDK.Log.Debug($"Reading => {this.printerDevice.Manufacturer}, {this.printerDevice.Model}, {this.printerDevice.IpAddressResolved}");
     }
     
     public override void LoadCountersList()
@@ -23,9 +23,9 @@ public class SamsungSCX8128 : SamsungStatistics
         string strJson = "";
         try
         {
-            HttpInspector http = new HttpInspector($"http://{bx.IpAddressResolved}/sws/app/information/counters/counters.json");
+            HttpInspector http = new HttpInspector($"http://{printerDevice.IpAddressResolved}/sws/app/information/counters/counters.json");
             strJson = http.RequestHTML();
-            AgentSDK.Log.Debug($"{bx.Model} ({bx.IpAddressResolved}) using parser web counters loader. Url: {http}");
+            AgentSDK.Log.Debug($"{printerDevice.Model} ({printerDevice.IpAddressResolved}) using parser web counters loader. Url: {http}");
         }
         catch
         {
@@ -47,8 +47,8 @@ public class SamsungSCX8128 : SamsungStatistics
 
 
         Counter counter = new Counter(CounterType.Total);
-        counter.Total = SnmpHelper.GetResponseInt32(OidGeneral, bx);
-        Statistic.AddCounter(bx, counter);
+        counter.Total = SnmpHelper.GetResponseInt32(OidGeneral, printerDevice);
+        Statistic.AddCounter(printerDevice, counter);
 
 
         var print = new Counter(CounterType.Print);
@@ -56,19 +56,19 @@ public class SamsungSCX8128 : SamsungStatistics
         // values.
         print.Total = GetValueFromJsonResponse("GXI_BILLING_PRINT_TOTAL_IMP_CNT", strJson);
         print.Mono = print.Total;
-        Statistic.AddCounter(bx, print);
+        Statistic.AddCounter(printerDevice, print);
 
 
         var copy = new Counter(CounterType.Copy);
         copy.Total = GetValueFromJsonResponse("GXI_BILLING_COPY_TOTAL_IMP_CNT", strJson);
         copy.Mono = copy.Total;
-        Statistic.AddCounter(bx, copy);
+        Statistic.AddCounter(printerDevice, copy);
 
 
         var scan = new Counter(CounterType.ScanToSmb);
         scan.Total = GetValueFromJsonResponse("GXI_BILLING_SEND_TO_SMB_CNT", strJson);
         scan.Mono = scan.Total;
-        Statistic.AddCounter(bx, scan);
+        Statistic.AddCounter(printerDevice, scan);
 
 
         var duplex = new Counter(CounterType.DuplexImpressions);
@@ -78,34 +78,34 @@ public class SamsungSCX8128 : SamsungStatistics
         duplex.Total += GetValueFromJsonResponse("GXI_BILLING_DUPLEX_BW_FAX_CNT", strJson);
         duplex.Total += GetValueFromJsonResponse("GXI_BILLING_DUPLEX_BW_REPORT_CNT", strJson);
         duplex.Mono = duplex.Total;
-        Statistic.AddCounter(bx, duplex);
+        Statistic.AddCounter(printerDevice, duplex);
 
 
         var large = new Counter(CounterType.LargePrint);
         large.Total = GetValueFromJsonResponse("GXI_LARGE_BILLING_PRINT_TOTAL_IMP_CNT", strJson);
         large.Mono = large.Total;
-        Statistic.AddCounter(bx, large);
+        Statistic.AddCounter(printerDevice, large);
 
         var largeCopy = new Counter(CounterType.LargeCopy);
         largeCopy.Total = GetValueFromJsonResponse("GXI_LARGE_BILLING_SIMPLEX_BW_COPY_CNT", strJson);
         largeCopy.Mono = largeCopy.Total;
-        Statistic.AddCounter(bx, largeCopy);
+        Statistic.AddCounter(printerDevice, largeCopy);
 
         var largeReport = new Counter(CounterType.LargeReport);
         largeReport.Total = GetValueFromJsonResponse("GXI_LARGE_BILLING_SIMPLEX_BW_REPORT_CNT", strJson);
         largeReport.Mono = largeReport.Total;
-        Statistic.AddCounter(bx, largeReport);
+        Statistic.AddCounter(printerDevice, largeReport);
 
         var scanMail = new Counter(CounterType.ScanToMail);
         scanMail.Total = GetValueFromJsonResponse("GXI_BILLING_SEND_TO_EMAIL_CNT", strJson);
         scanMail.Mono = scanMail.Total;
-        Statistic.AddCounter(bx, scanMail);
+        Statistic.AddCounter(printerDevice, scanMail);
 
         var report = new Counter(CounterType.Reports);
         report.Total = GetValueFromJsonResponse("GXI_BILLING_REPORT_TOTAL_IMP_CNT", strJson);
         // Report Mono holds only simplex reports, while Total holds all report impressions.
         report.Mono = GetValueFromJsonResponse("GXI_BILLING_SIMPLEX_BW_REPORT_CNT", strJson);
-        Statistic.AddCounter(bx, report);
+        Statistic.AddCounter(printerDevice, report);
 
         var largeDuplex = new Counter(CounterType.LargeDuplex);
         largeDuplex.Total = GetValueFromJsonResponse("GXI_LARGE_BILLING_DUPLEX_BW_PRINT_CNT", strJson);
@@ -113,7 +113,7 @@ public class SamsungSCX8128 : SamsungStatistics
         largeDuplex.Total += GetValueFromJsonResponse("GXI_LARGE_BILLING_DUPLEX_BW_FAX_CNT", strJson);
         largeDuplex.Total += GetValueFromJsonResponse("GXI_LARGE_BILLING_DUPLEX_BW_REPORT_CNT", strJson);
         largeDuplex.Mono = largeDuplex.Total;
-        Statistic.AddCounter(bx, largeDuplex);
+        Statistic.AddCounter(printerDevice, largeDuplex);
     }
     /// <summary>
     /// Reads the number after the first ':' following the key. It ends at ',', otherwise at a

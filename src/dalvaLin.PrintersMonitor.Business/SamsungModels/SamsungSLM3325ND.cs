@@ -13,35 +13,35 @@ public class SamsungSLM3325ND : SamsungStatistics
 {
     public SamsungSLM3325ND(Monitor.Business.PrinterDevice printerDevice)
     {
-        bx = printerDevice;
-        AgentSDK.Log.Debug($"Reading => {bx.Manufacturer}, {bx.Model}, {bx.IpAddressResolved}");
+        this.printerDevice = printerDevice;
+        AgentSDK.Log.Debug($"Reading => {this.printerDevice.Manufacturer}, {this.printerDevice.Model}, {this.printerDevice.IpAddressResolved}");
     }
     public override void LoadCountersList()
     {
         Counter counter = new Counter(CounterType.Total);
-        counter.Total = counter.Mono = SnmpHelper.GetResponseInt32(OidGeneral, bx);
-        Statistic.AddCounter(bx, counter);
+        counter.Total = counter.Mono = SnmpHelper.GetResponseInt32(OidGeneral, printerDevice);
+        Statistic.AddCounter(printerDevice, counter);
 
         string odString = ".1.3.6.1.4.1.236.11.5.11.53.11.2.1.7.1.7";
         string dsString = ".1.3.6.1.4.1.236.11.5.11.53.11.2.1.7.1.15";
 
         var duplex = new Counter(CounterType.DuplexImpressions);
-        duplex.Mono = SnmpHelper.GetResponseInt32(odString, bx);
+        duplex.Mono = SnmpHelper.GetResponseInt32(odString, printerDevice);
         // Both values are added into Mono, and Total mirrors that sum.
-        duplex.Mono += SnmpHelper.GetResponseInt32(dsString, bx);
+        duplex.Mono += SnmpHelper.GetResponseInt32(dsString, printerDevice);
         duplex.Total = duplex.Mono;
-        Statistic.AddCounter(bx, duplex);
+        Statistic.AddCounter(printerDevice, duplex);
 
     }
     public override void LoadSuppliesList()
     {
         base.LoadSuppliesList();
-        foreach (Supply supply in bx.SuppliesList)
+        foreach (Supply supply in printerDevice.SuppliesList)
         {
             // Only the first black toner gets the SNMP part number; the loop then stops.
             if (supply.ColorantValue.ToLower() == "black" && supply.Type == SupplyType.Toner)
             {
-                supply.PartNumber = SnmpHelper.GetResponse(".1.3.6.1.4.1.236.11.5.11.53.61.5.2.1.19.1.1", bx).ToString();
+                supply.PartNumber = SnmpHelper.GetResponse(".1.3.6.1.4.1.236.11.5.11.53.61.5.2.1.19.1.1", printerDevice).ToString();
                 break;
             }
         }

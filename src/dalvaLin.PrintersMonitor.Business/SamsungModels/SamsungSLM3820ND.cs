@@ -15,24 +15,24 @@ public class SamsungSLM3820ND : SamsungStatistics
 {
     public SamsungSLM3820ND(Monitor.Business.PrinterDevice printerDevice)
     {
-        bx = printerDevice;
-        AgentSDK.Log.Debug($"Reading => {bx.Manufacturer}, {bx.Model}, {bx.IpAddressResolved}");
+        this.printerDevice = printerDevice;
+        AgentSDK.Log.Debug($"Reading => {this.printerDevice.Manufacturer}, {this.printerDevice.Model}, {this.printerDevice.IpAddressResolved}");
     }
     public override string GetFirmwareVersion()
     {
         // Joins three SNMP firmware parts with '¬' as the separator.
-        return $"Main:{SnmpHelper.GetResponse(".1.3.6.1.4.1.236.11.5.1.1.1.2.0", bx)}¬Engine:{SnmpHelper.GetResponse(".1.3.6.1.4.1.236.11.5.1.1.1.12.0", bx)}¬NetWork:{SnmpHelper.GetResponse(".1.3.6.1.4.1.236.11.5.1.12.2.16.0", bx)}";
+        return $"Main:{SnmpHelper.GetResponse(".1.3.6.1.4.1.236.11.5.1.1.1.2.0", printerDevice)}¬Engine:{SnmpHelper.GetResponse(".1.3.6.1.4.1.236.11.5.1.1.1.12.0", printerDevice)}¬NetWork:{SnmpHelper.GetResponse(".1.3.6.1.4.1.236.11.5.1.12.2.16.0", printerDevice)}";
     }
     public override void LoadCountersList()
     {
         base.LoadCountersList();
 
         //Remove the Report counter read by SNMP
-        foreach (var c in bx.CountersList)
+        foreach (var c in printerDevice.CountersList)
         {
             if (c.Type == CounterType.Reports)
             {
-                bx.CountersList.Remove(c);
+                printerDevice.CountersList.Remove(c);
                 break;
             }
         }
@@ -40,9 +40,9 @@ public class SamsungSLM3820ND : SamsungStatistics
         string resp = "";
         try
         {
-            HttpInspector http = new HttpInspector($"http://{bx.IpAddressResolved}/sws/app/information/counters/counters.json");
+            HttpInspector http = new HttpInspector($"http://{printerDevice.IpAddressResolved}/sws/app/information/counters/counters.json");
             resp = http.RequestHTML();
-            AgentSDK.Log.Debug($"{bx.Model} ({bx.IpAddressResolved}) using parser web Report counters loader. Url: {http}");
+            AgentSDK.Log.Debug($"{printerDevice.Model} ({printerDevice.IpAddressResolved}) using parser web Report counters loader. Url: {http}");
         }
         catch
         {
@@ -61,7 +61,7 @@ public class SamsungSLM3820ND : SamsungStatistics
         // Reports are simplex plus duplex report impressions; a missing key contributes 0.
         c_Report.Total = GetValueFromJsonResponse("GXI_BILLING_SIMPLEX_BW_REPORT_CNT", resp) + GetValueFromJsonResponse("GXI_BILLING_DUPLEX_BW_REPORT_CNT", resp);
         c_Report.Mono = c_Report.Total;
-        Statistic.AddCounter(bx, c_Report);
+        Statistic.AddCounter(printerDevice, c_Report);
     }
     /// <summary>
     /// The value after the key's ':' runs to ',', otherwise a space, otherwise '}'; any error gives

@@ -15,43 +15,43 @@ public class SamsungSLM4020nd : SamsungStatistics
 {
     public SamsungSLM4020nd(Monitor.Business.PrinterDevice printerDevice)
     {
-        bx = printerDevice;
-        AgentSDK.Log.Debug($"Reading => {bx.Manufacturer}, {bx.Model}, {bx.IpAddressResolved}");
+        this.printerDevice = printerDevice;
+        AgentSDK.Log.Debug($"Reading => {this.printerDevice.Manufacturer}, {this.printerDevice.Model}, {this.printerDevice.IpAddressResolved}");
     }
     public override string GetFirmwareVersion()
     {
-        return $"{SnmpHelper.GetResponse(".1.3.6.1.4.1.236.11.5.1.1.1.2.0", bx)}";
+        return $"{SnmpHelper.GetResponse(".1.3.6.1.4.1.236.11.5.1.1.1.2.0", printerDevice)}";
     }
     public override void GetIsCopier()
     {
-        bx.IsCopier = false;
+        printerDevice.IsCopier = false;
     }
     public override void GetIsFax()
     {
-        bx.IsFax = false;
+        printerDevice.IsFax = false;
     }
     public override void GetIsColor()
     {
-        bx.IsColor = false;
+        printerDevice.IsColor = false;
     }
     public override void GetIsDuplex()
     {
-        bx.IsDuplex = true;
+        printerDevice.IsDuplex = true;
     }
     public override void GetIsScan()
     {
-        bx.IsScan = false;
+        printerDevice.IsScan = false;
     }
 
     public override void LoadSuppliesList()
     {
         base.LoadSuppliesList();
-        foreach (Supply supply in bx.SuppliesList)
+        foreach (Supply supply in printerDevice.SuppliesList)
         {
             // Every black toner entry receives the same SNMP part number.
             if (supply.ColorantValue.ToLower() == "black" && supply.Type == SupplyType.Toner)
             {
-                supply.PartNumber = SnmpHelper.GetResponse(".1.3.6.1.4.1.236.11.5.11.53.61.5.2.1.19.1.1", bx).ToString();
+                supply.PartNumber = SnmpHelper.GetResponse(".1.3.6.1.4.1.236.11.5.11.53.61.5.2.1.19.1.1", printerDevice).ToString();
             }
 
             // Transfer rollers are retyped first, so the next check sends only the remaining
@@ -68,6 +68,6 @@ public class SamsungSLM4020nd : SamsungStatistics
     }
     public override void LoadCountersList()
     {
-        new SamsungDefaultEngine(bx).LoadCountersList();
+        new SamsungDefaultEngine(printerDevice).LoadCountersList();
     }
 }

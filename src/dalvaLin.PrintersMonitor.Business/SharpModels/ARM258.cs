@@ -13,8 +13,8 @@ public class ARM258 : SharpStatistics
 {
     public ARM258(PrinterDevice printerDevice)
     {
-        bx = printerDevice;
-        AgentSDK.Log.Debug($"Reading => {bx.Manufacturer}, {bx.Model}, {bx.IpAddressResolved}");
+        this.printerDevice = printerDevice;
+        AgentSDK.Log.Debug($"Reading => {this.printerDevice.Manufacturer}, {this.printerDevice.Model}, {this.printerDevice.IpAddressResolved}");
     }
 
     #region Contadores de Capacidade
@@ -22,42 +22,42 @@ public class ARM258 : SharpStatistics
     public override void LoadCountersList()
     {
         //Color Impressions
-        var counter = new Counter(CounterType.ColorImpressions) { Total = SnmpHelper.GetResponseInt32(OidGeneral, bx) };
+        var counter = new Counter(CounterType.ColorImpressions) { Total = SnmpHelper.GetResponseInt32(OidGeneral, printerDevice) };
         // Each counter is added right after its SNMP read, so one request is made per counter, in
         // this order.
-        Statistic.AddCounter(bx, counter);
+        Statistic.AddCounter(printerDevice, counter);
         
         //Mono Impressions
         var counter1 = new Counter(CounterType.MonoImpressions);
         // Mono and Total are set from the same read; ColorImpressions, ColorImpressionsDuplex and
         // ColorImpressionsComboDuplex set only Total.
-        counter1.Total = counter1.Mono = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.2385.1.1.19.2.1.3.1.4.60", bx);
-        Statistic.AddCounter(bx, counter1);
+        counter1.Total = counter1.Mono = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.2385.1.1.19.2.1.3.1.4.60", printerDevice);
+        Statistic.AddCounter(printerDevice, counter1);
         
         //Mono Impressions Duplex
         var counter2 = new Counter(CounterType.MonoImpressionsDuplex);
-        counter2.Total = counter2.Mono = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.2385.1.1.19.2.1.3.1.4.75", bx);
-        Statistic.AddCounter(bx, counter2);
+        counter2.Total = counter2.Mono = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.2385.1.1.19.2.1.3.1.4.75", printerDevice);
+        Statistic.AddCounter(printerDevice, counter2);
         
         //Color Impressions Custom
         var counter3 = new Counter(CounterType.ColorImpressionsCustom);
         // Although these are color counter types, the value is written to Mono as well as Total,
         // matching the mono counters above.
-        counter3.Total = counter3.Mono = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.2385.1.1.19.2.1.3.5.4.60", bx);
-        Statistic.AddCounter(bx, counter3);
+        counter3.Total = counter3.Mono = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.2385.1.1.19.2.1.3.5.4.60", printerDevice);
+        Statistic.AddCounter(printerDevice, counter3);
         
         //Color Impressions Combo
         var counter4 = new Counter(CounterType.ColorImpressionsCombo);
-        counter4.Total = counter4.Mono = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.2385.1.1.19.2.1.3.9.4.60", bx);
-        Statistic.AddCounter(bx, counter4);
+        counter4.Total = counter4.Mono = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.2385.1.1.19.2.1.3.9.4.60", printerDevice);
+        Statistic.AddCounter(printerDevice, counter4);
         
         //Color Impressions Duplex
-        var counter5 = new Counter(CounterType.ColorImpressionsDuplex) { Total = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.2385.1.1.19.2.1.3.9.4.50", bx) };
-        Statistic.AddCounter(bx, counter5);
+        var counter5 = new Counter(CounterType.ColorImpressionsDuplex) { Total = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.2385.1.1.19.2.1.3.9.4.50", printerDevice) };
+        Statistic.AddCounter(printerDevice, counter5);
         
         //Color Impressions Combo Duplex
-        var counter6 = new Counter(CounterType.ColorImpressionsComboDuplex) { Total = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.2385.1.1.19.2.1.3.8.4.50", bx) };
-        Statistic.AddCounter(bx, counter6);
+        var counter6 = new Counter(CounterType.ColorImpressionsComboDuplex) { Total = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.2385.1.1.19.2.1.3.8.4.50", printerDevice) };
+        Statistic.AddCounter(printerDevice, counter6);
     }
 
     #endregion

@@ -22,8 +22,8 @@ public class BP70M31 : SharpStatistics
     {
         // The device is stored before logging because the debug line reads its manufacturer, model
         // and resolved address; every later method reads and writes this same instance.
-        bx = printerDevice;
-        AgentSDK.Log.Debug($"Reading => {bx.Manufacturer}, {bx.Model}, {bx.IpAddressResolved}");
+        this.printerDevice = printerDevice;
+        AgentSDK.Log.Debug($"Reading => {this.printerDevice.Manufacturer}, {this.printerDevice.Model}, {this.printerDevice.IpAddressResolved}");
     }
 
     #endregion
@@ -33,29 +33,29 @@ public class BP70M31 : SharpStatistics
     /// <summary>
     /// Loads the printer features.
     /// </summary>
-    public override void GetIsCopier() => bx.IsCopier = true;
+    public override void GetIsCopier() => printerDevice.IsCopier = true;
 
     /// <summary>
     /// The feature flags are fixed values for this model and are set without querying the device.
     /// </summary>
-    public override void GetIsDuplex() => bx.IsDuplex = true;
+    public override void GetIsDuplex() => printerDevice.IsDuplex = true;
 
-    public override void GetIsColor() => bx.IsColor = false;
+    public override void GetIsColor() => printerDevice.IsColor = false;
 
-    public override void GetIsFax() => bx.IsFax = true;
+    public override void GetIsFax() => printerDevice.IsFax = true;
 
-    public override void GetIsScan() => bx.IsScan = true;
+    public override void GetIsScan() => printerDevice.IsScan = true;
 
     /// <summary>
     /// Loads printer's firmware version
     /// </summary>
-    public override string GetFirmwareVersion() => SnmpHelper.GetResponse(".1.3.6.1.2.1.43.15.1.1.6.1.1", bx).ToString();
+    public override string GetFirmwareVersion() => SnmpHelper.GetResponse(".1.3.6.1.2.1.43.15.1.1.6.1.1", printerDevice).ToString();
 
     /// <summary>
     /// Loads a counter list with information about the prints.
     /// </summary>
     public override void LoadCountersList()
-        => new SharpDefaultEngine(bx).LoadCountersList();
+        => new SharpDefaultEngine(printerDevice).LoadCountersList();
 
     /// <summary>
     /// Loads the printer's toners
@@ -70,98 +70,98 @@ public class BP70M31 : SharpStatistics
         // printer supplies table row. Here both come from row 4.
         Supply tonerBlack = new(SupplyType.BlackToner)
         {
-            Description = SnmpHelper.GetResponse(".1.3.6.1.2.1.43.11.1.1.6.1.4", bx).ToString(),
-            StatusRemain = SnmpHelper.GetResponseInt32(".1.3.6.1.2.1.43.11.1.1.9.1.4", bx),
+            Description = SnmpHelper.GetResponse(".1.3.6.1.2.1.43.11.1.1.6.1.4", printerDevice).ToString(),
+            StatusRemain = SnmpHelper.GetResponseInt32(".1.3.6.1.2.1.43.11.1.1.9.1.4", printerDevice),
             MaxCapacity = -2,
             ColorantValue = "Black"
         };
 
-        Statistic.AddSupply(bx, tonerBlack);
+        Statistic.AddSupply(printerDevice, tonerBlack);
 
         // The waste reservoir has no colour, so ColorantValue is "NoApply".
         Supply wasteToner = new(SupplyType.WasteTonerReservoir)
         {
-            Description = SnmpHelper.GetResponse(".1.3.6.1.2.1.43.11.1.1.6.1.6", bx).ToString(),
-            StatusRemain = SnmpHelper.GetResponseInt32(".1.3.6.1.2.1.43.11.1.1.9.1.6", bx),
+            Description = SnmpHelper.GetResponse(".1.3.6.1.2.1.43.11.1.1.6.1.6", printerDevice).ToString(),
+            StatusRemain = SnmpHelper.GetResponseInt32(".1.3.6.1.2.1.43.11.1.1.9.1.6", printerDevice),
             MaxCapacity = -2,
             ColorantValue = "NoApply"
         };
 
-        Statistic.AddSupply(bx, wasteToner);
+        Statistic.AddSupply(printerDevice, wasteToner);
 
         Supply drumBlack = new(SupplyType.BlackDrum)
         {
-            Description = SnmpHelper.GetResponse(".1.3.6.1.2.1.43.11.1.1.6.1.10", bx).ToString(),
-            StatusRemain = SnmpHelper.GetResponseInt32(".1.3.6.1.2.1.43.11.1.1.9.1.10", bx),
+            Description = SnmpHelper.GetResponse(".1.3.6.1.2.1.43.11.1.1.6.1.10", printerDevice).ToString(),
+            StatusRemain = SnmpHelper.GetResponseInt32(".1.3.6.1.2.1.43.11.1.1.9.1.10", printerDevice),
             MaxCapacity = -2,
             ColorantValue = "Black"
         };
 
-        Statistic.AddSupply(bx, drumBlack);
+        Statistic.AddSupply(printerDevice, drumBlack);
 
         // The fuser kit is marked "Black", but the separate fuser entry at row 16 is marked
         // "NoApply".
         Supply fuserKit = new(SupplyType.FuserKit)
         {
-            Description = SnmpHelper.GetResponse(".1.3.6.1.2.1.43.11.1.1.6.1.14", bx).ToString(),
-            StatusRemain = SnmpHelper.GetResponseInt32(".1.3.6.1.2.1.43.11.1.1.9.1.14", bx),
+            Description = SnmpHelper.GetResponse(".1.3.6.1.2.1.43.11.1.1.6.1.14", printerDevice).ToString(),
+            StatusRemain = SnmpHelper.GetResponseInt32(".1.3.6.1.2.1.43.11.1.1.9.1.14", printerDevice),
             MaxCapacity = -2,
             ColorantValue = "Black"
         };
 
-        Statistic.AddSupply(bx, fuserKit);
+        Statistic.AddSupply(printerDevice, fuserKit);
 
         Supply fuser = new(SupplyType.Fuser)
         {
-            Description = SnmpHelper.GetResponse(".1.3.6.1.2.1.43.11.1.1.6.1.16", bx).ToString(),
-            StatusRemain = SnmpHelper.GetResponseInt32(".1.3.6.1.2.1.43.11.1.1.9.1.16", bx),
+            Description = SnmpHelper.GetResponse(".1.3.6.1.2.1.43.11.1.1.6.1.16", printerDevice).ToString(),
+            StatusRemain = SnmpHelper.GetResponseInt32(".1.3.6.1.2.1.43.11.1.1.9.1.16", printerDevice),
             MaxCapacity = -2,
             ColorantValue = "NoApply"
         };
 
-        Statistic.AddSupply(bx, fuser);
+        Statistic.AddSupply(printerDevice, fuser);
 
         Supply holeTonerRecovery = new(SupplyType.HoleTonerRecovery)
         {
-            Description = SnmpHelper.GetResponse(".1.3.6.1.2.1.43.11.1.1.6.1.18", bx).ToString(),
-            StatusRemain = SnmpHelper.GetResponseInt32(".1.3.6.1.2.1.43.11.1.1.9.1.18", bx),
+            Description = SnmpHelper.GetResponse(".1.3.6.1.2.1.43.11.1.1.6.1.18", printerDevice).ToString(),
+            StatusRemain = SnmpHelper.GetResponseInt32(".1.3.6.1.2.1.43.11.1.1.9.1.18", printerDevice),
             MaxCapacity = -2,
             ColorantValue = "NoApply"
         };
 
-        Statistic.AddSupply(bx, holeTonerRecovery);
+        Statistic.AddSupply(printerDevice, holeTonerRecovery);
 
         Supply staplerCartridge = new(SupplyType.StaplerStapleCartridge)
         {
-            Description = SnmpHelper.GetResponse(".1.3.6.1.2.1.43.11.1.1.6.1.19", bx).ToString(),
-            StatusRemain = SnmpHelper.GetResponseInt32(".1.3.6.1.2.1.43.11.1.1.9.1.19", bx),
+            Description = SnmpHelper.GetResponse(".1.3.6.1.2.1.43.11.1.1.6.1.19", printerDevice).ToString(),
+            StatusRemain = SnmpHelper.GetResponseInt32(".1.3.6.1.2.1.43.11.1.1.9.1.19", printerDevice),
             MaxCapacity = -2,
             ColorantValue = "NoApply"
         };
 
-        Statistic.AddSupply(bx, staplerCartridge);
+        Statistic.AddSupply(printerDevice, staplerCartridge);
 
         Supply staplingTransportUnit = new(SupplyType.StaplingTransportUnit)
         {
-            Description = SnmpHelper.GetResponse(".1.3.6.1.2.1.43.11.1.1.6.1.21", bx).ToString(),
-            StatusRemain = SnmpHelper.GetResponseInt32(".1.3.6.1.2.1.43.11.1.1.9.1.21", bx),
+            Description = SnmpHelper.GetResponse(".1.3.6.1.2.1.43.11.1.1.6.1.21", printerDevice).ToString(),
+            StatusRemain = SnmpHelper.GetResponseInt32(".1.3.6.1.2.1.43.11.1.1.9.1.21", printerDevice),
             MaxCapacity = -2,
             ColorantValue = "NoApply"
         };
 
-        Statistic.AddSupply(bx, staplingTransportUnit);
+        Statistic.AddSupply(printerDevice, staplingTransportUnit);
 
         // This drum at row 28 is added in addition to the black drum at row 10, so the model
         // reports two drum entries.
         Supply drum = new(SupplyType.Drum)
         {
-            Description = SnmpHelper.GetResponse(".1.3.6.1.2.1.43.11.1.1.6.1.28", bx).ToString(),
-            StatusRemain = SnmpHelper.GetResponseInt32(".1.3.6.1.2.1.43.11.1.1.9.1.28", bx),
+            Description = SnmpHelper.GetResponse(".1.3.6.1.2.1.43.11.1.1.6.1.28", printerDevice).ToString(),
+            StatusRemain = SnmpHelper.GetResponseInt32(".1.3.6.1.2.1.43.11.1.1.9.1.28", printerDevice),
             MaxCapacity = -2,
             ColorantValue = "Black"
         };
 
-        Statistic.AddSupply(bx, drum);
+        Statistic.AddSupply(printerDevice, drum);
     }
 
     #endregion

@@ -18,8 +18,8 @@ public class M207 : SharpStatistics
     /// <param name="printerDevice"></param>
     public M207(PrinterDevice printerDevice)
     {
-        bx = printerDevice;
-        AgentSDK.Log.Debug($"Reading => {bx.Manufacturer}, {bx.Model}, {bx.IpAddressResolved}");
+        this.printerDevice = printerDevice;
+        AgentSDK.Log.Debug($"Reading => {this.printerDevice.Manufacturer}, {this.printerDevice.Model}, {this.printerDevice.IpAddressResolved}");
     }
 
     #endregion
@@ -34,48 +34,48 @@ public class M207 : SharpStatistics
         Counter totalPrints = new(CounterType.Total);
         // Mono and Total both receive the single general counter, because this model reports one
         // figure for all pages.
-        totalPrints.Mono = totalPrints.Total = SnmpHelper.GetResponseInt32(OidGeneral, bx);
+        totalPrints.Mono = totalPrints.Total = SnmpHelper.GetResponseInt32(OidGeneral, printerDevice);
 
-        Statistic.AddCounter(bx, totalPrints);
+        Statistic.AddCounter(printerDevice, totalPrints);
 
         Counter copyPrintsMonoLetter = new(CounterType.CopyMonoLetter);
-        copyPrintsMonoLetter.Total = copyPrintsMonoLetter.Mono = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.2385.1.1.19.2.1.3.1.4.60", bx);
+        copyPrintsMonoLetter.Total = copyPrintsMonoLetter.Mono = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.2385.1.1.19.2.1.3.1.4.60", printerDevice);
 
-        Statistic.AddCounter(bx, copyPrintsMonoLetter);
+        Statistic.AddCounter(printerDevice, copyPrintsMonoLetter);
 
         Counter copyPrintsMonoA4 = new(CounterType.CopyMono);
-        copyPrintsMonoA4.Total = copyPrintsMonoA4.Mono = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.2385.1.1.19.2.1.3.1.4.75", bx);
+        copyPrintsMonoA4.Total = copyPrintsMonoA4.Mono = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.2385.1.1.19.2.1.3.1.4.75", printerDevice);
 
-        Statistic.AddCounter(bx, copyPrintsMonoA4);
+        Statistic.AddCounter(printerDevice, copyPrintsMonoA4);
 
         Counter copyPrintsColorLetter = new(CounterType.CopyColorLetter);
         // The colour letter copy count goes into Mono as well as Total, the same as the mono
         // counters.
-        copyPrintsColorLetter.Total = copyPrintsColorLetter.Mono = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.2385.1.1.19.2.1.3.3.4.60", bx);
+        copyPrintsColorLetter.Total = copyPrintsColorLetter.Mono = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.2385.1.1.19.2.1.3.3.4.60", printerDevice);
 
-        Statistic.AddCounter(bx, copyPrintsColorLetter);
+        Statistic.AddCounter(printerDevice, copyPrintsColorLetter);
 
         Counter printPrintsMonoLetter = new(CounterType.PrintMonoLetter);
-        printPrintsMonoLetter.Total = printPrintsMonoLetter.Mono = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.2385.1.1.19.2.1.4.7.4.60", bx);
+        printPrintsMonoLetter.Total = printPrintsMonoLetter.Mono = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.2385.1.1.19.2.1.4.7.4.60", printerDevice);
 
-        Statistic.AddCounter(bx, printPrintsMonoLetter);
+        Statistic.AddCounter(printerDevice, printPrintsMonoLetter);
 
         // The A4 print and scan counters fill only Total, so Mono stays at its default.
         Counter printPrintsMonoA4 = new(CounterType.PrintMonoA4)
         {
-            Total = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.2385.1.1.19.2.1.4.7.4.50", bx)
+            Total = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.2385.1.1.19.2.1.4.7.4.50", printerDevice)
         };
 
-        Statistic.AddCounter(bx, printPrintsMonoA4);
+        Statistic.AddCounter(printerDevice, printPrintsMonoA4);
 
         // The scan total is read from the Sharp branch at row 3.6, which differs from the other
         // models.
         Counter uniPrintsMono = new(CounterType.TotalScans)
         {
-            Total = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.2385.1.1.19.2.1.3.6.4.50", bx)
+            Total = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.2385.1.1.19.2.1.3.6.4.50", printerDevice)
         };
 
-        Statistic.AddCounter(bx, uniPrintsMono);
+        Statistic.AddCounter(printerDevice, uniPrintsMono);
     }
 
     /// <summary>

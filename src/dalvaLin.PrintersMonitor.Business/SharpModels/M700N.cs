@@ -18,8 +18,8 @@ public class M700N : SharpStatistics
     /// <param name="printerDevice"></param>
     public M700N(PrinterDevice printerDevice)
     {
-        bx = printerDevice;
-        AgentSDK.Log.Debug($"Reading => {bx.Manufacturer}, {bx.Model}, {bx.IpAddressResolved}");
+        this.printerDevice = printerDevice;
+        AgentSDK.Log.Debug($"Reading => {this.printerDevice.Manufacturer}, {this.printerDevice.Model}, {this.printerDevice.IpAddressResolved}");
     }
 
     #endregion
@@ -33,41 +33,41 @@ public class M700N : SharpStatistics
     {
         Counter totalPrints = new(CounterType.Total);
         // Total and Mono are both set to the general counter.
-        totalPrints.Total = totalPrints.Mono = SnmpHelper.GetResponseInt32(OidGeneral, bx);
+        totalPrints.Total = totalPrints.Mono = SnmpHelper.GetResponseInt32(OidGeneral, printerDevice);
 
-        Statistic.AddCounter(bx, totalPrints);
+        Statistic.AddCounter(printerDevice, totalPrints);
 
         Counter copyPrintsMonoLetter = new(CounterType.CopyMonoLetter);
-        copyPrintsMonoLetter.Total = copyPrintsMonoLetter.Mono = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.2385.1.1.19.2.1.3.1.4.60", bx);
+        copyPrintsMonoLetter.Total = copyPrintsMonoLetter.Mono = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.2385.1.1.19.2.1.3.1.4.60", printerDevice);
 
-        Statistic.AddCounter(bx, copyPrintsMonoLetter);
+        Statistic.AddCounter(printerDevice, copyPrintsMonoLetter);
 
         Counter copyPrintsMonoA4 = new(CounterType.CopyMono);
-        copyPrintsMonoA4.Total = copyPrintsMonoA4.Mono = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.2385.1.1.19.2.1.3.1.4.75", bx);
+        copyPrintsMonoA4.Total = copyPrintsMonoA4.Mono = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.2385.1.1.19.2.1.3.1.4.75", printerDevice);
 
-        Statistic.AddCounter(bx, copyPrintsMonoA4);
+        Statistic.AddCounter(printerDevice, copyPrintsMonoA4);
 
         Counter copyPrintsColorLetter = new(CounterType.CopyColorLetter);
-        copyPrintsColorLetter.Total = copyPrintsColorLetter.Mono = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.2385.1.1.19.2.1.3.4.4.60", bx);
+        copyPrintsColorLetter.Total = copyPrintsColorLetter.Mono = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.2385.1.1.19.2.1.3.4.4.60", printerDevice);
 
-        Statistic.AddCounter(bx, copyPrintsColorLetter);
+        Statistic.AddCounter(printerDevice, copyPrintsColorLetter);
 
         Counter printPrintsMonoLetter = new(CounterType.PrintMonoLetter);
         // On this model, print counters sit at row 3.8 and the scan total at row 3.7, which
         // differs from M318 and M450N.
-        printPrintsMonoLetter.Total = printPrintsMonoLetter.Mono = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.2385.1.1.19.2.1.3.8.4.60", bx);
+        printPrintsMonoLetter.Total = printPrintsMonoLetter.Mono = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.2385.1.1.19.2.1.3.8.4.60", printerDevice);
 
-        Statistic.AddCounter(bx, printPrintsMonoLetter);
+        Statistic.AddCounter(printerDevice, printPrintsMonoLetter);
 
         Counter printPrintsMonoA4 = new(CounterType.PrintMonoA4);
-        printPrintsMonoA4.Total = printPrintsMonoA4.Mono = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.2385.1.1.19.2.1.3.8.4.50", bx);
+        printPrintsMonoA4.Total = printPrintsMonoA4.Mono = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.2385.1.1.19.2.1.3.8.4.50", printerDevice);
 
-        Statistic.AddCounter(bx, printPrintsMonoA4);
+        Statistic.AddCounter(printerDevice, printPrintsMonoA4);
 
         Counter uniPrintsMono = new(CounterType.TotalScans);
-        uniPrintsMono.Total = uniPrintsMono.Mono = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.2385.1.1.19.2.1.3.7.4.50", bx);
+        uniPrintsMono.Total = uniPrintsMono.Mono = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.2385.1.1.19.2.1.3.7.4.50", printerDevice);
 
-        Statistic.AddCounter(bx, uniPrintsMono);
+        Statistic.AddCounter(printerDevice, uniPrintsMono);
     }
 
     /// <summary>

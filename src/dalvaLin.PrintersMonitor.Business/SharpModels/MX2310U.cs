@@ -17,8 +17,8 @@ public class MX2310U : SharpStatistics
     /// <param name="printerDevice"></param>
     public MX2310U(PrinterDevice printerDevice)
     {
-        bx = printerDevice;
-        AgentSDK.Log.Debug($"Reading => {bx.Manufacturer}, {bx.Model}, {bx.IpAddressResolved}");
+        this.printerDevice = printerDevice;
+        AgentSDK.Log.Debug($"Reading => {this.printerDevice.Manufacturer}, {this.printerDevice.Model}, {this.printerDevice.IpAddressResolved}");
     }
 
     #endregion
@@ -30,26 +30,26 @@ public class MX2310U : SharpStatistics
     /// because no override is given.
     /// </summary>
     public override void LoadCountersList()
-        => new SharpDefaultEngine(bx).LoadCountersList();
+        => new SharpDefaultEngine(printerDevice).LoadCountersList();
 
     public override void GetIsCopier()
-        => bx.IsCopier = true;
+        => printerDevice.IsCopier = true;
 
     /// <summary>
     /// This model is flagged as a colour copier without fax, while the other flags are fixed at
     /// true.
     /// </summary>
     public override void GetIsFax()
-        => bx.IsFax = false;
+        => printerDevice.IsFax = false;
 
     public override void GetIsColor()
-        => bx.IsColor = true;
+        => printerDevice.IsColor = true;
 
     public override void GetIsDuplex()
-        => bx.IsDuplex = true;
+        => printerDevice.IsDuplex = true;
 
     public override void GetIsScan() 
-        => bx.IsScan = true;
+        => printerDevice.IsScan = true;
 
     #endregion
 }

@@ -17,8 +17,8 @@ public class MX2600 : SharpStatistics
     /// <param name="printerDevice"></param>
     public MX2600(PrinterDevice printerDevice)
     {
-        bx = printerDevice;
-        AgentSDK.Log.Debug($"Reading => {bx.Manufacturer}, {bx.Model}, {bx.IpAddressResolved}");
+        this.printerDevice = printerDevice;
+        AgentSDK.Log.Debug($"Reading => {this.printerDevice.Manufacturer}, {this.printerDevice.Model}, {this.printerDevice.IpAddressResolved}");
     }
 
     #endregion
@@ -29,7 +29,7 @@ public class MX2600 : SharpStatistics
     /// Loads a counter list with information about the prints.
     /// </summary>
     public override void LoadCountersList()
-        => new SharpDefaultEngine(bx).LoadCountersList();
+        => new SharpDefaultEngine(printerDevice).LoadCountersList();
 
     /// <summary>
     /// Loads the printer's toners
@@ -45,19 +45,19 @@ public class MX2600 : SharpStatistics
     /// and colour is on.
     /// </summary>
     public override void GetIsCopier()
-        => bx.IsCopier = true;
+        => printerDevice.IsCopier = true;
 
     public override void GetIsFax()
-        => bx.IsFax = false;
+        => printerDevice.IsFax = false;
 
     public override void GetIsColor()
-        => bx.IsColor = true;
+        => printerDevice.IsColor = true;
 
     public override void GetIsDuplex()
-        => bx.IsDuplex = true;
+        => printerDevice.IsDuplex = true;
 
     public override void GetIsScan()
-        => bx.IsScan = true;
+        => printerDevice.IsScan = true;
 
     #endregion
 }

@@ -18,8 +18,8 @@ public class MX2610 : SharpStatistics
     /// <param name="printerDevice"></param>
     public MX2610(PrinterDevice printerDevice)
     {
-        bx = printerDevice;
-        AgentSDK.Log.Debug($"Reading => {bx.Manufacturer}, {bx.Model}, {bx.IpAddressResolved}");
+        this.printerDevice = printerDevice;
+        AgentSDK.Log.Debug($"Reading => {this.printerDevice.Manufacturer}, {this.printerDevice.Model}, {this.printerDevice.IpAddressResolved}");
     }
 
     #endregion
@@ -27,28 +27,28 @@ public class MX2610 : SharpStatistics
     #region Methods
 
     public override void GetIsCopier()
-        => bx.IsCopier = true;
+        => printerDevice.IsCopier = true;
 
     public override void GetIsDuplex()
-        => bx.IsDuplex = true;
+        => printerDevice.IsDuplex = true;
 
     public override void GetIsScan()
-        => bx.IsScan = true;
+        => printerDevice.IsScan = true;
 
     /// <summary>
     /// The features are the same as MX2600 except that fax is set to true.
     /// </summary>
     public override void GetIsFax()
-        => bx.IsFax = true;
+        => printerDevice.IsFax = true;
 
     public override void GetIsColor()
-        => bx.IsColor = true;
+        => printerDevice.IsColor = true;
 
     /// <summary>
     /// Loads a counter list with information about the prints.
     /// </summary>
     public override void LoadCountersList()
-        => new SharpDefaultEngine(bx).LoadCountersList();
+        => new SharpDefaultEngine(printerDevice).LoadCountersList();
 
     /// <summary>
     /// Loads the printer's supplies levels.

@@ -14,15 +14,15 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.Sharp
     {
         public MX3071(PrinterDevice printerDevice)
         {
-            bx = printerDevice;
+            this.printerDevice = printerDevice;
             AgentSDK.Log.Debug(
-                $"Reading => {bx.Manufacturer}, {bx.Model}, {bx.IpAddressResolved}");
+                $"Reading => {this.printerDevice.Manufacturer}, {this.printerDevice.Model}, {this.printerDevice.IpAddressResolved}");
         }
 
-        public override void GetIsCopier() => bx.IsCopier = true;
-        public override void GetIsFax() => bx.IsFax = true;
-        public override void GetIsColor() => bx.IsColor = true;
-        public override void GetIsDuplex() => bx.IsDuplex = true;
+        public override void GetIsCopier() => printerDevice.IsCopier = true;
+        public override void GetIsFax() => printerDevice.IsFax = true;
+        public override void GetIsColor() => printerDevice.IsColor = true;
+        public override void GetIsDuplex() => printerDevice.IsDuplex = true;
 
         /// <summary>
         /// Stores the firmware string on the device as well as returning it. Any failure, including
@@ -34,8 +34,8 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.Sharp
             try
             {
                 // The assignment expression returns the same value that was written to
-                // bx.FirmwareVersion.
-                return bx.FirmwareVersion = SnmpHelper.GetResponse(".1.3.6.1.2.1.43.15.1.1.6.1.1", bx).ToString();
+                // printerDevice.FirmwareVersion.
+                return printerDevice.FirmwareVersion = SnmpHelper.GetResponse(".1.3.6.1.2.1.43.15.1.1.6.1.1", printerDevice).ToString();
             }
             catch
             {
@@ -55,173 +55,173 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.Sharp
             // The first toner row reads only its description. Its level is fixed at -2, so it
             // reports no measured level.
             Supply supply = new();
-            supply.Description = SnmpHelper.GetResponse(".1.3.6.1.2.1.43.11.1.1.6.1.6", bx).ToString();
+            supply.Description = SnmpHelper.GetResponse(".1.3.6.1.2.1.43.11.1.1.6.1.6", printerDevice).ToString();
             supply.StatusRemain = -2;
             // Every supply here uses -2 as its capacity, so no percentage can be derived from a
             // maximum. The Level field simply mirrors StatusRemain.
             supply.MaxCapacity = -2;
             supply.Level = supply.StatusRemain;
             supply.Type = SupplyType.Toner;
-            Statistic.AddSupply(bx, supply);
+            Statistic.AddSupply(printerDevice, supply);
 
             // cyan
             supply = new Supply();
-            supply.Description = SnmpHelper.GetResponse(".1.3.6.1.2.1.43.11.1.1.6.1.7", bx).ToString();
-            // This call passes PrinterDevice while the description call passes bx. Both are
+            supply.Description = SnmpHelper.GetResponse(".1.3.6.1.2.1.43.11.1.1.6.1.7", printerDevice).ToString();
+            // This call passes PrinterDevice while the description call passes printerDevice. Both are
             // expected to refer to the same device.
             supply.StatusRemain = SnmpHelper.GetResponseInt32(".1.3.6.1.2.1.43.11.1.1.8.1.7", PrinterDevice);
             supply.MaxCapacity = -2;
             supply.Level = supply.StatusRemain;
             supply.ColorantValue = "cyan";
             supply.Type = SupplyType.TonerCartridge;
-            Statistic.AddSupply(bx, supply);
+            Statistic.AddSupply(printerDevice, supply);
 
             // magenta
             supply = new Supply();
-            supply.Description = SnmpHelper.GetResponse(".1.3.6.1.2.1.43.11.1.1.6.1.8", bx).ToString();
+            supply.Description = SnmpHelper.GetResponse(".1.3.6.1.2.1.43.11.1.1.6.1.8", printerDevice).ToString();
             supply.StatusRemain = SnmpHelper.GetResponseInt32(".1.3.6.1.2.1.43.11.1.1.8.1.8", PrinterDevice);
             supply.MaxCapacity = -2;
             supply.Level = supply.StatusRemain;
             supply.ColorantValue = "magenta";
             supply.Type = SupplyType.TonerCartridge;
-            Statistic.AddSupply(bx, supply);
+            Statistic.AddSupply(printerDevice, supply);
 
             // yellow
             supply = new Supply();
-            supply.Description = SnmpHelper.GetResponse(".1.3.6.1.2.1.43.11.1.1.6.1.9", bx).ToString();
+            supply.Description = SnmpHelper.GetResponse(".1.3.6.1.2.1.43.11.1.1.6.1.9", printerDevice).ToString();
             supply.StatusRemain = SnmpHelper.GetResponseInt32(".1.3.6.1.2.1.43.11.1.1.8.1.9", PrinterDevice);
             supply.MaxCapacity = -2;
             supply.Level = supply.StatusRemain;
             supply.ColorantValue = "yellow";
             supply.Type = SupplyType.TonerCartridge;
-            Statistic.AddSupply(bx, supply);
+            Statistic.AddSupply(printerDevice, supply);
 
             // black
             supply = new Supply();
-            supply.Description = SnmpHelper.GetResponse(".1.3.6.1.2.1.43.11.1.1.6.1.10", bx).ToString();
+            supply.Description = SnmpHelper.GetResponse(".1.3.6.1.2.1.43.11.1.1.6.1.10", printerDevice).ToString();
             supply.StatusRemain = SnmpHelper.GetResponseInt32(".1.3.6.1.2.1.43.11.1.1.8.1.10", PrinterDevice);
             supply.MaxCapacity = -2;
             supply.Level = supply.StatusRemain;
             supply.ColorantValue = "black";
             supply.Type = SupplyType.TonerCartridge;
-            Statistic.AddSupply(bx, supply);
+            Statistic.AddSupply(printerDevice, supply);
 
             // Dr Unit MX501PR MX-501PR
             supply = new Supply();
-            supply.Description = SnmpHelper.GetResponse(".1.3.6.1.2.1.43.11.1.1.6.1.16", bx).ToString();
+            supply.Description = SnmpHelper.GetResponse(".1.3.6.1.2.1.43.11.1.1.6.1.16", printerDevice).ToString();
             supply.StatusRemain = SnmpHelper.GetResponseInt32(".1.3.6.1.2.1.43.11.1.1.8.1.16", PrinterDevice);
             supply.MaxCapacity = -2;
             supply.Level = supply.StatusRemain;
             supply.ColorantValue = "NoApply";
             supply.Type = SupplyType.DrumKit;
-            Statistic.AddSupply(bx, supply);
+            Statistic.AddSupply(printerDevice, supply);
 
             // Dr Unit MX316DU MX-316DU
             supply = new Supply();
-            supply.Description = SnmpHelper.GetResponse(".1.3.6.1.2.1.43.11.1.1.6.1.17", bx).ToString();
+            supply.Description = SnmpHelper.GetResponse(".1.3.6.1.2.1.43.11.1.1.6.1.17", printerDevice).ToString();
             supply.StatusRemain = SnmpHelper.GetResponseInt32(".1.3.6.1.2.1.43.11.1.1.8.1.17", PrinterDevice);
             supply.MaxCapacity = -2;
             supply.Level = supply.StatusRemain;
             supply.ColorantValue = "NoApply";
             supply.Type = SupplyType.DrumKit;
-            Statistic.AddSupply(bx, supply);
+            Statistic.AddSupply(printerDevice, supply);
 
             // Rows 18 to 23 have no colorant, and row 21 is not read. Rows 19 and 23 are both
             // reported as TonerCollectionUnit.
             supply = new Supply();
-            supply.Description = SnmpHelper.GetResponse(".1.3.6.1.2.1.43.11.1.1.6.1.18", bx).ToString();
+            supply.Description = SnmpHelper.GetResponse(".1.3.6.1.2.1.43.11.1.1.6.1.18", printerDevice).ToString();
             supply.StatusRemain = SnmpHelper.GetResponseInt32(".1.3.6.1.2.1.43.11.1.1.8.1.18", PrinterDevice);
             supply.MaxCapacity = -2;
             supply.Level = supply.StatusRemain;
             supply.ColorantValue = "NoApply";
             supply.Type = SupplyType.TonerBin;
-            Statistic.AddSupply(bx, supply);
+            Statistic.AddSupply(printerDevice, supply);
 
             supply = new Supply();
-            supply.Description = SnmpHelper.GetResponse(".1.3.6.1.2.1.43.11.1.1.6.1.19", bx).ToString();
+            supply.Description = SnmpHelper.GetResponse(".1.3.6.1.2.1.43.11.1.1.6.1.19", printerDevice).ToString();
             supply.StatusRemain = SnmpHelper.GetResponseInt32(".1.3.6.1.2.1.43.11.1.1.8.1.19", PrinterDevice);
             supply.MaxCapacity = -2;
             supply.Level = supply.StatusRemain;
             supply.ColorantValue = "NoApply";
             supply.Type = SupplyType.TonerCollectionUnit;
-            Statistic.AddSupply(bx, supply);
+            Statistic.AddSupply(printerDevice, supply);
 
             supply = new Supply();
-            supply.Description = SnmpHelper.GetResponse(".1.3.6.1.2.1.43.11.1.1.6.1.20", bx).ToString();
+            supply.Description = SnmpHelper.GetResponse(".1.3.6.1.2.1.43.11.1.1.6.1.20", printerDevice).ToString();
             supply.StatusRemain = SnmpHelper.GetResponseInt32(".1.3.6.1.2.1.43.11.1.1.8.1.20", PrinterDevice);
             supply.MaxCapacity = -2;
             supply.Level = supply.StatusRemain;
             supply.ColorantValue = "NoApply";
             supply.Type = SupplyType.Cartridge;
-            Statistic.AddSupply(bx, supply);
+            Statistic.AddSupply(printerDevice, supply);
 
             supply = new Supply();
-            supply.Description = SnmpHelper.GetResponse(".1.3.6.1.2.1.43.11.1.1.6.1.22", bx).ToString();
+            supply.Description = SnmpHelper.GetResponse(".1.3.6.1.2.1.43.11.1.1.6.1.22", printerDevice).ToString();
             supply.StatusRemain = SnmpHelper.GetResponseInt32(".1.3.6.1.2.1.43.11.1.1.8.1.22", PrinterDevice);
             supply.MaxCapacity = -2;
             supply.Level = supply.StatusRemain;
             supply.ColorantValue = "NoApply";
             supply.Type = SupplyType.DeveloperUnit;
-            Statistic.AddSupply(bx, supply);
+            Statistic.AddSupply(printerDevice, supply);
 
             supply = new Supply();
-            supply.Description = SnmpHelper.GetResponse(".1.3.6.1.2.1.43.11.1.1.6.1.23", bx).ToString();
+            supply.Description = SnmpHelper.GetResponse(".1.3.6.1.2.1.43.11.1.1.6.1.23", printerDevice).ToString();
             supply.StatusRemain = SnmpHelper.GetResponseInt32(".1.3.6.1.2.1.43.11.1.1.8.1.23", PrinterDevice);
             supply.MaxCapacity = -2;
             supply.Level = supply.StatusRemain;
             supply.ColorantValue = "NoApply";
             supply.Type = SupplyType.TonerCollectionUnit;
-            Statistic.AddSupply(bx, supply);
+            Statistic.AddSupply(printerDevice, supply);
 
             // MX415SC1
             supply = new Supply();
-            supply.Description = SnmpHelper.GetResponse(".1.3.6.1.2.1.43.11.1.1.6.1.24", bx).ToString();
+            supply.Description = SnmpHelper.GetResponse(".1.3.6.1.2.1.43.11.1.1.6.1.24", printerDevice).ToString();
             supply.StatusRemain = SnmpHelper.GetResponseInt32(".1.3.6.1.2.1.43.11.1.1.8.1.24", PrinterDevice);
             supply.MaxCapacity = -2;
             supply.Level = supply.StatusRemain;
             supply.ColorantValue = "NoApply";
             supply.Type = SupplyType.Other;
-            Statistic.AddSupply(bx, supply);
+            Statistic.AddSupply(printerDevice, supply);
 
             // cyan MX205TC4
             supply = new Supply();
-            supply.Description = SnmpHelper.GetResponse(".1.3.6.1.2.1.43.11.1.1.6.1.25", bx).ToString();
+            supply.Description = SnmpHelper.GetResponse(".1.3.6.1.2.1.43.11.1.1.6.1.25", printerDevice).ToString();
             supply.StatusRemain = SnmpHelper.GetResponseInt32(".1.3.6.1.2.1.43.11.1.1.8.1.25", PrinterDevice);
             supply.MaxCapacity = -2;
             supply.Level = supply.StatusRemain;
             supply.ColorantValue = "cyan";
             supply.Type = SupplyType.WasteCollector;
-            Statistic.AddSupply(bx, supply);
+            Statistic.AddSupply(printerDevice, supply);
 
             // magenta MX205TC4
             supply = new Supply();
-            supply.Description = SnmpHelper.GetResponse(".1.3.6.1.2.1.43.11.1.1.6.1.26", bx).ToString();
+            supply.Description = SnmpHelper.GetResponse(".1.3.6.1.2.1.43.11.1.1.6.1.26", printerDevice).ToString();
             supply.StatusRemain = SnmpHelper.GetResponseInt32(".1.3.6.1.2.1.43.11.1.1.8.1.26", PrinterDevice);
             supply.MaxCapacity = -2;
             supply.Level = supply.StatusRemain;
             supply.ColorantValue = "magenta";
             supply.Type = SupplyType.WasteCollector;
-            Statistic.AddSupply(bx, supply);
+            Statistic.AddSupply(printerDevice, supply);
 
             // yellow MX205TC4
             supply = new Supply();
-            supply.Description = SnmpHelper.GetResponse(".1.3.6.1.2.1.43.11.1.1.6.1.27", bx).ToString();
+            supply.Description = SnmpHelper.GetResponse(".1.3.6.1.2.1.43.11.1.1.6.1.27", printerDevice).ToString();
             supply.StatusRemain = SnmpHelper.GetResponseInt32(".1.3.6.1.2.1.43.11.1.1.8.1.27", PrinterDevice);
             supply.MaxCapacity = -2;
             supply.Level = supply.StatusRemain;
             supply.ColorantValue = "yellow";
             supply.Type = SupplyType.WasteCollector;
-            Statistic.AddSupply(bx, supply);
+            Statistic.AddSupply(printerDevice, supply);
 
             // black MX205TC4
             supply = new Supply();
-            supply.Description = SnmpHelper.GetResponse(".1.3.6.1.2.1.43.11.1.1.6.1.28", bx).ToString();
+            supply.Description = SnmpHelper.GetResponse(".1.3.6.1.2.1.43.11.1.1.6.1.28", printerDevice).ToString();
             supply.StatusRemain = SnmpHelper.GetResponseInt32(".1.3.6.1.2.1.43.11.1.1.8.1.28", PrinterDevice);
             supply.MaxCapacity = -2;
             supply.Level = supply.StatusRemain;
             supply.ColorantValue = "black";
             supply.Type = SupplyType.WasteCollector;
-            Statistic.AddSupply(bx, supply);
+            Statistic.AddSupply(printerDevice, supply);
         }
 
         /// <summary>
@@ -229,7 +229,7 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.Sharp
         /// </summary>
         public override void LoadCountersList()
         {
-            var engine = new SharpDefaultEngine(bx);
+            var engine = new SharpDefaultEngine(printerDevice);
             engine.LoadCountersList();
         }
     }

@@ -12,12 +12,12 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.Sharp
     {
         public MX3110N(PrinterDevice printerDevice)
         {
-            bx = printerDevice;
+            this.printerDevice = printerDevice;
             AgentSDK.Log.Debug(
-                $"Reading => {bx.Manufacturer}, {bx.Model}, {bx.IpAddressResolved}");
+                $"Reading => {this.printerDevice.Manufacturer}, {this.printerDevice.Model}, {this.printerDevice.IpAddressResolved}");
         }
 
-        public override void LoadCountersList() => new SharpDefaultEngine(bx).LoadCountersList();
+        public override void LoadCountersList() => new SharpDefaultEngine(printerDevice).LoadCountersList();
 
         /// <summary>
         /// This override adds nothing beyond the base behaviour.
@@ -28,13 +28,13 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.Sharp
         }
 
 
-        public override void GetIsCopier() => bx.IsCopier = true;
+        public override void GetIsCopier() => printerDevice.IsCopier = true;
         /// <summary>
         /// Fax is forced off whatever the device reports.
         /// </summary>
-        public override void GetIsFax() => bx.IsFax = false;
-        public override void GetIsColor() => bx.IsColor = true;
-        public override void GetIsDuplex() => bx.IsDuplex = true;
-        public override void GetIsScan() => bx.IsScan = true;
+        public override void GetIsFax() => printerDevice.IsFax = false;
+        public override void GetIsColor() => printerDevice.IsColor = true;
+        public override void GetIsDuplex() => printerDevice.IsDuplex = true;
+        public override void GetIsScan() => printerDevice.IsScan = true;
     }
 }

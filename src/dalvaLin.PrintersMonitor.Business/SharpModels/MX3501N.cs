@@ -13,12 +13,12 @@ class MX3501N : SharpStatistics
 {
     public MX3501N(PrinterDevice printerDevice)
     {
-        bx = printerDevice;
+        this.printerDevice = printerDevice;
         AgentSDK.Log.Debug(
-            $"Reading => {bx.Manufacturer}, {bx.Model}, {bx.IpAddressResolved}");
+            $"Reading => {this.printerDevice.Manufacturer}, {this.printerDevice.Model}, {this.printerDevice.IpAddressResolved}");
     }
 
-    public override void LoadCountersList() => new SharpDefaultEngine(bx).LoadCountersList();
+    public override void LoadCountersList() => new SharpDefaultEngine(printerDevice).LoadCountersList();
 
-    public override void GetIsDuplex() => bx.IsDuplex = true;
+    public override void GetIsDuplex() => printerDevice.IsDuplex = true;
 }

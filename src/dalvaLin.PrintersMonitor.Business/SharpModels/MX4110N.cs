@@ -12,25 +12,25 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.Sharp
     {
         public MX4110N(PrinterDevice printerDevice)
         {
-            base.bx = printerDevice;
-            AgentSDK.Log.Debug($"Reading => {this.bx.Manufacturer}, {this.bx.Model}, {this.bx.IpAddressResolved}");
+            base.printerDevice = printerDevice;
+            AgentSDK.Log.Debug($"Reading => {this.printerDevice.Manufacturer}, {this.printerDevice.Model}, {this.printerDevice.IpAddressResolved}");
         }
 
         public override void LoadCountersList()
         {
             // Counters come from the MX3100N loader, which writes into the device passed here,
             // then one extra counter is added on top.
-            AgentSDK.Log.Debug($"{this.bx.Model} using MX3100N's counters loader");
+            AgentSDK.Log.Debug($"{this.printerDevice.Model} using MX3100N's counters loader");
             //Mesmo contador do MX3100N
-            MX3100N mx3100N = new MX3100N(this.bx);
+            MX3100N mx3100N = new MX3100N(this.printerDevice);
             mx3100N.LoadCountersList();
 
             //Account.All para esse modelo
             Counter counter = new Counter(CounterType.AccountAll);
-            counter.Mono = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.2385.1.1.19.2.1.3.5.4.61", this.bx);
-            counter.Color = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.2385.1.1.19.2.1.3.5.4.63", this.bx);
+            counter.Mono = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.2385.1.1.19.2.1.3.5.4.61", this.printerDevice);
+            counter.Color = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.2385.1.1.19.2.1.3.5.4.63", this.printerDevice);
             counter.Total = counter.Mono + counter.Color;
-            Statistic.AddCounter(this.bx, counter);
+            Statistic.AddCounter(this.printerDevice, counter);
         }
     }
 }

@@ -16,8 +16,8 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.Sharp
     {
         public MX4140N(PrinterDevice printerDevice)
         {
-            base.bx = printerDevice;
-            AgentSDK.Log.Debug($"Reading => {this.bx.Manufacturer}, {this.bx.Model}, {this.bx.IpAddressResolved}");
+            base.printerDevice = printerDevice;
+            AgentSDK.Log.Debug($"Reading => {this.printerDevice.Manufacturer}, {this.printerDevice.Model}, {this.printerDevice.IpAddressResolved}");
         }
 
         /// <summary>
@@ -26,7 +26,7 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.Sharp
         public override void LoadCountersList()
         {
             //Usando contadores padrões do modelo.
-            SharpDefaultEngine sharpDefaultEngine = new SharpDefaultEngine(this.bx);
+            SharpDefaultEngine sharpDefaultEngine = new SharpDefaultEngine(this.printerDevice);
             sharpDefaultEngine.LoadCountersList();
         }
 
@@ -38,7 +38,7 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.Sharp
 
         public override void GetIsCopier()
         {
-            base.bx.IsCopier = true;
+            base.printerDevice.IsCopier = true;
         }
 
         /// <summary>
@@ -46,22 +46,22 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.Sharp
         /// </summary>
         public override void GetIsFax()
         {
-            base.bx.IsFax = false;
+            base.printerDevice.IsFax = false;
         }
 
         public override void GetIsColor()
         {
-            base.bx.IsColor = true;
+            base.printerDevice.IsColor = true;
         }
 
         public override void GetIsDuplex()
         {
-            base.bx.IsDuplex = true;
+            base.printerDevice.IsDuplex = true;
         }
 
         public override void GetIsScan()
         {
-            base.bx.IsScan = true;
+            base.printerDevice.IsScan = true;
         }
     }
 

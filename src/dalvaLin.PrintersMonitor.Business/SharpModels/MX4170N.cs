@@ -16,14 +16,14 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.Sharp
     {
         public MX4170N(PrinterDevice printerDevice)
         {
-            base.bx = printerDevice;
-            AgentSDK.Log.Debug($"Reading => {this.bx.Manufacturer}, {this.bx.Model}, {this.bx.IpAddressResolved}");
+            base.printerDevice = printerDevice;
+            AgentSDK.Log.Debug($"Reading => {this.printerDevice.Manufacturer}, {this.printerDevice.Model}, {this.printerDevice.IpAddressResolved}");
         }
 
         public override void LoadCountersList()
         {
             //Usando contadores padrões do modelo.
-            SharpDefaultEngine sharpDefaultEngine = new SharpDefaultEngine(this.bx);
+            SharpDefaultEngine sharpDefaultEngine = new SharpDefaultEngine(this.printerDevice);
             sharpDefaultEngine.LoadCountersList();
         }
 

@@ -15,15 +15,15 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.Sharp
     {
         public MX5111n(PrinterDevice printerDevice)
         {
-            base.bx = printerDevice;
-            AgentSDK.Log.Debug($"Reading => {this.bx.Manufacturer}, {this.bx.Model}, {this.bx.IpAddressResolved}");
+            base.printerDevice = printerDevice;
+            AgentSDK.Log.Debug($"Reading => {this.printerDevice.Manufacturer}, {this.printerDevice.Model}, {this.printerDevice.IpAddressResolved}");
 
         }
 
         public override void LoadCountersList()
         {
             //Usando contadores padrões do modelo.
-            SharpDefaultEngine sharpDefaultEngine = new SharpDefaultEngine(this.bx);
+            SharpDefaultEngine sharpDefaultEngine = new SharpDefaultEngine(this.printerDevice);
             sharpDefaultEngine.LoadCountersList();
         }
 
@@ -34,7 +34,7 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.Sharp
             base.LoadSuppliesList();
             
             // Define o ColorantValue a partir da Description, sem o nome do tipo de suprimento
-            foreach (var supply in bx.SuppliesList)
+            foreach (var supply in printerDevice.SuppliesList)
             {            
                 // The colour is the description with the type word removed and trimmed, e.g. "Cyan
                 // Toner" becomes "Cyan". If the word is missing, the whole description is kept.
@@ -56,27 +56,27 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.Sharp
 
         public override void GetIsCopier()
         {
-            base.bx.IsCopier = true;
+            base.printerDevice.IsCopier = true;
         }
 
         public override void GetIsFax()
         {
-            base.bx.IsFax = false;
+            base.printerDevice.IsFax = false;
         }
 
         public override void GetIsColor()
         {
-            base.bx.IsColor = true;
+            base.printerDevice.IsColor = true;
         }
 
         public override void GetIsDuplex()
         {
-            base.bx.IsDuplex = true;
+            base.printerDevice.IsDuplex = true;
         }
 
         public override void GetIsScan()
         {
-            base.bx.IsScan = true;
+            base.printerDevice.IsScan = true;
         }
     }
 }

@@ -13,20 +13,20 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.Sharp
     {
         public MX5140N(PrinterDevice printerDevice)
         {
-            base.bx = printerDevice;
-            AgentSDK.Log.Debug($"Reading => {this.bx.Manufacturer}, {this.bx.Model}, {this.bx.IpAddressResolved}");
+            base.printerDevice = printerDevice;
+            AgentSDK.Log.Debug($"Reading => {this.printerDevice.Manufacturer}, {this.printerDevice.Model}, {this.printerDevice.IpAddressResolved}");
         }
 
         public override void LoadCountersList()
         {
             //Usando contadores padrões do modelo.
-            SharpDefaultEngine sharpDefaultEngine = new SharpDefaultEngine(this.bx);
+            SharpDefaultEngine sharpDefaultEngine = new SharpDefaultEngine(this.printerDevice);
             // Counters come from the shared default engine, applied to this same device.
             sharpDefaultEngine.LoadCountersList();
         }
         public override void GetIsDuplex()
         {
-            this.bx.IsDuplex = true;
+            this.printerDevice.IsDuplex = true;
         }
 
     }

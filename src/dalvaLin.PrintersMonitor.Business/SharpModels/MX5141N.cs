@@ -10,33 +10,33 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.Sharp
     {
         public MX5141N(PrinterDevice printerDevice)
         {
-            base.bx = printerDevice;
-            AgentSDK.Log.Debug($"Reading => {this.bx.Manufacturer}, {this.bx.Model}, {this.bx.IpAddressResolved}");
+            base.printerDevice = printerDevice;
+            AgentSDK.Log.Debug($"Reading => {this.printerDevice.Manufacturer}, {this.printerDevice.Model}, {this.printerDevice.IpAddressResolved}");
         }
 
         public override void GetIsCopier()
         {
-            base.bx.IsCopier = true;
+            base.printerDevice.IsCopier = true;
         }
 
         public override void GetIsDuplex()
         {
-            base.bx.IsDuplex = true;
+            base.printerDevice.IsDuplex = true;
         }
 
         public override void GetIsColor()
         {
-            base.bx.IsColor = true;
+            base.printerDevice.IsColor = true;
         }
 
         public override void GetIsFax()
         {
-            base.bx.IsFax = true;
+            base.printerDevice.IsFax = true;
         }
 
         public override void GetIsScan()
         {
-            base.bx.IsScan = true;
+            base.printerDevice.IsScan = true;
         }
 
         /// <summary>
@@ -48,7 +48,7 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.Sharp
             {
                 // Any failure in the SNMP read or the conversion is swallowed and yields an empty
                 // string.
-                return SnmpHelper.GetResponse(".1.3.6.1.2.1.43.15.1.1.6.1.1", this.bx).ToString();
+                return SnmpHelper.GetResponse(".1.3.6.1.2.1.43.15.1.1.6.1.1", this.printerDevice).ToString();
             }
             catch
             {
@@ -63,7 +63,7 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.Sharp
         public override void LoadCountersList()
         {
             //Usando contadores padrões do modelo.
-            SharpDefaultEngine sharpDefaultEngine = new SharpDefaultEngine(this.bx);
+            SharpDefaultEngine sharpDefaultEngine = new SharpDefaultEngine(this.printerDevice);
             sharpDefaultEngine.LoadCountersList();
         }
     }

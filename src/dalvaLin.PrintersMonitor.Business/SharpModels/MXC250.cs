@@ -17,8 +17,8 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.Sharp
         /// </summary>
         public MXC250(PrinterDevice printerDevice)
         {
-            bx = printerDevice;
-            AgentSDK.Log.Debug($"Reading => {bx.Manufacturer}, {bx.Model}, {bx.IpAddressResolved}");
+            this.printerDevice = printerDevice;
+            AgentSDK.Log.Debug($"Reading => {this.printerDevice.Manufacturer}, {this.printerDevice.Model}, {this.printerDevice.IpAddressResolved}");
         }
 
         /// <summary>
@@ -30,36 +30,36 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.Sharp
             Counter counterGeneralPage = new Counter(CounterType.GeneralPage);
             // GeneralPage comes from the base class OID, so it stays in step with the other Sharp
             // models.
-            counterGeneralPage.Total = SnmpHelper.GetResponseInt32(OidGeneral, bx);
-            Statistic.AddCounter(bx, counterGeneralPage);
+            counterGeneralPage.Total = SnmpHelper.GetResponseInt32(OidGeneral, printerDevice);
+            Statistic.AddCounter(printerDevice, counterGeneralPage);
 
             Counter counterTotal = new Counter(CounterType.Total);
             // Total, mono and colour each come from the device here; none of them is derived, so
             // Total need not equal Mono + Color.
-            counterTotal.Total = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.2385.1.1.19.2.1.3.1.4.60", bx);
-            counterTotal.Mono = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.2385.1.1.19.2.1.3.1.4.61", bx);
-            counterTotal.Color = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.2385.1.1.19.2.1.3.1.4.63", bx);
-            Statistic.AddCounter(bx, counterTotal);
+            counterTotal.Total = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.2385.1.1.19.2.1.3.1.4.60", printerDevice);
+            counterTotal.Mono = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.2385.1.1.19.2.1.3.1.4.61", printerDevice);
+            counterTotal.Color = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.2385.1.1.19.2.1.3.1.4.63", printerDevice);
+            Statistic.AddCounter(printerDevice, counterTotal);
 
             Counter counterPrinted = new Counter(CounterType.Printed);
-            counterPrinted.Total = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.2385.1.1.19.2.1.3.4.4.60", bx);
-            counterPrinted.Mono = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.2385.1.1.19.2.1.3.4.4.61", bx);
-            counterPrinted.Color = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.2385.1.1.19.2.1.3.4.4.63", bx);
-            Statistic.AddCounter(bx, counterPrinted);
+            counterPrinted.Total = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.2385.1.1.19.2.1.3.4.4.60", printerDevice);
+            counterPrinted.Mono = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.2385.1.1.19.2.1.3.4.4.61", printerDevice);
+            counterPrinted.Color = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.2385.1.1.19.2.1.3.4.4.63", printerDevice);
+            Statistic.AddCounter(printerDevice, counterPrinted);
 
             Counter counterScanned = new Counter(CounterType.TotalScanned);
             // Scans use the .8.5 branch; this class never reads its .60 leaf.
-            counterScanned.Mono = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.2385.1.1.19.2.1.3.8.5.61", bx);
-            counterScanned.Color = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.2385.1.1.19.2.1.3.8.5.63", bx);
+            counterScanned.Mono = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.2385.1.1.19.2.1.3.8.5.61", printerDevice);
+            counterScanned.Color = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.2385.1.1.19.2.1.3.8.5.63", printerDevice);
             // The scan total is derived, e.g. 300 mono + 120 colour gives 420.
             counterScanned.Total = counterScanned.Mono + counterScanned.Color;
-            Statistic.AddCounter(bx, counterScanned);
+            Statistic.AddCounter(printerDevice, counterScanned);
 
             Counter counterCopied = new Counter(CounterType.Copied);
-            counterCopied.Total = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.2385.1.1.19.2.1.3.6.4.50", bx);
-            counterCopied.Mono = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.2385.1.1.19.2.1.3.6.4.51", bx);
-            counterCopied.Color = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.2385.1.1.19.2.1.3.6.4.53", bx);
-            Statistic.AddCounter(bx, counterCopied);
+            counterCopied.Total = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.2385.1.1.19.2.1.3.6.4.50", printerDevice);
+            counterCopied.Mono = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.2385.1.1.19.2.1.3.6.4.51", printerDevice);
+            counterCopied.Color = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.2385.1.1.19.2.1.3.6.4.53", printerDevice);
+            Statistic.AddCounter(printerDevice, counterCopied);
 
 
             //0 Completed renderings

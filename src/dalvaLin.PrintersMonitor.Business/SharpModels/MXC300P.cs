@@ -14,8 +14,8 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.Sharp
         /// </summary>
         public MXC300P(PrinterDevice printerDevice)
         {
-            bx = printerDevice;
-            AgentSDK.Log.Debug($"Reading => {bx.Manufacturer}, {bx.Model}, {bx.IpAddressResolved}");
+            this.printerDevice = printerDevice;
+            AgentSDK.Log.Debug($"Reading => {this.printerDevice.Manufacturer}, {this.printerDevice.Model}, {this.printerDevice.IpAddressResolved}");
         }
         #endregion
 
@@ -25,7 +25,7 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.Sharp
         {
             // Counters come from the shared Sharp engine, so any change there also changes this
             // model.
-            new SharpDefaultEngine(bx).LoadCountersList();
+            new SharpDefaultEngine(printerDevice).LoadCountersList();
         }
         #endregion
         #region overrides
@@ -36,15 +36,15 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.Sharp
         /// </summary>
         public override void GetIsCopier()
         {
-            bx.IsCopier = false;
+            printerDevice.IsCopier = false;
         }
         public override void GetIsFax()
         {
-            bx.IsFax = false;
+            printerDevice.IsFax = false;
         }
         public override void GetIsScan()
         {
-            bx.IsScan = false;
+            printerDevice.IsScan = false;
         }
         #endregion
     }

@@ -15,9 +15,9 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.Sharp
         /// </summary>
         public MXC301(PrinterDevice printerDevice)
         {
-            bx = printerDevice;
+            this.printerDevice = printerDevice;
 
-            AgentSDK.Log.Debug($"Reading => {bx.Manufacturer}, {bx.Model}, {bx.IpAddressResolved}");
+            AgentSDK.Log.Debug($"Reading => {this.printerDevice.Manufacturer}, {this.printerDevice.Model}, {this.printerDevice.IpAddressResolved}");
         }
 
         /// <summary>
@@ -30,58 +30,58 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.Sharp
 
 
             Counter counterGeneralPage = new Counter(CounterType.GeneralPage);
-            counterGeneralPage.Total = dalvaLin.PrintersMonitor.Business.SnmpHelpers.SnmpHelper.GetResponseInt32(OidGeneral, bx);
-            Statistic.AddCounter(bx, counterGeneralPage);
+            counterGeneralPage.Total = dalvaLin.PrintersMonitor.Business.SnmpHelpers.SnmpHelper.GetResponseInt32(OidGeneral, printerDevice);
+            Statistic.AddCounter(printerDevice, counterGeneralPage);
 
             Counter counterTotal = new Counter(CounterType.Total);
-            counterTotal.Mono = dalvaLin.PrintersMonitor.Business.SnmpHelpers.SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.2385.1.1.19.2.1.3.1.4.61", bx);
-            counterTotal.Color = dalvaLin.PrintersMonitor.Business.SnmpHelpers.SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.2385.1.1.19.2.1.3.1.4.63", bx);
+            counterTotal.Mono = dalvaLin.PrintersMonitor.Business.SnmpHelpers.SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.2385.1.1.19.2.1.3.1.4.61", printerDevice);
+            counterTotal.Color = dalvaLin.PrintersMonitor.Business.SnmpHelpers.SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.2385.1.1.19.2.1.3.1.4.63", printerDevice);
             // Total is read from its own OID, not summed, so it can differ from Mono + Color.
-            counterTotal.Total = dalvaLin.PrintersMonitor.Business.SnmpHelpers.SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.2385.1.1.19.2.1.3.1.4.60", bx);
-            Statistic.AddCounter(bx, counterTotal);
+            counterTotal.Total = dalvaLin.PrintersMonitor.Business.SnmpHelpers.SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.2385.1.1.19.2.1.3.1.4.60", printerDevice);
+            Statistic.AddCounter(printerDevice, counterTotal);
 
             Counter counterDuplex = new Counter(CounterType.DuplexSheets);
             // Duplex sheets come from the .1.4 branch, leaf .75, listed below as Total Duplex-TX
             // pages.
-            counterDuplex.Total = dalvaLin.PrintersMonitor.Business.SnmpHelpers.SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.2385.1.1.19.2.1.3.1.4.75", bx);
-            Statistic.AddCounter(bx, counterDuplex);
+            counterDuplex.Total = dalvaLin.PrintersMonitor.Business.SnmpHelpers.SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.2385.1.1.19.2.1.3.1.4.75", printerDevice);
+            Statistic.AddCounter(printerDevice, counterDuplex);
 
 
             Counter counterPrinted = new Counter(CounterType.Printed);
-            counterPrinted.Mono = dalvaLin.PrintersMonitor.Business.SnmpHelpers.SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.2385.1.1.19.2.1.3.4.4.61", bx);
+            counterPrinted.Mono = dalvaLin.PrintersMonitor.Business.SnmpHelpers.SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.2385.1.1.19.2.1.3.4.4.61", printerDevice);
             // Color starts at the default of a new counter and adds three OIDs (.63, .64 and .80),
             // e.g. 100 + 20 + 5 gives 125.
-            counterPrinted.Color += dalvaLin.PrintersMonitor.Business.SnmpHelpers.SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.2385.1.1.19.2.1.3.4.4.63", bx);
-            counterPrinted.Color += dalvaLin.PrintersMonitor.Business.SnmpHelpers.SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.2385.1.1.19.2.1.3.4.4.64", bx);
-            counterPrinted.Color += dalvaLin.PrintersMonitor.Business.SnmpHelpers.SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.2385.1.1.19.2.1.3.4.4.80", bx);
+            counterPrinted.Color += dalvaLin.PrintersMonitor.Business.SnmpHelpers.SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.2385.1.1.19.2.1.3.4.4.63", printerDevice);
+            counterPrinted.Color += dalvaLin.PrintersMonitor.Business.SnmpHelpers.SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.2385.1.1.19.2.1.3.4.4.64", printerDevice);
+            counterPrinted.Color += dalvaLin.PrintersMonitor.Business.SnmpHelpers.SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.2385.1.1.19.2.1.3.4.4.80", printerDevice);
             // The printed Total is again read from the device rather than added up.
-            counterPrinted.Total = dalvaLin.PrintersMonitor.Business.SnmpHelpers.SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.2385.1.1.19.2.1.3.4.4.60", bx);
-            Statistic.AddCounter(bx, counterPrinted);
+            counterPrinted.Total = dalvaLin.PrintersMonitor.Business.SnmpHelpers.SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.2385.1.1.19.2.1.3.4.4.60", printerDevice);
+            Statistic.AddCounter(printerDevice, counterPrinted);
 
 
             Counter counterScanned = new Counter(CounterType.Scanned);
             // The scan count is leaf .61 of the .9.4 branch, listed below as total scanning.
-            counterScanned.Total = dalvaLin.PrintersMonitor.Business.SnmpHelpers.SnmpHelper.GetResponseInt32("1.3.6.1.4.1.2385.1.1.19.2.1.3.9.4.61", bx);
-            Statistic.AddCounter(bx, counterScanned);
+            counterScanned.Total = dalvaLin.PrintersMonitor.Business.SnmpHelpers.SnmpHelper.GetResponseInt32("1.3.6.1.4.1.2385.1.1.19.2.1.3.9.4.61", printerDevice);
+            Statistic.AddCounter(printerDevice, counterScanned);
 
             Counter counterScannedDuplex = new Counter(CounterType.DuplexScanned);
             // Leaf .51 of the same .9.4 branch holds the duplex scan count.
-            counterScannedDuplex.Total = dalvaLin.PrintersMonitor.Business.SnmpHelpers.SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.2385.1.1.19.2.1.3.9.4.51", bx);
-            Statistic.AddCounter(bx, counterScannedDuplex);
+            counterScannedDuplex.Total = dalvaLin.PrintersMonitor.Business.SnmpHelpers.SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.2385.1.1.19.2.1.3.9.4.51", printerDevice);
+            Statistic.AddCounter(printerDevice, counterScannedDuplex);
 
             Counter counterCopied = new Counter(CounterType.Copied);
             // Copies use the .10.4 branch on this model.
-            counterCopied.Total = dalvaLin.PrintersMonitor.Business.SnmpHelpers.SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.2385.1.1.19.2.1.3.10.4.50", bx);
-            counterCopied.Mono = dalvaLin.PrintersMonitor.Business.SnmpHelpers.SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.2385.1.1.19.2.1.3.10.4.51", bx);
-            counterCopied.Color = dalvaLin.PrintersMonitor.Business.SnmpHelpers.SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.2385.1.1.19.2.1.3.10.4.53", bx);
-            Statistic.AddCounter(bx, counterCopied);
+            counterCopied.Total = dalvaLin.PrintersMonitor.Business.SnmpHelpers.SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.2385.1.1.19.2.1.3.10.4.50", printerDevice);
+            counterCopied.Mono = dalvaLin.PrintersMonitor.Business.SnmpHelpers.SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.2385.1.1.19.2.1.3.10.4.51", printerDevice);
+            counterCopied.Color = dalvaLin.PrintersMonitor.Business.SnmpHelpers.SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.2385.1.1.19.2.1.3.10.4.53", printerDevice);
+            Statistic.AddCounter(printerDevice, counterCopied);
 
             Counter counterScanner = new Counter(CounterType.TotalScanned);
-            counterScanner.Mono = dalvaLin.PrintersMonitor.Business.SnmpHelpers.SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.2385.1.1.19.2.1.3.5.5.61", bx);
-            counterScanner.Color = dalvaLin.PrintersMonitor.Business.SnmpHelpers.SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.2385.1.1.19.2.1.3.5.5.63", bx);
+            counterScanner.Mono = dalvaLin.PrintersMonitor.Business.SnmpHelpers.SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.2385.1.1.19.2.1.3.5.5.61", printerDevice);
+            counterScanner.Color = dalvaLin.PrintersMonitor.Business.SnmpHelpers.SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.2385.1.1.19.2.1.3.5.5.63", printerDevice);
             // The TX scan total is derived, e.g. 80 mono + 20 colour gives 100.
             counterScanner.Total = counterScanner.Mono + counterScanner.Color;
-            Statistic.AddCounter(bx, counterScanner);
+            Statistic.AddCounter(printerDevice, counterScanner);
         }
 
         //completed_renderings

@@ -14,9 +14,9 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.Sharp
         /// </summary>
         public MXC301W(PrinterDevice printerDevice)
         {
-            bx = printerDevice;
+            this.printerDevice = printerDevice;
 
-            AgentSDK.Log.Debug($"Reading => {bx.Manufacturer}, {bx.Model}, {bx.IpAddressResolved}");
+            AgentSDK.Log.Debug($"Reading => {this.printerDevice.Manufacturer}, {this.printerDevice.Model}, {this.printerDevice.IpAddressResolved}");
         }
         #endregion
 
@@ -24,7 +24,7 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.Sharp
 
         public override void LoadCountersList()
         {
-            new SharpDefaultEngine(bx).LoadCountersList();
+            new SharpDefaultEngine(printerDevice).LoadCountersList();
         }
 
         public override void LoadSuppliesList()
@@ -38,7 +38,7 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.Sharp
         public override void GetIsDuplex()
         {
             // Duplex is always reported on for this model, without asking the device.
-            bx.IsDuplex = true;
+            printerDevice.IsDuplex = true;
         }
         #endregion
     }

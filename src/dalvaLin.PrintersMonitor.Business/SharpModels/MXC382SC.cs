@@ -19,9 +19,9 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.Sharp
         /// </summary>
         public MXC382SC(PrinterDevice printerDevice)
         {
-            bx = printerDevice;
+            this.printerDevice = printerDevice;
 
-            AgentSDK.Log.Debug($"Reading => {bx.Manufacturer}, {bx.Model}, {bx.IpAddressResolved}");
+            AgentSDK.Log.Debug($"Reading => {this.printerDevice.Manufacturer}, {this.printerDevice.Model}, {this.printerDevice.IpAddressResolved}");
         }
 
         public override void LoadCountersList()
@@ -31,49 +31,49 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.Sharp
 
             // GeneralPage is built from the .5.4 branch, and its total is derived.
             Counter counterMono = new Counter(CounterType.GeneralPage);
-            counterMono.Mono = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.2385.1.1.19.2.1.3.5.4.61", bx);
-            counterMono.Color = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.2385.1.1.19.2.1.3.5.4.63", bx);
+            counterMono.Mono = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.2385.1.1.19.2.1.3.5.4.61", printerDevice);
+            counterMono.Color = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.2385.1.1.19.2.1.3.5.4.63", printerDevice);
             // For example, 400 mono + 150 colour gives a total of 550.
             counterMono.Total = counterMono.Mono + counterMono.Color;
-            Statistic.AddCounter(bx, counterMono);
+            Statistic.AddCounter(printerDevice, counterMono);
 
 
             Counter counterTotal = new Counter(CounterType.Total);
-            counterTotal.Mono = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.2385.1.1.19.2.1.3.1.4.61", bx);
-            counterTotal.Color = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.2385.1.1.19.2.1.3.1.4.63", bx);
+            counterTotal.Mono = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.2385.1.1.19.2.1.3.1.4.61", printerDevice);
+            counterTotal.Color = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.2385.1.1.19.2.1.3.1.4.63", printerDevice);
             // This model reads no Total OID, so the total is Mono + Color.
             counterTotal.Total = counterTotal.Mono + counterTotal.Color;
-            Statistic.AddCounter(bx, counterTotal);
+            Statistic.AddCounter(printerDevice, counterTotal);
 
             Counter counterPrinted = new Counter(CounterType.Printed);
-            counterPrinted.Mono = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.2385.1.1.19.2.1.3.4.4.61", bx);
+            counterPrinted.Mono = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.2385.1.1.19.2.1.3.4.4.61", printerDevice);
             // Only the .63 colour leaf is added here, so colour is that single value.
-            counterPrinted.Color += SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.2385.1.1.19.2.1.3.4.4.63", bx);
+            counterPrinted.Color += SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.2385.1.1.19.2.1.3.4.4.63", printerDevice);
 
             // Printed total is derived the same way as the other groups.
             counterPrinted.Total = counterPrinted.Mono + counterPrinted.Color;
-            Statistic.AddCounter(bx, counterPrinted);
+            Statistic.AddCounter(printerDevice, counterPrinted);
 
             Counter counterDuplex = new Counter(CounterType.DuplexSheets);
-            counterDuplex.Total = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.2385.1.1.19.2.1.3.1.4.75", bx);
-            Statistic.AddCounter(bx, counterDuplex);
+            counterDuplex.Total = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.2385.1.1.19.2.1.3.1.4.75", printerDevice);
+            Statistic.AddCounter(printerDevice, counterDuplex);
 
 
             Counter counterScanner = new Counter(CounterType.TotalScanned);
             // TX scans come from the .5.5 branch, and the total is the sum of mono and colour.
-            counterScanner.Mono = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.2385.1.1.19.2.1.3.5.5.61", bx);
-            counterScanner.Color = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.2385.1.1.19.2.1.3.5.5.63", bx);
+            counterScanner.Mono = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.2385.1.1.19.2.1.3.5.5.61", printerDevice);
+            counterScanner.Color = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.2385.1.1.19.2.1.3.5.5.63", printerDevice);
             counterScanner.Total = counterScanner.Mono + counterScanner.Color;
-            Statistic.AddCounter(bx, counterScanner);
+            Statistic.AddCounter(printerDevice, counterScanner);
 
 
 
             Counter counterCopied = new Counter(CounterType.Copied);
             // Copies use the .10.4 branch, and all three values are read from the device.
-            counterCopied.Total = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.2385.1.1.19.2.1.3.10.4.50", bx);
-            counterCopied.Mono = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.2385.1.1.19.2.1.3.10.4.51", bx);
-            counterCopied.Color = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.2385.1.1.19.2.1.3.10.4.53", bx);
-            Statistic.AddCounter(bx, counterCopied);
+            counterCopied.Total = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.2385.1.1.19.2.1.3.10.4.50", printerDevice);
+            counterCopied.Mono = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.2385.1.1.19.2.1.3.10.4.51", printerDevice);
+            counterCopied.Color = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.2385.1.1.19.2.1.3.10.4.53", printerDevice);
+            Statistic.AddCounter(printerDevice, counterCopied);
         }
 
     }

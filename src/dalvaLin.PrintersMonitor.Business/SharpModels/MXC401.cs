@@ -17,9 +17,9 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.Sharp
         /// </summary>
         public MXC401(PrinterDevice printerDevice)
         {
-            bx = printerDevice;
+            this.printerDevice = printerDevice;
 
-            AgentSDK.Log.Debug($"Reading => {bx.Manufacturer}, {bx.Model}, {bx.IpAddressResolved}");
+            AgentSDK.Log.Debug($"Reading => {this.printerDevice.Manufacturer}, {this.printerDevice.Model}, {this.printerDevice.IpAddressResolved}");
         }
 
         /// <summary>
@@ -30,63 +30,63 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.Sharp
         {
 
             Counter counterMono = new Counter(CounterType.GeneralPage);
-            counterMono.Mono = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.2385.1.1.19.2.1.3.5.4.61", bx);
+            counterMono.Mono = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.2385.1.1.19.2.1.3.5.4.61", printerDevice);
             // Colour adds up leaves .63, .64 and .80, e.g. 50 + 10 + 5 gives 65.
-            counterMono.Color += SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.2385.1.1.19.2.1.3.5.4.63", bx);
-            counterMono.Color += SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.2385.1.1.19.2.1.3.5.4.64", bx);
-            counterMono.Color += SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.2385.1.1.19.2.1.3.5.4.80", bx);
+            counterMono.Color += SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.2385.1.1.19.2.1.3.5.4.63", printerDevice);
+            counterMono.Color += SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.2385.1.1.19.2.1.3.5.4.64", printerDevice);
+            counterMono.Color += SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.2385.1.1.19.2.1.3.5.4.80", printerDevice);
             // With 300 mono, the total would be 365.
             counterMono.Total = counterMono.Mono + counterMono.Color;
-            Statistic.AddCounter(bx, counterMono);
+            Statistic.AddCounter(printerDevice, counterMono);
 
 
             Counter counterTotal = new Counter(CounterType.Total);
-            counterTotal.Mono = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.2385.1.1.19.2.1.3.1.4.61", bx);
-            counterTotal.Color = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.2385.1.1.19.2.1.3.1.4.63", bx);
+            counterTotal.Mono = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.2385.1.1.19.2.1.3.1.4.61", printerDevice);
+            counterTotal.Color = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.2385.1.1.19.2.1.3.1.4.63", printerDevice);
             // Only the .61 and .63 leaves are read, so the .64 and .80 colour modes are not part
             // of this total.
             counterTotal.Total = counterTotal.Mono + counterTotal.Color;
-            Statistic.AddCounter(bx, counterTotal);
+            Statistic.AddCounter(printerDevice, counterTotal);
 
             Counter counterDuplex = new Counter(CounterType.DuplexSheets);
             // Duplex sheets come from leaf .75 of the .1.4 branch.
-            counterDuplex.Total = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.2385.1.1.19.2.1.3.1.4.75", bx);
-            Statistic.AddCounter(bx, counterDuplex);
+            counterDuplex.Total = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.2385.1.1.19.2.1.3.1.4.75", printerDevice);
+            Statistic.AddCounter(printerDevice, counterDuplex);
 
             Counter counterPrinted = new Counter(CounterType.Printed);
-            counterPrinted.Mono = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.2385.1.1.19.2.1.3.4.4.61", bx);
+            counterPrinted.Mono = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.2385.1.1.19.2.1.3.4.4.61", printerDevice);
             // Colour printing adds the same three colour leaves as GeneralPage, from the .4.4
             // branch.
-            counterPrinted.Color += SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.2385.1.1.19.2.1.3.4.4.63", bx);
-            counterPrinted.Color += SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.2385.1.1.19.2.1.3.4.4.64", bx);
-            counterPrinted.Color += SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.2385.1.1.19.2.1.3.4.4.80", bx);
+            counterPrinted.Color += SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.2385.1.1.19.2.1.3.4.4.63", printerDevice);
+            counterPrinted.Color += SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.2385.1.1.19.2.1.3.4.4.64", printerDevice);
+            counterPrinted.Color += SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.2385.1.1.19.2.1.3.4.4.80", printerDevice);
 
             counterPrinted.Total = counterPrinted.Mono + counterPrinted.Color;
-            Statistic.AddCounter(bx, counterPrinted);
+            Statistic.AddCounter(printerDevice, counterPrinted);
 
 
             Counter counterScanned = new Counter(CounterType.Scanned);
             // Scans on this model are read from the .10.4 branch, leaf .61.
-            counterScanned.Total = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.2385.1.1.19.2.1.3.10.4.61", bx);
-            Statistic.AddCounter(bx, counterScanned);
+            counterScanned.Total = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.2385.1.1.19.2.1.3.10.4.61", printerDevice);
+            Statistic.AddCounter(printerDevice, counterScanned);
 
             Counter counterScannedDuplex = new Counter(CounterType.DuplexScanned);
             // Leaf .51 of the same .10.4 branch gives the duplex scan count.
-            counterScannedDuplex.Total = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.2385.1.1.19.2.1.3.10.4.51", bx);
-            Statistic.AddCounter(bx, counterScannedDuplex);
+            counterScannedDuplex.Total = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.2385.1.1.19.2.1.3.10.4.51", printerDevice);
+            Statistic.AddCounter(printerDevice, counterScannedDuplex);
 
             Counter counterCopied = new Counter(CounterType.Copied);
             // Copies are the sum of two branches, .6.4 and .11.4, for both total and mono.
-            counterCopied.Total = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.2385.1.1.19.2.1.3.6.4.50", bx);
-            counterCopied.Total += SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.2385.1.1.19.2.1.3.11.4.50", bx);
+            counterCopied.Total = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.2385.1.1.19.2.1.3.6.4.50", printerDevice);
+            counterCopied.Total += SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.2385.1.1.19.2.1.3.11.4.50", printerDevice);
 
-            counterCopied.Mono = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.2385.1.1.19.2.1.3.6.4.51", bx);
-            counterCopied.Mono += SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.2385.1.1.19.2.1.3.11.4.51", bx);
+            counterCopied.Mono = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.2385.1.1.19.2.1.3.6.4.51", printerDevice);
+            counterCopied.Mono += SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.2385.1.1.19.2.1.3.11.4.51", printerDevice);
             // Colour is whatever is left after mono, e.g. totals 1000 + 200 and mono 700 + 100
             // give 1200 - 800 = 400 colour. This subtraction relies on both branches returning
             // consistent totals.
             counterCopied.Color = counterCopied.Total - counterCopied.Mono;
-            Statistic.AddCounter(bx, counterCopied);
+            Statistic.AddCounter(printerDevice, counterCopied);
         }
         //2 Printed
         //.1.3.6.1.4.1.2385.1.1.19.2.1.3.4.4.60 

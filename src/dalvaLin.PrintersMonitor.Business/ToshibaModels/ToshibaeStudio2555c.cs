@@ -14,14 +14,14 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.Toshi
     {
         public ToshibaeStudio2555c(dalvaLin.Monitor.Business.PrinterDevice printerDevice)
         {
-            bx = printerDevice;
-            AgentSDK.Log.Debug($"Reading => {bx.Manufacturer}, {bx.Model}, {bx.IpAddressResolved}");
+            this.printerDevice = printerDevice;
+            AgentSDK.Log.Debug($"Reading => {this.printerDevice.Manufacturer}, {this.printerDevice.Model}, {this.printerDevice.IpAddressResolved}");
         }
 
         public override void LoadCountersList()
         {
             // Counters are read entirely by the engine; nothing here adds to or adjusts them.
-            new ToshibaDefaultEngine2(bx).LoadCountersList();
+            new ToshibaDefaultEngine2(printerDevice).LoadCountersList();
         }
 
         public override void LoadSuppliesList()
@@ -35,33 +35,33 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.Toshi
         /// </summary>
         public override string GetFirmwareVersion()
         {
-            return SnmpHelper.GetResponse(".1.3.6.1.4.1.1129.2.3.50.1.2.4.1.62.1.1", bx).ToString();
+            return SnmpHelper.GetResponse(".1.3.6.1.4.1.1129.2.3.50.1.2.4.1.62.1.1", printerDevice).ToString();
         }
 
         public override void GetIsCopier()
         {
-            bx.IsCopier = true;
+            printerDevice.IsCopier = true;
         }
 
         public override void GetIsFax()
         {
-            bx.IsFax = true;
+            printerDevice.IsFax = true;
         }
 
         public override void GetIsColor()
         {
-            bx.IsColor = true;
+            printerDevice.IsColor = true;
         }
 
         public override void GetIsDuplex()
         {
             // Reported as not duplex regardless of what the device itself would answer.
-            bx.IsDuplex = false;
+            printerDevice.IsDuplex = false;
         }
 
         public override void GetIsScan()
         {
-            bx.IsScan = true;
+            printerDevice.IsScan = true;
         }
     }
 }

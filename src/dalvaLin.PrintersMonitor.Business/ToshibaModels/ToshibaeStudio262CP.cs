@@ -15,8 +15,8 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.Toshi
     {
         public ToshibaeStudio262CP(dalvaLin.Monitor.Business.PrinterDevice printerDevice)
         {
-            bx = printerDevice;
-            AgentSDK.Log.Debug($"Reading => {bx.Manufacturer}, {bx.Model}, {bx.IpAddressResolved}");
+            this.printerDevice = printerDevice;
+            AgentSDK.Log.Debug($"Reading => {this.printerDevice.Manufacturer}, {this.printerDevice.Model}, {this.printerDevice.IpAddressResolved}");
         }
 
         public override void LoadSuppliesList()
@@ -32,7 +32,7 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.Toshi
                 var supply = new Supply();
                 try
                 {
-                    object res = SnmpHelper.GetResponse(OidDescriptionInitial + consec, bx);
+                    object res = SnmpHelper.GetResponse(OidDescriptionInitial + consec, printerDevice);
                     if (res is string)
                     {
                         supply.Description = res.ToString();
@@ -61,7 +61,7 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.Toshi
                     break;
                 }
 
-                Statistic.AddSupply(bx, supply);
+                Statistic.AddSupply(printerDevice, supply);
 
                 consec += 1;
             }
@@ -69,17 +69,17 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.Toshi
             string obj2 = ".1.3.6.1.2.1.43.11.1.1.3.1.";
             // The index i + 1 matches the slot number used during probing, so every later loop
             // relies on SuppliesList order matching the slot order.
-            for (int i = 0; i < bx.SuppliesList.Count; i++)
+            for (int i = 0; i < printerDevice.SuppliesList.Count; i++)
             {
-                Supply supply2 = bx.SuppliesList[i];
-                supply2.ColorantIndex = SnmpHelper.GetResponseInt32(obj2 + Convert.ToString(i + 1), bx);
+                Supply supply2 = printerDevice.SuppliesList[i];
+                supply2.ColorantIndex = SnmpHelper.GetResponseInt32(obj2 + Convert.ToString(i + 1), printerDevice);
                 supply2.ClientControlID = OidDescriptionInitial + Convert.ToString(i + 1);
             }
 
             string obj3 = ".1.3.6.1.2.1.43.12.1.1.4.1.";
-            for (int j = 0; j < bx.SuppliesList.Count; j++)
+            for (int j = 0; j < printerDevice.SuppliesList.Count; j++)
             {
-                Supply supply3 = bx.SuppliesList[j];
+                Supply supply3 = printerDevice.SuppliesList[j];
                 // A colorant index of 0 means no colorant entry, so no lookup is made and the
                 // marker string is stored instead.
                 if (supply3.ColorantIndex == 0)
@@ -88,28 +88,28 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.Toshi
                 }
                 else
                 {
-                    supply3.ColorantValue = SnmpHelper.GetResponse(obj3 + supply3.ColorantIndex.ToString(), bx).ToString();
+                    supply3.ColorantValue = SnmpHelper.GetResponse(obj3 + supply3.ColorantIndex.ToString(), printerDevice).ToString();
                 }
             }
 
             string obj6 = ".1.3.6.1.4.1.2001.1.1.1.1.100.3.1.1.100.";
             string obj7 = ".1.3.6.1.4.1.2001.1.1.1.1.100.3.1.1.3.";
             string obj8 = ".1.3.6.1.2.1.43.11.1.1.5.1.";
-            for (int l = 0; l < bx.SuppliesList.Count; l++)
+            for (int l = 0; l < printerDevice.SuppliesList.Count; l++)
             {
-                Supply supply6 = bx.SuppliesList[l];
+                Supply supply6 = printerDevice.SuppliesList[l];
                 // The model-specific capacity is tried first with Unit 7; a value of zero or less
                 // falls back to the standard capacity with Unit 19.
-                supply6.MaxCapacity = SnmpHelper.GetResponseInt32(obj6 + Convert.ToString(l + 1), bx);
+                supply6.MaxCapacity = SnmpHelper.GetResponseInt32(obj6 + Convert.ToString(l + 1), printerDevice);
                 supply6.Unit = 7;
                 if (supply6.MaxCapacity <= 0)
                 {
-                    supply6.MaxCapacity = SnmpHelper.GetResponseInt32(".1.3.6.1.2.1.43.11.1.1.8.1." + Convert.ToString(l + 1), bx);
+                    supply6.MaxCapacity = SnmpHelper.GetResponseInt32(".1.3.6.1.2.1.43.11.1.1.8.1." + Convert.ToString(l + 1), printerDevice);
                     supply6.Unit = 19;
                 }
 
-                supply6.Type = (SupplyType)SnmpHelper.GetResponseInt32(obj8 + Convert.ToString(l + 1), bx);
-                supply6.Level = SnmpHelper.GetResponseInt32(obj7 + Convert.ToString(l + 1), bx);
+                supply6.Type = (SupplyType)SnmpHelper.GetResponseInt32(obj8 + Convert.ToString(l + 1), printerDevice);
+                supply6.Level = SnmpHelper.GetResponseInt32(obj7 + Convert.ToString(l + 1), printerDevice);
                 // Levels below -3 are collapsed to -2 unless they are -100; -3 becomes -100. For
                 // example, -5 gives -2 and -3 gives -100.
                 if (supply6.Level < -3 && supply6.Level != -100)
@@ -128,7 +128,7 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.Toshi
                 // and Unit becomes 7, again with -3 mapped to -100.
                 if (supply6.Level <= 0)
                 {
-                    supply6.Level = SnmpHelper.GetResponseInt32(".1.3.6.1.2.1.43.11.1.1.9.1." + Convert.ToString(l + 1), bx);
+                    supply6.Level = SnmpHelper.GetResponseInt32(".1.3.6.1.2.1.43.11.1.1.9.1." + Convert.ToString(l + 1), printerDevice);
                     if (supply6.Level == -3)
                     {
                         supply6.Level = -100;
@@ -172,18 +172,18 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.Toshi
             // Printed counts only a total from the general OID; scan and copy read colour, mono
             // and total separately.
             Counter counter = new Counter(CounterType.Printed);
-            counter.Total = SnmpHelper.GetResponseInt32(OidGeneral, bx);
-            Statistic.AddCounter(bx, counter);
+            counter.Total = SnmpHelper.GetResponseInt32(OidGeneral, printerDevice);
+            Statistic.AddCounter(printerDevice, counter);
             Counter counter2 = new Counter(CounterType.ScanPrinted);
-            counter2.Color = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.2001.1.1.1.1.11.1.10.170.1.6.1", bx);
-            counter2.Mono = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.2001.1.1.1.1.11.1.10.170.1.7.1", bx);
-            counter2.Total = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.2001.1.1.1.1.11.1.10.170.1.8.1", bx);
-            Statistic.AddCounter(bx, counter2);
+            counter2.Color = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.2001.1.1.1.1.11.1.10.170.1.6.1", printerDevice);
+            counter2.Mono = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.2001.1.1.1.1.11.1.10.170.1.7.1", printerDevice);
+            counter2.Total = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.2001.1.1.1.1.11.1.10.170.1.8.1", printerDevice);
+            Statistic.AddCounter(printerDevice, counter2);
             Counter counter3 = new Counter(CounterType.Copied);
-            counter3.Color = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.2001.1.1.1.1.11.1.10.150.1.3.100", bx);
-            counter3.Mono = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.2001.1.1.1.1.11.1.10.150.1.4.100", bx);
-            counter3.Total = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.2001.1.1.1.1.11.1.10.150.1.5.100", bx);
-            Statistic.AddCounter(bx, counter3);
+            counter3.Color = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.2001.1.1.1.1.11.1.10.150.1.3.100", printerDevice);
+            counter3.Mono = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.2001.1.1.1.1.11.1.10.150.1.4.100", printerDevice);
+            counter3.Total = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.2001.1.1.1.1.11.1.10.150.1.5.100", printerDevice);
+            Statistic.AddCounter(printerDevice, counter3);
         }
     }
 }

@@ -22,8 +22,8 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.UtaxM
         /// </summary>
         public Utax357ci(PrinterDevice printerDevice)
         {
-            bx = printerDevice;
-            AgentSDK.Log.Debug($"Reading => {bx.Manufacturer}, {bx.Model}, {bx.IpAddressResolved}");
+            this.printerDevice = printerDevice;
+            AgentSDK.Log.Debug($"Reading => {this.printerDevice.Manufacturer}, {this.printerDevice.Model}, {this.printerDevice.IpAddressResolved}");
         }
         #endregion
 
@@ -31,27 +31,27 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.UtaxM
 
         public override void GetIsCopier()
         {
-            bx.IsCopier = true;
+            printerDevice.IsCopier = true;
         }
 
         public override void GetIsDuplex()
         {
-            bx.IsDuplex = true;
+            printerDevice.IsDuplex = true;
         }
 
         public override void GetIsColor()
         {
-            bx.IsColor = true;
+            printerDevice.IsColor = true;
         }
 
         public override void GetIsFax()
         {
-            bx.IsFax = true;
+            printerDevice.IsFax = true;
         }
 
         public override void GetIsScan()
         {
-            bx.IsScan = true;
+            printerDevice.IsScan = true;
         }
 
         /// <summary>
@@ -70,14 +70,14 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.UtaxM
                 var oidMonoVersion = ".1.3.6.1.4.1.1347.42.5.4.1.5.7";
                 var oidColorVersion = ".1.3.6.1.4.1.1347.42.5.4.1.5.8";
 
-                var romVersion = SnmpHelper.GetResponse(oidRomVersion, bx).ToString();
-                var mainboardVersion = SnmpHelper.GetResponse(oidMainboardVersion, bx).ToString();
-                var remoteUi1Version = SnmpHelper.GetResponse(oidRemoteUi1Version, bx).ToString();
-                var remoteUi2Version = SnmpHelper.GetResponse(oidRemoteUi2Version, bx).ToString();
-                var plcVersion = SnmpHelper.GetResponse(oidPlcVersion, bx).ToString();
-                var colorConversionTableVersion = SnmpHelper.GetResponse(oidColorConversionTableVersion, bx).ToString();
-                var monoVersion = SnmpHelper.GetResponse(oidMonoVersion, bx).ToString();
-                var colorVersion = SnmpHelper.GetResponse(oidColorVersion, bx).ToString();
+                var romVersion = SnmpHelper.GetResponse(oidRomVersion, printerDevice).ToString();
+                var mainboardVersion = SnmpHelper.GetResponse(oidMainboardVersion, printerDevice).ToString();
+                var remoteUi1Version = SnmpHelper.GetResponse(oidRemoteUi1Version, printerDevice).ToString();
+                var remoteUi2Version = SnmpHelper.GetResponse(oidRemoteUi2Version, printerDevice).ToString();
+                var plcVersion = SnmpHelper.GetResponse(oidPlcVersion, printerDevice).ToString();
+                var colorConversionTableVersion = SnmpHelper.GetResponse(oidColorConversionTableVersion, printerDevice).ToString();
+                var monoVersion = SnmpHelper.GetResponse(oidMonoVersion, printerDevice).ToString();
+                var colorVersion = SnmpHelper.GetResponse(oidColorVersion, printerDevice).ToString();
 
                 // The eight parts are joined with '¬' in a fixed order, so a reader must split on
                 // that character and rely on position. For example, eight values "A" to "H" give
@@ -94,12 +94,12 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.UtaxM
         #region Suprimentos
         public override void LoadSuppliesList()
         {
-            // The default model fills bx.SuppliesList first. The loop below only rewrites part
+            // The default model fills printerDevice.SuppliesList first. The loop below only rewrites part
             // numbers on what that call produced, so it must stay after it.
-            new UtaxDefaultModel(bx).LoadSuppliesList();      //Se o modelo nao for mapeado tentar buscar os supplies normalmente.
+            new UtaxDefaultModel(printerDevice).LoadSuppliesList();      //Se o modelo nao for mapeado tentar buscar os supplies normalmente.
 
             //Preenche o Part Number dos suprimentos.
-            foreach (Supply item in bx.SuppliesList.ToList())
+            foreach (Supply item in printerDevice.SuppliesList.ToList())
             {
                 // The description is taken as the part number for every supply.
                 item.PartNumber = item.Description;
@@ -125,134 +125,134 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.UtaxM
 
             Counter counter = new Counter(CounterType.Copy)
             {
-                Total = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.1347.42.3.1.1.1.1.1", bx),
-                Mono = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.1347.42.3.1.2.1.1.1.1", bx),
-                Color = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.1347.42.3.1.2.1.1.1.2", bx)
+                Total = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.1347.42.3.1.1.1.1.1", printerDevice),
+                Mono = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.1347.42.3.1.2.1.1.1.1", printerDevice),
+                Color = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.1347.42.3.1.2.1.1.1.2", printerDevice)
             };
-            Statistic.AddCounter(bx, counter);
+            Statistic.AddCounter(printerDevice, counter);
 
             //Copy1
 
             counter = new Counter(CounterType.Copy1)
             {
-                Total = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.1347.42.3.1.1.1.1.2", bx),
-                Mono = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.1347.42.3.1.2.1.1.2.1", bx),
-                Color = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.1347.42.3.1.2.1.1.2.2", bx)
+                Total = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.1347.42.3.1.1.1.1.2", printerDevice),
+                Mono = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.1347.42.3.1.2.1.1.2.1", printerDevice),
+                Color = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.1347.42.3.1.2.1.1.2.2", printerDevice)
             };
-            Statistic.AddCounter(bx, counter);
+            Statistic.AddCounter(printerDevice, counter);
 
             //Total channel 1 simplex
 
             counter = new Counter(CounterType.TotalChannel1Simplex)
             {
-                Total = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.1347.42.2.5.1.1.2.1", bx)
+                Total = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.1347.42.2.5.1.1.2.1", printerDevice)
             };
-            Statistic.AddCounter(bx, counter);
+            Statistic.AddCounter(printerDevice, counter);
 
             //Copy pages
 
             counter = new Counter(CounterType.AllPages)
             {
-                Total = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.1347.42.3.1.3.1.1.2", bx)
+                Total = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.1347.42.3.1.3.1.1.2", printerDevice)
             };
-            Statistic.AddCounter(bx, counter);
+            Statistic.AddCounter(printerDevice, counter);
 
             //Printer initialization count(Autocolor)
             counter = new Counter(CounterType.AutoColor)
             {
-                Total = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.1347.42.3.1.4.1.1.1", bx)
+                Total = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.1347.42.3.1.4.1.1.1", printerDevice)
             };
-            Statistic.AddCounter(bx, counter);
+            Statistic.AddCounter(printerDevice, counter);
 
             //UTAX Function counter 1 (Monochrome copies)
 
             counter = new Counter(CounterType.MonochromeCopies)
             {
-                Total = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.1347.42.2.1.1.1.6.1.1", bx),
-                Mono = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.1347.42.2.1.1.1.7.1.1", bx),
-                Color = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.1347.42.2.1.1.1.8.1.1", bx) +
-                        SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.1347.42.2.1.1.1.9.1.1", bx)
+                Total = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.1347.42.2.1.1.1.6.1.1", printerDevice),
+                Mono = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.1347.42.2.1.1.1.7.1.1", printerDevice),
+                Color = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.1347.42.2.1.1.1.8.1.1", printerDevice) +
+                        SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.1347.42.2.1.1.1.9.1.1", printerDevice)
             };
-            Statistic.AddCounter(bx, counter);
+            Statistic.AddCounter(printerDevice, counter);
 
             //UTAX Function counter 2 (Color copies)
 
             counter = new Counter(CounterType.ColorCopies)
             {
-                Total = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.1347.42.2.1.1.1.6.1.2", bx),
-                Mono = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.1347.42.2.1.1.1.7.1.2", bx),
-                Color = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.1347.42.2.1.1.1.8.1.2", bx) +
-                        SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.1347.42.2.1.1.1.9.1.2", bx)
+                Total = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.1347.42.2.1.1.1.6.1.2", printerDevice),
+                Mono = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.1347.42.2.1.1.1.7.1.2", printerDevice),
+                Color = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.1347.42.2.1.1.1.8.1.2", printerDevice) +
+                        SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.1347.42.2.1.1.1.9.1.2", printerDevice)
             };
-            Statistic.AddCounter(bx, counter);
+            Statistic.AddCounter(printerDevice, counter);
 
             //UTAX Function counter 3 (Monochrome prints)
 
             counter = new Counter(CounterType.MonochromePrints)
             {
-                Total = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.1347.42.2.1.1.1.6.1.3", bx),
-                Mono = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.1347.42.2.1.1.1.7.1.3", bx),
-                Color = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.1347.42.2.1.1.1.8.1.3", bx) +
-                        SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.1347.42.2.1.1.1.9.1.3", bx)
+                Total = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.1347.42.2.1.1.1.6.1.3", printerDevice),
+                Mono = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.1347.42.2.1.1.1.7.1.3", printerDevice),
+                Color = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.1347.42.2.1.1.1.8.1.3", printerDevice) +
+                        SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.1347.42.2.1.1.1.9.1.3", printerDevice)
             };
-            Statistic.AddCounter(bx, counter);
+            Statistic.AddCounter(printerDevice, counter);
 
             //UTAX Function counter 4 (Color prints)
 
             counter = new Counter(CounterType.ColorPrints)
             {
-                Total = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.1347.42.2.1.1.1.6.1.4", bx),
-                Mono = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.1347.42.2.1.1.1.7.1.4", bx),
-                Color = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.1347.42.2.1.1.1.8.1.4", bx) +
-                        SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.1347.42.2.1.1.1.9.1.4", bx)
+                Total = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.1347.42.2.1.1.1.6.1.4", printerDevice),
+                Mono = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.1347.42.2.1.1.1.7.1.4", printerDevice),
+                Color = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.1347.42.2.1.1.1.8.1.4", printerDevice) +
+                        SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.1347.42.2.1.1.1.9.1.4", printerDevice)
             };
-            Statistic.AddCounter(bx, counter);
+            Statistic.AddCounter(printerDevice, counter);
 
             //UTAX Function counter 5 (Monochrome fax and scan)
 
             counter = new Counter(CounterType.MonochromeFaxAndScan)
             {
-                Total = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.1347.42.2.1.1.1.6.1.5", bx),
-                Mono = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.1347.42.2.1.1.1.7.1.5", bx),
-                Color = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.1347.42.2.1.1.1.8.1.5", bx) +
-                        SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.1347.42.2.1.1.1.9.1.5", bx)
+                Total = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.1347.42.2.1.1.1.6.1.5", printerDevice),
+                Mono = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.1347.42.2.1.1.1.7.1.5", printerDevice),
+                Color = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.1347.42.2.1.1.1.8.1.5", printerDevice) +
+                        SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.1347.42.2.1.1.1.9.1.5", printerDevice)
             };
-            Statistic.AddCounter(bx, counter);
+            Statistic.AddCounter(printerDevice, counter);
 
             //UTAX Function counter 6 (Full colour fax and scan)
 
             counter = new Counter(CounterType.FullColourFaxAndScan)
             {
-                Total = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.1347.42.2.1.1.1.6.1.6", bx),
-                Mono = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.1347.42.2.1.1.1.7.1.6", bx),
-                Color = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.1347.42.2.1.1.1.8.1.6", bx) +
-                        SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.1347.42.2.1.1.1.9.1.6", bx)
+                Total = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.1347.42.2.1.1.1.6.1.6", printerDevice),
+                Mono = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.1347.42.2.1.1.1.7.1.6", printerDevice),
+                Color = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.1347.42.2.1.1.1.8.1.6", printerDevice) +
+                        SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.1347.42.2.1.1.1.9.1.6", printerDevice)
             };
-            Statistic.AddCounter(bx, counter);
+            Statistic.AddCounter(printerDevice, counter);
 
             //UTAX Function counter 7 (Monochrome scan only)
 
             counter = new Counter(CounterType.MonochromeScanOnly)
             {
-                Total = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.1347.42.2.1.1.1.6.1.7", bx),
-                Mono = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.1347.42.2.1.1.1.7.1.7", bx),
-                Color = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.1347.42.2.1.1.1.8.1.7", bx) +
-                        SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.1347.42.2.1.1.1.9.1.7", bx)
+                Total = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.1347.42.2.1.1.1.6.1.7", printerDevice),
+                Mono = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.1347.42.2.1.1.1.7.1.7", printerDevice),
+                Color = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.1347.42.2.1.1.1.8.1.7", printerDevice) +
+                        SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.1347.42.2.1.1.1.9.1.7", printerDevice)
             };
-            Statistic.AddCounter(bx, counter);
+            Statistic.AddCounter(printerDevice, counter);
 
             //UTAX Function counter 8,9 (Full colour scan only)
 
             counter = new Counter(CounterType.FullColourScanOnly)
             {
-                Total = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.1347.42.2.1.1.1.6.1.8", bx) +
-                        SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.1347.42.2.1.1.1.6.1.9", bx),
-                Mono = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.1347.42.2.1.1.1.7.1.8", bx) +
-                       SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.1347.42.2.1.1.1.7.1.9", bx),
-                Color = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.1347.42.2.1.1.1.8.1.8", bx) +
-                        SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.1347.42.2.1.1.1.8.1.9", bx)
+                Total = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.1347.42.2.1.1.1.6.1.8", printerDevice) +
+                        SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.1347.42.2.1.1.1.6.1.9", printerDevice),
+                Mono = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.1347.42.2.1.1.1.7.1.8", printerDevice) +
+                       SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.1347.42.2.1.1.1.7.1.9", printerDevice),
+                Color = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.1347.42.2.1.1.1.8.1.8", printerDevice) +
+                        SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.1347.42.2.1.1.1.8.1.9", printerDevice)
             };
-            Statistic.AddCounter(bx, counter);
+            Statistic.AddCounter(printerDevice, counter);
         }
         #endregion
     }

@@ -16,34 +16,34 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.UtaxM
     {
         public UtaxP5531DN(PrinterDevice printerDevice)
         {
-            bx = printerDevice;
-            AgentSDK.Log.Debug($"Reading => {bx.Manufacturer}, {bx.Model}, {bx.IpAddressResolved}");
+            this.printerDevice = printerDevice;
+            AgentSDK.Log.Debug($"Reading => {this.printerDevice.Manufacturer}, {this.printerDevice.Model}, {this.printerDevice.IpAddressResolved}");
 
         }
 
         public override void GetIsCopier()
         {
-bx.IsCopier = false;
+printerDevice.IsCopier = false;
         }
 
         public override void GetIsDuplex()
         {
-bx.IsDuplex = true;
+printerDevice.IsDuplex = true;
         }
 
         public override void GetIsColor()
         {
-bx.IsColor = false;
+printerDevice.IsColor = false;
         }
 
         public override void GetIsFax()
         {
-bx.IsFax = false;
+printerDevice.IsFax = false;
         }
 
         public override void GetIsScan()
         {
-bx.IsScan = false;
+printerDevice.IsScan = false;
         }
 
         public override string GetFirmwareVersion()
@@ -52,7 +52,7 @@ bx.IsScan = false;
             {
                 // Two firmware parts joined with "¬"; any exception from either read yields an
                 // empty string, never a partial version.
-                return SnmpHelper.GetResponse(".1.3.6.1.4.1.1347.42.5.4.1.5.1", bx).ToString() + "¬" + SnmpHelper.GetResponse(".1.3.6.1.4.1.1347.42.5.4.1.5.2", bx).ToString();
+                return SnmpHelper.GetResponse(".1.3.6.1.4.1.1347.42.5.4.1.5.1", printerDevice).ToString() + "¬" + SnmpHelper.GetResponse(".1.3.6.1.4.1.1347.42.5.4.1.5.2", printerDevice).ToString();
             }
             catch { return string.Empty; }
         }
@@ -61,11 +61,11 @@ bx.IsScan = false;
         {
             // The shared Utax list is loaded first so the loop below can adjust the maintenance
             // entry it created.
-            new UtaxDefaultModel(bx).LoadSuppliesList();
+            new UtaxDefaultModel(printerDevice).LoadSuppliesList();
 
             // Iterates a copy of the list; only the first maintenance supply gets its description
             // copied into the part number, later ones keep theirs.
-            foreach (var supply in bx.SuppliesList.ToList())
+            foreach (var supply in printerDevice.SuppliesList.ToList())
             {
 
                 if (supply.Type == Monitor.Business.Supplies.SupplyType.Maintenance)
@@ -82,47 +82,47 @@ bx.IsScan = false;
             var total = new dalvaLin.Monitor.Business.Counters.Counter(Monitor.Business.Counters.CounterType.Total);
             // The total counter uses the inherited general OID, unlike the model-specific OIDs
             // below.
-            total.Total = SnmpHelper.GetResponseInt32(OidGeneral, bx);
-            Statistic.AddCounter(bx, total);
+            total.Total = SnmpHelper.GetResponseInt32(OidGeneral, printerDevice);
+            Statistic.AddCounter(printerDevice, total);
 
             var pages = new dalvaLin.Monitor.Business.Counters.Counter(Monitor.Business.Counters.CounterType.TotalPages);
-            pages.Total = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.1347.42.2.5.1.1.3.1", bx);
+            pages.Total = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.1347.42.2.5.1.1.3.1", printerDevice);
             // Mono is set equal to Total because this model prints only in black, so colour stays
             // unset.
             pages.Mono = pages.Total;
-            Statistic.AddCounter(bx, pages);
+            Statistic.AddCounter(printerDevice, pages);
 
             var mono = new dalvaLin.Monitor.Business.Counters.Counter(Monitor.Business.Counters.CounterType.Mono);
-            mono.Total = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.1347.42.2.5.1.1.2.1", bx);
+            mono.Total = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.1347.42.2.5.1.1.2.1", printerDevice);
             mono.Mono = mono.Total;
-            Statistic.AddCounter(bx, mono);
+            Statistic.AddCounter(printerDevice, mono);
 
             var copy = new dalvaLin.Monitor.Business.Counters.Counter(Monitor.Business.Counters.CounterType.Copy);
-            copy.Total = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.1347.42.2.1.1.1.6.1.1", bx);
+            copy.Total = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.1347.42.2.1.1.1.6.1.1", printerDevice);
             copy.Mono = copy.Total;
-            Statistic.AddCounter(bx, copy);
+            Statistic.AddCounter(printerDevice, copy);
 
             var fax = new dalvaLin.Monitor.Business.Counters.Counter(Monitor.Business.Counters.CounterType.Fax);
-            fax.Total = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.1347.42.2.1.1.1.6.1.3", bx);
+            fax.Total = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.1347.42.2.1.1.1.6.1.3", printerDevice);
             fax.Mono = fax.Total;
-            Statistic.AddCounter(bx, fax);
+            Statistic.AddCounter(printerDevice, fax);
 
             var scanner = new dalvaLin.Monitor.Business.Counters.Counter(Monitor.Business.Counters.CounterType.Scanner);
-            scanner.Total = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.1347.42.2.1.1.1.6.1.5", bx);
+            scanner.Total = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.1347.42.2.1.1.1.6.1.5", printerDevice);
             scanner.Mono = scanner.Total;
-            Statistic.AddCounter(bx, scanner);
+            Statistic.AddCounter(printerDevice, scanner);
 
             var faxReceived = new dalvaLin.Monitor.Business.Counters.Counter(Monitor.Business.Counters.CounterType.Fax_Received);
-            faxReceived.Total = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.1347.42.2.1.1.1.6.1.6", bx);
+            faxReceived.Total = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.1347.42.2.1.1.1.6.1.6", printerDevice);
             faxReceived.Mono = faxReceived.Total;
-            Statistic.AddCounter(bx, faxReceived);
+            Statistic.AddCounter(printerDevice, faxReceived);
 
             var duplex = new dalvaLin.Monitor.Business.Counters.Counter(Monitor.Business.Counters.CounterType.Duplex);
             // Duplex total is the sum of two device counters; if either read fails or overflows
             // Int32 the sum is affected too.
-            duplex.Total = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.1347.42.2.1.1.1.6.1.8", bx) + SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.1347.42.2.1.1.1.6.1.9", bx);
+            duplex.Total = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.1347.42.2.1.1.1.6.1.8", printerDevice) + SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.1347.42.2.1.1.1.6.1.9", printerDevice);
             duplex.Mono = duplex.Total;
-            Statistic.AddCounter(bx, duplex);
+            Statistic.AddCounter(printerDevice, duplex);
         }
     }
 }

@@ -16,34 +16,34 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.UtaxM
     {
         public UtaxP6031DN(PrinterDevice printerDevice)
         {
-            bx = printerDevice;
-            AgentSDK.Log.Debug($"Reading => {bx.Manufacturer}, {bx.Model}, {bx.IpAddressResolved}");
+            this.printerDevice = printerDevice;
+            AgentSDK.Log.Debug($"Reading => {this.printerDevice.Manufacturer}, {this.printerDevice.Model}, {this.printerDevice.IpAddressResolved}");
            
         }
 
         public override void GetIsCopier()
         {
-bx.IsCopier = false;
+printerDevice.IsCopier = false;
         }
 
         public override void GetIsDuplex()
         {
-bx.IsDuplex = true;
+printerDevice.IsDuplex = true;
         }
 
         public override void GetIsColor()
         {
-bx.IsColor = false;
+printerDevice.IsColor = false;
         }
 
         public override void GetIsFax()
         {
-bx.IsFax = false;
+printerDevice.IsFax = false;
         }
 
         public override void GetIsScan()
         {
-bx.IsScan = false;
+printerDevice.IsScan = false;
         }
 
         public override string GetFirmwareVersion()
@@ -52,7 +52,7 @@ bx.IsScan = false;
             {
                 // Joins two firmware parts with "¬"; a failure on either read returns an empty
                 // string rather than half a version.
-                return SnmpHelper.GetResponse(".1.3.6.1.4.1.1347.42.5.4.1.5.1", bx).ToString() + "¬" + SnmpHelper.GetResponse(".1.3.6.1.4.1.1347.42.5.4.1.5.2", bx).ToString();
+                return SnmpHelper.GetResponse(".1.3.6.1.4.1.1347.42.5.4.1.5.1", printerDevice).ToString() + "¬" + SnmpHelper.GetResponse(".1.3.6.1.4.1.1347.42.5.4.1.5.2", printerDevice).ToString();
             }
             catch { return string.Empty; }
         }
@@ -60,11 +60,11 @@ bx.IsScan = false;
         public override void LoadSuppliesList()
         {
             // Shared Utax supplies are loaded before the maintenance entry is adjusted below.
-            new UtaxDefaultModel(bx).LoadSuppliesList();
+            new UtaxDefaultModel(printerDevice).LoadSuppliesList();
 
             // Loops over a snapshot and stops at the first maintenance supply, so only that one's
             // part number is overwritten with its description.
-            foreach (var supply in bx.SuppliesList.ToList())
+            foreach (var supply in printerDevice.SuppliesList.ToList())
             {
 
                 if (supply.Type == Monitor.Business.Supplies.SupplyType.Maintenance)
@@ -80,45 +80,45 @@ bx.IsScan = false;
         {
             var total = new dalvaLin.Monitor.Business.Counters.Counter(Monitor.Business.Counters.CounterType.Total);
             // The total counter comes from the inherited general OID.
-            total.Total = SnmpHelper.GetResponseInt32(OidGeneral, bx);
-            Statistic.AddCounter(bx, total);
+            total.Total = SnmpHelper.GetResponseInt32(OidGeneral, printerDevice);
+            Statistic.AddCounter(printerDevice, total);
 
             var pages = new dalvaLin.Monitor.Business.Counters.Counter(Monitor.Business.Counters.CounterType.TotalPages);
-            pages.Total = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.1347.42.2.5.1.1.3.1", bx);
+            pages.Total = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.1347.42.2.5.1.1.3.1", printerDevice);
             // Mono mirrors Total on every counter here since the device has no colour path.
             pages.Mono = pages.Total;
-            Statistic.AddCounter(bx, pages);
+            Statistic.AddCounter(printerDevice, pages);
 
             var mono = new dalvaLin.Monitor.Business.Counters.Counter(Monitor.Business.Counters.CounterType.Mono);
-            mono.Total = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.1347.42.2.5.1.1.2.1", bx);
+            mono.Total = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.1347.42.2.5.1.1.2.1", printerDevice);
             mono.Mono = mono.Total;
-            Statistic.AddCounter(bx, mono);
+            Statistic.AddCounter(printerDevice, mono);
 
             var copy = new dalvaLin.Monitor.Business.Counters.Counter(Monitor.Business.Counters.CounterType.Copy);
-            copy.Total = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.1347.42.2.1.1.1.6.1.1", bx);
+            copy.Total = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.1347.42.2.1.1.1.6.1.1", printerDevice);
             copy.Mono = copy.Total;
-            Statistic.AddCounter(bx, copy);
+            Statistic.AddCounter(printerDevice, copy);
 
             var fax = new dalvaLin.Monitor.Business.Counters.Counter(Monitor.Business.Counters.CounterType.Fax);
-            fax.Total = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.1347.42.2.1.1.1.6.1.3", bx);
+            fax.Total = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.1347.42.2.1.1.1.6.1.3", printerDevice);
             fax.Mono = fax.Total;
-            Statistic.AddCounter(bx, fax);
+            Statistic.AddCounter(printerDevice, fax);
 
             var scanner = new dalvaLin.Monitor.Business.Counters.Counter(Monitor.Business.Counters.CounterType.Scanner);
-            scanner.Total = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.1347.42.2.1.1.1.6.1.5", bx);
+            scanner.Total = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.1347.42.2.1.1.1.6.1.5", printerDevice);
             scanner.Mono = scanner.Total;
-            Statistic.AddCounter(bx, scanner);
+            Statistic.AddCounter(printerDevice, scanner);
 
             var faxReceived = new dalvaLin.Monitor.Business.Counters.Counter(Monitor.Business.Counters.CounterType.Fax_Received);
-            faxReceived.Total = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.1347.42.2.1.1.1.6.1.6", bx);
+            faxReceived.Total = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.1347.42.2.1.1.1.6.1.6", printerDevice);
             faxReceived.Mono = faxReceived.Total;
-            Statistic.AddCounter(bx, faxReceived);
+            Statistic.AddCounter(printerDevice, faxReceived);
 
             var duplex = new dalvaLin.Monitor.Business.Counters.Counter(Monitor.Business.Counters.CounterType.Duplex);
             // Duplex total adds two separate device counters; both are read on every call.
-            duplex.Total = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.1347.42.2.1.1.1.6.1.8", bx) + SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.1347.42.2.1.1.1.6.1.9", bx);
+            duplex.Total = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.1347.42.2.1.1.1.6.1.8", printerDevice) + SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.1347.42.2.1.1.1.6.1.9", printerDevice);
             duplex.Mono = duplex.Total;
-            Statistic.AddCounter(bx, duplex);
+            Statistic.AddCounter(printerDevice, duplex);
         }
 
     }

@@ -14,37 +14,37 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.UtaxM
     {
         public UtaxPC3066iMFP(Monitor.Business.PrinterDevice printerDevice)
         {
-            bx = printerDevice;            
+            this.printerDevice = printerDevice;            
             // The model string is read from the device here, so any later checks on the model name
             // see the device's own text.
             printerDevice.Model = SnmpHelper.GetResponse(OidModel, PrinterDevice).ToString();
 
-            FensaTra.SDK.Setup.AgentSDK.Log.Debug($"Reading => {bx.Manufacturer}, {bx.Model}, {bx.IpAddressResolved}");
+            FensaTra.SDK.Setup.AgentSDK.Log.Debug($"Reading => {this.printerDevice.Manufacturer}, {this.printerDevice.Model}, {this.printerDevice.IpAddressResolved}");
         }
 
         override public void GetIsCopier()
         {
-            bx.IsCopier = true;
+            printerDevice.IsCopier = true;
         }
 
         override public void GetIsDuplex()
         {
-            bx.IsDuplex = true;
+            printerDevice.IsDuplex = true;
         }
 
         override public void GetIsColor()
         {
-            bx.IsColor = true;
+            printerDevice.IsColor = true;
         }
 
         override public void GetIsFax()
         {
-            bx.IsFax = true; ;
+            printerDevice.IsFax = true; ;
         }
 
         override public void GetIsScan()
         {
-            bx.IsScan = true;
+            printerDevice.IsScan = true;
         }
 
         override public string GetFirmwareVersion()
@@ -54,7 +54,7 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.UtaxM
                 // The two firmware readings are joined with '¬', so anything that splits the
                 // version must split on that character. If either read throws, the whole result is
                 // an empty string.
-                return $"{SnmpHelper.GetResponse(".1.3.6.1.4.1.1347.42.5.4.1.5.1", bx).ToString()}¬{SnmpHelper.GetResponse(".1.3.6.1.4.1.1347.42.5.4.1.5.2", bx).ToString()}";
+                return $"{SnmpHelper.GetResponse(".1.3.6.1.4.1.1347.42.5.4.1.5.1", printerDevice).ToString()}¬{SnmpHelper.GetResponse(".1.3.6.1.4.1.1347.42.5.4.1.5.2", printerDevice).ToString()}";
             }
             catch
             {
@@ -70,7 +70,7 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.UtaxM
             base.LoadSuppliesList();
             // ToList() makes a copy, so the list can change while the loop runs without breaking
             // the foreach.
-            foreach (Supply s in this.bx.SuppliesList.ToList())
+            foreach (Supply s in this.printerDevice.SuppliesList.ToList())
             {
                 // Supplies that are not toner keep whatever PartNumber the base class gave them.
                 if (s.Type == SupplyType.toner) //Se é do tipo toner      
@@ -84,13 +84,13 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.UtaxM
                     {
                         // Each colour reads a fixed row of the supply description column, where
                         // the cyan toner is assumed to be at row 1.
-                        s.PartNumber = SnmpHelper.GetResponse(".1.3.6.1.2.1.43.11.1.1.6.1.1", bx).ToString();
+                        s.PartNumber = SnmpHelper.GetResponse(".1.3.6.1.2.1.43.11.1.1.6.1.1", printerDevice).ToString();
                     }
 
 
                     if ((s.ColorantValue.ToLower().Contains("magenta")))
                     {
-                        s.PartNumber = SnmpHelper.GetResponse(".1.3.6.1.2.1.43.11.1.1.6.1.2", bx).ToString();
+                        s.PartNumber = SnmpHelper.GetResponse(".1.3.6.1.2.1.43.11.1.1.6.1.2", printerDevice).ToString();
                     }
 
 
@@ -106,7 +106,7 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.UtaxM
                         (s.ColorantValue.ToLower().Contains("jaune")) ||
                         (s.ColorantValue.ToLower().Contains("giallo ")))
                     {
-                        s.PartNumber = SnmpHelper.GetResponse(".1.3.6.1.2.1.43.11.1.1.6.1.3", bx).ToString();
+                        s.PartNumber = SnmpHelper.GetResponse(".1.3.6.1.2.1.43.11.1.1.6.1.3", printerDevice).ToString();
                     }
 
 
@@ -122,7 +122,7 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.UtaxM
                         (s.ColorantValue.ToLower().Contains("negre")) ||
                         (s.ColorantValue.ToLower().Contains("noir")))
                     {
-                        s.PartNumber = SnmpHelper.GetResponse(".1.3.6.1.2.1.43.11.1.1.6.1.4", bx).ToString();
+                        s.PartNumber = SnmpHelper.GetResponse(".1.3.6.1.2.1.43.11.1.1.6.1.4", printerDevice).ToString();
                     }
                     //************************ TONER **********************************
                 }
@@ -144,72 +144,72 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.UtaxM
             TotalPage.Total = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.1347.42.3.1.1.1.1.1", PrinterDevice);
             TotalPage.Mono = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.1347.42.3.1.2.1.1.1.1", PrinterDevice);
             TotalPage.Color = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.1347.42.3.1.2.1.1.1.2", PrinterDevice);
-            Statistic.AddCounter(this.bx, TotalPage);
+            Statistic.AddCounter(this.printerDevice, TotalPage);
 
 
             Counter FaxPage = new Counter(CounterType.FaxPage);
             FaxPage.Total = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.1347.42.3.1.1.1.1.2", PrinterDevice);
             FaxPage.Mono = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.1347.42.3.1.2.1.1.2.1", PrinterDevice);
             FaxPage.Color = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.1347.42.3.1.2.1.1.2.2", PrinterDevice);
-            Statistic.AddCounter(this.bx, FaxPage);
+            Statistic.AddCounter(this.printerDevice, FaxPage);
 
 
             Counter Scan = new Counter(CounterType.Scan);
             Scan.Total = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.1347.42.2.5.1.1.2.1", PrinterDevice);
-            Statistic.AddCounter(this.bx, Scan);
+            Statistic.AddCounter(this.printerDevice, Scan);
 
 
             Counter ScanT = new Counter(CounterType.scanTPaperFeederADF);
             ScanT.Total = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.1347.42.3.1.3.1.1.2", PrinterDevice);
-            Statistic.AddCounter(this.bx, ScanT);
+            Statistic.AddCounter(this.printerDevice, ScanT);
 
 
             Counter TotalDoubleSide = new Counter(CounterType.TotalDoubleSide);
             TotalDoubleSide.Total = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.1347.42.3.1.4.1.1.1", PrinterDevice);
-            Statistic.AddCounter(this.bx, TotalDoubleSide);
+            Statistic.AddCounter(this.printerDevice, TotalDoubleSide);
 
 
             Counter Print = new Counter(CounterType.Print);
             Print.Total = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.1347.42.2.1.1.1.6.1.1", PrinterDevice);
             Print.Mono = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.1347.42.2.1.1.1.7.1.1", PrinterDevice);
             Print.Color = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.1347.42.2.1.1.1.8.1.1", PrinterDevice);
-            Statistic.AddCounter(this.bx, Print);
+            Statistic.AddCounter(this.printerDevice, Print);
 
 
             Counter Copy = new Counter(CounterType.Copy);
             Copy.Total = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.1347.42.2.1.1.1.6.1.3", PrinterDevice);
             Copy.Mono = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.1347.42.2.1.1.1.7.1.3", PrinterDevice);
             Copy.Color = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.1347.42.2.1.1.1.8.1.3", PrinterDevice);
-            Statistic.AddCounter(this.bx, Copy);
+            Statistic.AddCounter(this.printerDevice, Copy);
 
 
             Counter Fax = new Counter(CounterType.Fax);
             Fax.Total = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.1347.42.2.1.1.1.6.1.5", PrinterDevice);
             Fax.Mono = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.1347.42.2.1.1.1.7.1.5", PrinterDevice);
             Fax.Color = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.1347.42.2.1.1.1.8.1.5", PrinterDevice);
-            Statistic.AddCounter(this.bx, Fax);
+            Statistic.AddCounter(this.printerDevice, Fax);
 
 
             Counter Report = new Counter(CounterType.Report);
             Report.Total = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.1347.42.2.1.1.1.6.1.6", PrinterDevice);
             Report.Mono = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.1347.42.2.1.1.1.7.1.6", PrinterDevice);
             Report.Color = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.1347.42.2.1.1.1.8.1.6", PrinterDevice);
-            Statistic.AddCounter(this.bx, Report);
+            Statistic.AddCounter(this.printerDevice, Report);
 
 
             Counter MaintenanceKit = new Counter(CounterType.MaintenanceKitCount);
             // The maintenance figures add two device rows together. For example, readings of 1200
             // and 300 give 1500. Both are Int32, so a very large sum can overflow.
-            MaintenanceKit.Total = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.1347.42.2.1.1.1.6.1.8", this.bx) +
-                                   SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.1347.42.2.1.1.1.6.1.9", this.bx);
+            MaintenanceKit.Total = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.1347.42.2.1.1.1.6.1.8", this.printerDevice) +
+                                   SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.1347.42.2.1.1.1.6.1.9", this.printerDevice);
 
-            MaintenanceKit.Mono = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.1347.42.2.1.1.1.7.1.8", this.bx) +
-                                  SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.1347.42.2.1.1.1.7.1.9", this.bx);
+            MaintenanceKit.Mono = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.1347.42.2.1.1.1.7.1.8", this.printerDevice) +
+                                  SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.1347.42.2.1.1.1.7.1.9", this.printerDevice);
 
-            MaintenanceKit.Color = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.1347.42.2.1.1.1.8.1.8", this.bx) +
-                                   SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.1347.42.2.1.1.1.8.1.9", this.bx);
+            MaintenanceKit.Color = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.1347.42.2.1.1.1.8.1.8", this.printerDevice) +
+                                   SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.1347.42.2.1.1.1.8.1.9", this.printerDevice);
 
-            Statistic.AddCounter(this.bx, MaintenanceKit);
+            Statistic.AddCounter(this.printerDevice, MaintenanceKit);
         }
     }
 }

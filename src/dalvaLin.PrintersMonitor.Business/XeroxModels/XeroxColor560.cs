@@ -16,48 +16,48 @@ public class XeroxColor560 : XeroxStatistics
 
 	public XeroxColor560(PrinterDevice printerDevice)
 	{
-		base.bx = printerDevice;
-		AgentSDK.Log.Debug($"Reading => {base.bx.Manufacturer}, {base.bx.Model}, {base.bx.IpAddressResolved}");
-		_engine = new XeroxDefaultModel(base.bx);
+		base.printerDevice = printerDevice;
+		AgentSDK.Log.Debug($"Reading => {base.printerDevice.Manufacturer}, {base.printerDevice.Model}, {base.printerDevice.IpAddressResolved}");
+		_engine = new XeroxDefaultModel(base.printerDevice);
 	}
 
 	public override void GetIsColor()
 	{
-		base.bx.IsColor = true;
+		base.printerDevice.IsColor = true;
 	}
 
 	public override void GetIsCopier()
 	{
-		base.bx.IsCopier = true;
+		base.printerDevice.IsCopier = true;
 	}
 
 	public override void GetIsDuplex()
 	{
-		base.bx.IsDuplex = true;
+		base.printerDevice.IsDuplex = true;
 	}
 
 	public override void GetIsFax()
 	{
-		base.bx.IsFax = true;
+		base.printerDevice.IsFax = true;
 	}
 
 	public override void GetIsScan()
 	{
-		base.bx.IsScan = true;
+		base.printerDevice.IsScan = true;
 	}
 
 	public override string GetSerialNumber()
 	{
-		return SnmpHelper.GetResponse(".1.3.6.1.2.1.43.8.2.1.17.1.1", base.bx).ToString();
+		return SnmpHelper.GetResponse(".1.3.6.1.2.1.43.8.2.1.17.1.1", base.printerDevice).ToString();
 	}
 
 	public override void LoadSuppliesList()
 	{
 		_engine.LoadSuppliesList();
-		// Relies on _engine having filled bx.SuppliesList first. Each colour check is independent,
+		// Relies on _engine having filled printerDevice.SuppliesList first. Each colour check is independent,
 		// so a description naming two colours keeps the last match in the order black, yellow,
 		// magenta, cyan.
-		foreach (Supply supplies in base.bx.SuppliesList)
+		foreach (Supply supplies in base.printerDevice.SuppliesList)
 		{
 			if (supplies.Description.ToLower().Contains("black"))
 			{
@@ -83,13 +83,13 @@ public class XeroxColor560 : XeroxStatistics
 		_engine.LoadCountersList();
 		// ToList() takes a snapshot so entries can be removed from CountersList while iterating
 		// without invalidating the enumerator.
-		foreach (Counter item in base.bx.CountersList.ToList())
+		foreach (Counter item in base.printerDevice.CountersList.ToList())
 		{
 			// Drops any scan and fax counters the engine produced, so they are not duplicated by
 			// the ones added below.
 			if (item.Type.Equals(CounterType.SCAN_BN) || item.Type.Equals(CounterType.SCAN_Color) || item.Type.Equals(CounterType.FAX_BN) || item.Type.Equals(CounterType.FAX_Color) || item.Type.Equals(CounterType.TotalFaxes))
 			{
-				base.bx.CountersList.Remove(item);
+				base.printerDevice.CountersList.Remove(item);
 			}
 		}
 		string scanUnit = string.Empty;
@@ -103,27 +103,27 @@ public class XeroxColor560 : XeroxStatistics
 		if (scanUnit.Length > 0)
 		{
 			Counter scanMonoCounter = new Counter(CounterType.SCAN_BN);
-			scanMonoCounter.Total = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.253.8.53.13.2.1.6." + scanUnit + ".20.21", base.bx);
+			scanMonoCounter.Total = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.253.8.53.13.2.1.6." + scanUnit + ".20.21", base.printerDevice);
 			scanMonoCounter.Color = (scanMonoCounter.Mono = 0);
-			Statistic.AddCounter(base.bx, scanMonoCounter);
+			Statistic.AddCounter(base.printerDevice, scanMonoCounter);
 			Counter scanColorCounter = new Counter(CounterType.SCAN_Color);
-			scanColorCounter.Total = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.253.8.53.13.2.1.6." + scanUnit + ".20.66", base.bx);
+			scanColorCounter.Total = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.253.8.53.13.2.1.6." + scanUnit + ".20.66", base.printerDevice);
 			scanColorCounter.Color = (scanColorCounter.Mono = 0);
-			Statistic.AddCounter(base.bx, scanColorCounter);
+			Statistic.AddCounter(base.printerDevice, scanColorCounter);
 			Counter faxMonoCounter = new Counter(CounterType.FAX_BN);
 			// Fax counters use a fixed sub-unit 102 instead of the discovered one; only the scan
 			// counters depend on scanUnit.
-			faxMonoCounter.Total = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.253.8.53.13.2.1.6.102.20.11", base.bx);
+			faxMonoCounter.Total = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.253.8.53.13.2.1.6.102.20.11", base.printerDevice);
 			faxMonoCounter.Color = (faxMonoCounter.Mono = 0);
-			Statistic.AddCounter(base.bx, faxMonoCounter);
+			Statistic.AddCounter(base.printerDevice, faxMonoCounter);
 			Counter faxColorCounter = new Counter(CounterType.FAX_Color);
-			faxColorCounter.Total = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.253.8.53.13.2.1.6.102.20.12", base.bx);
+			faxColorCounter.Total = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.253.8.53.13.2.1.6.102.20.12", base.printerDevice);
 			faxColorCounter.Color = (faxColorCounter.Mono = 0);
-			Statistic.AddCounter(base.bx, faxColorCounter);
+			Statistic.AddCounter(base.printerDevice, faxColorCounter);
 			Counter totalFaxesCounter = new Counter(CounterType.TotalFaxes);
-			totalFaxesCounter.Total = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.253.8.53.13.2.1.6.102.20.23", base.bx);
+			totalFaxesCounter.Total = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.253.8.53.13.2.1.6.102.20.23", base.printerDevice);
 			totalFaxesCounter.Color = (totalFaxesCounter.Mono = 0);
-			Statistic.AddCounter(base.bx, totalFaxesCounter);
+			Statistic.AddCounter(base.printerDevice, totalFaxesCounter);
 		}
 	}
 
@@ -144,7 +144,7 @@ public class XeroxColor560 : XeroxStatistics
 		{
 			try
 			{
-				SnmpHelper.GetNextResponse(ref hrDesc, base.bx);
+				SnmpHelper.GetNextResponse(ref hrDesc, base.printerDevice);
 				// The prefix is the base OID without its last arc, e.g. "1.3.6.1.2.1.25.3.2.1" for
 				// "1.3.6.1.2.1.25.3.2.1.3".
 				if (hrDesc.IndexOf(baseOid.Substring(0, baseOid.LastIndexOf("."))) == -1)
@@ -168,7 +168,7 @@ public class XeroxColor560 : XeroxStatistics
 					{
 						hrDesc = hrDesc.Remove(0, 1);
 					}
-					description = SnmpHelper.GetResponse("." + hrDesc, base.bx).ToString();
+					description = SnmpHelper.GetResponse("." + hrDesc, base.printerDevice).ToString();
 				}
 			}
 			catch

@@ -11,40 +11,40 @@ public class XeroxColor570 : XeroxStatistics
 {
 	public XeroxColor570(PrinterDevice printerDevice)
 	{
-		base.bx = printerDevice;
-		AgentSDK.Log.Debug($"Reading => {base.bx.Manufacturer}, {base.bx.Model}, {base.bx.IpAddressResolved}");
+		base.printerDevice = printerDevice;
+		AgentSDK.Log.Debug($"Reading => {base.printerDevice.Manufacturer}, {base.printerDevice.Model}, {base.printerDevice.IpAddressResolved}");
 	}
 
 	public override void GetIsColor()
 	{
-		base.bx.IsColor = true;
+		base.printerDevice.IsColor = true;
 	}
 
 	public override void GetIsDuplex()
 	{
-		base.bx.IsDuplex = true;
+		base.printerDevice.IsDuplex = true;
 	}
 
 	public override void GetIsFax()
 	{
-		base.bx.IsFax = true;
+		base.printerDevice.IsFax = true;
 	}
 
 	public override void GetIsScan()
 	{
-		base.bx.IsScan = true;
+		base.printerDevice.IsScan = true;
 	}
 
 	public override void GetIsCopier()
 	{
-		base.bx.IsCopier = true;
+		base.printerDevice.IsCopier = true;
 	}
 
 	public override string GetFirmwareVersion()
 	{
 		try
 		{
-			string description = SnmpHelper.GetResponse(".1.3.6.1.2.1.1.1.0", base.bx).ToString();
+			string description = SnmpHelper.GetResponse(".1.3.6.1.2.1.1.1.0", base.printerDevice).ToString();
 			int start = description.ToLower().IndexOf("system");
 			// Keeps the text from "system" onward, with commas turned into "¬", presumably so the
 			// value cannot split a comma-separated field. If "system" is absent, IndexOf gives -1,
@@ -62,7 +62,7 @@ public class XeroxColor570 : XeroxStatistics
 		// Supplies come from the base reader; this pass only adjusts serials, colours and
 		// capacities.
 		base.LoadSuppliesList();
-		foreach (Supply supplies in base.bx.SuppliesList)
+		foreach (Supply supplies in base.printerDevice.SuppliesList)
 		{
 			// Assumes SerialNumber and ColorantValue are non-null; a null makes the call throw and
 			// aborts the loop.
@@ -130,7 +130,7 @@ public class XeroxColor570 : XeroxStatistics
 	public override void LoadCountersList()
 	{
 		base.LoadCountersList();
-		foreach (Counter counters in base.bx.CountersList)
+		foreach (Counter counters in base.printerDevice.CountersList)
 		{
 			if (counters.Type == CounterType.TotalPrintedSheets)
 			{
@@ -146,9 +146,9 @@ public class XeroxColor570 : XeroxStatistics
 	/// </summary>
 	private int SetMaxCapacity(int index)
 	{
-		if (SnmpHelper.GetResponse(".1.3.6.1.2.1.43.11.1.1.7.1." + index, base.bx).ToString().Contains("7"))
+		if (SnmpHelper.GetResponse(".1.3.6.1.2.1.43.11.1.1.7.1." + index, base.printerDevice).ToString().Contains("7"))
 		{
-			return SnmpHelper.GetResponseInt32(".1.3.6.1.2.1.43.11.1.1.8.1." + index, base.bx);
+			return SnmpHelper.GetResponseInt32(".1.3.6.1.2.1.43.11.1.1.8.1." + index, base.printerDevice);
 		}
 		return -2;
 	}

@@ -12,14 +12,14 @@ public class XeroxColorC70 : XeroxStatistics
 {
 	public XeroxColorC70(PrinterDevice printerDevice)
 	{
-		base.bx = printerDevice;
-		AgentSDK.Log.Debug($"Reading => {base.bx.Manufacturer}, {base.bx.Model}, {base.bx.IpAddressResolved}");
+		base.printerDevice = printerDevice;
+		AgentSDK.Log.Debug($"Reading => {base.printerDevice.Manufacturer}, {base.printerDevice.Model}, {base.printerDevice.IpAddressResolved}");
 	}
 
 	public override void LoadCountersList()
 	{
 		base.LoadCountersList();
-		foreach (Counter counters in base.bx.CountersList)
+		foreach (Counter counters in base.printerDevice.CountersList)
 		{
 			if (counters.Type == CounterType.TotalPrintedSheets)
 			{
@@ -32,7 +32,7 @@ public class XeroxColorC70 : XeroxStatistics
 	public override void LoadSuppliesList()
 	{
 		base.LoadSuppliesList();
-		foreach (Supply supplies in base.bx.SuppliesList)
+		foreach (Supply supplies in base.printerDevice.SuppliesList)
 		{
 			if (supplies.Type == SupplyType.T_CARTRIDGE)
 			{

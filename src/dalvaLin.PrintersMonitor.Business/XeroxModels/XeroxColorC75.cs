@@ -12,8 +12,8 @@ public class XeroxColorC75 : XeroxStatistics
 {
 	public XeroxColorC75(PrinterDevice printerDevice)
 	{
-		base.bx = printerDevice;
-		AgentSDK.Log.Debug($"Reading => {base.bx.Manufacturer}, {base.bx.Model}, {base.bx.IpAddressResolved}");
+		base.printerDevice = printerDevice;
+		AgentSDK.Log.Debug($"Reading => {base.printerDevice.Manufacturer}, {base.printerDevice.Model}, {base.printerDevice.IpAddressResolved}");
 	}
 
 	/// <summary>
@@ -35,7 +35,7 @@ public class XeroxColorC75 : XeroxStatistics
 			Supply supply = new Supply();
 			try
 			{
-				supply.Description = SnmpHelper.GetNextResponse(ref itemBase, base.bx).ToString();
+				supply.Description = SnmpHelper.GetNextResponse(ref itemBase, base.printerDevice).ToString();
 				// GetNext has left the supplies description column, so all rows have been read.
 				if (!itemBase.Contains("1.3.6.1.2.1.43.11.1.1.6.1"))
 				{
@@ -46,19 +46,19 @@ public class XeroxColorC75 : XeroxStatistics
 					supply.Description = supply.Description.Replace("?", "ç").Replace("‡", "ç").Replace("Æ", "ã");
 					int index = Convert.ToInt32(itemBase.Substring(itemBase.LastIndexOf(".") + 1));
 					supply.ClientControlID = index.ToString();
-					supply.Type = (SupplyType)SnmpHelper.GetResponseInt32(itemBase4 + index, base.bx);
-					supply.ColorantIndex = SnmpHelper.GetResponseInt32(itemBase7 + index, base.bx);
-					supply.ColorantValue = GetColorantValue(SnmpHelper.GetResponse(itemBase6 + supply.ColorantIndex, base.bx).ToString());
-					supply.Level = SnmpHelper.GetResponseInt32(itemBase3 + index, base.bx);
-					supply.Unit = SnmpHelper.GetResponseInt32(itemBase5 + index, base.bx);
-					supply.MaxCapacity = SnmpHelper.GetResponseInt32(itemBase2 + index, base.bx);
+					supply.Type = (SupplyType)SnmpHelper.GetResponseInt32(itemBase4 + index, base.printerDevice);
+					supply.ColorantIndex = SnmpHelper.GetResponseInt32(itemBase7 + index, base.printerDevice);
+					supply.ColorantValue = GetColorantValue(SnmpHelper.GetResponse(itemBase6 + supply.ColorantIndex, base.printerDevice).ToString());
+					supply.Level = SnmpHelper.GetResponseInt32(itemBase3 + index, base.printerDevice);
+					supply.Unit = SnmpHelper.GetResponseInt32(itemBase5 + index, base.printerDevice);
+					supply.MaxCapacity = SnmpHelper.GetResponseInt32(itemBase2 + index, base.printerDevice);
 					try
 					{
 						// Negative levels other than -3 fall back to one model-specific OID. That
 						// OID is the same for every row, so every such supply gets the same value.
 						if (supply.Level < 0 && supply.Level != -3)
 						{
-							supply.Level = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.236.11.5.1.1.9.14.0", base.bx);
+							supply.Level = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.236.11.5.1.1.9.14.0", base.printerDevice);
 							supply.StatusRemain = supply.Level;
 						}
 						// A level above 100 with no known capacity is not a percentage, so it is
@@ -98,9 +98,9 @@ public class XeroxColorC75 : XeroxStatistics
 			{
 				break;
 			}
-			Statistic.AddSupply(base.bx, supply);
+			Statistic.AddSupply(base.printerDevice, supply);
 		}
-		foreach (Supply supplies in base.bx.SuppliesList)
+		foreach (Supply supplies in base.printerDevice.SuppliesList)
 		{
 			try
 			{
@@ -217,7 +217,7 @@ public class XeroxColorC75 : XeroxStatistics
 			{
 				// The capacity table is skipped for the WorkCentre 6400X model and for
 				// toner-capture units.
-				if (base.bx.Model.ToLower() != "workcentre 6400x" && supplies.Type != SupplyType.TONER_CAPTURE)
+				if (base.printerDevice.Model.ToLower() != "workcentre 6400x" && supplies.Type != SupplyType.TONER_CAPTURE)
 				{
 					switch (supplies.PartNumber.ToLower())
 					{
@@ -304,7 +304,7 @@ public class XeroxColorC75 : XeroxStatistics
 					}
 				}
 			}
-			else if (base.bx.Model.ToLower().Contains("workcentre 5020"))
+			else if (base.printerDevice.Model.ToLower().Contains("workcentre 5020"))
 			{
 				if (supplies.Description.ToLower().Contains("toner"))
 				{
@@ -378,7 +378,7 @@ public class XeroxColorC75 : XeroxStatistics
 	public override void LoadCountersList()
 	{
 		base.LoadCountersList();
-		foreach (Counter counters in base.bx.CountersList)
+		foreach (Counter counters in base.printerDevice.CountersList)
 		{
 			if (counters.Type == CounterType.TotalPrintedSheets)
 			{

@@ -14,8 +14,8 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.Xerox
     {
         public XeroxD95(PrinterDevice printerDevice)
         {
-            bx = printerDevice;
-            AgentSDK.Log.Debug($"Reading => {bx.Manufacturer}, {bx.Model}, {bx.IpAddressResolved}");
+            this.printerDevice = printerDevice;
+            AgentSDK.Log.Debug($"Reading => {this.printerDevice.Manufacturer}, {this.printerDevice.Model}, {this.printerDevice.IpAddressResolved}");
         }
 
         /// <summary>
@@ -89,7 +89,7 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.Xerox
                 {
                     // GetNextResponse advances the cursor by ref, so after this call it holds the
                     // OID of the row just read.
-                    supply.Description = SnmpHelpers.SnmpHelper.GetNextResponse(ref _OID_DESCRIPTION_, bx).ToString();
+                    supply.Description = SnmpHelpers.SnmpHelper.GetNextResponse(ref _OID_DESCRIPTION_, printerDevice).ToString();
 
                     // A GET-NEXT past the last row returns the next column, so a cursor outside
                     // the description subtree means the table is done.
@@ -104,13 +104,13 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.Xerox
                         // ".1.3.6.1.2.1.43.11.1.1.6.1.4" gives 4.
                         int supplyIndex = Convert.ToInt32(_OID_DESCRIPTION_.Substring(_OID_DESCRIPTION_.LastIndexOf(".") + 1));
                         supply.ClientControlID = supplyIndex.ToString();
-                        supply.Type = (SupplyType)SnmpHelpers.SnmpHelper.GetResponseInt32(_OID_SUPPLY_TYPE_ + supplyIndex, bx);
+                        supply.Type = (SupplyType)SnmpHelpers.SnmpHelper.GetResponseInt32(_OID_SUPPLY_TYPE_ + supplyIndex, printerDevice);
                         // Here the colorant table is read with the supply index itself, unlike
                         // XeroxDocuColor252, which looks up the colorant index first.
-                        supply.ColorantValue = GetColorantValue(SnmpHelpers.SnmpHelper.GetResponse(_OID_COLORANT_VALUE_ + supplyIndex, bx).ToString());
-                        supply.Level = SnmpHelpers.SnmpHelper.GetResponseInt32(_OID_SUPPLY_LEVEL_ + supplyIndex, bx);
-                        supply.Unit = SnmpHelpers.SnmpHelper.GetResponseInt32(_OID_SUPPLY_UNIT_ + supplyIndex, bx);
-                        supply.MaxCapacity = SnmpHelpers.SnmpHelper.GetResponseInt32(_OID_MAX_CAPACITY_ + supplyIndex, bx);
+                        supply.ColorantValue = GetColorantValue(SnmpHelpers.SnmpHelper.GetResponse(_OID_COLORANT_VALUE_ + supplyIndex, printerDevice).ToString());
+                        supply.Level = SnmpHelpers.SnmpHelper.GetResponseInt32(_OID_SUPPLY_LEVEL_ + supplyIndex, printerDevice);
+                        supply.Unit = SnmpHelpers.SnmpHelper.GetResponseInt32(_OID_SUPPLY_UNIT_ + supplyIndex, printerDevice);
+                        supply.MaxCapacity = SnmpHelpers.SnmpHelper.GetResponseInt32(_OID_MAX_CAPACITY_ + supplyIndex, printerDevice);
 
                         // Unit 19 makes the level a percentage, so a capacity has no meaning. -2
                         // marks the capacity as not applicable, and the final pass skips
@@ -127,7 +127,7 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.Xerox
                             // value.
                             if ((supply.Level < 0) && (supply.Level != -3))
                             {
-                                supply.Level = SnmpHelpers.SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.236.11.5.1.1.9.14.0", bx);
+                                supply.Level = SnmpHelpers.SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.236.11.5.1.1.9.14.0", printerDevice);
                                 supply.StatusRemain = supply.Level;
                             }
                             // A level above 100 with no usable capacity cannot be turned into a
@@ -168,12 +168,12 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.Xerox
                     break;
                 }
 
-                Statistic.AddSupply(bx, supply);
+                Statistic.AddSupply(printerDevice, supply);
             }
 
             // Second pass over every supply already on the device, not just the ones added above.
             // Description formats differ between firmware, so each branch handles one layout.
-            foreach (var supply in bx.SuppliesList)
+            foreach (var supply in printerDevice.SuppliesList)
             {
                 try
                 {
@@ -329,7 +329,7 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.Xerox
                     // Known capacities are not applied for this model or for "supply used" rows.
                     // The match ignores case. Unknown part numbers keep the capacity the device
                     // reported.
-                    if (bx.Model.ToLower() != "workcentre 6400x" && supply.Type != SupplyType.supplyUsed)
+                    if (printerDevice.Model.ToLower() != "workcentre 6400x" && supply.Type != SupplyType.supplyUsed)
                         switch (supply.PartNumber.ToLower())
                         {
                             case "108r00668":
@@ -434,7 +434,7 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.Xerox
                                 break;
                         }
                 }
-                else if (bx.Model.ToLower().Contains("workcentre 5020"))
+                else if (printerDevice.Model.ToLower().Contains("workcentre 5020"))
                 {
                     if (supply.Description.ToLower().Contains("toner"))
                     {
@@ -468,12 +468,12 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.Xerox
 
             // Waste-toner rows are moved to the bin type and given a capacity read from a fixed
             // row 6, whatever their own index is.
-            foreach (Supply supply in bx.SuppliesList)
+            foreach (Supply supply in printerDevice.SuppliesList)
             {
                 if (supply.Type == SupplyType.wasteToner)
                 {
                     supply.Type = SupplyType.binWasteToner;
-                    supply.MaxCapacity = SnmpHelpers.SnmpHelper.GetResponseInt32(".1.3.6.1.2.1.43.11.1.1.8.1.6", bx);
+                    supply.MaxCapacity = SnmpHelpers.SnmpHelper.GetResponseInt32(".1.3.6.1.2.1.43.11.1.1.8.1.6", printerDevice);
                 }
             }
         }
@@ -484,7 +484,7 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.Xerox
         public override void LoadCountersList()
         {
             base.LoadCountersList();
-            foreach (var counter in bx.CountersList)
+            foreach (var counter in printerDevice.CountersList)
             {
                 if (counter.Type == CounterType.serverThreeColor)
                 {
@@ -497,7 +497,7 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.Xerox
                 {
                     // Unknown-type counters are replaced by a vendor-specific mono count, which is
                     // also used as their total.
-                    counter.Mono = SnmpHelpers.SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.253.8.53.13.2.1.6.1.20.39", bx);
+                    counter.Mono = SnmpHelpers.SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.253.8.53.13.2.1.6.1.20.39", printerDevice);
                     counter.Total = counter.Mono;
                 }
             }

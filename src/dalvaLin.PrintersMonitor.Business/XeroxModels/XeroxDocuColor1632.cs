@@ -13,23 +13,23 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.Xerox
     {
         public XeroxDocuColor1632(PrinterDevice printerDevice)
         {
-            bx = printerDevice;
-            AgentSDK.Log.Debug($"Reading => {bx.Manufacturer}, {bx.Model}, {bx.IpAddressResolved}");
+            this.printerDevice = printerDevice;
+            AgentSDK.Log.Debug($"Reading => {this.printerDevice.Manufacturer}, {this.printerDevice.Model}, {this.printerDevice.IpAddressResolved}");
         }
 
         public override void LoadCountersList()
         {
             Counter counter = new Counter(CounterType.serverThreeColor);
-            counter.Total = SnmpHelpers.SnmpHelper.GetResponseInt32(OidGeneral, bx);
-            counter.Mono = SnmpHelpers.SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.253.8.53.13.2.1.8.101.20.2", bx);
+            counter.Total = SnmpHelpers.SnmpHelper.GetResponseInt32(OidGeneral, printerDevice);
+            counter.Mono = SnmpHelpers.SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.253.8.53.13.2.1.8.101.20.2", printerDevice);
             // The colour count is derived. For example, a total of 50000 and mono of 32000 give a
             // colour count of 18000, and it goes negative if mono is above total.
             counter.Color = counter.Total - counter.Mono;
-            Statistic.AddCounter(bx, counter);
+            Statistic.AddCounter(printerDevice, counter);
 
             Counter paperCounter = new Counter(CounterType.totalPaper);
-            paperCounter.Total = SnmpHelpers.SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.253.8.53.13.2.1.8.101.20.3", bx);
-            Statistic.AddCounter(bx, paperCounter);
+            paperCounter.Total = SnmpHelpers.SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.253.8.53.13.2.1.8.101.20.3", printerDevice);
+            Statistic.AddCounter(printerDevice, paperCounter);
         }
 
         public override void LoadSuppliesList()

@@ -14,8 +14,8 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.Xerox
     {
         public XeroxDocuColor252(PrinterDevice printerDevice)
         {
-            bx = printerDevice;
-            AgentSDK.Log.Debug($"Reading => {bx.Manufacturer}, {bx.Model}, {bx.IpAddressResolved}");
+            this.printerDevice = printerDevice;
+            AgentSDK.Log.Debug($"Reading => {this.printerDevice.Manufacturer}, {this.printerDevice.Model}, {this.printerDevice.IpAddressResolved}");
         }
 
         /// <summary>
@@ -23,7 +23,7 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.Xerox
         /// </summary>
         public override string GetSerialNumber()
         {
-            return SnmpHelpers.SnmpHelper.GetResponse(".1.3.6.1.2.1.43.9.2.1.11.1.1", bx).ToString();
+            return SnmpHelpers.SnmpHelper.GetResponse(".1.3.6.1.2.1.43.9.2.1.11.1.1", printerDevice).ToString();
         }
 
         /// <summary>
@@ -47,7 +47,7 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.Xerox
                 Supply supply = new();
                 try
                 {
-                    supply.Description = SnmpHelpers.SnmpHelper.GetNextResponse(ref _OID_DESCRIPTION_, bx).ToString();
+                    supply.Description = SnmpHelpers.SnmpHelper.GetNextResponse(ref _OID_DESCRIPTION_, printerDevice).ToString();
 
                     // A cursor outside the description column means the walk has passed the last
                     // supply row.
@@ -59,15 +59,15 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.Xerox
                         // The supply row index is the last arc of the OID just returned.
                         int supplyIndex = Convert.ToInt32(_OID_DESCRIPTION_.Substring(_OID_DESCRIPTION_.LastIndexOf(".") + 1));
                         supply.ClientControlID = supplyIndex.ToString();
-                        supply.Type = (SupplyType)SnmpHelpers.SnmpHelper.GetResponseInt32(_OID_SUPPLY_TYPE_ + supplyIndex, bx);
+                        supply.Type = (SupplyType)SnmpHelpers.SnmpHelper.GetResponseInt32(_OID_SUPPLY_TYPE_ + supplyIndex, printerDevice);
 
                         // The colorant table is indexed by colorant index, not supply index, so
                         // this read has to come before the colorant value read.
-                        supply.ColorantIndex = SnmpHelpers.SnmpHelper.GetResponseInt32(_OID_COLORANT_INDEX_ + supplyIndex, bx);
-                        supply.ColorantValue = GetColorantValue(SnmpHelpers.SnmpHelper.GetResponse(_OID_COLORANT_VALUE_ + supply.ColorantIndex, bx).ToString());
-                        supply.Level = SnmpHelpers.SnmpHelper.GetResponseInt32(_OID_SUPPLY_LEVEL_ + supplyIndex, bx);
-                        supply.Unit = SnmpHelpers.SnmpHelper.GetResponseInt32(_OID_SUPPLY_UNIT_ + supplyIndex, bx);
-                        supply.MaxCapacity = SnmpHelpers.SnmpHelper.GetResponseInt32(_OID_MAX_CAPACITY_ + supplyIndex, bx);
+                        supply.ColorantIndex = SnmpHelpers.SnmpHelper.GetResponseInt32(_OID_COLORANT_INDEX_ + supplyIndex, printerDevice);
+                        supply.ColorantValue = GetColorantValue(SnmpHelpers.SnmpHelper.GetResponse(_OID_COLORANT_VALUE_ + supply.ColorantIndex, printerDevice).ToString());
+                        supply.Level = SnmpHelpers.SnmpHelper.GetResponseInt32(_OID_SUPPLY_LEVEL_ + supplyIndex, printerDevice);
+                        supply.Unit = SnmpHelpers.SnmpHelper.GetResponseInt32(_OID_SUPPLY_UNIT_ + supplyIndex, printerDevice);
+                        supply.MaxCapacity = SnmpHelpers.SnmpHelper.GetResponseInt32(_OID_MAX_CAPACITY_ + supplyIndex, printerDevice);
 
 
                         try
@@ -76,7 +76,7 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.Xerox
                             // scalar.
                             if ((supply.Level < 0) && (supply.Level != -3))
                             {
-                                supply.Level = SnmpHelpers.SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.236.11.5.1.1.9.14.0", bx);
+                                supply.Level = SnmpHelpers.SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.236.11.5.1.1.9.14.0", printerDevice);
                                 supply.StatusRemain = supply.Level;
                             }
                             if (supply.Level > 100 && supply.MaxCapacity <= 0)
@@ -123,12 +123,12 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.Xerox
                 {
                     break;
                 }
-                Statistic.AddSupply(bx, supply);
+                Statistic.AddSupply(printerDevice, supply);
             }
 
             // Same parsing as XeroxD95. The branch order and the Substring lengths carry the same
             // limits.
-            foreach (var supply in bx.SuppliesList)
+            foreach (var supply in printerDevice.SuppliesList)
             {
                 try
                 {
@@ -261,7 +261,7 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.Xerox
                 if (supply.PartNumber.Length > 0)
                 {
                     // The capacity table is not applied for this model or for "supply used" rows.
-                    if (bx.Model.ToLower() != "workcentre 6400x" && supply.Type != SupplyType.supplyUsed)
+                    if (printerDevice.Model.ToLower() != "workcentre 6400x" && supply.Type != SupplyType.supplyUsed)
                         switch (supply.PartNumber.ToLower())
                         {
                             case "108r00668":
@@ -366,7 +366,7 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.Xerox
                                 break;
                         }
                 }
-                else if (bx.Model.ToLower().Contains("workcentre 5020"))
+                else if (printerDevice.Model.ToLower().Contains("workcentre 5020"))
                 {
                     if (supply.Description.ToLower().Contains("toner"))
                     {
@@ -447,7 +447,7 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.Xerox
         public override void LoadCountersList()
         {
             base.LoadCountersList();
-            foreach (var counter in bx.CountersList)
+            foreach (var counter in printerDevice.CountersList)
             {
                 if (counter.Type == CounterType.serverThreeColor)
                 {

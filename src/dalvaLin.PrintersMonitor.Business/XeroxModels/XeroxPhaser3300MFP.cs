@@ -11,8 +11,8 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.Xerox
     {
         public XeroxPhaser3300MFP(PrinterDevice printerDevice)
         {
-            bx = printerDevice;
-            AgentSDK.Log.Debug($"Reading => {bx.Manufacturer}, {bx.Model}, {bx.IpAddressResolved}");
+            this.printerDevice = printerDevice;
+            AgentSDK.Log.Debug($"Reading => {this.printerDevice.Manufacturer}, {this.printerDevice.Model}, {this.printerDevice.IpAddressResolved}");
         }
 
         /// <summary>
@@ -38,7 +38,7 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.Xerox
             {
                 try
                 {
-                    dalvaLin.PrintersMonitor.Business.SnmpHelpers.SnmpHelper.GetNextResponse(ref hrDesc, bx);
+                    dalvaLin.PrintersMonitor.Business.SnmpHelpers.SnmpHelper.GetNextResponse(ref hrDesc, printerDevice);
                     // The prefix is the starting OID minus its last arc. For
                     // "1.3.6.1.2.1.25.3.2.1.3" that is "1.3.6.1.2.1.25.3.2.1", so the first OID
                     // outside that subtree stops the walk.
@@ -62,7 +62,7 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.Xerox
                     {
                         // The row is read again with a leading dot added, and the value becomes
                         // its description text.
-                        Val = dalvaLin.PrintersMonitor.Business.SnmpHelpers.SnmpHelper.GetResponse($".{hrDesc}", bx).ToString();
+                        Val = dalvaLin.PrintersMonitor.Business.SnmpHelpers.SnmpHelper.GetResponse($".{hrDesc}", printerDevice).ToString();
                     }
                 }
                 catch
@@ -155,22 +155,22 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.Xerox
             }
 
             Counter CounterTotalImpressions = new Counter(CounterType.TotalImpressions);
-            CounterTotalImpressions.Total = dalvaLin.PrintersMonitor.Business.SnmpHelpers.SnmpHelper.GetResponseInt32(OidGeneral, bx);
+            CounterTotalImpressions.Total = dalvaLin.PrintersMonitor.Business.SnmpHelpers.SnmpHelper.GetResponseInt32(OidGeneral, printerDevice);
             CounterTotalImpressions.Mono = 0;
-            Statistic.AddCounter(bx, CounterTotalImpressions);
+            Statistic.AddCounter(printerDevice, CounterTotalImpressions);
 
             Counter CounterMonochromePages = new Counter(CounterType.TotalImpressions);
-            CounterMonochromePages.Total = dalvaLin.PrintersMonitor.Business.SnmpHelpers.SnmpHelper.GetResponseInt32(OidGeneral, bx);
+            CounterMonochromePages.Total = dalvaLin.PrintersMonitor.Business.SnmpHelpers.SnmpHelper.GetResponseInt32(OidGeneral, printerDevice);
             CounterMonochromePages.Mono = 0;
-            Statistic.AddCounter(bx, CounterMonochromePages);
+            Statistic.AddCounter(printerDevice, CounterMonochromePages);
 
             if (Fax.Length > 0)
             {
                 Counter CounterFaxesFullColor = new Counter(CounterType.FaxesFullColor);
-                CounterFaxesFullColor.Mono = dalvaLin.PrintersMonitor.Business.SnmpHelpers.SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.253.8.53.13.2.1.6." + Fax + ".20.3", bx);
-                CounterFaxesFullColor.Color = dalvaLin.PrintersMonitor.Business.SnmpHelpers.SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.253.8.53.13.2.1.6." + Fax + ".20.25", bx);
+                CounterFaxesFullColor.Mono = dalvaLin.PrintersMonitor.Business.SnmpHelpers.SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.253.8.53.13.2.1.6." + Fax + ".20.3", printerDevice);
+                CounterFaxesFullColor.Color = dalvaLin.PrintersMonitor.Business.SnmpHelpers.SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.253.8.53.13.2.1.6." + Fax + ".20.25", printerDevice);
                 CounterFaxesFullColor.Total = CounterFaxesFullColor.Mono + CounterFaxesFullColor.Color;
-                Statistic.AddCounter(bx, CounterFaxesFullColor);
+                Statistic.AddCounter(printerDevice, CounterFaxesFullColor);
             }
 
             // The fax-unit values go in first, then the unit 1 values are added with +=. The total
@@ -178,45 +178,45 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.Xerox
             Counter CounterTotalAllPages = new Counter(CounterType.TotalAllPages);
             if (Fax.Length > 0)
             {
-                CounterTotalAllPages.Mono = dalvaLin.PrintersMonitor.Business.SnmpHelpers.SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.253.8.53.13.2.1.6." + Fax + ".20.5", bx);
-                CounterTotalAllPages.Color = dalvaLin.PrintersMonitor.Business.SnmpHelpers.SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.253.8.53.13.2.1.6." + Fax + ".20.27", bx);
+                CounterTotalAllPages.Mono = dalvaLin.PrintersMonitor.Business.SnmpHelpers.SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.253.8.53.13.2.1.6." + Fax + ".20.5", printerDevice);
+                CounterTotalAllPages.Color = dalvaLin.PrintersMonitor.Business.SnmpHelpers.SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.253.8.53.13.2.1.6." + Fax + ".20.27", printerDevice);
             }
-            CounterTotalAllPages.Mono += dalvaLin.PrintersMonitor.Business.SnmpHelpers.SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.253.8.53.13.2.1.6." + Ind + ".20.9", bx);
-            CounterTotalAllPages.Color += dalvaLin.PrintersMonitor.Business.SnmpHelpers.SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.253.8.53.13.2.1.6." + Ind + ".20.31", bx);
+            CounterTotalAllPages.Mono += dalvaLin.PrintersMonitor.Business.SnmpHelpers.SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.253.8.53.13.2.1.6." + Ind + ".20.9", printerDevice);
+            CounterTotalAllPages.Color += dalvaLin.PrintersMonitor.Business.SnmpHelpers.SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.253.8.53.13.2.1.6." + Ind + ".20.31", printerDevice);
             CounterTotalAllPages.Total = CounterTotalAllPages.Mono + CounterTotalAllPages.Color;
-            Statistic.AddCounter(bx, CounterTotalAllPages);
+            Statistic.AddCounter(printerDevice, CounterTotalAllPages);
 
             Counter CounterPagesPrinted = new Counter(CounterType.PagesPrinted);
-            CounterPagesPrinted.Mono = dalvaLin.PrintersMonitor.Business.SnmpHelpers.SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.253.8.53.13.2.1.6." + Ind + ".20.44", bx);
-            CounterPagesPrinted.Color = dalvaLin.PrintersMonitor.Business.SnmpHelpers.SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.253.8.53.13.2.1.6." + Ind + ".20.43", bx);
+            CounterPagesPrinted.Mono = dalvaLin.PrintersMonitor.Business.SnmpHelpers.SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.253.8.53.13.2.1.6." + Ind + ".20.44", printerDevice);
+            CounterPagesPrinted.Color = dalvaLin.PrintersMonitor.Business.SnmpHelpers.SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.253.8.53.13.2.1.6." + Ind + ".20.43", printerDevice);
             CounterPagesPrinted.Total = CounterPagesPrinted.Mono + CounterPagesPrinted.Color;
-            Statistic.AddCounter(bx, CounterPagesPrinted);
+            Statistic.AddCounter(printerDevice, CounterPagesPrinted);
 
             if (Fax.Length > 0)
             {
                 Counter CounterFaxesMonochrome = new Counter(CounterType.FaxesMonochrome);
-                CounterFaxesMonochrome.Mono = dalvaLin.PrintersMonitor.Business.SnmpHelpers.SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.253.8.53.13.2.1.6." + Fax + ".20.6", bx);
-                CounterFaxesMonochrome.Color = dalvaLin.PrintersMonitor.Business.SnmpHelpers.SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.253.8.53.13.2.1.6." + Fax + ".20.28", bx);
+                CounterFaxesMonochrome.Mono = dalvaLin.PrintersMonitor.Business.SnmpHelpers.SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.253.8.53.13.2.1.6." + Fax + ".20.6", printerDevice);
+                CounterFaxesMonochrome.Color = dalvaLin.PrintersMonitor.Business.SnmpHelpers.SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.253.8.53.13.2.1.6." + Fax + ".20.28", printerDevice);
                 CounterFaxesMonochrome.Total = CounterFaxesMonochrome.Mono + CounterFaxesMonochrome.Color;
-                Statistic.AddCounter(bx, CounterFaxesMonochrome);
+                Statistic.AddCounter(printerDevice, CounterFaxesMonochrome);
             }
 
             Counter CounterScanToFax = new Counter(CounterType.ScanToFax);
-            CounterScanToFax.Mono = dalvaLin.PrintersMonitor.Business.SnmpHelpers.SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.253.8.53.13.2.1.6." + Ind + ".20.10", bx);
-            CounterScanToFax.Color = dalvaLin.PrintersMonitor.Business.SnmpHelpers.SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.253.8.53.13.2.1.6." + Ind + ".20.32", bx);
+            CounterScanToFax.Mono = dalvaLin.PrintersMonitor.Business.SnmpHelpers.SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.253.8.53.13.2.1.6." + Ind + ".20.10", printerDevice);
+            CounterScanToFax.Color = dalvaLin.PrintersMonitor.Business.SnmpHelpers.SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.253.8.53.13.2.1.6." + Ind + ".20.32", printerDevice);
             CounterScanToFax.Total = CounterScanToFax.Mono + CounterScanToFax.Color;
-            Statistic.AddCounter(bx, CounterScanToFax);
+            Statistic.AddCounter(printerDevice, CounterScanToFax);
 
             Counter CounterTotalScannedImages = new Counter(CounterType.TotalScannedImages);
             // Unit 9 is fixed here and does not come from the walk.
-            CounterTotalScannedImages.Total = dalvaLin.PrintersMonitor.Business.SnmpHelpers.SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.253.8.53.13.2.1.6.9.20.14", bx);
-            Statistic.AddCounter(bx, CounterTotalScannedImages);
+            CounterTotalScannedImages.Total = dalvaLin.PrintersMonitor.Business.SnmpHelpers.SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.253.8.53.13.2.1.6.9.20.14", printerDevice);
+            Statistic.AddCounter(printerDevice, CounterTotalScannedImages);
 
             if (FInt.Length > 0)
             {
                 Counter CounterPagesPrintedInternetFax = new Counter(CounterType.PagesPrintedInternetFax);
-                CounterPagesPrintedInternetFax.Total = dalvaLin.PrintersMonitor.Business.SnmpHelpers.SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.253.8.53.13.2.1.6." + FInt + ".20.17", bx);
-                Statistic.AddCounter(bx, CounterPagesPrintedInternetFax);
+                CounterPagesPrintedInternetFax.Total = dalvaLin.PrintersMonitor.Business.SnmpHelpers.SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.253.8.53.13.2.1.6." + FInt + ".20.17", printerDevice);
+                Statistic.AddCounter(printerDevice, CounterPagesPrintedInternetFax);
             }
             // Adds the scan counter (.20.13) from the scanner and internet fax units plus the
             // fixed units 138, 139 and 104. Any of these that fails to read adds whatever
@@ -224,25 +224,25 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.Xerox
             if ((Sca.Length > 0) || (FInt.Length > 0))
             {
                 Counter CounterPagesScanned = new Counter(CounterType.PagesScanned);
-                CounterPagesScanned.Total = dalvaLin.PrintersMonitor.Business.SnmpHelpers.SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.253.8.53.13.2.1.6." + Sca + ".20.13", bx);
-                CounterPagesScanned.Total += dalvaLin.PrintersMonitor.Business.SnmpHelpers.SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.253.8.53.13.2.1.6." + FInt + ".20.13", bx);
-                CounterPagesScanned.Total += dalvaLin.PrintersMonitor.Business.SnmpHelpers.SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.253.8.53.13.2.1.6.138.20.13", bx);
-                CounterPagesScanned.Total += dalvaLin.PrintersMonitor.Business.SnmpHelpers.SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.253.8.53.13.2.1.6.139.20.13", bx);
-                CounterPagesScanned.Total += dalvaLin.PrintersMonitor.Business.SnmpHelpers.SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.253.8.53.13.2.1.6.104.20.13", bx);
-                Statistic.AddCounter(bx, CounterPagesScanned);
+                CounterPagesScanned.Total = dalvaLin.PrintersMonitor.Business.SnmpHelpers.SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.253.8.53.13.2.1.6." + Sca + ".20.13", printerDevice);
+                CounterPagesScanned.Total += dalvaLin.PrintersMonitor.Business.SnmpHelpers.SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.253.8.53.13.2.1.6." + FInt + ".20.13", printerDevice);
+                CounterPagesScanned.Total += dalvaLin.PrintersMonitor.Business.SnmpHelpers.SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.253.8.53.13.2.1.6.138.20.13", printerDevice);
+                CounterPagesScanned.Total += dalvaLin.PrintersMonitor.Business.SnmpHelpers.SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.253.8.53.13.2.1.6.139.20.13", printerDevice);
+                CounterPagesScanned.Total += dalvaLin.PrintersMonitor.Business.SnmpHelpers.SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.253.8.53.13.2.1.6.104.20.13", printerDevice);
+                Statistic.AddCounter(printerDevice, CounterPagesScanned);
             }
             if (Cop.Length > 0)
             {
                 // Copy impressions are the sum of counters 11, 12 and 21 on the copy unit.
                 Counter CounterCopyImpressionsTotal = new Counter(CounterType.CopyImpressionsTotal);
-                CounterCopyImpressionsTotal.Total = dalvaLin.PrintersMonitor.Business.SnmpHelpers.SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.253.8.53.13.2.1.6." + Cop + ".20.11", bx);
-                CounterCopyImpressionsTotal.Total += dalvaLin.PrintersMonitor.Business.SnmpHelpers.SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.253.8.53.13.2.1.6." + Cop + ".20.12", bx);
-                CounterCopyImpressionsTotal.Total += dalvaLin.PrintersMonitor.Business.SnmpHelpers.SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.253.8.53.13.2.1.6." + Cop + ".20.21", bx);
-                Statistic.AddCounter(bx, CounterCopyImpressionsTotal);
+                CounterCopyImpressionsTotal.Total = dalvaLin.PrintersMonitor.Business.SnmpHelpers.SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.253.8.53.13.2.1.6." + Cop + ".20.11", printerDevice);
+                CounterCopyImpressionsTotal.Total += dalvaLin.PrintersMonitor.Business.SnmpHelpers.SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.253.8.53.13.2.1.6." + Cop + ".20.12", printerDevice);
+                CounterCopyImpressionsTotal.Total += dalvaLin.PrintersMonitor.Business.SnmpHelpers.SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.253.8.53.13.2.1.6." + Cop + ".20.21", printerDevice);
+                Statistic.AddCounter(printerDevice, CounterCopyImpressionsTotal);
 
                 Counter CounterCopiesFullColor = new Counter(CounterType.CopiesFullColor);
-                CounterCopiesFullColor.Total = dalvaLin.PrintersMonitor.Business.SnmpHelpers.SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.253.8.53.13.2.1.6." + Cop + ".20.66", bx);
-                Statistic.AddCounter(bx, CounterCopiesFullColor);
+                CounterCopiesFullColor.Total = dalvaLin.PrintersMonitor.Business.SnmpHelpers.SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.253.8.53.13.2.1.6." + Cop + ".20.66", printerDevice);
+                Statistic.AddCounter(printerDevice, CounterCopiesFullColor);
             }
         }
 
@@ -250,7 +250,7 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.Xerox
         {
             base.LoadSuppliesList();
 
-            foreach (Supply s in bx.SuppliesList)
+            foreach (Supply s in printerDevice.SuppliesList)
             {
                 // Drops the first five characters of every part number. String.Remove throws if a
                 // part number is shorter than five characters.

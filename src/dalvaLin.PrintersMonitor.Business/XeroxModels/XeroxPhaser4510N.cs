@@ -9,8 +9,8 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.Xerox
     {
         public XeroxPhaser4510N(PrinterDevice printerDevice)
         {
-            bx = printerDevice;
-            AgentSDK.Log.Debug($"Reading => {bx.Manufacturer}, {bx.Model}, {bx.IpAddressResolved}");
+            this.printerDevice = printerDevice;
+            AgentSDK.Log.Debug($"Reading => {this.printerDevice.Manufacturer}, {this.printerDevice.Model}, {this.printerDevice.IpAddressResolved}");
         }
 
         /// <summary>
@@ -19,14 +19,14 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.Xerox
         public override void LoadCountersList()
         {
             Counter CounterTotalImpressions = new Counter(CounterType.TotalImpressions);
-            CounterTotalImpressions.Total = dalvaLin.PrintersMonitor.Business.SnmpHelpers.SnmpHelper.GetResponseInt32(OidGeneral, bx);
-            Statistic.AddCounter(bx, CounterTotalImpressions);
+            CounterTotalImpressions.Total = dalvaLin.PrintersMonitor.Business.SnmpHelpers.SnmpHelper.GetResponseInt32(OidGeneral, printerDevice);
+            Statistic.AddCounter(printerDevice, CounterTotalImpressions);
 
             Counter CounterTotalAllPages = new Counter(CounterType.TotalAllPages);
             // Total-all-pages comes from counter .20.16 on unit 1, unlike the .20.39 used by the
             // 3635MFP.
-            CounterTotalAllPages.Total = dalvaLin.PrintersMonitor.Business.SnmpHelpers.SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.253.8.53.13.2.1.6.1.20.16", bx);
-            Statistic.AddCounter(bx, CounterTotalAllPages);
+            CounterTotalAllPages.Total = dalvaLin.PrintersMonitor.Business.SnmpHelpers.SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.253.8.53.13.2.1.6.1.20.16", printerDevice);
+            Statistic.AddCounter(printerDevice, CounterTotalAllPages);
         }
 
         /// <summary>

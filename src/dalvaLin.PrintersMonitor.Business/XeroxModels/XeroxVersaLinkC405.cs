@@ -15,29 +15,29 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.Xerox
     {
         public XeroxVersaLinkC405(PrinterDevice printerDevice) 
         {
-            PD = printerDevice;
-            AgentSDK.Log.Debug($@"Reading => {PD.Manufacturer}, {PD.Model}, {PD.IpAddressResolved}");
+            this.printerDevice = printerDevice;
+            AgentSDK.Log.Debug($@"Reading => {this.printerDevice.Manufacturer}, {this.printerDevice.Model}, {this.printerDevice.IpAddressResolved}");
         }
 
         public override void GetIsCopier()
         {
-            PD.IsCopier = true;
+            printerDevice.IsCopier = true;
         }
         public override void GetIsFax()
         {
-            PD.IsFax = true;
+            printerDevice.IsFax = true;
         }
         public override void GetIsColor()
         {
-            PD.IsColor = true;
+            printerDevice.IsColor = true;
         }
         public override void GetIsDuplex()
         {
-            PD.IsDuplex = true;
+            printerDevice.IsDuplex = true;
         }
         public override void GetIsScan()
         {
-            PD.IsScan = true;
+            printerDevice.IsScan = true;
         }
 
         public override void LoadSuppliesList()
@@ -59,7 +59,7 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.Xerox
                 var supply = new Supply();
                 try
                 {
-                    supply.Description = SnmpHelper.GetNextResponse(ref oid, PD).ToString();
+                    supply.Description = SnmpHelper.GetNextResponse(ref oid, printerDevice).ToString();
                     // GetNextResponse moves on to the next column once the description rows run
                     // out, so leaving this prefix means the table has been fully read.
                     if (!oid.Contains("1.3.6.1.2.1.43.11.1.1.6.1")) break;
@@ -73,11 +73,11 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.Xerox
                         // capacity.
                         var number = Convert.ToInt32(oid.Substring(oid.LastIndexOf('.') + 1));
                         supply.ClientControlID = number.ToString();
-                        supply.Type = (SupplyType)SnmpHelper.GetResponseInt32((typeOid + number.ToString()), PD);
-                        supply.ColorantValue = GetColorantValue(SnmpHelper.GetResponse((numorderOid + number.ToString()), PD).ToString());
-                        supply.Level = SnmpHelper.GetResponseInt32((levelOid + number.ToString()), PD);
-                        supply.Unit = SnmpHelper.GetResponseInt32((unitOid + number.ToString()), PD);
-                        supply.MaxCapacity = SnmpHelper.GetResponseInt32((countOid + number.ToString()), PD);
+                        supply.Type = (SupplyType)SnmpHelper.GetResponseInt32((typeOid + number.ToString()), printerDevice);
+                        supply.ColorantValue = GetColorantValue(SnmpHelper.GetResponse((numorderOid + number.ToString()), printerDevice).ToString());
+                        supply.Level = SnmpHelper.GetResponseInt32((levelOid + number.ToString()), printerDevice);
+                        supply.Unit = SnmpHelper.GetResponseInt32((unitOid + number.ToString()), printerDevice);
+                        supply.MaxCapacity = SnmpHelper.GetResponseInt32((countOid + number.ToString()), printerDevice);
                         
                         try
                         {
@@ -85,7 +85,7 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.Xerox
                             // scalar, so every such supply gets the same value.
                             if ((supply.Level < 0) && (supply.Level != -3))
                             {
-                                supply.Level = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.236.11.5.1.1.9.14.0", PD); //-->>gateway
+                                supply.Level = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.236.11.5.1.1.9.14.0", printerDevice); //-->>gateway
                                 supply.StatusRemain = supply.Level;
                             }
                             // Above 100 with no capacity the value cannot be a percentage, so it
@@ -119,11 +119,11 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.Xerox
                 // This runs after the try, so a null description here would throw out of the
                 // method.
                 if (supply.Description.Length == 0) break;
-                Statistic.AddSupply(PD, supply);
+                Statistic.AddSupply(printerDevice, supply);
 
                 // Runs on every pass over the whole list, so fixing units are always reported as
                 // maintenance kits.
-                foreach (Supply item in PD.SuppliesList)
+                foreach (Supply item in printerDevice.SuppliesList)
                 {
                     //Trata tipo kit do fusor
                     if (item.Type == SupplyType.FixingUnit) item.Type = SupplyType.MaintenanceKit;
@@ -134,7 +134,7 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.Xerox
 
             // Second pass: splits part numbers and serial numbers out of the descriptions, then
             // sets capacities from the part number table.
-            foreach (Supply supply in PD.SuppliesList)
+            foreach (Supply supply in printerDevice.SuppliesList)
             {
                 try
                 {
@@ -468,7 +468,7 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.Xerox
                             #endregion Fuser (C3320 Monitor) 
                     }
                 }
-                else if (PD.Model.ToLower().Contains("workcentre 5020"))
+                else if (printerDevice.Model.ToLower().Contains("workcentre 5020"))
                 {
                     if (supply.Description.ToLower().Contains("toner"))
                     {
@@ -507,7 +507,7 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.Xerox
 
             // Runs last, so the transfer-unit type is still in place while the part number and
             // capacity table is applied.
-            foreach (Supply item in PD.SuppliesList)
+            foreach (Supply item in printerDevice.SuppliesList)
             {
                 if (item.Type == SupplyType.TransferUnit) item.Type = SupplyType.OPCKit;
             }
@@ -515,14 +515,14 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.Xerox
 
         public override void LoadCountersList()
         {
-            var temp = new XeroxVersaLinkEngine(PD);
+            var temp = new XeroxVersaLinkEngine(printerDevice);
             temp.LoadCountersList();
         }
         public override string GetFirmwareVersion()
         {
             // Firmware is taken as the second comma-separated field of sysDescr, with spaces
             // changed to colons; this throws if there is no comma.
-            return SnmpHelper.GetResponse(".1.3.6.1.2.1.1.1.0", PD).ToString().Split(',')[1].Trim().Replace(" ", ":");
+            return SnmpHelper.GetResponse(".1.3.6.1.2.1.1.1.0", printerDevice).ToString().Split(',')[1].Trim().Replace(" ", ":");
         }
 
         /// <summary>

@@ -17,8 +17,8 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.Xerox
     {
         public XeroxVersaLinkC505S(PrinterDevice printerDevice)
         {
-            PD = printerDevice;
-            AgentSDK.Log.Debug($@"Reading => {PD.Manufacturer}, {PD.Model}, {PD.IpAddressResolved}");
+            this.printerDevice = printerDevice;
+            AgentSDK.Log.Debug($@"Reading => {this.printerDevice.Manufacturer}, {this.printerDevice.Model}, {this.printerDevice.IpAddressResolved}");
         }
 
         public override string GetFirmwareVersion()
@@ -27,7 +27,7 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.Xerox
             {
                 // Takes the second ';' field of sysDescr and swaps ", " for '¬'; any failure
                 // returns an empty string.
-                return SnmpHelper.GetResponse(".1.3.6.1.2.1.1.1.0", PD).ToString().Split(';')[1].Trim().Replace(", ", "¬");
+                return SnmpHelper.GetResponse(".1.3.6.1.2.1.1.1.0", printerDevice).ToString().Split(';')[1].Trim().Replace(", ", "¬");
             }
             catch 
             {
@@ -38,7 +38,7 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.Xerox
         {
             base.LoadSuppliesList();
             // ToList copies the list, so the loop can run while entries are being modified.
-            foreach (var item in PD.SuppliesList.ToList())
+            foreach (var item in printerDevice.SuppliesList.ToList())
             {
                 if (item.Type == SupplyType.TonerCartridge)
                 {
@@ -48,24 +48,24 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.Xerox
                     if (item.Description.ToLower().Contains("black") || item.Description.ToLower().Contains("preto") || item.Description.ToLower().Contains("negro") || item.Description.ToLower().Contains("sort") || item.Description.ToLower().Contains("czarny") || item.Description.ToLower().Contains("svart") || item.Description.ToLower().Contains("nero") || item.Description.ToLower().Contains("noir") || item.Description.ToLower().Contains("negre"))
                     {
                         item.PartNumber = GetPartnumberFromDescription(item.Description);
-                        item.MaxCapacity = SnmpHelper.GetResponseInt32(".1.3.6.1.2.1.43.11.1.1.8.1.1", PD);
+                        item.MaxCapacity = SnmpHelper.GetResponseInt32(".1.3.6.1.2.1.43.11.1.1.8.1.1", printerDevice);
                     }
                     // Short words such as "gul" also match inside longer words, so unrelated
                     // descriptions can be picked up.
                     if (item.Description.ToLower().Contains("yellow") || item.Description.ToLower().Contains("amarelo") || item.Description.ToLower().Contains("amarillo") || item.Description.ToLower().Contains("gul") || item.Description.ToLower().Contains("żółty") || item.Description.ToLower().Contains("giallo") || item.Description.ToLower().Contains("jaune") || item.Description.ToLower().Contains("groc"))
                     {
                         item.PartNumber = GetPartnumberFromDescription(item.Description);
-                        item.MaxCapacity = SnmpHelper.GetResponseInt32(".1.3.6.1.2.1.43.11.1.1.8.1.2", PD);
+                        item.MaxCapacity = SnmpHelper.GetResponseInt32(".1.3.6.1.2.1.43.11.1.1.8.1.2", printerDevice);
                     }
                     if (item.Description.ToLower().Contains("magenta"))
                     {
                         item.PartNumber = GetPartnumberFromDescription(item.Description);
-                        item.MaxCapacity = SnmpHelper.GetResponseInt32(".1.3.6.1.2.1.43.11.1.1.8.1.3", PD);
+                        item.MaxCapacity = SnmpHelper.GetResponseInt32(".1.3.6.1.2.1.43.11.1.1.8.1.3", printerDevice);
                     }
                     if (item.Description.ToLower().Contains("cyan") || item.Description.ToLower().Contains("ciano") || item.Description.ToLower().Contains("cians") || item.Description.ToLower().Contains("cyjan"))
                     {
                         item.PartNumber = GetPartnumberFromDescription(item.Description);
-                        item.MaxCapacity = SnmpHelper.GetResponseInt32(".1.3.6.1.2.1.43.11.1.1.8.1.4", PD);
+                        item.MaxCapacity = SnmpHelper.GetResponseInt32(".1.3.6.1.2.1.43.11.1.1.8.1.4", printerDevice);
                     }
                 }
                 if (item.Type == SupplyType.DrumCartridge)
@@ -74,25 +74,25 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.Xerox
                     {
                         item.PartNumber = GetPartnumberFromDescription(item.Description);
                         // Drums read their capacity from the same rows 1 to 4 as the toners.
-                        item.MaxCapacity = SnmpHelper.GetResponseInt32(".1.3.6.1.2.1.43.11.1.1.8.1.1", PD);
+                        item.MaxCapacity = SnmpHelper.GetResponseInt32(".1.3.6.1.2.1.43.11.1.1.8.1.1", printerDevice);
                         item.ColorantValue = "Black";
                     }
                     if (item.Description.ToLower().Contains("yellow") || item.Description.ToLower().Contains("amarelo") || item.Description.ToLower().Contains("amarillo") || item.Description.ToLower().Contains("gul") || item.Description.ToLower().Contains("żółty") || item.Description.ToLower().Contains("giallo") || item.Description.ToLower().Contains("jaune") || item.Description.ToLower().Contains("groc"))
                     {
                         item.PartNumber = GetPartnumberFromDescription(item.Description);
-                        item.MaxCapacity = SnmpHelper.GetResponseInt32(".1.3.6.1.2.1.43.11.1.1.8.1.2", PD);
+                        item.MaxCapacity = SnmpHelper.GetResponseInt32(".1.3.6.1.2.1.43.11.1.1.8.1.2", printerDevice);
                         item.ColorantValue = "Yellow";
                     }
                     if (item.Description.ToLower().Contains("magenta"))
                     {
                         item.PartNumber = GetPartnumberFromDescription(item.Description);
-                        item.MaxCapacity = SnmpHelper.GetResponseInt32(".1.3.6.1.2.1.43.11.1.1.8.1.3", PD);
+                        item.MaxCapacity = SnmpHelper.GetResponseInt32(".1.3.6.1.2.1.43.11.1.1.8.1.3", printerDevice);
                         item.ColorantValue = "Magenta";
                     }
                     if (item.Description.ToLower().Contains("cyan") || item.Description.ToLower().Contains("ciano") || item.Description.ToLower().Contains("cians") || item.Description.ToLower().Contains("cyjan"))
                     {
                         item.PartNumber = GetPartnumberFromDescription(item.Description);
-                        item.MaxCapacity = SnmpHelper.GetResponseInt32(".1.3.6.1.2.1.43.11.1.1.8.1.4", PD);
+                        item.MaxCapacity = SnmpHelper.GetResponseInt32(".1.3.6.1.2.1.43.11.1.1.8.1.4", printerDevice);
                         item.ColorantValue = "Cyan";
                     }
                 }
@@ -110,14 +110,14 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.Xerox
         }
         public override void LoadCountersList()
         {
-            var temp = new XeroxVersaLinkEngine(PD);
+            var temp = new XeroxVersaLinkEngine(printerDevice);
             temp.LoadCountersList();
-            foreach (var item in PD.CountersList.ToList ())
+            foreach (var item in printerDevice.CountersList.ToList ())
             {
                 // Only the first scan counter is removed, then the method returns.
                 if ( item.Type == CounterType.Scans )
                 {
-                    PD.CountersList.Remove( item );
+                    printerDevice.CountersList.Remove( item );
                     return;
                 }
             }

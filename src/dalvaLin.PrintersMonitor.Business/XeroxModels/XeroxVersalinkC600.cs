@@ -15,15 +15,15 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.Xerox
     {
         public XeroxVersalinkC600(PrinterDevice printerDevice)
         {
-            PD = printerDevice;
-            AgentSDK.Log.Debug($@"Reading => {PD.Manufacturer}, {PD.Model}, {PD.IpAddressResolved}");
+            this.printerDevice = printerDevice;
+            AgentSDK.Log.Debug($@"Reading => {this.printerDevice.Manufacturer}, {this.printerDevice.Model}, {this.printerDevice.IpAddressResolved}");
         }
 
         public override string GetFirmwareVersion()
         {
             try
             {
-                var firmware = SnmpHelper.GetResponse(".1.3.6.1.2.1.1.1.0", PD).ToString();
+                var firmware = SnmpHelper.GetResponse(".1.3.6.1.2.1.1.1.0", printerDevice).ToString();
                 // Takes 19 characters starting at the first comma and drops the commas; a shorter
                 // string throws and an empty string is returned.
                 return firmware.Substring(firmware.IndexOf(","), 19).Replace(",", "");
@@ -36,48 +36,48 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.Xerox
 
         public override void GetIsCopier()
         {
-            PD.IsCopier = false;
+            printerDevice.IsCopier = false;
         }
         public override void GetIsFax()
         {
-            PD.IsFax = false;
+            printerDevice.IsFax = false;
         }
         public override void GetIsColor()
         {
-            PD.IsColor = true;
+            printerDevice.IsColor = true;
         }
         public override void GetIsDuplex()
         {
-            PD.IsDuplex = true;
+            printerDevice.IsDuplex = true;
         }
         public override void GetIsScan()
         {
-            PD.IsScan = false;
+            printerDevice.IsScan = false;
         }
 
         public override void LoadSuppliesList()
         {
             base.LoadSuppliesList();
             // By Default, C600 Monitor values are -2 or -3
-            foreach (Supply item in PD.SuppliesList)
+            foreach (Supply item in printerDevice.SuppliesList)
             {
                 // Toner colours use rows 1 to 4 and drums rows 6 to 9; these are fixed indexes,
                 // not the supply's own row.
                 if ((item.Type == SupplyType.TonerCartridge) && (item.ColorantValue.ToLower() == "black"))
                 {
-                    item.MaxCapacity = SnmpHelper.GetResponseInt32(".1.3.6.1.2.1.43.11.1.1.8.1.1", PD);
+                    item.MaxCapacity = SnmpHelper.GetResponseInt32(".1.3.6.1.2.1.43.11.1.1.8.1.1", printerDevice);
                 }
                 if ((item.Type == SupplyType.TonerCartridge) && (item.ColorantValue.ToLower() == "yellow"))
                 {
-                    item.MaxCapacity = SnmpHelper.GetResponseInt32(".1.3.6.1.2.1.43.11.1.1.8.1.2", PD);
+                    item.MaxCapacity = SnmpHelper.GetResponseInt32(".1.3.6.1.2.1.43.11.1.1.8.1.2", printerDevice);
                 }
                 if ((item.Type == SupplyType.TonerCartridge) && (item.ColorantValue.ToLower() == "magenta"))
                 {
-                    item.MaxCapacity = SnmpHelper.GetResponseInt32(".1.3.6.1.2.1.43.11.1.1.8.1.3", PD);
+                    item.MaxCapacity = SnmpHelper.GetResponseInt32(".1.3.6.1.2.1.43.11.1.1.8.1.3", printerDevice);
                 }
                 if ((item.Type == SupplyType.TonerCartridge) && (item.ColorantValue.ToLower() == "cyan"))
                 {
-                    item.MaxCapacity = SnmpHelper.GetResponseInt32(".1.3.6.1.2.1.43.11.1.1.8.1.4", PD);
+                    item.MaxCapacity = SnmpHelper.GetResponseInt32(".1.3.6.1.2.1.43.11.1.1.8.1.4", printerDevice);
                 }
 
                 // Corrige cartucho 
@@ -92,22 +92,22 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.Xerox
 
                 if ((item.Type == SupplyType.DrumCartridge) && (item.Description.ToLower().Contains("preto")))
                 {
-                    item.MaxCapacity = SnmpHelper.GetResponseInt32(".1.3.6.1.2.1.43.11.1.1.8.1.6", PD);
+                    item.MaxCapacity = SnmpHelper.GetResponseInt32(".1.3.6.1.2.1.43.11.1.1.8.1.6", printerDevice);
                     item.ColorantValue = "Black";
                 }
                 if ((item.Type == SupplyType.DrumCartridge) && (item.Description.ToLower().Contains("amarelo")))
                 {
-                    item.MaxCapacity = SnmpHelper.GetResponseInt32(".1.3.6.1.2.1.43.11.1.1.8.1.7", PD);
+                    item.MaxCapacity = SnmpHelper.GetResponseInt32(".1.3.6.1.2.1.43.11.1.1.8.1.7", printerDevice);
                     item.ColorantValue = "Yellow";
                 }
                 if ((item.Type == SupplyType.DrumCartridge) && (item.Description.ToLower().Contains("magenta")))
                 {
-                    item.MaxCapacity = SnmpHelper.GetResponseInt32(".1.3.6.1.2.1.43.11.1.1.8.1.8", PD);
+                    item.MaxCapacity = SnmpHelper.GetResponseInt32(".1.3.6.1.2.1.43.11.1.1.8.1.8", printerDevice);
                     item.ColorantValue = "Magenta";
                 }
                 if ((item.Type == SupplyType.DrumCartridge) && (item.Description.ToLower().Contains("ciano")))
                 {
-                    item.MaxCapacity = SnmpHelper.GetResponseInt32(".1.3.6.1.2.1.43.11.1.1.8.1.9", PD);
+                    item.MaxCapacity = SnmpHelper.GetResponseInt32(".1.3.6.1.2.1.43.11.1.1.8.1.9", printerDevice);
                     item.ColorantValue = "Cyan";
                 }
 
@@ -127,7 +127,7 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.Xerox
 
         public override void LoadCountersList()
         {
-            var temp = new XeroxVersaLinkEngine(PD);
+            var temp = new XeroxVersaLinkEngine(printerDevice);
             temp.LoadCountersList();
         }
 
@@ -135,7 +135,7 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.Xerox
         {
             try
             {
-                string description = SnmpHelper.GetResponse(oid, PD).ToString();
+                string description = SnmpHelper.GetResponse(oid, printerDevice).ToString();
                 int startIndex = description.IndexOf("PN");
                 int length = description.Length - startIndex;
                 // Drops "PN" and the character after it. With no "PN", IndexOf is -1, Substring

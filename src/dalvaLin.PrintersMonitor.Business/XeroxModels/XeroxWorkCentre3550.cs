@@ -16,8 +16,8 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.Xerox
 
         public XeroxWorkCentre3550(Monitor.Business.PrinterDevice printerDevice)
         {
-            bx = printerDevice;
-            AgentSDK.Log.Debug($"Reading => {bx.Manufacturer}, {bx.Model}, {bx.IpAddressResolved}");
+            this.printerDevice = printerDevice;
+            AgentSDK.Log.Debug($"Reading => {this.printerDevice.Manufacturer}, {this.printerDevice.Model}, {this.printerDevice.IpAddressResolved}");
         }
 
 
@@ -30,7 +30,7 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.Xerox
         {
             base.LoadCountersList();
 
-            foreach (Counter counter in bx.CountersList)
+            foreach (Counter counter in printerDevice.CountersList)
             {
                 if (counter.Type == CounterType.prtMarkerColorantCounter)
                 {
@@ -62,7 +62,7 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.Xerox
                 {
                     // GetNextResponse advances strOID by ref, so each pass reads the next row; the
                     // loop relies on this to progress.
-                    suply.Description = SnmpHelper.GetNextResponse(ref strOID, bx).ToString();
+                    suply.Description = SnmpHelper.GetNextResponse(ref strOID, printerDevice).ToString();
 
                     // Once the walk leaves the description column the table is done; without this
                     // check the loop would read unrelated OIDs.
@@ -82,14 +82,14 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.Xerox
                         suply.ClientControlID = lastoid.ToString();
 
                         //Recuperar o Type
-                        suply.Type = (SupplyType)SnmpHelper.GetResponseInt32(strTipoSup + lastoid.ToString(), bx);
+                        suply.Type = (SupplyType)SnmpHelper.GetResponseInt32(strTipoSup + lastoid.ToString(), printerDevice);
 
                         //Recuperar o Color
-                        suply.ColorantValue = GetColorantValue(SnmpHelper.GetResponse(strColorValue + lastoid.ToString(), bx).ToString());
+                        suply.ColorantValue = GetColorantValue(SnmpHelper.GetResponse(strColorValue + lastoid.ToString(), printerDevice).ToString());
 
-                        suply.Level = SnmpHelper.GetResponseInt32(strNivelSup + lastoid.ToString(), bx);
-                        suply.Unit = SnmpHelper.GetResponseInt32(strUnitSup + lastoid.ToString(), bx);
-                        suply.MaxCapacity = SnmpHelper.GetResponseInt32(strTotalSup + lastoid.ToString(), bx);
+                        suply.Level = SnmpHelper.GetResponseInt32(strNivelSup + lastoid.ToString(), printerDevice);
+                        suply.Unit = SnmpHelper.GetResponseInt32(strUnitSup + lastoid.ToString(), printerDevice);
+                        suply.MaxCapacity = SnmpHelper.GetResponseInt32(strTotalSup + lastoid.ToString(), printerDevice);
                         // Unit 19 rows get capacity -2 as a marker; the final pass then skips
                         // CalcStatusSupply for them.
                         if (suply.Unit == 19)
@@ -101,7 +101,7 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.Xerox
                             // value, and that value is used for every such row.
                             if (suply.Level < 0 && suply.Level != -3)
                             {
-                                suply.Level = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.236.11.5.1.1.9.14.0", bx);
+                                suply.Level = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.236.11.5.1.1.9.14.0", printerDevice);
                                 suply.StatusRemain = suply.Level;
                             }
 
@@ -138,13 +138,13 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.Xerox
                     break;
 
 
-                Statistic.AddSupply(bx, suply);
+                Statistic.AddSupply(printerDevice, suply);
             }
 
 
             // The second pass relies on descriptions shaped like "Name, P/N xxx ..." and cuts the
             // display name at the first comma; any exception clears the part number.
-            foreach (Supply suply in bx.SuppliesList)
+            foreach (Supply suply in printerDevice.SuppliesList)
             {
                 try
                 {
@@ -321,7 +321,7 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.Xerox
                     // Fixed capacities, matched by part number without regard to case, apply only
                     // to non-toner supplies on models other than the WorkCentre 6400X; unlisted
                     // part numbers keep the reported capacity.
-                    if (bx.Model.ToLower() != "workcentre 6400x" && suply.Type != SupplyType.Toner)
+                    if (printerDevice.Model.ToLower() != "workcentre 6400x" && suply.Type != SupplyType.Toner)
                     {
                         switch (suply.PartNumber.ToLower())
                         {
@@ -419,7 +419,7 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.Xerox
                 else
                 {
                     //Regras SC 3605866
-                    if (bx.Model.ToLower().Contains("workcentre 5020"))
+                    if (printerDevice.Model.ToLower().Contains("workcentre 5020"))
                     {
                         // When no part number was found on a WorkCentre 5020, the capacity is
                         // guessed from the description: 12000 for toner, 22000 for a drum.

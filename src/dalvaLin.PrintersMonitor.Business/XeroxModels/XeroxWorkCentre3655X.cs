@@ -15,8 +15,8 @@ public class XeroxWorkCentre3655X : XeroxStatistics
 {
     public XeroxWorkCentre3655X(PrinterDevice printerDevice)
     {
-        bx = printerDevice;
-        FensaTra.SDK.Setup.AgentSDK.Log.Debug($"Reading => {bx.Manufacturer}, {bx.Model}, {bx.IpAddressResolved}");
+        this.printerDevice = printerDevice;
+        FensaTra.SDK.Setup.AgentSDK.Log.Debug($"Reading => {this.printerDevice.Manufacturer}, {this.printerDevice.Model}, {this.printerDevice.IpAddressResolved}");
     }
 
     /// <summary>
@@ -29,7 +29,7 @@ public class XeroxWorkCentre3655X : XeroxStatistics
 
         // The copy counter from the base load is kept in the list but with mono and color cleared,
         // so copy volume is reported only through the total counter added below.
-        foreach (var cnt in bx.CountersList)
+        foreach (var cnt in printerDevice.CountersList)
             if (cnt.Type == CounterType.CopyImpressions)
             {
                 cnt.Mono = 0;
@@ -38,9 +38,9 @@ public class XeroxWorkCentre3655X : XeroxStatistics
 
         var counter = new Counter(CounterType.CopyImpressionsTotal);
         counter.Total =
-            SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.253.8.53.13.2.1.6.13.20.14", bx);
+            SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.253.8.53.13.2.1.6.13.20.14", printerDevice);
 
-        Statistic.AddCounter(bx, counter);
+        Statistic.AddCounter(printerDevice, counter);
     }
 
     /// <summary>
@@ -66,7 +66,7 @@ public class XeroxWorkCentre3655X : XeroxStatistics
             {
                 // GetNextResponse advances oidDesc in place, so each pass reads the row after the
                 // previous one.
-                sup.Description = SnmpHelper.GetNextResponse(ref oidDesc, bx).ToString();
+                sup.Description = SnmpHelper.GetNextResponse(ref oidDesc, printerDevice).ToString();
                 // Once the returned OID falls outside the description column the table has been
                 // fully walked.
                 if (!oidDesc.Contains("1.3.6.1.2.1.43.11.1.1.6.1"))
@@ -81,16 +81,16 @@ public class XeroxWorkCentre3655X : XeroxStatistics
                     var id = Convert.ToInt32(oidDesc.Substring(oidDesc.LastIndexOf(".") + 1));
 
                     sup.ClientControlID = id.ToString();
-                    sup.Type = (SupplyType)SnmpHelper.GetResponseInt32(oidType + id.ToString(), bx);
-                    sup.ColorantIndex = SnmpHelper.GetResponseInt32(oidColorantIndex + id.ToString(), bx);
+                    sup.Type = (SupplyType)SnmpHelper.GetResponseInt32(oidType + id.ToString(), printerDevice);
+                    sup.ColorantIndex = SnmpHelper.GetResponseInt32(oidColorantIndex + id.ToString(), printerDevice);
                     // The colorant column is indexed by the row's colorant index, not by the
                     // supply index.
                     sup.ColorantValue = GetColorantValue(SnmpHelper.GetResponse(oidIndex+
-                        sup.ColorantIndex.ToString(), bx).ToString());
-                    sup.Level = SnmpHelper.GetResponseInt32(oidLevel + id.ToString(), bx);
-                    sup.Unit = SnmpHelper.GetResponseInt32(oidUnit + id.ToString(), bx);
+                        sup.ColorantIndex.ToString(), printerDevice).ToString());
+                    sup.Level = SnmpHelper.GetResponseInt32(oidLevel + id.ToString(), printerDevice);
+                    sup.Unit = SnmpHelper.GetResponseInt32(oidUnit + id.ToString(), printerDevice);
 
-                    sup.MaxCapacity = SnmpHelper.GetResponseInt32(oidMax + id.ToString(), bx);
+                    sup.MaxCapacity = SnmpHelper.GetResponseInt32(oidMax + id.ToString(), printerDevice);
 
                     try
                     {
@@ -98,7 +98,7 @@ public class XeroxWorkCentre3655X : XeroxStatistics
                         // vendor OID and copied into StatusRemain.
                         if (sup.Level < 0 && sup.Level != -3)
                         {
-                            sup.Level = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.236.11.5.1.1.9.14.0", bx);
+                            sup.Level = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.236.11.5.1.1.9.14.0", printerDevice);
                             sup.StatusRemain = sup.Level;
                         }
 
@@ -139,13 +139,13 @@ public class XeroxWorkCentre3655X : XeroxStatistics
 
             if (sup.Description.Length == 0)//Acabou a lista
                 break;
-            Statistic.AddSupply(bx, sup);
+            Statistic.AddSupply(printerDevice, sup);
         }
 
         #region DESCRIPTION
         // Second pass: split descriptions into part or serial numbers by whichever marker appears
         // first in this order; any parse failure clears the part number.
-        foreach (var oSuppply in bx.SuppliesList)
+        foreach (var oSuppply in printerDevice.SuppliesList)
         {
             try
             {
@@ -297,7 +297,7 @@ public class XeroxWorkCentre3655X : XeroxStatistics
             {
                 // Fixed capacities by part number apply only to non-toner supplies and not on the
                 // WorkCentre 6400X model.
-                if (bx.Model.ToLower() != "workcentre 6400x" && oSuppply.Type != SupplyType.Toner)
+                if (printerDevice.Model.ToLower() != "workcentre 6400x" && oSuppply.Type != SupplyType.Toner)
                 {
                     switch (oSuppply.PartNumber.ToLower())
                     {
@@ -384,7 +384,7 @@ public class XeroxWorkCentre3655X : XeroxStatistics
                     }
                 }
             }
-            else if (bx.Model.ToLower().Contains("workcentre 5020"))
+            else if (printerDevice.Model.ToLower().Contains("workcentre 5020"))
             {
                 if (oSuppply.Description.ToLower().Contains("toner"))
                     oSuppply.MaxCapacity = 12000;
@@ -409,26 +409,26 @@ public class XeroxWorkCentre3655X : XeroxStatistics
         // Each lookup below pairs the first supply whose description contains a keyword with a
         // fixed row of the description column; the keyword search runs on the rewritten
         // descriptions.
-        var blackSupply = bx.SuppliesList.Find(x => x.Description.ToLower().Contains("black"));
-        var snmpResponseBlack = SnmpHelper.GetResponse(".1.3.6.1.2.1.43.11.1.1.6.1.1", bx).ToString();
+        var blackSupply = printerDevice.SuppliesList.Find(x => x.Description.ToLower().Contains("black"));
+        var snmpResponseBlack = SnmpHelper.GetResponse(".1.3.6.1.2.1.43.11.1.1.6.1.1", printerDevice).ToString();
         // Find returns null when no description matches, and LoadSupplyProperties then skips
         // the null supply.
         LoadSupplyProperties(blackSupply, snmpResponseBlack);
 
-        var drumSupply = bx.SuppliesList.Find(x => x.Description.ToLower().Contains("drum"));
-        var snmpResponseDrum = SnmpHelper.GetResponse(".1.3.6.1.2.1.43.11.1.1.6.1.2", bx).ToString();
+        var drumSupply = printerDevice.SuppliesList.Find(x => x.Description.ToLower().Contains("drum"));
+        var snmpResponseDrum = SnmpHelper.GetResponse(".1.3.6.1.2.1.43.11.1.1.6.1.2", printerDevice).ToString();
         LoadSupplyProperties(drumSupply, snmpResponseDrum);
 
-        var fuserSupply = bx.SuppliesList.Find(x => x.Description.ToLower().Contains("fuser"));
-        var snmpResponseFuser = SnmpHelper.GetResponse(".1.3.6.1.2.1.43.11.1.1.6.1.3", bx).ToString();
+        var fuserSupply = printerDevice.SuppliesList.Find(x => x.Description.ToLower().Contains("fuser"));
+        var snmpResponseFuser = SnmpHelper.GetResponse(".1.3.6.1.2.1.43.11.1.1.6.1.3", printerDevice).ToString();
         LoadSupplyProperties(fuserSupply, snmpResponseFuser);
 
-        var biasSupply = bx.SuppliesList.Find(x => x.Description.ToLower().Contains("bias"));
-        var snmpResponseBias = SnmpHelper.GetResponse(".1.3.6.1.2.1.43.11.1.1.6.1.4", bx).ToString();
+        var biasSupply = printerDevice.SuppliesList.Find(x => x.Description.ToLower().Contains("bias"));
+        var snmpResponseBias = SnmpHelper.GetResponse(".1.3.6.1.2.1.43.11.1.1.6.1.4", printerDevice).ToString();
         LoadSupplyProperties(biasSupply, snmpResponseBias);
 
-        var maintenanceSupply = bx.SuppliesList.Find(x => x.Description.ToLower().Contains("maintenance"));
-        var snmpResponseMaintenance = SnmpHelper.GetResponse(".1.3.6.1.2.1.43.11.1.1.6.1.5", bx).ToString();
+        var maintenanceSupply = printerDevice.SuppliesList.Find(x => x.Description.ToLower().Contains("maintenance"));
+        var snmpResponseMaintenance = SnmpHelper.GetResponse(".1.3.6.1.2.1.43.11.1.1.6.1.5", printerDevice).ToString();
         LoadSupplyProperties(maintenanceSupply, snmpResponseMaintenance);
     }
 

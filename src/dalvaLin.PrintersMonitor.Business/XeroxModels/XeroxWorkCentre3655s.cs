@@ -12,10 +12,10 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.Xerox
     {
         public XeroxWorkCentre3655s(Monitor.Business.PrinterDevice printerDevice)
         {
-            // Uses the PrinterDevice member, not the constructor argument, so bx holds whatever
+            // Uses the PrinterDevice member, not the constructor argument, so printerDevice holds whatever
             // that member already refers to.
-            bx = PrinterDevice;
-            FensaTra.SDK.Setup.AgentSDK.Log.Debug($"Reading => {bx.Manufacturer}, {bx.Model}, {bx.IpAddressResolved}");
+            this.printerDevice = PrinterDevice;
+            FensaTra.SDK.Setup.AgentSDK.Log.Debug($"Reading => {this.printerDevice.Manufacturer}, {this.printerDevice.Model}, {this.printerDevice.IpAddressResolved}");
         }
 
         #region "Public Methods"
@@ -26,37 +26,37 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.Xerox
 
             // Each Find matches the first supply whose description contains the keyword; if none
             // matches, sup is null and that row is skipped.
-            Supply sup = bx.SuppliesList.Find(x => x.Description.ToLower().Contains("black"));
-            string str = SnmpHelper.GetResponse(".1.3.6.1.2.1.43.11.1.1.6.1.1", bx).ToString();
+            Supply sup = printerDevice.SuppliesList.Find(x => x.Description.ToLower().Contains("black"));
+            string str = SnmpHelper.GetResponse(".1.3.6.1.2.1.43.11.1.1.6.1.1", printerDevice).ToString();
             LoadSupplyProperties(sup, str);
 
-            sup = bx.SuppliesList.Find(x => x.Description.ToLower().Contains("drum"));
-            str = SnmpHelper.GetResponse(".1.3.6.1.2.1.43.11.1.1.6.1.2", bx).ToString();
+            sup = printerDevice.SuppliesList.Find(x => x.Description.ToLower().Contains("drum"));
+            str = SnmpHelper.GetResponse(".1.3.6.1.2.1.43.11.1.1.6.1.2", printerDevice).ToString();
             // Sets the colorant on the drum row as Black.
             if (sup != null)
                 sup.ColorantValue = "Black";
             LoadSupplyProperties(sup, str);
 
-            sup = bx.SuppliesList.Find(x => x.Description.ToLower().Contains("fuser"));
-            str = SnmpHelper.GetResponse(".1.3.6.1.2.1.43.11.1.1.6.1.3", bx).ToString();
+            sup = printerDevice.SuppliesList.Find(x => x.Description.ToLower().Contains("fuser"));
+            str = SnmpHelper.GetResponse(".1.3.6.1.2.1.43.11.1.1.6.1.3", printerDevice).ToString();
             LoadSupplyProperties(sup, str);
 
-            sup = bx.SuppliesList.Find(x => x.Description.ToLower().Contains("bias"));
-            str = SnmpHelper.GetResponse(".1.3.6.1.2.1.43.11.1.1.6.1.4", bx).ToString();
+            sup = printerDevice.SuppliesList.Find(x => x.Description.ToLower().Contains("bias"));
+            str = SnmpHelper.GetResponse(".1.3.6.1.2.1.43.11.1.1.6.1.4", printerDevice).ToString();
             LoadSupplyProperties(sup, str);
 
-            sup = bx.SuppliesList.Find(x => x.Description.ToLower().Contains("maintenance"));
-            str = SnmpHelper.GetResponse(".1.3.6.1.2.1.43.11.1.1.6.1.5", bx).ToString();
+            sup = printerDevice.SuppliesList.Find(x => x.Description.ToLower().Contains("maintenance"));
+            str = SnmpHelper.GetResponse(".1.3.6.1.2.1.43.11.1.1.6.1.5", printerDevice).ToString();
             LoadSupplyProperties(sup, str);
 
             // Marks transfer rolls and maintenance kits by description, overriding the type the
             // device reports.
-            foreach (Supply suply in bx.SuppliesList.Where(suply => suply.Description.ToLower().Contains("transfer roll")))
+            foreach (Supply suply in printerDevice.SuppliesList.Where(suply => suply.Description.ToLower().Contains("transfer roll")))
             {
                 suply.Type = SupplyType.TransferUnit;
             }
 
-            foreach (Supply suply in bx.SuppliesList.Where(suply => suply.Description.ToLower().Contains("maintenance kit")))
+            foreach (Supply suply in printerDevice.SuppliesList.Where(suply => suply.Description.ToLower().Contains("maintenance kit")))
                 suply.Type = SupplyType.MaintenanceKit;
 
         }
@@ -69,21 +69,21 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.Xerox
             // counters.
             Counter counter = new(CounterType.PrintedFromClickedColorPageCounter)
             {
-                Total = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.253.8.53.13.2.1.6.13.20.14", bx)
+                Total = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.253.8.53.13.2.1.6.13.20.14", printerDevice)
             };
-            Statistic.AddCounter(bx, counter);
+            Statistic.AddCounter(printerDevice, counter);
 
             counter = new Counter(CounterType.PrintedBlackPageCounter)
             {
-                Total = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.253.8.53.13.2.1.6.10.20.11", bx)
+                Total = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.253.8.53.13.2.1.6.10.20.11", printerDevice)
             };
-            Statistic.AddCounter(bx, counter);
+            Statistic.AddCounter(printerDevice, counter);
 
             counter = new Counter(CounterType.PrintedColorPageCounter)
             {
-                Total = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.253.8.53.13.2.1.6.10.20.12", bx)
+                Total = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.253.8.53.13.2.1.6.10.20.12", printerDevice)
             };
-            Statistic.AddCounter(bx, counter);
+            Statistic.AddCounter(printerDevice, counter);
         }
 
         #region "Private Methods"

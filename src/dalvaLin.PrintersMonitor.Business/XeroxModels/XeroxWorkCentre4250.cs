@@ -17,8 +17,8 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.Xerox
 
         public XeroxWorkCentre4250(PrinterDevice printerDevice)
         {
-            this.ptDevice = printerDevice;
-            AgentSDK.Log.Debug($"Reading => {this.ptDevice.Manufacturer}, {this.ptDevice.Model}, {this.ptDevice.IpAddressResolved}");
+            this.printerDevice = printerDevice;
+            AgentSDK.Log.Debug($"Reading => {this.printerDevice.Manufacturer}, {this.printerDevice.Model}, {this.printerDevice.IpAddressResolved}");
         }
 
         
@@ -56,56 +56,56 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.Xerox
 
             //Total Pages
             Counter objTotalPages = new Counter(CounterType.TotalPages);
-            objTotalPages.Total = SnmpHelper.GetResponseInt32(OidGeneral, ptDevice);
-            Statistic.AddCounter(ptDevice, objTotalPages);
+            objTotalPages.Total = SnmpHelper.GetResponseInt32(OidGeneral, printerDevice);
+            Statistic.AddCounter(printerDevice, objTotalPages);
 
             // This adds a second TotalPages counter read from the same OidGeneral; whatever
             // consumes CountersList sees two entries of that type.
             Counter objDeviceCounter = new Counter(CounterType.TotalPages);
-            objDeviceCounter.Total = SnmpHelper.GetResponseInt32(OidGeneral, ptDevice);
-            Statistic.AddCounter(ptDevice, objDeviceCounter);
+            objDeviceCounter.Total = SnmpHelper.GetResponseInt32(OidGeneral, printerDevice);
+            Statistic.AddCounter(printerDevice, objDeviceCounter);
 
             if (strXeroxCopyOID.Length > 0)
             {
                 Counter Ctr_TotalCopyJobs = new Counter(CounterType.TotalCopyJobs);
-                Ctr_TotalCopyJobs.Mono = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.253.8.53.13.2.1.6." + strXeroxCopyOID + ".20.3", ptDevice);
-                Ctr_TotalCopyJobs.Color = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.253.8.53.13.2.1.6." + strXeroxCopyOID + ".20.25", ptDevice);
+                Ctr_TotalCopyJobs.Mono = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.253.8.53.13.2.1.6." + strXeroxCopyOID + ".20.3", printerDevice);
+                Ctr_TotalCopyJobs.Color = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.253.8.53.13.2.1.6." + strXeroxCopyOID + ".20.25", printerDevice);
                 Ctr_TotalCopyJobs.Total = Ctr_TotalCopyJobs.Mono + Ctr_TotalCopyJobs.Color;
-                Statistic.AddCounter(ptDevice, Ctr_TotalCopyJobs);
+                Statistic.AddCounter(printerDevice, Ctr_TotalCopyJobs);
             }
             Counter Ctr_TotalCopyPages = new Counter(CounterType.TotalCopyPages);
 
             if (strXeroxCopyOID.Length > 0)
             {
-                Ctr_TotalCopyPages.Mono = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.253.8.53.13.2.1.6." + strXeroxCopyOID + ".20.5", ptDevice);
-                Ctr_TotalCopyPages.Color = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.253.8.53.13.2.1.6." + strXeroxCopyOID + ".20.27", ptDevice);
+                Ctr_TotalCopyPages.Mono = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.253.8.53.13.2.1.6." + strXeroxCopyOID + ".20.5", printerDevice);
+                Ctr_TotalCopyPages.Color = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.253.8.53.13.2.1.6." + strXeroxCopyOID + ".20.27", printerDevice);
             }
             // Copy pages always add the fixed sub-unit "1" readings to whatever the detected copy
             // sub-unit gave, so a device without a copy sub-unit still reports these pages.
-            Ctr_TotalCopyPages.Mono = Ctr_TotalCopyPages.Mono + SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.253.8.53.13.2.1.6." + strXeroxOID_MAIN + ".20.9", ptDevice);
-            Ctr_TotalCopyPages.Color = Ctr_TotalCopyPages.Color + SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.253.8.53.13.2.1.6." + strXeroxOID_MAIN + ".20.31", ptDevice);
+            Ctr_TotalCopyPages.Mono = Ctr_TotalCopyPages.Mono + SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.253.8.53.13.2.1.6." + strXeroxOID_MAIN + ".20.9", printerDevice);
+            Ctr_TotalCopyPages.Color = Ctr_TotalCopyPages.Color + SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.253.8.53.13.2.1.6." + strXeroxOID_MAIN + ".20.31", printerDevice);
             Ctr_TotalCopyPages.Total = Ctr_TotalCopyPages.Mono + Ctr_TotalCopyPages.Color;
-            Statistic.AddCounter(ptDevice, Ctr_TotalCopyPages);
+            Statistic.AddCounter(printerDevice, Ctr_TotalCopyPages);
 
             Counter Ctr_TotalPrintedPages = new Counter(CounterType.TotalPrintedPages);
-            Ctr_TotalPrintedPages.Mono = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.253.8.53.13.2.1.6." + strXeroxOID_MAIN + ".20.44", this.ptDevice);
-            Ctr_TotalPrintedPages.Color = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.253.8.53.13.2.1.6." + strXeroxOID_MAIN + ".20.43", this.ptDevice);
+            Ctr_TotalPrintedPages.Mono = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.253.8.53.13.2.1.6." + strXeroxOID_MAIN + ".20.44", this.printerDevice);
+            Ctr_TotalPrintedPages.Color = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.253.8.53.13.2.1.6." + strXeroxOID_MAIN + ".20.43", this.printerDevice);
             Ctr_TotalPrintedPages.Total = Ctr_TotalPrintedPages.Mono + Ctr_TotalPrintedPages.Color;
-            Statistic.AddCounter(ptDevice, Ctr_TotalPrintedPages);
+            Statistic.AddCounter(printerDevice, Ctr_TotalPrintedPages);
 
             if (strXeroxCopyOID.Length > 0)
             {
                 Counter Ctr_TotalScanJobs = new Counter(CounterType.TotalScanJobs);
-                Ctr_TotalScanJobs.Mono = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.253.8.53.13.2.1.6." + strXeroxCopyOID + ".20.6", ptDevice);
-                Ctr_TotalScanJobs.Color = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.253.8.53.13.2.1.6." + strXeroxCopyOID + ".20.28", ptDevice);
+                Ctr_TotalScanJobs.Mono = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.253.8.53.13.2.1.6." + strXeroxCopyOID + ".20.6", printerDevice);
+                Ctr_TotalScanJobs.Color = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.253.8.53.13.2.1.6." + strXeroxCopyOID + ".20.28", printerDevice);
                 Ctr_TotalScanJobs.Total = Ctr_TotalScanJobs.Mono + Ctr_TotalScanJobs.Color;
-                Statistic.AddCounter(ptDevice, Ctr_TotalScanJobs);
+                Statistic.AddCounter(printerDevice, Ctr_TotalScanJobs);
             }
             Counter Ctr_TotalScanPages = new Counter(CounterType.TotalScanPages);
-            Ctr_TotalScanPages.Mono = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.253.8.53.13.2.1.6." + strXeroxOID_MAIN + ".20.10", ptDevice);
-            Ctr_TotalScanPages.Color = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.253.8.53.13.2.1.6." + strXeroxOID_MAIN + ".20.32", ptDevice);
+            Ctr_TotalScanPages.Mono = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.253.8.53.13.2.1.6." + strXeroxOID_MAIN + ".20.10", printerDevice);
+            Ctr_TotalScanPages.Color = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.253.8.53.13.2.1.6." + strXeroxOID_MAIN + ".20.32", printerDevice);
             Ctr_TotalScanPages.Total = Ctr_TotalScanPages.Mono + Ctr_TotalScanPages.Color;
-            Statistic.AddCounter(ptDevice, Ctr_TotalScanPages);
+            Statistic.AddCounter(printerDevice, Ctr_TotalScanPages);
 
             // The fax total adds the readings of the sub-units found, plus sub-unit 104 unless
             // discovery already found it.
@@ -113,28 +113,28 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.Xerox
             { 
                 Counter Ctr_TotalFaxPages = new Counter(CounterType.TotalFaxPages);
                 if (strXeroxA4ScanOID.Length > 0)
-                    Ctr_TotalFaxPages.Total = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.253.8.53.13.2.1.6." + strXeroxA4ScanOID + ".20.14", ptDevice);
+                    Ctr_TotalFaxPages.Total = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.253.8.53.13.2.1.6." + strXeroxA4ScanOID + ".20.14", printerDevice);
                 if (strXeroxA4ScanOID2.Length > 0)
-                    Ctr_TotalFaxPages.Total += SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.253.8.53.13.2.1.6." + strXeroxA4ScanOID2 + ".20.14", ptDevice);
+                    Ctr_TotalFaxPages.Total += SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.253.8.53.13.2.1.6." + strXeroxA4ScanOID2 + ".20.14", printerDevice);
                 if (strXeroxFaxOID2.Length > 0)
-                    Ctr_TotalFaxPages.Total += SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.253.8.53.13.2.1.6." + strXeroxFaxOID2 + ".20.14", ptDevice);
+                    Ctr_TotalFaxPages.Total += SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.253.8.53.13.2.1.6." + strXeroxFaxOID2 + ".20.14", printerDevice);
                 if (strXeroxA4ScanOID.Length > 0)
                 {
-                    Ctr_TotalFaxPages.Total += SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.253.8.53.13.2.1.6." + strXeroxA4ScanOID + ".20.16", ptDevice);
-                    Ctr_TotalFaxPages.Total += SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.253.8.53.13.2.1.6." + strXeroxA4ScanOID + ".20.17", ptDevice);
-                    Ctr_TotalFaxPages.Total += SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.253.8.53.13.2.1.6." + strXeroxA4ScanOID + ".20.19", ptDevice); //fax overlay
+                    Ctr_TotalFaxPages.Total += SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.253.8.53.13.2.1.6." + strXeroxA4ScanOID + ".20.16", printerDevice);
+                    Ctr_TotalFaxPages.Total += SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.253.8.53.13.2.1.6." + strXeroxA4ScanOID + ".20.17", printerDevice);
+                    Ctr_TotalFaxPages.Total += SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.253.8.53.13.2.1.6." + strXeroxA4ScanOID + ".20.19", printerDevice); //fax overlay
                 }
                 if (strXeroxA4ScanOID != "104" && strXeroxA4ScanOID2 != "104" && strXeroxFaxOID2 != "104")
-                    Ctr_TotalFaxPages.Total += SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.253.8.53.13.2.1.6.104.20.14", ptDevice); //Fax Sent
-                Ctr_TotalFaxPages.Total += SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.253.8.53.13.2.1.6.104.20.15", ptDevice); //Fax Received
-                Statistic.AddCounter(ptDevice, Ctr_TotalFaxPages);
+                    Ctr_TotalFaxPages.Total += SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.253.8.53.13.2.1.6.104.20.14", printerDevice); //Fax Sent
+                Ctr_TotalFaxPages.Total += SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.253.8.53.13.2.1.6.104.20.15", printerDevice); //Fax Received
+                Statistic.AddCounter(printerDevice, Ctr_TotalFaxPages);
             }
 
             if (strXeroxA4ScanOID2.Length > 0)
             {
                 Counter Ctr_OvFax = new Counter(CounterType.FaxOverlayPages);
-                Ctr_OvFax.Total = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.253.8.53.13.2.1.6." + strXeroxA4ScanOID2 + ".20.17", ptDevice);
-                Statistic.AddCounter(ptDevice, Ctr_OvFax);
+                Ctr_OvFax.Total = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.253.8.53.13.2.1.6." + strXeroxA4ScanOID2 + ".20.17", printerDevice);
+                Statistic.AddCounter(printerDevice, Ctr_OvFax);
             }
  
             if (strXeroxA4ScanOID.Length > 0 || strXeroxA4ScanOID2.Length > 0 )
@@ -145,32 +145,32 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.Xerox
                 // so a second TotalFaxPages entry follows the one above.
                 Counter Ctr_TotalJobs = new Counter(CounterType.TotalFaxPages);
                 if (strXeroxA4ScanOID.Length > 0)
-                    Ctr_TotalJobs.Total = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.253.8.53.13.2.1.6." + strXeroxA4ScanOID + ".20.13", ptDevice);
+                    Ctr_TotalJobs.Total = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.253.8.53.13.2.1.6." + strXeroxA4ScanOID + ".20.13", printerDevice);
                 if (strXeroxA4ScanOID2.Length > 0)
-                    Ctr_TotalJobs.Total = Ctr_TotalJobs.Total + SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.253.8.53.13.2.1.6." + strXeroxA4ScanOID2 + ".20.13", ptDevice);
+                    Ctr_TotalJobs.Total = Ctr_TotalJobs.Total + SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.253.8.53.13.2.1.6." + strXeroxA4ScanOID2 + ".20.13", printerDevice);
                 if (strXeroxA4ScanOID != "138" && strXeroxA4ScanOID2 != "138")
-                    Ctr_TotalJobs.Total = Ctr_TotalJobs.Total + SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.253.8.53.13.2.1.6.138.20.13", ptDevice);
+                    Ctr_TotalJobs.Total = Ctr_TotalJobs.Total + SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.253.8.53.13.2.1.6.138.20.13", printerDevice);
                 if (strXeroxA4ScanOID != "139" && strXeroxA4ScanOID2 != "139")
-                    Ctr_TotalJobs.Total = Ctr_TotalJobs.Total + SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.253.8.53.13.2.1.6.139.20.13", ptDevice);
+                    Ctr_TotalJobs.Total = Ctr_TotalJobs.Total + SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.253.8.53.13.2.1.6.139.20.13", printerDevice);
                 if (strXeroxA4ScanOID != "104" && strXeroxA4ScanOID2 != "104")
-                    Ctr_TotalJobs.Total = Ctr_TotalJobs.Total + SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.253.8.53.13.2.1.6.104.20.13", ptDevice);//Scanner Send Jobs
-                Statistic.AddCounter(ptDevice, Ctr_TotalJobs);
+                    Ctr_TotalJobs.Total = Ctr_TotalJobs.Total + SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.253.8.53.13.2.1.6.104.20.13", printerDevice);//Scanner Send Jobs
+                Statistic.AddCounter(printerDevice, Ctr_TotalJobs);
             }
 
             //New ODI
             if (strXeroxFaxOID.Length > 0)
             {
                 Counter TotalCopiesImpressions = new Counter(CounterType.TotalCopiesImpressions);
-                TotalCopiesImpressions.Total = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.253.8.53.13.2.1.6." + strXeroxFaxOID + ".20.11", ptDevice);
-                TotalCopiesImpressions.Total = TotalCopiesImpressions.Total + SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.253.8.53.13.2.1.6." + strXeroxFaxOID + ".20.12", ptDevice);
+                TotalCopiesImpressions.Total = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.253.8.53.13.2.1.6." + strXeroxFaxOID + ".20.11", printerDevice);
+                TotalCopiesImpressions.Total = TotalCopiesImpressions.Total + SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.253.8.53.13.2.1.6." + strXeroxFaxOID + ".20.12", printerDevice);
                 // Impressions are the sum of the ".20.11", ".20.12" and ".20.21" readings of that
                 // one sub-unit.
-                TotalCopiesImpressions.Total = TotalCopiesImpressions.Total + SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.253.8.53.13.2.1.6." + strXeroxFaxOID + ".20.21", ptDevice);
-                Statistic.AddCounter(this.ptDevice, TotalCopiesImpressions);
+                TotalCopiesImpressions.Total = TotalCopiesImpressions.Total + SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.253.8.53.13.2.1.6." + strXeroxFaxOID + ".20.21", printerDevice);
+                Statistic.AddCounter(this.printerDevice, TotalCopiesImpressions);
 
                 Counter Ctr_PagesTwoSided = new Counter(CounterType.TotalPagesTwoSided);
-                Ctr_PagesTwoSided.Total = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.253.8.53.13.2.1.6." + strXeroxFaxOID + ".20.66", this.ptDevice);
-                Statistic.AddCounter(ptDevice, Ctr_PagesTwoSided);
+                Ctr_PagesTwoSided.Total = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.253.8.53.13.2.1.6." + strXeroxFaxOID + ".20.66", this.printerDevice);
+                Statistic.AddCounter(printerDevice, Ctr_PagesTwoSided);
             }
         }
 
@@ -190,7 +190,7 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.Xerox
             {
                 try
                 {
-                    SnmpHelper.GetNextResponse(ref hrDesc, this.ptDevice);
+                    SnmpHelper.GetNextResponse(ref hrDesc, this.printerDevice);
                     // The walk stops once GET-NEXT leaves the table prefix, found by dropping the
                     // last arc of the starting OID.
                     if (hrDesc.IndexOf(HrDescOID.Substring(0, HrDescOID.LastIndexOf("."))) == -1) break;
@@ -203,7 +203,7 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.Xerox
                 {
                     // Key 0 skips the GET, so strHrValue keeps the previous row's text.
                     if (intOidKey != 0)
-                        strHrValue = SnmpHelper.GetResponse("." + hrDesc, this.ptDevice).ToString();
+                        strHrValue = SnmpHelper.GetResponse("." + hrDesc, this.printerDevice).ToString();
                 }
                 catch { hrDesc = null; }
                
@@ -255,7 +255,7 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.Xerox
                 Supply objSupply = new Supply();
                 try
                 {
-                    objSupply.Description = SnmpHelper.GetNextResponse(ref strOID, this.ptDevice).ToString();
+                    objSupply.Description = SnmpHelper.GetNextResponse(ref strOID, this.printerDevice).ToString();
                     // Leaving the description column ends the walk.
                     if (!strOID.Contains("1.3.6.1.2.1.43.11.1.1.6.1"))//if final description OID, break
                         break;
@@ -265,21 +265,21 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.Xerox
                         objSupply.Description = objSupply.Description.Replace("?", "ç").Replace("‡", "ç").Replace("Æ", "ã");
                         int oidID = Convert.ToInt32(strOID.Substring(strOID.LastIndexOf(".") + 1));
                         objSupply.ClientControlID = oidID.ToString();
-                        objSupply.Type = (SupplyType)SnmpHelper.GetResponseInt32(type + oidID.ToString(), this.ptDevice);
-                        objSupply.ColorantIndex = SnmpHelper.GetResponseInt32(colorIndex + oidID.ToString(), this.ptDevice);
+                        objSupply.Type = (SupplyType)SnmpHelper.GetResponseInt32(type + oidID.ToString(), this.printerDevice);
+                        objSupply.ColorantIndex = SnmpHelper.GetResponseInt32(colorIndex + oidID.ToString(), this.printerDevice);
                         // The colorant name is read from prtMarkerColorantValue using the colorant
                         // index; index 0 still issues a read.
-                        objSupply.ColorantValue = GetColorantValue(SnmpHelper.GetResponse(color + objSupply.ColorantIndex.ToString(), this.ptDevice).ToString());
-                        objSupply.Level = SnmpHelper.GetResponseInt32(level + oidID.ToString(), this.ptDevice);
-                        objSupply.Unit = SnmpHelper.GetResponseInt32(unit + oidID.ToString(), this.ptDevice);
-                        objSupply.MaxCapacity = SnmpHelper.GetResponseInt32(maxCap + oidID.ToString(), this.ptDevice);
+                        objSupply.ColorantValue = GetColorantValue(SnmpHelper.GetResponse(color + objSupply.ColorantIndex.ToString(), this.printerDevice).ToString());
+                        objSupply.Level = SnmpHelper.GetResponseInt32(level + oidID.ToString(), this.printerDevice);
+                        objSupply.Unit = SnmpHelper.GetResponseInt32(unit + oidID.ToString(), this.printerDevice);
+                        objSupply.MaxCapacity = SnmpHelper.GetResponseInt32(maxCap + oidID.ToString(), this.printerDevice);
 
                         try
                         {
                             //Consulta OID especifica Xerox para nivel de impressões por peça restante
                             if (objSupply.Level < 0 && objSupply.Level != -3)//-3 not enough information to compute level
                             {
-                                objSupply.Level = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.236.11.5.1.1.9.14.0", this.ptDevice);
+                                objSupply.Level = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.236.11.5.1.1.9.14.0", this.printerDevice);
                                 objSupply.StatusRemain = objSupply.Level;
                             }
                             //wcq 5945
@@ -311,12 +311,12 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.Xerox
                 // An empty description ends the walk without adding that row.
                 if (objSupply.Description.Length == 0)
                     break;
-                Statistic.AddSupply(this.ptDevice, objSupply);
+                Statistic.AddSupply(this.printerDevice, objSupply);
             }
 
             //Get Part Numbers
             //some missing spaces for WCP 4250			
-            foreach (Supply objSupply in this.ptDevice.SuppliesList)
+            foreach (Supply objSupply in this.printerDevice.SuppliesList)
             {
                 try
                 {
@@ -456,7 +456,7 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.Xerox
                 if (objSupply.PartNumber.Length > 0)
                 {
                     //bypass used to WCP 6400X
-                    if (this.ptDevice.Model.ToLower() != "workcentre 6400x" && objSupply.Type != SupplyType.Reserve1)
+                    if (this.printerDevice.Model.ToLower() != "workcentre 6400x" && objSupply.Type != SupplyType.Reserve1)
                     {                           
                         switch (objSupply.PartNumber.ToLower())
                         {
@@ -553,7 +553,7 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.Xerox
                 {
                     // With no part number, WorkCentre 5020 toner and drum get fixed capacities
                     // from the description.
-                    if (this.ptDevice.Model.ToLower().Contains("workcentre 5020"))
+                    if (this.printerDevice.Model.ToLower().Contains("workcentre 5020"))
                     {
 
                         if (objSupply.Description.ToLower().Contains("toner"))

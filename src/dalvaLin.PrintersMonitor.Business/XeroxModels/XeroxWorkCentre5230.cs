@@ -16,8 +16,8 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.Xerox
     {
         public XeroxWorkCentre5230(PrinterDevice printerDevice)
         {
-            this.ptDevice = printerDevice;
-            AgentSDK.Log.Debug($"Reading => {this.ptDevice.Manufacturer}, {this.ptDevice.Model}, {this.ptDevice.IpAddressResolved}");
+            this.printerDevice = printerDevice;
+            AgentSDK.Log.Debug($"Reading => {this.printerDevice.Manufacturer}, {this.printerDevice.Model}, {this.printerDevice.IpAddressResolved}");
         }
 
         /// <summary>
@@ -44,7 +44,7 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.Xerox
         public override void LoadSuppliesList()
         {
             // The list is recreated on each call, so supplies from a previous read are dropped.
-            this.ptDevice.SuppliesList = new List<Supply>();
+            this.printerDevice.SuppliesList = new List<Supply>();
 
             string strOID = ".1.3.6.1.2.1.43.11.1.1.6.1";
 
@@ -55,7 +55,7 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.Xerox
                 Supply objSupply = new Supply();
 
                 // No try here: any SNMP failure propagates out of this method.
-                objSupply.Description = SnmpHelper.GetNextResponse(ref strOID, this.ptDevice).ToString();
+                objSupply.Description = SnmpHelper.GetNextResponse(ref strOID, this.printerDevice).ToString();
 
                 // The trailing dot keeps a sibling column such as ".6.10" from passing as marker
                 // unit 1.
@@ -65,20 +65,20 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.Xerox
                 int indexOID = Convert.ToInt32(strOID.Substring(strOID.LastIndexOf(".") + 1));
 
                 objSupply.ClientControlID = indexOID.ToString();
-                objSupply.Type = (SupplyType)SnmpHelper.GetResponseInt32(".1.3.6.1.2.1.43.11.1.1.5.1." + indexOID.ToString(), this.ptDevice);
-                objSupply.ColorantIndex = SnmpHelper.GetResponseInt32(".1.3.6.1.2.1.43.11.1.1.3.1." + indexOID.ToString(), this.ptDevice);
+                objSupply.Type = (SupplyType)SnmpHelper.GetResponseInt32(".1.3.6.1.2.1.43.11.1.1.5.1." + indexOID.ToString(), this.printerDevice);
+                objSupply.ColorantIndex = SnmpHelper.GetResponseInt32(".1.3.6.1.2.1.43.11.1.1.3.1." + indexOID.ToString(), this.printerDevice);
                 objSupply.ColorantValue = GetColor(objSupply);
-                objSupply.MaxCapacity = SnmpHelper.GetResponseInt32(".1.3.6.1.2.1.43.11.1.1.8.1." + indexOID.ToString(), this.ptDevice);
-                objSupply.Level = SnmpHelper.GetResponseInt32(".1.3.6.1.2.1.43.11.1.1.9.1." + indexOID.ToString(), this.ptDevice);
+                objSupply.MaxCapacity = SnmpHelper.GetResponseInt32(".1.3.6.1.2.1.43.11.1.1.8.1." + indexOID.ToString(), this.printerDevice);
+                objSupply.Level = SnmpHelper.GetResponseInt32(".1.3.6.1.2.1.43.11.1.1.9.1." + indexOID.ToString(), this.printerDevice);
 
                 objSupply.CalcStatusSupply();
 
                 #endregion
 
-                Statistic.AddSupply(this.ptDevice, objSupply);
+                Statistic.AddSupply(this.printerDevice, objSupply);
             }
 
-            foreach (Supply supply in this.ptDevice.SuppliesList)
+            foreach (Supply supply in this.printerDevice.SuppliesList)
             {
                 // Waste toner gets capacity -2 after status was already calculated; maintenance
                 // kits are reported as transfer belts.
@@ -97,7 +97,7 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.Xerox
         public override void LoadCountersList()
         {
             base.LoadCountersList();
-            foreach (Counter ctr in this.ptDevice.CountersList)
+            foreach (Counter ctr in this.printerDevice.CountersList)
             {
                 // Mono is cleared on every TotalPages counter so the total is not split.
                 if (ctr.Type == CounterType.TotalPages)

@@ -15,13 +15,13 @@ public class XeroxWorkCentre7120: XeroxStatistics
 {
     public XeroxWorkCentre7120(PrinterDevice printerDevice)
     {
-        lcTemp = printerDevice;
-        FensaTra.SDK.Setup.AgentSDK.Log.Debug($"Reading => {lcTemp.Manufacturer}, {lcTemp.Model}, {lcTemp.IpAddressResolved}");
+        this.printerDevice = printerDevice;
+        FensaTra.SDK.Setup.AgentSDK.Log.Debug($"Reading => {this.printerDevice.Manufacturer}, {this.printerDevice.Model}, {this.printerDevice.IpAddressResolved}");
     }
     /// <summary>
     /// Walks the supplies description column with GET-NEXT until the returned OID leaves that
     /// column. Then, in a second pass, it parses part numbers, fills in known capacities and works
-    /// out the remaining percentage for each supply in lcTemp.SuppliesList.
+    /// out the remaining percentage for each supply in printerDevice.SuppliesList.
     /// </summary>
     public override void LoadSuppliesList()
     {        
@@ -45,7 +45,7 @@ public class XeroxWorkCentre7120: XeroxStatistics
             {
                 // GetNextResponse advances xlSupplyDescription by ref to the OID actually
                 // returned. The rest of the loop depends on that updated value.
-                xoSupply.Description = SnmpHelper.GetNextResponse(ref xlSupplyDescription, lcTemp).ToString();
+                xoSupply.Description = SnmpHelper.GetNextResponse(ref xlSupplyDescription, printerDevice).ToString();
 
                 // Stops once the walk steps past the description column. Without this check the
                 // loop would keep reading unrelated OIDs.
@@ -64,21 +64,21 @@ public class XeroxWorkCentre7120: XeroxStatistics
                     int xnId = Convert.ToInt32(xlSupplyDescription.Substring(xlSupplyDescription.LastIndexOf(".") + 1));
 
                     xoSupply.ClientControlID = xnId.ToString();
-                    xoSupply.Type = (SupplyType)SnmpHelper.GetResponseInt32(xlSupplyType + xnId.ToString(), lcTemp);
-                    xoSupply.ColorantIndex = SnmpHelper.GetResponseInt32(xlColorantIndex + xnId.ToString(), lcTemp);
+                    xoSupply.Type = (SupplyType)SnmpHelper.GetResponseInt32(xlSupplyType + xnId.ToString(), printerDevice);
+                    xoSupply.ColorantIndex = SnmpHelper.GetResponseInt32(xlColorantIndex + xnId.ToString(), printerDevice);
                     // Uses ColorantIndex rather than xnId to pick the colorant row, so the colour
                     // follows the printer's own mapping.
-                    xoSupply.ColorantValue = GetColorantValue(SnmpHelper.GetResponse(xlColorantValue + xoSupply.ColorantIndex.ToString(), lcTemp).ToString());
-                    xoSupply.Level = SnmpHelper.GetResponseInt32(xlSupplyLevel + xnId.ToString(), lcTemp);
-                    xoSupply.Unit = SnmpHelper.GetResponseInt32(xlSupplyUnit + xnId.ToString(), lcTemp);
-                    xoSupply.MaxCapacity = SnmpHelper.GetResponseInt32(xlSupplyMaxCapacity + xnId.ToString(), lcTemp);
+                    xoSupply.ColorantValue = GetColorantValue(SnmpHelper.GetResponse(xlColorantValue + xoSupply.ColorantIndex.ToString(), printerDevice).ToString());
+                    xoSupply.Level = SnmpHelper.GetResponseInt32(xlSupplyLevel + xnId.ToString(), printerDevice);
+                    xoSupply.Unit = SnmpHelper.GetResponseInt32(xlSupplyUnit + xnId.ToString(), printerDevice);
+                    xoSupply.MaxCapacity = SnmpHelper.GetResponseInt32(xlSupplyMaxCapacity + xnId.ToString(), printerDevice);
                     try
                     {
                         // Any negative level other than -3 is replaced by a vendor-specific
                         // reading, which is also used as StatusRemain. -3 is left as it is.
                         if (xoSupply.Level < 0 && xoSupply.Level != -3)
                         {
-                            xoSupply.Level = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.236.11.5.1.1.9.14.0", lcTemp);
+                            xoSupply.Level = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.236.11.5.1.1.9.14.0", printerDevice);
                             xoSupply.StatusRemain = xoSupply.Level;
                         }
                         // A level above 100 with no usable maximum cannot be read as a percentage,
@@ -124,14 +124,14 @@ public class XeroxWorkCentre7120: XeroxStatistics
             // An empty description ends the walk, so such a supply is not added.
             if (xoSupply.Description.Length == 0) { break; }
 
-            Statistic.AddSupply(lcTemp, xoSupply);
+            Statistic.AddSupply(printerDevice, xoSupply);
 
         }
 
         // Second pass over the whole SuppliesList. Each description is matched against known
         // patterns in order: "p/n", "sn", "s/n:crum", "s/n", ", pn", "reorder number", "reorder
         // numbers". The first match wins.
-        foreach (Supply lxSupply in lcTemp.SuppliesList)
+        foreach (Supply lxSupply in printerDevice.SuppliesList)
         {
             try
             {
@@ -278,7 +278,7 @@ public class XeroxWorkCentre7120: XeroxStatistics
             {
                 // Known capacities are not applied to "workcentre 6400x" or to substrate supplies.
                 // Part numbers not listed keep the capacity the device reported.
-                if (lcTemp.Model.ToLower() != "workcentre 6400x" && (SupplyType)lxSupply.Type != SupplyType.SubstrateAmount)
+                if (printerDevice.Model.ToLower() != "workcentre 6400x" && (SupplyType)lxSupply.Type != SupplyType.SubstrateAmount)
                 {
                     switch (lxSupply.PartNumber.ToLower())
                     {
@@ -365,7 +365,7 @@ public class XeroxWorkCentre7120: XeroxStatistics
                     }
                 }
             }
-            else if (lcTemp.Model.ToLower().Contains("workcentre 5020"))
+            else if (printerDevice.Model.ToLower().Contains("workcentre 5020"))
             {
                 if (lxSupply.Description.ToLower().Contains("toner"))
                 {
@@ -448,7 +448,7 @@ public class XeroxWorkCentre7120: XeroxStatistics
     {
         base.LoadCountersList();
 
-        foreach (Counter lxCounter in lcTemp.CountersList)
+        foreach (Counter lxCounter in printerDevice.CountersList)
         {
             if (lxCounter.Type == CounterType.OutputTray1)
             {

@@ -14,8 +14,8 @@ public class XeroxWorkCentre7132 : XeroxStatistics
 {
     public XeroxWorkCentre7132(PrinterDevice printerDevice)
     { 
-        lcTemp = printerDevice;
-        FensaTra.SDK.Setup.AgentSDK.Log.Debug($"Reading => {lcTemp.Manufacturer}, {lcTemp.Model}, {lcTemp.IpAddressResolved}");
+        this.printerDevice = printerDevice;
+        FensaTra.SDK.Setup.AgentSDK.Log.Debug($"Reading => {this.printerDevice.Manufacturer}, {this.printerDevice.Model}, {this.printerDevice.IpAddressResolved}");
     }
 
     /// <summary>
@@ -27,45 +27,45 @@ public class XeroxWorkCentre7132 : XeroxStatistics
 
         // Reported under OutputTray1 as a software-version value held only in Total.
         Counter lxVersion = new((CounterType.OutputTray1));
-        lxVersion.Total = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.253.8.53.13.2.1.6.1.20.1", lcTemp);
-        Statistic.AddCounter(lcTemp, lxVersion);
+        lxVersion.Total = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.253.8.53.13.2.1.6.1.20.1", printerDevice);
+        Statistic.AddCounter(printerDevice, lxVersion);
 
         #endregion
 
         #region COPY
 
         Counter lxCopies = new((CounterType.Copy));
-        lxCopies.Mono = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.253.8.53.13.2.1.6.1.20.7", lcTemp);
-        lxCopies.Color = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.253.8.53.13.2.1.6.1.20.29", lcTemp);
+        lxCopies.Mono = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.253.8.53.13.2.1.6.1.20.7", printerDevice);
+        lxCopies.Color = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.253.8.53.13.2.1.6.1.20.29", printerDevice);
         // Total is derived, e.g. Mono 1200 and Color 300 give 1500.
         lxCopies.Total = (lxCopies.Mono + lxCopies.Color);
-        Statistic.AddCounter(lcTemp, lxCopies);
+        Statistic.AddCounter(printerDevice, lxCopies);
 
         #endregion
 
         #region PRINT 
 
         Counter lxPrints = new((CounterType.Print));
-        lxPrints.Mono = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.253.8.53.13.2.1.6.103.20.3", lcTemp);
-        lxPrints.Color = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.253.8.53.13.2.1.6.103.20.25", lcTemp);
+        lxPrints.Mono = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.253.8.53.13.2.1.6.103.20.3", printerDevice);
+        lxPrints.Color = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.253.8.53.13.2.1.6.103.20.25", printerDevice);
         lxPrints.Total = (lxPrints.Mono + lxPrints.Color);
-        Statistic.AddCounter(lcTemp, lxPrints);
+        Statistic.AddCounter(printerDevice, lxPrints);
 
         #endregion
 
         #region FAX
 
         Counter lxFax = new((CounterType.FaxReceived));
-        lxFax.Total = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.253.8.53.13.2.1.6.1.20.71", lcTemp);
-        Statistic.AddCounter(lcTemp, lxFax);
+        lxFax.Total = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.253.8.53.13.2.1.6.1.20.71", printerDevice);
+        Statistic.AddCounter(printerDevice, lxFax);
 
         #endregion
 
         #region SCAN
 
         Counter lxScan = new((CounterType.ScanSent));
-        lxScan.Total = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.253.8.53.13.2.1.6.104.20.13", lcTemp);
-        Statistic.AddCounter(lcTemp, lxScan);
+        lxScan.Total = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.253.8.53.13.2.1.6.104.20.13", printerDevice);
+        Statistic.AddCounter(printerDevice, lxScan);
 
         #endregion
 
@@ -74,11 +74,11 @@ public class XeroxWorkCentre7132 : XeroxStatistics
         // Total is the sum of the .44 and .43 readings, and Mono and Color hold the same two
         // readings. The device is queried twice for each value.
         Counter lxScanner = new((CounterType.Scanner));
-        lxScanner.Total = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.253.8.53.13.2.1.6.1.20.44", lcTemp);
-        lxScanner.Total += SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.253.8.53.13.2.1.6.1.20.43", lcTemp);
-        lxScanner.Mono = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.253.8.53.13.2.1.6.1.20.44", lcTemp);
-        lxScanner.Color = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.253.8.53.13.2.1.6.1.20.43", lcTemp);
-        Statistic.AddCounter(lcTemp, lxScanner);
+        lxScanner.Total = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.253.8.53.13.2.1.6.1.20.44", printerDevice);
+        lxScanner.Total += SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.253.8.53.13.2.1.6.1.20.43", printerDevice);
+        lxScanner.Mono = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.253.8.53.13.2.1.6.1.20.44", printerDevice);
+        lxScanner.Color = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.253.8.53.13.2.1.6.1.20.43", printerDevice);
+        Statistic.AddCounter(printerDevice, lxScanner);
 
         #endregion
 
@@ -86,10 +86,10 @@ public class XeroxWorkCentre7132 : XeroxStatistics
 
         // The email total adds three separate counters from different device sub-trees.
         Counter lxEmail = new((CounterType.EmailSent));
-        lxEmail.Total = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.253.8.53.13.2.1.6.1.20.8", lcTemp);
-        lxEmail.Total = lxEmail.Total + SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.253.8.53.13.2.1.6.103.20.4", lcTemp);
-        lxEmail.Total = lxEmail.Total + SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.253.8.53.13.2.1.6.104.20.15", lcTemp);
-        Statistic.AddCounter(lcTemp, lxEmail);
+        lxEmail.Total = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.253.8.53.13.2.1.6.1.20.8", printerDevice);
+        lxEmail.Total = lxEmail.Total + SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.253.8.53.13.2.1.6.103.20.4", printerDevice);
+        lxEmail.Total = lxEmail.Total + SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.253.8.53.13.2.1.6.104.20.15", printerDevice);
+        Statistic.AddCounter(printerDevice, lxEmail);
         #endregion
     }
 
@@ -158,7 +158,7 @@ public class XeroxWorkCentre7132 : XeroxStatistics
             {
                 // GetNextResponse updates xlSupplyDescription by ref to the OID returned, and the
                 // rest of the loop depends on that new value.
-                xoSupply.Description = SnmpHelper.GetNextResponse(ref xlSupplyDescription, lcTemp).ToString();
+                xoSupply.Description = SnmpHelper.GetNextResponse(ref xlSupplyDescription, printerDevice).ToString();
 
                 // Ends the walk once the returned OID leaves the description column.
                 if (!xlSupplyDescription.Contains("1.3.6.1.2.1.43.11.1.1.6.1")) { break; }
@@ -171,20 +171,20 @@ public class XeroxWorkCentre7132 : XeroxStatistics
                     int xnId = Convert.ToInt32(xlSupplyDescription.Substring(xlSupplyDescription.LastIndexOf(".") + 1));
 
                     xoSupply.ClientControlID = xnId.ToString();
-                    xoSupply.Type = (SupplyType) SnmpHelper.GetResponseInt32(xlSupplyType + xnId.ToString(), lcTemp);
+                    xoSupply.Type = (SupplyType) SnmpHelper.GetResponseInt32(xlSupplyType + xnId.ToString(), printerDevice);
                     // The colorant table is indexed by the supply index itself, not by a colorant
                     // index column.
-                    xoSupply.ColorantValue = GetColorantValue(SnmpHelper.GetResponse(xlColorantValue + xnId.ToString(), lcTemp).ToString());
-                    xoSupply.Level = SnmpHelper.GetResponseInt32(xlSupplyLevel + xnId.ToString(), lcTemp);
-                    xoSupply.Unit = SnmpHelper.GetResponseInt32(xlSupplyUnit + xnId.ToString(), lcTemp);
-                    xoSupply.MaxCapacity = SnmpHelper.GetResponseInt32(xlSupplyMaxCapacity + xnId.ToString(), lcTemp);
+                    xoSupply.ColorantValue = GetColorantValue(SnmpHelper.GetResponse(xlColorantValue + xnId.ToString(), printerDevice).ToString());
+                    xoSupply.Level = SnmpHelper.GetResponseInt32(xlSupplyLevel + xnId.ToString(), printerDevice);
+                    xoSupply.Unit = SnmpHelper.GetResponseInt32(xlSupplyUnit + xnId.ToString(), printerDevice);
+                    xoSupply.MaxCapacity = SnmpHelper.GetResponseInt32(xlSupplyMaxCapacity + xnId.ToString(), printerDevice);
                     try
                     {
                         // Negative levels other than -3 are replaced by a vendor-specific reading,
                         // which is also stored as StatusRemain.
                         if (xoSupply.Level < 0 && xoSupply.Level != -3)
                         {
-                            xoSupply.Level = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.236.11.5.1.1.9.14.0", lcTemp);
+                            xoSupply.Level = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.236.11.5.1.1.9.14.0", printerDevice);
                             xoSupply.StatusRemain = xoSupply.Level;
                         }
                         if (xoSupply.Level > 100 && xoSupply.MaxCapacity <= 0)
@@ -222,11 +222,11 @@ public class XeroxWorkCentre7132 : XeroxStatistics
             // An empty description stops the walk without adding that supply.
             if (xoSupply.Description.Length == 0) { break; }
 
-            Statistic.AddSupply(lcTemp, xoSupply);
+            Statistic.AddSupply(printerDevice, xoSupply);
         }
         
         // Parsing pass over every stored supply. The first pattern that matches wins.
-        foreach (Supply lxSupply in lcTemp.SuppliesList)
+        foreach (Supply lxSupply in printerDevice.SuppliesList)
         {
             try
             {
@@ -369,7 +369,7 @@ public class XeroxWorkCentre7132 : XeroxStatistics
             {
                 // Known capacities are not applied to "workcentre 6400x" or to substrate supplies.
                 // Unlisted part numbers keep the reported maximum.
-                if (lcTemp.Model.ToLower() != "workcentre 6400x" && (SupplyType)lxSupply.Type != SupplyType.SubstrateAmount)
+                if (printerDevice.Model.ToLower() != "workcentre 6400x" && (SupplyType)lxSupply.Type != SupplyType.SubstrateAmount)
                 {
                     switch (lxSupply.PartNumber.ToLower())
                     {
@@ -456,7 +456,7 @@ public class XeroxWorkCentre7132 : XeroxStatistics
                     }
                 }
             }
-            else if (lcTemp.Model.ToLower().Contains("workcentre 5020"))
+            else if (printerDevice.Model.ToLower().Contains("workcentre 5020"))
             {
                 if (lxSupply.Description.ToLower().Contains("toner"))
                 {

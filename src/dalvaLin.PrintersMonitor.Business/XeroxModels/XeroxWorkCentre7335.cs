@@ -16,8 +16,8 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.Xerox
     {
         public XeroxWorkCentre7335(PrinterDevice printerDevice)
         {
-            bx = printerDevice;
-            AgentSDK.Log.Debug($"Reading => {bx.Manufacturer}, {bx.Model}, {bx.IpAddressResolved}");
+            this.printerDevice = printerDevice;
+            AgentSDK.Log.Debug($"Reading => {this.printerDevice.Manufacturer}, {this.printerDevice.Model}, {this.printerDevice.IpAddressResolved}");
         }
         public override void LoadCountersList()
         {
@@ -34,70 +34,70 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.Xerox
             string faxInternet = subUnit[2];
             string printer = subUnit[3];
             Counter counter4 = new Counter(CounterType.PagesTotalAllSizes);
-            counter4.Total = SnmpHelper.GetResponseInt32(OidGeneral, bx);
-            Statistic.AddCounter(bx, counter4);
+            counter4.Total = SnmpHelper.GetResponseInt32(OidGeneral, printerDevice);
+            Statistic.AddCounter(printerDevice, counter4);
             Counter counter5 = new Counter(CounterType.PagesTotalFax);
             // counter2 is only an alias, so every write through it changes the counter that is
             // passed to AddCounter.
             Counter counter2 = counter5;
-            counter2.Mono = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.253.8.53.13.2.1.6." + scan + ".20.3", bx);
-            counter2.Color = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.253.8.53.13.2.1.6." + scan + ".20.25", bx);
+            counter2.Mono = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.253.8.53.13.2.1.6." + scan + ".20.3", printerDevice);
+            counter2.Color = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.253.8.53.13.2.1.6." + scan + ".20.25", printerDevice);
             counter2.Total = counter2.Mono + counter2.Color;
-            Statistic.AddCounter(bx, counter5);
+            Statistic.AddCounter(printerDevice, counter5);
             Counter counter7 = new Counter(CounterType.PaperWaste);
             counter2 = counter7;
-            counter2.Mono = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.253.8.53.13.2.1.6.1.20.9", bx);
+            counter2.Mono = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.253.8.53.13.2.1.6.1.20.9", printerDevice);
             // Waste adds one leaf from sub-unit 1 and one from sub-unit 103, separately for mono
             // and color.
-            counter2.Mono = counter2.Mono + SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.253.8.53.13.2.1.6.103.20.5", bx);
-            counter2.Color = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.253.8.53.13.2.1.6.1.20.31", bx);
-            counter2.Color = counter2.Color + SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.253.8.53.13.2.1.6.103.20.27", bx);
+            counter2.Mono = counter2.Mono + SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.253.8.53.13.2.1.6.103.20.5", printerDevice);
+            counter2.Color = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.253.8.53.13.2.1.6.1.20.31", printerDevice);
+            counter2.Color = counter2.Color + SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.253.8.53.13.2.1.6.103.20.27", printerDevice);
             counter2.Total = counter2.Mono + counter2.Color;
-            Statistic.AddCounter(bx, counter7);
+            Statistic.AddCounter(printerDevice, counter7);
             Counter counter10 = new Counter(CounterType.PagesTotalDuplexA3);
             counter2 = counter10;
             // copy is fixed at "1" and is not taken from GetSubUnit.
-            counter2.Mono = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.253.8.53.13.2.1.6." + copy + ".20.44", bx);
-            counter2.Color = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.253.8.53.13.2.1.6." + copy + ".20.43", bx);
+            counter2.Mono = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.253.8.53.13.2.1.6." + copy + ".20.44", printerDevice);
+            counter2.Color = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.253.8.53.13.2.1.6." + copy + ".20.43", printerDevice);
             counter2.Total = counter2.Mono + counter2.Color;
-            Statistic.AddCounter(bx, counter10);
+            Statistic.AddCounter(printerDevice, counter10);
             Counter counter12 = new Counter(CounterType.PagesTotalFaxReceived);
             counter2 = counter12;
-            counter2.Mono = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.253.8.53.13.2.1.6." + scan + ".20.6", bx);
-            counter2.Color = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.253.8.53.13.2.1.6." + scan + ".20.28", bx);
+            counter2.Mono = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.253.8.53.13.2.1.6." + scan + ".20.6", printerDevice);
+            counter2.Color = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.253.8.53.13.2.1.6." + scan + ".20.28", printerDevice);
             counter2.Total = counter2.Mono + counter2.Color;
-            Statistic.AddCounter(bx, counter12);
+            Statistic.AddCounter(printerDevice, counter12);
             Counter counter14 = new Counter(CounterType.PagesTotalInternetFax);
             counter2 = counter14;
-            counter2.Mono = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.253.8.53.13.2.1.6.1.20.10", bx);
-            counter2.Color = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.253.8.53.13.2.1.6.1.20.32", bx);
+            counter2.Mono = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.253.8.53.13.2.1.6.1.20.10", printerDevice);
+            counter2.Color = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.253.8.53.13.2.1.6.1.20.32", printerDevice);
             counter2.Total = counter2.Mono + counter2.Color;
-            Statistic.AddCounter(bx, counter14);
+            Statistic.AddCounter(printerDevice, counter14);
             Counter counter16 = new Counter(CounterType.PagesTotalLargeScale);
-            counter16.Total = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.253.8.53.13.2.1.6." + fax + ".20.14", bx);
-            Statistic.AddCounter(bx, counter16);
+            counter16.Total = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.253.8.53.13.2.1.6." + fax + ".20.14", printerDevice);
+            Statistic.AddCounter(printerDevice, counter16);
             Counter counter18 = new Counter(CounterType.PagesTotalNetworkScan);
-            counter18.Total = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.253.8.53.13.2.1.6." + faxInternet + ".20.17", bx);
-            Statistic.AddCounter(bx, counter18);
+            counter18.Total = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.253.8.53.13.2.1.6." + faxInternet + ".20.17", printerDevice);
+            Statistic.AddCounter(printerDevice, counter18);
             Counter counter20 = new Counter(CounterType.PaperJamm);
-            counter20.Total = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.253.8.53.13.2.1.6." + fax + ".20.13", bx);
+            counter20.Total = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.253.8.53.13.2.1.6." + fax + ".20.13", printerDevice);
             // Jams are the sum of the same leaf, 13, under two different sub-units.
-            counter20.Total += SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.253.8.53.13.2.1.6." + faxInternet + ".20.13", bx);
-            Statistic.AddCounter(bx, counter20);
+            counter20.Total += SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.253.8.53.13.2.1.6." + faxInternet + ".20.13", printerDevice);
+            Statistic.AddCounter(printerDevice, counter20);
             Counter counter22 = new Counter(CounterType.PagesTotalAllSize);
-            counter22.Total = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.253.8.53.13.2.1.6." + printer + ".20.11", bx);
+            counter22.Total = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.253.8.53.13.2.1.6." + printer + ".20.11", printerDevice);
             // The all-size total adds four leaves under one sub-unit. A failed read inside
             // GetResponseInt32 contributes whatever that helper returns.
-            counter22.Total += SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.253.8.53.13.2.1.6." + printer + ".20.12", bx);
-            counter22.Total += SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.253.8.53.13.2.1.6." + printer + ".20.21", bx);
-            counter22.Total += SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.253.8.53.13.2.1.6." + printer + ".20.23", bx);
-            Statistic.AddCounter(bx, counter22);
+            counter22.Total += SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.253.8.53.13.2.1.6." + printer + ".20.12", printerDevice);
+            counter22.Total += SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.253.8.53.13.2.1.6." + printer + ".20.21", printerDevice);
+            counter22.Total += SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.253.8.53.13.2.1.6." + printer + ".20.23", printerDevice);
+            Statistic.AddCounter(printerDevice, counter22);
             Counter counter27 = new Counter(CounterType.PagesTotalScanned);
-            counter27.Total = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.253.8.53.13.2.1.6." + printer + ".20.66", bx);
-            Statistic.AddCounter(bx, counter27);
+            counter27.Total = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.253.8.53.13.2.1.6." + printer + ".20.66", printerDevice);
+            Statistic.AddCounter(printerDevice, counter27);
             Counter counter29 = new Counter(CounterType.PagesTotalPrint);
-            counter29.Total = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.253.8.53.13.2.1.6.1.20.71", bx);
-            Statistic.AddCounter(bx, counter29);
+            counter29.Total = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.253.8.53.13.2.1.6.1.20.71", printerDevice);
+            Statistic.AddCounter(printerDevice, counter29);
         }
         /// <summary>
         /// Walks the hrDeviceDescr column with GET-NEXT starting from the given OID. It maps each
@@ -115,7 +115,7 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.Xerox
             {
                 try
                 {
-                    SnmpHelper.GetNextResponse(ref hrDesc, bx);
+                    SnmpHelper.GetNextResponse(ref hrDesc, printerDevice);
                     // The walk stops as soon as GET-NEXT leaves the column, meaning the returned
                     // OID no longer contains the prefix before the last dot.
                     if (hrDesc.IndexOf(text.Substring(0, text.LastIndexOf("."))) == -1)
@@ -136,7 +136,7 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.Xerox
                     // is still added unless an exception has set hrDesc to null.
                     if (num != 0)
                     {
-                        str = SnmpHelper.GetResponse("." + hrDesc, bx).ToString();
+                        str = SnmpHelper.GetResponse("." + hrDesc, printerDevice).ToString();
                     }
                 }
                 catch
@@ -243,7 +243,7 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.Xerox
                 Supply supply = new Supply();
                 try
                 {
-                    supply.Description = SnmpHelper.GetNextResponse(ref text, bx).ToString();
+                    supply.Description = SnmpHelper.GetNextResponse(ref text, printerDevice).ToString();
                     if (!text.Contains("1.3.6.1.2.1.43.11.1.1.6.1"))
                     {
                         break;
@@ -255,21 +255,21 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.Xerox
                         supply.Description = supply.Description.Replace("?", "ç").Replace("‡", "ç").Replace("Æ", "ã");
                         int num = Convert.ToInt32(text.Substring(text.LastIndexOf(".") + 1));
                         supply.ClientControlID = num.ToString();
-                        supply.ColorantIndex = SnmpHelper.GetResponseInt32(colorantIndexOID + num, bx);
-                        supply.Type = (SupplyType)SnmpHelper.GetResponseInt32(typeOid + num, bx);
+                        supply.ColorantIndex = SnmpHelper.GetResponseInt32(colorantIndexOID + num, printerDevice);
+                        supply.Type = (SupplyType)SnmpHelper.GetResponseInt32(typeOid + num, printerDevice);
                         // The colorant name is looked up with the supply's colorant index, not
                         // with the supply index itself.
-                        supply.ColorantValue = GetColorantValue(SnmpHelper.GetResponse(colorantOid + supply.ColorantIndex, bx).ToString());
-                        supply.Level = SnmpHelper.GetResponseInt32(supplyLevelOID + num, bx);
-                        supply.Unit = SnmpHelper.GetResponseInt32(unitOid + num, bx);
-                        supply.MaxCapacity = SnmpHelper.GetResponseInt32(capacityMaxOid + num, bx);
+                        supply.ColorantValue = GetColorantValue(SnmpHelper.GetResponse(colorantOid + supply.ColorantIndex, printerDevice).ToString());
+                        supply.Level = SnmpHelper.GetResponseInt32(supplyLevelOID + num, printerDevice);
+                        supply.Unit = SnmpHelper.GetResponseInt32(unitOid + num, printerDevice);
+                        supply.MaxCapacity = SnmpHelper.GetResponseInt32(capacityMaxOid + num, printerDevice);
                         try
                         {
                             // A negative level other than -3 is replaced by a value from a fixed
                             // private OID, and that value is also stored as the remaining status.
                             if (supply.Level < 0 && supply.Level != -3)
                             {
-                                supply.Level = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.236.11.5.1.1.9.14.0", bx);
+                                supply.Level = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.236.11.5.1.1.9.14.0", printerDevice);
                                 supply.StatusRemain = supply.Level;
                             }
                             // A level above 100 with no usable capacity cannot be a percentage, so
@@ -308,11 +308,11 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.Xerox
                 {
                     break;
                 }
-                Statistic.AddSupply(bx, supply);
+                Statistic.AddSupply(printerDevice, supply);
             }
             // Second pass: extracts a part or serial number from each description. The branch
             // order decides which marker wins, so "sn" is tested before "s/n:crum" and "s/n".
-            foreach (Supply supplies in bx.SuppliesList)
+            foreach (Supply supplies in printerDevice.SuppliesList)
             {
                 try
                 {
@@ -442,7 +442,7 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.Xerox
                     // Rated capacities from the table are skipped for the WorkCentre 6400X and for
                     // supplies of type OghterSpecifyUsingOID. Part numbers not listed keep the
                     // capacity reported by the device.
-                    if (bx.Model.ToLower() != "workcentre 6400x" && supplies.Type != SupplyType.OghterSpecifyUsingOID)
+                    if (printerDevice.Model.ToLower() != "workcentre 6400x" && supplies.Type != SupplyType.OghterSpecifyUsingOID)
                     {
                         switch (supplies.PartNumber.ToLower())
                         {
@@ -529,7 +529,7 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.Xerox
                         }
                     }
                 }
-                else if (bx.Model.ToLower().Contains("workcentre 5020"))
+                else if (printerDevice.Model.ToLower().Contains("workcentre 5020"))
                 {
                     // A WorkCentre 5020 supply without a part number gets a capacity from its
                     // description keyword.

@@ -28,8 +28,8 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.Xerox
 
         public XeroxWorkCentre7435(PrinterDevice printerDevice)
         {
-            PrinterManagement = printerDevice;
-            AgentSDK.Log.Debug($@"Reading => {PrinterManagement.Manufacturer}, {PrinterManagement.Model}, {PrinterManagement.IpAddressResolved}");
+            this.printerDevice = printerDevice;
+            AgentSDK.Log.Debug($@"Reading => {this.printerDevice.Manufacturer}, {this.printerDevice.Model}, {this.printerDevice.IpAddressResolved}");
         }
 
         public override void LoadCountersList()
@@ -60,32 +60,32 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.Xerox
             var totalImpressionsCounter = new Counter(CounterType.General);
             // Mono is taken from Total here and then overwritten on the next line by the device's
             // own mono reading.
-            totalImpressionsCounter.Total = SnmpHelper.GetResponseInt32(OidGeneral, PrinterManagement);
+            totalImpressionsCounter.Total = SnmpHelper.GetResponseInt32(OidGeneral, printerDevice);
             totalImpressionsCounter.Mono = totalImpressionsCounter.Total;
-            totalImpressionsCounter.Mono = SnmpHelper.GetResponseInt32($".1.3.6.1.4.1.253.8.53.13.2.1.6.{unitGeneralIndex}.20.34", PrinterManagement);
-            totalImpressionsCounter.Color = SnmpHelper.GetResponseInt32($".1.3.6.1.4.1.253.8.53.13.2.1.6.{unitGeneralIndex}.20.33", PrinterManagement);
-            AddCounter(PrinterManagement, totalImpressionsCounter);
+            totalImpressionsCounter.Mono = SnmpHelper.GetResponseInt32($".1.3.6.1.4.1.253.8.53.13.2.1.6.{unitGeneralIndex}.20.34", printerDevice);
+            totalImpressionsCounter.Color = SnmpHelper.GetResponseInt32($".1.3.6.1.4.1.253.8.53.13.2.1.6.{unitGeneralIndex}.20.33", printerDevice);
+            AddCounter(printerDevice, totalImpressionsCounter);
 
             //total impressions
             var totalImpressionsKitCounter = new Counter(CounterType.Impressions);
             // Mono and colour are each the sum of several device rows, and Total is their sum,
             // e.g. 1000 + 20 + 5 mono and 300 + 10 colour give 1335.
-            totalImpressionsKitCounter.Mono = SnmpHelper.GetResponseInt32($".1.3.6.1.4.1.253.8.53.13.2.1.6.{unitGeneralIndex}.20.7", PrinterManagement) +
-                                                SnmpHelper.GetResponseInt32($".1.3.6.1.4.1.253.8.53.13.2.1.6.{unitGeneralIndex}.20.73", PrinterManagement) +
-                                                SnmpHelper.GetResponseInt32($".1.3.6.1.4.1.253.8.53.13.2.1.6.{unitGeneralIndex}.20.74", PrinterManagement);
-            totalImpressionsKitCounter.Color = SnmpHelper.GetResponseInt32($".1.3.6.1.4.1.253.8.53.13.2.1.6.{unitGeneralIndex}.20.29", PrinterManagement) +
-                                                SnmpHelper.GetResponseInt32($".1.3.6.1.4.1.253.8.53.13.2.1.6.{unitGeneralIndex}.20.72", PrinterManagement);
+            totalImpressionsKitCounter.Mono = SnmpHelper.GetResponseInt32($".1.3.6.1.4.1.253.8.53.13.2.1.6.{unitGeneralIndex}.20.7", printerDevice) +
+                                                SnmpHelper.GetResponseInt32($".1.3.6.1.4.1.253.8.53.13.2.1.6.{unitGeneralIndex}.20.73", printerDevice) +
+                                                SnmpHelper.GetResponseInt32($".1.3.6.1.4.1.253.8.53.13.2.1.6.{unitGeneralIndex}.20.74", printerDevice);
+            totalImpressionsKitCounter.Color = SnmpHelper.GetResponseInt32($".1.3.6.1.4.1.253.8.53.13.2.1.6.{unitGeneralIndex}.20.29", printerDevice) +
+                                                SnmpHelper.GetResponseInt32($".1.3.6.1.4.1.253.8.53.13.2.1.6.{unitGeneralIndex}.20.72", printerDevice);
             totalImpressionsKitCounter.Total = totalImpressionsKitCounter.Mono + totalImpressionsKitCounter.Color;
-            AddCounter(PrinterManagement, totalImpressionsKitCounter);
+            AddCounter(printerDevice, totalImpressionsKitCounter);
 
             //total copier impressions
             if (unitCopySubIndex != "0")
             {
                 var copyImpressionsCounter = new Counter(CounterType.CopyImpressions);
-                copyImpressionsCounter.Mono = SnmpHelper.GetResponseInt32($".1.3.6.1.4.1.253.8.53.13.2.1.6.{unitCopySubIndex}.20.3", PrinterManagement);
-                copyImpressionsCounter.Color = SnmpHelper.GetResponseInt32($".1.3.6.1.4.1.253.8.53.13.2.1.6.{unitCopySubIndex}.20.25", PrinterManagement);
+                copyImpressionsCounter.Mono = SnmpHelper.GetResponseInt32($".1.3.6.1.4.1.253.8.53.13.2.1.6.{unitCopySubIndex}.20.3", printerDevice);
+                copyImpressionsCounter.Color = SnmpHelper.GetResponseInt32($".1.3.6.1.4.1.253.8.53.13.2.1.6.{unitCopySubIndex}.20.25", printerDevice);
                 copyImpressionsCounter.Total = copyImpressionsCounter.Mono + copyImpressionsCounter.Color;
-                AddCounter(PrinterManagement, copyImpressionsCounter);
+                AddCounter(printerDevice, copyImpressionsCounter);
             }
 
             //total PrintImages
@@ -94,40 +94,40 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.Xerox
             // are then added on top of them.
             if (unitCopySubIndex != "0")
             {
-                totalPrintCounter.Mono = SnmpHelper.GetResponseInt32($".1.3.6.1.4.1.253.8.53.13.2.1.6.{unitCopySubIndex}.20.5", PrinterManagement);
-                totalPrintCounter.Color = SnmpHelper.GetResponseInt32($".1.3.6.1.4.1.253.8.53.13.2.1.6.{unitCopySubIndex}.20.27", PrinterManagement);
+                totalPrintCounter.Mono = SnmpHelper.GetResponseInt32($".1.3.6.1.4.1.253.8.53.13.2.1.6.{unitCopySubIndex}.20.5", printerDevice);
+                totalPrintCounter.Color = SnmpHelper.GetResponseInt32($".1.3.6.1.4.1.253.8.53.13.2.1.6.{unitCopySubIndex}.20.27", printerDevice);
             }
-            totalPrintCounter.Mono += SnmpHelper.GetResponseInt32($".1.3.6.1.4.1.253.8.53.13.2.1.6.{unitGeneralIndex}.20.9", PrinterManagement);
-            totalPrintCounter.Color += SnmpHelper.GetResponseInt32($".1.3.6.1.4.1.253.8.53.13.2.1.6.{unitGeneralIndex}.20.31", PrinterManagement);
+            totalPrintCounter.Mono += SnmpHelper.GetResponseInt32($".1.3.6.1.4.1.253.8.53.13.2.1.6.{unitGeneralIndex}.20.9", printerDevice);
+            totalPrintCounter.Color += SnmpHelper.GetResponseInt32($".1.3.6.1.4.1.253.8.53.13.2.1.6.{unitGeneralIndex}.20.31", printerDevice);
 
             // Total comes from its own row rather than Mono + Color, so it need not equal their
             // sum.
-            totalPrintCounter.Total = SnmpHelper.GetResponseInt32($".1.3.6.1.4.1.253.8.53.13.2.1.6.{unitGeneralIndex}.20.39", PrinterManagement);
-            AddCounter(PrinterManagement, totalPrintCounter);
+            totalPrintCounter.Total = SnmpHelper.GetResponseInt32($".1.3.6.1.4.1.253.8.53.13.2.1.6.{unitGeneralIndex}.20.39", printerDevice);
+            AddCounter(printerDevice, totalPrintCounter);
 
             //total CopyJo
             var totalCopy = new Counter(CounterType.TotalCopy);
-            totalCopy.Mono = SnmpHelper.GetResponseInt32($".1.3.6.1.4.1.253.8.53.13.2.1.6.{unitGeneralIndex}.20.44", PrinterManagement);
-            totalCopy.Color = SnmpHelper.GetResponseInt32($".1.3.6.1.4.1.253.8.53.13.2.1.6.{unitGeneralIndex}.20.43", PrinterManagement);
+            totalCopy.Mono = SnmpHelper.GetResponseInt32($".1.3.6.1.4.1.253.8.53.13.2.1.6.{unitGeneralIndex}.20.44", printerDevice);
+            totalCopy.Color = SnmpHelper.GetResponseInt32($".1.3.6.1.4.1.253.8.53.13.2.1.6.{unitGeneralIndex}.20.43", printerDevice);
             totalCopy.Total = totalCopy.Mono + totalCopy.Color;
-            AddCounter(PrinterManagement, totalCopy);
+            AddCounter(printerDevice, totalCopy);
 
             //total PrintedPerJobType
             if (unitCopySubIndex != "0")
             {
                 var totalPrintedByCopy = new Counter(CounterType.PrintedByCopy);
-                totalPrintedByCopy.Mono = SnmpHelper.GetResponseInt32($".1.3.6.1.4.1.253.8.53.13.2.1.6.{unitCopySubIndex}.20.6", PrinterManagement);
-                totalPrintedByCopy.Color = SnmpHelper.GetResponseInt32($".1.3.6.1.4.1.253.8.53.13.2.1.6.{unitCopySubIndex}.20.28", PrinterManagement);
+                totalPrintedByCopy.Mono = SnmpHelper.GetResponseInt32($".1.3.6.1.4.1.253.8.53.13.2.1.6.{unitCopySubIndex}.20.6", printerDevice);
+                totalPrintedByCopy.Color = SnmpHelper.GetResponseInt32($".1.3.6.1.4.1.253.8.53.13.2.1.6.{unitCopySubIndex}.20.28", printerDevice);
                 totalPrintedByCopy.Total = totalPrintedByCopy.Mono + totalPrintedByCopy.Color;
-                AddCounter(PrinterManagement, totalPrintedByCopy);
+                AddCounter(printerDevice, totalPrintedByCopy);
             }
 
             //total
             var totalPrintedByFax = new Counter(CounterType.PrintedByFax);
-            totalPrintedByFax.Mono = SnmpHelper.GetResponseInt32($".1.3.6.1.4.1.253.8.53.13.2.1.6.{unitGeneralIndex}.20.10", PrinterManagement);
-            totalPrintedByFax.Color = SnmpHelper.GetResponseInt32($".1.3.6.1.4.1.253.8.53.13.2.1.6.{unitGeneralIndex}.20.32", PrinterManagement);
+            totalPrintedByFax.Mono = SnmpHelper.GetResponseInt32($".1.3.6.1.4.1.253.8.53.13.2.1.6.{unitGeneralIndex}.20.10", printerDevice);
+            totalPrintedByFax.Color = SnmpHelper.GetResponseInt32($".1.3.6.1.4.1.253.8.53.13.2.1.6.{unitGeneralIndex}.20.32", printerDevice);
             totalPrintedByFax.Total = totalPrintedByFax.Mono + totalPrintedByFax.Color;
-            AddCounter(PrinterManagement, totalPrintedByFax);
+            AddCounter(printerDevice, totalPrintedByFax);
 
             //total PrintedPerJobTypePrint
             if (unitFaxSubIndex != "0" || unitInternetFaxSubIndex != "0" || unitTotalSubIndex != "0")
@@ -135,22 +135,22 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.Xerox
                 var totalPrintedPerJobTypePrint = new Counter(CounterType.PrintedPerJobTypePrint);
                 // Mixes rows from the discovered fax, internet-fax and total units with rows at
                 // the fixed unit index 104, so a missing unit still reads under "0".
-                totalPrintedPerJobTypePrint.Total = SnmpHelper.GetResponseInt32($".1.3.6.1.4.1.253.8.53.13.2.1.6.{unitFaxSubIndex}.20.14", PrinterManagement) +
-                                                    SnmpHelper.GetResponseInt32($".1.3.6.1.4.1.253.8.53.13.2.1.6.{unitInternetFaxSubIndex}.20.14", PrinterManagement) +
-                                                    SnmpHelper.GetResponseInt32($".1.3.6.1.4.1.253.8.53.13.2.1.6.{unitTotalSubIndex}.20.14", PrinterManagement) +
-                                                    SnmpHelper.GetResponseInt32($".1.3.6.1.4.1.253.8.53.13.2.1.6.{unitFaxSubIndex}.20.16", PrinterManagement) +
-                                                    SnmpHelper.GetResponseInt32($".1.3.6.1.4.1.253.8.53.13.2.1.6.{unitFaxSubIndex}.20.17", PrinterManagement) +
-                                                    SnmpHelper.GetResponseInt32($".1.3.6.1.4.1.253.8.53.13.2.1.6.{unitFaxSubIndex}.20.19", PrinterManagement) +
-                                                    SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.253.8.53.13.2.1.6.104.20.14", PrinterManagement) +
-                                                    SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.253.8.53.13.2.1.6.104.20.15", PrinterManagement);
-                AddCounter(PrinterManagement, totalPrintedPerJobTypePrint);
+                totalPrintedPerJobTypePrint.Total = SnmpHelper.GetResponseInt32($".1.3.6.1.4.1.253.8.53.13.2.1.6.{unitFaxSubIndex}.20.14", printerDevice) +
+                                                    SnmpHelper.GetResponseInt32($".1.3.6.1.4.1.253.8.53.13.2.1.6.{unitInternetFaxSubIndex}.20.14", printerDevice) +
+                                                    SnmpHelper.GetResponseInt32($".1.3.6.1.4.1.253.8.53.13.2.1.6.{unitTotalSubIndex}.20.14", printerDevice) +
+                                                    SnmpHelper.GetResponseInt32($".1.3.6.1.4.1.253.8.53.13.2.1.6.{unitFaxSubIndex}.20.16", printerDevice) +
+                                                    SnmpHelper.GetResponseInt32($".1.3.6.1.4.1.253.8.53.13.2.1.6.{unitFaxSubIndex}.20.17", printerDevice) +
+                                                    SnmpHelper.GetResponseInt32($".1.3.6.1.4.1.253.8.53.13.2.1.6.{unitFaxSubIndex}.20.19", printerDevice) +
+                                                    SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.253.8.53.13.2.1.6.104.20.14", printerDevice) +
+                                                    SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.253.8.53.13.2.1.6.104.20.15", printerDevice);
+                AddCounter(printerDevice, totalPrintedPerJobTypePrint);
             }
 
             if (unitInternetFaxSubIndex != "0")
             {
                 var totalPrintPerInternetFax = new Counter(CounterType.PrintedPerInternetFaxPrint);
-                totalPrintPerInternetFax.Total = SnmpHelper.GetResponseInt32($".1.3.6.1.4.1.253.8.53.13.2.1.6.{unitInternetFaxSubIndex}.20.17", PrinterManagement);
-                AddCounter(PrinterManagement, totalPrintPerInternetFax);
+                totalPrintPerInternetFax.Total = SnmpHelper.GetResponseInt32($".1.3.6.1.4.1.253.8.53.13.2.1.6.{unitInternetFaxSubIndex}.20.17", printerDevice);
+                AddCounter(printerDevice, totalPrintPerInternetFax);
             }
 
             //total PrintedPerJobTypeCopy
@@ -159,70 +159,70 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.Xerox
                 var totalPrintedByJobTypeCopy = new Counter(CounterType.PrintedPerJobTypeCopy);
                 // Adds rows from the fixed unit indexes 138, 139 and 104 to the discovered fax
                 // units.
-                totalPrintedByJobTypeCopy.Total = SnmpHelper.GetResponseInt32($".1.3.6.1.4.1.253.8.53.13.2.1.6.{unitFaxSubIndex}.20.13", PrinterManagement) +
-                                                  SnmpHelper.GetResponseInt32($".1.3.6.1.4.1.253.8.53.13.2.1.6.{unitInternetFaxSubIndex}.20.13", PrinterManagement) +
-                                                  SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.253.8.53.13.2.1.6.138.20.13", PrinterManagement) +
-                                                  SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.253.8.53.13.2.1.6.139.20.13", PrinterManagement) +
-                                                  SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.253.8.53.13.2.1.6.104.20.13", PrinterManagement);
-                AddCounter(PrinterManagement, totalPrintedByJobTypeCopy);
+                totalPrintedByJobTypeCopy.Total = SnmpHelper.GetResponseInt32($".1.3.6.1.4.1.253.8.53.13.2.1.6.{unitFaxSubIndex}.20.13", printerDevice) +
+                                                  SnmpHelper.GetResponseInt32($".1.3.6.1.4.1.253.8.53.13.2.1.6.{unitInternetFaxSubIndex}.20.13", printerDevice) +
+                                                  SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.253.8.53.13.2.1.6.138.20.13", printerDevice) +
+                                                  SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.253.8.53.13.2.1.6.139.20.13", printerDevice) +
+                                                  SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.253.8.53.13.2.1.6.104.20.13", printerDevice);
+                AddCounter(printerDevice, totalPrintedByJobTypeCopy);
             }
 
             //total Scanned counters
             if (unitEmailScanSubIndex != "0")
             {
                 var totalScanned = new Counter(CounterType.Scanned);
-                totalScanned.Total = SnmpHelper.GetResponseInt32($".1.3.6.1.4.1.253.8.53.13.2.1.6.{unitEmailScanSubIndex}.20.11", PrinterManagement) +
-                                     SnmpHelper.GetResponseInt32($".1.3.6.1.4.1.253.8.53.13.2.1.6.{unitEmailScanSubIndex}.20.21", PrinterManagement);
-                AddCounter(PrinterManagement, totalScanned);
+                totalScanned.Total = SnmpHelper.GetResponseInt32($".1.3.6.1.4.1.253.8.53.13.2.1.6.{unitEmailScanSubIndex}.20.11", printerDevice) +
+                                     SnmpHelper.GetResponseInt32($".1.3.6.1.4.1.253.8.53.13.2.1.6.{unitEmailScanSubIndex}.20.21", printerDevice);
+                AddCounter(printerDevice, totalScanned);
 
                 var totalScanToMailbox = new Counter(CounterType.ScanToMailbox);
-                totalScanToMailbox.Total = SnmpHelper.GetResponseInt32($".1.3.6.1.4.1.253.8.53.13.2.1.6.{unitEmailScanSubIndex}.20.66", PrinterManagement);
-                AddCounter(PrinterManagement, totalScanToMailbox);
+                totalScanToMailbox.Total = SnmpHelper.GetResponseInt32($".1.3.6.1.4.1.253.8.53.13.2.1.6.{unitEmailScanSubIndex}.20.66", printerDevice);
+                AddCounter(printerDevice, totalScanToMailbox);
             }
 
             var supportedColorLevelCounterList = new List<Counter>();
 
             // Model matching is a lower-cased substring test, so the order of these branches
             // decides which colour-level reader is used when one name contains another.
-            if (PrinterManagement.Model.ToLower().Contains("colorqube 8900")
-                || PrinterManagement.Model.ToLower().Contains("colorqube 9201")
-                || PrinterManagement.Model.ToLower().Contains("colorqube 9203"))
+            if (printerDevice.Model.ToLower().Contains("colorqube 8900")
+                || printerDevice.Model.ToLower().Contains("colorqube 9201")
+                || printerDevice.Model.ToLower().Contains("colorqube 9203"))
             {
                 supportedColorLevelCounterList = GetColorLevelListCounters(ColorLevelType.colorqube8900Type);
                 // Colour-level counters are added only when the list is non-empty and its first
                 // counter is above zero; otherwise nothing is added.
                 if (supportedColorLevelCounterList.Count > 0 && supportedColorLevelCounterList[0].Total > 0)
                 {
-                    PrinterManagement.CountersList.AddRange(supportedColorLevelCounterList);
+                    printerDevice.CountersList.AddRange(supportedColorLevelCounterList);
                     // Leaves the method straight away; any step added after this block would be
                     // skipped for these models.
                     return;
                 }
             }
-            else if (PrinterManagement.Model.ToLower().Contains("colorqube 8570dn"))
+            else if (printerDevice.Model.ToLower().Contains("colorqube 8570dn"))
             {
                 supportedColorLevelCounterList = GetColorLevelListCounters(ColorLevelType.colorqube8570Type);
                 if (supportedColorLevelCounterList.Count > 0 && supportedColorLevelCounterList[0].Total > 0)
                 {
-                    PrinterManagement.CountersList.AddRange(supportedColorLevelCounterList);
+                    printerDevice.CountersList.AddRange(supportedColorLevelCounterList);
                     return;
                 }
             }
-            else if (PrinterManagement.Model.ToLower().Contains("phaser 8860"))
+            else if (printerDevice.Model.ToLower().Contains("phaser 8860"))
             {
                 supportedColorLevelCounterList = GetColorLevelListCounters(ColorLevelType.phaser8860Type);
                 if (supportedColorLevelCounterList.Count > 0 && supportedColorLevelCounterList[0].Total > 0)
                 {
-                    PrinterManagement.CountersList.AddRange(supportedColorLevelCounterList);
+                    printerDevice.CountersList.AddRange(supportedColorLevelCounterList);
                     return;
                 }
             }
-            else if (PrinterManagement.Model.ToLower().Contains("phaser 8560"))
+            else if (printerDevice.Model.ToLower().Contains("phaser 8560"))
             {
                 supportedColorLevelCounterList = GetColorLevelListCounters(ColorLevelType.phaserNormalType);
                 if (supportedColorLevelCounterList.Count > 0 && supportedColorLevelCounterList[0].Total > 0)
                 {
-                    PrinterManagement.CountersList.AddRange(supportedColorLevelCounterList);
+                    printerDevice.CountersList.AddRange(supportedColorLevelCounterList);
                 }
             }
         }
@@ -231,7 +231,7 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.Xerox
         {
             // Supplies for this model are read through the Phaser 5550DN reader on the same device
             // object.
-            var manager = new XeroxPhaser5550DN(PrinterManagement);
+            var manager = new XeroxPhaser5550DN(printerDevice);
             manager.LoadSuppliesList();
         }
 
@@ -253,7 +253,7 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.Xerox
             {
                 try
                 {
-                    SnmpHelper.GetNextResponse(ref hrDesc, PrinterManagement);
+                    SnmpHelper.GetNextResponse(ref hrDesc, printerDevice);
                     // Compares against the base with its last arc removed, so the walk stops once
                     // the returned OID is outside that prefix.
                     if (!hrDesc.Contains(hrDescrBase.Substring(0, hrDescrBase.LastIndexOf("."))))
@@ -275,7 +275,7 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.Xerox
                 {
                     if (index != 0)
                     {
-                        item = SnmpHelper.GetResponse($".{hrDesc}", PrinterManagement).ToString();
+                        item = SnmpHelper.GetResponse($".{hrDesc}", printerDevice).ToString();
                     }
                 }
                 catch
@@ -335,16 +335,16 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.Xerox
             switch (type)
             {
                 case ColorLevelType.colorqube8570Type:
-                    colorLevelInstance = new XeroxColorqube8570dn(PrinterManagement);
+                    colorLevelInstance = new XeroxColorqube8570dn(printerDevice);
                     break;
                 case ColorLevelType.colorqube8900Type:
-                    colorLevelInstance = new XeroxColorQube8900S(PrinterManagement);
+                    colorLevelInstance = new XeroxColorQube8900S(printerDevice);
                     break;
                 case ColorLevelType.phaser8860Type:
-                    colorLevelInstance = new XeroxPhaser8860(PrinterManagement);
+                    colorLevelInstance = new XeroxPhaser8860(printerDevice);
                     break;
                 default:
-                    colorLevelInstance = new XeroxPhaser8560DN(PrinterManagement);
+                    colorLevelInstance = new XeroxPhaser8560DN(printerDevice);
                     break;
             }
 

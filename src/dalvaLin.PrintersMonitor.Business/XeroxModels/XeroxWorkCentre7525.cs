@@ -13,15 +13,15 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.Xerox
     {
         public XeroxWorkCentre7525(PrinterDevice printerDevice)
         {
-            PrinterManagement = printerDevice;
-            AgentSDK.Log.Debug($@"Reading => {PrinterManagement.Manufacturer}, {PrinterManagement.Model}, {PrinterManagement.IpAddressResolved}");
+            this.printerDevice = printerDevice;
+            AgentSDK.Log.Debug($@"Reading => {this.printerDevice.Manufacturer}, {this.printerDevice.Model}, {this.printerDevice.IpAddressResolved}");
         }
 
         public override void LoadSuppliesList()
         {
             base.LoadSuppliesList();
 
-            foreach (var supply in PrinterManagement.SuppliesList)
+            foreach (var supply in printerDevice.SuppliesList)
             {
                 if (supply.Type == SupplyType.Toner)
                 {
@@ -46,7 +46,7 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.Xerox
         {
             base.LoadCountersList();
 
-            foreach (var counter in PrinterManagement.CountersList)
+            foreach (var counter in printerDevice.CountersList)
             {
                 if (counter.Type == CounterType.General)
                 {

@@ -24,9 +24,9 @@ public class XeroxWorkCentre7535 : XeroxStatistics
 {
     public XeroxWorkCentre7535(PrinterDevice printerDevice)
     {
-        bx = printerDevice;
+        this.printerDevice = printerDevice;
         FensaTra.SDK.Setup.AgentSDK.Log.Debug(
-            $"Reading => {bx.Manufacturer}, {bx.Model}, {bx.IpAddressResolved}");
+            $"Reading => {this.printerDevice.Manufacturer}, {this.printerDevice.Model}, {this.printerDevice.IpAddressResolved}");
     }
 
     #region Supplies
@@ -54,7 +54,7 @@ public class XeroxWorkCentre7535 : XeroxStatistics
             var lobjSupply = new Supply();
             try
             {
-                lobjSupply.Description = SnmpHelper.GetNextResponse(ref lstrSupplyDescOID, bx).ToString();
+                lobjSupply.Description = SnmpHelper.GetNextResponse(ref lstrSupplyDescOID, printerDevice).ToString();
                 // A get-next past the last row returns an OID from the next column or table.
                 // Without this check, unrelated values would be read as supplies.
                 if (!lstrSupplyDescOID.Contains("1.3.6.1.2.1.43.11.1.1.6.1")) break;
@@ -77,20 +77,20 @@ public class XeroxWorkCentre7535 : XeroxStatistics
 
                     lobjSupply.ClientControlID = lintSupplyId.ToString();
                     lobjSupply.Type =
-                        (SupplyType)SnmpHelper.GetResponseInt32(lstrSupplyTypeOID + lintSupplyId, bx);
+                        (SupplyType)SnmpHelper.GetResponseInt32(lstrSupplyTypeOID + lintSupplyId, printerDevice);
                     lobjSupply.ColorantIndex =
-                        SnmpHelper.GetResponseInt32(lstrSupplyColorantIndexOID + lintSupplyId, bx);
+                        SnmpHelper.GetResponseInt32(lstrSupplyColorantIndexOID + lintSupplyId, printerDevice);
                     // The colorant table is keyed by the colorant index read above, not by the
                     // supply index.
                     lobjSupply.ColorantValue = GetColorantValue(
-                        SnmpHelper.GetResponse(lstrSupplyColorantOID + lobjSupply.ColorantIndex, bx)
+                        SnmpHelper.GetResponse(lstrSupplyColorantOID + lobjSupply.ColorantIndex, printerDevice)
                             .ToString());
                     lobjSupply.Level =
-                        SnmpHelper.GetResponseInt32(lstrSupplyLevelOID + lintSupplyId, bx);
+                        SnmpHelper.GetResponseInt32(lstrSupplyLevelOID + lintSupplyId, printerDevice);
                     lobjSupply.Unit =
-                        SnmpHelper.GetResponseInt32(lstrSupplyUnitOID + lintSupplyId, bx);
+                        SnmpHelper.GetResponseInt32(lstrSupplyUnitOID + lintSupplyId, printerDevice);
                     lobjSupply.MaxCapacity =
-                        SnmpHelper.GetResponseInt32(lstrSupplyMaxLevelOID + lintSupplyId, bx);
+                        SnmpHelper.GetResponseInt32(lstrSupplyMaxLevelOID + lintSupplyId, printerDevice);
                     // Unit 19 rows get MaxCapacity -2, so the CalcStatusSupply branch at the end
                     // never runs for them.
                     if (lobjSupply.Unit == 19) lobjSupply.MaxCapacity = -2;
@@ -102,7 +102,7 @@ public class XeroxWorkCentre7535 : XeroxStatistics
                         if (lobjSupply.Level < 0 && lobjSupply.Level != -3)
                         {
                             lobjSupply.Level = SnmpHelper.GetResponseInt32(
-                                ".1.3.6.1.4.1.236.11.5.1.1.9.14.0", bx);
+                                ".1.3.6.1.4.1.236.11.5.1.1.9.14.0", printerDevice);
                             lobjSupply.StatusRemain = lobjSupply.Level;
                         }
 
@@ -142,12 +142,12 @@ public class XeroxWorkCentre7535 : XeroxStatistics
 
             // Reached only if no exception was thrown. The empty description is not added.
             if (lobjSupply.Description.Length == 0) break;
-            AddSupply(bx, lobjSupply);
+            AddSupply(printerDevice, lobjSupply);
         }
 
         // Second pass. Each branch is picked by the first marker found in the description, so the
         // order matters: plain "sn" is tested before "s/n:crum" and "s/n".
-        foreach (var LobjSupply in bx.SuppliesList)
+        foreach (var LobjSupply in printerDevice.SuppliesList)
         {
             try
             {
@@ -316,7 +316,7 @@ public class XeroxWorkCentre7535 : XeroxStatistics
                 // Known capacities by part number, in pages, applied to every model except
                 // WorkCentre 6400X and never to otherSupply rows. A part number not in the list
                 // keeps the capacity the printer reported.
-                if (bx.Model.ToLower() != "workcentre 6400x" && LobjSupply.Type != SupplyType.otherSupply)
+                if (printerDevice.Model.ToLower() != "workcentre 6400x" && LobjSupply.Type != SupplyType.otherSupply)
                     switch (LobjSupply.PartNumber.ToLower())
                     {
                         case "108r00668":
@@ -401,7 +401,7 @@ public class XeroxWorkCentre7535 : XeroxStatistics
                             break;
                     }
             }
-            else if (bx.Model.ToLower().Contains("workcentre 5020"))
+            else if (printerDevice.Model.ToLower().Contains("workcentre 5020"))
             {
                 if (LobjSupply.Description.ToLower().Contains("toner"))
                     LobjSupply.MaxCapacity = 12000;
@@ -473,7 +473,7 @@ public class XeroxWorkCentre7535 : XeroxStatistics
     public override void LoadCountersList()
     {
         base.LoadCountersList();
-        foreach (var counter in bx.CountersList)
+        foreach (var counter in printerDevice.CountersList)
             if (counter.Type == CounterType.total)
             {
                 counter.Mono = 0;

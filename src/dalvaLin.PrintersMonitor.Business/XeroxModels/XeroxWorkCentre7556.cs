@@ -23,9 +23,9 @@ public class XeroxWorkCentre7556 : XeroxStatistics
 {
     public XeroxWorkCentre7556(PrinterDevice printerDevice)
     {
-        bx = printerDevice;
+        this.printerDevice = printerDevice;
         FensaTra.SDK.Setup.AgentSDK.Log.Debug(
-            $"Reading => {bx.Manufacturer}, {bx.Model}, {bx.IpAddressResolved}");
+            $"Reading => {this.printerDevice.Manufacturer}, {this.printerDevice.Model}, {this.printerDevice.IpAddressResolved}");
     }
 
     #region Supplies
@@ -50,7 +50,7 @@ public class XeroxWorkCentre7556 : XeroxStatistics
             var lobjSupply = new Supply();
             try
             {
-                lobjSupply.Description = SnmpHelper.GetNextResponse(ref lstrSupplyDescOID, bx).ToString();
+                lobjSupply.Description = SnmpHelper.GetNextResponse(ref lstrSupplyDescOID, printerDevice).ToString();
                 // Stops the walk once get-next leaves the supply description column.
                 if (!lstrSupplyDescOID.Contains("1.3.6.1.2.1.43.11.1.1.6.1")) break;
 
@@ -69,18 +69,18 @@ public class XeroxWorkCentre7556 : XeroxStatistics
 
                     lobjSupply.ClientControlID = lintSupplyId.ToString();
                     lobjSupply.Type =
-                        (SupplyType)SnmpHelper.GetResponseInt32(lstrSupplyTypeOID + lintSupplyId, bx);
+                        (SupplyType)SnmpHelper.GetResponseInt32(lstrSupplyTypeOID + lintSupplyId, printerDevice);
                     lobjSupply.ColorantIndex =
-                        SnmpHelper.GetResponseInt32(lstrSupplyColorantIndexOID + lintSupplyId, bx);
+                        SnmpHelper.GetResponseInt32(lstrSupplyColorantIndexOID + lintSupplyId, printerDevice);
                     lobjSupply.ColorantValue = GetColorantValue(
-                        SnmpHelper.GetResponse(lstrSupplyColorantOID + lobjSupply.ColorantIndex, bx)
+                        SnmpHelper.GetResponse(lstrSupplyColorantOID + lobjSupply.ColorantIndex, printerDevice)
                             .ToString());
                     lobjSupply.Level =
-                        SnmpHelper.GetResponseInt32(lstrSupplyLevelOID + lintSupplyId, bx);
+                        SnmpHelper.GetResponseInt32(lstrSupplyLevelOID + lintSupplyId, printerDevice);
                     lobjSupply.Unit =
-                        SnmpHelper.GetResponseInt32(lstrSupplyUnitOID + lintSupplyId, bx);
+                        SnmpHelper.GetResponseInt32(lstrSupplyUnitOID + lintSupplyId, printerDevice);
                     lobjSupply.MaxCapacity =
-                        SnmpHelper.GetResponseInt32(lstrSupplyMaxLevelOID + lintSupplyId, bx);
+                        SnmpHelper.GetResponseInt32(lstrSupplyMaxLevelOID + lintSupplyId, printerDevice);
 
                     try
                     {
@@ -89,7 +89,7 @@ public class XeroxWorkCentre7556 : XeroxStatistics
                         if (lobjSupply.Level < 0 && lobjSupply.Level != -3)
                         {
                             lobjSupply.Level = SnmpHelper.GetResponseInt32(
-                                ".1.3.6.1.4.1.236.11.5.1.1.9.14.0", bx);
+                                ".1.3.6.1.4.1.236.11.5.1.1.9.14.0", printerDevice);
                             lobjSupply.StatusRemain = lobjSupply.Level;
                         }
 
@@ -128,10 +128,10 @@ public class XeroxWorkCentre7556 : XeroxStatistics
             }
 
             if (lobjSupply.Description.Length == 0) break;
-            AddSupply(bx, lobjSupply);
+            AddSupply(printerDevice, lobjSupply);
         }
 
-        foreach (var LobjSupply in bx.SuppliesList)
+        foreach (var LobjSupply in printerDevice.SuppliesList)
         {
             try
             {
@@ -286,7 +286,7 @@ public class XeroxWorkCentre7556 : XeroxStatistics
             if (LobjSupply.PartNumber.Length > 0)
             {
                 // Known capacities in pages, except on WorkCentre 6400X and for otherSupply rows.
-                if (bx.Model.ToLower() != "workcentre 6400x" && LobjSupply.Type != SupplyType.otherSupply)
+                if (printerDevice.Model.ToLower() != "workcentre 6400x" && LobjSupply.Type != SupplyType.otherSupply)
                     switch (LobjSupply.PartNumber.ToLower())
                     {
                         case "108r00668":
@@ -371,7 +371,7 @@ public class XeroxWorkCentre7556 : XeroxStatistics
                             break;
                     }
             }
-            else if (bx.Model.ToLower().Contains("workcentre 5020"))
+            else if (printerDevice.Model.ToLower().Contains("workcentre 5020"))
             {
                 if (LobjSupply.Description.ToLower().Contains("toner"))
                     LobjSupply.MaxCapacity = 12000;
@@ -398,7 +398,7 @@ public class XeroxWorkCentre7556 : XeroxStatistics
 
         // Runs once after every supply has been processed, setting MaxCapacity to -2 on every
         // supply.
-        foreach (var lobjSupply2 in bx.SuppliesList) lobjSupply2.MaxCapacity = -2;
+        foreach (var lobjSupply2 in printerDevice.SuppliesList) lobjSupply2.MaxCapacity = -2;
     }
 
     /// <summary>
@@ -441,7 +441,7 @@ public class XeroxWorkCentre7556 : XeroxStatistics
     public override void LoadCountersList()
     {
         base.LoadCountersList();
-        foreach (var counter in bx.CountersList)
+        foreach (var counter in printerDevice.CountersList)
             if (counter.Type == CounterType.total)
             {
                 counter.Mono = 0;

@@ -22,9 +22,9 @@ internal class XeroxWorkCentre7665 : XeroxStatistics
 {
     public XeroxWorkCentre7665(PrinterDevice printerDevice)
     {
-        bx = printerDevice;
+        this.printerDevice = printerDevice;
         FensaTra.SDK.Setup.AgentSDK.Log.Debug(
-            $"Reading => {bx.Manufacturer}, {bx.Model}, {bx.IpAddressResolved}");
+            $"Reading => {this.printerDevice.Manufacturer}, {this.printerDevice.Model}, {this.printerDevice.IpAddressResolved}");
     }
 
     #region Supplies
@@ -39,11 +39,11 @@ internal class XeroxWorkCentre7665 : XeroxStatistics
         var index = 0;
         const string lstrSupplyMaxLevelOID = ".1.3.6.1.2.1.43.11.1.1.8.1.";
 
-        foreach (var lobjSupply in bx.SuppliesList)
+        foreach (var lobjSupply in printerDevice.SuppliesList)
         {
             index += 1;
             lobjSupply.MaxCapacity =
-                SnmpHelper.GetResponseInt32(lstrSupplyMaxLevelOID + index, bx);
+                SnmpHelper.GetResponseInt32(lstrSupplyMaxLevelOID + index, printerDevice);
         }
     }
 
@@ -56,11 +56,11 @@ internal class XeroxWorkCentre7665 : XeroxStatistics
         base.LoadCountersList();
 
         // The loop iterates over a copy so that removing counters does not break the enumeration.
-        foreach (var counter in new List<Counter>(bx.CountersList))
+        foreach (var counter in new List<Counter>(printerDevice.CountersList))
         {
             if (counter.Type == CounterType.total) counter.Mono = counter.Color = 0;
-            if (counter.Type == CounterType.totalPrinted) bx.CountersList.Remove(counter);
-            if (counter.Type == CounterType.copy) bx.CountersList.Remove(counter);
+            if (counter.Type == CounterType.totalPrinted) printerDevice.CountersList.Remove(counter);
+            if (counter.Type == CounterType.copy) printerDevice.CountersList.Remove(counter);
         }
     }
 

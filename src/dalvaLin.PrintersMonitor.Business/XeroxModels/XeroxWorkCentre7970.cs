@@ -16,33 +16,33 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.Xerox
     {
         public XeroxWorkCentre7970(PrinterDevice printerDevice)
         {
-            localPrinterDevice = printerDevice;
-            FensaTra.SDK.Setup.AgentSDK.Log.Debug($"Reading => {localPrinterDevice.Manufacturer}, {localPrinterDevice.Model}, {localPrinterDevice.IpAddressResolved}");
+            this.printerDevice = printerDevice;
+            FensaTra.SDK.Setup.AgentSDK.Log.Debug($"Reading => {this.printerDevice.Manufacturer}, {this.printerDevice.Model}, {this.printerDevice.IpAddressResolved}");
         }
 
         public override void GetIsColor()
         {
-            localPrinterDevice.IsColor = true;
+            printerDevice.IsColor = true;
         }
 
         public override void GetIsCopier()
         {
-            localPrinterDevice.IsCopier = true;
+            printerDevice.IsCopier = true;
         }
 
         public override void GetIsDuplex()
         {
-            localPrinterDevice.IsDuplex = true;
+            printerDevice.IsDuplex = true;
         }
 
         public override void GetIsFax()
         {
-            localPrinterDevice.IsFax = true;
+            printerDevice.IsFax = true;
         }
 
         public override void GetIsScan()
         {
-            localPrinterDevice.IsScan = true;
+            printerDevice.IsScan = true;
         }
 
         /// <summary>
@@ -72,7 +72,7 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.Xerox
             foreach (var oid in firmwareOids)
             {
                 // Semicolons are turned into colons so the joined string has no semicolons in it.
-                versions.Add(SnmpHelper.GetResponse(oid, localPrinterDevice).ToString().Replace(";", ":"));
+                versions.Add(SnmpHelper.GetResponse(oid, printerDevice).ToString().Replace(";", ":"));
             }
 
             return string.Join("¬", versions);
@@ -85,7 +85,7 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.Xerox
         public override void LoadCountersList()
         {
             base.LoadCountersList();
-            foreach (var counter in localPrinterDevice.CountersList)
+            foreach (var counter in printerDevice.CountersList)
             {
                 if (counter.Type == CounterType.copyColor)
                 {
@@ -123,7 +123,7 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.Xerox
                 var supply = new Supply();
                 try
                 {
-                    supply.Description = SnmpHelper.GetNextResponse(ref descriptionOid, localPrinterDevice).ToString();
+                    supply.Description = SnmpHelper.GetNextResponse(ref descriptionOid, printerDevice).ToString();
                     // Once GET-NEXT steps past the last row the returned OID belongs to another
                     // column, which ends the walk.
                     if (!descriptionOid.Contains("1.3.6.1.2.1.43.11.1.1.6.1"))
@@ -140,11 +140,11 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.Xerox
                         // ".1.3.6.1.2.1.43.11.1.1.6.1.7" gives 7.
                         var index = Convert.ToInt32(descriptionOid.Substring(descriptionOid.LastIndexOf(".") + 1));
                         supply.ClientControlID = index.ToString();
-                        supply.Type = (SupplyType)SnmpHelper.GetResponseInt32(typeOid + index, localPrinterDevice);
-                        supply.ColorantValue = GetColorantValue(SnmpHelper.GetResponse(colorantOid + index, localPrinterDevice).ToString());
-                        supply.Level = SnmpHelper.GetResponseInt32(levelOid + index, localPrinterDevice);
-                        supply.Unit = SnmpHelper.GetResponseInt32(unitOid + index, localPrinterDevice);
-                        supply.MaxCapacity = SnmpHelper.GetResponseInt32(maxCapacityOid + index, localPrinterDevice);
+                        supply.Type = (SupplyType)SnmpHelper.GetResponseInt32(typeOid + index, printerDevice);
+                        supply.ColorantValue = GetColorantValue(SnmpHelper.GetResponse(colorantOid + index, printerDevice).ToString());
+                        supply.Level = SnmpHelper.GetResponseInt32(levelOid + index, printerDevice);
+                        supply.Unit = SnmpHelper.GetResponseInt32(unitOid + index, printerDevice);
+                        supply.MaxCapacity = SnmpHelper.GetResponseInt32(maxCapacityOid + index, printerDevice);
 
                         // With unit 19 the reported capacity is replaced by -2, which also keeps
                         // this row out of CalcStatusSupply further down.
@@ -160,7 +160,7 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.Xerox
                             // number.
                             if (supply.Level < 0 && supply.Level != -3)
                             {
-                                supply.Level = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.236.11.5.1.1.9.14.0", localPrinterDevice);
+                                supply.Level = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.236.11.5.1.1.9.14.0", printerDevice);
                                 supply.StatusRemain = supply.Level;
                             }
                             // A level over 100 with no usable capacity is marked -3 rather than
@@ -194,12 +194,12 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.Xerox
                     break;
                 }
 
-                Statistic.AddSupply(localPrinterDevice, supply);
+                Statistic.AddSupply(printerDevice, supply);
             }
 
             // Second pass: splits part numbers and serial numbers out of the description text and
             // sets capacities from known part numbers.
-            foreach (var supply in localPrinterDevice.SuppliesList)
+            foreach (var supply in printerDevice.SuppliesList)
             {
                 try
                 {
@@ -331,7 +331,7 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.Xerox
                     // Toner rows, and every row on a "workcentre 6400x", keep the capacity the
                     // device reported; others use the fixed table below when the part number
                     // matches.
-                    if (localPrinterDevice.Model.ToLower() != "workcentre 6400x" && supply.Type != SupplyType.toner)
+                    if (printerDevice.Model.ToLower() != "workcentre 6400x" && supply.Type != SupplyType.toner)
                     {
                         switch (supply.PartNumber.ToLower())
                         {
@@ -418,7 +418,7 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.Xerox
                         }
                     }
                 }
-                else if (localPrinterDevice.Model.ToLower().Contains("workcentre 5020"))
+                else if (printerDevice.Model.ToLower().Contains("workcentre 5020"))
                 {
                     if (supply.Description.ToLower().Contains("toner"))
                     {
@@ -449,7 +449,7 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.Xerox
 
             // Third pass: sets colorants and subtypes from description wording and reads some part
             // numbers from fixed supply rows.
-            foreach (var supply in localPrinterDevice.SuppliesList)
+            foreach (var supply in printerDevice.SuppliesList)
             {
                 if (supply.Type == SupplyType.toner)
                 {
@@ -527,19 +527,19 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.Xerox
                 {
                     // Waste toner, belt cleaner and transfer roller take their part numbers from
                     // fixed rows 10, 11 and 12 of the description column instead of their own row.
-                    supply.PartNumber = SnmpHelper.GetResponse(".1.3.6.1.2.1.43.11.1.1.6.1.10", localPrinterDevice).ToString();
+                    supply.PartNumber = SnmpHelper.GetResponse(".1.3.6.1.2.1.43.11.1.1.6.1.10", printerDevice).ToString();
                     supply.PartNumber = GetPartNumberOnSupply(supply);
                 }
 
                 if (supply.Description.ToLower().Contains("transfer") && supply.Type == SupplyType.cleanerUnit)
                 {
-                    supply.PartNumber = SnmpHelper.GetResponse(".1.3.6.1.2.1.43.11.1.1.6.1.11", localPrinterDevice).ToString();
+                    supply.PartNumber = SnmpHelper.GetResponse(".1.3.6.1.2.1.43.11.1.1.6.1.11", printerDevice).ToString();
                     supply.PartNumber = GetPartNumberOnSupply(supply);
                 }
 
                 if (supply.Description.ToLower().Contains("second") && supply.Type == SupplyType.transferRoller)
                 {
-                    supply.PartNumber = SnmpHelper.GetResponse(".1.3.6.1.2.1.43.11.1.1.6.1.12", localPrinterDevice).ToString();
+                    supply.PartNumber = SnmpHelper.GetResponse(".1.3.6.1.2.1.43.11.1.1.6.1.12", printerDevice).ToString();
                     supply.PartNumber = GetPartNumberOnSupply(supply);
                 }
             }

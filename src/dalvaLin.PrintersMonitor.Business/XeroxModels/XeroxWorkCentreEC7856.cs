@@ -17,33 +17,33 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.Xerox
     {
         public XeroxWorkCentreEC7856(PrinterDevice printerDevice)
         {
-            localPrinterDevice = printerDevice;
-            FensaTra.SDK.Setup.AgentSDK.Log.Debug($"Reading => {localPrinterDevice.Manufacturer}, {localPrinterDevice.Model}, {localPrinterDevice.IpAddressResolved}");
+            this.printerDevice = printerDevice;
+            FensaTra.SDK.Setup.AgentSDK.Log.Debug($"Reading => {this.printerDevice.Manufacturer}, {this.printerDevice.Model}, {this.printerDevice.IpAddressResolved}");
         }
 
         public override void GetIsCopier()
         {
-            localPrinterDevice.IsCopier = true;
+            printerDevice.IsCopier = true;
         }
 
         public override void GetIsDuplex()
         {
-            localPrinterDevice.IsDuplex = true;
+            printerDevice.IsDuplex = true;
         }
 
         public override void GetIsColor()
         {
-            localPrinterDevice.IsColor = true;
+            printerDevice.IsColor = true;
         }
 
         public override void GetIsFax()
         {
-            localPrinterDevice.IsFax = true;
+            printerDevice.IsFax = true;
         }
 
         public override void GetIsScan()
         {
-            localPrinterDevice.IsScan = true;
+            printerDevice.IsScan = true;
         }
 
         public override void LoadSuppliesList()
@@ -51,7 +51,7 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.Xerox
             // The base load must run first, as the loop below only rewrites supplies already in
             // the list.
             base.LoadSuppliesList();
-            foreach (var supply in localPrinterDevice.SuppliesList)
+            foreach (var supply in printerDevice.SuppliesList)
             {
                 if (supply.Type == SupplyType.toner)
                 {
@@ -60,29 +60,29 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.Xerox
                     if (supply.Description.ToLower().Contains("black"))
                     {
                         supply.ColorantValue = "black";
-                        supply.MaxCapacity = SnmpHelper.GetResponseInt32(".1.3.6.1.2.1.43.11.1.1.8.1.1", localPrinterDevice);
-                        supply.PartNumber = SnmpHelper.GetResponse(".1.3.6.1.2.1.43.11.1.1.6.1.1", localPrinterDevice).ToString();
+                        supply.MaxCapacity = SnmpHelper.GetResponseInt32(".1.3.6.1.2.1.43.11.1.1.8.1.1", printerDevice);
+                        supply.PartNumber = SnmpHelper.GetResponse(".1.3.6.1.2.1.43.11.1.1.6.1.1", printerDevice).ToString();
                         supply.PartNumber = GetPartNumberOnSupply(supply);
                     }
                     if (supply.Description.ToLower().Contains("cyan"))
                     {
                         supply.ColorantValue = "cyan";
-                        supply.MaxCapacity = SnmpHelper.GetResponseInt32(".1.3.6.1.2.1.43.11.1.1.8.1.2", localPrinterDevice);
-                        supply.PartNumber = SnmpHelper.GetResponse(".1.3.6.1.2.1.43.11.1.1.6.1.2", localPrinterDevice).ToString();
+                        supply.MaxCapacity = SnmpHelper.GetResponseInt32(".1.3.6.1.2.1.43.11.1.1.8.1.2", printerDevice);
+                        supply.PartNumber = SnmpHelper.GetResponse(".1.3.6.1.2.1.43.11.1.1.6.1.2", printerDevice).ToString();
                         supply.PartNumber = GetPartNumberOnSupply(supply);
                     }
                     if (supply.Description.ToLower().Contains("magenta"))
                     {
                         supply.ColorantValue = "magenta";
-                        supply.MaxCapacity = SnmpHelper.GetResponseInt32(".1.3.6.1.2.1.43.11.1.1.8.1.3", localPrinterDevice);
-                        supply.PartNumber = SnmpHelper.GetResponse(".1.3.6.1.2.1.43.11.1.1.6.1.3", localPrinterDevice).ToString();
+                        supply.MaxCapacity = SnmpHelper.GetResponseInt32(".1.3.6.1.2.1.43.11.1.1.8.1.3", printerDevice);
+                        supply.PartNumber = SnmpHelper.GetResponse(".1.3.6.1.2.1.43.11.1.1.6.1.3", printerDevice).ToString();
                         supply.PartNumber = GetPartNumberOnSupply(supply);
                     }
                     if (supply.Description.ToLower().Contains("yellow"))
                     {
                         supply.ColorantValue = "yellow";
-                        supply.MaxCapacity = SnmpHelper.GetResponseInt32(".1.3.6.1.2.1.43.11.1.1.8.1.4", localPrinterDevice);
-                        supply.PartNumber = SnmpHelper.GetResponse(".1.3.6.1.2.1.43.11.1.1.6.1.4", localPrinterDevice).ToString();
+                        supply.MaxCapacity = SnmpHelper.GetResponseInt32(".1.3.6.1.2.1.43.11.1.1.8.1.4", printerDevice);
+                        supply.PartNumber = SnmpHelper.GetResponse(".1.3.6.1.2.1.43.11.1.1.6.1.4", printerDevice).ToString();
                         supply.PartNumber = GetPartNumberOnSupply(supply);
                     }
                 }
@@ -116,20 +116,20 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.Xerox
                     if (supply.Description.ToLower().Contains("belt cleaner"))
                     {
                         supply.Type = SupplyType.cleanerUnit;
-                        supply.PartNumber = SnmpHelper.GetResponse(".1.3.6.1.2.1.43.11.1.1.6.1.11", localPrinterDevice).ToString();
+                        supply.PartNumber = SnmpHelper.GetResponse(".1.3.6.1.2.1.43.11.1.1.6.1.11", printerDevice).ToString();
                         supply.PartNumber = GetPartNumberOnSupply(supply);
                     }
                     if (supply.Description.ToLower().Contains("bias transfer roll"))
                     {
                         supply.Type = SupplyType.transferRoller;
-                        supply.PartNumber = SnmpHelper.GetResponse(".1.3.6.1.2.1.43.11.1.1.6.1.12", localPrinterDevice).ToString();
+                        supply.PartNumber = SnmpHelper.GetResponse(".1.3.6.1.2.1.43.11.1.1.6.1.12", printerDevice).ToString();
                         supply.PartNumber = GetPartNumberOnSupply(supply);
                     }
                 }
 
                 if (supply.Type == SupplyType.wasteToner && supply.Description.ToLower().Contains("waste toner"))
                 {
-                    supply.PartNumber = SnmpHelper.GetResponse(".1.3.6.1.2.1.43.11.1.1.6.1.10", localPrinterDevice).ToString();
+                    supply.PartNumber = SnmpHelper.GetResponse(".1.3.6.1.2.1.43.11.1.1.6.1.10", printerDevice).ToString();
                     supply.PartNumber = GetPartNumberOnSupply(supply);
                 }
 
@@ -146,13 +146,13 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.Xerox
         /// </summary>
         public override void LoadCountersList()
         {
-            new XeroxAltaLinkEngine(localPrinterDevice).LoadCountersList();
+            new XeroxAltaLinkEngine(printerDevice).LoadCountersList();
 
             var impressionsCounter = new Counter(CounterType.impressions);
-            impressionsCounter.Total = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.253.8.53.13.2.1.6.1.20.200", localPrinterDevice);
-            impressionsCounter.Color = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.253.8.53.13.2.1.6.1.20.202", localPrinterDevice);
-            impressionsCounter.Mono = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.253.8.53.13.2.1.6.1.20.201", localPrinterDevice);
-            Statistic.AddCounter(localPrinterDevice, impressionsCounter);
+            impressionsCounter.Total = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.253.8.53.13.2.1.6.1.20.200", printerDevice);
+            impressionsCounter.Color = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.253.8.53.13.2.1.6.1.20.202", printerDevice);
+            impressionsCounter.Mono = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.253.8.53.13.2.1.6.1.20.201", printerDevice);
+            Statistic.AddCounter(printerDevice, impressionsCounter);
         }
 
         /// <summary>

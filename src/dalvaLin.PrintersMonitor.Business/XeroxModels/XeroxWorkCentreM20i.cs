@@ -13,20 +13,20 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.Xerox
     {
         public XeroxWorkCentreM20i(PrinterDevice printerDevice)
         {
-            localPrinterDevice = printerDevice;
-            FensaTra.SDK.Setup.AgentSDK.Log.Debug($"Reading => {localPrinterDevice.Manufacturer}, {localPrinterDevice.Model}, {localPrinterDevice.IpAddressResolved}");
+            this.printerDevice = printerDevice;
+            FensaTra.SDK.Setup.AgentSDK.Log.Debug($"Reading => {this.printerDevice.Manufacturer}, {this.printerDevice.Model}, {this.printerDevice.IpAddressResolved}");
         }
 
         public override void LoadCountersList()
         {
             var totalCounter = new Counter(CounterType.total);
-            totalCounter.Total = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.253.8.53.13.2.1.6.1.20.1", localPrinterDevice);
-            Statistic.AddCounter(localPrinterDevice, totalCounter);
+            totalCounter.Total = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.253.8.53.13.2.1.6.1.20.1", printerDevice);
+            Statistic.AddCounter(printerDevice, totalCounter);
 
             // The colour counter stores its value in Total, not in Color.
             var count = new Counter(CounterType.color);
-            count.Total = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.253.8.53.13.2.1.6.1.20.3", localPrinterDevice);
-            Statistic.AddCounter(localPrinterDevice, count);
+            count.Total = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.253.8.53.13.2.1.6.1.20.3", printerDevice);
+            Statistic.AddCounter(printerDevice, count);
         }
 
         public override void LoadSuppliesList()

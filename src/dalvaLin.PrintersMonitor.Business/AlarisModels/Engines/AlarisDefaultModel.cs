@@ -6,8 +6,8 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.Alari
     {
         public AlarisDefaultModel(PrinterDevice printerDevice)
         {
-            this.bx = printerDevice;
-            FensaTra.SDK.Setup.AgentSDK.Log.Debug("Engine: Alaris 1 requested from printer => " + this.bx.Model + " with ip => " + this.bx.IpAddressResolved);
+            this.printerDevice = printerDevice;
+            FensaTra.SDK.Setup.AgentSDK.Log.Debug("Engine: Alaris 1 requested from printer => " + this.printerDevice.Model + " with ip => " + this.printerDevice.IpAddressResolved);
         }
 
         /// <summary>
@@ -16,27 +16,27 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.Alari
         /// </summary>
         public override void GetIsColor()
         {
-            this.bx.IsColor = false;
+            this.printerDevice.IsColor = false;
         }
 
         public override void GetIsDuplex()
         {
-            this.bx.IsDuplex = false;
+            this.printerDevice.IsDuplex = false;
         }
 
         public override void GetIsFax()
         {
-            this.bx.IsFax = false;
+            this.printerDevice.IsFax = false;
         }
 
         public override void GetIsScan()
         {
-            this.bx.IsScan = true;
+            this.printerDevice.IsScan = true;
         }
 
         public override void GetIsCopier()
         {
-            this.bx.IsCopier = false;
+            this.printerDevice.IsCopier = false;
         }
     }
 }

@@ -11,8 +11,8 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.Bemat
 
         public BematechDefaultModel(PrinterDevice printerDevice)
         {
-            this.bx = printerDevice;
-            FensaTra.SDK.Setup.AgentSDK.Log.Debug("Engine: Bematech 1 requested from printer => " + this.bx.Model + " with ip => " + this.bx.IpAddressResolved);
+            this.printerDevice = printerDevice;
+            FensaTra.SDK.Setup.AgentSDK.Log.Debug("Engine: Bematech 1 requested from printer => " + this.printerDevice.Model + " with ip => " + this.printerDevice.IpAddressResolved);
         }
 
         /// <summary>
@@ -22,7 +22,7 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.Bemat
         /// </summary>
         public override string GetFirmwareVersion()
         {
-            _helperSocket = new SocketHelper(bx.IpAddressResolved);
+            _helperSocket = new SocketHelper(printerDevice.IpAddressResolved);
             try
             {
                 string firmVersion = _helperSocket.GetPrinterInformation(new byte[] { 29, 0x49, 0x41 }).Replace("\r\n", string.Empty).Substring(0, 5);
@@ -45,7 +45,7 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.Bemat
         {
             try
             {
-                _helperSocket = new SocketHelper(bx.IpAddressResolved);
+                _helperSocket = new SocketHelper(printerDevice.IpAddressResolved);
                 string serialNumber = _helperSocket.GetPrinterInformation(new byte[] { 29, 73, 0x44 }).Replace("\r\n", string.Empty);
                 _helperSocket.DoDispose();
                 return serialNumber;
@@ -63,8 +63,8 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.Bemat
         /// </summary>
         public override void LoadCountersList()
         {
-            FensaTra.SDK.Setup.AgentSDK.Log.Debug("Printer: " + this.bx.Model + " is calling Bematech 1's counter loader, which calls EpsonTMT20X's counter loader.");
-            EpsonTMT20X EpsonTmt20x = new EpsonTMT20X(this.bx);
+            FensaTra.SDK.Setup.AgentSDK.Log.Debug("Printer: " + this.printerDevice.Model + " is calling Bematech 1's counter loader, which calls EpsonTMT20X's counter loader.");
+            EpsonTMT20X EpsonTmt20x = new EpsonTMT20X(this.printerDevice);
             EpsonTmt20x.LoadCountersList();
         }
     }

@@ -10,8 +10,8 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.Broth
     {
         public BrotherDefaultModel(PrinterDevice printerDevice)
         {
-            this.bx = printerDevice;
-            FensaTra.SDK.Setup.AgentSDK.Log.Debug("Engine: Brother 1 requested from printer => " + this.bx.Model + " with ip => " + this.bx.IpAddressResolved);
+            this.printerDevice = printerDevice;
+            FensaTra.SDK.Setup.AgentSDK.Log.Debug("Engine: Brother 1 requested from printer => " + this.printerDevice.Model + " with ip => " + this.printerDevice.IpAddressResolved);
         }
     }
 }

@@ -8,8 +8,8 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.Broth
     {
         public BrotherFirmwareList(PrinterDevice printerDevice)
         {
-            this.bx = printerDevice;
-            FensaTra.SDK.Setup.AgentSDK.Log.Debug("Engine: Brother 2 requested from printer => " + this.bx.Model + " with ip => " + this.bx.IpAddressResolved);
+            this.printerDevice = printerDevice;
+            FensaTra.SDK.Setup.AgentSDK.Log.Debug("Engine: Brother 2 requested from printer => " + this.printerDevice.Model + " with ip => " + this.printerDevice.IpAddressResolved);
         }
 
         /// <summary>
@@ -20,10 +20,10 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.Broth
         {
             return new Dictionary<string, string>
             {
-                {".1.3.6.1.2.1.1.1.0", SnmpHelper.GetResponse(".1.3.6.1.2.1.1.1.0", bx).ToString()},
-                {".1.3.6.1.4.1.1240.2.3.4.1.4.0", SnmpHelper.GetResponse(".1.3.6.1.4.1.1240.2.3.4.1.4.0", bx).ToString()},
-                {".1.3.6.1.4.1.1240.2.3.4.6.5.0", SnmpHelper.GetResponse(".1.3.6.1.4.1.1240.2.3.4.6.5.0",bx).ToString()},
-                {".1.3.6.1.4.1.2435.2.4.3.1240.1.4.0", SnmpHelper.GetResponse(".1.3.6.1.4.1.2435.2.4.3.1240.1.4.0", bx).ToString()},
+                {".1.3.6.1.2.1.1.1.0", SnmpHelper.GetResponse(".1.3.6.1.2.1.1.1.0", printerDevice).ToString()},
+                {".1.3.6.1.4.1.1240.2.3.4.1.4.0", SnmpHelper.GetResponse(".1.3.6.1.4.1.1240.2.3.4.1.4.0", printerDevice).ToString()},
+                {".1.3.6.1.4.1.1240.2.3.4.6.5.0", SnmpHelper.GetResponse(".1.3.6.1.4.1.1240.2.3.4.6.5.0",printerDevice).ToString()},
+                {".1.3.6.1.4.1.2435.2.4.3.1240.1.4.0", SnmpHelper.GetResponse(".1.3.6.1.4.1.2435.2.4.3.1240.1.4.0", printerDevice).ToString()},
 
             };
         }

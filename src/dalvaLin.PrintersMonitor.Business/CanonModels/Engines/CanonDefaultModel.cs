@@ -11,8 +11,8 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.Canon
     {
         public CanonDefaultModel(PrinterDevice printerDevice)
         {
-            this.bx = printerDevice;
-            AgentSDK.Log.Debug("Engine: Canon 3 requested from printer => " + this.bx.Model + " with ip => " + this.bx.IpAddressResolved);
+            this.printerDevice = printerDevice;
+            AgentSDK.Log.Debug("Engine: Canon 3 requested from printer => " + this.printerDevice.Model + " with ip => " + this.printerDevice.IpAddressResolved);
         }
 
         /// <summary>

@@ -27,25 +27,25 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.Canon
 
         public CanonLBPEngine(PrinterDevice printerDevice)
         {
-            this.bx = printerDevice;
-            AgentSDK.Log.Debug("Engine: Canon 4 requested from printer => " + this.bx.Model + " with ip => " + this.bx.IpAddressResolved);
+            this.printerDevice = printerDevice;
+            AgentSDK.Log.Debug("Engine: Canon 4 requested from printer => " + this.printerDevice.Model + " with ip => " + this.printerDevice.IpAddressResolved);
         }
 
         public override void LoadCountersList()
         {
             // The type table is loaded first because GetTypeCounter, called in the loop below,
             // reads it by the same index.
-            this._typeCounterList = LoadOidListGet(bx, this._oidType);
-            this._valueCounterList = LoadOidListGet(bx, this._oidValue);
+            this._typeCounterList = LoadOidListGet(printerDevice, this._oidType);
+            this._valueCounterList = LoadOidListGet(printerDevice, this._oidValue);
 
             // The overall page count always comes from the shared general OID, separate from the
             // meter table.
             var mainCounter = new Counter(CounterType.PageCount)
             {
-                Total = SnmpHelper.GetResponseInt32(OidGeneral, bx)
+                Total = SnmpHelper.GetResponseInt32(OidGeneral, printerDevice)
             };
 
-            this.Statistic.AddCounter(bx, mainCounter);
+            this.Statistic.AddCounter(printerDevice, mainCounter);
 
             int i = 1;
             // The loop runs once per value entry and pairs index i with the type entry of the same
@@ -66,7 +66,7 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.Canon
                 }
                 counter.Total = counter.Mono + counter.Color;
 
-                this.Statistic.AddCounter(bx, counter);
+                this.Statistic.AddCounter(printerDevice, counter);
                 i++;
             }
         }
@@ -118,7 +118,7 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.Canon
             Dictionary<string, string> returnList = new Dictionary<string, string>();
 
             string oidToCheck = oid;
-            object response = SnmpHelper.GetResponse(oidToCheck + "1", bx);
+            object response = SnmpHelper.GetResponse(oidToCheck + "1", this.printerDevice);
 
             oidToCheck = CheckDot(oidToCheck);
             int i = 1;
@@ -129,7 +129,7 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.Canon
                     break;
                 }
                 returnList.Add(oidToCheck + i, response.ToString());
-                response = SnmpHelper.GetResponse(oidToCheck + ++i, bx);
+                response = SnmpHelper.GetResponse(oidToCheck + ++i, this.printerDevice);
             }
 
             return returnList;

@@ -28,23 +28,23 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.Canon
 
         public CanonLBPNewEngine(PrinterDevice printerDevice)
         {
-            this.bx = printerDevice;
-            AgentSDK.Log.Debug("Engine: Canon 5 requested from printer => " + this.bx.Model + " with ip => " + this.bx.IpAddressResolved);
+            this.printerDevice = printerDevice;
+            AgentSDK.Log.Debug("Engine: Canon 5 requested from printer => " + this.printerDevice.Model + " with ip => " + this.printerDevice.IpAddressResolved);
         }
 
         public override void LoadCountersList()
         {
             // The type list must be loaded before the loop, because GetTypeCounter looks up each
             // meter's type by its index there.
-            this._typeCounterList = LoadOidListGet(bx, this._oidType);
-            this._valueCounterList = LoadOidListGet(bx, this._oidValue);
+            this._typeCounterList = LoadOidListGet(printerDevice, this._oidType);
+            this._valueCounterList = LoadOidListGet(printerDevice, this._oidValue);
 
             var mainCounter = new Counter(CounterType.PageCount)
             {
-                Total = SnmpHelper.GetResponseInt32(OidGeneral, bx)
+                Total = SnmpHelper.GetResponseInt32(OidGeneral, printerDevice)
             };
 
-            this.Statistic.AddCounter(bx, mainCounter);
+            this.Statistic.AddCounter(printerDevice, mainCounter);
 
             int i = 1;
             // Index i pairs each value entry with the type entry of the same index, which assumes
@@ -57,7 +57,7 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.Canon
                 counter.Mono = 0;
                 counter.Color = 0;
 
-                this.Statistic.AddCounter(bx, counter);
+                this.Statistic.AddCounter(printerDevice, counter);
                 i++;
             }
         }
@@ -107,7 +107,7 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.Canon
             Dictionary<string, string> returnList = new Dictionary<string, string>();
 
             string oidToCheck = oid;
-            object response = SnmpHelper.GetResponse(oidToCheck + "1", bx);
+            object response = SnmpHelper.GetResponse(oidToCheck + "1", this.printerDevice);
 
             oidToCheck = CheckDot(oidToCheck);
             int i = 1;
@@ -118,7 +118,7 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.Canon
                     break;
                 }
                 returnList.Add(oidToCheck + i, response.ToString());
-                response = SnmpHelper.GetResponse(oidToCheck + ++i, bx);
+                response = SnmpHelper.GetResponse(oidToCheck + ++i, this.printerDevice);
             }
 
             return returnList;

@@ -21,10 +21,10 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.Canon
 
         public CanonMaxifyEngine(PrinterDevice printerDevice)
         {
-            this.bx = printerDevice;
-            AgentSDK.Log.Debug("Engine: Canon 6 requested from printer => " + this.bx.Model + " with ip => " + this.bx.IpAddressResolved);
+            this.printerDevice = printerDevice;
+            AgentSDK.Log.Debug("Engine: Canon 6 requested from printer => " + this.printerDevice.Model + " with ip => " + this.printerDevice.IpAddressResolved);
             this._xmlDoc = new XmlDocument();
-            this._webHelper = new CanonMaxifyWebHelper(bx);
+            this._webHelper = new CanonMaxifyWebHelper(this.printerDevice);
         }
 
         /// <summary>
@@ -33,34 +33,34 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.Canon
         /// </summary>
         public override void GetIsCopier()
         {
-            this.bx.IsCopier = true;
+            this.printerDevice.IsCopier = true;
         }
 
         public override void GetIsFax()
         {
-            this.bx.IsFax = true;
+            this.printerDevice.IsFax = true;
         }
 
         public override void GetIsColor()
         {
-            this.bx.IsColor = true;
+            this.printerDevice.IsColor = true;
         }
 
         public override void GetIsDuplex()
         {
-            this.bx.IsDuplex = true;
+            this.printerDevice.IsDuplex = true;
         }
 
         public override void GetIsScan()
         {
-            this.bx.IsScan = true;
+            this.printerDevice.IsScan = true;
         }
 
         public override string GetFirmwareVersion()
         {
             // Throws if the firmware OID returns null, since ToString is called on the reply
             // directly.
-            return SnmpHelper.GetResponse(".1.3.6.1.4.1.1602.1.1.1.4.0", bx).ToString();
+            return SnmpHelper.GetResponse(".1.3.6.1.4.1.1602.1.1.1.4.0", printerDevice).ToString();
         }
 
         public override void LoadCountersList()
@@ -68,11 +68,11 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.Canon
             // The SNMP total is recorded before the web request, so it is already stored even if
             // the XML step fails.
             Counter totalCounter = new Counter(CounterType.PageCount);
-            totalCounter.Total = SnmpHelper.GetResponseInt32(OidGeneral, bx);
+            totalCounter.Total = SnmpHelper.GetResponseInt32(OidGeneral, printerDevice);
             totalCounter.Color = 0;
             totalCounter.Mono = 0;
 
-            this.Statistic.AddCounter(bx, totalCounter);
+            this.Statistic.AddCounter(printerDevice, totalCounter);
 
             string xmlResult = this._webHelper.GetMaxifyCountersXml();
 
@@ -97,7 +97,7 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.Canon
                 otherCounter.Mono = Convert.ToInt32(node.SelectSingleNode("OTHER_MONO").InnerText);
                 otherCounter.Color = Convert.ToInt32(node.SelectSingleNode("OTHER_COLOR").InnerText);
 
-                this.Statistic.AddCounter(bx, otherCounter);
+                this.Statistic.AddCounter(printerDevice, otherCounter);
             }
             foreach (XmlNode node in this._xmlDoc.SelectNodes("/response/COPY_PRINT_COUNT"))
             {
@@ -106,7 +106,7 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.Canon
                 otherCounter.Mono = Convert.ToInt32(node.SelectSingleNode("COPY_MONO").InnerText);
                 otherCounter.Color = Convert.ToInt32(node.SelectSingleNode("COPY_COLOR").InnerText);
 
-                this.Statistic.AddCounter(bx, otherCounter);
+                this.Statistic.AddCounter(printerDevice, otherCounter);
             }
             foreach (XmlNode node in this._xmlDoc.SelectNodes("/response/FAX_PRINT_COUNT"))
             {
@@ -115,7 +115,7 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.Canon
                 otherCounter.Mono = Convert.ToInt32(node.SelectSingleNode("FAX_MONO").InnerText);
                 otherCounter.Color = Convert.ToInt32(node.SelectSingleNode("FAX_COLOR").InnerText);
 
-                this.Statistic.AddCounter(bx, otherCounter);
+                this.Statistic.AddCounter(printerDevice, otherCounter);
             }
             // One PRODUCT_PRINT_COUNT element gives two counters, a duplex one from PRODUCT_DUP
             // and a simplex one from PRODUCT_SIMP.
@@ -124,12 +124,12 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.Canon
                 Counter otherCounter = new Counter(CounterType.PageCount2SidedsCopy);
                 otherCounter.Total = Convert.ToInt32(node.SelectSingleNode("PRODUCT_DUP").InnerText);
 
-                this.Statistic.AddCounter(bx, otherCounter);
+                this.Statistic.AddCounter(printerDevice, otherCounter);
 
                 otherCounter = new Counter(CounterType.PageCountCopyBoth2SidedOne1Sided);
                 otherCounter.Total = Convert.ToInt32(node.SelectSingleNode("PRODUCT_SIMP").InnerText);
 
-                this.Statistic.AddCounter(bx, otherCounter);
+                this.Statistic.AddCounter(printerDevice, otherCounter);
             }
             foreach (XmlNode node in this._xmlDoc.SelectNodes("/response/FAX_TRANS_COUNT"))
             {
@@ -139,7 +139,7 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.Canon
                 otherCounter.Mono = Convert.ToInt32(node.SelectSingleNode("FAXTRANS_MONO").InnerText);
                 otherCounter.Color = Convert.ToInt32(node.SelectSingleNode("FAXTRANS_COLOR").InnerText);
 
-                this.Statistic.AddCounter(bx, otherCounter);
+                this.Statistic.AddCounter(printerDevice, otherCounter);
             }
             // One SCAN_COUNT element gives three counters: flatbed, ADF single-sided and ADF
             // double-sided.
@@ -148,17 +148,17 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.Canon
                 Counter otherCounter = new Counter(CounterType.PageCountScan2SidedOne1Sided);
                 otherCounter.Total = Convert.ToInt32(node.SelectSingleNode("SCAN_FLATBED").InnerText);
 
-                this.Statistic.AddCounter(bx, otherCounter);
+                this.Statistic.AddCounter(printerDevice, otherCounter);
 
                 otherCounter = new Counter(CounterType.PageCountScan1Sided);
                 otherCounter.Total = Convert.ToInt32(node.SelectSingleNode("SCAN_ADF_SIMP").InnerText);
 
-                this.Statistic.AddCounter(bx, otherCounter);
+                this.Statistic.AddCounter(printerDevice, otherCounter);
 
                 otherCounter = new Counter(CounterType.PageCountScan2Sided);
                 otherCounter.Total = Convert.ToInt32(node.SelectSingleNode("SCAN_ADF_DUP").InnerText);
 
-                this.Statistic.AddCounter(bx, otherCounter);
+                this.Statistic.AddCounter(printerDevice, otherCounter);
             }
         }
     }

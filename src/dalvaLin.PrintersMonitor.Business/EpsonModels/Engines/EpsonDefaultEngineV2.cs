@@ -29,23 +29,23 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.Epson
         {
             // All SNMP reads in this engine go to this device, and the results are written back
             // onto it.
-            bx = printerDevice;
-            AgentSDK.Log.Debug("Engine: Epson 2 requested from printer => " + bx.Model + " with ip => " + bx.IpAddressResolved);
+            this.printerDevice = printerDevice;
+            AgentSDK.Log.Debug("Engine: Epson 2 requested from printer => " + this.printerDevice.Model + " with ip => " + this.printerDevice.IpAddressResolved);
         }       
 
         public override string GetFirmwareVersion()
         {
             // Firmware is two Epson private values joined by a single space. The space is added
             // even when either part is empty.
-            return SnmpHelper.GetResponse(".1.3.6.1.4.1.1248.1.2.2.2.1.1.2.1.1", bx).ToString() + " " +
-                SnmpHelper.GetResponse(".1.3.6.1.4.1.1248.1.2.2.2.1.1.2.1.3", bx).ToString();
+            return SnmpHelper.GetResponse(".1.3.6.1.4.1.1248.1.2.2.2.1.1.2.1.1", printerDevice).ToString() + " " +
+                SnmpHelper.GetResponse(".1.3.6.1.4.1.1248.1.2.2.2.1.1.2.1.3", printerDevice).ToString();
         }
 
         public override string GetSerialNumber()
         {
             string serial;
 
-            serial = SnmpHelper.GetResponse(".1.3.6.1.4.1.1248.1.2.2.1.1.1.5.1", bx).ToString();
+            serial = SnmpHelper.GetResponse(".1.3.6.1.4.1.1248.1.2.2.1.1.1.5.1", printerDevice).ToString();
             // The raw serial is passed through ClearSerialNumber before it is returned.
             serial = ClearSerialNumber(serial);
 
@@ -56,9 +56,9 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.Epson
         {
             // An existing list is reused, not cleared. The index-based loops below assume it holds
             // only the supplies added by this walk.
-            if (bx.SuppliesList == null)
+            if (printerDevice.SuppliesList == null)
             {
-                bx.SuppliesList = new List<Supply>();
+                printerDevice.SuppliesList = new List<Supply>();
             }
 
             // Load general supplies data
@@ -73,7 +73,7 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.Epson
                     // The index is 1-based and the walk stops at the first index whose read throws
                     // or whose description comes back empty. A gap in the table therefore ends the
                     // list, and supplies past the gap are never loaded.
-                    var data = SnmpHelper.GetResponse(OID_INITIAL + index.ToString(), bx);
+                    var data = SnmpHelper.GetResponse(OID_INITIAL + index.ToString(), printerDevice);
                     if (data is string)
                     {
                         supply.Description = data.ToString();
@@ -100,20 +100,20 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.Epson
                     break;
                 }
 
-                Statistic.AddSupply(bx, supply);
+                Statistic.AddSupply(printerDevice, supply);
                 index++;
             }
             // Load general supplies data
 
             // Load colorant index
-            for (int x = 0; x < bx.SuppliesList.Count; x++)
+            for (int x = 0; x < printerDevice.SuppliesList.Count; x++)
             {
                 // Supplies are matched to standard printer MIB rows by list position: entry x is
                 // read at row x + 1. This holds only if the list was empty before the walk and
                 // Statistic.AddSupply appends in order.
-                Supply supply = bx.SuppliesList[x];
+                Supply supply = printerDevice.SuppliesList[x];
 
-                supply.ColorantIndex = SnmpHelper.GetResponseInt32(OID_COLORANT_INDEX + Convert.ToString(x + 1), bx);
+                supply.ColorantIndex = SnmpHelper.GetResponseInt32(OID_COLORANT_INDEX + Convert.ToString(x + 1), printerDevice);
                 // ClientControlID stores the level-column OID of the standard MIB for this row. It
                 // has no leading dot, unlike the constants above.
                 supply.ClientControlID = "1.3.6.1.2.1.43.11.1.1.6.1." + Convert.ToString(x + 1);
@@ -121,9 +121,9 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.Epson
             // Load colorant index
 
             //Load colorant values
-            for (int x = 0; x < bx.SuppliesList.Count; x++)
+            for (int x = 0; x < printerDevice.SuppliesList.Count; x++)
             {
-                Supply supply = bx.SuppliesList[x];
+                Supply supply = printerDevice.SuppliesList[x];
 
                 // A colorant index of 0 means the printer gave no colorant row, so the colour is
                 // guessed from English, Spanish or Portuguese words in the description. Anything
@@ -162,11 +162,11 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.Epson
                     {
                         // A failed colorant read is logged and skipped, so that supply keeps
                         // whatever ColorantValue it had. The other supplies are still processed.
-                        supply.ColorantValue = SnmpHelper.GetResponse(OID_COLORANT_VALUE + supply.ColorantIndex.ToString(), bx).ToString();
+                        supply.ColorantValue = SnmpHelper.GetResponse(OID_COLORANT_VALUE + supply.ColorantIndex.ToString(), printerDevice).ToString();
                     }
                     catch (Exception ex)
                     {
-                        AgentSDK.Log.Error("failed to load " + supply.Description + "'s colorant value into " + bx.Identify());
+                        AgentSDK.Log.Error("failed to load " + supply.Description + "'s colorant value into " + printerDevice.Identify());
                         AgentSDK.Log.Debug($"Exception: {ex}");
                     }
 
@@ -175,20 +175,20 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.Epson
             //Load colorant values
 
             // Load unit, type, level and capacity
-            for (int x = 0; x < bx.SuppliesList.Count; x++)
+            for (int x = 0; x < printerDevice.SuppliesList.Count; x++)
             {
-                Supply supply = bx.SuppliesList[x];
-                supply.MaxCapacity = SnmpHelper.GetResponseInt32(OID_CAPACITY + Convert.ToString(x + 1), bx);
-                supply.PartNumber = SnmpHelper.GetResponse(OID_PART_NUMBER + Convert.ToString(x + 1), bx).ToString();
+                Supply supply = printerDevice.SuppliesList[x];
+                supply.MaxCapacity = SnmpHelper.GetResponseInt32(OID_CAPACITY + Convert.ToString(x + 1), printerDevice);
+                supply.PartNumber = SnmpHelper.GetResponse(OID_PART_NUMBER + Convert.ToString(x + 1), printerDevice).ToString();
 
-                supply.Unit = SnmpHelper.GetResponseInt32(OID_UNIT + Convert.ToString(x + 1), bx);
+                supply.Unit = SnmpHelper.GetResponseInt32(OID_UNIT + Convert.ToString(x + 1), printerDevice);
                 //Para o unit 19 não iremos mostrar o valor máximo da capacidade nem o percentual de vida
                 if (supply.Unit == 19)
                 {
                     supply.MaxCapacity = -2;
                 }
 
-                supply.Type = (SupplyType)SnmpHelper.GetResponseInt32(OID_TYPE + Convert.ToString(x + 1), bx);
+                supply.Type = (SupplyType)SnmpHelper.GetResponseInt32(OID_TYPE + Convert.ToString(x + 1), printerDevice);
 
                 // Epson reports maintenance boxes under a generic type, so the description
                 // overrides the MIB type and marks them as waste ink.
@@ -197,7 +197,7 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.Epson
                     supply.Type = SupplyType.wasteink;
                 }
 
-                supply.Level = SnmpHelper.GetResponseInt32(OID_LEVEL + Convert.ToString(x + 1), bx);
+                supply.Level = SnmpHelper.GetResponseInt32(OID_LEVEL + Convert.ToString(x + 1), printerDevice);
                 // StatusRemain takes the Epson private level, not the standard MIB level. Both
                 // fields hold the same number.
                 supply.StatusRemain = supply.Level;
@@ -208,7 +208,7 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.Epson
             // Load unit, type, level and capacity
 
             //Remove this text information from supply description
-            foreach (Supply supply in bx.SuppliesList)
+            foreach (Supply supply in printerDevice.SuppliesList)
             {
                 // Supplies whose description contains "initial" get no part number, even when they
                 // are ink or maintenance cartridges.
@@ -245,8 +245,8 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.Epson
             // Total pages                                
             var tp = new Counter(CounterType.totalPages);
             // The total page count comes from OidGeneral, which is defined outside this class.
-            tp.Total = SnmpHelper.GetResponseInt32(OidGeneral, bx);
-            Statistic.AddCounter(bx, tp);
+            tp.Total = SnmpHelper.GetResponseInt32(OidGeneral, printerDevice);
+            Statistic.AddCounter(printerDevice, tp);
 
             // Total Impressões | Total Cópia | Total Digitalização
 
@@ -255,67 +255,67 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.Epson
             //O counter considera apenas a Página A e a Página B.
 
             //Página A
-            pt.Total = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.1248.1.2.2.27.6.1.4.1.1.1", bx);
+            pt.Total = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.1248.1.2.2.27.6.1.4.1.1.1", printerDevice);
             // Printed pages add slots 1 and 4 of the total and colour columns. Slot 2 is reported
             // on its own as fax below.
-            pt.Total = pt.Total + SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.1248.1.2.2.27.6.1.4.1.1.4", bx); //Página B
-            pt.Color = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.1248.1.2.2.27.6.1.5.1.1.1", bx);
-            pt.Color = pt.Color + SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.1248.1.2.2.27.6.1.5.1.1.4", bx);//Página B
+            pt.Total = pt.Total + SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.1248.1.2.2.27.6.1.4.1.1.4", printerDevice); //Página B
+            pt.Color = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.1248.1.2.2.27.6.1.5.1.1.1", printerDevice);
+            pt.Color = pt.Color + SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.1248.1.2.2.27.6.1.5.1.1.4", printerDevice);//Página B
             // Mono is derived rather than read: total minus colour. For example, 500 total and 120
             // colour gives 380 mono.
             pt.Mono = pt.Total - pt.Color;
-            Statistic.AddCounter(bx, pt);
+            Statistic.AddCounter(printerDevice, pt);
 
             // Pages Fax
             Counter pf = new Counter(CounterType.faxPages);
-            pf.Total = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.1248.1.2.2.27.6.1.4.1.1.2", bx);
-            pf.Color = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.1248.1.2.2.27.6.1.5.1.1.2", bx);
+            pf.Total = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.1248.1.2.2.27.6.1.4.1.1.2", printerDevice);
+            pf.Color = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.1248.1.2.2.27.6.1.5.1.1.2", printerDevice);
             pf.Mono = pf.Total - pf.Color;
-            Statistic.AddCounter(bx, pf);
+            Statistic.AddCounter(printerDevice, pf);
 
             // Total Copias 
             Counter tct = new Counter(CounterType.copyTotalPages);
 
-            var v = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.1248.1.2.2.6.1.1.4.1.1", bx);
-            v += SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.1248.1.2.2.6.1.1.4.1.2", bx);
-            v += SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.1248.1.2.2.6.1.1.4.1.3", bx);
-            v += SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.1248.1.2.2.6.1.1.4.1.4", bx);
-            v += SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.1248.1.2.2.6.1.1.4.1.5", bx);
-            v += SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.1248.1.2.2.6.1.1.4.1.6", bx);
-            v += SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.1248.1.2.2.6.1.1.4.1.7", bx);
-            v += SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.1248.1.2.2.6.1.1.4.1.8", bx);
+            var v = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.1248.1.2.2.6.1.1.4.1.1", printerDevice);
+            v += SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.1248.1.2.2.6.1.1.4.1.2", printerDevice);
+            v += SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.1248.1.2.2.6.1.1.4.1.3", printerDevice);
+            v += SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.1248.1.2.2.6.1.1.4.1.4", printerDevice);
+            v += SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.1248.1.2.2.6.1.1.4.1.5", printerDevice);
+            v += SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.1248.1.2.2.6.1.1.4.1.6", printerDevice);
+            v += SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.1248.1.2.2.6.1.1.4.1.7", printerDevice);
+            v += SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.1248.1.2.2.6.1.1.4.1.8", printerDevice);
 
-            var vv = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.1248.1.2.2.6.1.1.7.1.1", bx);
-            vv += SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.1248.1.2.2.6.1.1.7.1.2", bx);
-            vv += SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.1248.1.2.2.6.1.1.7.1.3", bx);
-            vv += SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.1248.1.2.2.6.1.1.7.1.4", bx);
-            vv += SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.1248.1.2.2.6.1.1.7.1.5", bx);
-            vv += SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.1248.1.2.2.6.1.1.7.1.6", bx);
-            vv += SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.1248.1.2.2.6.1.1.7.1.7", bx);
-            vv += SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.1248.1.2.2.6.1.1.7.1.8", bx);
+            var vv = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.1248.1.2.2.6.1.1.7.1.1", printerDevice);
+            vv += SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.1248.1.2.2.6.1.1.7.1.2", printerDevice);
+            vv += SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.1248.1.2.2.6.1.1.7.1.3", printerDevice);
+            vv += SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.1248.1.2.2.6.1.1.7.1.4", printerDevice);
+            vv += SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.1248.1.2.2.6.1.1.7.1.5", printerDevice);
+            vv += SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.1248.1.2.2.6.1.1.7.1.6", printerDevice);
+            vv += SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.1248.1.2.2.6.1.1.7.1.7", printerDevice);
+            vv += SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.1248.1.2.2.6.1.1.7.1.8", printerDevice);
             // Copy total is the sum of slots 1 to 8 of the ".4" column minus the sum of slots 1 to
             // 8 of the ".7" column. For example, v = 1000 and vv = 150 gives tct.Total = 850. The
             // same vv is later reported as the EDC total, so the EDC pages are kept out of the
             // copy counter.
             tct.Total = v - vv;
 
-            var c = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.1248.1.2.2.6.1.1.5.1.1", bx);
-            c += SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.1248.1.2.2.6.1.1.5.1.2", bx);
-            c += SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.1248.1.2.2.6.1.1.5.1.3", bx);
-            c += SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.1248.1.2.2.6.1.1.5.1.4", bx);
-            c += SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.1248.1.2.2.6.1.1.5.1.5", bx);
-            c += SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.1248.1.2.2.6.1.1.5.1.6", bx);
-            c += SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.1248.1.2.2.6.1.1.5.1.7", bx);
-            c += SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.1248.1.2.2.6.1.1.5.1.8", bx);
+            var c = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.1248.1.2.2.6.1.1.5.1.1", printerDevice);
+            c += SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.1248.1.2.2.6.1.1.5.1.2", printerDevice);
+            c += SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.1248.1.2.2.6.1.1.5.1.3", printerDevice);
+            c += SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.1248.1.2.2.6.1.1.5.1.4", printerDevice);
+            c += SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.1248.1.2.2.6.1.1.5.1.5", printerDevice);
+            c += SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.1248.1.2.2.6.1.1.5.1.6", printerDevice);
+            c += SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.1248.1.2.2.6.1.1.5.1.7", printerDevice);
+            c += SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.1248.1.2.2.6.1.1.5.1.8", printerDevice);
 
-            var cc = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.1248.1.2.2.6.1.1.9.1.1", bx);
-            cc += SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.1248.1.2.2.6.1.1.9.1.2", bx);
-            cc += SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.1248.1.2.2.6.1.1.9.1.3", bx);
-            cc += SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.1248.1.2.2.6.1.1.9.1.4", bx);
-            cc += SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.1248.1.2.2.6.1.1.9.1.5", bx);
-            cc += SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.1248.1.2.2.6.1.1.9.1.6", bx);
-            cc += SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.1248.1.2.2.6.1.1.9.1.7", bx);
-            cc += SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.1248.1.2.2.6.1.1.9.1.8", bx);
+            var cc = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.1248.1.2.2.6.1.1.9.1.1", printerDevice);
+            cc += SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.1248.1.2.2.6.1.1.9.1.2", printerDevice);
+            cc += SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.1248.1.2.2.6.1.1.9.1.3", printerDevice);
+            cc += SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.1248.1.2.2.6.1.1.9.1.4", printerDevice);
+            cc += SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.1248.1.2.2.6.1.1.9.1.5", printerDevice);
+            cc += SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.1248.1.2.2.6.1.1.9.1.6", printerDevice);
+            cc += SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.1248.1.2.2.6.1.1.9.1.7", printerDevice);
+            cc += SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.1248.1.2.2.6.1.1.9.1.8", printerDevice);
             tct.Color = c - cc;
 
             var bw = v - c;
@@ -325,7 +325,7 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.Epson
             // - 350 = 500.
             tct.Mono = bw - bb;
 
-            Statistic.AddCounter(bx, tct);
+            Statistic.AddCounter(printerDevice, tct);
 
 
             // edc
@@ -337,7 +337,7 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.Epson
             edc.Color = cc;
             edc.Mono = edc.Total - edc.Color;
 
-            Statistic.AddCounter(bx, edc);
+            Statistic.AddCounter(printerDevice, edc);
 
 
             // printsAll                
@@ -346,158 +346,158 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.Epson
             // The counters from here on each read one slot of the same ".4" (total) and ".5"
             // (colour) columns that were summed for copies. Slot 1 is printsAll, slot 2 is
             // scansAll, and so on.
-            pla.Total = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.1248.1.2.2.6.1.1.4.1.1", bx);
-            pla.Color = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.1248.1.2.2.6.1.1.5.1.1", bx);
+            pla.Total = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.1248.1.2.2.6.1.1.4.1.1", printerDevice);
+            pla.Color = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.1248.1.2.2.6.1.1.5.1.1", printerDevice);
             pla.Mono = pla.Total - pla.Color;
-            Statistic.AddCounter(bx, pla);
+            Statistic.AddCounter(printerDevice, pla);
 
             // scansAll                
             Counter sa = new Counter(CounterType.allScans);
 
-            sa.Total = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.1248.1.2.2.6.1.1.4.1.2", bx);
-            sa.Color = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.1248.1.2.2.6.1.1.5.1.2", bx);
+            sa.Total = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.1248.1.2.2.6.1.1.4.1.2", printerDevice);
+            sa.Color = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.1248.1.2.2.6.1.1.5.1.2", printerDevice);
             sa.Mono = sa.Total - sa.Color;
-            Statistic.AddCounter(bx, sa);
+            Statistic.AddCounter(printerDevice, sa);
 
             // printsMono               
             Counter pmo = new Counter(CounterType.monoPrints);
-            pmo.Total = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.1248.1.2.2.6.1.1.4.1.3", bx);
-            pmo.Color = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.1248.1.2.2.6.1.1.5.1.3", bx);
+            pmo.Total = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.1248.1.2.2.6.1.1.4.1.3", printerDevice);
+            pmo.Color = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.1248.1.2.2.6.1.1.5.1.3", printerDevice);
             pmo.Mono = pmo.Total - pmo.Color;
-            Statistic.AddCounter(bx, pmo);
+            Statistic.AddCounter(printerDevice, pmo);
 
             // printsColor              
             Counter pco = new Counter(CounterType._monoPrints);
-            pco.Total = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.1248.1.2.2.6.1.1.4.1.4", bx);
-            pco.Color = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.1248.1.2.2.6.1.1.5.1.4", bx);
+            pco.Total = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.1248.1.2.2.6.1.1.4.1.4", printerDevice);
+            pco.Color = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.1248.1.2.2.6.1.1.5.1.4", printerDevice);
             pco.Mono = pco.Total - pco.Color;
-            Statistic.AddCounter(bx, pco);
+            Statistic.AddCounter(printerDevice, pco);
             
             Counter scco = new Counter(CounterType.scannedColoredPages);
-            scco.Total = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.1248.1.2.2.6.1.1.4.1.5", bx);
-            scco.Color = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.1248.1.2.2.6.1.1.5.1.5", bx);
+            scco.Total = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.1248.1.2.2.6.1.1.4.1.5", printerDevice);
+            scco.Color = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.1248.1.2.2.6.1.1.5.1.5", printerDevice);
             scco.Mono = scco.Total - scco.Color;
-            Statistic.AddCounter(bx, scco);
+            Statistic.AddCounter(printerDevice, scco);
 
             Counter scmo = new Counter(CounterType.scannedMonoPages);
-            scmo.Total = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.1248.1.2.2.6.1.1.4.1.6", bx);
-            scmo.Color = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.1248.1.2.2.6.1.1.5.1.6", bx);
+            scmo.Total = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.1248.1.2.2.6.1.1.4.1.6", printerDevice);
+            scmo.Color = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.1248.1.2.2.6.1.1.5.1.6", printerDevice);
             scmo.Mono = scmo.Total - scmo.Color;
-            Statistic.AddCounter(bx, scmo);
+            Statistic.AddCounter(printerDevice, scmo);
 
             // scansImg                 
             Counter scimg = new Counter(CounterType.scannedPagesImage);
-            scimg.Total = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.1248.1.2.2.6.1.1.4.1.7", bx);
-            scimg.Color = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.1248.1.2.2.6.1.1.5.1.7", bx);
+            scimg.Total = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.1248.1.2.2.6.1.1.4.1.7", printerDevice);
+            scimg.Color = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.1248.1.2.2.6.1.1.5.1.7", printerDevice);
             scimg.Mono = scimg.Total - scimg.Color;
-            Statistic.AddCounter(bx, scimg);
+            Statistic.AddCounter(printerDevice, scimg);
 
             // scansOCR                 
             Counter scodc = new Counter(CounterType.scannedPagesOCRorODCA);
             // Slots 8, 9, 17, 19 and 20 are not reported as separate counters. Slots 8 of ".4" and
             // ".5" appear only inside the copy sums above.
-            scodc.Total = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.1248.1.2.2.6.1.1.4.1.10", bx);
-            scodc.Color = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.1248.1.2.2.6.1.1.5.1.10", bx);
+            scodc.Total = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.1248.1.2.2.6.1.1.4.1.10", printerDevice);
+            scodc.Color = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.1248.1.2.2.6.1.1.5.1.10", printerDevice);
             scodc.Mono = scodc.Total - scodc.Color;
-            Statistic.AddCounter(bx, scodc);
+            Statistic.AddCounter(printerDevice, scodc);
 
             // printsLarge              
             Counter pgd = new Counter(CounterType.LargePrints);
-            pgd.Total = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.1248.1.2.2.6.1.1.4.1.11", bx);
-            pgd.Color = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.1248.1.2.2.6.1.1.5.1.11", bx);
+            pgd.Total = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.1248.1.2.2.6.1.1.4.1.11", printerDevice);
+            pgd.Color = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.1248.1.2.2.6.1.1.5.1.11", printerDevice);
             pgd.Mono = pgd.Total - pgd.Color;
-            Statistic.AddCounter(bx, pgd);
+            Statistic.AddCounter(printerDevice, pgd);
 
             // printsPhoto              
             Counter pp = new Counter(CounterType.photoPrints);
-            pp.Total = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.1248.1.2.2.6.1.1.4.1.12", bx);
-            pp.Color = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.1248.1.2.2.6.1.1.5.1.12", bx);
+            pp.Total = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.1248.1.2.2.6.1.1.4.1.12", printerDevice);
+            pp.Color = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.1248.1.2.2.6.1.1.5.1.12", printerDevice);
             pp.Mono = pp.Total - pp.Color;
-            Statistic.AddCounter(bx, pp);
+            Statistic.AddCounter(printerDevice, pp);
 
             // printsDuplex             
             Counter pdu = new Counter(CounterType.dualPrints);
-            pdu.Total = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.1248.1.2.2.6.1.1.4.1.13", bx);
-            pdu.Color = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.1248.1.2.2.6.1.1.5.1.13", bx);
+            pdu.Total = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.1248.1.2.2.6.1.1.4.1.13", printerDevice);
+            pdu.Color = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.1248.1.2.2.6.1.1.5.1.13", printerDevice);
             pdu.Mono = pdu.Total - pdu.Color;
-            Statistic.AddCounter(bx, pdu);
+            Statistic.AddCounter(printerDevice, pdu);
 
             // printsN-up               
             Counter pnup = new Counter(CounterType.printNup);
-            pnup.Total = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.1248.1.2.2.6.1.1.4.1.14", bx);
-            pnup.Color = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.1248.1.2.2.6.1.1.5.1.14", bx);
+            pnup.Total = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.1248.1.2.2.6.1.1.4.1.14", printerDevice);
+            pnup.Color = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.1248.1.2.2.6.1.1.5.1.14", printerDevice);
             pnup.Mono = pnup.Total - pnup.Color;
-            Statistic.AddCounter(bx, pnup);
+            Statistic.AddCounter(printerDevice, pnup);
 
             // printsLabel              
             Counter pl = new Counter(CounterType.printLabel);
-            pl.Total = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.1248.1.2.2.6.1.1.4.1.15", bx);
-            pl.Color = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.1248.1.2.2.6.1.1.5.1.15", bx);
+            pl.Total = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.1248.1.2.2.6.1.1.4.1.15", printerDevice);
+            pl.Color = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.1248.1.2.2.6.1.1.5.1.15", printerDevice);
             pl.Mono = pl.Total - pl.Color;
-            Statistic.AddCounter(bx, pl);
+            Statistic.AddCounter(printerDevice, pl);
 
             // printsTransparency           
             Counter ptr = new Counter(CounterType.printTransPrints);
-            ptr.Total = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.1248.1.2.2.6.1.1.4.1.16", bx);
-            ptr.Color = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.1248.1.2.2.6.1.1.5.1.16", bx);
+            ptr.Total = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.1248.1.2.2.6.1.1.4.1.16", printerDevice);
+            ptr.Color = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.1248.1.2.2.6.1.1.5.1.16", printerDevice);
             ptr.Mono = ptr.Total - ptr.Color;
-            Statistic.AddCounter(bx, ptr);
+            Statistic.AddCounter(printerDevice, ptr);
 
             // printsPostcard           
             Counter ppos = new Counter(CounterType.printPostcard);
-            ppos.Total = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.1248.1.2.2.6.1.1.4.1.18", bx);
-            ppos.Color = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.1248.1.2.2.6.1.1.5.1.18", bx);
+            ppos.Total = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.1248.1.2.2.6.1.1.4.1.18", printerDevice);
+            ppos.Color = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.1248.1.2.2.6.1.1.5.1.18", printerDevice);
             ppos.Mono = ppos.Total - ppos.Color;
-            Statistic.AddCounter(bx, ppos);
+            Statistic.AddCounter(printerDevice, ppos);
 
             // printsEnvelope           
             Counter pen = new Counter(CounterType.printEnvelope);
-            pen.Total = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.1248.1.2.2.6.1.1.4.1.21", bx);
-            pen.Color = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.1248.1.2.2.6.1.1.5.1.21", bx);
+            pen.Total = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.1248.1.2.2.6.1.1.4.1.21", printerDevice);
+            pen.Color = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.1248.1.2.2.6.1.1.5.1.21", printerDevice);
             pen.Mono = pen.Total - pen.Color;
-            Statistic.AddCounter(bx, pen);
+            Statistic.AddCounter(printerDevice, pen);
 
             // printsCardStock          
             Counter psc = new Counter(CounterType.printCardStock);
-            psc.Total = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.1248.1.2.2.6.1.1.4.1.22", bx);
-            psc.Color = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.1248.1.2.2.6.1.1.5.1.22", bx);
+            psc.Total = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.1248.1.2.2.6.1.1.4.1.22", printerDevice);
+            psc.Color = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.1248.1.2.2.6.1.1.5.1.22", printerDevice);
             psc.Mono = psc.Total - psc.Color;
-            Statistic.AddCounter(bx, psc);
+            Statistic.AddCounter(printerDevice, psc);
 
             // printsThinPaper          
             Counter ptp = new Counter(CounterType.printThinPaper);
-            ptp.Total = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.1248.1.2.2.6.1.1.4.1.23", bx);
-            ptp.Color = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.1248.1.2.2.6.1.1.5.1.23", bx);
+            ptp.Total = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.1248.1.2.2.6.1.1.4.1.23", printerDevice);
+            ptp.Color = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.1248.1.2.2.6.1.1.5.1.23", printerDevice);
             ptp.Mono = ptp.Total - ptp.Color;
-            Statistic.AddCounter(bx, ptp);
+            Statistic.AddCounter(printerDevice, ptp);
 
             // printsLettrhead          
             Counter plht = new Counter(CounterType.printLettrhead);
-            plht.Total = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.1248.1.2.2.6.1.1.4.1.24", bx);
-            plht.Color = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.1248.1.2.2.6.1.1.5.1.24", bx);
+            plht.Total = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.1248.1.2.2.6.1.1.4.1.24", printerDevice);
+            plht.Color = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.1248.1.2.2.6.1.1.5.1.24", printerDevice);
             plht.Mono = plht.Total - plht.Color;
-            Statistic.AddCounter(bx, plht);
+            Statistic.AddCounter(printerDevice, plht);
 
             // printsColored            
             Counter pcol = new Counter(CounterType.printColoredF);
-            pcol.Total = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.1248.1.2.2.6.1.1.4.1.25", bx);
-            pcol.Color = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.1248.1.2.2.6.1.1.5.1.25", bx);
+            pcol.Total = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.1248.1.2.2.6.1.1.4.1.25", printerDevice);
+            pcol.Color = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.1248.1.2.2.6.1.1.5.1.25", printerDevice);
             pcol.Mono = pcol.Total - pcol.Color;
-            Statistic.AddCounter(bx, pcol);
+            Statistic.AddCounter(printerDevice, pcol);
 
             // printsRecycled           
             Counter prec = new Counter(CounterType.printedRecycledF);
-            prec.Total = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.1248.1.2.2.6.1.1.4.1.26", bx);
-            prec.Color = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.1248.1.2.2.6.1.1.5.1.26", bx);
+            prec.Total = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.1248.1.2.2.6.1.1.4.1.26", printerDevice);
+            prec.Color = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.1248.1.2.2.6.1.1.5.1.26", printerDevice);
             prec.Mono = prec.Total - prec.Color;
-            Statistic.AddCounter(bx, prec);
+            Statistic.AddCounter(printerDevice, prec);
 
             // printsOther                
             Counter po = new Counter(CounterType.printOutros);
-            po.Total = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.1248.1.2.2.6.1.1.4.1.27", bx);
-            po.Color = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.1248.1.2.2.6.1.1.5.1.27", bx);
+            po.Total = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.1248.1.2.2.6.1.1.4.1.27", printerDevice);
+            po.Color = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.1248.1.2.2.6.1.1.5.1.27", printerDevice);
             po.Mono = po.Total - po.Color;
-            Statistic.AddCounter(bx, po);
+            Statistic.AddCounter(printerDevice, po);
         }
     }
 }

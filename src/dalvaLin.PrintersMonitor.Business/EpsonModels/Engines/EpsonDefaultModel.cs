@@ -11,8 +11,8 @@ public class EpsonDefaultModel : EpsonStatistics
 {
     public EpsonDefaultModel(PrinterDevice printerDevice)
     {
-        bx = printerDevice;
-        AgentSDK.Log.Debug("Engine: Epson 3 requested from printer => " + bx.Model + " with ip => " + bx.IpAddressResolved);
+        this.printerDevice = printerDevice;
+        AgentSDK.Log.Debug("Engine: Epson 3 requested from printer => " + this.printerDevice.Model + " with ip => " + this.printerDevice.IpAddressResolved);
     }
 
     /// <summary>

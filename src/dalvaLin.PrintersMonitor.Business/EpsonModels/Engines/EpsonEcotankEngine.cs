@@ -22,8 +22,8 @@ public class EpsonEcotankEngine : EpsonStatistics
     private readonly string _keySerialNumberForCounters = "37 05 02 ";
     public EpsonEcotankEngine(PrinterDevice printerDevice)
     {
-        bx = printerDevice;
-        AgentSDK.Log.Debug("Engine: Epson 4 requested from printer => " + bx.Model + " with ip => " + bx.IpAddressResolved);
+        this.printerDevice = printerDevice;
+        AgentSDK.Log.Debug("Engine: Epson 4 requested from printer => " + this.printerDevice.Model + " with ip => " + this.printerDevice.IpAddressResolved);
     }
 
     public override string GetSerialNumber() {
@@ -31,7 +31,7 @@ public class EpsonEcotankEngine : EpsonStatistics
         {
             // BitConverter yields "AB-CD-EF"; the dashes become spaces so the markers can be found
             // by IndexOf.
-            var hexString = BitConverter.ToString((byte[])SnmpHelper.GetResponseArray(_oidResponse, bx));
+            var hexString = BitConverter.ToString((byte[])SnmpHelper.GetResponseArray(_oidResponse, printerDevice));
             hexString = hexString.Replace('-', ' ');
             return FormatResponseSerialNumber(hexString);
         } catch {
@@ -81,7 +81,7 @@ public class EpsonEcotankEngine : EpsonStatistics
         var scanColorHex = string.Empty;
         // Unlike GetSerialNumber, a failure of this SNMP read is not caught here and leaves the
         // method.
-        var hexString = BitConverter.ToString((byte[])SnmpHelper.GetResponseArray(_oidResponse, bx));
+        var hexString = BitConverter.ToString((byte[])SnmpHelper.GetResponseArray(_oidResponse, printerDevice));
         hexString = hexString.Replace('-', ' ');
         // Null means either marker was not found; no Epson counters are added then.
         var response = FormatResponseCounters(ref hexString);
@@ -164,11 +164,11 @@ public class EpsonEcotankEngine : EpsonStatistics
             // A parse error here is only logged and this counter is skipped, while the counters
             // below throw LoadCountersException.
             pageCounter.Total = pageCounter.Mono + pageCounter.Color;
-            Statistic.AddCounter(bx, pageCounter);
+            Statistic.AddCounter(printerDevice, pageCounter);
         }
         catch (Exception exception)
         {
-            Statistic.ShowErrorMessage("Failed to load 'total' counter for " + bx.Identify(), $"Exception: {exception}");
+            Statistic.ShowErrorMessage("Failed to load 'total' counter for " + printerDevice.Identify(), $"Exception: {exception}");
         }
 
         try
@@ -177,11 +177,11 @@ public class EpsonEcotankEngine : EpsonStatistics
             {
                 totalCounter.Total = int.Parse(blankPagesHex, System.Globalization.NumberStyles.HexNumber);
             }
-            Statistic.AddCounter(bx, totalCounter);
+            Statistic.AddCounter(printerDevice, totalCounter);
         }
         catch (Exception exception)
         {
-            throw new LoadCountersException("Failed to load 'blank pages' counter for " + bx.Identify(), exception);
+            throw new LoadCountersException("Failed to load 'blank pages' counter for " + printerDevice.Identify(), exception);
         }
 
         try
@@ -190,11 +190,11 @@ public class EpsonEcotankEngine : EpsonStatistics
             {
                 adfCounter.Total = int.Parse(adfHex, System.Globalization.NumberStyles.HexNumber);
             }
-            Statistic.AddCounter(bx, adfCounter);
+            Statistic.AddCounter(printerDevice, adfCounter);
         }
         catch (Exception exception)
         {
-            throw new LoadCountersException("Failed to load 'adf' counter for " + bx.Identify(), exception);
+            throw new LoadCountersException("Failed to load 'adf' counter for " + printerDevice.Identify(), exception);
         }
 
         try
@@ -210,17 +210,17 @@ public class EpsonEcotankEngine : EpsonStatistics
             }
 
             fullScanCounter.Total = fullScanCounter.Mono + fullScanCounter.Color;
-            Statistic.AddCounter(bx, fullScanCounter);
+            Statistic.AddCounter(printerDevice, fullScanCounter);
         }
         catch (Exception exception)
         {
-            throw new LoadCountersException("Failed to load 'scan' counter for " + bx.Identify(), exception);
+            throw new LoadCountersException("Failed to load 'scan' counter for " + printerDevice.Identify(), exception);
         }
 
         // Keeps a MailSent counter in step with the page total computed above.
         var existsCounter = false;
 
-        foreach (var counter in bx.CountersList)
+        foreach (var counter in printerDevice.CountersList)
         {
             if (!counter.Type.Equals(CounterType.MailSent))
             {
@@ -248,7 +248,7 @@ public class EpsonEcotankEngine : EpsonStatistics
         {
             var fullCounter = new Counter(CounterType.MailSent)
                 { Total = pageCounter.Total, Mono = 0, Color = 0 };
-            Statistic.AddCounter(bx, fullCounter);
+            Statistic.AddCounter(printerDevice, fullCounter);
         }
     }
 

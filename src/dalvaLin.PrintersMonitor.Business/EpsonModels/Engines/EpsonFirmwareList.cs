@@ -12,8 +12,8 @@ public class EpsonFirmwareList: EpsonStatistics
 {
     public EpsonFirmwareList(PrinterDevice printerDevice)
     {
-        bx = printerDevice;
-        AgentSDK.Log.Debug("Engine: Epson 5 requested from printer => " + bx.Model + " with ip => " + bx.IpAddressResolved);
+        this.printerDevice = printerDevice;
+        AgentSDK.Log.Debug("Engine: Epson 5 requested from printer => " + this.printerDevice.Model + " with ip => " + this.printerDevice.IpAddressResolved);
     }
 
     /// <summary>
@@ -24,16 +24,16 @@ public class EpsonFirmwareList: EpsonStatistics
     {
          return new Dictionary<string, string>
          {
-             { ".1.3.6.1.4.1.1248.1.2.2.2.1.1.2.1.1", SnmpHelper.GetResponse(".1.3.6.1.4.1.1248.1.2.2.2.1.1.2.1.1",bx).ToString()},
-             { ".1.3.6.1.4.1.1248.1.2.2.2.1.1.2.1.2", SnmpHelper.GetResponse(".1.3.6.1.4.1.1248.1.2.2.2.1.1.2.1.2",bx).ToString()},
-             { ".1.3.6.1.4.1.1248.1.2.2.2.1.1.2.1.3", SnmpHelper.GetResponse(".1.3.6.1.4.1.1248.1.2.2.2.1.1.2.1.3",bx).ToString()},
-             { ".1.3.6.1.4.1.1248.1.2.2.2.1.1.2.1.4", SnmpHelper.GetResponse(".1.3.6.1.4.1.1248.1.2.2.2.1.1.2.1.4",bx).ToString()},
-             { ".1.3.6.1.4.1.1248.1.2.2.2.1.1.2.1.5", SnmpHelper.GetResponse(".1.3.6.1.4.1.1248.1.2.2.2.1.1.2.1.5",bx).ToString()},
-             { ".1.3.6.1.4.1.1248.1.2.2.2.1.1.2.1.6", SnmpHelper.GetResponse(".1.3.6.1.4.1.1248.1.2.2.2.1.1.2.1.6",bx).ToString()},
-             { ".1.3.6.1.4.1.1248.1.2.2.2.1.1.2.1.7", SnmpHelper.GetResponse(".1.3.6.1.4.1.1248.1.2.2.2.1.1.2.1.7",bx).ToString()},
-             { ".1.3.6.1.4.1.1248.1.2.2.2.1.1.2.1.8", SnmpHelper.GetResponse(".1.3.6.1.4.1.1248.1.2.2.2.1.1.2.1.8",bx).ToString()},
-             { ".1.3.6.1.4.1.1248.1.2.2.2.1.1.2.1.9", SnmpHelper.GetResponse(".1.3.6.1.4.1.1248.1.2.2.2.1.1.2.1.9",bx).ToString()},
-             { ".1.3.6.1.4.1.1248.1.2.2.2.1.1.2.1.10",SnmpHelper.GetResponse(".1.3.6.1.4.1.1248.1.2.2.2.1.1.2.1.10",bx).ToString()}
+             { ".1.3.6.1.4.1.1248.1.2.2.2.1.1.2.1.1", SnmpHelper.GetResponse(".1.3.6.1.4.1.1248.1.2.2.2.1.1.2.1.1",printerDevice).ToString()},
+             { ".1.3.6.1.4.1.1248.1.2.2.2.1.1.2.1.2", SnmpHelper.GetResponse(".1.3.6.1.4.1.1248.1.2.2.2.1.1.2.1.2",printerDevice).ToString()},
+             { ".1.3.6.1.4.1.1248.1.2.2.2.1.1.2.1.3", SnmpHelper.GetResponse(".1.3.6.1.4.1.1248.1.2.2.2.1.1.2.1.3",printerDevice).ToString()},
+             { ".1.3.6.1.4.1.1248.1.2.2.2.1.1.2.1.4", SnmpHelper.GetResponse(".1.3.6.1.4.1.1248.1.2.2.2.1.1.2.1.4",printerDevice).ToString()},
+             { ".1.3.6.1.4.1.1248.1.2.2.2.1.1.2.1.5", SnmpHelper.GetResponse(".1.3.6.1.4.1.1248.1.2.2.2.1.1.2.1.5",printerDevice).ToString()},
+             { ".1.3.6.1.4.1.1248.1.2.2.2.1.1.2.1.6", SnmpHelper.GetResponse(".1.3.6.1.4.1.1248.1.2.2.2.1.1.2.1.6",printerDevice).ToString()},
+             { ".1.3.6.1.4.1.1248.1.2.2.2.1.1.2.1.7", SnmpHelper.GetResponse(".1.3.6.1.4.1.1248.1.2.2.2.1.1.2.1.7",printerDevice).ToString()},
+             { ".1.3.6.1.4.1.1248.1.2.2.2.1.1.2.1.8", SnmpHelper.GetResponse(".1.3.6.1.4.1.1248.1.2.2.2.1.1.2.1.8",printerDevice).ToString()},
+             { ".1.3.6.1.4.1.1248.1.2.2.2.1.1.2.1.9", SnmpHelper.GetResponse(".1.3.6.1.4.1.1248.1.2.2.2.1.1.2.1.9",printerDevice).ToString()},
+             { ".1.3.6.1.4.1.1248.1.2.2.2.1.1.2.1.10",SnmpHelper.GetResponse(".1.3.6.1.4.1.1248.1.2.2.2.1.1.2.1.10",printerDevice).ToString()}
          };
     }
 }

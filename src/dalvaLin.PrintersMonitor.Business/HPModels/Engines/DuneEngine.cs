@@ -17,8 +17,8 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.HPMod
     {
         public DuneEngine(PrinterDevice printerDevice)
         {
-            bx = printerDevice;
-            FensaTra.SDK.Setup.AgentSDK.Log.Debug("Engine: HP 14 requested from printer => " + bx.Model + " with ip => " + bx.IpAddressResolved);
+            this.printerDevice = printerDevice;
+            FensaTra.SDK.Setup.AgentSDK.Log.Debug("Engine: HP 14 requested from printer => " + this.printerDevice.Model + " with ip => " + this.printerDevice.IpAddressResolved);
         }
 
         public override void LoadCountersList()
@@ -26,11 +26,11 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.HPMod
             JObject lifetime;
             try
             {
-                lifetime = JObject.Parse(new HPJsonHelper(bx).GetLifetimeCounters());
+                lifetime = JObject.Parse(new HPJsonHelper(printerDevice).GetLifetimeCounters());
             }
             catch (Exception ex)
             {
-                ShowErrorMessage($"Failed to read lifetime counters for {bx.Identify()}", $"Exception: {ex}");
+                ShowErrorMessage($"Failed to read lifetime counters for {printerDevice.Identify()}", $"Exception: {ex}");
                 return;
             }
 
@@ -79,7 +79,7 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.HPMod
                     continue;
                 }
 
-                Statistic.AddCounter(bx, counter);
+                Statistic.AddCounter(printerDevice, counter);
             }
         }
     }

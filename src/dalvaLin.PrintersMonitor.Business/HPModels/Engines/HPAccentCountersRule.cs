@@ -22,21 +22,21 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.HPMod
 
         protected HPAccentCountersRule(PrinterDevice printerDevice, int engineNumber)
         {
-            bx = printerDevice;
-            FensaTra.SDK.Setup.AgentSDK.Log.Debug("Engine: HP " + engineNumber + " requested from printer => " + bx.Model + " with ip => " + bx.IpAddressResolved);
+            this.printerDevice = printerDevice;
+            FensaTra.SDK.Setup.AgentSDK.Log.Debug("Engine: HP " + engineNumber + " requested from printer => " + this.printerDevice.Model + " with ip => " + this.printerDevice.IpAddressResolved);
         }
 
         public override void LoadCountersList()
         {
             Counter counter = new Counter(CounterType.PrintColor);
-            counter.Mono = SnmpHelper.GetResponseInt32(OidMonoPageCount, bx);
-            counter.Color = SnmpHelper.GetResponseInt32(OidColorPageCount, bx);
-            counter.Total = SnmpHelper.GetResponseInt32(OidTotalPageCount, bx);
+            counter.Mono = SnmpHelper.GetResponseInt32(OidMonoPageCount, printerDevice);
+            counter.Color = SnmpHelper.GetResponseInt32(OidColorPageCount, printerDevice);
+            counter.Total = SnmpHelper.GetResponseInt32(OidTotalPageCount, printerDevice);
             if (counter.Total <= 0)
             {
                 counter.Total = counter.Mono + counter.Color;
             }
-            Statistic.AddCounter(bx, counter);
+            Statistic.AddCounter(printerDevice, counter);
         }
     }
 }

@@ -11,8 +11,8 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.HPMod
     {
         public HPDefaultModel(PrinterDevice printerDevice)
         {
-            bx = printerDevice;
-            FensaTra.SDK.Setup.AgentSDK.Log.Debug("Engine: HP 2 requested from printer => " + bx.Model + " with ip => " + bx.IpAddressResolved);
+            this.printerDevice = printerDevice;
+            FensaTra.SDK.Setup.AgentSDK.Log.Debug("Engine: HP 2 requested from printer => " + this.printerDevice.Model + " with ip => " + this.printerDevice.IpAddressResolved);
         }
         public override void LoadSuppliesList()
         {
@@ -20,30 +20,30 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.HPMod
         }
 
         /// <summary>
-        /// Builds the device counter list in stages; each source writes into bx.CountersList, its
-        /// new counter types are merged into the local list, and bx.CountersList is cleared before
+        /// Builds the device counter list in stages; each source writes into printerDevice.CountersList, its
+        /// new counter types are merged into the local list, and printerDevice.CountersList is cleared before
         /// the next source. Types already collected are kept, so earlier sources take precedence.
         /// </summary>
         public override void LoadCountersList()
         {
             List<Counter> counters = new List<Counter>();
             PrinterDevice.CountersList = new List<Counter>();
-            string rule = GetHPRule(bx.Model);
+            string rule = GetHPRule(printerDevice.Model);
             switch (rule)
             {
                 case "FS":
-                    new HPFutureSmartDefault(bx).LoadCountersList();
-                    new HPScan(bx).LoadCountersList();
+                    new HPFutureSmartDefault(printerDevice).LoadCountersList();
+                    new HPScan(printerDevice).LoadCountersList();
                     // Merge before clearing; clearing first would lose this source's counters.
                     AddCountertsToMainListIfNotContains(counters);
-                    bx.CountersList.Clear();
+                    printerDevice.CountersList.Clear();
                     break;
                 case "XML":
 
                     try
                     {
-                        new HPDefaultXMLModel(bx).LoadCountersList();
-                        new HPScanXml(bx).LoadCountersList();
+                        new HPDefaultXMLModel(printerDevice).LoadCountersList();
+                        new HPScanXml(printerDevice).LoadCountersList();
                         AddCountertsToMainListIfNotContains(counters);
                     }
                     catch
@@ -51,7 +51,7 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.HPMod
 
                     }
 
-                    bx.CountersList.Clear();
+                    printerDevice.CountersList.Clear();
                     break;
             }
 
@@ -61,38 +61,38 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.HPMod
             {
                 try
                 {
-                    new HPDefaultXMLModel(bx).LoadCountersList();
-                    new HPScanXml(bx).LoadCountersList();
+                    new HPDefaultXMLModel(printerDevice).LoadCountersList();
+                    new HPScanXml(printerDevice).LoadCountersList();
                     AddCountertsToMainListIfNotContains(counters);
                 }
                 catch
                 {
 
                 }
-                bx.CountersList.Clear();
+                printerDevice.CountersList.Clear();
             }
 
             if (!HasCounter(CounterType.Hp_A4_Equivalent, counters))
             {
-                new HPNewA4Units(bx).LoadCountersList();
+                new HPNewA4Units(printerDevice).LoadCountersList();
                 AddCountertsToMainListIfNotContains(counters);
-                bx.CountersList.Clear();
+                printerDevice.CountersList.Clear();
                 // Paper-by-paper counting is only a last resort when neither duplex sheets nor
                 // subunit counters were found.
                 if (!HasCounter(CounterType.Duplex_Sheets, counters) && !HasCounter(CounterType.Hp_Subunit, counters))
                 {
                     HpPapersList hpPaperList = new HpPapersList();
-                    List<HpPaper> papers = hpPaperList.GetPaperList(bx);
+                    List<HpPaper> papers = hpPaperList.GetPaperList(printerDevice);
                     GetCounters(papers);
 
                     AddCountertsToMainListIfNotContains(counters);
-                    bx.CountersList.Clear();
+                    printerDevice.CountersList.Clear();
                 }
             }
 
-            new HPFourthAccentCountersRule(bx).LoadCountersList();
+            new HPFourthAccentCountersRule(printerDevice).LoadCountersList();
             AddCountertsToMainListIfNotContains(counters);
-            bx.CountersList.Clear();
+            printerDevice.CountersList.Clear();
 
             // Removal loops iterate this copy because removing from the list being enumerated
             // would throw.
@@ -125,7 +125,7 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.HPMod
 
             foreach (Counter item in counters)
             {
-                bx.CountersList.Add(item);
+                printerDevice.CountersList.Add(item);
             }
         }
 
@@ -168,12 +168,12 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.HPMod
                         counter.Total += value; ;
                     }
                 }
-                Statistic.AddCounter(bx, counter);
+                Statistic.AddCounter(printerDevice, counter);
             }
         }
         private void AddCountertsToMainListIfNotContains(List<Counter> mainList)
         {
-            foreach (Counter counter in bx.CountersList)
+            foreach (Counter counter in printerDevice.CountersList)
             {
                 if (!HasCounter(counter.Type, mainList))
                 {

@@ -13,10 +13,10 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.HPMod
         private XmlDocument _xmlDoc;
         public HPDefaultXMLModel(PrinterDevice printerDevice)
         {
-            bx = printerDevice;
-            HPXmlHelper _xmlHelper = new HPXmlHelper(bx);
+            this.printerDevice = printerDevice;
+            HPXmlHelper _xmlHelper = new HPXmlHelper(this.printerDevice);
             _xmlDoc = _xmlHelper.GetProductUsageDyn();
-            FensaTra.SDK.Setup.AgentSDK.Log.Debug("Engine: HP 3 requested from printer => " + bx.Model + " with ip => " + bx.IpAddressResolved);
+            FensaTra.SDK.Setup.AgentSDK.Log.Debug("Engine: HP 3 requested from printer => " + this.printerDevice.Model + " with ip => " + this.printerDevice.IpAddressResolved);
         }
         public override void LoadSuppliesList()
         {
@@ -30,8 +30,8 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.HPMod
         {
             Counter counter = null;
             counter = new Counter(CounterType.Sheets_Dispatched);
-            counter.Total = SnmpHelper.GetResponseInt32(OidGeneral, bx);
-            Statistic.AddCounter(bx, counter);
+            counter.Total = SnmpHelper.GetResponseInt32(OidGeneral, printerDevice);
+            Statistic.AddCounter(printerDevice, counter);
             // Only reachable when the helper returns null; load failures in the constructor throw
             // before this point.
             if (_xmlDoc == null) { return; }
@@ -60,7 +60,7 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.HPMod
                 {
                 }
 
-                Statistic.AddCounter(bx, counterA4Equivalent);
+                Statistic.AddCounter(printerDevice, counterA4Equivalent);
 
                 Counter counterHp_A4_Equivalent = new Counter(CounterType.Hp_A4_Equivalent);
                 try
@@ -73,7 +73,7 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.HPMod
                 {
                 }
 
-                Statistic.AddCounter(bx, counterHp_A4_Equivalent);
+                Statistic.AddCounter(printerDevice, counterHp_A4_Equivalent);
 
 
                 Counter counterSheets_Duplex = new Counter(CounterType.Sheets_Duplex);
@@ -85,7 +85,7 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.HPMod
                 }
                 catch { };
 
-                Statistic.AddCounter(bx, counterSheets_Duplex);
+                Statistic.AddCounter(printerDevice, counterSheets_Duplex);
             }
         }
     }

@@ -13,15 +13,15 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.HPMod
 
         public HPDuplexEngine(PrinterDevice printerDevice)
         {
-            bx = printerDevice;
-            FensaTra.SDK.Setup.AgentSDK.Log.Debug("Engine: HP 1 requested from printer => " + bx.Model + " with ip => " + bx.IpAddressResolved);
+            this.printerDevice = printerDevice;
+            FensaTra.SDK.Setup.AgentSDK.Log.Debug("Engine: HP 1 requested from printer => " + this.printerDevice.Model + " with ip => " + this.printerDevice.IpAddressResolved);
         }
 
         public override void LoadCountersList()
         {
             Counter duplex = new Counter(CounterType.Duplex);
-            duplex.Total = duplex.Mono = SnmpHelper.GetResponseInt32(OidDuplexPageCount, bx);
-            Statistic.AddCounter(bx, duplex);
+            duplex.Total = duplex.Mono = SnmpHelper.GetResponseInt32(OidDuplexPageCount, printerDevice);
+            Statistic.AddCounter(printerDevice, duplex);
         }
     }
 }

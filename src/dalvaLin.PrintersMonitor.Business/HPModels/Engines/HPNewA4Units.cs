@@ -15,8 +15,8 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.HPMod
 
         public HPNewA4Units(PrinterDevice printerDevice)
         {
-            bx = printerDevice;
-            FensaTra.SDK.Setup.AgentSDK.Log.Debug("Engine: HP 5 requested from printer => " + bx.Model + " with ip => " + bx.IpAddressResolved);
+            this.printerDevice = printerDevice;
+            FensaTra.SDK.Setup.AgentSDK.Log.Debug("Engine: HP 5 requested from printer => " + this.printerDevice.Model + " with ip => " + this.printerDevice.IpAddressResolved);
         }
 
         public override void LoadCountersList()
@@ -32,7 +32,7 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.HPMod
                 counter.Color += GetValueFromByteArray(OidA4Units + "2." + function + ".0");
             }
             counter.Total = counter.Mono + counter.Color;
-            Statistic.AddCounter(bx, counter);
+            Statistic.AddCounter(printerDevice, counter);
         }
     }
 }

@@ -18,10 +18,10 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.HPMod
 
         public HPScanXml(PrinterDevice printerDevice)
         {
-            bx = printerDevice;
-            AgentSDK.Log.Debug("Engine: HP 13 requested from printer => " + bx.Model + " with ip => " + bx.IpAddressResolved);
+            this.printerDevice = printerDevice;
+            AgentSDK.Log.Debug("Engine: HP 13 requested from printer => " + this.printerDevice.Model + " with ip => " + this.printerDevice.IpAddressResolved);
 
-            HPXmlHelper _xmlHelper = new HPXmlHelper(bx);
+            HPXmlHelper _xmlHelper = new HPXmlHelper(this.printerDevice);
             // The usage report is fetched once, when the object is built. Each LoadCountersList
             // call parses that same document again and does not re-query the device.
             _xmlDoc = _xmlHelper.GetProductUsageDyn();
@@ -53,32 +53,32 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.HPMod
                 try
                 {
                     counterADF.Total = Convert.ToInt32(node.SelectSingleNode("dd:AdfImages", namespaceMgrDictionary).InnerText);
-                    Statistic.AddCounter(bx, counterADF);
+                    Statistic.AddCounter(printerDevice, counterADF);
                 }
                 catch (Exception ex)
                 {
-                    Statistic.ShowErrorMessage("Failed to get scan to adf total values for " + bx.Identify(), $"Exception: {ex}");
+                    Statistic.ShowErrorMessage("Failed to get scan to adf total values for " + printerDevice.Identify(), $"Exception: {ex}");
                 }
 
                 try
                 {
                     counterFlatbed.Total = Convert.ToInt32(node.SelectSingleNode("dd:FlatbedImages", namespaceMgrDictionary).InnerText);
-                    Statistic.AddCounter(bx, counterFlatbed);
+                    Statistic.AddCounter(printerDevice, counterFlatbed);
                 }
                 catch (Exception ex)
                 {
-                    Statistic.ShowErrorMessage("Failed to get scan to flatbed total values for " + bx.Identify(), $"Exception: {ex}");
+                    Statistic.ShowErrorMessage("Failed to get scan to flatbed total values for " + printerDevice.Identify(), $"Exception: {ex}");
                 }
 
                 try
                 {
                     Counter counterJamEvents = new Counter(CounterType.JamEvents);
                     counterJamEvents.Total = Convert.ToInt32(node.SelectSingleNode("dd:JamEvents", namespaceMgrDictionary).InnerText);
-                    Statistic.AddCounter(bx, counterJamEvents);
+                    Statistic.AddCounter(printerDevice, counterJamEvents);
                 }
                 catch (Exception ex)
                 {
-                    Statistic.ShowErrorMessage("Failed to get scan to jam total values for " + bx.Identify(), $"Exception: {ex}");
+                    Statistic.ShowErrorMessage("Failed to get scan to jam total values for " + printerDevice.Identify(), $"Exception: {ex}");
                 }
 
                 try
@@ -87,11 +87,11 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.HPMod
                     // ImageProcessedFax counter built from the copy subunit.
                     Counter counterScanToCopy = new Counter(CounterType.CopyScanned);
                     counterScanToCopy.Total = Convert.ToInt32(node.SelectSingleNode("dd:ScanToCardCount", namespaceMgrDictionary).InnerText);
-                    Statistic.AddCounter(bx, counterScanToCopy);
+                    Statistic.AddCounter(printerDevice, counterScanToCopy);
                 }
                 catch (Exception ex)
                 {
-                    Statistic.ShowErrorMessage("Failed to get scan to copy total values for " + bx.Identify(), $"Exception: {ex}");
+                    Statistic.ShowErrorMessage("Failed to get scan to copy total values for " + printerDevice.Identify(), $"Exception: {ex}");
                 }
             }
 
@@ -105,7 +105,7 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.HPMod
                 }
                 catch (Exception ex)
                 {
-                    Statistic.ShowErrorMessage("Failed to get scan to copy total/mono values for " + bx.Identify(), $"Exception: {ex}");
+                    Statistic.ShowErrorMessage("Failed to get scan to copy total/mono values for " + printerDevice.Identify(), $"Exception: {ex}");
                 }
 
                 // Colour impressions are read separately so a device without colour can still
@@ -116,13 +116,13 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.HPMod
                 }
                 catch (Exception ex)
                 {
-                    Statistic.ShowErrorMessage("Failed to get scan to copy color values for " + bx.Identify() + ". Using default value of 0.", $"Exception: {ex}");
+                    Statistic.ShowErrorMessage("Failed to get scan to copy color values for " + printerDevice.Identify() + ". Using default value of 0.", $"Exception: {ex}");
                     counterCopyScanned.Color = 0;
                 }
 
                 // Added even when the total or mono read failed, in which case it carries whatever
                 // values it already held.
-                Statistic.AddCounter(bx, counterCopyScanned);
+                Statistic.AddCounter(printerDevice, counterCopyScanned);
             }
 
             XmlNodeList scanNodesList = _xmlDoc.SelectNodes("/pudyn:ProductUsageDyn/pudyn:ScanApplicationSubunit", namespaceMgr);
@@ -132,11 +132,11 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.HPMod
                 {
                     Counter counterScanToMail = new Counter(CounterType.ScanMail);
                     counterScanToMail.Total = Convert.ToInt32(node.SelectSingleNode("dd:ImagesSentToEmail", namespaceMgrDictionary).InnerText);
-                    Statistic.AddCounter(bx, counterScanToMail);
+                    Statistic.AddCounter(printerDevice, counterScanToMail);
                 }
                 catch (Exception ex)
                 {
-                    Statistic.ShowErrorMessage("Failed to get scan to mail total values for " + bx.Identify(), $"Exception: {ex}");
+                    Statistic.ShowErrorMessage("Failed to get scan to mail total values for " + printerDevice.Identify(), $"Exception: {ex}");
                 }
 
                 try
@@ -144,11 +144,11 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.HPMod
                     // This folder count is stored under the Post2Folder type.
                     Counter counterScanToFolder = new Counter(CounterType.Post2Folder);
                     counterScanToFolder.Total = Convert.ToInt32(node.SelectSingleNode("dd:ImagesSentToFolder", namespaceMgrDictionary).InnerText);
-                    Statistic.AddCounter(bx, counterScanToFolder);
+                    Statistic.AddCounter(printerDevice, counterScanToFolder);
                 }
                 catch (Exception ex)
                 {
-                    Statistic.ShowErrorMessage("Failed to get scan to folder total values for " + bx.Identify(), $"Exception: {ex}");
+                    Statistic.ShowErrorMessage("Failed to get scan to folder total values for " + printerDevice.Identify(), $"Exception: {ex}");
                 }
             }
 
@@ -158,33 +158,33 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.HPMod
                 try
                 {
                     counterFaxFlatbedScanned.Total = Convert.ToInt32(node.SelectSingleNode("dd:TotalImpressions", namespaceMgrDictionary).InnerText);
-                    Statistic.AddCounter(bx, counterFaxFlatbedScanned);
+                    Statistic.AddCounter(printerDevice, counterFaxFlatbedScanned);
                 }
                 catch (Exception ex)
                 {
-                    Statistic.ShowErrorMessage("Failed to get scan to fax total values for " + bx.Identify(), $"Exception: {ex}");
+                    Statistic.ShowErrorMessage("Failed to get scan to fax total values for " + printerDevice.Identify(), $"Exception: {ex}");
                 }
 
                 try
                 {
                     Counter counterScanToFaxSent = new Counter(CounterType.ImageRetreivedFax);
                     counterScanToFaxSent.Total = Convert.ToInt32(node.SelectSingleNode("dd:ImagesSentToPC", namespaceMgrDictionary).InnerText);
-                    Statistic.AddCounter(bx, counterScanToFaxSent);
+                    Statistic.AddCounter(printerDevice, counterScanToFaxSent);
                 }
                 catch (Exception ex)
                 {
-                    Statistic.ShowErrorMessage("Failed to get scan to fax sent total values for " + bx.Identify(), $"Exception: {ex}");
+                    Statistic.ShowErrorMessage("Failed to get scan to fax sent total values for " + printerDevice.Identify(), $"Exception: {ex}");
                 }
 
                 try
                 {
                     Counter counterScanToFaxReceived = new Counter(CounterType.ImageRetreivedFromPc);
                     counterScanToFaxReceived.Total = Convert.ToInt32(node.SelectSingleNode("dd:ImagesReceivedFromPC", namespaceMgrDictionary).InnerText);
-                    Statistic.AddCounter(bx, counterScanToFaxReceived);
+                    Statistic.AddCounter(printerDevice, counterScanToFaxReceived);
                 }
                 catch (Exception ex)
                 {
-                    Statistic.ShowErrorMessage("Failed to get scan to fax received total values for " + bx.Identify(), $"Exception: {ex}");
+                    Statistic.ShowErrorMessage("Failed to get scan to fax received total values for " + printerDevice.Identify(), $"Exception: {ex}");
                 }
             }
 
@@ -192,13 +192,13 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.HPMod
             // = 1000.
             Counter counterTotalScanned = new Counter(CounterType.TotalScanjet);
             counterTotalScanned.Total = counterADF.Total + counterFlatbed.Total;
-            Statistic.AddCounter(bx, counterTotalScanned);
+            Statistic.AddCounter(printerDevice, counterTotalScanned);
 
             Counter counterScanCalc = new Counter(CounterType.ScannedImpr);
             // Pure scans, found by taking copy impressions and fax impressions out of the total,
             // e.g. 1000 - 600 - 150 = 250.
             counterScanCalc.Total = counterTotalScanned.Total - counterCopyScanned.Total - counterFaxFlatbedScanned.Total;
-            Statistic.AddCounter(bx, counterScanCalc);
+            Statistic.AddCounter(printerDevice, counterScanCalc);
         }
 
         /// <summary>
@@ -209,8 +209,8 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.HPMod
         /// </summary>
         private void RemoveExistingScanCounters()
         {
-            if (bx.CountersList != null)
-                foreach (Counter counter in bx.CountersList.ToList())
+            if (printerDevice.CountersList != null)
+                foreach (Counter counter in printerDevice.CountersList.ToList())
                     if (
                         counter.Type == CounterType.AdfScanned
                         || counter.Type == CounterType.FlatbedScanned
@@ -225,7 +225,7 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.HPMod
                         || counter.Type == CounterType.ImageRetreivedFromPc
                         || counter.Type == CounterType.ScanFax
                         )
-                        bx.CountersList.Remove(counter);
+                        printerDevice.CountersList.Remove(counter);
         }
     }
 }

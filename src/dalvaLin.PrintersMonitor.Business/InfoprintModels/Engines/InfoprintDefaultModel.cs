@@ -16,9 +16,9 @@ public class InfoprintDefaultModel : InfoprintStatistics
 {
     public InfoprintDefaultModel(PrinterDevice printerDevice)
     {
-        bx = printerDevice;
-        FensaTra.SDK.Setup.AgentSDK.Log.Debug("Engine: InfoPrint 1 requested from printer => " + bx.Model +
-                                               " with ip => " + bx.IpAddressResolved);
+        this.printerDevice = printerDevice;
+        FensaTra.SDK.Setup.AgentSDK.Log.Debug("Engine: InfoPrint 1 requested from printer => " + this.printerDevice.Model +
+                                               " with ip => " + this.printerDevice.IpAddressResolved);
     }
 
     public override void LoadCountersList()

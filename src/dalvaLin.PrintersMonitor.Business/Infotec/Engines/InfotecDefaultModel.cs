@@ -11,9 +11,9 @@ public class InfotecDefaultModel : InfotecStatistics
 {
     public InfotecDefaultModel(PrinterDevice printerDevice)
     {
-        bx = printerDevice;
+        this.printerDevice = printerDevice;
         FensaTra.SDK.Setup.AgentSDK.Log
-            .Debug("Engine: Infotec 1 requested from printer => " + bx.Model + " with ip => " + bx.IpAddressResolved);
+            .Debug("Engine: Infotec 1 requested from printer => " + this.printerDevice.Model + " with ip => " + this.printerDevice.IpAddressResolved);
     }
 
     /// <summary>

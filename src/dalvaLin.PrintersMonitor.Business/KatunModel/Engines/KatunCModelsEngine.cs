@@ -15,15 +15,15 @@ public class KatunCModelsEngine : KatunStatistics
 {
     public KatunCModelsEngine(PrinterDevice printerDevice)
     {
-        bx = printerDevice;
+        this.printerDevice = printerDevice;
         FensaTra.SDK.Setup.AgentSDK.Log
-            .Debug("Engine: Katun C requested from printer => " + bx.Model + " with ip => " + bx.IpAddressResolved);
+            .Debug("Engine: Katun C requested from printer => " + this.printerDevice.Model + " with ip => " + this.printerDevice.IpAddressResolved);
     }
 
     public override void LoadSuppliesList()
     {
         base.LoadSuppliesList();
-        foreach (var item in bx.SuppliesList.Where(w => w.Type.Equals(SupplyType.Toner)))
+        foreach (var item in printerDevice.SuppliesList.Where(w => w.Type.Equals(SupplyType.Toner)))
         {
             var tonerid = item.Description.ToLower();
             // Colour is matched from the toner description in a fixed order: black, yellow,
@@ -45,20 +45,20 @@ public class KatunCModelsEngine : KatunStatistics
 
         var bkecounter = new Counter(CounterType.BlackWhiteAtDevice);
         // Colour (.2.7) plus mono (.2.8) gives the total, e.g. 500 + 700 = 1200.
-        bkecounter.Color = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.297.1.111.1.43.1.1.2.7", bx);
-        bkecounter.Mono = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.297.1.111.1.43.1.1.2.8", bx);
+        bkecounter.Color = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.297.1.111.1.43.1.1.2.7", printerDevice);
+        bkecounter.Mono = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.297.1.111.1.43.1.1.2.8", printerDevice);
         bkecounter.Total = bkecounter.Mono + bkecounter.Color;
-        Statistic.AddCounter(bx, bkecounter);
+        Statistic.AddCounter(printerDevice, bkecounter);
 
         var copyCounter = new Counter(CounterType.BWAndColorACopierArtight);
         // The copy counter reads colour from .2.28 and mono from .2.29.
-        copyCounter.Color = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.297.1.111.1.43.1.1.2.28", bx);
-        copyCounter.Mono = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.297.1.111.1.43.1.1.2.29", bx);
+        copyCounter.Color = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.297.1.111.1.43.1.1.2.28", printerDevice);
+        copyCounter.Mono = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.297.1.111.1.43.1.1.2.29", printerDevice);
         copyCounter.Total = copyCounter.Mono + copyCounter.Color;
-        Statistic.AddCounter(bx, copyCounter);
+        Statistic.AddCounter(printerDevice, copyCounter);
 
         var scanCounter = new Counter(CounterType.ScanImpression);
-        scanCounter.Total = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.297.1.111.1.43.1.1.2.21", bx);
-        Statistic.AddCounter(bx, scanCounter);
+        scanCounter.Total = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.297.1.111.1.43.1.1.2.21", printerDevice);
+        Statistic.AddCounter(printerDevice, scanCounter);
     }
 }

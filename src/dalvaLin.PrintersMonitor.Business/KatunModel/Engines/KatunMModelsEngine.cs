@@ -13,9 +13,9 @@ public class KatunMModelsEngine : KatunStatistics
 {
     public KatunMModelsEngine(PrinterDevice printerDevice)
     {
-        bx = printerDevice;
+        this.printerDevice = printerDevice;
         FensaTra.SDK.Setup.AgentSDK.Log
-            .Debug("Engine: Katun M requested from printer => " + bx.Model + " with ip => " + bx.IpAddressResolved);
+            .Debug("Engine: Katun M requested from printer => " + this.printerDevice.Model + " with ip => " + this.printerDevice.IpAddressResolved);
     }
 
     public override void LoadCountersList()
@@ -24,15 +24,15 @@ public class KatunMModelsEngine : KatunStatistics
 
         var bkecounter = new Counter(CounterType.BlackWhiteAtDevice);
         // One OID feeds both fields, so Total and Mono always match.
-        bkecounter.Total = bkecounter.Mono = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.297.1.111.1.43.1.1.2.8", bx);
-        Statistic.AddCounter(bx, bkecounter);
+        bkecounter.Total = bkecounter.Mono = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.297.1.111.1.43.1.1.2.8", printerDevice);
+        Statistic.AddCounter(printerDevice, bkecounter);
 
         var copyCounter = new Counter(CounterType.BWAndColorACopierArtight);
-        copyCounter.Total = copyCounter.Mono = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.297.1.111.1.43.1.1.2.29", bx);
-        Statistic.AddCounter(bx, copyCounter);
+        copyCounter.Total = copyCounter.Mono = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.297.1.111.1.43.1.1.2.29", printerDevice);
+        Statistic.AddCounter(printerDevice, copyCounter);
 
         var scanCounter = new Counter(CounterType.ScanImpression);
-        scanCounter.Total = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.297.1.111.1.43.1.1.2.21", bx);
-        Statistic.AddCounter(bx, scanCounter);
+        scanCounter.Total = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.297.1.111.1.43.1.1.2.21", printerDevice);
+        Statistic.AddCounter(printerDevice, scanCounter);
     }
 }

@@ -9,13 +9,13 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.Konic
     public class KonicaDefaultModel : KonicaStatistics
     {
         /// <summary>
-        /// The device is assigned before logging because the log message reads from bx.
+        /// The device is assigned before logging because the log message reads from printerDevice.
         /// </summary>
         public KonicaDefaultModel(PrinterDevice printerDevice)
         {
-            bx = printerDevice;
+            this.printerDevice = printerDevice;
 
-            AgentSDK.Log.Debug($"Engine: Konica 2 requested from printer => {bx.Model} with ip => {bx.IpAddressResolved}");
+            AgentSDK.Log.Debug($"Engine: Konica 2 requested from printer => {this.printerDevice.Model} with ip => {this.printerDevice.IpAddressResolved}");
         }
 
         public override void LoadCountersList()

@@ -9,9 +9,9 @@ public class LexmarkGetPrivateSupplies: LexmarkStatistics
 {
     public LexmarkGetPrivateSupplies(PrinterDevice printerDevice)
     {
-        bx = printerDevice;
+        this.printerDevice = printerDevice;
 
-        AgentSDK.Log.Debug("Engine: Lexmark 3 requested from printer => " + bx.Model + " with ip => " + bx.IpAddressResolved);
+        AgentSDK.Log.Debug("Engine: Lexmark 3 requested from printer => " + this.printerDevice.Model + " with ip => " + this.printerDevice.IpAddressResolved);
     }
     
     /// <summary>
@@ -20,7 +20,7 @@ public class LexmarkGetPrivateSupplies: LexmarkStatistics
     /// </summary>
     public override void LoadSuppliesList()
     {
-        bx.SuppliesList = new List<Supply>();
+        printerDevice.SuppliesList = new List<Supply>();
 
         string suppliesKey = ".1.3.6.1.4.1.641.6.4.4.1.1.5.1";
 
@@ -30,7 +30,7 @@ public class LexmarkGetPrivateSupplies: LexmarkStatistics
 
             // GetNextResponse advances suppliesKey by reference, so the key that drives the loop
             // changes with every call.
-            supply.Description = SnmpHelper.GetNextResponse(ref suppliesKey, bx).ToString();
+            supply.Description = SnmpHelper.GetNextResponse(ref suppliesKey, printerDevice).ToString();
             
             // Once GET-NEXT leaves the description subtree, the table is exhausted. The
             // description read on that final step belongs to another object and is dropped with
@@ -42,11 +42,11 @@ public class LexmarkGetPrivateSupplies: LexmarkStatistics
             // yields 3.
             var suppIndex = Convert.ToInt32(suppliesKey.Substring(suppliesKey.LastIndexOf(".") + 1));
 
-            supply.Type         = ConvertSupplyType(SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.641.6.4.4.1.1.3.1." + suppIndex, bx));
-            supply.ColorantValue = ConvertToColorantValue(SnmpHelper.GetResponse(".1.3.6.1.4.1.641.6.4.4.1.1.4.1." + suppIndex, bx).ToString());
-            supply.SerialNumber = SnmpHelper.GetResponse(".1.3.6.1.4.1.641.6.4.4.1.1.6.1." + suppIndex, bx).ToString();
-            supply.MaxCapacity  = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.641.6.4.4.1.1.14.1." + suppIndex, bx);
-            supply.Level        = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.641.6.4.4.1.1.16.1." + suppIndex, bx);
+            supply.Type         = ConvertSupplyType(SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.641.6.4.4.1.1.3.1." + suppIndex, printerDevice));
+            supply.ColorantValue = ConvertToColorantValue(SnmpHelper.GetResponse(".1.3.6.1.4.1.641.6.4.4.1.1.4.1." + suppIndex, printerDevice).ToString());
+            supply.SerialNumber = SnmpHelper.GetResponse(".1.3.6.1.4.1.641.6.4.4.1.1.6.1." + suppIndex, printerDevice).ToString();
+            supply.MaxCapacity  = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.641.6.4.4.1.1.14.1." + suppIndex, printerDevice);
+            supply.Level        = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.641.6.4.4.1.1.16.1." + suppIndex, printerDevice);
             
             supply.CalcStatusSupply();
         
@@ -56,7 +56,7 @@ public class LexmarkGetPrivateSupplies: LexmarkStatistics
                 supply.SerialNumber = String.Empty;
             }
             
-            Statistic.AddSupply(bx, supply);
+            Statistic.AddSupply(printerDevice, supply);
         }
     }
     

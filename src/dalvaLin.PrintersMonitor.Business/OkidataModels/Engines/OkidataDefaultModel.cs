@@ -13,9 +13,9 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.Okida
     {
         public OkidataDefaultModel(PrinterDevice printerDevice)
         {
-            // bx must be set before logging, which reads its Model and IpAddressResolved.
-            bx = printerDevice;
-            AgentSDK.Log.Debug("Engine: Okidata 1 requested from printer => " + bx.Model + " with ip => " + bx.IpAddressResolved);
+            // printerDevice must be set before logging, which reads its Model and IpAddressResolved.
+            this.printerDevice = printerDevice;
+            AgentSDK.Log.Debug("Engine: Okidata 1 requested from printer => " + this.printerDevice.Model + " with ip => " + this.printerDevice.IpAddressResolved);
         }
 
         public override void LoadCountersList()

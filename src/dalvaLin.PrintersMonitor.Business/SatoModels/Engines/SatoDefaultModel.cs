@@ -14,8 +14,8 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.SatoM
     {
         public SatoDefaultModel(PrinterDevice printerDevice)
         {
-            bx = printerDevice;
-            AgentSDK.Log.Debug("Engine: Sato 1 requested from printer => " + bx.Model + " with ip => " + bx.IpAddressResolved);
+            this.printerDevice = printerDevice;
+            AgentSDK.Log.Debug("Engine: Sato 1 requested from printer => " + this.printerDevice.Model + " with ip => " + this.printerDevice.IpAddressResolved);
         }
 
         public override void LoadCountersList()

@@ -21,8 +21,8 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.Sharp
 
         public SharpDefaultEngine(PrinterDevice printerDevice)
         {
-            bx = printerDevice;
-            AgentSDK.Log.Debug("Engine: Sharp 1 requested from printer => " + bx.Model + " with ip => " + bx.IpAddressResolved);
+            this.printerDevice = printerDevice;
+            AgentSDK.Log.Debug("Engine: Sharp 1 requested from printer => " + this.printerDevice.Model + " with ip => " + this.printerDevice.IpAddressResolved);
         }
 
         public override void LoadCountersList()
@@ -31,8 +31,8 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.Sharp
             var totalCounter = new Counter(CounterType.Total);
             // The total comes from the general counter OID, independent of the table walk below;
             // Convert.ToInt32 throws if the response cannot be converted.
-            totalCounter.Total = Convert.ToInt32(SnmpHelper.GetResponseInt32(OidGeneral, bx));
-            Statistic.AddCounter(bx, totalCounter);
+            totalCounter.Total = Convert.ToInt32(SnmpHelper.GetResponseInt32(OidGeneral, printerDevice));
+            Statistic.AddCounter(printerDevice, totalCounter);
 
             //Get all counters
             var counterValues = new Dictionary<string, string>();
@@ -41,7 +41,7 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.Sharp
             var objId = ".1.3.6.1.4.1.2385.1.1.19.2.1.4";
             // GetNextResponse advances objId by reference, so the loop condition sees the OID of
             // the row just returned.
-            var response = SnmpHelper.GetNextResponse(ref objId, bx);
+            var response = SnmpHelper.GetNextResponse(ref objId, printerDevice);
             // The walk stops once the returned OID leaves the description column, or when a
             // response is null.
             while (objId.Contains("1.3.6.1.4.1.2385.1.1.19.2.1.4"))
@@ -61,7 +61,7 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.Sharp
                 // Keyed by description, so a repeated description on the device throws an
                 // ArgumentException and aborts the walk.
                 counterValues.Add(valuedescription, val);
-                response = SnmpHelper.GetNextResponse(ref objId, bx);
+                response = SnmpHelper.GetNextResponse(ref objId, printerDevice);
             }
             //Set counters values
             GetSharpCounters(counterValues);
@@ -104,29 +104,29 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.Sharp
                     case "prints":
                         // Several descriptions may add into the same field, which is why += is
                         // used rather than assignment.
-                        printsCounter.Total += Convert.ToInt32(SnmpHelper.GetResponse(".1.3.6.1.4.1.2385.1.1.19.2.1.3" + kvp.Value, bx));
+                        printsCounter.Total += Convert.ToInt32(SnmpHelper.GetResponse(".1.3.6.1.4.1.2385.1.1.19.2.1.3" + kvp.Value, printerDevice));
                         break;
                     case "black & white print count":
-                        printsCounter.Mono += Convert.ToInt32(SnmpHelper.GetResponse(".1.3.6.1.4.1.2385.1.1.19.2.1.3" + kvp.Value, bx));
+                        printsCounter.Mono += Convert.ToInt32(SnmpHelper.GetResponse(".1.3.6.1.4.1.2385.1.1.19.2.1.3" + kvp.Value, printerDevice));
                         break;
                     case "full color print count":
                     case "single color print count":
                     case "two color print count":
                     case "three color print count":
                         // Single, two, three and full colour print counts all add into Color.
-                        printsCounter.Color += Convert.ToInt32(SnmpHelper.GetResponse(".1.3.6.1.4.1.2385.1.1.19.2.1.3" + kvp.Value, bx));
+                        printsCounter.Color += Convert.ToInt32(SnmpHelper.GetResponse(".1.3.6.1.4.1.2385.1.1.19.2.1.3" + kvp.Value, printerDevice));
                         break;
 
 
                     case "duplex":
-                        duplexCounter.Total += Convert.ToInt32(SnmpHelper.GetResponse(".1.3.6.1.4.1.2385.1.1.19.2.1.3" + kvp.Value, bx));
+                        duplexCounter.Total += Convert.ToInt32(SnmpHelper.GetResponse(".1.3.6.1.4.1.2385.1.1.19.2.1.3" + kvp.Value, printerDevice));
                         break;
 
                     case "copies":
-                        copiesCounter.Total += Convert.ToInt32(SnmpHelper.GetResponse(".1.3.6.1.4.1.2385.1.1.19.2.1.3" + kvp.Value, bx));
+                        copiesCounter.Total += Convert.ToInt32(SnmpHelper.GetResponse(".1.3.6.1.4.1.2385.1.1.19.2.1.3" + kvp.Value, printerDevice));
                         break;
                     case "black & white copy count":
-                        copiesCounter.Mono += Convert.ToInt32(SnmpHelper.GetResponse(".1.3.6.1.4.1.2385.1.1.19.2.1.3" + kvp.Value, bx));
+                        copiesCounter.Mono += Convert.ToInt32(SnmpHelper.GetResponse(".1.3.6.1.4.1.2385.1.1.19.2.1.3" + kvp.Value, printerDevice));
                         break;
                     case "full color copy count":
                     case "single color copy count":
@@ -134,82 +134,82 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.Sharp
                     // other total counts.
                     case "three color total count":
                     case "two color copy count":
-                        copiesCounter.Color += Convert.ToInt32(SnmpHelper.GetResponse(".1.3.6.1.4.1.2385.1.1.19.2.1.3" + kvp.Value, bx));
+                        copiesCounter.Color += Convert.ToInt32(SnmpHelper.GetResponse(".1.3.6.1.4.1.2385.1.1.19.2.1.3" + kvp.Value, printerDevice));
                         break;
 
                     case "black & white total count":
-                        printTotalCounter.Total += Convert.ToInt32(SnmpHelper.GetResponse(".1.3.6.1.4.1.2385.1.1.19.2.1.3" + kvp.Value, bx));
+                        printTotalCounter.Total += Convert.ToInt32(SnmpHelper.GetResponse(".1.3.6.1.4.1.2385.1.1.19.2.1.3" + kvp.Value, printerDevice));
                         break;
                     case "full color total count":
-                        fullColorPrintCounter.Total += Convert.ToInt32(SnmpHelper.GetResponse(".1.3.6.1.4.1.2385.1.1.19.2.1.3" + kvp.Value, bx));
+                        fullColorPrintCounter.Total += Convert.ToInt32(SnmpHelper.GetResponse(".1.3.6.1.4.1.2385.1.1.19.2.1.3" + kvp.Value, printerDevice));
                         break;
 
                     case "two color total count":
-                        copyAndPrintFullColorCounter.Total += Convert.ToInt32(SnmpHelper.GetResponse(".1.3.6.1.4.1.2385.1.1.19.2.1.3" + kvp.Value, bx));
+                        copyAndPrintFullColorCounter.Total += Convert.ToInt32(SnmpHelper.GetResponse(".1.3.6.1.4.1.2385.1.1.19.2.1.3" + kvp.Value, printerDevice));
                         break;
                     case "single color total count":
-                        singleColorTotalCounter.Total += Convert.ToInt32(SnmpHelper.GetResponse(".1.3.6.1.4.1.2385.1.1.19.2.1.3" + kvp.Value, bx));
+                        singleColorTotalCounter.Total += Convert.ToInt32(SnmpHelper.GetResponse(".1.3.6.1.4.1.2385.1.1.19.2.1.3" + kvp.Value, printerDevice));
                         break;
 
 
 
                     case "black & white other count":
-                        scanCounter.Mono += Convert.ToInt32(SnmpHelper.GetResponse(".1.3.6.1.4.1.2385.1.1.19.2.1.3" + kvp.Value, bx));
+                        scanCounter.Mono += Convert.ToInt32(SnmpHelper.GetResponse(".1.3.6.1.4.1.2385.1.1.19.2.1.3" + kvp.Value, printerDevice));
                         break;
                     case "full color other count":
-                        scanCounter.Color += Convert.ToInt32(SnmpHelper.GetResponse(".1.3.6.1.4.1.2385.1.1.19.2.1.3" + kvp.Value, bx));
+                        scanCounter.Color += Convert.ToInt32(SnmpHelper.GetResponse(".1.3.6.1.4.1.2385.1.1.19.2.1.3" + kvp.Value, printerDevice));
                         break;
 
 
 
                     case "scan to hdd":
-                        scantoHDDCounter.Total += Convert.ToInt32(SnmpHelper.GetResponse(".1.3.6.1.4.1.2385.1.1.19.2.1.3" + kvp.Value, bx));
+                        scantoHDDCounter.Total += Convert.ToInt32(SnmpHelper.GetResponse(".1.3.6.1.4.1.2385.1.1.19.2.1.3" + kvp.Value, printerDevice));
                         break;
                     case "black & white scan to hdd count":
-                        scantoHDDCounter.Mono += Convert.ToInt32(SnmpHelper.GetResponse(".1.3.6.1.4.1.2385.1.1.19.2.1.3" + kvp.Value, bx));
+                        scantoHDDCounter.Mono += Convert.ToInt32(SnmpHelper.GetResponse(".1.3.6.1.4.1.2385.1.1.19.2.1.3" + kvp.Value, printerDevice));
                         break;
                     case "full color scan to hdd count":
                     case "two color scan to hdd count":
-                        scantoHDDCounter.Color += Convert.ToInt32(SnmpHelper.GetResponse(".1.3.6.1.4.1.2385.1.1.19.2.1.3" + kvp.Value, bx));
+                        scantoHDDCounter.Color += Convert.ToInt32(SnmpHelper.GetResponse(".1.3.6.1.4.1.2385.1.1.19.2.1.3" + kvp.Value, printerDevice));
                         break;
 
 
                     case "prints (document filing)":
-                        individualScanCounter.Total += Convert.ToInt32(SnmpHelper.GetResponse(".1.3.6.1.4.1.2385.1.1.19.2.1.3" + kvp.Value, bx));
+                        individualScanCounter.Total += Convert.ToInt32(SnmpHelper.GetResponse(".1.3.6.1.4.1.2385.1.1.19.2.1.3" + kvp.Value, printerDevice));
                         break;
 
                     case "black & white document filing print count":
-                        individualScanCounter.Mono += Convert.ToInt32(SnmpHelper.GetResponse(".1.3.6.1.4.1.2385.1.1.19.2.1.3" + kvp.Value, bx));
+                        individualScanCounter.Mono += Convert.ToInt32(SnmpHelper.GetResponse(".1.3.6.1.4.1.2385.1.1.19.2.1.3" + kvp.Value, printerDevice));
                         break;
 
                     case "full color document filing print count":
                     case "two color document filing print count":
                     case "single color document filing count":
-                        individualScanCounter.Color += Convert.ToInt32(SnmpHelper.GetResponse(".1.3.6.1.4.1.2385.1.1.19.2.1.3" + kvp.Value, bx));
+                        individualScanCounter.Color += Convert.ToInt32(SnmpHelper.GetResponse(".1.3.6.1.4.1.2385.1.1.19.2.1.3" + kvp.Value, printerDevice));
                         break;
 
                     case "document feeder":
                         // "document feeder" values are stored in the Email counter.
-                        email.Total += Convert.ToInt32(SnmpHelper.GetResponse(".1.3.6.1.4.1.2385.1.1.19.2.1.3" + kvp.Value, bx));
+                        email.Total += Convert.ToInt32(SnmpHelper.GetResponse(".1.3.6.1.4.1.2385.1.1.19.2.1.3" + kvp.Value, printerDevice));
                         break;
 
                     case "fax send":
-                        fax.Total += Convert.ToInt32(SnmpHelper.GetResponse(".1.3.6.1.4.1.2385.1.1.19.2.1.3" + kvp.Value, bx));
+                        fax.Total += Convert.ToInt32(SnmpHelper.GetResponse(".1.3.6.1.4.1.2385.1.1.19.2.1.3" + kvp.Value, printerDevice));
                         break;
 
                     case "fax receive":
-                        receivedCounter.Total += Convert.ToInt32(SnmpHelper.GetResponse(".1.3.6.1.4.1.2385.1.1.19.2.1.3" + kvp.Value, bx));
+                        receivedCounter.Total += Convert.ToInt32(SnmpHelper.GetResponse(".1.3.6.1.4.1.2385.1.1.19.2.1.3" + kvp.Value, printerDevice));
                         break;
 
                     case "scan to e-mail/ftp":
-                        distributeScanCounter.Total += Convert.ToInt32(SnmpHelper.GetResponse(".1.3.6.1.4.1.2385.1.1.19.2.1.3" + kvp.Value, bx));
+                        distributeScanCounter.Total += Convert.ToInt32(SnmpHelper.GetResponse(".1.3.6.1.4.1.2385.1.1.19.2.1.3" + kvp.Value, printerDevice));
                         break;
 
                     case "black & white scanner count":
-                        distributeScanCounter.Mono += Convert.ToInt32(SnmpHelper.GetResponse(".1.3.6.1.4.1.2385.1.1.19.2.1.3" + kvp.Value, bx));
+                        distributeScanCounter.Mono += Convert.ToInt32(SnmpHelper.GetResponse(".1.3.6.1.4.1.2385.1.1.19.2.1.3" + kvp.Value, printerDevice));
                         break;
                     case "full color scanner count":
-                        distributeScanCounter.Color += Convert.ToInt32(SnmpHelper.GetResponse(".1.3.6.1.4.1.2385.1.1.19.2.1.3" + kvp.Value, bx));
+                        distributeScanCounter.Color += Convert.ToInt32(SnmpHelper.GetResponse(".1.3.6.1.4.1.2385.1.1.19.2.1.3" + kvp.Value, printerDevice));
                         break;
 
 
@@ -220,7 +220,7 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.Sharp
                     case "black & white other count (a3 or above)":
                     case "black & white print count (a3 or above)":
                     case "black & white total count (a3 or above)":
-                        scanCountTotalCounterA3.Mono += Convert.ToInt32(SnmpHelper.GetResponse(".1.3.6.1.4.1.2385.1.1.19.2.1.3" + kvp.Value, bx));
+                        scanCountTotalCounterA3.Mono += Convert.ToInt32(SnmpHelper.GetResponse(".1.3.6.1.4.1.2385.1.1.19.2.1.3" + kvp.Value, printerDevice));
                         break;
 
                     case "single color total count (a3 or above)":
@@ -234,7 +234,7 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.Sharp
                     case "full color total count (a3 or above)":
                     case "single color document filing print count (a3 or above)":
                     case "two color document filing print count (a3 or above)":
-                        scanCountTotalCounterA3.Color += Convert.ToInt32(SnmpHelper.GetResponse(".1.3.6.1.4.1.2385.1.1.19.2.1.3" + kvp.Value, bx));
+                        scanCountTotalCounterA3.Color += Convert.ToInt32(SnmpHelper.GetResponse(".1.3.6.1.4.1.2385.1.1.19.2.1.3" + kvp.Value, printerDevice));
                         break;
 
 
@@ -244,7 +244,7 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.Sharp
                     case "black & white print count(postcard)":
                     case "black & white total count(postcard)":
                     case "black & white document filing print count(postcard)":
-                        postCardCounter.Mono += Convert.ToInt32(SnmpHelper.GetResponse(".1.3.6.1.4.1.2385.1.1.19.2.1.3" + kvp.Value, bx));
+                        postCardCounter.Mono += Convert.ToInt32(SnmpHelper.GetResponse(".1.3.6.1.4.1.2385.1.1.19.2.1.3" + kvp.Value, printerDevice));
                         break;
 
                     case "two color total count(postcard)":
@@ -257,7 +257,7 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.Sharp
                     case "single color document filing print count(postcard)":
                     case "two color copy count(postcard)":
                     case "two color document filing print count(postcard)":
-                        postCardCounter.Color += Convert.ToInt32(SnmpHelper.GetResponse(".1.3.6.1.4.1.2385.1.1.19.2.1.3" + kvp.Value, bx));
+                        postCardCounter.Color += Convert.ToInt32(SnmpHelper.GetResponse(".1.3.6.1.4.1.2385.1.1.19.2.1.3" + kvp.Value, printerDevice));
                         break;
                 }
             }
@@ -267,46 +267,46 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.Sharp
             // 150.
             if (printsCounter.Total == 0)
                 printsCounter.Total = printsCounter.Mono + printsCounter.Color;
-            Statistic.AddCounter(bx, printsCounter);
+            Statistic.AddCounter(printerDevice, printsCounter);
 
             if (copiesCounter.Total == 0)
                 copiesCounter.Total = copiesCounter.Mono + copiesCounter.Color;
-            Statistic.AddCounter(bx, copiesCounter);
+            Statistic.AddCounter(printerDevice, copiesCounter);
 
-            Statistic.AddCounter(bx, duplexCounter);
-            Statistic.AddCounter(bx, copyAndPrintFullColorCounter);
-            Statistic.AddCounter(bx, fullColorPrintCounter);
-            Statistic.AddCounter(bx, singleColorTotalCounter);
-            Statistic.AddCounter(bx, printTotalCounter);
+            Statistic.AddCounter(printerDevice, duplexCounter);
+            Statistic.AddCounter(printerDevice, copyAndPrintFullColorCounter);
+            Statistic.AddCounter(printerDevice, fullColorPrintCounter);
+            Statistic.AddCounter(printerDevice, singleColorTotalCounter);
+            Statistic.AddCounter(printerDevice, printTotalCounter);
 
             // Scan and A3 totals are always recomputed from Mono + Color, since no total row is
             // mapped for them.
             scanCounter.Total = scanCounter.Color + scanCounter.Mono;
-            Statistic.AddCounter(bx, scanCounter);
+            Statistic.AddCounter(printerDevice, scanCounter);
 
             if (scantoHDDCounter.Total == 0)
                 scantoHDDCounter.Total = scantoHDDCounter.Mono + scantoHDDCounter.Color;
-            Statistic.AddCounter(bx, scantoHDDCounter);
+            Statistic.AddCounter(printerDevice, scantoHDDCounter);
 
             // The individual counter is added below, after the fax and email counters, but its
             // total is settled here first.
             if (individualScanCounter.Total == 0)
                 individualScanCounter.Total = individualScanCounter.Mono + individualScanCounter.Color;
 
-            Statistic.AddCounter(bx, fax);
-            Statistic.AddCounter(bx, receivedCounter);
-            Statistic.AddCounter(bx, email);
-            Statistic.AddCounter(bx, individualScanCounter);
+            Statistic.AddCounter(printerDevice, fax);
+            Statistic.AddCounter(printerDevice, receivedCounter);
+            Statistic.AddCounter(printerDevice, email);
+            Statistic.AddCounter(printerDevice, individualScanCounter);
 
             if (distributeScanCounter.Total == 0)
                 distributeScanCounter.Total = distributeScanCounter.Mono + distributeScanCounter.Color;
-            Statistic.AddCounter(bx, distributeScanCounter);
+            Statistic.AddCounter(printerDevice, distributeScanCounter);
 
             scanCountTotalCounterA3.Total = scanCountTotalCounterA3.Mono + scanCountTotalCounterA3.Color;
-            Statistic.AddCounter(bx, scanCountTotalCounterA3);
+            Statistic.AddCounter(printerDevice, scanCountTotalCounterA3);
 
             postCardCounter.Total = postCardCounter.Mono + postCardCounter.Color;
-            Statistic.AddCounter(bx, postCardCounter);
+            Statistic.AddCounter(printerDevice, postCardCounter);
         }
 
 

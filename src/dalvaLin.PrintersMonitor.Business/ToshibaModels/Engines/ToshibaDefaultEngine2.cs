@@ -11,8 +11,8 @@ public class ToshibaDefaultEngine2 : ToshibaStatistics
 {
     public ToshibaDefaultEngine2(PrinterDevice printerDevice)
     {
-        bx = printerDevice;
+        this.printerDevice = printerDevice;
 
-        AgentSDK.Log.Debug($"Engine: Toshiba 2 requested from printer => {bx.Model} with ip => {bx.IpAddressResolved}");
+        AgentSDK.Log.Debug($"Engine: Toshiba 2 requested from printer => {this.printerDevice.Model} with ip => {this.printerDevice.IpAddressResolved}");
     }
 }

@@ -13,10 +13,10 @@ public class ToshibaDefaultModel : ToshibaStatistics
 	
 	public ToshibaDefaultModel(PrinterDevice printerDevice)
 	{
-        // bx must be set before the debug log below, which reads its model and resolved IP.
-        bx = printerDevice;
+        // printerDevice must be set before the debug log below, which reads its model and resolved IP.
+        this.printerDevice = printerDevice;
         
-        AgentSDK.Log.Debug($"Engine: Toshiba 3 requested from printer => {bx.Model} with ip => {bx.IpAddressResolved}");
+        AgentSDK.Log.Debug($"Engine: Toshiba 3 requested from printer => {this.printerDevice.Model} with ip => {this.printerDevice.IpAddressResolved}");
     }
     
     public override void LoadCountersList()

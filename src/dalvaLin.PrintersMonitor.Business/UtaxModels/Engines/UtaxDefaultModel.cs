@@ -28,9 +28,9 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.UtaxM
 
         public UtaxDefaultModel(PrinterDevice printerDevice)
         {
-            bx = printerDevice;
+            this.printerDevice = printerDevice;
 
-            FensaTra.SDK.Setup.AgentSDK.Log.Debug("Engine: Utax 1 requested from printer => " + this.bx.Model + " with ip => " + this.bx.IpAddressResolved);
+            FensaTra.SDK.Setup.AgentSDK.Log.Debug("Engine: Utax 1 requested from printer => " + this.printerDevice.Model + " with ip => " + this.printerDevice.IpAddressResolved);
         }
 
         public override void LoadCountersList()
@@ -52,7 +52,7 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.UtaxM
                 Supply s = new Supply();
                 try
                 {
-                    object desc = SnmpHelper.GetResponse(OID_DESCRIPTION_INITIAL + i, this.bx);
+                    object desc = SnmpHelper.GetResponse(OID_DESCRIPTION_INITIAL + i, this.printerDevice);
                     if (desc is string)
                     {
                         s.Description = desc.ToString();
@@ -78,7 +78,7 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.UtaxM
                 // taken to mean the row does not exist.
                 if (s.Description.Length == 00)
                 {
-                    int supplyType = SnmpHelper.GetResponseInt32(OID_TYPE + i, this.bx);
+                    int supplyType = SnmpHelper.GetResponseInt32(OID_TYPE + i, this.printerDevice);
                     if (supplyType <= 0)
                     {
                         break;
@@ -90,19 +90,19 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.UtaxM
                     s.Description = s.Type.ToString();
                 }
 
-                Statistic.AddSupply(this.bx, s);
+                Statistic.AddSupply(this.printerDevice, s);
                 i++;
             }
 
 
             // The list index plus one is taken as the device row, which only holds if SuppliesList
             // held nothing before this method ran.
-            for (int i2 = 0; i2 < this.bx.SuppliesList.Count; i2++)
+            for (int i2 = 0; i2 < this.printerDevice.SuppliesList.Count; i2++)
             {
-                Supply s = this.bx.SuppliesList[i2];
+                Supply s = this.printerDevice.SuppliesList[i2];
                 try
                 {
-                    s.ColorantIndex = SnmpHelper.GetResponseInt32(OID_COLORANT_INDEX + Convert.ToString(i2 + 1), bx);
+                    s.ColorantIndex = SnmpHelper.GetResponseInt32(OID_COLORANT_INDEX + Convert.ToString(i2 + 1), printerDevice);
                     s.ClientControlID = $"1.3.6.1.2.1.43.11.1.1.6.1.{Convert.ToString(i2 + 1)}";
                 }
                 catch
@@ -111,9 +111,9 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.UtaxM
                 }
             }
 
-            for (int i3 = 0; i3 < this.bx.SuppliesList.Count; i3++)
+            for (int i3 = 0; i3 < this.printerDevice.SuppliesList.Count; i3++)
             {
-                Supply s = this.bx.SuppliesList[i3];
+                Supply s = this.printerDevice.SuppliesList[i3];
                 try
                 {
                     // Index 0 means the colorant lookup failed or the device gave none, so the
@@ -132,7 +132,7 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.UtaxM
                     }
                     try
                     {
-                        s.ColorantValue = SnmpHelper.GetResponse(OID_COLORANT_VALUE + s.ColorantIndex.ToString(), bx).ToString();
+                        s.ColorantValue = SnmpHelper.GetResponse(OID_COLORANT_VALUE + s.ColorantIndex.ToString(), printerDevice).ToString();
 
                         // An empty colorant on index 1 is treated as black.
                         if (s.ColorantValue == "" && s.ColorantIndex == 1)
@@ -151,14 +151,14 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.UtaxM
                 }
             }
 
-            for (int i4 = 0; i4 < this.bx.SuppliesList.Count; i4++)
+            for (int i4 = 0; i4 < this.printerDevice.SuppliesList.Count; i4++)
             {
-                Supply s = this.bx.SuppliesList[i4];
+                Supply s = this.printerDevice.SuppliesList[i4];
 
                 try
                 {
-                    s.MaxCapacity = SnmpHelper.GetResponseInt32(OID_CAPACITY + Convert.ToString(i4 + 1), this.bx);
-                    s.Unit = SnmpHelper.GetResponseInt32(OID_UNIT + Convert.ToString(i4 + 1), bx);
+                    s.MaxCapacity = SnmpHelper.GetResponseInt32(OID_CAPACITY + Convert.ToString(i4 + 1), this.printerDevice);
+                    s.Unit = SnmpHelper.GetResponseInt32(OID_UNIT + Convert.ToString(i4 + 1), printerDevice);
                     // Unit 19 turns MaxCapacity into -2, and then the raw level is used as
                     // StatusRemain in place of a worked-out percentage.
                     if (s.Unit == 19)
@@ -176,7 +176,7 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.UtaxM
                 {
                     // The type is read again for every row, so it replaces the type set in the
                     // first loop.
-                    s.Type = (SupplyType)SnmpHelper.GetResponseInt32(OID_TYPE + Convert.ToString(i4 + 1), this.bx);
+                    s.Type = (SupplyType)SnmpHelper.GetResponseInt32(OID_TYPE + Convert.ToString(i4 + 1), this.printerDevice);
                 }
                 catch
                 {
@@ -185,7 +185,7 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.UtaxM
 
                 try
                 {
-                    s.Level = SnmpHelper.GetResponseInt32(OID_LEVEL + Convert.ToString(i4 + 1), this.bx);
+                    s.Level = SnmpHelper.GetResponseInt32(OID_LEVEL + Convert.ToString(i4 + 1), this.printerDevice);
                 }
                 catch
                 {
@@ -202,7 +202,7 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.UtaxM
                 }
 
                 //Caso seja uma impressora da linha series printer
-                if (this.bx.Model.ToLower().IndexOf("series printer") > -1)
+                if (this.printerDevice.Model.ToLower().IndexOf("series printer") > -1)
                 {
                     s.StatusRemain = s.Level;
                 }

@@ -23,8 +23,8 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.Xerox
         public XeroxAltaLinkEngine(PrinterDevice printerDevice)
             : base()
         {
-            this.bx = printerDevice;
-            AgentSDK.Log.Debug("Engine: Xerox 1 requested from printer => " + this.bx.Model + " with ip => " + this.bx.IpAddressResolved);
+            this.printerDevice = printerDevice;
+            AgentSDK.Log.Debug("Engine: Xerox 1 requested from printer => " + this.printerDevice.Model + " with ip => " + this.printerDevice.IpAddressResolved);
         }
 
         #endregion
@@ -59,30 +59,30 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.Xerox
             // so that only Total counts.
             Counter counterTotal = new Counter(CounterType.TOTAL)
             {
-                Total = SnmpHelper.GetResponseInt32(OidGeneral, bx),
+                Total = SnmpHelper.GetResponseInt32(OidGeneral, printerDevice),
                 Mono = 0,
                 Color = 0
             };
-            Statistic.AddCounter(bx, counterTotal);
+            Statistic.AddCounter(printerDevice, counterTotal);
             Counter counterCopy = new Counter(CounterType.COPY)
             {
-                Mono = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.253.8.53.13.2.1.6." + value + ".20.7", bx),
-                Color = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.253.8.53.13.2.1.6." + value + ".20.29", bx)
+                Mono = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.253.8.53.13.2.1.6." + value + ".20.7", printerDevice),
+                Color = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.253.8.53.13.2.1.6." + value + ".20.29", printerDevice)
             };
             // Total is the sum of the mono and colour reads, for example 400 + 100 = 500.
             counterCopy.Total = counterCopy.Mono + counterCopy.Color;
-            Statistic.AddCounter(bx, counterCopy);
+            Statistic.AddCounter(printerDevice, counterCopy);
             if (copySubUnit.Length > 0)
             {
                 // The print counters are read from the discovered copy sub-unit, not from sub-unit
                 // 1.
                 Counter counterPrint = new Counter(CounterType.PRINT)
                 {
-                    Mono = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.253.8.53.13.2.1.6." + copySubUnit + ".20.3", bx),
-                    Color = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.253.8.53.13.2.1.6." + copySubUnit + ".20.25", bx)
+                    Mono = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.253.8.53.13.2.1.6." + copySubUnit + ".20.3", printerDevice),
+                    Color = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.253.8.53.13.2.1.6." + copySubUnit + ".20.25", printerDevice)
                 };
                 counterPrint.Total = counterPrint.Mono + counterPrint.Color;
-                Statistic.AddCounter(bx, counterPrint);
+                Statistic.AddCounter(printerDevice, counterPrint);
             }
             // Scan is created unconditionally; the sub-unit 1 parts are added after the optional
             // copy-unit parts, so += starts from either those values or the counter's initial
@@ -90,65 +90,65 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.Xerox
             Counter counterScan = new Counter(CounterType.SCAN);
             if (copySubUnit.Length > 0)
             {
-                counterScan.Mono = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.253.8.53.13.2.1.6." + copySubUnit + ".20.5", bx);
-                counterScan.Color = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.253.8.53.13.2.1.6." + copySubUnit + ".20.27", bx);
+                counterScan.Mono = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.253.8.53.13.2.1.6." + copySubUnit + ".20.5", printerDevice);
+                counterScan.Color = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.253.8.53.13.2.1.6." + copySubUnit + ".20.27", printerDevice);
             }
-            counterScan.Mono += SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.253.8.53.13.2.1.6." + value + ".20.9", bx);
-            counterScan.Color += SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.253.8.53.13.2.1.6." + value + ".20.31", bx);
+            counterScan.Mono += SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.253.8.53.13.2.1.6." + value + ".20.9", printerDevice);
+            counterScan.Color += SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.253.8.53.13.2.1.6." + value + ".20.31", printerDevice);
             counterScan.Total = counterScan.Mono + counterScan.Color;
-            Statistic.AddCounter(bx, counterScan);
+            Statistic.AddCounter(printerDevice, counterScan);
             // The internal report count is a fixed sub-unit 12 read and is not taken from
             // discovery.
             Counter counterInternalReport = new Counter(CounterType.InternalReport)
             {
-                Total = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.253.8.53.13.2.1.6.12.20.14", bx),
+                Total = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.253.8.53.13.2.1.6.12.20.14", printerDevice),
                 Color = 0,
                 Mono = 0
             };
-            Statistic.AddCounter(bx, counterInternalReport);
+            Statistic.AddCounter(printerDevice, counterInternalReport);
             // The mono part is index 44 and the colour part is index 43; note that the order is
             // reversed.
             Counter counterNetworkReportJobs = new Counter(CounterType.NetworkReportJobs)
             {
-                Mono = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.253.8.53.13.2.1.6." + value + ".20.44", bx),
-                Color = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.253.8.53.13.2.1.6." + value + ".20.43", bx)
+                Mono = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.253.8.53.13.2.1.6." + value + ".20.44", printerDevice),
+                Color = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.253.8.53.13.2.1.6." + value + ".20.43", printerDevice)
             };
             counterNetworkReportJobs.Total = counterNetworkReportJobs.Mono + counterNetworkReportJobs.Color;
-            Statistic.AddCounter(bx, counterNetworkReportJobs);
+            Statistic.AddCounter(printerDevice, counterNetworkReportJobs);
             Counter counterScanEmail = new Counter(CounterType.SCAN_EMAIL)
             {
-                Mono = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.253.8.53.13.2.1.6." + value + ".20.10", bx),
-                Color = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.253.8.53.13.2.1.6." + value + ".20.32", bx)
+                Mono = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.253.8.53.13.2.1.6." + value + ".20.10", printerDevice),
+                Color = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.253.8.53.13.2.1.6." + value + ".20.32", printerDevice)
             };
             counterScanEmail.Total = counterScanEmail.Mono + counterScanEmail.Color;
-            Statistic.AddCounter(bx, counterScanEmail);
+            Statistic.AddCounter(printerDevice, counterScanEmail);
             if (copySubUnit.Length > 0)
             {
                 Counter counterScanEmailColor = new Counter(CounterType.SCAN_EMAIL_COLOR)
                 {
-                    Mono = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.253.8.53.13.2.1.6." + copySubUnit + ".20.6", bx),
-                    Color = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.253.8.53.13.2.1.6." + copySubUnit + ".20.28", bx)
+                    Mono = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.253.8.53.13.2.1.6." + copySubUnit + ".20.6", printerDevice),
+                    Color = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.253.8.53.13.2.1.6." + copySubUnit + ".20.28", printerDevice)
                 };
                 counterScanEmailColor.Total = counterScanEmailColor.Mono + counterScanEmailColor.Color;
-                Statistic.AddCounter(bx, counterScanEmailColor);
+                Statistic.AddCounter(printerDevice, counterScanEmailColor);
             }
             // The USB counters come only from the discovered scanner sub-unit.
             if (scanSubUnit.Length > 0)
             {
                 Counter counterUsb = new Counter(CounterType.U_MSD)
                 {
-                    Total = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.253.8.53.13.2.1.6." + scanSubUnit + ".20.11", bx),
+                    Total = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.253.8.53.13.2.1.6." + scanSubUnit + ".20.11", printerDevice),
                     Color = 0,
                     Mono = 0
                 };
-                Statistic.AddCounter(bx, counterUsb);
+                Statistic.AddCounter(printerDevice, counterUsb);
                 Counter counterUsbScan = new Counter(CounterType.U_MSD_SCAN)
                 {
-                    Total = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.253.8.53.13.2.1.6." + scanSubUnit + ".20.12", bx),
+                    Total = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.253.8.53.13.2.1.6." + scanSubUnit + ".20.12", printerDevice),
                     Color = 0,
                     Mono = 0
                 };
-                Statistic.AddCounter(bx, counterUsbScan);
+                Statistic.AddCounter(printerDevice, counterUsbScan);
             }
         }
 
@@ -177,7 +177,7 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.Xerox
             {
                 try
                 {
-                    SnmpHelper.GetNextResponse(ref oidDescription, bx);
+                    SnmpHelper.GetNextResponse(ref oidDescription, printerDevice);
                     // The walk ends when the returned OID leaves the parent of the base OID, or
                     // when a call throws.
                     if (oidDescription.IndexOf(baseOid.Substring(0, baseOid.LastIndexOf("."))) != -1)
@@ -202,7 +202,7 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.Xerox
                     {
                         if (oidDescription[0] == '.')
                             oidDescription = oidDescription.Remove(0, 1);
-                        result = SnmpHelper.GetResponse("." + oidDescription, bx).ToString();
+                        result = SnmpHelper.GetResponse("." + oidDescription, printerDevice).ToString();
                     }
                 }
                 catch

@@ -15,8 +15,8 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.Xerox
             : base()
         {
             // The field must be assigned before the base Load methods use it.
-            this.bx = printerDevice;
-            AgentSDK.Log.Debug("Engine: Xerox 2 requested from printer => " + this.bx.Model + " with ip => " + this.bx.IpAddressResolved);
+            this.printerDevice = printerDevice;
+            AgentSDK.Log.Debug("Engine: Xerox 2 requested from printer => " + this.printerDevice.Model + " with ip => " + this.printerDevice.IpAddressResolved);
         }
 
         #endregion

@@ -22,8 +22,8 @@ public class XeroxVersaLinkEngine : XeroxStatistics
     /// </summary>
     public XeroxVersaLinkEngine(PrinterDevice printerDevice)
     {
-        Bu = printerDevice;
-        AgentSDK.Log.Debug($"Engine: Xerox 4 requested from printer => {Bu.Model} with ip => {Bu.IpAddressResolved}");
+        this.printerDevice = printerDevice;
+        AgentSDK.Log.Debug($"Engine: Xerox 4 requested from printer => {this.printerDevice.Model} with ip => {this.printerDevice.IpAddressResolved}");
     }
 
     #region Methods
@@ -85,22 +85,22 @@ public class XeroxVersaLinkEngine : XeroxStatistics
         var tempCounters = new Counter(CounterType.PlatenGeneral);
         // The general total is stored as-is with mono and colour zeroed, not recomputed from the
         // print counters below.
-        tempCounters.Total = SnmpHelper.GetResponseInt32(OidGeneral, Bu);
-        tempCounters.Mono = tempCounters.Color = 0; Statistic.AddCounter(Bu, tempCounters);
+        tempCounters.Total = SnmpHelper.GetResponseInt32(OidGeneral, printerDevice);
+        tempCounters.Mono = tempCounters.Color = 0; Statistic.AddCounter(printerDevice, tempCounters);
 
         //Printer
         tempCounters = new Counter(CounterType.PlatenPrint);
         // The fourth index from the end selects the unit and the last one selects the counter, for
         // example unit 1 counter 7 for mono print and counter 29 for colour print.
-        tempCounters.Mono = SnmpHelper.GetResponseInt32($".1.3.6.1.4.1.253.8.53.13.2.1.6.{generalUnit}.20.7", Bu);
-        tempCounters.Color = SnmpHelper.GetResponseInt32($".1.3.6.1.4.1.253.8.53.13.2.1.6.{generalUnit}.20.29", Bu);
-        tempCounters.Total = tempCounters.Mono + tempCounters.Color; Statistic.AddCounter(Bu, tempCounters);
+        tempCounters.Mono = SnmpHelper.GetResponseInt32($".1.3.6.1.4.1.253.8.53.13.2.1.6.{generalUnit}.20.7", printerDevice);
+        tempCounters.Color = SnmpHelper.GetResponseInt32($".1.3.6.1.4.1.253.8.53.13.2.1.6.{generalUnit}.20.29", printerDevice);
+        tempCounters.Total = tempCounters.Mono + tempCounters.Color; Statistic.AddCounter(printerDevice, tempCounters);
         //Printer with duplex
         if (scannerUnit.Length > 0) {
             tempCounters = new Counter(CounterType.PlatenDupPrint);
-            tempCounters.Mono = SnmpHelper.GetResponseInt32($".1.3.6.1.4.1.253.8.53.13.2.1.6.{scannerUnit}.20.3", Bu);
-            tempCounters.Color = SnmpHelper.GetResponseInt32($".1.3.6.1.4.1.253.8.53.13.2.1.6.{scannerUnit}.20.25", Bu);
-            tempCounters.Total = tempCounters.Mono + tempCounters.Color; Statistic.AddCounter(Bu, tempCounters);
+            tempCounters.Mono = SnmpHelper.GetResponseInt32($".1.3.6.1.4.1.253.8.53.13.2.1.6.{scannerUnit}.20.3", printerDevice);
+            tempCounters.Color = SnmpHelper.GetResponseInt32($".1.3.6.1.4.1.253.8.53.13.2.1.6.{scannerUnit}.20.25", printerDevice);
+            tempCounters.Total = tempCounters.Mono + tempCounters.Color; Statistic.AddCounter(printerDevice, tempCounters);
         }
 
         //Copy
@@ -108,41 +108,41 @@ public class XeroxVersaLinkEngine : XeroxStatistics
         // Copies are the copy unit's counters plus the general unit's, so a device that reports
         // copies on both units gets the sum.
         if (scannerUnit.Length > 0){
-            tempCounters.Mono = SnmpHelper.GetResponseInt32($".1.3.6.1.4.1.253.8.53.13.2.1.6.{scannerUnit}.20.5", Bu);
-            tempCounters.Color = SnmpHelper.GetResponseInt32($".1.3.6.1.4.1.253.8.53.13.2.1.6.{scannerUnit}.20.27", Bu);
+            tempCounters.Mono = SnmpHelper.GetResponseInt32($".1.3.6.1.4.1.253.8.53.13.2.1.6.{scannerUnit}.20.5", printerDevice);
+            tempCounters.Color = SnmpHelper.GetResponseInt32($".1.3.6.1.4.1.253.8.53.13.2.1.6.{scannerUnit}.20.27", printerDevice);
 
         }
-        tempCounters.Mono += SnmpHelper.GetResponseInt32($".1.3.6.1.4.1.253.8.53.13.2.1.6.{generalUnit}.20.9", Bu);
-        tempCounters.Color += SnmpHelper.GetResponseInt32($".1.3.6.1.4.1.253.8.53.13.2.1.6.{generalUnit}.20.31", Bu);
-        tempCounters.Total = tempCounters.Mono + tempCounters.Color; Statistic.AddCounter(Bu, tempCounters);
+        tempCounters.Mono += SnmpHelper.GetResponseInt32($".1.3.6.1.4.1.253.8.53.13.2.1.6.{generalUnit}.20.9", printerDevice);
+        tempCounters.Color += SnmpHelper.GetResponseInt32($".1.3.6.1.4.1.253.8.53.13.2.1.6.{generalUnit}.20.31", printerDevice);
+        tempCounters.Total = tempCounters.Mono + tempCounters.Color; Statistic.AddCounter(printerDevice, tempCounters);
         //Fax
         tempCounters = new Counter(CounterType.EngineFax);
-        tempCounters.Mono = SnmpHelper.GetResponseInt32($".1.3.6.1.4.1.253.8.53.13.2.1.6.{generalUnit}.20.44", Bu);
-        tempCounters.Color = SnmpHelper.GetResponseInt32($".1.3.6.1.4.1.253.8.53.13.2.1.6.{generalUnit}.20.43", Bu);
-        tempCounters.Total = tempCounters.Mono + tempCounters.Color; Statistic.AddCounter(Bu, tempCounters);
+        tempCounters.Mono = SnmpHelper.GetResponseInt32($".1.3.6.1.4.1.253.8.53.13.2.1.6.{generalUnit}.20.44", printerDevice);
+        tempCounters.Color = SnmpHelper.GetResponseInt32($".1.3.6.1.4.1.253.8.53.13.2.1.6.{generalUnit}.20.43", printerDevice);
+        tempCounters.Total = tempCounters.Mono + tempCounters.Color; Statistic.AddCounter(printerDevice, tempCounters);
         //Fax Incoming
         if (scannerUnit.Length > 0){
             tempCounters = new Counter(CounterType.EngineFaxRx);
-            tempCounters.Mono = SnmpHelper.GetResponseInt32($".1.3.6.1.4.1.253.8.53.13.2.1.6.{scannerUnit}.20.6", Bu);
-            tempCounters.Color = SnmpHelper.GetResponseInt32($".1.3.6.1.4.1.253.8.53.13.2.1.6.{scannerUnit}.20.28", Bu);
-            tempCounters.Total = tempCounters.Mono + tempCounters.Color; Statistic.AddCounter(Bu, tempCounters);
+            tempCounters.Mono = SnmpHelper.GetResponseInt32($".1.3.6.1.4.1.253.8.53.13.2.1.6.{scannerUnit}.20.6", printerDevice);
+            tempCounters.Color = SnmpHelper.GetResponseInt32($".1.3.6.1.4.1.253.8.53.13.2.1.6.{scannerUnit}.20.28", printerDevice);
+            tempCounters.Total = tempCounters.Mono + tempCounters.Color; Statistic.AddCounter(printerDevice, tempCounters);
         }
         //Fax send
         tempCounters = new Counter(CounterType.EngineFaxTx);
-        tempCounters.Mono = SnmpHelper.GetResponseInt32($".1.3.6.1.4.1.253.8.53.13.2.1.6.{generalUnit}.20.10", Bu);
-        tempCounters.Color = SnmpHelper.GetResponseInt32($".1.3.6.1.4.1.253.8.53.13.2.1.6.{generalUnit}.20.32", Bu);
-        tempCounters.Total = tempCounters.Mono + tempCounters.Color; Statistic.AddCounter(Bu, tempCounters);
+        tempCounters.Mono = SnmpHelper.GetResponseInt32($".1.3.6.1.4.1.253.8.53.13.2.1.6.{generalUnit}.20.10", printerDevice);
+        tempCounters.Color = SnmpHelper.GetResponseInt32($".1.3.6.1.4.1.253.8.53.13.2.1.6.{generalUnit}.20.32", printerDevice);
+        tempCounters.Total = tempCounters.Mono + tempCounters.Color; Statistic.AddCounter(printerDevice, tempCounters);
 
         //Scanned
         tempCounters = new Counter(CounterType.EngineScans);
         // Scans always come from unit 1, whatever the discovery found.
-        tempCounters.Total = SnmpHelper.GetResponseInt32($".1.3.6.1.4.1.253.8.53.13.2.1.6.1.20.71", Bu);
-        tempCounters.Color = tempCounters.Mono = 0; Statistic.AddCounter(Bu, tempCounters);
+        tempCounters.Total = SnmpHelper.GetResponseInt32($".1.3.6.1.4.1.253.8.53.13.2.1.6.1.20.71", printerDevice);
+        tempCounters.Color = tempCounters.Mono = 0; Statistic.AddCounter(printerDevice, tempCounters);
 
         if (faxScannerUnit.Length > 0){
             tempCounters = new Counter(CounterType.EngineScanSent);
-            tempCounters.Total = SnmpHelper.GetResponseInt32($".1.3.6.1.4.1.253.8.53.13.2.1.6.{faxScannerUnit}.20.17", Bu);
-            Statistic.AddCounter(Bu, tempCounters);
+            tempCounters.Total = SnmpHelper.GetResponseInt32($".1.3.6.1.4.1.253.8.53.13.2.1.6.{faxScannerUnit}.20.17", printerDevice);
+            Statistic.AddCounter(printerDevice, tempCounters);
         }
 
         //Transfer
@@ -152,85 +152,85 @@ public class XeroxVersaLinkEngine : XeroxStatistics
             // and an unanswered read contributes only what GetResponseInt32 yields for it.
             tempCounters = new Counter(CounterType.unknown);
             if (faxUnit.Length > 0)
-                tempCounters.Total = SnmpHelper.GetResponseInt32($".1.3.6.1.4.1.253.8.53.13.2.1.6.{faxUnit}.20.13", Bu);
+                tempCounters.Total = SnmpHelper.GetResponseInt32($".1.3.6.1.4.1.253.8.53.13.2.1.6.{faxUnit}.20.13", printerDevice);
             if (faxScannerUnit.Length > 0)
-                tempCounters.Total += SnmpHelper.GetResponseInt32($".1.3.6.1.4.1.253.8.53.13.2.1.6.{faxScannerUnit}.20.13", Bu);
+                tempCounters.Total += SnmpHelper.GetResponseInt32($".1.3.6.1.4.1.253.8.53.13.2.1.6.{faxScannerUnit}.20.13", printerDevice);
             if (faxUnit != "138" && faxScannerUnit != "138")
-                tempCounters.Total += SnmpHelper.GetResponseInt32($".1.3.6.1.4.1.253.8.53.13.2.1.6.138.20.13", Bu);
+                tempCounters.Total += SnmpHelper.GetResponseInt32($".1.3.6.1.4.1.253.8.53.13.2.1.6.138.20.13", printerDevice);
             if (faxUnit != "139" && faxScannerUnit != "139")
-                tempCounters.Total += SnmpHelper.GetResponseInt32($".1.3.6.1.4.1.253.8.53.13.2.1.6.139.20.13", Bu);
+                tempCounters.Total += SnmpHelper.GetResponseInt32($".1.3.6.1.4.1.253.8.53.13.2.1.6.139.20.13", printerDevice);
             if (faxUnit != "104" && faxScannerUnit != "104")
-                tempCounters.Total += SnmpHelper.GetResponseInt32($".1.3.6.1.4.1.253.8.53.13.2.1.6.104.20.13", Bu);
-            Statistic.AddCounter(Bu, tempCounters);
+                tempCounters.Total += SnmpHelper.GetResponseInt32($".1.3.6.1.4.1.253.8.53.13.2.1.6.104.20.13", printerDevice);
+            Statistic.AddCounter(printerDevice, tempCounters);
         }
 
         //Other - Duplex
         if (otherUnit.Length > 0)
         {
             tempCounters = new Counter(CounterType.CounterPlatenImpDuplex);
-            tempCounters.Total = SnmpHelper.GetResponseInt32($".1.3.6.1.4.1.253.8.53.13.2.1.6.{otherUnit}.20.21", Bu);
-            tempCounters.Color = tempCounters.Mono = 0; Statistic.AddCounter(Bu, tempCounters);
+            tempCounters.Total = SnmpHelper.GetResponseInt32($".1.3.6.1.4.1.253.8.53.13.2.1.6.{otherUnit}.20.21", printerDevice);
+            tempCounters.Color = tempCounters.Mono = 0; Statistic.AddCounter(printerDevice, tempCounters);
 
             tempCounters = new Counter(CounterType.CounterPlatenImpSrc);
-            tempCounters.Total = SnmpHelper.GetResponseInt32($".1.3.6.1.4.1.253.8.53.13.2.1.6.{otherUnit}.20.66", Bu);
-            tempCounters.Color = tempCounters.Mono = 0; Statistic.AddCounter(Bu, tempCounters);
+            tempCounters.Total = SnmpHelper.GetResponseInt32($".1.3.6.1.4.1.253.8.53.13.2.1.6.{otherUnit}.20.66", printerDevice);
+            tempCounters.Color = tempCounters.Mono = 0; Statistic.AddCounter(printerDevice, tempCounters);
 
             tempCounters = new Counter(CounterType.CounterPlatenImpSrcDuplex);
             // These three duplex counters read unit 102 directly and depend on otherUnit only
             // through the surrounding condition.
-            tempCounters.Total = SnmpHelper.GetResponseInt32($".1.3.6.1.4.1.253.8.53.13.2.1.6.102.20.11", Bu);
-            tempCounters.Color = tempCounters.Mono = 0; Statistic.AddCounter(Bu, tempCounters);
+            tempCounters.Total = SnmpHelper.GetResponseInt32($".1.3.6.1.4.1.253.8.53.13.2.1.6.102.20.11", printerDevice);
+            tempCounters.Color = tempCounters.Mono = 0; Statistic.AddCounter(printerDevice, tempCounters);
 
             tempCounters = new Counter(CounterType.CounterPlatenImpSrcDuplexReceive);
-            tempCounters.Total = SnmpHelper.GetResponseInt32($".1.3.6.1.4.1.253.8.53.13.2.1.6.102.20.12", Bu);
-            tempCounters.Color = tempCounters.Mono = 0; Statistic.AddCounter(Bu, tempCounters);
+            tempCounters.Total = SnmpHelper.GetResponseInt32($".1.3.6.1.4.1.253.8.53.13.2.1.6.102.20.12", printerDevice);
+            tempCounters.Color = tempCounters.Mono = 0; Statistic.AddCounter(printerDevice, tempCounters);
 
             tempCounters = new Counter(CounterType.CounterPlatenImpSrcDuplexSend);
-            tempCounters.Total = SnmpHelper.GetResponseInt32($".1.3.6.1.4.1.253.8.53.13.2.1.6.102.20.23", Bu);
-            tempCounters.Color = tempCounters.Mono = 0; Statistic.AddCounter(Bu, tempCounters);
+            tempCounters.Total = SnmpHelper.GetResponseInt32($".1.3.6.1.4.1.253.8.53.13.2.1.6.102.20.23", printerDevice);
+            tempCounters.Color = tempCounters.Mono = 0; Statistic.AddCounter(printerDevice, tempCounters);
         }   
         List<Counter> colorlevelcounteres = new List<Counter>();
 
         // Model matching is a case-insensitive substring test, so any model whose name contains
         // these strings takes this branch.
-        if ((Bu.Model.ToLower().Contains("colorqube 8900") || Bu.Model.ToLower().Contains("colorqube 9201") || Bu.Model.ToLower().Contains("colorqube 9203")))
+        if ((printerDevice.Model.ToLower().Contains("colorqube 8900") || printerDevice.Model.ToLower().Contains("colorqube 9201") || printerDevice.Model.ToLower().Contains("colorqube 9203")))
         {
             colorlevelcounteres = GetColorLevelListCounters(ColorLevelType.ColorQube8900Type);
             // Colour-level counters are kept only when the first one has a positive total;
             // otherwise the list is dropped and the counters above stand alone.
             if (colorlevelcounteres.Count > 0 && colorlevelcounteres[0].Total > 0 )
             {
-                Bu.CountersList.AddRange(colorlevelcounteres);
+                printerDevice.CountersList.AddRange(colorlevelcounteres);
                 // Every branch ends the method whether or not it returns early, so these returns
                 // only skip nothing further.
                 return;
             }
         }
-        else if (Bu.Model.ToLower().Contains("colorqube 8570dn"))
+        else if (printerDevice.Model.ToLower().Contains("colorqube 8570dn"))
         {
                 colorlevelcounteres = GetColorLevelListCounters(ColorLevelType.ColorQube8570Type);
                 if (colorlevelcounteres.Count > 0 && colorlevelcounteres[0].Total > 0)
                 {
-                    Bu.CountersList.AddRange(colorlevelcounteres);
+                    printerDevice.CountersList.AddRange(colorlevelcounteres);
                     return;
                 }
             
         }
-        else if (Bu.Model.ToLower().Contains("phaser 8860"))
+        else if (printerDevice.Model.ToLower().Contains("phaser 8860"))
         {
             colorlevelcounteres = GetColorLevelListCounters(ColorLevelType.Phaser8860Type);
             if (colorlevelcounteres.Count > 0 && colorlevelcounteres[0].Total > 0)
             {
-                Bu.CountersList.AddRange(colorlevelcounteres);
+                printerDevice.CountersList.AddRange(colorlevelcounteres);
                 return;
             }
         }
-        else if (Bu.Model.ToLower().Contains("phaser 8560"))
+        else if (printerDevice.Model.ToLower().Contains("phaser 8560"))
         {
             colorlevelcounteres = GetColorLevelListCounters(ColorLevelType.PhaserNormalType);
             if (colorlevelcounteres.Count > 0 && colorlevelcounteres[0].Total > 0)
             {
-                Bu.CountersList.AddRange(colorlevelcounteres);
+                printerDevice.CountersList.AddRange(colorlevelcounteres);
                 return;
             }
         }
@@ -254,20 +254,20 @@ public class XeroxVersaLinkEngine : XeroxStatistics
         switch (type)
         {
             case ColorLevelType.ColorQube8570Type:
-                colorLevelBehavior = new XeroxColorqube8570dn(Bu);
+                colorLevelBehavior = new XeroxColorqube8570dn(printerDevice);
                 break;
 
             case ColorLevelType.ColorQube8900Type:
-                colorLevelBehavior = new XeroxColorQube8900S(Bu);
+                colorLevelBehavior = new XeroxColorQube8900S(printerDevice);
                 break;
 
             case ColorLevelType.Phaser8860Type:
-                colorLevelBehavior = new XeroxPhaser8860(Bu);
+                colorLevelBehavior = new XeroxPhaser8860(printerDevice);
                 break;
 
             // Any type not listed, including PhaserNormalType, uses the 8560DN behaviour.
             default:
-                colorLevelBehavior = new XeroxPhaser8560DN(Bu);
+                colorLevelBehavior = new XeroxPhaser8560DN(printerDevice);
                 break;
         }
         return colorLevelBehavior.GetColorLevelListCounters();
@@ -295,7 +295,7 @@ public class XeroxVersaLinkEngine : XeroxStatistics
         {
             try
             {
-                SnmpHelper.GetNextResponse(ref description, Bu);
+                SnmpHelper.GetNextResponse(ref description, printerDevice);
 
                 // Matches on the parent of the starting OID, so any row sharing that prefix counts
                 // as part of the column.
@@ -312,7 +312,7 @@ public class XeroxVersaLinkEngine : XeroxStatistics
                 try { if(indexUnity != 0)
                     {
                         if (description[0] == '.') { description = description.Remove(0, 1); }
-                        oidDescription = SnmpHelper.GetResponse($".{description}", Bu).ToString();
+                        oidDescription = SnmpHelper.GetResponse($".{description}", printerDevice).ToString();
                     }}
                 catch { description = null; }
 

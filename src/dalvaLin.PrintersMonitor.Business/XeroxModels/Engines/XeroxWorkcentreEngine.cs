@@ -20,8 +20,8 @@ public class XeroxWorkcentreEngine : XeroxStatistics
     /// </summary>
     public XeroxWorkcentreEngine(PrinterDevice printerDevice)
     {
-        Bu = printerDevice;
-        AgentSDK.Log.Debug($"Engine: Xerox 3 requested from printer => {Bu.Model} with ip => {Bu.IpAddressResolved}");
+        this.printerDevice = printerDevice;
+        AgentSDK.Log.Debug($"Engine: Xerox 3 requested from printer => {this.printerDevice.Model} with ip => {this.printerDevice.IpAddressResolved}");
     }
 
     /// <summary>
@@ -40,7 +40,7 @@ public class XeroxWorkcentreEngine : XeroxStatistics
         base.LoadCountersList();
 
         // Iterates over a copy because counters are removed from the live list inside the loop.
-        foreach (Counter c in Bu.CountersList.ToList())
+        foreach (Counter c in printerDevice.CountersList.ToList())
         {
             // Only the scan and unknown counters from the base load are discarded; they are
             // replaced below by sums over units 10, 11 and 12.
@@ -49,22 +49,22 @@ public class XeroxWorkcentreEngine : XeroxStatistics
                 continue;
             }
 
-            Bu.CountersList.Remove(c);
+            printerDevice.CountersList.Remove(c);
         }
 
         var counterTemp = new Counter(CounterType.unknown);
         // Counter 13 is summed across units 10 to 12 for the unknown counter and counter 14 across
         // the same units for scans.
-        counterTemp.Total = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.253.8.53.13.2.1.6.10.20.13", Bu);
-        counterTemp.Total += SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.253.8.53.13.2.1.6.11.20.13", Bu);
-        counterTemp.Total += SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.253.8.53.13.2.1.6.12.20.13", Bu);
-        Statistic.AddCounter(Bu, counterTemp);
+        counterTemp.Total = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.253.8.53.13.2.1.6.10.20.13", printerDevice);
+        counterTemp.Total += SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.253.8.53.13.2.1.6.11.20.13", printerDevice);
+        counterTemp.Total += SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.253.8.53.13.2.1.6.12.20.13", printerDevice);
+        Statistic.AddCounter(printerDevice, counterTemp);
 
         var counterTemp2 = new Counter(CounterType.EngineScans);
-        counterTemp2.Total = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.253.8.53.13.2.1.6.10.20.14", Bu);
-        counterTemp2.Total += SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.253.8.53.13.2.1.6.11.20.14", Bu);
-        counterTemp2.Total += SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.253.8.53.13.2.1.6.12.20.14", Bu);
-        Statistic.AddCounter(Bu, counterTemp2);
+        counterTemp2.Total = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.253.8.53.13.2.1.6.10.20.14", printerDevice);
+        counterTemp2.Total += SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.253.8.53.13.2.1.6.11.20.14", printerDevice);
+        counterTemp2.Total += SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.253.8.53.13.2.1.6.12.20.14", printerDevice);
+        Statistic.AddCounter(printerDevice, counterTemp2);
     }
 
     /// <summary>
@@ -76,7 +76,7 @@ public class XeroxWorkcentreEngine : XeroxStatistics
     {
         base.LoadSuppliesList();
 
-        foreach (Supply supply in Bu.SuppliesList)
+        foreach (Supply supply in printerDevice.SuppliesList)
         {
             // Colourant is set first because GetMaxCapacity matches on it to choose the column to
             // read.
@@ -125,22 +125,22 @@ public class XeroxWorkcentreEngine : XeroxStatistics
             // to 4; a colourant of "NoApply" leaves MaxCapacity unchanged.
             if (supply.ColorantValue.ToLower().IndexOf("black") > -1)
             {
-                supply.MaxCapacity = SnmpHelper.GetResponseInt32(".1.3.6.1.2.1.43.11.1.1.8.1.1", Bu);
+                supply.MaxCapacity = SnmpHelper.GetResponseInt32(".1.3.6.1.2.1.43.11.1.1.8.1.1", printerDevice);
             }
 
             if (supply.ColorantValue.ToLower().IndexOf("cyan") > -1)
             {
-                supply.MaxCapacity = SnmpHelper.GetResponseInt32(".1.3.6.1.2.1.43.11.1.1.8.1.2", Bu);
+                supply.MaxCapacity = SnmpHelper.GetResponseInt32(".1.3.6.1.2.1.43.11.1.1.8.1.2", printerDevice);
             }
 
             if (supply.ColorantValue.ToLower().IndexOf("magenta") > -1)
             {
-                supply.MaxCapacity = SnmpHelper.GetResponseInt32(".1.3.6.1.2.1.43.11.1.1.8.1.3", Bu);
+                supply.MaxCapacity = SnmpHelper.GetResponseInt32(".1.3.6.1.2.1.43.11.1.1.8.1.3", printerDevice);
             }
 
             if (supply.ColorantValue.ToLower().IndexOf("yellow") > -1)
             {
-                supply.MaxCapacity = SnmpHelper.GetResponseInt32(".1.3.6.1.2.1.43.11.1.1.8.1.4", Bu);
+                supply.MaxCapacity = SnmpHelper.GetResponseInt32(".1.3.6.1.2.1.43.11.1.1.8.1.4", printerDevice);
             }
         }
         catch
