@@ -24,7 +24,7 @@ using static dalvaLin.PrinterDataCollector.Tests.AgentFixture;
 namespace dalvaLin.PrinterDataCollector.Tests;
 
 /// <summary>
-/// One test per job of the printer network agent (issue 6), each run through the services the
+/// One test per job of the printer network agent, each run through the services the
 /// agent's IoC joins, against the cloud stand-in, the agent SDK stand-in and the stand-in printers.
 /// The cloud's remote settings (stubs/cloud/data/printer-agent-data-collector-api) list the
 /// printers 127.0.0.40-.42 as static addresses (the serial of .41 and the address of .42 blocked),
