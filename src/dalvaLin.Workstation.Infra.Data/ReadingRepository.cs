@@ -81,12 +81,12 @@ namespace dalvaLin.Workstation.Infra.Data
 
         public void Remove(Reading reading)
         {
-            ILiteCollection<Reading> aseDBCollection = _liteDb.GetCollection<Reading>("Readings");
-            Reading exisiting = aseDBCollection.FindOne(r => r.Id == reading.Id);
+            ILiteCollection<Reading> collection = _liteDb.GetCollection<Reading>("Readings");
+            Reading exisiting = collection.FindOne(r => r.Id == reading.Id);
 
             if (exisiting != null)
             {
-                aseDBCollection.Delete(exisiting.Id);
+                collection.Delete(exisiting.Id);
             }
 
         }
@@ -97,8 +97,8 @@ namespace dalvaLin.Workstation.Infra.Data
         /// </summary>
         public void RemoveAll()
         {
-            ILiteCollection<Reading> aseDBCollection = _liteDb.GetCollection<Reading>("Readings");
-            aseDBCollection.DeleteAll();
+            ILiteCollection<Reading> collection = _liteDb.GetCollection<Reading>("Readings");
+            collection.DeleteAll();
         }
     }
 }

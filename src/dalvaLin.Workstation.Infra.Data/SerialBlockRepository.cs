@@ -77,9 +77,9 @@ namespace dalvaLin.Workstation.Infra.Data
 
         public void RemoveAll()
         {
-            ILiteCollection<BlockSerial> aseDBCollection = _liteDb.GetCollection<BlockSerial>("BlockSerial");
+            ILiteCollection<BlockSerial> collection = _liteDb.GetCollection<BlockSerial>("BlockSerial");
 
-            aseDBCollection.DeleteAll();
+            collection.DeleteAll();
         }
     }
 }
