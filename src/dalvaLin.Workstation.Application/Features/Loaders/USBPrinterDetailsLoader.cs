@@ -34,7 +34,7 @@ public class USBPrinterDetailsLoader : IUSBPrinterDetailsLoader
     public USBPrinterDetailsLoader(IInventoryUsb inventoryUsb, IManufacturerResolver manufacturerResolver,
         IModelResolver modelResolver, IRegistryUSBInfoLoader registryUSBInfoLoader, IPjlUSBInfoLoader pjlUSBInfoLoader,
         IMonitoringFilterService monitoringFilterRules, IAppSettingsHelper appSettingsHelper,
-        IBlockSerialService serialBlockRepository, IRemoteLogger logger)
+        IBlockSerialService serialBlockService, IRemoteLogger logger)
     {
         _inventoryUsb = inventoryUsb;
         _manufacturerResolver = manufacturerResolver;
@@ -43,7 +43,7 @@ public class USBPrinterDetailsLoader : IUSBPrinterDetailsLoader
         _pjlUSBInfoLoader = pjlUSBInfoLoader;
         _monitoringFilterRules = monitoringFilterRules;
         _appSettingsHelper = appSettingsHelper;
-        _serialBlockService = serialBlockRepository;
+        _serialBlockService = serialBlockService;
         _remoteLogger = logger;
     }
 
