@@ -117,7 +117,7 @@ public class USBPrinterDataCollectionService : BackgroundServiceExceptionHandler
     /// Timer callback; every exception is caught here, because an exception escaping a Timer
     /// callback would end the process.
     /// </summary>
-    private void UnpauseQueues(object? c)
+    private void UnpauseQueues(object? state)
     {
         try
         {
