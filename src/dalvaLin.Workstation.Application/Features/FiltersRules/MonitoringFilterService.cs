@@ -35,10 +35,10 @@ public class MonitoringFilterService : IMonitoringFilterService
         if (filterRuleByManufacturerAndModel != null)
             return FilterRuleResult(filterRuleByManufacturerAndModel.FilterType);
 
-        var result = _filterModelsRepository.GetByManufacturerEmptyModelAsync(manufacturer).Result.Success;
+        var filterRuleByManufacturer = _filterModelsRepository.GetByManufacturerEmptyModelAsync(manufacturer).Result.Success;
 
-        if (result != null)
-            return FilterRuleResult(result.FilterType);
+        if (filterRuleByManufacturer != null)
+            return FilterRuleResult(filterRuleByManufacturer.FilterType);
 
         // With no specific rule the default is inverted: a MonitoringSpecific default blocks
         // unlisted models, a BlockingSpecific default allows them.
