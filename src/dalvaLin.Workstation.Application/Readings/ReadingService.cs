@@ -55,8 +55,7 @@ public class ReadingService : IReadingService
 
         if (result.IsFailure)
         {
-            // The cast selects the failure side of the implicit conversion into Result.
-            return (Exception)result.Failure;
+            return result.Failure;
         }
 
         List<Reading> readings = [];
