@@ -34,9 +34,7 @@ public static class JsonHelper
         // back as the written types.
         if (typeNameHandling) settings.TypeNameHandling = TypeNameHandling.All;
         
-        var json = JsonConvert.SerializeObject(value, settings);
-
-        return json;
+        return JsonConvert.SerializeObject(value, settings);
     }
 
     public static T Deserialize<T>(string value, CultureInfo? culture = null, bool typeNameHandling = false)
