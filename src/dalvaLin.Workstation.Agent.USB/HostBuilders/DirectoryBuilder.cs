@@ -18,7 +18,7 @@ internal static class DirectoryBuilder
         {
             // An absent or empty "Agent:WorkFolder" key falls back to the built-in default, so a
             // folder is always created.
-            var folder = hostingContext.Configuration["Agent:WorkFolder"];
+            var folder = hostingContext.Configuration[AgentSettingsKeys.WorkFolder];
             if (string.IsNullOrEmpty(folder))
                 folder = AgentSettingsDefaults.WorkFolder;
             // CreateDirectory does nothing when the folder already exists and creates missing

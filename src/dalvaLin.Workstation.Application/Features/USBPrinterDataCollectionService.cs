@@ -16,6 +16,7 @@ using dalvaLin.Workstation.Domain.PrintQueue;
 using dalvaLin.Workstation.Domain.Printers.Collectors;
 using dalvaLin.Workstation.Domain.Printers.Readings;
 using dalvaLin.Workstation.Domain.Repository;
+using dalvaLin.Workstation.Domain.Settings;
 using dalvaLin.Workstation.Infra.Helper;
 using dalvaLin.Workstation.Infra.OrbixRemoteSettings;
 using dalvaLin.Workstation.Infra.SDK;
@@ -191,7 +192,7 @@ public class USBPrinterDataCollectionService : BackgroundServiceExceptionHandler
         try
         {
             string downloadConfigurationIntervalSetting =
-            _appSettingsHelper.GetDynamic<string>("Orbix:DownloadConfigurationInterval").Success;
+            _appSettingsHelper.GetDynamic<string>(AgentSettingsKeys.DownloadIntervals).Success;
 
             if (!string.IsNullOrWhiteSpace(downloadConfigurationIntervalSetting))
             {
@@ -230,7 +231,7 @@ public class USBPrinterDataCollectionService : BackgroundServiceExceptionHandler
 
         try
         {
-            string? sendInformationInterval = _appSettingsHelper.GetDynamic<string>("Orbix:SendInformationInterval").Success;
+            string? sendInformationInterval = _appSettingsHelper.GetDynamic<string>(AgentSettingsKeys.SendMonitoringDataInterval).Success;
 
             if (!string.IsNullOrWhiteSpace(sendInformationInterval))
             {
@@ -352,14 +353,14 @@ public class USBPrinterDataCollectionService : BackgroundServiceExceptionHandler
     {
         if (_timerOfConfigurationDownload is not null && _timerOfMonitoring is not null)
         {
-            int sendInfoMinutes = GetIntervalMinutes("Orbix:SendInformationInterval");
+            int sendInfoMinutes = GetIntervalMinutes(AgentSettingsKeys.SendMonitoringDataInterval);
             if (sendInfoMinutes != _sendInfoMinutes)
             {
                 _timerOfMonitoring.Change(TimeSpan.FromMinutes(sendInfoMinutes), TimeSpan.FromMinutes(sendInfoMinutes));
                 _sendInfoMinutes = sendInfoMinutes;
             }
 
-            int downloadConfigMinutes = GetIntervalMinutes("Orbix:DownloadConfigurationInterval");
+            int downloadConfigMinutes = GetIntervalMinutes(AgentSettingsKeys.DownloadIntervals);
             _timerOfConfigurationDownload.Change(TimeSpan.FromMinutes(downloadConfigMinutes), TimeSpan.FromMinutes(downloadConfigMinutes));
         }
     }

@@ -3,6 +3,7 @@ using dalvaLin.Infra.Results;
 using dalvaLin.Sdk.DataCollector;
 using dalvaLin.Workstation.Domain.Parameters;
 using dalvaLin.Workstation.Domain.Repository;
+using dalvaLin.Workstation.Domain.Settings;
 using dalvaLin.Workstation.Domain.Settings.SDKSettings;
 using dalvaLin.Workstation.Infra.Helper;
 using FensaTra.SDK.Setup;
@@ -74,16 +75,16 @@ public class RemoteConfiguration : IRemoteConfiguration
 			// Only the Hours and Minutes parts are counted. For 1 hour 30 minutes: 1 * 60 + 30 =
 			// 90.
 			downloadConfigurationIntervalInMinutes += remoteSettings.SyncSettings.DownloadInterval.Minutes;
-			_appSettingsHelper.UpdateDynamic<int>("Orbix:DownloadConfigurationInterval", downloadConfigurationIntervalInMinutes);
+			_appSettingsHelper.UpdateDynamic<int>(AgentSettingsKeys.DownloadIntervals, downloadConfigurationIntervalInMinutes);
 
 			//Send monitoring data interval
 			var sendMonitoringDataIntervalInMinutes = remoteSettings.SyncSettings.SendMonitoringDataInterval.Hours * 60;
 			sendMonitoringDataIntervalInMinutes += remoteSettings.SyncSettings.SendMonitoringDataInterval.Minutes;
-			_appSettingsHelper.UpdateDynamic<int>("Orbix:SendInformationInterval", sendMonitoringDataIntervalInMinutes);
+			_appSettingsHelper.UpdateDynamic<int>(AgentSettingsKeys.SendMonitoringDataInterval, sendMonitoringDataIntervalInMinutes);
 
 			//Enable Supply Counter Monitoring flag
 			var supplyMonitoring = remoteSettings.MonitoringSettings.EnableCounterSupplyMonitoring;
-			_appSettingsHelper.UpdateDynamic<bool>("MonitoringSettings:EnableCounterSupplyMonitoring", supplyMonitoring);
+			_appSettingsHelper.UpdateDynamic<bool>(AgentSettingsKeys.EnableCounterSupplyMonitoring, supplyMonitoring);
 
 			AgentSDK.Log.Trace("Remote configurations: " + JsonConvert.SerializeObject(remoteSettings));
 

@@ -9,6 +9,7 @@ using dalvaLin.Workstation.Domain.Printers.Details.Resolvers;
 using FensaTra.SDK.Setup;
 using dalvaLin.Workstation.Domain.Exceptions;
 using dalvaLin.Workstation.Domain.Serial;
+using dalvaLin.Workstation.Domain.Settings;
 using dalvaLin.Workstation.Infra.Helper;
 
 namespace dalvaLin.Workstation.Application.Features.Collectors;
@@ -105,7 +106,7 @@ public class LinuxUsbPrinterCollector : IUSBPrinterCollector
             }
 
             var monitoringCounterAndSupplies =
-                _appSettingsHelper.GetDynamic<bool>("MonitoringSettings:EnableCounterSupplyMonitoring");
+                _appSettingsHelper.GetDynamic<bool>(AgentSettingsKeys.EnableCounterSupplyMonitoring);
 
             if (!monitoringCounterAndSupplies.Success)
             {

@@ -8,6 +8,7 @@ using dalvaLin.Workstation.Domain.Printers.Details.Loaders;
 using dalvaLin.Workstation.Domain.Printers.Details.Resolvers;
 using dalvaLin.Workstation.Domain.Printers.PnPEntities;
 using dalvaLin.Workstation.Domain.Serial;
+using dalvaLin.Workstation.Domain.Settings;
 using dalvaLin.Workstation.Domain.Settings.SDKSettings;
 using dalvaLin.Workstation.Infra.Helper;
 using IRemoteLogger = dalvaLin.Workstation.Infra.Helper.IRemoteLogger;
@@ -114,7 +115,7 @@ public class USBPrinterDetailsLoader : IUSBPrinterDetailsLoader
 
             // Only the Success flag is read, so collection is skipped whenever Success is false.
             var monitoringCounterAndSupplies =
-                _appSettingsHelper.GetDynamic<bool>("MonitoringSettings:EnableCounterSupplyMonitoring");
+                _appSettingsHelper.GetDynamic<bool>(AgentSettingsKeys.EnableCounterSupplyMonitoring);
 
             if (!monitoringCounterAndSupplies.Success)
             {

@@ -77,7 +77,7 @@ namespace dalvaLin.Workstation.Infra.Communication.Proxies.Helper
 
             // Writes false into the settings file so the next start does not retry this proxy. The
             // returned Result of the write is ignored.
-            UpdateDynamic("ProxySettings:IsEnabled", false);
+            UpdateDynamic(AgentSettingsKeys.IsEnabled, false);
 
             return new Exception("Failed to configure Web Proxy");
         }
