@@ -85,11 +85,11 @@ public class PrintQueuePauseService : IPrintQueuePauseService
         status.IsPaused = false;
         status.LastChange = DateTime.Now;
 
-        var upsertResult = _statusRepository.DeleteByPrinterName(printerName);
+        var deleteResult = _statusRepository.DeleteByPrinterName(printerName);
 
-        if (upsertResult.IsFailure)
+        if (deleteResult.IsFailure)
         {
-            AgentSDK.Log.Error($"Failed to delete pause status for printer '{printerName}': {upsertResult.Failure?.Message}");
+            AgentSDK.Log.Error($"Failed to delete pause status for printer '{printerName}': {deleteResult.Failure?.Message}");
             return false;
         }
 
