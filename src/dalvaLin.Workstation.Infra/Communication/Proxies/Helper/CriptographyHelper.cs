@@ -57,11 +57,11 @@ namespace dalvaLin.Workstation.Infra.Communication.Proxies.Helper
             }
         }
 
-        public static string Decrypt(string plainText, string key)
+        public static string Decrypt(string cipherText, string key)
         {
             // Null or empty input gives an empty string, so an unset stored credential becomes an
             // empty one.
-            if (string.IsNullOrEmpty(plainText))
+            if (string.IsNullOrEmpty(cipherText))
             {
                 return string.Empty;
             }
@@ -77,7 +77,7 @@ namespace dalvaLin.Workstation.Infra.Communication.Proxies.Helper
 
                 aes.Key = Convert.FromBase64String(key);
 
-                byte[] input = Convert.FromBase64String(plainText);
+                byte[] input = Convert.FromBase64String(cipherText);
                 // The input must be base64 of a JSON object with string values for "iv",
                 // "value" and "mac".
                 Dictionary<string, string> payload = JsonConvert.DeserializeObject<Dictionary<string, string>>(_encoding.GetString(input))!;
