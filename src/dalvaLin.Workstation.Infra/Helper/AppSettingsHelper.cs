@@ -52,9 +52,7 @@ namespace dalvaLin.Workstation.Infra.Helper
                 var json = File.ReadAllText(AppSettingsPath);               
                 _jsonObj = JsonConvert.DeserializeObject(json);
 
-                var value = GetValueRecursively<T>(sectionPathKey, _jsonObj);
-
-                return value;
+                return GetValueRecursively<T>(sectionPathKey, _jsonObj);
             }
             catch (Exception ex)
             {
