@@ -38,7 +38,7 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.Kyoce
             // starts from zero and ends as the sum of these nine reads.
             for (int j = 1; printerDevice.IsColor && j <= 9; j++)
             {
-                contador.Mono += (int)SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.1347.42.2.1.1.1.7.1." + j, this.printerDevice);
+                contador.Mono += SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.1347.42.2.1.1.1.7.1." + j, this.printerDevice);
             }
 
             // Color is whatever the total holds beyond the mono sum, e.g. Total 1000 and Mono 800

@@ -85,8 +85,8 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.Lexma
             {
                 // Removes fax send and fax colour print, duplex, and all copy counters. SendTotal
                 // and FaxMonoSend-related totals outside this list stay in.
-                if (item.Type == CounterType.FaxMonoSend || (int)item.Type == (int)CounterType.FaxColorPrint || item.Type == CounterType.FaxColorSend || (int)item.Type == (int)CounterType.RectoVerso || (int)item.Type == (int)CounterType.CopyRecto
-                    || (int)item.Type == (int)CounterType.CopyVerso || (int)item.Type == (int)CounterType.CopyMono || (int)item.Type == (int)CounterType.CopyColor)
+                if (item.Type == CounterType.FaxMonoSend || item.Type == CounterType.FaxColorPrint || item.Type == CounterType.FaxColorSend || item.Type == CounterType.RectoVerso || item.Type == CounterType.CopyRecto
+                    || item.Type == CounterType.CopyVerso || item.Type == CounterType.CopyMono || item.Type == CounterType.CopyColor)
                 {
                     this.printerDevice.CountersList.Remove(item);
                 }

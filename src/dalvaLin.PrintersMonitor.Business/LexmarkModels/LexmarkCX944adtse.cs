@@ -84,8 +84,8 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.Lexma
             {
                 // Removes send total, all fax send/print and all copy and duplex counters.
                 // FaxMonoPrint appears twice, which has no effect.
-                if (item.Type == CounterType.SendTotal || item.Type == CounterType.FaxMonoSend || item.Type == CounterType.FaxColorSend || item.Type == CounterType.FaxMonoPrint || (int)item.Type == (int)CounterType.FaxColorPrint
-                    || (int)item.Type == (int)CounterType.CopyMono || (int)item.Type == (int)CounterType.CopyColor || (int)item.Type == (int)CounterType.CopyRecto || (int)item.Type == (int)CounterType.CopyVerso || (int)item.Type == (int)CounterType.RectoVerso || item.Type == CounterType.FaxMonoPrint)
+                if (item.Type == CounterType.SendTotal || item.Type == CounterType.FaxMonoSend || item.Type == CounterType.FaxColorSend || item.Type == CounterType.FaxMonoPrint || item.Type == CounterType.FaxColorPrint
+                    || item.Type == CounterType.CopyMono || item.Type == CounterType.CopyColor || item.Type == CounterType.CopyRecto || item.Type == CounterType.CopyVerso || item.Type == CounterType.RectoVerso || item.Type == CounterType.FaxMonoPrint)
                 {
                     this.printerDevice.CountersList.Remove(item);
                 }

@@ -128,7 +128,7 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.Okida
 
             // The false flag is passed for all drums, belt and fuser on this model, where Es4140
             // passes true.
-            supply.CalcStatusSupply(supply.MaxCapacity, (int)supply.Level, false);
+            supply.CalcStatusSupply(supply.MaxCapacity, supply.Level, false);
 
             Statistic.AddSupply(printerDevice, supply);
 
@@ -144,7 +144,7 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.Okida
                 supply.Level = (int)SupplyEventMessageType.Ok;
             }
 
-            supply.CalcStatusSupply(supply.MaxCapacity, (int)supply.Level, false);
+            supply.CalcStatusSupply(supply.MaxCapacity, supply.Level, false);
             Statistic.AddSupply(printerDevice, supply);
 
             supply = new Supply(SupplyType.DrumCartridge);
@@ -159,7 +159,7 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.Okida
                 supply.Level = (int)SupplyEventMessageType.Ok;
             }
 
-            supply.CalcStatusSupply(supply.MaxCapacity, (int)supply.Level, false);
+            supply.CalcStatusSupply(supply.MaxCapacity, supply.Level, false);
             Statistic.AddSupply(printerDevice, supply);
 
             supply = new Supply(SupplyType.DrumCartridge);
@@ -173,7 +173,7 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.Okida
             {
                 supply.Level = (int)SupplyEventMessageType.Ok;
             }
-            supply.CalcStatusSupply(supply.MaxCapacity, (int)supply.Level, false);
+            supply.CalcStatusSupply(supply.MaxCapacity, supply.Level, false);
 
             Statistic.AddSupply(printerDevice, supply);
 
@@ -189,7 +189,7 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.Okida
                 supply.Level = (int)SupplyEventMessageType.Ok;
             }
 
-            supply.CalcStatusSupply(supply.MaxCapacity, (int)supply.Level, false);
+            supply.CalcStatusSupply(supply.MaxCapacity, supply.Level, false);
 
             Statistic.AddSupply(printerDevice, supply);
 
@@ -205,7 +205,7 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.Okida
                 supply.Level = (int)SupplyEventMessageType.Ok;
             }
 
-            supply.CalcStatusSupply(supply.MaxCapacity, (int)supply.Level, false);
+            supply.CalcStatusSupply(supply.MaxCapacity, supply.Level, false);
 
             Statistic.AddSupply(printerDevice, supply);
 

@@ -78,7 +78,7 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.Okida
             {
                 supply.Level = (int)SupplyEventMessageType.Ok;
             }
-            supply.CalcStatusSupply(supply.MaxCapacity, (int)supply.Level, true);
+            supply.CalcStatusSupply(supply.MaxCapacity, supply.Level, true);
             Statistic.AddSupply(printerDevice, supply);
 
           

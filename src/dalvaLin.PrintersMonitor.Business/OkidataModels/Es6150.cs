@@ -18,7 +18,7 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.Okida
 		public Es6150(PrinterDevice printerDevice)
 		{
 			this.printerDevice = printerDevice;
-			FensaTra.SDK.Setup.AgentSDK.Log.Debug((string)$"Reading => {this.printerDevice.Manufacturer}, {this.printerDevice.Model}, {this.printerDevice.IpAddressResolved}");
+			FensaTra.SDK.Setup.AgentSDK.Log.Debug($"Reading => {this.printerDevice.Manufacturer}, {this.printerDevice.Model}, {this.printerDevice.IpAddressResolved}");
 		}
 
 		public override void LoadSuppliesList()

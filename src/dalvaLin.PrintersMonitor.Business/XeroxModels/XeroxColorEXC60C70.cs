@@ -157,7 +157,7 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.Xerox
                             // remaining; the capacity is then set to -2.
                             if ((supply.Level > 100) && (supply.MaxCapacity > 100))
                             {
-                                supply.StatusRemain = Convert.ToInt32((double)((double)supply.Level / (double)supply.MaxCapacity) * 100);
+                                supply.StatusRemain = Convert.ToInt32(((double)supply.Level / (double)supply.MaxCapacity) * 100);
                                 supply.MaxCapacity = -2;
                             }
 

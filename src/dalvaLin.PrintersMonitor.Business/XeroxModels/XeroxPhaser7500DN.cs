@@ -240,7 +240,7 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.Xerox
 						catch
 						{
 							//Based on standard count of pages by level
-							objSupply.Level = (int)(objSupply.Level * 3);
+							objSupply.Level = objSupply.Level * 3;
 						}
 					}
 
