@@ -73,7 +73,7 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.Kyoce
         {
             base.LoadCountersList();
 
-            Counter a_m3, a_m4, a_m6, a_m7, a_m8, a_m9, a_m10, a_m11, a_m12, a_m13, a_m14, a_m26;
+            Counter totalCounter, printMonoCounter, scanCounter, scanPaperCounter, copyPaperCounter, printCounter, duplexCounter, copyMonoCounter, averageScanCounter, averagePrintCounter, faxPaperCounter, printPaperCounter;
             // The loop walks a ToList copy, so Remove on the real list does not break the
             // enumeration.
             foreach (var countr in this.printerDevice.CountersList.ToList())
@@ -100,64 +100,64 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.Kyoce
 
             // On a mono device every page is black, so Mono is set equal to Total on the counters
             // that carry both.
-            a_m3 = new Counter(CounterType.Total);
-            a_m3.Total = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.1347.42.3.1.1.1.1.1", this.printerDevice);
-            a_m3.Mono = a_m3.Total;
-            Statistic.AddCounter(this.printerDevice, a_m3);
+            totalCounter = new Counter(CounterType.Total);
+            totalCounter.Total = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.1347.42.3.1.1.1.1.1", this.printerDevice);
+            totalCounter.Mono = totalCounter.Total;
+            Statistic.AddCounter(this.printerDevice, totalCounter);
 
-            a_m4 = new Counter(CounterType.PrintMono);
-            a_m4.Total = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.1347.42.3.1.1.1.1.2", this.printerDevice);
-            a_m4.Mono = a_m4.Total;
-            Statistic.AddCounter(this.printerDevice, a_m4);
+            printMonoCounter = new Counter(CounterType.PrintMono);
+            printMonoCounter.Total = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.1347.42.3.1.1.1.1.2", this.printerDevice);
+            printMonoCounter.Mono = printMonoCounter.Total;
+            Statistic.AddCounter(this.printerDevice, printMonoCounter);
 
-            a_m6 = new Counter(CounterType.ScanCounter);
-            a_m6.Total = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.1347.42.3.1.1.1.1.4", this.printerDevice);
-            a_m6.Mono = a_m6.Total;
-            Statistic.AddCounter(this.printerDevice, a_m6);
+            scanCounter = new Counter(CounterType.ScanCounter);
+            scanCounter.Total = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.1347.42.3.1.1.1.1.4", this.printerDevice);
+            scanCounter.Mono = scanCounter.Total;
+            Statistic.AddCounter(this.printerDevice, scanCounter);
 
-            a_m11 = new Counter(CounterType.CopyMono);
-            a_m11.Total = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.1347.42.2.5.1.1.2.1", this.printerDevice);
-            a_m11.Mono = a_m11.Total;
-            Statistic.AddCounter(this.printerDevice, a_m11);
+            copyMonoCounter = new Counter(CounterType.CopyMono);
+            copyMonoCounter.Total = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.1347.42.2.5.1.1.2.1", this.printerDevice);
+            copyMonoCounter.Mono = copyMonoCounter.Total;
+            Statistic.AddCounter(this.printerDevice, copyMonoCounter);
 
             // The counters from here on set only Total; Mono keeps whatever the Counter
             // constructor gives it.
-            a_m7 = new Counter(CounterType.ScanPaper);
-            a_m7.Total = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.1347.42.3.1.3.1.1.2", this.printerDevice);
-            Statistic.AddCounter(this.printerDevice, a_m7);
+            scanPaperCounter = new Counter(CounterType.ScanPaper);
+            scanPaperCounter.Total = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.1347.42.3.1.3.1.1.2", this.printerDevice);
+            Statistic.AddCounter(this.printerDevice, scanPaperCounter);
 
-            a_m9 = new Counter(CounterType.PrintCounter);
-            a_m9.Total = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.1347.42.3.1.3.1.1.4", this.printerDevice);
-            Statistic.AddCounter(this.printerDevice, a_m9);
+            printCounter = new Counter(CounterType.PrintCounter);
+            printCounter.Total = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.1347.42.3.1.3.1.1.4", this.printerDevice);
+            Statistic.AddCounter(this.printerDevice, printCounter);
 
-            a_m10 = new Counter(CounterType.Duplex);
-            a_m10.Total = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.1347.42.3.1.4.1.1.1", this.printerDevice);
-            Statistic.AddCounter(this.printerDevice, a_m10);
+            duplexCounter = new Counter(CounterType.Duplex);
+            duplexCounter.Total = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.1347.42.3.1.4.1.1.1", this.printerDevice);
+            Statistic.AddCounter(this.printerDevice, duplexCounter);
 
-            a_m12 = new Counter(CounterType.AverageScan);
-            a_m12.Total = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.1347.42.2.1.1.1.6.1.1", this.printerDevice);
-            Statistic.AddCounter(this.printerDevice, a_m12);
+            averageScanCounter = new Counter(CounterType.AverageScan);
+            averageScanCounter.Total = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.1347.42.2.1.1.1.6.1.1", this.printerDevice);
+            Statistic.AddCounter(this.printerDevice, averageScanCounter);
 
-            a_m13 = new Counter(CounterType.AveragePrint);
-            a_m13.Total = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.1347.42.2.1.1.1.6.1.3", this.printerDevice);
-            Statistic.AddCounter(this.printerDevice, a_m13);
+            averagePrintCounter = new Counter(CounterType.AveragePrint);
+            averagePrintCounter.Total = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.1347.42.2.1.1.1.6.1.3", this.printerDevice);
+            Statistic.AddCounter(this.printerDevice, averagePrintCounter);
 
             //Copy Pages
-            a_m8 = new Counter(CounterType.CopyPaper);
-            a_m8.Total = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.1347.42.2.1.1.1.6.1.5", this.printerDevice);
-            Statistic.AddCounter(this.printerDevice, a_m8);
+            copyPaperCounter = new Counter(CounterType.CopyPaper);
+            copyPaperCounter.Total = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.1347.42.2.1.1.1.6.1.5", this.printerDevice);
+            Statistic.AddCounter(this.printerDevice, copyPaperCounter);
 
-            a_m14 = new Counter(CounterType.FaxPaper);
-            a_m14.Total = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.1347.42.2.1.1.1.6.1.6", this.printerDevice);
-            Statistic.AddCounter(this.printerDevice, a_m14);
+            faxPaperCounter = new Counter(CounterType.FaxPaper);
+            faxPaperCounter.Total = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.1347.42.2.1.1.1.6.1.6", this.printerDevice);
+            Statistic.AddCounter(this.printerDevice, faxPaperCounter);
 
             //Print Pages
-            a_m26 = new Counter(CounterType.PrintPaper);
+            printPaperCounter = new Counter(CounterType.PrintPaper);
             // Print pages are the sum of two OIDs, for example 1200 + 300 = 1500. Both reads must
             // succeed before the counter is added.
-            a_m26.Total = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.1347.42.2.1.1.1.6.1.8", this.printerDevice);
-            a_m26.Total += SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.1347.42.2.1.1.1.6.1.9", this.printerDevice);
-            Statistic.AddCounter(this.printerDevice, a_m26);
+            printPaperCounter.Total = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.1347.42.2.1.1.1.6.1.8", this.printerDevice);
+            printPaperCounter.Total += SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.1347.42.2.1.1.1.6.1.9", this.printerDevice);
+            Statistic.AddCounter(this.printerDevice, printPaperCounter);
         }
     }
 }

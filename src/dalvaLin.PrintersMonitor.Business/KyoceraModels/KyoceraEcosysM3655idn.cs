@@ -102,20 +102,20 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.Kyoce
 
             // Mono is read first and Total copied from it, because on a mono device the two are
             // equal.
-            Counter a_m11 = new Counter(CounterType.CopyMono);
-            a_m11.Mono = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.1347.42.2.5.1.1.2.1", this.printerDevice);
-            a_m11.Total = a_m11.Mono;
-            Statistic.AddCounter(this.printerDevice, a_m11);
+            Counter copyMonoCounter = new Counter(CounterType.CopyMono);
+            copyMonoCounter.Mono = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.1347.42.2.5.1.1.2.1", this.printerDevice);
+            copyMonoCounter.Total = copyMonoCounter.Mono;
+            Statistic.AddCounter(this.printerDevice, copyMonoCounter);
 
-            Counter a_m3 = new Counter(CounterType.Total);
-            a_m3.Mono = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.1347.42.3.1.1.1.1.1", this.printerDevice);
-            a_m3.Total = a_m3.Mono;
-            Statistic.AddCounter(this.printerDevice, a_m3);
+            Counter totalCounter = new Counter(CounterType.Total);
+            totalCounter.Mono = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.1347.42.3.1.1.1.1.1", this.printerDevice);
+            totalCounter.Total = totalCounter.Mono;
+            Statistic.AddCounter(this.printerDevice, totalCounter);
 
-            Counter a_m4 = new Counter(CounterType.PrintMono);
-            a_m4.Mono = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.1347.42.3.1.1.1.1.2", this.printerDevice);
-            a_m4.Total = a_m4.Mono;
-            Statistic.AddCounter(this.printerDevice, a_m4);
+            Counter printMonoCounter = new Counter(CounterType.PrintMono);
+            printMonoCounter.Mono = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.1347.42.3.1.1.1.1.2", this.printerDevice);
+            printMonoCounter.Total = printMonoCounter.Mono;
+            Statistic.AddCounter(this.printerDevice, printMonoCounter);
 
             // This runs after the three new counters are added. None of them is a PrintCounter, so
             // only base entries are relabelled to Duplex.

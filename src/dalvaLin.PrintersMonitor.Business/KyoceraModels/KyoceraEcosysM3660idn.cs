@@ -21,22 +21,22 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.Kyoce
         {
             base.LoadCountersList();
 
-            // The variable name a_m26 holds the CopyMono reading here. Total and Mono are equal on
+            // The variable name copyMonoCounter holds the CopyMono reading here. Total and Mono are equal on
             // a mono device.
-            Counter a_m26 = new Counter(CounterType.CopyMono);
-            a_m26.Total = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.1347.42.2.5.1.1.2.1", this.printerDevice);
-            a_m26.Mono = a_m26.Total;
-            Statistic.AddCounter(this.printerDevice, a_m26);
+            Counter copyMonoCounter = new Counter(CounterType.CopyMono);
+            copyMonoCounter.Total = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.1347.42.2.5.1.1.2.1", this.printerDevice);
+            copyMonoCounter.Mono = copyMonoCounter.Total;
+            Statistic.AddCounter(this.printerDevice, copyMonoCounter);
 
-            Counter a_m4 = new Counter(CounterType.PrintMono);
-            a_m4.Total = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.1347.42.3.1.1.1.1.2", this.printerDevice);
-            a_m4.Mono = a_m4.Total;
-            Statistic.AddCounter(this.printerDevice, a_m4);
+            Counter printMonoCounter = new Counter(CounterType.PrintMono);
+            printMonoCounter.Total = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.1347.42.3.1.1.1.1.2", this.printerDevice);
+            printMonoCounter.Mono = printMonoCounter.Total;
+            Statistic.AddCounter(this.printerDevice, printMonoCounter);
 
-            Counter a_m3 = new Counter(CounterType.Total);
-            a_m3.Total = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.1347.42.3.1.1.1.1.1", this.printerDevice);
-            a_m3.Mono = a_m3.Total;
-            Statistic.AddCounter(this.printerDevice, a_m3);
+            Counter totalCounter = new Counter(CounterType.Total);
+            totalCounter.Total = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.1347.42.3.1.1.1.1.1", this.printerDevice);
+            totalCounter.Mono = totalCounter.Total;
+            Statistic.AddCounter(this.printerDevice, totalCounter);
 
 
             // Base PrintCounter entries are reported as Duplex for this model. The three counters

@@ -80,19 +80,19 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.Kyoce
                 }
             }
 
-            Counter a_m3 = new Counter(CounterType.Total);
+            Counter totalCounter = new Counter(CounterType.Total);
             // A single read fills both Mono and Total, so the two cannot disagree.
-            a_m3.Mono = a_m3.Total = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.1347.42.3.1.1.1.1.1", this.printerDevice);
-            Statistic.AddCounter(this.printerDevice, a_m3);
+            totalCounter.Mono = totalCounter.Total = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.1347.42.3.1.1.1.1.1", this.printerDevice);
+            Statistic.AddCounter(this.printerDevice, totalCounter);
 
-            Counter a_m4 = new Counter(CounterType.PrintMono);
-            a_m4.Mono = a_m4.Total = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.1347.42.3.1.1.1.1.2", this.printerDevice);
-            Statistic.AddCounter(this.printerDevice, a_m4);
+            Counter printMonoCounter = new Counter(CounterType.PrintMono);
+            printMonoCounter.Mono = printMonoCounter.Total = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.1347.42.3.1.1.1.1.2", this.printerDevice);
+            Statistic.AddCounter(this.printerDevice, printMonoCounter);
 
-            Counter a_m11 = new Counter(CounterType.CopyMono);
+            Counter copyMonoCounter = new Counter(CounterType.CopyMono);
             // Only Total is set on this CopyMono counter.
-            a_m11.Total = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.1347.42.2.5.1.1.2.1", this.printerDevice);
-            Statistic.AddCounter(this.printerDevice, a_m11);
+            copyMonoCounter.Total = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.1347.42.2.5.1.1.2.1", this.printerDevice);
+            Statistic.AddCounter(this.printerDevice, copyMonoCounter);
         }
 
     }

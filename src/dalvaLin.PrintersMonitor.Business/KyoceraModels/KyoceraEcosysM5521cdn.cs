@@ -112,9 +112,9 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.Kyoce
 
             // This CopyMono counter is added after the loop, so the relabelling above never sees
             // it.
-            Counter a_m11 = new Counter(CounterType.CopyMono);
-            a_m11.Total = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.1347.42.2.5.1.1.2.1", this.printerDevice);
-            Statistic.AddCounter(this.printerDevice, a_m11);
+            Counter copyMonoCounter = new Counter(CounterType.CopyMono);
+            copyMonoCounter.Total = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.1347.42.2.5.1.1.2.1", this.printerDevice);
+            Statistic.AddCounter(this.printerDevice, copyMonoCounter);
         }
     }
 }

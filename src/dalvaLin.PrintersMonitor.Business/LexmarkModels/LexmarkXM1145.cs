@@ -51,20 +51,20 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.Lexma
         /// </summary>
         public override string GetFirmwareVersion()
         {
-            string _oideout1 = ".1.3.6.1.4.1.641.6.3.3.1.6.1.";
-            string _oideout2 = ".1.3.6.1.4.1.641.6.3.3.1.7.1.";
-            string _sret = string.Empty;
+            string nameOidPrefix = ".1.3.6.1.4.1.641.6.3.3.1.6.1.";
+            string valueOidPrefix = ".1.3.6.1.4.1.641.6.3.3.1.7.1.";
+            string firmwareVersion = string.Empty;
             int _qty = 13;
 
             for (int i = 1; i <= _qty; i++)
             {
-                _sret = _sret + SnmpHelper.GetResponse(_oideout1 + i.ToString(), printerDevice).ToString() + " " + SnmpHelper.GetResponse(_oideout2 + i.ToString(), printerDevice).ToString();
+                firmwareVersion = firmwareVersion + SnmpHelper.GetResponse(nameOidPrefix + i.ToString(), printerDevice).ToString() + " " + SnmpHelper.GetResponse(valueOidPrefix + i.ToString(), printerDevice).ToString();
                 if (i != _qty)
                 {
-                    _sret += "¬";
+                    firmwareVersion += "¬";
                 }
             }
-            return _sret;
+            return firmwareVersion;
         }
         public override void LoadSuppliesList()
         {

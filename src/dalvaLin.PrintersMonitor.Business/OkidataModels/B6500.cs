@@ -65,9 +65,9 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.Okida
 		/// </summary>
 		public override void LoadCountersList()
 		{
-			Counter cunt = new Counter(CounterType.TotalPages);
-			cunt.Total = SnmpHelper.GetResponseInt32(OidGeneral, printerDevice);
-			Statistic.AddCounter(printerDevice, cunt);
+			Counter totalPagesCounter = new Counter(CounterType.TotalPages);
+			totalPagesCounter.Total = SnmpHelper.GetResponseInt32(OidGeneral, printerDevice);
+			Statistic.AddCounter(printerDevice, totalPagesCounter);
 
 			Counter jointPagesPrinted = new Counter(CounterType.TotalImpressoes);
 			jointPagesPrinted.Total = SnmpHelper.GetResponseInt32(OidGeneral, printerDevice);

@@ -105,11 +105,11 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.Ricoh
                 if (htmlsempresa.ToLower().IndexOf("duplex total page") > -1)
                 {
                     int indx = htmlsempresa.ToLower().IndexOf("%");
-                    int fel = htmlsempresa.ToLower().IndexOf("</td", indx);
-                    string ppvalor = htmlsempresa.Substring(indx, fel - indx);
-                    int ppvl = FormatParserCounter(ppvalor);
+                    int valueEnd = htmlsempresa.ToLower().IndexOf("</td", indx);
+                    string ppvalor = htmlsempresa.Substring(indx, valueEnd - indx);
+                    int duplexTotal = FormatParserCounter(ppvalor);
                     Counter counter = new Counter(CounterType.PrintDuplex);
-                    counter.Total = ppvl;
+                    counter.Total = duplexTotal;
                     counter.Mono = counter.Total;
                     Statistic.AddCounter(printerDevice, counter);
                 }

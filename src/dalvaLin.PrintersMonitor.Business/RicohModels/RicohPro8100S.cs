@@ -45,14 +45,14 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.Ricoh
             
             // This is the second black toner at index 2, tagged " K2" and stored the same way as
             // the first.
-            Supply sWm = new Supply(SupplyType.Toner);
-            sWm.Description = SnmpHelper.GetResponse(".1.3.6.1.4.1.367.3.2.1.2.24.1.1.3.2", printerDevice).ToString();
-            sWm.Description += " K2";
-            sWm.StatusRemain = Convert.ToInt32(SnmpHelper.GetResponse(".1.3.6.1.4.1.367.3.2.1.2.24.1.1.5.2", printerDevice));
-            sWm.MaxCapacity = -2;
-            sWm.ColorantValue = "Black";
-            sWm.Level = sWm.StatusRemain;
-            Statistic.AddSupply(printerDevice, sWm);
+            Supply secondBlackToner = new Supply(SupplyType.Toner);
+            secondBlackToner.Description = SnmpHelper.GetResponse(".1.3.6.1.4.1.367.3.2.1.2.24.1.1.3.2", printerDevice).ToString();
+            secondBlackToner.Description += " K2";
+            secondBlackToner.StatusRemain = Convert.ToInt32(SnmpHelper.GetResponse(".1.3.6.1.4.1.367.3.2.1.2.24.1.1.5.2", printerDevice));
+            secondBlackToner.MaxCapacity = -2;
+            secondBlackToner.ColorantValue = "Black";
+            secondBlackToner.Level = secondBlackToner.StatusRemain;
+            Statistic.AddSupply(printerDevice, secondBlackToner);
 
         }
     }

@@ -99,18 +99,18 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.Samsu
         {
             try //CMRA-140
             {
-                int ret1 = jsonResponse.IndexOf(tagName);
-                ret1 = jsonResponse.IndexOf(":", ret1) + 1;
-                int ret2 = jsonResponse.IndexOf(",", ret1);
-                if (ret2 == -1)
+                int valueStart = jsonResponse.IndexOf(tagName);
+                valueStart = jsonResponse.IndexOf(":", valueStart) + 1;
+                int valueEnd = jsonResponse.IndexOf(",", valueStart);
+                if (valueEnd == -1)
                 {
-                    ret2 = jsonResponse.IndexOf(" ", ret1 + 1);
+                    valueEnd = jsonResponse.IndexOf(" ", valueStart + 1);
                 }
-                if (ret2 == -1)
+                if (valueEnd == -1)
                 {
-                    ret2 = jsonResponse.IndexOf("}", ret1);
+                    valueEnd = jsonResponse.IndexOf("}", valueStart);
                 }
-                return System.Convert.ToInt32(jsonResponse.Substring(ret1, ret2 - ret1).Replace(" ", "").Trim());
+                return System.Convert.ToInt32(jsonResponse.Substring(valueStart, valueEnd - valueStart).Replace(" ", "").Trim());
             }
             catch
             {

@@ -119,9 +119,9 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.Samsu
                 // and Substring then throws.
                 if (buffer.ToLower().IndexOf("center") > -1)
                 {
-                    var tmp1 = strLocal.ToLower().LastIndexOf("center");
-                    var tmp2 = strLocal.ToLower().LastIndexOf("<");
-                    string numHtmlTotal = strLocal.Substring(tmp1, tmp2 - tmp1);
+                    var totalStart = strLocal.ToLower().LastIndexOf("center");
+                    var totalEnd = strLocal.ToLower().LastIndexOf("<");
+                    string numHtmlTotal = strLocal.Substring(totalStart, totalEnd - totalStart);
                     int total = FormatParserCounter(numHtmlTotal);
 
                     var c = new Counter(CounterType.Total);
@@ -138,9 +138,9 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.Samsu
 
                 if (buffer.ToLower().IndexOf("center") > -1)
                 {
-                    var tmp3 = strLocal.ToLower().LastIndexOf("center");
-                    var tmp4 = strLocal.ToLower().LastIndexOf("<");
-                    string numHtmlBlack = strLocal.Substring(tmp3, tmp4 - tmp3);
+                    var blackStart = strLocal.ToLower().LastIndexOf("center");
+                    var blackEnd = strLocal.ToLower().LastIndexOf("<");
+                    string numHtmlBlack = strLocal.Substring(blackStart, blackEnd - blackStart);
                     int blackVal = FormatParserCounter(numHtmlBlack);
 
                     var cb = new Counter(CounterType.EquivalentImpressionsBlack);

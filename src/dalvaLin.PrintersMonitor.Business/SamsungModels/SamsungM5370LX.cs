@@ -51,13 +51,13 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.Samsu
             Statistic.AddCounter(printerDevice, scan);
 
             //2Way
-            var wa2 = new Counter(CounterType.BlackDuplex);
+            var blackDuplexCounter = new Counter(CounterType.BlackDuplex);
             // Duplex is OIDs .13 plus .14, which overlap the total and A4 counters, so the
             // counters are not disjoint.
-            wa2.Total = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.236.11.5.11.53.11.2.1.7.1.13", printerDevice);
-            wa2.Total += SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.236.11.5.11.53.11.2.1.7.1.14", printerDevice);
-            wa2.Mono = wa2.Total;
-            Statistic.AddCounter(printerDevice, wa2);
+            blackDuplexCounter.Total = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.236.11.5.11.53.11.2.1.7.1.13", printerDevice);
+            blackDuplexCounter.Total += SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.236.11.5.11.53.11.2.1.7.1.14", printerDevice);
+            blackDuplexCounter.Mono = blackDuplexCounter.Total;
+            Statistic.AddCounter(printerDevice, blackDuplexCounter);
         }
     }
 }

@@ -66,17 +66,17 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.Toshi
                 consec += 1;
             }
 
-            string obj2 = ".1.3.6.1.2.1.43.11.1.1.3.1.";
+            string colorantIndexOid = ".1.3.6.1.2.1.43.11.1.1.3.1.";
             // The index i + 1 matches the slot number used during probing, so every later loop
             // relies on SuppliesList order matching the slot order.
             for (int i = 0; i < printerDevice.SuppliesList.Count; i++)
             {
                 Supply supply2 = printerDevice.SuppliesList[i];
-                supply2.ColorantIndex = SnmpHelper.GetResponseInt32(obj2 + Convert.ToString(i + 1), printerDevice);
+                supply2.ColorantIndex = SnmpHelper.GetResponseInt32(colorantIndexOid + Convert.ToString(i + 1), printerDevice);
                 supply2.ClientControlID = OidDescriptionInitial + Convert.ToString(i + 1);
             }
 
-            string obj3 = ".1.3.6.1.2.1.43.12.1.1.4.1.";
+            string colorantValueOid = ".1.3.6.1.2.1.43.12.1.1.4.1.";
             for (int j = 0; j < printerDevice.SuppliesList.Count; j++)
             {
                 Supply supply3 = printerDevice.SuppliesList[j];
@@ -88,19 +88,19 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.Toshi
                 }
                 else
                 {
-                    supply3.ColorantValue = SnmpHelper.GetResponse(obj3 + supply3.ColorantIndex.ToString(), printerDevice).ToString();
+                    supply3.ColorantValue = SnmpHelper.GetResponse(colorantValueOid + supply3.ColorantIndex.ToString(), printerDevice).ToString();
                 }
             }
 
-            string obj6 = ".1.3.6.1.4.1.2001.1.1.1.1.100.3.1.1.100.";
-            string obj7 = ".1.3.6.1.4.1.2001.1.1.1.1.100.3.1.1.3.";
-            string obj8 = ".1.3.6.1.2.1.43.11.1.1.5.1.";
+            string maxCapacityOid = ".1.3.6.1.4.1.2001.1.1.1.1.100.3.1.1.100.";
+            string levelOid = ".1.3.6.1.4.1.2001.1.1.1.1.100.3.1.1.3.";
+            string supplyTypeOid = ".1.3.6.1.2.1.43.11.1.1.5.1.";
             for (int l = 0; l < printerDevice.SuppliesList.Count; l++)
             {
                 Supply supply6 = printerDevice.SuppliesList[l];
                 // The model-specific capacity is tried first with Unit 7; a value of zero or less
                 // falls back to the standard capacity with Unit 19.
-                supply6.MaxCapacity = SnmpHelper.GetResponseInt32(obj6 + Convert.ToString(l + 1), printerDevice);
+                supply6.MaxCapacity = SnmpHelper.GetResponseInt32(maxCapacityOid + Convert.ToString(l + 1), printerDevice);
                 supply6.Unit = 7;
                 if (supply6.MaxCapacity <= 0)
                 {
@@ -108,8 +108,8 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.Toshi
                     supply6.Unit = 19;
                 }
 
-                supply6.Type = (SupplyType)SnmpHelper.GetResponseInt32(obj8 + Convert.ToString(l + 1), printerDevice);
-                supply6.Level = SnmpHelper.GetResponseInt32(obj7 + Convert.ToString(l + 1), printerDevice);
+                supply6.Type = (SupplyType)SnmpHelper.GetResponseInt32(supplyTypeOid + Convert.ToString(l + 1), printerDevice);
+                supply6.Level = SnmpHelper.GetResponseInt32(levelOid + Convert.ToString(l + 1), printerDevice);
                 // Levels below -3 are collapsed to -2 unless they are -100; -3 becomes -100. For
                 // example, -5 gives -2 and -3 gives -100.
                 if (supply6.Level < -3 && supply6.Level != -100)

@@ -144,7 +144,7 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.Samsu
         /// </summary>
         private string GetLine(string str, int line)
         {
-            string strd = "";
+            string lineText = "";
             int n = 0;
             for (; line > 0 && n < str.Length; n++)
             {
@@ -153,18 +153,18 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.Samsu
             }
             for (; n < str.Length && str[n] != '\n'; n++)
             {
-                strd += str[n];
+                lineText += str[n];
             }
-            while (strd.Contains("\r"))
+            while (lineText.Contains("\r"))
             {
-                strd = strd.Remove(strd.IndexOf('\r'), 1);
+                lineText = lineText.Remove(lineText.IndexOf('\r'), 1);
             }
-            while (strd.Contains("\t"))
+            while (lineText.Contains("\t"))
             {
-                strd = strd.Remove(strd.IndexOf('\t'), 1);
+                lineText = lineText.Remove(lineText.IndexOf('\t'), 1);
             }
 
-            return strd;
+            return lineText;
         }
 
         public bool Contains(string name)
