@@ -117,7 +117,7 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.Samsu
         /// </summary>
         private Int32 GetValueFromJsonResponse(string tagName, string jsonResponse)
         {
-            try //CMRA-140
+            try
             {
                 Int32 valueStart = jsonResponse.IndexOf(tagName);
                 valueStart = jsonResponse.IndexOf(":", valueStart) + 1;

@@ -97,7 +97,7 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.Samsu
         /// </summary>
         private int GetValueFromJsonResponse(string tagName, string jsonResponse)
         {
-            try //CMRA-140
+            try
             {
                 int valueStart = jsonResponse.IndexOf(tagName);
                 valueStart = jsonResponse.IndexOf(":", valueStart) + 1;

@@ -418,7 +418,6 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.Xerox
                 }
                 else
                 {
-                    //Regras SC 3605866
                     if (printerDevice.Model.ToLower().Contains("workcentre 5020"))
                     {
                         // When no part number was found on a WorkCentre 5020, the capacity is
