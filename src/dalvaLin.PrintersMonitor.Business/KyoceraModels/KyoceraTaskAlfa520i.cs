@@ -44,7 +44,7 @@ public class KyoceraTaskAlfa520i : KyoceraStatistics
     {
         var totalCounter = new Counter(CounterType.Total)
         {
-            Total = SnmpHelper.GetResponseInt32(".1.3.6.1.2.1.43.10.2.1.4.1.1", PrinterDevice)
+            Total = SnmpHelper.GetResponseInt32(OidGeneral, PrinterDevice)
         };
         this.ApplyMonoAndAdd(totalCounter, true);
 

@@ -35,10 +35,10 @@ public sealed class LexmarkX500 : LexmarkStatistics, ILexmarkSupplySetter
 	{
 		int? num = null;
 		Dictionary<string, string> dictionary = new Dictionary<string, string>();
-		dictionary.Add("black", "#000000");
-		dictionary.Add("cyan", "#00ffff");
-		dictionary.Add("magenta", "#ff00ff");
-		dictionary.Add("yellow", "#ffff00");
+		dictionary.Add("black", Black);
+		dictionary.Add("cyan", Cyan);
+		dictionary.Add("magenta", Magenta);
+		dictionary.Add("yellow", Yellow);
 		foreach (Supply supply in supplies)
 		{
 			string text = supply.Description.ToLower();
@@ -46,7 +46,7 @@ public sealed class LexmarkX500 : LexmarkStatistics, ILexmarkSupplySetter
 			{
 				// Counts the coloured blocks against grey ones in the gauge next to the
 				// description.
-				num = parser.CountOccurrencys(supply.Description, dictionary[text], "#cccccc");
+				num = parser.CountOccurrencys(supply.Description, dictionary[text], Gray);
 				if (num.HasValue)
 				{
 					// Black toner is rated at 3000 pages and the others at 2000.
@@ -62,9 +62,9 @@ public sealed class LexmarkX500 : LexmarkStatistics, ILexmarkSupplySetter
 		// Entries whose gauge is not found come back null and are skipped below.
 		Supply[] array = new Supply[3]
 		{
-			CreateFromOccurrency(parser, "fuser", "Fusor", 60000, SupplyType.FuserKit, "#00ff00"),
-			CreateFromOccurrency(parser, "transfer", "Unidade FC", 120000, SupplyType.MaintenanceKit, "#00ff00"),
-			CreateFromOccurrency(parser, "belt cartridge", "Belt Unit", 60000, SupplyType.DrumCartridge, "#00ff00")
+			CreateFromOccurrency(parser, "fuser", "Fusor", 60000, SupplyType.FuserKit, Green),
+			CreateFromOccurrency(parser, "transfer", "Unidade FC", 120000, SupplyType.MaintenanceKit, Green),
+			CreateFromOccurrency(parser, "belt cartridge", "Belt Unit", 60000, SupplyType.DrumCartridge, Green)
 		};
 		foreach (Supply supply2 in array)
 		{
@@ -82,7 +82,7 @@ public sealed class LexmarkX500 : LexmarkStatistics, ILexmarkSupplySetter
 
 	private Supply CreateFromOccurrency(HtmlHelper parser, string reference, string assignName, int maxCapacity, SupplyType type, string colorBlock)
 	{
-		int? num = parser.CountOccurrencys(reference, colorBlock, "#cccccc");
+		int? num = parser.CountOccurrencys(reference, colorBlock, Gray);
 		if (num.HasValue)
 		{
 			Supply supply = new Supply();
