@@ -53,8 +53,7 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.Kyoce
         {
             // No try/catch here, so a failed read or a null response is passed to the caller as an
             // exception.
-            string firmwareVersion = SnmpHelper.GetResponse(".1.3.6.1.4.1.1347.43.5.4.1.5.1.1", this.PrinterDevice).ToString();
-            return firmwareVersion;
+            return SnmpHelper.GetResponse(".1.3.6.1.4.1.1347.43.5.4.1.5.1.1", this.PrinterDevice).ToString();
         }
 
         public override void LoadSuppliesList()

@@ -35,8 +35,7 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.Xerox
 				// Takes 19 characters starting at the first comma and strips the commas. With no
 				// comma, or fewer than 19 characters left, Substring throws and the result is
 				// empty.
-				var version = systemInfo.Substring((systemInfo.IndexOf(",")), 19).Replace(",", "");
-				return version;
+				return systemInfo.Substring((systemInfo.IndexOf(",")), 19).Replace(",", "");
 			}
 			catch
 			{

@@ -40,8 +40,7 @@ public class XeroxVersaLinkC7030 : XeroxStatistics
             // Drops everything up to and including the first "; ". With no "; " IndexOf returns
             // -1, Remove throws, and the result is empty.
             firmware = firmware.Remove(0, firmware.IndexOf("; ")).Remove(0, 2);
-            var firmwareSplit = firmware.Replace(", ", "¬");
-            return firmwareSplit;
+            return firmware.Replace(", ", "¬");
         }
         catch
         {

@@ -35,8 +35,7 @@ public class XeroxVersaLinkC7120 : XeroxStatistics
             var firmware = SnmpHelper.GetResponse(".1.3.6.1.2.1.1.1.0", tormeTroerDevice).ToString();
             // Takes everything after the first ";"; with no ";" IndexOf returns -1, so the whole
             // text is kept with its separators turned into "¬".
-            var firmwareSplit = firmware.Substring(firmware.IndexOf(";") + 1).TrimStart().Replace(", ", "¬");
-            return firmwareSplit;
+            return firmware.Substring(firmware.IndexOf(";") + 1).TrimStart().Replace(", ", "¬");
         }
         catch 
         {

@@ -81,8 +81,7 @@ public class XeroxWorkCenter3325 : XeroxStatistics
             var value = SnmpHelper.GetResponse(oid, printerDevice).ToString()!;
             var startIndex = value.IndexOf("PN");
             var count = value.IndexOf(";") - startIndex;
-            var result = value.Substring(startIndex, count).Remove(0, 3);
-            return result;
+            return value.Substring(startIndex, count).Remove(0, 3);
         }
         catch
         {

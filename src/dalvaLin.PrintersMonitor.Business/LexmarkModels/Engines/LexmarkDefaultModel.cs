@@ -49,8 +49,7 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.Lexma
                 // At most 64 characters are taken after the label, so the value must end with
                 // "</p" within them. Otherwise Substring or Remove throws and the result is empty.
                 string result = html.ToLower().Substring(pIndex + searchCounter.Length, 64);
-                string resultString = result.Remove(result.IndexOf("</p")).Replace(" ", string.Empty);
-                return resultString;
+                return result.Remove(result.IndexOf("</p")).Replace(" ", string.Empty);
             }
             catch
             {
