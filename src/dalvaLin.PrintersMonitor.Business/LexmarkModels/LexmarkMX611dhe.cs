@@ -180,14 +180,14 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.Lexma
                     totalSimpleDejam.Total = htmlHelper.ValueBuffer;
                 Statistic.AddCounter(printerDevice, totalSimpleDejam);
 
-                var pm = new Counter(CounterType.PrintMonoPrintJobsImp);
-                var jtm = new Counter(CounterType.PrintMonoJobSheets);
+                var printMonoJobsCounter = new Counter(CounterType.PrintMonoPrintJobsImp);
+                var printMonoJobSheetsCounter = new Counter(CounterType.PrintMonoJobSheets);
                 if (htmlHelper.GetValueAtRigthOfLastIndex("rede"))
                 {
-                    jtm.Total = pm.Total = htmlHelper.ValueBuffer;
+                    printMonoJobSheetsCounter.Total = printMonoJobsCounter.Total = htmlHelper.ValueBuffer;
                 }
-                Statistic.AddCounter(printerDevice, pm);
-                Statistic.AddCounter(printerDevice, jtm);
+                Statistic.AddCounter(printerDevice, printMonoJobsCounter);
+                Statistic.AddCounter(printerDevice, printMonoJobSheetsCounter);
             }
             catch (Exception)
             {

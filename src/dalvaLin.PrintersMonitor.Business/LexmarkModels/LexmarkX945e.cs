@@ -246,20 +246,20 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.Lexma
 
             //Aba Estado do Sistema
             #region Scan
-            string htmlG = html.Replace("\r", "").Replace("\n", "").Replace(" ", "");
+            string compactHtml = html.Replace("\r", "").Replace("\n", "").Replace(" ", "");
             string htmlWhere = "usodedigitaliza";
             //20.200F - Uso do Scan Digitalization
-            GetCounterInHtmlWhere(htmlG, htmlWhere, "pia", CounterType.ScansDestinationPIA, false, false,
+            GetCounterInHtmlWhere(compactHtml, htmlWhere, "pia", CounterType.ScansDestinationPIA, false, false,
                 counterList);
-            GetCounterInHtmlWhere(htmlG, htmlWhere, "fax", CounterType.ScansDestinationFax, false, false,
+            GetCounterInHtmlWhere(compactHtml, htmlWhere, "fax", CounterType.ScansDestinationFax, false, false,
                 counterList);
-            GetCounterInHtmlWhere(htmlG, htmlWhere, "rede", CounterType.ScansDestinationNetwork, false, false,
+            GetCounterInHtmlWhere(compactHtml, htmlWhere, "rede", CounterType.ScansDestinationNetwork, false, false,
                 counterList);
             // USB direct and local scans are both recorded under the network destination type, the
             // same as "rede".
-            GetCounterInHtmlWhere(htmlG, htmlWhere, "usbdireta", CounterType.ScansDestinationNetwork, false, false,
+            GetCounterInHtmlWhere(compactHtml, htmlWhere, "usbdireta", CounterType.ScansDestinationNetwork, false, false,
                 counterList);
-            GetCounterInHtmlWhere(htmlG, htmlWhere, "local", CounterType.ScansDestinationNetwork, false, false,
+            GetCounterInHtmlWhere(compactHtml, htmlWhere, "local", CounterType.ScansDestinationNetwork, false, false,
                 counterList);
             #endregion
 

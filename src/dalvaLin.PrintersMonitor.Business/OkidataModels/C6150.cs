@@ -67,7 +67,7 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.Okida
             } 
 
             //Get ColorantIndex
-            string aux2 = ".1.3.6.1.2.1.43.11.1.1.3.1."; 
+            string colorantIndexOid = ".1.3.6.1.2.1.43.11.1.1.3.1."; 
             for (int count = 0; count < _printerDevice.SuppliesList.Count; count++)
             {
                 var supply = _printerDevice.SuppliesList[count];
@@ -75,7 +75,7 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.Okida
                 {
                     // Positions in SuppliesList match SNMP indexes count + 1, which holds only
                     // because the supplies were added in index order above.
-                    supply.ColorantIndex = SnmpHelper.GetResponseInt32(aux2 + Convert.ToString(count + 1), _printerDevice);
+                    supply.ColorantIndex = SnmpHelper.GetResponseInt32(colorantIndexOid + Convert.ToString(count + 1), _printerDevice);
                     supply.ClientControlID = OidDescriptionInitial + Convert.ToString(count + 1); 
                 }
                 catch

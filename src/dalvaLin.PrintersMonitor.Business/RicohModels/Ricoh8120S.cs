@@ -29,23 +29,23 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.Ricoh
 
                 try
                 {
-                    var teste = SnmpHelper.GetResponse(descriptionBaseSupply + Ligacao.ToString(), PrinterDevice);
+                    var descriptionResponse = SnmpHelper.GetResponse(descriptionBaseSupply + Ligacao.ToString(), PrinterDevice);
                     // A reply may arrive as a plain string or as a raw octet string, and the
                     // second case is decoded from hex.
-                    if (teste is string)
+                    if (descriptionResponse is string)
                     {
-                        s.Description = teste.ToString();
+                        s.Description = descriptionResponse.ToString();
                         // These replacements turn characters the device sends into the accented
                         // letters expected in descriptions.
                         s.Description = s.Description.Replace("?", "ç").Replace("‡", "ç").Replace("Æ", "ã");
                     }
                     else
                     {
-                        if (teste is JalvaTec.Core.Net.Protocols.SNMP.SnmpV3.OctetString)
+                        if (descriptionResponse is JalvaTec.Core.Net.Protocols.SNMP.SnmpV3.OctetString)
                         {
-                            if (teste as JalvaTec.Core.Net.Protocols.SNMP.SnmpV3.OctetString != null)
+                            if (descriptionResponse as JalvaTec.Core.Net.Protocols.SNMP.SnmpV3.OctetString != null)
                             {
-                                s.Description = HexToString(teste);
+                                s.Description = HexToString(descriptionResponse);
                             }
                             s.Description = s.Description.Replace("?", "ç").Replace("‡", "ç").Replace("Æ", "ã");
                         }

@@ -166,15 +166,15 @@ public class ToshibaeStudio385s : ToshibaStatistics
         {
             var counterTemp = new Counter();
 
-            foreach (var cntrtop in printerDevice.CountersList)
+            foreach (var listedCounter in printerDevice.CountersList)
 
             {
-                if (counter.Type == cntrtop.Type)
+                if (counter.Type == listedCounter.Type)
                 {
                     counterTemp.Type = counter.Type;
-                    counterTemp.Mono += cntrtop.Mono;
-                    counterTemp.Color += cntrtop.Color;
-                    counterTemp.Total += cntrtop.Total;
+                    counterTemp.Mono += listedCounter.Mono;
+                    counterTemp.Color += listedCounter.Color;
+                    counterTemp.Total += listedCounter.Total;
                 }
             }
 

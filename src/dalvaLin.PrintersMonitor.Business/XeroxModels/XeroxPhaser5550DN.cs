@@ -69,20 +69,20 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.Xerox
                 var supply = new Supply();
                 try
                 {
-                    var objTemp = SnmpHelper.GetResponse(strOidSupplyDescription_Initial + intCounter.ToString(), Device);
-                    if (objTemp is string)
+                    var descriptionResponse = SnmpHelper.GetResponse(strOidSupplyDescription_Initial + intCounter.ToString(), Device);
+                    if (descriptionResponse is string)
                     {
-                        supply.Description = objTemp.ToString();
+                        supply.Description = descriptionResponse.ToString();
                         // Maps mis-decoded accented characters back to ç and ã; this runs on both
                         // the string and the OctetString paths.
                         supply.Description = supply.Description.Replace("?", "ç").Replace("‡", "ç").Replace("Æ", "ã");
                     }
-                    else if (objTemp is OctetString)
+                    else if (descriptionResponse is OctetString)
                     {
-                        var octet = objTemp as OctetString;
+                        var octet = descriptionResponse as OctetString;
                         if (octet != null)
                         {
-                            supply.Description = HexToString(objTemp);
+                            supply.Description = HexToString(descriptionResponse);
                         }
                         supply.Description = supply.Description.Replace("?", "ç").Replace("‡", "ç").Replace("Æ", "ã");
                     }
