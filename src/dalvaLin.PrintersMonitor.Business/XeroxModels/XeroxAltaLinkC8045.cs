@@ -164,15 +164,15 @@ public class XeroxAltaLinkC8045: XeroxStatistics
                 else
                 {
                     eA = item.Description.Length - sA;
-                    string NP = item.Description.Substring(sA, eA).Trim();
-                    if (NP.ToLower().Contains("unknown"))
+                    string partNumber = item.Description.Substring(sA, eA).Trim();
+                    if (partNumber.ToLower().Contains("unknown"))
                     {
                         item.PartNumber = string.Empty;
                         item.Description = item.Description.Substring(0, item.Description.IndexOf(",")) + " (" + item.PartNumber + ")";
                     }
                     else
                     {
-                        item.PartNumber = NP;
+                        item.PartNumber = partNumber;
                         item.Description = item.Description.Substring(0, item.Description.IndexOf(",")) + " (" + item.PartNumber + ")";
                     }
                 }
