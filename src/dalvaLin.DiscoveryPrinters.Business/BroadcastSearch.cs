@@ -60,24 +60,24 @@ public class BroadcastSearch
     private void Execute()
     {
         // Port 161 is the standard SNMP agent port.
-        IPEndPoint ipe = new(IPAddress.Parse(_ipBroadcast.IPAddress), 161);
+        IPEndPoint broadcastEndPoint = new(IPAddress.Parse(_ipBroadcast.IPAddress), 161);
         _socket = new Socket(AddressFamily.InterNetwork, SocketType.Dgram, ProtocolType.Udp);
         // Timeouts are in milliseconds, so a receive waits at most 10 ms; the first timeout throws
         // and the receive loop breaks.
         _socket.SetSocketOption(SocketOptionLevel.Socket, SocketOptionName.SendTimeout, 10);
         _socket.SetSocketOption(SocketOptionLevel.Socket, SocketOptionName.ReceiveTimeout, 10);
         _socket.EnableBroadcast = true;
-        _endPoint = ipe;
-        IPEndPoint iep = new(IPAddress.Any, 0);
+        _endPoint = broadcastEndPoint;
+        IPEndPoint localEndPoint = new(IPAddress.Any, 0);
         // Binding to port 0 lets the OS pick a local port, so replies come back to this socket.
-        _socket.Bind(iep);
+        _socket.Bind(localEndPoint);
 
         // Sending and receiving run on separate threads so replies can be read while requests are
         // still going out.
-        Thread thread = new(SendPackage);
-        thread.Start();
-        Thread thread2 = new(ReceivePackage);
-        thread2.Start();
+        Thread sendThread = new(SendPackage);
+        sendThread.Start();
+        Thread receiveThread = new(ReceivePackage);
+        receiveThread.Start();
     }
 
     private void SendPackage()
@@ -98,9 +98,9 @@ public class BroadcastSearch
             {
                 DisplayErrorMessage(new SocketErrorException($"Failed to send pack to {_endPoint}", innerException));
             }
-            catch (Exception innerException2)
+            catch (Exception exception)
             {
-                DisplayErrorMessage(new GenericSocketException($"Failed to send pack to {_endPoint}", innerException2));
+                DisplayErrorMessage(new GenericSocketException($"Failed to send pack to {_endPoint}", exception));
             }
         }
     }
@@ -148,16 +148,16 @@ public class BroadcastSearch
 
     private void ReceivePackage()
     {
-        byte[] array = new byte[1024];
+        byte[] receiveBuffer = new byte[1024];
         EndPoint endPoint = new IPEndPoint(IPAddress.Any, 0);
         // Runs until Cancel nulls the socket or a receive fails or times out.
         while (_socket != null)
         {
             try
             {
-                _socket.ReceiveFrom(array, ref endPoint);
+                _socket.ReceiveFrom(receiveBuffer, ref endPoint);
                 // Only the part of the endpoint text before ':' is kept, dropping the port.
-                FoundPrinterDeviceEvent(endPoint.ToString().Split(':').GetValue(0).ToString(), GetCommunityFromSNMPPacket(array));
+                FoundPrinterDeviceEvent(endPoint.ToString().Split(':').GetValue(0).ToString(), GetCommunityFromSNMPPacket(receiveBuffer));
             }
             catch
             {
@@ -171,13 +171,13 @@ public class BroadcastSearch
     {
         StringBuilder stringBuilder = new();
         // Byte 6 is the community length when the reply uses a short-form outer length.
-        int num = Convert.ToInt32(pack[6]);
+        int communityLength = Convert.ToInt32(pack[6]);
         // A zero there with 0 and 39 at bytes 2 and 3 is read as a reply with a two-byte outer
         // length, which moves the community length to byte 8 and the text to byte 9.
-        if (num == 0 && pack[2] == 0 && pack[3] == 39)
+        if (communityLength == 0 && pack[2] == 0 && pack[3] == 39)
         {
-            num = pack[8];
-            for (int i = 0; i < num; i++)
+            communityLength = pack[8];
+            for (int i = 0; i < communityLength; i++)
             {
                 stringBuilder.Append((char)pack[9 + i]);
             }
@@ -185,7 +185,7 @@ public class BroadcastSearch
             return stringBuilder.ToString();
         }
 
-        for (int j = 0; j < num; j++)
+        for (int j = 0; j < communityLength; j++)
         {
             stringBuilder.Append((char)pack[7 + j]);
         }

@@ -117,10 +117,10 @@ public static class ICMPSender
         bool isHostAlive = false;
         // The raw socket returns the IPv4 header too, so the ICMP type sits after a 20-byte
         // header; this assumes the header has no options.
-        const int icmpHeaderSize = 20;
-        int icmpMessageType = icmpHeaderSize;
+        const int ipHeaderSize = 20;
+        int icmpTypeOffset = ipHeaderSize;
 
-        if (buffer[icmpMessageType] == 0) // Echo Reply
+        if (buffer[icmpTypeOffset] == 0) // Echo Reply
         {
             isHostAlive = true;
         }

@@ -40,11 +40,11 @@ public class ManagerDiscoveryPrinters
         }
     }
 
-    public ManagerDiscoveryPrinters(IEnumerable<SnmpEntry> communitesToSearch, List<IPBroadcast> iPBroadcastListToSearch, List<IPRange> ipRangeListToSearch)
+    public ManagerDiscoveryPrinters(IEnumerable<SnmpEntry> communitiesToSearch, List<IPBroadcast> iPBroadcastListToSearch, List<IPRange> ipRangeListToSearch)
     {
         _ipBroadcastListToSearch = iPBroadcastListToSearch;
         _ipRangeListToSearch = ipRangeListToSearch;
-        _communitiesToSearch = communitesToSearch;     
+        _communitiesToSearch = communitiesToSearch;     
         _printersDevicesListFound = new List<PrinterDevice>();
         _isRunning = false;
     }
@@ -78,9 +78,9 @@ public class ManagerDiscoveryPrinters
             foreach (var ipBroadcast in _ipBroadcastListToSearch)
             {
                 AgentSDK.Log.Information("Searching in: " + ipBroadcast.IPAddress);
-                BroadcastSearch bs = new(ipBroadcast, _communitiesToSearch);
-                bs.FoundPrinterDeviceEvent += new BroadcastSearch.FindPrinterDevice(FoundHostEvent);
-                bs.Start();
+                BroadcastSearch broadcastSearch = new(ipBroadcast, _communitiesToSearch);
+                broadcastSearch.FoundPrinterDeviceEvent += new BroadcastSearch.FindPrinterDevice(FoundHostEvent);
+                broadcastSearch.Start();
 
                 // Waits about 10 seconds per broadcast address for replies, checking for
                 // cancellation every 100 ms.
@@ -203,9 +203,9 @@ public class ManagerDiscoveryPrinters
             _printersDevicesListFound.Add(printerDeviceFound);
             AgentSDK.Log.Information($"Printer ({printerDeviceFound.PrinterName} - {printerDeviceFound.AddressName}) successfully added to the monitoring list.");
         }
-        catch (Exception exeptiom)
+        catch (Exception ex)
         {
-            var exception = new PrinterDataCollector.Domain.Exceptions.Monitoring.FoundHostEventException("Failed to proccess event", exeptiom);
+            var exception = new PrinterDataCollector.Domain.Exceptions.Monitoring.FoundHostEventException("Failed to proccess event", ex);
             AgentSDK.Log.Error("An error occurred while trying to process event for " + printerDeviceFound.Identify() + ". Reason: " + exception?.Message + " Error code: " + exception?.ErrorCode);
             AgentSDK.Log.Debug("Exception: " + ((exception != null) ? ((object)exception.InnerException) : ((object)"No inner exception")));
         }

@@ -69,10 +69,10 @@ namespace dalvaLin.DiscoveryPrinters.Business
 
             // The setting is in seconds; WaitAll takes milliseconds, so a setting of 60 gives
             // 60000.
-            int MonitorationCompleteInterval = MonitorationSettings.MonitorationCompleteInterval * 1000;
+            int totalTimeoutMilliseconds = MonitorationSettings.MonitorationCompleteInterval * 1000;
             // WaitAll returns false on timeout instead of throwing, and it throws
             // OperationCanceledException if the token is cancelled.
-            Task.WaitAll(tasks.ToArray<Task>(), MonitorationCompleteInterval, cancellationToken);
+            Task.WaitAll(tasks.ToArray<Task>(), totalTimeoutMilliseconds, cancellationToken);
 
             foreach (var task in tasks)
             {                
@@ -179,19 +179,19 @@ namespace dalvaLin.DiscoveryPrinters.Business
                         // 1.3.6.1.2.1.43.
                         string standardOid = ".1.3.6.1.2.1.43";
                         string standardOidCompare = "1.3.6.1.2.1.43";
-                        object Resp;
+                        object getNextValue;
                         if (community.Version == SnmpVersion.v3)
                         {
                             // The v3 path returns string.Empty rather than null when the agent
                             // reports an error, so only the OID check filters it out.
-                            Resp = Snmpv3GetNextResponse(ref standardOid, ip, community);
+                            getNextValue = Snmpv3GetNextResponse(ref standardOid, ip, community);
                         }
                         else
                         {
-                            Resp = SnmpManager.GetNextResponse(ref standardOid, ip, community.CommunityRead);
+                            getNextValue = SnmpManager.GetNextResponse(ref standardOid, ip, community.CommunityRead);
                         }
 
-                        if (Resp != null && standardOid.Contains(standardOidCompare))
+                        if (getNextValue != null && standardOid.Contains(standardOidCompare))
                         {
                             AgentSDK.Log.Debug($"IP => {ip} it is a printer.");
                             return await Task.FromResult(Tuple.Create<bool, SnmpEntry, string>(true, community, ip));
@@ -218,30 +218,28 @@ namespace dalvaLin.DiscoveryPrinters.Business
             return await Task.FromResult(Tuple.Create<bool, SnmpEntry, string>(false, new SnmpEntry(), string.Empty));
         }
 
-        private object Snmpv3GetNextResponse(ref string oid, String adress, SnmpEntry snmpEntry)
+        private object Snmpv3GetNextResponse(ref string oid, String address, SnmpEntry snmpEntry)
         {
             var userRead = snmpEntry.UserReadV3!;
             var appDataKey = AppDataHelper.GetAppDatakey();
             var keyAuth = CriptographyHelper.Decrypt(snmpEntry.PassWordUserReadV3, appDataKey);
             var keyPriv = CriptographyHelper.Decrypt(snmpEntry.PrivacyPassword, appDataKey);
-            // Although named privacyProvider, this variable holds the authentication provider;
-            // privacyProvider2 wraps it.
-            var privacyProvider = GetAuthenticationProvider(snmpEntry, keyAuth);
-            var privacyProvider2 = GetPrivacyProvider(snmpEntry, keyPriv, privacyProvider);
+            var authenticationProvider = GetAuthenticationProvider(snmpEntry, keyAuth);
+            var privacyProvider = GetPrivacyProvider(snmpEntry, keyPriv, authenticationProvider);
 
             var port = 161;
 
             // This is the SNMPv3 discovery exchange. The report carries the agent's engine ID,
             // boots and time, which the next request needs for USM.
             var report = Messenger.GetNextDiscovery(SnmpType.GetRequestPdu).GetResponse(snmpEntry.Timeout,
-                new IPEndPoint(IPAddress.Parse(adress), port), snmpEntry.Retries);
+                new IPEndPoint(IPAddress.Parse(address), port), snmpEntry.Retries);
 
             report.Scope.ContextName = new OctetString(snmpEntry.ContextName!);
 
             ISnmpMessage response =
                     new GetNextRequestMessage(VersionCode.V3, Messenger.NextMessageId, Messenger.NextRequestId, new OctetString(userRead),
-                        new List<Variable> { new(new ObjectIdentifier(oid)) }, privacyProvider2, Messenger.MaxMessageSize, report).GetResponse(snmpEntry.Timeout,
-                        new IPEndPoint(IPAddress.Parse(adress), port), snmpEntry.Retries);
+                        new List<Variable> { new(new ObjectIdentifier(oid)) }, privacyProvider, Messenger.MaxMessageSize, report).GetResponse(snmpEntry.Timeout,
+                        new IPEndPoint(IPAddress.Parse(address), port), snmpEntry.Retries);
             // If discovery gave zero engine boots and time, the first answer is used as the report
             // for a second request that carries the real engine values.
             if (report.Parameters.EngineBoots.ToInt32() == 0 && report.Parameters.EngineTime.ToInt32() == 0)
@@ -249,8 +247,8 @@ namespace dalvaLin.DiscoveryPrinters.Business
                 //New request with engine boot and engine time
                 response.Scope.ContextName = new OctetString(snmpEntry.ContextName!);
                 response = new GetNextRequestMessage(VersionCode.V3, Messenger.NextMessageId, Messenger.NextRequestId, new OctetString(userRead),
-                        new List<Variable> { new(new ObjectIdentifier(oid)) }, privacyProvider2, Messenger.MaxMessageSize, response).GetResponse(snmpEntry.Timeout,
-                        new IPEndPoint(IPAddress.Parse(adress), port), snmpEntry.Retries);
+                        new List<Variable> { new(new ObjectIdentifier(oid)) }, privacyProvider, Messenger.MaxMessageSize, response).GetResponse(snmpEntry.Timeout,
+                        new IPEndPoint(IPAddress.Parse(address), port), snmpEntry.Retries);
             }
 
             // Only the first varbind is read. An error status, or NoSuchInstance, gives an empty

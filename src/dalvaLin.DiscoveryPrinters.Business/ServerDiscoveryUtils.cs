@@ -47,7 +47,7 @@ namespace dalvaLin.DiscoveryPrinters.Business
 
         public static List<IPBroadcast> LoadIPBroadcastLocal()
         {
-            List<IPBroadcast> listIpRanges = new List<IPBroadcast>();
+            List<IPBroadcast> broadcastList = new List<IPBroadcast>();
 
             string[] serverIps = null;
             string[] serverMasks = null;
@@ -56,19 +56,19 @@ namespace dalvaLin.DiscoveryPrinters.Business
 
             for (int i = 0; i < serverIps.Length; i++)
             {
-                IPBroadcast ipRange = new IPBroadcast();
-                ipRange.Mask = serverMasks[i];
-                ipRange.IPAddress = GetBroadcastAddress(IPAddress.Parse(serverIps[i]), IPAddress.Parse(serverMasks[i])).ToString();
+                IPBroadcast ipBroadcast = new IPBroadcast();
+                ipBroadcast.Mask = serverMasks[i];
+                ipBroadcast.IPAddress = GetBroadcastAddress(IPAddress.Parse(serverIps[i]), IPAddress.Parse(serverMasks[i])).ToString();
 
                 // Contains relies on IPBroadcast equality; if that is reference equality, nothing
                 // is deduplicated.
-                if (!listIpRanges.Contains(ipRange))
+                if (!broadcastList.Contains(ipBroadcast))
                 {
-                    listIpRanges.Add(ipRange);
+                    broadcastList.Add(ipBroadcast);
                 }
             }
 
-            return listIpRanges;
+            return broadcastList;
         }
         public static IPAddress GetBroadcastAddress(IPAddress address, IPAddress subnetMask)
         {
@@ -97,13 +97,13 @@ namespace dalvaLin.DiscoveryPrinters.Business
             if (!(numbers.Length == 4))
                 return null;
 
-            byte bNumber;
+            byte octet;
 
             for (int i = 0; i < numbers.Length; i++)
             {
-                if (byte.TryParse(numbers[i], out bNumber))
+                if (byte.TryParse(numbers[i], out octet))
                 {
-                    ipNumbers.Push(bNumber);
+                    ipNumbers.Push(octet);
                 }
                 else
                 {
