@@ -105,7 +105,7 @@ public class BroadcastSearch
         }
     }
     /// <summary>
-    /// Builds an SNMP GetNext template whose length bytes and community bytes are filled in by
+    /// Builds an SNMP GetRequest template whose length bytes and community bytes are filled in by
     /// SetVars.
     /// </summary>
     private static byte[] PreparePackage(string community)
