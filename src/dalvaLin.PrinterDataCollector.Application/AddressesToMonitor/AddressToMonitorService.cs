@@ -28,7 +28,7 @@ public class AddressToMonitorService : IAddressToMonitorService
     /// Static, so one lock is shared by every instance of this service. Resend passes therefore run
     /// one at a time and never send the same stored reading twice at once.
     /// </summary>
-    private static readonly SemaphoreSlim _senReadingsAsyncLock = new(initialCount: 1, maxCount: 1);
+    private static readonly SemaphoreSlim _sendReadingsLock = new(initialCount: 1, maxCount: 1);
     private readonly IAddressToMonitorRepository _addressesToMonitorRepository;
     private readonly IPrinterService _printerService;
     private readonly IPrinterCommunicationServiceFactory _printerCommunicationServiceFactory;
@@ -172,7 +172,7 @@ public class AddressToMonitorService : IAddressToMonitorService
         {
             try
             {
-                await _senReadingsAsyncLock.WaitAsync();
+                await _sendReadingsLock.WaitAsync();
 
                 IEnumerable<Printer> printersList = getallResult.Result!.Success;
                 foreach (Printer printer in printersList)
@@ -182,7 +182,7 @@ public class AddressToMonitorService : IAddressToMonitorService
             }           
             finally
             {
-                _senReadingsAsyncLock.Release();
+                _sendReadingsLock.Release();
             }                    
         }           
     }

@@ -233,7 +233,7 @@ public class ConfigurationService : IConfigurationService
         {
             FensaTra.SDK.Setup.AgentSDK.Log.Information("Updating addresses to monitor");
             var allAddressesToMonitor = _addressesToMonitorRepository.GetAll().Result;
-            var addressToMonitorlist = searchAddressSettings.StaticAddress.Select(x => x.Address).ToList();
+            var staticAddressList = searchAddressSettings.StaticAddress.Select(x => x.Address).ToList();
 
             if (allAddressesToMonitor.IsSuccess)
             {
@@ -241,7 +241,7 @@ public class ConfigurationService : IConfigurationService
                 // If the success value is null this throws and is handled by the catch below.
                 foreach (var ip in addressesToMonitorList)
                 {
-                    if (!addressToMonitorlist.Contains(ip.AddressName) && !ExistsOnInterval(ip.AddressName, searchAddressSettings.Unicast))
+                    if (!staticAddressList.Contains(ip.AddressName) && !ExistsOnInterval(ip.AddressName, searchAddressSettings.Unicast))
                     {
                         FensaTra.SDK.Setup.AgentSDK.Log.Debug($"Addresses to monitor no longer needed {ip.AddressName} will be removed");
                         _addressesToMonitorRepository.RemoveByAddressName(ip.AddressName);

@@ -5,7 +5,7 @@ using dalvaLin.PrinterDataCollector.Domain.Features.Discovery;
 using dalvaLin.PrinterDataCollector.Domain.Features.SnmpEntries;
 using dalvaLin.PrinterDataCollector.Infra.DiscoveryHelper;
 using NetTools;
-using you = dalvaLin.Infra.Results;
+using InfraResults = dalvaLin.Infra.Results;
 
 namespace dalvaLin.PrinterDataCollector.Application.Features.Discovery;
 
@@ -17,7 +17,7 @@ public class DiscoveryService : IDiscoveryService
 {
     private readonly IAddressToMonitorService _addressToMonitorService;
     private readonly IBroadcastRepository _broadcastRepository;
-    private readonly IUnicastRepository _unicastRespostitory;
+    private readonly IUnicastRepository _unicastRepository;
     private readonly ISnmpEntryRepository _snmpEntryRepository;
     /// <summary>
     /// Static, so IsRunning reflects a scan started through any instance of this service.
@@ -28,16 +28,16 @@ public class DiscoveryService : IDiscoveryService
     public DiscoveryService(
         IAddressToMonitorService addressToMonitorService,
         IBroadcastRepository broadcastRepository,
-        IUnicastRepository unicastRespostitory,
+        IUnicastRepository unicastRepository,
         ISnmpEntryRepository snmpEntryRepository)
     {
         _addressToMonitorService = addressToMonitorService;
         _broadcastRepository = broadcastRepository;
-        _unicastRespostitory = unicastRespostitory;
+        _unicastRepository = unicastRepository;
         _snmpEntryRepository = snmpEntryRepository;
     }
 
-    public async Task<you.Result<Exception, int>> DoDiscovery(
+    public async Task<InfraResults.Result<Exception, int>> DoDiscovery(
         CancellationToken cancellationToken)
     {
         try
@@ -51,7 +51,7 @@ public class DiscoveryService : IDiscoveryService
             lock (_thisLock)
             {
                 cancellationToken.ThrowIfCancellationRequested();
-                you.Result<Exception, IEnumerable<Broadcast>> broadcastGetAllResult =
+                InfraResults.Result<Exception, IEnumerable<Broadcast>> broadcastGetAllResult =
                     _broadcastRepository.GetAll().Result;
                 if (broadcastGetAllResult.IsFailure)
                 {
@@ -59,8 +59,8 @@ public class DiscoveryService : IDiscoveryService
                 }
 
                 cancellationToken.ThrowIfCancellationRequested();
-                you.Result<Exception, IEnumerable<Unicast>> unicastGetAllResult =
-                    _unicastRespostitory.GetAll().Result;
+                InfraResults.Result<Exception, IEnumerable<Unicast>> unicastGetAllResult =
+                    _unicastRepository.GetAll().Result;
                 if (unicastGetAllResult.IsFailure)
                 {
                     return unicastGetAllResult.Failure;
@@ -80,13 +80,13 @@ public class DiscoveryService : IDiscoveryService
                 }
 
                 cancellationToken.ThrowIfCancellationRequested();
-                you.Result<Exception, IEnumerable<AddressToMonitor>> allAddressesResult = _addressToMonitorService.GetAll().Result;
+                InfraResults.Result<Exception, IEnumerable<AddressToMonitor>> allAddressesResult = _addressToMonitorService.GetAll().Result;
                 // If reading the monitored addresses fails, the pruning step is skipped and the
                 // scan still runs.
                 if (allAddressesResult.IsSuccess)
                 {
-                    IEnumerable<AddressToMonitor>? allMonitos = allAddressesResult.Success?.ToList();
-                    foreach (AddressToMonitor addressFound in allMonitos!)
+                    IEnumerable<AddressToMonitor>? monitoredAddresses = allAddressesResult.Success?.ToList();
+                    foreach (AddressToMonitor addressFound in monitoredAddresses!)
                     {
                         // Monitored addresses inside a single-address range are removed before the
                         // search. If the search finds them again, they are stored as new.
@@ -114,7 +114,7 @@ public class DiscoveryService : IDiscoveryService
 
                 cancellationToken.ThrowIfCancellationRequested();
                 // Read again after pruning, so removed addresses do not count as already stored.
-                you.Result<Exception, IEnumerable<AddressToMonitor>> addressGetAllResult =
+                InfraResults.Result<Exception, IEnumerable<AddressToMonitor>> addressGetAllResult =
                     _addressToMonitorService.GetAll().Result;
                 if (addressGetAllResult.IsFailure)
                 {
@@ -127,16 +127,16 @@ public class DiscoveryService : IDiscoveryService
                     addressGetAllResult.Success == null ||
                     addressGetAllResult.Success?.ToList().Count == 0)
                 {
-                    you.Result<Exception, you.Unit> addressGetAllResultUnit = _addressToMonitorService.AddRange(addressesFoundList).Result;
-                    if (addressGetAllResultUnit.IsFailure)
+                    InfraResults.Result<Exception, InfraResults.Unit> addRangeResult = _addressToMonitorService.AddRange(addressesFoundList).Result;
+                    if (addRangeResult.IsFailure)
                     {
-                        return addressGetAllResultUnit.Failure;
+                        return addRangeResult.Failure;
                     }
 
                     return addressesFoundList.Count;
                 }
 
-                IEnumerable<AddressToMonitor> enumerable = addressesFoundList
+                IEnumerable<AddressToMonitor> newAddresses = addressesFoundList
                     .Where(addressFound =>
                         !addressGetAllResult.Success.Any(addressRepo =>
                             addressRepo.AddressName.Equals(
@@ -144,15 +144,15 @@ public class DiscoveryService : IDiscoveryService
                                 StringComparison.InvariantCultureIgnoreCase)));
 
                 cancellationToken.ThrowIfCancellationRequested();
-                you.Result<Exception, you.Unit> addressAddRangeResult =
-                    _addressToMonitorService.AddRange(enumerable.ToList()).Result;
+                InfraResults.Result<Exception, InfraResults.Unit> addressAddRangeResult =
+                    _addressToMonitorService.AddRange(newAddresses.ToList()).Result;
                 if (addressAddRangeResult.IsFailure)
                 {
                     return addressAddRangeResult.Failure;
                 }
 
                 // This counts only newly added addresses, not everything the search found.
-                return enumerable.ToList().Count;
+                return newAddresses.ToList().Count;
             }
         }
         finally
@@ -181,11 +181,11 @@ public class DiscoveryService : IDiscoveryService
         return false;
     }
 
-    public async Task<you.Result<Exception, Broadcast>> AddBroadcastToSearch(Broadcast broadcast) =>
+    public async Task<InfraResults.Result<Exception, Broadcast>> AddBroadcastToSearch(Broadcast broadcast) =>
         await _broadcastRepository.AddAsync(broadcast);
 
-    public async Task<you.Result<Exception, Unicast>> AddUnicastToSearch(Unicast unicast) =>
-        await _unicastRespostitory.AddAsync(unicast);
+    public async Task<InfraResults.Result<Exception, Unicast>> AddUnicastToSearch(Unicast unicast) =>
+        await _unicastRepository.AddAsync(unicast);
 
     /// <summary>
     /// Reports whether a scan is currently running.

@@ -103,22 +103,22 @@ public class DeviceEventsCollectorService : IDeviceEventsCollectorService
 
                 // Open events stored earlier form the baseline that new printer alerts are
                 // compared against by DescriptionCode.
-                var listEvents = _eventRepository.GetAllOpenEventsByPrinter(printer.Id).Result;
-                if (listEvents.IsFailure)
+                var openEventsResult = _eventRepository.GetAllOpenEventsByPrinter(printer.Id).Result;
+                if (openEventsResult.IsFailure)
                 {
-                    return listEvents.Failure;
+                    return openEventsResult.Failure;
                 }
 
-                printer.EventsList = listEvents.Success.ToList();
+                printer.EventsList = openEventsResult.Success.ToList();
 
                 cancellationToken.ThrowIfCancellationRequested();
-                var listEvent = await printerCommunicationService.LoadPrinterEvents(printer);
-                if (listEvent.IsFailure)
+                var printerEventsResult = await printerCommunicationService.LoadPrinterEvents(printer);
+                if (printerEventsResult.IsFailure)
                 {
-                    return listEvent.Failure;
+                    return printerEventsResult.Failure;
                 }
 
-                var notRepeatedEvent = listEvent.Success;
+                var notRepeatedEvent = printerEventsResult.Success;
 
                 //Saving new events
                 foreach (var eventOnPrinter in notRepeatedEvent)
@@ -168,7 +168,7 @@ public class DeviceEventsCollectorService : IDeviceEventsCollectorService
                 {
                     // Only events lasting at least the configured time are dispatched, whether
                     // raising or resolving.
-                    if (EventIsHappeningForMoreThan10Minutes(notSentEvent))
+                    if (EventLastedTimeToEffectivation(notSentEvent))
                     {
                         var eventInfo = ConvertToEventInfo(notSentEvent, printer);
 
@@ -222,22 +222,21 @@ public class DeviceEventsCollectorService : IDeviceEventsCollectorService
     /// <summary>
     /// Returns false when DateRaised cannot be parsed, so such an event is never dispatched.
     /// </summary>
-    private static bool EventIsHappeningForMoreThan10Minutes(Event eventChanged)
+    private static bool EventLastedTimeToEffectivation(Event eventChanged)
     {
         // Formatting then reparsing drops sub-second precision from the current time; a raise time
         // 10:00:00 and now 10:10:00 gives 10 minutes.
-        var eventTime = Convert.ToDateTime(DateTime.Now.ToString("yyyy/MM/dd HH:mm:ss"));
+        var now = Convert.ToDateTime(DateTime.Now.ToString("yyyy/MM/dd HH:mm:ss"));
 
-        var shuttingDownEventTime = DateTime.TryParse(eventChanged.DateRaised, out var shuttingDownEventTimeResult);
-        if (!shuttingDownEventTime)
+        var isDateRaisedParsed = DateTime.TryParse(eventChanged.DateRaised, out var dateRaised);
+        if (!isDateRaisedParsed)
         {
             return false;
         }
 
-        var time = eventTime - shuttingDownEventTimeResult;
+        var time = now - dateRaised;
 
-        // The threshold comes from EventSettings.TimeToEfetivationEvent in minutes, despite the
-        // method name.
+        // The threshold comes from EventSettings.TimeToEfetivationEvent in minutes.
         return time.TotalMinutes >= EventSettings.TimeToEfetivationEvent;
     }
 
