@@ -252,7 +252,7 @@ namespace dalvaLin.PrinterDataCollector.Infra.CommunicationHelper
         {
             // A null or empty colorant becomes "NoApply", so Color is never empty. Type is stored
             // as the enum's name.
-            var supply = new Supply()
+            return new Supply()
             {
                 Color = string.IsNullOrEmpty(printerDeviceSupply.ColorantValue) ? "NoApply" : printerDeviceSupply.ColorantValue,
                 Description = printerDeviceSupply.Description,
@@ -262,24 +262,22 @@ namespace dalvaLin.PrinterDataCollector.Infra.CommunicationHelper
                 LoadStatus = printerDeviceSupply.StatusRemain,
                 Type = printerDeviceSupply.Type.ToString(),
             };
-            return supply;
         }
 
         private Counter ConvertToCounter(dalvaLin.Monitor.Business.Counters.Counter printerDeviceCounter)
         {
-            var counter = new Counter()
+            return new Counter()
             {
                 Color = printerDeviceCounter.Color,
                 Mono = printerDeviceCounter.Mono,
                 Total = printerDeviceCounter.Total,
                 Type = printerDeviceCounter.Type.ToString()
             };
-            return counter;
         }
 
         private Printer ConvertToPrinter(PrinterDevice printerDevice)
         {
-            var printer = new Printer()
+            return new Printer()
             {
                 AddressName = printerDevice.AddressName,
                 Brand = printerDevice.Manufacturer,
@@ -299,7 +297,6 @@ namespace dalvaLin.PrinterDataCollector.Infra.CommunicationHelper
                 Tag = printerDevice.Tag,
                 Snmpentry = printerDevice.SnmpEntry
             };
-            return printer;
         }
     }
 }

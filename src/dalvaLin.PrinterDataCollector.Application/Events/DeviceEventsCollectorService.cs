@@ -57,11 +57,9 @@ public class DeviceEventsCollectorService : IDeviceEventsCollectorService
         // Each monitored address gets its own communication service and is collected in parallel.
         var taskList = getAll.Success.AsParallel().Select(async addressToMonitor =>
         {
-            var eventCollector =
-                await EventCollector(
+            return await EventCollector(
                     _printerCommunicationServiceFactory.Create(addressToMonitor, _snmpEntryRepository),
                     cancellationToken);
-            return eventCollector;
         }).ToList().ToArray();
 
         // Waits up to 300000 ms (5 minutes); printers still running after that keep running but
