@@ -41,7 +41,7 @@ namespace dalvaLin.PrinterDataCollector.Infra.Data
         {
             try
             {
-                return (Result<Exception, IEnumerable<FilterModel>>)_liteDb.GetCollection<FilterModel>(FilterModel.CollectionName)
+                return _liteDb.GetCollection<FilterModel>(FilterModel.CollectionName)
                  .FindAll().ToList();
             }
             catch (Exception ex)
@@ -58,7 +58,7 @@ namespace dalvaLin.PrinterDataCollector.Infra.Data
         {
             try
             {
-                return (Result<Exception, FilterModel>)_liteDb.GetCollection<FilterModel>(FilterModel.CollectionName).Find(x => string.IsNullOrEmpty(x.Model) && x.Manufacturer == manufacturer).FirstOrDefault();
+                return _liteDb.GetCollection<FilterModel>(FilterModel.CollectionName).Find(x => string.IsNullOrEmpty(x.Model) && x.Manufacturer == manufacturer).FirstOrDefault();
 
             }
             catch (Exception ex)
@@ -75,7 +75,7 @@ namespace dalvaLin.PrinterDataCollector.Infra.Data
         {
             try
             {
-                return (Result<Exception, FilterModel>)_liteDb.GetCollection<FilterModel>(FilterModel.CollectionName).Find(x => x.Model == model && x.Manufacturer == manufacturer).FirstOrDefault();
+                return _liteDb.GetCollection<FilterModel>(FilterModel.CollectionName).Find(x => x.Model == model && x.Manufacturer == manufacturer).FirstOrDefault();
 
             }
             catch (Exception ex)

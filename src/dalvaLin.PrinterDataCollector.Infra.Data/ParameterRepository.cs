@@ -37,7 +37,7 @@ namespace dalvaLin.PrinterDataCollector.Infra.Data
         {
             try
             {
-                return (Result<Exception, IEnumerable<Parameter>>)_liteDb.GetCollection<Parameter>(Parameter.CollectionName)
+                return _liteDb.GetCollection<Parameter>(Parameter.CollectionName)
                  .FindAll().ToList();
             }
             catch (Exception ex)
@@ -54,7 +54,7 @@ namespace dalvaLin.PrinterDataCollector.Infra.Data
         {
             try
             {
-                return (Result<Exception, Parameter>)_liteDb.GetCollection<Parameter>(Parameter.CollectionName)
+                return _liteDb.GetCollection<Parameter>(Parameter.CollectionName)
                     .FindOne(p => p.Name.Equals(parameterName));
             }
             catch (Exception ex)
