@@ -70,11 +70,11 @@ namespace dalvaLin.PrinterDataCollector.Agent
 
             GenericListenerParams genericListenerStopMonitor = new(ListenersSettings.SearchAddressStop, () => StopForcedMonitoring());
 
-            GenericListenerParams genericListenerUpdateSettings = new(ListenersSettings.MonitoringSettingsUpdated, () => UpdateSettingsAsync());
+            GenericListenerParams genericListenerUpdateSettings = new(ListenersSettings.MonitoringSettingsUpdated, () => UpdateSettings());
 
             var resultSdkSetup = AgentSDK.Instance.Setup((config) =>
             {
-                var config_sdk = _configuration.GetSection("AgentSdkSettings");
+                var agentSdkSection = _configuration.GetSection("AgentSdkSettings");
 
                 config.SetAgentDisplayName(AgentSettings.DisplayName)
                 .SetAgentType(AgentSettings.AgentType)
@@ -83,8 +83,8 @@ namespace dalvaLin.PrinterDataCollector.Agent
                 .SetModule(AgentSettings.Module)
                 .SetHostType(AgentSettings.HostType)
                 .SetTenantName(_configuration["TenantName"])
-                .SetOrganizationId(config_sdk["OrganizationId"])
-                .SetServerAddress($"{config_sdk["ApiAddress"]}{APISettings.SdkApi}")
+                .SetOrganizationId(agentSdkSection["OrganizationId"])
+                .SetServerAddress($"{agentSdkSection["ApiAddress"]}{APISettings.SdkApi}")
                 .SetLoggingFileConfig(1024 * 1024 * 10, LoggingLevelEnum.Debug, 100) // 10Mb, LoggingLevelEnum.Debug, 100 files of 10Mb
                 .SetRequestTimeout(TimeSpan.FromMinutes(AgentSettings.RequestTimeOutMinutes))
                 .SetWorkFolder(_configuration["WorkFolder"])
@@ -311,7 +311,7 @@ namespace dalvaLin.PrinterDataCollector.Agent
             }
         }
 
-        private void UpdateSettingsAsync()
+        private void UpdateSettings()
         {
             _configurationService = IoC.GetInstance().Get<IConfigurationService>();
 

@@ -34,7 +34,7 @@ public class PrinterDataCollectorAgent
     private Timer? _timerOfConfigurationDownload;
     private TimeSpan _timerPeriodOfConfigurationDownload;
     private TimeSpan _timerPeriodOfMonitoring;
-    private Timer? _timeOfReadingsRemoval;
+    private Timer? _timerOfReadingsRemoval;
 
     public PrinterDataCollectorAgent()
     {
@@ -105,7 +105,7 @@ public class PrinterDataCollectorAgent
         // stored schedule, so each scheduled time fires at most once per minute tick.
         _timerOfDiscovery = new Timer(ExecuteDiscovery, null, TimeSpan.FromSeconds(10), TimeSpan.FromMinutes(1));
         // Readings removal first runs ten seconds after start, then once a day.
-        _timeOfReadingsRemoval = new Timer(ExecuteRemoval, null, TimeSpan.FromSeconds(10), TimeSpan.FromDays(1));
+        _timerOfReadingsRemoval = new Timer(ExecuteRemoval, null, TimeSpan.FromSeconds(10), TimeSpan.FromDays(1));
     }
 
     private async Task ResetMonitoringStatusAsync()
@@ -122,7 +122,7 @@ public class PrinterDataCollectorAgent
         _timerOfDiscovery?.Dispose();
         _timerOfEventMonitor?.Dispose();
         _timerOfConfigurationDownload?.Dispose();
-        _timeOfReadingsRemoval?.Dispose();
+        _timerOfReadingsRemoval?.Dispose();
         AgentSDK.Log.Information("Stopped service.");
     }
 
@@ -152,11 +152,11 @@ public class PrinterDataCollectorAgent
     {
         // Default of 120 minutes (02:00h) when "IntervalExecuteMonitoration" is empty or absent.
         var intervalExecuteMonitoration = 120;
-        var intervalMonitorCollectInformation = _configuration?["IntervalExecuteMonitoration"];
+        var configuredIntervalExecuteMonitoration = _configuration?["IntervalExecuteMonitoration"];
 
-        if (!string.IsNullOrWhiteSpace(intervalMonitorCollectInformation))
+        if (!string.IsNullOrWhiteSpace(configuredIntervalExecuteMonitoration))
         {
-            intervalExecuteMonitoration = Convert.ToInt32(intervalMonitorCollectInformation);
+            intervalExecuteMonitoration = Convert.ToInt32(configuredIntervalExecuteMonitoration);
             AgentSDK.Log.Information($"The interval of execute monitoration will be {intervalExecuteMonitoration}m ({TimeSpan.FromMinutes(intervalExecuteMonitoration):hh\\:mm}h).");
         }
         else
@@ -353,12 +353,12 @@ public class PrinterDataCollectorAgent
             return;
         }
 
-        var IsDownloaded = _configurationService.DownloadConfiguration().Result;
+        var downloadResult = _configurationService.DownloadConfiguration().Result;
 
-        if (IsDownloaded.IsFailure)
+        if (downloadResult.IsFailure)
         {
             string message = "download remote configurations";
-            DisplayErrorMessage(IsDownloaded.Failure as torrelio.SharedKernel.Exceptions.BusinessException, message);
+            DisplayErrorMessage(downloadResult.Failure as torrelio.SharedKernel.Exceptions.BusinessException, message);
             return;
         }
 

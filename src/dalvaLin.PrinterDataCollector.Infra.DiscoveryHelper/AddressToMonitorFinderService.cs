@@ -28,14 +28,14 @@ namespace dalvaLin.PrinterDataCollector.Infra.DiscoveryHelper
         {
             // Blocks on the repository call through Result, so the whole search runs synchronously
             // on the caller's thread. Every stored SNMP entry is handed to the discovery manager.
-            var monitorDevice = new ManagerDiscoveryPrinters(_snmpEntryRepository.GetAll().Result.Success,
+            var discoveryManager = new ManagerDiscoveryPrinters(_snmpEntryRepository.GetAll().Result.Success,
                 _broadcastList.Select(broadcast => { return this.ConvertToIPBroadcast(broadcast); }).ToList(),
-                _unicastList.Select(broadcast => { return this.ConvertToIPRange(broadcast); }).ToList());
+                _unicastList.Select(unicast => { return this.ConvertToIPRange(unicast); }).ToList());
             // Must run before PrintersDevicesListFound is read; the found list is only filled by
             // this call.
-            monitorDevice.Execute(cancellationToken);
+            discoveryManager.Execute(cancellationToken);
 
-            return monitorDevice.PrintersDevicesListFound.Select(printer => { return this.ConvertToAddressToMonitor(printer); }).ToList();
+            return discoveryManager.PrintersDevicesListFound.Select(printer => { return this.ConvertToAddressToMonitor(printer); }).ToList();
         }
 
 

@@ -46,10 +46,10 @@ namespace dalvaLin.PrinterDataCollector.Infra.Ioc
       {
         // Any token failure falls back to a fixed value, so setup still proceeds without a real
         // token.
-        var agentToekn = FensaTra.SDK.Setup.AgentSDK.Instance.GetAgentToken();
-        if (agentToekn.IsSuccess)
+        var agentTokenResult = FensaTra.SDK.Setup.AgentSDK.Instance.GetAgentToken();
+        if (agentTokenResult.IsSuccess)
         {
-          agentToken = agentToekn.Success;
+          agentToken = agentTokenResult.Success;
         }
         else
         {
