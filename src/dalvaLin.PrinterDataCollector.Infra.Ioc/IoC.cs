@@ -105,7 +105,6 @@ namespace dalvaLin.PrinterDataCollector.Infra.Ioc
       _container.Register<MonitorationSettings>();
       _container.Register<DiscoverySettings>();
       _container.Register<SDKSettings>();
-      // SettingsHelper, registered here in the first commit, exists nowhere and nothing resolves it.
 
       // Lets Get build any public concrete class with resolvable constructor arguments without an
       // explicit registration.
