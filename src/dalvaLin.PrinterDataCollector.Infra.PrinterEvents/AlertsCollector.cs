@@ -16,35 +16,35 @@ namespace dalvaLin.PrinterDataCollector.Infra.PrinterEvents
             string type = string.Empty;
             // Walks the alert table with GetNext, one column at a time: every row's severity
             // column first, then every row's training column, and so on.
-            string ModelAlertGroupIndex = ".1.3.6.1.2.1.43.18.1.1.2.1";
+            string alertOid = ".1.3.6.1.2.1.43.18.1.1.2.1";
 
             int index = 0;
-            int lastRow = 0;
+            int lastColumn = 0;
 
             do
             {
                 try
                 {
-                    // GetNextResponse moves ModelAlertGroupIndex forward to the OID it returned,
+                    // GetNextResponse moves alertOid forward to the OID it returned,
                     // so each pass reads the next cell.
-                    string value = SnmpHelper.GetNextResponse(ref ModelAlertGroupIndex, device).ToString();
+                    string value = SnmpHelper.GetNextResponse(ref alertOid, device).ToString();
 
                     // An empty OID means the walk ran out, and the alerts read so far are
                     // returned.
-                    if (string.IsNullOrEmpty(ModelAlertGroupIndex))
+                    if (string.IsNullOrEmpty(alertOid))
                     {
                         break;
                     }
 
-                    if (ModelAlertGroupIndex.StartsWith("."))
+                    if (alertOid.StartsWith("."))
                     {
-                        ModelAlertGroupIndex = ModelAlertGroupIndex.Substring(1);
+                        alertOid = alertOid.Substring(1);
                     }
 
                  
                     // For "1.3.6.1.2.1.43.18.1.1.7.1.5", parts 6 and 7 give "43.18" (still in the
                     // alert table) and part 10 gives 7, the column number.
-                    string[] splited = ModelAlertGroupIndex.Split('.');
+                    string[] splited = alertOid.Split('.');
 
 
                     type = splited[6].ToString() + "." + splited[7].ToString();
@@ -72,7 +72,7 @@ namespace dalvaLin.PrinterDataCollector.Infra.PrinterEvents
                         // In the same column as the last cell, the row moves to the next alert,
                         // and extra cells beyond the alert count are skipped. A new column starts
                         // again at alert 0.
-                        if (Convert.ToInt32(splited[10]) == lastRow)
+                        if (Convert.ToInt32(splited[10]) == lastColumn)
                         {
                             if (index >= alerts.Count - 1)
                             {
@@ -114,7 +114,7 @@ namespace dalvaLin.PrinterDataCollector.Infra.PrinterEvents
                                 break;
                         }
 
-                        lastRow = Convert.ToInt32(splited[10]);
+                        lastColumn = Convert.ToInt32(splited[10]);
                     }
                 }
                 catch(Exception ex)
@@ -122,7 +122,7 @@ namespace dalvaLin.PrinterDataCollector.Infra.PrinterEvents
                     // Any parse or SNMP failure throws away the partial list, so callers never get
                     // half-filled alerts.
                     alerts.Clear();
-                    throw new ReadPrinterAlertException($"Failed to read printer alert from {ModelAlertGroupIndex}", ex);
+                    throw new ReadPrinterAlertException($"Failed to read printer alert from {alertOid}", ex);
                 }
 
             } while (type.Equals("43.18"));

@@ -55,11 +55,11 @@ namespace dalvaLin.PrinterDataCollector.Infra.PrinterEvents
                             alert.DescriptionCode == DescriptionCode.Unknown.GetHashCode())
                         {
                             string keyFound = string.Empty;
-                            foreach (var aTuple in _genericAlerts)
+                            foreach (var genericAlert in _genericAlerts)
                             {
-                                if (alert.Description.ToLower().Contains(aTuple.Key.ToLower()))
-                                    if (aTuple.Key.Length > keyFound.Length)
-                                        keyFound = aTuple.Key;
+                                if (alert.Description.ToLower().Contains(genericAlert.Key.ToLower()))
+                                    if (genericAlert.Key.Length > keyFound.Length)
+                                        keyFound = genericAlert.Key;
                             }
                             // An empty keyFound means no key matched, and the generic code is
                             // kept.
@@ -149,8 +149,8 @@ namespace dalvaLin.PrinterDataCollector.Infra.PrinterEvents
         /// </summary>
         private string NoPaperDescription()
         {
-            StringBuilder stb = new StringBuilder();
-            stb.Append("No Paper: ");
+            StringBuilder noPaperDescription = new StringBuilder();
+            noPaperDescription.Append("No Paper: ");
 
             foreach (var aTray in _deviceTrays)
             {
@@ -160,9 +160,9 @@ namespace dalvaLin.PrinterDataCollector.Infra.PrinterEvents
                     traysName = aTray.Description;
                 }
 
-                stb.Append(traysName + "; ");
+                noPaperDescription.Append(traysName + "; ");
             }
-            return stb.ToString();
+            return noPaperDescription.ToString();
         }
 
         /// <summary>

@@ -14,20 +14,20 @@ namespace dalvaLin.PrinterDataCollector.Infra.PrinterEvents.PrinterTrays
             string type = string.Empty;
             // Walks the input tray table with GetNext, one column at a time, in the same way as
             // the alert walk.
-            string ModelAlertGroupIndex = ".1.3.6.1.2.1.43.8.2.1";
+            string trayOid = ".1.3.6.1.2.1.43.8.2.1";
 
             int index = 0;
-            int lastRow = 0;
+            int lastColumn = 0;
 
             do
             {
                 try
                 {
                     // The ref call moves the OID forward to the cell that was just returned.
-                    string value = SnmpHelper.GetNextResponse(ref ModelAlertGroupIndex, printerDevice).ToString();
+                    string value = SnmpHelper.GetNextResponse(ref trayOid, printerDevice).ToString();
 
                     // An empty OID means the walk ended, and the trays read so far are returned.
-                    if (string.IsNullOrEmpty(ModelAlertGroupIndex))
+                    if (string.IsNullOrEmpty(trayOid))
                     {
                         break;
                     }
@@ -35,7 +35,7 @@ namespace dalvaLin.PrinterDataCollector.Infra.PrinterEvents.PrinterTrays
                     // The leading dot is removed before splitting. For
                     // "1.3.6.1.2.1.43.8.2.1.10.1.1", part 7 is "8" (the tray group) and part 10 is
                     // 10, the column.
-                    string[] splited = ModelAlertGroupIndex.Substring(1, ModelAlertGroupIndex.Length - 1).Split('.');
+                    string[] splited = trayOid.Substring(1, trayOid.Length - 1).Split('.');
 
                     type = splited[7].ToString();
 
@@ -53,7 +53,7 @@ namespace dalvaLin.PrinterDataCollector.Infra.PrinterEvents.PrinterTrays
                         // Unlike the alert walk, this has no bound check, so a column with more
                         // cells than trays makes the index go out of range. The catch then ends
                         // the walk.
-                        if (Convert.ToInt32(splited[10]) == lastRow)
+                        if (Convert.ToInt32(splited[10]) == lastColumn)
                         {
                             index++;
                         }
@@ -92,7 +92,7 @@ namespace dalvaLin.PrinterDataCollector.Infra.PrinterEvents.PrinterTrays
                                 trays[index].CurrentLevel = Convert.ToInt32(value);
                                 // The OID of the current level cell is kept so RefreshInputStatus
                                 // can read only that tray's level later.
-                                trays[index].CurrentStatusOID = ModelAlertGroupIndex;
+                                trays[index].CurrentStatusOID = trayOid;
                                 break;
                             case 11:
                                 trays[index].Status = Convert.ToInt32(value);
@@ -135,7 +135,7 @@ namespace dalvaLin.PrinterDataCollector.Infra.PrinterEvents.PrinterTrays
                                 break;
                         }
 
-                        lastRow = Convert.ToInt32(splited[10]);
+                        lastColumn = Convert.ToInt32(splited[10]);
                     }
                    
                 }
