@@ -239,12 +239,12 @@ public class ConfigurationService : IConfigurationService
             {
                 var addressesToMonitorList = allAddressesToMonitor.Success?.ToList();
                 // If the success value is null this throws and is handled by the catch below.
-                foreach (var ip in addressesToMonitorList)
+                foreach (var storedAddress in addressesToMonitorList)
                 {
-                    if (!staticAddressList.Contains(ip.AddressName) && !ExistsOnInterval(ip.AddressName, searchAddressSettings.Unicast))
+                    if (!staticAddressList.Contains(storedAddress.AddressName) && !ExistsOnInterval(storedAddress.AddressName, searchAddressSettings.Unicast))
                     {
-                        FensaTra.SDK.Setup.AgentSDK.Log.Debug($"Addresses to monitor no longer needed {ip.AddressName} will be removed");
-                        _addressesToMonitorRepository.RemoveByAddressName(ip.AddressName);
+                        FensaTra.SDK.Setup.AgentSDK.Log.Debug($"Addresses to monitor no longer needed {storedAddress.AddressName} will be removed");
+                        _addressesToMonitorRepository.RemoveByAddressName(storedAddress.AddressName);
                     }
                 }
             }
