@@ -52,9 +52,9 @@ namespace dalvaLin.Monitor.Business
             if (newReading.SuppliesHistorics.Count > 0 && newReading.SuppliesHistorics[0].ClientControlID != "")
             {
 
-                foreach(var suppplyHistoric in newReading.SuppliesHistorics)
+                foreach(var supplyHistoric in newReading.SuppliesHistorics)
                 {
-                    if (VerifyByClientControlID(suppplyHistoric))
+                    if (VerifyByClientControlID(supplyHistoric))
                     { return true; }
                 }
 
@@ -67,9 +67,9 @@ namespace dalvaLin.Monitor.Business
             // colour and type instead. A null ID fails both checks and falls through to false.
             if (newReading.SuppliesHistorics.Count > 0 && newReading.SuppliesHistorics[0].ClientControlID == "")
             {
-                foreach (var suppplyHistoric in newReading.SuppliesHistorics)
+                foreach (var supplyHistoric in newReading.SuppliesHistorics)
                 {
-                    if (VerifyByTypeAndColor(suppplyHistoric))
+                    if (VerifyByTypeAndColor(supplyHistoric))
                     { return true; }
                 }
 
