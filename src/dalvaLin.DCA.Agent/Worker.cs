@@ -19,7 +19,7 @@ namespace dalvaLin.DCA.Agent;
                                           "nessa classe representaria um cenário real")]
 public class Worker : BackgroundService
 {
-    private readonly IDcaServiceCollectorAgent _dcaServiceControllerAgent;
+    private readonly IDcaServiceCollectorAgent _dcaServiceCollectorAgent;
     private readonly ISdkConfigurator _sdkConfigurator;
     private readonly ISdkClient _sdkClient;
     private readonly IAgentSdkWrapper _agentSdkWrapper;
@@ -40,7 +40,7 @@ public class Worker : BackgroundService
         IOrbixConfigurationWriter orbixConfigurationWriter,
         ILog log)
     {
-        _dcaServiceControllerAgent = dca;
+        _dcaServiceCollectorAgent = dca;
         _sdkConfigurator = sdkConfigurator;
         _sdkClient = sdkClient;
         _agentSdkWrapper = agentSdkWrapper;
@@ -74,7 +74,7 @@ public class Worker : BackgroundService
 
         // Periodic jobs start even when the data collector setup returned early, because
         // ConfigureDataCollectorSdk only logs its failures and never throws.
-        await _dcaServiceControllerAgent.SetupTimersToExecuteAsync(stoppingToken);
+        await _dcaServiceCollectorAgent.SetupTimersToExecuteAsync(stoppingToken);
     }
 
     private async Task WriteOrbixSettingsFileAsync(CancellationToken stoppingToken)
