@@ -27,7 +27,7 @@ namespace dalvaLin.DCA.Agent.SDK;
 public class SdkConfigurator : ISdkConfigurator
 {
     private readonly IConfiguration _configuration;
-    private readonly IConfigurationService _configurationServices;
+    private readonly IConfigurationService _configurationService;
     private readonly IServiceMonitor _serviceMonitor;
     private readonly CancellationTokenSource _cancellationTokenSource;
     private readonly IAgentSdkWrapper _agentSdkWrapper;
@@ -38,7 +38,7 @@ public class SdkConfigurator : ISdkConfigurator
 
     public SdkConfigurator(
         IConfiguration configuration,
-        IConfigurationService configurationServices,
+        IConfigurationService configurationService,
         IServiceMonitor serviceMonitor,
         CancellationTokenSource cancellationTokenSource,
         IAgentSdkWrapper agentSdkWrapper,
@@ -58,7 +58,7 @@ public class SdkConfigurator : ISdkConfigurator
             $"WORKFOLDER={_appsettingsMonitor.CurrentValue.WorkFolder}",
             "REINSTALLMODE=vomus");
 
-        _configurationServices = configurationServices;
+        _configurationService = configurationService;
         _serviceMonitor = serviceMonitor;
         _cancellationTokenSource = cancellationTokenSource;
         _agentSdkWrapper = agentSdkWrapper;
@@ -188,7 +188,7 @@ public class SdkConfigurator : ISdkConfigurator
             _log.Info("Settings update notification received. Downloading new configurations.");
 
             Result<Exception, TimeSpan> downloadConfigsResult =
-                await _configurationServices.DownloadAndSaveConfigurationAsync();
+                await _configurationService.DownloadAndSaveConfigurationAsync();
 
             if (downloadConfigsResult.IsFailure)
             {
