@@ -232,11 +232,11 @@ public class ResiliencePipelines
                 {
                     // Clamped so that raising MaxRetryAttempts reuses the 15s delay instead of
                     // indexing past the array.
-                    var baseDelay = Math.Min(args.AttemptNumber, _serviceMonitorDelays.Length - 1);
-                    var baseValue = _serviceMonitorDelays[baseDelay];
+                    var delayIndex = Math.Min(args.AttemptNumber, _serviceMonitorDelays.Length - 1);
+                    var baseDelay = _serviceMonitorDelays[delayIndex];
 
                     // Jitter is -2s to +1s, so the delay never drops below 3s.
-                    return new ValueTask<TimeSpan?>(TimeSpan.FromSeconds(baseValue + Random.Shared.Next(-2, 2))); // Add slight jitter.
+                    return new ValueTask<TimeSpan?>(TimeSpan.FromSeconds(baseDelay + Random.Shared.Next(-2, 2))); // Add slight jitter.
                 },
                 OnRetry = (args) =>
                 {
