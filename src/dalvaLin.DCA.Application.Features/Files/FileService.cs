@@ -9,9 +9,9 @@ namespace dalvaLin.DCA.Application.Features.Files;
 /// Writes through IFileSystem so the file system can be swapped out; exceptions come back as the
 /// failure result instead of being thrown.
 /// </summary>
-public class FileService(IFileSystem fileService) : IFileService
+public class FileService(IFileSystem fileSystem) : IFileService
 {
-    private readonly IFileSystem _fileSystem = fileService;
+    private readonly IFileSystem _fileSystem = fileSystem;
 
     public Result<Exception, bool> WriteAllText(string path, string content)
     {
