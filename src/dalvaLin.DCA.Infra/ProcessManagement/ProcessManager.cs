@@ -64,14 +64,14 @@ public class ProcessManager : IProcessManager
         return true;
     }
 
-    public async Task<Result<Exception, bool>> CreateServiceAsync(string serviceName, string displayName, string exeName, CancellationToken cancellationToken = default)
+    public async Task<Result<Exception, bool>> CreateServiceAsync(string serviceName, string displayName, string exePath, CancellationToken cancellationToken = default)
     {
         if (!IsWindows)
         {
             return new ProcessException($"Service '{serviceName}' can't be created on this system: its unit is installed by its package.");
         }
 
-        var result = await RunAsync(ScExe, $"create \"{serviceName}\" binPath= \"{exeName}\" DisplayName= \"{displayName}\" start= demand", serviceName, cancellationToken);
+        var result = await RunAsync(ScExe, $"create \"{serviceName}\" binPath= \"{exePath}\" DisplayName= \"{displayName}\" start= demand", serviceName, cancellationToken);
 
         if (result.IsFailure)
         {

@@ -11,6 +11,6 @@ public interface IProcessManager
     /// </summary>
     Task<Result<Exception, bool>> SetServiceStartupTypeToManualAsync(string serviceName, CancellationToken cancellationToken = default);
     Task<Result<Exception, bool>> ConfigureDisplayNameAsync(string serviceName, string displayName, CancellationToken cancellationToken = default);
-    Task<Result<Exception, bool>> CreateServiceAsync(string serviceName, string displayName, string exeName, CancellationToken cancellationToken = default);
+    Task<Result<Exception, bool>> CreateServiceAsync(string serviceName, string displayName, string exePath, CancellationToken cancellationToken = default);
     Task<Result<Exception, StartMode>> GetServiceStartupTypeAsync(string serviceName, CancellationToken cancellationToken = default);
 }
