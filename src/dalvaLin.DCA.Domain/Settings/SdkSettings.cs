@@ -57,8 +57,8 @@ public static class SdkSettings
 	{
 		try
 		{
-			var assembly = JsonNode.Parse(File.ReadAllText(Paths.AppSettings));
-			var versionString = assembly!["Version"]!.ToString();
+			var appSettingsJson = JsonNode.Parse(File.ReadAllText(Paths.AppSettings));
+			var versionString = appSettingsJson!["Version"]!.ToString();
 			// A value like "2.3.1-beta" fails Version.TryParse and falls through to the fallback.
 			if (Version.TryParse(versionString, out _))
 			{
