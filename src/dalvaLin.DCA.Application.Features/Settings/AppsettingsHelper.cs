@@ -94,11 +94,11 @@ public class AppsettingsHelper : IAppsettingsHelper
     {
         try
         {
-            Type dcaTypes = typeof(T);
+            Type dcaType = typeof(T);
 
-            if (!DcaPaths.TryGetValue(dcaTypes, out DcaMap dcaMap))
+            if (!DcaPaths.TryGetValue(dcaType, out DcaMap dcaMap))
             {
-                return new AppsettingsException($"No appsettings path configured for service type '{dcaTypes.Name}'.");
+                return new AppsettingsException($"No appsettings path configured for service type '{dcaType.Name}'.");
             }
 
             string path = dcaMap.DcaAppsettingsPath;
@@ -130,7 +130,7 @@ public class AppsettingsHelper : IAppsettingsHelper
 
             // Logs the whole deserialized object at trace level, so anything held in the settings
             // shows up in trace logs.
-            _log.Trace("Appsettings content for '{dcaType}': {content}.", dcaTypes.Name, appSettingsJson);
+            _log.Trace("Appsettings content for '{dcaType}': {content}.", dcaType.Name, appSettingsJson);
 
             // Converted at run time from the concrete type: C# applies no implicit conversion from
             // an interface-typed value to the Result.
