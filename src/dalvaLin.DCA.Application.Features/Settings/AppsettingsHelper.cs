@@ -40,15 +40,15 @@ public class AppsettingsHelper : IAppsettingsHelper
     /// </summary>
     public static Dictionary<Type, DcaMap> DcaPaths { get; } = new()
     {
-        { typeof(PrinterService), new(dcaAppsettingsPath: Paths.PrinterAppsettings, dcaServiceType: typeof(PrinterAppsettings)) },
-        { typeof(PrinterUsbService), new(dcaAppsettingsPath: Paths.PrinterUsbAppsettings, dcaServiceType: typeof(PrinterUsbAppsettings)) },
-        { typeof(SoftwareService), new(dcaAppsettingsPath: Paths.SoftwareMonitorAppsettings, dcaServiceType: typeof(SoftwareMonitorAppsettings)) },
-        { typeof(SupplyWatchService), new(dcaAppsettingsPath: Paths.SupplyWatchAppsettings, dcaServiceType: typeof(SupplyWatchAppsettings)) },
-        { typeof(PrintQueueService), new(dcaAppsettingsPath: Paths.PrintQueueAppsettings, dcaServiceType: typeof(PrintQueueAppsettings)) },
-        { typeof(ComputerService), new(dcaAppsettingsPath: Paths.ComputerAppsettings, dcaServiceType: typeof(ComputerAppsettings)) },
-        { typeof(QueuesMonitorService), new(dcaAppsettingsPath: Paths.QueuesMonitorAppsettings, dcaServiceType: typeof(QueuesMonitorAppsettings)) },
-        { typeof(ThermalMonitorService), new(dcaAppsettingsPath: Paths.ThermalAppsettings, dcaServiceType: typeof(ThermalMonitorAppsettings)) },
-        { typeof(ThermalMonitorUsbService), new(dcaAppsettingsPath: Paths.ThermalMonitorUsbAppsettings, dcaServiceType: typeof(ThermalMonitorUsbAppsettings)) }
+        { typeof(PrinterService), new(dcaAppsettingsPath: Paths.PrinterAppsettings, dcaAppsettingsType: typeof(PrinterAppsettings)) },
+        { typeof(PrinterUsbService), new(dcaAppsettingsPath: Paths.PrinterUsbAppsettings, dcaAppsettingsType: typeof(PrinterUsbAppsettings)) },
+        { typeof(SoftwareService), new(dcaAppsettingsPath: Paths.SoftwareMonitorAppsettings, dcaAppsettingsType: typeof(SoftwareMonitorAppsettings)) },
+        { typeof(SupplyWatchService), new(dcaAppsettingsPath: Paths.SupplyWatchAppsettings, dcaAppsettingsType: typeof(SupplyWatchAppsettings)) },
+        { typeof(PrintQueueService), new(dcaAppsettingsPath: Paths.PrintQueueAppsettings, dcaAppsettingsType: typeof(PrintQueueAppsettings)) },
+        { typeof(ComputerService), new(dcaAppsettingsPath: Paths.ComputerAppsettings, dcaAppsettingsType: typeof(ComputerAppsettings)) },
+        { typeof(QueuesMonitorService), new(dcaAppsettingsPath: Paths.QueuesMonitorAppsettings, dcaAppsettingsType: typeof(QueuesMonitorAppsettings)) },
+        { typeof(ThermalMonitorService), new(dcaAppsettingsPath: Paths.ThermalAppsettings, dcaAppsettingsType: typeof(ThermalMonitorAppsettings)) },
+        { typeof(ThermalMonitorUsbService), new(dcaAppsettingsPath: Paths.ThermalMonitorUsbAppsettings, dcaAppsettingsType: typeof(ThermalMonitorUsbAppsettings)) }
     };
 
     /// <summary>
@@ -126,7 +126,7 @@ public class AppsettingsHelper : IAppsettingsHelper
 
             // If the registered type does not implement IDcaAppsettings, the conversion on the
             // return line throws and the catch turns that into an AppsettingsException.
-            dynamic appSettingsJson = deserializedApsettings!.ToObject(dcaMap.DcaServiceType);
+            dynamic appSettingsJson = deserializedApsettings!.ToObject(dcaMap.DcaAppsettingsType);
 
             // Logs the whole deserialized object at trace level, so anything held in the settings
             // shows up in trace logs.
@@ -221,11 +221,11 @@ public class AppsettingsHelper : IAppsettingsHelper
 public readonly struct DcaMap
 {
     public string DcaAppsettingsPath { get; }
-    public Type DcaServiceType { get; }
+    public Type DcaAppsettingsType { get; }
 
-    public DcaMap(string dcaAppsettingsPath, Type dcaServiceType)
+    public DcaMap(string dcaAppsettingsPath, Type dcaAppsettingsType)
     {
         DcaAppsettingsPath = dcaAppsettingsPath;
-        DcaServiceType = dcaServiceType;
+        DcaAppsettingsType = dcaAppsettingsType;
     }
 }
