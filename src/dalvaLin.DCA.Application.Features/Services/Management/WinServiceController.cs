@@ -47,7 +47,7 @@ public class WinServiceController : IServiceController
 		{
 			// Reading Status queries the service manager and throws when the service is not
 			// installed.
-			var stat = _controller.Status;
+			_ = _controller.Status;
 			return true;
 		}
 		catch
