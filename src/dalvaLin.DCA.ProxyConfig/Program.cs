@@ -86,8 +86,8 @@ class Program
         // earlier credentials.
         contents["ProxySettings"]["Username"] = username;
         contents["ProxySettings"]["Password"] = password;
-        var str = contents.ToJsonString(new System.Text.Json.JsonSerializerOptions() { WriteIndented = true });
-        File.WriteAllText(Paths.AppSettings, str);
+        var newJson = contents.ToJsonString(new System.Text.Json.JsonSerializerOptions() { WriteIndented = true });
+        File.WriteAllText(Paths.AppSettings, newJson);
         // save plain text encryption key
         if (!string.IsNullOrWhiteSpace(encryptionKey))
         {
@@ -106,8 +106,8 @@ class Program
         // Only IsEnabled is set; host, port and credentials stay as they were.
         contents["ProxySettings"] ??= new JsonObject();
         contents["ProxySettings"]["IsEnabled"] = enabled;
-        var str = contents.ToJsonString(new System.Text.Json.JsonSerializerOptions() { WriteIndented = true });
-        File.WriteAllText(Paths.AppSettings, str);
+        var newJson = contents.ToJsonString(new System.Text.Json.JsonSerializerOptions() { WriteIndented = true });
+        File.WriteAllText(Paths.AppSettings, newJson);
 
     }
 }
