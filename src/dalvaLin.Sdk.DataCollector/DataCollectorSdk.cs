@@ -34,11 +34,11 @@ public class DataCollectorSdk
     /// Applies the caller's settings, validates them, then builds the HTTP stack. Calling it again
     /// reconfigures the same singleton with a new service provider.
     /// </summary>
-    public Result<Exception, DataCollectorSdk> Setup(Action<Domain.Settings> sdkSettingsFactory)
+    public Result<Exception, DataCollectorSdk> Setup(Action<Domain.Settings> sdkSettingsConfiguration)
     {
         // The callback mutates the shared settings before validation, so a failed validation still
         // leaves the partly changed values in place.
-        sdkSettingsFactory(_settings);
+        sdkSettingsConfiguration(_settings);
 
         var validateResult = _settings.Validate();
         if (validateResult.IsFailure)
