@@ -35,14 +35,14 @@ public class ThermalMonitorService : IDcaService
         {
             if (source is null)
             {
-                return (Exception)new AppsettingsException("'source' is null. Can't map from it.");
+                return new AppsettingsException("'source' is null. Can't map from it.");
             }
 
             // The destination must be this service's own settings type, so one service's values
             // are never saved into another's file.
             if (destination is not ThermalMonitorAppsettings)
             {
-                return (Exception)new AppsettingsException("'destination' is not of type 'ThermalMonitorAppsettings'. Can't map to it.");
+                return new AppsettingsException("'destination' is not of type 'ThermalMonitorAppsettings'. Can't map to it.");
             }
 
             // The destination is changed in place before saving, so after a failed save the
@@ -53,12 +53,12 @@ public class ThermalMonitorService : IDcaService
 
             if (configurationResult.IsFailure)
             {
-                return (Exception)configurationResult.Failure;
+                return configurationResult.Failure;
             }
         }
         catch (Exception ex)
         {
-            return (Exception)ex;
+            return ex;
         }
 
         return true;
