@@ -78,7 +78,7 @@ public class OrbixConfigurationWriter : IOrbixConfigurationWriter
         {
            _log.Err("Error writing Orbix configuration file.", writeFileResult.Failure);
            
-           return (Result<Exception, Unit>)writeFileResult.Failure;
+           return writeFileResult.Failure;
         }
         
         _log.Info("Successfully written Orbix settings file in installation folder.");
@@ -98,7 +98,7 @@ public class OrbixConfigurationWriter : IOrbixConfigurationWriter
         {
             _log.Err("Error writing Orbix configuration file to workfolder.", writeHookWorkFolderFileResult.Failure);
 
-            return (Result<Exception, Unit>)writeHookWorkFolderFileResult.Failure;
+            return writeHookWorkFolderFileResult.Failure;
         }
 
         _log.Info("Sucessfully written Orbix settings file to workfolder.");
