@@ -40,10 +40,8 @@ public static class SdkSettings
 			return FallbackProductVersion;
 		}
 
-		var fileVersion = FileVersionInfo.GetVersionInfo(assembly.Location).ProductVersion
-		                  ?? FallbackProductVersion;
-
-		return fileVersion;
+		return FileVersionInfo.GetVersionInfo(assembly.Location).ProductVersion
+		       ?? FallbackProductVersion;
 	}
 
 	private static string GetProductVersionFromJsonFile()

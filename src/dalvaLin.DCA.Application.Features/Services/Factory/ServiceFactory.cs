@@ -23,7 +23,7 @@ public class ServiceFactory : IServiceFactory
     {
         // Names match exactly and are case-sensitive; note "ThermalMonitorUSB" uses upper-case
         // USB, unlike the class name.
-        IDcaService service = serviceName switch
+        return serviceName switch
         {
             "TormeTroerMonitor" => new PrinterService(_appsettingsHelper),
             "TormeTroerUsbMonitor" => new PrinterUsbService(_appsettingsHelper),
@@ -36,7 +36,5 @@ public class ServiceFactory : IServiceFactory
             "TORRELIOSoftwareMonitor" => new SoftwareService(_appsettingsHelper),
             _ => throw new ServiceNotFoundException($"Can't find a service in the factory for '{serviceName}'."),
         };
-
-        return service;
     }
 }
