@@ -46,7 +46,7 @@ public class PayloadService
             return deviceInfoValidation.Failure;
         }
 
-        var payload = new Payload
+        return new Payload
         {
             SchemaVersion = "1.0.0",
             OrganizationId = DataCollectorSdk.Instance._settings.OrganizationId,
@@ -54,8 +54,6 @@ public class PayloadService
             CreatedDateOffSet = DateTimeOffset.Now,
             DeviceInfo = deviceInfo
         };
-
-        return payload;
     }
 
     /// <summary>
