@@ -4,6 +4,8 @@ using dalvaLin.DCA.Domain.Features.Services.Appsettings.Computer;
 using dalvaLin.Sdk.DataCollector.Exceptions.Specifics;
 using dalvaLin.Infra.Results;
 using System.Diagnostics.CodeAnalysis;
+using dalvaLin.DCA.Domain.Commons;
+using dalvaLin.DCA.Domain.Features.Services.Appsettings.Commons;
 
 namespace dalvaLin.DCA.Application.Features.Services.Factory;
 
@@ -84,7 +86,7 @@ public class ComputerService : IDcaService
 				return string.Empty;
 			}
 
-			return Path.Combine(directory, "TORRELIOComputerMonitor.exe");
+			return Path.Combine(directory, ExeNames.WorkstationAgent);
 		}
 		catch
 		{
@@ -94,6 +96,6 @@ public class ComputerService : IDcaService
 
 	public string GetDisplayName()
 	{
-		return "TORRELIO - Computer Monitor";
+		return ServiceNames.ComputerDisplayName;
 	}
 }

@@ -4,6 +4,8 @@ using dalvaLin.DCA.Domain.Features.Services.Appsettings.PrintQueue;
 using dalvaLin.Sdk.DataCollector.Exceptions.Specifics;
 using dalvaLin.Infra.Results;
 using System.Diagnostics.CodeAnalysis;
+using dalvaLin.DCA.Domain.Commons;
+using dalvaLin.DCA.Domain.Features.Services.Appsettings.Commons;
 
 namespace dalvaLin.DCA.Application.Features.Services.Factory;
 
@@ -84,7 +86,7 @@ public class PrintQueueService : IDcaService
 				return string.Empty;
 			}
 
-			return Path.Combine(directory, "TormeTroQueue.exe");
+			return Path.Combine(directory, ExeNames.PrintQueueAgent);
 		}
 		catch
 		{
@@ -94,6 +96,6 @@ public class PrintQueueService : IDcaService
 
 	public string GetDisplayName()
 	{
-		return "TORRELIO - Print Queue";
+		return ServiceNames.PrintQueueDisplayName;
 	}
 }

@@ -4,6 +4,8 @@ using dalvaLin.DCA.Domain.Features.Services.Appsettings.PrinterNetwork;
 using dalvaLin.Sdk.DataCollector.Exceptions.Specifics;
 using dalvaLin.Infra.Results;
 using System.Diagnostics.CodeAnalysis;
+using dalvaLin.DCA.Domain.Commons;
+using dalvaLin.DCA.Domain.Features.Services.Appsettings.Commons;
 
 namespace dalvaLin.DCA.Application.Features.Services.Factory;
 
@@ -84,7 +86,7 @@ public class PrinterService : IDcaService
 				return string.Empty;
 			}
 
-			return Path.Combine(directory, "dalvaLin.PrinterDataCollector.Agent.exe");
+			return Path.Combine(directory, ExeNames.PrinterMonitor);
 		}
 		catch
 		{
@@ -94,6 +96,6 @@ public class PrinterService : IDcaService
 
 	public string GetDisplayName()
 	{
-		return "TORRELIO - Printer Monitor";
+		return ServiceNames.PrinterDisplayName;
    }
 }

@@ -4,6 +4,8 @@ using dalvaLin.DCA.Domain.Features.Services.Appsettings.PrinterUsb;
 using dalvaLin.Sdk.DataCollector.Exceptions.Specifics;
 using dalvaLin.Infra.Results;
 using System.Diagnostics.CodeAnalysis;
+using dalvaLin.DCA.Domain.Commons;
+using dalvaLin.DCA.Domain.Features.Services.Appsettings.Commons;
 
 namespace dalvaLin.DCA.Application.Features.Services.Factory;
 
@@ -84,7 +86,7 @@ public class PrinterUsbService : IDcaService
 				return string.Empty;
 			}
 
-			return Path.Combine(directory, "dalvaLin.Workstation.Agent.USB.exe");
+			return Path.Combine(directory, ExeNames.WorkstationAgentUSB);
 		}
 		catch
 		{
@@ -94,6 +96,6 @@ public class PrinterUsbService : IDcaService
 
 	public string GetDisplayName()
 	{
-		return "TORRELIO - Printer Monitor USB";
+		return ServiceNames.PrinterUSBDisplayName;
 	}
 }

@@ -4,6 +4,8 @@ using dalvaLin.DCA.Domain.Features.Services.Appsettings.QueuesMonitor;
 using dalvaLin.Sdk.DataCollector.Exceptions.Specifics;
 using dalvaLin.Infra.Results;
 using System.Diagnostics.CodeAnalysis;
+using dalvaLin.DCA.Domain.Commons;
+using dalvaLin.DCA.Domain.Features.Services.Appsettings.Commons;
 
 namespace dalvaLin.DCA.Application.Features.Services.Factory;
 
@@ -93,7 +95,7 @@ public class QueuesMonitorService : IDcaService
                 return string.Empty;
             }
 
-            return Path.Combine(serviceDirectory, "DCAQueuesMonitor.exe");
+            return Path.Combine(serviceDirectory, ExeNames.QueuesMonitor);
         }
         catch
         {
@@ -106,6 +108,6 @@ public class QueuesMonitorService : IDcaService
     /// </summary>
     public string GetDisplayName()
     {
-        return "TORRELIO - Queues Monitor";
+        return ServiceNames.QueuesMonitorDisplayName;
     }
 }

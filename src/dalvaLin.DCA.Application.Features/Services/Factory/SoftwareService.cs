@@ -4,6 +4,8 @@ using dalvaLin.DCA.Domain.Features.Services.Appsettings.SoftwareMonitor;
 using dalvaLin.Sdk.DataCollector.Exceptions.Specifics;
 using dalvaLin.Infra.Results;
 using System.Diagnostics.CodeAnalysis;
+using dalvaLin.DCA.Domain.Commons;
+using dalvaLin.DCA.Domain.Features.Services.Appsettings.Commons;
 
 namespace dalvaLin.DCA.Application.Features.Services.Factory;
 
@@ -93,7 +95,7 @@ public class SoftwareService : IDcaService
                 return string.Empty;
             }
 
-            return Path.Combine(serviceDirectory, "TORRELIOSoftwareMonitor.exe");
+            return Path.Combine(serviceDirectory, ExeNames.Software);
         }
         catch
         {
@@ -106,6 +108,6 @@ public class SoftwareService : IDcaService
     /// </summary>
     public string GetDisplayName()
     {
-        return "TORRELIO - Software Monitor";
+        return ServiceNames.SoftwareDisplayName;
     }
 }

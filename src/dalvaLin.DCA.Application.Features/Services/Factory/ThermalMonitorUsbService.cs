@@ -4,6 +4,8 @@ using dalvaLin.DCA.Domain.Features.Services.Appsettings.ThermalMonitorUsb;
 using dalvaLin.Sdk.DataCollector.Exceptions.Specifics;
 using dalvaLin.Infra.Results;
 using System.Diagnostics.CodeAnalysis;
+using dalvaLin.DCA.Domain.Commons;
+using dalvaLin.DCA.Domain.Features.Services.Appsettings.Commons;
 
 namespace dalvaLin.DCA.Application.Features.Services.Factory;
 
@@ -93,7 +95,7 @@ public class ThermalMonitorUsbService : IDcaService
                 return string.Empty;
             }
 
-            return Path.Combine(serviceDirectory, "dalvaLin.Thermal.USB.Agent.exe");
+            return Path.Combine(serviceDirectory, ExeNames.ThermalMonitorUSB);
         }
         catch
         {
@@ -107,6 +109,6 @@ public class ThermalMonitorUsbService : IDcaService
     /// </summary>
     public string GetDisplayName()
     {
-        return "TORRELIO - Thermal Monitor USB";
+        return ServiceNames.ThermalUSBDisplayName;
     }
 }
