@@ -1,6 +1,7 @@
 using dalvaLin.DCA.Domain.Features.Services;
 using dalvaLin.DCA.Domain.Features.Services.Appsettings;
 using dalvaLin.DCA.Infra.Exceptions;
+using dalvaLin.DCA.Domain.Features.Services.Appsettings.Commons;
 
 namespace dalvaLin.DCA.Application.Features.Services.Factory;
 
@@ -25,15 +26,15 @@ public class ServiceFactory : IServiceFactory
         // USB, unlike the class name.
         return serviceName switch
         {
-            "TormeTroerMonitor" => new PrinterService(_appsettingsHelper),
-            "TormeTroerUsbMonitor" => new PrinterUsbService(_appsettingsHelper),
-            "TORRELIOComputerMonitor" => new ComputerService(_appsettingsHelper),
-            "TormeTroQueue" => new PrintQueueService(_appsettingsHelper),
-            "TORRELIOThermalMonitorUSB" => new ThermalMonitorUsbService(_appsettingsHelper),
-            "TORRELIOThermalMonitor" => new ThermalMonitorService(_appsettingsHelper),
-            "TORRELIOSupplyWatch" => new SupplyWatchService(_appsettingsHelper),
-            "TORRELIOQueuesMonitor" => new QueuesMonitorService(_appsettingsHelper),
-            "TORRELIOSoftwareMonitor" => new SoftwareService(_appsettingsHelper),
+            ServiceNames.Printer => new PrinterService(_appsettingsHelper),
+            ServiceNames.PrinterUSB => new PrinterUsbService(_appsettingsHelper),
+            ServiceNames.Computer => new ComputerService(_appsettingsHelper),
+            ServiceNames.PrintQueue => new PrintQueueService(_appsettingsHelper),
+            ServiceNames.ThermalUSB => new ThermalMonitorUsbService(_appsettingsHelper),
+            ServiceNames.Thermal => new ThermalMonitorService(_appsettingsHelper),
+            ServiceNames.SupplyWatch => new SupplyWatchService(_appsettingsHelper),
+            ServiceNames.QueuesMonitor => new QueuesMonitorService(_appsettingsHelper),
+            ServiceNames.Software => new SoftwareService(_appsettingsHelper),
             _ => throw new ServiceNotFoundException($"Can't find a service in the factory for '{serviceName}'."),
         };
     }

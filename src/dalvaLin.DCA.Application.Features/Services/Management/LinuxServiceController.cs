@@ -4,6 +4,7 @@ using dalvaLin.DCA.Domain.Commons;
 using dalvaLin.DCA.Domain.Exceptions;
 using dalvaLin.DCA.Domain.Features.Services;
 using dalvaLin.DCA.Infra.Logging;
+using dalvaLin.DCA.Domain.Features.Services.Appsettings.Commons;
 
 namespace dalvaLin.DCA.Application.Features.Services.Management;
 
@@ -166,17 +167,17 @@ public class LinuxServiceController : IServiceController
     {
         switch (serviceName)
         {
-            case "TormeTroerMonitor":
-            case "TormeTroerUsbMonitor":
+            case ServiceNames.Printer:
+            case ServiceNames.PrinterUSB:
                 return true;
 
-            case "TORRELIOThermalMonitor":
-            case "TORRELIOThermalMonitorUSB":
-            case "TORRELIOComputerMonitor":
-            case "TORRELIOSoftwareMonitor":
-            case "TormeTroQueue":
-            case "TORRELIOQueuesMonitor":
-            case "TORRELIOSupplyWatch":
+            case ServiceNames.Thermal:
+            case ServiceNames.ThermalUSB:
+            case ServiceNames.Computer:
+            case ServiceNames.Software:
+            case ServiceNames.PrintQueue:
+            case ServiceNames.QueuesMonitor:
+            case ServiceNames.SupplyWatch:
                 return false;
 
             default:

@@ -10,6 +10,7 @@ using Polly;
 using Polly.Timeout;
 using System.Diagnostics;
 using System.ServiceProcess;
+using dalvaLin.DCA.Domain.Features.Services.Appsettings.Commons;
 
 namespace dalvaLin.DCA.Application.Features.Services.Management;
 
@@ -51,7 +52,7 @@ public class ServiceManager : IServiceManager
 			{
 				// This service name is skipped before a controller is created, whatever case it is
 				// written in within the settings list.
-				if (serviceName.Equals("TORRELIOQueuesMonitor", StringComparison.InvariantCultureIgnoreCase))
+				if (serviceName.Equals(ServiceNames.QueuesMonitor, StringComparison.InvariantCultureIgnoreCase))
 				{
 					_log.Dbg("Service '{ServiceName}' is no longer managed. Skipping it.", serviceName);
 					continue;
@@ -200,7 +201,7 @@ public class ServiceManager : IServiceManager
 	{
 		// Exact, case-sensitive match: only this name gets 60 seconds; every other service gets
 		// 10.
-		return serviceName == "TormeTroQueue" ? PrintQueueServiceTimeout : DefaultServiceTimeout;
+		return serviceName == ServiceNames.PrintQueue ? PrintQueueServiceTimeout : DefaultServiceTimeout;
 	}
 
 	private static bool IsTimeoutException(Exception exception)
