@@ -1,5 +1,6 @@
 using System.Collections.Generic;
 using System.Linq;
+using dalvaLin.DCA.Domain.Features.Services.Appsettings.Commons;
 
 namespace dalvaLin.DCA.Domain.Features.RemoteSettings;
 
@@ -34,7 +35,7 @@ public class ServiceRules
     /// <summary>
     /// TORRELIOQueuesMonitor is left out of the manageable names, matched in any letter case.
     /// </summary>
-    public List<string> GetAllManageableServiceNames() => Rules.Where(r => !r.ServiceName.Equals("TORRELIOQueuesMonitor", System.StringComparison.InvariantCultureIgnoreCase)).Select(r => r.ServiceName).ToList();
+    public List<string> GetAllManageableServiceNames() => Rules.Where(r => !r.ServiceName.Equals(ServiceNames.QueuesMonitor, System.StringComparison.InvariantCultureIgnoreCase)).Select(r => r.ServiceName).ToList();
 
     /// <summary>
     /// Takes the first rule whose name matches ignoring case; an unknown service counts as

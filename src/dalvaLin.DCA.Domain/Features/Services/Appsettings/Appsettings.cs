@@ -6,6 +6,7 @@ using dalvaLin.DCA.Domain.Extensions;
 using dalvaLin.DCA.Domain.Features.Proxy;
 using dalvaLin.DCA.Domain.Features.RemoteSettings;
 using dalvaLin.DCA.Domain.Settings;
+using dalvaLin.DCA.Domain.Features.Services.Appsettings.Commons;
 
 namespace dalvaLin.DCA.Domain.Features.Services.Appsettings;
 
@@ -57,16 +58,16 @@ public class Appsettings : IAppsettings
 	{
 		// The monitored list is replaced, not merged.
 		ServiceSettings.MonitoredServices = serviceRules.GetAllManageableServiceNames();
-		ServiceSettings.DCAPrinter.IsEnabled = serviceRules.GetRuleToActivate("TormeTroerMonitor");
-		ServiceSettings.DCAPrintQueue.IsEnabled = serviceRules.GetRuleToActivate("TormeTroQueue");
+		ServiceSettings.DCAPrinter.IsEnabled = serviceRules.GetRuleToActivate(ServiceNames.Printer);
+		ServiceSettings.DCAPrintQueue.IsEnabled = serviceRules.GetRuleToActivate(ServiceNames.PrintQueue);
 		// This service is always disabled, whatever the remote rules say.
 		ServiceSettings.DCAQueuesMonitor.IsEnabled = false;
-		ServiceSettings.DCASupplyWatch.IsEnabled = serviceRules.GetRuleToActivate("TORRELIOSupplyWatch");
-		ServiceSettings.DCAThermalMonitor.IsEnabled = serviceRules.GetRuleToActivate("TORRELIOThermalMonitor");
-		ServiceSettings.DCAThermalMonitorUSB.IsEnabled = serviceRules.GetRuleToActivate("TORRELIOThermalMonitorUSB");
-		ServiceSettings.DCAWorkstation.IsEnabled = serviceRules.GetRuleToActivate("TORRELIOComputerMonitor");
-		ServiceSettings.DCAWorkstationUSB.IsEnabled = serviceRules.GetRuleToActivate("TormeTroerUsbMonitor");
-		ServiceSettings.DCAWorkstationSoftwareAgent.IsEnabled = serviceRules.GetRuleToActivate("TORRELIOSoftwareMonitor");
+		ServiceSettings.DCASupplyWatch.IsEnabled = serviceRules.GetRuleToActivate(ServiceNames.SupplyWatch);
+		ServiceSettings.DCAThermalMonitor.IsEnabled = serviceRules.GetRuleToActivate(ServiceNames.Thermal);
+		ServiceSettings.DCAThermalMonitorUSB.IsEnabled = serviceRules.GetRuleToActivate(ServiceNames.ThermalUSB);
+		ServiceSettings.DCAWorkstation.IsEnabled = serviceRules.GetRuleToActivate(ServiceNames.Computer);
+		ServiceSettings.DCAWorkstationUSB.IsEnabled = serviceRules.GetRuleToActivate(ServiceNames.PrinterUSB);
+		ServiceSettings.DCAWorkstationSoftwareAgent.IsEnabled = serviceRules.GetRuleToActivate(ServiceNames.Software);
 	}
 
 	/// <summary>
@@ -76,15 +77,15 @@ public class Appsettings : IAppsettings
 	{
 		return serviceName switch
 		{
-			"TormeTroerMonitor" => ServiceSettings.DCAPrinter.IsEnabled,
-			"TormeTroQueue" => ServiceSettings.DCAPrintQueue.IsEnabled,
-			"TORRELIOQueuesMonitor" => ServiceSettings.DCAQueuesMonitor.IsEnabled,
-			"TORRELIOSupplyWatch" => ServiceSettings.DCASupplyWatch.IsEnabled,
-			"TORRELIOThermalMonitor" => ServiceSettings.DCAThermalMonitor.IsEnabled,
-			"TORRELIOThermalMonitorUSB" => ServiceSettings.DCAThermalMonitorUSB.IsEnabled,
-			"TORRELIOComputerMonitor" => ServiceSettings.DCAWorkstation.IsEnabled,
-			"TormeTroerUsbMonitor" => ServiceSettings.DCAWorkstationUSB.IsEnabled,
-			"TORRELIOSoftwareMonitor" => ServiceSettings.DCAWorkstationSoftwareAgent.IsEnabled,
+			ServiceNames.Printer => ServiceSettings.DCAPrinter.IsEnabled,
+			ServiceNames.PrintQueue => ServiceSettings.DCAPrintQueue.IsEnabled,
+			ServiceNames.QueuesMonitor => ServiceSettings.DCAQueuesMonitor.IsEnabled,
+			ServiceNames.SupplyWatch => ServiceSettings.DCASupplyWatch.IsEnabled,
+			ServiceNames.Thermal => ServiceSettings.DCAThermalMonitor.IsEnabled,
+			ServiceNames.ThermalUSB => ServiceSettings.DCAThermalMonitorUSB.IsEnabled,
+			ServiceNames.Computer => ServiceSettings.DCAWorkstation.IsEnabled,
+			ServiceNames.PrinterUSB => ServiceSettings.DCAWorkstationUSB.IsEnabled,
+			ServiceNames.Software => ServiceSettings.DCAWorkstationSoftwareAgent.IsEnabled,
 			_ => false
 		};
 	}
