@@ -1,3 +1,4 @@
+using dalvaLin.DCA.Domain.Commons;
 using dalvaLin.DCA.Domain.Features.Files;
 using dalvaLin.DCA.Domain.Features.Resolvers;
 using dalvaLin.DCA.Domain.Features.Services.Appsettings;
@@ -63,7 +64,7 @@ public class OrbixConfigurationWriter : IOrbixConfigurationWriter
         if (string.IsNullOrWhiteSpace(rootInstallationFolder))
            return new DirectoryNotFoundException("Couldn't get root installation folder.");
 
-        var orbixSettingsFile = Path.Combine(rootInstallationFolder, "orbix.settings.json");
+        var orbixSettingsFile = Path.Combine(rootInstallationFolder, FileNames.OrbixSettings);
        
         _log.Dbg("Trying to write Orbix settings on root installation folder: '{RootInstallationFolder}'.", orbixSettingsFile);
        
@@ -85,7 +86,7 @@ public class OrbixConfigurationWriter : IOrbixConfigurationWriter
         
         // PERSIST TO WORK FOLDER:
 
-        var orbixSettingsPersisted = Path.Combine(_optionsMonitor.CurrentValue.WorkFolder, "orbix.settings.json");
+        var orbixSettingsPersisted = Path.Combine(_optionsMonitor.CurrentValue.WorkFolder, FileNames.OrbixSettings);
 
         _log.Dbg("Trying to write Orbix settings on workfolder: '{WorkFolder}'.", orbixSettingsPersisted);
         
