@@ -93,13 +93,13 @@ public class OrbixConfigurationWriter : IOrbixConfigurationWriter
         // WorkFolder is read on every call, so a change to the settings applies to the next write.
         // If this write fails, the install-folder file has already been written and stays in
         // place.
-        var writeHookWorkFolderFileResult = _fileService.WriteAllText(orbixSettingsPersisted, fileContents);
+        var writeWorkFolderFileResult = _fileService.WriteAllText(orbixSettingsPersisted, fileContents);
 
-        if (writeHookWorkFolderFileResult.IsFailure)
+        if (writeWorkFolderFileResult.IsFailure)
         {
-            _log.Err("Error writing Orbix configuration file to workfolder.", writeHookWorkFolderFileResult.Failure);
+            _log.Err("Error writing Orbix configuration file to workfolder.", writeWorkFolderFileResult.Failure);
 
-            return writeHookWorkFolderFileResult.Failure;
+            return writeWorkFolderFileResult.Failure;
         }
 
         _log.Info("Sucessfully written Orbix settings file to workfolder.");
