@@ -162,17 +162,17 @@ public class SdkConfigurator : ISdkConfigurator
             throw new ArgumentNullException(nameof(builder), "LiveUpdateConfigurationBuilder cannot be null.");
         }
 
-        ISetOnUpdatingCallbackStage setOnDownloadingCallback = builder
+        ISetOnUpdatingCallbackStage setOnDownloadingStage = builder
             .SaveFileAs(_liveUpdateUtils.GetLiveUpdateDownloadPath);
         // Outside Windows, an OnDownloading step is added as a no-op callback, so the builder
         // chain has that stage on these platforms.
         if (!RuntimeInformation.IsOSPlatform(OSPlatform.Windows))
         {
-            setOnDownloadingCallback = setOnDownloadingCallback
+            setOnDownloadingStage = setOnDownloadingStage
                 .OnDownloading(_ => Task.FromResult(""));
         }
 
-        return setOnDownloadingCallback
+        return setOnDownloadingStage
             .OnUpdating(UpdateAgentAsync)
             .Build();
     }
