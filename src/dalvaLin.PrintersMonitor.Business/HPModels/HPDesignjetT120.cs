@@ -136,17 +136,17 @@ public class HPDesignjetT120 : HPStatistics
             num++;
         }
 
-        string asd = ".1.3.6.1.2.1.43.11.1.1.3.1.";
+        string oidColorantIndex = ".1.3.6.1.2.1.43.11.1.1.3.1.";
         // The SNMP row number is the list position plus one. This relies on SuppliesList holding
         // exactly the rows added by the loop above, in the same order.
         for (int i = 0; i < printerDevice.SuppliesList.Count; i++)
         {
             Supply supply2 = printerDevice.SuppliesList[i];
-            supply2.ColorantIndex = SnmpHelper.GetResponseInt32(asd + Convert.ToString(i + 1), printerDevice);
+            supply2.ColorantIndex = SnmpHelper.GetResponseInt32(oidColorantIndex + Convert.ToString(i + 1), printerDevice);
             supply2.ClientControlID = "1.3.6.1.2.1.43.11.1.1.6.1." + Convert.ToString(i + 1);
         }
 
-        string asd2 = ".1.3.6.1.2.1.43.12.1.1.4.1.";
+        string oidColorantValue = ".1.3.6.1.2.1.43.12.1.1.4.1.";
         for (int j = 0; j < printerDevice.SuppliesList.Count; j++)
         {
             Supply supply3 = printerDevice.SuppliesList[j];
@@ -183,7 +183,7 @@ public class HPDesignjetT120 : HPStatistics
             try
             {
                 Supply supply4 = supply3;
-                string oid = asd2;
+                string oid = oidColorantValue;
                 int num2 = supply3.ColorantIndex;
                 supply4.ColorantValue = SnmpHelper.GetResponse(oid + num2.ToString(), printerDevice).ToString().Trim();
                 if (supply3.ColorantValue.ToLower().IndexOf("black") > -1 || supply3.ColorantValue.ToLower().Contains("negro") || supply3.ColorantValue.ToLower().Contains("preto"))
@@ -213,19 +213,19 @@ public class HPDesignjetT120 : HPStatistics
             }
         }
 
-        string text = ".1.3.6.1.2.1.43.11.1.1.8.1.";
-        string text2 = ".1.3.6.1.2.1.43.11.1.1.9.1.";
-        string asd3 = ".1.3.6.1.2.1.43.11.1.1.5.1.";
-        string asd4 = ".1.3.6.1.2.1.43.11.1.1.7.1.";
+        string oidMaxCapacity = ".1.3.6.1.2.1.43.11.1.1.8.1.";
+        string oidLevel = ".1.3.6.1.2.1.43.11.1.1.9.1.";
+        string oidType = ".1.3.6.1.2.1.43.11.1.1.5.1.";
+        string oidUnit = ".1.3.6.1.2.1.43.11.1.1.7.1.";
         // Capacity, type, level and unit come from the same 1-based supplies row as the
         // description. Each read is a separate SNMP request per supply.
         for (int k = 0; k < printerDevice.SuppliesList.Count; k++)
         {
             Supply supply5 = printerDevice.SuppliesList[k];
-            supply5.MaxCapacity = SnmpHelper.GetResponseInt32(text + Convert.ToString(k + 1), printerDevice);
-            supply5.Type = (SupplyType)SnmpHelper.GetResponseInt32(asd3 + Convert.ToString(k + 1), printerDevice);
-            supply5.Level = SnmpHelper.GetResponseInt32(text2 + Convert.ToString(k + 1), printerDevice);
-            supply5.Unit = SnmpHelper.GetResponseInt32(asd4 + Convert.ToString(k + 1), printerDevice);
+            supply5.MaxCapacity = SnmpHelper.GetResponseInt32(oidMaxCapacity + Convert.ToString(k + 1), printerDevice);
+            supply5.Type = (SupplyType)SnmpHelper.GetResponseInt32(oidType + Convert.ToString(k + 1), printerDevice);
+            supply5.Level = SnmpHelper.GetResponseInt32(oidLevel + Convert.ToString(k + 1), printerDevice);
+            supply5.Unit = SnmpHelper.GetResponseInt32(oidUnit + Convert.ToString(k + 1), printerDevice);
         }
 
         foreach (Supply supply6 in printerDevice.SuppliesList)

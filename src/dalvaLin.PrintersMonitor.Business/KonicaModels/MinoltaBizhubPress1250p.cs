@@ -53,7 +53,7 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.Konic
 
             string oidContador = ".1.3.6.1.2.1.43.11.1.1.6.1";
 
-            string otdCetegorias = ".1.3.6.1.2.1.43.11.1.1.3.1.";
+            string oidColorantIndex = ".1.3.6.1.2.1.43.11.1.1.3.1.";
             string oidColorant = ".1.3.6.1.2.1.43.12.1.1.4.1.";
 
             string oidMaximo = ".1.3.6.1.2.1.43.11.1.1.8.1.";
@@ -78,7 +78,7 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.Konic
                 var contador = Convert.ToInt32(oidContador.Substring(oidContador.LastIndexOf(".") + 1));
 
                 sup.ClientControlID = contador.ToString();
-                sup.ColorantIndex = SnmpHelper.GetResponseInt32(otdCetegorias + Convert.ToString(contador), printerDevice);
+                sup.ColorantIndex = SnmpHelper.GetResponseInt32(oidColorantIndex + Convert.ToString(contador), printerDevice);
                 // This overwrites the plain index set two lines above, so ClientControlID ends up
                 // as the full description OID.
                 sup.ClientControlID = $"1.3.6.1.2.1.43.11.1.1.6.1.{Convert.ToString(contador)}";
