@@ -213,13 +213,13 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.Broth
                             break;
 
                         case 898:
-                            var firth = new Counter(CounterType.PagesOficio);
-                            firth.Total = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.2435.2.3.9.4.2.1.5.5.52.1.1.3." + i.ToString(), printerDevice);
+                            var oficio = new Counter(CounterType.PagesOficio);
+                            oficio.Total = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.2435.2.3.9.4.2.1.5.5.52.1.1.3." + i.ToString(), printerDevice);
                             if (!printerDevice.IsColor)
                             {
-                                firth.Mono = firth.Total;
+                                oficio.Mono = oficio.Total;
                             }
-                            Statistic.AddCounter(printerDevice, firth);
+                            Statistic.AddCounter(printerDevice, oficio);
                             break;
 
                         case 27:

@@ -54,10 +54,10 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.Broth
             booklet.Mono = booklet.Total;
             Statistic.AddCounter(printerDevice, booklet);
 
-            Counter totalPrhiteRemoveColor = new Counter(CounterType.WhiteRemoval);
-            totalPrhiteRemoveColor.Total = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.2435.2.3.9.4.2.1.5.5.52.21.1.3.3", printerDevice);
-            totalPrhiteRemoveColor.Mono = totalPrhiteRemoveColor.Total;
-            Statistic.AddCounter(printerDevice, totalPrhiteRemoveColor);
+            Counter totalWhiteRemoval = new Counter(CounterType.WhiteRemoval);
+            totalWhiteRemoval.Total = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.2435.2.3.9.4.2.1.5.5.52.21.1.3.3", printerDevice);
+            totalWhiteRemoval.Mono = totalWhiteRemoval.Total;
+            Statistic.AddCounter(printerDevice, totalWhiteRemoval);
 
             Counter duplex = new Counter(CounterType.CounterDuplex);
             // Duplex pages are the sum of four paper-size counters (A4, Letter, Legal, A5), e.g.

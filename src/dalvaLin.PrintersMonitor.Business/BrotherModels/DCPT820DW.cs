@@ -60,11 +60,11 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.Broth
                 // are replaced before shorter ones so that each run is matched once.
                 if (!response.ToLower().Contains(" ff") && !response.ToLower().Contains("-ff"))
                 {
-                    string mio = BitConverter.ToString(SnmpHelper.GetResponseArray(".1.3.6.1.4.1.2435.2.3.9.4.2.1.5.5.8.0", device) as byte[]).Trim();
-                    mio = mio.Replace("01-04-20-20-20", "01-04-00-00-00").Replace("01-04-20-20", "01-04-00-00").Replace("01-04-20", "01-04-00");
-                    mio = mio.Replace("01-03-20-20", "01-03-00-00").Replace("01-03-20", "01-03-00");
-                    mio = mio.Replace("01-02-20", "01-02-00");
-                    response = mio;
+                    string dashedHex = BitConverter.ToString(SnmpHelper.GetResponseArray(".1.3.6.1.4.1.2435.2.3.9.4.2.1.5.5.8.0", device) as byte[]).Trim();
+                    dashedHex = dashedHex.Replace("01-04-20-20-20", "01-04-00-00-00").Replace("01-04-20-20", "01-04-00-00").Replace("01-04-20", "01-04-00");
+                    dashedHex = dashedHex.Replace("01-03-20-20", "01-03-00-00").Replace("01-03-20", "01-03-00");
+                    dashedHex = dashedHex.Replace("01-02-20", "01-02-00");
+                    response = dashedHex;
                 }
                 // Dashes separate bytes in the BitConverter form; if no dash is found, the text is
                 // split on spaces instead. Any token that is not hex makes byte.Parse throw out of
@@ -72,11 +72,11 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.Broth
                 privateMIBMaintenance = response.Trim().Split('-');
                 if (privateMIBMaintenance.Length == 1)
                     privateMIBMaintenance = response.Trim().Split(' ');
-                var listOsbject = new List<byte>();
+                var infoMaintenanceByteList = new List<byte>();
                 foreach (var posicao in privateMIBMaintenance)
-                    listOsbject.Add(byte.Parse(posicao, System.Globalization.NumberStyles.HexNumber));
+                    infoMaintenanceByteList.Add(byte.Parse(posicao, System.Globalization.NumberStyles.HexNumber));
 
-                PrivateMibInfoMaintenance privMIBMaintenance = new PrivateMibInfoMaintenance(listOsbject);
+                PrivateMibInfoMaintenance privMIBMaintenance = new PrivateMibInfoMaintenance(infoMaintenanceByteList);
                 privMIBMaintenance.DoParser();
 
                 // The loop walks a copy because entries are removed from the live list inside it.

@@ -71,10 +71,10 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.Broth
             // Starts from an empty list, so this method only ever reports entries from this read
             // or from the base fallback.
             printerDevice.SuppliesList = new List<Supply>();
-            string limposo = SnmpHelper.GetResponse(".1.3.6.1.4.1.2435.2.3.9.4.2.1.5.5.8.0", printerDevice).ToString();
+            string privateMibInfoMaintenance = SnmpHelper.GetResponse(".1.3.6.1.4.1.2435.2.3.9.4.2.1.5.5.8.0", printerDevice).ToString();
             // An empty reply means the device has no private maintenance data, so the generic
             // loader is used instead.
-            if (limposo.Trim() == string.Empty)
+            if (privateMibInfoMaintenance.Trim() == string.Empty)
             {
                 base.LoadSuppliesList();
                 return;
@@ -88,22 +88,22 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.Broth
                     // When the text form has no " ff" or "-ff", the raw bytes are read again and
                     // formatted as "AA-BB-..." hex. Runs of 0x20 after 01-02, 01-03 and 01-04 are
                     // then rewritten as 0x00.
-                    if (!limposo.ToLower().Contains(" ff") && !limposo.ToLower().Contains("-ff"))
+                    if (!privateMibInfoMaintenance.ToLower().Contains(" ff") && !privateMibInfoMaintenance.ToLower().Contains("-ff"))
                     {
-                        limposo = System.BitConverter.ToString(SnmpHelper.GetResponseArray(".1.3.6.1.4.1.2435.2.3.9.4.2.1.5.5.8.0", printerDevice) as byte[]).Trim();
-                        limposo = limposo.Replace("01-04-20-20-20", "01-04-00-00-00");
-                        limposo = limposo.Replace("01-04-20-20", "01-04-00-00");
-                        limposo = limposo.Replace("01-04-20", "01-04-00");
-                        limposo = limposo.Replace("01-03-20-20", "01-03-00-00");
-                        limposo = limposo.Replace("01-03-20", "01-03-00");
-                        limposo = limposo.Replace("01-02-20", "01-02-00");
+                        privateMibInfoMaintenance = System.BitConverter.ToString(SnmpHelper.GetResponseArray(".1.3.6.1.4.1.2435.2.3.9.4.2.1.5.5.8.0", printerDevice) as byte[]).Trim();
+                        privateMibInfoMaintenance = privateMibInfoMaintenance.Replace("01-04-20-20-20", "01-04-00-00-00");
+                        privateMibInfoMaintenance = privateMibInfoMaintenance.Replace("01-04-20-20", "01-04-00-00");
+                        privateMibInfoMaintenance = privateMibInfoMaintenance.Replace("01-04-20", "01-04-00");
+                        privateMibInfoMaintenance = privateMibInfoMaintenance.Replace("01-03-20-20", "01-03-00-00");
+                        privateMibInfoMaintenance = privateMibInfoMaintenance.Replace("01-03-20", "01-03-00");
+                        privateMibInfoMaintenance = privateMibInfoMaintenance.Replace("01-02-20", "01-02-00");
                     }
                     // The text is split on '-'. If that yields a single token, the reply was
                     // space-separated hex, so it is split again on spaces.
-                    bufferArray = limposo.Trim().Split(new char[] { '-' });
+                    bufferArray = privateMibInfoMaintenance.Trim().Split(new char[] { '-' });
                     if (bufferArray.Length == 1)
                     {
-                        bufferArray = limposo.Trim().Split(new char[] { ' ' });
+                        bufferArray = privateMibInfoMaintenance.Trim().Split(new char[] { ' ' });
                     }
 
                     List<byte> lb = new List<byte>();

@@ -230,9 +230,9 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.Broth
 
 
             //frame Fax
-            var totalFaxDrama = new Counter(CounterType.FaxFrame);
-            totalFaxDrama.Total = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.2435.2.3.9.4.2.1.5.5.54.2.2.1.3.3", device);
-            Statistic.AddCounter(device, totalFaxDrama);
+            var totalFaxFrame = new Counter(CounterType.FaxFrame);
+            totalFaxFrame.Total = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.2435.2.3.9.4.2.1.5.5.54.2.2.1.3.3", device);
+            Statistic.AddCounter(device, totalFaxFrame);
 
             var privateHexString = SnmpHelper.GetResponse(".1.3.6.1.4.1.2435.2.3.9.4.2.1.5.5.10.0", device).ToString();
 

@@ -120,13 +120,13 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.Canon
 
             // Each wasteink element becomes one receptacle, reading only its first item's level
             // and model.
-            foreach (System.Xml.XmlNode tntmp in tmp.GetElementsByTagName("ivec:wasteink"))
+            foreach (System.Xml.XmlNode wasteInkNode in tmp.GetElementsByTagName("ivec:wasteink"))
             {
                 var ListSupplie = new Supply();
                 ListSupplie.Type = SupplyType.WasteInkReceptacle;
                 ListSupplie.MaxCapacity = SupplyEmptySpaceStatus.Unknow;
-                ListSupplie.StatusRemain = Convert.ToInt32(tntmp.SelectSingleNode("ivec:item/ivec:level", nsmgr).InnerText);
-                ListSupplie.PartNumber = Convert.ToString(tntmp.SelectSingleNode("ivec:item/ivec:model", nsmgr).InnerText);
+                ListSupplie.StatusRemain = Convert.ToInt32(wasteInkNode.SelectSingleNode("ivec:item/ivec:level", nsmgr).InnerText);
+                ListSupplie.PartNumber = Convert.ToString(wasteInkNode.SelectSingleNode("ivec:item/ivec:model", nsmgr).InnerText);
                 ListSupplie.ColorantValue = "NoApply";
                 ListSupplie.Description = "WasteInk";
                 Statistic.AddSupply(this.printerDevice, ListSupplie);

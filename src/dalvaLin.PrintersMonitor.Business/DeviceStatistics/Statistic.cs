@@ -1282,12 +1282,12 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics
         {
             try
             {
-                string oname = SnmpHelper.GetResponse(OidManufacturer, printerDevice).ToString();
+                string sysDescr = SnmpHelper.GetResponse(OidManufacturer, printerDevice).ToString();
                 // A sysDescr is accepted when it contains a space or a hyphen, the same shape
                 // LoadManufacturer needs to find a vendor.
-                if (oname.IndexOf(" ") == -1)
+                if (sysDescr.IndexOf(" ") == -1)
                 {
-                    if (oname.IndexOf("-") == -1)
+                    if (sysDescr.IndexOf("-") == -1)
                     {
                         return false;
                     }

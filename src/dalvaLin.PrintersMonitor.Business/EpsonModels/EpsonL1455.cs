@@ -132,19 +132,19 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.Epson
 			// part-number logic matches on this text.
 			for (int i = 0; i < 5; i++)
 			{
-				Supply trs_ = new Supply();
+				Supply supply = new Supply();
 				if (i == 0)
-					trs_.Description = "Black Ink Cartridge";
+					supply.Description = "Black Ink Cartridge";
 				if (i == 1)
-					trs_.Description = "Cyan Ink Cartridge";
+					supply.Description = "Cyan Ink Cartridge";
 				if (i == 2)
-					trs_.Description = "Magenta Ink Cartridge";
+					supply.Description = "Magenta Ink Cartridge";
 				if (i == 3)
-					trs_.Description = "Yellow Ink Cartridge";
+					supply.Description = "Yellow Ink Cartridge";
 				if (i == 4)
-					trs_.Description = "Maintenance Cartridge";
+					supply.Description = "Maintenance Cartridge";
 
-				Statistic.AddSupply(printerDevice, trs_);
+				Statistic.AddSupply(printerDevice, supply);
 			}
 			string consumablesColor_entry = ".1.3.6.1.2.1.43.11.1.1.3.1.";
 			for (int i = 0; i < this.printerDevice.SuppliesList.Count; i++)

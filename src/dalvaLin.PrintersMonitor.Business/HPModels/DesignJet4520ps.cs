@@ -34,21 +34,21 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.HPMod
                 Supply supply = new Supply();
                 try
                 {
-                    var objetc = SnmpHelper.GetResponse(OidDescriptionInitial + i.ToString(), this._printerDevice);
-                    if (objetc is string)
+                    var response = SnmpHelper.GetResponse(OidDescriptionInitial + i.ToString(), this._printerDevice);
+                    if (response is string)
                     {
-                        supply.Description = objetc.ToString();
+                        supply.Description = response.ToString();
                         // Replaces specific characters in the description with "ç" and "ã"; "?" is
                         // always replaced, so a genuine question mark cannot survive.
                         supply.Description = supply.Description.Replace("?", "ç").Replace("‡", "ç").Replace("Æ", "ã");
                     }
                     else 
                     {
-                        if (objetc is OctetString) 
+                        if (response is OctetString) 
                         {
                             // The pattern test repeats the type check above and gives the typed
                             // variable for the conversion.
-                            if (objetc is OctetString octetString)
+                            if (response is OctetString octetString)
                             {
                                 supply.Description = HexToString(octetString);
                             }

@@ -129,13 +129,13 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.Konic
 
             // Becomes true when any of the three per-function hour counters is read. It decides
             // whether device hours are read at all.
-            bool schlackKey = false;
+            bool functionHoursFound = false;
 
             counter = new Counter(CounterType.Hours_Printer);
 
             if (int.TryParse(SnmpHelper.GetResponse(".1.3.6.1.4.1.18334.1.1.1.5.7.2.3.1.7.0", printerDevice).ToString(), out value) && value > 0)
             {
-                schlackKey = true;
+                functionHoursFound = true;
                 counter.Total = value;
                 listWithCounter.Add(counter);
             }
@@ -144,7 +144,7 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.Konic
 
             if (int.TryParse(SnmpHelper.GetResponse(".1.3.6.1.4.1.18334.1.1.1.5.7.2.3.1.9.0", printerDevice).ToString(), out value) && value > 0)
             {
-                schlackKey = true;
+                functionHoursFound = true;
                 counter.Total = value;
                 listWithCounter.Add(counter);
             }
@@ -153,14 +153,14 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.Konic
 
             if (int.TryParse(SnmpHelper.GetResponse(".1.3.6.1.4.1.18334.1.1.1.5.7.2.3.1.10.0", printerDevice).ToString(), out value) && value > 0)
             {
-                schlackKey = true;
+                functionHoursFound = true;
                 counter.Total = value;
                 listWithCounter.Add(counter);
             }
 
             // Device hours are only a fallback. When any per-function hour counter was found, this
             // OID is never queried.
-            if (!schlackKey)
+            if (!functionHoursFound)
             {
                 counter = new Counter(CounterType.Hours_Device);
 

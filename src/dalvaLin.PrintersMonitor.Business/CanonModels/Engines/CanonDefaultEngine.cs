@@ -69,8 +69,8 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.Canon
                 // the result.
                 while (oidName.Contains(oid) && resp.Any())
                 {
-                    var respi = (Dictionary<string, string>)SnmpHelper.GetBulkResponse(new string[] { oidName }, 0, 30, this.printerDevice);
-                    foreach (var item in respi)
+                    var nextBatch = (Dictionary<string, string>)SnmpHelper.GetBulkResponse(new string[] { oidName }, 0, 30, this.printerDevice);
+                    foreach (var item in nextBatch)
                     {
                         // Consecutive batches can overlap at their boundary, so keys already
                         // collected are skipped. Without this check, Dictionary.Add would throw on
@@ -80,13 +80,13 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.Canon
                             resp.Add(item.Key, item.Value);
                         }
                     }
-                    if (respi.Count == 0)
+                    if (nextBatch.Count == 0)
                     {
                         break;
                     }
                     // The next request starts from the last key of this batch, not of the merged
                     // dictionary.
-                    oidName = respi.Last().Key;
+                    oidName = nextBatch.Last().Key;
                 }
             }
             return resp;
