@@ -315,9 +315,7 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.HPMod
             var table = html.Substring(index, finitem - index);
 
             // Contadores
-            var dvec = GetAllCountersFromTable(table);
-
-            return dvec;
+            return GetAllCountersFromTable(table);
         }
 
         // Pega todos os contadores de uma determinada tabela html
