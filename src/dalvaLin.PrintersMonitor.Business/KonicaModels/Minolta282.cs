@@ -37,14 +37,14 @@ public class Minolta282 : KonicaStatistics
         //Copiadora BN (Porta de interface 1)
         counter = new Counter(CounterType.CopyMono)
         {
-            Total = Convert.ToInt32(SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.18334.1.1.1.5.7.2.2.1.7.1.1", printerDevice))
+            Total = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.18334.1.1.1.5.7.2.2.1.7.1.1", printerDevice)
         };
         counter.Mono = counter.Total;
         Statistic.AddCounter(printerDevice, counter);
         //Copiadora Colors (Porta de interface 1)
         counter = new Counter(CounterType.CopyColor)
         {
-            Total = Convert.ToInt32(SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.18334.1.1.1.5.7.2.2.1.7.1.2", printerDevice))
+            Total = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.18334.1.1.1.5.7.2.2.1.7.1.2", printerDevice)
         };
         counter.Mono = counter.Total;
         Statistic.AddCounter(printerDevice, counter);
@@ -54,7 +54,7 @@ public class Minolta282 : KonicaStatistics
         //Impressoras BN (Porta Rede)
         counter = new Counter(CounterType.PrintsNetMono)
         {
-            Total = Convert.ToInt32(SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.18334.1.1.1.5.7.2.3.1.6.1", printerDevice))
+            Total = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.18334.1.1.1.5.7.2.3.1.6.1", printerDevice)
         };
         counter.Mono = counter.Total;
         Statistic.AddCounter(printerDevice, counter);
@@ -62,7 +62,7 @@ public class Minolta282 : KonicaStatistics
         //Impressoras Colors (Porta Rede)
         counter = new Counter(CounterType.PrintsNetColor)
         {
-            Total = Convert.ToInt32(SnmpHelper.GetResponseInt32("1.3.6.1.4.1.18334.1.1.1.5.7.2.3.1.7.1", printerDevice))
+            Total = SnmpHelper.GetResponseInt32("1.3.6.1.4.1.18334.1.1.1.5.7.2.3.1.7.1", printerDevice)
         };
         counter.Mono = counter.Total;
         Statistic.AddCounter(printerDevice, counter);
@@ -154,7 +154,7 @@ public class Minolta282 : KonicaStatistics
         // Row indices run from 1 to 10 inclusive. Rows beyond 10 are never read.
         for (int i = 1; i <= 10; i++)
         {
-            var response = Convert.ToInt32(SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.18334.1.1.1.5.7.2.4.1.4.1." + i, printerDevice));
+            var response = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.18334.1.1.1.5.7.2.4.1.4.1." + i, printerDevice);
             if (Int32.TryParse(response.ToString(), out size))
             {
                 // Only the listed size codes produce a counter. Any other code, including 0 for an
@@ -167,7 +167,7 @@ public class Minolta282 : KonicaStatistics
                         //SRA3
                         counter = new Counter(CounterType.Size_SRA3)
                         {
-                            Total = response = Convert.ToInt32(SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.18334.1.1.1.5.7.2.4.1.5.1." + i, printerDevice))
+                            Total = response = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.18334.1.1.1.5.7.2.4.1.5.1." + i, printerDevice)
                         };
                         counter.Mono = counter.Total;
                         Statistic.AddCounter(printerDevice, counter);
@@ -176,7 +176,7 @@ public class Minolta282 : KonicaStatistics
                         //A3
                         counter = new Counter(CounterType.Size_A3)
                         {
-                            Total = response = Convert.ToInt32(SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.18334.1.1.1.5.7.2.4.1.5.1." + i, printerDevice))
+                            Total = response = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.18334.1.1.1.5.7.2.4.1.5.1." + i, printerDevice)
                         };
                         counter.Mono = counter.Total;
                         Statistic.AddCounter(printerDevice, counter);
@@ -185,7 +185,7 @@ public class Minolta282 : KonicaStatistics
                         //A4
                         counter = new Counter(CounterType.Size_A4)
                         {
-                            Total = response = Convert.ToInt32(SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.18334.1.1.1.5.7.2.4.1.5.1." + i, printerDevice))
+                            Total = response = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.18334.1.1.1.5.7.2.4.1.5.1." + i, printerDevice)
                         };
                         counter.Mono = counter.Total;
                         Statistic.AddCounter(printerDevice, counter);
@@ -194,7 +194,7 @@ public class Minolta282 : KonicaStatistics
                         //A5
                         counter = new Counter(CounterType.Size_A5)
                         {
-                            Total = response = Convert.ToInt32(SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.18334.1.1.1.5.7.2.4.1.5.1." + i, printerDevice))
+                            Total = response = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.18334.1.1.1.5.7.2.4.1.5.1." + i, printerDevice)
                         };
                         counter.Mono = counter.Total;
                         Statistic.AddCounter(printerDevice, counter);
@@ -203,7 +203,7 @@ public class Minolta282 : KonicaStatistics
                         //Letter 
                         counter = new Counter(CounterType.Size_21x28)
                         {
-                            Total = response = Convert.ToInt32(SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.18334.1.1.1.5.7.2.4.1.5.1." + i, printerDevice))
+                            Total = response = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.18334.1.1.1.5.7.2.4.1.5.1." + i, printerDevice)
                         };
                         counter.Mono = counter.Total;
                         Statistic.AddCounter(printerDevice, counter);
@@ -212,7 +212,7 @@ public class Minolta282 : KonicaStatistics
                         //Legal 
                         counter = new Counter(CounterType.Size_Folio)
                         {
-                            Total = response = Convert.ToInt32(SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.18334.1.1.1.5.7.2.4.1.5.1." + i, printerDevice))
+                            Total = response = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.18334.1.1.1.5.7.2.4.1.5.1." + i, printerDevice)
                         };
                         counter.Mono = counter.Total;
                         Statistic.AddCounter(printerDevice, counter);
@@ -221,7 +221,7 @@ public class Minolta282 : KonicaStatistics
                         //B4
                         counter = new Counter(CounterType.Size_B4)
                         {
-                            Total = response = Convert.ToInt32(SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.18334.1.1.1.5.7.2.4.1.5.1." + i, printerDevice))
+                            Total = response = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.18334.1.1.1.5.7.2.4.1.5.1." + i, printerDevice)
                         };
                         counter.Mono = counter.Total;
                         Statistic.AddCounter(printerDevice, counter);
@@ -237,7 +237,7 @@ public class Minolta282 : KonicaStatistics
                     case 1551:
                         counter = new Counter(CounterType.Size_Postcard)
                         {
-                            Total = response = Convert.ToInt32(SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.18334.1.1.1.5.7.2.4.1.5.1." + i, printerDevice))
+                            Total = response = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.18334.1.1.1.5.7.2.4.1.5.1." + i, printerDevice)
                         };
                         counter.Mono = counter.Total;
                         Statistic.AddCounter(printerDevice, counter);
@@ -245,7 +245,7 @@ public class Minolta282 : KonicaStatistics
                     case 1547:
                         counter = new Counter(CounterType.Size_B4Long_20x16)
                         {
-                            Total = response = Convert.ToInt32(SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.18334.1.1.1.5.7.2.4.1.5.1." + i, printerDevice))
+                            Total = response = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.18334.1.1.1.5.7.2.4.1.5.1." + i, printerDevice)
                         };
                         counter.Mono = counter.Total;
                         Statistic.AddCounter(printerDevice, counter);
@@ -254,7 +254,7 @@ public class Minolta282 : KonicaStatistics
                         //otherSize / SpecialsSized
                         counter = new Counter(CounterType.Size_OtherSize_SpecialSize)
                         {
-                            Total = response = Convert.ToInt32(SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.18334.1.1.1.5.7.2.4.1.5.1." + i, printerDevice))
+                            Total = response = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.18334.1.1.1.5.7.2.4.1.5.1." + i, printerDevice)
                         };
                         counter.Mono = counter.Total;
                         Statistic.AddCounter(printerDevice, counter);
@@ -263,7 +263,7 @@ public class Minolta282 : KonicaStatistics
                         //B3
                         counter = new Counter(CounterType.Size_B3)
                         {
-                            Total = response = Convert.ToInt32(SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.18334.1.1.1.5.7.2.4.1.5.1." + i, printerDevice))
+                            Total = response = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.18334.1.1.1.5.7.2.4.1.5.1." + i, printerDevice)
                         };
                         counter.Mono = counter.Total;
                         Statistic.AddCounter(printerDevice, counter);
