@@ -630,7 +630,7 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers
                         Regex mac = new Regex("([0-9a-fA-F][0-9a-fA-F]-){5}([0-9a-fA-F][0-9a-fA-F])", RegexOptions.IgnoreCase);
                         try
                         {
-                            address = SnmpHelper.GetResponse(".1.3.6.1.2.1.2.2.1.6." + i2.ToString(), _printerDevice).ToString().ToString().Trim();
+                            address = SnmpHelper.GetResponse(".1.3.6.1.2.1.2.2.1.6." + i2.ToString(), _printerDevice).ToString().Trim();
 
                             // An address made only of 0, F, hyphens and spaces is treated as unset
                             // and cleared. This covers both all-zero and broadcast values.

@@ -67,7 +67,7 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.HPMod
                 var printerEngineVersion = SnmpHelper.GetResponse(".1.3.6.1.4.1.11.2.3.9.4.2.1.1.3.6.0", this._printerDevice);
                 // Remove(0, 2) drops the first two characters of each converted value and throws
                 // if the text is shorter than two, which the catch turns into an empty result.
-                return HexToString(pressEngineVersion).ToString().Remove(0, 2) + "¬" + HexToString(printerEngineVersion).ToString().Remove(0, 2);
+                return HexToString(pressEngineVersion).Remove(0, 2) + "¬" + HexToString(printerEngineVersion).Remove(0, 2);
             }
             catch
             {

@@ -53,7 +53,7 @@ public class HPColorLaserJetCP4520 : HPStatistics
             // Firmware and date code are joined with '¬'; each has its first two characters
             // dropped after decoding.
             var firmware =
-                $"{HexToString(SnmpHelper.GetResponse(".1.3.6.1.4.1.11.2.3.9.4.2.1.1.3.5.0", device)).ToString().Remove(0, 2)}¬{HexToString(SnmpHelper.GetResponse(".1.3.6.1.4.1.11.2.3.9.4.2.1.1.3.6.0", device)).ToString().Remove(0, 2)}";
+                $"{HexToString(SnmpHelper.GetResponse(".1.3.6.1.4.1.11.2.3.9.4.2.1.1.3.5.0", device)).Remove(0, 2)}¬{HexToString(SnmpHelper.GetResponse(".1.3.6.1.4.1.11.2.3.9.4.2.1.1.3.6.0", device)).Remove(0, 2)}";
             return firmware;
         }
         catch

@@ -60,7 +60,7 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.HPMod
                 // Firmware is returned as two decoded values joined by "¬". Each value loses its
                 // first two characters. Any failure, including a decoded value shorter than two
                 // characters, yields an empty string instead of throwing.
-                return HexToString(SnmpHelper.GetResponse(".1.3.6.1.4.1.11.2.3.9.4.2.1.1.3.5.0", this.Device)).ToString().Remove(0, 2) + "¬" + HexToString(SnmpHelper.GetResponse(".1.3.6.1.4.1.11.2.3.9.4.2.1.1.3.6.0", this.Device)).ToString().Remove(0, 2);
+                return HexToString(SnmpHelper.GetResponse(".1.3.6.1.4.1.11.2.3.9.4.2.1.1.3.5.0", this.Device)).Remove(0, 2) + "¬" + HexToString(SnmpHelper.GetResponse(".1.3.6.1.4.1.11.2.3.9.4.2.1.1.3.6.0", this.Device)).Remove(0, 2);
             }
             catch
             {

@@ -32,7 +32,7 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.HPMod
             {
                 // The first two characters of the converted response are dropped; any failure
                 // yields an empty version.
-                return this.HexToString(SnmpHelpers.SnmpHelper.GetResponse(".1.3.6.1.4.1.11.2.3.9.4.2.1.1.3.6.0", this._printerDevice)).ToString().Remove(0, 2);
+                return this.HexToString(SnmpHelpers.SnmpHelper.GetResponse(".1.3.6.1.4.1.11.2.3.9.4.2.1.1.3.6.0", this._printerDevice)).Remove(0, 2);
             }
             catch
             {

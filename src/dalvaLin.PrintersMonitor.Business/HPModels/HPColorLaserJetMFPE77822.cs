@@ -51,7 +51,7 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.HPMod
             {
                 // Only the second firmware value is used here, hex-decoded with its first two
                 // characters removed. Any failure yields an empty version.
-                return this.HexToString(SnmpHelper.GetResponse(".1.3.6.1.4.1.11.2.3.9.4.2.1.1.3.6.0", this.printerDevice)).ToString().Remove(0, 2);
+                return this.HexToString(SnmpHelper.GetResponse(".1.3.6.1.4.1.11.2.3.9.4.2.1.1.3.6.0", this.printerDevice)).Remove(0, 2);
             }
             catch
             {

@@ -52,7 +52,7 @@ public class HPColorLaserJetMFPX58045 : HPStatistics
         {
             // Both firmware parts are decoded from hex and lose their first two characters, then
             // joined with "¬"; any SNMP or decode failure yields an empty string.
-            return HexToString(SnmpHelper.GetResponse(".1.3.6.1.4.1.11.2.3.9.4.2.1.1.3.5.0", device)).ToString().Remove(0, 2) + "¬" + HexToString(SnmpHelper.GetResponse(".1.3.6.1.4.1.11.2.3.9.4.2.1.1.3.6.0", device)).ToString().Remove(0, 2);
+            return HexToString(SnmpHelper.GetResponse(".1.3.6.1.4.1.11.2.3.9.4.2.1.1.3.5.0", device)).Remove(0, 2) + "¬" + HexToString(SnmpHelper.GetResponse(".1.3.6.1.4.1.11.2.3.9.4.2.1.1.3.6.0", device)).Remove(0, 2);
         }
         catch
         {

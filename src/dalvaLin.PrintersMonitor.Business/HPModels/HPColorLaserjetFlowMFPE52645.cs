@@ -17,7 +17,7 @@ public class HPColorLaserjetFlowMFPE52645 : HPStatistics
     public HPColorLaserjetFlowMFPE52645(PrinterDevice printerDevice)
     {
         this.printerDevice = printerDevice;
-        AgentSDK.Log.Debug((string)$"Reading => {this.printerDevice.Manufacturer}, {this.printerDevice.Model}, {this.printerDevice.IpAddressResolved}");
+        AgentSDK.Log.Debug($"Reading => {this.printerDevice.Manufacturer}, {this.printerDevice.Model}, {this.printerDevice.IpAddressResolved}");
     }
 
     public override void GetIsCopier()

@@ -74,9 +74,9 @@ public class HPDigitalSenderFlow8500fn2 : HPStatistics
             // Both firmware parts go through HexToString and have their first two characters
             // dropped; if either query or conversion throws, the whole version becomes an empty
             // string.
-            return HexToString(SnmpHelper.GetResponse(".1.3.6.1.4.1.11.2.3.9.4.2.1.1.3.5.0", this.printerDevice)).ToString()[2..]
+            return HexToString(SnmpHelper.GetResponse(".1.3.6.1.4.1.11.2.3.9.4.2.1.1.3.5.0", this.printerDevice))[2..]
                     + "¬"
-                    + HexToString(SnmpHelper.GetResponse(".1.3.6.1.4.1.11.2.3.9.4.2.1.1.3.6.0", this.printerDevice)).ToString()[2..];
+                    + HexToString(SnmpHelper.GetResponse(".1.3.6.1.4.1.11.2.3.9.4.2.1.1.3.6.0", this.printerDevice))[2..];
         }
         catch
         {

@@ -25,7 +25,7 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.HPMod
                 // Two firmware fields are joined with "¬"; each has its first two characters
                 // dropped after hex conversion. Any exception, including a reply shorter than two
                 // characters, yields an empty string.
-                return HexToString(SnmpHelper.GetResponse(".1.3.6.1.4.1.11.2.3.9.4.2.1.1.3.5.0", base.printerDevice)).ToString().Remove(0, 2) + "¬" + HexToString(SnmpHelper.GetResponse(".1.3.6.1.4.1.11.2.3.9.4.2.1.1.3.6.0", base.printerDevice)).ToString().Remove(0, 2);
+                return HexToString(SnmpHelper.GetResponse(".1.3.6.1.4.1.11.2.3.9.4.2.1.1.3.5.0", base.printerDevice)).Remove(0, 2) + "¬" + HexToString(SnmpHelper.GetResponse(".1.3.6.1.4.1.11.2.3.9.4.2.1.1.3.6.0", base.printerDevice)).Remove(0, 2);
             }
             catch
             {

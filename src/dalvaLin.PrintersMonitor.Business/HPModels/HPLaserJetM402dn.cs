@@ -46,7 +46,7 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.HPMod
             {
                 // HexToString is applied to the raw reply before the first two characters are
                 // dropped. Any failure gives an empty version string.
-                version = HexToString(SnmpHelper.GetResponse(".1.3.6.1.4.1.11.2.3.9.4.2.1.1.3.5.0", _printerDevice)).ToString();
+                version = HexToString(SnmpHelper.GetResponse(".1.3.6.1.4.1.11.2.3.9.4.2.1.1.3.5.0", _printerDevice));
                 version = version.Remove(0, 2);
             }
             catch { version = string.Empty; }

@@ -29,8 +29,8 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.HPMod
             {
                 // The .6 OID is read as the revision and the .5 OID as the date code; the other
                 // models join these two in the reverse order.
-                var firmwareVersion = HexToString(SnmpHelper.GetResponse(".1.3.6.1.4.1.11.2.3.9.4.2.1.1.3.6.0", printerDevice)).ToString().Remove(0, 2);
-                var firmwareDate = HexToString(SnmpHelper.GetResponse(".1.3.6.1.4.1.11.2.3.9.4.2.1.1.3.5.0", printerDevice)).ToString().Remove(0, 2);
+                var firmwareVersion = HexToString(SnmpHelper.GetResponse(".1.3.6.1.4.1.11.2.3.9.4.2.1.1.3.6.0", printerDevice)).Remove(0, 2);
+                var firmwareDate = HexToString(SnmpHelper.GetResponse(".1.3.6.1.4.1.11.2.3.9.4.2.1.1.3.5.0", printerDevice)).Remove(0, 2);
                 return "FirmwareRevision:" + firmwareVersion + "¬" + "FirmwareDataCode:" + firmwareDate;
             }
             catch

@@ -32,10 +32,10 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.HPMod
                 // Remove(0, 2) drops the first two characters of the decoded text; a reply shorter
                 // than two characters throws and the catch returns an empty version.
                 var firmwareRevision =
-                    HexToString(SnmpHelper.GetResponse(".1.3.6.1.4.1.11.2.3.9.4.2.1.1.3.6.0", PrinterDevice)).ToString().Remove(0, 2);
+                    HexToString(SnmpHelper.GetResponse(".1.3.6.1.4.1.11.2.3.9.4.2.1.1.3.6.0", PrinterDevice)).Remove(0, 2);
 
                 var firmwareDatecode =
-                    HexToString(SnmpHelper.GetResponse(".1.3.6.1.4.1.11.2.3.9.4.2.1.1.3.5.0", PrinterDevice)).ToString().Remove(0, 2);
+                    HexToString(SnmpHelper.GetResponse(".1.3.6.1.4.1.11.2.3.9.4.2.1.1.3.5.0", PrinterDevice)).Remove(0, 2);
 
                 // Fields are joined with '¬', so neither value may contain that character. Unlike
                 // the other models, each part carries a label.

@@ -32,9 +32,9 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.HPMod
                 // as the date code; with no labels, the order is the only way to tell the two
                 // parts apart.
                 string firmwareRevision =
-                  HexToString(SnmpHelper.GetResponse(".1.3.6.1.4.1.11.2.3.9.4.2.1.1.3.5.0", PrinterDevice)).ToString().Remove(0, 2);
+                  HexToString(SnmpHelper.GetResponse(".1.3.6.1.4.1.11.2.3.9.4.2.1.1.3.5.0", PrinterDevice)).Remove(0, 2);
                 string firmwareDatecode =
-                    HexToString(SnmpHelper.GetResponse(".1.3.6.1.4.1.11.2.3.9.4.2.1.1.3.6.0", PrinterDevice)).ToString().Remove(0, 2);
+                    HexToString(SnmpHelper.GetResponse(".1.3.6.1.4.1.11.2.3.9.4.2.1.1.3.6.0", PrinterDevice)).Remove(0, 2);
 
                 return $"{firmwareRevision}¬{firmwareDatecode}";
             }

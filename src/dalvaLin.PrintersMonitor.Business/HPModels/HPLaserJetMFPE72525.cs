@@ -25,8 +25,8 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.HPMod
                 // The revision is read from the .6.0 object and the date code from .5.0, the
                 // reverse of the E72535 and E73130 readers, and the result carries labels, so
                 // callers parsing this string must handle both layouts.
-                var aux = HexToString(SnmpHelper.GetResponse(".1.3.6.1.4.1.11.2.3.9.4.2.1.1.3.6.0", _printerDevice)).ToString().Remove(0, 2);
-                var auxcode = HexToString(SnmpHelper.GetResponse(".1.3.6.1.4.1.11.2.3.9.4.2.1.1.3.5.0", _printerDevice)).ToString().Remove(0, 2);
+                var aux = HexToString(SnmpHelper.GetResponse(".1.3.6.1.4.1.11.2.3.9.4.2.1.1.3.6.0", _printerDevice)).Remove(0, 2);
+                var auxcode = HexToString(SnmpHelper.GetResponse(".1.3.6.1.4.1.11.2.3.9.4.2.1.1.3.5.0", _printerDevice)).Remove(0, 2);
                 return $"FirmwareRevision:{aux}¬FirmwareDataCode:{auxcode}";
             }
             catch { return string.Empty; }

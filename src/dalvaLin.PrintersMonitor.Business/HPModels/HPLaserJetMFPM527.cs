@@ -21,9 +21,9 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.HPMod
         {
             try
             {
-                var firmwareRevision = HexToString(SnmpHelper.GetResponse(".1.3.6.1.4.1.11.2.3.9.4.2.1.1.3.6.0", printerDevice)).ToString().Remove(0, 2);
+                var firmwareRevision = HexToString(SnmpHelper.GetResponse(".1.3.6.1.4.1.11.2.3.9.4.2.1.1.3.6.0", printerDevice)).Remove(0, 2);
 
-                var firmwareDatecode = HexToString(SnmpHelper.GetResponse(".1.3.6.1.4.1.11.2.3.9.4.2.1.1.3.5.0", printerDevice)).ToString().Remove(0, 2);
+                var firmwareDatecode = HexToString(SnmpHelper.GetResponse(".1.3.6.1.4.1.11.2.3.9.4.2.1.1.3.5.0", printerDevice)).Remove(0, 2);
 
                 // Revision and date code are joined with '¬'; any failure returns an empty string.
                 return $"FirmwareRevision:{firmwareRevision}¬FirmwareDataCode:{firmwareDatecode}";

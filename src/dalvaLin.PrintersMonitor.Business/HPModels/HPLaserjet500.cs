@@ -191,10 +191,10 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.HPMod
             try
             {
                 var hexData1 = SnmpHelper.GetResponse(".1.3.6.1.4.1.11.2.3.9.4.2.1.1.3.5.0", device);
-                var firmareVersion1 = HexToString(hexData1).ToString().Remove(0, 2);
+                var firmareVersion1 = HexToString(hexData1).Remove(0, 2);
 
                 var hexData2 = SnmpHelper.GetResponse(".1.3.6.1.4.1.11.2.3.9.4.2.1.1.3.6.0", device);
-                var firmareVersion2 = HexToString(hexData2).ToString().Remove(0, 2);
+                var firmareVersion2 = HexToString(hexData2).Remove(0, 2);
 
                 return firmareVersion1 + "¬" + firmareVersion2;
             }
