@@ -595,9 +595,7 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers
 
             var oid = ".1.3.6.1.4.1.2435.2.4.3.1240.6.5.0";
 
-            string resp = SnmpHelper.GetResponse(oid, printerDevice).ToString();
-
-            return resp;
+            return SnmpHelper.GetResponse(oid, printerDevice).ToString();
         }
 
         /// <summary>

@@ -19,8 +19,7 @@ public class CanoniPF510 : CanonStatistics
     public override string GetSerialNumber()
     {
         // There is no try/catch, so an SNMP failure reaches the caller.
-        var Response = SnmpHelper.GetResponse(".1.3.6.1.4.1.1602.1.2.1.8.1.3.1.1", _printerDevice).ToString();
-        return Response;
+        return SnmpHelper.GetResponse(".1.3.6.1.4.1.1602.1.2.1.8.1.3.1.1", _printerDevice).ToString();
     }
 
     public override void LoadCountersList()

@@ -50,8 +50,7 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.HPMod
             var retornoFirmware = SnmpHelper.GetResponse(".1.3.6.1.2.1.1.1.0", printerDevice).ToString();
             // Takes the fifth comma-separated field of the system description and drops its first
             // seven characters; fewer fields or a shorter field throws, as nothing catches it.
-            var temp = retornoFirmware.Split(',')[4].Remove(0, 7);
-            return temp;
+            return retornoFirmware.Split(',')[4].Remove(0, 7);
         }
 
         public override void LoadSuppliesList()

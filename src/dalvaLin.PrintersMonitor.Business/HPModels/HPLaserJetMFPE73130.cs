@@ -231,8 +231,7 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.HPMod
         /// </summary>
         private string GetPartNumber(string oid)
         {
-            var retorno = GetPartNumberFromDescription(SnmpHelper.GetResponse(oid, _printerDevice).ToString());
-            return retorno;
+            return GetPartNumberFromDescription(SnmpHelper.GetResponse(oid, _printerDevice).ToString());
         }
 
 

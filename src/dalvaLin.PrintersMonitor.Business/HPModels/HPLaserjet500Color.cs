@@ -140,9 +140,7 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.HPMod
         private string CleanPartNumber(string partNumber)
         {
             var parts = partNumber.Split(' ');
-            var result = parts[parts.Length - 1];
-
-            return result;
+            return parts[parts.Length - 1];
         }
     }
 }
