@@ -313,11 +313,11 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics
 
             int nCount = 0;
 
-            foreach (string device in deviceStatusArray)
+            foreach (string token in deviceStatusArray)
             {
                 // A single token whose length is not 2 means the text is not hex, so the loop
                 // stops at the first one.
-                if (device.Length != 2)
+                if (token.Length != 2)
                 {
                     nCount += 1;
                     break;
@@ -388,9 +388,9 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics
 
             int nCount = 0;
 
-            foreach (string device in locArray)
+            foreach (string token in locArray)
             {
-                if (device.Length != 2)
+                if (token.Length != 2)
                 {
                     nCount += 1;
                     break;
@@ -454,15 +454,15 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics
         /// </summary>
         public virtual string GetContact()
         {
-            string loc = SnmpHelper.GetResponse(@".1.3.6.1.2.1.1.4.0", printerDevice).ToString();
+            string rawContact = SnmpHelper.GetResponse(@".1.3.6.1.2.1.1.4.0", printerDevice).ToString();
 
-            string[] contArray = loc.Split(' ');
+            string[] contArray = rawContact.Split(' ');
 
             int nCount = 0;
 
-            foreach (string device in contArray)
+            foreach (string token in contArray)
             {
-                if (device.Length != 2)
+                if (token.Length != 2)
                 {
                     nCount += 1;
                     break;
@@ -482,7 +482,7 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics
                     }
                     catch (FormatException)
                     {
-                        byteArray = System.Text.Encoding.Default.GetBytes(loc);
+                        byteArray = System.Text.Encoding.Default.GetBytes(rawContact);
                         break;
                     }
 
@@ -491,7 +491,7 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics
             }
             else
             {
-                byteArray = System.Text.Encoding.Default.GetBytes(loc);
+                byteArray = System.Text.Encoding.Default.GetBytes(rawContact);
             }
 
             char[] charArray = new char[byteArray.Length];
@@ -513,7 +513,7 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics
                 return contact;
             }
 
-            return loc;
+            return rawContact;
         }
 
         /// <summary>
@@ -961,12 +961,12 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics
                 sep = ":";
             }
 
-            string[] obj_prop = str.Split(sep.ToCharArray());
-            byte[] byt_prop = new byte[obj_prop.Length];
+            string[] tokens = str.Split(sep.ToCharArray());
+            byte[] bytes = new byte[tokens.Length];
             bool isHex = false;
-            for (int i = 0; i < byt_prop.Length; i++)
+            for (int i = 0; i < bytes.Length; i++)
             {
-                if (this.IsHex(obj_prop[i]) && obj_prop[i].Length <= 2)
+                if (this.IsHex(tokens[i]) && tokens[i].Length <= 2)
                 {
                     isHex = true;
                 }
@@ -976,12 +976,12 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics
                 }
 
                 // Tokens longer than two hex digits, such as "ABC", are not parsed as bytes.
-                byt_prop[i] = Convert.ToByte(obj_prop[i], 16); 
+                bytes[i] = Convert.ToByte(tokens[i], 16); 
             }
 
             if (isHex)
             {
-                return System.Text.Encoding.Default.GetString(byt_prop);
+                return System.Text.Encoding.Default.GetString(bytes);
             }
 
             return str;
