@@ -61,7 +61,7 @@ namespace dalvaLin.PrintersMonitor.Business
         #region Get
         public List<int> GetAllSuppliesStatus()
         {
-            List<int> myList = new List<int>();
+            List<int> percents = new List<int>();
 
             List<byte> response = new List<byte>(SendPacket(CMDAllSuppliesInformation_02()));
 
@@ -81,16 +81,16 @@ namespace dalvaLin.PrintersMonitor.Business
                 byte unknown1 = response[i + 1];
                 byte[] status = response.GetRange(i + 2, 4).ToArray();
                 byte[] currentStatus = response.GetRange(i + 6, 4).ToArray();
-                myList.Add(this.GetPercentStatus(status, currentStatus));
+                percents.Add(this.GetPercentStatus(status, currentStatus));
             }
 
-            return myList;
+            return percents;
         }
 
         private int GetPercentStatus(byte[] status, byte[] currentStatus)
         {
-            int status01 = GetIntValue(status);
-            return GetIntValue(currentStatus) * 100 / status01;
+            int statusValue = GetIntValue(status);
+            return GetIntValue(currentStatus) * 100 / statusValue;
         }
 
         private int GetIntValue(byte[] value)
@@ -373,8 +373,8 @@ namespace dalvaLin.PrintersMonitor.Business
 
             try
             {
-                int max = (int)response[20 + response[19] + 21];
-                int value = (int)response[20 + response[19] + 22];
+                int max = response[20 + response[19] + 21];
+                int value = response[20 + response[19] + 22];
 
                 int percent = Convert.ToInt32(value * 100 / max);
 
@@ -402,7 +402,7 @@ namespace dalvaLin.PrintersMonitor.Business
             socket.SetSocketOption(SocketOptionLevel.Socket, SocketOptionName.ReceiveTimeout, 3000);
 
             IPEndPoint ipep = new(IPAddress.Any, 0);
-            EndPoint tmpRemote = (EndPoint)ipep;
+            EndPoint tmpRemote = ipep;
             socket.Bind(ipep);
 
             IPEndPoint ip = new(IPAddress.Parse(this._ip), 9300);
