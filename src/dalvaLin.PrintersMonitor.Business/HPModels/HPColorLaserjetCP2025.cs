@@ -178,17 +178,16 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.HPMod
 
             string OidMaxCapacity = ".1.3.6.1.2.1.43.11.1.1.8.1.";
             string OidLevel = ".1.3.6.1.2.1.43.11.1.1.9.1.";
-            string OidSupplyUnit = ".1.3.6.1.2.1.43.11.1.1.5.1.";
-            string OidSupplyType = ".1.3.6.1.2.1.43.11.1.1.7.1.";
+            string OidSupplyType = ".1.3.6.1.2.1.43.11.1.1.5.1.";
+            string OidSupplyUnit = ".1.3.6.1.2.1.43.11.1.1.7.1.";
             for (int i = 0; i < this.printerDevice.SuppliesList.Count; i++)
             {
                 Monitor.Business.Supplies.Supply supply = this.printerDevice.SuppliesList[i];
                 supply.MaxCapacity = SnmpHelper.GetResponseInt32(OidMaxCapacity + Convert.ToString(i + 1), this.printerDevice);
-                // Type is read from the unit OID and Unit from the type OID. The unit checks below
-                // compare against the value read from OidSupplyType.
-                supply.Type = (Monitor.Business.Supplies.SupplyType)SnmpHelper.GetResponseInt32(OidSupplyUnit + Convert.ToString(i + 1), this.printerDevice);
+                // The unit checks below compare against the value read from OidSupplyUnit.
+                supply.Type = (Monitor.Business.Supplies.SupplyType)SnmpHelper.GetResponseInt32(OidSupplyType + Convert.ToString(i + 1), this.printerDevice);
                 supply.Level = SnmpHelper.GetResponseInt32(OidLevel + Convert.ToString(i + 1), this.printerDevice);
-                supply.Unit = SnmpHelper.GetResponseInt32(OidSupplyType + Convert.ToString(i + 1), this.printerDevice);
+                supply.Unit = SnmpHelper.GetResponseInt32(OidSupplyUnit + Convert.ToString(i + 1), this.printerDevice);
             }
 
             foreach (Monitor.Business.Supplies.Supply supply in this.printerDevice.SuppliesList)
