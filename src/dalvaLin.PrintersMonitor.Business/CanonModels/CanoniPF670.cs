@@ -194,8 +194,8 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.Canon
                 }
             }
 
-            string oidUnit = ".1.3.6.1.2.1.43.11.1.1.8.1.";
-            string oidUperLimit = ".1.3.6.1.2.1.43.11.1.1.9.1.";
+            string oidMaxCapacity = ".1.3.6.1.2.1.43.11.1.1.8.1.";
+            string oidLevel = ".1.3.6.1.2.1.43.11.1.1.9.1.";
             string oidSupType = ".1.3.6.1.2.1.43.11.1.1.5.1.";
             string oidSupTypeUnit = ".1.3.6.1.2.1.43.11.1.1.7.1.";
             for (int j = 0; j < printerDevice.SuppliesList.Count; j++)
@@ -203,7 +203,7 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.Canon
                 Supply sp = printerDevice.SuppliesList[j];
                 // The value from column 8 is stored as the maximum capacity and column 9 as the
                 // level.
-                sp.MaxCapacity = SnmpHelper.GetResponseInt32(oidUnit + Convert.ToString(j + 1), printerDevice);
+                sp.MaxCapacity = SnmpHelper.GetResponseInt32(oidMaxCapacity + Convert.ToString(j + 1), printerDevice);
                 sp.Unit = SnmpHelper.GetResponseInt32(oidSupTypeUnit + Convert.ToString(j + 1), printerDevice);
                 // Unit 19 marks a level that is already a percentage, so maximum capacity is set
                 // to -2 and the level is used directly as remaining.
@@ -212,7 +212,7 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.Canon
                     sp.MaxCapacity = -2;
                 }
                 sp.Type = (SupplyType)SnmpHelper.GetResponseInt32(oidSupType + Convert.ToString(j + 1), printerDevice);
-                sp.Level = SnmpHelper.GetResponseInt32(oidUperLimit + Convert.ToString(j + 1), printerDevice);
+                sp.Level = SnmpHelper.GetResponseInt32(oidLevel + Convert.ToString(j + 1), printerDevice);
 
                 if (sp.Unit != 19)
                 {

@@ -118,7 +118,7 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.Epson
 		/// </summary>
 		public override void LoadSuppliesList()
 		{
-			string supplies_marker_levelentry = ".1.3.6.1.2.1.43.11.1.1.8.1.";
+			string oidMaxCapacity = ".1.3.6.1.2.1.43.11.1.1.8.1.";
 			string supplies_marker_typeentry = ".1.3.6.1.2.1.43.11.1.1.5.1.";
 			string supplies_unit_Code = ".1.3.6.1.2.1.43.11.1.1.7.1.";
 
@@ -196,7 +196,7 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.Epson
 			{
 
 				Supply tr = this.printerDevice.SuppliesList[i];
-				tr.MaxCapacity = SnmpHelper.GetResponseInt32(supplies_marker_levelentry + Convert.ToString(i + 1), this.printerDevice);
+				tr.MaxCapacity = SnmpHelper.GetResponseInt32(oidMaxCapacity + Convert.ToString(i + 1), this.printerDevice);
 				tr.PartNumber = SnmpHelper.GetResponse(supplies_description + Convert.ToString(i + 1), this.printerDevice).ToString();
 				tr.Unit = SnmpHelper.GetResponseInt32(supplies_unit_Code + Convert.ToString(i + 1), this.printerDevice);
 				if (tr.Unit == 19)

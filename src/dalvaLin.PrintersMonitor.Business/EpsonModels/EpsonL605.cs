@@ -65,9 +65,9 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.Epson
         {
             string inkColor;
             string oid;
-            string oid2;
-            string oid4;
-            string oid3;
+            string oidMaxCapacity;
+            string oidUnit;
+            string oidType;
             string oid5;
 
             // A null list is replaced with an empty one so the index loops below can run.
@@ -146,18 +146,18 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.Epson
                 }
             }
 
-            oid2 = ".1.3.6.1.2.1.43.11.1.1.8.1.";
-            oid3 = ".1.3.6.1.2.1.43.11.1.1.5.1.";
-            oid4 = ".1.3.6.1.2.1.43.11.1.1.7.1.";
+            oidMaxCapacity = ".1.3.6.1.2.1.43.11.1.1.8.1.";
+            oidType = ".1.3.6.1.2.1.43.11.1.1.5.1.";
+            oidUnit = ".1.3.6.1.2.1.43.11.1.1.7.1.";
             oid = ".1.3.6.1.4.1.1248.1.2.2.28.1.1.2.1.";
             oid5 = ".1.3.6.1.4.1.1248.1.2.2.28.1.1.5.1.";
             for (int i = 0; i < printerDevice.SuppliesList.Count; i++)
             {
                 var supply = printerDevice.SuppliesList[i];
 
-                supply.MaxCapacity = SnmpHelper.GetResponseInt32(oid2 + Convert.ToString(i + 1), printerDevice);
+                supply.MaxCapacity = SnmpHelper.GetResponseInt32(oidMaxCapacity + Convert.ToString(i + 1), printerDevice);
                 supply.PartNumber = SnmpHelper.GetResponse(oid5 + Convert.ToString(i + 1), printerDevice).ToString();
-                supply.Unit = SnmpHelper.GetResponseInt32(oid4 + Convert.ToString(i + 1), printerDevice);
+                supply.Unit = SnmpHelper.GetResponseInt32(oidUnit + Convert.ToString(i + 1), printerDevice);
 
                 // Unit code 19 is matched here, but line 274 sets the capacity to -2 for every
                 // supply anyway.
@@ -166,7 +166,7 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.Epson
                     supply.MaxCapacity = -2;
                 }
 
-                supply.Type = (SupplyType)SnmpHelper.GetResponseInt32(oid3 + Convert.ToString(i + 1), printerDevice);
+                supply.Type = (SupplyType)SnmpHelper.GetResponseInt32(oidType + Convert.ToString(i + 1), printerDevice);
                 // The descriptions are fixed ink names, so this test and the maintenance branch
                 // below are never true for them.
                 if (supply.Description.ToLower().Contains("maintenance cartridge"))

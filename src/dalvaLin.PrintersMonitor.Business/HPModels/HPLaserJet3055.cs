@@ -32,7 +32,7 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.HPMod
             // appended, e.g. index 0 becomes "...8.1.1".
             string CARTMAXCAP = ".1.3.6.1.2.1.43.11.1.1.8.1.";
             string TONERLEVEL = ".1.3.6.1.2.1.43.11.1.1.9.1.";
-            string COLOR = ".1.3.6.1.2.1.43.11.1.1.5.1.";
+            string oidType = ".1.3.6.1.2.1.43.11.1.1.5.1.";
             string UNIT = ".1.3.6.1.2.1.43.11.1.1.7.1.";
 
             // The loop runs over every entry in SuppliesList, not only the one added above, and
@@ -43,7 +43,7 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.HPMod
                 supply.MaxCapacity = SnmpHelper.GetResponseInt32(CARTMAXCAP + Convert.ToString(i + 1), printerDevice);
                 // The raw integer from the device is cast straight to SupplyType, so a value with
                 // no matching enum member still passes through unchanged.
-                supply.Type = (SupplyType)SnmpHelper.GetResponseInt32(COLOR + Convert.ToString(i + 1), printerDevice);
+                supply.Type = (SupplyType)SnmpHelper.GetResponseInt32(oidType + Convert.ToString(i + 1), printerDevice);
                 supply.Level = SnmpHelper.GetResponseInt32(TONERLEVEL + Convert.ToString(i + 1), printerDevice);
                 supply.Unit = SnmpHelper.GetResponseInt32(UNIT + Convert.ToString(i + 1), printerDevice);
 

@@ -186,14 +186,14 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.HPMod
                 index++;
             }
 
-            string _oidCModel = @".1.3.6.1.2.1.43.11.1.1.3.1.";
+            string oidColorantIndex = @".1.3.6.1.2.1.43.11.1.1.3.1.";
             for (int i = 0; i < printerDevice.SuppliesList.Count; i++)
             {
                 Supply supply = printerDevice.SuppliesList[i];
 
                 // ColorantIndex 0 means the supply row points at no colorant entry, which sends it
                 // to name matching on the description below.
-                supply.ColorantIndex = SnmpHelper.GetResponseInt32(_oidCModel + Convert.ToString(i + 1), printerDevice);
+                supply.ColorantIndex = SnmpHelper.GetResponseInt32(oidColorantIndex + Convert.ToString(i + 1), printerDevice);
                 // Stores the OID of the supply description column for this row, without the
                 // leading dot used by the other OIDs.
                 supply.ClientControlID = @"1.3.6.1.2.1.43.11.1.1.6.1." + Convert.ToString(i + 1);

@@ -136,13 +136,13 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.HPMod
                 index++;
             }
 
-            string _oidCModel = @".1.3.6.1.2.1.43.11.1.1.3.1.";
+            string oidColorantIndex = @".1.3.6.1.2.1.43.11.1.1.3.1.";
             for (int i = 0; i < printerDevice.SuppliesList.Count; i++)
             {
                 Supply supply = printerDevice.SuppliesList[i];
 
                 // ColorantIndex 0 sends the supply to colour matching on its description below.
-                supply.ColorantIndex = SnmpHelper.GetResponseInt32(_oidCModel + Convert.ToString(i + 1), printerDevice);
+                supply.ColorantIndex = SnmpHelper.GetResponseInt32(oidColorantIndex + Convert.ToString(i + 1), printerDevice);
                 supply.ClientControlID = @"1.3.6.1.2.1.43.11.1.1.6.1." + Convert.ToString(i + 1);
             }
 

@@ -51,7 +51,7 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.Konic
             // Keeps any supplies already present and appends to them.
             printerDevice.SuppliesList ??= new List<Supply>();
 
-            string oidContador = ".1.3.6.1.2.1.43.11.1.1.6.1";
+            string oidDescription = ".1.3.6.1.2.1.43.11.1.1.6.1";
 
             string oidColorantIndex = ".1.3.6.1.2.1.43.11.1.1.3.1.";
             string oidColorant = ".1.3.6.1.2.1.43.12.1.1.4.1.";
@@ -61,21 +61,21 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.Konic
             string oidCategory = ".1.3.6.1.2.1.43.11.1.1.5.1.";
             string oidUnit = ".1.3.6.1.2.1.43.11.1.1.7.1.";
 
-            // Walks prtMarkerSuppliesDescription with GET-NEXT. oidContador is advanced by ref,
+            // Walks prtMarkerSuppliesDescription with GET-NEXT. oidDescription is advanced by ref,
             // and the loop ends once the returned OID leaves that column.
             while (true)
             {
                 Supply sup = new()
                 {
-                    Description = SnmpHelper.GetNextResponse(ref oidContador, printerDevice).ToString()
+                    Description = SnmpHelper.GetNextResponse(ref oidDescription, printerDevice).ToString()
                 };
 
-                if (!oidContador.Contains("1.3.6.1.2.1.43.11.1.1.6.1"))
+                if (!oidDescription.Contains("1.3.6.1.2.1.43.11.1.1.6.1"))
                     break;
 
                 // The final OID component is the supply index, which is reused to read the other
                 // columns of the same row.
-                var contador = Convert.ToInt32(oidContador.Substring(oidContador.LastIndexOf(".") + 1));
+                var contador = Convert.ToInt32(oidDescription.Substring(oidDescription.LastIndexOf(".") + 1));
 
                 sup.ClientControlID = contador.ToString();
                 sup.ColorantIndex = SnmpHelper.GetResponseInt32(oidColorantIndex + Convert.ToString(contador), printerDevice);
