@@ -131,9 +131,9 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.Broth
 
                 // Entries whose description contains "unit" are dropped, so they never match a
                 // base supply.
-                foreach (var suppun in privateMibInfoMaintenance.SuppliesList.ToList())
-                    if (suppun.Description.ToLower().IndexOf("unit") > -1)
-                        privateMibInfoMaintenance.SuppliesList.Remove(suppun);
+                foreach (var parsedSupply in privateMibInfoMaintenance.SuppliesList.ToList())
+                    if (parsedSupply.Description.ToLower().IndexOf("unit") > -1)
+                        privateMibInfoMaintenance.SuppliesList.Remove(parsedSupply);
 
                 foreach (var supply in printerDevice.SuppliesList.ToList())
                 {

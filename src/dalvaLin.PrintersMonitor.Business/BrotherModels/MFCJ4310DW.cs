@@ -64,11 +64,11 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.Broth
 
             // Drums are added again from the snapshot through Statistic.AddSupply, so the drum
             // handling there decides whether a drum appears twice.
-            foreach (var suppy in tonercopy)
+            foreach (var copiedSupply in tonercopy)
             {
-                if (suppy.Type == SupplyType.Drum)
+                if (copiedSupply.Type == SupplyType.Drum)
                 {
-                    Statistic.AddSupply(mDevice, suppy);
+                    Statistic.AddSupply(mDevice, copiedSupply);
                 }
             }
 

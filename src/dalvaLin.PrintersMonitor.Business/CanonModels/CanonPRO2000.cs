@@ -24,16 +24,16 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.Canon
         public override void LoadSuppliesList()
         {
             base.LoadSuppliesList();
-            foreach (var supple in this.printerDevice.SuppliesList)
+            foreach (var supply in this.printerDevice.SuppliesList)
             {
                 // Spaces are removed so a colorant such as "Photo Black" becomes "PhotoBlack". A
                 // null ColorantValue would throw here.
-                supple.ColorantValue = supple.ColorantValue.Replace(" ", "");
-                supple.MaxCapacity = SupplyEmptySpaceStatus.Unknow;
-                if (supple.Type == SupplyType.WasteInkReceptacle)
+                supply.ColorantValue = supply.ColorantValue.Replace(" ", "");
+                supply.MaxCapacity = SupplyEmptySpaceStatus.Unknow;
+                if (supply.Type == SupplyType.WasteInkReceptacle)
                 {
                     // Waste ink has no colour, so it uses the NoApply marker, matching PRO1000.
-                    supple.ColorantValue = "NoApply";
+                    supply.ColorantValue = "NoApply";
                 }
             }
         }

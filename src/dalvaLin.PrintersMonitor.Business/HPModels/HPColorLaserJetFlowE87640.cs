@@ -253,19 +253,19 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.HPMod
 
             // This roller supply is created without a type, so Type is set after the initializer;
             // the other two set it inline.
-            Supply Suplly1 = new Supply
+            Supply supply1 = new Supply
             {
                 Description = SnmpHelper.GetResponse(".1.3.6.1.2.1.43.11.1.1.6.1.23", Device).ToString(),
                 StatusRemain = SnmpHelper.GetResponseInt32(".1.3.6.1.2.1.43.11.1.1.9.1.23", Device),
                 MaxCapacity = -2,
                 ColorantValue = "NoApply"
             };
-            Suplly1.PartNumber = GetPartNumberOnSupply(Suplly1.Description);
-            Suplly1.Type = SupplyType.DEVICE_SUPPLY_TYPE_PRINT_ROLLER_UNBRANDED;
+            supply1.PartNumber = GetPartNumberOnSupply(supply1.Description);
+            supply1.Type = SupplyType.DEVICE_SUPPLY_TYPE_PRINT_ROLLER_UNBRANDED;
 
-            Statistic.AddSupply(Device, Suplly1);
+            Statistic.AddSupply(Device, supply1);
 
-            Supply Suplly2 = new Supply
+            Supply supply2 = new Supply
             {
                 Description = SnmpHelper.GetResponse(".1.3.6.1.2.1.43.11.1.1.6.1.24", Device).ToString(),
                 StatusRemain = SnmpHelper.GetResponseInt32(".1.3.6.1.2.1.43.11.1.1.9.1.24", Device),
@@ -274,9 +274,9 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.HPMod
                 Type = SupplyType.DEVICE_SUPPLY_TYPE_PRINT_ROLLER_UNBRANDED
             };
 
-            Statistic.AddSupply(Device, Suplly2);
+            Statistic.AddSupply(Device, supply2);
 
-            Supply Suplly3 = new Supply
+            Supply supply3 = new Supply
             {
                 Description = SnmpHelper.GetResponse(".1.3.6.1.2.1.43.11.1.1.6.1.25", Device).ToString(),
                 StatusRemain = SnmpHelper.GetResponseInt32(".1.3.6.1.2.1.43.11.1.1.9.1.25", Device),
@@ -285,7 +285,7 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.HPMod
                 Type = SupplyType.DEVICE_SUPPLY_TYPE_PRINT_ROLLER_UNBRANDED
             };
 
-            Statistic.AddSupply(Device, Suplly3);
+            Statistic.AddSupply(Device, supply3);
         }
 
         public override void LoadCountersList()

@@ -152,25 +152,25 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.HPMod
                 foreach (var item in suply.SuppliesList)
                 {
 
-                    foreach (var Sply in this.Printer.SuppliesList)
+                    foreach (var supply in this.Printer.SuppliesList)
                     {
                         // ColorantValue is set by this method to one of four fixed names, so the
                         // colour code from the JSON is the only variable side of each match.
-                        if (item.SupplyColorCode?.ToLower() == "k" && Sply.ColorantValue.ToLower() == "black")
+                        if (item.SupplyColorCode?.ToLower() == "k" && supply.ColorantValue.ToLower() == "black")
                         {
-                            Sply.SerialNumber = item.SerialNumber;
+                            supply.SerialNumber = item.SerialNumber;
                         }
-                        else if (item.SupplyColorCode?.ToLower() == "c" && Sply.ColorantValue.ToLower() == "cyan")
+                        else if (item.SupplyColorCode?.ToLower() == "c" && supply.ColorantValue.ToLower() == "cyan")
                         {
-                            Sply.SerialNumber = item.SerialNumber;
+                            supply.SerialNumber = item.SerialNumber;
                         }
-                        else if (item.SupplyColorCode?.ToLower() == "m" && Sply.ColorantValue.ToLower() == "magenta")
+                        else if (item.SupplyColorCode?.ToLower() == "m" && supply.ColorantValue.ToLower() == "magenta")
                         {
-                            Sply.SerialNumber = item.SerialNumber;
+                            supply.SerialNumber = item.SerialNumber;
                         }
-                        else if (item.SupplyColorCode?.ToLower() == "y" && Sply.ColorantValue.ToLower() == "yellow")
+                        else if (item.SupplyColorCode?.ToLower() == "y" && supply.ColorantValue.ToLower() == "yellow")
                         {
-                            Sply.SerialNumber = item.SerialNumber;
+                            supply.SerialNumber = item.SerialNumber;
                         }
                     }
                 }

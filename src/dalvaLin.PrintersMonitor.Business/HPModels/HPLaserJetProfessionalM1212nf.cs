@@ -45,14 +45,14 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.HPMod
             {
                 try
                 {
-                    var descripiton = item.Description.Trim();
+                    var description = item.Description.Trim();
                     // Accepts only a description that is exactly six characters: two non-space
                     // characters, three digits, then one non-space character. IsMatch alone would
                     // also accept longer text that contains such a code.
                     Regex rex = new Regex(@"\S\S\d\d\d\S");
 
-                    if (rex.IsMatch(descripiton) && descripiton.Length == 6)
-                        item.PartNumber = descripiton;
+                    if (rex.IsMatch(description) && description.Length == 6)
+                        item.PartNumber = description;
                     else
                         item.PartNumber = string.Empty;
                 }

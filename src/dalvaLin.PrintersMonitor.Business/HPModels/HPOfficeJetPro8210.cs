@@ -152,14 +152,14 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.HPMod
 
                     // Updates every base supply with the same type and colorant, not just the
                     // first one.
-                    foreach (var suppply in this.Printer.SuppliesList)
+                    foreach (var listedSupply in this.Printer.SuppliesList)
                     {
-                        if (suppply.Type == supply.Type && suppply.ColorantValue.ToLower() == supply.ColorantValue.ToLower())
+                        if (listedSupply.Type == supply.Type && listedSupply.ColorantValue.ToLower() == supply.ColorantValue.ToLower())
                         {
-                            suppply.SerialNumber = supply.SerialNumber;
-                            suppply.PartNumber = supply.PartNumber;
-                            suppply.StatusRemain = supply.StatusRemain;
-                            suppply.MaxCapacity = -2;
+                            listedSupply.SerialNumber = supply.SerialNumber;
+                            listedSupply.PartNumber = supply.PartNumber;
+                            listedSupply.StatusRemain = supply.StatusRemain;
+                            listedSupply.MaxCapacity = -2;
                         }
                     }
                 }

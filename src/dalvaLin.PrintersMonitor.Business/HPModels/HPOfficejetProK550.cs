@@ -43,7 +43,7 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.HPMod
             counter.Mono = counter.Total;
             Statistic.AddCounter(this.printerDevice, counter);
 
-            HtmlHelper cBXHTML = new HtmlHelper();
+            HtmlHelper htmlHelper = new HtmlHelper();
             bool isOk;
 
             string strURL = "http://" + this.printerDevice.IpAddressResolved + "/usage.htm";
@@ -52,7 +52,7 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.HPMod
 
             try
             {
-                isOk = cBXHTML.Download(strURL, true);
+                isOk = htmlHelper.Download(strURL, true);
             }
             catch
             {
@@ -73,11 +73,11 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.HPMod
 
                 foreach (ReferenceCounterPage page in pages)
                 {
-                    if (cBXHTML.GetValueAtRigthOf(page.Reference))
+                    if (htmlHelper.GetValueAtRigthOf(page.Reference))
                     {
                         counter = new Counter(page.Type);
-                        counter.Total = cBXHTML.ValueBuffer;
-                        counter.Mono = cBXHTML.ValueBuffer;
+                        counter.Total = htmlHelper.ValueBuffer;
+                        counter.Mono = htmlHelper.ValueBuffer;
 
                         Statistic.AddCounter(this.printerDevice, counter);
                     }
