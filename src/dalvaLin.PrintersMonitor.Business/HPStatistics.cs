@@ -1150,12 +1150,12 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers
             // carries two leading characters that are cut off.
             if (serialNumber.Replace(" ", string.Empty).Length == 0)
             {
-                object per = SnmpHelper.GetResponse(".1.3.6.1.4.1.11.2.3.9.4.2.1.1.3.3.0", _printerDevice);
+                object response = SnmpHelper.GetResponse(".1.3.6.1.4.1.11.2.3.9.4.2.1.1.3.3.0", _printerDevice);
 
-                if (per is string)
-                    serialNumber = per.ToString();
-                else if (per is OctetString && per as OctetString != null)
-                    serialNumber = HexToString(per);
+                if (response is string)
+                    serialNumber = response.ToString();
+                else if (response is OctetString && response as OctetString != null)
+                    serialNumber = HexToString(response);
 
                 if (serialNumber.Length > 2)
                     serialNumber = serialNumber.Substring(2);
@@ -1269,19 +1269,19 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers
                 Supply supply = new Supply();
                 try
                 {
-                    var per = SnmpHelper.GetResponse(OidDescriptionInitial + i.ToString(), _printerDevice);
+                    var response = SnmpHelper.GetResponse(OidDescriptionInitial + i.ToString(), _printerDevice);
 
-                    if (per is string)
+                    if (response is string)
                     {
-                        supply.Description = per.ToString();
+                        supply.Description = response.ToString();
                         // Misread characters from the device's description encoding are mapped
                         // back to ç and ã.
                         supply.Description = supply.Description.Replace("?", "ç").Replace("‡", "ç").Replace("Æ", "ã");
                     }
-                    else if (per is OctetString)
+                    else if (response is OctetString)
                     {
-                        if (per as OctetString != null)
-                            supply.Description = HexToString(per);
+                        if (response as OctetString != null)
+                            supply.Description = HexToString(response);
 
                         // When the response is neither a string nor a non-null OctetString,
                         // Description keeps whatever the new Supply started with, and this call
