@@ -715,7 +715,7 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers
             // on until a response comes back empty. When it stops, lastvalue is the first empty
             // index, so the rows found are 1 to lastvalue-1. If index 1 is already empty, no rows
             // are read.
-            int lastvalue = 0, teste = 0;
+            int lastvalue = 0, rowCode = 0;
             do
             {
                 lastvalue++;
@@ -727,12 +727,12 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers
             // feeds. Rows whose code is not a number, or is not listed below, are skipped.
             for (int i = 1; i < lastvalue; i++)
             {
-                if (int.TryParse(SnmpHelper.GetResponse(".1.3.6.1.4.1.2435.2.3.9.4.2.1.5.5.52.1.1.2." + i.ToString(), printerDevice).ToString(), out teste))
+                if (int.TryParse(SnmpHelper.GetResponse(".1.3.6.1.4.1.2435.2.3.9.4.2.1.5.5.52.1.1.2." + i.ToString(), printerDevice).ToString(), out rowCode))
                 {
                     // Each matching row adds its own counter. Several rows can therefore add
                     // counters of the same type, for example codes 26, 893 and 894 all add
                     // TotalPagesMono. How those are combined depends on AddCounter.
-                    switch (teste)
+                    switch (rowCode)
                     {
                         case 999://UsoCopiadora
                             Counter counterManagerCP = new Counter(CounterType.CopierUsage);

@@ -47,13 +47,13 @@ public class TD4550DNWB : BrotherStatistics
     /// </summary>
     public override string GetFirmwareVersion()
     {
-        var tmp1 = SnmpHelper.GetResponse(".1.3.6.1.4.1.2435.2.4.3.99.3.1.6.1.2.5", PrinterDevice).ToString();
+        var firmwareText1 = SnmpHelper.GetResponse(".1.3.6.1.4.1.2435.2.4.3.99.3.1.6.1.2.5", PrinterDevice).ToString();
 
-        var statusFm1 = tmp1.Substring(tmp1.IndexOf('=') + 2).Replace('\"', ' ').Trim();
+        var statusFm1 = firmwareText1.Substring(firmwareText1.IndexOf('=') + 2).Replace('\"', ' ').Trim();
 
-        var tmp2 = SnmpHelper.GetResponse(".1.3.6.1.4.1.2435.2.4.3.99.3.1.6.1.2.7", PrinterDevice).ToString();
+        var firmwareText2 = SnmpHelper.GetResponse(".1.3.6.1.4.1.2435.2.4.3.99.3.1.6.1.2.7", PrinterDevice).ToString();
 
-        var statusFm2 = tmp2.Substring(tmp2.IndexOf('=') + 2).Replace('\"', ' ').Trim();
+        var statusFm2 = firmwareText2.Substring(firmwareText2.IndexOf('=') + 2).Replace('\"', ' ').Trim();
 
         return statusFm1 + "¬" + statusFm2;
     }

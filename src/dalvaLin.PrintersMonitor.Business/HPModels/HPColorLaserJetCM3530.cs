@@ -50,10 +50,10 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.HPMod
 
                 // The first two characters of the decoded string are dropped before use; any
                 // failure in reading or trimming falls to the catch and yields an empty version.
-                string vm = HexToString(SnmpHelper.GetResponse(@".1.3.6.1.4.1.11.2.3.9.4.2.1.1.3.5.0", device)).Remove(0, 2);
-                string ws = HexToString(SnmpHelper.GetResponse(@".1.3.6.1.4.1.11.2.3.9.4.2.1.1.3.6.0", device)).Remove(0, 2);
+                string dataCode = HexToString(SnmpHelper.GetResponse(@".1.3.6.1.4.1.11.2.3.9.4.2.1.1.3.5.0", device)).Remove(0, 2);
+                string revision = HexToString(SnmpHelper.GetResponse(@".1.3.6.1.4.1.11.2.3.9.4.2.1.1.3.6.0", device)).Remove(0, 2);
                 // Both firmware parts are joined with "¬" so they can be split apart again later.
-                return vm + "¬" + ws;
+                return dataCode + "¬" + revision;
             }
             catch
             {

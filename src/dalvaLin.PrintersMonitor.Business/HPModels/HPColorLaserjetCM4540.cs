@@ -52,9 +52,9 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.HPMod
 
                 // Unlike the CM3530, the response is turned into a string before hex decoding; the
                 // first two characters are dropped and any failure returns an empty version.
-                string vm = HexToString(SnmpHelper.GetResponse(@".1.3.6.1.4.1.11.2.3.9.4.2.1.1.3.5.0", device).ToString()).Remove(0, 2);
-                string ws = HexToString(SnmpHelper.GetResponse(@".1.3.6.1.4.1.11.2.3.9.4.2.1.1.3.6.0", device).ToString()).Remove(0, 2);
-                return vm + "¬" + ws;
+                string dataCode = HexToString(SnmpHelper.GetResponse(@".1.3.6.1.4.1.11.2.3.9.4.2.1.1.3.5.0", device).ToString()).Remove(0, 2);
+                string revision = HexToString(SnmpHelper.GetResponse(@".1.3.6.1.4.1.11.2.3.9.4.2.1.1.3.6.0", device).ToString()).Remove(0, 2);
+                return dataCode + "¬" + revision;
             }
             catch
             {

@@ -115,8 +115,8 @@ public class HPLaserJet2727 : HPStatistics
 				// chars, so a change in the page markup shifts this read.
 				i1 = html.ToLower().IndexOf("serial number:") + 156;
 
-				string teste = html.Substring(i1, 7);
-				supply.SerialNumber = teste.Replace("...", "").Trim();
+				string serialText = html.Substring(i1, 7);
+				supply.SerialNumber = serialText.Replace("...", "").Trim();
 
 
 			}

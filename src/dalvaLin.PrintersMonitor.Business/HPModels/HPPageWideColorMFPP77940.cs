@@ -53,9 +53,9 @@ public class HPPageWideColorMFPP77940 : HPStatistics
     {
       // Revision (…3.6.0) comes first, then data code (…3.5.0), joined by "¬". Any failure,
       // including a decoded value shorter than two characters, returns an empty string.
-      string str1 = this.HexToString(SnmpHelper.GetResponse(".1.3.6.1.4.1.11.2.3.9.4.2.1.1.3.6.0", printerDevice).ToString()).Remove(0, 2);
-      string str2 = this.HexToString(SnmpHelper.GetResponse(".1.3.6.1.4.1.11.2.3.9.4.2.1.1.3.5.0", printerDevice).ToString()).Remove(0, 2);
-      return str1 + "¬" + str2;
+      string revision = this.HexToString(SnmpHelper.GetResponse(".1.3.6.1.4.1.11.2.3.9.4.2.1.1.3.6.0", printerDevice).ToString()).Remove(0, 2);
+      string dataCode = this.HexToString(SnmpHelper.GetResponse(".1.3.6.1.4.1.11.2.3.9.4.2.1.1.3.5.0", printerDevice).ToString()).Remove(0, 2);
+      return revision + "¬" + dataCode;
     }
     catch
     {
