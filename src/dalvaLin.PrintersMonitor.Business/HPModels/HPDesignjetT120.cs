@@ -91,13 +91,13 @@ public class HPDesignjetT120 : HPStatistics
     {
         // Supply rows are numbered from 1 and read in order. The first SNMP error or empty
         // description ends the list, so a gap in numbering hides every later row.
-        int num = 1;
+        int row = 1;
         while (true)
         {
             Supply supply = new Supply();
             try
             {
-                object response = SnmpHelper.GetResponse(OidDescriptionInitial + num.ToString(), printerDevice);
+                object response = SnmpHelper.GetResponse(OidDescriptionInitial + row.ToString(), printerDevice);
 
                 // A plain string response is used as it is. An OctetString response is converted
                 // from hex first. Both are then passed through the same character replacements.
@@ -133,7 +133,7 @@ public class HPDesignjetT120 : HPStatistics
             }
 
             Statistic.AddSupply(printerDevice, supply);
-            num++;
+            row++;
         }
 
         string oidColorantIndex = ".1.3.6.1.2.1.43.11.1.1.3.1.";
@@ -184,8 +184,8 @@ public class HPDesignjetT120 : HPStatistics
             {
                 Supply supply4 = supply3;
                 string oid = oidColorantValue;
-                int num2 = supply3.ColorantIndex;
-                supply4.ColorantValue = SnmpHelper.GetResponse(oid + num2.ToString(), printerDevice).ToString().Trim();
+                int colorantIndex = supply3.ColorantIndex;
+                supply4.ColorantValue = SnmpHelper.GetResponse(oid + colorantIndex.ToString(), printerDevice).ToString().Trim();
                 if (supply3.ColorantValue.ToLower().IndexOf("black") > -1 || supply3.ColorantValue.ToLower().Contains("negro") || supply3.ColorantValue.ToLower().Contains("preto"))
                 {
                     supply3.ColorantValue = "black";
@@ -235,9 +235,9 @@ public class HPDesignjetT120 : HPStatistics
                 // The part number is taken as the last space-separated word of the description.
                 // For example, "Cyan Ink AB123C" yields "AB123C". A description with no space
                 // makes Substring throw, and the part number becomes empty.
-                int num3 = supply6.Description.LastIndexOf(" ");
-                int length = supply6.Description.Length - num3;
-                string input = supply6.Description.Substring(num3, length).Trim();
+                int lastSpace = supply6.Description.LastIndexOf(" ");
+                int length = supply6.Description.Length - lastSpace;
+                string input = supply6.Description.Substring(lastSpace, length).Trim();
                 Regex regex = new Regex("\\S\\S\\d\\d\\d\\S");
                 // Accepted only if the word is exactly six characters in the form two non-space
                 // characters, three digits and one non-space character.

@@ -98,13 +98,13 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.HPMod
 
         public override void LoadSuppliesList()
         {
-            var num = 1;
+            var row = 1;
             while (true)
             {
                 var supply = new Supply();
                 try
                 {
-                    object response = SnmpHelper.GetResponse(OidDescriptionInitial + num.ToString(), printerDevice);
+                    object response = SnmpHelper.GetResponse(OidDescriptionInitial + row.ToString(), printerDevice);
                     if (response is string)
                     {
                         supply.Description = response.ToString();
@@ -128,7 +128,7 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.HPMod
                     break;
                 }
                 Statistic.AddSupply(printerDevice, supply);
-                num++;
+                row++;
             }
             var oidsuppliescolorantindex = ".1.3.6.1.2.1.43.11.1.1.3.1.";
             for (int i = 0; i < printerDevice.SuppliesList.Count; i++)
@@ -211,9 +211,9 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.HPMod
             {
                 try
                 {
-                    var num2 = supply4.Description.LastIndexOf(" ");
-                    var length = supply4.Description.Length - num2;
-                    var input = supply4.Description.Substring(num2, length).Trim();
+                    var lastSpace = supply4.Description.LastIndexOf(" ");
+                    var length = supply4.Description.Length - lastSpace;
+                    var input = supply4.Description.Substring(lastSpace, length).Trim();
                     Regex regex = new Regex("\\S\\S\\d\\d\\d\\S");
                     if (regex.IsMatch(input) && input.Length == 6)
                     {

@@ -114,39 +114,39 @@ public class HPPagewideColorMFP586 : HPStatistics
 
   public override void LoadCountersList()
   {
-    // num1 and num2 collect the mono and color parts of the separate print counters so the
+    // monoTotal and colorTotal collect the mono and color parts of the separate print counters so the
     // PrintMono counter below can report their sums.
-    int num1 = 0;
-    int num2 = 0;
+    int monoTotal = 0;
+    int colorTotal = 0;
     Counter counter1 = new Counter(CounterType.TotalCounter);
     counter1.Total = SnmpHelper.GetResponseInt32(OidGeneral, printerDevice);
     this.Statistic.AddCounter(printerDevice, counter1);
     Counter counter2 = new Counter(CounterType.PrintTotal);
     counter2.Mono = GetValueFromByteArray(".1.3.6.1.4.1.11.2.3.9.4.2.1.1.16.1.44.1.1.0");
-    num1 += counter2.Mono;
+    monoTotal += counter2.Mono;
     counter2.Color = GetValueFromByteArray(".1.3.6.1.4.1.11.2.3.9.4.2.1.1.16.1.44.2.1.0");
-    num2 += counter2.Color;
+    colorTotal += counter2.Color;
     // Total is the sum of the two parts, for example Mono 1200 + Color 800 = 1200 + 800 = 2000.
     counter2.Total = counter2.Mono + counter2.Color;
     this.Statistic.AddCounter(printerDevice, counter2);
     Counter counter3 = new Counter(CounterType.PrintFormatLarge);
     counter3.Mono = GetValueFromByteArray(".1.3.6.1.4.1.11.2.3.9.4.2.1.1.16.1.44.1.2.0");
-    num1 += counter3.Mono;
+    monoTotal += counter3.Mono;
     counter3.Color = GetValueFromByteArray(".1.3.6.1.4.1.11.2.3.9.4.2.1.1.16.1.44.2.2.0");
-    num2 += counter3.Color;
+    colorTotal += counter3.Color;
     counter3.Total = counter3.Mono + counter3.Color;
     this.Statistic.AddCounter(printerDevice, counter3);
     Counter counter4 = new Counter(CounterType.MediaSizeLargeMono);
     counter4.Mono = GetValueFromByteArray(".1.3.6.1.4.1.11.2.3.9.4.2.1.1.16.1.44.1.3.0");
-    // This counter has only a mono value, so Total equals Mono and nothing is added to num2.
+    // This counter has only a mono value, so Total equals Mono and nothing is added to colorTotal.
     counter4.Total = counter4.Mono;
-    num1 += counter4.Mono;
+    monoTotal += counter4.Mono;
     this.Statistic.AddCounter(printerDevice, counter4);
     Counter counter5 = new Counter(CounterType.PrintMono);
     // These sums must be built only after all three print counters above have been read; reading
     // them earlier would give partial totals.
-    counter5.Mono = num1;
-    counter5.Color = num2;
+    counter5.Mono = monoTotal;
+    counter5.Color = colorTotal;
     counter5.Total = counter5.Mono + counter5.Color;
     this.Statistic.AddCounter(printerDevice, counter5);
     Counter counter6 = new Counter(CounterType.Scan);
