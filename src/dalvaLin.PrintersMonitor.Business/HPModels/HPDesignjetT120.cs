@@ -182,10 +182,7 @@ public class HPDesignjetT120 : HPStatistics
             // "NoApply". A failed request also gives "NoApply".
             try
             {
-                Supply supply4 = supply3;
-                string oid = oidColorantValue;
-                int colorantIndex = supply3.ColorantIndex;
-                supply4.ColorantValue = SnmpHelper.GetResponse(oid + colorantIndex.ToString(), printerDevice).ToString().Trim();
+                supply3.ColorantValue = SnmpHelper.GetResponse(oidColorantValue + supply3.ColorantIndex.ToString(), printerDevice).ToString().Trim();
                 if (supply3.ColorantValue.ToLower().IndexOf("black") > -1 || supply3.ColorantValue.ToLower().Contains("negro") || supply3.ColorantValue.ToLower().Contains("preto"))
                 {
                     supply3.ColorantValue = "black";
