@@ -65,15 +65,15 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.Broth
             // count and the double-sided scan count.
             totalCounter.Total = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.2435.2.3.9.4.2.1.5.5.54.2.2.1.3.3", printerDevice);
 
-            this.Statistic.AddCounter(printerDevice, totalCounter);
+            Statistic.AddCounter(printerDevice, totalCounter);
             Counter colorCounter = new Counter(CounterType.PageCountScan1Sided);
             colorCounter.Total = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.2435.2.3.9.4.2.1.5.5.54.2.2.1.3.1", printerDevice);
 
-            this.Statistic.AddCounter(printerDevice, colorCounter);
+            Statistic.AddCounter(printerDevice, colorCounter);
             Counter monocounter = new Counter(CounterType.PageCountScan2Sided);
             monocounter.Total = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.2435.2.3.9.4.2.1.5.5.54.2.2.1.3.2", printerDevice);
 
-            this.Statistic.AddCounter(printerDevice, monocounter);
+            Statistic.AddCounter(printerDevice, monocounter);
         }
     }
 }

@@ -87,25 +87,25 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.Broth
 
             totalCounter.Total = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.2435.2.3.9.4.2.1.5.5.54.2.2.1.3.3", printerDevice);
 
-            this.Statistic.AddCounter(printerDevice, totalCounter);
+            Statistic.AddCounter(printerDevice, totalCounter);
 
             Counter monoCounter = new Counter(CounterType.PageCount);
 
             monoCounter.Total = totalCounter.Total;
 
-            this.Statistic.AddCounter(printerDevice, monoCounter);
+            Statistic.AddCounter(printerDevice, monoCounter);
 
             Counter colorCounter = new Counter(CounterType.PageCountScan1Sided);
 
             colorCounter.Total = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.2435.2.3.9.4.2.1.5.5.54.2.2.1.3.1", printerDevice);
 
-            this.Statistic.AddCounter(printerDevice, colorCounter);
+            Statistic.AddCounter(printerDevice, colorCounter);
 
             Counter totalCounter2 = new Counter(CounterType.PageCountScan2Sided);
 
             totalCounter2.Total = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.2435.2.3.9.4.2.1.5.5.54.2.2.1.3.2", printerDevice);
 
-            this.Statistic.AddCounter(printerDevice, totalCounter2);
+            Statistic.AddCounter(printerDevice, totalCounter2);
 
             // The .20.0 block uses ID-length-content records, while the .8.0 block uses
             // ID-tag-length-content records, so each block has its own parser.
@@ -124,7 +124,7 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.Broth
 
                 if (usage != null)
                 {
-                    this.Statistic.AddCounter(printerDevice, usage);
+                    Statistic.AddCounter(printerDevice, usage);
                 }
             }
         }

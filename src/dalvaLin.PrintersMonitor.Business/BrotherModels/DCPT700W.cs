@@ -42,7 +42,7 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.Broth
             // OidGeneral is defined outside this class; this counter reports only a total, with no
             // mono/colour split.
             Copier.Total = SnmpHelper.GetResponseInt32(OidGeneral, device);
-            this.Statistic.AddCounter(device, Copier);
+            Statistic.AddCounter(device, Copier);
             
             Counter Generals = new Counter(CounterType.Totalised);
             // Within this table the general trio is ordered total, colour, mono (.1, .2, .3), so
@@ -50,13 +50,13 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.Broth
             Generals.Total = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.2435.2.3.9.4.2.1.5.5.52.21.1.3.1", device);
             Generals.Mono = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.2435.2.3.9.4.2.1.5.5.52.21.1.3.3", device);
             Generals.Color = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.2435.2.3.9.4.2.1.5.5.52.21.1.3.2", device);
-            this.Statistic.AddCounter(device, Generals);
+            Statistic.AddCounter(device, Generals);
             
             Counter Copies = new Counter(CounterType.Copies);
             Copies.Total = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.2435.2.3.9.4.2.1.5.5.52.21.1.3.4", device);
             Copies.Mono = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.2435.2.3.9.4.2.1.5.5.52.21.1.3.6", device);
             Copies.Color = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.2435.2.3.9.4.2.1.5.5.52.21.1.3.5", device);
-            this.Statistic.AddCounter(device, Copies);
+            Statistic.AddCounter(device, Copies);
 
             Counter Scans = new Counter(CounterType.Scan);
             Scans.Total = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.2435.2.3.9.4.2.1.5.5.54.2.2.1.3.1", device);
@@ -64,7 +64,7 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.Broth
             // example 10 + 5 + 0 gives 15.
             Scans.Total += SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.2435.2.3.9.4.2.1.5.5.54.2.2.1.3.2", device);
             Scans.Total += SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.2435.2.3.9.4.2.1.5.5.54.2.2.1.3.3", device);
-            this.Statistic.AddCounter(device, Scans);
+            Statistic.AddCounter(device, Scans);
 
             Counter DuplexPages = new Counter(CounterType.DuplexPrint);
             DuplexPages.Total = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.2435.2.3.9.4.2.1.5.5.52.21.1.3.7", device);
@@ -72,7 +72,7 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.Broth
             // copy trios.
             DuplexPages.Color = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.2435.2.3.9.4.2.1.5.5.52.21.1.3.8", device);
             DuplexPages.Mono = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.2435.2.3.9.4.2.1.5.5.52.21.1.3.9", device);
-            this.Statistic.AddCounter(device, DuplexPages);
+            Statistic.AddCounter(device, DuplexPages);
 
             return;            
         }

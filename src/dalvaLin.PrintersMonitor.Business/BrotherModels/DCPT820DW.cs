@@ -112,7 +112,7 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.Broth
             wasteToner.Level = wasteToner.StatusRemain;
             wasteToner.ColorantValue = "NoApply";
             wasteToner.MaxCapacity = -2;
-            this.Statistic.AddSupply(device, wasteToner);
+            Statistic.AddSupply(device, wasteToner);
         }
         public override void LoadCountersList()
         {
@@ -139,13 +139,13 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.Broth
             Generals.Total = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.2435.2.3.9.4.2.1.5.5.52.21.1.3.1", device);
             Generals.Mono = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.2435.2.3.9.4.2.1.5.5.52.21.1.3.3", device);
             Generals.Color = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.2435.2.3.9.4.2.1.5.5.52.21.1.3.2", device);
-            this.Statistic.AddCounter(device, Generals);
+            Statistic.AddCounter(device, Generals);
 
             Counter Copies = new Counter(CounterType.Copies);
             Copies.Total = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.2435.2.3.9.4.2.1.5.5.52.21.1.3.4", device);
             Copies.Mono = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.2435.2.3.9.4.2.1.5.5.52.21.1.3.6", device);
             Copies.Color = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.2435.2.3.9.4.2.1.5.5.52.21.1.3.5", device);
-            this.Statistic.AddCounter(device, Copies);
+            Statistic.AddCounter(device, Copies);
 
             Counter DuplexPages = new Counter(CounterType.DuplexPages);
             // Each duplex figure is the sum of two table entries: .7/.10 for total, .9/.12 for
@@ -153,7 +153,7 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.Broth
             DuplexPages.Total = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.2435.2.3.9.4.2.1.5.5.52.21.1.3.7", device) + SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.2435.2.3.9.4.2.1.5.5.52.21.1.3.10", device);
             DuplexPages.Mono = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.2435.2.3.9.4.2.1.5.5.52.21.1.3.9", device) + SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.2435.2.3.9.4.2.1.5.5.52.21.1.3.12", device);
             DuplexPages.Color = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.2435.2.3.9.4.2.1.5.5.52.21.1.3.8", device) + SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.2435.2.3.9.4.2.1.5.5.52.21.1.3.11", device);
-            this.Statistic.AddCounter(device, DuplexPages);
+            Statistic.AddCounter(device, DuplexPages);
         }
     }
 }

@@ -28,7 +28,7 @@ public class EpsonWF5190 : EpsonStatistics
         Counter counter = new Counter(CounterType.CompleteImpressions);
         counter.Total = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.1248.1.2.2.6.1.1.4.1.8", this.printerDevice);
 
-        this.Statistic.AddCounter(this.printerDevice, counter);
+        Statistic.AddCounter(this.printerDevice, counter);
     }
 
     public override void LoadSuppliesList()

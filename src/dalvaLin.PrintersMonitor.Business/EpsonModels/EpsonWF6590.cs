@@ -55,19 +55,19 @@ public class EpsonWF6590 : EpsonStatistics
         // Mono is derived, not read: a total of 1000 with 300 color gives 700 mono.
         counter2.Mono = counter2.Total - counter2.Color;
 
-        this.Statistic.AddCounter(this.printerDevice, counter2);
+        Statistic.AddCounter(this.printerDevice, counter2);
 
         Counter counter3 = new Counter(CounterType.Sends);
         counter3.Total = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.1248.1.2.2.27.6.1.4.1.1.2", this.printerDevice);
         counter3.Color = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.1248.1.2.2.27.6.1.5.1.1.2", this.printerDevice);
         counter3.Mono = counter3.Total - counter3.Color;
 
-        this.Statistic.AddCounter(this.printerDevice, counter3);
+        Statistic.AddCounter(this.printerDevice, counter3);
 
         var counter4 = new dalvaLin.Monitor.Business.Counters.Counter(CounterType.TotalScans);
         // Total scans is the difference of two counters; 500 minus 120 gives 380.
         counter4.Total = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.1248.1.2.2.6.1.1.4.1.2", this.printerDevice) - SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.1248.1.2.2.6.1.1.7.1.2", this.printerDevice);
 
-        this.Statistic.AddCounter(this.printerDevice, counter4);
+        Statistic.AddCounter(this.printerDevice, counter4);
     }
 }

@@ -121,7 +121,7 @@ public class EpsonWFC20600 : EpsonStatistics
         supplyFirstBlack.ColorantValue = "Black";
         // Level mirrors the remaining value read from the device.
         supplyFirstBlack.Level = supplyFirstBlack.StatusRemain;
-        this.Statistic.AddSupply(this.printerDevice, supplyFirstBlack);
+        Statistic.AddSupply(this.printerDevice, supplyFirstBlack);
 
         var supplySecondBlack = new Supply(SupplyType.Ink);
         supplySecondBlack.Description = SnmpHelper.GetResponse(".1.3.6.1.2.1.43.11.1.1.6.1.2", this.printerDevice).ToString();
@@ -130,7 +130,7 @@ public class EpsonWFC20600 : EpsonStatistics
         supplySecondBlack.MaxCapacity = -2;
         supplySecondBlack.ColorantValue = "Black";
         supplySecondBlack.Level = supplySecondBlack.StatusRemain;
-        this.Statistic.AddSupply(this.printerDevice, supplySecondBlack);
+        Statistic.AddSupply(this.printerDevice, supplySecondBlack);
 
         var supplyWaste = new Supply(SupplyType.WasteTonerBox);
         // Waste box description and level are read from row 6 of the Epson supplies table.
@@ -140,7 +140,7 @@ public class EpsonWFC20600 : EpsonStatistics
         supplyWaste.ColorantValue = "NoApply";
         supplyWaste.PartNumber = GetPartnumberFromDescription(supplyWaste.Description);
         supplyWaste.Level = supplyWaste.StatusRemain;
-        this.Statistic.AddSupply(this.printerDevice, supplyWaste);
+        Statistic.AddSupply(this.printerDevice, supplyWaste);
     }
 
     public override void LoadCountersList()
@@ -164,7 +164,7 @@ public class EpsonWFC20600 : EpsonStatistics
         counterScans.Color = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.1248.1.4.2.6.1.1.7.3.1", this.printerDevice) + SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.1248.1.4.2.6.1.1.7.3.2", this.printerDevice);
         counterScans.Mono = counterScans.Total - counterScans.Color;
 
-        this.Statistic.AddCounter(this.printerDevice, counterScans);
+        Statistic.AddCounter(this.printerDevice, counterScans);
     }
 
     /// <summary>

@@ -33,24 +33,24 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.HPMod
             {
                 counter.Mono = counter.Total - counter.Color;
             }
-            this.Statistic.AddCounter(device, counter);
+            Statistic.AddCounter(device, counter);
 
             // Pages
             counter = new Counter(CounterType.Pages);
             counter.Total = SnmpHelper.GetResponseInt32(@".1.3.6.1.4.1.11.2.3.9.4.2.1.2.2.1.74.0", device);
-            this.Statistic.AddCounter(device, counter);
+            Statistic.AddCounter(device, counter);
 
             // Scan (SCAN TO ANYWHERE)
             counter = new Counter(CounterType.Scan);
             counter.Total = SnmpHelper.GetResponseInt32(@".1.3.6.1.4.1.11.2.3.9.4.2.1.3.7.1.32.0", device);
             // Scans are counted as mono only, so Mono mirrors Total.
             counter.Mono = counter.Total;
-            this.Statistic.AddCounter(device, counter);
+            Statistic.AddCounter(device, counter);
 
             // Fax
             counter = new Counter(CounterType.Fax);
             counter.Total = SnmpHelper.GetResponseInt32(@".1.3.6.1.4.1.11.2.3.9.4.2.1.3.7.1.36.0", device);
-            this.Statistic.AddCounter(device, counter);
+            Statistic.AddCounter(device, counter);
         }
 
         public override void LoadSuppliesList()

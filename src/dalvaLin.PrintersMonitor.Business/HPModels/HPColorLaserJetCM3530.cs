@@ -113,7 +113,7 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.HPMod
             counter.Color = SnmpHelper.GetResponseInt32(@".1.3.6.1.4.1.11.2.3.9.4.2.1.4.1.2.7.0", device);
             // Mono is derived as Total minus Color; with 5000 total and 1200 colour, mono is 3800.
             counter.Mono = counter.Total - counter.Color;            
-            this.Statistic.AddCounter(device, counter);
+            Statistic.AddCounter(device, counter);
 
             counter = new Counter(CounterType.FullColor);
             string oid = ".1.3.6.1.4.1.11.2.3.9.4.2.1.1.16.1.1.5.1.0";            
@@ -136,7 +136,7 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.HPMod
                 counter.Total += GetValueFromByteArray(ref oid3);
             }
 
-            this.Statistic.AddCounter(device, counter);
+            Statistic.AddCounter(device, counter);
         }
 
         /// <summary>

@@ -270,7 +270,7 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.HPMod
             // a remaining value for these rollers.
             tempRollerTrays.MaxCapacity = -2;
             tempRollerTrays.StatusRemain = SnmpHelper.GetResponseInt32(".1.3.6.1.2.1.43.11.1.1.9.1.23", this.Device);
-            this.Statistic.AddSupply(this.Device, tempRollerTrays);
+            Statistic.AddSupply(this.Device, tempRollerTrays);
 
             // Unlike index 23, the entries at 24 and 25 keep the raw description and get no part
             // number.
@@ -278,13 +278,13 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.HPMod
             tempRollerTrays_1.Description = SnmpHelper.GetResponse(".1.3.6.1.2.1.43.11.1.1.6.1.24", this.Device).ToString();
             tempRollerTrays_1.MaxCapacity = -2;
             tempRollerTrays_1.StatusRemain = SnmpHelper.GetResponseInt32(".1.3.6.1.2.1.43.11.1.1.9.1.24", this.Device);
-            this.Statistic.AddSupply(this.Device, tempRollerTrays_1);
+            Statistic.AddSupply(this.Device, tempRollerTrays_1);
 
             Supply tempRollerTrays_2 = new Supply(SupplyType.USED_SPEED_FEEDER);
             tempRollerTrays_2.Description = SnmpHelper.GetResponse(".1.3.6.1.2.1.43.11.1.1.6.1.25", this.Device).ToString();
             tempRollerTrays_2.MaxCapacity = -2;
             tempRollerTrays_2.StatusRemain = SnmpHelper.GetResponseInt32(".1.3.6.1.2.1.43.11.1.1.9.1.25", this.Device);
-            this.Statistic.AddSupply(this.Device, tempRollerTrays_2);
+            Statistic.AddSupply(this.Device, tempRollerTrays_2);
         }
 
         #endregion
@@ -314,7 +314,7 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.HPMod
             {
                 totalPages.Total = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.11.2.3.9.4.2.1.4.1.8.5.1.2.0", this.Device);
             }
-            this.Statistic.AddCounter(this.Device, totalPages);
+            Statistic.AddCounter(this.Device, totalPages);
             #endregion
 
             #region Total Mono + Color Copies
@@ -326,7 +326,7 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.HPMod
             {
                 totalCopiaPagePoint.Total = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.11.2.3.9.4.2.1.4.1.8.5.1.3.0", this.Device);
             }
-            this.Statistic.AddCounter(this.Device, totalCopiaPagePoint);
+            Statistic.AddCounter(this.Device, totalCopiaPagePoint);
             #endregion
 
             #region Total Copies With Duplex
@@ -338,7 +338,7 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.HPMod
             {
                 duplexCopiaPagePoint.Total = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.11.2.3.9.4.2.1.4.1.8.5.1.10.0", this.Device);
             }
-            this.Statistic.AddCounter(this.Device, duplexCopiaPagePoint);
+            Statistic.AddCounter(this.Device, duplexCopiaPagePoint);
             #endregion
 
             #region Total Pages Printer Mono + Color
@@ -353,7 +353,7 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.HPMod
             {
                 totalImpPagePoint.Total = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.11.2.3.9.4.2.1.4.1.8.5.1.25.0", this.Device);
             }
-            this.Statistic.AddCounter(this.Device, totalImpPagePoint);
+            Statistic.AddCounter(this.Device, totalImpPagePoint);
             #endregion
 
             #region Total Digitalization 
@@ -368,7 +368,7 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.HPMod
             {
                 totalDigitPagePoint.Total = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.11.2.3.9.4.2.1.4.1.8.5.1.26.0", this.Device);
             }
-            this.Statistic.AddCounter(this.Device, totalDigitPagePoint);
+            Statistic.AddCounter(this.Device, totalDigitPagePoint);
             #endregion
 
             #region Total Fax
@@ -380,7 +380,7 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.HPMod
             {
                 totalFaxPagePoint.Total = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.11.2.3.9.4.2.1.4.1.8.5.1.27.0", this.Device);
             }
-            this.Statistic.AddCounter(this.Device, totalFaxPagePoint);
+            Statistic.AddCounter(this.Device, totalFaxPagePoint);
             #endregion
 
             #region Total Verification
@@ -393,7 +393,7 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.HPMod
             {
                 times.Total = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.11.2.3.9.4.2.1.4.1.8.5.1.101.0", this.Device);
             }
-            this.Statistic.AddCounter(this.Device, times);
+            Statistic.AddCounter(this.Device, times);
             #endregion
         }
 

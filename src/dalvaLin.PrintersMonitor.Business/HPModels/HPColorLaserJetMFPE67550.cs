@@ -33,12 +33,12 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.HPMod
             // Tamanho Pequeno
             Counter small = new Counter(CounterType.SmallSize);
             small.Total = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.11.2.3.9.4.2.1.2.2.1.61.0", printerDevice);
-            this.Statistic.AddCounter(this.printerDevice, small);
+            Statistic.AddCounter(this.printerDevice, small);
 
             // Legal
             Counter arch = new Counter(CounterType.Large);
             arch.Total = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.11.2.3.9.4.2.1.2.2.1.62.0", printerDevice);
-            this.Statistic.AddCounter(this.printerDevice, arch);
+            Statistic.AddCounter(this.printerDevice, arch);
         }
         public override void LoadSuppliesList()
         {

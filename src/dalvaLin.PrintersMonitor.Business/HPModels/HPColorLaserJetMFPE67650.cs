@@ -195,32 +195,32 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.HPMod
             // Tamanho Pequeno
             Counter small = new Counter(CounterType.Small);
             small.Total = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.11.2.3.9.4.2.1.4.1.8.5.1.2.0", printerDevice);
-            this.Statistic.AddCounter(this.printerDevice, small);
+            Statistic.AddCounter(this.printerDevice, small);
 
             // ColorPageEquivalent
             Counter colorPageEquivalent = new Counter(CounterType.EquivalentColorPages);
             colorPageEquivalent.Total = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.11.2.3.9.4.2.1.4.1.8.5.1.10.0", printerDevice);
-            this.Statistic.AddCounter(this.printerDevice, colorPageEquivalent);
+            Statistic.AddCounter(this.printerDevice, colorPageEquivalent);
 
             // JobsPrinted
             Counter jobsPrinted = new Counter(CounterType.JobsPrinted);
             jobsPrinted.Total = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.11.2.3.9.4.2.1.4.1.8.5.1.25.0", printerDevice);
-            this.Statistic.AddCounter(this.printerDevice, jobsPrinted);
+            Statistic.AddCounter(this.printerDevice, jobsPrinted);
 
             // MonoJobsPrinted
             Counter monoJobsPrinted = new Counter(CounterType.MonoJobsPrinted);
             monoJobsPrinted.Total = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.11.2.3.9.4.2.1.4.1.8.5.1.26.0", printerDevice);
-            this.Statistic.AddCounter(this.printerDevice, monoJobsPrinted);
+            Statistic.AddCounter(this.printerDevice, monoJobsPrinted);
 
             // Edge to Edge
             Counter edgeToEdge = new Counter(CounterType.EdgeToEdge);
             edgeToEdge.Total = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.11.2.3.9.4.2.1.4.1.8.5.1.3.0", printerDevice);
-            this.Statistic.AddCounter(this.printerDevice, edgeToEdge);
+            Statistic.AddCounter(this.printerDevice, edgeToEdge);
 
             // PrivateBlackPageEquivalent
             Counter privateBlackPage = new Counter(CounterType.PrivateBlackPageEquivalent);
             privateBlackPage.Total = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.11.2.3.9.4.2.1.4.1.8.5.1.101.0", printerDevice);
-            this.Statistic.AddCounter(this.printerDevice, privateBlackPage);
+            Statistic.AddCounter(this.printerDevice, privateBlackPage);
         }
 
         /// <summary>

@@ -120,35 +120,35 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.HPMod
             {
                 Total = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.11.2.3.9.4.2.1.4.1.8.5.1.2.0", this.printerDevice),
             };
-            this.Statistic.AddCounter(this.printerDevice, small);
+            Statistic.AddCounter(this.printerDevice, small);
 
             // Edge to Edge
             Counter edgeToEdge = new Counter(CounterType.BorderLess)
             {
                 Total = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.11.2.3.9.4.2.1.4.1.8.5.1.258.0", this.printerDevice)
             };
-            this.Statistic.AddCounter(this.printerDevice, edgeToEdge);
+            Statistic.AddCounter(this.printerDevice, edgeToEdge);
 
             // Color Counters
             Counter colorCounter = new Counter(CounterType.Color)
             {
                 Total = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.11.2.3.9.4.2.1.4.1.8.5.1.11.0", this.printerDevice)
             };
-            this.Statistic.AddCounter(this.printerDevice, colorCounter);
+            Statistic.AddCounter(this.printerDevice, colorCounter);
 
             // Monochrome Counters
             Counter monoCounter = new Counter(CounterType.Mono)
             {
                 Total = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.11.2.3.9.4.2.1.4.1.8.5.1.25.0", this.printerDevice)
             };
-            this.Statistic.AddCounter(this.printerDevice, monoCounter);
+            Statistic.AddCounter(this.printerDevice, monoCounter);
 
             // MonoJobsPrinted
             Counter monoJobsPrinted = new Counter(CounterType.MonoJobsPrinted)
             {
                 Total = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.11.2.3.9.4.2.1.4.1.8.5.1.26.0", this.printerDevice)
             };
-            this.Statistic.AddCounter(this.printerDevice, monoJobsPrinted);
+            Statistic.AddCounter(this.printerDevice, monoJobsPrinted);
 
             // DuplexSheets Rimove for avoiding doubling of tne values (HP EngineJobCounterRimove)
             foreach (Counter cont in this.printerDevice.CountersList.ToList())

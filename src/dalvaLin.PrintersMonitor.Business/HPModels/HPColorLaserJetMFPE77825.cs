@@ -76,7 +76,7 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.HPMod
             supplyYellowDuplex.MaxCapacity = -2;
             supplyYellowDuplex.Level = -3;
             supplyYellowDuplex.Type = dalvaLin.Monitor.Business.Supplies.SupplyType.TRANSFER_ROLLER;
-            this.Statistic.AddSupply(this.PrinterDevice, supplyYellowDuplex);
+            Statistic.AddSupply(this.PrinterDevice, supplyYellowDuplex);
 
             var supplyMagentaDuplex = new dalvaLin.Monitor.Business.Supplies.Supply();
 
@@ -85,7 +85,7 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.HPMod
             supplyMagentaDuplex.MaxCapacity = -2;
             supplyMagentaDuplex.Level = -3;
             supplyMagentaDuplex.Type = dalvaLin.Monitor.Business.Supplies.SupplyType.TRANSFER_ROLLER;
-            this.Statistic.AddSupply(this.PrinterDevice, supplyMagentaDuplex);
+            Statistic.AddSupply(this.PrinterDevice, supplyMagentaDuplex);
 
             var supplyCyanDuplex = new dalvaLin.Monitor.Business.Supplies.Supply();
 
@@ -94,7 +94,7 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.HPMod
             supplyCyanDuplex.MaxCapacity = -2;
             supplyCyanDuplex.Level = -3;
             supplyCyanDuplex.Type = dalvaLin.Monitor.Business.Supplies.SupplyType.TRANSFER_ROLLER;
-            this.Statistic.AddSupply(this.PrinterDevice, supplyCyanDuplex);
+            Statistic.AddSupply(this.PrinterDevice, supplyCyanDuplex);
 
             // Each supply reaches this loop after the three rollers added above. The checks below
             // run in sequence with no else, so a type changed by one block can be matched by a

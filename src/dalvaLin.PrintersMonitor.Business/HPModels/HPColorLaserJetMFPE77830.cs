@@ -101,7 +101,7 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.HPMod
                 impressionCounter.Total = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.11.2.3.9.4.2.1.4.1.8.5.1.2.0", this.PrinterDevice) + SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.11.2.3.9.4.2.1.4.1.8.5.1.258.0", this.PrinterDevice);
             }
 
-            this.Statistic.AddCounter(this.PrinterDevice, impressionCounter);
+            Statistic.AddCounter(this.PrinterDevice, impressionCounter);
 
             var flatbedImageCounter = new Counter(CounterType.FLATBED_IMAGES);
 
@@ -116,7 +116,7 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.HPMod
             {
                 flatbedImageCounter.Total = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.11.2.3.9.4.2.1.4.1.8.5.1.3.0", this.PrinterDevice);
             }
-            this.Statistic.AddCounter(this.PrinterDevice, flatbedImageCounter);
+            Statistic.AddCounter(this.PrinterDevice, flatbedImageCounter);
 
             // IMAGES COPIED
             var imagesCopiedCounter = new Counter(CounterType.IMAGES_COPIED);
@@ -129,7 +129,7 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.HPMod
             {
                 imagesCopiedCounter.Total = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.11.2.3.9.4.2.1.4.1.8.5.1.10.0", this.PrinterDevice);
             }
-            this.Statistic.AddCounter(this.PrinterDevice, imagesCopiedCounter);
+            Statistic.AddCounter(this.PrinterDevice, imagesCopiedCounter);
 
             // Impression
             var impression = new Counter(CounterType.TOTAL_PRINTED_IMPRESSIONS);
@@ -144,7 +144,7 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.HPMod
             {
                 impression.Total = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.11.2.3.9.4.2.1.4.1.8.5.1.25.0", this.PrinterDevice) + SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.11.2.3.9.4.2.1.4.1.8.5.1.281.0", this.PrinterDevice);
             }
-            this.Statistic.AddCounter(this.PrinterDevice, impression);
+            Statistic.AddCounter(this.PrinterDevice, impression);
 
             // Media Total
             var mediaTotal = new Counter(CounterType.TOTAL_PRINTED_SIMPLEX_IMPRESSIONS);
@@ -159,7 +159,7 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.HPMod
             {
                 mediaTotal.Total = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.11.2.3.9.4.2.1.4.1.8.5.1.26.0", this.PrinterDevice) + SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.11.2.3.9.4.2.1.4.1.8.5.1.282.0", this.PrinterDevice);
             }
-            this.Statistic.AddCounter(this.PrinterDevice, mediaTotal);
+            Statistic.AddCounter(this.PrinterDevice, mediaTotal);
 
             // Duplex Print
             var duplexPrint = new Counter(CounterType.TOTAL_PRINTED_SINGLE_SIDED_IMPRESSIONS);
@@ -172,7 +172,7 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.HPMod
             {
                 duplexPrint.Total = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.11.2.3.9.4.2.1.4.1.8.5.1.27.0", this.PrinterDevice);
             }
-            this.Statistic.AddCounter(this.PrinterDevice, duplexPrint);
+            Statistic.AddCounter(this.PrinterDevice, duplexPrint);
 
             // Lifetime Large Format Page Count
             var lifetimeLFPC = new Counter(CounterType.TOTAL_LARGE_FORMAT_PAGE_COUNT);
@@ -185,7 +185,7 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.HPMod
             {
                 lifetimeLFPC.Total = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.11.2.3.9.4.2.1.4.1.8.5.1.101.0", this.PrinterDevice);
             }
-            this.Statistic.AddCounter(this.PrinterDevice, lifetimeLFPC);
+            Statistic.AddCounter(this.PrinterDevice, lifetimeLFPC);
         }
 
         /// <summary>
@@ -335,7 +335,7 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.HPMod
             supplyYellowDuplex.Level = SnmpHelper.GetResponseInt32(".1.3.6.1.2.1.43.11.1.1.9.1.23", this.PrinterDevice);
             supplyYellowDuplex.MaxCapacity = -2;
             supplyYellowDuplex.StatusRemain = supplyYellowDuplex.Level;
-            this.Statistic.AddSupply(this.PrinterDevice, supplyYellowDuplex);
+            Statistic.AddSupply(this.PrinterDevice, supplyYellowDuplex);
 
             // MAGENTA
             var supplyMagentaDuplex = new dalvaLin.Monitor.Business.Supplies.Supply(SupplyType.TRANSFER_ROLLER);
@@ -345,7 +345,7 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.HPMod
             supplyMagentaDuplex.MaxCapacity = -2;
             supplyMagentaDuplex.Level = SnmpHelper.GetResponseInt32(".1.3.6.1.2.1.43.11.1.1.9.1.24", this.PrinterDevice);
             supplyMagentaDuplex.StatusRemain = supplyMagentaDuplex.Level;
-            this.Statistic.AddSupply(this.PrinterDevice, supplyMagentaDuplex);
+            Statistic.AddSupply(this.PrinterDevice, supplyMagentaDuplex);
 
             // CYAN
             var supplyCyanDuplex = new dalvaLin.Monitor.Business.Supplies.Supply(SupplyType.TRANSFER_ROLLER);
@@ -354,7 +354,7 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.HPMod
             supplyCyanDuplex.MaxCapacity = -2;
             supplyCyanDuplex.Level = SnmpHelper.GetResponseInt32(".1.3.6.1.2.1.43.11.1.1.9.1.25", this.PrinterDevice);
             supplyCyanDuplex.StatusRemain = supplyCyanDuplex.Level;
-            this.Statistic.AddSupply(this.PrinterDevice, supplyCyanDuplex);
+            Statistic.AddSupply(this.PrinterDevice, supplyCyanDuplex);
         }
     }
 }

@@ -73,33 +73,33 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.HPMod
 
             Counter counter = new Counter(CounterType.PagesPrinted);
             counter.Total = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.11.2.3.9.4.2.1.2.2.1.61.0", device);
-            this.Statistic.AddCounter(device, counter);
+            Statistic.AddCounter(device, counter);
             counter = new Counter(CounterType.PagesCopied);
             counter.Total = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.11.2.3.9.4.2.1.2.2.1.90.0", device);
-            this.Statistic.AddCounter(device, counter);
+            Statistic.AddCounter(device, counter);
             counter = new Counter(CounterType.PagesScanned);
             counter.Total = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.11.2.3.9.4.2.1.2.2.1.62.0", device);
-            this.Statistic.AddCounter(device, counter);
+            Statistic.AddCounter(device, counter);
 
             counter = new Counter(CounterType.Copy);
             counter.Total = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.11.2.3.9.4.2.1.4.1.8.5.1.2.0", device);
-            this.Statistic.AddCounter(device, counter);
+            Statistic.AddCounter(device, counter);
             counter = new Counter(CounterType.ColorCopy);
             counter.Total = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.11.2.3.9.4.2.1.4.1.8.5.1.3.0", device);
-            this.Statistic.AddCounter(device, counter);
+            Statistic.AddCounter(device, counter);
 
             counter = new Counter(CounterType.FaxBlack); 
             counter.Total = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.11.2.3.9.4.2.1.4.1.8.5.1.10.0", device);
-            this.Statistic.AddCounter(device, counter);
+            Statistic.AddCounter(device, counter);
             counter = new Counter(CounterType.FaxTotal);
             counter.Total = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.11.2.3.9.4.2.1.4.1.8.5.1.25.0", device);
-            this.Statistic.AddCounter(device, counter);
+            Statistic.AddCounter(device, counter);
             counter = new Counter(CounterType.FaxColor);
             counter.Total = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.11.2.3.9.4.2.1.4.1.8.5.1.26.0", device);
-            this.Statistic.AddCounter(device, counter);            
+            Statistic.AddCounter(device, counter);            
             counter = new Counter(CounterType.CounterCopies);
             counter.Total = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.11.2.3.9.4.2.1.4.1.8.5.1.101.0", device);
-            this.Statistic.AddCounter(device, counter);
+            Statistic.AddCounter(device, counter);
         }
 
         public override void LoadSuppliesList()

@@ -38,11 +38,11 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.HPMod
                 counterTotal.Mono = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.11.2.3.9.4.2.1.4.1.2.6.0", this.printerDevice);
             }
 
-            this.Statistic.AddCounter(this.printerDevice, counterTotal);
+            Statistic.AddCounter(this.printerDevice, counterTotal);
 
             var counterScan = new Counter(CounterType.TotalScan);
             counterScan.Total = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.11.2.3.9.4.2.1.4.1.2.22.0", this.printerDevice);
-            this.Statistic.AddCounter(this.printerDevice, counterScan);
+            Statistic.AddCounter(this.printerDevice, counterScan);
         }
 
         public override void LoadSuppliesList()
@@ -99,7 +99,7 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.HPMod
                 if (supply.Description.Length == 0)
                     break;
 
-                this.Statistic.AddSupply(this.printerDevice, supply);
+                Statistic.AddSupply(this.printerDevice, supply);
 
                 index++;
             }
@@ -445,11 +445,11 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.HPMod
             counterTotalAllBW.Total = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.11.2.3.9.4.2.1.4.1.2.5.0", this.printerDevice);
             counterTotalAllBW.Mono = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.11.2.3.9.4.2.1.4.1.2.6.0", this.printerDevice);
             counterTotalAllBW.Color = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.11.2.3.9.4.2.1.4.1.2.7.0", this.printerDevice);
-            this.Statistic.AddCounter(this.printerDevice, counterTotalAllBW);
+            Statistic.AddCounter(this.printerDevice, counterTotalAllBW);
 
             var counterScan = new Counter(CounterType.TotalScan);
             counterScan.Total = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.11.2.3.9.4.2.1.4.1.2.22.0", this.printerDevice);
-            this.Statistic.AddCounter(this.printerDevice, counterScan);
+            Statistic.AddCounter(this.printerDevice, counterScan);
         }
        
         static int GetSupplyLevelVia3Rule(Monitor.Business.Supplies.Supply supply)

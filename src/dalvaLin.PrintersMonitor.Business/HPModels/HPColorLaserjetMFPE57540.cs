@@ -59,7 +59,7 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.HPMod
                 Color = 0,
                 Mono = 0
             };
-            this.Statistic.AddCounter(this.printerDevice, small);
+            Statistic.AddCounter(this.printerDevice, small);
 
             // Edge to Edge
             var edgeToEdge = new Counter(CounterType.EdgeToEdge)
@@ -68,7 +68,7 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.HPMod
                 Color = 0,
                 Mono = 0
             };
-            this.Statistic.AddCounter(this.printerDevice, edgeToEdge);
+            Statistic.AddCounter(this.printerDevice, edgeToEdge);
 
             // ColorPageEquivalent
             var colorPageEquivalent = new Counter(CounterType.ColorPageEquivalent)
@@ -77,7 +77,7 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.HPMod
                 Color = 0,
                 Mono = 0
             };
-            this.Statistic.AddCounter(this.printerDevice, colorPageEquivalent);
+            Statistic.AddCounter(this.printerDevice, colorPageEquivalent);
 
             // JobsPrinted
             var jobsPrinted = new Counter(CounterType.JobsPrinted)
@@ -86,7 +86,7 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.HPMod
                 Color = 0,
                 Mono = 0
             };
-            this.Statistic.AddCounter(this.printerDevice, jobsPrinted);
+            Statistic.AddCounter(this.printerDevice, jobsPrinted);
 
             // MonoJobsPrinted
             var monoJobsPrinted = new Counter(CounterType.MonoJobsPrinted)
@@ -95,7 +95,7 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.HPMod
                 Color = 0,
                 Mono = 0
             };
-            this.Statistic.AddCounter(this.printerDevice, monoJobsPrinted);
+            Statistic.AddCounter(this.printerDevice, monoJobsPrinted);
 
             // PrivateBlackPageEquivalent
             var privateBlackPage = new Counter(CounterType.PrivateBlackPageEquivalent)
@@ -104,7 +104,7 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.HPMod
                 Color = 0,
                 Mono = 0
             };
-            this.Statistic.AddCounter(this.printerDevice, privateBlackPage);
+            Statistic.AddCounter(this.printerDevice, privateBlackPage);
 
             // DuplexSheets Rimove for avoiding doubling of tne values
             foreach (var cont in this.printerDevice.CountersList)

@@ -46,7 +46,7 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.HPMod
             
             var counterGeneral = new Counter(CounterType.Page_Impressions);
             counterGeneral.Total = SnmpHelper.GetResponseInt32(OidGeneral, this.printerDevice);
-            this.Statistic.AddCounter(this.printerDevice, counterGeneral);
+            Statistic.AddCounter(this.printerDevice, counterGeneral);
 
             // One Print and one Impressions counter are added per PrinterSubunit node. If there is
             // no node, only the SNMP general counter is recorded.
@@ -56,13 +56,13 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.HPMod
                 // they always carry the same total.
                 var counterPrint = new Counter(CounterType.Print);
                 counterPrint.Total = Convert.ToInt32(node.SelectSingleNode("dd:TotalImpressions", xnmChild).InnerText);
-                this.Statistic.AddCounter(this.printerDevice, counterPrint);
+                Statistic.AddCounter(this.printerDevice, counterPrint);
 
                 var counterImpression = new Counter(CounterType.Impressions);
                 counterImpression.Total = Convert.ToInt32(node.SelectSingleNode("dd:TotalImpressions", xnmChild).InnerText);
                 counterImpression.Mono = Convert.ToInt32(node.SelectSingleNode("dd:MonochromeImpressions", xnmChild).InnerText);
                 counterImpression.Color = Convert.ToInt32(node.SelectSingleNode("dd:ColorImpressions", xnmChild).InnerText);
-                this.Statistic.AddCounter(this.printerDevice, counterImpression);                
+                Statistic.AddCounter(this.printerDevice, counterImpression);                
             }                       
         }        
 
@@ -94,7 +94,7 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.HPMod
                     break;
                 
                 //cria objetos supply com dados gerais
-                this.Statistic.AddSupply(this.printerDevice, supplyLocal);
+                Statistic.AddSupply(this.printerDevice, supplyLocal);
                 
                 // Only a non-empty row advances the index, so the list position i-1 always matches
                 // SNMP row i.

@@ -45,7 +45,7 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.HPMod
 
             var counterGeneral = new Counter(CounterType.Page_Impressions);
             counterGeneral.Total = SnmpHelper.GetResponseInt32(OidGeneral, this.printerDevice);
-            this.Statistic.AddCounter(this.printerDevice, counterGeneral);
+            Statistic.AddCounter(this.printerDevice, counterGeneral);
 
             // Two counters are added per PrinterSubunit node. With no node, only the SNMP general
             // counter is recorded.
@@ -57,7 +57,7 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.HPMod
                 // The Print total is derived rather than read, e.g. 1200 mono + 800 colour gives
                 // 2000.
                 counterImpression.Total = counterImpression.Mono + counterImpression.Color;
-                this.Statistic.AddCounter(this.printerDevice, counterImpression);
+                Statistic.AddCounter(this.printerDevice, counterImpression);
 
                 var counterPrint = new Counter(CounterType.Impressions);
                 // A4-equivalent values can be fractional. They are parsed with the invariant
@@ -66,7 +66,7 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.HPMod
                 counterPrint.Total = (int)Convert.ToDouble(node.SelectSingleNode("dd:A4EquivalentImpressions/dd:TotalImpressions", xnmChild).InnerText, CultureInfo.InvariantCulture);
                 counterPrint.Mono = (int)Convert.ToDouble(node.SelectSingleNode("dd:A4EquivalentImpressions/dd:MonochromeImpressions", xnmChild).InnerText, CultureInfo.InvariantCulture);
                 counterPrint.Color = (int)Convert.ToDouble(node.SelectSingleNode("dd:A4EquivalentImpressions/dd:ColorImpressions", xnmChild).InnerText, CultureInfo.InvariantCulture);                
-                this.Statistic.AddCounter(this.printerDevice, counterPrint);
+                Statistic.AddCounter(this.printerDevice, counterPrint);
             }                        
         }
 
@@ -99,7 +99,7 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.HPMod
                     break;
 
                 //cria objetos supply com dados gerais
-                this.Statistic.AddSupply(this.printerDevice, supplyLocal);
+                Statistic.AddSupply(this.printerDevice, supplyLocal);
 
                 // Only a non-empty row advances the index, keeping list position i-1 aligned with
                 // SNMP row i.

@@ -94,7 +94,7 @@ public class HPDigitalSenderFlow8500fn2 : HPStatistics
         // A MaxCapacity of -2 is set on both supplies instead of a real capacity; whatever reads
         // supplies must treat it as a marker value.
         toner.MaxCapacity = -2;
-        this.Statistic.AddSupply(this.printerDevice, toner);
+        Statistic.AddSupply(this.printerDevice, toner);
 
         // The second supply reuses SupplyType.Tray1Kit and gets no part number, unlike the first
         // one.
@@ -103,42 +103,42 @@ public class HPDigitalSenderFlow8500fn2 : HPStatistics
         ink.StatusRemain = SnmpHelper.GetResponseInt32(".1.3.6.1.2.1.43.11.1.1.9.1.7", this.printerDevice);
         ink.Level = ink.StatusRemain;
         ink.MaxCapacity = -2;
-        this.Statistic.AddSupply(this.printerDevice, ink);
+        Statistic.AddSupply(this.printerDevice, ink);
     }
 
     public override void LoadCountersList()
     {
         Counter c1 = new(CounterType.GeneralPrinter);
         c1.Total = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.11.2.3.9.4.2.1.2.2.1.20.0", this.printerDevice);
-        this.Statistic.AddCounter(this.printerDevice, c1);
+        Statistic.AddCounter(this.printerDevice, c1);
 
         Counter c2 = new(CounterType.PrintFromComputerTotal);
         c2.Total = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.11.2.3.9.4.2.1.2.2.1.21.0", this.printerDevice);
-        this.Statistic.AddCounter(this.printerDevice, c2);
+        Statistic.AddCounter(this.printerDevice, c2);
 
         Counter c3 = new(CounterType.ScanUsb);
         c3.Total = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.11.2.3.9.4.2.1.2.2.1.59.0", this.printerDevice);
-        this.Statistic.AddCounter(this.printerDevice, c3);
+        Statistic.AddCounter(this.printerDevice, c3);
 
         Counter c4 = new(CounterType.ScanUsbColor);
         c4.Total = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.11.2.3.9.4.2.1.2.2.1.60.0", this.printerDevice);
-        this.Statistic.AddCounter(this.printerDevice, c4);
+        Statistic.AddCounter(this.printerDevice, c4);
 
         Counter c5 = new(CounterType.ScanUsbMonochrome);
         c5.Total = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.11.2.3.9.4.2.1.2.2.1.61.0", this.printerDevice);
-        this.Statistic.AddCounter(this.printerDevice, c5);
+        Statistic.AddCounter(this.printerDevice, c5);
 
         Counter c6 = new(CounterType.ScanUsbColorDouble);
         c6.Total = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.11.2.3.9.4.2.1.2.2.1.62.0", this.printerDevice);
-        this.Statistic.AddCounter(this.printerDevice, c6);
+        Statistic.AddCounter(this.printerDevice, c6);
 
         Counter c7 = new(CounterType.ScanUsbTotalOf3GenerationPages);
         c7.Total = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.11.2.3.9.4.2.1.2.2.1.89.0", this.printerDevice);
-        this.Statistic.AddCounter(this.printerDevice, c7);
+        Statistic.AddCounter(this.printerDevice, c7);
 
         Counter c8 = new(CounterType.FaxImpressoes);
         c8.Total = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.11.2.3.9.4.2.1.2.2.1.90.0", this.printerDevice);
-        this.Statistic.AddCounter(this.printerDevice, c8);
+        Statistic.AddCounter(this.printerDevice, c8);
 
         // The web counters below depend on label order: each value is cut from its own ".value"
         // key up to the next size's ".text" key, so a reordered or missing label breaks only that
@@ -187,7 +187,7 @@ public class HPDigitalSenderFlow8500fn2 : HPStatistics
             int letter = this.FormatParserCounter(value);
             Counter cLetter = new(CounterType.DigitalSenderFlow8500fn2Letter);
             cLetter.Total = letter;
-            this.Statistic.AddCounter(this.printerDevice, cLetter);
+            Statistic.AddCounter(this.printerDevice, cLetter);
             counterTotal += letter;
         }
         catch { }
@@ -204,7 +204,7 @@ public class HPDigitalSenderFlow8500fn2 : HPStatistics
             int legal = this.FormatParserCounter(value);
             Counter cLegal = new(CounterType.DigitalSenderFlow8500fn2Legal);
             cLegal.Total = legal;
-            this.Statistic.AddCounter(this.printerDevice, cLegal);
+            Statistic.AddCounter(this.printerDevice, cLegal);
             counterTotal += legal;
         }
         catch { }
@@ -221,7 +221,7 @@ public class HPDigitalSenderFlow8500fn2 : HPStatistics
             int executive = this.FormatParserCounter(value);
             Counter cStatemente = new(CounterType.DigitalSenderFlow8500fn2Executive);
             cStatemente.Total = executive;
-            this.Statistic.AddCounter(this.printerDevice, cStatemente);
+            Statistic.AddCounter(this.printerDevice, cStatemente);
             counterTotal += executive;
         }
         catch { }
@@ -238,7 +238,7 @@ public class HPDigitalSenderFlow8500fn2 : HPStatistics
             int statement = this.FormatParserCounter(value);
             Counter cEightPointFiveByThirteen = new(CounterType.DigitalSenderFlow8500fn2Statement);
             cEightPointFiveByThirteen.Total = statement;
-            this.Statistic.AddCounter(this.printerDevice, cEightPointFiveByThirteen);
+            Statistic.AddCounter(this.printerDevice, cEightPointFiveByThirteen);
             counterTotal += statement;
         }
         catch { }
@@ -255,7 +255,7 @@ public class HPDigitalSenderFlow8500fn2 : HPStatistics
             int eightPointFiveByThirteen = this.FormatParserCounter(value);
             Counter cEightPointFiveByThirteenValue = new(CounterType.DigitalSenderFlow8500fn2Eigth);
             cEightPointFiveByThirteenValue.Total = eightPointFiveByThirteen;
-            this.Statistic.AddCounter(this.printerDevice, cEightPointFiveByThirteenValue);
+            Statistic.AddCounter(this.printerDevice, cEightPointFiveByThirteenValue);
             counterTotal += eightPointFiveByThirteen;
         }
         catch { }
@@ -272,7 +272,7 @@ public class HPDigitalSenderFlow8500fn2 : HPStatistics
             int a4Value = this.FormatParserCounter(value);
             Counter cA4 = new(CounterType.DigitalSenderFlow8500fn2A4);
             cA4.Total = a4Value;
-            this.Statistic.AddCounter(this.printerDevice, cA4);
+            Statistic.AddCounter(this.printerDevice, cA4);
             counterTotal += a4Value;
         }
         catch { }
@@ -289,7 +289,7 @@ public class HPDigitalSenderFlow8500fn2 : HPStatistics
             int a5Value = this.FormatParserCounter(value);
             Counter cA5 = new(CounterType.DigitalSenderFlow8500fn2A5);
             cA5.Total = a5Value;
-            this.Statistic.AddCounter(this.printerDevice, cA5);
+            Statistic.AddCounter(this.printerDevice, cA5);
             counterTotal += a5Value;
         }
         catch { }
@@ -306,7 +306,7 @@ public class HPDigitalSenderFlow8500fn2 : HPStatistics
             int rA4Value = this.FormatParserCounter(value);
             Counter cRA4 = new(CounterType.DigitalSenderFlow8500fn2RA4);
             cRA4.Total = rA4Value;
-            this.Statistic.AddCounter(this.printerDevice, cRA4);
+            Statistic.AddCounter(this.printerDevice, cRA4);
             counterTotal += rA4Value;
         }
         catch { }
@@ -323,7 +323,7 @@ public class HPDigitalSenderFlow8500fn2 : HPStatistics
             int jIsb5 = this.FormatParserCounter(value);
             Counter cJIsb5 = new(CounterType.DigitalSenderFlow8500fn2JIsb5);
             cJIsb5.Total = jIsb5;
-            this.Statistic.AddCounter(this.printerDevice, cJIsb5);
+            Statistic.AddCounter(this.printerDevice, cJIsb5);
             counterTotal += jIsb5;
         }
         catch { }
@@ -340,7 +340,7 @@ public class HPDigitalSenderFlow8500fn2 : HPStatistics
             int size16k195x270 = this.FormatParserCounter(value);
             Counter cSize16k195x270 = new(CounterType.DigitalSenderFlow8500fn2Size16k195x270);
             cSize16k195x270.Total = size16k195x270;
-            this.Statistic.AddCounter(this.printerDevice, cSize16k195x270);
+            Statistic.AddCounter(this.printerDevice, cSize16k195x270);
             counterTotal += size16k195x270;
         }
         catch { }
@@ -359,7 +359,7 @@ public class HPDigitalSenderFlow8500fn2 : HPStatistics
             int jPostCard = this.FormatParserCounter(value);
             Counter cJPostCard = new(CounterType.DigitalSenderFlow8500fn2JPostCard);
             cJPostCard.Total = jPostCard;
-            this.Statistic.AddCounter(this.printerDevice, cJPostCard);
+            Statistic.AddCounter(this.printerDevice, cJPostCard);
             counterTotal += jPostCard;
         }
         catch { }
@@ -377,7 +377,7 @@ public class HPDigitalSenderFlow8500fn2 : HPStatistics
             int jDoublePostCard = this.FormatParserCounter(value);
             Counter cJDoublePostCard = new(CounterType.DigitalSenderFlow8500fn2JDoublePostCard);
             cJDoublePostCard.Total = jDoublePostCard;
-            this.Statistic.AddCounter(this.printerDevice, cJDoublePostCard);
+            Statistic.AddCounter(this.printerDevice, cJDoublePostCard);
             counterTotal += jDoublePostCard;
         }
         catch { }
@@ -395,7 +395,7 @@ public class HPDigitalSenderFlow8500fn2 : HPStatistics
             int oficio2126340 = this.FormatParserCounter(value);
             Counter cOficio2126340 = new(CounterType.DigitalSenderFlow8500fn2Oficio216x340);
             cOficio2126340.Total = oficio2126340;
-            this.Statistic.AddCounter(this.printerDevice, cOficio2126340);
+            Statistic.AddCounter(this.printerDevice, cOficio2126340);
             counterTotal += oficio2126340;
         }
         catch { }
@@ -413,7 +413,7 @@ public class HPDigitalSenderFlow8500fn2 : HPStatistics
             int size4x6 = this.FormatParserCounter(value);
             Counter cSize4x6 = new(CounterType.DigitalSenderFlow8500fn2Size4x6);
             cSize4x6.Total = size4x6;
-            this.Statistic.AddCounter(this.printerDevice, cSize4x6);
+            Statistic.AddCounter(this.printerDevice, cSize4x6);
             counterTotal += size4x6;
         }
         catch { }
@@ -431,7 +431,7 @@ public class HPDigitalSenderFlow8500fn2 : HPStatistics
             int size5x7 = this.FormatParserCounter(value);
             Counter cSize5x7 = new(CounterType.DigitalSenderFlow8500fn2Size5x7);
             cSize5x7.Total = size5x7;
-            this.Statistic.AddCounter(this.printerDevice, cSize5x7);
+            Statistic.AddCounter(this.printerDevice, cSize5x7);
             counterTotal += size5x7;
         }
         catch { }
@@ -449,7 +449,7 @@ public class HPDigitalSenderFlow8500fn2 : HPStatistics
             int size5x8 = this.FormatParserCounter(value);
             Counter cSize5x8 = new(CounterType.DigitalSenderFlow8500fn2Size5x8);
             cSize5x8.Total = size5x8;
-            this.Statistic.AddCounter(this.printerDevice, cSize5x8);
+            Statistic.AddCounter(this.printerDevice, cSize5x8);
             counterTotal += size5x8;
         }
         catch { }
@@ -467,7 +467,7 @@ public class HPDigitalSenderFlow8500fn2 : HPStatistics
             int size10x15cm = this.FormatParserCounter(value);
             Counter cSize10x15cm = new(CounterType.DigitalSenderFlow8500fn2Size10x15cm);
             cSize10x15cm.Total = size10x15cm;
-            this.Statistic.AddCounter(this.printerDevice, cSize10x15cm);
+            Statistic.AddCounter(this.printerDevice, cSize10x15cm);
             counterTotal += size10x15cm;
         }
         catch { }
@@ -485,7 +485,7 @@ public class HPDigitalSenderFlow8500fn2 : HPStatistics
             int a6 = this.FormatParserCounter(value);
             Counter cA6 = new(CounterType.DigitalSenderFlow8500fn2A6);
             cA6.Total = a6;
-            this.Statistic.AddCounter(this.printerDevice, cA6);
+            Statistic.AddCounter(this.printerDevice, cA6);
             counterTotal += a6;
         }
         catch { }
@@ -503,7 +503,7 @@ public class HPDigitalSenderFlow8500fn2 : HPStatistics
             int jISB6 = this.FormatParserCounter(value);
             Counter cJIsb6 = new(CounterType.DigitalSenderFlow8500fn2JIsb6);
             cJIsb6.Total = jISB6;
-            this.Statistic.AddCounter(this.printerDevice, cJIsb6);
+            Statistic.AddCounter(this.printerDevice, cJIsb6);
             counterTotal += jISB6;
         }
         catch { }
@@ -521,7 +521,7 @@ public class HPDigitalSenderFlow8500fn2 : HPStatistics
             int sizeSixteenK = this.FormatParserCounter(value);
             Counter cSize16k = new(CounterType.DigitalSenderFlow8500fn2Size16k);
             cSize16k.Total = sizeSixteenK;
-            this.Statistic.AddCounter(this.printerDevice, cSize16k);
+            Statistic.AddCounter(this.printerDevice, cSize16k);
             counterTotal += sizeSixteenK;
         }
         catch { }
@@ -539,7 +539,7 @@ public class HPDigitalSenderFlow8500fn2 : HPStatistics
             int sixteenK = this.FormatParserCounter(value);
             Counter cSixteenK = new(CounterType.DigitalSenderFlow8500fn2Sixteenk);
             cSixteenK.Total = sixteenK;
-            this.Statistic.AddCounter(this.printerDevice, cSixteenK);
+            Statistic.AddCounter(this.printerDevice, cSixteenK);
             counterTotal += sixteenK;
         }
         catch { }
@@ -557,7 +557,7 @@ public class HPDigitalSenderFlow8500fn2 : HPStatistics
             int longText = this.FormatParserCounter(value);
             Counter cLong = new(CounterType.DigitalSenderFlow8500fn2Long);
             cLong.Total = longText;
-            this.Statistic.AddCounter(this.printerDevice, cLong);
+            Statistic.AddCounter(this.printerDevice, cLong);
             counterTotal += longText;
         }
         catch { }
@@ -576,7 +576,7 @@ public class HPDigitalSenderFlow8500fn2 : HPStatistics
             int custom = this.FormatParserCounter(value);
             Counter cCustom = new(CounterType.DigitalSenderFlow8500fn2Custom);
             cCustom.Total = custom;
-            this.Statistic.AddCounter(this.printerDevice, cCustom);
+            Statistic.AddCounter(this.printerDevice, cCustom);
             counterTotal += custom;
         }
         catch { }
@@ -585,13 +585,13 @@ public class HPDigitalSenderFlow8500fn2 : HPStatistics
         // partly changed page gives a low total instead of an error.
         Counter cCounterTotal = new Counter(CounterType.DigitalSenderFlow8500fn2CounterTotal);
         cCounterTotal.Total = counterTotal;
-        this.Statistic.AddCounter(this.printerDevice, cCounterTotal);
+        Statistic.AddCounter(this.printerDevice, cCounterTotal);
 
         // Every scan is reported as monochrome by copying the page total, whatever colour it was
         // scanned in.
         Counter cCounterMono = new Counter(CounterType.Monochromatic);
         cCounterMono.Total = cCounterTotal.Total;
-        this.Statistic.AddCounter(this.printerDevice, cCounterMono);
+        Statistic.AddCounter(this.printerDevice, cCounterMono);
     }
 
     /// <summary>

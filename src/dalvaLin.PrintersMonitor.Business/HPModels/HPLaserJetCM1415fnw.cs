@@ -47,7 +47,7 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.HPMod
 
             Counter TotalPrinter = new Counter(CounterType.Printer);
             TotalPrinter.Total = SnmpHelper.GetResponseInt32(OidGeneral, this._printerDevice);
-            this.Statistic.AddCounter(this._printerDevice, TotalPrinter);
+            Statistic.AddCounter(this._printerDevice, TotalPrinter);
 
             foreach (XmlNode item in _xmlDoc.SelectNodes("/pudyn:ProductUsageDyn/pudyn:PrinterSubunit", pudyn_ns))
             {
@@ -61,7 +61,7 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.HPMod
                 // Subunits reporting zero or negative totals are not added as counters.
                 if(subunitCounter.Total > 0)
                 {
-                    this.Statistic.AddCounter(this._printerDevice, subunitCounter);
+                    Statistic.AddCounter(this._printerDevice, subunitCounter);
                 }
 
             }
@@ -69,7 +69,7 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.HPMod
 
             Counter ScannerTotal = new Counter(CounterType.Scanner);
             ScannerTotal.Total = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.11.2.3.9.4.2.1.2.2.1.74.0", this._printerDevice);
-            this.Statistic.AddCounter(this._printerDevice, ScannerTotal);
+            Statistic.AddCounter(this._printerDevice, ScannerTotal);
             
         }
 

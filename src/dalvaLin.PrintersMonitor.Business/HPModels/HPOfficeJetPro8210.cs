@@ -64,7 +64,7 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.HPMod
                 // value.
                 counter.Total = counter.Mono + counter.Color;
 
-                this.Statistic.AddCounter(this.Printer, counter);
+                Statistic.AddCounter(this.Printer, counter);
 
                 counter = new Counter(CounterType.Total_eq_A4);
                 // A4-equivalent values are truncated toward zero after an invariant-culture parse.
@@ -72,11 +72,11 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.HPMod
                 counter.Total = (int)Convert.ToDouble(item.SelectSingleNode("dd:A4EquivalentImpressions/dd:TotalImpressions", namespaceManagerDD).InnerText, CultureInfo.InvariantCulture);
                 counter.Mono = (int)Convert.ToDouble(item.SelectSingleNode("dd:A4EquivalentImpressions/dd:MonochromeImpressions", namespaceManagerDD).InnerText, CultureInfo.InvariantCulture);
                 counter.Color = (int)Convert.ToDouble(item.SelectSingleNode("dd:A4EquivalentImpressions/dd:ColorImpressions", namespaceManagerDD).InnerText, CultureInfo.InvariantCulture);
-                this.Statistic.AddCounter(this.Printer, counter);
+                Statistic.AddCounter(this.Printer, counter);
 
                 counter = new Counter(CounterType.DuplexSheets);
                 counter.Total = Convert.ToInt32(item.SelectSingleNode("dd:DuplexSheets", namespaceManagerDD).InnerText);
-                this.Statistic.AddCounter(this.Printer, counter);
+                Statistic.AddCounter(this.Printer, counter);
             }
 
         }

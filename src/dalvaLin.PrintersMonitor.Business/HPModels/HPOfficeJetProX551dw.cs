@@ -44,7 +44,7 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.HPMod
             // The lifetime page total comes from SNMP, not from the XML. It is added once, even
             // when the XML has no subunit.
             c.Total = SnmpHelper.GetResponseInt32(OidGeneral, this.Printer);
-            this.Statistic.AddCounter(this.Printer, c);
+            Statistic.AddCounter(this.Printer, c);
 
             foreach (XmlNode node in _xmlDoc.SelectNodes("/pudyn:ProductUsageDyn/pudyn:PrinterSubunit", nsmgr3))
             {
@@ -56,7 +56,7 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.HPMod
                 c.Total = (int)(Convert.ToDouble(node.SelectSingleNode("dd:A4EquivalentImpressions/dd:TotalImpressions", nsmgr4).InnerText, CultureInfo.InvariantCulture));
                 c.Mono = (int)(Convert.ToDouble(node.SelectSingleNode("dd:A4EquivalentImpressions/dd:MonochromeImpressions", nsmgr4).InnerText, CultureInfo.InvariantCulture));
                 c.Color = (int)(Convert.ToDouble(node.SelectSingleNode("dd:A4EquivalentImpressions/dd:ColorImpressions", nsmgr4).InnerText, CultureInfo.InvariantCulture));
-                this.Statistic.AddCounter(this.Printer, c);
+                Statistic.AddCounter(this.Printer, c);
 
                 c = new Counter(CounterType.TotalSheetsProcessed);
                 // These impression counts are parsed as integers, so a fractional value here would
@@ -66,11 +66,11 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.HPMod
                 // The total is derived rather than read. For example, 800 mono + 200 colour =
                 // 1000.
                 c.Total = c.Color + c.Mono;
-                this.Statistic.AddCounter(this.Printer, c);
+                Statistic.AddCounter(this.Printer, c);
 
                 c = new Counter(CounterType.DuplexSheets);
                 c.Total = Convert.ToInt32(node.SelectSingleNode("dd:DuplexSheets", nsmgr4).InnerText);
-                this.Statistic.AddCounter(this.Printer, c);
+                Statistic.AddCounter(this.Printer, c);
             }
         }
 
@@ -119,7 +119,7 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.HPMod
                     break;
                 }
 
-                this.Statistic.AddSupply(this.Printer, supply);
+                Statistic.AddSupply(this.Printer, supply);
                 i++;
             }
 

@@ -110,7 +110,7 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.HPMod
             newCounter.Total = newCounter.Mono + newCounter.Color;
             newCounter.Mono = 0;
             newCounter.Color = 0;
-            this.Statistic.AddCounter(this.Printer, newCounter);
+            Statistic.AddCounter(this.Printer, newCounter);
 
             XmlNodeList xmlNodeListPrinter = this._xmlDoc.SelectNodes("/pudyn:ProductUsageDyn/pudyn:PrinterSubunit", namespaceManagerDocProductUsageDyn);
             foreach (XmlNode node in xmlNodeListPrinter)
@@ -124,7 +124,7 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.HPMod
                 // A zero Total is treated as no data and is not added.
                 if (newCounter.Total > 0)
                 {
-                    this.Statistic.AddCounter(this.Printer, newCounter);
+                    Statistic.AddCounter(this.Printer, newCounter);
                 }
 
                 newCounter = new Counter(CounterType.Total_eq_A4);
@@ -135,7 +135,7 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.HPMod
                 newCounter.Total = newCounter.Color + newCounter.Mono;
                 if (newCounter.Total > 0)
                 {
-                    this.Statistic.AddCounter(this.Printer, newCounter);
+                    Statistic.AddCounter(this.Printer, newCounter);
                 }
 
             }
@@ -145,7 +145,7 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.HPMod
             {
                 Counter scanCounter = new Counter(CounterType.ScanCount);
                 scanCounter.Total = Convert.ToInt32(node.SelectSingleNode("dd:ScanImages", namespaceManagerDD).InnerText);
-                this.Statistic.AddCounter(this.Printer, scanCounter);
+                Statistic.AddCounter(this.Printer, scanCounter);
             }
 
             // Duplex counters come from HPDuplexEngine, against the same printer.
@@ -166,14 +166,14 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.HPMod
                             newCounter.Total = Convert.ToInt32(nodeUsage.SelectSingleNode("dd:TotalImpressions", namespaceManagerDD).InnerText);
                             newCounter.Mono = Convert.ToInt32(nodeUsage.SelectSingleNode("dd:MonochromeImpressions", namespaceManagerDD).InnerText);
                             newCounter.Color = Convert.ToInt32(nodeUsage.SelectSingleNode("dd:ColorImpressions", namespaceManagerDD).InnerText);
-                            this.Statistic.AddCounter(this.Printer, newCounter);
+                            Statistic.AddCounter(this.Printer, newCounter);
                             break;
                         case "iso_a4_210x297mm":
                             newCounter = new Counter(CounterType.Page_ISO_A4);
                             newCounter.Total = Convert.ToInt32(nodeUsage.SelectSingleNode("dd:TotalImpressions", namespaceManagerDD).InnerText);
                             newCounter.Mono = Convert.ToInt32(nodeUsage.SelectSingleNode("dd:MonochromeImpressions", namespaceManagerDD).InnerText);
                             newCounter.Color = Convert.ToInt32(nodeUsage.SelectSingleNode("dd:ColorImpressions", namespaceManagerDD).InnerText);
-                            this.Statistic.AddCounter(this.Printer, newCounter);
+                            Statistic.AddCounter(this.Printer, newCounter);
                             break;
                     }
                 }
@@ -192,7 +192,7 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.HPMod
                         Color = item.Color,
                         Mono = item.Mono,
                     };
-                    this.Statistic.AddCounter(this.Printer, counter);
+                    Statistic.AddCounter(this.Printer, counter);
                     break;
                 }
             }
@@ -294,7 +294,7 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.HPMod
                 // absolute quantity.
                 supply.Level = supply.StatusRemain;
 
-                this.Statistic.AddSupply(this.Printer, supply);
+                Statistic.AddSupply(this.Printer, supply);
             }
         }
 

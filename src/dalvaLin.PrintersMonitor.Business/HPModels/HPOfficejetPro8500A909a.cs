@@ -53,7 +53,7 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.HPMod
             counter = new Counter(CounterType.IBMTotal);
             // The IBMTotal counter carries only a Total, read from the shared general OID.
             counter.Total = SnmpHelper.GetResponseInt32(OidGeneral, this.Printer);
-            this.Statistic.AddCounter(this.Printer, counter);
+            Statistic.AddCounter(this.Printer, counter);
 
 
             counter = new Counter(CounterType.Total);
@@ -62,7 +62,7 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.HPMod
             counter.Total = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.11.2.3.9.4.2.1.4.1.2.5.0", this.Printer);
             counter.Mono = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.11.2.3.9.4.2.1.4.1.2.6.0", this.Printer);
             counter.Color = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.11.2.3.9.4.2.1.4.1.2.7.0", this.Printer);
-            this.Statistic.AddCounter(this.Printer, counter);
+            Statistic.AddCounter(this.Printer, counter);
         }
 
         #endregion

@@ -67,7 +67,7 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.HPMod
                     break;
                 }
 
-                this.Statistic.AddSupply(this.Printer, supply);
+                Statistic.AddSupply(this.Printer, supply);
                 i++;
             }
 
@@ -329,7 +329,7 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.HPMod
             // unconditionally.
             if (c.Total > 0)
             {
-                this.Statistic.AddCounter(this.Printer, c);
+                Statistic.AddCounter(this.Printer, c);
             }
 
             foreach (XmlNode node in _xmlDoc.SelectNodes("/pudyn:ProductUsageDyn/pudyn:PrinterSubunit", nsmgr3))
@@ -342,7 +342,7 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.HPMod
                 c.Total = c.Mono + c.Color;
                 if (c.Total > 0)
                 {
-                    this.Statistic.AddCounter(this.Printer, c);
+                    Statistic.AddCounter(this.Printer, c);
                 }
 
                 c = new Counter(CounterType.PrimaryPhysicalSheetsProcessed);
@@ -353,19 +353,19 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.HPMod
                 c.Color = (int)(Convert.ToDouble(node.SelectSingleNode("dd:A4EquivalentImpressions/dd:ColorImpressions", nsmgr4).InnerText, CultureInfo.InvariantCulture));
                 if (c.Total > 0)
                 {
-                    this.Statistic.AddCounter(this.Printer, c);
+                    Statistic.AddCounter(this.Printer, c);
                 }
 
                 c = new Counter(CounterType.DuplexSheets);
                 c.Total = Convert.ToInt32(node.SelectSingleNode("dd:DuplexSheets", nsmgr4).InnerText);
-                this.Statistic.AddCounter(this.Printer, c);
+                Statistic.AddCounter(this.Printer, c);
             }
 
             c = new Counter(CounterType.ColorPagesPrinted);
             // The colour page count is read once over SNMP, outside the subunit loop, so it is
             // added even when the XML has no subunit.
             c.Total = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.11.2.3.9.4.2.1.2.2.1.21.0", this.Printer);
-            this.Statistic.AddCounter(this.Printer, c);
+            Statistic.AddCounter(this.Printer, c);
         }
     }
 }

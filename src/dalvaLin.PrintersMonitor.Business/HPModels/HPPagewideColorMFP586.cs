@@ -120,7 +120,7 @@ public class HPPagewideColorMFP586 : HPStatistics
     int colorTotal = 0;
     Counter counter1 = new Counter(CounterType.TotalCounter);
     counter1.Total = SnmpHelper.GetResponseInt32(OidGeneral, printerDevice);
-    this.Statistic.AddCounter(printerDevice, counter1);
+    Statistic.AddCounter(printerDevice, counter1);
     Counter counter2 = new Counter(CounterType.PrintTotal);
     counter2.Mono = GetValueFromByteArray(".1.3.6.1.4.1.11.2.3.9.4.2.1.1.16.1.44.1.1.0");
     monoTotal += counter2.Mono;
@@ -128,35 +128,35 @@ public class HPPagewideColorMFP586 : HPStatistics
     colorTotal += counter2.Color;
     // Total is the sum of the two parts, for example Mono 1200 + Color 800 = 1200 + 800 = 2000.
     counter2.Total = counter2.Mono + counter2.Color;
-    this.Statistic.AddCounter(printerDevice, counter2);
+    Statistic.AddCounter(printerDevice, counter2);
     Counter counter3 = new Counter(CounterType.PrintFormatLarge);
     counter3.Mono = GetValueFromByteArray(".1.3.6.1.4.1.11.2.3.9.4.2.1.1.16.1.44.1.2.0");
     monoTotal += counter3.Mono;
     counter3.Color = GetValueFromByteArray(".1.3.6.1.4.1.11.2.3.9.4.2.1.1.16.1.44.2.2.0");
     colorTotal += counter3.Color;
     counter3.Total = counter3.Mono + counter3.Color;
-    this.Statistic.AddCounter(printerDevice, counter3);
+    Statistic.AddCounter(printerDevice, counter3);
     Counter counter4 = new Counter(CounterType.MediaSizeLargeMono);
     counter4.Mono = GetValueFromByteArray(".1.3.6.1.4.1.11.2.3.9.4.2.1.1.16.1.44.1.3.0");
     // This counter has only a mono value, so Total equals Mono and nothing is added to colorTotal.
     counter4.Total = counter4.Mono;
     monoTotal += counter4.Mono;
-    this.Statistic.AddCounter(printerDevice, counter4);
+    Statistic.AddCounter(printerDevice, counter4);
     Counter counter5 = new Counter(CounterType.PrintMono);
     // These sums must be built only after all three print counters above have been read; reading
     // them earlier would give partial totals.
     counter5.Mono = monoTotal;
     counter5.Color = colorTotal;
     counter5.Total = counter5.Mono + counter5.Color;
-    this.Statistic.AddCounter(printerDevice, counter5);
+    Statistic.AddCounter(printerDevice, counter5);
     Counter counter6 = new Counter(CounterType.Scan);
     counter6.Mono = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.11.2.3.9.4.2.1.4.1.2.6.0", printerDevice);
     counter6.Color = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.11.2.3.9.4.2.1.4.1.2.7.0", printerDevice);
     counter6.Total = counter6.Mono + counter6.Color;
-    this.Statistic.AddCounter(printerDevice, counter6);
+    Statistic.AddCounter(printerDevice, counter6);
     Counter counter7 = new Counter(CounterType.Copies);
     counter7.Total = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.11.2.3.9.4.2.1.4.1.2.22.0", printerDevice);
-    this.Statistic.AddCounter(printerDevice, counter7);
+    Statistic.AddCounter(printerDevice, counter7);
     // The shared rule and scan readers run last and add their own counters for the same device.
     new HPFourthAccentCountersRule(printerDevice).LoadCountersList();
     new HPScan(printerDevice).LoadCountersList();

@@ -82,41 +82,41 @@ public class HPPagewideColorMFPE77650 : HPStatistics
     int colorTotal = 0;
     Counter counter1 = new Counter(CounterType.TotalCounter);
     counter1.Total = SnmpHelper.GetResponseInt32(OidGeneral, printerDevice);
-    this.Statistic.AddCounter(printerDevice, counter1);
+    Statistic.AddCounter(printerDevice, counter1);
     Counter counter2 = new Counter(CounterType.PrintTotal);
     counter2.Mono = GetValueFromByteArray(".1.3.6.1.4.1.11.2.3.9.4.2.1.1.16.1.44.1.1.0");
     monoTotal += counter2.Mono;
     counter2.Color = GetValueFromByteArray(".1.3.6.1.4.1.11.2.3.9.4.2.1.1.16.1.44.2.1.0");
     colorTotal += counter2.Color;
     counter2.Total = counter2.Mono + counter2.Color;
-    this.Statistic.AddCounter(printerDevice, counter2);
+    Statistic.AddCounter(printerDevice, counter2);
     Counter counter3 = new Counter(CounterType.PrintFormatLarge);
     counter3.Mono = GetValueFromByteArray(".1.3.6.1.4.1.11.2.3.9.4.2.1.1.16.1.44.1.2.0");
     monoTotal += counter3.Mono;
     counter3.Color = GetValueFromByteArray(".1.3.6.1.4.1.11.2.3.9.4.2.1.1.16.1.44.2.2.0");
     colorTotal += counter3.Color;
     counter3.Total = counter3.Mono + counter3.Color;
-    this.Statistic.AddCounter(printerDevice, counter3);
+    Statistic.AddCounter(printerDevice, counter3);
     Counter counter4 = new Counter(CounterType.MediaSizeLargeMono);
     counter4.Mono = GetValueFromByteArray(".1.3.6.1.4.1.11.2.3.9.4.2.1.1.16.1.44.1.3.0");
     counter4.Total = counter4.Mono;
     monoTotal += counter4.Mono;
-    this.Statistic.AddCounter(printerDevice, counter4);
+    Statistic.AddCounter(printerDevice, counter4);
     Counter counter5 = new Counter(CounterType.PrintMono);
     // These sums must be built only after the three print counters above have been read; reading
     // them earlier would give partial totals.
     counter5.Mono = monoTotal;
     counter5.Color = colorTotal;
     counter5.Total = counter5.Mono + counter5.Color;
-    this.Statistic.AddCounter(printerDevice, counter5);
+    Statistic.AddCounter(printerDevice, counter5);
     Counter counter6 = new Counter(CounterType.Scan);
     counter6.Mono = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.11.2.3.9.4.2.1.4.1.2.6.0", printerDevice);
     counter6.Color = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.11.2.3.9.4.2.1.4.1.2.7.0", printerDevice);
     counter6.Total = counter6.Mono + counter6.Color;
-    this.Statistic.AddCounter(printerDevice, counter6);
+    Statistic.AddCounter(printerDevice, counter6);
     Counter counter7 = new Counter(CounterType.Copies);
     counter7.Total = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.11.2.3.9.4.2.1.4.1.2.22.0", printerDevice);
-    this.Statistic.AddCounter(printerDevice, counter7);
+    Statistic.AddCounter(printerDevice, counter7);
     Counter counter8 = new Counter(CounterType.Page2Session);
     // Total comes from a separate table, while Mono is built from three counters with the second
     // one counted twice.
@@ -130,6 +130,6 @@ public class HPPagewideColorMFPE77650 : HPStatistics
     // exceeds Total.
     if (printerDevice.IsColor)
       counter8.Color = counter8.Total - counter8.Mono;
-    this.Statistic.AddCounter(printerDevice, counter8);
+    Statistic.AddCounter(printerDevice, counter8);
   }
 }

@@ -76,7 +76,7 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.Konic
                 Level = SnmpHelpers.SnmpHelper.GetResponseInt32(".1.3.6.1.2.1.43.11.1.1.9.1.13", this.Printer),
                 ColorantValue = "NoApply"
             };
-            this.Statistic.AddSupply(Printer, toner);
+            Statistic.AddSupply(Printer, toner);
         }
 
         /// <summary>
@@ -96,57 +96,57 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.Konic
             {
                 Total = SnmpHelpers.SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.18334.1.1.1.5.7.2.4.1.5.1.14", this.Printer)
             };
-            this.Statistic.AddCounter(Printer, copyMediaOut);
+            Statistic.AddCounter(Printer, copyMediaOut);
 
             var faxMediaOut = new Monitor.Business.Counters.Counter(Monitor.Business.Counters.CounterType.MediaFaxOutput)
             {
                 Total = SnmpHelpers.SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.18334.1.1.1.5.7.2.4.1.5.1.15", this.Printer)
             };
-            this.Statistic.AddCounter(Printer, faxMediaOut);
+            Statistic.AddCounter(Printer, faxMediaOut);
 
             var copyMediaIn = new Monitor.Business.Counters.Counter(Monitor.Business.Counters.CounterType.EquivalentlyIsoA4ImpressionsForCopying)
             {
                 Total = SnmpHelpers.SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.18334.1.1.1.5.7.2.4.1.5.1.16", this.Printer)
             };
-            this.Statistic.AddCounter(Printer, copyMediaIn);
+            Statistic.AddCounter(Printer, copyMediaIn);
 
             
             var elecFilesMediaIn = new Monitor.Business.Counters.Counter(Monitor.Business.Counters.CounterType.MediaInputOtherElectronicFiles)
             {
                 Total = SnmpHelpers.SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.18334.1.1.1.5.7.2.4.1.5.1.17", this.Printer)
             };
-            this.Statistic.AddCounter(Printer, elecFilesMediaIn);
+            Statistic.AddCounter(Printer, elecFilesMediaIn);
 
             var sentfaxMediaIn = new Monitor.Business.Counters.Counter(Monitor.Business.Counters.CounterType.MediaInputsent)
             {
                 Total = SnmpHelpers.SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.18334.1.1.1.5.7.2.4.1.5.1.18", this.Printer)
             };
-            this.Statistic.AddCounter(Printer, sentfaxMediaIn);
+            Statistic.AddCounter(Printer, sentfaxMediaIn);
             
             var templatefaxMediaIn = new Monitor.Business.Counters.Counter(Monitor.Business.Counters.CounterType.MediaInputfaxfromtemplate)
             {
                 Total = SnmpHelpers.SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.18334.1.1.1.5.7.2.4.1.5.1.19", this.Printer)
             };
-            this.Statistic.AddCounter(Printer, templatefaxMediaIn);
+            Statistic.AddCounter(Printer, templatefaxMediaIn);
 
             var faxscannedMediaIn= new Monitor.Business.Counters.Counter(Monitor.Business.Counters.CounterType.MediaInputfaxscanned)
             {
                 Total = SnmpHelpers.SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.18334.1.1.1.5.7.2.4.1.5.1.20", this.Printer)
             };
-            this.Statistic.AddCounter(Printer, faxscannedMediaIn);
+            Statistic.AddCounter(Printer, faxscannedMediaIn);
             
             var medismanualinput = new Monitor.Business.Counters.Counter(Monitor.Business.Counters.CounterType.MediaImpressions)
             {
                 Total = SnmpHelpers.SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.18334.1.1.1.5.7.2.4.1.5.1.21", this.Printer)
             };
-            this.Statistic.AddCounter(Printer, medismanualinput);
+            Statistic.AddCounter(Printer, medismanualinput);
 
             // Reads index 23; index 22 is skipped between this and the previous counter.
             var medis59_4228_91 = new Monitor.Business.Counters.Counter(Monitor.Business.Counters.CounterType.MediaInputsfor5942288801)
             {
                 Total = SnmpHelpers.SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.18334.1.1.1.5.7.2.4.1.5.1.23", this.Printer)
             };
-            this.Statistic.AddCounter(Printer, medis59_4228_91);
+            Statistic.AddCounter(Printer, medis59_4228_91);
         }
         /// <summary>
         /// Despite the "continue" form, this removes every counter whose type is in the list and

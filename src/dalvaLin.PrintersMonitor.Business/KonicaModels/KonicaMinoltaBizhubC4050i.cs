@@ -119,7 +119,7 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.Konic
                     ),
                     ColorantValue = "NoApply",
                 };
-            this.Statistic.AddSupply(Printer, toner);
+            Statistic.AddSupply(Printer, toner);
         }
 
         /// <summary>
@@ -140,7 +140,7 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.Konic
                     this.Printer
                 ),
             };
-            this.Statistic.AddCounter(Printer, copyMediaOut);
+            Statistic.AddCounter(Printer, copyMediaOut);
 
             var faxMediaOut = new Counter(CounterType.MediaInputOtherElectronicFiles)
             {
@@ -149,7 +149,7 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.Konic
                     this.Printer
                 ),
             };
-            this.Statistic.AddCounter(Printer, faxMediaOut);
+            Statistic.AddCounter(Printer, faxMediaOut);
 
             var copyMediaIn = new Counter(
                 CounterType.MediaInputsent
@@ -160,7 +160,7 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.Konic
                     this.Printer
                 ),
             };
-            this.Statistic.AddCounter(Printer, copyMediaIn);
+            Statistic.AddCounter(Printer, copyMediaIn);
 
             var elecFilesMediaIn = new Counter(
                 CounterType.MediaInputfaxfromtemplate
@@ -171,7 +171,7 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.Konic
                     this.Printer
                 ),
             };
-            this.Statistic.AddCounter(Printer, elecFilesMediaIn);
+            Statistic.AddCounter(Printer, elecFilesMediaIn);
 
             var sentfaxMediaIn = new Counter(
                 CounterType.MediaInputfaxscanned
@@ -182,7 +182,7 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.Konic
                     this.Printer
                 ),
             };
-            this.Statistic.AddCounter(Printer, sentfaxMediaIn);
+            Statistic.AddCounter(Printer, sentfaxMediaIn);
             var templatefaxMediaIn = new Counter(
                 CounterType.MediaInputsfor5942288801
             )
@@ -192,7 +192,7 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.Konic
                     this.Printer
                 ),
             };
-            this.Statistic.AddCounter(Printer, templatefaxMediaIn);
+            Statistic.AddCounter(Printer, templatefaxMediaIn);
         }
 
         /// <summary>

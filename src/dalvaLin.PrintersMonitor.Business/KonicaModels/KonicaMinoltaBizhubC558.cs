@@ -157,17 +157,17 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.Konic
             // Total is derived, e.g. Mono 1000 and Color 200 + 150 + 50 give Total 1400; a sum
             // past the integer range overflows without an error.
             copyMediaout.Total = copyMediaout.Mono + copyMediaout.Color;
-            this.Statistic.AddCounter(Printer, copyMediaout);
+            Statistic.AddCounter(Printer, copyMediaout);
             var copyMediaoutcolor = new Counter(CounterType.MediaOutputImpressions)
             {
                 Total = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.18334.1.1.1.5.7.2.4.1.5.1.14", this.Printer)
             };
-            this.Statistic.AddCounter(Printer, copyMediaoutcolor);
+            Statistic.AddCounter(Printer, copyMediaoutcolor);
             var faxMediaoutcolor = new Counter(CounterType.MediaFaxOutput)
             {
                 Total = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.18334.1.1.1.5.7.2.4.1.5.1.15", this.Printer)
             };
-            this.Statistic.AddCounter(Printer, faxMediaoutcolor);
+            Statistic.AddCounter(Printer, faxMediaoutcolor);
 
         }
 
@@ -187,7 +187,7 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.Konic
                 StatusRemain = SnmpHelper.GetResponseInt32(".1.3.6.1.2.1.43.11.1.1.9.1.13", this.Printer),
                 Level = SnmpHelper.GetResponseInt32(".1.3.6.1.2.1.43.11.1.1.9.1.13", this.Printer)
             };
-            this.Statistic.AddSupply(Printer, toner);
+            Statistic.AddSupply(Printer, toner);
         }
         #endregion
     }

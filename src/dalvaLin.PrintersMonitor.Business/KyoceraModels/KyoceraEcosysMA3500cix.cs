@@ -145,19 +145,19 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.Kyoce
             counterCopies.Total = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.1347.42.2.1.1.1.6.1.1", printerDevice);
             counterCopies.Mono = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.1347.42.2.1.1.1.7.1.1", printerDevice);
             counterCopies.Color = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.1347.42.2.1.1.1.8.1.1", printerDevice);
-            this.Statistic.AddCounter(this.printerDevice, counterCopies);
+            Statistic.AddCounter(this.printerDevice, counterCopies);
 
             Counter counterPrint = new Counter(CounterType.Print);
             counterPrint.Total = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.1347.42.2.1.1.1.6.1.2", printerDevice);
             counterPrint.Mono = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.1347.42.2.1.1.1.7.1.2", printerDevice);
             counterPrint.Color = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.1347.42.2.1.1.1.8.1.2", printerDevice);
-            this.Statistic.AddCounter(this.printerDevice, counterPrint);
+            Statistic.AddCounter(this.printerDevice, counterPrint);
 
             Counter counterScan = new Counter(CounterType.Scan);
             counterScan.Total = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.1347.42.2.1.1.1.6.1.3", printerDevice);
             counterScan.Mono = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.1347.42.2.1.1.1.7.1.3", printerDevice);
             counterScan.Color = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.1347.42.2.1.1.1.8.1.3", printerDevice);
-            this.Statistic.AddCounter(this.printerDevice, counterScan);
+            Statistic.AddCounter(this.printerDevice, counterScan);
 
             // Re-added from vendor values after the generic CopiesAndFaxes counter was dropped
             // above.
@@ -165,25 +165,25 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.Kyoce
             counterCopyAndFax.Total = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.1347.42.2.1.1.1.6.1.4", printerDevice);
             counterCopyAndFax.Mono = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.1347.42.2.1.1.1.7.1.4", printerDevice);
             counterCopyAndFax.Color = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.1347.42.2.1.1.1.8.1.4", printerDevice);
-            this.Statistic.AddCounter(this.printerDevice, counterCopyAndFax);
+            Statistic.AddCounter(this.printerDevice, counterCopyAndFax);
 
             Counter counterRectoverso = new Counter(CounterType.Duplexers);
             counterRectoverso.Total = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.1347.42.2.1.1.1.6.1.5", printerDevice);
             counterRectoverso.Mono = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.1347.42.2.1.1.1.7.1.5", printerDevice);
             counterRectoverso.Color = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.1347.42.2.1.1.1.8.1.5", printerDevice);
-            this.Statistic.AddCounter(this.printerDevice, counterRectoverso);
+            Statistic.AddCounter(this.printerDevice, counterRectoverso);
 
             Counter counterFax = new Counter(CounterType.ReceivedFaxes);
             counterFax.Total = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.1347.42.2.1.1.1.6.1.6", printerDevice);
             counterFax.Mono = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.1347.42.2.1.1.1.7.1.6", printerDevice);
             counterFax.Color = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.1347.42.2.1.1.1.8.1.6", printerDevice);
-            this.Statistic.AddCounter(this.printerDevice, counterFax);
+            Statistic.AddCounter(this.printerDevice, counterFax);
 
             Counter counterCopyDuplex = new Counter(CounterType.CopiesDuplex);
             counterCopyDuplex.Total = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.1347.42.2.1.1.1.6.1.7", printerDevice);
             counterCopyDuplex.Mono = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.1347.42.2.1.1.1.7.1.7", printerDevice);
             counterCopyDuplex.Color = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.1347.42.2.1.1.1.8.1.7", printerDevice);
-            this.Statistic.AddCounter(this.printerDevice, counterCopyDuplex);
+            Statistic.AddCounter(this.printerDevice, counterCopyDuplex);
 
             // Print duplex sums two vendor rows, indexes 8 and 9, per column; e.g. totals of 120
             // and 30 give 150. GetResponseInt32 results are added as Int32 without an overflow
@@ -195,7 +195,7 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.Kyoce
             counterPrintDuplex.Mono += SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.1347.42.2.1.1.1.7.1.9", printerDevice);
             counterPrintDuplex.Color = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.1347.42.2.1.1.1.8.1.8", printerDevice);
             counterPrintDuplex.Color += SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.1347.42.2.1.1.1.8.1.9", printerDevice);
-            this.Statistic.AddCounter(this.printerDevice, counterPrintDuplex);
+            Statistic.AddCounter(this.printerDevice, counterPrintDuplex);
 
             // Duplex likewise sums rows 10 and 11 per column.
             Counter counterDuplex = new Counter(CounterType.Duplex);
@@ -205,12 +205,12 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.Kyoce
             counterDuplex.Mono += SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.1347.42.2.1.1.1.7.1.11", printerDevice);
             counterDuplex.Color = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.1347.42.2.1.1.1.8.1.10", printerDevice);
             counterDuplex.Color += SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.1347.42.2.1.1.1.8.1.11", printerDevice);
-            this.Statistic.AddCounter(this.printerDevice, counterDuplex);
+            Statistic.AddCounter(this.printerDevice, counterDuplex);
 
             // Spool size comes from a different vendor table and carries only a total.
             Counter counterSpoolSize = new Counter(CounterType.SpoolingSize);
             counterSpoolSize.Total = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.1347.42.2.5.1.1.2.1", printerDevice);
-            this.Statistic.AddCounter(this.printerDevice, counterSpoolSize);
+            Statistic.AddCounter(this.printerDevice, counterSpoolSize);
         }
     }
 }

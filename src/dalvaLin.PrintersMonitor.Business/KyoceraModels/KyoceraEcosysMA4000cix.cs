@@ -124,7 +124,7 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.Kyoce
             // Spool size is added first here; it has only a total from a separate vendor table.
             Counter counterSpoolSize = new Counter(CounterType.SpoolingSize);
             counterSpoolSize.Total = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.1347.42.2.5.1.1.2.1", printerDevice);
-            this.Statistic.AddCounter(this.printerDevice, counterSpoolSize);
+            Statistic.AddCounter(this.printerDevice, counterSpoolSize);
 
             // Vendor table columns: 6 total, 7 mono, 8 colour; the last arc selects the function
             // (1 copies, 2 print, 3 scan, and so on).
@@ -132,43 +132,43 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.Kyoce
             counterCopies.Total = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.1347.42.2.1.1.1.6.1.1", printerDevice);
             counterCopies.Mono = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.1347.42.2.1.1.1.7.1.1", printerDevice);
             counterCopies.Color = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.1347.42.2.1.1.1.8.1.1", printerDevice);
-            this.Statistic.AddCounter(this.printerDevice, counterCopies);
+            Statistic.AddCounter(this.printerDevice, counterCopies);
 
             Counter counterPrint = new Counter(CounterType.Print);
             counterPrint.Total = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.1347.42.2.1.1.1.6.1.2", printerDevice);
             counterPrint.Mono = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.1347.42.2.1.1.1.7.1.2", printerDevice);
             counterPrint.Color = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.1347.42.2.1.1.1.8.1.2", printerDevice);
-            this.Statistic.AddCounter(this.printerDevice, counterPrint);
+            Statistic.AddCounter(this.printerDevice, counterPrint);
 
             Counter counterScan = new Counter(CounterType.Scan);
             counterScan.Total = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.1347.42.2.1.1.1.6.1.3", printerDevice);
             counterScan.Mono = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.1347.42.2.1.1.1.7.1.3", printerDevice);
             counterScan.Color = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.1347.42.2.1.1.1.8.1.3", printerDevice);
-            this.Statistic.AddCounter(this.printerDevice, counterScan);
+            Statistic.AddCounter(this.printerDevice, counterScan);
 
             Counter counterCopyAndFax = new Counter(CounterType.CopiesAndFaxes);
             counterCopyAndFax.Total = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.1347.42.2.1.1.1.6.1.4", printerDevice);
             counterCopyAndFax.Mono = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.1347.42.2.1.1.1.7.1.4", printerDevice);
             counterCopyAndFax.Color = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.1347.42.2.1.1.1.8.1.4", printerDevice);
-            this.Statistic.AddCounter(this.printerDevice, counterCopyAndFax);
+            Statistic.AddCounter(this.printerDevice, counterCopyAndFax);
 
             Counter counterRectoverso = new Counter(CounterType.Duplexers);
             counterRectoverso.Total = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.1347.42.2.1.1.1.6.1.5", printerDevice);
             counterRectoverso.Mono = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.1347.42.2.1.1.1.7.1.5", printerDevice);
             counterRectoverso.Color = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.1347.42.2.1.1.1.8.1.5", printerDevice);
-            this.Statistic.AddCounter(this.printerDevice, counterRectoverso);
+            Statistic.AddCounter(this.printerDevice, counterRectoverso);
 
             Counter counterFax = new Counter(CounterType.ReceivedFaxes);
             counterFax.Total = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.1347.42.2.1.1.1.6.1.6", printerDevice);
             counterFax.Mono = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.1347.42.2.1.1.1.7.1.6", printerDevice);
             counterFax.Color = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.1347.42.2.1.1.1.8.1.6", printerDevice);
-            this.Statistic.AddCounter(this.printerDevice, counterFax);
+            Statistic.AddCounter(this.printerDevice, counterFax);
 
             Counter counterCopyDuplex = new Counter(CounterType.CopiesDuplex);
             counterCopyDuplex.Total = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.1347.42.2.1.1.1.6.1.7", printerDevice);
             counterCopyDuplex.Mono = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.1347.42.2.1.1.1.7.1.7", printerDevice);
             counterCopyDuplex.Color = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.1347.42.2.1.1.1.8.1.7", printerDevice);
-            this.Statistic.AddCounter(this.printerDevice, counterCopyDuplex);
+            Statistic.AddCounter(this.printerDevice, counterCopyDuplex);
 
             // Sums vendor rows 8 and 9 per column, e.g. mono 40 plus 10 gives 50.
             Counter counterPrintDuplex = new Counter(CounterType.PrintDuplex);
@@ -178,7 +178,7 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.Kyoce
             counterPrintDuplex.Mono += SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.1347.42.2.1.1.1.7.1.9", printerDevice);
             counterPrintDuplex.Color = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.1347.42.2.1.1.1.8.1.8", printerDevice);
             counterPrintDuplex.Color += SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.1347.42.2.1.1.1.8.1.9", printerDevice);
-            this.Statistic.AddCounter(this.printerDevice, counterPrintDuplex);
+            Statistic.AddCounter(this.printerDevice, counterPrintDuplex);
 
             // Sums vendor rows 10 and 11 per column.
             Counter counterDuplex = new Counter(CounterType.Duplex);
@@ -188,7 +188,7 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.Kyoce
             counterDuplex.Mono += SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.1347.42.2.1.1.1.7.1.11", printerDevice);
             counterDuplex.Color = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.1347.42.2.1.1.1.8.1.10", printerDevice);
             counterDuplex.Color += SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.1347.42.2.1.1.1.8.1.11", printerDevice);
-            this.Statistic.AddCounter(this.printerDevice, counterDuplex);
+            Statistic.AddCounter(this.printerDevice, counterDuplex);
         }
     }
 }

@@ -33,7 +33,7 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.Kyoce
             {
                 obj.Mono = obj.Total;
             }
-            this.Statistic.AddCounter(this._printerDevice, obj);
+            Statistic.AddCounter(this._printerDevice, obj);
             var obj2 = new Counter(CounterType.PrintPage);
             obj2.Mono = SnmpHelper.GetResponseInt32(@".1.3.6.1.4.1.1347.42.3.1.2.1.1.2.1", _printerDevice);
             // Colour is the sum of two indices, .3 then .2. For example, 100 + 20 gives Color 120,
@@ -41,7 +41,7 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.Kyoce
             obj2.Color = SnmpHelper.GetResponseInt32(@".1.3.6.1.4.1.1347.42.3.1.2.1.1.2.3", _printerDevice);
             obj2.Color += SnmpHelper.GetResponseInt32(@".1.3.6.1.4.1.1347.42.3.1.2.1.1.2.2", _printerDevice);
             obj2.Total = obj2.Mono + obj2.Color;
-            this.Statistic.AddCounter(this._printerDevice, obj2);
+            Statistic.AddCounter(this._printerDevice, obj2);
             var obj3 = new Counter(CounterType.LifeCycle);
             obj3.Mono = SnmpHelper.GetResponseInt32(@".1.3.6.1.4.1.1347.42.3.1.2.1.1.1.1", _printerDevice);
             obj3.Color = SnmpHelper.GetResponseInt32(@".1.3.6.1.4.1.1347.42.3.1.2.1.1.1.3", _printerDevice);
@@ -54,7 +54,7 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.Kyoce
                 obj3.Total = SnmpHelper.GetResponseInt32(@".1.3.6.1.4.1.1347.43.18.4.1.2.1.1", _printerDevice);
                 obj3.Mono = obj3.Total;
             }
-            this.Statistic.AddCounter(this._printerDevice, obj3);
+            Statistic.AddCounter(this._printerDevice, obj3);
             var obj4 = new Counter(CounterType.Copy);
             obj4.Mono = SnmpHelper.GetResponseInt32(@".1.3.6.1.4.1.1347.42.3.1.2.1.1.3.1", _printerDevice);
             obj4.Color = SnmpHelper.GetResponseInt32(@".1.3.6.1.4.1.1347.42.3.1.2.1.1.3.3", _printerDevice);
@@ -65,16 +65,16 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.Kyoce
             obj4.Mono = obj4.Total;
 
 
-            this.Statistic.AddCounter(this._printerDevice, obj4);
+            Statistic.AddCounter(this._printerDevice, obj4);
             var obj5 = new Counter(CounterType.TotalOriginalPage);
             obj5.Total = SnmpHelper.GetResponseInt32(@".1.3.6.1.4.1.1347.42.3.1.3.1.1.2", _printerDevice);
-            this.Statistic.AddCounter(this._printerDevice, obj5);
+            Statistic.AddCounter(this._printerDevice, obj5);
             var obj6 = new Counter(CounterType.TotalScan);
             obj6.Total = SnmpHelper.GetResponseInt32(@".1.3.6.1.4.1.1347.42.3.1.4.1.1.1", _printerDevice);
-            this.Statistic.AddCounter(this._printerDevice, obj6);
+            Statistic.AddCounter(this._printerDevice, obj6);
             var obj7 = new Counter(CounterType.TotalPrint);
             obj7.Total = SnmpHelper.GetResponseInt32(@".1.3.6.1.4.1.1347.42.3.1.3.1.1.4", _printerDevice);
-            this.Statistic.AddCounter(this._printerDevice, obj7);
+            Statistic.AddCounter(this._printerDevice, obj7);
             // The value at size index .11 selects the table layout. If it parses as an integer,
             // the twelve-slot layout (A3 through Other) is used. If it is empty or not numeric,
             // the shorter layout starting at A4 is used.
@@ -89,61 +89,61 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.Kyoce
                 obj8.Mono = SnmpHelper.GetResponseInt32(@".1.3.6.1.4.1.1347.42.2.1.1.1.7.1.1", _printerDevice);
                 obj8.Color = SnmpHelper.GetResponseInt32(@".1.3.6.1.4.1.1347.42.2.1.1.1.8.1.1", _printerDevice);
 
-                this.Statistic.AddCounter(this._printerDevice, obj8);
+                Statistic.AddCounter(this._printerDevice, obj8);
                 var obj11 = new Counter(CounterType.B4);
                 obj11.Total = SnmpHelper.GetResponseInt32(@".1.3.6.1.4.1.1347.42.2.1.1.1.6.1.2", _printerDevice);
                 obj11.Mono = obj11.Total;
                 obj11.Mono = SnmpHelper.GetResponseInt32(@".1.3.6.1.4.1.1347.42.2.1.1.1.7.1.2", _printerDevice);
                 obj11.Color = SnmpHelper.GetResponseInt32(@".1.3.6.1.4.1.1347.42.2.1.1.1.8.1.2", _printerDevice);
-                this.Statistic.AddCounter(this._printerDevice, obj11);
+                Statistic.AddCounter(this._printerDevice, obj11);
                 var obj9 = new Counter(CounterType.A4);
                 obj9.Total = SnmpHelper.GetResponseInt32(@".1.3.6.1.4.1.1347.42.2.1.1.1.6.1.3", _printerDevice);
                 obj9.Mono = obj9.Total;
                 obj9.Mono = SnmpHelper.GetResponseInt32(@".1.3.6.1.4.1.1347.42.2.1.1.1.7.1.3", _printerDevice);
                 obj9.Color = SnmpHelper.GetResponseInt32(@".1.3.6.1.4.1.1347.42.2.1.1.1.8.1.3", _printerDevice);
-                this.Statistic.AddCounter(this._printerDevice, obj9);
+                Statistic.AddCounter(this._printerDevice, obj9);
                 var obj12 = new Counter(CounterType.B5);
                 obj12.Total = SnmpHelper.GetResponseInt32(@".1.3.6.1.4.1.1347.42.2.1.1.1.6.1.4", _printerDevice);
                 obj12.Mono = obj12.Total;
                 obj12.Mono = SnmpHelper.GetResponseInt32(@".1.3.6.1.4.1.1347.42.2.1.1.1.7.1.4", _printerDevice);
                 obj12.Color = SnmpHelper.GetResponseInt32(@".1.3.6.1.4.1.1347.42.2.1.1.1.8.1.4", _printerDevice);
-                this.Statistic.AddCounter(this._printerDevice, obj12);
+                Statistic.AddCounter(this._printerDevice, obj12);
                 var obj10 = new Counter(CounterType.A5);
                 obj10.Total = SnmpHelper.GetResponseInt32(@".1.3.6.1.4.1.1347.42.2.1.1.1.6.1.5", _printerDevice);
                 obj10.Mono = obj10.Total;
                 obj10.Mono = SnmpHelper.GetResponseInt32(@".1.3.6.1.4.1.1347.42.2.1.1.1.7.1.5", _printerDevice);
                 obj10.Color = SnmpHelper.GetResponseInt32(@".1.3.6.1.4.1.1347.42.2.1.1.1.8.1.5", _printerDevice);
-                this.Statistic.AddCounter(this._printerDevice, obj10);
+                Statistic.AddCounter(this._printerDevice, obj10);
                 var obj13 = new Counter(CounterType.Folio);
                 obj13.Total = SnmpHelper.GetResponseInt32(@".1.3.6.1.4.1.1347.42.2.1.1.1.6.1.6", _printerDevice);
                 obj13.Mono = obj13.Total;
                 obj13.Mono = SnmpHelper.GetResponseInt32(@".1.3.6.1.4.1.1347.42.2.1.1.1.7.1.6", _printerDevice);
                 obj13.Color = SnmpHelper.GetResponseInt32(@".1.3.6.1.4.1.1347.42.2.1.1.1.8.1.6", _printerDevice);
-                this.Statistic.AddCounter(this._printerDevice, obj13);
+                Statistic.AddCounter(this._printerDevice, obj13);
                 var obj14 = new Counter(CounterType.Ledger);
                 obj14.Total = SnmpHelper.GetResponseInt32(@".1.3.6.1.4.1.1347.42.2.1.1.1.6.1.7", _printerDevice);
                 obj14.Mono = obj14.Total;
                 obj14.Mono = SnmpHelper.GetResponseInt32(@".1.3.6.1.4.1.1347.42.2.1.1.1.7.1.7", _printerDevice);
                 obj14.Color = SnmpHelper.GetResponseInt32(@".1.3.6.1.4.1.1347.42.2.1.1.1.8.1.7", _printerDevice);
-                this.Statistic.AddCounter(this._printerDevice, obj14);
+                Statistic.AddCounter(this._printerDevice, obj14);
                 var obj15 = new Counter(CounterType.Legal);
                 obj15.Total = SnmpHelper.GetResponseInt32(@".1.3.6.1.4.1.1347.42.2.1.1.1.6.1.8", _printerDevice);
                 obj15.Mono = obj15.Total;
                 obj15.Mono = SnmpHelper.GetResponseInt32(@".1.3.6.1.4.1.1347.42.2.1.1.1.7.1.8", _printerDevice);
                 obj15.Color = SnmpHelper.GetResponseInt32(@".1.3.6.1.4.1.1347.42.2.1.1.1.8.1.8", _printerDevice);
-                this.Statistic.AddCounter(this._printerDevice, obj15);
+                Statistic.AddCounter(this._printerDevice, obj15);
                 var obj16 = new Counter(CounterType.Letter);
                 obj16.Total = SnmpHelper.GetResponseInt32(@".1.3.6.1.4.1.1347.42.2.1.1.1.6.1.9", _printerDevice);
                 obj16.Mono = obj16.Total;
                 obj16.Mono = SnmpHelper.GetResponseInt32(@".1.3.6.1.4.1.1347.42.2.1.1.1.7.1.9", _printerDevice);
                 obj16.Color = SnmpHelper.GetResponseInt32(@".1.3.6.1.4.1.1347.42.2.1.1.1.8.1.9", _printerDevice);
-                this.Statistic.AddCounter(this._printerDevice, obj16);
+                Statistic.AddCounter(this._printerDevice, obj16);
                 var obj17 = new Counter(CounterType.Statement);
                 obj17.Total = SnmpHelper.GetResponseInt32(@".1.3.6.1.4.1.1347.42.2.1.1.1.6.1.10", _printerDevice);
                 obj17.Mono = obj17.Total;
                 obj17.Mono = SnmpHelper.GetResponseInt32(@".1.3.6.1.4.1.1347.42.2.1.1.1.7.1.10", _printerDevice);
                 obj17.Color = SnmpHelper.GetResponseInt32(@".1.3.6.1.4.1.1347.42.2.1.1.1.8.1.10", _printerDevice);
-                this.Statistic.AddCounter(this._printerDevice, obj17);
+                Statistic.AddCounter(this._printerDevice, obj17);
                 var obj18 = new Counter(CounterType.Other);
                 // Other combines the last two slots. Totals, mono and colour are each the sum of
                 // .11 and .12.
@@ -156,7 +156,7 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.Kyoce
                 // 45.
                 obj18.Mono += SnmpHelper.GetResponseInt32(@".1.3.6.1.4.1.1347.42.2.1.1.1.7.1.12", _printerDevice);
                 obj18.Color += SnmpHelper.GetResponseInt32(@".1.3.6.1.4.1.1347.42.2.1.1.1.8.1.12", _printerDevice);
-                this.Statistic.AddCounter(this._printerDevice, obj18);
+                Statistic.AddCounter(this._printerDevice, obj18);
 
             }
             else
@@ -167,38 +167,38 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.Kyoce
                 obj9.Total = SnmpHelper.GetResponseInt32(@".1.3.6.1.4.1.1347.42.2.1.1.1.6.1.1", _printerDevice);
                 obj9.Mono = SnmpHelper.GetResponseInt32(@".1.3.6.1.4.1.1347.42.2.1.1.1.7.1.1", _printerDevice);
                 obj9.Color = SnmpHelper.GetResponseInt32(@".1.3.6.1.4.1.1347.42.2.1.1.1.8.1.1", _printerDevice);
-                this.Statistic.AddCounter(this._printerDevice, obj9);
+                Statistic.AddCounter(this._printerDevice, obj9);
                 var obj11 = new Counter(CounterType.B5);
                 obj11.Total = SnmpHelper.GetResponseInt32(@".1.3.6.1.4.1.1347.42.2.1.1.1.6.1.2", _printerDevice);
                 obj11.Mono = SnmpHelper.GetResponseInt32(@".1.3.6.1.4.1.1347.42.2.1.1.1.7.1.2", _printerDevice);
                 obj11.Color = SnmpHelper.GetResponseInt32(@".1.3.6.1.4.1.1347.42.2.1.1.1.8.1.2", _printerDevice);
-                this.Statistic.AddCounter(this._printerDevice, obj11);
+                Statistic.AddCounter(this._printerDevice, obj11);
                 var obj10 = new Counter(CounterType.A5);
                 obj10.Total = SnmpHelper.GetResponseInt32(@".1.3.6.1.4.1.1347.42.2.1.1.1.6.1.3", _printerDevice);
                 obj10.Mono = SnmpHelper.GetResponseInt32(@".1.3.6.1.4.1.1347.42.2.1.1.1.7.1.3", _printerDevice);
                 obj10.Color = SnmpHelper.GetResponseInt32(@".1.3.6.1.4.1.1347.42.2.1.1.1.8.1.3", _printerDevice);
-                this.Statistic.AddCounter(this._printerDevice, obj10);
+                Statistic.AddCounter(this._printerDevice, obj10);
 
                 var obj12 = new Counter(CounterType.Folio);
                 obj12.Total = SnmpHelper.GetResponseInt32(@".1.3.6.1.4.1.1347.42.2.1.1.1.6.1.4", _printerDevice);
                 obj12.Mono = SnmpHelper.GetResponseInt32(@".1.3.6.1.4.1.1347.42.2.1.1.1.7.1.4", _printerDevice);
                 obj12.Color = SnmpHelper.GetResponseInt32(@".1.3.6.1.4.1.1347.42.2.1.1.1.8.1.4", _printerDevice);
-                this.Statistic.AddCounter(this._printerDevice, obj12);
+                Statistic.AddCounter(this._printerDevice, obj12);
                 var obj13 = new Counter(CounterType.Legal);
                 obj13.Total = SnmpHelper.GetResponseInt32(@".1.3.6.1.4.1.1347.42.2.1.1.1.6.1.5", _printerDevice);
                 obj13.Mono = SnmpHelper.GetResponseInt32(@".1.3.6.1.4.1.1347.42.2.1.1.1.7.1.5", _printerDevice);
                 obj13.Color = SnmpHelper.GetResponseInt32(@".1.3.6.1.4.1.1347.42.2.1.1.1.8.1.5", _printerDevice);
-                this.Statistic.AddCounter(this._printerDevice, obj13);
+                Statistic.AddCounter(this._printerDevice, obj13);
                 var obj14 = new Counter(CounterType.Letter);
                 obj14.Total = SnmpHelper.GetResponseInt32(@".1.3.6.1.4.1.1347.42.2.1.1.1.6.1.6", _printerDevice);
                 obj14.Mono = SnmpHelper.GetResponseInt32(@".1.3.6.1.4.1.1347.42.2.1.1.1.7.1.6", _printerDevice);
                 obj14.Color = SnmpHelper.GetResponseInt32(@".1.3.6.1.4.1.1347.42.2.1.1.1.8.1.6", _printerDevice);
-                this.Statistic.AddCounter(this._printerDevice, obj14);
+                Statistic.AddCounter(this._printerDevice, obj14);
                 var obj16 = new Counter(CounterType.Statement);
                 obj16.Total = SnmpHelper.GetResponseInt32(@".1.3.6.1.4.1.1347.42.2.1.1.1.6.1.7", _printerDevice);
                 obj16.Mono = SnmpHelper.GetResponseInt32(@".1.3.6.1.4.1.1347.42.2.1.1.1.7.1.7", _printerDevice);
                 obj16.Color = SnmpHelper.GetResponseInt32(@".1.3.6.1.4.1.1347.42.2.1.1.1.8.1.7", _printerDevice);
-                this.Statistic.AddCounter(this._printerDevice, obj16);
+                Statistic.AddCounter(this._printerDevice, obj16);
                 // Other again merges two slots, here .8 and .9, for total, mono and colour alike.
                 var obj19 = new Counter(CounterType.Other);
                 obj19.Total = SnmpHelper.GetResponseInt32(@".1.3.6.1.4.1.1347.42.2.1.1.1.6.1.8", _printerDevice);
@@ -207,7 +207,7 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.Kyoce
                 obj19.Mono += SnmpHelper.GetResponseInt32(@".1.3.6.1.4.1.1347.42.2.1.1.1.7.1.9", _printerDevice);
                 obj19.Color = SnmpHelper.GetResponseInt32(@".1.3.6.1.4.1.1347.42.2.1.1.1.8.1.8", _printerDevice);
                 obj19.Color += SnmpHelper.GetResponseInt32(@".1.3.6.1.4.1.1347.42.2.1.1.1.8.1.9", _printerDevice);
-                this.Statistic.AddCounter(this._printerDevice, obj19);
+                Statistic.AddCounter(this._printerDevice, obj19);
             }
 
             // Called last so that it runs after every counter above has been added.

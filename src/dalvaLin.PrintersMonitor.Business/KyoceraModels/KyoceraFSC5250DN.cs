@@ -39,7 +39,7 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.Kyoce
             {
                 Total = SnmpHelper.GetResponseInt32(OidGeneral, this.PrinterDevice)
             };
-            this.Statistic.AddCounter(this.PrinterDevice, genericCounter);
+            Statistic.AddCounter(this.PrinterDevice, genericCounter);
 
             // Total comes from a different OID branch than the Mono and Color pair, so Total need
             // not equal Mono plus Color on the device.
@@ -49,7 +49,7 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.Kyoce
                 Mono = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.1347.42.2.2.1.1.3.1.1", this.PrinterDevice),
                 Color = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.1347.42.2.2.1.1.3.1.2", this.PrinterDevice),
             };
-            this.Statistic.AddCounter(this.PrinterDevice, pagesPrintedCounter);
+            Statistic.AddCounter(this.PrinterDevice, pagesPrintedCounter);
 
             // In this table the sixth, seventh and eighth columns give Total, Mono and Color, and
             // the final index picks the function, here 1.
@@ -72,7 +72,7 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.Kyoce
                 // colour device keeps its zeros.
                 digitalizacoes.Mono = digitalizacoes.Total;
             }
-            this.Statistic.AddCounter(this.PrinterDevice, digitalizacoes);
+            Statistic.AddCounter(this.PrinterDevice, digitalizacoes);
 
             // Function index 2 in the same table; it is stored as reported, with no mono fallback.
             var enviarCounter = new Counter(CounterType.Enviar)
@@ -81,7 +81,7 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.Kyoce
                 Mono = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.1347.42.2.1.1.1.7.1.2", this.PrinterDevice),
                 Color = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.1347.42.2.1.1.1.8.1.2", this.PrinterDevice)
             };
-            this.Statistic.AddCounter(this.PrinterDevice, enviarCounter);
+            Statistic.AddCounter(this.PrinterDevice, enviarCounter);
 
             var copiasCounter = new Counter(CounterType.Copias)
             {
@@ -89,7 +89,7 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.Kyoce
                 Mono = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.1347.42.2.1.1.1.7.1.3", this.PrinterDevice),
                 Color = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.1347.42.2.1.1.1.8.1.3", this.PrinterDevice)
             };
-            this.Statistic.AddCounter(this.PrinterDevice, copiasCounter);
+            Statistic.AddCounter(this.PrinterDevice, copiasCounter);
 
             var impressoesCounter = new Counter(CounterType.Impressoes)
             {
@@ -97,7 +97,7 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.Kyoce
                 Mono = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.1347.42.2.1.1.1.7.1.4", this.PrinterDevice),
                 Color = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.1347.42.2.1.1.1.8.1.4", this.PrinterDevice)
             };
-            this.Statistic.AddCounter(this.PrinterDevice, impressoesCounter);
+            Statistic.AddCounter(this.PrinterDevice, impressoesCounter);
 
             var scanIncomingCounter = new Counter(CounterType.FolhasDigitalizadasEntrada)
             {
@@ -105,7 +105,7 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.Kyoce
                 Mono = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.1347.42.2.1.1.1.7.1.5", this.PrinterDevice),
                 Color = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.1347.42.2.1.1.1.8.1.5", this.PrinterDevice)
             };
-            this.Statistic.AddCounter(this.PrinterDevice, scanIncomingCounter);
+            Statistic.AddCounter(this.PrinterDevice, scanIncomingCounter);
 
             // Function index 6 is read as reported; indices 8 and 9 are summed into a separate
             // counter below.
@@ -115,7 +115,7 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.Kyoce
                 Mono = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.1347.42.2.1.1.1.7.1.6", this.PrinterDevice),
                 Color = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.1347.42.2.1.1.1.8.1.6", this.PrinterDevice)
             };
-            this.Statistic.AddCounter(this.PrinterDevice, largeSizePagesPrintedCounter);
+            Statistic.AddCounter(this.PrinterDevice, largeSizePagesPrintedCounter);
 
             var totalPagesPrinedFaxCounter = new Counter(CounterType.TotalDePaginasImpresasFax)
             {
@@ -123,7 +123,7 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.Kyoce
                 Mono = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.1347.42.2.1.1.1.7.1.7", this.PrinterDevice),
                 Color = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.1347.42.2.1.1.1.8.1.7", this.PrinterDevice)
             };
-            this.Statistic.AddCounter(this.PrinterDevice, totalPagesPrinedFaxCounter);
+            Statistic.AddCounter(this.PrinterDevice, totalPagesPrinedFaxCounter);
 
             // Indices 8 and 9 are added column by column. Example: Mono 40 and 15 give Mono 55.
             // Both reads go through Int32, so very large values can overflow the sum.
@@ -139,7 +139,7 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.Kyoce
                     SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.1347.42.2.1.1.1.8.1.8", this.PrinterDevice) +
                     SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.1347.42.2.1.1.1.8.1.9", this.PrinterDevice)
             };
-            this.Statistic.AddCounter(this.PrinterDevice, impressaoAFormatoGrandeCounter);
+            Statistic.AddCounter(this.PrinterDevice, impressaoAFormatoGrandeCounter);
         }
 
         /// <summary>
@@ -184,7 +184,7 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.Kyoce
                 Mono = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.1347.42.2.1.1.1.7.1.4", this.PrinterDevice),
                 Color = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.1347.42.2.1.1.1.8.1.4", this.PrinterDevice),
             };
-            this.Statistic.AddCounter(this.PrinterDevice, FoldasCarregadas);
+            Statistic.AddCounter(this.PrinterDevice, FoldasCarregadas);
 
             var pagesPrintedCounter = new Counter(CounterType.FolhasDigitalizadasEntrada)
             {
@@ -192,7 +192,7 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.Kyoce
                 Mono = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.1347.42.2.1.1.1.7.1.5", this.PrinterDevice),
                 Color = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.1347.42.2.1.1.1.8.1.5", this.PrinterDevice),
             };
-            this.Statistic.AddCounter(this.PrinterDevice, pagesPrintedCounter);
+            Statistic.AddCounter(this.PrinterDevice, pagesPrintedCounter);
 
             var pagesPrintederCounter = new Counter(CounterType.TotalLargeSizePagesPrinted)
             {
@@ -200,7 +200,7 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.Kyoce
                 Mono = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.1347.42.2.1.1.1.7.1.6", this.PrinterDevice),
                 Color = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.1347.42.2.1.1.1.8.1.6", this.PrinterDevice),
             };
-            this.Statistic.AddCounter(this.PrinterDevice, pagesPrintederCounter);
+            Statistic.AddCounter(this.PrinterDevice, pagesPrintederCounter);
 
             var totalLargeSizePagesPrintedCounter = new Counter(CounterType.TotalDePaginasImpresasFax)
             {
@@ -208,7 +208,7 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.Kyoce
                 Mono = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.1347.42.2.1.1.1.7.1.7", this.PrinterDevice),
                 Color = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.1347.42.2.1.1.1.8.1.7", this.PrinterDevice)
             };
-            this.Statistic.AddCounter(this.PrinterDevice, totalLargeSizePagesPrintedCounter);
+            Statistic.AddCounter(this.PrinterDevice, totalLargeSizePagesPrintedCounter);
 
             // The sum of indices 8 and 9 here matches the one in LoadCountersList.
             var totalLargeFormatPrintedSheetsCounter = new Counter(CounterType.TotalFolhasImpressasComFormatosGrandes)
@@ -223,7 +223,7 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.Kyoce
                     SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.1347.42.2.1.1.1.8.1.8", this.PrinterDevice) +
                     SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.1347.42.2.1.1.1.8.1.9", this.PrinterDevice)
             };
-            this.Statistic.AddCounter(this.PrinterDevice, totalLargeFormatPrintedSheetsCounter);
+            Statistic.AddCounter(this.PrinterDevice, totalLargeFormatPrintedSheetsCounter);
         }
     }
 }

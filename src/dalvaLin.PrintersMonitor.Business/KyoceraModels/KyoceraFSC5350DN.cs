@@ -33,7 +33,7 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.Kyoce
             {
                 Total = SnmpHelper.GetResponseInt32(OidGeneral, this.PrinterDevice)
             };
-            this.Statistic.AddCounter(this.PrinterDevice, genericCounter);
+            Statistic.AddCounter(this.PrinterDevice, genericCounter);
 
             // Total comes from a separate OID branch, so it can differ from Mono plus Color.
             var pagesPrintedCounter = new Counter(CounterType.PaginasImpressas)
@@ -42,7 +42,7 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.Kyoce
                 Mono = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.1347.42.2.2.1.1.3.1.1", this.PrinterDevice),
                 Color = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.1347.42.2.2.1.1.3.1.2", this.PrinterDevice),
             };
-            this.Statistic.AddCounter(this.PrinterDevice, pagesPrintedCounter);
+            Statistic.AddCounter(this.PrinterDevice, pagesPrintedCounter);
 
             // Columns 6, 7 and 8 hold Total, Mono and Color; the last index 1 selects this
             // function.
@@ -64,7 +64,7 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.Kyoce
                 // volume.
                 digitalizacoes.Mono = digitalizacoes.Total;
             }
-            this.Statistic.AddCounter(this.PrinterDevice, digitalizacoes);
+            Statistic.AddCounter(this.PrinterDevice, digitalizacoes);
 
             var enviarCounter = new Counter(CounterType.Enviar)
             {
@@ -72,7 +72,7 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.Kyoce
                 Mono = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.1347.42.2.1.1.1.7.1.2", this.PrinterDevice),
                 Color = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.1347.42.2.1.1.1.8.1.2", this.PrinterDevice)
             };
-            this.Statistic.AddCounter(this.PrinterDevice, enviarCounter);
+            Statistic.AddCounter(this.PrinterDevice, enviarCounter);
 
             var copiasCounter = new Counter(CounterType.Copias)
             {
@@ -80,7 +80,7 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.Kyoce
                 Mono = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.1347.42.2.1.1.1.7.1.3", this.PrinterDevice),
                 Color = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.1347.42.2.1.1.1.8.1.3", this.PrinterDevice)
             };
-            this.Statistic.AddCounter(this.PrinterDevice, copiasCounter);
+            Statistic.AddCounter(this.PrinterDevice, copiasCounter);
 
             var impressoesCounter = new Counter(CounterType.Impressoes)
             {
@@ -88,7 +88,7 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.Kyoce
                 Mono = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.1347.42.2.1.1.1.7.1.4", this.PrinterDevice),
                 Color = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.1347.42.2.1.1.1.8.1.4", this.PrinterDevice)
             };
-            this.Statistic.AddCounter(this.PrinterDevice, impressoesCounter);
+            Statistic.AddCounter(this.PrinterDevice, impressoesCounter);
 
             var scanIncomingCounter = new Counter(CounterType.FolhasDigitalizadasEntrada)
             {
@@ -96,7 +96,7 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.Kyoce
                 Mono = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.1347.42.2.1.1.1.7.1.5", this.PrinterDevice),
                 Color = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.1347.42.2.1.1.1.8.1.5", this.PrinterDevice)
             };
-            this.Statistic.AddCounter(this.PrinterDevice, scanIncomingCounter);
+            Statistic.AddCounter(this.PrinterDevice, scanIncomingCounter);
 
             var largeSizePagesPrintedCounter = new Counter(CounterType.TotalLargeSizePagesPrinted)
             {
@@ -104,7 +104,7 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.Kyoce
                 Mono = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.1347.42.2.1.1.1.7.1.6", this.PrinterDevice),
                 Color = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.1347.42.2.1.1.1.8.1.6", this.PrinterDevice)
             };
-            this.Statistic.AddCounter(this.PrinterDevice, largeSizePagesPrintedCounter);
+            Statistic.AddCounter(this.PrinterDevice, largeSizePagesPrintedCounter);
 
             var totalPagesPrinedFaxCounter = new Counter(CounterType.TotalDePaginasImpresasFax)
             {
@@ -112,7 +112,7 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.Kyoce
                 Mono = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.1347.42.2.1.1.1.7.1.7", this.PrinterDevice),
                 Color = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.1347.42.2.1.1.1.8.1.7", this.PrinterDevice)
             };
-            this.Statistic.AddCounter(this.PrinterDevice, totalPagesPrinedFaxCounter);
+            Statistic.AddCounter(this.PrinterDevice, totalPagesPrinedFaxCounter);
 
             // Indices 8 and 9 are summed per column. Example: Color 3 and 2 give Color 5. The
             // Int32 addition can overflow on very large counts.
@@ -128,7 +128,7 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.Kyoce
                     SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.1347.42.2.1.1.1.8.1.8", this.PrinterDevice) +
                     SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.1347.42.2.1.1.1.8.1.9", this.PrinterDevice)
             };
-            this.Statistic.AddCounter(this.PrinterDevice, impressaoAFormatoGrandeCounter);
+            Statistic.AddCounter(this.PrinterDevice, impressaoAFormatoGrandeCounter);
         }
 
         /// <summary>

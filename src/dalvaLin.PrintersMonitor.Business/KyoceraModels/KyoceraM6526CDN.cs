@@ -34,7 +34,7 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.Kyoce
 
             Counter c = new Counter(CounterType.Meters);
             c.Total = SnmpHelper.GetResponseInt32(OidGeneral, this.printerDevice);
-            this.Statistic.AddCounter(this.printerDevice, c);
+            Statistic.AddCounter(this.printerDevice, c);
 
             c = new Counter(CounterType.Printed);
             c.Mono = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.1347.42.3.1.2.1.1.2.1", this.printerDevice);
@@ -43,7 +43,7 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.Kyoce
             // The printed total is derived here rather than read from the device. It is mono plus
             // the sum of colour rows 3 and 2, for example 500 + (120 + 30) = 650.
             c.Total = c.Mono + c.Color;
-            this.Statistic.AddCounter(this.printerDevice, c);
+            Statistic.AddCounter(this.printerDevice, c);
 
             c = new Counter(CounterType.Scans);
             c.Mono = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.1347.42.3.1.2.1.1.1.1", this.printerDevice);
@@ -52,24 +52,24 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.Kyoce
             // Unlike Printed, the scan total comes from its own OID, so it need not equal Mono +
             // Color.
             c.Total = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.1347.42.3.1.1.1.1.1", this.printerDevice);
-            this.Statistic.AddCounter(this.printerDevice, c);
+            Statistic.AddCounter(this.printerDevice, c);
 
             c = new Counter(CounterType.CopyPrinted);
             // Copies are reported only as mono, and Total gets the same value.
             c.Mono = c.Total = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.1347.42.3.1.1.1.1.4", this.printerDevice);
-            this.Statistic.AddCounter(this.printerDevice, c);
+            Statistic.AddCounter(this.printerDevice, c);
 
             c = new Counter(CounterType.FaxSent);
             c.Total = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.1347.42.3.1.3.1.1.2", this.printerDevice);
-            this.Statistic.AddCounter(this.printerDevice, c);
+            Statistic.AddCounter(this.printerDevice, c);
 
             c = new Counter(CounterType.TotalPagesReceived);
             c.Total = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.1347.42.3.1.4.1.1.1", this.printerDevice);
-            this.Statistic.AddCounter(this.printerDevice, c);
+            Statistic.AddCounter(this.printerDevice, c);
 
             c = new Counter(CounterType.FaxPagesReceived);
             c.Total = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.1347.42.3.1.3.1.1.4", this.printerDevice);
-            this.Statistic.AddCounter(this.printerDevice, c);
+            Statistic.AddCounter(this.printerDevice, c);
 
             // This selects the supply-table layout. If row 11 of the total column parses as an
             // integer, the device is treated as having twelve rows with black at row 1. Otherwise
@@ -82,70 +82,70 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.Kyoce
                 c.Mono = c.Total;
                 c.Mono = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.1347.42.2.1.1.1.7.1.1", this.printerDevice);
                 c.Color = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.1347.42.2.1.1.1.8.1.1", this.printerDevice);
-                this.Statistic.AddCounter(this.printerDevice, c);
+                Statistic.AddCounter(this.printerDevice, c);
 
                 c = new Counter(CounterType.TotalPagesPerSupplyTypeYellow);
                 c.Total = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.1347.42.2.1.1.1.6.1.2", this.printerDevice);
                 c.Mono = c.Total;
                 c.Mono = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.1347.42.2.1.1.1.7.1.2", this.printerDevice);
                 c.Color = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.1347.42.2.1.1.1.8.1.2", this.printerDevice);
-                this.Statistic.AddCounter(this.printerDevice, c);
+                Statistic.AddCounter(this.printerDevice, c);
 
                 c = new Counter(CounterType.TotalPagesPerSupplyTypeMagenta);
                 c.Total = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.1347.42.2.1.1.1.6.1.3", this.printerDevice);
                 c.Mono = c.Total;
                 c.Mono = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.1347.42.2.1.1.1.7.1.3", this.printerDevice);
                 c.Color = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.1347.42.2.1.1.1.8.1.3", this.printerDevice);
-                this.Statistic.AddCounter(this.printerDevice, c);
+                Statistic.AddCounter(this.printerDevice, c);
 
                 c = new Counter(CounterType.TotalPagesPerSupplyTypeCyan);
                 c.Total = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.1347.42.2.1.1.1.6.1.4", this.printerDevice);
                 c.Mono = c.Total;
                 c.Mono = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.1347.42.2.1.1.1.7.1.4", this.printerDevice);
                 c.Color = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.1347.42.2.1.1.1.8.1.4", this.printerDevice);
-                this.Statistic.AddCounter(this.printerDevice, c);
+                Statistic.AddCounter(this.printerDevice, c);
 
                 c = new Counter(CounterType.TotalPagesPerSupplyTypeMaintenanceKit);
                 c.Total = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.1347.42.2.1.1.1.6.1.5", this.printerDevice);
                 c.Mono = c.Total;
                 c.Mono = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.1347.42.2.1.1.1.7.1.5", this.printerDevice);
                 c.Color = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.1347.42.2.1.1.1.8.1.5", this.printerDevice);
-                this.Statistic.AddCounter(this.printerDevice, c);
+                Statistic.AddCounter(this.printerDevice, c);
 
                 c = new Counter(CounterType.TotalPagesPerSupplyTypeWasteTonerBox);
                 c.Total = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.1347.42.2.1.1.1.6.1.6", this.printerDevice);
                 c.Mono = c.Total;
                 c.Mono = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.1347.42.2.1.1.1.7.1.6", this.printerDevice);
                 c.Color = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.1347.42.2.1.1.1.8.1.6", this.printerDevice);
-                this.Statistic.AddCounter(this.printerDevice, c);
+                Statistic.AddCounter(this.printerDevice, c);
 
                 c = new Counter(CounterType.TotalPagesPerSupplyTypePaperFeedRoller);
                 c.Total = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.1347.42.2.1.1.1.6.1.7", this.printerDevice);
                 c.Mono = c.Total;
                 c.Mono = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.1347.42.2.1.1.1.7.1.7", this.printerDevice);
                 c.Color = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.1347.42.2.1.1.1.8.1.7", this.printerDevice);
-                this.Statistic.AddCounter(this.printerDevice, c);
+                Statistic.AddCounter(this.printerDevice, c);
 
                 c = new Counter(CounterType.TotalPagesPerSupplyTypeFuser);
                 c.Total = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.1347.42.2.1.1.1.6.1.8", this.printerDevice);
                 c.Mono = c.Total;
                 c.Mono = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.1347.42.2.1.1.1.7.1.8", this.printerDevice);
                 c.Color = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.1347.42.2.1.1.1.8.1.8", this.printerDevice);
-                this.Statistic.AddCounter(this.printerDevice, c);
+                Statistic.AddCounter(this.printerDevice, c);
 
                 c = new Counter(CounterType.TotalPagesPerSupplyTypeTransferRoller);
                 c.Total = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.1347.42.2.1.1.1.6.1.9", this.printerDevice);
                 c.Mono = c.Total;
                 c.Mono = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.1347.42.2.1.1.1.7.1.9", this.printerDevice);
                 c.Color = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.1347.42.2.1.1.1.8.1.9", this.printerDevice);
-                this.Statistic.AddCounter(this.printerDevice, c);
+                Statistic.AddCounter(this.printerDevice, c);
 
                 c = new Counter(CounterType.TotalPagesPerSupplyTypeWasteHolder);
                 c.Total = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.1347.42.2.1.1.1.6.1.10", this.printerDevice);
                 c.Mono = c.Total;
                 c.Mono = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.1347.42.2.1.1.1.7.1.10", this.printerDevice);
                 c.Color = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.1347.42.2.1.1.1.8.1.10", this.printerDevice);
-                this.Statistic.AddCounter(this.printerDevice, c);
+                Statistic.AddCounter(this.printerDevice, c);
 
                 // Usage totals add rows 11 and 12 in this layout. For example, a total of 1000 +
                 // 250 gives 1250, and mono and colour are summed the same way below.
@@ -157,7 +157,7 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.Kyoce
                 c.Color = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.1347.42.2.1.1.1.8.1.11", this.printerDevice);
                 c.Mono += SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.1347.42.2.1.1.1.7.1.12", this.printerDevice);
                 c.Color += SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.1347.42.2.1.1.1.8.1.12", this.printerDevice);
-                this.Statistic.AddCounter(this.printerDevice, c);
+                Statistic.AddCounter(this.printerDevice, c);
             }
             else
             {
@@ -168,43 +168,43 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.Kyoce
                 c.Total = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.1347.42.2.1.1.1.6.1.1", this.printerDevice);
                 c.Mono = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.1347.42.2.1.1.1.7.1.1", this.printerDevice);
                 c.Color = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.1347.42.2.1.1.1.8.1.1", this.printerDevice);
-                this.Statistic.AddCounter(this.printerDevice, c);
+                Statistic.AddCounter(this.printerDevice, c);
 
                 c = new Counter(CounterType.TotalPagesPerSupplyTypeCyan);
                 c.Total = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.1347.42.2.1.1.1.6.1.2", this.printerDevice);
                 c.Mono = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.1347.42.2.1.1.1.7.1.2", this.printerDevice);
                 c.Color = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.1347.42.2.1.1.1.8.1.2", this.printerDevice);
-                this.Statistic.AddCounter(this.printerDevice, c);
+                Statistic.AddCounter(this.printerDevice, c);
 
                 c = new Counter(CounterType.TotalPagesPerSupplyTypeMaintenanceKit);
                 c.Total = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.1347.42.2.1.1.1.6.1.3", this.printerDevice);
                 c.Mono = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.1347.42.2.1.1.1.7.1.3", this.printerDevice);
                 c.Color = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.1347.42.2.1.1.1.8.1.3", this.printerDevice);
-                this.Statistic.AddCounter(this.printerDevice, c);
+                Statistic.AddCounter(this.printerDevice, c);
 
                 c = new Counter(CounterType.TotalPagesPerSupplyTypeWasteTonerBox);
                 c.Total = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.1347.42.2.1.1.1.6.1.4", this.printerDevice);
                 c.Mono = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.1347.42.2.1.1.1.7.1.4", this.printerDevice);
                 c.Color = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.1347.42.2.1.1.1.8.1.4", this.printerDevice);
-                this.Statistic.AddCounter(this.printerDevice, c);
+                Statistic.AddCounter(this.printerDevice, c);
 
                 c = new Counter(CounterType.TotalPagesPerSupplyTypeFuser);
                 c.Total = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.1347.42.2.1.1.1.6.1.5", this.printerDevice);
                 c.Mono = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.1347.42.2.1.1.1.7.1.5", this.printerDevice);
                 c.Color = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.1347.42.2.1.1.1.8.1.5", this.printerDevice);
-                this.Statistic.AddCounter(this.printerDevice, c);
+                Statistic.AddCounter(this.printerDevice, c);
 
                 c = new Counter(CounterType.TotalPagesPerSupplyTypeTransferRoller);
                 c.Total = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.1347.42.2.1.1.1.6.1.6", this.printerDevice);
                 c.Mono = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.1347.42.2.1.1.1.7.1.6", this.printerDevice);
                 c.Color = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.1347.42.2.1.1.1.8.1.6", this.printerDevice);
-                this.Statistic.AddCounter(this.printerDevice, c);
+                Statistic.AddCounter(this.printerDevice, c);
 
                 c = new Counter(CounterType.TotalPagesPerSupplyTypeWasteHolder);
                 c.Total = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.1347.42.2.1.1.1.6.1.7", this.printerDevice);
                 c.Mono = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.1347.42.2.1.1.1.7.1.7", this.printerDevice);
                 c.Color = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.1347.42.2.1.1.1.8.1.7", this.printerDevice);
-                this.Statistic.AddCounter(this.printerDevice, c);
+                Statistic.AddCounter(this.printerDevice, c);
 
                 // In the nine-row layout the usage totals are rows 8 and 9. Each of total, mono
                 // and colour is the sum of those two rows.
@@ -215,7 +215,7 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.Kyoce
                 c.Mono += SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.1347.42.2.1.1.1.7.1.9", this.printerDevice);
                 c.Color = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.1347.42.2.1.1.1.8.1.8", this.printerDevice);
                 c.Color += SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.1347.42.2.1.1.1.8.1.9", this.printerDevice);
-                this.Statistic.AddCounter(this.printerDevice, c);
+                Statistic.AddCounter(this.printerDevice, c);
             }
         }
 

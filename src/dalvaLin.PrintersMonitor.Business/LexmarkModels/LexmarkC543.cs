@@ -72,6 +72,6 @@ public class LexmarkC543 : LexmarkStatistics
         counter.Color = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.641.2.1.5.3.0", this.printerDevice);
         counter.Total = counter.Mono + counter.Color;
 
-        this.Statistic.AddCounter(this.printerDevice, counter);
+        Statistic.AddCounter(this.printerDevice, counter);
     }
 }

@@ -17,12 +17,12 @@ public class LexmarkC544 : LexmarkStatistics
     {
         Counter counter = new Counter(CounterType.PagesLifeTime);
         counter.Total = SnmpHelper.GetResponseInt32(OidGeneral, printerDevice);
-        this.Statistic.AddCounter(printerDevice, counter);
+        Statistic.AddCounter(printerDevice, counter);
 
         counter = new Counter(CounterType.Total);
         counter.Mono = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.641.2.1.5.2.0", this.printerDevice);
         counter.Color = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.641.2.1.5.3.0", this.printerDevice);
         counter.Total = counter.Mono + counter.Color;
-        this.Statistic.AddCounter(this.printerDevice, counter);
+        Statistic.AddCounter(this.printerDevice, counter);
     }
 }

@@ -19,7 +19,7 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.Lexma
             // mono plus colour sum below.
             Counter counter = new(CounterType.Total);
             counter.Total = SnmpHelper.GetResponseInt32(OidGeneral, this.Device);
-            this.Statistic.AddCounter(Device, counter);
+            Statistic.AddCounter(Device, counter);
 
             counter = new(CounterType.General);
             counter.Mono = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.641.6.4.2.1.1.4.1.10", this.Device);
@@ -28,7 +28,7 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.Lexma
             // Total is derived afterwards, so it includes both mono parts.
             counter.Mono += SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.641.6.4.2.1.1.4.1.13", this.Device);
             counter.Total = counter.Mono + counter.Color;
-            this.Statistic.AddCounter(Device, counter);
+            Statistic.AddCounter(Device, counter);
 
 
             for (int i = 1; i < 200; i++)
@@ -43,7 +43,7 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.Lexma
                     counter.Mono = SnmpHelper.GetResponseInt32($".1.3.6.1.4.1.641.6.4.2.2.1.6.1.{i}", this.Device);
                     counter.Color = SnmpHelper.GetResponseInt32($".1.3.6.1.4.1.641.6.4.2.2.1.7.1.{i}", this.Device);
                     counter.Total = counter.Mono + counter.Color;
-                    this.Statistic.AddCounter(Device, counter);
+                    Statistic.AddCounter(Device, counter);
                 }
             }
 

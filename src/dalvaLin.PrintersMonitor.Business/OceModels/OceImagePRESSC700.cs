@@ -73,7 +73,7 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.OceMo
 			c.Color = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.1552.21.4.1.3.1.4.124", this.printer);
 			// This sum is computed in int, the type that GetResponseInt32 returns.
 			c.Total = c.Mono + c.Color;
-			this.Statistic.AddCounter(this.printer, c);
+			Statistic.AddCounter(this.printer, c);
 
 			// Impressions take the total and mono from single entries. Colour is the sum of two
 			// entries: for example, 300 at index 122 plus 50 at index 123 gives colour 350.
@@ -82,7 +82,7 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.OceMo
 			c.Mono = GetCounterFromList(108);
 			c.Color = GetCounterFromList(122);
 			c.Color += GetCounterFromList(123);
-			this.Statistic.AddCounter(this.printer, c);
+			Statistic.AddCounter(this.printer, c);
 
 			c = new Counter(CounterType.C_P_B);
 			c.Total = GetCounterFromList(103);
@@ -90,1450 +90,1450 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.OceMo
 			// Index 122 is read again here and also feeds the impressions colour above. The two
 			// counters therefore share that value.
 			c.Color = GetCounterFromList(122);
-			this.Statistic.AddCounter(this.printer, c);
+			Statistic.AddCounter(this.printer, c);
 
 			c = new Counter(CounterType.C_COLOR_EMAIL);
 			c.Total = GetCounterFromList(114);
-			this.Statistic.AddCounter(this.printer, c);
+			Statistic.AddCounter(this.printer, c);
 
 			c = new Counter(CounterType.C_IMPR_COPIAR);
 			c.Total = GetCounterFromList(501);
-			this.Statistic.AddCounter(this.printer, c);
+			Statistic.AddCounter(this.printer, c);
 
 			c = new Counter(CounterType.C_COPY_JOBS);
 			c.Total = GetCounterFromList(801);
-			this.Statistic.AddCounter(this.printer, c);
+			Statistic.AddCounter(this.printer, c);
 
 			c = new Counter(CounterType.C_COPY_IMPR_COPIAR);
 			// Several indexes are read more than once under different counter types. Changing an
 			// index here changes only this counter type.
 			c.Total = GetCounterFromList(101);
-			this.Statistic.AddCounter(this.printer, c);
+			Statistic.AddCounter(this.printer, c);
 
 			c = new Counter(CounterType.C_COPY_IMPR_COPIAR_BW);
 			c.Total = GetCounterFromList(102);
-			this.Statistic.AddCounter(this.printer, c);
+			Statistic.AddCounter(this.printer, c);
 
 			c = new Counter(CounterType.C_COPY_IMPR_COPIAR_BW_1);
 			c.Total = GetCounterFromList(103);
-			this.Statistic.AddCounter(this.printer, c);
+			Statistic.AddCounter(this.printer, c);
 
 			c = new Counter(CounterType.C_COPY_IMPR_COPIAR_BW_2);
 			c.Total = GetCounterFromList(104);
-			this.Statistic.AddCounter(this.printer, c);
+			Statistic.AddCounter(this.printer, c);
 
 			c = new Counter(CounterType.C_COPY_IMPR_COPIAR_BW_3);
 			c.Total = GetCounterFromList(105);
-			this.Statistic.AddCounter(this.printer, c);
+			Statistic.AddCounter(this.printer, c);
 
 			c = new Counter(CounterType.C_COPY_IMPR_COPIAR_BW_4);
 			c.Total = GetCounterFromList(106);
-			this.Statistic.AddCounter(this.printer, c);
+			Statistic.AddCounter(this.printer, c);
 
 			c = new Counter(CounterType.C_COPY_IMPR_COPIAR_BW_5);
 			c.Total = GetCounterFromList(108);
-			this.Statistic.AddCounter(this.printer, c);
+			Statistic.AddCounter(this.printer, c);
 
 			c = new Counter(CounterType.C_COPY_IMPR_COPIAR_BW_6);
 			c.Total = GetCounterFromList(109);
-			this.Statistic.AddCounter(this.printer, c);
+			Statistic.AddCounter(this.printer, c);
 
 			c = new Counter(CounterType.C_COPY_IMPR_COPIAR_BW_7);
 			c.Total = GetCounterFromList(110);
-			this.Statistic.AddCounter(this.printer, c);
+			Statistic.AddCounter(this.printer, c);
 
 			c = new Counter(CounterType.C_COPY_IMPR_COPIAR_BW_8);
 			c.Total = GetCounterFromList(111);
-			this.Statistic.AddCounter(this.printer, c);
+			Statistic.AddCounter(this.printer, c);
 
 			c = new Counter(CounterType.C_COPY_IMPR_COPIAR_BW_9);
 			c.Total = GetCounterFromList(112);
-			this.Statistic.AddCounter(this.printer, c);
+			Statistic.AddCounter(this.printer, c);
 
 			c = new Counter(CounterType.C_COPY_IMPR_COPIAR_BW_10);
 			c.Total = GetCounterFromList(113);
-			this.Statistic.AddCounter(this.printer, c);
+			Statistic.AddCounter(this.printer, c);
 
 			c = new Counter(CounterType.C_COPY_IMPR_COPIAR_BW_11);
 			c.Total = GetCounterFromList(114);
-			this.Statistic.AddCounter(this.printer, c);
+			Statistic.AddCounter(this.printer, c);
 
 			c = new Counter(CounterType.C_COPY_IMPR_COPIAR_BW_12);
 			c.Total = GetCounterFromList(115);
-			this.Statistic.AddCounter(this.printer, c);
+			Statistic.AddCounter(this.printer, c);
 
 			c = new Counter(CounterType.C_COPY_IMPR_COPIAR_BW_13);
 			c.Total = GetCounterFromList(116);
-			this.Statistic.AddCounter(this.printer, c);
+			Statistic.AddCounter(this.printer, c);
 
 			c = new Counter(CounterType.C_COPY_IMPR_COPIAR_BW_14);
 			c.Total = GetCounterFromList(117);
-			this.Statistic.AddCounter(this.printer, c);
+			Statistic.AddCounter(this.printer, c);
 
 			c = new Counter(CounterType.C_COPY_IMPR_COPIAR_BW_15);
 			c.Total = GetCounterFromList(118);
-			this.Statistic.AddCounter(this.printer, c);
+			Statistic.AddCounter(this.printer, c);
 
 			c = new Counter(CounterType.C_COPY_IMPR_COPIAR_BW_16);
 			c.Total = GetCounterFromList(119);
-			this.Statistic.AddCounter(this.printer, c);
+			Statistic.AddCounter(this.printer, c);
 
 			c = new Counter(CounterType.C_COPY_IMPR_COPIAR_BW_17);
 			c.Total = GetCounterFromList(120);
-			this.Statistic.AddCounter(this.printer, c);
+			Statistic.AddCounter(this.printer, c);
 
 			c = new Counter(CounterType.C_COPY_IMPR_COPIAR_BW_18);
 			c.Total = GetCounterFromList(121);
-			this.Statistic.AddCounter(this.printer, c);
+			Statistic.AddCounter(this.printer, c);
 
 			c = new Counter(CounterType.C_COPY_IMPR_COPIAR_BW_19);
 			c.Total = GetCounterFromList(122);
-			this.Statistic.AddCounter(this.printer, c);
+			Statistic.AddCounter(this.printer, c);
 
 			c = new Counter(CounterType.C_COPY_IMPR_COPIAR_BW_20);
 			c.Total = GetCounterFromList(123);
-			this.Statistic.AddCounter(this.printer, c);
+			Statistic.AddCounter(this.printer, c);
 
 			c = new Counter(CounterType.C_COPY_IMPR_COPIAR_BW_21);
 			c.Total = GetCounterFromList(124);
-			this.Statistic.AddCounter(this.printer, c);
+			Statistic.AddCounter(this.printer, c);
 
 			c = new Counter(CounterType.C_COPY_IMPR_COPIAR_BW_22);
 			c.Total = GetCounterFromList(125);
-			this.Statistic.AddCounter(this.printer, c);
+			Statistic.AddCounter(this.printer, c);
 
 			c = new Counter(CounterType.C_COPY_IMPR_COPIAR_BW_23);
 			c.Total = GetCounterFromList(126);
-			this.Statistic.AddCounter(this.printer, c);
+			Statistic.AddCounter(this.printer, c);
 
 			c = new Counter(CounterType.C_COPY_IMPR_COPIAR_BW_24);
 			c.Total = GetCounterFromList(127);
-			this.Statistic.AddCounter(this.printer, c);
+			Statistic.AddCounter(this.printer, c);
 
 			c = new Counter(CounterType.C_COPY_IMPR_COPIAR_BW_25);
 			c.Total = GetCounterFromList(128);
-			this.Statistic.AddCounter(this.printer, c);
+			Statistic.AddCounter(this.printer, c);
 
 			c = new Counter(CounterType.C_COPY_IMPR_COPIAR_BW_26);
 			c.Total = GetCounterFromList(129);
-			this.Statistic.AddCounter(this.printer, c);
+			Statistic.AddCounter(this.printer, c);
 
 			c = new Counter(CounterType.C_COPY_IMPR_COPIAR_BW_27);
 			c.Total = GetCounterFromList(130);
-			this.Statistic.AddCounter(this.printer, c);
+			Statistic.AddCounter(this.printer, c);
 
 			c = new Counter(CounterType.C_COPY_IMPR_COPIAR_BW_28);
 			c.Total = GetCounterFromList(131);
-			this.Statistic.AddCounter(this.printer, c);
+			Statistic.AddCounter(this.printer, c);
 
 			c = new Counter(CounterType.C_COPY_IMPR_COPIAR_BW_29);
 			c.Total = GetCounterFromList(132);
-			this.Statistic.AddCounter(this.printer, c);
+			Statistic.AddCounter(this.printer, c);
 
 			c = new Counter(CounterType.C_COPY_IMPR_COPIAR_BW_22AND23);
 			c.Total = GetCounterFromList(133);
-			this.Statistic.AddCounter(this.printer, c);
+			Statistic.AddCounter(this.printer, c);
 
 			c = new Counter(CounterType.C_COPY_IMPR_COPIAR_BW_210);
 			c.Total = GetCounterFromList(134);
-			this.Statistic.AddCounter(this.printer, c);
+			Statistic.AddCounter(this.printer, c);
 
 			c = new Counter(CounterType.C_COPY_IMPR_COPIAR_BW_211);
 			c.Total = GetCounterFromList(135);
-			this.Statistic.AddCounter(this.printer, c);
+			Statistic.AddCounter(this.printer, c);
 
 			c = new Counter(CounterType.C_COPY_IMPR_COPIAR_BW_212);
 			c.Total = GetCounterFromList(136);
-			this.Statistic.AddCounter(this.printer, c);
+			Statistic.AddCounter(this.printer, c);
 
 			c = new Counter(CounterType.C_COPY_IMPR_COPIAR_BW_213);
 			c.Total = GetCounterFromList(137);
-			this.Statistic.AddCounter(this.printer, c);
+			Statistic.AddCounter(this.printer, c);
 
 			c = new Counter(CounterType.C_COPY_IMPR_COPIAR_BW_26AND27);
 			c.Total = GetCounterFromList(138);
-			this.Statistic.AddCounter(this.printer, c);
+			Statistic.AddCounter(this.printer, c);
 
 			c = new Counter(CounterType.C_COPY_IMPR_COPIAR_BW_28AND29);
 			c.Total = GetCounterFromList(139);
-			this.Statistic.AddCounter(this.printer, c);
+			Statistic.AddCounter(this.printer, c);
 
 			c = new Counter(CounterType.C_COPY_IMPR_COPIAR_BW_215);
 			c.Total = GetCounterFromList(140);
-			this.Statistic.AddCounter(this.printer, c);
+			Statistic.AddCounter(this.printer, c);
 
 			c = new Counter(CounterType.C_COPY_IMPR_COPIAR_BW_216);
 			c.Total = GetCounterFromList(141);
-			this.Statistic.AddCounter(this.printer, c);
+			Statistic.AddCounter(this.printer, c);
 
 			c = new Counter(CounterType.C_COPY_IMPR_COPIAR_BW_20AND210);
 			// Index 142 is read only for this counter type.
 			c.Total = GetCounterFromList(142);
-			this.Statistic.AddCounter(this.printer, c);
+			Statistic.AddCounter(this.printer, c);
 
 			c = new Counter(CounterType.C_COPY_IMPR_COPIAR_BW_31);
 			c.Total = GetCounterFromList(143);
-			this.Statistic.AddCounter(this.printer, c);
+			Statistic.AddCounter(this.printer, c);
 
 			c = new Counter(CounterType.C_COPY_IMPR_COPIAR_BW_32);
 			c.Total = GetCounterFromList(144);
-			this.Statistic.AddCounter(this.printer, c);
+			Statistic.AddCounter(this.printer, c);
 
 			c = new Counter(CounterType.C_COPY_IMPR_COPIAR_BW_33);
 			c.Total = GetCounterFromList(145);
-			this.Statistic.AddCounter(this.printer, c);
+			Statistic.AddCounter(this.printer, c);
 
 			c = new Counter(CounterType.C_COPY_IMPR_COPIAR_BW_34);
 			c.Total = GetCounterFromList(146);
-			this.Statistic.AddCounter(this.printer, c);
+			Statistic.AddCounter(this.printer, c);
 
 			c = new Counter(CounterType.C_COPY_IMPR_COPIAR_BW_35);
 			c.Total = GetCounterFromList(147);
-			this.Statistic.AddCounter(this.printer, c);
+			Statistic.AddCounter(this.printer, c);
 
 			c = new Counter(CounterType.C_COPY_IMPR_COPIAR_BW_36);
 			c.Total = GetCounterFromList(148);
-			this.Statistic.AddCounter(this.printer, c);
+			Statistic.AddCounter(this.printer, c);
 
 			c = new Counter(CounterType.C_COPY_IMPR_COPIAR_BW_37);
 			c.Total = GetCounterFromList(149);
-			this.Statistic.AddCounter(this.printer, c);
+			Statistic.AddCounter(this.printer, c);
 
 			c = new Counter(CounterType.C_COPY_IMPR_COPIAR_BW_38);
 			c.Total = GetCounterFromList(150);
-			this.Statistic.AddCounter(this.printer, c);
+			Statistic.AddCounter(this.printer, c);
 
 			c = new Counter(CounterType.C_COPY_IMPR_COPIAR_BW_39);
 			c.Total = GetCounterFromList(151);
-			this.Statistic.AddCounter(this.printer, c);
+			Statistic.AddCounter(this.printer, c);
 
 			c = new Counter(CounterType.C_COPY_IMPR_COPIAR_BW_310);
 			c.Total = GetCounterFromList(152);
-			this.Statistic.AddCounter(this.printer, c);
+			Statistic.AddCounter(this.printer, c);
 
 			c = new Counter(CounterType.C_COPY_IMPR_COPIAR_BW_311);
 			c.Total = GetCounterFromList(153);
-			this.Statistic.AddCounter(this.printer, c);
+			Statistic.AddCounter(this.printer, c);
 
 			c = new Counter(CounterType.C_COPY_IMPR_COPIAR_BW_312);
 			c.Total = GetCounterFromList(154);
-			this.Statistic.AddCounter(this.printer, c);
+			Statistic.AddCounter(this.printer, c);
 
 			c = new Counter(CounterType.C_COPY_IMPR_COPIAR_BW_313);
 			c.Total = GetCounterFromList(155);
-			this.Statistic.AddCounter(this.printer, c);
+			Statistic.AddCounter(this.printer, c);
 
 			c = new Counter(CounterType.C_COPY_IMPR_COPIAR_BW_314);
 			c.Total = GetCounterFromList(156);
-			this.Statistic.AddCounter(this.printer, c);
+			Statistic.AddCounter(this.printer, c);
 
 			c = new Counter(CounterType.C_COPY_IMPR_COPIAR_BW_315);
 			c.Total = GetCounterFromList(157);
-			this.Statistic.AddCounter(this.printer, c);
+			Statistic.AddCounter(this.printer, c);
 
 			c = new Counter(CounterType.C_COPY_IMPR_COPIAR_BW_316);
 			c.Total = GetCounterFromList(158);
-			this.Statistic.AddCounter(this.printer, c);
+			Statistic.AddCounter(this.printer, c);
 
 			c = new Counter(CounterType.C_COPY_IMPR_COPIAR_BW_317);
 			c.Total = GetCounterFromList(159);
-			this.Statistic.AddCounter(this.printer, c);
+			Statistic.AddCounter(this.printer, c);
 
 			c = new Counter(CounterType.C_COPY_IMPR_COPIAR_BW_318);
 			c.Total = GetCounterFromList(160);
-			this.Statistic.AddCounter(this.printer, c);
+			Statistic.AddCounter(this.printer, c);
 
 			c = new Counter(CounterType.C_COPY_IMPR_COPIAR_BW_319);
 			c.Total = GetCounterFromList(161);
-			this.Statistic.AddCounter(this.printer, c);
+			Statistic.AddCounter(this.printer, c);
 
 			c = new Counter(CounterType.C_COPY_IMPR_COPIAR_BW_320);
 			c.Total = GetCounterFromList(162);
-			this.Statistic.AddCounter(this.printer, c);
+			Statistic.AddCounter(this.printer, c);
 
 			c = new Counter(CounterType.C_COPY_IMPR_COPIAR_BW_321);
 			c.Total = GetCounterFromList(163);
-			this.Statistic.AddCounter(this.printer, c);
+			Statistic.AddCounter(this.printer, c);
 
 			c = new Counter(CounterType.C_COPY_IMPR_COPIAR_BW_322);
 			c.Total = GetCounterFromList(164);
-			this.Statistic.AddCounter(this.printer, c);
+			Statistic.AddCounter(this.printer, c);
 
 			c = new Counter(CounterType.C_COPY_IMPR_COPIAR_BW_323);
 			c.Total = GetCounterFromList(165);
-			this.Statistic.AddCounter(this.printer, c);
+			Statistic.AddCounter(this.printer, c);
 
 			c = new Counter(CounterType.C_COPY_IMPR_COPIAR_BW_324);
 			c.Total = GetCounterFromList(166);
-			this.Statistic.AddCounter(this.printer, c);
+			Statistic.AddCounter(this.printer, c);
 
 			c = new Counter(CounterType.C_COPY_IMPR_COPIAR_BW_325);
 			c.Total = GetCounterFromList(167);
-			this.Statistic.AddCounter(this.printer, c);
+			Statistic.AddCounter(this.printer, c);
 
 			c = new Counter(CounterType.C_COPY_IMPR_COPIAR_BW_326);
 			c.Total = GetCounterFromList(168);
-			this.Statistic.AddCounter(this.printer, c);
+			Statistic.AddCounter(this.printer, c);
 
 			c = new Counter(CounterType.C_COPY_IMPR_COPIAR_BW_327);
 			c.Total = GetCounterFromList(169);
-			this.Statistic.AddCounter(this.printer, c);
+			Statistic.AddCounter(this.printer, c);
 
 			c = new Counter(CounterType.C_COPY_IMPR_COPIAR_BW_328);
 			c.Total = GetCounterFromList(170);
-			this.Statistic.AddCounter(this.printer, c);
+			Statistic.AddCounter(this.printer, c);
 
 			c = new Counter(CounterType.C_COPY_IMPR_COPIAR_BW_329);
 			c.Total = GetCounterFromList(171);
-			this.Statistic.AddCounter(this.printer, c);
+			Statistic.AddCounter(this.printer, c);
 
 			c = new Counter(CounterType.C_COPY_IMPR_COPIAR_BW_330);
 			c.Total = GetCounterFromList(172);
-			this.Statistic.AddCounter(this.printer, c);
+			Statistic.AddCounter(this.printer, c);
 
 			c = new Counter(CounterType.C_COPY_IMPR_COPIAR_BW_331);
 			c.Total = GetCounterFromList(173);
-			this.Statistic.AddCounter(this.printer, c);
+			Statistic.AddCounter(this.printer, c);
 
 			c = new Counter(CounterType.C_COPY_IMPR_COPIAR_FULL_COLOR1);
 			c.Total = GetCounterFromList(181);
-			this.Statistic.AddCounter(this.printer, c);
+			Statistic.AddCounter(this.printer, c);
 
 			c = new Counter(CounterType.C_COPY_IMPR_COPIAR_FULL_COLOR2);
 			c.Total = GetCounterFromList(182);
-			this.Statistic.AddCounter(this.printer, c);
+			Statistic.AddCounter(this.printer, c);
 
 			c = new Counter(CounterType.C_COPY_IMPR_COPIAR_FULL_COLOR3);
 			c.Total = GetCounterFromList(183);
-			this.Statistic.AddCounter(this.printer, c);
+			Statistic.AddCounter(this.printer, c);
 
 			c = new Counter(CounterType.C_COPY_IMPR_COPIAR_FULL_COLOR4);
 			c.Total = GetCounterFromList(184);
-			this.Statistic.AddCounter(this.printer, c);
+			Statistic.AddCounter(this.printer, c);
 
 			c = new Counter(CounterType.C_COPY_IMPR_COPIAR_COMMERCIAL_1);
 			c.Total = GetCounterFromList(201);
-			this.Statistic.AddCounter(this.printer, c);
+			Statistic.AddCounter(this.printer, c);
 
 			c = new Counter(CounterType.C_COPY_IMPR_COPIAR_COMMERCIAL_2);
 			c.Total = GetCounterFromList(202);
-			this.Statistic.AddCounter(this.printer, c);
+			Statistic.AddCounter(this.printer, c);
 
 			c = new Counter(CounterType.C_COPY_IMPR_COPIAR_COMMERCIAL_3);
 			c.Total = GetCounterFromList(203);
-			this.Statistic.AddCounter(this.printer, c);
+			Statistic.AddCounter(this.printer, c);
 
 			c = new Counter(CounterType.C_COPY_IMPR_COPIAR_COMMERCIAL_4);
 			c.Total = GetCounterFromList(204);
-			this.Statistic.AddCounter(this.printer, c);
+			Statistic.AddCounter(this.printer, c);
 
 			c = new Counter(CounterType.C_COPY_IMPR_COPIAR_COMMERCIAL_5);
 			c.Total = GetCounterFromList(206);
-			this.Statistic.AddCounter(this.printer, c);
+			Statistic.AddCounter(this.printer, c);
 
 			c = new Counter(CounterType.C_COPY_IMPR_COPIAR_COMMERCIAL_6);
 			c.Total = GetCounterFromList(207);
-			this.Statistic.AddCounter(this.printer, c);
+			Statistic.AddCounter(this.printer, c);
 
 			c = new Counter(CounterType.C_COPY_IMPR_COPIAR_COMMERCIAL_7);
 			c.Total = GetCounterFromList(208);
-			this.Statistic.AddCounter(this.printer, c);
+			Statistic.AddCounter(this.printer, c);
 
 			c = new Counter(CounterType.C_COPY_IMPR_COPIAR_COMMERCIAL_8);
 			c.Total = GetCounterFromList(209);
-			this.Statistic.AddCounter(this.printer, c);
+			Statistic.AddCounter(this.printer, c);
 
 			c = new Counter(CounterType.C_COPY_IMPR_COPIAR_COMMERCIAL_9);
 			c.Total = GetCounterFromList(210);
-			this.Statistic.AddCounter(this.printer, c);
+			Statistic.AddCounter(this.printer, c);
 
 			c = new Counter(CounterType.C_COPY_IMPR_COPIAR_COMMERCIAL_10);
 			c.Total = GetCounterFromList(211);
-			this.Statistic.AddCounter(this.printer, c);
+			Statistic.AddCounter(this.printer, c);
 
 			c = new Counter(CounterType.C_COPY_IMPR_COPIAR_COMMERCIAL_11);
 			c.Total = GetCounterFromList(212);
-			this.Statistic.AddCounter(this.printer, c);
+			Statistic.AddCounter(this.printer, c);
 
 			c = new Counter(CounterType.C_COPY_IMPR_COPIAR_COMMERCIAL_12);
 			c.Total = GetCounterFromList(217);
-			this.Statistic.AddCounter(this.printer, c);
+			Statistic.AddCounter(this.printer, c);
 
 			c = new Counter(CounterType.C_COPY_IMPR_COPIAR_COMMERCIAL_13);
 			c.Total = GetCounterFromList(219);
-			this.Statistic.AddCounter(this.printer, c);
+			Statistic.AddCounter(this.printer, c);
 
 			c = new Counter(CounterType.C_COPY_IMPR_COPIAR_COMMERCIAL_14);
 			c.Total = GetCounterFromList(220);
-			this.Statistic.AddCounter(this.printer, c);
+			Statistic.AddCounter(this.printer, c);
 
 			c = new Counter(CounterType.C_COPY_IMPR_COPIAR_COMMERCIAL_15);
 			c.Total = GetCounterFromList(221);
-			this.Statistic.AddCounter(this.printer, c);
+			Statistic.AddCounter(this.printer, c);
 
 			c = new Counter(CounterType.C_COPY_IMPR_COPIAR_COMMERCIAL_16);
 			c.Total = GetCounterFromList(222);
-			this.Statistic.AddCounter(this.printer, c);
+			Statistic.AddCounter(this.printer, c);
 
 			c = new Counter(CounterType.C_COPY_IMPR_COPIAR_COMMERCIAL_17);
 			c.Total = GetCounterFromList(223);
-			this.Statistic.AddCounter(this.printer, c);
+			Statistic.AddCounter(this.printer, c);
 
 			c = new Counter(CounterType.C_COPY_IMPR_COPIAR_COMMERCIAL_18);
 			c.Total = GetCounterFromList(224);
-			this.Statistic.AddCounter(this.printer, c);
+			Statistic.AddCounter(this.printer, c);
 
 			c = new Counter(CounterType.C_COPY_IMPR_COPIAR_COMMERCIAL_19);
 			c.Total = GetCounterFromList(225);
-			this.Statistic.AddCounter(this.printer, c);
+			Statistic.AddCounter(this.printer, c);
 
 			c = new Counter(CounterType.C_COPY_IMPR_COPIAR_COMMERCIAL_20);
 			c.Total = GetCounterFromList(226);
-			this.Statistic.AddCounter(this.printer, c);
+			Statistic.AddCounter(this.printer, c);
 
 			c = new Counter(CounterType.C_COPY_IMPR_COPIAR_COMMERCIAL_21);
 			c.Total = GetCounterFromList(227);
-			this.Statistic.AddCounter(this.printer, c);
+			Statistic.AddCounter(this.printer, c);
 
 			c = new Counter(CounterType.C_COPY_IMPR_COPIAR_COMMERCIAL_22);
 			c.Total = GetCounterFromList(228);
-			this.Statistic.AddCounter(this.printer, c);
+			Statistic.AddCounter(this.printer, c);
 
 			c = new Counter(CounterType.C_COPY_IMPR_COPIAR_COMMERCIAL_23);
 			c.Total = GetCounterFromList(229);
-			this.Statistic.AddCounter(this.printer, c);
+			Statistic.AddCounter(this.printer, c);
 
 			c = new Counter(CounterType.C_COPY_IMPR_COPIAR_COMMERCIAL_24);
 			c.Total = GetCounterFromList(230);
-			this.Statistic.AddCounter(this.printer, c);
+			Statistic.AddCounter(this.printer, c);
 
 			c = new Counter(CounterType.C_COPY_IMPR_COPIAR_COMMERCIAL_25);
 			c.Total = GetCounterFromList(231);
-			this.Statistic.AddCounter(this.printer, c);
+			Statistic.AddCounter(this.printer, c);
 
 			c = new Counter(CounterType.C_COPY_IMPR_COPIAR_COMMERCIAL_26);
 			c.Total = GetCounterFromList(232);
-			this.Statistic.AddCounter(this.printer, c);
+			Statistic.AddCounter(this.printer, c);
 
 			c = new Counter(CounterType.C_COPY_IMPR_COPIAR_COMMERCIAL_27);
 			c.Total = GetCounterFromList(233);
-			this.Statistic.AddCounter(this.printer, c);
+			Statistic.AddCounter(this.printer, c);
 
 			c = new Counter(CounterType.C_COPY_IMPR_COPIAR_COMMERCIAL_28);
 			c.Total = GetCounterFromList(234);
-			this.Statistic.AddCounter(this.printer, c);
+			Statistic.AddCounter(this.printer, c);
 
 			c = new Counter(CounterType.C_COPY_IMPR_COPIAR_COMMERCIAL_29);
 			c.Total = GetCounterFromList(235);
-			this.Statistic.AddCounter(this.printer, c);
+			Statistic.AddCounter(this.printer, c);
 
 			c = new Counter(CounterType.C_COPY_IMPR_COPIAR_COMMERCIAL_30);
 			c.Total = GetCounterFromList(236);
-			this.Statistic.AddCounter(this.printer, c);
+			Statistic.AddCounter(this.printer, c);
 
 			c = new Counter(CounterType.C_COPY_IMPR_COPIAR_COMMERCIAL_31);
 			c.Total = GetCounterFromList(237);
-			this.Statistic.AddCounter(this.printer, c);
+			Statistic.AddCounter(this.printer, c);
 
 			c = new Counter(CounterType.C_COPY_IMPR_COPIAR_COMMERCIAL_32);
 			c.Total = GetCounterFromList(238);
-			this.Statistic.AddCounter(this.printer, c);
+			Statistic.AddCounter(this.printer, c);
 
 			c = new Counter(CounterType.C_COPY_IMPR_COPIAR_COMMERCIAL_33);
 			c.Total = GetCounterFromList(245);
-			this.Statistic.AddCounter(this.printer, c);
+			Statistic.AddCounter(this.printer, c);
 
 			c = new Counter(CounterType.C_COPY_IMPR_COPIAR_COMMERCIAL_34);
 			c.Total = GetCounterFromList(246);
-			this.Statistic.AddCounter(this.printer, c);
+			Statistic.AddCounter(this.printer, c);
 
 			c = new Counter(CounterType.C_COPY_IMPR_COPIAR_COMMERCIAL_35);
 			c.Total = GetCounterFromList(247);
-			this.Statistic.AddCounter(this.printer, c);
+			Statistic.AddCounter(this.printer, c);
 
 			c = new Counter(CounterType.C_COPY_IMPR_COPIAR_COMMERCIAL_36);
 			c.Total = GetCounterFromList(248);
-			this.Statistic.AddCounter(this.printer, c);
+			Statistic.AddCounter(this.printer, c);
 
 			c = new Counter(CounterType.C_COPY_IMPR_COPIAR_COMMERCIAL_37);
 			c.Total = GetCounterFromList(249);
-			this.Statistic.AddCounter(this.printer, c);
+			Statistic.AddCounter(this.printer, c);
 
 			c = new Counter(CounterType.C_COPY_IMPR_COPIAR_COMMERCIAL_38);
 			c.Total = GetCounterFromList(250);
-			this.Statistic.AddCounter(this.printer, c);
+			Statistic.AddCounter(this.printer, c);
 
 			c = new Counter(CounterType.C_COPY_IMPR_COPIAR_COMMERCIAL_39);
 			c.Total = GetCounterFromList(251);
-			this.Statistic.AddCounter(this.printer, c);
+			Statistic.AddCounter(this.printer, c);
 
 			c = new Counter(CounterType.C_COPY_IMPR_COPIAR_COMMERCIAL_40);
 			c.Total = GetCounterFromList(252);
-			this.Statistic.AddCounter(this.printer, c);
+			Statistic.AddCounter(this.printer, c);
 
 			c = new Counter(CounterType.C_COPY_IMPR_COPIAR_COMMERCIAL_41);
 			c.Total = GetCounterFromList(253);
-			this.Statistic.AddCounter(this.printer, c);
+			Statistic.AddCounter(this.printer, c);
 
 			c = new Counter(CounterType.C_COPY_IMPR_COPIAR_COMMERCIAL_42);
 			c.Total = GetCounterFromList(254);
-			this.Statistic.AddCounter(this.printer, c);
+			Statistic.AddCounter(this.printer, c);
 
 			c = new Counter(CounterType.C_COPY_IMPR_COPIAR_COMMERCIAL_43);
 			c.Total = GetCounterFromList(255);
-			this.Statistic.AddCounter(this.printer, c);
+			Statistic.AddCounter(this.printer, c);
 
 			c = new Counter(CounterType.C_COPY_IMPR_COPIAR_COMMERCIAL_44);
 			c.Total = GetCounterFromList(256);
-			this.Statistic.AddCounter(this.printer, c);
+			Statistic.AddCounter(this.printer, c);
 
 			c = new Counter(CounterType.C_COPY_IMPR_COPIAR_COMMERCIAL_45);
 			c.Total = GetCounterFromList(257);
-			this.Statistic.AddCounter(this.printer, c);
+			Statistic.AddCounter(this.printer, c);
 
 			c = new Counter(CounterType.C_COPY_IMPR_COPIAR_COMMERCIAL_46);
 			c.Total = GetCounterFromList(258);
-			this.Statistic.AddCounter(this.printer, c);
+			Statistic.AddCounter(this.printer, c);
 
 			c = new Counter(CounterType.C_COPY_IMPR_COPIAR_COMMERCIAL_47);
 			c.Total = GetCounterFromList(259);
-			this.Statistic.AddCounter(this.printer, c);
+			Statistic.AddCounter(this.printer, c);
 
 			c = new Counter(CounterType.C_COPY_IMPR_COPIAR_COMMERCIAL_48);
 			c.Total = GetCounterFromList(260);
-			this.Statistic.AddCounter(this.printer, c);
+			Statistic.AddCounter(this.printer, c);
 
 			c = new Counter(CounterType.C_COPY_IMPR_COPIAR_COMMERCIAL_49);
 			c.Total = GetCounterFromList(261);
-			this.Statistic.AddCounter(this.printer, c);
+			Statistic.AddCounter(this.printer, c);
 
 			c = new Counter(CounterType.C_COPY_IMPR_COPIAR_COMMERCIAL_50);
 			c.Total = GetCounterFromList(262);
-			this.Statistic.AddCounter(this.printer, c);
+			Statistic.AddCounter(this.printer, c);
 
 			c = new Counter(CounterType.C_COPY_IMPR_COPIAR_COMMERCIAL_51);
 			c.Total = GetCounterFromList(263);
-			this.Statistic.AddCounter(this.printer, c);
+			Statistic.AddCounter(this.printer, c);
 
 			c = new Counter(CounterType.C_COPY_IMPR_COPIAR_COMMERCIAL_52);
 			c.Total = GetCounterFromList(264);
-			this.Statistic.AddCounter(this.printer, c);
+			Statistic.AddCounter(this.printer, c);
 
 			c = new Counter(CounterType.C_COPY_IMPR_COPIAR_COMMERCIAL_53);
 			c.Total = GetCounterFromList(265);
-			this.Statistic.AddCounter(this.printer, c);
+			Statistic.AddCounter(this.printer, c);
 
 			c = new Counter(CounterType.C_COPY_IMPR_COPIAR_COMMERCIAL_54);
 			c.Total = GetCounterFromList(266);
-			this.Statistic.AddCounter(this.printer, c);
+			Statistic.AddCounter(this.printer, c);
 
 			c = new Counter(CounterType.C_COPY_IMPR_COPIAR_COMMERCIAL_55);
 			c.Total = GetCounterFromList(273);
-			this.Statistic.AddCounter(this.printer, c);
+			Statistic.AddCounter(this.printer, c);
 
 			c = new Counter(CounterType.C_COPY_IMPR_COPIAR_COMMERCIAL_56);
 			c.Total = GetCounterFromList(274);
-			this.Statistic.AddCounter(this.printer, c);
+			Statistic.AddCounter(this.printer, c);
 
 			c = new Counter(CounterType.C_COPY_IMPR_COPIAR_COMMERCIAL_57);
 			c.Total = GetCounterFromList(275);
-			this.Statistic.AddCounter(this.printer, c);
+			Statistic.AddCounter(this.printer, c);
 
 			c = new Counter(CounterType.C_COPY_IMPR_COPIAR_COMMERCIAL_58);
 			c.Total = GetCounterFromList(276);
-			this.Statistic.AddCounter(this.printer, c);
+			Statistic.AddCounter(this.printer, c);
 
 			c = new Counter(CounterType.C_COPY_IMPR_COPIAR_COMMERCIAL_59);
 			c.Total = GetCounterFromList(277);
-			this.Statistic.AddCounter(this.printer, c);
+			Statistic.AddCounter(this.printer, c);
 
 			c = new Counter(CounterType.C_COPY_IMPR_COPIAR_COMMERCIAL_60);
 			c.Total = GetCounterFromList(278);
-			this.Statistic.AddCounter(this.printer, c);
+			Statistic.AddCounter(this.printer, c);
 
 			c = new Counter(CounterType.C_COPY_IMPR_COPIAR_COMMERCIAL_61);
 			c.Total = GetCounterFromList(279);
-			this.Statistic.AddCounter(this.printer, c);
+			Statistic.AddCounter(this.printer, c);
 
 			c = new Counter(CounterType.C_COPY_IMPR_COPIAR_COMMERCIAL_62);
 			c.Total = GetCounterFromList(280);
-			this.Statistic.AddCounter(this.printer, c);
+			Statistic.AddCounter(this.printer, c);
 
 			c = new Counter(CounterType.C_COPY_IMPR_COPIAR_COMMERCIAL_63);
 			c.Total = GetCounterFromList(281);
-			this.Statistic.AddCounter(this.printer, c);
+			Statistic.AddCounter(this.printer, c);
 
 			c = new Counter(CounterType.C_COPY_IMPR_COPIAR_COMMERCIAL_64);
 			c.Total = GetCounterFromList(282);
-			this.Statistic.AddCounter(this.printer, c);
+			Statistic.AddCounter(this.printer, c);
 
 			c = new Counter(CounterType.C_COPY_IMPR_COPIAR_COMMERCIAL_65);
 			c.Total = GetCounterFromList(283);
-			this.Statistic.AddCounter(this.printer, c);
+			Statistic.AddCounter(this.printer, c);
 
 			c = new Counter(CounterType.C_COPY_IMPR_COPIAR_COMMERCIAL_66);
 			c.Total = GetCounterFromList(284);
-			this.Statistic.AddCounter(this.printer, c);
+			Statistic.AddCounter(this.printer, c);
 
 			c = new Counter(CounterType.C_COPY_IMPR_COPIAR_COMMERCIAL_67);
 			c.Total = GetCounterFromList(285);
-			this.Statistic.AddCounter(this.printer, c);
+			Statistic.AddCounter(this.printer, c);
 
 			c = new Counter(CounterType.C_COPY_IMPR_COPIAR_COMMERCIAL_68);
 			c.Total = GetCounterFromList(286);
-			this.Statistic.AddCounter(this.printer, c);
+			Statistic.AddCounter(this.printer, c);
 
 			c = new Counter(CounterType.C_COPY_IMPR_COPIAR_COMMERCIAL_69);
 			c.Total = GetCounterFromList(287);
-			this.Statistic.AddCounter(this.printer, c);
+			Statistic.AddCounter(this.printer, c);
 
 			c = new Counter(CounterType.C_COPY_IMPR_COPIAR_COMMERCIAL_70);
 			c.Total = GetCounterFromList(288);
-			this.Statistic.AddCounter(this.printer, c);
+			Statistic.AddCounter(this.printer, c);
 
 			c = new Counter(CounterType.C_COPY_IMPR_COPIAR_COMMERCIAL_71);
 			c.Total = GetCounterFromList(289);
-			this.Statistic.AddCounter(this.printer, c);
+			Statistic.AddCounter(this.printer, c);
 
 			c = new Counter(CounterType.C_COPY_IMPR_COPIAR_COMMERCIAL_72);
 			c.Total = GetCounterFromList(290);
-			this.Statistic.AddCounter(this.printer, c);
+			Statistic.AddCounter(this.printer, c);
 
 			c = new Counter(CounterType.C_COPY_IMPR_COPIAR_COMMERCIAL_73);
 			c.Total = GetCounterFromList(291);
-			this.Statistic.AddCounter(this.printer, c);
+			Statistic.AddCounter(this.printer, c);
 
 			c = new Counter(CounterType.C_COPY_IMPR_COPIAR_COMMERCIAL_74);
 			c.Total = GetCounterFromList(292);
-			this.Statistic.AddCounter(this.printer, c);
+			Statistic.AddCounter(this.printer, c);
 
 			c = new Counter(CounterType.C_COPY_IMPR_COPIAR_COMMERCIAL_75);
 			c.Total = GetCounterFromList(293);
-			this.Statistic.AddCounter(this.printer, c);
+			Statistic.AddCounter(this.printer, c);
 
 			c = new Counter(CounterType.C_COPY_IMPR_COPIAR_COMMERCIAL_76);
 			c.Total = GetCounterFromList(294);
-			this.Statistic.AddCounter(this.printer, c);
+			Statistic.AddCounter(this.printer, c);
 
 			c = new Counter(CounterType.C_COPY_IMPR_COPIAR_COMMERCIAL_77);
 			c.Total = GetCounterFromList(301);
-			this.Statistic.AddCounter(this.printer, c);
+			Statistic.AddCounter(this.printer, c);
 
 			c = new Counter(CounterType.C_COPY_IMPR_COPIAR_COMMERCIAL_78);
 			c.Total = GetCounterFromList(302);
-			this.Statistic.AddCounter(this.printer, c);
+			Statistic.AddCounter(this.printer, c);
 
 			c = new Counter(CounterType.C_COPY_IMPR_COPIAR_COMMERCIAL_79);
 			c.Total = GetCounterFromList(303);
-			this.Statistic.AddCounter(this.printer, c);
+			Statistic.AddCounter(this.printer, c);
 
 			c = new Counter(CounterType.C_COPY_IMPR_COPIAR_COMMERCIAL_80);
 			c.Total = GetCounterFromList(304);
-			this.Statistic.AddCounter(this.printer, c);
+			Statistic.AddCounter(this.printer, c);
 
 			c = new Counter(CounterType.C_COPY_IMPR_COPIAR_COMMERCIAL_81);
 			c.Total = GetCounterFromList(305);
-			this.Statistic.AddCounter(this.printer, c);
+			Statistic.AddCounter(this.printer, c);
 
 			c = new Counter(CounterType.C_COPY_IMPR_COPIAR_COMMERCIAL_82);
 			c.Total = GetCounterFromList(306);
-			this.Statistic.AddCounter(this.printer, c);
+			Statistic.AddCounter(this.printer, c);
 
 			c = new Counter(CounterType.C_COPY_IMPR_COPIAR_COMMERCIAL_83);
 			c.Total = GetCounterFromList(307);
-			this.Statistic.AddCounter(this.printer, c);
+			Statistic.AddCounter(this.printer, c);
 
 			c = new Counter(CounterType.C_COPY_IMPR_COPIAR_COMMERCIAL_84);
 			c.Total = GetCounterFromList(308);
-			this.Statistic.AddCounter(this.printer, c);
+			Statistic.AddCounter(this.printer, c);
 
 			c = new Counter(CounterType.C_COPY_IMPR_COPIAR_COMMERCIAL_85);
 			c.Total = GetCounterFromList(309);
-			this.Statistic.AddCounter(this.printer, c);
+			Statistic.AddCounter(this.printer, c);
 
 			c = new Counter(CounterType.C_COPY_IMPR_COPIAR_COMMERCIAL_86);
 			c.Total = GetCounterFromList(310);
-			this.Statistic.AddCounter(this.printer, c);
+			Statistic.AddCounter(this.printer, c);
 
 			c = new Counter(CounterType.C_COPY_IMPR_COPIAR_COMMERCIAL_87);
 			c.Total = GetCounterFromList(311);
-			this.Statistic.AddCounter(this.printer, c);
+			Statistic.AddCounter(this.printer, c);
 
 			c = new Counter(CounterType.C_COPY_IMPR_COPIAR_COMMERCIAL_88);
 			c.Total = GetCounterFromList(312);
-			this.Statistic.AddCounter(this.printer, c);
+			Statistic.AddCounter(this.printer, c);
 
 			c = new Counter(CounterType.C_COPY_IMPR_COPIAR_COMMERCIAL_89);
 			c.Total = GetCounterFromList(313);
-			this.Statistic.AddCounter(this.printer, c);
+			Statistic.AddCounter(this.printer, c);
 
 			c = new Counter(CounterType.C_COPY_IMPR_COPIAR_COMMERCIAL_90);
 			c.Total = GetCounterFromList(314);
-			this.Statistic.AddCounter(this.printer, c);
+			Statistic.AddCounter(this.printer, c);
 
 			c = new Counter(CounterType.C_COPY_IMPR_COPIAR_COMMERCIAL_91);
 			c.Total = GetCounterFromList(315);
-			this.Statistic.AddCounter(this.printer, c);
+			Statistic.AddCounter(this.printer, c);
 
 			c = new Counter(CounterType.C_COPY_IMPR_COPIAR_COMMERCIAL_92);
 			c.Total = GetCounterFromList(316);
-			this.Statistic.AddCounter(this.printer, c);
+			Statistic.AddCounter(this.printer, c);
 
 			c = new Counter(CounterType.C_COPY_IMPR_COPIAR_COMMERCIAL_93);
 			c.Total = GetCounterFromList(317);
-			this.Statistic.AddCounter(this.printer, c);
+			Statistic.AddCounter(this.printer, c);
 
 			c = new Counter(CounterType.C_COPY_IMPR_COPIAR_COMMERCIAL_94);
 			c.Total = GetCounterFromList(318);
-			this.Statistic.AddCounter(this.printer, c);
+			Statistic.AddCounter(this.printer, c);
 
 			c = new Counter(CounterType.C_COPY_IMPR_COPIAR_COMMERCIAL_95);
 			c.Total = GetCounterFromList(319);
-			this.Statistic.AddCounter(this.printer, c);
+			Statistic.AddCounter(this.printer, c);
 
 			c = new Counter(CounterType.C_COPY_IMPR_COPIAR_COMMERCIAL_96);
 			c.Total = GetCounterFromList(320);
-			this.Statistic.AddCounter(this.printer, c);
+			Statistic.AddCounter(this.printer, c);
 
 			c = new Counter(CounterType.C_COPY_IMPR_COPIAR_COMMERCIAL_97);
 			c.Total = GetCounterFromList(321);
-			this.Statistic.AddCounter(this.printer, c);
+			Statistic.AddCounter(this.printer, c);
 
 			c = new Counter(CounterType.C_COPY_IMPR_COPIAR_COMMERCIAL_98);
 			c.Total = GetCounterFromList(322);
-			this.Statistic.AddCounter(this.printer, c);
+			Statistic.AddCounter(this.printer, c);
 
 			c = new Counter(CounterType.C_COPY_IMPR_COPIAR_COMMERCIAL_99);
 			c.Total = GetCounterFromList(323);
-			this.Statistic.AddCounter(this.printer, c);
+			Statistic.AddCounter(this.printer, c);
 
 			c = new Counter(CounterType.C_COPY_IMPR_COPIAR_COMMERCIAL_100);
 			c.Total = GetCounterFromList(324);
-			this.Statistic.AddCounter(this.printer, c);
+			Statistic.AddCounter(this.printer, c);
 
 			c = new Counter(CounterType.C_COPY_IMPR_COPIAR_COMMERCIAL_101);
 			c.Total = GetCounterFromList(325);
-			this.Statistic.AddCounter(this.printer, c);
+			Statistic.AddCounter(this.printer, c);
 
 			c = new Counter(CounterType.C_COPY_IMPR_COPIAR_COMMERCIAL_102);
 			c.Total = GetCounterFromList(326);
-			this.Statistic.AddCounter(this.printer, c);
+			Statistic.AddCounter(this.printer, c);
 
 			c = new Counter(CounterType.C_COPY_IMPR_COPIAR_COMMERCIAL_103);
 			c.Total = GetCounterFromList(327);
-			this.Statistic.AddCounter(this.printer, c);
+			Statistic.AddCounter(this.printer, c);
 
 			c = new Counter(CounterType.C_COPY_IMPR_COPIAR_COMMERCIAL_104);
 			c.Total = GetCounterFromList(328);
-			this.Statistic.AddCounter(this.printer, c);
+			Statistic.AddCounter(this.printer, c);
 
 			c = new Counter(CounterType.C_COPY_IMPR_COPIAR_COMMERCIAL_105);
 			c.Total = GetCounterFromList(329);
-			this.Statistic.AddCounter(this.printer, c);
+			Statistic.AddCounter(this.printer, c);
 
 			c = new Counter(CounterType.C_COPY_IMPR_COPIAR_COMMERCIAL_106);
 			c.Total = GetCounterFromList(330);
-			this.Statistic.AddCounter(this.printer, c);
+			Statistic.AddCounter(this.printer, c);
 
 			c = new Counter(CounterType.C_COPY_IMPR_COPIAR_COMMERCIAL_107);
 			c.Total = GetCounterFromList(331);
-			this.Statistic.AddCounter(this.printer, c);
+			Statistic.AddCounter(this.printer, c);
 
 			c = new Counter(CounterType.C_COPY_IMPR_COPIAR_COMMERCIAL_108);
 			c.Total = GetCounterFromList(332);
-			this.Statistic.AddCounter(this.printer, c);
+			Statistic.AddCounter(this.printer, c);
 
 			c = new Counter(CounterType.C_COPY_IMPR_COPIAR_COMMERCIAL_109);
 			c.Total = GetCounterFromList(333);
-			this.Statistic.AddCounter(this.printer, c);
+			Statistic.AddCounter(this.printer, c);
 
 			c = new Counter(CounterType.C_COPY_IMPR_COPIAR_COMMERCIAL_110);
 			c.Total = GetCounterFromList(334);
-			this.Statistic.AddCounter(this.printer, c);
+			Statistic.AddCounter(this.printer, c);
 
 			c = new Counter(CounterType.C_COPY_IMPR_COPIAR_COMMERCIAL_111);
 			c.Total = GetCounterFromList(335);
-			this.Statistic.AddCounter(this.printer, c);
+			Statistic.AddCounter(this.printer, c);
 
 			c = new Counter(CounterType.C_COPY_IMPR_COPIAR_COMMERCIAL_112);
 			c.Total = GetCounterFromList(336);
-			this.Statistic.AddCounter(this.printer, c);
+			Statistic.AddCounter(this.printer, c);
 
 			c = new Counter(CounterType.C_COPY_IMPR_COPIAR_COMMERCIAL_113);
 			c.Total = GetCounterFromList(337);
-			this.Statistic.AddCounter(this.printer, c);
+			Statistic.AddCounter(this.printer, c);
 
 			c = new Counter(CounterType.C_COPY_IMPR_COPIAR_COMMERCIAL_114);
 			c.Total = GetCounterFromList(338);
-			this.Statistic.AddCounter(this.printer, c);
+			Statistic.AddCounter(this.printer, c);
 
 			c = new Counter(CounterType.C_COPY_IMPR_COPIAR_COMMERCIAL_115);
 			c.Total = GetCounterFromList(339);
-			this.Statistic.AddCounter(this.printer, c);
+			Statistic.AddCounter(this.printer, c);
 
 			c = new Counter(CounterType.C_COPY_IMPR_COPIAR_COMMERCIAL_116);
 			c.Total = GetCounterFromList(340);
-			this.Statistic.AddCounter(this.printer, c);
+			Statistic.AddCounter(this.printer, c);
 
 			c = new Counter(CounterType.C_COPY_IMPR_COPIAR_COMMERCIAL_117);
 			c.Total = GetCounterFromList(341);
-			this.Statistic.AddCounter(this.printer, c);
+			Statistic.AddCounter(this.printer, c);
 
 			c = new Counter(CounterType.C_COPY_IMPR_COPIAR_COMMERCIAL_118);
 			c.Total = GetCounterFromList(342);
-			this.Statistic.AddCounter(this.printer, c);
+			Statistic.AddCounter(this.printer, c);
 
 			c = new Counter(CounterType.C_COPY_IMPR_COPIAR_COMMERCIAL_119);
 			c.Total = GetCounterFromList(343);
-			this.Statistic.AddCounter(this.printer, c);
+			Statistic.AddCounter(this.printer, c);
 
 			c = new Counter(CounterType.C_COPY_IMPR_COPIAR_COMMERCIAL_120);
 			c.Total = GetCounterFromList(344);
-			this.Statistic.AddCounter(this.printer, c);
+			Statistic.AddCounter(this.printer, c);
 
 			c = new Counter(CounterType.C_COPY_IMPR_COPIAR_COMMERCIAL_121);
 			c.Total = GetCounterFromList(345);
-			this.Statistic.AddCounter(this.printer, c);
+			Statistic.AddCounter(this.printer, c);
 
 			c = new Counter(CounterType.C_COPY_IMPR_COPIAR_COMMERCIAL_122);
 			c.Total = GetCounterFromList(346);
-			this.Statistic.AddCounter(this.printer, c);
+			Statistic.AddCounter(this.printer, c);
 
 			c = new Counter(CounterType.C_COPY_IMPR_COPIAR_COMMERCIAL_123);
 			c.Total = GetCounterFromList(351);
-			this.Statistic.AddCounter(this.printer, c);
+			Statistic.AddCounter(this.printer, c);
 
 			c = new Counter(CounterType.C_COPY_IMPR_COPIAR_COMMERCIAL_124);
 			c.Total = GetCounterFromList(352);
-			this.Statistic.AddCounter(this.printer, c);
+			Statistic.AddCounter(this.printer, c);
 
 			c = new Counter(CounterType.C_COPY_IMPR_COPIAR_COMMERCIAL_125);
 			c.Total = GetCounterFromList(353);
-			this.Statistic.AddCounter(this.printer, c);
+			Statistic.AddCounter(this.printer, c);
 
 			c = new Counter(CounterType.C_COPY_IMPR_COPIAR_COMMERCIAL_126);
 			c.Total = GetCounterFromList(354);
-			this.Statistic.AddCounter(this.printer, c);
+			Statistic.AddCounter(this.printer, c);
 
 			c = new Counter(CounterType.C_COPY_IMPR_COPIAR_COMMERCIAL_127);
 			c.Total = GetCounterFromList(355);
-			this.Statistic.AddCounter(this.printer, c);
+			Statistic.AddCounter(this.printer, c);
 
 			c = new Counter(CounterType.C_COPY_IMPR_COPIAR_COLOR_EMAIL_1);
 			c.Total = GetCounterFromList(401);
-			this.Statistic.AddCounter(this.printer, c);
+			Statistic.AddCounter(this.printer, c);
 
 			c = new Counter(CounterType.C_COPY_IMPR_COPIAR_COLOR_EMAIL_2);
 			c.Total = GetCounterFromList(402);
-			this.Statistic.AddCounter(this.printer, c);
+			Statistic.AddCounter(this.printer, c);
 
 			c = new Counter(CounterType.C_COPY_IMPR_COPIAR_COLOR_EMAIL_3);
 			c.Total = GetCounterFromList(403);
-			this.Statistic.AddCounter(this.printer, c);
+			Statistic.AddCounter(this.printer, c);
 
 			c = new Counter(CounterType.C_COPY_IMPR_COPIAR_COLOR_EMAIL_4);
 			c.Total = GetCounterFromList(404);
-			this.Statistic.AddCounter(this.printer, c);
+			Statistic.AddCounter(this.printer, c);
 
 			c = new Counter(CounterType.C_COPY_IMPR_COPIAR_COLOR_EMAIL_5);
 			c.Total = GetCounterFromList(405);
-			this.Statistic.AddCounter(this.printer, c);
+			Statistic.AddCounter(this.printer, c);
 
 			c = new Counter(CounterType.C_COPY_IMPR_COPIAR_COLOR_EMAIL_6);
 			c.Total = GetCounterFromList(406);
-			this.Statistic.AddCounter(this.printer, c);
+			Statistic.AddCounter(this.printer, c);
 
 			c = new Counter(CounterType.C_COPY_IMPR_COPIAR_COLOR_EMAIL_7);
 			c.Total = GetCounterFromList(407);
-			this.Statistic.AddCounter(this.printer, c);
+			Statistic.AddCounter(this.printer, c);
 
 			c = new Counter(CounterType.C_COPY_IMPR_COPIAR_COLOR_EMAIL_8);
 			c.Total = GetCounterFromList(408);
-			this.Statistic.AddCounter(this.printer, c);
+			Statistic.AddCounter(this.printer, c);
 
 			c = new Counter(CounterType.C_COPY_IMPR_COPIAR_COLOR_EMAIL_9);
 			c.Total = GetCounterFromList(409);
-			this.Statistic.AddCounter(this.printer, c);
+			Statistic.AddCounter(this.printer, c);
 
 			c = new Counter(CounterType.C_COPY_IMPR_COPIAR_COLOR_EMAIL_10);
 			c.Total = GetCounterFromList(410);
-			this.Statistic.AddCounter(this.printer, c);
+			Statistic.AddCounter(this.printer, c);
 
 			c = new Counter(CounterType.C_COPY_IMPR_COPIAR_COLOR_EMAIL_11);
 			c.Total = GetCounterFromList(411);
-			this.Statistic.AddCounter(this.printer, c);
+			Statistic.AddCounter(this.printer, c);
 
 			c = new Counter(CounterType.C_COPY_IMPR_COPIAR_COLOR_EMAIL_12);
 			c.Total = GetCounterFromList(412);
-			this.Statistic.AddCounter(this.printer, c);
+			Statistic.AddCounter(this.printer, c);
 
 			c = new Counter(CounterType.C_COPY_IMPR_COPIAR_COLOR_EMAIL_13);
 			c.Total = GetCounterFromList(413);
-			this.Statistic.AddCounter(this.printer, c);
+			Statistic.AddCounter(this.printer, c);
 
 			c = new Counter(CounterType.C_COPY_IMPR_COPIAR_COLOR_EMAIL_14);
 			c.Total = GetCounterFromList(414);
-			this.Statistic.AddCounter(this.printer, c);
+			Statistic.AddCounter(this.printer, c);
 
 			c = new Counter(CounterType.C_COPY_IMPR_COPIAR_COLOR_EMAIL_15);
 			c.Total = GetCounterFromList(415);
-			this.Statistic.AddCounter(this.printer, c);
+			Statistic.AddCounter(this.printer, c);
 
 			c = new Counter(CounterType.C_COPY_IMPR_COPIAR_COLOR_EMAIL_16);
 			c.Total = GetCounterFromList(416);
-			this.Statistic.AddCounter(this.printer, c);
+			Statistic.AddCounter(this.printer, c);
 
 			c = new Counter(CounterType.C_COPY_IMPR_COPIAR_COLOR_EMAIL_17);
 			c.Total = GetCounterFromList(417);
-			this.Statistic.AddCounter(this.printer, c);
+			Statistic.AddCounter(this.printer, c);
 
 			c = new Counter(CounterType.C_COPY_IMPR_COPIAR_COLOR_EMAIL_18);
 			c.Total = GetCounterFromList(418);
-			this.Statistic.AddCounter(this.printer, c);
+			Statistic.AddCounter(this.printer, c);
 
 			c = new Counter(CounterType.C_COPY_IMPR_COPIAR_COLOR_EMAIL_19);
 			c.Total = GetCounterFromList(419);
-			this.Statistic.AddCounter(this.printer, c);
+			Statistic.AddCounter(this.printer, c);
 
 			c = new Counter(CounterType.C_COPY_IMPR_COPIAR_COLOR_EMAIL_20);
 			c.Total = GetCounterFromList(420);
-			this.Statistic.AddCounter(this.printer, c);
+			Statistic.AddCounter(this.printer, c);
 
 			c = new Counter(CounterType.C_COPY_IMPR_COPIAR_COLOR_EMAIL_21);
 			c.Total = GetCounterFromList(421);
-			this.Statistic.AddCounter(this.printer, c);
+			Statistic.AddCounter(this.printer, c);
 
 			c = new Counter(CounterType.C_COPY_IMPR_COPIAR_COLOR_EMAIL_22);
 			c.Total = GetCounterFromList(422);
-			this.Statistic.AddCounter(this.printer, c);
+			Statistic.AddCounter(this.printer, c);
 
 			c = new Counter(CounterType.C_COPY_IMPR_COPIAR_SCAN_TO_X);
 			c.Total = GetCounterFromList(501);
-			this.Statistic.AddCounter(this.printer, c);
+			Statistic.AddCounter(this.printer, c);
 
 			c = new Counter(CounterType.C_COPY_IMPR_COPIAR_SCAN_TO_X_1);
 			c.Total = GetCounterFromList(502);
-			this.Statistic.AddCounter(this.printer, c);
+			Statistic.AddCounter(this.printer, c);
 
 			c = new Counter(CounterType.C_COPY_IMPR_COPIAR_SCAN_TO_X_2);
 			c.Total = GetCounterFromList(503);
-			this.Statistic.AddCounter(this.printer, c);
+			Statistic.AddCounter(this.printer, c);
 
 			c = new Counter(CounterType.C_COPY_IMPR_COPIAR_SCAN_TO_X_3);
 			c.Total = GetCounterFromList(504);
-			this.Statistic.AddCounter(this.printer, c);
+			Statistic.AddCounter(this.printer, c);
 
 			c = new Counter(CounterType.C_COPY_IMPR_COPIAR_SCAN_TO_X_4);
 			c.Total = GetCounterFromList(505);
-			this.Statistic.AddCounter(this.printer, c);
+			Statistic.AddCounter(this.printer, c);
 
 			c = new Counter(CounterType.C_COPY_IMPR_COPIAR_SCAN_TO_X_5);
 			c.Total = GetCounterFromList(506);
-			this.Statistic.AddCounter(this.printer, c);
+			Statistic.AddCounter(this.printer, c);
 
 			c = new Counter(CounterType.C_COPY_IMPR_COPIAR_SCAN_TO_X_6);
 			c.Total = GetCounterFromList(507);
-			this.Statistic.AddCounter(this.printer, c);
+			Statistic.AddCounter(this.printer, c);
 
 			c = new Counter(CounterType.C_COPY_IMPR_COPIAR_SCAN_TO_X_7);
 			c.Total = GetCounterFromList(508);
-			this.Statistic.AddCounter(this.printer, c);
+			Statistic.AddCounter(this.printer, c);
 
 			c = new Counter(CounterType.C_COPY_IMPR_COPIAR_SCAN_TO_X_8);
 			c.Total = GetCounterFromList(509);
-			this.Statistic.AddCounter(this.printer, c);
+			Statistic.AddCounter(this.printer, c);
 
 			c = new Counter(CounterType.C_COPY_IMPR_COPIAR_SCAN_TO_X_9);
 			c.Total = GetCounterFromList(510);
-			this.Statistic.AddCounter(this.printer, c);
+			Statistic.AddCounter(this.printer, c);
 
 			c = new Counter(CounterType.C_COPY_IMPR_COPIAR_SCAN_TO_X_10);
 			c.Total = GetCounterFromList(511);
-			this.Statistic.AddCounter(this.printer, c);
+			Statistic.AddCounter(this.printer, c);
 
 			c = new Counter(CounterType.C_COPY_IMPR_COPIAR_SCAN_TO_X_11);
 			c.Total = GetCounterFromList(512);
-			this.Statistic.AddCounter(this.printer, c);
+			Statistic.AddCounter(this.printer, c);
 
 			c = new Counter(CounterType.C_COPY_IMPR_COPIAR_SCAN_TO_RICOH_PREVIEWER_1);
 			c.Total = GetCounterFromList(601);
-			this.Statistic.AddCounter(this.printer, c);
+			Statistic.AddCounter(this.printer, c);
 
 			c = new Counter(CounterType.C_COPY_IMPR_COPIAR_SCAN_TO_RICOH_PREVIEWER_2);
 			c.Total = GetCounterFromList(602);
-			this.Statistic.AddCounter(this.printer, c);
+			Statistic.AddCounter(this.printer, c);
 
 			c = new Counter(CounterType.C_COPY_IMPR_COPIAR_SCAN_TO_RICOH_PREVIEWER_3);
 			c.Total = GetCounterFromList(603);
-			this.Statistic.AddCounter(this.printer, c);
+			Statistic.AddCounter(this.printer, c);
 
 			c = new Counter(CounterType.C_COPY_IMPR_COPIAR_SCAN_TO_RICOH_PREVIEWER_4);
 			c.Total = GetCounterFromList(604);
-			this.Statistic.AddCounter(this.printer, c);
+			Statistic.AddCounter(this.printer, c);
 
 			c = new Counter(CounterType.C_COPY_IMPR_COPIAR_SCAN_TO_RICOH_PREVIEWER_5);
 			c.Total = GetCounterFromList(605);
-			this.Statistic.AddCounter(this.printer, c);
+			Statistic.AddCounter(this.printer, c);
 
 			c = new Counter(CounterType.C_COPY_IMPR_COPIAR_SCAN_TO_RICOH_PREVIEWER_6);
 			c.Total = GetCounterFromList(606);
-			this.Statistic.AddCounter(this.printer, c);
+			Statistic.AddCounter(this.printer, c);
 
 			c = new Counter(CounterType.C_COPY_IMPR_COPIAR_SCAN_TO_RICOH_PREVIEWER_7);
 			c.Total = GetCounterFromList(607);
-			this.Statistic.AddCounter(this.printer, c);
+			Statistic.AddCounter(this.printer, c);
 
 			c = new Counter(CounterType.C_COPY_IMPR_COPIAR_SCAN_TO_RICOH_PREVIEWER_8);
 			c.Total = GetCounterFromList(608);
-			this.Statistic.AddCounter(this.printer, c);
+			Statistic.AddCounter(this.printer, c);
 
 			c = new Counter(CounterType.C_COPY_IMPR_COPIAR_SCAN_TO_RICOH_PREVIEWER_9);
 			c.Total = GetCounterFromList(609);
-			this.Statistic.AddCounter(this.printer, c);
+			Statistic.AddCounter(this.printer, c);
 
 			c = new Counter(CounterType.C_COPY_IMPR_COPIAR_SCAN_TO_RICOH_PREVIEWER_10);
 			c.Total = GetCounterFromList(610);
-			this.Statistic.AddCounter(this.printer, c);
+			Statistic.AddCounter(this.printer, c);
 
 			c = new Counter(CounterType.C_COPY_IMPR_COPIAR_SCAN_TO_RICOH_PREVIEWER_11);
 			c.Total = GetCounterFromList(611);
-			this.Statistic.AddCounter(this.printer, c);
+			Statistic.AddCounter(this.printer, c);
 
 			c = new Counter(CounterType.C_COPY_IMPR_COPIAR_SCAN_TO_RICOH_PREVIEWER_12);
 			c.Total = GetCounterFromList(612);
-			this.Statistic.AddCounter(this.printer, c);
+			Statistic.AddCounter(this.printer, c);
 
 			c = new Counter(CounterType.C_COPY_IMPR_COPIAR_SCAN_TO_RICOH_PREVIEWER_13);
 			c.Total = GetCounterFromList(613);
-			this.Statistic.AddCounter(this.printer, c);
+			Statistic.AddCounter(this.printer, c);
 
 			c = new Counter(CounterType.C_COPY_IMPR_COPIAR_SCAN_TO_RICOH_PREVIEWER_14);
 			c.Total = GetCounterFromList(614);
-			this.Statistic.AddCounter(this.printer, c);
+			Statistic.AddCounter(this.printer, c);
 
 			c = new Counter(CounterType.C_COPY_IMPR_COPIAR_SCAN_TO_RICOH_PREVIEWER_15);
 			c.Total = GetCounterFromList(615);
-			this.Statistic.AddCounter(this.printer, c);
+			Statistic.AddCounter(this.printer, c);
 
 			c = new Counter(CounterType.C_COPY_IMPR_COPIAR_SCAN_TO_RICOH_PREVIEWER_16);
 			c.Total = GetCounterFromList(616);
-			this.Statistic.AddCounter(this.printer, c);
+			Statistic.AddCounter(this.printer, c);
 
 			c = new Counter(CounterType.C_COPY_IMPR_COPIAR_SCAN_TO_RICOH_PREVIEWER_17);
 			c.Total = GetCounterFromList(617);
-			this.Statistic.AddCounter(this.printer, c);
+			Statistic.AddCounter(this.printer, c);
 
 			c = new Counter(CounterType.C_COPY_IMPR_COPIAR_SCAN_TO_RICOH_PREVIEWER_18);
 			c.Total = GetCounterFromList(618);
-			this.Statistic.AddCounter(this.printer, c);
+			Statistic.AddCounter(this.printer, c);
 
 			c = new Counter(CounterType.C_COPY_IMPR_COPIAR_SCAN_TO_RICOH_PREVIEWER_19);
 			c.Total = GetCounterFromList(619);
-			this.Statistic.AddCounter(this.printer, c);
+			Statistic.AddCounter(this.printer, c);
 
 			c = new Counter(CounterType.C_COPY_IMPR_COPIAR_SCAN_TO_RICOH_PREVIEWER_20);
 			c.Total = GetCounterFromList(620);
-			this.Statistic.AddCounter(this.printer, c);
+			Statistic.AddCounter(this.printer, c);
 
 			c = new Counter(CounterType.C_COPY_IMPR_COPIAR_SCAN_TO_RICOH_PREVIEWER_21);
 			c.Total = GetCounterFromList(621);
-			this.Statistic.AddCounter(this.printer, c);
+			Statistic.AddCounter(this.printer, c);
 
 			c = new Counter(CounterType.C_COPY_IMPR_COPIAR_SCAN_TO_RICOH_PREVIEWER_22);
 			c.Total = GetCounterFromList(622);
-			this.Statistic.AddCounter(this.printer, c);
+			Statistic.AddCounter(this.printer, c);
 
 			c = new Counter(CounterType.C_COPY_IMPR_COPIAR_SCAN_TO_RICOH_PREVIEWER_23);
 			c.Total = GetCounterFromList(623);
-			this.Statistic.AddCounter(this.printer, c);
+			Statistic.AddCounter(this.printer, c);
 
 			c = new Counter(CounterType.C_COPY_IMPR_COPIAR_SCAN_TO_RICOH_PREVIEWER_24);
 			c.Total = GetCounterFromList(624);
-			this.Statistic.AddCounter(this.printer, c);
+			Statistic.AddCounter(this.printer, c);
 
 			c = new Counter(CounterType.C_COPY_IMPR_COPIAR_SCAN_TO_RICOH_PREVIEWER_25);
 			c.Total = GetCounterFromList(625);
-			this.Statistic.AddCounter(this.printer, c);
+			Statistic.AddCounter(this.printer, c);
 
 			c = new Counter(CounterType.C_COPY_IMPR_COPIAR_SCAN_TO_RICOH_PREVIEWER_26);
 			c.Total = GetCounterFromList(626);
-			this.Statistic.AddCounter(this.printer, c);
+			Statistic.AddCounter(this.printer, c);
 
 			c = new Counter(CounterType.C_COPY_IMPR_COPIAR_SCAN_TO_RICOH_PREVIEWER_27);
 			c.Total = GetCounterFromList(631);
-			this.Statistic.AddCounter(this.printer, c);
+			Statistic.AddCounter(this.printer, c);
 
 			c = new Counter(CounterType.C_COPY_IMPR_COPIAR_SCAN_TO_RICOH_PREVIEWER_28);
 			c.Total = GetCounterFromList(632);
-			this.Statistic.AddCounter(this.printer, c);
+			Statistic.AddCounter(this.printer, c);
 
 			c = new Counter(CounterType.C_COPY_IMPR_COPIAR_SCAN_TO_RICOH_PREVIEWER_29);
 			c.Total = GetCounterFromList(633);
-			this.Statistic.AddCounter(this.printer, c);
+			Statistic.AddCounter(this.printer, c);
 
 			c = new Counter(CounterType.C_COPY_IMPR_COPIAR_SCAN_TO_RICOH_PREVIEWER_30);
 			c.Total = GetCounterFromList(634);
-			this.Statistic.AddCounter(this.printer, c);
+			Statistic.AddCounter(this.printer, c);
 
 			c = new Counter(CounterType.C_COPY_IMPR_COPIAR_SCAN_TO_RICOH_PREVIEWER_31);
 			c.Total = GetCounterFromList(635);
-			this.Statistic.AddCounter(this.printer, c);
+			Statistic.AddCounter(this.printer, c);
 
 			c = new Counter(CounterType.C_COPY_IMPR_COPIAR_SCAN_TO_RICOH_PREVIEWER_32);
 			c.Total = GetCounterFromList(636);
-			this.Statistic.AddCounter(this.printer, c);
+			Statistic.AddCounter(this.printer, c);
 
 			c = new Counter(CounterType.C_COPY_IMPR_COPIAR_SCAN_TO_RICOH_PREVIEWER_33);
 			c.Total = GetCounterFromList(639);
-			this.Statistic.AddCounter(this.printer, c);
+			Statistic.AddCounter(this.printer, c);
 
 			c = new Counter(CounterType.C_COPY_IMPR_COPIAR_SCAN_TO_RICOH_PREVIEWER_34);
 			c.Total = GetCounterFromList(640);
-			this.Statistic.AddCounter(this.printer, c);
+			Statistic.AddCounter(this.printer, c);
 
 			c = new Counter(CounterType.C_COPY_IMPR_COPIAR_SCAN_TO_RICOH_PREVIEWER_35);
 			c.Total = GetCounterFromList(641);
-			this.Statistic.AddCounter(this.printer, c);
+			Statistic.AddCounter(this.printer, c);
 
 			c = new Counter(CounterType.C_COPY_IMPR_COPIAR_SCAN_TO_RICOH_PREVIEWER_36);
 			c.Total = GetCounterFromList(642);
-			this.Statistic.AddCounter(this.printer, c);
+			Statistic.AddCounter(this.printer, c);
 
 			c = new Counter(CounterType.C_COPY_IMPR_COPIAR_SCAN_TO_RICOH_PREVIEWER_37);
 			c.Total = GetCounterFromList(645);
-			this.Statistic.AddCounter(this.printer, c);
+			Statistic.AddCounter(this.printer, c);
 
 			c = new Counter(CounterType.C_COPY_IMPR_COPIAR_SCAN_TO_RICOH_PREVIEWER_38);
 			c.Total = GetCounterFromList(646);
-			this.Statistic.AddCounter(this.printer, c);
+			Statistic.AddCounter(this.printer, c);
 
 			c = new Counter(CounterType.C_COPY_IMPR_COPIAR_SCAN_TO_RICOH_PREVIEWER_39);
 			c.Total = GetCounterFromList(651);
-			this.Statistic.AddCounter(this.printer, c);
+			Statistic.AddCounter(this.printer, c);
 
 			c = new Counter(CounterType.C_COPY_IMPR_COPIAR_SCAN_TO_RICOH_PREVIEWER_40);
 			c.Total = GetCounterFromList(652);
-			this.Statistic.AddCounter(this.printer, c);
+			Statistic.AddCounter(this.printer, c);
 
 			c = new Counter(CounterType.C_COPY_IMPR_COPIAR_SCAN_TO_RICOH_PREVIEWER_41);
 			c.Total = GetCounterFromList(655);
-			this.Statistic.AddCounter(this.printer, c);
+			Statistic.AddCounter(this.printer, c);
 
 			c = new Counter(CounterType.C_COPY_IMPR_COPIAR_SCAN_TO_RICOH_PREVIEWER_42);
 			c.Total = GetCounterFromList(656);
-			this.Statistic.AddCounter(this.printer, c);
+			Statistic.AddCounter(this.printer, c);
 
 			c = new Counter(CounterType.C_COPY_IMPR_COPIAR_SCAN_TO_X_50);
 			c.Total = GetCounterFromList(701);
-			this.Statistic.AddCounter(this.printer, c);
+			Statistic.AddCounter(this.printer, c);
 
 			c = new Counter(CounterType.C_COPY_IMPR_COPIAR_SCAN_TO_X_51);
 			c.Total = GetCounterFromList(702);
-			this.Statistic.AddCounter(this.printer, c);
+			Statistic.AddCounter(this.printer, c);
 
 			c = new Counter(CounterType.C_COPY_IMPR_COPIAR_SCAN_TO_X_52);
 			c.Total = GetCounterFromList(703);
-			this.Statistic.AddCounter(this.printer, c);
+			Statistic.AddCounter(this.printer, c);
 
 			c = new Counter(CounterType.C_COPY_IMPR_COPIAR_SCAN_TO_X_53);
 			c.Total = GetCounterFromList(704);
-			this.Statistic.AddCounter(this.printer, c);
+			Statistic.AddCounter(this.printer, c);
 
 			c = new Counter(CounterType.C_COPY_IMPR_COPIAR_SCAN_TO_X_54);
 			c.Total = GetCounterFromList(705);
-			this.Statistic.AddCounter(this.printer, c);
+			Statistic.AddCounter(this.printer, c);
 
 			c = new Counter(CounterType.C_COPY_IMPR_COPIAR_SCAN_TO_X_55);
 			c.Total = GetCounterFromList(706);
-			this.Statistic.AddCounter(this.printer, c);
+			Statistic.AddCounter(this.printer, c);
 
 			c = new Counter(CounterType.C_COPY_IMPR_COPIAR_SCAN_TO_X_56);
 			c.Total = GetCounterFromList(709);
-			this.Statistic.AddCounter(this.printer, c);
+			Statistic.AddCounter(this.printer, c);
 
 			c = new Counter(CounterType.C_COPY_IMPR_COPIAR_SCAN_TO_X_57);
 			c.Total = GetCounterFromList(710);
-			this.Statistic.AddCounter(this.printer, c);
+			Statistic.AddCounter(this.printer, c);
 
 			c = new Counter(CounterType.C_COPY_IMPR_COPIAR_SCAN_TO_X_58);
 			c.Total = GetCounterFromList(711);
-			this.Statistic.AddCounter(this.printer, c);
+			Statistic.AddCounter(this.printer, c);
 
 			c = new Counter(CounterType.C_COPY_IMPR_COPIAR_SCAN_TO_X_59);
 			c.Total = GetCounterFromList(712);
-			this.Statistic.AddCounter(this.printer, c);
+			Statistic.AddCounter(this.printer, c);
 
 			c = new Counter(CounterType.C_COPY_IMPR_COPIAR_SCAN_TO_X_60);
 			c.Total = GetCounterFromList(715);
-			this.Statistic.AddCounter(this.printer, c);
+			Statistic.AddCounter(this.printer, c);
 
 			c = new Counter(CounterType.C_COPY_IMPR_COPIAR_SCAN_TO_X_61);
 			c.Total = GetCounterFromList(716);
-			this.Statistic.AddCounter(this.printer, c);
+			Statistic.AddCounter(this.printer, c);
 
 			c = new Counter(CounterType.C_COPY_IMPR_COPIAR_SCAN_TO_X_62);
 			c.Total = GetCounterFromList(721);
-			this.Statistic.AddCounter(this.printer, c);
+			Statistic.AddCounter(this.printer, c);
 
 			c = new Counter(CounterType.C_COPY_IMPR_COPIAR_SCAN_TO_X_63);
 			c.Total = GetCounterFromList(722);
-			this.Statistic.AddCounter(this.printer, c);
+			Statistic.AddCounter(this.printer, c);
 
 			c = new Counter(CounterType.C_COPY_IMPR_COPIAR_SCAN_TO_X_64);
 			c.Total = GetCounterFromList(725);
-			this.Statistic.AddCounter(this.printer, c);
+			Statistic.AddCounter(this.printer, c);
 
 			c = new Counter(CounterType.C_COPY_IMPR_COPIAR_SCAN_TO_X_65);
 			c.Total = GetCounterFromList(726);
-			this.Statistic.AddCounter(this.printer, c);
+			Statistic.AddCounter(this.printer, c);
 
 			c = new Counter(CounterType.C_COPY_IMPR_COPIAR_SCAN_TO_RICOH_PREVIEWER_69);
 			c.Total = GetCounterFromList(743);
-			this.Statistic.AddCounter(this.printer, c);
+			Statistic.AddCounter(this.printer, c);
 
 			c = new Counter(CounterType.C_COPY_IMPR_COPIAR_SCAN_TO_RICOH_PREVIEWER_70);
 			c.Total = GetCounterFromList(744);
-			this.Statistic.AddCounter(this.printer, c);
+			Statistic.AddCounter(this.printer, c);
 
 			c = new Counter(CounterType.C_COPY_IMPR_COPIAR_SCAN_TO_RICOH_PREVIEWER_71);
 			c.Total = GetCounterFromList(745);
-			this.Statistic.AddCounter(this.printer, c);
+			Statistic.AddCounter(this.printer, c);
 
 			c = new Counter(CounterType.C_COPY_IMPR_COPIAR_SCAN_TO_RICOH_PREVIEWER_72);
 			c.Total = GetCounterFromList(746);
-			this.Statistic.AddCounter(this.printer, c);
+			Statistic.AddCounter(this.printer, c);
 
 			c = new Counter(CounterType.C_COPY_IMPR_COPIAR_SCAN_TO_RICOH_PREVIEWER_73);
 			c.Total = GetCounterFromList(747);
-			this.Statistic.AddCounter(this.printer, c);
+			Statistic.AddCounter(this.printer, c);
 
 			c = new Counter(CounterType.C_COPY_IMPR_COPIAR_SCAN_TO_RICOH_PREVIEWER_74);
 			c.Total = GetCounterFromList(748);
-			this.Statistic.AddCounter(this.printer, c);
+			Statistic.AddCounter(this.printer, c);
 
 			c = new Counter(CounterType.C_COPY_IMPR_COPIAR_SCAN_TO_RICOH_PREVIEWER_75);
 			c.Total = GetCounterFromList(749);
-			this.Statistic.AddCounter(this.printer, c);
+			Statistic.AddCounter(this.printer, c);
 
 			c = new Counter(CounterType.C_COPY_IMPR_COPIAR_SCAN_TO_RICOH_PREVIEWER_76);
 			c.Total = GetCounterFromList(750);
-			this.Statistic.AddCounter(this.printer, c);
+			Statistic.AddCounter(this.printer, c);
 
 			c = new Counter(CounterType.C_COPY_IMPR_COPIAR_SCAN_TO_RICOH_PREVIEWER_77);
 			c.Total = GetCounterFromList(751);
-			this.Statistic.AddCounter(this.printer, c);
+			Statistic.AddCounter(this.printer, c);
 
 			c = new Counter(CounterType.C_COPY_IMPR_COPIAR_SCAN_TO_RICOH_PREVIEWER_78);
 			c.Total = GetCounterFromList(752);
-			this.Statistic.AddCounter(this.printer, c);
+			Statistic.AddCounter(this.printer, c);
 
 			c = new Counter(CounterType.C_COPY_IMPR_COPIAR_SCAN_TO_RICOH_PREVIEWER_79);
 			c.Total = GetCounterFromList(753);
-			this.Statistic.AddCounter(this.printer, c);
+			Statistic.AddCounter(this.printer, c);
 
 			c = new Counter(CounterType.C_COPY_IMPR_COPIAR_SCAN_TO_RICOH_PREVIEWER_80);
 			c.Total = GetCounterFromList(754);
-			this.Statistic.AddCounter(this.printer, c);
+			Statistic.AddCounter(this.printer, c);
 
 			c = new Counter(CounterType.C_COPY_IMPR_COPIAR_SCAN_TO_RICOH_PREVIEWER_81);
 			c.Total = GetCounterFromList(755);
-			this.Statistic.AddCounter(this.printer, c);
+			Statistic.AddCounter(this.printer, c);
 
 			c = new Counter(CounterType.C_COPY_IMPR_COPIAR_SCAN_TO_RICOH_PREVIEWER_82);
 			c.Total = GetCounterFromList(756);
-			this.Statistic.AddCounter(this.printer, c);
+			Statistic.AddCounter(this.printer, c);
 
 			c = new Counter(CounterType.C_COPY_IMPR_COPIAR_SCAN_TO_RICOH_PREVIEWER_83);
 			c.Total = GetCounterFromList(757);
-			this.Statistic.AddCounter(this.printer, c);
+			Statistic.AddCounter(this.printer, c);
 
 			c = new Counter(CounterType.C_COPY_IMPR_COPIAR_SCAN_TO_RICOH_PREVIEWER_84);
 			c.Total = GetCounterFromList(758);
-			this.Statistic.AddCounter(this.printer, c);
+			Statistic.AddCounter(this.printer, c);
 
 			c = new Counter(CounterType.C_COPY_IMPR_COPIAR_SCAN_TO_RICOH_PREVIEWER_85);
 			c.Total = GetCounterFromList(759);
-			this.Statistic.AddCounter(this.printer, c);
+			Statistic.AddCounter(this.printer, c);
 
 			c = new Counter(CounterType.C_COPY_IMPR_COPIAR_SCAN_TO_RICOH_PREVIEWER_86);
 			c.Total = GetCounterFromList(760);
-			this.Statistic.AddCounter(this.printer, c);
+			Statistic.AddCounter(this.printer, c);
 
 			c = new Counter(CounterType.C_COPY_IMPR_COPIAR_SCAN_TO_RICOH_PREVIEWER_87);
 			c.Total = GetCounterFromList(761);
-			this.Statistic.AddCounter(this.printer, c);
+			Statistic.AddCounter(this.printer, c);
 
 			c = new Counter(CounterType.C_COPY_IMPR_COPIAR_SCAN_TO_RICOH_PREVIEWER_88);
 			c.Total = GetCounterFromList(762);
-			this.Statistic.AddCounter(this.printer, c);
+			Statistic.AddCounter(this.printer, c);
 
 			c = new Counter(CounterType.C_COPY_IMPR_COPIAR_SCAN_TO_RICOH_PREVIEWER_89);
 			c.Total = GetCounterFromList(763);
-			this.Statistic.AddCounter(this.printer, c);
+			Statistic.AddCounter(this.printer, c);
 
 			c = new Counter(CounterType.C_COPY_IMPR_COPIAR_SCAN_TO_RICOH_PREVIEWER_90);
 			c.Total = GetCounterFromList(764);
-			this.Statistic.AddCounter(this.printer, c);
+			Statistic.AddCounter(this.printer, c);
 
 			c = new Counter(CounterType.C_COPY_IMPR_COPIAR_SCAN_TO_RICOH_PREVIEWER_91);
 			c.Total = GetCounterFromList(765);
-			this.Statistic.AddCounter(this.printer, c);
+			Statistic.AddCounter(this.printer, c);
 
 			c = new Counter(CounterType.C_COPY_IMPR_COPIAR_SCAN_TO_RICOH_PREVIEWER_92);
 			c.Total = GetCounterFromList(766);
-			this.Statistic.AddCounter(this.printer, c);
+			Statistic.AddCounter(this.printer, c);
 
 			c = new Counter(CounterType.C_COPY_IMPR_COPIAR_SCAN_TO_RICOH_PREVIEWER_93);
 			c.Total = GetCounterFromList(767);
-			this.Statistic.AddCounter(this.printer, c);
+			Statistic.AddCounter(this.printer, c);
 
 			c = new Counter(CounterType.C_COPY_IMPR_COPIAR_SCAN_TO_RICOH_PREVIEWER_94);
 			c.Total = GetCounterFromList(768);
-			this.Statistic.AddCounter(this.printer, c);
+			Statistic.AddCounter(this.printer, c);
 
 			c = new Counter(CounterType.C_COPY_IMPR_COPIAR_SCAN_TO_RICOH_PREVIEWER_95);
 			c.Total = GetCounterFromList(769);
-			this.Statistic.AddCounter(this.printer, c);
+			Statistic.AddCounter(this.printer, c);
 
 			c = new Counter(CounterType.C_COPY_IMPR_COPIAR_SCAN_TO_RICOH_PREVIEWER_96);
 			c.Total = GetCounterFromList(770);
-			this.Statistic.AddCounter(this.printer, c);
+			Statistic.AddCounter(this.printer, c);
 
 			c = new Counter(CounterType.C_COPY_IMPR_COPIAR_SCAN_TO_RICOH_PREVIEWER_97);
 			c.Total = GetCounterFromList(771);
-			this.Statistic.AddCounter(this.printer, c);
+			Statistic.AddCounter(this.printer, c);
 
 			c = new Counter(CounterType.C_COPY_IMPR_COPIAR_SCAN_TO_RICOH_PREVIEWER_98);
 			c.Total = GetCounterFromList(772);
-			this.Statistic.AddCounter(this.printer, c);
+			Statistic.AddCounter(this.printer, c);
 
 			c = new Counter(CounterType.C_COPY_IMPR_COPIAR_SCAN_TO_RICOH_PREVIEWER_99);
 			c.Total = GetCounterFromList(773);
-			this.Statistic.AddCounter(this.printer, c);
+			Statistic.AddCounter(this.printer, c);
 
 			c = new Counter(CounterType.C_COPY_IMPR_COPIAR_SCAN_TO_RICOH_PREVIEWER_100);
 			c.Total = GetCounterFromList(774);
-			this.Statistic.AddCounter(this.printer, c);
+			Statistic.AddCounter(this.printer, c);
 
 			c = new Counter(CounterType.C_COPY_IMPR_COPIAR_SCAN_TO_ECM_1);
 			c.Total = GetCounterFromList(801);
-			this.Statistic.AddCounter(this.printer, c);
+			Statistic.AddCounter(this.printer, c);
 
 			c = new Counter(CounterType.C_COPY_IMPR_COPIAR_SCAN_TO_ECM_2);
 			c.Total = GetCounterFromList(802);
-			this.Statistic.AddCounter(this.printer, c);
+			Statistic.AddCounter(this.printer, c);
 
 			c = new Counter(CounterType.C_COPY_IMPR_COPIAR_SCAN_TO_ECM_3);
 			c.Total = GetCounterFromList(803);
-			this.Statistic.AddCounter(this.printer, c);
+			Statistic.AddCounter(this.printer, c);
 
 			c = new Counter(CounterType.C_COPY_IMPR_COPIAR_SCAN_TO_ECM_4);
 			c.Total = GetCounterFromList(804);
-			this.Statistic.AddCounter(this.printer, c);
+			Statistic.AddCounter(this.printer, c);
 
 			c = new Counter(CounterType.C_COPY_IMPR_COPIAR_SCAN_TO_ECM_5);
 			c.Total = GetCounterFromList(805);
-			this.Statistic.AddCounter(this.printer, c);
+			Statistic.AddCounter(this.printer, c);
 
 			c = new Counter(CounterType.C_COPY_IMPR_COPIAR_SCAN_TO_ECM_6);
 			c.Total = GetCounterFromList(806);
-			this.Statistic.AddCounter(this.printer, c);
+			Statistic.AddCounter(this.printer, c);
 
 			c = new Counter(CounterType.C_COPY_IMPR_COPIAR_SCAN_TO_ECM_7);
 			c.Total = GetCounterFromList(809);
-			this.Statistic.AddCounter(this.printer, c);
+			Statistic.AddCounter(this.printer, c);
 
 			c = new Counter(CounterType.C_COPY_IMPR_COPIAR_SCAN_TO_ECM_8);
 			c.Total = GetCounterFromList(810);
-			this.Statistic.AddCounter(this.printer, c);
+			Statistic.AddCounter(this.printer, c);
 
 			c = new Counter(CounterType.C_COPY_IMPR_COPIAR_SCAN_TO_ECM_9);
 			c.Total = GetCounterFromList(811);
-			this.Statistic.AddCounter(this.printer, c);
+			Statistic.AddCounter(this.printer, c);
 
 			c = new Counter(CounterType.C_COPY_IMPR_COPIAR_SCAN_TO_ECM_10);
 			c.Total = GetCounterFromList(812);
-			this.Statistic.AddCounter(this.printer, c);
+			Statistic.AddCounter(this.printer, c);
 
 			c = new Counter(CounterType.C_COPY_IMPR_COPIAR_SCAN_TO_ECM_11);
 			c.Total = GetCounterFromList(815);
-			this.Statistic.AddCounter(this.printer, c);
+			Statistic.AddCounter(this.printer, c);
 
 			c = new Counter(CounterType.C_COPY_IMPR_COPIAR_SCAN_TO_ECM_12);
 			c.Total = GetCounterFromList(816);
-			this.Statistic.AddCounter(this.printer, c);
+			Statistic.AddCounter(this.printer, c);
 
 			c = new Counter(CounterType.C_COPY_IMPR_COPIAR_SCAN_TO_ECM_13);
 			c.Total = GetCounterFromList(821);
-			this.Statistic.AddCounter(this.printer, c);
+			Statistic.AddCounter(this.printer, c);
 
 			c = new Counter(CounterType.C_COPY_IMPR_COPIAR_SCAN_TO_ECM_14);
 			c.Total = GetCounterFromList(822);
-			this.Statistic.AddCounter(this.printer, c);
+			Statistic.AddCounter(this.printer, c);
 
 			c = new Counter(CounterType.C_COPY_IMPR_COPIAR_SCAN_TO_ECM_15);
 			c.Total = GetCounterFromList(825);
-			this.Statistic.AddCounter(this.printer, c);
+			Statistic.AddCounter(this.printer, c);
 
 			c = new Counter(CounterType.C_COPY_IMPR_COPIAR_SCAN_TO_ECM_16);
 			c.Total = GetCounterFromList(826);
-			this.Statistic.AddCounter(this.printer, c);
+			Statistic.AddCounter(this.printer, c);
 
 			c = new Counter(CounterType.C_COPY_IMPR_TO_X_1);
 			c.Total = GetCounterFromList(915);
-			this.Statistic.AddCounter(this.printer, c);
+			Statistic.AddCounter(this.printer, c);
 
 			c = new Counter(CounterType.C_COPY_IMPR_TO_X_2);
 			c.Total = GetCounterFromList(916);
-			this.Statistic.AddCounter(this.printer, c);
+			Statistic.AddCounter(this.printer, c);
 
 			c = new Counter(CounterType.C_COPY_IMPR_TO_X_3);
 			c.Total = GetCounterFromList(917);
-			this.Statistic.AddCounter(this.printer, c);
+			Statistic.AddCounter(this.printer, c);
 
 			c = new Counter(CounterType.C_COPY_IMPR_TO_X_4);
 			c.Total = GetCounterFromList(918);
-			this.Statistic.AddCounter(this.printer, c);
+			Statistic.AddCounter(this.printer, c);
 
 			c = new Counter(CounterType.C_COPY_IMPR_TO_X_5);
 			c.Total = GetCounterFromList(921);
-			this.Statistic.AddCounter(this.printer, c);
+			Statistic.AddCounter(this.printer, c);
 
 			c = new Counter(CounterType.C_COPY_IMPR_TO_X_6);
 			c.Total = GetCounterFromList(922);
-			this.Statistic.AddCounter(this.printer, c);
+			Statistic.AddCounter(this.printer, c);
 
 			c = new Counter(CounterType.C_PRINT_IMPR_TO_X_1);
 			c.Total = GetCounterFromList(929);
-			this.Statistic.AddCounter(this.printer, c);
+			Statistic.AddCounter(this.printer, c);
 
 			c = new Counter(CounterType.C_PRINT_IMPR_TO_X_2);
 			c.Total = GetCounterFromList(930);
-			this.Statistic.AddCounter(this.printer, c);
+			Statistic.AddCounter(this.printer, c);
 
 			c = new Counter(CounterType.C_PRINT_IMPR_TO_X_3);
 			c.Total = GetCounterFromList(937);
-			this.Statistic.AddCounter(this.printer, c);
+			Statistic.AddCounter(this.printer, c);
 
 			c = new Counter(CounterType.C_PRINT_IMPR_TO_X_4);
 			c.Total = GetCounterFromList(938);
-			this.Statistic.AddCounter(this.printer, c);
+			Statistic.AddCounter(this.printer, c);
 
 			c = new Counter(CounterType.C_PRINT_IMPR_TO_X_5);
 			c.Total = GetCounterFromList(939);
-			this.Statistic.AddCounter(this.printer, c);
+			Statistic.AddCounter(this.printer, c);
 
 			c = new Counter(CounterType.C_PRINT_IMPR_TO_X_6);
 			c.Total = GetCounterFromList(940);
-			this.Statistic.AddCounter(this.printer, c);
+			Statistic.AddCounter(this.printer, c);
 
 			c = new Counter(CounterType.C_PRINT_IMPR_TO_X_7);
 			c.Total = GetCounterFromList(945);
-			this.Statistic.AddCounter(this.printer, c);
+			Statistic.AddCounter(this.printer, c);
 
 			c = new Counter(CounterType.C_PRINT_IMPR_TO_X_8);
 			c.Total = GetCounterFromList(946);
-			this.Statistic.AddCounter(this.printer, c);
+			Statistic.AddCounter(this.printer, c);
 
 			// Extra counters are driven by the OceDefaultEngineExtraCounters enum. Each name must
 			// also exist in CounterType, matched without regard to case, or Enum.Parse throws.
@@ -1548,7 +1548,7 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.OceMo
 
 				c.Total = GetCounterFromList(i);
 
-				this.Statistic.AddCounter(this.printer, c);
+				Statistic.AddCounter(this.printer, c);
 			}
 		}
 

@@ -21,7 +21,7 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.Ricoh
         {
             var counter = new Counter(CounterType.CounterMachineTotal);
             counter.Total = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.367.3.2.1.2.19.5.1.9.1", this.PrinterDevice);
-            this.Statistic.AddCounter(this.PrinterDevice, counter);
+            Statistic.AddCounter(this.PrinterDevice, counter);
 
             //Copy:Type C Mono
             var detailCounter = new Counter(CounterType.CounterPrintmonochrome);
@@ -32,20 +32,20 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.Ricoh
             // machine total's Mono.
             counter.Mono += detailCounter.Mono = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.367.3.2.1.2.19.5.1.9.6", this.PrinterDevice);
             detailCounter.Color = detailCounter.Total - detailCounter.Mono;
-            this.Statistic.AddCounter(this.PrinterDevice, detailCounter);
+            Statistic.AddCounter(this.PrinterDevice, detailCounter);
 
             //Copy:Type D
             detailCounter = new Counter(CounterType.CounterCopiesTotal);
             detailCounter.Total = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.367.3.2.1.2.19.5.1.9.9", this.PrinterDevice);
             counter.Mono += detailCounter.Mono = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.367.3.2.1.2.19.5.1.9.10", this.PrinterDevice);
             detailCounter.Color = detailCounter.Total - detailCounter.Mono;
-            this.Statistic.AddCounter(this.PrinterDevice, detailCounter);
+            Statistic.AddCounter(this.PrinterDevice, detailCounter);
 
             //Counter Print Total
             detailCounter = new Counter(CounterType.CounterPrintsTotal);
             // The whole print total counts as mono for the machine total.
             counter.Mono += detailCounter.Total = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.367.3.2.1.2.19.5.1.9.12", this.PrinterDevice);
-            this.Statistic.AddCounter(this.PrinterDevice, detailCounter);
+            Statistic.AddCounter(this.PrinterDevice, detailCounter);
             // Color is set only when some mono was read. Otherwise it keeps its default instead of
             // copying the whole Total. For example 1000 - 900 gives 100.
             if (counter.Mono > 0)
@@ -56,17 +56,17 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.Ricoh
             // Indexes 18, 19 and 20 are the three large-paper size bands. Only Total is set on
             // each.
             detailCounter.Total = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.367.3.2.1.2.19.5.1.9.18", this.PrinterDevice);
-            this.Statistic.AddCounter(this.PrinterDevice, detailCounter);
+            Statistic.AddCounter(this.PrinterDevice, detailCounter);
 
             //Counter Large Paper Three to Four
             detailCounter = new Counter(CounterType.CounterLarge3a4paper);
             detailCounter.Total = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.367.3.2.1.2.19.5.1.9.19", this.PrinterDevice);
-            this.Statistic.AddCounter(this.PrinterDevice, detailCounter);
+            Statistic.AddCounter(this.PrinterDevice, detailCounter);
 
             //Counter Large Paper Two
             detailCounter = new Counter(CounterType.CounterLarge2paper);
             detailCounter.Total = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.367.3.2.1.2.19.5.1.9.20", this.PrinterDevice);
-            this.Statistic.AddCounter(this.PrinterDevice, detailCounter);
+            Statistic.AddCounter(this.PrinterDevice, detailCounter);
         }
 
         public override void LoadSuppliesList()

@@ -21,24 +21,24 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.Ricoh
             counter.Total = SnmpHelper.GetResponseInt32(OidGeneral, this.PrinterDevice);
             if (!this.PrinterDevice.IsColor)
                 counter.Mono = counter.Total;
-            this.Statistic.AddCounter(this.PrinterDevice, counter);
+            Statistic.AddCounter(this.PrinterDevice, counter);
 
             counter = new Counter(CounterType.CounterCopiesTotal);
             counter.Total = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.367.3.2.1.2.19.5.1.9.3", this.PrinterDevice);
             if (!this.PrinterDevice.IsColor)
                 counter.Mono = counter.Total;
-            this.Statistic.AddCounter(this.PrinterDevice, counter);
+            Statistic.AddCounter(this.PrinterDevice, counter);
 
             counter = new Counter(CounterType.CounterPrintmonochrome);  
             counter.Total = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.367.3.2.1.2.19.5.1.9.5", this.PrinterDevice);
             if (!this.PrinterDevice.IsColor)
                 counter.Mono = counter.Total;
-            this.Statistic.AddCounter(this.PrinterDevice, counter);
+            Statistic.AddCounter(this.PrinterDevice, counter);
 
             // The printer total never gets a Mono mirror, even on mono devices.
             counter = new Counter(CounterType.CounterPrinterTotal);
             counter.Total = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.367.3.2.1.2.19.5.1.9.10", this.PrinterDevice);
-            this.Statistic.AddCounter(this.PrinterDevice, counter);
+            Statistic.AddCounter(this.PrinterDevice, counter);
         }
 
         public override void LoadSuppliesList()

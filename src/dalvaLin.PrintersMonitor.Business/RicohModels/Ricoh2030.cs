@@ -21,34 +21,34 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.Ricoh
             counter.Total = SnmpHelper.GetResponseInt32(OidGeneral, this.PrinterDevice);
             counter.Mono = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.367.3.2.1.2.19.5.1.9.14", this.PrinterDevice);
             counter.Color = counter.Total - counter.Mono;
-            this.Statistic.AddCounter(this.PrinterDevice, counter);
+            Statistic.AddCounter(this.PrinterDevice, counter);
 
             counter = new Counter(CounterType.CounterCopiesTotal);
             counter.Total = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.367.3.2.1.2.19.5.1.9.2", this.PrinterDevice);
             counter.Mono = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.367.3.2.1.2.19.5.1.9.3", this.PrinterDevice);
             counter.Color = counter.Total - counter.Mono;
-            this.Statistic.AddCounter(this.PrinterDevice, counter);
+            Statistic.AddCounter(this.PrinterDevice, counter);
 
             counter = new Counter(CounterType.CounterPrintmonochrome);
             counter.Total = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.367.3.2.1.2.19.5.1.9.8", this.PrinterDevice);
             counter.Mono = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.367.3.2.1.2.19.5.1.9.9", this.PrinterDevice);
             counter.Color = counter.Total - counter.Mono;
-            this.Statistic.AddCounter(this.PrinterDevice, counter);
+            Statistic.AddCounter(this.PrinterDevice, counter);
 
             // Only a Total is read for prints, with no mono or color split.
             counter = new Counter(CounterType.CounterPrintsTotal);
             counter.Total = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.367.3.2.1.2.19.5.1.9.6", this.PrinterDevice);
-            this.Statistic.AddCounter(this.PrinterDevice, counter);
+            Statistic.AddCounter(this.PrinterDevice, counter);
 
             //Staples
             counter = new Counter(CounterType.CounterPrintsNumberofstaplesused);
             counter.Total = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.367.3.2.1.2.19.5.1.9.44", this.PrinterDevice);
-            this.Statistic.AddCounter(this.PrinterDevice, counter);
+            Statistic.AddCounter(this.PrinterDevice, counter);
 
             //Counter paper Five or more
             counter = new Counter(CounterType.CounterPrintsTotalColorMono);
             counter.Total = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.367.3.2.1.2.19.5.1.9.43", this.PrinterDevice);
-            this.Statistic.AddCounter(this.PrinterDevice, counter);
+            Statistic.AddCounter(this.PrinterDevice, counter);
         }
 
         public override void LoadSuppliesList()

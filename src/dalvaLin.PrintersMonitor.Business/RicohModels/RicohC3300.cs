@@ -29,37 +29,37 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.Ricoh
             counter.Total = SnmpHelper.GetResponseInt32(OidGeneral, this.PrinterDevice);
             counter.Color = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.367.3.2.1.2.19.5.1.9.21", this.PrinterDevice);
             counter.Mono = counter.Total - counter.Color;
-            this.Statistic.AddCounter(this.PrinterDevice, counter);
+            Statistic.AddCounter(this.PrinterDevice, counter);
             //TOTAL B/N
             counter = new Counter(CounterType.BlackAndWhite);
             counter.Color = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.367.3.2.1.2.19.5.1.9.19", this.PrinterDevice);
             counter.Mono = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.367.3.2.1.2.19.5.1.9.20", this.PrinterDevice);
             counter.Total = counter.Mono + counter.Color;
-            this.Statistic.AddCounter(this.PrinterDevice, counter);
+            Statistic.AddCounter(this.PrinterDevice, counter);
             //TOTAL A4
             counter = new Counter(CounterType.TotalA4);
             counter.Color = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.367.3.2.1.2.19.5.1.9.17", this.PrinterDevice);
             counter.Mono = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.367.3.2.1.2.19.5.1.9.18", this.PrinterDevice);
             counter.Total = counter.Mono + counter.Color;
-            this.Statistic.AddCounter(this.PrinterDevice, counter);
+            Statistic.AddCounter(this.PrinterDevice, counter);
             //TOTAL COPIA
             counter = new Counter(CounterType.Copies);
             counter.Color = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.367.3.2.1.2.19.5.1.9.75", this.PrinterDevice);
             counter.Mono = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.367.3.2.1.2.19.5.1.9.76", this.PrinterDevice);
             counter.Total = counter.Mono + counter.Color;
-            this.Statistic.AddCounter(this.PrinterDevice, counter);
+            Statistic.AddCounter(this.PrinterDevice, counter);
             //TOTAL SCAN
             counter = new Counter(CounterType.TotalScanner);
             counter.Total = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.367.3.2.1.2.19.5.1.9.66", this.PrinterDevice);
-            this.Statistic.AddCounter(this.PrinterDevice, counter);
+            Statistic.AddCounter(this.PrinterDevice, counter);
             //TOTAL FAX
             counter = new Counter(CounterType.TotalFax);
             counter.Total = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.367.3.2.1.2.19.5.1.9.67", this.PrinterDevice);
-            this.Statistic.AddCounter(this.PrinterDevice, counter);
+            Statistic.AddCounter(this.PrinterDevice, counter);
             //TOTAL A3
             counter = new Counter(CounterType.TotalA3);
             counter.Mono = counter.Total = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.367.3.2.1.2.19.5.1.9.6", this.PrinterDevice);
-            this.Statistic.AddCounter(this.PrinterDevice, counter);
+            Statistic.AddCounter(this.PrinterDevice, counter);
         }
 
         public override void LoadSuppliesList()

@@ -51,7 +51,7 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.Ricoh
             // 3800.
             counterA4.Mono = counterA4.Total - counterA4.Color;
 
-            this.Statistic.AddCounter(this.PrinterDevice, counterA4);
+            Statistic.AddCounter(this.PrinterDevice, counterA4);
         }
 
         /// <summary>
@@ -68,41 +68,41 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.Ricoh
             counter.Total = ricohDefaultHelper.GetCounter(10);//IMPRESORA EN BYN 
             counter.Mono = ricohDefaultHelper.GetCounter(609);
             counter.Color = ricohDefaultHelper.GetCounter(608);
-            this.Statistic.AddCounter(this.PrinterDevice, counter);
+            Statistic.AddCounter(this.PrinterDevice, counter);
             //TOTAL B/N
             counter = new Counter(CounterType.BlackAndWhite);
             counter.Total = ricohDefaultHelper.GetCounter(400);//IMPRESORA EN BYN 
             counter.Mono = ricohDefaultHelper.GetCounter(609);
             counter.Color = ricohDefaultHelper.GetCounter(608);
-            this.Statistic.AddCounter(this.PrinterDevice, counter);
+            Statistic.AddCounter(this.PrinterDevice, counter);
             //TOTAL A4
             counter = new Counter(CounterType.TotalA4);
             counter.Total = ricohDefaultHelper.GetCounter(200);//IMPRESORA EN BYN 
             counter.Mono = ricohDefaultHelper.GetCounter(605);
             counter.Color = ricohDefaultHelper.GetCounter(604);
-            this.Statistic.AddCounter(this.PrinterDevice, counter);
+            Statistic.AddCounter(this.PrinterDevice, counter);
             //TOTAL A3
             counter = new Counter(CounterType.TotalA3);
             counter.Mono = ricohDefaultHelper.GetCounter(300);
             counter.Color = ricohDefaultHelper.GetCounter(361);
             counter.Total = counter.Mono + counter.Color;
-            this.Statistic.AddCounter(this.PrinterDevice, counter);
+            Statistic.AddCounter(this.PrinterDevice, counter);
             //TOTAL DUPLEX
             counter = new Counter(CounterType.TotalDuplex);
             counter.Total = counter.Mono = ricohDefaultHelper.GetCounter(872);
-            this.Statistic.AddCounter(this.PrinterDevice, counter);
+            Statistic.AddCounter(this.PrinterDevice, counter);
             //TOTAL DUPLEX COLOR
             counter = new Counter(CounterType.TotalDuplexColor);
             counter.Mono = ricohDefaultHelper.GetCounter(871);
             counter.Color = ricohDefaultHelper.GetCounter(870);
             counter.Total = counter.Mono + counter.Color;
-            this.Statistic.AddCounter(this.PrinterDevice, counter);
+            Statistic.AddCounter(this.PrinterDevice, counter);
             //TOTAL COPIA
             counter = new Counter(CounterType.Copies);
             counter.Mono = ricohDefaultHelper.GetCounter(874);
             counter.Color = ricohDefaultHelper.GetCounter(873);
             counter.Total = counter.Mono + counter.Color;
-            this.Statistic.AddCounter(this.PrinterDevice, counter);
+            Statistic.AddCounter(this.PrinterDevice, counter);
             //TOTAL SCAN
             counter = new Counter(CounterType.TotalScanner);
             counter.Total = ricohDefaultHelper.GetCounter(700);
@@ -118,11 +118,11 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.Ricoh
                 counter.Color = 0;
             }
 
-            this.Statistic.AddCounter(this.PrinterDevice, counter);
+            Statistic.AddCounter(this.PrinterDevice, counter);
             //TOTAL FAX
             counter = new Counter(CounterType.TotalFax);
             counter.Total = ricohDefaultHelper.GetCounter(701);
-            this.Statistic.AddCounter(this.PrinterDevice, counter);
+            Statistic.AddCounter(this.PrinterDevice, counter);
 
             // On mono devices every counter except copies and duplex colour gets Mono set equal to
             // Total, so the per-colour readings above are overridden.

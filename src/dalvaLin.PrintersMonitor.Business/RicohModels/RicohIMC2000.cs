@@ -70,17 +70,17 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.Ricoh
             // Consumable counters put the same reading in Total and Color, leaving Mono unset.
             counter.Total = ricohDefaultHelper.GetCounter(854);
             counter.Color = counter.Total;
-            this.Statistic.AddCounter(this.PrinterDevice, counter);
+            Statistic.AddCounter(this.PrinterDevice, counter);
             // Drum
             counter = new Counter(CounterType.DrumColor);
             counter.Total = ricohDefaultHelper.GetCounter(855);
             counter.Color = counter.Total;
-            this.Statistic.AddCounter(this.PrinterDevice, counter);
+            Statistic.AddCounter(this.PrinterDevice, counter);
             // Waste Bag
             counter = new Counter(CounterType.WasteBagColor);
             counter.Total = ricohDefaultHelper.GetCounter(856);
             counter.Color = counter.Total;
-            this.Statistic.AddCounter(this.PrinterDevice, counter);
+            Statistic.AddCounter(this.PrinterDevice, counter);
         }
     }
 }

@@ -80,7 +80,7 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.Ricoh
             // The TotalClassic total is the sum of its two readings, e.g. colour 300 and mono 700
             // give 1000.
             counterTotalClassic.Total = counterTotalClassic.Color + counterTotalClassic.Mono;
-            this.Statistic.AddCounter(this.PrinterDevice, counterTotalClassic);
+            Statistic.AddCounter(this.PrinterDevice, counterTotalClassic);
         }
     }
 }

@@ -21,7 +21,7 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.RisoM
             // so Mono and Color keep their default values.
             var counter = new Counter(CounterType.CounterMachineTotal);
             counter.Total = SnmpHelper.GetResponseInt32(OidGeneral, this.PrinterDevice);
-            this.Statistic.AddCounter(this.PrinterDevice, counter);
+            Statistic.AddCounter(this.PrinterDevice, counter);
 
             // Mono and Color each add two readings from the same table, one whose index before the
             // last ends in 2 and one in 3, told apart by the final index.
@@ -33,7 +33,7 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.RisoM
             // Total is the sum of the parts rather than a value read from the device, so it only
             // equals the device total if every OID above answers.
             counter.Total = counter.Mono + counter.Color;
-            this.Statistic.AddCounter(this.PrinterDevice, counter);
+            Statistic.AddCounter(this.PrinterDevice, counter);
 
             // Mono adds three columns (9, 14, 21) and Color adds two (7, 2) of the same counter
             // table. Keep each index on the side it is listed under.
@@ -44,7 +44,7 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.RisoM
             counter.Color = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.24807.1.2.2.3.2.1.2.7", this.PrinterDevice);
             counter.Color += SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.24807.1.2.2.3.2.1.2.2", this.PrinterDevice);
             counter.Total = counter.Mono + counter.Color;
-            this.Statistic.AddCounter(this.PrinterDevice, counter);
+            Statistic.AddCounter(this.PrinterDevice, counter);
 
             // Prints use columns 8, 13 and 10 for Mono and 1, 3 and 6 for Color. These indexes
             // differ from the copy indexes above.
@@ -56,7 +56,7 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.RisoM
             counter.Color += SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.24807.1.2.2.3.2.1.2.3", this.PrinterDevice);
             counter.Color += SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.24807.1.2.2.3.2.1.2.6", this.PrinterDevice);
             counter.Total = counter.Mono + counter.Color;
-            this.Statistic.AddCounter(this.PrinterDevice, counter);
+            Statistic.AddCounter(this.PrinterDevice, counter);
         }
 
         /// <summary>

@@ -45,14 +45,14 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.RisoM
             // Counter 20
             Counter counter20 = new Counter(CounterType.CounterMachineTotal);
             counter20.Total = SnmpHelper.GetResponseInt32(OidGeneral, this.PrinterDevice);
-            this.Statistic.AddCounter(this.PrinterDevice, counter20);
+            Statistic.AddCounter(this.PrinterDevice, counter20);
 
             // Counter 1000
             Counter counter1000 = new Counter(CounterType.CounterCopiesTotalMechanical);
             // Mechanical copies come from one scalar OID ending in .0, unlike the 7050R, which
             // sums mono and color table entries.
             counter1000.Total = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.24807.1.2.2.3.1.0", this.PrinterDevice);
-            this.Statistic.AddCounter(this.PrinterDevice, counter1000);
+            Statistic.AddCounter(this.PrinterDevice, counter1000);
 
             // Counter 6
             Counter counter6 = new Counter(CounterType.CounterCopiesTotalColorMono)
@@ -61,7 +61,7 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.RisoM
                 Color = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.24807.1.2.2.3.2.1.2.2", this.PrinterDevice)
             };
             counter6.Total = counter6.Mono + counter6.Color;
-            this.Statistic.AddCounter(this.PrinterDevice, counter6);
+            Statistic.AddCounter(this.PrinterDevice, counter6);
 
             // Counter 5
             Counter counter5 = new Counter(CounterType.CounterPrintsTotalColorMono)
@@ -70,17 +70,17 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.RisoM
                 Color = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.24807.1.2.2.3.2.1.2.1", this.PrinterDevice)
             };
             counter5.Total = counter5.Mono + counter5.Color;
-            this.Statistic.AddCounter(this.PrinterDevice, counter5);
+            Statistic.AddCounter(this.PrinterDevice, counter5);
 
             // Counter 2419
             Counter counter2419 = new Counter(CounterType.CounterCumulatedStaples);
             // Index 16 of the counter table gives the staple count, and only Total is filled.
             counter2419.Total = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.24807.1.2.2.3.2.1.2.16", this.PrinterDevice);
-            this.Statistic.AddCounter(this.PrinterDevice, counter2419);
+            Statistic.AddCounter(this.PrinterDevice, counter2419);
 
             // Counter 2420
             Counter counter2420 = new Counter(CounterType.CounterCumulatedLargePages) { Total = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.24807.1.2.2.3.2.1.2.15", this.PrinterDevice) };
-            this.Statistic.AddCounter(this.PrinterDevice, counter2420);
+            Statistic.AddCounter(this.PrinterDevice, counter2420);
         }
 
     }

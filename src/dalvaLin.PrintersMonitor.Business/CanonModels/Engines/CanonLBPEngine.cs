@@ -45,7 +45,7 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.Canon
                 Total = SnmpHelper.GetResponseInt32(OidGeneral, printerDevice)
             };
 
-            this.Statistic.AddCounter(printerDevice, mainCounter);
+            Statistic.AddCounter(printerDevice, mainCounter);
 
             int i = 1;
             // The loop runs once per value entry and pairs index i with the type entry of the same
@@ -66,7 +66,7 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.Canon
                 }
                 counter.Total = counter.Mono + counter.Color;
 
-                this.Statistic.AddCounter(printerDevice, counter);
+                Statistic.AddCounter(printerDevice, counter);
                 i++;
             }
         }

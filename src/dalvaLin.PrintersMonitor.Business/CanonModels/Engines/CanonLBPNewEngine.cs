@@ -44,7 +44,7 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.Canon
                 Total = SnmpHelper.GetResponseInt32(OidGeneral, printerDevice)
             };
 
-            this.Statistic.AddCounter(printerDevice, mainCounter);
+            Statistic.AddCounter(printerDevice, mainCounter);
 
             int i = 1;
             // Index i pairs each value entry with the type entry of the same index, which assumes
@@ -57,7 +57,7 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.Canon
                 counter.Mono = 0;
                 counter.Color = 0;
 
-                this.Statistic.AddCounter(printerDevice, counter);
+                Statistic.AddCounter(printerDevice, counter);
                 i++;
             }
         }

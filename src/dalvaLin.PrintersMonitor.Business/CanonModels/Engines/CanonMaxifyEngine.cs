@@ -72,7 +72,7 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.Canon
             totalCounter.Color = 0;
             totalCounter.Mono = 0;
 
-            this.Statistic.AddCounter(printerDevice, totalCounter);
+            Statistic.AddCounter(printerDevice, totalCounter);
 
             string xmlResult = this._webHelper.GetMaxifyCountersXml();
 
@@ -97,7 +97,7 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.Canon
                 otherCounter.Mono = Convert.ToInt32(node.SelectSingleNode("OTHER_MONO").InnerText);
                 otherCounter.Color = Convert.ToInt32(node.SelectSingleNode("OTHER_COLOR").InnerText);
 
-                this.Statistic.AddCounter(printerDevice, otherCounter);
+                Statistic.AddCounter(printerDevice, otherCounter);
             }
             foreach (XmlNode node in this._xmlDoc.SelectNodes("/response/COPY_PRINT_COUNT"))
             {
@@ -106,7 +106,7 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.Canon
                 otherCounter.Mono = Convert.ToInt32(node.SelectSingleNode("COPY_MONO").InnerText);
                 otherCounter.Color = Convert.ToInt32(node.SelectSingleNode("COPY_COLOR").InnerText);
 
-                this.Statistic.AddCounter(printerDevice, otherCounter);
+                Statistic.AddCounter(printerDevice, otherCounter);
             }
             foreach (XmlNode node in this._xmlDoc.SelectNodes("/response/FAX_PRINT_COUNT"))
             {
@@ -115,7 +115,7 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.Canon
                 otherCounter.Mono = Convert.ToInt32(node.SelectSingleNode("FAX_MONO").InnerText);
                 otherCounter.Color = Convert.ToInt32(node.SelectSingleNode("FAX_COLOR").InnerText);
 
-                this.Statistic.AddCounter(printerDevice, otherCounter);
+                Statistic.AddCounter(printerDevice, otherCounter);
             }
             // One PRODUCT_PRINT_COUNT element gives two counters, a duplex one from PRODUCT_DUP
             // and a simplex one from PRODUCT_SIMP.
@@ -124,12 +124,12 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.Canon
                 Counter otherCounter = new Counter(CounterType.PageCount2SidedsCopy);
                 otherCounter.Total = Convert.ToInt32(node.SelectSingleNode("PRODUCT_DUP").InnerText);
 
-                this.Statistic.AddCounter(printerDevice, otherCounter);
+                Statistic.AddCounter(printerDevice, otherCounter);
 
                 otherCounter = new Counter(CounterType.PageCountCopyBoth2SidedOne1Sided);
                 otherCounter.Total = Convert.ToInt32(node.SelectSingleNode("PRODUCT_SIMP").InnerText);
 
-                this.Statistic.AddCounter(printerDevice, otherCounter);
+                Statistic.AddCounter(printerDevice, otherCounter);
             }
             foreach (XmlNode node in this._xmlDoc.SelectNodes("/response/FAX_TRANS_COUNT"))
             {
@@ -139,7 +139,7 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.Canon
                 otherCounter.Mono = Convert.ToInt32(node.SelectSingleNode("FAXTRANS_MONO").InnerText);
                 otherCounter.Color = Convert.ToInt32(node.SelectSingleNode("FAXTRANS_COLOR").InnerText);
 
-                this.Statistic.AddCounter(printerDevice, otherCounter);
+                Statistic.AddCounter(printerDevice, otherCounter);
             }
             // One SCAN_COUNT element gives three counters: flatbed, ADF single-sided and ADF
             // double-sided.
@@ -148,17 +148,17 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.Canon
                 Counter otherCounter = new Counter(CounterType.PageCountScan2SidedOne1Sided);
                 otherCounter.Total = Convert.ToInt32(node.SelectSingleNode("SCAN_FLATBED").InnerText);
 
-                this.Statistic.AddCounter(printerDevice, otherCounter);
+                Statistic.AddCounter(printerDevice, otherCounter);
 
                 otherCounter = new Counter(CounterType.PageCountScan1Sided);
                 otherCounter.Total = Convert.ToInt32(node.SelectSingleNode("SCAN_ADF_SIMP").InnerText);
 
-                this.Statistic.AddCounter(printerDevice, otherCounter);
+                Statistic.AddCounter(printerDevice, otherCounter);
 
                 otherCounter = new Counter(CounterType.PageCountScan2Sided);
                 otherCounter.Total = Convert.ToInt32(node.SelectSingleNode("SCAN_ADF_DUP").InnerText);
 
-                this.Statistic.AddCounter(printerDevice, otherCounter);
+                Statistic.AddCounter(printerDevice, otherCounter);
             }
         }
     }

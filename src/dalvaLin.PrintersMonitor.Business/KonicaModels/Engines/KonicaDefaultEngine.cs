@@ -32,7 +32,7 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.Konic
             // The general horizontal-transmission total comes from OidGeneral on the base class
             // rather than a literal OID.
             countCopyPaper.Total = SnmpHelper.GetResponseInt32(OidGeneral, printerDevice);
-            this.Statistic.AddCounter(printerDevice, countCopyPaper);
+            Statistic.AddCounter(printerDevice, countCopyPaper);
 
             Counter countCopyA4 = new(CounterType.CopyA4);
             // The CopyA4 colour figure is the sum of two table entries (last index 2); for
@@ -44,7 +44,7 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.Konic
             // Total is derived from Mono plus Color, so it stays consistent with the parts; Mono
             // 500 with Color 140 gives Total 640.
             countCopyA4.Total = countCopyA4.Mono + countCopyA4.Color;
-            this.Statistic.AddCounter(printerDevice, countCopyA4);
+            Statistic.AddCounter(printerDevice, countCopyA4);
 
 
             Counter countCopyA3 = new(CounterType.CopyA3);
@@ -56,14 +56,14 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.Konic
             countCopyA3.Mono = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.18334.1.1.1.5.7.2.2.1.5.1.1", printerDevice);
 
             countCopyA3.Total = countCopyA3.Mono + countCopyA3.Color;
-            this.Statistic.AddCounter(printerDevice, countCopyA3);
+            Statistic.AddCounter(printerDevice, countCopyA3);
 
             Counter countFaxGeneral = new(CounterType.FaxGeneral);
             // The fax total adds two separate OIDs, so Total already holds the first reading
             // before += applies.
             countFaxGeneral.Total = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.18334.1.1.1.5.7.2.3.1.9.1", printerDevice);
             countFaxGeneral.Total += SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.18334.1.1.1.5.7.2.3.1.10.1", printerDevice);
-            this.Statistic.AddCounter(printerDevice, countFaxGeneral);
+            Statistic.AddCounter(printerDevice, countFaxGeneral);
 
             Counter countFaxGeneralX = new(CounterType.FaxGeneralX);
             // FaxGeneralX and FaxGeneralXB read the .7 column with the same index layout as the
@@ -73,7 +73,7 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.Konic
             countFaxGeneralX.Mono = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.18334.1.1.1.5.7.2.2.1.7.1.2", printerDevice);
 
             countFaxGeneralX.Total = countFaxGeneralX.Mono + countFaxGeneralX.Color;
-            this.Statistic.AddCounter(printerDevice, countFaxGeneralX);
+            Statistic.AddCounter(printerDevice, countFaxGeneralX);
 
             Counter countFaxGeneralXB = new(CounterType.FaxGeneralXB);
             countFaxGeneralXB.Color = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.18334.1.1.1.5.7.2.2.1.7.2.1", printerDevice);
@@ -81,72 +81,72 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.Konic
             countFaxGeneralXB.Mono = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.18334.1.1.1.5.7.2.2.1.7.1.1", printerDevice);
 
             countFaxGeneralXB.Total = countFaxGeneralXB.Mono + countFaxGeneralXB.Color;
-            this.Statistic.AddCounter(printerDevice, countFaxGeneralXB);
+            Statistic.AddCounter(printerDevice, countFaxGeneralXB);
 
             Counter countPrintTotal = new(CounterType.PrintTotal);
             countPrintTotal.Total = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.18334.1.1.1.5.7.2.1.3.0", printerDevice);
-            this.Statistic.AddCounter(printerDevice, countPrintTotal);
+            Statistic.AddCounter(printerDevice, countPrintTotal);
 
             Counter countScanToFile = new(CounterType.ScanToFile);
             countScanToFile.Total = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.18334.1.1.1.5.7.2.3.1.5.1", printerDevice);
-            this.Statistic.AddCounter(printerDevice, countScanToFile);
+            Statistic.AddCounter(printerDevice, countScanToFile);
 
             Counter countScanToEmail = new(CounterType.ScanToEmail);
             countScanToEmail.Total = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.18334.1.1.1.5.7.2.3.1.6.1", printerDevice);
-            this.Statistic.AddCounter(printerDevice, countScanToEmail);
+            Statistic.AddCounter(printerDevice, countScanToEmail);
 
             Counter countScanToFax = new(CounterType.ScanToFax);
             // The scan destinations come from one table, .7.2.4.1.5.1.n, and only the last index n
             // differs; the destination for each n is fixed here, while KonicaMono looks it up per
             // device.
             countScanToFax.Total = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.18334.1.1.1.5.7.2.4.1.5.1.5", printerDevice);
-            this.Statistic.AddCounter(printerDevice, countScanToFax);
+            Statistic.AddCounter(printerDevice, countScanToFax);
 
             Counter countScanToUSB = new(CounterType.ScanToUSB);
             countScanToUSB.Total = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.18334.1.1.1.5.7.2.4.1.5.1.8", printerDevice);
-            this.Statistic.AddCounter(printerDevice, countScanToUSB);
+            Statistic.AddCounter(printerDevice, countScanToUSB);
 
             Counter countScanToMAPI = new(CounterType.ScanToMAPI);
             countScanToMAPI.Total = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.18334.1.1.1.5.7.2.4.1.5.1.9", printerDevice);
-            this.Statistic.AddCounter(printerDevice, countScanToMAPI);
+            Statistic.AddCounter(printerDevice, countScanToMAPI);
 
             Counter countScanToFTP = new(CounterType.ScanToFTP);
             countScanToFTP.Total = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.18334.1.1.1.5.7.2.4.1.5.1.6", printerDevice);
-            this.Statistic.AddCounter(printerDevice, countScanToFTP);
+            Statistic.AddCounter(printerDevice, countScanToFTP);
 
             Counter countScanToNetFile = new(CounterType.ScanToNetFile);
             countScanToNetFile.Total = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.18334.1.1.1.5.7.2.4.1.5.1.7", printerDevice);
-            this.Statistic.AddCounter(printerDevice, countScanToNetFile);
+            Statistic.AddCounter(printerDevice, countScanToNetFile);
 
             Counter countScanToXPS = new(CounterType.ScanToXPS);
             countScanToXPS.Total = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.18334.1.1.1.5.7.2.4.1.5.1.4", printerDevice);
-            this.Statistic.AddCounter(printerDevice, countScanToXPS);
+            Statistic.AddCounter(printerDevice, countScanToXPS);
 
             Counter countScanToFaxm = new(CounterType.ScanToFaxm);
             countScanToFaxm.Total = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.18334.1.1.1.5.7.2.4.1.5.1.3", printerDevice);
-            this.Statistic.AddCounter(printerDevice, countScanToFaxm);
+            Statistic.AddCounter(printerDevice, countScanToFaxm);
 
             Counter countScanToVirtualFax = new(CounterType.ScanToVirtualFax);
             countScanToVirtualFax.Total = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.18334.1.1.1.5.7.2.4.1.5.1.2", printerDevice);
-            this.Statistic.AddCounter(printerDevice, countScanToVirtualFax);
+            Statistic.AddCounter(printerDevice, countScanToVirtualFax);
 
             Counter countScanToNetMap = new(CounterType.ScanToNetMap);
             countScanToNetMap.Total = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.18334.1.1.1.5.7.2.4.1.5.1.1", printerDevice);
-            this.Statistic.AddCounter(printerDevice, countScanToNetMap);
+            Statistic.AddCounter(printerDevice, countScanToNetMap);
 
             Counter countScanToRecFile = new(CounterType.ScanToRecFile);
             // Indices 22, 23 and 10 are mapped to RecFile, NetBox_1 and NetBox_2 out of numeric
             // order, so keep each index paired with its type.
             countScanToRecFile.Total = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.18334.1.1.1.5.7.2.4.1.5.1.22", printerDevice);
-            this.Statistic.AddCounter(printerDevice, countScanToRecFile);
+            Statistic.AddCounter(printerDevice, countScanToRecFile);
 
             Counter countScanToNetBox_1 = new(CounterType.ScanToNetBox_1);
             countScanToNetBox_1.Total = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.18334.1.1.1.5.7.2.4.1.5.1.23", printerDevice);
-            this.Statistic.AddCounter(printerDevice, countScanToNetBox_1);
+            Statistic.AddCounter(printerDevice, countScanToNetBox_1);
 
             Counter countScanToNetBox_2 = new(CounterType.ScanToNetBox_2);
             countScanToNetBox_2.Total = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.18334.1.1.1.5.7.2.4.1.5.1.10", printerDevice);
-            this.Statistic.AddCounter(printerDevice, countScanToNetBox_2);
+            Statistic.AddCounter(printerDevice, countScanToNetBox_2);
         }
     }
 }

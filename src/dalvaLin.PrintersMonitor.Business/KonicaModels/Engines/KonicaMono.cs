@@ -24,7 +24,7 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.Konic
             Counter countCopyPaper = new(CounterType.HorizontalTransmissionTotal);
             // A chained assignment sets Mono and Total to the same reading.
             countCopyPaper.Mono = countCopyPaper.Total = SnmpHelper.GetResponseInt32(OidGeneral, printerDevice);
-            this.Statistic.AddCounter(printerDevice, countCopyPaper);
+            Statistic.AddCounter(printerDevice, countCopyPaper);
 
             Counter countCopyA4 = new(CounterType.CopyBlackWhite);
             // CopyBlackWhite sums the .7 column at indices 1.1 and 1.2, the same OIDs that the
@@ -32,11 +32,11 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.Konic
             countCopyA4.Mono = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.18334.1.1.1.5.7.2.2.1.7.1.1", printerDevice);
             countCopyA4.Mono = countCopyA4.Mono + SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.18334.1.1.1.5.7.2.2.1.7.1.2", printerDevice);
             countCopyA4.Total = countCopyA4.Mono;
-            this.Statistic.AddCounter(printerDevice, countCopyA4);
+            Statistic.AddCounter(printerDevice, countCopyA4);
 
             Counter countPrintTotal = new(CounterType.PrintTotal);
             countPrintTotal.Total = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.18334.1.1.1.5.7.2.1.3.0", printerDevice);
-            this.Statistic.AddCounter(printerDevice, countPrintTotal);
+            Statistic.AddCounter(printerDevice, countPrintTotal);
 
             // Records whether any of the three scan totals was accepted by AddCounter, which
             // returns bool; the ScanToFile fallback runs only when none was accepted.
@@ -44,16 +44,16 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.Konic
 
             Counter countScanPC = new(CounterType.ScanTopc);
             countScanPC.Total = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.18334.1.1.1.5.7.2.3.1.7.0", printerDevice);
-            if (this.Statistic.AddCounter(printerDevice, countScanPC)) set = true;
+            if (Statistic.AddCounter(printerDevice, countScanPC)) set = true;
 
 
             Counter countScanEmail = new(CounterType.ScanToEmailTotal);
             countScanEmail.Total = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.18334.1.1.1.5.7.2.3.1.9.0", printerDevice);
-            if (this.Statistic.AddCounter(printerDevice, countScanEmail)) set = true;
+            if (Statistic.AddCounter(printerDevice, countScanEmail)) set = true;
 
             Counter countScanFax = new(CounterType.ScanToFaxTotal);
             countScanFax.Total = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.18334.1.1.1.5.7.2.3.1.10.0", printerDevice);
-            if (this.Statistic.AddCounter(printerDevice, countScanFax)) set = true;
+            if (Statistic.AddCounter(printerDevice, countScanFax)) set = true;
 
             if (!set)
             {
@@ -66,7 +66,7 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.Konic
                     if (val > 0)
                     {
                         countScanTopc.Total = val;
-                        this.Statistic.AddCounter(printerDevice, countScanTopc);
+                        Statistic.AddCounter(printerDevice, countScanTopc);
                     }
                 }
             }
@@ -79,7 +79,7 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.Konic
             countCopyPaperBW.Total += SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.18334.1.1.1.5.7.2.2.1.5.3.2", printerDevice);
             countCopyPaperBW.Total += SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.18334.1.1.1.5.7.2.2.1.5.4.2", printerDevice);
             countCopyPaperBW.Mono = countCopyPaperBW.Total;
-            this.Statistic.AddCounter(printerDevice, countCopyPaperBW);
+            Statistic.AddCounter(printerDevice, countCopyPaperBW);
 
             Counter countCopyPaper_Color = new(CounterType.CopyA3);
             // Despite the Color name, CopyA3 sums all four entries ending in 1 and stores the
@@ -89,7 +89,7 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.Konic
             countCopyPaper_Color.Total += SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.18334.1.1.1.5.7.2.2.1.5.3.1", printerDevice);
             countCopyPaper_Color.Total += SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.18334.1.1.1.5.7.2.2.1.5.4.1", printerDevice);
             countCopyPaper_Color.Mono = countCopyPaper_Color.Total;
-            this.Statistic.AddCounter(printerDevice, countCopyPaper_Color);
+            Statistic.AddCounter(printerDevice, countCopyPaper_Color);
 
             // Probes scan-table slots 1 to 10. Each slot reports a type code in column .4, and
             // that code selects which counter its column .5 value is stored as, so the mapping
@@ -108,42 +108,42 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.Konic
                             {
                                 Counter countScanToNetBox = new(CounterType.ScanToNetBox_2);
                                 countScanToNetBox.Total = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.18334.1.1.1.5.7.2.4.1.5.1." + i.ToString(), printerDevice);
-                                this.Statistic.AddCounter(printerDevice, countScanToNetBox);
+                                Statistic.AddCounter(printerDevice, countScanToNetBox);
                                 break;
                             }
                         case 260:
                             {
                                 Counter countScanToUSB = new(CounterType.ScanToUSB);
                                 countScanToUSB.Total = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.18334.1.1.1.5.7.2.4.1.5.1." + i.ToString(), printerDevice);
-                                this.Statistic.AddCounter(printerDevice, countScanToUSB);
+                                Statistic.AddCounter(printerDevice, countScanToUSB);
                                 break;
                             }
                         case 259:
                             {
                                 Counter countScanToFax = new(CounterType.ScanToFax);
                                 countScanToFax.Total = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.18334.1.1.1.5.7.2.4.1.5.1." + i.ToString(), printerDevice);
-                                this.Statistic.AddCounter(printerDevice, countScanToFax);
+                                Statistic.AddCounter(printerDevice, countScanToFax);
                                 break;
                             }
                         case 261:
                             {
                                 Counter countScanToMAPI = new(CounterType.ScanToMAPI);
                                 countScanToMAPI.Total = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.18334.1.1.1.5.7.2.4.1.5.1." + i.ToString(), printerDevice);
-                                this.Statistic.AddCounter(printerDevice, countScanToMAPI);
+                                Statistic.AddCounter(printerDevice, countScanToMAPI);
                                 break;
                             }
                         case 516:
                             {
                                 Counter countScanToFTP = new(CounterType.ScanToFTP);
                                 countScanToFTP.Total = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.18334.1.1.1.5.7.2.4.1.5.1." + i.ToString(), printerDevice);
-                                this.Statistic.AddCounter(printerDevice, countScanToFTP);
+                                Statistic.AddCounter(printerDevice, countScanToFTP);
                                 break;
                             }
                         case 517:
                             {
                                 Counter countScanToNetFile = new(CounterType.ScanToNetFile);
                                 countScanToNetFile.Total = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.18334.1.1.1.5.7.2.4.1.5.1." + i.ToString(), printerDevice);
-                                this.Statistic.AddCounter(printerDevice, countScanToNetFile);
+                                Statistic.AddCounter(printerDevice, countScanToNetFile);
                                 break;
                             }
                         case 1541:
@@ -152,7 +152,7 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.Konic
                                 // The += starts from a freshly created counter, so it has the same
                                 // effect as a plain assignment.
                                 countScanToGlobal.Total += SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.18334.1.1.1.5.7.2.4.1.5.1." + i.ToString(), printerDevice);
-                                this.Statistic.AddCounter(printerDevice, countScanToGlobal);
+                                Statistic.AddCounter(printerDevice, countScanToGlobal);
                                 break;
                             }
                         case 1540:
@@ -162,35 +162,35 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.Konic
                                 // duplicate depends on Statistic.
                                 Counter countCopyBlackWhite = new(CounterType.CopyBlackWhite);
                                 countCopyBlackWhite.Total += SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.18334.1.1.1.5.7.2.4.1.5.1." + i.ToString(), printerDevice);
-                                this.Statistic.AddCounter(printerDevice, countCopyBlackWhite);
+                                Statistic.AddCounter(printerDevice, countCopyBlackWhite);
                                 break;
                             }
                         case 1551:
                             {
                                 Counter countScanToSMB = new(CounterType.ScanToSMB);
                                 countScanToSMB.Total = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.18334.1.1.1.5.7.2.4.1.5.1." + i.ToString(), printerDevice);
-                                this.Statistic.AddCounter(printerDevice, countScanToSMB);
+                                Statistic.AddCounter(printerDevice, countScanToSMB);
                                 break;
                             }
                         case 1547:
                             {
                                 Counter countScanToWebDAV = new(CounterType.ScanToWebDAV);
                                 countScanToWebDAV.Total = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.18334.1.1.1.5.7.2.4.1.5.1." + i.ToString(), printerDevice);
-                                this.Statistic.AddCounter(printerDevice, countScanToWebDAV);
+                                Statistic.AddCounter(printerDevice, countScanToWebDAV);
                                 break;
                             }
                         case 1559:
                             {
                                 Counter countScanToBox = new(CounterType.ScanToBox);
                                 countScanToBox.Total = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.18334.1.1.1.5.7.2.4.1.5.1." + i.ToString(), printerDevice);
-                                this.Statistic.AddCounter(printerDevice, countScanToBox);
+                                Statistic.AddCounter(printerDevice, countScanToBox);
                                 break;
                             }
                         case 1553:
                             {
                                 Counter countScanToNetBox_3 = new(CounterType.ScanToNetBox_3);
                                 countScanToNetBox_3.Total = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.18334.1.1.1.5.7.2.4.1.5.1." + i.ToString(), printerDevice);
-                                this.Statistic.AddCounter(printerDevice, countScanToNetBox_3);
+                                Statistic.AddCounter(printerDevice, countScanToNetBox_3);
                                 break;
                             }
                     }

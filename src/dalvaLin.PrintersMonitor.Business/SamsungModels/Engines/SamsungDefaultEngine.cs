@@ -27,7 +27,7 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.Samsu
             // The overall total comes from OidGeneral and is added first, apart from the per-job
             // counters.
             total.Total = SnmpHelper.GetResponseInt32(OidGeneral, Device);
-            this.Statistic.AddCounter(this.Device, total);
+            Statistic.AddCounter(this.Device, total);
             var copy = new Monitor.Business.Counters.Counter(CounterType.BlackAndWhiteCopy);
             var scan = new Monitor.Business.Counters.Counter(CounterType.Scan);
             var report = new Monitor.Business.Counters.Counter(CounterType.BlackAndWhiteReports);
@@ -449,18 +449,18 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.Samsu
 
 
             // All twelve counters are added, even when their totals are zero.
-            this.Statistic.AddCounter(this.Device, copy);
-            this.Statistic.AddCounter(this.Device, fax);
-            this.Statistic.AddCounter(this.Device, report);
-            this.Statistic.AddCounter(this.Device, scan);
-            this.Statistic.AddCounter(this.Device, print);
-            this.Statistic.AddCounter(this.Device, report_summary);
-            this.Statistic.AddCounter(this.Device, bw);
-            this.Statistic.AddCounter(this.Device, copy_copy);
-            this.Statistic.AddCounter(this.Device, scan_scan);
-            this.Statistic.AddCounter(this.Device, bw_copy);
-            this.Statistic.AddCounter(this.Device, bw_fax);
-            this.Statistic.AddCounter(this.Device, bw_scan);
+            Statistic.AddCounter(this.Device, copy);
+            Statistic.AddCounter(this.Device, fax);
+            Statistic.AddCounter(this.Device, report);
+            Statistic.AddCounter(this.Device, scan);
+            Statistic.AddCounter(this.Device, print);
+            Statistic.AddCounter(this.Device, report_summary);
+            Statistic.AddCounter(this.Device, bw);
+            Statistic.AddCounter(this.Device, copy_copy);
+            Statistic.AddCounter(this.Device, scan_scan);
+            Statistic.AddCounter(this.Device, bw_copy);
+            Statistic.AddCounter(this.Device, bw_fax);
+            Statistic.AddCounter(this.Device, bw_scan);
         }
 
         public override void LoadSuppliesList()
