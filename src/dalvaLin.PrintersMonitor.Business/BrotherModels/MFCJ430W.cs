@@ -18,30 +18,30 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.Broth
 
         public MFCJ430W(PrinterDevice printerDevice)
         {
-            mDevice = printerDevice;
-            AgentSDK.Log.Debug(string.Format("Reading => {0}, {1}, {2}", mDevice.Manufacturer, mDevice.Model, mDevice.IpAddressResolved));
+            this.printerDevice = printerDevice;
+            AgentSDK.Log.Debug(string.Format("Reading => {0}, {1}, {2}", this.printerDevice.Manufacturer, this.printerDevice.Model, this.printerDevice.IpAddressResolved));
 
         }
 
         public override void GetIsCopier()
         {
-            mDevice.IsCopier = true;
+            printerDevice.IsCopier = true;
         }
         public override void GetIsFax()
         {
-            mDevice.IsFax = true;
+            printerDevice.IsFax = true;
         }
         public override void GetIsColor()
         {
-            mDevice.IsColor = true;
+            printerDevice.IsColor = true;
         }
         public override void GetIsDuplex()
         {
-            mDevice.IsDuplex = true;
+            printerDevice.IsDuplex = true;
         }
         public override void GetIsScan()
         {
-            mDevice.IsScan = true;
+            printerDevice.IsScan = true;
         }
         /// <summary>
         /// Each counter is built fully before Statistic.AddCounter, since the same variable is
@@ -51,44 +51,44 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.Broth
         {
 
             var counter = new Counter(CounterType.Total);
-            counter.Total = SnmpHelper.GetResponseInt32(OidGeneral, mDevice);
-            Statistic.AddCounter(mDevice, counter);
+            counter.Total = SnmpHelper.GetResponseInt32(OidGeneral, printerDevice);
+            Statistic.AddCounter(printerDevice, counter);
 
             counter = new Counter(CounterType.PagesDoneAll);
-            counter.Total = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.2435.2.3.9.4.2.1.5.5.52.21.1.3.1", mDevice);
+            counter.Total = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.2435.2.3.9.4.2.1.5.5.52.21.1.3.1", printerDevice);
 
-            counter.Mono = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.2435.2.3.9.4.2.1.5.5.52.21.1.3.3", mDevice);
+            counter.Mono = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.2435.2.3.9.4.2.1.5.5.52.21.1.3.3", printerDevice);
 
-            counter.Color = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.2435.2.3.9.4.2.1.5.5.52.21.1.3.2", mDevice);
+            counter.Color = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.2435.2.3.9.4.2.1.5.5.52.21.1.3.2", printerDevice);
 
-            Statistic.AddCounter(mDevice, counter);
+            Statistic.AddCounter(printerDevice, counter);
 
             counter = new Counter(CounterType.PrintedAll);
-            counter.Total = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.2435.2.3.9.4.2.1.5.5.52.21.1.3.4", mDevice);
+            counter.Total = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.2435.2.3.9.4.2.1.5.5.52.21.1.3.4", printerDevice);
 
-            counter.Mono = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.2435.2.3.9.4.2.1.5.5.52.21.1.3.6", mDevice);
+            counter.Mono = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.2435.2.3.9.4.2.1.5.5.52.21.1.3.6", printerDevice);
 
-            counter.Color = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.2435.2.3.9.4.2.1.5.5.52.21.1.3.5", mDevice);
+            counter.Color = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.2435.2.3.9.4.2.1.5.5.52.21.1.3.5", printerDevice);
 
-            Statistic.AddCounter(mDevice, counter);
+            Statistic.AddCounter(printerDevice, counter);
 
             counter = new Counter(CounterType.FaxAll);
-            counter.Total = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.2435.2.3.9.4.2.1.5.5.52.21.1.3.7", mDevice);
+            counter.Total = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.2435.2.3.9.4.2.1.5.5.52.21.1.3.7", printerDevice);
 
-            counter.Mono = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.2435.2.3.9.4.2.1.5.5.52.21.1.3.9", mDevice);
+            counter.Mono = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.2435.2.3.9.4.2.1.5.5.52.21.1.3.9", printerDevice);
 
-            counter.Color = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.2435.2.3.9.4.2.1.5.5.52.21.1.3.8", mDevice);
+            counter.Color = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.2435.2.3.9.4.2.1.5.5.52.21.1.3.8", printerDevice);
 
-            Statistic.AddCounter(mDevice, counter);
+            Statistic.AddCounter(printerDevice, counter);
 
             counter = new Counter(CounterType.Copies);
             // Copies has no total OID here, so Total is derived, e.g. Mono 120 and Color 45 give
             // Total 165.
-            counter.Mono = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.2435.2.3.9.4.2.1.5.5.52.1.1.3.1", mDevice);
+            counter.Mono = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.2435.2.3.9.4.2.1.5.5.52.1.1.3.1", printerDevice);
 
-            counter.Color = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.2435.2.3.9.4.2.1.5.5.52.1.1.3.2", mDevice);
+            counter.Color = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.2435.2.3.9.4.2.1.5.5.52.1.1.3.2", printerDevice);
             counter.Total = (counter.Mono + counter.Color);
-            Statistic.AddCounter(mDevice, counter);
+            Statistic.AddCounter(printerDevice, counter);
 
 
 
@@ -96,22 +96,22 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.Broth
 
             // Scanned adds three private counters into one total; the sum is in Int32, so very
             // large values would overflow.
-            counter.Total = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.2435.2.3.9.4.2.1.5.5.54.2.2.1.3.1", mDevice);
+            counter.Total = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.2435.2.3.9.4.2.1.5.5.54.2.2.1.3.1", printerDevice);
 
-            counter.Total += SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.2435.2.3.9.4.2.1.5.5.54.2.2.1.3.2", mDevice);
+            counter.Total += SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.2435.2.3.9.4.2.1.5.5.54.2.2.1.3.2", printerDevice);
 
-            counter.Total += SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.2435.2.3.9.4.2.1.5.5.54.2.2.1.3.3", mDevice);
+            counter.Total += SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.2435.2.3.9.4.2.1.5.5.54.2.2.1.3.3", printerDevice);
 
-            Statistic.AddCounter(mDevice, counter);
+            Statistic.AddCounter(printerDevice, counter);
         }
 
         public override void LoadSuppliesList()
         {
-            mDevice.SuppliesList = new List<Supply>();
+            printerDevice.SuppliesList = new List<Supply>();
             
             // The maintenance OID is read as text first only to decide whether the raw byte form
             // must be fetched; an empty reply falls back to the base loader.
-            var aux = SnmpHelper.GetResponse(".1.3.6.1.4.1.2435.2.3.9.4.2.1.5.5.8.0", mDevice).ToString();
+            var aux = SnmpHelper.GetResponse(".1.3.6.1.4.1.2435.2.3.9.4.2.1.5.5.8.0", printerDevice).ToString();
             
             if (aux.Trim() == string.Empty)
             {
@@ -129,7 +129,7 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.Broth
                 // "01-04-20-..." by BitConverter.
                 if (!aux.ToLower().Contains(" ff") && !aux.ToLower().Contains("-ff"))
                 {
-                    aux = BitConverter.ToString(SnmpHelper.GetResponseArray(".1.3.6.1.4.1.2435.2.3.9.4.2.1.5.5.8.0", mDevice) as byte[]).Trim();
+                    aux = BitConverter.ToString(SnmpHelper.GetResponseArray(".1.3.6.1.4.1.2435.2.3.9.4.2.1.5.5.8.0", printerDevice) as byte[]).Trim();
                     // Longer patterns are replaced first so "01-04-20-20-20" is not half rewritten
                     // by the shorter "01-04-20" rule; the 0x20 bytes after these prefixes become
                     // 0x00 before parsing.
@@ -161,7 +161,7 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.Broth
 
                 parser.DoParser();
 
-                mDevice.SuppliesList.AddRange(parser.SuppliesList);
+                printerDevice.SuppliesList.AddRange(parser.SuppliesList);
             }
             catch
             {
@@ -170,11 +170,11 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.Broth
 
             // Removals go into a copy because the list being enumerated cannot be changed during
             // the foreach.
-            var ListRemove = new List<Supply>(mDevice.SuppliesList);
+            var ListRemove = new List<Supply>(printerDevice.SuppliesList);
 
             // Supplies whose description contains "unit" or "toner/ink" are dropped; a description
             // matching both is removed only once.
-            foreach (var supply in mDevice.SuppliesList)
+            foreach (var supply in printerDevice.SuppliesList)
             {
                 if (supply.Description.ToLower().IndexOf("unit") > -1)
                 {
@@ -186,7 +186,7 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.Broth
                 }
             }
 
-            mDevice.SuppliesList = ListRemove;
+            printerDevice.SuppliesList = ListRemove;
         }
 
     }

@@ -17,14 +17,14 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.Broth
     {
         public MFCJ5930DW(PrinterDevice printerDevice)
         {
-            mDevice = printerDevice;
-            AgentSDK.Log.Debug(string.Format("Reading => {0}, {1}, {2}", mDevice.Manufacturer, mDevice.Model, mDevice.IpAddressResolved));
+            this.printerDevice = printerDevice;
+            AgentSDK.Log.Debug(string.Format("Reading => {0}, {1}, {2}", this.printerDevice.Manufacturer, this.printerDevice.Model, this.printerDevice.IpAddressResolved));
         }
 
 
         public override void LoadSuppliesList()
         {
-            var aux = SnmpHelper.GetResponse(".1.3.6.1.4.1.2435.2.3.9.4.2.1.5.5.8.0", mDevice).ToString();
+            var aux = SnmpHelper.GetResponse(".1.3.6.1.4.1.2435.2.3.9.4.2.1.5.5.8.0", printerDevice).ToString();
             
             if (aux.Trim() == string.Empty)
             {
@@ -41,7 +41,7 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.Broth
                 // become 0x00.
                 if (!aux.ToLower().Contains(" ff") && !aux.ToLower().Contains("-ff"))
                 {
-                    aux = BitConverter.ToString(SnmpHelper.GetResponseArray(".1.3.6.1.4.1.2435.2.3.9.4.2.1.5.5.8.0", mDevice) as byte[]).Trim();
+                    aux = BitConverter.ToString(SnmpHelper.GetResponseArray(".1.3.6.1.4.1.2435.2.3.9.4.2.1.5.5.8.0", printerDevice) as byte[]).Trim();
                     aux = aux.Replace("01-04-20-20-20", "01-04-00-00-00").Replace("01-04-20-20", "01-04-00-00").Replace("01-04-20", "01-04-00");
                     aux = aux.Replace("01-03-20-20", "01-03-00-00").Replace("01-03-20", "01-03-00");
                     aux = aux.Replace("01-02-20", "01-02-00");
@@ -68,7 +68,7 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.Broth
 
                 // SuppliesList is the parser's own list, so the removals below change both; the
                 // loop walks a copy for that reason.
-                mDevice.SuppliesList = parser.SuppliesList;
+                printerDevice.SuppliesList = parser.SuppliesList;
 
                 foreach (var supply in new List<Supply>(parser.SuppliesList))
                 {
@@ -76,7 +76,7 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.Broth
                     // e.g. a description containing "Toner" becomes "Ink".
                     if (supply.Type == SupplyType.Toner)
                     {
-                        mDevice.SuppliesList.Remove(supply);
+                        printerDevice.SuppliesList.Remove(supply);
                     }
                     if (supply.Type == SupplyType.TonerCartridge)
                     {
@@ -93,11 +93,11 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.Broth
             // Waste ink comes from row 5 of the standard marker supplies table; Level and
             // StatusRemain hold the same remaining value.
             var wasteInk = new Supply(SupplyType.Waste);
-            wasteInk.Description = SnmpHelper.GetResponse(".1.3.6.1.2.1.43.11.1.1.6.1.5", mDevice).ToString();
-            wasteInk.MaxCapacity = SnmpHelper.GetResponseInt32(".1.3.6.1.2.1.43.11.1.1.8.1.5", mDevice);
-            wasteInk.Level = wasteInk.StatusRemain = SnmpHelper.GetResponseInt32(".1.3.6.1.2.1.43.11.1.1.9.1.5", mDevice);
+            wasteInk.Description = SnmpHelper.GetResponse(".1.3.6.1.2.1.43.11.1.1.6.1.5", printerDevice).ToString();
+            wasteInk.MaxCapacity = SnmpHelper.GetResponseInt32(".1.3.6.1.2.1.43.11.1.1.8.1.5", printerDevice);
+            wasteInk.Level = wasteInk.StatusRemain = SnmpHelper.GetResponseInt32(".1.3.6.1.2.1.43.11.1.1.9.1.5", printerDevice);
 
-            Statistic.AddSupply(mDevice, wasteInk);
+            Statistic.AddSupply(printerDevice, wasteInk);
         }
 
         public override void LoadCountersList()
@@ -106,7 +106,7 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.Broth
             // re-read below are removed first so they are not listed twice.
             base.LoadCountersList();
 
-            foreach (Counter counter in new List<Counter>(mDevice.CountersList))
+            foreach (Counter counter in new List<Counter>(printerDevice.CountersList))
             {
                 if (counter.Type == CounterType.Total)
                 {
@@ -114,34 +114,34 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.Broth
                 }
                 if (counter.Type == CounterType.PagesDoneAll || counter.Type == CounterType.PrintedAll || counter.Type == CounterType.FaxAll || counter.Type == CounterType.PrintedDuplex)
                 {
-                    mDevice.CountersList.Remove(counter);
+                    printerDevice.CountersList.Remove(counter);
                 }
             }
 
             var counterPagesDone = new Counter(CounterType.PagesDoneAll);
             // This OID has no leading dot, unlike every other OID in these readers.
-            counterPagesDone.Total = SnmpHelper.GetResponseInt32("1.3.6.1.4.1.2435.2.3.9.4.2.1.5.5.52.21.1.3.1", mDevice);
-            counterPagesDone.Color = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.2435.2.3.9.4.2.1.5.5.52.21.1.3.2", mDevice);
-            counterPagesDone.Mono = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.2435.2.3.9.4.2.1.5.5.52.21.1.3.3", mDevice);
-            Statistic.AddCounter(mDevice, counterPagesDone);
+            counterPagesDone.Total = SnmpHelper.GetResponseInt32("1.3.6.1.4.1.2435.2.3.9.4.2.1.5.5.52.21.1.3.1", printerDevice);
+            counterPagesDone.Color = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.2435.2.3.9.4.2.1.5.5.52.21.1.3.2", printerDevice);
+            counterPagesDone.Mono = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.2435.2.3.9.4.2.1.5.5.52.21.1.3.3", printerDevice);
+            Statistic.AddCounter(printerDevice, counterPagesDone);
 
             var counterPrinted = new Counter(CounterType.PrintedAll);
-            counterPrinted.Total = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.2435.2.3.9.4.2.1.5.5.52.21.1.3.4", mDevice);
-            counterPrinted.Color = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.2435.2.3.9.4.2.1.5.5.52.21.1.3.5", mDevice);
-            counterPrinted.Mono = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.2435.2.3.9.4.2.1.5.5.52.21.1.3.6", mDevice);
-            Statistic.AddCounter(mDevice, counterPrinted);
+            counterPrinted.Total = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.2435.2.3.9.4.2.1.5.5.52.21.1.3.4", printerDevice);
+            counterPrinted.Color = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.2435.2.3.9.4.2.1.5.5.52.21.1.3.5", printerDevice);
+            counterPrinted.Mono = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.2435.2.3.9.4.2.1.5.5.52.21.1.3.6", printerDevice);
+            Statistic.AddCounter(printerDevice, counterPrinted);
 
             var counterFax = new Counter(CounterType.FaxAll);
-            counterFax.Total = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.2435.2.3.9.4.2.1.5.5.52.21.1.3.7", mDevice);
-            counterFax.Color = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.2435.2.3.9.4.2.1.5.5.52.21.1.3.8", mDevice);
-            counterFax.Mono = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.2435.2.3.9.4.2.1.5.5.52.21.1.3.9", mDevice);
-            Statistic.AddCounter(mDevice, counterFax);
+            counterFax.Total = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.2435.2.3.9.4.2.1.5.5.52.21.1.3.7", printerDevice);
+            counterFax.Color = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.2435.2.3.9.4.2.1.5.5.52.21.1.3.8", printerDevice);
+            counterFax.Mono = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.2435.2.3.9.4.2.1.5.5.52.21.1.3.9", printerDevice);
+            Statistic.AddCounter(printerDevice, counterFax);
 
             var counterPrintedDuplex = new Counter(CounterType.PrintedDuplex);
             // PrintedDuplex is the sum of the two private counters ending .11 and .14; no mono or
             // color split is set.
-            counterPrintedDuplex.Total = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.2435.2.3.9.4.2.1.5.5.52.21.1.3.11", mDevice) + SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.2435.2.3.9.4.2.1.5.5.52.21.1.3.14", mDevice);
-            Statistic.AddCounter(mDevice, counterPrintedDuplex);
+            counterPrintedDuplex.Total = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.2435.2.3.9.4.2.1.5.5.52.21.1.3.11", printerDevice) + SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.2435.2.3.9.4.2.1.5.5.52.21.1.3.14", printerDevice);
+            Statistic.AddCounter(printerDevice, counterPrintedDuplex);
         }
     }
 }

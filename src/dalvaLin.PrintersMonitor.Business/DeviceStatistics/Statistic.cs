@@ -40,20 +40,12 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics
         protected PrinterDevice device { get { return printerDevice; } set { printerDevice = value; } }
         protected PrinterDevice Printer { get { return printerDevice; } set { printerDevice = value; } }
         protected PrinterDevice _device { get { return printerDevice; } set { printerDevice = value; } }
-        protected PrinterDevice printerDevice_ { get { return printerDevice; } set { printerDevice = value; } }
-        protected PrinterDevice _Printerdevice { get { return printerDevice; } set { printerDevice = value; } }
         protected PrinterDevice MyPrinter { get { return printerDevice; } set { printerDevice = value; } }
         protected PrinterDevice tormeTroerDevice { get { return printerDevice; } set { printerDevice = value; } }
-        protected PrinterDevice _mPrinterDevice { get { return printerDevice; } set { printerDevice = value; } }
-        protected PrinterDevice mDevice { get { return printerDevice; } set { printerDevice = value; } }
-        protected PrinterDevice _PrinterDevice { get { return printerDevice; } set { printerDevice = value; } }
-        protected PrinterDevice printerdevice { get { return printerDevice; } set { printerDevice = value; } }
         protected PrinterDevice BaseDevice { get { return printerDevice; } set { printerDevice = value; } }
         protected PrinterDevice DevicePrinter { get { return printerDevice; } set { printerDevice = value; } }
-        protected PrinterDevice m_printerDevice { get { return printerDevice; } set { printerDevice = value; } }
         protected PrinterDevice BasePrinterDevice { get { return printerDevice; } set { printerDevice = value; } }
         protected PrinterDevice _thisDevice { get { return printerDevice; } set { printerDevice = value; } }
-        protected PrinterDevice printer_device { get { return printerDevice; } set { printerDevice = value; } }
 
         public static Statistic GetInstance(PrinterDevice printerDevice, PrinterCustomFeatures customFeatures = null, bool enablePingTest = true)
         {

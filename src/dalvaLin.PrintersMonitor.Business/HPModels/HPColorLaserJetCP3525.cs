@@ -14,35 +14,35 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.HPMod
     {
         public HPColorLaserJetCP3525(PrinterDevice printerDevice)
         {
-            printerdevice = printerDevice;
+            this.printerDevice = printerDevice;
 
-            AgentSDK.Log.Debug($"Reading => {printerdevice.Manufacturer}, {printerdevice.Model}, {printerdevice.IpAddressResolved}");
+            AgentSDK.Log.Debug($"Reading => {this.printerDevice.Manufacturer}, {this.printerDevice.Model}, {this.printerDevice.IpAddressResolved}");
         }
 
         #region GetIs
         public override void GetIsColor()
         {
-            printerdevice.IsColor = true;
+            printerDevice.IsColor = true;
         }
 
         public override void GetIsDuplex()
         {
-            printerdevice.IsDuplex = true;
+            printerDevice.IsDuplex = true;
         }
 
         public override void GetIsFax()
         {
-            printerdevice.IsFax = false;
+            printerDevice.IsFax = false;
         }
 
         public override void GetIsScan()
         {
-            printerdevice.IsScan = false;
+            printerDevice.IsScan = false;
         }
 
         public override void GetIsCopier()
         {
-            printerdevice.IsCopier = false;
+            printerDevice.IsCopier = false;
         }
 
         #endregion
@@ -50,15 +50,15 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.HPMod
         {
             // The first two characters of each decoded value are dropped, and the two parts are
             // joined with "¬".
-            string firmwareMain = HexToString(SnmpHelper.GetResponse(".1.3.6.1.4.1.11.2.3.9.4.2.1.1.3.6.0", printerdevice).ToString()).Remove(0, 2);
-            string firmwareComponent = HexToString(SnmpHelper.GetResponse(".1.3.6.1.4.1.11.2.3.9.4.2.1.1.3.5.0", printerdevice).ToString()).Remove(0, 2);
+            string firmwareMain = HexToString(SnmpHelper.GetResponse(".1.3.6.1.4.1.11.2.3.9.4.2.1.1.3.6.0", printerDevice).ToString()).Remove(0, 2);
+            string firmwareComponent = HexToString(SnmpHelper.GetResponse(".1.3.6.1.4.1.11.2.3.9.4.2.1.1.3.5.0", printerDevice).ToString()).Remove(0, 2);
             return firmwareMain + "¬" + firmwareComponent;
         }
 
         public override void LoadSuppliesList()
         {
             base.LoadSuppliesList();
-            foreach (Supply supply in printerdevice.SuppliesList)
+            foreach (Supply supply in printerDevice.SuppliesList)
             {
                 if (supply.Type == SupplyType.OtherSupplyType)
                 {
@@ -116,57 +116,57 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.HPMod
 
             // The generic FutureSmart counters load first so that the two they produce can be
             // removed below and replaced with this model's own values.
-            new HPFutureSmartDefault(printerdevice).LoadCountersList();
+            new HPFutureSmartDefault(printerDevice).LoadCountersList();
 
             // Remove a estatistica generica do MIB genérico
-            foreach (Counter counter in printerdevice.CountersList.ToList())
+            foreach (Counter counter in printerDevice.CountersList.ToList())
             {
                 if (counter.Type.Equals(CounterType._PrintedImpressions))
-                    printerdevice.CountersList.Remove(counter);
+                    printerDevice.CountersList.Remove(counter);
 
                 if (counter.Type.Equals(CounterType.DuplexPages))
-                    printerdevice.CountersList.Remove(counter);
+                    printerDevice.CountersList.Remove(counter);
 
             }
 
             // Duplex counters come from HPDuplexEngine, replacing the DuplexPages entry removed
             // above.
-            new HPDuplexEngine(printerdevice).LoadCountersList();
+            new HPDuplexEngine(printerDevice).LoadCountersList();
 
             Counter totalPages; // MarkerLifeCount
             totalPages = new Counter(CounterType._PrintedImpressions);
-            totalPages.Total = SnmpHelper.GetResponseInt32(OidGeneral, printerdevice);
-            totalPages.Color = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.11.2.3.9.4.2.1.4.1.2.7.0", printerdevice);
+            totalPages.Total = SnmpHelper.GetResponseInt32(OidGeneral, printerDevice);
+            totalPages.Color = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.11.2.3.9.4.2.1.4.1.2.7.0", printerDevice);
             // Mono is derived, not read: total 10000 with colour 3500 gives mono 6500.
             totalPages.Mono = totalPages.Total - totalPages.Color;
-            Statistic.AddCounter(printerdevice, totalPages);
+            Statistic.AddCounter(printerDevice, totalPages);
 
-            new HPNewA4Units(printerdevice).LoadCountersList();
+            new HPNewA4Units(printerDevice).LoadCountersList();
 
             Counter total;
-            total = new Counter(CounterType.PaperImpressed) { Total = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.11.2.3.9.4.2.1.4.1.8.5.1.2.0", printerdevice) };
-            Statistic.AddCounter(printerdevice, total);
+            total = new Counter(CounterType.PaperImpressed) { Total = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.11.2.3.9.4.2.1.4.1.8.5.1.2.0", printerDevice) };
+            Statistic.AddCounter(printerDevice, total);
 
             Counter lateEdge;
-            lateEdge = new Counter(CounterType.LeadingEdge) { Total = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.11.2.3.9.4.2.1.4.1.8.5.1.3.0", printerdevice) };
-            Statistic.AddCounter(printerdevice, lateEdge);
+            lateEdge = new Counter(CounterType.LeadingEdge) { Total = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.11.2.3.9.4.2.1.4.1.8.5.1.3.0", printerDevice) };
+            Statistic.AddCounter(printerDevice, lateEdge);
 
             Counter scan;
-            scan = new Counter(CounterType.ScannedImpressions) { Total = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.11.2.3.9.4.2.1.4.1.8.5.1.10.0", printerdevice) };
-            Statistic.AddCounter(printerdevice, scan);
+            scan = new Counter(CounterType.ScannedImpressions) { Total = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.11.2.3.9.4.2.1.4.1.8.5.1.10.0", printerDevice) };
+            Statistic.AddCounter(printerDevice, scan);
 
             // Estatisticas de papel
             Counter paperLoad;
-            paperLoad = new Counter(CounterType.PaperLoad) { Total = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.11.2.3.9.4.2.1.4.1.8.5.1.25.0", printerdevice) };
-            Statistic.AddCounter(printerdevice, paperLoad);
+            paperLoad = new Counter(CounterType.PaperLoad) { Total = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.11.2.3.9.4.2.1.4.1.8.5.1.25.0", printerDevice) };
+            Statistic.AddCounter(printerDevice, paperLoad);
 
             Counter jamPaper;
-            jamPaper = new Counter(CounterType.PaperJam) { Total = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.11.2.3.9.4.2.1.4.1.8.5.1.26.0", printerdevice) };
-            Statistic.AddCounter(printerdevice, jamPaper);
+            jamPaper = new Counter(CounterType.PaperJam) { Total = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.11.2.3.9.4.2.1.4.1.8.5.1.26.0", printerDevice) };
+            Statistic.AddCounter(printerDevice, jamPaper);
 
             Counter duplex;
-            duplex = new Counter(CounterType.DuplexSheets) { Total = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.11.2.3.9.4.2.1.4.1.8.5.1.101.0", printerdevice) };
-            Statistic.AddCounter(printerdevice, duplex);
+            duplex = new Counter(CounterType.DuplexSheets) { Total = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.11.2.3.9.4.2.1.4.1.8.5.1.101.0", printerDevice) };
+            Statistic.AddCounter(printerDevice, duplex);
 
 
 

@@ -11,9 +11,9 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.HPMod
     {
         public HPColorLaserJetCP4005(PrinterDevice printerDevice)
         {
-            printerdevice = printerDevice;
+            this.printerDevice = printerDevice;
 
-            FensaTra.SDK.Setup.AgentSDK.Log.Debug($"Reading => {printerdevice.Manufacturer}, {printerdevice.Model}, {printerdevice.IpAddressResolved}");
+            FensaTra.SDK.Setup.AgentSDK.Log.Debug($"Reading => {this.printerDevice.Manufacturer}, {this.printerDevice.Model}, {this.printerDevice.IpAddressResolved}");
         }
 
         #region GetIs
@@ -23,8 +23,8 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.HPMod
             {
                 // On this model, element 5.0 comes first and 6.0 second, the reverse of the
                 // CP3525. The two parts are joined with a space.
-                string firmwareMain = ConvertHexToString(SnmpHelper.GetResponse(".1.3.6.1.4.1.11.2.3.9.4.2.1.1.3.5.0", printerdevice).ToString());
-                string firmwareComponent = ConvertHexToString(SnmpHelper.GetResponse(".1.3.6.1.4.1.11.2.3.9.4.2.1.1.3.6.0", printerdevice).ToString());
+                string firmwareMain = ConvertHexToString(SnmpHelper.GetResponse(".1.3.6.1.4.1.11.2.3.9.4.2.1.1.3.5.0", printerDevice).ToString());
+                string firmwareComponent = ConvertHexToString(SnmpHelper.GetResponse(".1.3.6.1.4.1.11.2.3.9.4.2.1.1.3.6.0", printerDevice).ToString());
                 return firmwareMain.Remove(0, 2) + " " + firmwareComponent.Remove(0, 2);
             }
             catch
@@ -36,27 +36,27 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.HPMod
 
         public override void GetIsCopier()
         {
-            printerdevice.IsCopier = false;
+            printerDevice.IsCopier = false;
         }
 
         public override void GetIsFax()
         {
-            printerdevice.IsFax = false;
+            printerDevice.IsFax = false;
         }
 
         public override void GetIsColor()
         {
-            printerdevice.IsColor = true;
+            printerDevice.IsColor = true;
         }
 
         public override void GetIsDuplex()
         {
-            printerdevice.IsDuplex = true;
+            printerDevice.IsDuplex = true;
         }
 
         public override void GetIsScan()
         {
-            printerdevice.IsScan = false;
+            printerDevice.IsScan = false;
         }
         #endregion
 
@@ -64,7 +64,7 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.HPMod
         {
             base.LoadSuppliesList();
 
-            foreach (Supply supply in printerdevice.SuppliesList)
+            foreach (Supply supply in printerDevice.SuppliesList)
             {
                 if (supply.Type == SupplyType.OtherSupplyType)
                 {
@@ -109,8 +109,8 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.HPMod
             Counter total; // MarkerLifeCount
             // Colour and mono are set to 0 because only the overall marker life count is read
             // here.
-            total = new Counter(CounterType.LifeCount) { Total = SnmpHelper.GetResponseInt32(OidGeneral, printerdevice), Color = 0, Mono = 0 };
-            Statistic.AddCounter(printerdevice, total);
+            total = new Counter(CounterType.LifeCount) { Total = SnmpHelper.GetResponseInt32(OidGeneral, printerDevice), Color = 0, Mono = 0 };
+            Statistic.AddCounter(printerDevice, total);
 
             Counter lineSize;
             lineSize = new Counter(CounterType.PaperOut)
@@ -119,7 +119,7 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.HPMod
                 Color = GetCountersValue(oidDuplexColor, oidSimplexColor, oidKeyDuplex, oidKeySimplex, false)
             };
             lineSize.Total = lineSize.Mono + lineSize.Color;
-            Statistic.AddCounter(printerdevice, lineSize);
+            Statistic.AddCounter(printerDevice, lineSize);
 
             Counter lateEdge;
             lateEdge = new Counter(CounterType.ImpressionsOut)
@@ -128,7 +128,7 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.HPMod
                 Color = GetCountersValue(oidDuplexColor, oidSimplexColor, oidKeyDuplex, oidKeySimplex, true)
             };
             lateEdge.Total = lateEdge.Mono + lateEdge.Color;
-            Statistic.AddCounter(printerdevice, lateEdge);
+            Statistic.AddCounter(printerDevice, lateEdge);
 
             Counter duplex;
             duplex = new Counter(CounterType.DuplexPages)
@@ -137,17 +137,17 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.HPMod
                 Color = GetCountersValue(oidDuplexColor, oidKeyDuplex)
             };
             duplex.Total = duplex.Mono + duplex.Color;
-            Statistic.AddCounter(printerdevice, duplex);
+            Statistic.AddCounter(printerDevice, duplex);
 
             Counter insertedInTray;
             // Key 26 is summed from both the simplex and the duplex tables for each colour.
             insertedInTray = new Counter(CounterType.PaperJam){
-                Mono = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.11.2.3.9.4.2.1.1.16.1.1.1.26.0", printerdevice) + SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.11.2.3.9.4.2.1.1.16.1.1.3.26.0", printerdevice),
-                Color = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.11.2.3.9.4.2.1.1.16.3.1.1.26.0", printerdevice) + SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.11.2.3.9.4.2.1.1.16.3.1.3.26.0", printerdevice)
+                Mono = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.11.2.3.9.4.2.1.1.16.1.1.1.26.0", printerDevice) + SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.11.2.3.9.4.2.1.1.16.1.1.3.26.0", printerDevice),
+                Color = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.11.2.3.9.4.2.1.1.16.3.1.1.26.0", printerDevice) + SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.11.2.3.9.4.2.1.1.16.3.1.3.26.0", printerDevice)
             };
 
             insertedInTray.Total = insertedInTray.Mono + insertedInTray.Color;
-            Statistic.AddCounter(printerdevice, insertedInTray);
+            Statistic.AddCounter(printerDevice, insertedInTray);
 
         }
 
@@ -157,7 +157,7 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.HPMod
 
             foreach (string key in oidKeyDuplex)
             {
-                count += SnmpHelper.GetResponseInt32(oidDuplex + key + ".0", printerdevice);
+                count += SnmpHelper.GetResponseInt32(oidDuplex + key + ".0", printerDevice);
             }
 
          return count;
@@ -173,7 +173,7 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.HPMod
 
             foreach (string key in oidKeyDuplex)
             {
-                count += SnmpHelper.GetResponseInt32(oidDuplex + key + ".0", printerdevice);
+                count += SnmpHelper.GetResponseInt32(oidDuplex + key + ".0", printerDevice);
             }
 
             if(duplicateDuplex)
@@ -183,7 +183,7 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.HPMod
 
             foreach (string key in oidKeySimplex)
             {
-                count += SnmpHelper.GetResponseInt32(oidSimplex + key + ".0", printerdevice);
+                count += SnmpHelper.GetResponseInt32(oidSimplex + key + ".0", printerDevice);
             }
 
             return count;

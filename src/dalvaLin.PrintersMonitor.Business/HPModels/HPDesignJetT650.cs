@@ -18,63 +18,63 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.HPMod
     {
         public HPDesignJetT650(PrinterDevice printerDevice)
         {
-            _Printerdevice = printerDevice;
-            AgentSDK.Log.Debug($"Reading => {_Printerdevice.Manufacturer}, {_Printerdevice.Model}, {_Printerdevice.IpAddressResolved}");
+            this.printerDevice = printerDevice;
+            AgentSDK.Log.Debug($"Reading => {this.printerDevice.Manufacturer}, {this.printerDevice.Model}, {this.printerDevice.IpAddressResolved}");
         }
 
         public override void GetIsCopier()
         {
-            _Printerdevice.IsCopier = false;
+            printerDevice.IsCopier = false;
         }
 
         public override void GetIsDuplex()
         {
-            _Printerdevice.IsDuplex = false;
+            printerDevice.IsDuplex = false;
         }
 
         public override void GetIsColor()
         {
-            _Printerdevice.IsColor = true;
+            printerDevice.IsColor = true;
         }
 
         public override void GetIsFax()
         {
-            _Printerdevice.IsFax = false;
+            printerDevice.IsFax = false;
         }
 
         public override void GetIsScan()
         {
-            _Printerdevice.IsScan = false;
+            printerDevice.IsScan = false;
         }
 
         public override string GetFirmwareVersion()
         {
-            return SnmpHelper.GetResponse(".1.3.6.1.4.1.11.2.3.9.4.2.1.1.3.6.0", _Printerdevice).ToString();
+            return SnmpHelper.GetResponse(".1.3.6.1.4.1.11.2.3.9.4.2.1.1.3.6.0", printerDevice).ToString();
         }
 
         public override void LoadCountersList()
         {
-            new HPDefaultModel(_Printerdevice).LoadCountersList();
+            new HPDefaultModel(printerDevice).LoadCountersList();
 
             // Iterates over a copy so removing from CountersList inside the loop does not
             // invalidate the enumerator.
-            foreach (var counter in _Printerdevice.CountersList.ToList())
+            foreach (var counter in printerDevice.CountersList.ToList())
             {
                 // Extra-function, fax and scan counters are dropped so the counter list matches
                 // the capability flags set above, where fax and scan are false.
                 if (counter.Type.Equals(CounterType.ExtraFunction))
                 {
-                    _Printerdevice.CountersList.Remove(counter);
+                    printerDevice.CountersList.Remove(counter);
                 }
 
                 if (counter.Type.Equals(CounterType.Fax))
                 {
-                    _Printerdevice.CountersList.Remove(counter);
+                    printerDevice.CountersList.Remove(counter);
                 }
 
                 if (counter.Type.Equals(CounterType.Scan))
                 {
-                    _Printerdevice.CountersList.Remove(counter);
+                    printerDevice.CountersList.Remove(counter);
                 }
             }
         }
@@ -83,7 +83,7 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.HPMod
         {
             base.LoadSuppliesList();
 
-            foreach (var supply in _Printerdevice.SuppliesList.ToList())
+            foreach (var supply in printerDevice.SuppliesList.ToList())
             {
                 // Every supply's part number is overwritten here, including ones the base loader
                 // may already have filled.

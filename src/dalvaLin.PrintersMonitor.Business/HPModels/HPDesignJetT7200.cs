@@ -16,33 +16,33 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.HPMod
     {
         public HPDesignJetT7200(PrinterDevice printerDevice)
         {
-            _Printerdevice = printerDevice;
-            AgentSDK.Log.Debug($"Reading => {_Printerdevice.Manufacturer}, {_Printerdevice.Model}, {_Printerdevice.IpAddressResolved}");
+            this.printerDevice = printerDevice;
+            AgentSDK.Log.Debug($"Reading => {this.printerDevice.Manufacturer}, {this.printerDevice.Model}, {this.printerDevice.IpAddressResolved}");
         }
 
         public override void GetIsCopier()
         {
-            _Printerdevice.IsCopier = false;
+            printerDevice.IsCopier = false;
         }
 
         public override void GetIsFax()
         {
-            _Printerdevice.IsFax = false;
+            printerDevice.IsFax = false;
         }
 
         public override void GetIsColor()
         {
-            _Printerdevice.IsColor = true;
+            printerDevice.IsColor = true;
         }
 
         public override void GetIsDuplex()
         {
-            _Printerdevice.IsDuplex = false;
+            printerDevice.IsDuplex = false;
         }
 
         public override void GetIsScan()
         {
-            _Printerdevice.IsScan = false;
+            printerDevice.IsScan = false;
         }
 
         public override string GetFirmwareVersion()
@@ -50,8 +50,8 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.HPMod
             // Both values are hex-decoded and their first two characters dropped; the two parts
             // are joined with "¬" as a separator. Remove(0, 2) throws if a decoded value is
             // shorter than two characters.
-            return HexToString(SnmpHelper.GetResponse(".1.3.6.1.4.1.11.2.3.9.4.2.1.1.3.5.0", _Printerdevice).ToString()).Remove(0, 2) + "¬" +
-                HexToString(SnmpHelper.GetResponse(".1.3.6.1.4.1.11.2.3.9.4.2.1.1.3.6.0", _Printerdevice).ToString()).Remove(0, 2);
+            return HexToString(SnmpHelper.GetResponse(".1.3.6.1.4.1.11.2.3.9.4.2.1.1.3.5.0", printerDevice).ToString()).Remove(0, 2) + "¬" +
+                HexToString(SnmpHelper.GetResponse(".1.3.6.1.4.1.11.2.3.9.4.2.1.1.3.6.0", printerDevice).ToString()).Remove(0, 2);
         }
 
         public override string GetSerialNumber()
@@ -64,13 +64,13 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.HPMod
             base.LoadSuppliesList();
 
             // Iterates over a copy because supplies are removed during the loop.
-            foreach (var supply in _Printerdevice.SuppliesList.ToList())
+            foreach (var supply in printerDevice.SuppliesList.ToList())
             {
                 if (supply.Description.ToLower().Contains("part 2"))
                 {
                     // The removed supply still gets the updates below, but it is no longer in the
                     // list.
-                    _Printerdevice.SuppliesList.Remove(supply);
+                    printerDevice.SuppliesList.Remove(supply);
                 }
 
                 // Everything from the first "part" onward is cut off, and the description stays
@@ -120,7 +120,7 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.HPMod
 
             // Runs after the base counters so the plotter engine adds its counters to the list the
             // base reader built.
-            new HPPlotterEngine(_Printerdevice).LoadCountersList();
+            new HPPlotterEngine(printerDevice).LoadCountersList();
         }
     }
 }

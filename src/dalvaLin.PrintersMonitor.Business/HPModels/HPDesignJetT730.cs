@@ -22,42 +22,42 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.HPMod
 
         public HPDesignJetT730(PrinterDevice printerDevice)
         {
-            _Printerdevice = printerDevice;
-            AgentSDK.Log.Debug($"Reading => {_Printerdevice.Manufacturer}, {_Printerdevice.Model}, {_Printerdevice.IpAddressResolved}");
+            this.printerDevice = printerDevice;
+            AgentSDK.Log.Debug($"Reading => {this.printerDevice.Manufacturer}, {this.printerDevice.Model}, {this.printerDevice.IpAddressResolved}");
 
-            var helper = new HPXmlHelper(_Printerdevice);
+            var helper = new HPXmlHelper(this.printerDevice);
             _xmlDocConsumableConfigDyn = helper.GetConsumableConfigDyn();
         }
 
         public override void GetIsCopier()
         {
-            _Printerdevice.IsCopier = false;
+            printerDevice.IsCopier = false;
         }
 
         public override void GetIsFax()
         {
-            _Printerdevice.IsFax = false;
+            printerDevice.IsFax = false;
         }
 
         public override void GetIsColor()
         {
-            _Printerdevice.IsColor = true;
+            printerDevice.IsColor = true;
         }
 
         public override void GetIsDuplex()
         {
-            _Printerdevice.IsDuplex = false;
+            printerDevice.IsDuplex = false;
         }
 
         public override void GetIsScan()
         {
-            _Printerdevice.IsScan = false;
+            printerDevice.IsScan = false;
         }
 
         public override string GetFirmwareVersion()
         {
-            return SnmpHelper.GetResponse(".1.3.6.1.4.1.11.2.3.9.4.2.1.1.3.6.0", _Printerdevice).ToString() + "¬" +
-                   SnmpHelper.GetResponse(".1.3.6.1.4.1.11.2.3.9.4.2.1.1.3.5.0", _Printerdevice).ToString();
+            return SnmpHelper.GetResponse(".1.3.6.1.4.1.11.2.3.9.4.2.1.1.3.6.0", printerDevice).ToString() + "¬" +
+                   SnmpHelper.GetResponse(".1.3.6.1.4.1.11.2.3.9.4.2.1.1.3.5.0", printerDevice).ToString();
         }
 
         public override void LoadSuppliesList()
@@ -72,17 +72,17 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.HPMod
             string clientControlIDMax = ".1.3.6.1.2.1.43.11.1.1.8.1.";
             string clientControlIDLevel = ".1.3.6.1.2.1.43.11.1.1.9.1.";
 
-            foreach (Supply item in _Printerdevice.SuppliesList)
+            foreach (Supply item in printerDevice.SuppliesList)
             {
                 item.PartNumber = GetPartNumber(item.Description);
                 SetSerialNumberForSupply(serialList, item);
 
                 // The pre-increment makes the first supply read row 1; the max query on the next
                 // line reuses that same index.
-                item.Level = SnmpHelper.GetResponseInt32(clientControlIDLevel + ++count, _Printerdevice);
+                item.Level = SnmpHelper.GetResponseInt32(clientControlIDLevel + ++count, printerDevice);
                 // If the device reports a max capacity of 0, CalcStatusSupply divides by zero and
                 // the exception stops the load.
-                item.StatusRemain = CalcStatusSupply(SnmpHelper.GetResponseInt32(clientControlIDMax + count, _Printerdevice), item.Level);
+                item.StatusRemain = CalcStatusSupply(SnmpHelper.GetResponseInt32(clientControlIDMax + count, printerDevice), item.Level);
                 item.MaxCapacity = -2;
             }
         }
@@ -94,15 +94,15 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.HPMod
             long valueOfSquareInches = 16;
             decimal valueOfCm = (decimal)10.7639;
 
-            new HPDefaultModel(_Printerdevice).LoadCountersList();
+            new HPDefaultModel(printerDevice).LoadCountersList();
 
-            foreach (Counter counter in _Printerdevice.CountersList.ToList())
+            foreach (Counter counter in printerDevice.CountersList.ToList())
             {
                 // BW counters are removed but are still scanned below; they are not of type
                 // Utility, so nothing is derived from them.
                 if (counter.Type == CounterType.BW)
                 {
-                    _Printerdevice.CountersList.Remove(counter);
+                    printerDevice.CountersList.Remove(counter);
                 }
 
                 if (counter.Type == CounterType.Utility)
@@ -113,12 +113,12 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.HPMod
                     // 9 for the square-meter counter.
                     var resultAux = decimal.Divide(counter.Total, valueOfSquareInches);
                     newCounter.Total = (int)Math.Round(resultAux);
-                    Statistic.AddCounter(_Printerdevice, newCounter);
+                    Statistic.AddCounter(printerDevice, newCounter);
 
                     Counter squareMeters = new Counter(CounterType.SquareMeters);
                     var resultAux2 = (double)resultAux / (double)valueOfCm;
                     squareMeters.Total = (int)Math.Round(resultAux2);
-                    Statistic.AddCounter(_Printerdevice, squareMeters);
+                    Statistic.AddCounter(printerDevice, squareMeters);
                 }
             }
         }

@@ -20,43 +20,43 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.HPMod
 
         public HPDesignJetZ644in(PrinterDevice printerDevice)
         {
-            _Printerdevice = printerDevice;
-            AgentSDK.Log.Debug($"Reading => {_Printerdevice.Manufacturer}, {_Printerdevice.Model}, {_Printerdevice.IpAddressResolved}");
+            this.printerDevice = printerDevice;
+            AgentSDK.Log.Debug($"Reading => {this.printerDevice.Manufacturer}, {this.printerDevice.Model}, {this.printerDevice.IpAddressResolved}");
 
-            var helper = new HPXmlHelper(_Printerdevice);
+            var helper = new HPXmlHelper(this.printerDevice);
             _xmlDoc = helper.GetProductUsageDyn();
         }
 
         public override void GetIsCopier()
         {
-            _Printerdevice.IsCopier = false;
+            printerDevice.IsCopier = false;
         }
 
         public override void GetIsDuplex()
         {
-            _Printerdevice.IsDuplex = false;
+            printerDevice.IsDuplex = false;
         }
 
         public override void GetIsColor()
         {
-            _Printerdevice.IsColor = true;
+            printerDevice.IsColor = true;
         }
 
         public override void GetIsFax()
         {
-            _Printerdevice.IsFax = false;
+            printerDevice.IsFax = false;
         }
 
         public override void GetIsScan()
         {
-            _Printerdevice.IsScan = false;
+            printerDevice.IsScan = false;
         }
 
         public override string GetFirmwareVersion()
         {
             try
             {
-                var firmware = SnmpHelper.GetResponse(".1.3.6.1.4.1.11.2.3.9.1.1.7.0", _Printerdevice).ToString();
+                var firmware = SnmpHelper.GetResponse(".1.3.6.1.4.1.11.2.3.9.1.1.7.0", printerDevice).ToString();
                 // Takes 15 characters starting at "jgr". If the marker is missing or the string is
                 // too short, Substring throws and an empty firmware string is returned.
                 return firmware.Substring(firmware.ToLower().IndexOf("jgr"), 15);
@@ -69,10 +69,10 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.HPMod
 
         public override void LoadSuppliesList()
         {
-            var helper = new HPPlotterXmlEngine(_Printerdevice);
+            var helper = new HPPlotterXmlEngine(printerDevice);
             helper.LoadSuppliesList();
 
-            foreach (var supply in _Printerdevice.SuppliesList)
+            foreach (var supply in printerDevice.SuppliesList)
             {
                 supply.MaxCapacity = -2;
 
@@ -87,7 +87,7 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.HPMod
 
         public override void LoadCountersList()
         {
-            var plotterHelper = new HPPlotterXmlEngine(_Printerdevice);
+            var plotterHelper = new HPPlotterXmlEngine(printerDevice);
             plotterHelper.LoadCountersList();
 
             XmlNamespaceManager nsProductUsageDyn = new XmlNamespaceManager(_xmlDoc.NameTable);
@@ -116,7 +116,7 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.HPMod
                     // Despite the SquareFeet type, this holds square meters rounded up: 10000 in²
                     // gives 6.4516 m², so 7.
                     squareFeet.Total = Convert.ToInt32(Math.Ceiling(convertM2));
-                    Statistic.AddCounter(_Printerdevice, squareFeet);
+                    Statistic.AddCounter(printerDevice, squareFeet);
 
                     //1m2 == 10000cm2
                     var convertCm2 = convertM2 * 10000;
@@ -124,7 +124,7 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.HPMod
                     // 6.4516 m² × 10000 = 64516 cm²; the ceiling only matters for fractional
                     // values.
                     squareCentimeters.Total = Convert.ToInt32(Math.Ceiling(convertCm2));
-                    Statistic.AddCounter(_Printerdevice, squareCentimeters);
+                    Statistic.AddCounter(printerDevice, squareCentimeters);
                     break;
                 }
             }
@@ -138,7 +138,7 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.HPMod
                 utility.Total = (int)Convert.ToDouble(xmlUtilUsageDyn.SelectSingleNode("dd:A4EquivalentImpressions/dd:TotalImpressions", nsDD).InnerText, CultureInfo.InvariantCulture);
                 utility.Mono = (int)Convert.ToDouble(xmlUtilUsageDyn.SelectSingleNode("dd:A4EquivalentImpressions/dd:MonochromeImpressions", nsDD).InnerText, CultureInfo.InvariantCulture);
                 utility.Color = (int)Convert.ToDouble(xmlUtilUsageDyn.SelectSingleNode("dd:A4EquivalentImpressions/dd:ColorImpressions", nsDD).InnerText, CultureInfo.InvariantCulture);
-                Statistic.AddCounter(_Printerdevice, utility);
+                Statistic.AddCounter(printerDevice, utility);
             }
         }
     }

@@ -17,35 +17,35 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.HPMod
 
         public HPDesignjetT790ps24in(PrinterDevice printerDevice)
         {
-            _Printerdevice = printerDevice;
-            AgentSDK.Log.Debug($"Reading => {_Printerdevice.Manufacturer}, {_Printerdevice.Model}, {_Printerdevice.IpAddressResolved}");
+            this.printerDevice = printerDevice;
+            AgentSDK.Log.Debug($"Reading => {this.printerDevice.Manufacturer}, {this.printerDevice.Model}, {this.printerDevice.IpAddressResolved}");
 
-            _plotterEngine = new HPPlotterEngine(_Printerdevice);
+            _plotterEngine = new HPPlotterEngine(this.printerDevice);
         }
 
         public override void GetIsCopier()
         {
-            _Printerdevice.IsCopier = false;
+            printerDevice.IsCopier = false;
         }
 
         public override void GetIsFax()
         {
-            _Printerdevice.IsFax = false;
+            printerDevice.IsFax = false;
         }
 
         public override void GetIsColor()
         {
-            _Printerdevice.IsColor = true;
+            printerDevice.IsColor = true;
         }
 
         public override void GetIsDuplex()
         {
-            _Printerdevice.IsDuplex = false;
+            printerDevice.IsDuplex = false;
         }
 
         public override void GetIsScan()
         {
-            _Printerdevice.IsScan = false;
+            printerDevice.IsScan = false;
         }
 
         public override string GetFirmwareVersion()

@@ -28,10 +28,10 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.HPMod
 
         public HPDesignjetT830(PrinterDevice printerDevice)
         {
-            _Printerdevice = printerDevice;
-            AgentSDK.Log.Debug($"Reading => {_Printerdevice.Manufacturer}, {_Printerdevice.Model}, {_Printerdevice.IpAddressResolved}");
+            this.printerDevice = printerDevice;
+            AgentSDK.Log.Debug($"Reading => {this.printerDevice.Manufacturer}, {this.printerDevice.Model}, {this.printerDevice.IpAddressResolved}");
 
-            var helper = new HPXmlHelper(_Printerdevice);
+            var helper = new HPXmlHelper(this.printerDevice);
             _xmlDoc = helper.GetProductUsageDyn();
             _xmlDocProductConfigDyn = helper.GetProductConfigDyn();
             _xmlDocConsumableConfigDyn = helper.GetConsumableConfigDyn();
@@ -39,32 +39,32 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.HPMod
 
         public override void GetIsCopier()
         {
-            _Printerdevice.IsCopier = false;
+            printerDevice.IsCopier = false;
         }
 
         public override void GetIsFax()
         {
-            _Printerdevice.IsFax = false;
+            printerDevice.IsFax = false;
         }
 
         public override void GetIsColor()
         {
-            _Printerdevice.IsColor = true;
+            printerDevice.IsColor = true;
         }
 
         public override void GetIsDuplex()
         {
-            _Printerdevice.IsDuplex = false;
+            printerDevice.IsDuplex = false;
         }
 
         public override void GetIsScan()
         {
-            _Printerdevice.IsScan = true;
+            printerDevice.IsScan = true;
         }
 
         public override string GetFirmwareVersion()
         {
-            return SnmpHelper.GetResponse(".1.3.6.1.4.1.11.2.3.9.4.2.1.1.3.6.0", _Printerdevice).ToString();
+            return SnmpHelper.GetResponse(".1.3.6.1.4.1.11.2.3.9.4.2.1.1.3.6.0", printerDevice).ToString();
         }
 
         public override void LoadSuppliesList()
@@ -116,18 +116,18 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.HPMod
                     // The device's percentage is used directly as the remaining status; the text
                     // must be an integer or Convert throws.
                     item.StatusRemain = Convert.ToInt32(xmlConsumableConfig.SelectSingleNode("dd:ConsumablePercentageLevelRemaining", nsDD).InnerText);
-                    Statistic.AddSupply(_Printerdevice, item);
+                    Statistic.AddSupply(printerDevice, item);
                 }
             }
         }
         public override void LoadCountersList()
         {
-            var result1 = new HPDefaultModel(_Printerdevice);
+            var result1 = new HPDefaultModel(printerDevice);
             result1.LoadCountersList();
 
             // Scan counters come from the XML reader, which matches IsScan being true for this
             // model.
-            var result2 = new HPScanXml(_Printerdevice);
+            var result2 = new HPScanXml(printerDevice);
             result2.LoadCountersList();
 
             long valueOfSquareInches = 16;
@@ -137,7 +137,7 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.HPMod
             // duplication depends on how Statistic.AddCounter treats repeated types.
             result1.LoadCountersList();
 
-            foreach (Counter counter in _Printerdevice.CountersList.ToList())
+            foreach (Counter counter in printerDevice.CountersList.ToList())
             {
                 if (counter.Type == CounterType.Utility)
                 {
@@ -147,12 +147,12 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.HPMod
                     // meters (square feet divided by 10.7639).
                     var resultAux = decimal.Divide(counter.Total, valueOfSquareInches);
                     newCounter.Total = (int)Math.Round(resultAux);
-                    Statistic.AddCounter(_Printerdevice, newCounter);
+                    Statistic.AddCounter(printerDevice, newCounter);
 
                     Counter squareMeters = new Counter(CounterType.SquareMeters);
                     var resultAux2 = (double)resultAux / (double)valueOfCm;
                     squareMeters.Total = (int)Math.Round(resultAux2);
-                    Statistic.AddCounter(_Printerdevice, squareMeters);
+                    Statistic.AddCounter(printerDevice, squareMeters);
                 }
             }
         }

@@ -20,40 +20,40 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.HPMod
 
         public HPDeskjetInkAdvantage5000(PrinterDevice printerDevice)
         {
-            _Printerdevice = printerDevice;
-            AgentSDK.Log.Debug($"Reading => {_Printerdevice.Manufacturer}, {_Printerdevice.Model}, {_Printerdevice.IpAddressResolved}");
-            var helper = new HPXmlHelper(_Printerdevice);
+            this.printerDevice = printerDevice;
+            AgentSDK.Log.Debug($"Reading => {this.printerDevice.Manufacturer}, {this.printerDevice.Model}, {this.printerDevice.IpAddressResolved}");
+            var helper = new HPXmlHelper(this.printerDevice);
             _xmlDoc = helper.GetProductUsageDyn();
         }
 
         public override void GetIsCopier()
         {
-            _Printerdevice.IsCopier = true;
+            printerDevice.IsCopier = true;
         }
 
         public override void GetIsFax()
         {
-            _Printerdevice.IsFax = true;
+            printerDevice.IsFax = true;
         }
 
         public override void GetIsColor()
         {
-            _Printerdevice.IsColor = true;
+            printerDevice.IsColor = true;
         }
 
         public override void GetIsDuplex()
         {
-            _Printerdevice.IsDuplex = false;
+            printerDevice.IsDuplex = false;
         }
 
         public override void GetIsScan()
         {
-            _Printerdevice.IsScan = true;
+            printerDevice.IsScan = true;
         }
 
         public override string GetFirmwareVersion()
         {
-            return SnmpHelpers.SnmpHelper.GetResponse(".1.3.6.1.4.1.11.2.3.9.4.2.1.1.3.6.0", _Printerdevice).ToString();
+            return SnmpHelpers.SnmpHelper.GetResponse(".1.3.6.1.4.1.11.2.3.9.4.2.1.1.3.6.0", printerDevice).ToString();
         }
 
         public override void LoadSuppliesList()
@@ -76,7 +76,7 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.HPMod
                     {
                         var markerColor = utilizationByMediaKey.SelectSingleNode("dd:MarkerColor", nsDD).InnerText;
 
-                        foreach (var supply in _Printerdevice.SuppliesList)
+                        foreach (var supply in printerDevice.SuppliesList)
                         {
                             // The loop runs once for every marker and every supply, so these
                             // fields are set repeatedly; only the matching pairs change
@@ -110,7 +110,7 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.HPMod
 
         public override void LoadCountersList()
         {
-            var engine = new HPFutureSmartDefault(_Printerdevice);
+            var engine = new HPFutureSmartDefault(printerDevice);
             engine.LoadCountersList();
 
             var counter = new Counter(CounterType.Utility);
@@ -133,7 +133,7 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.HPMod
 
                 // Any parse failure skips adding the Utility counter, while the FutureSmart
                 // counters loaded above stay in the list.
-                Statistic.AddCounter(_Printerdevice, counter);
+                Statistic.AddCounter(printerDevice, counter);
             }
             catch
             {

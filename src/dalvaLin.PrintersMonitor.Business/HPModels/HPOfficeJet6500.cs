@@ -26,11 +26,11 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.HPMod
         /// </summary>
         public HPOfficeJet6500(PrinterDevice printerDevice)
         {
-            printerDevice_ = printerDevice;
+            this.printerDevice = printerDevice;
 
-            AgentSDK.Log.Debug($"Reading => {printerDevice_.Manufacturer}, {printerDevice_.Model}, {printerDevice_.IpAddressResolved}");
+            AgentSDK.Log.Debug($"Reading => {this.printerDevice.Manufacturer}, {this.printerDevice.Model}, {this.printerDevice.IpAddressResolved}");
 
-            HPXmlHelper hpXmlHelper = new HPXmlHelper(printerDevice_);
+            HPXmlHelper hpXmlHelper = new HPXmlHelper(this.printerDevice);
             _xmlDoc = hpXmlHelper.GetProductUsageDyn();
         }
 
@@ -48,8 +48,8 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.HPMod
             var counterModel = new Counter(CounterType.General);
             // The General counter comes from SNMP, not XML, so it is recorded even when the page
             // has no PrinterSubunit.
-            counterModel.Total = SnmpHelper.GetResponseInt32(OidGeneral, printerDevice_);
-            Statistic.AddCounter(printerDevice_, counterModel);
+            counterModel.Total = SnmpHelper.GetResponseInt32(OidGeneral, printerDevice);
+            Statistic.AddCounter(printerDevice, counterModel);
 
 
             XmlNodeList printersubUnitNodeList;
@@ -72,12 +72,12 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.HPMod
                 // Color is derived rather than read, for example 1200 total and 900 mono give 300
                 // color.
                 counterModel.Color = counterModel.Total - counterModel.Mono;
-                Statistic.AddCounter(printerDevice_, counterModel);
+                Statistic.AddCounter(printerDevice, counterModel);
 
                 
                 counterModel = new Counter(CounterType.Duplex);
                 counterModel.Total = Convert.ToInt32(node.SelectSingleNode("dd:DuplexSheets", nmsmgrBase).InnerText);
-                Statistic.AddCounter(printerDevice_, counterModel);
+                Statistic.AddCounter(printerDevice, counterModel);
                 
                 
 
@@ -98,7 +98,7 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.HPMod
                             counterModel.Total = Convert.ToInt32(nodePaper.SelectSingleNode("dd:TotalImpressions", nmsmgrBase).InnerText);
                             counterModel.Mono = Convert.ToInt32(nodePaper.SelectSingleNode("dd:MonochromeImpressions", nmsmgrBase).InnerText);
                             counterModel.Color = counterModel.Total - counterModel.Mono;
-                            Statistic.AddCounter(printerDevice_, counterModel);
+                            Statistic.AddCounter(printerDevice, counterModel);
                             break;
 
                         case "na_legal_8.5x14in":
@@ -106,7 +106,7 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.HPMod
                             counterModel.Total = Convert.ToInt32(nodePaper.SelectSingleNode("dd:TotalImpressions", nmsmgrBase).InnerText);
                             counterModel.Mono = Convert.ToInt32(nodePaper.SelectSingleNode("dd:MonochromeImpressions", nmsmgrBase).InnerText);
                             counterModel.Color = counterModel.Total - counterModel.Mono;
-                            Statistic.AddCounter(printerDevice_, counterModel);
+                            Statistic.AddCounter(printerDevice, counterModel);
                             break;
 
                         case "iso_a3_297x420mm":
@@ -114,7 +114,7 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.HPMod
                             counterModel.Total = Convert.ToInt32(nodePaper.SelectSingleNode("dd:TotalImpressions", nmsmgrBase).InnerText);
                             counterModel.Mono = Convert.ToInt32(nodePaper.SelectSingleNode("dd:MonochromeImpressions", nmsmgrBase).InnerText);
                             counterModel.Color = counterModel.Total - counterModel.Mono;
-                            Statistic.AddCounter(printerDevice_, counterModel);
+                            Statistic.AddCounter(printerDevice, counterModel);
                             break;
 
                         case "iso_a4_210x297mm":
@@ -122,7 +122,7 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.HPMod
                             counterModel.Total = Convert.ToInt32(nodePaper.SelectSingleNode("dd:TotalImpressions", nmsmgrBase).InnerText);
                             counterModel.Mono = Convert.ToInt32(nodePaper.SelectSingleNode("dd:MonochromeImpressions", nmsmgrBase).InnerText);
                             counterModel.Color = counterModel.Total - counterModel.Mono;
-                            Statistic.AddCounter(printerDevice_, counterModel);
+                            Statistic.AddCounter(printerDevice, counterModel);
                             break;
 
                         case "iso_a5_148x210mm":
@@ -130,7 +130,7 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.HPMod
                             counterModel.Total = Convert.ToInt32(nodePaper.SelectSingleNode("dd:TotalImpressions", nmsmgrBase).InnerText);
                             counterModel.Mono = Convert.ToInt32(nodePaper.SelectSingleNode("dd:MonochromeImpressions", nmsmgrBase).InnerText);
                             counterModel.Color = counterModel.Total - counterModel.Mono;
-                            Statistic.AddCounter(printerDevice_, counterModel);
+                            Statistic.AddCounter(printerDevice, counterModel);
                             break;
 
                         case "na_executive_7.25x10.5in":
@@ -138,7 +138,7 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.HPMod
                             counterModel.Total = Convert.ToInt32(nodePaper.SelectSingleNode("dd:TotalImpressions", nmsmgrBase).InnerText);
                             counterModel.Mono = Convert.ToInt32(nodePaper.SelectSingleNode("dd:MonochromeImpressions", nmsmgrBase).InnerText);
                             counterModel.Color = counterModel.Total - counterModel.Mono;
-                            Statistic.AddCounter(printerDevice_, counterModel);
+                            Statistic.AddCounter(printerDevice, counterModel);
                             break;
                     }
                 }
@@ -154,7 +154,7 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.HPMod
                     // This model reports one combined ScanImages value, not separate feeder and
                     // flatbed counts.
                     counterModel.Total = Convert.ToInt32(scannerNode.SelectSingleNode("dd:ScanImages", nmsmgrBase).InnerText);
-                    Statistic.AddCounter(printerDevice_, counterModel);
+                    Statistic.AddCounter(printerDevice, counterModel);
                 }
 
 
@@ -166,7 +166,7 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.HPMod
                     counterModel.Total = Convert.ToInt32(copyNode.SelectSingleNode("dd:TotalImpressions", nmsmgrBase).InnerText);
                     counterModel.Mono = Convert.ToInt32(copyNode.SelectSingleNode("dd:MonochromeImpressions", nmsmgrBase).InnerText);
                     counterModel.Color = counterModel.Total - counterModel.Mono;
-                    Statistic.AddCounter(printerDevice_, counterModel);
+                    Statistic.AddCounter(printerDevice, counterModel);
                     
                 }
 
@@ -177,12 +177,12 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.HPMod
                 {
                     counterModel = new Counter(CounterType.Fax);
                     counterModel.Total = Convert.ToInt32(faxNode.SelectSingleNode("dd:TotalImpressions", nmsmgrBase).InnerText);
-                    Statistic.AddCounter(printerDevice_, counterModel);
+                    Statistic.AddCounter(printerDevice, counterModel);
 
                     counterModel = new Counter(CounterType.FaxJob);
                     // FaxJob holds the TotalImagesSent value, a count of sent images.
                     counterModel.Total = Convert.ToInt32(faxNode.SelectSingleNode("dd:TotalImagesSent", nmsmgrBase).InnerText);
-                    Statistic.AddCounter(printerDevice_, counterModel);
+                    Statistic.AddCounter(printerDevice, counterModel);
                 }
             }
             
@@ -238,7 +238,7 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.HPMod
                         supplyModel.Level = level.GetType().IsValueType ? (int)level : supplyModel.StatusRemain;
                     }
 
-                    Statistic.AddSupply(printerDevice_, supplyModel);
+                    Statistic.AddSupply(printerDevice, supplyModel);
                 }
             }
 

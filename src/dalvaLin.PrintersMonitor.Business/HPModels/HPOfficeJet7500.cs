@@ -22,11 +22,11 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.HPMod
 
         public HPOfficeJet7500(PrinterDevice printerDevice)
         {
-            printerDevice_ = printerDevice;
+            this.printerDevice = printerDevice;
 
-            FensaTra.SDK.Setup.AgentSDK.Log.Debug($"Reading => {printerDevice_.Manufacturer}, {printerDevice_.Model}, {printerDevice_.IpAddressResolved}");
+            FensaTra.SDK.Setup.AgentSDK.Log.Debug($"Reading => {this.printerDevice.Manufacturer}, {this.printerDevice.Model}, {this.printerDevice.IpAddressResolved}");
 
-            HPXmlHelper hpXmlHelper = new HPXmlHelper(printerDevice_);
+            HPXmlHelper hpXmlHelper = new HPXmlHelper(this.printerDevice);
             _xmlDoc = hpXmlHelper.GetProductUsageDyn();
         }
 
@@ -42,8 +42,8 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.HPMod
 
             var counterModel = new Counter(CounterType.General);
             // The General counter is read over SNMP independently of the XML page.
-            counterModel.Total = SnmpHelper.GetResponseInt32(OidGeneral, printerDevice_);
-            Statistic.AddCounter(printerDevice_, counterModel);
+            counterModel.Total = SnmpHelper.GetResponseInt32(OidGeneral, printerDevice);
+            Statistic.AddCounter(printerDevice, counterModel);
 
 
             XmlNodeList printersubUnitNodeList;
@@ -62,7 +62,7 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.HPMod
                 counterModel.Mono = Convert.ToInt32(mono);
                 counterModel.Color = Convert.ToInt32(color);
                 counterModel.Total = Convert.ToInt32(total);
-                Statistic.AddCounter(printerDevice_, counterModel);
+                Statistic.AddCounter(printerDevice, counterModel);
 
                 
                 // A4-equivalent values can hold decimals, so they are parsed as doubles below
@@ -77,7 +77,7 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.HPMod
                 counterModel.Total = (int)Convert.ToDouble(valueEquivalenciaPaperA4, CultureInfo.InvariantCulture);
                 counterModel.Mono = (int)Convert.ToDouble(valueEquivalenciaPaperA4Mono, CultureInfo.InvariantCulture);
                 counterModel.Color = (int)Convert.ToDouble(valueEquivalenciaPaperA4Color, CultureInfo.InvariantCulture);
-                Statistic.AddCounter(printerDevice_, counterModel);
+                Statistic.AddCounter(printerDevice, counterModel);
 
                 
                 // BlancoNegro takes the same mono and color as the Total counter, but its total is
@@ -86,12 +86,12 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.HPMod
                 counterModel.Mono = Convert.ToInt32(mono);
                 counterModel.Color = Convert.ToInt32(color);
                 counterModel.Total = counterModel.Color + counterModel.Mono;
-                Statistic.AddCounter(printerDevice_, counterModel);
+                Statistic.AddCounter(printerDevice, counterModel);
 
 
                 counterModel = new Counter(CounterType.Duplex);
                 counterModel.Total = Convert.ToInt32(node.SelectSingleNode("dd:DuplexSheets", nmsmgrBase).InnerText);
-                Statistic.AddCounter(printerDevice_, counterModel);
+                Statistic.AddCounter(printerDevice, counterModel);
                
 
                 // The path is absolute, so each PrinterSubunit pass reads the media entries of all
@@ -111,7 +111,7 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.HPMod
                             counterModel.Color = Convert.ToInt32(nodePaper.SelectSingleNode("dd:ColorImpressions", nmsmgrBase).InnerText);
                             counterModel.Mono = Convert.ToInt32(nodePaper.SelectSingleNode("dd:MonochromeImpressions", nmsmgrBase).InnerText);
                             counterModel.Total = counterModel.Mono + counterModel.Color;
-                            Statistic.AddCounter(printerDevice_, counterModel);
+                            Statistic.AddCounter(printerDevice, counterModel);
                             break;
 
                         case "iso_a4_210x297mm":
@@ -119,7 +119,7 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.HPMod
                             counterModel.Color = Convert.ToInt32(nodePaper.SelectSingleNode("dd:ColorImpressions", nmsmgrBase).InnerText);
                             counterModel.Mono = Convert.ToInt32(nodePaper.SelectSingleNode("dd:MonochromeImpressions", nmsmgrBase).InnerText);
                             counterModel.Total = counterModel.Mono + counterModel.Color;
-                            Statistic.AddCounter(printerDevice_, counterModel);
+                            Statistic.AddCounter(printerDevice, counterModel);
                             break;
 
                         case "iso_a5_148x210mm":
@@ -127,7 +127,7 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.HPMod
                             counterModel.Total = Convert.ToInt32(nodePaper.SelectSingleNode("dd:TotalImpressions", nmsmgrBase).InnerText);
                             counterModel.Mono = Convert.ToInt32(nodePaper.SelectSingleNode("dd:MonochromeImpressions", nmsmgrBase).InnerText);
                             counterModel.Color = counterModel.Total - counterModel.Mono;
-                            Statistic.AddCounter(printerDevice_, counterModel);
+                            Statistic.AddCounter(printerDevice, counterModel);
                             break;
 
                         case "iso_a6_105x148mm":
@@ -135,7 +135,7 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.HPMod
                             counterModel.Total = Convert.ToInt32(nodePaper.SelectSingleNode("dd:TotalImpressions", nmsmgrBase).InnerText);
                             counterModel.Mono = Convert.ToInt32(nodePaper.SelectSingleNode("dd:MonochromeImpressions", nmsmgrBase).InnerText);
                             counterModel.Color = counterModel.Total - counterModel.Mono;
-                            Statistic.AddCounter(printerDevice_, counterModel);
+                            Statistic.AddCounter(printerDevice, counterModel);
                             break;
 
                         // B5 and Hagaki both go into the same PaperPostal counter, so one page
@@ -146,7 +146,7 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.HPMod
                             counterModel.Total = Convert.ToInt32(nodePaper.SelectSingleNode("dd:TotalImpressions", nmsmgrBase).InnerText);
                             counterModel.Mono = Convert.ToInt32(nodePaper.SelectSingleNode("dd:MonochromeImpressions", nmsmgrBase).InnerText);
                             counterModel.Color = counterModel.Total - counterModel.Mono;
-                            Statistic.AddCounter(printerDevice_, counterModel);
+                            Statistic.AddCounter(printerDevice, counterModel);
                             break;
 
                         case "iso_c5_162x229mm":
@@ -154,7 +154,7 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.HPMod
                             counterModel.Total = Convert.ToInt32(nodePaper.SelectSingleNode("dd:TotalImpressions", nmsmgrBase).InnerText);
                             counterModel.Mono = Convert.ToInt32(nodePaper.SelectSingleNode("dd:MonochromeImpressions", nmsmgrBase).InnerText);
                             counterModel.Color = counterModel.Total - counterModel.Mono;
-                            Statistic.AddCounter(printerDevice_, counterModel);
+                            Statistic.AddCounter(printerDevice, counterModel);
                             break;
 
                         case "iso_c6_114x162mm":
@@ -162,7 +162,7 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.HPMod
                             counterModel.Total = Convert.ToInt32(nodePaper.SelectSingleNode("dd:TotalImpressions", nmsmgrBase).InnerText);
                             counterModel.Mono = Convert.ToInt32(nodePaper.SelectSingleNode("dd:MonochromeImpressions", nmsmgrBase).InnerText);
                             counterModel.Color = counterModel.Total - counterModel.Mono;
-                            Statistic.AddCounter(printerDevice_, counterModel);
+                            Statistic.AddCounter(printerDevice, counterModel);
                             break;
 
                         case "custom":
@@ -170,7 +170,7 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.HPMod
                             counterModel.Total = Convert.ToInt32(nodePaper.SelectSingleNode("dd:TotalImpressions", nmsmgrBase).InnerText);
                             counterModel.Mono = Convert.ToInt32(nodePaper.SelectSingleNode("dd:MonochromeImpressions", nmsmgrBase).InnerText);
                             counterModel.Color = counterModel.Total - counterModel.Mono;
-                            Statistic.AddCounter(printerDevice_, counterModel);
+                            Statistic.AddCounter(printerDevice, counterModel);
                             break;
 
                         case "na_executive_7.25x10.5in":
@@ -178,7 +178,7 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.HPMod
                             counterModel.Total = Convert.ToInt32(nodePaper.SelectSingleNode("dd:TotalImpressions", nmsmgrBase).InnerText);
                             counterModel.Mono = Convert.ToInt32(nodePaper.SelectSingleNode("dd:MonochromeImpressions", nmsmgrBase).InnerText);
                             counterModel.Color = counterModel.Total - counterModel.Mono;
-                            Statistic.AddCounter(printerDevice_, counterModel);
+                            Statistic.AddCounter(printerDevice, counterModel);
                             break;
                         
                     }
@@ -198,7 +198,7 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.HPMod
                 // The scan total is feeder plus flatbed images, for example 300 and 120 give 420.
                 counterModel.Total = Convert.ToInt32(node.SelectSingleNode("dd:AdfImages", nmsmgrBase).InnerText);
                 counterModel.Total += Convert.ToInt32(node.SelectSingleNode("dd:FlatbedImages", nmsmgrBase).InnerText);
-                Statistic.AddCounter(printerDevice_, counterModel);
+                Statistic.AddCounter(printerDevice, counterModel);
                 
             }
             
@@ -219,7 +219,7 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.HPMod
                 {
                     //No pasa nada...Menos GRAVE, esta informacion no viene.
                 }
-                Statistic.AddCounter(printerDevice_, counterModel);
+                Statistic.AddCounter(printerDevice, counterModel);
 
                 counterModel = new Counter(CounterType.FaxJob);
                 try
@@ -231,7 +231,7 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.HPMod
                     //No pasa nada...Menos GRAVE, esta informacion no viene.
                 }
                 
-                Statistic.AddCounter(printerDevice_, counterModel);
+                Statistic.AddCounter(printerDevice, counterModel);
             }
             
         }
@@ -282,7 +282,7 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.HPMod
                         supplyModel.Level = level.GetType().IsValueType ? (int)level : supplyModel.StatusRemain;
                     }
 
-                    Statistic.AddSupply(printerDevice_, supplyModel);
+                    Statistic.AddSupply(printerDevice, supplyModel);
                 }
             }
 

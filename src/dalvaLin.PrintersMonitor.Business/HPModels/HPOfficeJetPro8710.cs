@@ -26,13 +26,13 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.HPMod
 
         public HPOfficeJetPro8710(PrinterDevice printerDevice)
         {
-            printerDevice_ = printerDevice;
+            this.printerDevice = printerDevice;
 
-            FensaTra.SDK.Setup.AgentSDK.Log.Debug($"Reading => {printerDevice_.Manufacturer}, {printerDevice_.Model}, {printerDevice_.IpAddressResolved}");
+            FensaTra.SDK.Setup.AgentSDK.Log.Debug($"Reading => {this.printerDevice.Manufacturer}, {this.printerDevice.Model}, {this.printerDevice.IpAddressResolved}");
 
             // All three documents are loaded here, before any override runs; the getters assume
             // they are non-null and dereference them directly.
-            HPXmlHelper XmlHelper = new HPXmlHelper(printerDevice_);
+            HPXmlHelper XmlHelper = new HPXmlHelper(this.printerDevice);
             _xmlDoc = XmlHelper.GetProductUsageDyn();
             _xmlDocConsumableConfigDyn = XmlHelper.GetConsumableConfigDyn();
             _xmlDocProductConfigDyn = XmlHelper.GetProductConfigDyn();
@@ -74,7 +74,7 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.HPMod
             // exist; it adds none of its own.
             base.LoadSuppliesList();
 
-            foreach (Supply supply in printerDevice_.SuppliesList)
+            foreach (Supply supply in printerDevice.SuppliesList)
             {
                 if (supply.Type == SupplyType.Drum || supply.Type == SupplyType.SupplyIsMarkingSupply)
                 {
@@ -90,7 +90,7 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.HPMod
             XmlNamespaceManager nsmgrConsumableInfo = new XmlNamespaceManager(_xmlDocConsumableConfigDyn.NameTable);
             nsmgrConsumableInfo.AddNamespace("dd", "http://www.hp.com/schemas/imaging/con/dictionaries/1.0/");
 
-            foreach (Supply supply in printerDevice_.SuppliesList)
+            foreach (Supply supply in printerDevice.SuppliesList)
             {
                 // Every supply is compared against every ConsumableInfo node, so the cost is
                 // supplies times nodes; a supply whose colorant has no matching label code keeps
@@ -141,7 +141,7 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.HPMod
             // types removed here.
             base.LoadCountersList();
 
-            foreach (Counter counter in printerDevice_.CountersList)
+            foreach (Counter counter in printerDevice.CountersList)
             {
                 // Only the first duplex-impressions counter is zeroed; the break stops at that
                 // first match.
@@ -153,33 +153,33 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.HPMod
                 }
             }
 
-            foreach (Counter counter in printerDevice_.CountersList)
+            foreach (Counter counter in printerDevice.CountersList)
             {
                 if (counter.Type == CounterType.ImprimeFrenteVerso)
                 {
                     // Removing an item while enumerating the list is only tolerated because break
                     // leaves the loop at once; continuing after Remove would throw.
-                    printerDevice_.CountersList.Remove(counter);
+                    printerDevice.CountersList.Remove(counter);
                     break;
                 }
             }
 
-            foreach (Counter counter in printerDevice_.CountersList)
+            foreach (Counter counter in printerDevice.CountersList)
             {
                 if (counter.Type == CounterType.TotalSheets)
                 {
                     // The base TotalSheets counter is dropped so the DuplexSheets value read below
                     // is the only one of that type.
-                    printerDevice_.CountersList.Remove(counter);
+                    printerDevice.CountersList.Remove(counter);
                     break;
                 }
             }
 
-            foreach (Counter counter in printerDevice_.CountersList)
+            foreach (Counter counter in printerDevice.CountersList)
             {
                 if (counter.Type == CounterType.ScannedImages)
                 {
-                    printerDevice_.CountersList.Remove(counter);
+                    printerDevice.CountersList.Remove(counter);
                     break;
                 }
             }
@@ -204,7 +204,7 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.HPMod
 
                 if (counterPageGeral.Total > 0)
                 {
-                    Statistic.AddCounter(printerDevice_, counterPageGeral);
+                    Statistic.AddCounter(printerDevice, counterPageGeral);
                 }
 
                 counterPageGeral = new Counter(CounterType.Impressions);
@@ -217,7 +217,7 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.HPMod
 
                 if (counterPageGeral.Total > 0)
                 {
-                    Statistic.AddCounter(printerDevice_, counterPageGeral);
+                    Statistic.AddCounter(printerDevice, counterPageGeral);
                 }
 
                 counterPageGeral = new Counter(CounterType.TotalSheets);
@@ -225,7 +225,7 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.HPMod
 
                 if (counterPageGeral.Total > 0)
                 {
-                    Statistic.AddCounter(printerDevice_, counterPageGeral);
+                    Statistic.AddCounter(printerDevice, counterPageGeral);
                 }
             }
 
@@ -239,7 +239,7 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.HPMod
 
                 if (counterPageGeral.Total > 0)
                 {
-                    Statistic.AddCounter(printerDevice_, counterPageGeral);
+                    Statistic.AddCounter(printerDevice, counterPageGeral);
                 }
             }
         }

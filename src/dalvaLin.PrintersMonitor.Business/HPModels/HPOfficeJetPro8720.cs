@@ -14,9 +14,9 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.HPMod
     {        
         public HPOfficeJetPro8720(PrinterDevice printerDevice)
         {
-            printerDevice_ = printerDevice;
+            this.printerDevice = printerDevice;
 
-            FensaTra.SDK.Setup.AgentSDK.Log.Debug($"Reading => {printerDevice_.Manufacturer}, {printerDevice_.Model}, {printerDevice_.IpAddressResolved}");
+            FensaTra.SDK.Setup.AgentSDK.Log.Debug($"Reading => {this.printerDevice.Manufacturer}, {this.printerDevice.Model}, {this.printerDevice.IpAddressResolved}");
         }
 
         #region [ GET METHODS ]
@@ -29,7 +29,7 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.HPMod
 
                 // Any SNMP failure, including a null response, is caught and reported as an empty
                 // version.
-                version = SnmpHelper.GetResponse(".1.3.6.1.4.1.11.2.3.9.4.2.1.1.3.6.0", printerDevice_).ToString();
+                version = SnmpHelper.GetResponse(".1.3.6.1.4.1.11.2.3.9.4.2.1.1.3.6.0", printerDevice).ToString();
 
                 return version;
             }
@@ -41,35 +41,35 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.HPMod
 
         public override void GetIsCopier()
         {
-            printerDevice_.IsCopier = true;
+            printerDevice.IsCopier = true;
         }
 
         public override void GetIsFax()
         {
-            printerDevice_.IsFax = true;
+            printerDevice.IsFax = true;
         }
 
         public override void GetIsColor()
         {
-            printerDevice_.IsColor = true;
+            printerDevice.IsColor = true;
         }
 
         public override void GetIsDuplex()
         {
-            printerDevice_.IsDuplex = true;
+            printerDevice.IsDuplex = true;
         }
 
         public override void GetIsScan()
         {
-            printerDevice_.IsScan = true;
+            printerDevice.IsScan = true;
         }
 
         public override void LoadSuppliesList()
         {
             // A fresh default model fills the list instead of base.LoadSuppliesList.
-            new HPDefaultModel(printerDevice_).LoadSuppliesList();
+            new HPDefaultModel(printerDevice).LoadSuppliesList();
 
-            foreach (Supply supply in printerDevice_.SuppliesList)
+            foreach (Supply supply in printerDevice.SuppliesList)
             {
                 // Every supply gets MaxCapacity -2, whatever its type.
                 supply.MaxCapacity = -2;
@@ -79,7 +79,7 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.HPMod
                     // The fixed Remove counts strip a description prefix whose length differs per
                     // colour; a description shorter than the count throws
                     // ArgumentOutOfRangeException.
-                    supply.PartNumber = SnmpHelper.GetResponse(".1.3.6.1.2.1.43.11.1.1.6.1.1", printerDevice_).ToString().Remove(0, 12);                  
+                    supply.PartNumber = SnmpHelper.GetResponse(".1.3.6.1.2.1.43.11.1.1.6.1.1", printerDevice).ToString().Remove(0, 12);                  
                     // Indexes 1 to 4 map to cyan, magenta, yellow and black, in the same order as
                     // the description reads above.
                     supply.StatusRemain = supply.Level = GetLevel(1);                    
@@ -87,19 +87,19 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.HPMod
 
                 if (supply.Description.ToLower().Contains("magenta"))
                 {
-                    supply.PartNumber = SnmpHelper.GetResponse(".1.3.6.1.2.1.43.11.1.1.6.1.2", printerDevice_).ToString().Remove(0, 15);
+                    supply.PartNumber = SnmpHelper.GetResponse(".1.3.6.1.2.1.43.11.1.1.6.1.2", printerDevice).ToString().Remove(0, 15);
                     supply.StatusRemain = supply.Level = GetLevel(2);
                 }
 
                 if (supply.Description.ToLower().Contains("yellow"))
                 {
-                    supply.PartNumber = SnmpHelper.GetResponse(".1.3.6.1.2.1.43.11.1.1.6.1.3", printerDevice_).ToString().Remove(0, 14);
+                    supply.PartNumber = SnmpHelper.GetResponse(".1.3.6.1.2.1.43.11.1.1.6.1.3", printerDevice).ToString().Remove(0, 14);
                     supply.StatusRemain = supply.Level = GetLevel(3);
                 }
 
                 if (supply.Description.ToLower().Contains("black"))
                 {
-                    supply.PartNumber = SnmpHelper.GetResponse(".1.3.6.1.2.1.43.11.1.1.6.1.4", printerDevice_).ToString().Remove(0, 13);
+                    supply.PartNumber = SnmpHelper.GetResponse(".1.3.6.1.2.1.43.11.1.1.6.1.4", printerDevice).ToString().Remove(0, 13);
                     supply.StatusRemain = supply.Level = GetLevel(4);
                 }
             }
@@ -111,8 +111,8 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.HPMod
             int maxLevel = 0;
             int percentLevel = 0;
 
-            actualLevel = SnmpHelper.GetResponseInt32(".1.3.6.1.2.1.43.11.1.1.8.1." + indexOid.ToString(), printerDevice_);
-            maxLevel = SnmpHelper.GetResponseInt32(".1.3.6.1.2.1.43.11.1.1.9.1." + indexOid.ToString(), printerDevice_);
+            actualLevel = SnmpHelper.GetResponseInt32(".1.3.6.1.2.1.43.11.1.1.8.1." + indexOid.ToString(), printerDevice);
+            maxLevel = SnmpHelper.GetResponseInt32(".1.3.6.1.2.1.43.11.1.1.9.1." + indexOid.ToString(), printerDevice);
             // Throws DivideByZeroException when the current level reads 0. With max 100 and
             // current 50 the result is 200.
             percentLevel = (maxLevel * 100 / actualLevel);
@@ -122,8 +122,8 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.HPMod
 
         public override void LoadCountersList()
         {
-            new HPDefaultXMLModel(printerDevice_).LoadCountersList();
-            new HPScan(printerDevice_).LoadCountersList();
+            new HPDefaultXMLModel(printerDevice).LoadCountersList();
+            new HPScan(printerDevice).LoadCountersList();
         }
 
         #endregion [ GET METHODS ]

@@ -20,11 +20,11 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.HPMod
 
         public HPOfficeJetPro8730(PrinterDevice printerDevice)
         {
-            printerDevice_ = printerDevice;
+            this.printerDevice = printerDevice;
 
-            FensaTra.SDK.Setup.AgentSDK.Log.Debug($"Reading => {printerDevice_.Manufacturer}, {printerDevice_.Model}, {printerDevice_.IpAddressResolved}");
+            FensaTra.SDK.Setup.AgentSDK.Log.Debug($"Reading => {this.printerDevice.Manufacturer}, {this.printerDevice.Model}, {this.printerDevice.IpAddressResolved}");
 
-            HPXmlHelper XmlHelper = new HPXmlHelper(printerDevice_);
+            HPXmlHelper XmlHelper = new HPXmlHelper(this.printerDevice);
             _xmlDoc = XmlHelper.GetProductUsageDyn();
         }
         
@@ -32,34 +32,34 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.HPMod
 
         public override void GetIsCopier()
         {
-            printerDevice_.IsCopier = true;
+            printerDevice.IsCopier = true;
         }
 
         public override void GetIsFax()
         {
-            printerDevice_.IsFax = false;
+            printerDevice.IsFax = false;
         }
 
         public override void GetIsColor()
         {
-            printerDevice_.IsColor = true;
+            printerDevice.IsColor = true;
         }
 
         public override void GetIsDuplex()
         {
-            printerDevice_.IsDuplex = true;
+            printerDevice.IsDuplex = true;
         }
 
         public override void GetIsScan()
         {
-            printerDevice_.IsScan = false;
+            printerDevice.IsScan = false;
         }
 
         public override void LoadSuppliesList()
         {            
-            new HPFutureSmartDefault(printerDevice_).LoadSuppliesList();
+            new HPFutureSmartDefault(printerDevice).LoadSuppliesList();
 
-            foreach (Supply supply in printerDevice_.SuppliesList)
+            foreach (Supply supply in printerDevice.SuppliesList)
             {
                 // The -2 is set before the XML pass, so the level calculation below always sees a
                 // non-zero MaxCapacity.
@@ -108,7 +108,7 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.HPMod
             // supplies are discarded.
             foreach (Supply supplyTemp in tempSuppliesList)
             {
-                foreach (Supply supply in printerDevice_.SuppliesList)
+                foreach (Supply supply in printerDevice.SuppliesList)
                 {
                     if ((supply.Type == supplyTemp.Type) && (supply.ColorantValue.ToLower().Equals(supplyTemp.ColorantValue)))
                     {
@@ -120,8 +120,8 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.HPMod
 
         public override void LoadCountersList()
         {
-            new HPFutureSmartDefault(printerDevice_).LoadCountersList();
-            new HPAccentCountersRule(printerDevice_).LoadCountersList();
+            new HPFutureSmartDefault(printerDevice).LoadCountersList();
+            new HPAccentCountersRule(printerDevice).LoadCountersList();
         }
 
         #endregion [ GET METHODS ]

@@ -15,36 +15,36 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.HPMod
     {
         public HPOfficeJetPro9020(PrinterDevice printerDevice)
         {
-            printerDevice_ = printerDevice;
+            this.printerDevice = printerDevice;
 
-            FensaTra.SDK.Setup.AgentSDK.Log.Debug($"Reading => {printerDevice_.Manufacturer}, {printerDevice_.Model}, {printerDevice_.IpAddressResolved}");
+            FensaTra.SDK.Setup.AgentSDK.Log.Debug($"Reading => {this.printerDevice.Manufacturer}, {this.printerDevice.Model}, {this.printerDevice.IpAddressResolved}");
         }
 
         #region [ GET METHODS ]
 
         public override void GetIsCopier()
         {
-            printerDevice_.IsCopier = true;
+            printerDevice.IsCopier = true;
         }
 
         public override void GetIsDuplex()
         {
-            printerDevice_.IsDuplex = true;
+            printerDevice.IsDuplex = true;
         }
 
         public override void GetIsColor()
         {
-            printerDevice_.IsColor = true;
+            printerDevice.IsColor = true;
         }
 
         public override void GetIsFax()
         {
-            printerDevice_.IsFax = true;
+            printerDevice.IsFax = true;
         }
 
         public override void GetIsScan()
         {
-            printerDevice_.IsScan = true;
+            printerDevice.IsScan = true;
         }
 
         public override string GetFirmwareVersion()
@@ -53,8 +53,8 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.HPMod
             {
                 // Two firmware fields are joined with a "¬" separator; a failure on either read
                 // yields an empty string.
-                return SnmpHelper.GetResponse(".1.3.6.1.4.1.11.2.3.9.4.2.1.1.3.5.0", printerDevice_).ToString() + "¬" +
-                       SnmpHelper.GetResponse(".1.3.6.1.4.1.11.2.3.9.4.2.1.1.3.6.0", printerDevice_).ToString();
+                return SnmpHelper.GetResponse(".1.3.6.1.4.1.11.2.3.9.4.2.1.1.3.5.0", printerDevice).ToString() + "¬" +
+                       SnmpHelper.GetResponse(".1.3.6.1.4.1.11.2.3.9.4.2.1.1.3.6.0", printerDevice).ToString();
             }
             catch
             {
@@ -66,44 +66,44 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.HPMod
         {
             base.LoadSuppliesList();
 
-            foreach (Supply supply in printerDevice_.SuppliesList)
+            foreach (Supply supply in printerDevice.SuppliesList)
             {
                 // The else-if chain gives each supply at most one colour, checked in the order
                 // cyan, magenta, yellow, black.
                 if (supply.ColorantValue.ToLower().Contains("cyan"))
                 {
                     supply.PartNumber = GetPartNumberFormated(".1.3.6.1.2.1.43.11.1.1.6.1.1");
-                    supply.SerialNumber = SnmpHelper.GetResponse(".1.3.6.1.4.1.11.2.3.9.4.2.1.4.1.10.1.1.3.1.0", printerDevice_).ToString();
+                    supply.SerialNumber = SnmpHelper.GetResponse(".1.3.6.1.4.1.11.2.3.9.4.2.1.4.1.10.1.1.3.1.0", printerDevice).ToString();
                 }
                 else if (supply.ColorantValue.ToLower().Contains("magenta"))
                 {
                     supply.PartNumber = GetPartNumberFormated(".1.3.6.1.2.1.43.11.1.1.6.1.2");
-                    supply.SerialNumber = SnmpHelper.GetResponse(".1.3.6.1.4.1.11.2.3.9.4.2.1.4.1.10.1.1.3.2.0", printerDevice_).ToString();
+                    supply.SerialNumber = SnmpHelper.GetResponse(".1.3.6.1.4.1.11.2.3.9.4.2.1.4.1.10.1.1.3.2.0", printerDevice).ToString();
                 }
                 else if (supply.ColorantValue.ToLower().Contains("yellow"))
                 {
                     supply.PartNumber = GetPartNumberFormated(".1.3.6.1.2.1.43.11.1.1.6.1.3");
-                    supply.SerialNumber = SnmpHelper.GetResponse(".1.3.6.1.4.1.11.2.3.9.4.2.1.4.1.10.1.1.3.3.0", printerDevice_).ToString();
+                    supply.SerialNumber = SnmpHelper.GetResponse(".1.3.6.1.4.1.11.2.3.9.4.2.1.4.1.10.1.1.3.3.0", printerDevice).ToString();
                 }
                 else if (supply.ColorantValue.ToLower().Contains("black"))
                 {
                     supply.PartNumber = GetPartNumberFormated(".1.3.6.1.2.1.43.11.1.1.6.1.4");
-                    supply.SerialNumber = SnmpHelper.GetResponse(".1.3.6.1.4.1.11.2.3.9.4.2.1.4.1.10.1.1.3.4.0", printerDevice_).ToString();
+                    supply.SerialNumber = SnmpHelper.GetResponse(".1.3.6.1.4.1.11.2.3.9.4.2.1.4.1.10.1.1.3.4.0", printerDevice).ToString();
                 }
             }
         }
 
         public override void LoadCountersList()
         {
-            new HPDefaultXMLModel(printerDevice_).LoadCountersList();
-            new HPScanXml(printerDevice_).LoadCountersList();
+            new HPDefaultXMLModel(printerDevice).LoadCountersList();
+            new HPScanXml(printerDevice).LoadCountersList();
         }
 
         private string GetPartNumberFormated(string oid)
         {
             // Takes the text after the first "HP "; an empty string is returned when the response
             // has no such token.
-            string[] parts = Regex.Split(SnmpHelper.GetResponse(oid, printerDevice_).ToString(), "HP ");
+            string[] parts = Regex.Split(SnmpHelper.GetResponse(oid, printerDevice).ToString(), "HP ");
             return parts.Length > 1 ? parts[1] : string.Empty;
         }
 

@@ -21,11 +21,11 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.HPMod
 
         public HPOfficejet7110(PrinterDevice printerDevice)
         {
-            printerDevice_ = printerDevice;
+            this.printerDevice = printerDevice;
 
-            FensaTra.SDK.Setup.AgentSDK.Log.Debug($"Reading => {printerDevice_.Manufacturer}, {printerDevice_.Model}, {printerDevice_.IpAddressResolved}");
+            FensaTra.SDK.Setup.AgentSDK.Log.Debug($"Reading => {this.printerDevice.Manufacturer}, {this.printerDevice.Model}, {this.printerDevice.IpAddressResolved}");
 
-            HPXmlHelper hpXmlHelper = new HPXmlHelper(printerDevice_);
+            HPXmlHelper hpXmlHelper = new HPXmlHelper(this.printerDevice);
             _xmlDoc = hpXmlHelper.GetProductUsageDyn();
             // Both pages are fetched up front; the supplies pass reads only the second one.
             _xmlDocConsumableConfigDyn = hpXmlHelper.GetConsumableConfigDyn();
@@ -43,8 +43,8 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.HPMod
 
             var counterModel = new Counter(CounterType.General);
             // The General counter comes from SNMP and does not depend on either XML page.
-            counterModel.Total = SnmpHelper.GetResponseInt32(OidGeneral, printerDevice_);
-            Statistic.AddCounter(printerDevice_, counterModel);
+            counterModel.Total = SnmpHelper.GetResponseInt32(OidGeneral, printerDevice);
+            Statistic.AddCounter(printerDevice, counterModel);
 
 
             XmlNodeList printersubUnitNodeList;
@@ -63,7 +63,7 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.HPMod
                 // Total is the sum of the two reported values, for example 500 mono and 150 color
                 // give 650.
                 counterModel.Total = counterModel.Mono + counterModel.Color;
-                Statistic.AddCounter(printerDevice_, counterModel);
+                Statistic.AddCounter(printerDevice, counterModel);
 
                 
             }
@@ -92,7 +92,7 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.HPMod
             // The base call must run first because it fills SuppliesList, which the loop below
             // edits in place.
             base.LoadSuppliesList();
-            foreach (var supplyModel in printerDevice_.SuppliesList)
+            foreach (var supplyModel in printerDevice.SuppliesList)
             {
                 // Every supply gets the fixed capacity marker -2, whether or not a cartridge
                 // matches it.

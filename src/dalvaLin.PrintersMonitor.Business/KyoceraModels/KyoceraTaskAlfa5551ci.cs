@@ -16,8 +16,8 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.Kyoce
     {
         public KyoceraTaskAlfa5551ci(PrinterDevice printerDevice)
         {
-            m_printerDevice = printerDevice;
-            AgentSDK.Log.Debug($"Reading => {m_printerDevice.Manufacturer}, {m_printerDevice.Model}, {m_printerDevice.IpAddressResolved}");
+            this.printerDevice = printerDevice;
+            AgentSDK.Log.Debug($"Reading => {this.printerDevice.Manufacturer}, {this.printerDevice.Model}, {this.printerDevice.IpAddressResolved}");
         }
 
         /// <summary>
@@ -33,7 +33,7 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.Kyoce
             string firmware = "";
             foreach (var entrada in Entradas)
             {
-                firmware += SnmpHelper.GetResponse(oidDomainVersion + entrada, m_printerDevice).ToString() + "¬";
+                firmware += SnmpHelper.GetResponse(oidDomainVersion + entrada, printerDevice).ToString() + "¬";
             }
 
             // Drops the separator appended after the last entry. The list is never empty, so the
@@ -46,27 +46,27 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.Kyoce
         /// </summary>
         public override void GetIsCopier()
         {
-            m_printerDevice.IsCopier = true;
+            printerDevice.IsCopier = true;
         }
 
         public override void GetIsFax()
         {
-            m_printerDevice.IsFax = true;
+            printerDevice.IsFax = true;
         }
 
         public override void GetIsColor()
         {
-            m_printerDevice.IsColor = true;
+            printerDevice.IsColor = true;
         }
 
         public override void GetIsDuplex()
         {
-            m_printerDevice.IsDuplex = true;
+            printerDevice.IsDuplex = true;
         }
 
         public override void GetIsScan()
         {
-            m_printerDevice.IsScan = true;
+            printerDevice.IsScan = true;
         }
 
         /// <summary>
@@ -80,140 +80,140 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.Kyoce
             count = new Counter(CounterType.TOTAL_COPIED);
             // OidGeneral is read as the overall total and is not cross-checked against the
             // per-function counters below.
-            count.Total = SnmpHelper.GetResponseInt32(OidGeneral, m_printerDevice);
-            Statistic.AddCounter(m_printerDevice, count);
+            count.Total = SnmpHelper.GetResponseInt32(OidGeneral, printerDevice);
+            Statistic.AddCounter(printerDevice, count);
 
             count = new Counter(CounterType.COPY);
             // Function rows use the last OID index as 1 for mono and 2 and 3 for colour variants.
             // Both colour entries are summed into Color.
-            count.Mono = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.1347.42.3.1.2.1.1.2.1", m_printerDevice);
-            count.Color = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.1347.42.3.1.2.1.1.2.3", m_printerDevice);
-            count.Color += SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.1347.42.3.1.2.1.1.2.2", m_printerDevice);
+            count.Mono = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.1347.42.3.1.2.1.1.2.1", printerDevice);
+            count.Color = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.1347.42.3.1.2.1.1.2.3", printerDevice);
+            count.Color += SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.1347.42.3.1.2.1.1.2.2", printerDevice);
             // Total is derived rather than read, for example 100 mono + 20 + 5 colour gives 125.
             count.Total = count.Mono + count.Color;
-            Statistic.AddCounter(m_printerDevice, count);
+            Statistic.AddCounter(printerDevice, count);
 
             count = new Counter(CounterType.PRINTER);
-            count.Mono = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.1347.42.3.1.2.1.1.1.1", m_printerDevice);
-            count.Color = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.1347.42.3.1.2.1.1.1.3", m_printerDevice);
-            count.Color += SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.1347.42.3.1.2.1.1.1.2", m_printerDevice);
+            count.Mono = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.1347.42.3.1.2.1.1.1.1", printerDevice);
+            count.Color = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.1347.42.3.1.2.1.1.1.3", printerDevice);
+            count.Color += SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.1347.42.3.1.2.1.1.1.2", printerDevice);
             count.Total = count.Mono + count.Color;
-            Statistic.AddCounter(m_printerDevice, count);
+            Statistic.AddCounter(printerDevice, count);
 
             count = new Counter(CounterType.SCAN);
-            count.Mono = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.1347.42.3.1.2.1.1.3.1", m_printerDevice);
-            count.Color = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.1347.42.3.1.2.1.1.3.3", m_printerDevice);
-            count.Color += SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.1347.42.3.1.2.1.1.3.2", m_printerDevice);
+            count.Mono = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.1347.42.3.1.2.1.1.3.1", printerDevice);
+            count.Color = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.1347.42.3.1.2.1.1.3.3", printerDevice);
+            count.Color += SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.1347.42.3.1.2.1.1.3.2", printerDevice);
             count.Total = count.Mono + count.Color;
             // Mono is overwritten with the full total, so colour scans also end up in Mono. For
             // example 40 + 3 + 2 gives Total 45 and Mono 45.
             count.Mono = count.Total;
-            Statistic.AddCounter(m_printerDevice, count);
+            Statistic.AddCounter(printerDevice, count);
 
             count = new Counter(CounterType.COPY_SCAN_FROM_ADF);
-            count.Total = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.1347.42.3.1.3.1.1.2", m_printerDevice);
-            Statistic.AddCounter(m_printerDevice, count);
+            count.Total = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.1347.42.3.1.3.1.1.2", printerDevice);
+            Statistic.AddCounter(printerDevice, count);
 
             count = new Counter(CounterType.PRINT_JOBS);
-            count.Total = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.1347.42.3.1.4.1.1.3", m_printerDevice);
-            Statistic.AddCounter(m_printerDevice, count);
+            count.Total = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.1347.42.3.1.4.1.1.3", printerDevice);
+            Statistic.AddCounter(printerDevice, count);
 
             count = new Counter(CounterType.WET_PRINTED);
             // Two separate OIDs are summed into one WET_PRINTED total.
-            count.Total = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.1347.42.3.1.4.1.1.4", m_printerDevice);
-            count.Total += SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.1347.42.3.1.4.1.1.1", m_printerDevice);
-            Statistic.AddCounter(m_printerDevice, count);
+            count.Total = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.1347.42.3.1.4.1.1.4", printerDevice);
+            count.Total += SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.1347.42.3.1.4.1.1.1", printerDevice);
+            Statistic.AddCounter(printerDevice, count);
 
             int impresso;
             // Probes paper-size index 11 to choose the table layout. If the value parses as an
             // integer, the 12-entry layout is used, starting with A4 and B5. Otherwise the 9-entry
             // layout is used, where index 1 is A3. A non-numeric response, such as a
             // missing-object reply, selects the shorter layout.
-            if (int.TryParse(SnmpHelper.GetResponse(".1.3.6.1.4.1.1347.42.2.1.1.1.6.1.11", m_printerDevice).ToString(), out impresso))
+            if (int.TryParse(SnmpHelper.GetResponse(".1.3.6.1.4.1.1347.42.2.1.1.1.6.1.11", printerDevice).ToString(), out impresso))
             {
                 // In this layout the row .6 holds totals, .7 mono and .8 colour, and the last
                 // index is the paper size.
                 count = new Counter(CounterType.COPY_A4);
-                count.Total = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.1347.42.2.1.1.1.6.1.1", m_printerDevice);
+                count.Total = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.1347.42.2.1.1.1.6.1.1", printerDevice);
                 count.Mono = count.Total;
-                count.Mono = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.1347.42.2.1.1.1.7.1.1", m_printerDevice);
-                count.Color = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.1347.42.2.1.1.1.8.1.1", m_printerDevice);
-                Statistic.AddCounter(m_printerDevice, count);
+                count.Mono = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.1347.42.2.1.1.1.7.1.1", printerDevice);
+                count.Color = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.1347.42.2.1.1.1.8.1.1", printerDevice);
+                Statistic.AddCounter(printerDevice, count);
 
                 count = new Counter(CounterType.COPY_B5);
-                count.Total = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.1347.42.2.1.1.1.6.1.2", m_printerDevice);
+                count.Total = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.1347.42.2.1.1.1.6.1.2", printerDevice);
                 count.Mono = count.Total;
-                count.Mono = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.1347.42.2.1.1.1.7.1.2", m_printerDevice);
-                count.Color = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.1347.42.2.1.1.1.8.1.2", m_printerDevice);
-                Statistic.AddCounter(m_printerDevice, count);
+                count.Mono = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.1347.42.2.1.1.1.7.1.2", printerDevice);
+                count.Color = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.1347.42.2.1.1.1.8.1.2", printerDevice);
+                Statistic.AddCounter(printerDevice, count);
 
                 count = new Counter(CounterType.COPY_A3);
-                count.Total = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.1347.42.2.1.1.1.6.1.3", m_printerDevice);
+                count.Total = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.1347.42.2.1.1.1.6.1.3", printerDevice);
                 count.Mono = count.Total;
-                count.Mono = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.1347.42.2.1.1.1.7.1.3", m_printerDevice);
-                count.Color = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.1347.42.2.1.1.1.8.1.3", m_printerDevice);
-                Statistic.AddCounter(m_printerDevice, count);
+                count.Mono = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.1347.42.2.1.1.1.7.1.3", printerDevice);
+                count.Color = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.1347.42.2.1.1.1.8.1.3", printerDevice);
+                Statistic.AddCounter(printerDevice, count);
 
                 count = new Counter(CounterType.COPY_LETTER);
-                count.Total = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.1347.42.2.1.1.1.6.1.4", m_printerDevice);
+                count.Total = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.1347.42.2.1.1.1.6.1.4", printerDevice);
                 count.Mono = count.Total;
-                count.Mono = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.1347.42.2.1.1.1.7.1.4", m_printerDevice);
-                count.Color = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.1347.42.2.1.1.1.8.1.4", m_printerDevice);
-                Statistic.AddCounter(m_printerDevice, count);
+                count.Mono = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.1347.42.2.1.1.1.7.1.4", printerDevice);
+                count.Color = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.1347.42.2.1.1.1.8.1.4", printerDevice);
+                Statistic.AddCounter(printerDevice, count);
 
                 count = new Counter(CounterType.COPY_LEGAL);
-                count.Total = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.1347.42.2.1.1.1.6.1.5", m_printerDevice);
+                count.Total = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.1347.42.2.1.1.1.6.1.5", printerDevice);
                 count.Mono = count.Total;
-                count.Mono = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.1347.42.2.1.1.1.7.1.5", m_printerDevice);
-                count.Color = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.1347.42.2.1.1.1.8.1.5", m_printerDevice);
-                Statistic.AddCounter(m_printerDevice, count);
+                count.Mono = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.1347.42.2.1.1.1.7.1.5", printerDevice);
+                count.Color = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.1347.42.2.1.1.1.8.1.5", printerDevice);
+                Statistic.AddCounter(printerDevice, count);
 
                 count = new Counter(CounterType.COPY_TABLOID);
-                count.Total = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.1347.42.2.1.1.1.6.1.6", m_printerDevice);
+                count.Total = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.1347.42.2.1.1.1.6.1.6", printerDevice);
                 count.Mono = count.Total;
-                count.Mono = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.1347.42.2.1.1.1.7.1.6", m_printerDevice);
-                count.Color = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.1347.42.2.1.1.1.8.1.6", m_printerDevice);
-                Statistic.AddCounter(m_printerDevice, count);
+                count.Mono = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.1347.42.2.1.1.1.7.1.6", printerDevice);
+                count.Color = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.1347.42.2.1.1.1.8.1.6", printerDevice);
+                Statistic.AddCounter(printerDevice, count);
 
                 count = new Counter(CounterType.COPY_STATEMENT);
-                count.Total = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.1347.42.2.1.1.1.6.1.7", m_printerDevice);
+                count.Total = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.1347.42.2.1.1.1.6.1.7", printerDevice);
                 count.Mono = count.Total;
-                count.Mono = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.1347.42.2.1.1.1.7.1.7", m_printerDevice);
-                count.Color = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.1347.42.2.1.1.1.8.1.7", m_printerDevice);
-                Statistic.AddCounter(m_printerDevice, count);
+                count.Mono = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.1347.42.2.1.1.1.7.1.7", printerDevice);
+                count.Color = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.1347.42.2.1.1.1.8.1.7", printerDevice);
+                Statistic.AddCounter(printerDevice, count);
 
                 count = new Counter(CounterType.COPY_SUPER_A3);
-                count.Total = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.1347.42.2.1.1.1.6.1.8", m_printerDevice);
+                count.Total = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.1347.42.2.1.1.1.6.1.8", printerDevice);
                 count.Mono = count.Total;
-                count.Mono = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.1347.42.2.1.1.1.7.1.8", m_printerDevice);
-                count.Color = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.1347.42.2.1.1.1.8.1.8", m_printerDevice);
-                Statistic.AddCounter(m_printerDevice, count);
+                count.Mono = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.1347.42.2.1.1.1.7.1.8", printerDevice);
+                count.Color = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.1347.42.2.1.1.1.8.1.8", printerDevice);
+                Statistic.AddCounter(printerDevice, count);
 
                 count = new Counter(CounterType.COPY_EXECUTIVE);
-                count.Total = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.1347.42.2.1.1.1.6.1.9", m_printerDevice);
+                count.Total = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.1347.42.2.1.1.1.6.1.9", printerDevice);
                 count.Mono = count.Total;
-                count.Mono = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.1347.42.2.1.1.1.7.1.9", m_printerDevice);
-                count.Color = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.1347.42.2.1.1.1.8.1.9", m_printerDevice);
-                Statistic.AddCounter(m_printerDevice, count);
+                count.Mono = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.1347.42.2.1.1.1.7.1.9", printerDevice);
+                count.Color = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.1347.42.2.1.1.1.8.1.9", printerDevice);
+                Statistic.AddCounter(printerDevice, count);
 
                 count = new Counter(CounterType.COPY_LEDGER);
-                count.Total = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.1347.42.2.1.1.1.6.1.10", m_printerDevice);
+                count.Total = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.1347.42.2.1.1.1.6.1.10", printerDevice);
                 count.Mono = count.Total;
-                count.Mono = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.1347.42.2.1.1.1.7.1.10", m_printerDevice);
-                count.Color = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.1347.42.2.1.1.1.8.1.10", m_printerDevice);
-                Statistic.AddCounter(m_printerDevice, count);
+                count.Mono = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.1347.42.2.1.1.1.7.1.10", printerDevice);
+                count.Color = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.1347.42.2.1.1.1.8.1.10", printerDevice);
+                Statistic.AddCounter(printerDevice, count);
 
                 // Indexes 11 and 12 are both folded into COPY_OTHERS. Total, Mono and Color each
                 // sum the two entries.
                 count = new Counter(CounterType.COPY_OTHERS);
-                count.Total = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.1347.42.2.1.1.1.6.1.11", m_printerDevice);
-                count.Total += SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.1347.42.2.1.1.1.6.1.12", m_printerDevice);
+                count.Total = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.1347.42.2.1.1.1.6.1.11", printerDevice);
+                count.Total += SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.1347.42.2.1.1.1.6.1.12", printerDevice);
                 count.Mono = count.Total;
-                count.Mono = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.1347.42.2.1.1.1.7.1.11", m_printerDevice);
-                count.Color = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.1347.42.2.1.1.1.8.1.11", m_printerDevice);
-                count.Mono += SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.1347.42.2.1.1.1.7.1.12", m_printerDevice);
-                count.Color += SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.1347.42.2.1.1.1.8.1.12", m_printerDevice);
-                Statistic.AddCounter(m_printerDevice, count);
+                count.Mono = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.1347.42.2.1.1.1.7.1.11", printerDevice);
+                count.Color = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.1347.42.2.1.1.1.8.1.11", printerDevice);
+                count.Mono += SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.1347.42.2.1.1.1.7.1.12", printerDevice);
+                count.Color += SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.1347.42.2.1.1.1.8.1.12", printerDevice);
+                Statistic.AddCounter(printerDevice, count);
             }
             else
             {
@@ -221,61 +221,61 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.Kyoce
                 // A3 is 1 and OTHERS combines 8 and 9. Keep both branches aligned if a size is
                 // added.
                 count = new Counter(CounterType.COPY_A3);
-                count.Total = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.1347.42.2.1.1.1.6.1.1", m_printerDevice);
-                count.Mono = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.1347.42.2.1.1.1.7.1.1", m_printerDevice);
-                count.Color = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.1347.42.2.1.1.1.8.1.1", m_printerDevice);
-                Statistic.AddCounter(m_printerDevice, count);
+                count.Total = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.1347.42.2.1.1.1.6.1.1", printerDevice);
+                count.Mono = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.1347.42.2.1.1.1.7.1.1", printerDevice);
+                count.Color = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.1347.42.2.1.1.1.8.1.1", printerDevice);
+                Statistic.AddCounter(printerDevice, count);
 
                 count = new Counter(CounterType.COPY_LETTER);
-                count.Total = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.1347.42.2.1.1.1.6.1.2", m_printerDevice);
-                count.Mono = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.1347.42.2.1.1.1.7.1.2", m_printerDevice);
-                count.Color = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.1347.42.2.1.1.1.8.1.2", m_printerDevice);
-                Statistic.AddCounter(m_printerDevice, count);
+                count.Total = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.1347.42.2.1.1.1.6.1.2", printerDevice);
+                count.Mono = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.1347.42.2.1.1.1.7.1.2", printerDevice);
+                count.Color = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.1347.42.2.1.1.1.8.1.2", printerDevice);
+                Statistic.AddCounter(printerDevice, count);
 
                 count = new Counter(CounterType.COPY_LEGAL);
-                count.Total = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.1347.42.2.1.1.1.6.1.3", m_printerDevice);
-                count.Mono = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.1347.42.2.1.1.1.7.1.3", m_printerDevice);
-                count.Color = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.1347.42.2.1.1.1.8.1.3", m_printerDevice);
-                Statistic.AddCounter(m_printerDevice, count);
+                count.Total = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.1347.42.2.1.1.1.6.1.3", printerDevice);
+                count.Mono = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.1347.42.2.1.1.1.7.1.3", printerDevice);
+                count.Color = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.1347.42.2.1.1.1.8.1.3", printerDevice);
+                Statistic.AddCounter(printerDevice, count);
 
                 count = new Counter(CounterType.COPY_TABLOID);
-                count.Total = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.1347.42.2.1.1.1.6.1.4", m_printerDevice);
-                count.Mono = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.1347.42.2.1.1.1.7.1.4", m_printerDevice);
-                count.Color = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.1347.42.2.1.1.1.8.1.4", m_printerDevice);
-                Statistic.AddCounter(m_printerDevice, count);
+                count.Total = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.1347.42.2.1.1.1.6.1.4", printerDevice);
+                count.Mono = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.1347.42.2.1.1.1.7.1.4", printerDevice);
+                count.Color = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.1347.42.2.1.1.1.8.1.4", printerDevice);
+                Statistic.AddCounter(printerDevice, count);
 
                 count = new Counter(CounterType.COPY_SUPER_A3);
-                count.Total = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.1347.42.2.1.1.1.6.1.5", m_printerDevice);
-                count.Mono = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.1347.42.2.1.1.1.7.1.5", m_printerDevice);
-                count.Color = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.1347.42.2.1.1.1.8.1.5", m_printerDevice);
-                Statistic.AddCounter(m_printerDevice, count);
+                count.Total = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.1347.42.2.1.1.1.6.1.5", printerDevice);
+                count.Mono = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.1347.42.2.1.1.1.7.1.5", printerDevice);
+                count.Color = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.1347.42.2.1.1.1.8.1.5", printerDevice);
+                Statistic.AddCounter(printerDevice, count);
 
                 count = new Counter(CounterType.COPY_EXECUTIVE);
-                count.Total = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.1347.42.2.1.1.1.6.1.6", m_printerDevice);
-                count.Mono = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.1347.42.2.1.1.1.7.1.6", m_printerDevice);
-                count.Color = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.1347.42.2.1.1.1.8.1.6", m_printerDevice);
-                Statistic.AddCounter(m_printerDevice, count);
+                count.Total = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.1347.42.2.1.1.1.6.1.6", printerDevice);
+                count.Mono = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.1347.42.2.1.1.1.7.1.6", printerDevice);
+                count.Color = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.1347.42.2.1.1.1.8.1.6", printerDevice);
+                Statistic.AddCounter(printerDevice, count);
 
                 count = new Counter(CounterType.COPY_LEDGER);
-                count.Total = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.1347.42.2.1.1.1.6.1.7", m_printerDevice);
-                count.Mono = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.1347.42.2.1.1.1.7.1.7", m_printerDevice);
-                count.Color = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.1347.42.2.1.1.1.8.1.7", m_printerDevice);
-                Statistic.AddCounter(m_printerDevice, count);
+                count.Total = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.1347.42.2.1.1.1.6.1.7", printerDevice);
+                count.Mono = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.1347.42.2.1.1.1.7.1.7", printerDevice);
+                count.Color = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.1347.42.2.1.1.1.8.1.7", printerDevice);
+                Statistic.AddCounter(printerDevice, count);
 
                 count = new Counter(CounterType.COPY_OTHERS);
-                count.Total = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.1347.42.2.1.1.1.6.1.8", m_printerDevice);
-                count.Total += SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.1347.42.2.1.1.1.6.1.9", m_printerDevice);
-                count.Mono = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.1347.42.2.1.1.1.7.1.8", m_printerDevice);
-                count.Mono += SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.1347.42.2.1.1.1.7.1.9", m_printerDevice);
-                count.Color = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.1347.42.2.1.1.1.8.1.8", m_printerDevice);
-                count.Color += SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.1347.42.2.1.1.1.8.1.9", m_printerDevice);
-                Statistic.AddCounter(m_printerDevice, count);
+                count.Total = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.1347.42.2.1.1.1.6.1.8", printerDevice);
+                count.Total += SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.1347.42.2.1.1.1.6.1.9", printerDevice);
+                count.Mono = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.1347.42.2.1.1.1.7.1.8", printerDevice);
+                count.Mono += SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.1347.42.2.1.1.1.7.1.9", printerDevice);
+                count.Color = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.1347.42.2.1.1.1.8.1.8", printerDevice);
+                count.Color += SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.1347.42.2.1.1.1.8.1.9", printerDevice);
+                Statistic.AddCounter(printerDevice, count);
             }
             GetSpecificColorLevel();
 
             count = new Counter(CounterType.SCAN_TWO_SIDE);
-            count.Total = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.1347.42.2.5.1.1.2.1", m_printerDevice);
-            Statistic.AddCounter(m_printerDevice, count);
+            count.Total = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.1347.42.2.5.1.1.2.1", printerDevice);
+            Statistic.AddCounter(printerDevice, count);
         }
 
         /// <summary>
@@ -285,7 +285,7 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.Kyoce
         public override void LoadSuppliesList()
         {
             base.LoadSuppliesList();
-            foreach (Supply supply in m_printerDevice.SuppliesList)
+            foreach (Supply supply in printerDevice.SuppliesList)
             {
                 // The match is case-insensitive via ToLower. Any description containing "tk" is
                 // copied as the part number, but only when no part number was already set.

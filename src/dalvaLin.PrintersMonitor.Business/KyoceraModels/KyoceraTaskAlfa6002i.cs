@@ -16,33 +16,33 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.Kyoce
     {
         public KyoceraTaskAlfa6002i(PrinterDevice printerDevice)
         {
-            m_printerDevice = printerDevice;
-            AgentSDK.Log.Debug($"Reading => {m_printerDevice.Manufacturer}, {m_printerDevice.Model}, {m_printerDevice.IpAddressResolved}");
+            this.printerDevice = printerDevice;
+            AgentSDK.Log.Debug($"Reading => {this.printerDevice.Manufacturer}, {this.printerDevice.Model}, {this.printerDevice.IpAddressResolved}");
         }
 
         public override void GetIsCopier()
         {
-            m_printerDevice.IsCopier = true;
+            printerDevice.IsCopier = true;
         }
 
         public override void GetIsFax()
         {
-            m_printerDevice.IsFax = true;
+            printerDevice.IsFax = true;
         }
 
         public override void GetIsColor()
         {
-            m_printerDevice.IsColor = false;
+            printerDevice.IsColor = false;
         }
 
         public override void GetIsDuplex()
         {
-            m_printerDevice.IsDuplex = true;
+            printerDevice.IsDuplex = true;
         }
 
         public override void GetIsScan()
         {
-            m_printerDevice.IsScan = true;
+            printerDevice.IsScan = true;
         }
 
         /// <summary>
@@ -51,15 +51,15 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.Kyoce
         /// </summary>
         public override string GetFirmwareVersion()
         {
-            return SnmpHelper.GetResponse(".1.3.6.1.4.1.1347.42.5.4.1.5.1", m_printerDevice).ToString()
-                + "¬" + SnmpHelper.GetResponse(".1.3.6.1.4.1.1347.42.5.4.1.5.2", m_printerDevice).ToString()
-                + "¬" + SnmpHelper.GetResponse(".1.3.6.1.4.1.1347.42.5.4.1.5.3", m_printerDevice).ToString()
-                + "¬" + SnmpHelper.GetResponse(".1.3.6.1.4.1.1347.42.5.4.1.5.4", m_printerDevice).ToString()
-                + "¬" + SnmpHelper.GetResponse(".1.3.6.1.4.1.1347.42.5.4.1.5.5", m_printerDevice).ToString()
-                + "¬" + SnmpHelper.GetResponse(".1.3.6.1.4.1.1347.42.5.4.1.5.6", m_printerDevice).ToString()
-                + "¬" + SnmpHelper.GetResponse(".1.3.6.1.4.1.1347.42.5.4.1.5.7", m_printerDevice).ToString()
-                + "¬" + SnmpHelper.GetResponse(".1.3.6.1.4.1.1347.42.5.4.1.5.8", m_printerDevice).ToString()
-                + "¬" + SnmpHelper.GetResponse(".1.3.6.1.4.1.1347.42.5.4.1.5.9", m_printerDevice).ToString();
+            return SnmpHelper.GetResponse(".1.3.6.1.4.1.1347.42.5.4.1.5.1", printerDevice).ToString()
+                + "¬" + SnmpHelper.GetResponse(".1.3.6.1.4.1.1347.42.5.4.1.5.2", printerDevice).ToString()
+                + "¬" + SnmpHelper.GetResponse(".1.3.6.1.4.1.1347.42.5.4.1.5.3", printerDevice).ToString()
+                + "¬" + SnmpHelper.GetResponse(".1.3.6.1.4.1.1347.42.5.4.1.5.4", printerDevice).ToString()
+                + "¬" + SnmpHelper.GetResponse(".1.3.6.1.4.1.1347.42.5.4.1.5.5", printerDevice).ToString()
+                + "¬" + SnmpHelper.GetResponse(".1.3.6.1.4.1.1347.42.5.4.1.5.6", printerDevice).ToString()
+                + "¬" + SnmpHelper.GetResponse(".1.3.6.1.4.1.1347.42.5.4.1.5.7", printerDevice).ToString()
+                + "¬" + SnmpHelper.GetResponse(".1.3.6.1.4.1.1347.42.5.4.1.5.8", printerDevice).ToString()
+                + "¬" + SnmpHelper.GetResponse(".1.3.6.1.4.1.1347.42.5.4.1.5.9", printerDevice).ToString();
         }
 
         /// <summary>
@@ -69,11 +69,11 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.Kyoce
         public override void LoadSuppliesList()
         {
             base.LoadSuppliesList();
-            foreach (Supply supply in m_printerDevice.SuppliesList)
+            foreach (Supply supply in printerDevice.SuppliesList)
             {
                 if (supply.Type == SupplyType.INKTONER)
                 {
-                    supply.PartNumber = SnmpHelper.GetResponse(".1.3.6.1.2.1.43.11.1.1.6.1.1", m_printerDevice).ToString();
+                    supply.PartNumber = SnmpHelper.GetResponse(".1.3.6.1.2.1.43.11.1.1.6.1.1", printerDevice).ToString();
                     // Stops after the first toner, so the single OID is never written to more than
                     // one supply.
                     break;
@@ -88,11 +88,11 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.Kyoce
             base.LoadCountersList();
 
             // Iterates over a copy because items are removed from CountersList inside the loop.
-            foreach (Counter item in m_printerDevice.CountersList.ToList())
+            foreach (Counter item in printerDevice.CountersList.ToList())
             {
                 if (item.Type.Equals(CounterType.COPIED_THE_DOCUMENT_FEEDER))
                 {
-                    m_printerDevice.CountersList.Remove(item);
+                    printerDevice.CountersList.Remove(item);
                 }
                 // Since the device is mono, these counters copy Total into Mono. The three
                 // excluded types keep the Mono value set by the base.
@@ -105,30 +105,30 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.Kyoce
             }
             // Added after the loop, so each sets its own Mono explicitly.
             var totalCount = new Counter(CounterType.PRINTER);
-            totalCount.Total = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.1347.42.3.1.1.1.1.1", m_printerDevice);
+            totalCount.Total = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.1347.42.3.1.1.1.1.1", printerDevice);
             totalCount.Mono = totalCount.Total;
 
-            Statistic.AddCounter(m_printerDevice, totalCount);
+            Statistic.AddCounter(printerDevice, totalCount);
 
             var count = new Counter(CounterType.COPY);
-            count.Total = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.1347.42.3.1.1.1.1.2", m_printerDevice);
+            count.Total = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.1347.42.3.1.1.1.1.2", printerDevice);
             count.Mono = count.Total;
 
-            Statistic.AddCounter(m_printerDevice, count);
+            Statistic.AddCounter(printerDevice, count);
 
             var scanCount = new Counter(CounterType.SCAN_TWO_SIDE);
 
-            scanCount.Total = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.1347.42.2.5.1.1.2.1", m_printerDevice);
+            scanCount.Total = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.1347.42.2.5.1.1.2.1", printerDevice);
             scanCount.Mono = scanCount.Total;
 
-            Statistic.AddCounter(m_printerDevice, scanCount);
+            Statistic.AddCounter(printerDevice, scanCount);
 
             var wetPrinted = new Counter(CounterType.WET_PRINTED);
 
             // Only one of the two OIDs summed by the colour model is read here.
-            wetPrinted.Total = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.1347.42.3.1.4.1.1.1", m_printerDevice);
+            wetPrinted.Total = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.1347.42.3.1.4.1.1.1", printerDevice);
 
-            Statistic.AddCounter(m_printerDevice, wetPrinted);
+            Statistic.AddCounter(printerDevice, wetPrinted);
         }
     }
 }

@@ -10,8 +10,8 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.Okida
     {
         public Es2032(dalvaLin.Monitor.Business.PrinterDevice printerDevice)
         {
-            this.printer_device = printerDevice;
-            AgentSDK.Log.Debug("Reading => " + this.printer_device.Manufacturer + ", " + this.printer_device.Model + ", " + this.printer_device.IpAddressResolved);
+            this.printerDevice = printerDevice;
+            AgentSDK.Log.Debug("Reading => " + this.printerDevice.Manufacturer + ", " + this.printerDevice.Model + ", " + this.printerDevice.IpAddressResolved);
         }
 
         public override void LoadSuppliesList()
@@ -24,7 +24,7 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.Okida
                 Supply supply = new Supply { };
                 try
                 {
-                    object response = SnmpHelper.GetResponse(OidDescriptionInitial + counter.ToString(), printer_device);
+                    object response = SnmpHelper.GetResponse(OidDescriptionInitial + counter.ToString(), printerDevice);
                     if (response is string)
                     {
                         supply.Description = response.ToString();
@@ -52,15 +52,15 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.Okida
                 }
                 // An empty description ends discovery; supplies are indexed from 1 with no gaps,
                 // so item i in the list maps to OID suffix i + 1.
-                if (supply.Description.Length == 0) { break; } else { Statistic.AddSupply(printer_device, supply); counter++; }
+                if (supply.Description.Length == 0) { break; } else { Statistic.AddSupply(printerDevice, supply); counter++; }
             }
 
             ///Color
             string OidColor = ".1.3.6.1.2.1.43.11.1.1.3.1.";
-            for (int i = 0; i < printer_device.SuppliesList.Count; i++)
+            for (int i = 0; i < printerDevice.SuppliesList.Count; i++)
             {
-                Supply supply = printer_device.SuppliesList[i];
-                supply.ColorantIndex = SnmpHelper.GetResponseInt32(OidColor + System.Convert.ToString(i + 1), printer_device);
+                Supply supply = printerDevice.SuppliesList[i];
+                supply.ColorantIndex = SnmpHelper.GetResponseInt32(OidColor + System.Convert.ToString(i + 1), printerDevice);
                 // Overwrites the value just read, so every supply takes the "NoApply" branch
                 // below.
                 supply.ColorantIndex = 0; //None color
@@ -70,16 +70,16 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.Okida
             /// Color name color
             string OidColorName = ".1.3.6.1.2.1.43.12.1.1.4.1.";
 
-            for (int i = 0; i < printer_device.SuppliesList.Count; i++)
+            for (int i = 0; i < printerDevice.SuppliesList.Count; i++)
             {
-                Supply supply = printer_device.SuppliesList[i];
+                Supply supply = printerDevice.SuppliesList[i];
                 if (supply.ColorantIndex == 0)
                 {
                     supply.ColorantValue = "NoApply";
                 }
                 else
                 {
-                    supply.ColorantValue = SnmpHelper.GetResponse(OidColorName + supply.ColorantIndex.ToString(), printer_device).ToString();
+                    supply.ColorantValue = SnmpHelper.GetResponse(OidColorName + supply.ColorantIndex.ToString(), printerDevice).ToString();
                 }
             }
 
@@ -91,24 +91,24 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.Okida
 
             string OidType = ".1.3.6.1.2.1.43.11.1.1.5.1.";
 
-            for (int i = 0; i < printer_device.SuppliesList.Count; i++)
+            for (int i = 0; i < printerDevice.SuppliesList.Count; i++)
             {
-                Supply supply = printer_device.SuppliesList[i];
+                Supply supply = printerDevice.SuppliesList[i];
 
-                supply.MaxCapacity = SnmpHelper.GetResponseInt32(OidMaxCapacity + System.Convert.ToString(i + 1), printer_device);
+                supply.MaxCapacity = SnmpHelper.GetResponseInt32(OidMaxCapacity + System.Convert.ToString(i + 1), printerDevice);
                 supply.Unit = 7;
 
                 // A missing or non-positive vendor capacity falls back to the standard printer MIB
                 // capacity, with the unit changed to match.
                 if (supply.MaxCapacity <= 0)
                 {
-                    supply.MaxCapacity = SnmpHelper.GetResponseInt32(".1.3.6.1.2.1.43.11.1.1.8.1." + System.Convert.ToString(i + 1), printer_device);
+                    supply.MaxCapacity = SnmpHelper.GetResponseInt32(".1.3.6.1.2.1.43.11.1.1.8.1." + System.Convert.ToString(i + 1), printerDevice);
                     supply.Unit = 19;
                 }
 
-                supply.Type = (SupplyType)SnmpHelper.GetResponseInt32(OidType + System.Convert.ToString(i + 1), printer_device);
+                supply.Type = (SupplyType)SnmpHelper.GetResponseInt32(OidType + System.Convert.ToString(i + 1), printerDevice);
 
-                supply.Level = SnmpHelper.GetResponseInt32(OidCurrentCapacity + System.Convert.ToString(i + 1), printer_device);
+                supply.Level = SnmpHelper.GetResponseInt32(OidCurrentCapacity + System.Convert.ToString(i + 1), printerDevice);
 
                 //Caso o caso apareça com alguma outra impressora desta mesma família poderá ser mudado este método dentro da classe de acordo com a impressora
                 if (supply.Level == -3)
@@ -125,7 +125,7 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.Okida
                 // instead, with -3 mapped to -100 again.
                 if (supply.Level == -999)
                 {
-                    supply.Level = SnmpHelper.GetResponseInt32(".1.3.6.1.2.1.43.11.1.1.9.1." + System.Convert.ToString(i + 1), printer_device);
+                    supply.Level = SnmpHelper.GetResponseInt32(".1.3.6.1.2.1.43.11.1.1.9.1." + System.Convert.ToString(i + 1), printerDevice);
                     if (supply.Level == -3)
                     {
                         supply.Level = -100;

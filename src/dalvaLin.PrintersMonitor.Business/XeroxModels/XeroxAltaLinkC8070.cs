@@ -11,8 +11,8 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.Xerox
     {
         public XeroxAltaLinkC8070(PrinterDevice printerDevice)
         {
-            _mPrinterDevice = printerDevice;
-            AgentSDK.Log.Debug("Reading => " + _mPrinterDevice.Manufacturer + ", " + _mPrinterDevice.Model + ", " + _mPrinterDevice.IpAddressResolved);
+            this.printerDevice = printerDevice;
+            AgentSDK.Log.Debug("Reading => " + this.printerDevice.Manufacturer + ", " + this.printerDevice.Model + ", " + this.printerDevice.IpAddressResolved);
         }
 
         /// <summary>
@@ -22,7 +22,7 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.Xerox
         public override void LoadCountersList()
         {
             base.LoadCountersList();
-            foreach (var c in _mPrinterDevice.CountersList)
+            foreach (var c in printerDevice.CountersList)
             {
                 if (c.Type == CounterType.LifeCount)
                 {
@@ -36,33 +36,33 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.Xerox
                     // A failed read comes back from GetResponseInt32, so Convert only changes the
                     // type and does not validate the value.
                     c.Total = Convert.ToInt32(SnmpHelper.GetResponseInt32(
-                        ".1.3.6.1.4.1.253.8.53.13.2.1.6.10.20.11", _mPrinterDevice));
+                        ".1.3.6.1.4.1.253.8.53.13.2.1.6.10.20.11", printerDevice));
                 }
             }
 
             var nLargeMono = new Counter(CounterType.LargeMono);
-            nLargeMono.Total = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.253.8.53.13.2.1.6.12.20.13", _mPrinterDevice);
-            Statistic.AddCounter(_mPrinterDevice, nLargeMono);
+            nLargeMono.Total = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.253.8.53.13.2.1.6.12.20.13", printerDevice);
+            Statistic.AddCounter(printerDevice, nLargeMono);
 
             var nLargeColor = new Counter(CounterType.LargeColor);
-            nLargeColor.Total = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.253.8.53.13.2.1.6.14.20.13", _mPrinterDevice);
-            Statistic.AddCounter(_mPrinterDevice, nLargeColor);
+            nLargeColor.Total = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.253.8.53.13.2.1.6.14.20.13", printerDevice);
+            Statistic.AddCounter(printerDevice, nLargeColor);
             
             var nDuplexColorImages = new Counter(CounterType.DuplexColorImages);
-            nDuplexColorImages.Total = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.253.8.53.13.2.1.6.10.20.12", _mPrinterDevice);
-            Statistic.AddCounter(_mPrinterDevice, nDuplexColorImages);
+            nDuplexColorImages.Total = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.253.8.53.13.2.1.6.10.20.12", printerDevice);
+            Statistic.AddCounter(printerDevice, nDuplexColorImages);
 
             var nDuplexMono = new Counter(CounterType.DuplexMonoImages);
-            nDuplexMono.Total = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.253.8.53.13.2.1.6.13.20.13", _mPrinterDevice);
-            Statistic.AddCounter(_mPrinterDevice, nDuplexMono);
+            nDuplexMono.Total = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.253.8.53.13.2.1.6.13.20.13", printerDevice);
+            Statistic.AddCounter(printerDevice, nDuplexMono);
             
             var nDuplexLargeMono = new Counter(CounterType.DuplexLargeMonoImages);
-            nDuplexLargeMono.Total = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.253.8.53.13.2.1.6.12.20.14", _mPrinterDevice);
-            Statistic.AddCounter(_mPrinterDevice, nDuplexLargeMono);
+            nDuplexLargeMono.Total = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.253.8.53.13.2.1.6.12.20.14", printerDevice);
+            Statistic.AddCounter(printerDevice, nDuplexLargeMono);
             
             var nDuplexLargeColor = new Counter(CounterType.DuplexLargeColorImages);
-            nDuplexLargeColor.Total = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.253.8.53.13.2.1.6.14.20.14", _mPrinterDevice);
-            Statistic.AddCounter(_mPrinterDevice, nDuplexLargeColor);
+            nDuplexLargeColor.Total = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.253.8.53.13.2.1.6.14.20.14", printerDevice);
+            Statistic.AddCounter(printerDevice, nDuplexLargeColor);
         }
 
         /// <summary>
@@ -74,7 +74,7 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.Xerox
         {
             base.LoadSuppliesList();
 
-            foreach (var s in _mPrinterDevice.SuppliesList)
+            foreach (var s in printerDevice.SuppliesList)
             {
                 // Belt is tested before roll, and both checks require MarkingUnit, so a
                 // description that names both becomes TransferBelt and the roll check no longer
@@ -228,27 +228,27 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.Xerox
 
         public override void GetIsCopier()
         {
-            _mPrinterDevice.IsCopier = true;
+            printerDevice.IsCopier = true;
         }
 
         public override void GetIsFax()
         {
-            _mPrinterDevice.IsFax = true;
+            printerDevice.IsFax = true;
         }
 
         public override void GetIsColor()
         {
-            _mPrinterDevice.IsColor = true;
+            printerDevice.IsColor = true;
         }
 
         public override void GetIsDuplex()
         {
-            _mPrinterDevice.IsDuplex = true;
+            printerDevice.IsDuplex = true;
         }
 
         public override void GetIsScan()
         {
-            _mPrinterDevice.IsScan = true;
+            printerDevice.IsScan = true;
         }
     }
 }

@@ -9,34 +9,34 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.Xerox
     {
         public XeroxAltaLinkC8135(PrinterDevice printerDevice)
         {
-            _mPrinterDevice = printerDevice;
-            AgentSDK.Log.Debug($"Reading => {_mPrinterDevice.Manufacturer}, {_mPrinterDevice.Model}, {_mPrinterDevice.IpAddressResolved}");
+            this.printerDevice = printerDevice;
+            AgentSDK.Log.Debug($"Reading => {this.printerDevice.Manufacturer}, {this.printerDevice.Model}, {this.printerDevice.IpAddressResolved}");
         }
 
 
         public override void GetIsCopier()
         {
-            _mPrinterDevice.IsCopier = true;
+            printerDevice.IsCopier = true;
         }
 
         public override void GetIsFax()
         {
-            _mPrinterDevice.IsFax = true;
+            printerDevice.IsFax = true;
         }
 
         public override void GetIsColor()
         {
-            _mPrinterDevice.IsColor = true;
+            printerDevice.IsColor = true;
         }
 
         public override void GetIsDuplex()
         {
-            _mPrinterDevice.IsDuplex = true;
+            printerDevice.IsDuplex = true;
         }
 
         public override void GetIsScan()
         {
-            _mPrinterDevice.IsScan = true;
+            printerDevice.IsScan = true;
         }
 
         /// <summary>
@@ -47,7 +47,7 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.Xerox
         {
             base.LoadSuppliesList();
 
-            foreach (var s in _mPrinterDevice.SuppliesList)
+            foreach (var s in printerDevice.SuppliesList)
             {
                 // Colour words are matched in several languages because the device reports
                 // descriptions in its UI language. Tests run in order, so the last match wins.
@@ -148,7 +148,7 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.Xerox
         {
             // Counters come entirely from the shared engine; the base counter loader is not called
             // for this model.
-            new XeroxAltaLinkEngine(_mPrinterDevice).LoadCountersList();
+            new XeroxAltaLinkEngine(printerDevice).LoadCountersList();
         }
     }
 }

@@ -9,8 +9,8 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.Xerox
     {
         public XeroxAltaLinkC8155(PrinterDevice printerDevice)
         {
-            _mPrinterDevice = printerDevice;
-            AgentSDK.Log.Debug($"Reading => {_mPrinterDevice.Manufacturer}, {_mPrinterDevice.Model}, {_mPrinterDevice.IpAddressResolved}");
+            this.printerDevice = printerDevice;
+            AgentSDK.Log.Debug($"Reading => {this.printerDevice.Manufacturer}, {this.printerDevice.Model}, {this.printerDevice.IpAddressResolved}");
         }
 
 
@@ -22,7 +22,7 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.Xerox
         {
             base.LoadSuppliesList();
 
-            foreach (var s in _mPrinterDevice.SuppliesList)
+            foreach (var s in printerDevice.SuppliesList)
             {
                 // Clearing "unknown" serials comes first so it applies even to supplies that no
                 // later branch matches.
@@ -138,7 +138,7 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.Xerox
 
         public override void LoadCountersList()
         {
-            new XeroxAltaLinkEngine(_mPrinterDevice).LoadCountersList();
+            new XeroxAltaLinkEngine(printerDevice).LoadCountersList();
         }
         
         /// <summary>

@@ -9,33 +9,33 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.Xerox
     {
         public XeroxAltaLinkC8170(PrinterDevice printerDevice)
         {
-            _mPrinterDevice = printerDevice;
-            AgentSDK.Log.Debug($"Reading => {_mPrinterDevice.Manufacturer}, {_mPrinterDevice.Model}, {_mPrinterDevice.IpAddressResolved}");
+            this.printerDevice = printerDevice;
+            AgentSDK.Log.Debug($"Reading => {this.printerDevice.Manufacturer}, {this.printerDevice.Model}, {this.printerDevice.IpAddressResolved}");
         }
 
         public override void GetIsCopier()
         {
-            _mPrinterDevice.IsCopier = true;
+            printerDevice.IsCopier = true;
         }
 
         public override void GetIsFax()
         {
-            _mPrinterDevice.IsFax = true;
+            printerDevice.IsFax = true;
         }
 
         public override void GetIsColor()
         {
-            _mPrinterDevice.IsColor = true;
+            printerDevice.IsColor = true;
         }
 
         public override void GetIsDuplex()
         {
-            _mPrinterDevice.IsDuplex = true;
+            printerDevice.IsDuplex = true;
         }
 
         public override void GetIsScan()
         {
-            _mPrinterDevice.IsScan = true;
+            printerDevice.IsScan = true;
         }
 
         /// <summary>
@@ -45,7 +45,7 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.Xerox
         {
             base.LoadSuppliesList();
 
-            foreach (var s in _mPrinterDevice.SuppliesList)
+            foreach (var s in printerDevice.SuppliesList)
             {
                 // Only Toner entries get colour words here; drums are coloured by r-code below.
                 if (s.Type == SupplyType.Toner)
@@ -152,7 +152,7 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.Xerox
         public override void LoadCountersList()
         {
             // The engine supplies all counters, so nothing is read from the device by this class.
-            new XeroxAltaLinkEngine(_mPrinterDevice).LoadCountersList();
+            new XeroxAltaLinkEngine(printerDevice).LoadCountersList();
         }
     }
 }

@@ -10,33 +10,33 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.Xerox
     {
         public XeroxB210(PrinterDevice printerDevice)
         {
-            _mPrinterDevice = printerDevice;
-            AgentSDK.Log.Debug($"Reading => {_mPrinterDevice.Manufacturer}, {_mPrinterDevice.Model}, {_mPrinterDevice.IpAddressResolved}");
+            this.printerDevice = printerDevice;
+            AgentSDK.Log.Debug($"Reading => {this.printerDevice.Manufacturer}, {this.printerDevice.Model}, {this.printerDevice.IpAddressResolved}");
         }
 
         public override void GetIsCopier()
         {
-            _mPrinterDevice.IsCopier = false;
+            printerDevice.IsCopier = false;
         }
 
         public override void GetIsFax()
         {
-            _mPrinterDevice.IsFax = false;
+            printerDevice.IsFax = false;
         }
 
         public override void GetIsColor()
         {
-            _mPrinterDevice.IsColor = false;
+            printerDevice.IsColor = false;
         }
 
         public override void GetIsDuplex()
         {
-            _mPrinterDevice.IsDuplex = true;
+            printerDevice.IsDuplex = true;
         }
 
         public override void GetIsScan()
         {
-            _mPrinterDevice.IsScan = false;
+            printerDevice.IsScan = false;
         }
 
         /// <summary>
@@ -45,27 +45,27 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.Xerox
         /// </summary>
         public override string GetFirmwareVersion()
         {
-            return (SnmpHelper.GetResponse(".1.3.6.1.4.1.236.11.5.11.53.31.2.1.4.1", _mPrinterDevice).ToString().Trim()
-                + "\u00AC" + SnmpHelper.GetResponse(".1.3.6.1.4.1.236.11.5.11.53.31.2.1.4.2", _mPrinterDevice).ToString().Trim()
-                + "\u00AC" + SnmpHelper.GetResponse(".1.3.6.1.4.1.236.11.5.11.53.31.2.1.4.3", _mPrinterDevice).ToString().Trim()
-                + "\u00AC" + SnmpHelper.GetResponse(".1.3.6.1.4.1.236.11.5.11.53.31.2.1.4.4", _mPrinterDevice).ToString()
-                + "\u00AC" + SnmpHelper.GetResponse(".1.3.6.1.4.1.236.11.5.11.53.31.2.1.4.5", _mPrinterDevice).ToString()
-                + "\u00AC" + SnmpHelper.GetResponse(".1.3.6.1.4.1.236.11.5.11.53.31.2.1.4.6", _mPrinterDevice).ToString()
-                + "\u00AC" + SnmpHelper.GetResponse(".1.3.6.1.4.1.236.11.5.11.53.31.2.1.4.7", _mPrinterDevice).ToString()
-                + "\u00AC" + SnmpHelper.GetResponse(".1.3.6.1.4.1.236.11.5.11.53.31.2.1.4.8", _mPrinterDevice).ToString()
-                + "\u00AC" + SnmpHelper.GetResponse(".1.3.6.1.4.1.236.11.5.11.53.31.2.1.4.9", _mPrinterDevice).ToString()
-                + "\u00AC" + SnmpHelper.GetResponse(".1.3.6.1.4.1.236.11.5.11.53.31.2.1.4.10", _mPrinterDevice).ToString()
-                + "\u00AC" + SnmpHelper.GetResponse(".1.3.6.1.4.1.236.11.5.11.53.31.2.1.4.11", _mPrinterDevice).ToString()
-                + "\u00AC" + SnmpHelper.GetResponse(".1.3.6.1.4.1.236.11.5.11.53.31.2.1.4.12", _mPrinterDevice).ToString()
-                + "\u00AC" + SnmpHelper.GetResponse(".1.3.6.1.4.1.236.11.5.11.53.31.2.1.4.13", _mPrinterDevice).ToString()
-                + "\u00AC" + SnmpHelper.GetResponse(".1.3.6.1.4.1.236.11.5.11.53.31.2.1.4.14", _mPrinterDevice).ToString()).ToLower().Replace("xerox xerox b210 printer", "").Trim();
+            return (SnmpHelper.GetResponse(".1.3.6.1.4.1.236.11.5.11.53.31.2.1.4.1", printerDevice).ToString().Trim()
+                + "\u00AC" + SnmpHelper.GetResponse(".1.3.6.1.4.1.236.11.5.11.53.31.2.1.4.2", printerDevice).ToString().Trim()
+                + "\u00AC" + SnmpHelper.GetResponse(".1.3.6.1.4.1.236.11.5.11.53.31.2.1.4.3", printerDevice).ToString().Trim()
+                + "\u00AC" + SnmpHelper.GetResponse(".1.3.6.1.4.1.236.11.5.11.53.31.2.1.4.4", printerDevice).ToString()
+                + "\u00AC" + SnmpHelper.GetResponse(".1.3.6.1.4.1.236.11.5.11.53.31.2.1.4.5", printerDevice).ToString()
+                + "\u00AC" + SnmpHelper.GetResponse(".1.3.6.1.4.1.236.11.5.11.53.31.2.1.4.6", printerDevice).ToString()
+                + "\u00AC" + SnmpHelper.GetResponse(".1.3.6.1.4.1.236.11.5.11.53.31.2.1.4.7", printerDevice).ToString()
+                + "\u00AC" + SnmpHelper.GetResponse(".1.3.6.1.4.1.236.11.5.11.53.31.2.1.4.8", printerDevice).ToString()
+                + "\u00AC" + SnmpHelper.GetResponse(".1.3.6.1.4.1.236.11.5.11.53.31.2.1.4.9", printerDevice).ToString()
+                + "\u00AC" + SnmpHelper.GetResponse(".1.3.6.1.4.1.236.11.5.11.53.31.2.1.4.10", printerDevice).ToString()
+                + "\u00AC" + SnmpHelper.GetResponse(".1.3.6.1.4.1.236.11.5.11.53.31.2.1.4.11", printerDevice).ToString()
+                + "\u00AC" + SnmpHelper.GetResponse(".1.3.6.1.4.1.236.11.5.11.53.31.2.1.4.12", printerDevice).ToString()
+                + "\u00AC" + SnmpHelper.GetResponse(".1.3.6.1.4.1.236.11.5.11.53.31.2.1.4.13", printerDevice).ToString()
+                + "\u00AC" + SnmpHelper.GetResponse(".1.3.6.1.4.1.236.11.5.11.53.31.2.1.4.14", printerDevice).ToString()).ToLower().Replace("xerox xerox b210 printer", "").Trim();
         }
 
         public override void LoadSuppliesList()
         {
             base.LoadSuppliesList();
 
-            foreach (var s in _mPrinterDevice.SuppliesList)
+            foreach (var s in printerDevice.SuppliesList)
             {
                 try
                 {
@@ -76,7 +76,7 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.Xerox
                     {
                         s.ColorantValue = "Black";
                         s.Type = SupplyType.WasteBottle;
-                        string strSerialpartnumber = SnmpHelper.GetResponse(".1.3.6.1.2.1.43.11.1.1.6.1.2", _mPrinterDevice).ToString();
+                        string strSerialpartnumber = SnmpHelper.GetResponse(".1.3.6.1.2.1.43.11.1.1.6.1.2", printerDevice).ToString();
                         // The part number runs from after "PN" up to the first ';'. If there is no
                         // ';', Remove throws and the catch clears the part number.
                         s.PartNumber = strSerialpartnumber.Substring(strSerialpartnumber.IndexOf("PN") + 2).Trim();
@@ -88,7 +88,7 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.Xerox
                     // if is Toner
                     if (s.Type == SupplyType.Toner)
                     {
-                        string strSerialpartnumber = SnmpHelper.GetResponse(".1.3.6.1.2.1.43.11.1.1.6.1.1", _mPrinterDevice).ToString();
+                        string strSerialpartnumber = SnmpHelper.GetResponse(".1.3.6.1.2.1.43.11.1.1.6.1.1", printerDevice).ToString();
                         // Toner takes its serial from the description at index 1 after the last
                         // "M-".
                         s.SerialNumber = strSerialpartnumber.Substring(strSerialpartnumber.LastIndexOf("M-") + 2).Trim();
@@ -107,8 +107,8 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.Xerox
 
             // Adds an under-run counter from the vendor OID on top of the standard counters.
             Counter nUnderRun = new Counter(CounterType.UnderRunAtState);
-            nUnderRun.Total = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.253.8.53.13.2.1.6.1.20.9", _mPrinterDevice);
-            Statistic.AddCounter(_mPrinterDevice, nUnderRun);
+            nUnderRun.Total = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.253.8.53.13.2.1.6.1.20.9", printerDevice);
+            Statistic.AddCounter(printerDevice, nUnderRun);
         }
     }
 }

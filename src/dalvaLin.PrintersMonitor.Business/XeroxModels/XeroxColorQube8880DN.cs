@@ -9,8 +9,8 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.Xerox
     {
         public XeroxColorQube8880DN(dalvaLin.Monitor.Business.PrinterDevice printerDevice)
         {
-            this._PrinterDevice = printerDevice;
-            AgentSDK.Log.Debug($"Reading => {this._PrinterDevice.Manufacturer}, {this._PrinterDevice.Model}, {this._PrinterDevice.IpAddressResolved}");
+            this.printerDevice = printerDevice;
+            AgentSDK.Log.Debug($"Reading => {this.printerDevice.Manufacturer}, {this.printerDevice.Model}, {this.printerDevice.IpAddressResolved}");
         }
 
         // Metodo para recuperar a versão do firmware da Impressora
@@ -18,11 +18,11 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.Xerox
         {
             // Each section reads one hrSWInstalledName entry, labels it and separates it from the
             // next with "¬". A failed read goes to ToString, so it is not skipped.
-            return "System:" + SnmpHelper.GetResponse(".1.3.6.1.2.1.25.6.3.1.2.2500", this._PrinterDevice).ToString() +
-               "¬Operating System:" + SnmpHelper.GetResponse(".1.3.6.1.2.1.25.6.3.1.2.4", this._PrinterDevice).ToString() +
-               "¬PostScript:" + SnmpHelper.GetResponse(".1.3.6.1.2.1.25.6.3.1.2.1", this._PrinterDevice).ToString() +
-               "¬Engine:" + SnmpHelper.GetResponse(".1.3.6.1.2.1.25.6.3.1.2.3", this._PrinterDevice).ToString() +
-               "¬Network:" + SnmpHelper.GetResponse(".1.3.6.1.2.1.25.6.3.1.2.2", this._PrinterDevice).ToString();
+            return "System:" + SnmpHelper.GetResponse(".1.3.6.1.2.1.25.6.3.1.2.2500", this.printerDevice).ToString() +
+               "¬Operating System:" + SnmpHelper.GetResponse(".1.3.6.1.2.1.25.6.3.1.2.4", this.printerDevice).ToString() +
+               "¬PostScript:" + SnmpHelper.GetResponse(".1.3.6.1.2.1.25.6.3.1.2.1", this.printerDevice).ToString() +
+               "¬Engine:" + SnmpHelper.GetResponse(".1.3.6.1.2.1.25.6.3.1.2.3", this.printerDevice).ToString() +
+               "¬Network:" + SnmpHelper.GetResponse(".1.3.6.1.2.1.25.6.3.1.2.2", this.printerDevice).ToString();
 
         }
 
@@ -34,7 +34,7 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.Xerox
         {
             base.LoadCountersList();
 
-            foreach (Counter counter in this._PrinterDevice.CountersList)
+            foreach (Counter counter in this.printerDevice.CountersList)
             {
                 if (counter.Type == CounterType.ColorfulImpressionsColor)
                 {

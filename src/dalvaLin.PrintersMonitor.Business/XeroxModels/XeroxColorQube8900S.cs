@@ -11,8 +11,8 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.Xerox
     {
         public XeroxColorQube8900S(dalvaLin.Monitor.Business.PrinterDevice printerDevice)
         {
-            this._PrinterDevice = printerDevice;
-            AgentSDK.Log.Debug($"Reading => {this._PrinterDevice.Manufacturer}, {this._PrinterDevice.Model}, {this._PrinterDevice.IpAddressResolved}");
+            this.printerDevice = printerDevice;
+            AgentSDK.Log.Debug($"Reading => {this.printerDevice.Manufacturer}, {this.printerDevice.Model}, {this.printerDevice.IpAddressResolved}");
         }
 
         /// <summary>
@@ -22,7 +22,7 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.Xerox
         {
             base.LoadSuppliesList();
 
-            foreach (var item in _PrinterDevice.SuppliesList)
+            foreach (var item in printerDevice.SuppliesList)
             {
                 // Remove excesso de texto
                 if (item.Description.Contains("(") && item.Description.Contains(")") && item.Description.IndexOf("(") < item.Description.IndexOf(")"))
@@ -51,30 +51,30 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.Xerox
             var sColorfulImpressionsColorFinal = 0;
 
             Counter colorModeTotalA3 = new Counter(CounterType.ColorModeTotalA3);
-            auxDuplexMono = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.253.8.53.13.2.1.6.1.20.34", _PrinterDevice);
+            auxDuplexMono = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.253.8.53.13.2.1.6.1.20.34", printerDevice);
             // The A3 total is the .80 reading minus the .34 reading. For example 1200 - 200 gives
             // 1000. If .34 is larger, the result goes negative.
-            colorModeTotalA3.Total = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.253.8.53.13.2.1.6.1.20.80", _PrinterDevice) - auxDuplexMono;
+            colorModeTotalA3.Total = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.253.8.53.13.2.1.6.1.20.80", printerDevice) - auxDuplexMono;
 
-            Statistic.AddCounter(_PrinterDevice, colorModeTotalA3);
+            Statistic.AddCounter(printerDevice, colorModeTotalA3);
 
             Counter colorModeTotalBW = new Counter(CounterType.ColorModeTotalBW);
-            colorModeTotalBW.Total = colorModeTotalBWFinal = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.253.8.53.13.2.1.6.1.20.81", _PrinterDevice);
-            Statistic.AddCounter(_PrinterDevice, colorModeTotalBW);
+            colorModeTotalBW.Total = colorModeTotalBWFinal = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.253.8.53.13.2.1.6.1.20.81", printerDevice);
+            Statistic.AddCounter(printerDevice, colorModeTotalBW);
 
             Counter colorModeTotalColor = new Counter(CounterType.ColorModeTotalColor);
-            colorModeTotalColor.Total = sColorfulImpressionsColorFinal = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.253.8.53.13.2.1.6.1.20.82", _PrinterDevice);
-            Statistic.AddCounter(_PrinterDevice, colorModeTotalColor);
+            colorModeTotalColor.Total = sColorfulImpressionsColorFinal = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.253.8.53.13.2.1.6.1.20.82", printerDevice);
+            Statistic.AddCounter(printerDevice, colorModeTotalColor);
 
             Counter aLLDevicesImpressionTotals = new Counter(CounterType.AllDevicesImpressionTotals);
             // This reads the same .80 OID as line 95, but without the subtraction.
-            aLLDevicesImpressionTotals.Total = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.253.8.53.13.2.1.6.1.20.80", _PrinterDevice);
-            Statistic.AddCounter(_PrinterDevice, aLLDevicesImpressionTotals);
+            aLLDevicesImpressionTotals.Total = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.253.8.53.13.2.1.6.1.20.80", printerDevice);
+            Statistic.AddCounter(printerDevice, aLLDevicesImpressionTotals);
 
             Counter allDevicesColorImpressions = new Counter(CounterType.AllDevicesColorImpressions);
             // The sum of the BW (.81) and color (.82) readings. For example 700 + 300 gives 1000.
             allDevicesColorImpressions.Total = colorModeTotalBWFinal + sColorfulImpressionsColorFinal;
-            Statistic.AddCounter(_PrinterDevice, allDevicesColorImpressions);
+            Statistic.AddCounter(printerDevice, allDevicesColorImpressions);
 
             return listCounters;
         }

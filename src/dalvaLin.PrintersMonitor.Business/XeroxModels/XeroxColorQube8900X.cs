@@ -11,67 +11,67 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.Xerox
     {
         public XeroxColorQube8900X(dalvaLin.Monitor.Business.PrinterDevice printerDevice)
         {
-            this._PrinterDevice = printerDevice;
-            AgentSDK.Log.Debug($"Reading => {this._PrinterDevice.Manufacturer}, {this._PrinterDevice.Model}, {this._PrinterDevice.IpAddressResolved}");
+            this.printerDevice = printerDevice;
+            AgentSDK.Log.Debug($"Reading => {this.printerDevice.Manufacturer}, {this.printerDevice.Model}, {this.printerDevice.IpAddressResolved}");
         }
 
         public override string GetFirmwareVersion()
         {
             // Eleven hrSWInstalledName entries, joined by "¬" in the order the indexes are listed.
             // Each ";" becomes ":", which keeps ";" out of the combined string.
-            return SnmpHelper.GetResponse(".1.3.6.1.2.1.25.6.3.1.2.2", this._PrinterDevice).ToString().Replace(";", ":") +
-                   "¬" + SnmpHelper.GetResponse(".1.3.6.1.2.1.25.6.3.1.2.6", this._PrinterDevice).ToString().Replace(";", ":") +
-                   "¬" + SnmpHelper.GetResponse(".1.3.6.1.2.1.25.6.3.1.2.13", this._PrinterDevice).ToString().Replace(";", ":") +
-                   "¬" + SnmpHelper.GetResponse(".1.3.6.1.2.1.25.6.3.1.2.10", this._PrinterDevice).ToString().Replace(";", ":") +
-                   "¬" + SnmpHelper.GetResponse(".1.3.6.1.2.1.25.6.3.1.2.11", this._PrinterDevice).ToString().Replace(";", ":") +
-                   "¬" + SnmpHelper.GetResponse(".1.3.6.1.2.1.25.6.3.1.2.4", this._PrinterDevice).ToString().Replace(";", ":") +
-                   "¬" + SnmpHelper.GetResponse(".1.3.6.1.2.1.25.6.3.1.2.9", this._PrinterDevice).ToString().Replace(";", ":") +
-                   "¬" + SnmpHelper.GetResponse(".1.3.6.1.2.1.25.6.3.1.2.12", this._PrinterDevice).ToString().Replace(";", ":") +
-                   "¬" + SnmpHelper.GetResponse(".1.3.6.1.2.1.25.6.3.1.2.8", this._PrinterDevice).ToString().Replace(";", ":") +
-                   "¬" + SnmpHelper.GetResponse(".1.3.6.1.2.1.25.6.3.1.2.5", this._PrinterDevice).ToString().Replace(";", ":") +
-                   "¬" + SnmpHelper.GetResponse(".1.3.6.1.2.1.25.6.3.1.2.3", this._PrinterDevice).ToString().Replace(";", ":");
+            return SnmpHelper.GetResponse(".1.3.6.1.2.1.25.6.3.1.2.2", this.printerDevice).ToString().Replace(";", ":") +
+                   "¬" + SnmpHelper.GetResponse(".1.3.6.1.2.1.25.6.3.1.2.6", this.printerDevice).ToString().Replace(";", ":") +
+                   "¬" + SnmpHelper.GetResponse(".1.3.6.1.2.1.25.6.3.1.2.13", this.printerDevice).ToString().Replace(";", ":") +
+                   "¬" + SnmpHelper.GetResponse(".1.3.6.1.2.1.25.6.3.1.2.10", this.printerDevice).ToString().Replace(";", ":") +
+                   "¬" + SnmpHelper.GetResponse(".1.3.6.1.2.1.25.6.3.1.2.11", this.printerDevice).ToString().Replace(";", ":") +
+                   "¬" + SnmpHelper.GetResponse(".1.3.6.1.2.1.25.6.3.1.2.4", this.printerDevice).ToString().Replace(";", ":") +
+                   "¬" + SnmpHelper.GetResponse(".1.3.6.1.2.1.25.6.3.1.2.9", this.printerDevice).ToString().Replace(";", ":") +
+                   "¬" + SnmpHelper.GetResponse(".1.3.6.1.2.1.25.6.3.1.2.12", this.printerDevice).ToString().Replace(";", ":") +
+                   "¬" + SnmpHelper.GetResponse(".1.3.6.1.2.1.25.6.3.1.2.8", this.printerDevice).ToString().Replace(";", ":") +
+                   "¬" + SnmpHelper.GetResponse(".1.3.6.1.2.1.25.6.3.1.2.5", this.printerDevice).ToString().Replace(";", ":") +
+                   "¬" + SnmpHelper.GetResponse(".1.3.6.1.2.1.25.6.3.1.2.3", this.printerDevice).ToString().Replace(";", ":");
         }
 
         public override void LoadSuppliesList()
         {
             base.LoadSuppliesList();
 
-            foreach (var item in _PrinterDevice.SuppliesList)
+            foreach (var item in printerDevice.SuppliesList)
             {
                 // These checks run in sequence on the description as it stands at that moment.
                 // Once a check has replaced it with the device's own text, later checks test that
                 // new text, so more than one can fire on the same item.
                 if (item.Description.ToLower().Contains("black"))
                 {
-                    item.Description = SnmpHelper.GetResponse(".1.3.6.1.2.1.43.11.1.1.6.1.1", this._PrinterDevice).ToString();
+                    item.Description = SnmpHelper.GetResponse(".1.3.6.1.2.1.43.11.1.1.6.1.1", this.printerDevice).ToString();
                     item.ColorantValue = "Black";
                 }
                 if (item.Description.ToLower().Contains("cyan"))
                 {
-                    item.Description = SnmpHelper.GetResponse(".1.3.6.1.2.1.43.11.1.1.6.1.2", this._PrinterDevice).ToString();
+                    item.Description = SnmpHelper.GetResponse(".1.3.6.1.2.1.43.11.1.1.6.1.2", this.printerDevice).ToString();
                     item.ColorantValue = "Cyan";
 
                 }
                 if (item.Description.ToLower().Contains("magenta"))
                 {
-                    item.Description = SnmpHelper.GetResponse(".1.3.6.1.2.1.43.11.1.1.6.1.3", this._PrinterDevice).ToString();
+                    item.Description = SnmpHelper.GetResponse(".1.3.6.1.2.1.43.11.1.1.6.1.3", this.printerDevice).ToString();
                     item.ColorantValue = "Magenta";
                 }
                 if (item.Description.ToLower().Contains("yellow"))
                 {
-                    item.Description = SnmpHelper.GetResponse(".1.3.6.1.2.1.43.11.1.1.6.1.4", this._PrinterDevice).ToString();
+                    item.Description = SnmpHelper.GetResponse(".1.3.6.1.2.1.43.11.1.1.6.1.4", this.printerDevice).ToString();
                     item.ColorantValue = "Yellow";
                 }
                 // "wastetray" and "cleaning" are not colorants, so ColorantValue is set to
                 // "NoApply".
                 if (item.Description.ToLower().Contains("wastetray"))
                 {
-                    item.Description = SnmpHelper.GetResponse(".1.3.6.1.2.1.43.11.1.1.6.1.5", this._PrinterDevice).ToString();
+                    item.Description = SnmpHelper.GetResponse(".1.3.6.1.2.1.43.11.1.1.6.1.5", this.printerDevice).ToString();
                     item.ColorantValue = "NoApply";
                 }
                 if (item.Description.ToLower().Contains("cleaning"))
                 {
-                    item.Description = SnmpHelper.GetResponse(".1.3.6.1.2.1.43.11.1.1.6.1.6", this._PrinterDevice).ToString();
+                    item.Description = SnmpHelper.GetResponse(".1.3.6.1.2.1.43.11.1.1.6.1.6", this.printerDevice).ToString();
                     item.ColorantValue = "NoApply";
                 }
             }
@@ -127,21 +127,21 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.Xerox
 
             Counter ColorfulImpressionsColor = new Counter(CounterType.ColorfulImpressionsColor);
             // OidGeneral comes from the base class.
-            ColorfulImpressionsColor.Total = SnmpHelper.GetResponseInt32(OidGeneral, _PrinterDevice);
-            Statistic.AddCounter(_PrinterDevice, ColorfulImpressionsColor);
+            ColorfulImpressionsColor.Total = SnmpHelper.GetResponseInt32(OidGeneral, printerDevice);
+            Statistic.AddCounter(printerDevice, ColorfulImpressionsColor);
 
             Counter totalImpressions = new Counter(CounterType.Impressions);
-            totalImpressions.Mono = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.253.8.53.13.2.1.6.1.20.8", _PrinterDevice);
-            totalImpressions.Color = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.253.8.53.13.2.1.6.1.20.30", _PrinterDevice);
+            totalImpressions.Mono = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.253.8.53.13.2.1.6.1.20.8", printerDevice);
+            totalImpressions.Color = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.253.8.53.13.2.1.6.1.20.30", printerDevice);
             // Every Total in this method is Mono + Color, computed after both reads.
             totalImpressions.Total = totalImpressions.Mono + totalImpressions.Color;
-            Statistic.AddCounter(_PrinterDevice, totalImpressions);
+            Statistic.AddCounter(printerDevice, totalImpressions);
 
             Counter copyImpressions = new Counter(CounterType.CopyImpressions);
-            copyImpressions.Mono = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.253.8.53.13.2.1.6.11.20.4", _PrinterDevice);
-            copyImpressions.Color = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.253.8.53.13.2.1.6.11.20.26", _PrinterDevice);
+            copyImpressions.Mono = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.253.8.53.13.2.1.6.11.20.4", printerDevice);
+            copyImpressions.Color = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.253.8.53.13.2.1.6.11.20.26", printerDevice);
             copyImpressions.Total = copyImpressions.Mono + copyImpressions.Color;
-            Statistic.AddCounter(_PrinterDevice, copyImpressions);
+            Statistic.AddCounter(printerDevice, copyImpressions);
 
             // If CopyA4 was found, its readings are added to the fixed A4 unit 1. Otherwise only
             // unit 1 counts.
@@ -149,47 +149,47 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.Xerox
 
             if (_CounterType_CopyA4.Length > 0)
             {
-                copyImpressionsA4.Mono = SnmpHelper.GetResponseInt32($".1.3.6.1.4.1.253.8.53.13.2.1.6.{_CounterType_CopyA4}.20.5", _PrinterDevice);
-                copyImpressionsA4.Color = SnmpHelper.GetResponseInt32($".1.3.6.1.4.1.253.8.53.13.2.1.6.{_CounterType_CopyA4}.20.27", _PrinterDevice);
+                copyImpressionsA4.Mono = SnmpHelper.GetResponseInt32($".1.3.6.1.4.1.253.8.53.13.2.1.6.{_CounterType_CopyA4}.20.5", printerDevice);
+                copyImpressionsA4.Color = SnmpHelper.GetResponseInt32($".1.3.6.1.4.1.253.8.53.13.2.1.6.{_CounterType_CopyA4}.20.27", printerDevice);
             }
 
             // The += relies on Mono and Color starting from the Counter's initial value when the
             // branch above is skipped.
-            copyImpressionsA4.Mono += SnmpHelper.GetResponseInt32($".1.3.6.1.4.1.253.8.53.13.2.1.6.{_CounterType_UnidadesA4}.20.9", _PrinterDevice);
-            copyImpressionsA4.Color += SnmpHelper.GetResponseInt32($".1.3.6.1.4.1.253.8.53.13.2.1.6.{_CounterType_UnidadesA4}.20.31", _PrinterDevice);
+            copyImpressionsA4.Mono += SnmpHelper.GetResponseInt32($".1.3.6.1.4.1.253.8.53.13.2.1.6.{_CounterType_UnidadesA4}.20.9", printerDevice);
+            copyImpressionsA4.Color += SnmpHelper.GetResponseInt32($".1.3.6.1.4.1.253.8.53.13.2.1.6.{_CounterType_UnidadesA4}.20.31", printerDevice);
             copyImpressionsA4.Total = copyImpressionsA4.Mono + copyImpressionsA4.Color;
-            Statistic.AddCounter(_PrinterDevice, copyImpressionsA4);
+            Statistic.AddCounter(printerDevice, copyImpressionsA4);
 
             Counter scanMailboxA4 = new Counter(CounterType.ScanMailboxA4);
-            scanMailboxA4.Mono = SnmpHelper.GetResponseInt32($".1.3.6.1.4.1.253.8.53.13.2.1.6.{_CounterType_UnidadesA4}.20.44", _PrinterDevice);
-            scanMailboxA4.Color = SnmpHelper.GetResponseInt32($".1.3.6.1.4.1.253.8.53.13.2.1.6.{_CounterType_UnidadesA4}.20.43", _PrinterDevice);
+            scanMailboxA4.Mono = SnmpHelper.GetResponseInt32($".1.3.6.1.4.1.253.8.53.13.2.1.6.{_CounterType_UnidadesA4}.20.44", printerDevice);
+            scanMailboxA4.Color = SnmpHelper.GetResponseInt32($".1.3.6.1.4.1.253.8.53.13.2.1.6.{_CounterType_UnidadesA4}.20.43", printerDevice);
             scanMailboxA4.Total = scanMailboxA4.Mono + scanMailboxA4.Color;
-            Statistic.AddCounter(_PrinterDevice, scanMailboxA4);
+            Statistic.AddCounter(printerDevice, scanMailboxA4);
 
             if (_CounterType_CopyA4.Length > 0)
             {
                 Counter unidadesA3Scanning = new Counter(CounterType.UnidadesA3Scanning);
-                unidadesA3Scanning.Mono = SnmpHelper.GetResponseInt32($".1.3.6.1.4.1.253.8.53.13.2.1.6.{_CounterType_CopyA4}.20.6", _PrinterDevice);
-                unidadesA3Scanning.Color = SnmpHelper.GetResponseInt32($".1.3.6.1.4.1.253.8.53.13.2.1.6.{_CounterType_CopyA4}.20.28", _PrinterDevice);
+                unidadesA3Scanning.Mono = SnmpHelper.GetResponseInt32($".1.3.6.1.4.1.253.8.53.13.2.1.6.{_CounterType_CopyA4}.20.6", printerDevice);
+                unidadesA3Scanning.Color = SnmpHelper.GetResponseInt32($".1.3.6.1.4.1.253.8.53.13.2.1.6.{_CounterType_CopyA4}.20.28", printerDevice);
                 unidadesA3Scanning.Total = unidadesA3Scanning.Mono + unidadesA3Scanning.Color;
-                Statistic.AddCounter(_PrinterDevice, unidadesA3Scanning);
+                Statistic.AddCounter(printerDevice, unidadesA3Scanning);
             }
 
             Counter unidadesA4Scanning = new Counter(CounterType.UnidadesA4Scanning);
-            unidadesA4Scanning.Mono = SnmpHelper.GetResponseInt32($".1.3.6.1.4.1.253.8.53.13.2.1.6.{_CounterType_UnidadesA4}.20.10", _PrinterDevice);
-            unidadesA4Scanning.Color = SnmpHelper.GetResponseInt32($".1.3.6.1.4.1.253.8.53.13.2.1.6.{_CounterType_UnidadesA4}.20.32", _PrinterDevice);
+            unidadesA4Scanning.Mono = SnmpHelper.GetResponseInt32($".1.3.6.1.4.1.253.8.53.13.2.1.6.{_CounterType_UnidadesA4}.20.10", printerDevice);
+            unidadesA4Scanning.Color = SnmpHelper.GetResponseInt32($".1.3.6.1.4.1.253.8.53.13.2.1.6.{_CounterType_UnidadesA4}.20.32", printerDevice);
             unidadesA4Scanning.Total = unidadesA4Scanning.Mono + unidadesA4Scanning.Color;
-            Statistic.AddCounter(_PrinterDevice, unidadesA4Scanning);
+            Statistic.AddCounter(printerDevice, unidadesA4Scanning);
 
             Counter unidadesAnomalia = new Counter(CounterType.UnidadesAnomalia);
-            unidadesAnomalia.Total = SnmpHelper.GetResponseInt32($".1.3.6.1.4.1.253.8.53.13.2.1.6.12.20.19", _PrinterDevice);
-            Statistic.AddCounter(_PrinterDevice, unidadesAnomalia);
+            unidadesAnomalia.Total = SnmpHelper.GetResponseInt32($".1.3.6.1.4.1.253.8.53.13.2.1.6.12.20.19", printerDevice);
+            Statistic.AddCounter(printerDevice, unidadesAnomalia);
 
             if (_CounterType_InternetFaxA4.Length > 0)
             {
                 Counter unitsFaxReceived = new Counter(CounterType.UnitsFaxReceived);
-                unitsFaxReceived.Total = SnmpHelper.GetResponseInt32($".1.3.6.1.4.1.253.8.53.13.2.1.6.{_CounterType_InternetFaxA4}.20.17", _PrinterDevice);
-                Statistic.AddCounter(_PrinterDevice, unitsFaxReceived);
+                unitsFaxReceived.Total = SnmpHelper.GetResponseInt32($".1.3.6.1.4.1.253.8.53.13.2.1.6.{_CounterType_InternetFaxA4}.20.17", printerDevice);
+                Statistic.AddCounter(printerDevice, unitsFaxReceived);
             }
 
             if (_CounterType_ClearFaxA4.Length > 0 || _CounterType_InternetFaxA4.Length > 0)
@@ -198,16 +198,16 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.Xerox
                 // 138, 139 and 104. A fixed unit already found by discovery is not read again.
                 Counter unidadesDigitalização = new Counter(CounterType.UnidadesDigitalização);
                 if (_CounterType_ClearFaxA4.Length > 0)
-                    unidadesDigitalização.Total = SnmpHelper.GetResponseInt32($".1.3.6.1.4.1.253.8.53.13.2.1.6.{_CounterType_ClearFaxA4}.20.13", _PrinterDevice);
+                    unidadesDigitalização.Total = SnmpHelper.GetResponseInt32($".1.3.6.1.4.1.253.8.53.13.2.1.6.{_CounterType_ClearFaxA4}.20.13", printerDevice);
                 if (_CounterType_InternetFaxA4.Length > 0)
-                    unidadesDigitalização.Total += SnmpHelper.GetResponseInt32($".1.3.6.1.4.1.253.8.53.13.2.1.6.{_CounterType_InternetFaxA4}.20.13", _PrinterDevice);
+                    unidadesDigitalização.Total += SnmpHelper.GetResponseInt32($".1.3.6.1.4.1.253.8.53.13.2.1.6.{_CounterType_InternetFaxA4}.20.13", printerDevice);
                 if (_CounterType_ClearFaxA4 != "138" && _CounterType_InternetFaxA4 != "138")
-                    unidadesDigitalização.Total += SnmpHelper.GetResponseInt32($".1.3.6.1.4.1.253.8.53.13.2.1.6.138.20.13", _PrinterDevice);
+                    unidadesDigitalização.Total += SnmpHelper.GetResponseInt32($".1.3.6.1.4.1.253.8.53.13.2.1.6.138.20.13", printerDevice);
                 if (_CounterType_ClearFaxA4 != "139" && _CounterType_InternetFaxA4 != "139")
-                    unidadesDigitalização.Total += SnmpHelper.GetResponseInt32($".1.3.6.1.4.1.253.8.53.13.2.1.6.139.20.13", _PrinterDevice);
+                    unidadesDigitalização.Total += SnmpHelper.GetResponseInt32($".1.3.6.1.4.1.253.8.53.13.2.1.6.139.20.13", printerDevice);
                 if (_CounterType_ClearFaxA4 != "104" && _CounterType_InternetFaxA4 != "104")
-                    unidadesDigitalização.Total += SnmpHelper.GetResponseInt32($".1.3.6.1.4.1.253.8.53.13.2.1.6.104.20.13", _PrinterDevice);
-                Statistic.AddCounter(_PrinterDevice, unidadesDigitalização);
+                    unidadesDigitalização.Total += SnmpHelper.GetResponseInt32($".1.3.6.1.4.1.253.8.53.13.2.1.6.104.20.13", printerDevice);
+                Statistic.AddCounter(printerDevice, unidadesDigitalização);
             }
 
             if (_CounterType_ScanMailboxA4.Length > 0)
@@ -215,27 +215,27 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.Xerox
                 // The ScanMailbox slot is filled from a "scann" device (index[3]). This counter
                 // sums its .11, .12 and .21 readings.
                 Counter unidadesA3FaxReceived = new Counter(CounterType.UnidadesA3FaxReceived);
-                unidadesA3FaxReceived.Total = SnmpHelper.GetResponseInt32($".1.3.6.1.4.1.253.8.53.13.2.1.6.{_CounterType_ScanMailboxA4}.20.11", _PrinterDevice);
-                unidadesA3FaxReceived.Total += SnmpHelper.GetResponseInt32($".1.3.6.1.4.1.253.8.53.13.2.1.6.{_CounterType_ScanMailboxA4}.20.12", _PrinterDevice);
-                unidadesA3FaxReceived.Total += SnmpHelper.GetResponseInt32($".1.3.6.1.4.1.253.8.53.13.2.1.6.{_CounterType_ScanMailboxA4}.20.21", _PrinterDevice);
-                Statistic.AddCounter(_PrinterDevice, unidadesA3FaxReceived);
+                unidadesA3FaxReceived.Total = SnmpHelper.GetResponseInt32($".1.3.6.1.4.1.253.8.53.13.2.1.6.{_CounterType_ScanMailboxA4}.20.11", printerDevice);
+                unidadesA3FaxReceived.Total += SnmpHelper.GetResponseInt32($".1.3.6.1.4.1.253.8.53.13.2.1.6.{_CounterType_ScanMailboxA4}.20.12", printerDevice);
+                unidadesA3FaxReceived.Total += SnmpHelper.GetResponseInt32($".1.3.6.1.4.1.253.8.53.13.2.1.6.{_CounterType_ScanMailboxA4}.20.21", printerDevice);
+                Statistic.AddCounter(printerDevice, unidadesA3FaxReceived);
 
                 Counter unidadesTransmitidasLAN = new Counter(CounterType.UnidadesTransmitidasLAN);
-                unidadesTransmitidasLAN.Total = SnmpHelper.GetResponseInt32($".1.3.6.1.4.1.253.8.53.13.2.1.6.{_CounterType_ScanMailboxA4}.20.66", _PrinterDevice);
-                Statistic.AddCounter(_PrinterDevice, unidadesTransmitidasLAN);
+                unidadesTransmitidasLAN.Total = SnmpHelper.GetResponseInt32($".1.3.6.1.4.1.253.8.53.13.2.1.6.{_CounterType_ScanMailboxA4}.20.66", printerDevice);
+                Statistic.AddCounter(printerDevice, unidadesTransmitidasLAN);
             }
 
             Counter colorModeTotalA3 = new Counter(CounterType.ColorModeTotalA3);
-            colorModeTotalA3.Total = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.253.8.53.13.2.1.6.1.20.80", _PrinterDevice);
-            Statistic.AddCounter(_PrinterDevice, colorModeTotalA3);
+            colorModeTotalA3.Total = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.253.8.53.13.2.1.6.1.20.80", printerDevice);
+            Statistic.AddCounter(printerDevice, colorModeTotalA3);
 
             Counter colorModeTotalBW = new Counter(CounterType.ColorModeTotalBW);
-            colorModeTotalBW.Total = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.253.8.53.13.2.1.6.1.20.81", _PrinterDevice);
-            Statistic.AddCounter(_PrinterDevice, colorModeTotalBW);
+            colorModeTotalBW.Total = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.253.8.53.13.2.1.6.1.20.81", printerDevice);
+            Statistic.AddCounter(printerDevice, colorModeTotalBW);
 
             Counter colorModeTotalColor = new Counter(CounterType.ColorModeTotalColor);
-            colorModeTotalColor.Total = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.253.8.53.13.2.1.6.1.20.82", _PrinterDevice);
-            Statistic.AddCounter(_PrinterDevice, colorModeTotalColor);
+            colorModeTotalColor.Total = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.253.8.53.13.2.1.6.1.20.82", printerDevice);
+            Statistic.AddCounter(printerDevice, colorModeTotalColor);
         }
 
         #region Métodos Auxiliares
@@ -263,7 +263,7 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.Xerox
 
                 try
                 {
-                    SnmpHelper.GetNextResponse(ref hrDesc, _PrinterDevice);
+                    SnmpHelper.GetNextResponse(ref hrDesc, printerDevice);
 
                     // Caso seja um OID diferente, dar parada no laço
                     if (hrDesc.IndexOf(_file.Substring(0, _file.LastIndexOf("."))) == -1)
@@ -285,7 +285,7 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.Xerox
                 {
                     // Index 0 is not read. The previous description is then stored under key 0.
                     if (_length != 0)
-                        _resultDescription = SnmpHelper.GetResponse("." + hrDesc, _PrinterDevice).ToString();
+                        _resultDescription = SnmpHelper.GetResponse("." + hrDesc, printerDevice).ToString();
 
                 }
                 catch
