@@ -243,6 +243,20 @@ public class ManufacturerStatisticsTests
     }
 
     /// <summary>
+    /// The ECOSYS M6035cidn gives each toner the part number of its own supply row, so the
+    /// colour cartridges do not carry the black one's.
+    /// </summary>
+    [Fact]
+    public void Kyocera_ECOSYS_M6035cidn_gives_each_toner_its_own_part_number()
+    {
+        Statistic statistic = Read("127.0.5.1");
+
+        Assert.Equal("KyoceraEcoSysM6035cidn", statistic.GetType().Name);
+        Assert.Equal(["Cyan Toner", "Magenta Toner", "Yellow Toner", "Black Toner"],
+            statistic.PrinterDevice.SuppliesList.Select(s => s.PartNumber));
+    }
+
+    /// <summary>
     /// The Lexmark Pro5500 counts copy scans as scanned pages and scan-to-mail scans as mail messages.
     /// </summary>
     [Fact]

@@ -59,9 +59,9 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.Kyoce
                 // number again.
                 if (sup.Description.ToLower().Contains("toner"))
                 {
-                    // Every description containing "toner" gets the part number at index 4 of the
-                    // supply table, whatever its colour.
-                    sup.PartNumber = SnmpHelper.GetResponse(".1.3.6.1.2.1.43.11.1.1.6.1.4", printerDevice).ToString();
+                    // Every description containing "toner" gets the part number of its own row of
+                    // the supply table; the base list holds the rows in index order from 1.
+                    sup.PartNumber = SnmpHelper.GetResponse(".1.3.6.1.2.1.43.11.1.1.6.1." + (printerDevice.SuppliesList.IndexOf(sup) + 1), printerDevice).ToString();
                 }
 
                 if (sup.Description.ToLower().Contains("waste toner box"))
