@@ -202,6 +202,20 @@ public class ManufacturerStatisticsTests
     }
 
     /// <summary>
+    /// The bizhub PRESS 1250P adds a supply without a colorant row once its colour is taken from
+    /// the description.
+    /// </summary>
+    [Fact]
+    public void Konica_bizhub_press_1250p_adds_a_toner_coloured_by_its_description()
+    {
+        Statistic statistic = Read("127.0.4.2");
+
+        Assert.Equal("MinoltaBizhubPress1250P", statistic.GetType().Name);
+        var toner = statistic.PrinterDevice.SuppliesList.Single();
+        Assert.Equal(("Black Toner", "black", 80), (toner.Description, toner.ColorantValue, toner.Level));
+    }
+
+    /// <summary>
     /// The Samsung counter page of twenty values gives counters whose Total is the sum of their
     /// mono and colour values.
     /// </summary>

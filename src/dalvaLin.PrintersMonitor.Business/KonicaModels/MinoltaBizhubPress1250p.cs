@@ -92,27 +92,21 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.Konic
                         sup.Description.ToLower().Contains("preto"))
                     {
                         sup.ColorantValue = "black";
-                        // The continue skips capacity, level and AddSupply, so supplies matched by
-                        // colour name here are never added. Only the "NoApply" branch carries on.
-                        continue;
                     }
                     else if (sup.Description.ToLower().IndexOf("cyan") > -1 ||
                              sup.Description.ToLower().Contains("ciano"))
                     {
                         sup.ColorantValue = "cyan";
-                        continue;
                     }
                     else if (sup.Description.ToLower().IndexOf("magenta") > -1)
                     {
                         sup.ColorantValue = "magenta";
-                        continue;
                     }
                     else if (sup.Description.ToLower().IndexOf("yellow") > -1 ||
                              sup.Description.ToLower().Contains("amarillo") ||
                              sup.Description.ToLower().Contains("amarelo"))
                     {
                         sup.ColorantValue = "yellow";
-                        continue;
                     }
                     else
                     {
