@@ -202,6 +202,19 @@ public class ManufacturerStatisticsTests
     }
 
     /// <summary>
+    /// The bizhub 3320 counts Legal paper (size 13) under Legal, apart from A4 (size 9).
+    /// </summary>
+    [Fact]
+    public void Konica_bizhub_3320_counts_legal_paper_apart_from_a4()
+    {
+        Statistic statistic = Read("127.0.4.1");
+
+        Assert.Equal("MinoltaBizhub3320", statistic.GetType().Name);
+        Assert.Equal(300, statistic.PrinterDevice.CountersList.Single(c => c.Type.ToString() == "PaperCounterSize_A4").Total);
+        Assert.Equal(40, statistic.PrinterDevice.CountersList.Single(c => c.Type.ToString() == "Legal").Total);
+    }
+
+    /// <summary>
     /// The bizhub PRESS 1250P adds a supply without a colorant row once its colour is taken from
     /// the description.
     /// </summary>

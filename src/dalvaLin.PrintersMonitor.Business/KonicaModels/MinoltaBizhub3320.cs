@@ -408,9 +408,7 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.Konic
                 case 12://Ledger - 11x17 in (279x432 mm)
                     return CounterType.PaperCounterSize_Tabloid;
                 case 13://Legal - 8.5x14 in (216x356 mm)
-                    // Legal (13) is counted under the A4 type, so Legal and A4 totals are merged
-                    // together.
-                    return CounterType.PaperCounterSize_A4;
+                    return CounterType.Legal;
                 case 14://JIS_B5_16K - 184x260 mm
                     return CounterType.PaperCounterSize_Statement_CrownQuarto;
                 case 15://Executive - 7.25x10.5 in (184x267 mm)
