@@ -40,7 +40,7 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.Canon
                 byte[] buffer = Encoding.UTF8.GetBytes(data);
                 httpRequest1.ContentLength = buffer.Length;
 
-                // Allow to connect with an invalid certificate
+                // Accept only a valid server certificate
                 httpRequest1.ServerCertificateValidationCallback = new RemoteCertificateValidationCallback(ValidateCertificate);
 
                 Stream stm = httpRequest1.GetRequestStream();
@@ -90,7 +90,7 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.Canon
                 buffer = Encoding.UTF8.GetBytes(data);
                 httpRequest.ContentLength = buffer.Length;
 
-                // Allow to connect with an invalid certificate
+                // Accept only a valid server certificate
                 httpRequest.ServerCertificateValidationCallback = new RemoteCertificateValidationCallback(ValidateCertificate);
 
                 stm = httpRequest.GetRequestStream();
@@ -119,7 +119,7 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.Canon
 
         private static bool ValidateCertificate(object sender, X509Certificate? certificate, X509Chain? chain, SslPolicyErrors sslPolicyErrors)
         {
-            return true; // Accept all certificates
+            return sslPolicyErrors == SslPolicyErrors.None;
         }
 
         #region Private Methods
