@@ -208,6 +208,6 @@ public class RicohM320F : RicohStatistics
 
     private bool OnValidationCallback(object sender, X509Certificate cert, X509Chain chain, System.Net.Security.SslPolicyErrors errors)
     {
-        return true;
+        return errors == System.Net.Security.SslPolicyErrors.None;
     }
 }
