@@ -518,4 +518,18 @@ public class ManufacturerStatisticsTests
 
         Assert.Equal(5, statistic.PrinterDevice.CountersList.Single(c => c.Type.ToString() == "SCAN_COLOR").Total);
     }
+
+    /// <summary>
+    /// The Canon default engine reads a counter from the secondary table when the device has no
+    /// primary counter table.
+    /// </summary>
+    [Fact]
+    public void Canon_default_engine_reads_the_secondary_table_when_there_is_no_primary_table()
+    {
+        Statistic statistic = Read("127.0.2.1");
+
+        Assert.Equal("CanonDefaultEngine2", statistic.GetType().Name);
+        Assert.Equal((1501, 2801), (statistic.PrinterDevice.CountersList.Single(c => c.Type.ToString() == "PrintedFaxPages").Total,
+            statistic.PrinterDevice.CountersList.Single(c => c.Type.ToString() == "PrintedScanPages").Total));
+    }
 }

@@ -862,14 +862,14 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.Canon
         /// <summary>
         /// Looks up counter number v, first in the primary table and then in the secondary one. For
         /// v = 101 the primary key is "1.3.6.1.4.1.1602.1.11.1.4.1.4.101". The secondary table is
-        /// consulted only when the primary value is missing or is exactly the text "0". If the
-        /// primary table is empty, neither table is read and the result is 0.
+        /// consulted only when the primary value is missing or is exactly the text "0". If both
+        /// tables are empty, neither table is read and the result is 0.
         /// </summary>
         private int GetCounterFromList(int v)
         {
             string output = "0";
 
-            if (_primaryCounterList.Count > 0)
+            if (_primaryCounterList.Count > 0 || _secundaryCounterList.Count > 0)
             {
                 // The key is tried both without and with a leading dot. This is because the walk
                 // stores each OID in exactly the form the SNMP helper returned it, and that form
