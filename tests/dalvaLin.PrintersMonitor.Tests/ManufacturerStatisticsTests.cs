@@ -532,4 +532,16 @@ public class ManufacturerStatisticsTests
         Assert.Equal((1501, 2801), (statistic.PrinterDevice.CountersList.Single(c => c.Type.ToString() == "PrintedFaxPages").Total,
             statistic.PrinterDevice.CountersList.Single(c => c.Type.ToString() == "PrintedScanPages").Total));
     }
+
+    /// <summary>
+    /// The Epson SC-T3100 reports its magenta, yellow and cyan inks as ink cartridges.
+    /// </summary>
+    [Fact]
+    public void Epson_sct3100_colour_inks_are_ink_cartridges()
+    {
+        Statistic statistic = Read("127.0.2.2");
+
+        Assert.Equal(new[] { ("Magenta", "InkCartridge"), ("Yellow", "InkCartridge"), ("Cyan", "InkCartridge") },
+            statistic.PrinterDevice.SuppliesList.Skip(1).Take(3).Select(s => (s.ColorantValue, s.Type.ToString())));
+    }
 }

@@ -80,8 +80,8 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.Epson
 
         public override void LoadSuppliesList()
         {
-            // All four inks use SupplyType.TonerBlack. They are told apart only by ColorantValue
-            // and their MIB row, .1 to .4.
+            // The black ink uses SupplyType.TonerBlack and the colour inks SupplyType.InkCartridge.
+            // They are told apart by ColorantValue and their MIB row, .1 to .4.
             var epsonBlack = new Supply(SupplyType.TonerBlack);
             epsonBlack.Description = SnmpHelper.GetResponse(".1.3.6.1.2.1.43.11.1.1.6.1.1", printerDevice).ToString();
             // StatusRemain is the raw level value, stored unchanged and not scaled against a
@@ -92,7 +92,7 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.Epson
             epsonBlack.ColorantValue = "Black";
             Statistic.AddSupply(printerDevice, epsonBlack);
 
-            var epsonMagenta = new Supply(SupplyType.TonerBlack);
+            var epsonMagenta = new Supply(SupplyType.InkCartridge);
             epsonMagenta.Description = SnmpHelper.GetResponse(".1.3.6.1.2.1.43.11.1.1.6.1.2", printerDevice).ToString();
             epsonMagenta.StatusRemain = SnmpHelper.GetResponseInt32(".1.3.6.1.2.1.43.11.1.1.9.1.2", printerDevice);
             epsonMagenta.Level = epsonMagenta.StatusRemain;
@@ -100,7 +100,7 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.Epson
             epsonMagenta.ColorantValue = "Magenta";
             Statistic.AddSupply(printerDevice, epsonMagenta);
 
-            var epsonYellow = new Supply(SupplyType.TonerBlack);
+            var epsonYellow = new Supply(SupplyType.InkCartridge);
             epsonYellow.Description = SnmpHelper.GetResponse(".1.3.6.1.2.1.43.11.1.1.6.1.3", printerDevice).ToString();
             epsonYellow.StatusRemain = SnmpHelper.GetResponseInt32(".1.3.6.1.2.1.43.11.1.1.9.1.3", printerDevice);
             epsonYellow.Level = epsonYellow.StatusRemain;
@@ -108,7 +108,7 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.Epson
             epsonYellow.ColorantValue = "Yellow";
             Statistic.AddSupply(printerDevice, epsonYellow);
 
-            var epsonCyan = new Supply(SupplyType.TonerBlack);
+            var epsonCyan = new Supply(SupplyType.InkCartridge);
             epsonCyan.Description = SnmpHelper.GetResponse(".1.3.6.1.2.1.43.11.1.1.6.1.4", printerDevice).ToString();
             epsonCyan.StatusRemain = SnmpHelper.GetResponseInt32(".1.3.6.1.2.1.43.11.1.1.9.1.4", printerDevice);
             epsonCyan.Level = epsonCyan.StatusRemain;
