@@ -544,4 +544,21 @@ public class ManufacturerStatisticsTests
         Assert.Equal(new[] { ("Magenta", "InkCartridge"), ("Yellow", "InkCartridge"), ("Cyan", "InkCartridge") },
             statistic.PrinterDevice.SuppliesList.Skip(1).Take(3).Select(s => (s.ColorantValue, s.Type.ToString())));
     }
+
+    /// <summary>
+    /// The Epson WF-M5399 loads its supplies when asked for supplies and its counters when asked
+    /// for counters.
+    /// </summary>
+    [Fact]
+    public void Epson_wfm5399_loads_each_list_from_its_own_method()
+    {
+        Statistic statistic = Statistic.GetInstance(new PrinterDevice { AddressName = "127.0.2.3", SnmpEntry = new SnmpEntry() });
+
+        statistic.LoadSuppliesList();
+        Assert.Equal("Black Ink Cartridge T01C1", Assert.Single(statistic.PrinterDevice.SuppliesList ?? []).Description);
+        Assert.Null(statistic.PrinterDevice.CountersList);
+
+        statistic.LoadCountersList();
+        Assert.Equal(5399, statistic.PrinterDevice.CountersList.Single(c => c.Type.ToString() == "Printer").Total);
+    }
 }

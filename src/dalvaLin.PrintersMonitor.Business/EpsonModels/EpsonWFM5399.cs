@@ -57,16 +57,15 @@ public class EpsonWFM5399 : EpsonStatistics
 
     public override void LoadSuppliesList()
     {
-        // The supply and counter methods each build a fresh engine. The call inside each method is
-        // what actually runs, whatever the method name says.
+        // The supply and counter methods each build a fresh engine and load the matching list.
         var defaultEngine = new EpsonDefaultEngine(printerDevice);
-        defaultEngine.LoadCountersList();
+        defaultEngine.LoadSuppliesList();
     }
 
     public override void LoadCountersList()
     {
         var defaultEngine = new EpsonDefaultEngine(printerDevice);
-        defaultEngine.LoadSuppliesList();
+        defaultEngine.LoadCountersList();
 
         // Only the first Print counter found is relabelled, because the loop stops there.
         foreach (var counter in printerDevice.CountersList)
