@@ -112,6 +112,21 @@ public class ManufacturerStatisticsTests
     }
 
     /// <summary>
+    /// The HL-3040CN splits the total it falls back to (the printer MIB total is 0) by the colour
+    /// record of its counter block.
+    /// </summary>
+    [Theory]
+    [InlineData("127.0.1.4", "HL3040CN", "Total", 1000, 700, 300)]
+    public void Brother_model_counters_are_read_as_the_device_gives_them(string address, string model, string type, int total, int mono, int color)
+    {
+        Statistic statistic = Read(address);
+
+        Assert.Equal(model, statistic.GetType().Name);
+        var counter = statistic.PrinterDevice.CountersList.Single(c => c.Type.ToString() == type);
+        Assert.Equal((total, mono, color), (counter.Total, counter.Mono, counter.Color));
+    }
+
+    /// <summary>
     /// The EcoTank engine keeps a zero byte inside a counter field: 00 01 00 00 is 256, not 1.
     /// </summary>
     [Fact]

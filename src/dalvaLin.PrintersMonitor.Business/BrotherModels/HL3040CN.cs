@@ -57,6 +57,12 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.Broth
             var counterPageCountHex = System.BitConverter.ToString(counterPageCountBytes as byte[]);
             // Total is read again from OidGeneral and is the base for the mono/colour split below.
             pages.Total = dalvaLin.PrintersMonitor.Business.SnmpHelpers.SnmpHelper.GetResponseInt32(OidGeneral, _printerDevice);
+            // When OidGeneral gives zero or less, a second OID is used for Total, before the
+            // mono/colour split is made against it.
+            if (pages.Total <= 0)
+            {
+                pages.Total = dalvaLin.PrintersMonitor.Business.SnmpHelpers.SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.2435.2.3.9.4.2.1.5.5.52.31.1.3.1", _printerDevice);
+            }
             if (!string.IsNullOrEmpty(counterPageCountBytes.ToString()))
             {
                 // The parser is tried with a space separator first. If that yields fewer than two
@@ -83,12 +89,6 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.Broth
                         pages.Color = pages.Total - pages.Mono;
                     }
                 }
-            }
-            // When OidGeneral gives zero or less, a second OID is used for Total. The mono/colour
-            // split above was made against the old Total and is not recomputed.
-            if (pages.Total <= 0)
-            {
-                pages.Total = dalvaLin.PrintersMonitor.Business.SnmpHelpers.SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.2435.2.3.9.4.2.1.5.5.52.31.1.3.1", _printerDevice);
             }
             // On mono devices every page is counted as mono, which overrides any split taken from
             // the hex labels.
