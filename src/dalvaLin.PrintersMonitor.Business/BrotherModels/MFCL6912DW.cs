@@ -126,9 +126,9 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.Broth
             }
 
             // Manually add Duplex Counter
-            Counter counterDuplex = new Counter(CounterType.Faxes);
-            // This counter is created with type Faxes but is labelled duplex; it is the sum of two
-            // device counters, so a failed read of either one changes the total.
+            Counter counterDuplex = new Counter(CounterType.Duplex);
+            // The duplex counter is the sum of two device counters, so a failed read of either one
+            // changes the total.
             counterDuplex.Total = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.2435.2.3.9.4.2.1.5.5.52.21.1.3.5", printerDevice);
             counterDuplex.Total += SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.2435.2.3.9.4.2.1.5.5.52.21.1.3.6", printerDevice);
             counterDuplex.Mono = counterDuplex.Total;
