@@ -112,6 +112,18 @@ public class ManufacturerStatisticsTests
     }
 
     /// <summary>
+    /// The DCP-9045CDN without a maintenance block lists each printer MIB supply once.
+    /// </summary>
+    [Fact]
+    public void Brother_DCP9045CDN_without_maintenance_block_lists_each_supply_once()
+    {
+        Statistic statistic = Read("127.0.1.2");
+
+        Assert.Equal("DCP9045CDN", statistic.GetType().Name);
+        Assert.Equal(new[] { "Black Toner Cartridge", "Drum Unit" }, statistic.PrinterDevice.SuppliesList.Select(s => s.Description));
+    }
+
+    /// <summary>
     /// Brother counters built by the model: the HL-3040CN splits the total it falls back to (the
     /// printer MIB total is 0) by the colour record of its counter block, and the MFC-L6912DW
     /// reports the sum of its two duplex values as a Duplex counter.

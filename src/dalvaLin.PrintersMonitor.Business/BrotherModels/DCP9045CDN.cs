@@ -50,8 +50,7 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.Broth
         }
 
         /// <summary>
-        /// Runs the base loader first, then appends parsed supplies to whatever the base produced;
-        /// the else branch runs the base loader a second time when the private OID is empty.
+        /// Runs the base loader first, then appends parsed supplies to whatever the base produced.
         /// </summary>
         public override void LoadSuppliesList()
         {
@@ -60,7 +59,7 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.Broth
             var supplyInfo = SnmpHelper.GetResponse(".1.3.6.1.4.1.2435.2.3.9.4.2.1.5.5.8.0", printerDevice).ToString();
 
             // An empty or whitespace reply means the private maintenance OID is unsupported, so
-            // the generic loader is used instead.
+            // only the generic supplies read above are kept.
             if (supplyInfo.Trim() != string.Empty)
             {
                 try
@@ -122,10 +121,6 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.Broth
                 {
                     throw;
                 }
-            }
-            else
-            {
-                base.LoadSuppliesList();
             }
         }
 
