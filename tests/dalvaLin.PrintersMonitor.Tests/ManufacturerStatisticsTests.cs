@@ -112,6 +112,20 @@ public class ManufacturerStatisticsTests
     }
 
     /// <summary>
+    /// Brother maintenance block entries keep a type of their own: a drum is typed as a drum, not
+    /// as toner.
+    /// </summary>
+    [Theory]
+    [InlineData("127.0.1.3", "DCPL5602DN", "Drum", "Drum")]
+    public void Brother_maintenance_block_entries_keep_their_own_supply_type(string address, string model, string description, string type)
+    {
+        Statistic statistic = Read(address);
+
+        Assert.Equal(model, statistic.GetType().Name);
+        Assert.Equal(type, statistic.PrinterDevice.SuppliesList.Single(s => s.Description == description).Type.ToString());
+    }
+
+    /// <summary>
     /// The DCP-9045CDN without a maintenance block lists each printer MIB supply once.
     /// </summary>
     [Fact]

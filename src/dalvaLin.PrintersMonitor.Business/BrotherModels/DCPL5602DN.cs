@@ -138,7 +138,7 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.Broth
                     }
                     if (item.Description.ToLower().Contains("drum"))
                     {
-                        item.Type = SupplyType.Toner;
+                        item.Type = SupplyType.Drum;
                     }
 
                 }
