@@ -112,10 +112,12 @@ public class ManufacturerStatisticsTests
     }
 
     /// <summary>
-    /// Brother maintenance block entries keep a type of their own: a drum is typed as a drum, not
-    /// as toner.
+    /// Brother maintenance block entries keep a type of their own: the paper feed kit of tray 1 is
+    /// not typed as the multipurpose tray kit, and a drum is typed as a drum, not as toner.
     /// </summary>
     [Theory]
+    [InlineData("127.0.1.1", "DCP8112DN", "PF KIT 1", "PF_KIT")]
+    [InlineData("127.0.1.1", "DCP8112DN", "PF KIT MP", "PF_Kit_MP")]
     [InlineData("127.0.1.3", "DCPL5602DN", "Drum", "Drum")]
     public void Brother_maintenance_block_entries_keep_their_own_supply_type(string address, string model, string description, string type)
     {

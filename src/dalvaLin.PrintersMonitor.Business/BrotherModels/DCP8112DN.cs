@@ -198,11 +198,11 @@ public class DCP8112DN : BrotherStatistics
                 supply.Level = supply.StatusRemain;
             }
             
-            // PF kit 1 entries are also given the type PF_Kit_MP.
+            // PF kit 1 entries, the paper feed kit of tray 1, are given the type PF_KIT.
             if (supply.Description.ToLower().Contains("pf kit 1")
                 || supply.Description.ToLower().Contains("kit pf 1"))
             {
-                supply.Type = SupplyType.PF_Kit_MP;
+                supply.Type = SupplyType.PF_KIT;
                 supply.Level = supply.StatusRemain;
             }
         }
