@@ -233,6 +233,21 @@ public class ManufacturerStatisticsTests
     }
 
     /// <summary>
+    /// The HP OfficeJet Pro 8710 files the raw impression counts as Impressions and the
+    /// A4-equivalent counts as TotalA4E.
+    /// </summary>
+    [Fact]
+    public void HP_OfficeJet_Pro_8710_files_raw_and_a4_equivalent_impressions_apart()
+    {
+        Statistic statistic = Read("127.0.3.4");
+
+        Assert.Equal("HPOfficeJetPro8710", statistic.GetType().Name);
+        var raw = statistic.PrinterDevice.CountersList.Single(c => c.Type.ToString() == "Impressions");
+        var a4 = statistic.PrinterDevice.CountersList.Single(c => c.Type.ToString() == "TotalA4E");
+        Assert.Equal(((1500, 1200, 300), (1400, 1100, 300)), ((raw.Total, raw.Mono, raw.Color), (a4.Total, a4.Mono, a4.Color)));
+    }
+
+    /// <summary>
     /// KonicaColor gives PrintMono and CopyMonoPages the black slots (.5.1.1 and .5.1.2) of the
     /// counter table, not the last colour slot read.
     /// </summary>

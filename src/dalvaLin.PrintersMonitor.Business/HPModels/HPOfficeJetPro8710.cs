@@ -195,7 +195,7 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.HPMod
             {
                 // A counter is added only when its total is above zero, so a subunit reporting 0
                 // leaves no entry of that type.
-                counterPageGeral = new Counter(CounterType.TotalA4E);
+                counterPageGeral = new Counter(CounterType.Impressions);
                 counterPageGeral.Mono = Convert.ToInt32(node.SelectSingleNode("dd:MonochromeImpressions", nsmgrCounters).InnerText);
                 counterPageGeral.Color = Convert.ToInt32(node.SelectSingleNode("dd:ColorImpressions", nsmgrCounters).InnerText);
                 // Total is the sum of the raw impression counts, e.g. 1200 mono plus 300 color
@@ -207,7 +207,7 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.HPMod
                     Statistic.AddCounter(printerDevice, counterPageGeral);
                 }
 
-                counterPageGeral = new Counter(CounterType.Impressions);
+                counterPageGeral = new Counter(CounterType.TotalA4E);
                 // A4-equivalent values may carry decimals; they are parsed with the invariant
                 // culture so a dot separator works on any locale, then truncated, so 152.7 becomes
                 // 152.
