@@ -233,6 +233,20 @@ public class ManufacturerStatisticsTests
     }
 
     /// <summary>
+    /// The HP LaserJet MFP M227fdw takes its photoconductor from the imaging drum entry of the
+    /// consumable page, not from the toner listed after it.
+    /// </summary>
+    [Fact]
+    public void HP_LaserJet_MFP_M227fdw_photoconductor_is_the_imaging_drum()
+    {
+        Statistic statistic = Read("127.0.3.2");
+
+        Assert.Equal("HPLaserJetMFPM227fdw", statistic.GetType().Name);
+        var drum = statistic.PrinterDevice.SuppliesList.Single(s => s.Description == "Photoconductor");
+        Assert.Equal(("CF232A", 80), (drum.PartNumber, drum.StatusRemain));
+    }
+
+    /// <summary>
     /// The HP OfficeJet Pro 8710 files the raw impression counts as Impressions and the
     /// A4-equivalent counts as TotalA4E.
     /// </summary>

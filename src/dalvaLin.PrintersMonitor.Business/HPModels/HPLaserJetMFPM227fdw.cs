@@ -72,9 +72,11 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.HPMod
             nsdd.AddNamespace("dd", "http://www.hp.com/schemas/imaging/con/dictionaries/1.0/");
 
             var nodes = _xmlDocConsumableConfigDyn.SelectNodes("/ccdyn:ConsumableConfigDyn/ccdyn:ConsumableInfo", ns);
-            // Each consumable entry yields one photoconductor supply built from the XML.
+            // The imaging drum entry yields the photoconductor supply built from the XML.
             foreach (XmlNode node in nodes)
             {
+                if (node.SelectSingleNode("dd:ConsumableTypeEnum", nsdd)?.InnerText.ToLower() != "imagedrum")
+                    continue;
                 //remove default description
                 foreach (Supply supply in printerDevice.SuppliesList.ToList())
                 {
