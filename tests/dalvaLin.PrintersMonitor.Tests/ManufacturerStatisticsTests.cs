@@ -247,6 +247,20 @@ public class ManufacturerStatisticsTests
     }
 
     /// <summary>
+    /// The HP Neverstop Laser MFP 1200w files the flatbed images of its usage page as flatbed
+    /// images, not as feeder pages.
+    /// </summary>
+    [Fact]
+    public void HP_Neverstop_1200w_files_flatbed_images_as_flatbed_images()
+    {
+        Statistic statistic = Read("127.0.3.3");
+
+        Assert.Equal("HPNeverstopLaserMFP1200w", statistic.GetType().Name);
+        Assert.Equal(25, statistic.PrinterDevice.CountersList.Single(c => c.Type.ToString() == "FlatbedImages").Total);
+        Assert.DoesNotContain(statistic.PrinterDevice.CountersList, c => c.Type.ToString() == "ADFScannerPages");
+    }
+
+    /// <summary>
     /// The HP OfficeJet Pro 8710 files the raw impression counts as Impressions and the
     /// A4-equivalent counts as TotalA4E.
     /// </summary>

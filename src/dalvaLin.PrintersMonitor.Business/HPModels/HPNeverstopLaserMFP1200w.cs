@@ -96,8 +96,8 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.HPMod
             // Scan
             foreach (XmlNode nodeScannerEngine in _xmlDoc.SelectNodes("/pudyn:ProductUsageDyn/pudyn:ScannerEngineSubunit", nsmgr))
             {
-                // Only flatbed images are counted, yet they are stored under ADFScannerPages.
-                var counter2 = new Counter(CounterType.ADFScannerPages);
+                // Only flatbed images are counted, stored under FlatbedImages.
+                var counter2 = new Counter(CounterType.FlatbedImages);
                 counter2.Total += Convert.ToInt32(nodeScannerEngine.SelectSingleNode("dd:FlatbedImages", namespaceManager)!.InnerText);
                 Statistic.AddCounter(printerDevice, counter2);
             }
