@@ -233,6 +233,19 @@ public class ManufacturerStatisticsTests
     }
 
     /// <summary>
+    /// The HP DesignJet T2600dr gives every ink cartridge of the consumable page the -2 capacity
+    /// marker, not only the first.
+    /// </summary>
+    [Fact]
+    public void HP_DesignJet_T2600dr_marks_the_capacity_of_every_ink()
+    {
+        Statistic statistic = Read("127.0.3.1");
+
+        Assert.Equal("HPDesignJetT2600dr", statistic.GetType().Name);
+        Assert.Equal(new[] { -2, -2 }, statistic.PrinterDevice.SuppliesList.Select(s => s.MaxCapacity));
+    }
+
+    /// <summary>
     /// The HP LaserJet MFP M227fdw takes its photoconductor from the imaging drum entry of the
     /// consumable page, not from the toner listed after it.
     /// </summary>

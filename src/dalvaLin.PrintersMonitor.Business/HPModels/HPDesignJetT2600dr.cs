@@ -63,14 +63,12 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.HPMod
         {
             new HPPlotterXmlEngine(printerDevice).LoadSuppliesList();
 
-            // Only the first ink supply found gets -2 capacity because of the break; the other
-            // inks keep the engine's value.
+            // Every ink supply gets -2 capacity.
             foreach (var item in printerDevice.SuppliesList.ToList())
             {
                 if (item.Type == SupplyType.Ink)
                 {
                     item.MaxCapacity = -2;
-                    break;
                 }
             }
         }
