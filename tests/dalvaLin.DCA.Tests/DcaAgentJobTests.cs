@@ -11,6 +11,8 @@ using dalvaLin.DCA.Infra.Logging;
 using dalvaLin.Sdk.DataCollector;
 using dalvaLin.Workstation.Infra.Communication.Proxies.Helper;
 using FensaTra.SDK.Setup;
+using Microsoft.Extensions.DependencyInjection;
+using Microsoft.Extensions.Hosting;
 using Microsoft.Extensions.Options;
 
 namespace dalvaLin.DCA.Tests;
@@ -51,6 +53,16 @@ public class DcaAgentJobTests
         var log = Directory.GetFiles(Path.Combine(dca.WorkFolder, "logs"), "dca-*.log").Single();
         using var reader = new StreamReader(new FileStream(log, FileMode.Open, FileAccess.Read, FileShare.ReadWrite));
         Assert.Contains("Start test marker-1234", reader.ReadToEnd());
+    }
+
+    /// <summary>The second start of the project (dalvaLin.PrinterDataCollector.Agent.Program) hosts the same worker.</summary>
+    [Fact]
+    public void SecondStart_HostsTheWorkerWithItsDependencies()
+    {
+        using var dca = new DcaAgent();
+        using var host = dalvaLin.PrinterDataCollector.Agent.Program.CreateHostBuilder([]).Build();
+
+        Assert.Single(host.Services.GetServices<IHostedService>().OfType<Worker>());
     }
 
     [Fact]

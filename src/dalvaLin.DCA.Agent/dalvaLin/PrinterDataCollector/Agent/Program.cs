@@ -23,8 +23,9 @@ public class Program
         builder.Run();
     }
 
+    // Built on the DCA's host builder, which registers the worker's dependencies.
     public static IHostBuilder CreateHostBuilder(string[] args) =>
-        Host.CreateDefaultBuilder(args)
+        DCA.Agent.Program.CreateHostBuilder(args)
             .ConfigureAppConfiguration((hostingContext, config) =>
             {
                 // The settings file is required, so a missing file stops host startup;
