@@ -182,8 +182,8 @@ namespace dalvaLin.DiscoveryPrinters.Business
                         object getNextValue;
                         if (community.Version == SnmpVersion.v3)
                         {
-                            // The v3 path returns string.Empty rather than null when the agent
-                            // reports an error, so only the OID check filters it out.
+                            // Like the v1/v2c path, the v3 path returns null when the agent
+                            // reports an error.
                             getNextValue = Snmpv3GetNextResponse(ref standardOid, ip, community);
                         }
                         else
@@ -251,14 +251,14 @@ namespace dalvaLin.DiscoveryPrinters.Business
                         new IPEndPoint(IPAddress.Parse(address), port), snmpEntry.Retries);
             }
 
-            // Only the first varbind is read. An error status, or NoSuchInstance, gives an empty
-            // string and leaves oid unchanged.
+            // Only the first varbind is read. An error status, or NoSuchInstance, gives null and
+            // leaves oid unchanged.
             if (response.Pdu().ErrorStatus.ToInt32() == 0 && response.Pdu().Variables[0].Data.TypeCode != SnmpType.NoSuchInstance)
             {
                 oid = response.Pdu().Variables[0].Id.ToString();
                 return response.Pdu().Variables[0].Data.ToString();
             }
-            return string.Empty;
+            return null;
         }
 
         private static IAuthenticationProvider GetAuthenticationProvider(SnmpEntry snmpEntry, string password)

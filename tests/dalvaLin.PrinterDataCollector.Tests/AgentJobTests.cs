@@ -114,6 +114,8 @@ public class AgentJobTests
     {
         var addresses = Get<IAddressToMonitorRepository>();
         foreach (var address in new[] { "127.0.0.45", "127.0.0.46", "127.0.0.48" }) addresses.RemoveByAddressName(address);
+        // The switch at 127.0.9.1 answers a read of the printer MIB, over v2c and v3, with an error.
+        Get<IDiscoveryService>().AddUnicastToSearch(new Unicast { IPAddressInitial = "127.0.9.0", IPAddressFinal = "127.0.9.1" }).Wait();
 
         Assert.True(Get<IDiscoveryService>().DoDiscovery(CancellationToken.None).GetAwaiter().GetResult().IsSuccess);
 
@@ -122,6 +124,7 @@ public class AgentJobTests
         Assert.Contains("127.0.0.46", stored);
         Assert.Contains("127.0.0.48", stored);
         Assert.DoesNotContain("127.0.0.47", stored);
+        Assert.DoesNotContain("127.0.9.1", stored);
     }
 
     [Fact]
