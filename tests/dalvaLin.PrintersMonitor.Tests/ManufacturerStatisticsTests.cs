@@ -662,4 +662,17 @@ public class ManufacturerStatisticsTests
         statistic.LoadCountersList();
         Assert.Equal(5399, statistic.PrinterDevice.CountersList.Single(c => c.Type.ToString() == "Printer").Total);
     }
+
+    /// <summary>
+    /// The Lexmark CS921de keeps the level as the status of a toner whose marker reports a max
+    /// capacity of 0 or the unknown value -2, instead of dividing by it.
+    /// </summary>
+    [Fact]
+    public void Lexmark_cs921de_toner_with_zero_or_unknown_capacity_keeps_its_level()
+    {
+        Statistic statistic = Read("127.0.6.1");
+
+        Assert.Equal("LexmarkCS921de", statistic.GetType().Name);
+        Assert.Equal(new[] { 50, 60 }, statistic.PrinterDevice.SuppliesList.Select(s => s.StatusRemain));
+    }
 }

@@ -183,11 +183,11 @@ public class LexmarkCS921de : LexmarkStatistics
 	}
 
 	/// <summary>
-	/// Integer percentage: level 2500 of 10000 gives 25. A max capacity of 0 throws a
-	/// divide-by-zero.
+	/// Integer percentage: level 2500 of 10000 gives 25. A max capacity of 0 or below (unknown or
+	/// other) keeps the level as the status, or -3 for a level over 100, as the supply itself does.
 	/// </summary>
 	private void CalcStatusSupply(Supply item)
 	{
-		item.StatusRemain = Convert.ToInt32(item.Level * 100 / item.MaxCapacity);
+		item.CalcStatusSupply(item.MaxCapacity, item.Level);
 	}
 }
