@@ -675,4 +675,18 @@ public class ManufacturerStatisticsTests
         Assert.Equal("LexmarkCS921de", statistic.GetType().Name);
         Assert.Equal(new[] { 50, 60 }, statistic.PrinterDevice.SuppliesList.Select(s => s.StatusRemain));
     }
+
+    /// <summary>
+    /// OKI drums, belts and fusers carry their own type and their page life as max capacity.
+    /// </summary>
+    [Theory]
+    [InlineData("127.0.6.2", "B4350", "Image Drum", "DrumCartridge", 20000)]
+    public void Okidata_drum_belt_and_fuser_have_their_own_type_and_page_life(string address, string model, string description, string type, int maxCapacity)
+    {
+        Statistic statistic = Read(address);
+
+        Assert.Equal(model, statistic.GetType().Name);
+        var supply = statistic.PrinterDevice.SuppliesList.Single(s => s.Description.Contains(description));
+        Assert.Equal((type, maxCapacity), (supply.Type.ToString(), supply.MaxCapacity));
+    }
 }

@@ -68,8 +68,8 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.Okida
                 {
                     supply.Level = -100;
                 }
-                // The drum is recorded with the Toner type and with a black colorant.
-                supply.Type = SupplyType.Toner;
+                // The drum is recorded as a drum cartridge with a black colorant.
+                supply.Type = SupplyType.DrumCartridge;
                 if (supply.Level > supply.MaxCapacity || supply.Level < 0)
                 {
                     if (supply.Level == -1 || supply.Level == -2 || supply.Level == -100)
