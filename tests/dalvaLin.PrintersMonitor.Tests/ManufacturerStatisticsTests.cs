@@ -681,6 +681,7 @@ public class ManufacturerStatisticsTests
     /// </summary>
     [Theory]
     [InlineData("127.0.6.2", "B4350", "Image Drum", "DrumCartridge", 20000)]
+    [InlineData("127.0.6.5", "ES5112", "Image Drum", "DrumCartridge", 25000)]
     public void Okidata_drum_belt_and_fuser_have_their_own_type_and_page_life(string address, string model, string description, string type, int maxCapacity)
     {
         Statistic statistic = Read(address);

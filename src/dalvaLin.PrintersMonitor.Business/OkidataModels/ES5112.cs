@@ -16,7 +16,7 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.Okida
 
         /// <summary>
         /// Takes the base supply list and changes only the first Opc entry found, which then counts
-        /// as a drum with a fixed capacity.
+        /// as a drum with the drum life quantity as its capacity.
         /// </summary>
         public override void LoadSuppliesList()
         {
@@ -26,9 +26,9 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.Okida
                 if (supply.Type == SupplyType.Opc)
                 {
                     supply.Type = SupplyType.DrumCartridge;
-                    // The capacity is set to the out status code instead of a page count, so it no
-                    // longer holds a real life quantity.
-                    supply.MaxCapacity = (int)SupplyEventMessageType.SuppliesAreOut;
+                    // The capacity is the drum life quantity in pages, read as for the other
+                    // models' drums.
+                    supply.MaxCapacity = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.2001.1.1.1.1.100.4.1.1.4.1", this.printerDevice);
                     // Stops after the first match; any further Opc entries keep their original
                     // type.
                     break;
