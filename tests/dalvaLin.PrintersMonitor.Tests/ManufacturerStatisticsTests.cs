@@ -682,6 +682,8 @@ public class ManufacturerStatisticsTests
     [Theory]
     [InlineData("127.0.6.2", "B4350", "Image Drum", "DrumCartridge", 20000)]
     [InlineData("127.0.6.5", "ES5112", "Image Drum", "DrumCartridge", 25000)]
+    [InlineData("127.0.6.3", "MC780", "Belt Unit", "TransferBelt", 60000)]
+    [InlineData("127.0.6.3", "MC780", "Fuser Unit", "Fuser", 100000)]
     public void Okidata_drum_belt_and_fuser_have_their_own_type_and_page_life(string address, string model, string description, string type, int maxCapacity)
     {
         Statistic statistic = Read(address);

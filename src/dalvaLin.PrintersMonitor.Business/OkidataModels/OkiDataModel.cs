@@ -91,7 +91,7 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.Okida
             tsInfo.CalcStatusSupply(tsInfo.MaxCapacity, tsInfo.Level);
             Statistic.AddSupply(printerDevice, tsInfo);
 
-            tsInfo = new Supply(SupplyType.FuserKit)
+            tsInfo = new Supply(SupplyType.TransferBelt)
             {
                 Description = "Belt Unit OKI DATA CORP",
                 ClientControlID = ".1.3.6.1.2.1.43.11.1.1.6.1.9",
@@ -105,7 +105,7 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.Okida
             tsInfo.CalcStatusSupply(tsInfo.MaxCapacity, tsInfo.Level);
             Statistic.AddSupply(printerDevice, tsInfo);
 
-            tsInfo = new Supply(SupplyType.TransferKitRoller)
+            tsInfo = new Supply(SupplyType.Fuser)
             {
                 Description = "Fuser Unit OKI DATA CORP",
                 ClientControlID = ".1.3.6.1.2.1.43.11.1.1.6.1.9",
