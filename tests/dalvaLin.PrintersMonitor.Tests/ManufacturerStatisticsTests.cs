@@ -692,4 +692,18 @@ public class ManufacturerStatisticsTests
         var supply = statistic.PrinterDevice.SuppliesList.Single(s => s.Description.Contains(description));
         Assert.Equal((type, maxCapacity), (supply.Type.ToString(), supply.MaxCapacity));
     }
+
+    /// <summary>
+    /// Each supply of an OKI ES5460 has a control ID of its own.
+    /// </summary>
+    [Theory]
+    [InlineData("127.0.6.4", "Es5460")]
+    public void Okidata_supplies_each_have_their_own_control_id(string address, string model)
+    {
+        Statistic statistic = Read(address);
+
+        Assert.Equal(model, statistic.GetType().Name);
+        var ids = statistic.PrinterDevice.SuppliesList.Select(s => s.ClientControlID).ToList();
+        Assert.Equal(ids.Count, ids.Distinct().Count());
+    }
 }

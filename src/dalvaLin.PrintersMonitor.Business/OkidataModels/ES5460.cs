@@ -195,7 +195,7 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.Okida
 
             supply = new Supply(SupplyType.Fuser);
             supply.Description = "Fuser Unit OKI DATA CORP";
-            supply.ClientControlID = ".1.3.6.1.2.1.43.11.1.1.6.1.9";
+            supply.ClientControlID = ".1.3.6.1.2.1.43.11.1.1.6.1.10";
             supply.ColorantValue = "NoApply";
             supply.MaxCapacity = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.2001.1.1.1.1.100.6.1.1.4.1",this.printerDevice);
             supply.Unit = (int)SupplyUnit.Item;
@@ -213,7 +213,7 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.Okida
             // to the out status code.
             supply = new Supply(SupplyType.WasteTonerBox);
             supply.Description = "Waste Toner box OKI DATA CORP";
-            supply.ClientControlID = ".1.3.6.1.2.1.43.11.1.1.6.1.10";
+            supply.ClientControlID = ".1.3.6.1.2.1.43.11.1.1.6.1.11";
             supply.ColorantValue = "NoApply";
             supply.MaxCapacity = (int)SupplyEventMessageType.SuppliesAreOut;
             supply.Unit = (int)SupplyUnit.Item;
