@@ -694,10 +694,11 @@ public class ManufacturerStatisticsTests
     }
 
     /// <summary>
-    /// Each supply of an OKI ES5460 has a control ID of its own.
+    /// Each supply of an OKI ES5460 or MC780 has a control ID of its own.
     /// </summary>
     [Theory]
     [InlineData("127.0.6.4", "Es5460")]
+    [InlineData("127.0.6.3", "MC780")]
     public void Okidata_supplies_each_have_their_own_control_id(string address, string model)
     {
         Statistic statistic = Read(address);

@@ -108,7 +108,7 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.Okida
             tsInfo = new Supply(SupplyType.Fuser)
             {
                 Description = "Fuser Unit OKI DATA CORP",
-                ClientControlID = ".1.3.6.1.2.1.43.11.1.1.6.1.9",
+                ClientControlID = ".1.3.6.1.2.1.43.11.1.1.6.1.10",
                 ColorantValue = "NoApply",
                 MaxCapacity = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.2001.1.1.1.1.100.6.1.1.4.1", printerDevice),
                 Unit = 7,
@@ -124,7 +124,7 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.Okida
             tsInfo = new Supply(SupplyType.WasteToner)
             {
                 Description = "Waste Toner box OKI DATA CORP",
-                ClientControlID = ".1.3.6.1.2.1.43.11.1.1.6.1.10",
+                ClientControlID = ".1.3.6.1.2.1.43.11.1.1.6.1.11",
                 ColorantValue = "NoApply",
                 MaxCapacity = -2,
                 Unit = 7,
