@@ -707,4 +707,17 @@ public class ManufacturerStatisticsTests
         var ids = statistic.PrinterDevice.SuppliesList.Select(s => s.ClientControlID).ToList();
         Assert.Equal(ids.Count, ids.Distinct().Count());
     }
+
+    /// <summary>
+    /// A Pantum P3500DW that does not answer the firmware byte string gets an empty firmware
+    /// version and serial number.
+    /// </summary>
+    [Fact]
+    public void Pantum_p3500dw_without_firmware_bytes_has_empty_firmware_and_serial()
+    {
+        Statistic statistic = Read("127.0.6.6");
+
+        Assert.Equal("PantumP3500DW", statistic.GetType().Name);
+        Assert.Equal((string.Empty, string.Empty), (statistic.PrinterDevice.FirmwareVersion, statistic.PrinterDevice.SerialNumber));
+    }
 }

@@ -37,7 +37,7 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.Pantu
         {
             // The response bytes are turned into hex pairs, e.g. bytes 41 42 give "41-42", and
             // each pair is read back as one character.
-            List<string> rows = new List<string>(BitConverter.ToString(SnmpHelper.GetResponseArray(".1.3.6.1.4.1.40093.1.1.3.16.1", _printerDevice) as byte[]).Trim().Split('-'));
+            List<string> rows = new List<string>(BitConverter.ToString((SnmpHelper.GetResponseArray(".1.3.6.1.4.1.40093.1.1.3.16.1", _printerDevice) as byte[]) ?? []).Trim().Split('-'));
             string ret;
             try
             {
@@ -59,7 +59,7 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.Pantu
         public override string GetSerialNumber()
         {
             // The serial number comes from the same response as the firmware version.
-            List<string> rows = new List<string>(BitConverter.ToString(SnmpHelper.GetResponseArray(".1.3.6.1.4.1.40093.1.1.3.16.1", _printerDevice) as byte[]).Trim().Split('-'));
+            List<string> rows = new List<string>(BitConverter.ToString((SnmpHelper.GetResponseArray(".1.3.6.1.4.1.40093.1.1.3.16.1", _printerDevice) as byte[]) ?? []).Trim().Split('-'));
 
             try
             {
