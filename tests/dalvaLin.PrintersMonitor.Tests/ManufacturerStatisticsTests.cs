@@ -720,4 +720,17 @@ public class ManufacturerStatisticsTests
         Assert.Equal("PantumP3500DW", statistic.GetType().Name);
         Assert.Equal((string.Empty, string.Empty), (statistic.PrinterDevice.FirmwareVersion, statistic.PrinterDevice.SerialNumber));
     }
+
+    /// <summary>
+    /// The Xerox Phaser 4620 loads its supplies when the toner description names no "P/N " part
+    /// number: that toner's part number stays empty and the drum still gets its own.
+    /// </summary>
+    [Fact]
+    public void Xerox_Phaser_4620_loads_supplies_when_the_toner_has_no_part_number()
+    {
+        Statistic statistic = Read("127.0.8.1");
+
+        Assert.Equal("XeroxPhaser4620", statistic.GetType().Name);
+        Assert.Equal(new[] { "", "101R00435" }, statistic.PrinterDevice.SuppliesList.Select(s => s.PartNumber));
+    }
 }

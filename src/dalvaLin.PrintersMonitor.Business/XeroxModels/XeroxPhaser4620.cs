@@ -53,16 +53,23 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.Xerox
 
         /// <summary>
         /// Takes the text between "P/N " and the next ';'. If either marker is missing, IndexOf
-        /// gives -1 and Remove throws; nothing here catches it.
+        /// gives -1 and Remove throws, so the catch leaves the part number empty.
         /// </summary>
         private void GetPartNumber(Supply item, string oid)
         {
-            string rawPartNmumber = SnmpHelper.GetResponse(oid, printer).ToString();
-            var firstPosPartNumber = rawPartNmumber.IndexOf("P/N ");
-            var partNumber = rawPartNmumber.Remove(0, firstPosPartNumber).Replace("P/N ", "");
-            var secondPosPartNumber = partNumber.IndexOf(';');
-            partNumber = partNumber.Remove(secondPosPartNumber, partNumber.Length - secondPosPartNumber);
-            item.PartNumber = partNumber;
+            try
+            {
+                string rawPartNmumber = SnmpHelper.GetResponse(oid, printer).ToString();
+                var firstPosPartNumber = rawPartNmumber.IndexOf("P/N ");
+                var partNumber = rawPartNmumber.Remove(0, firstPosPartNumber).Replace("P/N ", "");
+                var secondPosPartNumber = partNumber.IndexOf(';');
+                partNumber = partNumber.Remove(secondPosPartNumber, partNumber.Length - secondPosPartNumber);
+                item.PartNumber = partNumber;
+            }
+            catch
+            {
+                item.PartNumber = string.Empty;
+            }
         }
     }
 }
