@@ -733,4 +733,19 @@ public class ManufacturerStatisticsTests
         Assert.Equal("XeroxPhaser4620", statistic.GetType().Name);
         Assert.Equal(new[] { "", "101R00435" }, statistic.PrinterDevice.SuppliesList.Select(s => s.PartNumber));
     }
+
+    /// <summary>
+    /// A Xerox drum is read as a drum with its own capacity: the VersaLink C505 drum takes the
+    /// capacity of its drum row, not of the toner row.
+    /// </summary>
+    [Theory]
+    [InlineData("127.0.8.2", "XeroxVersaLinkC505S", "Black Drum Cartridge", "DrumCartridge")]
+    public void Xerox_drum_is_read_as_a_drum_with_its_own_capacity(string address, string model, string description, string type)
+    {
+        Statistic statistic = Read(address);
+
+        Assert.Equal(model, statistic.GetType().Name);
+        var drum = statistic.PrinterDevice.SuppliesList.Single(s => s.Description == description);
+        Assert.Equal((type, 40000), (drum.Type.ToString(), drum.MaxCapacity));
+    }
 }

@@ -73,26 +73,26 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.Xerox
                     if (item.Description.ToLower().Contains("black") || item.Description.ToLower().Contains("preto") || item.Description.ToLower().Contains("negro") || item.Description.ToLower().Contains("sort") || item.Description.ToLower().Contains("czarny") || item.Description.ToLower().Contains("svart") || item.Description.ToLower().Contains("nero") || item.Description.ToLower().Contains("noir") || item.Description.ToLower().Contains("negre"))
                     {
                         item.PartNumber = GetPartnumberFromDescription(item.Description);
-                        // Drums read their capacity from the same rows 1 to 4 as the toners.
-                        item.MaxCapacity = SnmpHelper.GetResponseInt32(".1.3.6.1.2.1.43.11.1.1.8.1.1", printerDevice);
+                        // Drums read their capacity from rows 6 to 9, in the same colour order as the toners.
+                        item.MaxCapacity = SnmpHelper.GetResponseInt32(".1.3.6.1.2.1.43.11.1.1.8.1.6", printerDevice);
                         item.ColorantValue = "Black";
                     }
                     if (item.Description.ToLower().Contains("yellow") || item.Description.ToLower().Contains("amarelo") || item.Description.ToLower().Contains("amarillo") || item.Description.ToLower().Contains("gul") || item.Description.ToLower().Contains("żółty") || item.Description.ToLower().Contains("giallo") || item.Description.ToLower().Contains("jaune") || item.Description.ToLower().Contains("groc"))
                     {
                         item.PartNumber = GetPartnumberFromDescription(item.Description);
-                        item.MaxCapacity = SnmpHelper.GetResponseInt32(".1.3.6.1.2.1.43.11.1.1.8.1.2", printerDevice);
+                        item.MaxCapacity = SnmpHelper.GetResponseInt32(".1.3.6.1.2.1.43.11.1.1.8.1.7", printerDevice);
                         item.ColorantValue = "Yellow";
                     }
                     if (item.Description.ToLower().Contains("magenta"))
                     {
                         item.PartNumber = GetPartnumberFromDescription(item.Description);
-                        item.MaxCapacity = SnmpHelper.GetResponseInt32(".1.3.6.1.2.1.43.11.1.1.8.1.3", printerDevice);
+                        item.MaxCapacity = SnmpHelper.GetResponseInt32(".1.3.6.1.2.1.43.11.1.1.8.1.8", printerDevice);
                         item.ColorantValue = "Magenta";
                     }
                     if (item.Description.ToLower().Contains("cyan") || item.Description.ToLower().Contains("ciano") || item.Description.ToLower().Contains("cians") || item.Description.ToLower().Contains("cyjan"))
                     {
                         item.PartNumber = GetPartnumberFromDescription(item.Description);
-                        item.MaxCapacity = SnmpHelper.GetResponseInt32(".1.3.6.1.2.1.43.11.1.1.8.1.4", printerDevice);
+                        item.MaxCapacity = SnmpHelper.GetResponseInt32(".1.3.6.1.2.1.43.11.1.1.8.1.9", printerDevice);
                         item.ColorantValue = "Cyan";
                     }
                 }
