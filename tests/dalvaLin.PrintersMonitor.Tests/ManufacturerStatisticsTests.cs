@@ -736,10 +736,11 @@ public class ManufacturerStatisticsTests
 
     /// <summary>
     /// A Xerox drum is read as a drum with its own capacity: the VersaLink C505 drum takes the
-    /// capacity of its drum row, not of the toner row.
+    /// capacity of its drum row, not of the toner row, and the WorkCentre 3335 image kit is a drum.
     /// </summary>
     [Theory]
     [InlineData("127.0.8.2", "XeroxVersaLinkC505S", "Black Drum Cartridge", "DrumCartridge")]
+    [InlineData("127.0.8.3", "XeroxWorkCentre3335", "Imaging Unit", "Drum")]
     public void Xerox_drum_is_read_as_a_drum_with_its_own_capacity(string address, string model, string description, string type)
     {
         Statistic statistic = Read(address);

@@ -92,9 +92,9 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.Xerox
                 //Image Kit
                 if (supply.Type == SupplyType.OtherUnit)
                 {
-                    // The row reported as other unit is relabelled a black waste unit and read
-                    // from supply row 2.
-                    supply.Type = SupplyType.UnitWasteInk;
+                    // The row reported as other unit is relabelled a black drum and read from
+                    // supply row 2.
+                    supply.Type = SupplyType.Drum;
                     supply.ColorantValue = "Black";
                     GetPartNumber(supply, ".1.3.6.1.2.1.43.11.1.1.6.1.2");
                     GetSerialNumberSupply(supply, ".1.3.6.1.2.1.43.11.1.1.6.1.2");
