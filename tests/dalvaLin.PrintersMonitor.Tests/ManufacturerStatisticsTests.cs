@@ -749,4 +749,17 @@ public class ManufacturerStatisticsTests
         var drum = statistic.PrinterDevice.SuppliesList.Single(s => s.Description == description);
         Assert.Equal((type, 40000), (drum.Type.ToString(), drum.MaxCapacity));
     }
+
+    /// <summary>
+    /// A counter page that labels the scan row "Scanner" gives the Ricoh SP 3410SF its scan count.
+    /// </summary>
+    [Theory]
+    [InlineData("127.0.7.1", "RicohSP3410SF", "NumberofScans", 1500)]
+    public void Model_keeps_its_counter_from_an_unusual_web_counter_page(string address, string model, string counter, int total)
+    {
+        Statistic statistic = Read(address);
+
+        Assert.Equal(model, statistic.GetType().Name);
+        Assert.Equal(total, statistic.PrinterDevice.CountersList.Single(c => c.Type.ToString() == counter).Total);
+    }
 }

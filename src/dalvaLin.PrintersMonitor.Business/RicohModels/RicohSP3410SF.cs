@@ -94,21 +94,21 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.Ricoh
             // gets counter of scan
             try
             {
-                // Labels are tried in order Digitalizar, Scan, Scanner, Escáner, each taking the
+                // Labels are tried in order Digitalizar, Scanner, Scan, Escáner, each taking the
                 // last match; a position of 0 is treated as not found, the same as -1.
                 start = htmlResult.LastIndexOf("Digitalizar");
                 string igSearch = "digitalizar";
                 if (start <= 0)
                 {
-                    start = htmlResult.LastIndexOf("Scan");
-                    igSearch = "scan";
+                    start = htmlResult.LastIndexOf("Scanner");
+                    igSearch = "scanner";
                 }
                 if (start <= 0)
                 {
-                    // "Scan" is a prefix of "Scanner", so this branch runs only when "Scan" is
-                    // also missing.
-                    start = htmlResult.LastIndexOf("Scanner");
-                    igSearch = "scanner";
+                    // "Scan" is a prefix of "Scanner", so it is tried only after "Scanner", whose
+                    // whole label must be removed before converting.
+                    start = htmlResult.LastIndexOf("Scan");
+                    igSearch = "scan";
                 }
 
                 if (start <= 0)
