@@ -751,10 +751,12 @@ public class ManufacturerStatisticsTests
     }
 
     /// <summary>
-    /// A counter page that labels the scan row "Scanner" gives the Ricoh SP 3410SF its scan count.
+    /// A counter page that labels the scan row "Scanner" gives the Ricoh SP 3410SF its scan count,
+    /// and a Samsung SL-M4072FD counters page holding only a line break keeps the base print count.
     /// </summary>
     [Theory]
     [InlineData("127.0.7.1", "RicohSP3410SF", "NumberofScans", 1500)]
+    [InlineData("127.0.7.2", "SamsungSLM4072FD", "PrintedImpressions", 4072)]
     public void Model_keeps_its_counter_from_an_unusual_web_counter_page(string address, string model, string counter, int total)
     {
         Statistic statistic = Read(address);

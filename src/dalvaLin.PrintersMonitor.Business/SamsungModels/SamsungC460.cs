@@ -48,7 +48,7 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.Samsu
                 base.LoadCountersList();
                 json = null;
             }
-            if (json != null && json.Replace(" ", "").Length == 0)
+            if (json != null && json.Trim().Length == 0)
             {
                 base.LoadCountersList();
             }

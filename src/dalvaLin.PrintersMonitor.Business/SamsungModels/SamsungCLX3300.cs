@@ -46,7 +46,7 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.Samsu
                 html = null;
             }
             // A blank body means the device gave no JSON, so the base counters are loaded as well.
-            if (html != null && html.Replace(" ", "").Length == 0)//no json response, FLOW CLX3300 w/o ink
+            if (html != null && html.Trim().Length == 0)//no json response, FLOW CLX3300 w/o ink
             {
                 base.LoadCountersList();
             }

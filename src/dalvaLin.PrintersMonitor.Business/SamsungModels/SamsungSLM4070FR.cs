@@ -92,9 +92,9 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.Samsu
                 HttpInspector httpInspector = new HttpInspector("http://" + device.IpAddressResolved + "/sws/app/information/counters/counters.json");
                 jsonResponse = httpInspector.RequestHTML();
 
-                // A body of only spaces means the page gave no counters, so the default engine's
-                // counters are kept unchanged.
-                if (jsonResponse != null && jsonResponse.Replace(" ", "").Length == 0)
+                // A body of only white space means the page gave no counters, so the default
+                // engine's counters are kept unchanged.
+                if (jsonResponse != null && jsonResponse.Trim().Length == 0)
                 {
                     AgentSDK.Log.Trace("Number of JSON items is 0. Using Samsung default.");
                     return;

@@ -63,9 +63,9 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.Samsu
                 return;
             }           
 
-            // A body of only spaces returns here, with the base counters as they were before the
-            // removal above.
-            if (jsonResponse != null && jsonResponse.Replace(" ", "").Length == 0)
+            // A body of only white space returns here, with the base counters as they were before
+            // the removal above.
+            if (jsonResponse != null && jsonResponse.Trim().Length == 0)
             {
                 device.CountersList = baseCounters;
                 return;
