@@ -1,6 +1,8 @@
+using System.Diagnostics;
 using System.Text.Json.Nodes;
 using dalvaLin.DCA.Application.Features.Services.Factory;
 using dalvaLin.DCA.Application.Features.Services.Management;
+using dalvaLin.DCA.Domain.Features.Process;
 using dalvaLin.DCA.Domain.Features.RemoteSettings;
 using dalvaLin.DCA.Domain.Features.Services.Appsettings;
 using Microsoft.Extensions.Options;
@@ -67,6 +69,24 @@ public class DcaRulesTests
         Assert.Contains("stop TormeTroerUsbMonitor", systemctl.Calls);
         Assert.DoesNotContain("start ", systemctl.Calls);
         Assert.DoesNotContain("TORRELIOQueuesMonitor", systemctl.Calls);
+    }
+
+    /// <summary>A command writing more than a pipe holds to both outputs still ends, with its whole output.</summary>
+    [Fact]
+    public async Task ProcessExecutor_CommandFillingBothPipes_EndsWithItsWholeOutput()
+    {
+        using var dca = new DcaAgent();
+        var command = new ProcessStartInfo("/bin/sh", ["-c", "head -c 200000 /dev/zero | tr '\\0' x; head -c 200000 /dev/zero >&2"])
+        {
+            RedirectStandardOutput = true,
+            RedirectStandardError = true,
+            UseShellExecute = false
+        };
+
+        var result = await dca.Get<IProcessExecutor>().ExecuteAsync(command, "TormeTroerMonitor", TimeSpan.FromSeconds(10));
+
+        Assert.True(result.IsSuccess, result.Failure?.ToString());
+        Assert.Equal(new string('x', 200000), result.Success);
     }
 
     [Fact]

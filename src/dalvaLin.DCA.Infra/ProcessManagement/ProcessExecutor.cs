@@ -67,12 +67,16 @@ public class ProcessExecutor : IProcessExecutor
 
                 process.Start();
 
+                // Both pipes are drained while the process runs, so a full pipe never blocks it.
+                var stdoutTask = process.StandardOutput.ReadToEndAsync(cancellationToken);
+                var stderrTask = process.StandardError.ReadToEndAsync(cancellationToken);
+
                 await pipeline.ExecuteAsync(
                     async ct => await process.WaitForExitAsync(ct),
                     cancellationToken);
 
-                var stdout = await process.StandardOutput.ReadToEndAsync(cancellationToken);
-                var stderr = await process.StandardError.ReadToEndAsync(cancellationToken);
+                var stdout = await stdoutTask;
+                var stderr = await stderrTask;
 
                 if (process.ExitCode != 0)
                 {
