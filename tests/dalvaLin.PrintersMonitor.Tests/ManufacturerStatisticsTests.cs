@@ -6,6 +6,9 @@ using dalvaLin.PrinterDataCollector.Infra.Data.Context;
 using dalvaLin.PrinterDataCollector.Infra.Settings;
 using dalvaLin.PrintersMonitor.Business.DeviceStatistics;
 using dalvaLin.PrintersMonitor.Business.Events.HtmlHelpers;
+using System.Net;
+using System.Net.Sockets;
+using System.Text;
 
 namespace dalvaLin.PrintersMonitor.Tests;
 
@@ -644,6 +647,42 @@ public class ManufacturerStatisticsTests
 
         Assert.Equal(new[] { ("Magenta", "InkCartridge"), ("Yellow", "InkCartridge"), ("Cyan", "InkCartridge") },
             statistic.PrinterDevice.SuppliesList.Skip(1).Take(3).Select(s => (s.ColorantValue, s.Type.ToString())));
+    }
+
+    /// <summary>
+    /// The Epson TM-T20X, whose port 9100 this test serves, fills its manual cutter counter with the
+    /// cutter count (counter 148), not with the lifetime count (198).
+    /// </summary>
+    [Fact]
+    public void Epson_TM_T20X_manual_cutter_counter_is_the_cutter_count()
+    {
+        var counts = new Dictionary<byte, string> { [198] = "5000", [148] = "300", [149] = "200", [150] = "100", [178] = "50" };
+        var listener = new TcpListener(IPAddress.Parse("127.0.11.4"), 9100);
+        listener.Start();
+        _ = Task.Run(async () =>
+        {
+            while (true)
+            {
+                using Socket printer = await listener.AcceptSocketAsync();
+                var command = new byte[6];
+                while (await printer.ReceiveAsync(command) > 0)
+                {
+                    await printer.SendAsync(Encoding.ASCII.GetBytes("_" + (command[1] == 103 ? counts[command[4]] : "TMT20X") + "\0"));
+                }
+            }
+        });
+        try
+        {
+            Statistic statistic = Read("127.0.11.4");
+
+            Assert.Equal("EpsonTMT20X", statistic.GetType().Name);
+            Assert.Equal((5000, 300), (statistic.PrinterDevice.CountersList.Single(c => c.Type.ToString() == "Lifetime").Total,
+                statistic.PrinterDevice.CountersList.Single(c => c.Type.ToString() == "ManualCutter").Total));
+        }
+        finally
+        {
+            listener.Stop();
+        }
     }
 
     /// <summary>

@@ -101,9 +101,7 @@ public class EpsonTMT20X : EpsonStatistics
         Statistic.AddCounter(_printerDevice, counterLifetime);
         
         var counterManualCutter = new Counter(CounterType.ManualCutter);
-        // The manual cutter total is sent the same request bytes as Lifetime, so it records the
-        // same value.
-        counterManualCutter.Total = _helperSocket.GetCounterValues(counterRequestLifetime);
+        counterManualCutter.Total = _helperSocket.GetCounterValues(counterRequestCutter);
         Statistic.AddCounter(_printerDevice, counterManualCutter);
 
         var counterLowEnd = new Counter(CounterType.LowEnd);
