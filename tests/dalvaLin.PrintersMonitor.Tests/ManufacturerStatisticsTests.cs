@@ -236,6 +236,20 @@ public class ManufacturerStatisticsTests
     }
 
     /// <summary>
+    /// The HP LaserJet MFP E73130 gives its drum and its developer each their own part number when
+    /// the device describes them in Dutch.
+    /// </summary>
+    [Fact]
+    public void HP_LaserJet_MFP_E73130_dutch_drum_and_developer_get_their_own_part_numbers()
+    {
+        Statistic statistic = Read("127.0.11.1");
+
+        Assert.Equal("HPLaserJetMFPE73130", statistic.GetType().Name);
+        Assert.Equal(("W9055MC", "W9059MC"), (statistic.PrinterDevice.SuppliesList.Single(s => s.Description == "Zwarte trommel HP W9055MC").PartNumber,
+            statistic.PrinterDevice.SuppliesList.Single(s => s.Description == "Zwarte ontwikkelaar HP W9059MC").PartNumber));
+    }
+
+    /// <summary>
     /// The HP DesignJet T2600dr gives every ink cartridge of the consumable page the -2 capacity
     /// marker, not only the first.
     /// </summary>

@@ -136,24 +136,24 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.HPMod
                 else if (supply.Description.ToLower().Contains("tambor preto") ||
                          supply.Description.ToLower().Contains("black drum") ||
                          supply.Description.ToLower().Contains("tambor negro") ||
-                         supply.Description.ToLower().Contains("zwarte ontwikkelaar") ||
-                         supply.Description.ToLower().Contains("czarny deweloper") ||
-                         supply.Description.ToLower().Contains("desenvolupador negre") ||
-                         supply.Description.ToLower().Contains("sviluppatore nero") ||
-                         supply.Description.ToLower().Contains("développeur noir") ||
-                         supply.Description.ToLower().Contains("forbróir dubh"))
+                         supply.Description.ToLower().Contains("zwarte trommel") ||
+                         supply.Description.ToLower().Contains("czarny bęben") ||
+                         supply.Description.ToLower().Contains("tambor negre") ||
+                         supply.Description.ToLower().Contains("tamburo nero") ||
+                         supply.Description.ToLower().Contains("tambour noir") ||
+                         supply.Description.ToLower().Contains("druma dubh"))
                 {
                     supply.PartNumber = GetPartNumber(".1.3.6.1.2.1.43.11.1.1.6.1.2");
                 }
                 else if (supply.Description.ToLower().Contains("revelador preto") ||
                          supply.Description.ToLower().Contains("black developer") ||
                          supply.Description.ToLower().Contains("revelador negro") ||
-                         supply.Description.ToLower().Contains("zwarte trommel") ||
-                         supply.Description.ToLower().Contains("czarny beben") ||
-                         supply.Description.ToLower().Contains("tambor negre") ||
-                         supply.Description.ToLower().Contains("tamburo nero") ||
-                         supply.Description.ToLower().Contains("tambour noir") ||
-                         supply.Description.ToLower().Contains("druma dubh"))
+                         supply.Description.ToLower().Contains("zwarte ontwikkelaar") ||
+                         supply.Description.ToLower().Contains("czarny deweloper") ||
+                         supply.Description.ToLower().Contains("desenvolupador negre") ||
+                         supply.Description.ToLower().Contains("sviluppatore nero") ||
+                         supply.Description.ToLower().Contains("développeur noir") ||
+                         supply.Description.ToLower().Contains("forbróir dubh"))
                 {
                     supply.PartNumber = GetPartNumber(".1.3.6.1.2.1.43.11.1.1.6.1.3");
                 }
