@@ -55,6 +55,13 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.Broth
 
             totalColsIn.Total = SnmpHelper.GetResponseInt32(OidGeneral, _device);
 
+            // A zero or negative general total falls back to a secondary table entry, before the
+            // mono/colour split below is derived from it.
+            if (totalColsIn.Total <= 0)
+            {
+                totalColsIn.Total = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.2435.2.3.9.4.2.1.5.5.52.31.1.3.1", _device);
+            }
+
             if (!string.IsNullOrEmpty(array.ToString()))
             {
                 // Tries space-separated parsing first; fewer than two items means the BitConverter
@@ -82,13 +89,6 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.Broth
                         totalColsIn.Color = totalColsIn.Total - totalColsIn.Mono;
                     }
                 }
-            }
-
-            // A zero or negative general total falls back to a secondary table entry; the split
-            // derived above is left as computed.
-            if (totalColsIn.Total <= 0)
-            {
-                totalColsIn.Total = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.2435.2.3.9.4.2.1.5.5.52.31.1.3.1", _device);
             }
 
             // Mono devices report the whole total as Mono, overriding any derived split.
