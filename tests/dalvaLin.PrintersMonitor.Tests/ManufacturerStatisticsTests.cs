@@ -251,6 +251,19 @@ public class ManufacturerStatisticsTests
     }
 
     /// <summary>
+    /// The HP DesignJet Z6 44in turns the square inches of its usage page into square feet for its
+    /// SquareFeet counter: 14400 in² are 100 ft².
+    /// </summary>
+    [Fact]
+    public void HP_DesignJet_Z6_44in_square_feet_counter_holds_square_feet()
+    {
+        Statistic statistic = Read("127.0.11.3");
+
+        Assert.Equal("HPDesignJetZ644in", statistic.GetType().Name);
+        Assert.Equal(100, statistic.PrinterDevice.CountersList.Single(c => c.Type.ToString() == "SquareFeet").Total);
+    }
+
+    /// <summary>
     /// The HP DesignJet T2600dr gives every ink cartridge of the consumable page the -2 capacity
     /// marker, not only the first.
     /// </summary>

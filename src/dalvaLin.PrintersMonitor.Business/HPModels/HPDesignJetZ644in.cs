@@ -113,9 +113,8 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.HPMod
                     // 1in2 = 0.00064516m2
                     var convertM2 = valueInquareInch * 0.00064516;
                     var squareFeet = new Counter(CounterType.SquareFeet);
-                    // Despite the SquareFeet type, this holds square meters rounded up: 10000 in²
-                    // gives 6.4516 m², so 7.
-                    squareFeet.Total = Convert.ToInt32(Math.Ceiling(convertM2));
+                    // 1ft2 == 144in2, rounded up: 10000 in² gives 69.4 ft², so 70.
+                    squareFeet.Total = Convert.ToInt32(Math.Ceiling(valueInquareInch / 144));
                     Statistic.AddCounter(printerDevice, squareFeet);
 
                     //1m2 == 10000cm2
