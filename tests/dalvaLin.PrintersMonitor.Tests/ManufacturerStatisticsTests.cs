@@ -818,6 +818,20 @@ public class ManufacturerStatisticsTests
     }
 
     /// <summary>
+    /// A Xerox counter read from the Xerox counter table holds only the entries and units it names:
+    /// the ColorQube 9203 A4 scan total is entry 80 alone.
+    /// </summary>
+    [Theory]
+    [InlineData("127.0.14.1", "XeroxColorQube_9203", "ScannedImagesTotalA4", 5000)]
+    public void Xerox_table_counter_holds_only_the_entries_and_units_it_names(string address, string model, string counter, int total)
+    {
+        Statistic statistic = Read(address);
+
+        Assert.Equal(model, statistic.GetType().Name);
+        Assert.Equal(total, statistic.PrinterDevice.CountersList.Where(c => c.Type.ToString() == counter).Sum(c => c.Total));
+    }
+
+    /// <summary>
     /// A counter page that labels the scan row "Scanner" gives the Ricoh SP 3410SF its scan count,
     /// and a Samsung SL-M4072FD counters page holding only a line break keeps the base print count.
     /// </summary>

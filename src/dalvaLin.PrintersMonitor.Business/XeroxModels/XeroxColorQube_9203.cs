@@ -115,9 +115,6 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.Xerox
 
             counter = new Counter(CounterType.ScannedImagesTotalA4);
             counter.Total = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.253.8.53.13.2.1.6." + colorId + ".20.80", printerDevice);
-            // Entry 34 (the mono prints read above) is subtracted from entry 80, for example 5000
-            // - 3200 gives 1800; a larger entry 34 gives a negative total.
-            counter.Total -= SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.253.8.53.13.2.1.6." + colorId + ".20.34", printerDevice);
             Statistic.AddCounter(printerDevice, counter);
 
             counter = new Counter(CounterType.ScannedImagesTotalA3);
