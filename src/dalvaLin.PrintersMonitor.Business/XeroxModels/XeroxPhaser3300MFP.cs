@@ -17,8 +17,8 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.Xerox
 
         /// <summary>
         /// Walks the SNMP table under hrDesc's parent OID with GET-NEXT and returns sub-unit
-        /// indices by role: slot 0 copy, 1 fax, 2 internet fax, 3 scanner. Every slot starts as
-        /// "0", so a role that is not found still comes back as a non-empty string.
+        /// indices by role: slot 0 copy, 1 fax, 2 internet fax, 3 scanner. Every slot starts
+        /// empty, so a role that is not found comes back as an empty string.
         /// </summary>
         private string[] GetSubUnit(string hrDesc)
         {
@@ -28,7 +28,7 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.Xerox
             int position = 0;
             
             for (var i = 0; i < result.Length; i++)
-                result[i] = "0";
+                result[i] = string.Empty;
 
             Dictionary<int, string> myDevices = new Dictionary<int, string>();
 
@@ -224,8 +224,10 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.Xerox
             if ((Sca.Length > 0) || (FInt.Length > 0))
             {
                 Counter CounterPagesScanned = new Counter(CounterType.PagesScanned);
-                CounterPagesScanned.Total = dalvaLin.PrintersMonitor.Business.SnmpHelpers.SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.253.8.53.13.2.1.6." + Sca + ".20.13", printerDevice);
-                CounterPagesScanned.Total += dalvaLin.PrintersMonitor.Business.SnmpHelpers.SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.253.8.53.13.2.1.6." + FInt + ".20.13", printerDevice);
+                if (Sca.Length > 0)
+                    CounterPagesScanned.Total = dalvaLin.PrintersMonitor.Business.SnmpHelpers.SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.253.8.53.13.2.1.6." + Sca + ".20.13", printerDevice);
+                if (FInt.Length > 0)
+                    CounterPagesScanned.Total += dalvaLin.PrintersMonitor.Business.SnmpHelpers.SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.253.8.53.13.2.1.6." + FInt + ".20.13", printerDevice);
                 CounterPagesScanned.Total += dalvaLin.PrintersMonitor.Business.SnmpHelpers.SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.253.8.53.13.2.1.6.138.20.13", printerDevice);
                 CounterPagesScanned.Total += dalvaLin.PrintersMonitor.Business.SnmpHelpers.SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.253.8.53.13.2.1.6.139.20.13", printerDevice);
                 CounterPagesScanned.Total += dalvaLin.PrintersMonitor.Business.SnmpHelpers.SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.253.8.53.13.2.1.6.104.20.13", printerDevice);
