@@ -140,9 +140,9 @@ public class FujiFilmStatistics : Statistic
     /// </summary>
     public override void LoadCountersList()
     {
-        // GetSubUnit returns a five-element array in which every slot starts as "0". Each subUnit
-        // variable below therefore becomes non-empty whenever GetSubUnit returns, and stays empty
-        // only if it throws.
+        // GetSubUnit returns a five-element array in which every slot starts empty. A subUnit
+        // variable below becomes non-empty only for a sub-unit the device has, so the Length
+        // checks skip the sub-units it lacks.
         string[] subUnit = new string[6];
         string subUnitDefault = "1";
         string subUnitFax = string.Empty;
@@ -306,30 +306,37 @@ public class FujiFilmStatistics : Statistic
         if (subUnitFax.Length > 0 || subUnitFaxInternet.Length > 0 || subUnitStorageFile.Length > 0)
         {
             Counter copyOrScanTotal = new Counter(CounterType.CopyOrScanTotal);
-            copyOrScanTotal.Total = SnmpHelpers.SnmpHelper.GetResponseInt32(
-                $".1.3.6.1.4.1.253.8.53.13.2.1.6.{subUnitFax}.20.14",
-                PrinterDevice
-            );
-            copyOrScanTotal.Total += SnmpHelpers.SnmpHelper.GetResponseInt32(
-                $".1.3.6.1.4.1.253.8.53.13.2.1.6.{subUnitFaxInternet}.20.14",
-                PrinterDevice
-            );
-            copyOrScanTotal.Total += SnmpHelpers.SnmpHelper.GetResponseInt32(
-                $".1.3.6.1.4.1.253.8.53.13.2.1.6.{subUnitStorageFile}.20.14",
-                PrinterDevice
-            );
-            copyOrScanTotal.Total += SnmpHelpers.SnmpHelper.GetResponseInt32(
-                $".1.3.6.1.4.1.253.8.53.13.2.1.6.{subUnitFax}.20.16",
-                PrinterDevice
-            );
-            copyOrScanTotal.Total += SnmpHelpers.SnmpHelper.GetResponseInt32(
-                $".1.3.6.1.4.1.253.8.53.13.2.1.6.{subUnitFax}.20.17",
-                PrinterDevice
-            );
-            copyOrScanTotal.Total += SnmpHelpers.SnmpHelper.GetResponseInt32(
-                $".1.3.6.1.4.1.253.8.53.13.2.1.6.{subUnitFax}.20.19",
-                PrinterDevice
-            );
+            // Only the sub-units found are read.
+            if (subUnitFax.Length > 0)
+                copyOrScanTotal.Total = SnmpHelpers.SnmpHelper.GetResponseInt32(
+                    $".1.3.6.1.4.1.253.8.53.13.2.1.6.{subUnitFax}.20.14",
+                    PrinterDevice
+                );
+            if (subUnitFaxInternet.Length > 0)
+                copyOrScanTotal.Total += SnmpHelpers.SnmpHelper.GetResponseInt32(
+                    $".1.3.6.1.4.1.253.8.53.13.2.1.6.{subUnitFaxInternet}.20.14",
+                    PrinterDevice
+                );
+            if (subUnitStorageFile.Length > 0)
+                copyOrScanTotal.Total += SnmpHelpers.SnmpHelper.GetResponseInt32(
+                    $".1.3.6.1.4.1.253.8.53.13.2.1.6.{subUnitStorageFile}.20.14",
+                    PrinterDevice
+                );
+            if (subUnitFax.Length > 0)
+            {
+                copyOrScanTotal.Total += SnmpHelpers.SnmpHelper.GetResponseInt32(
+                    $".1.3.6.1.4.1.253.8.53.13.2.1.6.{subUnitFax}.20.16",
+                    PrinterDevice
+                );
+                copyOrScanTotal.Total += SnmpHelpers.SnmpHelper.GetResponseInt32(
+                    $".1.3.6.1.4.1.253.8.53.13.2.1.6.{subUnitFax}.20.17",
+                    PrinterDevice
+                );
+                copyOrScanTotal.Total += SnmpHelpers.SnmpHelper.GetResponseInt32(
+                    $".1.3.6.1.4.1.253.8.53.13.2.1.6.{subUnitFax}.20.19",
+                    PrinterDevice
+                );
+            }
             // Sub-unit 104 is used as a fixed index here, not one discovered by GetSubUnit.
             copyOrScanTotal.Total += SnmpHelpers.SnmpHelper.GetResponseInt32(
                 ".1.3.6.1.4.1.253.8.53.13.2.1.6.104.20.14",
@@ -357,14 +364,16 @@ public class FujiFilmStatistics : Statistic
         if (subUnitFax.Length > 0 || subUnitFaxInternet.Length > 0)
         {
             Counter copyOrPrintTotal = new Counter(CounterType.CopyOrPrintTotal);
-            copyOrPrintTotal.Total = SnmpHelpers.SnmpHelper.GetResponseInt32(
-                $".1.3.6.1.4.1.253.8.53.13.2.1.6.{subUnitFax}.20.13",
-                PrinterDevice
-            );
-            copyOrPrintTotal.Total += SnmpHelpers.SnmpHelper.GetResponseInt32(
-                $".1.3.6.1.4.1.253.8.53.13.2.1.6.{subUnitFaxInternet}.20.13",
-                PrinterDevice
-            );
+            if (subUnitFax.Length > 0)
+                copyOrPrintTotal.Total = SnmpHelpers.SnmpHelper.GetResponseInt32(
+                    $".1.3.6.1.4.1.253.8.53.13.2.1.6.{subUnitFax}.20.13",
+                    PrinterDevice
+                );
+            if (subUnitFaxInternet.Length > 0)
+                copyOrPrintTotal.Total += SnmpHelpers.SnmpHelper.GetResponseInt32(
+                    $".1.3.6.1.4.1.253.8.53.13.2.1.6.{subUnitFaxInternet}.20.13",
+                    PrinterDevice
+                );
             // Indexes 138, 139 and 104 are fixed. They are added no matter which sub-units were
             // discovered.
             copyOrPrintTotal.Total += SnmpHelpers.SnmpHelper.GetResponseInt32(
@@ -995,8 +1004,8 @@ public class FujiFilmStatistics : Statistic
     {
         string appOidDescrip = oidDescription;
         string subUnitDescription = string.Empty;
-        // Slots that match nothing stay "0".
-        string[] subUnits = { "0", "0", "0", "0", "0" };
+        // Slots that match nothing stay empty.
+        string[] subUnits = { string.Empty, string.Empty, string.Empty, string.Empty, string.Empty };
         var subUnitNumber = 0;
         var subUnitList = new Dictionary<int, string>();
         while (true)
