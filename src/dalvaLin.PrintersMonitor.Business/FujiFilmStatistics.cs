@@ -337,11 +337,12 @@ public class FujiFilmStatistics : Statistic
                     PrinterDevice
                 );
             }
-            // Sub-unit 104 is used as a fixed index here, not one discovered by GetSubUnit.
-            copyOrScanTotal.Total += SnmpHelpers.SnmpHelper.GetResponseInt32(
-                ".1.3.6.1.4.1.253.8.53.13.2.1.6.104.20.14",
-                PrinterDevice
-            );
+            // Sub-unit 104 is also read as a fixed index here, unless discovery already found it.
+            if (subUnitFax != "104" && subUnitFaxInternet != "104" && subUnitStorageFile != "104")
+                copyOrScanTotal.Total += SnmpHelpers.SnmpHelper.GetResponseInt32(
+                    ".1.3.6.1.4.1.253.8.53.13.2.1.6.104.20.14",
+                    PrinterDevice
+                );
             copyOrScanTotal.Total += SnmpHelpers.SnmpHelper.GetResponseInt32(
                 ".1.3.6.1.4.1.253.8.53.13.2.1.6.104.20.15",
                 PrinterDevice
@@ -374,20 +375,23 @@ public class FujiFilmStatistics : Statistic
                     $".1.3.6.1.4.1.253.8.53.13.2.1.6.{subUnitFaxInternet}.20.13",
                     PrinterDevice
                 );
-            // Indexes 138, 139 and 104 are fixed. They are added no matter which sub-units were
-            // discovered.
-            copyOrPrintTotal.Total += SnmpHelpers.SnmpHelper.GetResponseInt32(
-                ".1.3.6.1.4.1.253.8.53.13.2.1.6.138.20.13",
-                PrinterDevice
-            );
-            copyOrPrintTotal.Total += SnmpHelpers.SnmpHelper.GetResponseInt32(
-                ".1.3.6.1.4.1.253.8.53.13.2.1.6.139.20.13",
-                PrinterDevice
-            );
-            copyOrPrintTotal.Total += SnmpHelpers.SnmpHelper.GetResponseInt32(
-                ".1.3.6.1.4.1.253.8.53.13.2.1.6.104.20.13",
-                PrinterDevice
-            );
+            // Indexes 138, 139 and 104 are fixed. They are added unless discovery already found
+            // them.
+            if (subUnitFax != "138" && subUnitFaxInternet != "138")
+                copyOrPrintTotal.Total += SnmpHelpers.SnmpHelper.GetResponseInt32(
+                    ".1.3.6.1.4.1.253.8.53.13.2.1.6.138.20.13",
+                    PrinterDevice
+                );
+            if (subUnitFax != "139" && subUnitFaxInternet != "139")
+                copyOrPrintTotal.Total += SnmpHelpers.SnmpHelper.GetResponseInt32(
+                    ".1.3.6.1.4.1.253.8.53.13.2.1.6.139.20.13",
+                    PrinterDevice
+                );
+            if (subUnitFax != "104" && subUnitFaxInternet != "104")
+                copyOrPrintTotal.Total += SnmpHelpers.SnmpHelper.GetResponseInt32(
+                    ".1.3.6.1.4.1.253.8.53.13.2.1.6.104.20.13",
+                    PrinterDevice
+                );
             AddCounter(PrinterDevice, copyOrPrintTotal);
         }
 

@@ -820,12 +820,16 @@ public class ManufacturerStatisticsTests
     /// <summary>
     /// A Xerox counter read from the Xerox counter table holds only the entries and units it names:
     /// the ColorQube 9203 A4 scan total is entry 80 alone, and a Phaser 3300MFP (.2) or FUJIFILM
-    /// ApeosPort (.4) without a fax or internet fax unit has no scan or fax total.
+    /// ApeosPort (.4) without a fax or internet fax unit has no scan or fax total, and one whose fax
+    /// unit sits at a fixed index (.3 at 138, .5 at 104) counts that unit once.
     /// </summary>
     [Theory]
     [InlineData("127.0.14.1", "XeroxColorQube_9203", "ScannedImagesTotalA4", 5000)]
     [InlineData("127.0.14.2", "XeroxPhaser3300MFP", "PagesScanned", 0)]
     [InlineData("127.0.14.4", "FujiFilmDefaultModel", "CopyOrPrintTotal", 0)]
+    [InlineData("127.0.14.3", "XeroxPhaser3300MFP", "PagesScanned", 5)]
+    [InlineData("127.0.14.5", "FujiFilmDefaultModel", "CopyOrScanTotal", 10)]
+    [InlineData("127.0.14.5", "FujiFilmDefaultModel", "CopyOrPrintTotal", 6)]
     public void Xerox_table_counter_holds_only_the_entries_and_units_it_names(string address, string model, string counter, int total)
     {
         Statistic statistic = Read(address);

@@ -219,8 +219,8 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.Xerox
                 Statistic.AddCounter(printerDevice, CounterPagesPrintedInternetFax);
             }
             // Adds the scan counter (.20.13) from the scanner and internet fax units plus the
-            // fixed units 138, 139 and 104. Any of these that fails to read adds whatever
-            // GetResponseInt32 returns for it.
+            // fixed units 138, 139 and 104 unless discovery already found them. Any of these that
+            // fails to read adds whatever GetResponseInt32 returns for it.
             if ((Sca.Length > 0) || (FInt.Length > 0))
             {
                 Counter CounterPagesScanned = new Counter(CounterType.PagesScanned);
@@ -228,9 +228,12 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.Xerox
                     CounterPagesScanned.Total = dalvaLin.PrintersMonitor.Business.SnmpHelpers.SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.253.8.53.13.2.1.6." + Sca + ".20.13", printerDevice);
                 if (FInt.Length > 0)
                     CounterPagesScanned.Total += dalvaLin.PrintersMonitor.Business.SnmpHelpers.SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.253.8.53.13.2.1.6." + FInt + ".20.13", printerDevice);
-                CounterPagesScanned.Total += dalvaLin.PrintersMonitor.Business.SnmpHelpers.SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.253.8.53.13.2.1.6.138.20.13", printerDevice);
-                CounterPagesScanned.Total += dalvaLin.PrintersMonitor.Business.SnmpHelpers.SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.253.8.53.13.2.1.6.139.20.13", printerDevice);
-                CounterPagesScanned.Total += dalvaLin.PrintersMonitor.Business.SnmpHelpers.SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.253.8.53.13.2.1.6.104.20.13", printerDevice);
+                if (Sca != "138" && FInt != "138")
+                    CounterPagesScanned.Total += dalvaLin.PrintersMonitor.Business.SnmpHelpers.SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.253.8.53.13.2.1.6.138.20.13", printerDevice);
+                if (Sca != "139" && FInt != "139")
+                    CounterPagesScanned.Total += dalvaLin.PrintersMonitor.Business.SnmpHelpers.SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.253.8.53.13.2.1.6.139.20.13", printerDevice);
+                if (Sca != "104" && FInt != "104")
+                    CounterPagesScanned.Total += dalvaLin.PrintersMonitor.Business.SnmpHelpers.SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.253.8.53.13.2.1.6.104.20.13", printerDevice);
                 Statistic.AddCounter(printerDevice, CounterPagesScanned);
             }
             if (Cop.Length > 0)
