@@ -852,4 +852,21 @@ public class ManufacturerStatisticsTests
         Assert.Equal(model, statistic.GetType().Name);
         Assert.Equal(total, statistic.PrinterDevice.CountersList.Single(c => c.Type.ToString() == counter).Total);
     }
+
+    /// <summary>
+    /// A model reader gives each counter from its own rows of the device's counters: the Lexmark
+    /// T644 Portuguese statistics page whose colour table has no Ofício row still gives its other
+    /// paper sizes.
+    /// </summary>
+    [Theory]
+    [InlineData("127.0.13.1", "LexmarkT644", "PRINT_RESUME_1_VALUE", 800, 500, 300)]
+    public void Model_counter_is_read_from_its_own_rows(string address, string model, string type, int total, int mono, int color)
+    {
+        Statistic statistic = Statistic.GetInstance(new PrinterDevice { AddressName = address, SnmpEntry = new SnmpEntry() });
+        statistic.LoadCountersList();
+
+        Assert.Equal(model, statistic.GetType().Name);
+        var counter = statistic.PrinterDevice.CountersList.Single(c => c.Type.ToString() == type);
+        Assert.Equal((total, mono, color), (counter.Total, counter.Mono, counter.Color));
+    }
 }

@@ -650,33 +650,38 @@ public class LexmarkT644 : LexmarkStatistics
         }
         catch
         { }
-        // The colour lookups here have no surrounding catch, so an exception in the first one
-        // leaves the method.
-        if (blockNameMark2 != "")
+        // As for the other paper sizes, a colour table without the Ofício plain paper row drops
+        // the Ofício counter and the parser goes on with the next size.
+        try
         {
-            ini = blockNameMark2.IndexOf("cio-Papel comum</p></td><td><p>") + "cio-Papel comum</p></td><td><p>".Length;
-            fin = blockNameMark2.IndexOf("</p></td>", ini);
-            blockNameMark3 = blockNameMark2.Substring(ini, fin - ini).Replace(" ", "");
-            counter.Color = Convert.ToInt32(blockNameMark3);
-            try
+            if (blockNameMark2 != "")
             {
-                ini = blockNameMark2.IndexOf("cio-Tipo personalizado 6</p></td><td><p>") + "cio-Tipo personalizado 6</p></td><td><p>".Length;
+                ini = blockNameMark2.IndexOf("cio-Papel comum</p></td><td><p>") + "cio-Papel comum</p></td><td><p>".Length;
                 fin = blockNameMark2.IndexOf("</p></td>", ini);
                 blockNameMark3 = blockNameMark2.Substring(ini, fin - ini).Replace(" ", "");
-                counter.Color += Convert.ToInt32(blockNameMark3);
+                counter.Color = Convert.ToInt32(blockNameMark3);
+                try
+                {
+                    ini = blockNameMark2.IndexOf("cio-Tipo personalizado 6</p></td><td><p>") + "cio-Tipo personalizado 6</p></td><td><p>".Length;
+                    fin = blockNameMark2.IndexOf("</p></td>", ini);
+                    blockNameMark3 = blockNameMark2.Substring(ini, fin - ini).Replace(" ", "");
+                    counter.Color += Convert.ToInt32(blockNameMark3);
+                }
+                catch
+                { }
+                counter.Total = counter.Mono + counter.Color;
             }
-            catch
-            { }
-            counter.Total = counter.Mono + counter.Color;
-        }
-        else
-        {
-            counter.Total = counter.Mono;
-        }
+            else
+            {
+                counter.Total = counter.Mono;
+            }
 
-        // The Ofício counter is added only after the colour part, if any, has completed.
-        if (counter.Total > 0)
-            countersList.Add(counter);
+            // The Ofício counter is added only after the colour part, if any, has completed.
+            if (counter.Total > 0)
+                countersList.Add(counter);
+        }
+        catch
+        { }
 
         //Executivo
         try
