@@ -612,13 +612,15 @@ public class LexmarkT644 : LexmarkStatistics
 
         //Ofcio
         string blockNameMark3 = "";
+        // Each Ofício row, the plain paper one included, is optional, so the counter is made
+        // before the first lookup.
+        counter = new Counter(CounterType.PRINT_RESUME_3_VALUE);
         try
         {
             ini = blockNameMark1.IndexOf("cio-Papel comum</p></td><td><p>") + "cio-Papel comum</p></td><td><p>".Length;
             fin = blockNameMark1.IndexOf("</p></td>", ini);
             // blockNameMark3 is reused here as the text of each value, not as a slice of the page.
             blockNameMark3 = blockNameMark1.Substring(ini, fin - ini).Replace(" ", "");
-            counter = new Counter(CounterType.PRINT_RESUME_3_VALUE);
             counter.Mono = Convert.ToInt32(blockNameMark3);
         }
         catch
