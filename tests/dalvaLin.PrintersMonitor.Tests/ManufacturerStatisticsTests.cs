@@ -761,6 +761,18 @@ public class ManufacturerStatisticsTests
     }
 
     /// <summary>
+    /// The OKI C5750 reader types its four toners as toners.
+    /// </summary>
+    [Fact]
+    public void Okidata_C5750_types_its_toners_as_toners()
+    {
+        PrinterDevice device = new PrinterDevice { AddressName = "127.0.13.3", IpAddressResolved = "127.0.13.3", SnmpEntry = new SnmpEntry() };
+        new dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.OkidataModels.C5750(device).LoadSuppliesList();
+
+        Assert.Equal(new[] { "Toner", "Toner", "Toner", "Toner", "Drum", "Drum", "Drum", "Drum" }, device.SuppliesList.Select(s => s.Type.ToString()));
+    }
+
+    /// <summary>
     /// Each supply of an OKI ES5460 or MC780 has a control ID of its own.
     /// </summary>
     [Theory]

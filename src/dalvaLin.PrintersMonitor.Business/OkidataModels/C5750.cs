@@ -110,7 +110,6 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.Okida
 				spl.Unit = 7;
 				spl.Type = SupplyType.Toner;
 
-				spl.Type = SupplyType.Unknown;
 				spl.Level = SnmpHelper.GetResponseInt32(levelValueOid + System.Convert.ToString(i + 1), printerDevice);
 				if (spl.Level == -3)
 				{
