@@ -290,12 +290,12 @@ public class C9650 : OkidataStatistics
 
             counter = new Counter(CounterType.PagesInPortraitMaxSize);
             firstPart = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.2001.1.1.1.1.11.1.10.150.1.9.101", _printerDevice);
-            // Portrait counters read the first OID of each pair at suffix 101 and the second at
-            // 102, unlike the landscape pairs, which share 100.
-            secondPart = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.2001.1.1.1.1.11.1.10.150.1.10.102", _printerDevice);
+            // Portrait counters read both OIDs of each pair at suffix 101, as the landscape pairs
+            // share 100.
+            secondPart = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.2001.1.1.1.1.11.1.10.150.1.10.101", _printerDevice);
             counter.Mono = firstPart + secondPart;
             firstPart = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.2001.1.1.1.1.11.1.10.150.1.7.101", _printerDevice);
-            secondPart = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.2001.1.1.1.1.11.1.10.150.1.8.102", _printerDevice);
+            secondPart = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.2001.1.1.1.1.11.1.10.150.1.8.101", _printerDevice);
             counter.Color = firstPart + secondPart;
             counter.Total = counter.Mono + counter.Color;
             Statistic.AddCounter(_printerDevice, counter);
