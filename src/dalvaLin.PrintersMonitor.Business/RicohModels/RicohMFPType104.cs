@@ -44,7 +44,7 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.Ricoh
             // variable name. Keep that in mind when moving a row's pages from one variable to
             // another.
             Counter printTotalMono = new(CounterType.MonoPrints);
-            Counter printTotalDuplex = new(CounterType.FaxSent);
+            Counter printTotalDuplex = new(CounterType.Duplex);
             Counter printTotalColor = new(CounterType.TotalPrinted);
             Counter printTotalCopies = new(CounterType.CopyMono);
             Counter printTotalScans = new(CounterType.ScanSent);
