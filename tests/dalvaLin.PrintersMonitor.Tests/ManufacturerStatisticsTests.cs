@@ -851,6 +851,21 @@ public class ManufacturerStatisticsTests
     }
 
     /// <summary>
+    /// A Xerox reader files each count once under its own type: the Phaser 3300MFP gives its total
+    /// impressions once and its mono impressions from counter 7 of unit 1.
+    /// </summary>
+    [Theory]
+    [InlineData("127.0.17.1", "XeroxPhaser3300MFP", "TotalImpressions", 8000)]
+    [InlineData("127.0.17.1", "XeroxPhaser3300MFP", "TotalBWimpressions", 7900)]
+    public void Xerox_counter_is_filed_once_under_its_own_type(string address, string model, string counter, int total)
+    {
+        Statistic statistic = Read(address);
+
+        Assert.Equal(model, statistic.GetType().Name);
+        Assert.Equal(total, statistic.PrinterDevice.CountersList.Where(c => c.Type.ToString() == counter).Sum(c => c.Total));
+    }
+
+    /// <summary>
     /// A counter page that labels the scan row "Scanner" gives the Ricoh SP 3410SF its scan count,
     /// and a Samsung SL-M4072FD counters page holding only a line break keeps the base print count.
     /// </summary>

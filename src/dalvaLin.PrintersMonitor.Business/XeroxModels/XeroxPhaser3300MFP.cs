@@ -159,9 +159,9 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.Xerox
             CounterTotalImpressions.Mono = 0;
             Statistic.AddCounter(printerDevice, CounterTotalImpressions);
 
-            Counter CounterMonochromePages = new Counter(CounterType.TotalImpressions);
-            CounterMonochromePages.Total = dalvaLin.PrintersMonitor.Business.SnmpHelpers.SnmpHelper.GetResponseInt32(OidGeneral, printerDevice);
-            CounterMonochromePages.Mono = 0;
+            // Mono impressions are counter 7 of unit 1, as the Phaser 3635MFP reads them.
+            Counter CounterMonochromePages = new Counter(CounterType.TotalBWimpressions);
+            CounterMonochromePages.Mono = CounterMonochromePages.Total = dalvaLin.PrintersMonitor.Business.SnmpHelpers.SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.253.8.53.13.2.1.6." + Ind + ".20.7", printerDevice);
             Statistic.AddCounter(printerDevice, CounterMonochromePages);
 
             if (Fax.Length > 0)
