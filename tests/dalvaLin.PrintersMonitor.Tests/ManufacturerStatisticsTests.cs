@@ -866,6 +866,20 @@ public class ManufacturerStatisticsTests
     }
 
     /// <summary>
+    /// The Xerox Phaser 3300MFP loads its supplies when they have no part number, and still reads
+    /// the one of unknown type as black toner.
+    /// </summary>
+    [Fact]
+    public void Xerox_Phaser_3300MFP_loads_supplies_without_part_number()
+    {
+        Statistic statistic = Read("127.0.17.2");
+
+        Assert.Equal("XeroxPhaser3300MFP", statistic.GetType().Name);
+        Assert.Equal(new[] { ("Drum Cartridge", "Opc", ""), ("Toner Cartridge", "TonerCartridge", "") },
+            statistic.PrinterDevice.SuppliesList.Select(s => (s.Description, s.Type.ToString(), s.PartNumber)));
+    }
+
+    /// <summary>
     /// A counter page that labels the scan row "Scanner" gives the Ricoh SP 3410SF its scan count,
     /// and a Samsung SL-M4072FD counters page holding only a line break keeps the base print count.
     /// </summary>

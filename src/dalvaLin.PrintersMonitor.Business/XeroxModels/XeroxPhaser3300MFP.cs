@@ -257,9 +257,10 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.Xerox
 
             foreach (Supply s in printerDevice.SuppliesList)
             {
-                // Drops the first five characters of every part number. String.Remove throws if a
-                // part number is shorter than five characters.
-                s.PartNumber = s.PartNumber.Remove(0, 5);
+                // Drops the first five characters of every part number that has them; a shorter or
+                // missing part number is kept as it is.
+                if (s.PartNumber != null && s.PartNumber.Length >= 5)
+                    s.PartNumber = s.PartNumber.Remove(0, 5);
 
                 // Supplies the base class could not classify are reported as black toner.
                 if (s.Type == SupplyType.Unknown)
