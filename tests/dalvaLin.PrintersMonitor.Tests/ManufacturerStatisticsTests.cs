@@ -852,11 +852,14 @@ public class ManufacturerStatisticsTests
 
     /// <summary>
     /// A Xerox reader files each count once under its own type: the Phaser 3300MFP gives its total
-    /// impressions once and its mono impressions from counter 7 of unit 1.
+    /// impressions once and its mono impressions from counter 7 of unit 1, and the WorkCentre 4250
+    /// with a fax unit keeps its scanner send jobs apart from its fax pages.
     /// </summary>
     [Theory]
     [InlineData("127.0.17.1", "XeroxPhaser3300MFP", "TotalImpressions", 8000)]
     [InlineData("127.0.17.1", "XeroxPhaser3300MFP", "TotalBWimpressions", 7900)]
+    [InlineData("127.0.17.3", "XeroxWorkCentre4250", "TotalFaxPages", 42)]
+    [InlineData("127.0.17.3", "XeroxWorkCentre4250", "TotalJobs", 10)]
     public void Xerox_counter_is_filed_once_under_its_own_type(string address, string model, string counter, int total)
     {
         Statistic statistic = Read(address);

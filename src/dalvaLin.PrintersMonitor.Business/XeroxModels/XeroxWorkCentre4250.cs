@@ -140,10 +140,9 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.Xerox
             if (strXeroxA4ScanOID.Length > 0 || strXeroxA4ScanOID2.Length > 0 )
             {
 
-                // This block reuses CounterType.TotalFaxPages but sums the ".20.13" readings,
-                // including fixed sub-units 138, 139 and 104 unless discovery already found them,
-                // so a second TotalFaxPages entry follows the one above.
-                Counter Ctr_TotalJobs = new Counter(CounterType.TotalFaxPages);
+                // The scanner send jobs are the ".20.13" readings, including fixed sub-units 138,
+                // 139 and 104 unless discovery already found them.
+                Counter Ctr_TotalJobs = new Counter(CounterType.TotalJobs);
                 if (strXeroxA4ScanOID.Length > 0)
                     Ctr_TotalJobs.Total = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.253.8.53.13.2.1.6." + strXeroxA4ScanOID + ".20.13", printerDevice);
                 if (strXeroxA4ScanOID2.Length > 0)
