@@ -334,6 +334,22 @@ public class ManufacturerStatisticsTests
     }
 
     /// <summary>
+    /// The magicolor 5450 files the sum of the .x.1 (print) readings as PrintTotalPages, as
+    /// KonicaColor does, apart from the Scanning sum of the .x.2 readings.
+    /// </summary>
+    [Theory]
+    [InlineData("Scanning", 575, 500, 75)]
+    [InlineData("PrintTotalPages", 1234, 1000, 234)]
+    public void Konica_magicolor_5450_files_print_totals_apart_from_scan_totals(string type, int total, int mono, int color)
+    {
+        Statistic statistic = Read("127.0.19.1");
+
+        Assert.Equal("MinoltaMagicolor5450", statistic.GetType().Name);
+        var counter = statistic.PrinterDevice.CountersList.Single(c => c.Type.ToString() == type);
+        Assert.Equal((total, mono, color), (counter.Total, counter.Mono, counter.Color));
+    }
+
+    /// <summary>
     /// The bizhub 3320 counts Legal paper (size 13) under Legal, apart from A4 (size 9).
     /// </summary>
     [Fact]

@@ -324,9 +324,8 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.Konic
             var printerCounter = new Counter(CounterType.PrinterA4);
             var printerLargeCounter = new Counter(CounterType.PrinterLargeFormat);
             var printerMobileCounter = new Counter(CounterType.PrinterMobile);
-            // This is a second Scanning counter, built from the .x.1 readings. When both are
-            // positive, the list holds two Scanning entries.
-            counter = new Counter(CounterType.Scanning);
+            // The print total, built from the .x.1 readings, as KonicaColor builds PrintTotalPages.
+            counter = new Counter(CounterType.PrintTotalPages);
             int printerGeneral;
             if (int.TryParse(SnmpHelper.GetResponse(".1.3.6.1.4.1.18334.1.1.1.5.7.2.2.1.5.1.1", printer).ToString(), out printerGeneral))
             {
@@ -385,8 +384,8 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.Konic
                 counter.Color = counter.Color + printerGeneral;
             }
 
-            // This is the same derivation as for the first Scanning counter, so Mono equals the
-            // .1.1 reading.
+            // This is the same derivation as for the Scanning counter, so Mono equals the .1.1
+            // reading.
             counter.Mono = counter.Total - counter.Color;
             if (counter.Total > 0)
             {
