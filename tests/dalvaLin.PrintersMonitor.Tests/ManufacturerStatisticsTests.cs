@@ -335,11 +335,13 @@ public class ManufacturerStatisticsTests
 
     /// <summary>
     /// The magicolor 5450 files the sum of the .x.1 (print) readings as PrintTotalPages, as
-    /// KonicaColor does, apart from the Scanning sum of the .x.2 readings.
+    /// KonicaColor does, apart from the Scanning sum of the .x.2 readings, and lists the .2.1
+    /// reading as PrinterA4 beside the .3.1 and .4.1 ones.
     /// </summary>
     [Theory]
     [InlineData("Scanning", 575, 500, 75)]
     [InlineData("PrintTotalPages", 1234, 1000, 234)]
+    [InlineData("PrinterA4", 200, 0, 0)]
     public void Konica_magicolor_5450_files_print_totals_apart_from_scan_totals(string type, int total, int mono, int color)
     {
         Statistic statistic = Read("127.0.19.1");

@@ -339,8 +339,7 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.Konic
                 if (printerGeneral > 0)
                 {
                     counter.Total = counter.Total + printerGeneral;
-                    // PrinterA4 is set only from a positive .2.1 reading. It is never added to the
-                    // list in this method.
+                    // PrinterA4 is set only from a positive .2.1 reading.
                     printerCounter.Total = printerGeneral;
                 }
             }
@@ -400,6 +399,10 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.Konic
             if (scanBackupCounter.Total > 0)
             {
                 countersList.Add(scanBackupCounter);
+            }
+            if (printerCounter.Total > 0)
+            {
+                countersList.Add(printerCounter);
             }
             if (printerLargeCounter.Total > 0)
             {
