@@ -144,13 +144,15 @@ public class ManufacturerStatisticsTests
 
     /// <summary>
     /// Brother counters built by the model: the HL-3040CN and HL-4150CDN split the total they fall
-    /// back to (the printer MIB total is 0) by the colour record of their counter block, and the
-    /// MFC-L6912DW reports the sum of its two duplex values as a Duplex counter.
+    /// back to (the printer MIB total is 0) by the colour record of their counter block, the
+    /// MFC-L6912DW reports the sum of its two duplex values as a Duplex counter, and the
+    /// MFC-T4500DW lists its DuplexPages counter once.
     /// </summary>
     [Theory]
     [InlineData("127.0.1.4", "HL3040CN", "Total", 1000, 700, 300)]
     [InlineData("127.0.11.2", "HL4150CDN", "printTotal", 1000, 700, 300)]
     [InlineData("127.0.1.5", "MFCL6912DW", "Duplex", 50, 50, 0)]
+    [InlineData("127.0.19.2", "MFCT4500DW", "DuplexPages", 40, 30, 10)]
     public void Brother_model_counters_are_read_as_the_device_gives_them(string address, string model, string type, int total, int mono, int color)
     {
         Statistic statistic = Read(address);

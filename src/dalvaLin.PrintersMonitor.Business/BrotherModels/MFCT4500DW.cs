@@ -124,7 +124,6 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.Broth
                 Color = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.2435.2.3.9.4.2.1.5.5.52.1.1.3.2", _printerDevice)
             };
             Statistic.AddCounter(_printerDevice, duplexPagesCounter);
-            Statistic.AddCounter(_printerDevice, duplexPagesCounter);
 
             // Each field of the Duplex counter is the sum of three OIDs, e.g. Total = .11 + .14 +
             // .23.
