@@ -764,11 +764,13 @@ public class ManufacturerStatisticsTests
     }
 
     /// <summary>
-    /// OKI drums, belts and fusers carry their own type and their page life as max capacity.
+    /// OKI drums, belts and fusers carry their own type and their page life as max capacity; an
+    /// MPS5502mb drum whose capacity reads 0 is still loaded.
     /// </summary>
     [Theory]
     [InlineData("127.0.6.2", "B4350", "Image Drum", "DrumCartridge", 20000)]
     [InlineData("127.0.6.5", "ES5112", "Image Drum", "DrumCartridge", 25000)]
+    [InlineData("127.0.16.2", "MPS5502mb", "Image Drum", "DrumKit", 0)]
     [InlineData("127.0.6.3", "MC780", "Belt Unit", "TransferBelt", 60000)]
     [InlineData("127.0.6.3", "MC780", "Fuser Unit", "Fuser", 100000)]
     public void Okidata_drum_belt_and_fuser_have_their_own_type_and_page_life(string address, string model, string description, string type, int maxCapacity)

@@ -499,7 +499,7 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.Okida
             // This OID gives the amount used, so remaining = capacity - used. With capacity 30000
             // and 12000 used, Level is 18000 and StatusRemain is 18000 * 100 / 30000 = 60.
             tsInfo.Level = tsInfo.MaxCapacity - supOne;
-            tsInfo.StatusRemain = tsInfo.Level * 100 / tsInfo.MaxCapacity;
+            tsInfo.CalcStatusSupply(tsInfo.MaxCapacity, tsInfo.Level);
             tsInfo.Unit = 7;
 
             Statistic.AddSupply(printerDevice, tsInfo);
@@ -514,7 +514,7 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.Okida
             };
             supOne = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.2001.1.1.1.1.100.6.1.1.3.1", printerDevice);
             // Level is remaining = capacity - used, while CalcStatusSupply gets the used amount
-            // and false, unlike the drum above, which gets its percentage directly.
+            // and false, unlike the drum above, which passes its remaining Level.
             tsInfo.Level = tsInfo.MaxCapacity - supOne;
             tsInfo.CalcStatusSupply(tsInfo.MaxCapacity, supOne, false);
 
