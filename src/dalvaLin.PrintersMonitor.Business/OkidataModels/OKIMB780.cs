@@ -120,7 +120,7 @@ public class OKIMB780 : OkidataStatistics
             // <td><p>1891</p></td></tr><tr><td><p> </p></td><td><p>Colorido manuscrito</p></td><td><p>1</p></td></tr><tr><td><p> </p></td></tr><tr><td
             // <p > </p></td><td><p>Total</p></td><td><p>97363</p></td></tr><p></P></FONT></TD></TR>
 
-            initialPosition = htmlJustCounters.IndexOf("<b>Imprimir</b></p></td><td><p>");
+            initialPosition = htmlJustCounters.IndexOf("pia</b></p></td><td><p>");
             // The slice ends 60 characters past the start of the "Total" cell. The marker is 21
             // characters long, so up to 39 characters of the total value and what follows stay in
             // the slice. If the page ends sooner, Substring throws and the copy counter is
