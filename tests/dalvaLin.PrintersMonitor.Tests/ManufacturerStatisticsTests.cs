@@ -924,8 +924,8 @@ public class ManufacturerStatisticsTests
     /// T644 Portuguese statistics page whose colour table has no Ofício row still gives its other
     /// paper sizes, and one without the per-size sides sections gives its print counter once, as
     /// read; the OKI C9650 sums its portrait max-size counts from row 101 only, the Ricoh MFP
-    /// Type 104 files its duplex rows as Duplex, and the OKI MB780 takes its copy count from the
-    /// copy section of its Portuguese statistics page.
+    /// Type 104 files its duplex rows as Duplex, and the OKI MB780 takes its copy and scan counts
+    /// from the copy section of its Portuguese statistics page, whole.
     /// </summary>
     [Theory]
     [InlineData("127.0.13.1", "LexmarkT644", "PRINT_RESUME_1_VALUE", 800, 500, 300)]
@@ -933,6 +933,7 @@ public class ManufacturerStatisticsTests
     [InlineData("127.0.13.4", "C9650", "PagesInPortraitMaxSize", 175, 120, 55)]
     [InlineData("127.0.13.5", "RicohMFPType104", "Duplex", 40, 40, 0)]
     [InlineData("127.0.16.3", "OKIMB780", "CopyCount", 400, 300, 100)]
+    [InlineData("127.0.16.3", "OKIMB780", "ScanCount", 400, 300, 100)]
     public void Model_counter_is_read_from_its_own_rows(string address, string model, string type, int total, int mono, int color)
     {
         Statistic statistic = Statistic.GetInstance(new PrinterDevice { AddressName = address, SnmpEntry = new SnmpEntry() });

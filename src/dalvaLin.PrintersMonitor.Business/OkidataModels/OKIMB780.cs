@@ -229,9 +229,9 @@ public class OKIMB780 : OkidataStatistics
             var htmlScan = htmlJustCounters.Substring(initialPosition, finalPosition - initialPosition);
 
 
-            // This skips 13 + 16 + 1 = 30 characters, one more than the copy block, so it starts
-            // past the cell tag. Replace still removes any '>' or space left over.
-            initialPosition = htmlScan.IndexOf("Monocrom") + "Monocrom?tica</p></td><td><p>".Length + 1;
+            // This skips 13 + 16 = 29 characters, as the copy block does. Replace removes any '>'
+            // or space left over.
+            initialPosition = htmlScan.IndexOf("Monocrom") + "Monocrom?tica</p></td><td><p>".Length;
             finalPosition = htmlScan.IndexOf("</p></td>", initialPosition);
 
             var strPrintedPagesMono = htmlScan.Substring(initialPosition, finalPosition - initialPosition).Replace(" ", "").Replace(">", "");
