@@ -783,6 +783,18 @@ public class ManufacturerStatisticsTests
     }
 
     /// <summary>
+    /// The OKI B930 drum status is worked out from the drum row: 5000 of 20000 pages left is 25.
+    /// </summary>
+    [Fact]
+    public void Okidata_B930_drum_status_comes_from_the_drum_row()
+    {
+        Statistic statistic = Read("127.0.16.1");
+
+        Assert.Equal("B930", statistic.GetType().Name);
+        Assert.Equal(25, statistic.PrinterDevice.SuppliesList.Single(s => s.Description == "Drum").StatusRemain);
+    }
+
+    /// <summary>
     /// The OKI C5750 reader types its four toners as toners.
     /// </summary>
     [Fact]

@@ -85,15 +85,15 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.Okida
 				spl.ColorantValue = "NoApply";
 				spl.MaxCapacity = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.2001.1.1.1.1.100.4.1.1.4.1", printerDevice);
 
-				spl.Unit = 19;
-				spl.Level = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.2001.1.1.1.1.100.3.1.1.4.1", printerDevice);
+				spl.Unit = 7;
+				spl.Level = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.2001.1.1.1.1.100.4.1.1.3.1", printerDevice);
 				if (spl.Level > spl.MaxCapacity || (spl.Level < 0 && spl.Level != -100))
 				{
 					spl.StatusRemain = 0;
 				}
 				else
 				{
-					spl.StatusRemain = spl.Level;
+					spl.CalcStatusSupply(spl.MaxCapacity, spl.Level);
 				}
 
 				Statistic.AddSupply(printerDevice, spl);
