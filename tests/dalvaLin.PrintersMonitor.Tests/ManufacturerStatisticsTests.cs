@@ -770,6 +770,7 @@ public class ManufacturerStatisticsTests
     [Theory]
     [InlineData("127.0.6.2", "B4350", "Image Drum", "DrumCartridge", 20000)]
     [InlineData("127.0.6.5", "ES5112", "Image Drum", "DrumCartridge", 25000)]
+    [InlineData("127.0.16.4", "B430", "Image Drum", "Drum", 20000)]
     [InlineData("127.0.16.2", "MPS5502mb", "Image Drum", "DrumKit", 0)]
     [InlineData("127.0.6.3", "MC780", "Belt Unit", "TransferBelt", 60000)]
     [InlineData("127.0.6.3", "MC780", "Fuser Unit", "Fuser", 100000)]

@@ -103,7 +103,7 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.Okida
                 {
                     supply.Level = -100;
                 }
-                supply.Type = SupplyType.Toner;
+                supply.Type = SupplyType.Drum;
                 if (supply.Level > supply.MaxCapacity || supply.Level < 0)
                 {
                     if (supply.Level == -1 || supply.Level == -2 || supply.Level == -100)
