@@ -936,13 +936,16 @@ public class ManufacturerStatisticsTests
     /// A model reader gives each counter from its own rows of the device's counters: the Lexmark
     /// T644 Portuguese statistics page whose colour table has no Ofício row still gives its other
     /// paper sizes, and one without the per-size sides sections gives its print counter once, as
-    /// read; the OKI C9650 sums its portrait max-size counts from row 101 only, the Ricoh MFP
+    /// read, and a Spanish or English page without the side count table gives the printer's page
+    /// count; the OKI C9650 sums its portrait max-size counts from row 101 only, the Ricoh MFP
     /// Type 104 files its duplex rows as Duplex, and the OKI MB780 takes its copy and scan counts
     /// from the copy section of its Portuguese statistics page, whole.
     /// </summary>
     [Theory]
     [InlineData("127.0.13.1", "LexmarkT644", "PRINT_RESUME_1_VALUE", 800, 500, 300)]
     [InlineData("127.0.13.2", "LexmarkT644", "PRINT_VALUE", 1100, 900, 200)]
+    [InlineData("127.0.15.2", "LexmarkT644", "Impressions", 640, 0, 0)]
+    [InlineData("127.0.15.3", "LexmarkT644", "Impressions", 730, 0, 0)]
     [InlineData("127.0.13.4", "C9650", "PagesInPortraitMaxSize", 175, 120, 55)]
     [InlineData("127.0.13.5", "RicohMFPType104", "Duplex", 40, 40, 0)]
     [InlineData("127.0.16.3", "OKIMB780", "CopyCount", 400, 300, 100)]

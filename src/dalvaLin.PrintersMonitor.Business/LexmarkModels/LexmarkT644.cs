@@ -143,9 +143,8 @@ public class LexmarkT644 : LexmarkStatistics
         }
         catch
         {
-            // Only the Portuguese parser has this fallback. If the side count table cannot be
-            // found, the base loader fills CountersList and its list is returned in place of this
-            // parser's result.
+            // If the side count table cannot be found, the base loader fills CountersList and its
+            // list is returned in place of this parser's result.
             base.LoadCountersList();
             return base.printerDevice.CountersList;
         }
@@ -824,9 +823,22 @@ public class LexmarkT644 : LexmarkStatistics
     private List<Counter> GetCountersListHtmlParserInEnglish(string html)
     {
         List<Counter> countersList = new List<Counter>();
-        int ini = html.IndexOf("<b>Media Side Count</b></p></td><td><p>");
-        int fin = html.ToLower().IndexOf("</table>", ini);
-        string subhtml = html.Substring(ini, (fin - ini));
+        int ini = 0;
+        int fin = 0;
+        string subhtml = string.Empty;
+        try
+        {
+            ini = html.IndexOf("<b>Media Side Count</b></p></td><td><p>");
+            fin = html.ToLower().IndexOf("</table>", ini);
+            subhtml = html.Substring(ini, (fin - ini));
+        }
+        catch
+        {
+            // As in the Portuguese parser, a page without the side count table is read by the
+            // base loader, whose list is returned.
+            base.LoadCountersList();
+            return base.printerDevice.CountersList;
+        }
         Counter counter = new Counter();
 
         //COUNTER - BLOCO: "Picked Sides"
@@ -1359,10 +1371,23 @@ public class LexmarkT644 : LexmarkStatistics
     private List<Counter> GetCountersListHtmlParserInEspanol(string html)
     {
         List<Counter> countersList = new List<Counter>();
-        // The heading is matched with the accented letter absent from the literal.
-        int ini = html.IndexOf("<b>Cmputo de caras del papel</b></p></td><td><p>");
-        int fin = html.ToLower().IndexOf("</table>", ini);
-        string subhtml = html.Substring(ini, (fin - ini));
+        int ini = 0;
+        int fin = 0;
+        string subhtml = string.Empty;
+        try
+        {
+            // The heading is matched with the accented letter absent from the literal.
+            ini = html.IndexOf("<b>Cmputo de caras del papel</b></p></td><td><p>");
+            fin = html.ToLower().IndexOf("</table>", ini);
+            subhtml = html.Substring(ini, (fin - ini));
+        }
+        catch
+        {
+            // As in the Portuguese parser, a page without the side count table is read by the
+            // base loader, whose list is returned.
+            base.LoadCountersList();
+            return base.printerDevice.CountersList;
+        }
         Counter counter = new Counter();
 
         //COUNTER - BLOCO: "Caras cargadas"
