@@ -370,12 +370,12 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.Lexma
 					monocromatico.Mono += Convert.ToInt32(total_papel_comum_A4_monocromatico);
 				}
 				catch { }
-				//Etiquetas
+				//Cartões
 				try
 				{
-					// The "es" ending matches the first label ending in "es" in the slice, not
-					// only the label row, so the value read depends on the row order.
-					nPos = nPos_Informacoes_de_contagem_Pagina_Preto.IndexOf("es</p></td><td><p>") + "es</p></td><td><p>".Length;
+					// The card stock row is found by the "es" ending of its label, searched from the
+					// unaccented "A4-Cart", so a row of another size ending in "es" is not read for it.
+					nPos = nPos_Informacoes_de_contagem_Pagina_Preto.IndexOf("es</p></td><td><p>", nPos_Informacoes_de_contagem_Pagina_Preto.IndexOf("A4-Cart")) + "es</p></td><td><p>".Length;
 					nMax = nPos_Informacoes_de_contagem_Pagina_Preto.IndexOf("</p></td>", nPos);
 					total_papel_comum_A4_monocromatico = nPos_Informacoes_de_contagem_Pagina_Preto.Substring(nPos, (nMax - nPos)).Replace(" ", "");
 					monocromatico.Mono += Convert.ToInt32(total_papel_comum_A4_monocromatico);
@@ -408,10 +408,10 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.Lexma
 						monocromatico.Color += Convert.ToInt32(total_papel_comum_A4_colorido);
 					}
 					catch { }
-					//Etiquetas
+					//Cartões
 					try
 					{
-						nPos = nPos_Informacoes_de_contagem_Pagina_Colorido.IndexOf("es</p></td><td><p>") + "es</p></td><td><p>".Length;
+						nPos = nPos_Informacoes_de_contagem_Pagina_Colorido.IndexOf("es</p></td><td><p>", nPos_Informacoes_de_contagem_Pagina_Colorido.IndexOf("A4-Cart")) + "es</p></td><td><p>".Length;
 						nMax = nPos_Informacoes_de_contagem_Pagina_Colorido.IndexOf("</p></td>", nPos);
 						total_papel_comum_A4_colorido = nPos_Informacoes_de_contagem_Pagina_Colorido.Substring(nPos, (nMax - nPos)).Replace(" ", "");
 						monocromatico.Color += Convert.ToInt32(total_papel_comum_A4_colorido);

@@ -453,9 +453,9 @@ public class LexmarkT644 : LexmarkStatistics
             { }
             try
             {
-                // This matches the first row in the mono table whose label ends in "es", whichever
-                // paper type that is.
-                ini = blockNameMark1.IndexOf("es</p></td><td><p>") + "es</p></td><td><p>".Length;
+                // The card stock row is found by the "es" ending of its label, searched from the
+                // unaccented "A4-Cart", so a row of another size ending in "es" is not read for it.
+                ini = blockNameMark1.IndexOf("es</p></td><td><p>", blockNameMark1.IndexOf("A4-Cart")) + "es</p></td><td><p>".Length;
                 fin = blockNameMark1.IndexOf("</p></td>", ini);
                 value = blockNameMark1.Substring(ini, fin - ini).Replace(" ", "");
                 counter.Mono += Convert.ToInt32(value);
@@ -543,8 +543,7 @@ public class LexmarkT644 : LexmarkStatistics
                 { }
                 try
                 {
-                    // This matches the first row in the colour table whose label ends in "es".
-                    ini = blockNameMark2.IndexOf("es</p></td><td><p>") + "es</p></td><td><p>".Length;
+                    ini = blockNameMark2.IndexOf("es</p></td><td><p>", blockNameMark2.IndexOf("A4-Cart")) + "es</p></td><td><p>".Length;
                     fin = blockNameMark2.IndexOf("</p></td>", ini);
                     value = blockNameMark2.Substring(ini, fin - ini).Replace(" ", "");
                     counter.Color += Convert.ToInt32(value);
