@@ -871,8 +871,9 @@ public class ManufacturerStatisticsTests
     /// paper sizes, and one without the per-size sides sections gives its print counter once, as
     /// read; its A4 counter adds the A4 card stock rows, not the A3 ones above them, and a Spanish
     /// or English page without the side count table gives the printer's page count; the OKI C9650
-    /// sums its portrait max-size counts from row 101 only, and the Ricoh MFP Type 104 files its
-    /// duplex rows as Duplex.
+    /// sums its portrait max-size counts from row 101 only, the Ricoh MFP Type 104 files its duplex
+    /// rows as Duplex, and the HP LaserJet MFP E42540 sums its A4 media total from the 38.13
+    /// subtree only.
     /// </summary>
     [Theory]
     [InlineData("127.0.13.1", "LexmarkT644", "PRINT_RESUME_1_VALUE", 800, 500, 300)]
@@ -880,6 +881,7 @@ public class ManufacturerStatisticsTests
     [InlineData("127.0.15.5", "LexmarkT644", "PRINT_RESUME_1_VALUE", 830, 520, 310)]
     [InlineData("127.0.15.2", "LexmarkT644", "Impressions", 640, 0, 0)]
     [InlineData("127.0.15.3", "LexmarkT644", "Impressions", 730, 0, 0)]
+    [InlineData("127.0.15.1", "HPLaserJetMFPE42540", "TotalMediaA4", 500, 500, 0)]
     [InlineData("127.0.13.4", "C9650", "PagesInPortraitMaxSize", 175, 120, 55)]
     [InlineData("127.0.13.5", "RicohMFPType104", "Duplex", 40, 40, 0)]
     public void Model_counter_is_read_from_its_own_rows(string address, string model, string type, int total, int mono, int color)

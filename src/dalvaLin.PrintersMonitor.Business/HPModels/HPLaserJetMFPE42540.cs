@@ -153,10 +153,9 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.HPMod
             fullColor.Mono = fullColor.Total;
             Statistic.AddCounter(PrinterDevice, fullColor);
 
-            // The second A4 value sits under 38.1 where the others sit under 38.13.
             var mediaA4Size = new Counter(CounterType.TotalMediaA4)
             {
-                Total = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.11.2.3.9.4.2.1.1.16.1.38.13.26.0", PrinterDevice) + SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.11.2.3.9.4.2.1.1.16.1.38.1.282.0", PrinterDevice),
+                Total = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.11.2.3.9.4.2.1.1.16.1.38.13.26.0", PrinterDevice) + SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.11.2.3.9.4.2.1.1.16.1.38.13.282.0", PrinterDevice),
             };
 
             if (mediaA4Size.Total == 0)
