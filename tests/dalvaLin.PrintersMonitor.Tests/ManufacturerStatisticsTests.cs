@@ -893,4 +893,18 @@ public class ManufacturerStatisticsTests
         var counter = statistic.PrinterDevice.CountersList.Single(c => c.Type.ToString() == type);
         Assert.Equal((total, mono, color), (counter.Total, counter.Mono, counter.Color));
     }
+
+    /// <summary>
+    /// The Lexmark C935 reads a Portuguese statistics page without a space before its picked sides
+    /// value, and its A4 counter adds the A4 card stock rows, not the A3 ones above them.
+    /// </summary>
+    [Fact]
+    public void Lexmark_C935_a4_counter_adds_its_own_card_stock_rows()
+    {
+        PrinterDevice device = new PrinterDevice { AddressName = "127.0.15.5", IpAddressResolved = "127.0.15.5", SnmpEntry = new SnmpEntry() };
+        new dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.LexmarkModels.LexmarkC935(device).LoadCountersList();
+
+        var a4 = device.CountersList.Single(c => c.Type.ToString() == "NumberA4");
+        Assert.Equal((830, 520, 310), (a4.Total, a4.Mono, a4.Color));
+    }
 }

@@ -89,7 +89,7 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.Lexma
 				html_Informacoes_de_contagem_Pagina = html.Substring(nPos, (nMax - nPos));
 
 				//Total de páginas impressas
-				nPos = html_Informacoes_de_contagem_Pagina.IndexOf("Lados selecionados</p></td><td><p> ") + "Lados selecionados</p></td><td><p>".Length;   //53
+				nPos = html_Informacoes_de_contagem_Pagina.IndexOf("Lados selecionados</p></td><td><p>") + "Lados selecionados</p></td><td><p>".Length;   //53
 				nMax = html_Informacoes_de_contagem_Pagina.IndexOf("</p></td>", nPos);
 				string total_paginas_impressas = html_Informacoes_de_contagem_Pagina.Substring(nPos, (nMax - nPos)).Replace(" ", "");
 
