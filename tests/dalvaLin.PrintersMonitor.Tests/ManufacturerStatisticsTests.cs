@@ -869,16 +869,17 @@ public class ManufacturerStatisticsTests
     /// A model reader gives each counter from its own rows of the device's counters: the Lexmark
     /// T644 Portuguese statistics page whose colour table has no Ofício row still gives its other
     /// paper sizes, and one without the per-size sides sections gives its print counter once, as
-    /// read; its A4 counter adds the A4 card stock rows, not the A3 ones above them, and a Spanish
-    /// or English page without the side count table gives the printer's page count; the OKI C9650
-    /// sums its portrait max-size counts from row 101 only, the Ricoh MFP Type 104 files its duplex
-    /// rows as Duplex, and the HP LaserJet MFP E42540 sums its A4 media total from the 38.13
-    /// subtree only.
+    /// read; its A4 counter adds the A4 card stock rows, not the A3 ones above them; a Spanish page
+    /// whose side count heading is spelt "Cómputo" gives its print counter, and a Spanish or
+    /// English page without that table the printer's page count; the OKI C9650 sums its portrait
+    /// max-size counts from row 101 only, the Ricoh MFP Type 104 files its duplex rows as Duplex,
+    /// and the HP LaserJet MFP E42540 sums its A4 media total from the 38.13 subtree only.
     /// </summary>
     [Theory]
     [InlineData("127.0.13.1", "LexmarkT644", "PRINT_RESUME_1_VALUE", 800, 500, 300)]
     [InlineData("127.0.13.2", "LexmarkT644", "PRINT_VALUE", 1100, 900, 200)]
     [InlineData("127.0.15.5", "LexmarkT644", "PRINT_RESUME_1_VALUE", 830, 520, 310)]
+    [InlineData("127.0.15.4", "LexmarkT644", "PRINT_VALUE", 1250, 1000, 250)]
     [InlineData("127.0.15.2", "LexmarkT644", "Impressions", 640, 0, 0)]
     [InlineData("127.0.15.3", "LexmarkT644", "Impressions", 730, 0, 0)]
     [InlineData("127.0.15.1", "HPLaserJetMFPE42540", "TotalMediaA4", 500, 500, 0)]

@@ -1375,8 +1375,9 @@ public class LexmarkT644 : LexmarkStatistics
         string subhtml = string.Empty;
         try
         {
-            // The heading is matched with the accented letter absent from the literal.
-            ini = html.IndexOf("<b>Cmputo de caras del papel</b></p></td><td><p>");
+            // The heading is matched from after its accented letter, as the sheet count heading
+            // is below.
+            ini = html.IndexOf("mputo de caras del papel</b></p></td><td><p>");
             fin = html.ToLower().IndexOf("</table>", ini);
             subhtml = html.Substring(ini, (fin - ini));
         }
