@@ -144,13 +144,15 @@ public class ManufacturerStatisticsTests
 
     /// <summary>
     /// Brother counters built by the model: the HL-3040CN and HL-4150CDN split the total they fall
-    /// back to (the printer MIB total is 0) by the colour record of their counter block, and the
-    /// MFC-L6912DW reports the sum of its two duplex values as a Duplex counter.
+    /// back to (the printer MIB total is 0) by the colour record of their counter block, the
+    /// MFC-L6912DW reports the sum of its two duplex values as a Duplex counter, and the
+    /// MFC-T4500DW lists its DuplexPages counter once.
     /// </summary>
     [Theory]
     [InlineData("127.0.1.4", "HL3040CN", "Total", 1000, 700, 300)]
     [InlineData("127.0.11.2", "HL4150CDN", "printTotal", 1000, 700, 300)]
     [InlineData("127.0.1.5", "MFCL6912DW", "Duplex", 50, 50, 0)]
+    [InlineData("127.0.19.2", "MFCT4500DW", "DuplexPages", 40, 30, 10)]
     public void Brother_model_counters_are_read_as_the_device_gives_them(string address, string model, string type, int total, int mono, int color)
     {
         Statistic statistic = Read(address);
@@ -331,6 +333,24 @@ public class ManufacturerStatisticsTests
         Assert.Equal("KonicaColor", statistic.GetType().Name);
         Assert.Equal(1000, statistic.PrinterDevice.CountersList.Single(c => c.Type.ToString() == "PrintMono").Total);
         Assert.Equal(500, statistic.PrinterDevice.CountersList.Single(c => c.Type.ToString() == "CopyMonoPages").Total);
+    }
+
+    /// <summary>
+    /// The magicolor 5450 files the sum of the .x.1 (print) readings as PrintTotalPages, as
+    /// KonicaColor does, apart from the Scanning sum of the .x.2 readings, and lists the .2.1
+    /// reading as PrinterA4 beside the .3.1 and .4.1 ones.
+    /// </summary>
+    [Theory]
+    [InlineData("Scanning", 575, 500, 75)]
+    [InlineData("PrintTotalPages", 1234, 1000, 234)]
+    [InlineData("PrinterA4", 200, 0, 0)]
+    public void Konica_magicolor_5450_files_print_totals_apart_from_scan_totals(string type, int total, int mono, int color)
+    {
+        Statistic statistic = Read("127.0.19.1");
+
+        Assert.Equal("MinoltaMagicolor5450", statistic.GetType().Name);
+        var counter = statistic.PrinterDevice.CountersList.Single(c => c.Type.ToString() == type);
+        Assert.Equal((total, mono, color), (counter.Total, counter.Mono, counter.Color));
     }
 
     /// <summary>
@@ -744,11 +764,14 @@ public class ManufacturerStatisticsTests
     }
 
     /// <summary>
-    /// OKI drums, belts and fusers carry their own type and their page life as max capacity.
+    /// OKI drums, belts and fusers carry their own type and their page life as max capacity; an
+    /// MPS5502mb drum whose capacity reads 0 is still loaded.
     /// </summary>
     [Theory]
     [InlineData("127.0.6.2", "B4350", "Image Drum", "DrumCartridge", 20000)]
     [InlineData("127.0.6.5", "ES5112", "Image Drum", "DrumCartridge", 25000)]
+    [InlineData("127.0.16.4", "B430", "Image Drum", "Drum", 20000)]
+    [InlineData("127.0.16.2", "MPS5502mb", "Image Drum", "DrumKit", 0)]
     [InlineData("127.0.6.3", "MC780", "Belt Unit", "TransferBelt", 60000)]
     [InlineData("127.0.6.3", "MC780", "Fuser Unit", "Fuser", 100000)]
     public void Okidata_drum_belt_and_fuser_have_their_own_type_and_page_life(string address, string model, string description, string type, int maxCapacity)
@@ -758,6 +781,18 @@ public class ManufacturerStatisticsTests
         Assert.Equal(model, statistic.GetType().Name);
         var supply = statistic.PrinterDevice.SuppliesList.Single(s => s.Description.Contains(description));
         Assert.Equal((type, maxCapacity), (supply.Type.ToString(), supply.MaxCapacity));
+    }
+
+    /// <summary>
+    /// The OKI B930 drum status is worked out from the drum row: 5000 of 20000 pages left is 25.
+    /// </summary>
+    [Fact]
+    public void Okidata_B930_drum_status_comes_from_the_drum_row()
+    {
+        Statistic statistic = Read("127.0.16.1");
+
+        Assert.Equal("B930", statistic.GetType().Name);
+        Assert.Equal(25, statistic.PrinterDevice.SuppliesList.Single(s => s.Description == "Drum").StatusRemain);
     }
 
     /// <summary>
@@ -851,6 +886,38 @@ public class ManufacturerStatisticsTests
     }
 
     /// <summary>
+    /// A Xerox reader files each count once under its own type: the Phaser 3300MFP gives its total
+    /// impressions once and its mono impressions from counter 7 of unit 1, and the WorkCentre 4250
+    /// with a fax unit keeps its scanner send jobs apart from its fax pages.
+    /// </summary>
+    [Theory]
+    [InlineData("127.0.17.1", "XeroxPhaser3300MFP", "TotalImpressions", 8000)]
+    [InlineData("127.0.17.1", "XeroxPhaser3300MFP", "TotalBWimpressions", 7900)]
+    [InlineData("127.0.17.3", "XeroxWorkCentre4250", "TotalFaxPages", 42)]
+    [InlineData("127.0.17.3", "XeroxWorkCentre4250", "TotalJobs", 10)]
+    public void Xerox_counter_is_filed_once_under_its_own_type(string address, string model, string counter, int total)
+    {
+        Statistic statistic = Read(address);
+
+        Assert.Equal(model, statistic.GetType().Name);
+        Assert.Equal(total, statistic.PrinterDevice.CountersList.Where(c => c.Type.ToString() == counter).Sum(c => c.Total));
+    }
+
+    /// <summary>
+    /// The Xerox Phaser 3300MFP loads its supplies when they have no part number, and still reads
+    /// the one of unknown type as black toner.
+    /// </summary>
+    [Fact]
+    public void Xerox_Phaser_3300MFP_loads_supplies_without_part_number()
+    {
+        Statistic statistic = Read("127.0.17.2");
+
+        Assert.Equal("XeroxPhaser3300MFP", statistic.GetType().Name);
+        Assert.Equal(new[] { ("Drum Cartridge", "Opc", ""), ("Toner Cartridge", "TonerCartridge", "") },
+            statistic.PrinterDevice.SuppliesList.Select(s => (s.Description, s.Type.ToString(), s.PartNumber)));
+    }
+
+    /// <summary>
     /// A counter page that labels the scan row "Scanner" gives the Ricoh SP 3410SF its scan count,
     /// and a Samsung SL-M4072FD counters page holding only a line break keeps the base print count.
     /// </summary>
@@ -873,7 +940,9 @@ public class ManufacturerStatisticsTests
     /// whose side count heading is spelt "Cómputo" gives its print counter, and a Spanish or
     /// English page without that table the printer's page count; the OKI C9650 sums its portrait
     /// max-size counts from row 101 only, the Ricoh MFP Type 104 files its duplex rows as Duplex,
-    /// and the HP LaserJet MFP E42540 sums its A4 media total from the 38.13 subtree only.
+    /// the HP LaserJet MFP E42540 sums its A4 media total from the 38.13 subtree only, and the OKI
+    /// MB780 takes its copy and scan counts from the copy section of its Portuguese statistics
+    /// page, whole.
     /// </summary>
     [Theory]
     [InlineData("127.0.13.1", "LexmarkT644", "PRINT_RESUME_1_VALUE", 800, 500, 300)]
@@ -885,6 +954,8 @@ public class ManufacturerStatisticsTests
     [InlineData("127.0.15.1", "HPLaserJetMFPE42540", "TotalMediaA4", 500, 500, 0)]
     [InlineData("127.0.13.4", "C9650", "PagesInPortraitMaxSize", 175, 120, 55)]
     [InlineData("127.0.13.5", "RicohMFPType104", "Duplex", 40, 40, 0)]
+    [InlineData("127.0.16.3", "OKIMB780", "CopyCount", 400, 300, 100)]
+    [InlineData("127.0.16.3", "OKIMB780", "ScanCount", 400, 300, 100)]
     public void Model_counter_is_read_from_its_own_rows(string address, string model, string type, int total, int mono, int color)
     {
         Statistic statistic = Statistic.GetInstance(new PrinterDevice { AddressName = address, SnmpEntry = new SnmpEntry() });
