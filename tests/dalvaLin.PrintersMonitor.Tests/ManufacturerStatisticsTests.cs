@@ -942,12 +942,14 @@ public class ManufacturerStatisticsTests
     /// max-size counts from row 101 only, the Ricoh MFP Type 104 files its duplex rows as Duplex,
     /// the HP LaserJet MFP E42540 sums its A4 media total from the 38.13 subtree only, and the OKI
     /// MB780 takes its copy and scan counts from the copy section of its Portuguese statistics
-    /// page, whole.
+    /// page, whole; the Lexmark X543's A4 counter, too, adds the A4 card stock rows, not the A3
+    /// ones above them.
     /// </summary>
     [Theory]
     [InlineData("127.0.13.1", "LexmarkT644", "PRINT_RESUME_1_VALUE", 800, 500, 300)]
     [InlineData("127.0.13.2", "LexmarkT644", "PRINT_VALUE", 1100, 900, 200)]
     [InlineData("127.0.15.5", "LexmarkT644", "PRINT_RESUME_1_VALUE", 830, 520, 310)]
+    [InlineData("127.0.20.1", "LexmarkX543", "Envelope_A4_Mono", 830, 520, 310)]
     [InlineData("127.0.15.4", "LexmarkT644", "PRINT_VALUE", 1250, 1000, 250)]
     [InlineData("127.0.15.2", "LexmarkT644", "Impressions", 640, 0, 0)]
     [InlineData("127.0.15.3", "LexmarkT644", "Impressions", 730, 0, 0)]

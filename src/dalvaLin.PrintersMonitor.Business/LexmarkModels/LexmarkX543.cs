@@ -420,9 +420,9 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.Lexma
                 catch { }
                 try
                 {
-                    // Matches any label ending in "es" after the rows above. The first such row in
-                    // monoSummary is added to the A4 mono total.
-                    startIndex = monoSummary.IndexOf("es</p></td>") + "es</p></td>".Length;
+                    // The card stock row is found by the "es" ending of its label, searched from the
+                    // unaccented "a4-cart", so a row of another size ending in "es" is not read for it.
+                    startIndex = monoSummary.IndexOf("es</p></td>", monoSummary.IndexOf("a4-cart")) + "es</p></td>".Length;
                     startIndex = monoSummary.IndexOf("<p>", startIndex) + "<p>".Length;
                     finalIndex = monoSummary.IndexOf("</p></td>", startIndex);
                     counterValue = monoSummary.Substring(startIndex, finalIndex - startIndex).Replace(" ", "");
@@ -520,8 +520,8 @@ namespace dalvaLin.PrintersMonitor.Business.DeviceStatistics.Manufacturers.Lexma
                     catch { }
                     try
                     {
-                        // The same "es" suffix lookup as for mono, applied to the colour section.
-                        startIndex = colorSummary.IndexOf("es</p></td>") + "es</p></td>".Length;
+                        // The same card stock lookup as for mono, applied to the colour section.
+                        startIndex = colorSummary.IndexOf("es</p></td>", colorSummary.IndexOf("a4-cart")) + "es</p></td>".Length;
                         startIndex = colorSummary.IndexOf("<p>", startIndex) + "<p>".Length;
                         finalIndex = colorSummary.IndexOf("</p></td>", startIndex);
                         counterValue = colorSummary.Substring(startIndex, finalIndex - startIndex).Replace(" ", "");
