@@ -1,7 +1,10 @@
 // Stand-in for the outside SNMP library: the SNMPv3 user-based security model (RFC 3414, RFC 3826).
 // Authentication: password-to-key (1 MB expansion), key localisation with the engine ID and
-// HMAC-MD5-96 / HMAC-SHA1-96. Privacy: DES-CBC and AES-128-CFB with keys localised from the privacy
-// password with the authentication hash. The default providers give no authentication / no privacy.
+// HMAC-MD5-96 / HMAC-SHA1-96. Privacy: DES-CBC, 3DES-EDE-CBC and AES-128/192/256-CFB with keys localised
+// from the privacy password with the authentication hash; a key longer than the hash is extended as the
+// 3DES draft (draft-reeder-snmpv3-usm-3desede) says, for AES-192/256 too, as snmpsim's AES192/AES256 and
+// net-snmp's AES-192-C/AES-256-C do (not the Blumenthal draft's extension of snmpsim's AES192BLMT/
+// AES256BLMT and net-snmp's AES-192/AES-256). The default providers give no authentication / no privacy.
 using System.Buffers.Binary;
 using System.Collections.Concurrent;
 using System.Security.Cryptography;
@@ -116,14 +119,18 @@ namespace JalvaTec.Core.Net.Protocols.SNMP.SnmpV3.Security
     }
 
     /// <summary>CBC-DES (RFC 3414 §8).</summary>
-    public sealed class DESPrivacyProvider : IPrivacyProvider
+    public class DESPrivacyProvider : IPrivacyProvider
     {
         private readonly byte[] _password;
+        private readonly int _keyBytes;
         private static int _salt = RandomNumberGenerator.GetInt32(int.MaxValue);
 
-        public DESPrivacyProvider(OctetString password, IAuthenticationProvider auth)
+        public DESPrivacyProvider(OctetString password, IAuthenticationProvider auth) : this(password, auth, 8) { }
+
+        protected DESPrivacyProvider(OctetString password, IAuthenticationProvider auth, int keyBytes)
         {
             _password = password.Raw;
+            _keyBytes = keyBytes;
             AuthenticationProvider = auth;
         }
 
@@ -136,7 +143,7 @@ namespace JalvaTec.Core.Net.Protocols.SNMP.SnmpV3.Security
             BinaryPrimitives.WriteInt32BigEndian(privacyParameters.AsSpan(4), Interlocked.Increment(ref _salt));
             var padded = new byte[(data.Length + 7) / 8 * 8];
             data.CopyTo(padded, 0);
-            using DES des = Create(engineId);
+            using SymmetricAlgorithm des = Create(engineId);
             return des.EncryptCbc(padded, Iv(engineId, privacyParameters), PaddingMode.None);
         }
 
@@ -146,33 +153,43 @@ namespace JalvaTec.Core.Net.Protocols.SNMP.SnmpV3.Security
             {
                 throw new SnmpException("Bad DES-encrypted data");
             }
-            using DES des = Create(engineId);
+            using SymmetricAlgorithm des = Create(engineId);
             return des.DecryptCbc(data, Iv(engineId, privacyParameters), PaddingMode.None);
         }
 
-        private DES Create(byte[] engineId)
+        private SymmetricAlgorithm Create(byte[] engineId)
         {
-            DES des = DES.Create();
-            des.Key = AuthenticationProvider.PasswordToKey(_password, engineId).Take(8).ToArray();
+            SymmetricAlgorithm des = _keyBytes == 8 ? DES.Create() : TripleDES.Create();
+            des.Key = PrivacyKey.Localise(AuthenticationProvider, _password, engineId, _keyBytes + 8).Take(_keyBytes).ToArray();
             return des;
         }
 
         private byte[] Iv(byte[] engineId, byte[] salt)
         {
-            byte[] preIv = AuthenticationProvider.PasswordToKey(_password, engineId).Skip(8).Take(8).ToArray();
+            byte[] preIv = PrivacyKey.Localise(AuthenticationProvider, _password, engineId, _keyBytes + 8).Skip(_keyBytes).Take(8).ToArray();
             return preIv.Select((b, i) => (byte)(b ^ salt[i])).ToArray();
         }
     }
 
+    /// <summary>CBC-3DES-EDE (draft-reeder-snmpv3-usm-3desede): a 24-byte key, then the 8-byte pre-IV.</summary>
+    public sealed class TripleDESPrivacyProvider : DESPrivacyProvider
+    {
+        public TripleDESPrivacyProvider(OctetString password, IAuthenticationProvider auth) : base(password, auth, 24) { }
+    }
+
     /// <summary>CFB128-AES-128 (RFC 3826).</summary>
-    public sealed class AESPrivacyProvider : IPrivacyProvider
+    public class AESPrivacyProvider : IPrivacyProvider
     {
         private readonly byte[] _password;
+        private readonly int _keyBytes;
         private static long _salt = RandomNumberGenerator.GetInt32(int.MaxValue);
 
-        public AESPrivacyProvider(OctetString password, IAuthenticationProvider auth)
+        public AESPrivacyProvider(OctetString password, IAuthenticationProvider auth) : this(password, auth, 16) { }
+
+        protected AESPrivacyProvider(OctetString password, IAuthenticationProvider auth, int keyBytes)
         {
             _password = password.Raw;
+            _keyBytes = keyBytes;
             AuthenticationProvider = auth;
         }
 
@@ -203,7 +220,7 @@ namespace JalvaTec.Core.Net.Protocols.SNMP.SnmpV3.Security
             salt.CopyTo(iv, 8);
 
             using Aes aes = Aes.Create();
-            aes.Key = AuthenticationProvider.PasswordToKey(_password, engineId).Take(16).ToArray();
+            aes.Key = PrivacyKey.Localise(AuthenticationProvider, _password, engineId, _keyBytes);
             var result = new byte[data.Length];
             byte[] feedback = iv;
             for (int offset = 0; offset < data.Length; offset += 16)
@@ -221,6 +238,36 @@ namespace JalvaTec.Core.Net.Protocols.SNMP.SnmpV3.Security
                 }
             }
             return result;
+        }
+    }
+
+    /// <summary>CFB128-AES-192, the same as AES-128 with a 24-byte key.</summary>
+    public sealed class AES192PrivacyProvider : AESPrivacyProvider
+    {
+        public AES192PrivacyProvider(OctetString password, IAuthenticationProvider auth) : base(password, auth, 24) { }
+    }
+
+    /// <summary>CFB128-AES-256, the same as AES-128 with a 32-byte key.</summary>
+    public sealed class AES256PrivacyProvider : AESPrivacyProvider
+    {
+        public AES256PrivacyProvider(OctetString password, IAuthenticationProvider auth) : base(password, auth, 32) { }
+    }
+
+    internal static class PrivacyKey
+    {
+        /// <summary>
+        /// The first <paramref name="length"/> bytes of the privacy key localised to an engine. While
+        /// the key is shorter, the key so far is taken as a password, turned into a key, localised and
+        /// appended (draft-reeder-snmpv3-usm-3desede §2.1).
+        /// </summary>
+        public static byte[] Localise(IAuthenticationProvider auth, byte[] password, byte[] engineId, int length)
+        {
+            byte[] key = auth.PasswordToKey(password, engineId);
+            while (key.Length != 0 && key.Length < length)
+            {
+                key = key.Concat(auth.PasswordToKey(key, engineId)).ToArray();
+            }
+            return key.Take(length).ToArray();
         }
     }
 }
