@@ -73,11 +73,18 @@ public class GenericPrinterTests
         Assert.Equal("STDIN0010", statistic.PrinterDevice.SerialNumber);
     }
 
-    /// <summary>SNMP v3 with each authentication and privacy pair the helper builds providers for.</summary>
+    /// <summary>
+    /// SNMP v3 with each authentication and privacy pair the helper builds providers for; 127.0.18.1
+    /// has the users whose privacy keys are longer than the authentication hash.
+    /// </summary>
     [Theory]
     [InlineData("standin-md5", "md5-auth-pass", AuthenticationDigests.MD5, "des-priv-pass", PrivacyProtocols.DES)]
     [InlineData("standin-sha", "sha-auth-pass", AuthenticationDigests.SHA1, "aes-priv-pass", PrivacyProtocols.AES128)]
-    public void Generic_printer_is_read_over_snmp_v3(string user, string authPassword, AuthenticationDigests digest, string privacyPassword, PrivacyProtocols privacy)
+    [InlineData("standin-aes192", "sha-auth-pass", AuthenticationDigests.SHA1, "aes192-priv-pass", PrivacyProtocols.AES192, "127.0.18.1", "STDIN1801")]
+    [InlineData("standin-aes256", "md5-auth-pass", AuthenticationDigests.MD5, "aes256-priv-pass", PrivacyProtocols.AES256, "127.0.18.1", "STDIN1801")]
+    [InlineData("standin-3des", "sha-auth-pass", AuthenticationDigests.SHA1, "3des-priv-pass", PrivacyProtocols.TripleDES, "127.0.18.1", "STDIN1801")]
+    public void Generic_printer_is_read_over_snmp_v3(string user, string authPassword, AuthenticationDigests digest, string privacyPassword, PrivacyProtocols privacy,
+        string address = "127.0.0.11", string serial = "STDIN0011")
     {
         SnmpEntry v3 = new SnmpEntry
         {
@@ -85,10 +92,10 @@ public class GenericPrinterTests
             AuthenticationHash = digest, PrivacyPassword = privacyPassword, AuthenticationLevel = privacy
         };
 
-        Statistic statistic = Identify("127.0.0.11", v3);
+        Statistic statistic = Identify(address, v3);
         statistic.LoadCountersList();
 
-        Assert.Equal(("Generic 1000", "STDIN0011"), (statistic.PrinterDevice.Model, statistic.PrinterDevice.SerialNumber));
+        Assert.Equal(("Generic 1000", serial), (statistic.PrinterDevice.Model, statistic.PrinterDevice.SerialNumber));
         Assert.Equal(12345, Assert.Single(statistic.PrinterDevice.CountersList).Total);
     }
 

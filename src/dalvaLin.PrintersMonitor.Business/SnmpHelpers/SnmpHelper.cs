@@ -661,17 +661,25 @@ namespace dalvaLin.PrintersMonitor.Business.SnmpHelpers
                 printerDevice.SnmpEntry.UsePrivacy = true;
                 printerDevice.SnmpEntry.UseAuthentication = true;
 
-                // AES192 and AES256 are built with the same AESPrivacyProvider as AES, so they are
-                // not distinguished here.
-                if (printerDevice.SnmpEntry.AuthenticationLevel == PrivacyProtocols.AES128 ||
-                    printerDevice.SnmpEntry.AuthenticationLevel == PrivacyProtocols.AES192 ||
-                    printerDevice.SnmpEntry.AuthenticationLevel == PrivacyProtocols.AES256)
+                if (printerDevice.SnmpEntry.AuthenticationLevel == PrivacyProtocols.AES128)
                 {
                     provider = new AESPrivacyProvider(new OctetString(password), auth);
+                }
+                else if (printerDevice.SnmpEntry.AuthenticationLevel == PrivacyProtocols.AES192)
+                {
+                    provider = new AES192PrivacyProvider(new OctetString(password), auth);
+                }
+                else if (printerDevice.SnmpEntry.AuthenticationLevel == PrivacyProtocols.AES256)
+                {
+                    provider = new AES256PrivacyProvider(new OctetString(password), auth);
                 }
                 else if (printerDevice.SnmpEntry.AuthenticationLevel == PrivacyProtocols.DES)
                 {
                     provider = new DESPrivacyProvider(new OctetString(password), auth);
+                }
+                else if (printerDevice.SnmpEntry.AuthenticationLevel == PrivacyProtocols.TripleDES)
+                {
+                    provider = new TripleDESPrivacyProvider(new OctetString(password), auth);
                 }
             }
 
