@@ -22,7 +22,7 @@ using System.Threading.Tasks;
 namespace dalvaLin.DiscoveryPrinters.Business
 {
     /// <summary>
-    /// Scans the addresses after InitialIP up to FinalIP, probes each host over SNMP with every
+    /// Scans the addresses from InitialIP up to FinalIP, probes each host over SNMP with every
     /// configured entry, and raises FoundHostEvent for each printer found.
     /// </summary>
     class RangeIPSearch
@@ -54,8 +54,7 @@ namespace dalvaLin.DiscoveryPrinters.Business
         /// <returns>Returns a list of tuples where the first parameter is the found host and the second is the correct community </returns>
         public async Task<IEnumerable<Tuple<SnmpEntry, string>>> ExecuteAsync(CancellationToken cancellationToken, int maxDegreeOfParallelism = 30000)
         {                        
-            // GetAllIps starts from the address after InitialIP, so InitialIP itself is never
-            // probed; FinalIP is included.
+            // GetAllIps gives InitialIP up to FinalIP, both included.
             var ips = GetAllIps(_iPRange.InitialIP, _iPRange.FinalIP, cancellationToken);
             ConcurrentBag<Tuple<SnmpEntry, string>> communitiesFoundInPrinters = new ConcurrentBag<Tuple<SnmpEntry, string>>();
 
@@ -102,15 +101,16 @@ namespace dalvaLin.DiscoveryPrinters.Business
         private static IEnumerable<string> GetAllIps(string initialIP, string finalIP, CancellationToken cancellationToken)
         {
             string currentIP = initialIP;
-            do
+            // Version compares the four octets as numbers, so the loop ends after FinalIP, and a
+            // FinalIP below InitialIP gives no address.
+            while (new Version(currentIP) <= new Version(finalIP))
             {
                 // The check runs while the sequence is enumerated, so a cancellation stops address
                 // generation itself.
                 cancellationToken.ThrowIfCancellationRequested();
-                currentIP = ServerDiscoveryUtils.GetNextIp(currentIP);
                 yield return currentIP;
+                currentIP = ServerDiscoveryUtils.GetNextIp(currentIP);
             }
-            while (currentIP != finalIP);
         }
 
         /// <summary>
