@@ -297,17 +297,25 @@ namespace dalvaLin.DiscoveryPrinters.Business
                 snmpEntry.UsePrivacy = true;
                 snmpEntry.UseAuthentication = true;
 
-                // All three AES levels map to the same AES provider, and 3DES maps to the DES
-                // provider.
-                if (snmpEntry.AuthenticationLevel == PrivacyProtocols.Privacy_AES ||
-                    snmpEntry.AuthenticationLevel == PrivacyProtocols.Privacy_AES192 ||
-                    snmpEntry.AuthenticationLevel == PrivacyProtocols.Privacy_AES256)
+                if (snmpEntry.AuthenticationLevel == PrivacyProtocols.Privacy_AES)
                 {
                     privacyProvider = new AESPrivacyProvider(new OctetString(password), auth);
                 }
-                else if (snmpEntry.AuthenticationLevel == PrivacyProtocols.Privacy_DES || snmpEntry.AuthenticationLevel == PrivacyProtocols.Privacy_3DES)
+                else if (snmpEntry.AuthenticationLevel == PrivacyProtocols.Privacy_AES192)
+                {
+                    privacyProvider = new AES192PrivacyProvider(new OctetString(password), auth);
+                }
+                else if (snmpEntry.AuthenticationLevel == PrivacyProtocols.Privacy_AES256)
+                {
+                    privacyProvider = new AES256PrivacyProvider(new OctetString(password), auth);
+                }
+                else if (snmpEntry.AuthenticationLevel == PrivacyProtocols.Privacy_DES)
                 {
                     privacyProvider = new DESPrivacyProvider(new OctetString(password), auth);
+                }
+                else if (snmpEntry.AuthenticationLevel == PrivacyProtocols.Privacy_3DES)
+                {
+                    privacyProvider = new TripleDESPrivacyProvider(new OctetString(password), auth);
                 }
             }
             return privacyProvider;

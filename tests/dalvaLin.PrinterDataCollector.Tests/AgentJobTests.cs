@@ -127,6 +127,42 @@ public class AgentJobTests
         Assert.DoesNotContain("127.0.9.1", stored);
     }
 
+    /// <summary>
+    /// A range whose initial and final address are the same is searched and ends; the SNMP v3
+    /// entries with 3DES and AES-256 privacy find the printers that answer only them.
+    /// </summary>
+    [Fact]
+    public void Discovery_FindsV3PrintersWith3DesAndAes256InRangesOfOneAddress()
+    {
+        var key = File.ReadAllText(Paths.EncryptionKeysPath);
+        SnmpEntry V3(string user, string authPassword, AuthenticationDigests digest, string privacyPassword, PrivacyProtocols privacy) => new()
+        {
+            Name = user, Version = SnmpVersion.v3, Timeout = 2000, Retries = 1, UserReadV3 = user, AuthenticationHash = digest,
+            PassWordUserReadV3 = CriptographyHelper.Encrypt(authPassword, key), AuthenticationLevel = privacy,
+            PrivacyPassword = CriptographyHelper.Encrypt(privacyPassword, key)
+        };
+        var entries = Get<ISnmpEntryRepository>();
+        try
+        {
+            entries.RemoveAll();
+            entries.AddAsync(V3("standin-3des", "sha-auth-pass", AuthenticationDigests.SHA1, "3des-priv-pass", PrivacyProtocols.TripleDES)).Wait();
+            entries.AddAsync(V3("standin-aes256", "md5-auth-pass", AuthenticationDigests.MD5, "aes256-priv-pass", PrivacyProtocols.AES256)).Wait();
+            Get<IBroadcastRepository>().RemoveAll();
+            Get<IUnicastRepository>().RemoveAll();
+            foreach (var address in new[] { "127.0.18.2", "127.0.18.3" })
+                Get<IDiscoveryService>().AddUnicastToSearch(new Unicast { IPAddressInitial = address, IPAddressFinal = address }).Wait();
+
+            using var limit = new CancellationTokenSource(TimeSpan.FromMinutes(2));
+            Assert.True(Get<IDiscoveryService>().DoDiscovery(limit.Token).GetAwaiter().GetResult().IsSuccess);
+
+            Assert.Subset(Addresses().ToHashSet(), new HashSet<string> { "127.0.18.2", "127.0.18.3" });
+        }
+        finally
+        {
+            Get<IConfigurationService>().DownloadConfiguration().Wait();
+        }
+    }
+
     [Fact]
     public void DiscoverySchedule_RunsOnlyAtAStoredHourAndMinute()
     {
