@@ -58,12 +58,21 @@ namespace dalvaLin.DiscoveryPrinters.Business
             var ips = GetAllIps(_iPRange.InitialIP, _iPRange.FinalIP, cancellationToken);
             ConcurrentBag<Tuple<SnmpEntry, string>> communitiesFoundInPrinters = new ConcurrentBag<Tuple<SnmpEntry, string>>();
 
-            // Each address becomes one async probe task, and ToList starts them all at once;
-            // maxDegreeOfParallelism is not applied anywhere.
+            // Each address becomes one async probe task; the semaphore lets at most
+            // maxDegreeOfParallelism of them probe at a time.
+            var throttle = new SemaphoreSlim(maxDegreeOfParallelism);
             var tasks = ips.AsParallel()
             .Select(async ip =>
             {
-                return await VerifyIfHostIsAliveAndIsPrinterAsync(ip, cancellationToken);
+                await throttle.WaitAsync();
+                try
+                {
+                    return await VerifyIfHostIsAliveAndIsPrinterAsync(ip, cancellationToken);
+                }
+                finally
+                {
+                    throttle.Release();
+                }
             }).ToList();
 
             // The setting is in seconds; WaitAll takes milliseconds, so a setting of 60 gives
