@@ -868,7 +868,10 @@ public class ManufacturerStatisticsTests
     /// A Xerox counter read from the Xerox counter table holds only the entries and units it names:
     /// the ColorQube 9203 A4 scan total is entry 80 alone, and a Phaser 3300MFP (.2) or FUJIFILM
     /// ApeosPort (.4) without a fax or internet fax unit has no scan or fax total, and one whose fax
-    /// unit sits at a fixed index (.3 at 138, .5 at 104) counts that unit once.
+    /// unit sits at a fixed index (.3 at 138, .5 at 104) counts that unit once; each count is filed
+    /// once under its own type: the Phaser 3300MFP gives its total impressions once and its mono
+    /// impressions from counter 7 of unit 1, and the WorkCentre 4250 with a fax unit keeps its
+    /// scanner send jobs apart from its fax pages.
     /// </summary>
     [Theory]
     [InlineData("127.0.14.1", "XeroxColorQube_9203", "ScannedImagesTotalA4", 5000)]
@@ -877,25 +880,11 @@ public class ManufacturerStatisticsTests
     [InlineData("127.0.14.3", "XeroxPhaser3300MFP", "PagesScanned", 5)]
     [InlineData("127.0.14.5", "FujiFilmDefaultModel", "CopyOrScanTotal", 10)]
     [InlineData("127.0.14.5", "FujiFilmDefaultModel", "CopyOrPrintTotal", 6)]
-    public void Xerox_table_counter_holds_only_the_entries_and_units_it_names(string address, string model, string counter, int total)
-    {
-        Statistic statistic = Read(address);
-
-        Assert.Equal(model, statistic.GetType().Name);
-        Assert.Equal(total, statistic.PrinterDevice.CountersList.Where(c => c.Type.ToString() == counter).Sum(c => c.Total));
-    }
-
-    /// <summary>
-    /// A Xerox reader files each count once under its own type: the Phaser 3300MFP gives its total
-    /// impressions once and its mono impressions from counter 7 of unit 1, and the WorkCentre 4250
-    /// with a fax unit keeps its scanner send jobs apart from its fax pages.
-    /// </summary>
-    [Theory]
     [InlineData("127.0.17.1", "XeroxPhaser3300MFP", "TotalImpressions", 8000)]
     [InlineData("127.0.17.1", "XeroxPhaser3300MFP", "TotalBWimpressions", 7900)]
     [InlineData("127.0.17.3", "XeroxWorkCentre4250", "TotalFaxPages", 42)]
     [InlineData("127.0.17.3", "XeroxWorkCentre4250", "TotalJobs", 10)]
-    public void Xerox_counter_is_filed_once_under_its_own_type(string address, string model, string counter, int total)
+    public void Xerox_table_counter_holds_only_the_entries_and_units_it_names(string address, string model, string counter, int total)
     {
         Statistic statistic = Read(address);
 
